@@ -1,0 +1,10 @@
+namespace Qualara.Core.Caching
+{
+    /// <summary>
+    /// A cache whose contents can be dropped on demand through ResetCache.
+    /// </summary>
+    public interface IResettableCache
+    {
+        void ResetCache();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Qualara.Core.Logging
+{
+    /// <summary>
+    /// Gives access to the request logger for the current operation.
+    /// </summary>
+    public interface IRequestLoggerAccessor
+    {
+        IRequestLogger Logger { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Qualara.Core.Monitoring
+{
+	/// <summary>
+	/// Writes monitoring events.
+	/// </summary>
+	public interface IMonitoringLog
+	{
+		void Log(MonitoringEvent monitoringEvent);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Core.Monitoring
+{
+	public enum MonitoringEventKind
+	{
+		ServiceCallEnded
+	}
+}

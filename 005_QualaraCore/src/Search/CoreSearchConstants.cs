@@ -1,0 +1,10 @@
+namespace Qualara.Core.Search
+{
+    public static class CoreSearchConstants
+    {
+        /// <summary>
+        /// Weight value that means no weighting.
+        /// </summary>
+        public const int NoWeight = 0;
+    }
+}

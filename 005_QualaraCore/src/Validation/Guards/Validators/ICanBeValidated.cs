@@ -1,0 +1,12 @@
+using Qualara.Core.Validation.Exceptions;
+
+namespace Qualara.Core.Validation.Guards.Validators
+{
+    /// <summary>
+    /// Object that validates itself.
+    /// </summary>
+    public interface ICanBeValidated
+    {
+        void Validate();
+    }
+}

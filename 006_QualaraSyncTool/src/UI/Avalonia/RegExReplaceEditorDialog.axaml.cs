@@ -1,0 +1,7 @@
+using Avalonia.Controls;
+
+namespace Qualara.SyncTool.UI.Avalonia;
+
+public partial class RegExReplaceEditorDialog : Window
+{
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+public class AiiaRedirectionCallbackStateReservationKey {
+    public System.Guid Key { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+public class AppendixAttachmentInfo {
+    public int MediaItemId { get; set; }
+    public string MediaItemUrl { get; set; }
+}

@@ -1,0 +1,11 @@
+namespace Qualara.Accounting.Web.ServiceClients
+{
+    /// <summary>
+    /// Success is 1. Any other value is a refusal reason.
+    /// </summary>
+    public enum ChangeFinancialEntryVatTypeResultCode
+    {
+        Success = 1,
+        EntryDoesNotBelongToVatFinancialAccount
+    }
+}

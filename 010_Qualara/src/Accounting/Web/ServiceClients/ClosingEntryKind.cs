@@ -1,0 +1,11 @@
+namespace Qualara.Accounting.Web.ServiceClients
+{
+    /// <summary>
+    /// Values start at 1 and follow declaration order.
+    /// </summary>
+    public enum ClosingEntryKind
+    {
+        Primo = 1,
+        Ultimo
+    }
+}

@@ -1,0 +1,24 @@
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Accounting.Web.ServiceClients
+{
+    /// <summary>
+    /// Its result may be used as input by a later command in the same batch.
+    /// </summary>
+    public class CreateEconomicIntegrationSettingsCommand : ICommandWithResult<CreateResult>, IMayDependOnInputCommand<CreateResult>
+    {
+        public required string AgreementGrantToken { get; set; }
+        public required int MetadataRecordId { get; set; }
+        public List<IModelUpdateContract<EconomicIntegrationSettings>> ModelUpdates { get; set; }
+
+        /// <summary>
+        /// Starts ModelUpdates empty so the list is never null.
+        /// </summary>
+        public CreateEconomicIntegrationSettingsCommand()
+        {
+            ModelUpdates = new List<IModelUpdateContract<EconomicIntegrationSettings>>();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Rules;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+/// <summary>
+/// Pairs a sort property with a direction for ordering draft entries.
+/// </summary>
+public class DraftEntrySortInfo
+{
+    public required DraftEntrySortProperty Property { get; set; }
+
+    public required SortDirection SortDirection { get; set; }
+}

@@ -1,0 +1,13 @@
+namespace Qualara.Accounting.Web.ServiceClients
+{
+    /// <summary>
+    /// Values start at 1 and follow declaration order.
+    /// </summary>
+    public enum DraftKind
+    {
+        OperatingDraft = 1,
+        PreviousYearDraft,
+        NextYearDraft,
+        OpeningDraft
+    }
+}

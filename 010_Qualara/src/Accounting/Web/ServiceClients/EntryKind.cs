@@ -1,0 +1,12 @@
+namespace Qualara.Accounting.Web.ServiceClients
+{
+    /// <summary>
+    /// Values start at 1 and follow declaration order.
+    /// </summary>
+    public enum EntryKind
+    {
+        Financial = 1,
+        Debtor,
+        Creditor
+    }
+}

@@ -1,0 +1,13 @@
+namespace Qualara.Accounting.Web.ServiceClients
+{
+    /// <summary>
+    /// Values start at 1 and follow declaration order.
+    /// </summary>
+    public enum ExchangeRateSortProperty
+    {
+        Currency = 1,
+        FromDate,
+        ToDate,
+        Rate
+    }
+}

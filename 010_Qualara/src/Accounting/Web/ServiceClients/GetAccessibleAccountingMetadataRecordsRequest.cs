@@ -1,0 +1,8 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public class GetAccessibleAccountingMetadataRecordsRequest : IRequest, IPolymorphicModel
+{
+}

@@ -1,0 +1,9 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public class GetAccountingAppendixAttachmentRequest : IRequest, IPolymorphicModel
+{
+    public required int Id { get; set; }
+}

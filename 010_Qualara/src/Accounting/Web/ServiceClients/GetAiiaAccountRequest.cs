@@ -1,0 +1,11 @@
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+/// <summary>
+/// Request keyed by the import accounting draft id.
+/// </summary>
+public class GetAiiaAccountRequest : IRequest
+{
+    public required int ImportAccountingDraftId { get; set; }
+}

@@ -1,0 +1,13 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+/// <summary>
+/// The unit id can be left unset.
+/// </summary>
+public class GetAllAccountsRequest : IRequest
+{
+    public Optional<int> OrganizationalUnitId { get; set; }
+
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Projections;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+/// <summary>
+/// One page of draft entries plus the total count when it was requested.
+/// </summary>
+public class GetImportAccountingDraftEntriesPageResult : IPageResult<ImportAccountingDraftEntry>
+{
+    public IList<ImportAccountingDraftEntry> Entries { get; set; }
+    public int? OverallEntryCount { get; set; }
+
+    /// <summary>
+    /// Starts empty so an empty page never has a null Entries.
+    /// </summary>
+    public GetImportAccountingDraftEntriesPageResult()
+    {
+        Entries = new List<ImportAccountingDraftEntry>();
+    }
+}

@@ -1,0 +1,12 @@
+using Qualara.Core.Contract.Api;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+/// <summary>
+/// Request for one standard account by id; PropertiesToLoad is optional.
+/// </summary>
+public class GetStandardAccountRequest : Qualara.Core.Contract.Api.Requests.IRequest, Qualara.Core.Contract.Api.IPolymorphicModel
+{
+    public required int Id { get; set; }
+    public Optional<StandardAccountProperties> PropertiesToLoad { get; set; }
+}

@@ -1,0 +1,21 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Paging;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.Api.Multilanguage;
+using Qualara.Core.Contract.Api.Attributes;
+using Qualara.Core.Contract.Api.EntityService;
+
+namespace Qualara.Accounting.Web.ServiceClients
+{
+    public partial interface IAccountingDataExistenceApiServiceClient
+    {
+        /// <summary>
+        /// Returns a list response with one existence result per checked item, so a result is
+        /// needed for each.
+        /// </summary>
+        [MustUseReturnValue]
+        ResponseList<AccountingDataExistenceResult> CheckActorAccountingDataExistence(
+            CheckActorAccountingDataExistenceRequest request);
+    }
+}

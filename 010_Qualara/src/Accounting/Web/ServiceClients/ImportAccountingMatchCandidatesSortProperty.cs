@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum ImportAccountingMatchCandidatesSortProperty
+{
+    FinancialDate = 1,
+    Amount = 2,
+}

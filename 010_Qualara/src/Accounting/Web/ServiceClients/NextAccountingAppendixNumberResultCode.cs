@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum NextAccountingAppendixNumberResultCode
+{
+    Success = 1,
+    OutOfRange,
+}

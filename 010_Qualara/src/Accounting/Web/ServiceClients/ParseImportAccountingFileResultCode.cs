@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum ParseImportAccountingFileResultCode
+{
+    Success = 1,
+    NotSupportedFileExtension,
+}

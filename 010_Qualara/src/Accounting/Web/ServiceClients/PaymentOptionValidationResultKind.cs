@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum PaymentOptionValidationResultKind
+{
+    Valid = 1,
+    InvalidAccounts,
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum PerformVatSettlementResultCode
+{
+    Success = 1,
+    Failed,
+}

@@ -1,0 +1,12 @@
+using Qualara.Core.Contract.Api;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public class RecurringAppendixTemplateSortInfo
+{
+    /// <summary>
+    /// Both members are required, so a sort must name a property and a direction.
+    /// </summary>
+    public required RecurringAppendixTemplateSortProperty Property { get; set; }
+    public required SortDirection SortDirection { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum RemoveReceiptResultKind
+{
+    Removed = 1,
+    ReceiptIsBooked,
+}

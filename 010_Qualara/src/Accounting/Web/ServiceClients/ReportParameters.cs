@@ -1,0 +1,6 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public static class ReportParameters
+{
+    public const string AccountId = "accountId";
+}

@@ -1,0 +1,12 @@
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+/// <summary>
+/// Drops this unit's own incoming option list in favour of the parent's list.
+/// </summary>
+public class ResetIncomingPaymentOptionListToParentLevelCommand : ICommandWithResult<Unit>
+{
+    public required int OrganizationalUnitId { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum SeldatixSettingsVerificationCode
+{
+    Error = 1,
+    Warning,
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum StandardVatTypeKind
+{
+    Sale = 1,
+    Purchase,
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum StartInterestCalculationCriteriaKind
+{
+    CustomerIds = 1,
+    DebtorCategory
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum TriggerAiiaAccountUpdateResultKind
+{
+    Success = 1,
+    RequiresManualUpdate,
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum UpdateAccountResultCode
+{
+    Success = 1,
+    ChangeAccountKindFailed,
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+/// <summary>
+/// Result is Unit, meaning success or failure carries no payload.
+/// </summary>
+public class UpdateAccountingMetadataRecordCommand: ICommandWithResult<Core.Contract.Api.Response.Result.Unit>
+{
+    public required int EntityId { get; set; }
+
+    public List<IModelUpdateContract<AccountingMetadataRecord>> ModelUpdates { get; set; }
+
+    /// <summary>
+    /// Presetting the list means an object built without updates sends an empty list, not null.
+    /// </summary>
+    public UpdateAccountingMetadataRecordCommand() {
+      ModelUpdates = new List<IModelUpdateContract<AccountingMetadataRecord>>();
+    }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public class UpdateDebtorCategoryCommand : ICommandWithResult<Unit>
+{
+	public required int EntityId { get; set; }
+
+	public List<IModelUpdateContract<DebtorCategory>> ModelUpdates { get; set; }
+
+  /// <summary>
+  /// The category is addressed by both EntityId and OrganizationalUnitId.
+  /// </summary>
+  public required int OrganizationalUnitId { get; set; }
+
+  public UpdateDebtorCategoryCommand() {
+    ModelUpdates = new List<IModelUpdateContract<DebtorCategory>>();
+  }
+}

@@ -1,0 +1,6 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum UpdateFinancialPeriodResultCode
+{
+    Success = 1,
+}

@@ -1,0 +1,8 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum VatSettlementState
+{
+    Sent = 1,
+    Approved,
+    Error,
+}

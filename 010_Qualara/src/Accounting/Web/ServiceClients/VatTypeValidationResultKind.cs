@@ -1,0 +1,7 @@
+namespace Qualara.Accounting.Web.ServiceClients;
+
+public enum VatTypeValidationResultKind
+{
+    Valid = 1,
+    InvalidAccounts,
+}

@@ -1,0 +1,9 @@
+namespace Qualara.Actors.Web.ServiceClients;
+public enum ActorAttachmentSortProperty
+{
+    Title = 1,
+    FileName,
+    CreatedAt,
+    AttachmentTypeDisplayName,
+    MimeType,
+}

@@ -1,0 +1,6 @@
+namespace Qualara.Actors.Web.ServiceClients;
+public enum ActorCardinalityType
+{
+    One = 1,
+    Many,
+}

@@ -1,0 +1,5 @@
+namespace Qualara.Actors.Web.ServiceClients;
+public enum ActorDataExistenceKind
+{
+    Attachment = 1,
+}

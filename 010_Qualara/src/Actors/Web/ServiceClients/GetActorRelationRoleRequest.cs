@@ -1,0 +1,13 @@
+using System.Text.Json.Serialization;
+using Qualara.Core.Contract.Api;
+
+namespace Qualara.Actors.Web.ServiceClients
+{
+    /// <summary>
+    /// Fetches one role by numeric id.
+    /// </summary>
+    public class GetActorRelationRoleRequest : Qualara.Core.Contract.Api.Requests.IRequest, Qualara.Core.Contract.Api.IPolymorphicModel
+    {
+        public required int Id { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Models;
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Actors.Web.ServiceClients
+{
+    /// <summary>
+    /// Same shape as the layout command: a required EntityId and a default empty list of updates
+    /// for one related actor field.
+    /// </summary>
+    public class UpdateRelatedActorFieldCommand : ICommandWithResult<Unit>
+    {
+        public required int EntityId { get; set; }
+
+        public List<IModelUpdateContract<RelatedActorField>> ModelUpdates { get; set; }
+
+        /// <summary>
+        /// Gives callers an empty list to add to; an initializer may replace it.
+        /// </summary>
+        public UpdateRelatedActorFieldCommand()
+        {
+            ModelUpdates = new List<IModelUpdateContract<RelatedActorField>>();
+        }
+    }
+}

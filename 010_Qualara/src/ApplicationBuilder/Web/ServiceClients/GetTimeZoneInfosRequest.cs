@@ -1,0 +1,14 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.System.SystemInfo;
+
+namespace Qualara.ApplicationBuilder.Web.ServiceClients
+{
+    /// <summary>
+    /// Carries no fields, so every instance asks the service for the same time zone data.
+    /// </summary>
+    public class GetTimeZoneInfosRequest : IRequest
+    {
+    }
+}

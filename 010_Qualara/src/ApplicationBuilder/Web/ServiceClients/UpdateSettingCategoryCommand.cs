@@ -1,0 +1,12 @@
+using Qualara.Core.Contract.Api.Commands;
+
+namespace Qualara.ApplicationBuilder.Web.ServiceClients;
+
+/// <summary>
+/// Both the target entity id and its update list must be set when created.
+/// </summary>
+public class UpdateSettingCategoryCommand : ICommand
+  {
+    public required int EntityId { set; get; }
+    public required IList<IModelUpdateContract<SettingCategory>> ModelUpdates { set; get; }
+  }

@@ -1,0 +1,14 @@
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.ApplicationBuilder.Web.ServiceClients;
+
+/// <summary>
+/// Returns a Unit result; the update list starts empty via new() rather than being required.
+/// </summary>
+public class UpdateUiListStateCommand : ICommandWithResult<Unit>
+{
+    public required int EntityId { set; get; }
+    public List<IModelUpdateContract<UiListState>> ModelUpdates { set; get; } = new();
+}

@@ -1,0 +1,47 @@
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.Api.Attributes;
+
+namespace Qualara.Catalogs.Web.ServiceClients;
+
+/// <summary>
+/// Client for catalog value-related API operations.
+/// </summary>
+public interface ICatalogValueApiServiceClient
+{
+    /// <summary>
+    /// Returns the catalog values that belong to the specified catalog.
+    /// </summary>
+    /// <param name="request">
+    /// The <code>GetCatalogValuesRequest</code> with the details for the request.
+    /// </param>
+    [MustUseReturnValue]
+    ResponseList<KeyedResult<int, CatalogValue>> GetCatalogValues(GetCatalogValuesRequest request);
+    
+    /// <summary>
+    /// Returns the values for the catalogs with the specified system names.
+    /// </summary>
+    /// <param name="request">
+    /// A <code>GetCatalogValuesForCatalogsRequest</code> containing the details for the request.
+    /// </param>
+    [MustUseReturnValue]
+    ResponseList<KeyedResult<string, CatalogValuesContainer>> GetCatalogValuesForCatalogs(GetCatalogValuesForCatalogsRequest request);
+
+    /// <summary>
+    /// Checks whether catalog value is enabled or not.
+    /// </summary>
+    /// <param name="request">
+    /// The <code>IsCatalogValueEnabledRequest</code> with the details for the request.
+    /// </param>
+    [MustUseReturnValue]
+    Response<bool> IsCatalogValueEnabled(IsCatalogValueEnabledRequest request);
+
+    /// <summary>
+    /// Checks whether catalog value exists or not.
+    /// </summary>
+    /// <param name="request">
+    /// The <code>IsCatalogValueExistsRequest</code> with the details for the request.
+    /// </param>
+    [MustUseReturnValue]
+    Response<bool> IsCatalogValueExists(IsCatalogValueExistsRequest request);
+}

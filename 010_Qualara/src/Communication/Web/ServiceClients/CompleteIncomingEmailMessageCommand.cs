@@ -1,0 +1,17 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Communication.Web.ServiceClients;
+
+public class CompleteIncomingEmailMessageCommand : ICommand
+{
+	/// <summary>
+	/// Both this and LogMessage are optional; only MessageId has to be set.
+	/// </summary>
+	public Optional<IncomingEmailExternalEntityReferenceModel> ExternalEntityReference { get; set; }
+
+	public Optional<string> LogMessage { get; set; }
+
+	public required int MessageId { get; set; }
+}

@@ -1,0 +1,10 @@
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Communication.Web.ServiceClients;
+
+/// <summary>
+/// This request has no parameters.
+/// </summary>
+public class GetTextSnippetDescriptorsRequest : IRequest
+{
+}

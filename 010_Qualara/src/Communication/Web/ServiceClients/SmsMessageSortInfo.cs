@@ -1,0 +1,16 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Localization;
+
+namespace Qualara.Communication.Web.ServiceClients
+{
+    /// <summary>
+    /// SortInfo variant of SmsMessageQuery, mapped to a lambda expression by generated code.
+    /// </summary>
+    [GenerateAbstractionMethodMapping(MappingType = MappingType.LambdaExpression)]
+    [GeneratePropertyMappingToVariantPolymorphicParent(PropertyName = "SortInfo", ParentType = typeof(SmsMessageQuery))]
+    public class SmsMessageSortInfo
+    {
+        public required SmsMessageSortProperty Property { get; set; }
+        public required SortDirection SortDirection { get; set; }
+    }
+}

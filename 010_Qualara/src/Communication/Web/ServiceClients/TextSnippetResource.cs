@@ -1,0 +1,16 @@
+using System.Diagnostics;
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Localization;
+using Qualara.Core.Contract.Api.Optional;
+
+namespace Qualara.Communication.Web.ServiceClients
+{
+    /// <summary>
+    /// Content of a snippet in one culture.
+    /// </summary>
+    [DebuggerDisplay("TextSnippetResource Id={Id}")]
+    public class TextSnippetResource : ResourceBase<TextSnippetResource>
+    {
+        public string Content { get; set; }
+    }
+}

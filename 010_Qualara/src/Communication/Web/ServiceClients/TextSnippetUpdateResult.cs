@@ -1,0 +1,12 @@
+using Qualara.Core.Contract.Api.Optional;
+
+namespace Qualara.Communication.Web.ServiceClients
+{
+    /// <summary>
+    /// Id of the updated snippet.
+    /// </summary>
+    public class TextSnippetUpdateResult
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Qualara.Communication.Web.ServiceClients
+{
+    /// <summary>
+    /// Codes start at 1, so a default zero value never reads as Success.
+    /// </summary>
+    public enum UpdateIncomingMessageResultKind
+    {
+        Success = 1,
+        IsNotPending,
+        HasExternalEntity
+    }
+}

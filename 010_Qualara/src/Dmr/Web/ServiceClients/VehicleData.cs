@@ -1,0 +1,6 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Qualara.Dmr.Web.ServiceClients
+{    
+}

@@ -1,0 +1,12 @@
+namespace Qualara.Financial.Web.ServiceClients
+{
+    /// <summary>
+    /// Codes start at 1, so a default zero value never reads as Success.
+    /// </summary>
+    public enum AppointmentWidgetInfoResultCode
+    {
+        Success = 1,
+        CannotResolveTenant,
+        NotConfigured
+    }
+}

@@ -1,0 +1,6 @@
+namespace Qualara.Financial.Web.ServiceClients;
+
+public class CapturePaymentResult
+{
+    public CaptureEPayPaymentResultCode Code { get; set; }
+}

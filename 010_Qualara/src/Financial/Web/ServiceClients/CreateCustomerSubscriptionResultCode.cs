@@ -1,0 +1,11 @@
+namespace Qualara.Financial.Web.ServiceClients
+{
+    /// <summary>
+    /// Values start at 1, so a default zero value never reads as Success.
+    /// </summary>
+    public enum CreateCustomerSubscriptionResultCode
+    {
+        Success = 1,
+        OverlapsWithOtherCustomerSubscription
+    }
+}

@@ -1,0 +1,14 @@
+namespace Qualara.Financial.Web.ServiceClients
+{
+    /// <summary>
+    /// Values start at 1, so a default zero value never reads as Success.
+    /// </summary>
+    public enum CreatePurchaseDeliveryBasedOnPurchaseOrderResultCode
+    {
+        Success = 1,
+        NothingToDeliver,
+        OrderInvalidState,
+        NoPermissionToApproveOrder,
+        FoundDuplicates
+    }
+}

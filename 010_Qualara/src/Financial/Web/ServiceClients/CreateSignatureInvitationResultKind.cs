@@ -1,0 +1,12 @@
+namespace Qualara.Financial.Web.ServiceClients
+{
+    /// <summary>
+    /// Values start at 1, so a default zero value never reads as Success.
+    /// </summary>
+    public enum CreateSignatureInvitationResultKind
+    {
+        Success = 1,
+        NoContactInfo,
+        CommunicationInfoFailed
+    }
+}

@@ -1,0 +1,7 @@
+using Qualara.Core.Contract.Api.Commands;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+public partial class DeleteEmptiedBillwerkPlansCommand : ICommand
+{
+}

@@ -1,0 +1,11 @@
+using Qualara.Core.Contract.Api.Commands;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+public partial class DeleteSalesOrderProductRuleCommand : ICommand
+{
+    /// <summary>
+    /// Sent as a plain command with no typed result.
+    /// </summary>
+    public required int SalesOrderProductRuleId { get; set; }
+}

@@ -1,0 +1,13 @@
+using Qualara.Core.Contract.Api.Commands;
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+
+    public partial class DeleteSalesOrderQuoteAttachmentCommand : ICommand
+    {
+        /// <summary>
+        /// Sent as a plain command with no typed result.
+        /// </summary>
+        public required int SalesOrderQuoteAttachmentId { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Qualara.Financial.Web.ServiceClients;
+
+public class DiscardInvoiceResult
+{
+    /// <summary>
+    /// The outcome code for an invoice discard.
+    /// </summary>
+    public DiscardInvoiceResultCode Code { get; set; }
+}

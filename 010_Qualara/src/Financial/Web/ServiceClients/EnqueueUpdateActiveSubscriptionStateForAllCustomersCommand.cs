@@ -1,0 +1,11 @@
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+/// <summary>
+/// Takes no parameters; the job covers every customer.
+/// </summary>
+public class EnqueueUpdateActiveSubscriptionStateForAllCustomersCommand : ICommand
+{
+}

@@ -1,0 +1,11 @@
+namespace Qualara.Financial.Web.ServiceClients;
+
+/// <summary>
+/// Contains nothing except an empty constructor.
+/// </summary>
+public class FinancialActorAttachmentConstants
+{
+    public FinancialActorAttachmentConstants()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Qualara.Core.Contract.Api.Requests;
+
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+	public class GetActorFinancialAddressRequest : IRequest
+	{
+		public required int Id { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+	public class GetBillwerkImportedCustomerSubscriptionsRequest : IRequest
+	{
+		public required int RequisitionId { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+using Qualara.Core.Contract.Api.Requests;
+
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+	public class GetDiscountsForLevelRequest : IRequest
+	{
+		public required int LevelId { get; set; }
+	}
+}

@@ -1,0 +1,12 @@
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+    /// <summary>
+    /// Has no members; the type alone selects the call for custom field types.
+    /// </summary>
+    public class GetFinancialCustomFieldTypesRequest : IRequest
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+    public class GetGiftCardRequest : IRequest
+    {
+        public required int Id { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+    public class GetInvoiceCustomerSubscriptionsRequest : IRequest
+    {
+        public required int InvoiceId { get; set; }
+    }
+}

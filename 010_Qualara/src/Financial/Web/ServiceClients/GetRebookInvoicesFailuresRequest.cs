@@ -1,0 +1,14 @@
+using System;
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+	/// <summary>
+	/// Reads failures of the bulk invoice rebook run named by BulkGuid.
+	/// </summary>
+	public class GetRebookInvoicesFailuresRequest: IRequest
+	{
+		public required Guid BulkGuid { get; set; }
+	}
+}

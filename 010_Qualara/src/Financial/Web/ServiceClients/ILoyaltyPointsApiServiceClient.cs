@@ -1,0 +1,85 @@
+using System;
+using System.Threading.Tasks;
+using Qualara.Core.Contract.Api.Attributes;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+/// <summary>
+/// Although every name here ends in Async, these members return Response values directly, so
+/// callers through this interface block.
+/// </summary>
+public interface ILoyaltyPointsApiServiceClient
+{
+    [MustUseReturnValue]
+    Response<int> GetLoyaltyPointsAsync(GetLoyaltyPointsRequest request);
+    
+    /// <summary>
+    /// Returns a ResponseList rather than a Response, with estimates keyed by Guid.
+    /// </summary>
+    [MustUseReturnValue]
+    ResponseList<KeyedResult<Guid, int>> GetEstimatedLoyaltyPointsAsync(GetEstimatedLoyaltyPointsRequest request);
+
+    /// <summary>
+    /// The Try prefix and the result type mean a failed application is reported in the result, not
+    /// thrown.
+    /// </summary>
+    [MustUseReturnValue]
+    Response<LoyaltyPointsResult> TryApplyLoyaltyPointsAsync(TryApplyLoyaltyPointsCommand command);
+
+    [MustUseReturnValue]
+    Response<SpendLoyaltyPointsResult> SpendLoyaltyPointsAsync(SpendLoyaltyPointsCommand command);
+    
+    /// <summary>
+    /// Reports a result kind, so discarding a spend that cannot be discarded comes back as a value.
+    /// </summary>
+    [MustUseReturnValue]
+    Response<DiscardSpendLoyaltyPointsResultKind> DiscardSpendLoyaltyPointsAsync(DiscardSpendLoyaltyPointsCommand command);
+
+    /// <summary>
+    /// Only enqueues the recount for all actors; the counts change later.
+    /// </summary>
+    [MustUseReturnValue]
+    Response<Unit> EnqueueUpdateLoyaltyPointCountsForAllActorsAsync(
+        EnqueueUpdateLoyaltyPointCountsForAllActorsCommand command);
+
+    [MustUseReturnValue]
+    Response<LoyaltyPointsSpentPageResult> GetSpentLoyaltyPointsPageAsync(GetSpentLoyaltyPointsPageRequest request);
+    
+    [MustUseReturnValue]
+    Response<LoyaltyPointsReceivedPageResult> GetReceivedLoyaltyPointsPageAsync(GetReceivedLoyaltyPointsPageRequest request);
+}
+
+/// <summary>
+/// Redeclares each inherited member with the same name and parameters but a Task return type, so
+/// these hide the blocking members. Callers see the Task versions through this interface, and
+/// implementers must supply both.
+/// </summary>
+public interface ILoyaltyPointsApiServiceAsyncClient : ILoyaltyPointsApiServiceClient
+{
+    [MustUseReturnValue]
+    Task<Response<int>> GetLoyaltyPointsAsync(GetLoyaltyPointsRequest request);
+
+    [MustUseReturnValue]
+    Task<ResponseList<KeyedResult<Guid, int>>> GetEstimatedLoyaltyPointsAsync(GetEstimatedLoyaltyPointsRequest request);
+
+    [MustUseReturnValue]
+    Task<Response<LoyaltyPointsResult>> TryApplyLoyaltyPointsAsync(TryApplyLoyaltyPointsCommand command);
+
+    [MustUseReturnValue]
+    Task<Response<SpendLoyaltyPointsResult>> SpendLoyaltyPointsAsync(SpendLoyaltyPointsCommand command);
+
+    [MustUseReturnValue]
+    Task<Response<DiscardSpendLoyaltyPointsResultKind>> DiscardSpendLoyaltyPointsAsync(DiscardSpendLoyaltyPointsCommand command);
+
+    [MustUseReturnValue]
+    Task<Response<Unit>> EnqueueUpdateLoyaltyPointCountsForAllActorsAsync(
+        EnqueueUpdateLoyaltyPointCountsForAllActorsCommand command);
+
+    [MustUseReturnValue]
+    Task<Response<LoyaltyPointsSpentPageResult>> GetSpentLoyaltyPointsPageAsync(GetSpentLoyaltyPointsPageRequest request);
+
+    [MustUseReturnValue]
+    Task<Response<LoyaltyPointsReceivedPageResult>> GetReceivedLoyaltyPointsPageAsync(GetReceivedLoyaltyPointsPageRequest request);
+}

@@ -1,0 +1,14 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+/// <summary>
+/// Finds invoices that can serve as the source of a payment.
+/// </summary>
+public class LookupInvoiceAsPaymentSourceRequest : ILookupRequest
+{
+    public Optional<List<int>> IdsToExclude { get; set; }
+    public required int MaxOptions { get; set; }
+    public required string Pattern { get; set; }
+}

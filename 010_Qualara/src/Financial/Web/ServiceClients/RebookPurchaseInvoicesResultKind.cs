@@ -1,0 +1,10 @@
+namespace Qualara.Financial.Web.ServiceClients;
+
+/// <summary>
+/// NothingToRebook is a normal outcome, not an error.
+/// </summary>
+public enum RebookPurchaseInvoicesResultKind
+{
+    Success = 1,
+    NothingToRebook = 2,
+}

@@ -1,0 +1,9 @@
+// Generated
+#nullable disable
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+public class RelatedOutgoingPaymentsCheckResult
+{
+    public bool PaymentsExist { get; set; }
+}

@@ -1,0 +1,12 @@
+// Generated
+#nullable disable
+
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+public class RemovePurchaseDeliveryFromStockCommand : ICommand
+{
+    public required int PurchaseDeliveryId { get; set; }
+}

@@ -1,0 +1,16 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+/// <summary>
+/// The codes are applied as a batch, and the result reports each item by Id.
+/// </summary>
+public class SetGiftCardWebCodesCommand : ICommand
+{
+    public required IList<GiftCardWebCodeData> WebCodes
+    {
+        get;
+        set;
+    }
+}

@@ -1,0 +1,17 @@
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Documentation.Attributes;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+[Description("Provides mapping for sales initiation data set by a CRM system or whatever.")]
+public class SetPurchaseOrderItemsOrderModelUpdate : IModelUpdateContract<PurchaseOrder>
+{
+    /// <summary>
+    /// Each entry sets the order of one purchase order item.
+    /// </summary>
+    public required IList<ItemIdToOrder> Orders
+    {
+        get;
+        set;
+    }
+}

@@ -1,0 +1,40 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Documentation.Attributes;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+public class SetPurchaseOrderSupplierModelUpdate : IModelUpdateContract<PurchaseOrder>
+{
+    /// <summary>
+    /// Each Optional applies only when set. A set null clears the field.
+    /// </summary>
+    public Optional<ActorDescriptor?> Actor
+    {
+        get;
+        set;
+    }
+    public Optional<AddressDescriptor?> Address
+    {
+        get;
+        set;
+    }
+    public Optional<string?> Email
+    {
+        get;
+        set;
+    }
+    /// <summary>
+    /// The other payer is independent of the supplier.
+    /// </summary>
+    public Optional<ActorDescriptor?> OtherPayer
+    {
+        get;
+        set;
+    }
+    public Optional<string?> Phone
+    {
+        get;
+        set;
+    }
+}

@@ -1,0 +1,6 @@
+namespace Qualara.Financial.Web.ServiceClients;
+
+public class SubmitAppointmentResult
+{
+    public SubmitAppointmentResultCode ResultCode { get; set; }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+    /// <summary>
+    /// Applies a list of model updates to the action code named by EntityId.
+    /// </summary>
+    public class UpdateActionCodeCommand : ICommandWithResult<Unit>
+    {
+        public required int EntityId { get; set; }
+
+        public List<IModelUpdateContract<ActionCode>> ModelUpdates { get; set; }
+
+        public UpdateActionCodeCommand()
+        {
+            // Starts empty; an empty list carries no changes.
+            ModelUpdates = new List<IModelUpdateContract<ActionCode>>();
+        }
+    }
+}

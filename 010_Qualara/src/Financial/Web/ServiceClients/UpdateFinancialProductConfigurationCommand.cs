@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Financial.Web.ServiceClients
+{
+    /// <summary>
+    /// Applies a list of model updates to the financial product configuration named by EntityId.
+    /// </summary>
+    public class UpdateFinancialProductConfigurationCommand : ICommandWithResult<Unit>
+    {
+        public required int EntityId { get; set; }
+
+        public List<IModelUpdateContract<FinancialProductConfiguration>> ModelUpdates { get; set; }
+
+        public UpdateFinancialProductConfigurationCommand() : base()
+        {
+            // Starts empty; an empty list carries no changes.
+            ModelUpdates = new List<IModelUpdateContract<FinancialProductConfiguration>>();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+/// <summary>
+/// Targets one sales order item state; returns Unit with no payload.
+/// </summary>
+public class UpdateSalesOrderItemStateCommand
+    : ICommandWithResult<Unit>,
+      ICommand,
+      IRequest,
+      IPolymorphicModel,
+      IReturnResultContract<Unit>
+{
+    public required int EntityId { get; set; }
+    public List<IModelUpdateContract<SalesOrderItemState>> ModelUpdates { get; set; } = new();
+}

@@ -1,0 +1,6 @@
+namespace Qualara.Inventory.Web.ServiceClients;
+
+public class CheckStockCostPriceAdjustmentsHandledInAccountingResult
+{
+    public bool Handled { get; set; }
+}

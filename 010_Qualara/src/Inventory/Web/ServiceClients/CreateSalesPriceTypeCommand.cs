@@ -1,0 +1,26 @@
+using Qualara.Core.Contract.Api.Commands;
+using System.Collections.Generic;
+
+namespace Qualara.Inventory.Web.ServiceClients
+{
+    /// <summary>
+    /// ICommand, not ICommandWithResult, so nothing here ties it to CreateSalesPriceTypeResult.
+    /// </summary>
+    public class CreateSalesPriceTypeCommand : ICommand
+    {
+        public required string DisplayName { get; set; }
+        public required bool IsEnabled { get; set; }
+        public required SalesPriceTypeKind Kind { get; set; }
+        public required IList<IModelUpdateContract<SalesPriceType>> ModelUpdates { get; set; }
+        public required string SystemName { get; set; }
+    }
+
+    public class CreateSalesPriceTypeResult
+    {
+        /// <summary>
+        /// Nullable, so it may be null; read ResultCode alongside it.
+        /// </summary>
+        public int? Id { get; set; }
+        public CreateSalesPriceTypeResultCode ResultCode { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Message.ModelGeneration;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Requests.PropertyValidation;
+
+namespace Qualara.Inventory.Web.ServiceClients
+{
+    /// <summary>
+    /// Gets one StockMetadataRecord by id
+    /// </summary>
+    public class GetStockMetadataRecordRequest : IRequest
+    {
+        /// <summary>
+        /// Required ID of the single StockMetadataRecord to fetch.
+        /// </summary>
+        public required int Id { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Message.ModelGeneration;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Requests.PropertyValidation;
+
+namespace Qualara.Inventory.Web.ServiceClients
+{
+    /// <summary>
+    /// Returns a requested number series
+    /// </summary>
+    public class GetStockNumberSeriesRequest : IRequest
+    {
+        /// <summary>
+        /// Required ID of the number series to return.
+        /// </summary>
+        public required int Id { get; set; }
+    }
+}

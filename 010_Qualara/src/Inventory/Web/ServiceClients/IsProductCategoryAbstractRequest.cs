@@ -1,0 +1,13 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Inventory.Web.ServiceClients
+{
+    /// <summary>
+    /// The category Id is required at construction.
+    /// </summary>
+    public class IsProductCategoryAbstractRequest : IRequest
+    {
+        public required int Id { get; set; }
+    }
+}

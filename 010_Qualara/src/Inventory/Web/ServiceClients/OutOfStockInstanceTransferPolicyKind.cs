@@ -1,0 +1,11 @@
+namespace Qualara.Inventory.Web.ServiceClients;
+
+public enum OutOfStockInstanceTransferPolicyKind
+{
+    /// <summary>
+    /// Starts at 1; ordered from most to least permissive.
+    /// </summary>
+    Allow = 1,
+    Warn,
+    Block
+}

@@ -1,0 +1,18 @@
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Inventory.Web.ServiceClients
+{
+    public class UpdateStockTransferEntryCommand : ICommandWithResult<Unit>
+    {
+        public required int EntityId { get; set; }
+        public List<IModelUpdateContract<StockTransferEntry>> ModelUpdates { get; set; }
+
+
+        public UpdateStockTransferEntryCommand()
+        {
+            ModelUpdates = [];
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.Media.Web.ServiceClients;
+
+/// <summary>Command for the deleteMediaFolder operation.</summary>
+public class DeleteMediaFolderCommand : ICommandWithResult<Unit>, ICommand
+{
+  /// <summary> Get or set the EntityId.</summary>
+  public required int EntityId { get; set; }
+}

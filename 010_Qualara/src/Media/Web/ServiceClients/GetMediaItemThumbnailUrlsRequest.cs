@@ -1,0 +1,20 @@
+using Qualara.Core.Contract.Api.Requests;
+using System.Collections.Generic;
+
+namespace Qualara.Media.Web.ServiceClients;
+
+/// <summary>
+/// Request to get the url of the media item (i.e. the actual file content).
+/// </summary>
+public class GetMediaItemThumbnailUrlsRequest : IRequest
+{
+  /// <summary>
+  /// The id of the media items to retrieve.
+  /// </summary>
+  public required IList<int> Ids { get; set; }
+
+  /// <summary>
+  /// The thumbnail size.
+  /// </summary>
+  public required ThumbnailSize Size { get; set; }
+}

@@ -1,0 +1,19 @@
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Media.Web.ServiceClients;
+
+/// <summary>
+/// Request to get the stream of the media item (i.e. the actual file content). Used also for public access (e.g. embedding).
+/// </summary>
+public class GetPublicMediaItemStreamRequest : IRequest
+{
+  /// <summary>
+  /// The id of the media item to retrieve.
+  /// </summary>
+  public required int Id { get; set; }
+
+  /// <summary>
+  /// The tenant of the media item to retrieve.
+  /// </summary>
+  public required string Tenant { get; set; }
+}

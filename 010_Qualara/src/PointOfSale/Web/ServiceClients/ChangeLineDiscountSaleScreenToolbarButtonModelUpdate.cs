@@ -1,0 +1,29 @@
+using System.Diagnostics.CodeAnalysis;
+
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Models;
+
+namespace Qualara.PointOfSale.Web.ServiceClients;
+
+/// <summary>
+/// Partial update of the line discount toolbar button, located by GlobalId.
+/// </summary>
+[SuppressMessage("ReSharper", "InheritdocConsiderUsage")]
+public class ChangeLineDiscountSaleScreenToolbarButtonModelUpdate : IModelUpdateContract<SaleScreenToolbarLayout>
+{
+    public Optional<int?> BackgroundColor { get; set; }
+
+    public Optional<string?> CustomCaption { get; set; }
+
+    public required Guid GlobalId { get; set; }
+    public Optional<int?> IconMediaItemId { get; set; }
+
+    /// <summary>
+    /// Non-nullable, so a discount type can be replaced but not removed.
+    /// </summary>
+    public Optional<LineDiscountType> LineDiscountType { get; set; }
+    public Optional<int?> TextColor { get; set; }
+    public Optional<string?> Tooltip { get; set; }
+    public Optional<int?> WidthPercent { get; set; }
+}

@@ -1,0 +1,8 @@
+using Qualara.Core.Contract.Api.Commands;
+
+namespace Qualara.PointOfSale.Web.ServiceClients;
+
+public class RestartSettlementProcessingCommand : ICommand
+{
+	public required int SettlementId { get; set; }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.PointOfSale.Web.ServiceClients;
+
+namespace Qualara.PointOfSale.Web.ServiceClients
+{
+    public class GetCashRegisterReportPageRequest : IRequest, IGetEntryPageRequestBase
+    {
+        /// <summary>
+        /// SortInfo starts empty so sort keys can be added without creating a list.
+        /// </summary>
+        public GetCashRegisterReportPageRequest()
+        {
+            SortInfo = new List<CashRegisterReportSortInfo>();
+        }
+
+        /// <summary>
+        /// CashRegisterIds and OrganizationalUnitIds are Optional lists that may be left unset.
+        /// </summary>
+        public Optional<IList<int>> CashRegisterIds { get; set; }
+
+        public required int Count { get; set; }
+
+        public bool? IncludeOverallEntryCount { get; set; }
+
+        /// <summary>
+        /// Offset and Count are required and select the page.
+        /// </summary>
+        public required int Offset { get; set; }
+
+        public Optional<IList<int>> OrganizationalUnitIds { get; set; }
+
+        /// <summary>
+        /// ReportDate uses nullable bounds, so either end of the range can be open.
+        /// </summary>
+        public Optional<Range<System.DateTimeOffset?>> ReportDate { get; set; }
+
+        public IList<CashRegisterReportSortInfo> SortInfo { get; set; }
+    }
+}

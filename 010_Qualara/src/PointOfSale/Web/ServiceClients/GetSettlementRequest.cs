@@ -1,0 +1,17 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Requests;
+using ApiContract = Qualara.Core.Contract.Api;
+
+namespace Qualara.PointOfSale.Web.ServiceClients;
+
+// Returns a single SettlementInfo.
+public class GetSettlementRequest :
+    IRequest,
+    IPolymorphicModel
+{
+    /// <summary>
+    /// Required id of the settlement to return.
+    /// </summary>
+    public required int Id { get; set; }
+    /* DO NOT add ToString! */
+}

@@ -1,0 +1,12 @@
+namespace Qualara.PointOfSale.Web.ServiceClients
+{
+	/// <summary>
+	/// Values start at 1, so 0 is never a valid result code.
+	/// </summary>
+	public enum ParkSaleResultCode
+	{
+		Success = 1,
+		IncorrectState,
+		HavePayments
+	}
+}

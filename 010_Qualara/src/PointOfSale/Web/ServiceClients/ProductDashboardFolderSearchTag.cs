@@ -1,0 +1,18 @@
+using System.Diagnostics;
+
+namespace Qualara.PointOfSale.Web.ServiceClients;
+
+[DebuggerDisplay("ProductDashboardFolderSearchTag Id={Id}")]
+public class ProductDashboardFolderSearchTag
+{
+    /// <summary>
+    /// Folder and FolderId name the same parent.
+    /// </summary>
+    public ProductDashboardFolder Folder { get; set; }
+
+    public int FolderId { get; set; }
+
+    public int Id { get; set; }
+
+    public int SearchTagId { get; set; }
+}

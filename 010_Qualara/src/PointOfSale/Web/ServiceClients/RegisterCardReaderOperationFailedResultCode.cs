@@ -1,0 +1,11 @@
+namespace Qualara.PointOfSale.Web.ServiceClients
+{
+	/// <summary>
+	/// Values run 1 and 2 implicitly.
+	/// </summary>
+	public enum RegisterCardReaderOperationFailedResultCode
+	{
+		Success = 1,
+		OperationInIncorrectState
+	}
+}

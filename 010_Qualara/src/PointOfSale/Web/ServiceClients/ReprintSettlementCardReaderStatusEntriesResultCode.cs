@@ -1,0 +1,12 @@
+namespace Qualara.PointOfSale.Web.ServiceClients
+{
+	/// <summary>
+	/// Values run 1 to 3 implicitly.
+	/// </summary>
+	public enum ReprintSettlementCardReaderStatusEntriesResultCode
+	{
+		Success = 1,
+		AgentNotConnected,
+		NoStatusEntries
+	}
+}

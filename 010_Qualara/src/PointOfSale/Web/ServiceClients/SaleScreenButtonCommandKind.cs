@@ -1,0 +1,60 @@
+namespace Qualara.PointOfSale.Web.ServiceClients
+{
+	/// <summary>
+	/// Values are implicit from 1, so stored button configurations depend on this order; add new
+	/// commands only at the end.
+	/// </summary>
+	public enum SaleScreenButtonCommandKind
+	{
+		ShowStartSaleScreen = 1,
+		RefundSaleItem,
+		Quantity,
+		DiscardSale,
+		ParkSale,
+		FetchSale,
+		OpenCashDrawer,
+		Pay,
+		CashPayment,
+		CardPayment,
+		OutgoingExpense,
+		TotalPrice,
+		LineDiscount,
+		NotIntegratedPayment,
+		ReserveSale,
+		CreatePersonCustomer,
+		CreateOrganizationCustomer,
+		SelectCustomer,
+		CompleteSale,
+		ForeignCurrencyPayment,
+		DebtorAccountPayment,
+		ProfitSummary,
+		LoyaltyPointsPayment,
+		GlobalDiscountFixed,
+		GlobalDiscountPercent,
+		RefundSale,
+		CreateOrPrintSaleItemExchangeLabels,
+		CreateOrPrintSaleExchangeLabels,
+		AddSalesOrderToSale,
+		ShowProductDashboardTab,
+		SetCostPriceAsSalesPrice,
+		ManageDiscounts,
+		ShowBudgetOverview,
+		ConvertToInvoice,
+		ConvertToSalesOrder,
+		PrintLatestSale,
+		MobilePayPayment,
+		LendOutSale,
+		RegisterDeposit,
+		VippsEPaymentsPayment,
+		PlanAcquisition,
+		ChangeDeliveryState,
+		EditPublicNote,
+		EditInternalNote,
+		MoveSaleToComposition,
+		GenerateXReport,
+		ReprintLatestCardReceipt,
+		CancelLatestCardTransaction,
+		Claim,
+		ResumeSale
+	}
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
+
+namespace Qualara.PointOfSale.Web.ServiceClients
+{
+    public class UpdateProductDashboardTabCommand : ICommandWithResult<Unit>
+    {
+        public UpdateProductDashboardTabCommand()
+        {
+            ModelUpdates = new();
+        }
+
+        public required int EntityId { get; set; }
+
+        public List<IModelUpdateContract<ProductDashboardTab>> ModelUpdates { get; set; }
+
+        public required int OrganizationalUnitId { get; set; }
+    }
+}

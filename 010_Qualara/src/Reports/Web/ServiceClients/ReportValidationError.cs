@@ -1,0 +1,6 @@
+namespace Qualara.Reports.Web.ServiceClients;
+
+public class ReportValidationError
+{
+    public string Message { get; set; }
+}

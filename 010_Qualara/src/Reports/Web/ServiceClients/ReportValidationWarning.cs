@@ -1,0 +1,6 @@
+namespace Qualara.Reports.Web.ServiceClients;
+
+public class ReportValidationWarning
+{
+    public string Message { get; set; }
+}

@@ -1,0 +1,11 @@
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.EBikeConnect.SyncTool.Scheduling.CalendarTasks;
+
+namespace Qualara.Scheduling.Web.ServiceClients;
+
+/// <summary>
+/// Has no members; sending it clears the related actor of the task.
+/// </summary>
+public class ClearTaskRelatedActorFieldsetUpdate : IModelUpdateContract<CalendarTaskEntity>
+{
+}

@@ -1,0 +1,12 @@
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.Scheduling.Web.ServiceClients
+{
+    /// <summary>
+    /// Request contract that looks up several task states in one call, by their system names.
+    /// </summary>
+    public class GetTaskStatesBySystemNamesRequest : IRequest
+    {
+        public required IList<string> SystemNames { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Qualara.Scheduling.Web.ServiceClients;
+
+public class TaskReference
+{
+    public int Id { get; set; }
+}

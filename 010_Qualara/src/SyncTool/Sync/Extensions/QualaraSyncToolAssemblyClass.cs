@@ -1,0 +1,9 @@
+namespace Qualara.SyncTool.Sync.Extensions
+{
+    /// <summary>
+    /// A declared type of this assembly.
+    /// </summary>
+    public class QualaraSyncToolAssemblyClass
+    {
+    }
+}

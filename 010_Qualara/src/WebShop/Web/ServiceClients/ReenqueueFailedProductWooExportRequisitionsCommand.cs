@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Requests;
+
+namespace Qualara.WebShop.Web.ServiceClients;
+
+/// <summary>
+///     Represents a command to reenqueue failed product WooCommerce export requisitions.
+/// </summary>
+public class ReenqueueFailedProductWooExportRequisitionsCommand : ICommand
+{
+    /// <summary>
+    ///     Gets and sets the list of requisition IDs to reenqueue.
+    /// </summary>
+    public required IList<int> RequisitionIds { get; set; }
+}

@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Qualara.Core.Contract.WebClient;
+using Qualara.Core.Contract.Logging;
+using Qualara.Core.Contract.WebClient;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using System;
+
+using SaperaContracts = Qualara.PointOfSale.OfflinePos.SaperaContracts;
+namespace Qualara.Accounting.Web.ServiceClients
+{
+	/// <summary>
+	/// Typed client for the standardAccount operations of the accounting service. Calls are posted
+	/// to "accounting", "standardAccount" and the operation name. The blocking forms log failures
+	/// as warnings and rethrow them, while the async forms pass failures on through the task.
+	/// </summary>
+	internal class StandardAccountApiServiceClient : WebClient<IStandardAccountApiServiceAsyncClient>, IStandardAccountApiServiceAsyncClient, IStandardAccountApiServiceClient
+	{
+		public StandardAccountApiServiceClient(WebClientConfiguration config, ILog<StandardAccountApiServiceClient> log, IHttpSender httpSender) : base(config, log, httpSender)
+		{
+
+		}
+
+		/// <summary>
+		/// The client serves as its own async service object.
+		/// </summary>
+		public override IStandardAccountApiServiceAsyncClient Service => this;
+	
+		/// <summary>
+		/// The async form does not log. Exceptions surface only when the returned task is awaited.
+		/// </summary>
+		public Task<Response<SaperaContracts.CreateAccountsByStandardAccountsResult>> CreateAccountsByStandardAccountsAsync(SaperaContracts.CreateAccountsByStandardAccountsCommand command)
+		{
+			// The route must match the server operation name. The expected response type must
+			// match the server's reply shape.
+			var task = _httpSender.PostAsync<Response<SaperaContracts.CreateAccountsByStandardAccountsResult>>(command, "accounting", "standardAccount", "createAccountsByStandardAccounts");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		/// <summary>
+		/// Blocking form. It holds the calling thread until the HTTP post completes.
+		/// </summary>
+		public Response<SaperaContracts.CreateAccountsByStandardAccountsResult> CreateAccountsByStandardAccounts(SaperaContracts.CreateAccountsByStandardAccountsCommand command)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<SaperaContracts.CreateAccountsByStandardAccountsResult>>(command, "accounting", "standardAccount", "createAccountsByStandardAccounts");
+				return result;
+			}
+			catch (Exception e)
+			{
+				// The whole exception, including its stack trace, is logged at warning level
+				// before being rethrown.
+				_log.Warn(e.ToString());
+				// A bare throw keeps the original stack trace for the caller.
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// Returns every standard account as a plain List, with no GetResult wrapper.
+		/// </summary>
+		public Task<Response<List<SaperaContracts.StandardAccount>>> GetAllStandardAccountsAsync(SaperaContracts.GetAllStandardAccountsRequest request)
+		{
+			var task = _httpSender.PostAsync<Response<List<SaperaContracts.StandardAccount>>>(request, "accounting", "standardAccount", "getAllStandardAccounts");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<List<SaperaContracts.StandardAccount>> GetAllStandardAccounts(SaperaContracts.GetAllStandardAccountsRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<List<SaperaContracts.StandardAccount>>>(request, "accounting", "standardAccount", "getAllStandardAccounts");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// The missing-accounts model arrives wrapped in GetResult.
+		/// </summary>
+		public Task<Response<GetResult<SaperaContracts.MissingStandardAccountsModel>>> GetMissingStandardAccountsAsync(SaperaContracts.GetMissingStandardAccountsRequest request)
+		{
+			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.MissingStandardAccountsModel>>>(request, "accounting", "standardAccount", "getMissingStandardAccounts");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<GetResult<SaperaContracts.MissingStandardAccountsModel>> GetMissingStandardAccounts(SaperaContracts.GetMissingStandardAccountsRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<GetResult<SaperaContracts.MissingStandardAccountsModel>>>(request, "accounting", "standardAccount", "getMissingStandardAccounts");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// Fetches a single standard account wrapped in GetResult, unlike the list call above,
+		/// which is unwrapped.
+		/// </summary>
+		public Task<Response<GetResult<SaperaContracts.StandardAccount>>> GetStandardAccountAsync(SaperaContracts.GetStandardAccountRequest request)
+		{
+			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.StandardAccount>>>(request, "accounting", "standardAccount", "getStandardAccount");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<GetResult<SaperaContracts.StandardAccount>> GetStandardAccount(SaperaContracts.GetStandardAccountRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<GetResult<SaperaContracts.StandardAccount>>>(request, "accounting", "standardAccount", "getStandardAccount");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	}
+}

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Qualara.Core.Contract.WebClient;
+using Qualara.Core.Contract.Logging;
+using Qualara.Core.Contract.WebClient;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using System;
+
+using SaperaContracts = Qualara.PointOfSale.OfflinePos.SaperaContracts;
+namespace Qualara.Accounting.Web.ServiceClients
+{
+	/// <summary>
+	/// Typed client for the standardVatType operations of the accounting service. Calls are posted
+	/// to "accounting", "standardVatType" and the operation name. The blocking forms log failures
+	/// as warnings and rethrow them.
+	/// </summary>
+	internal class StandardVatTypeApiServiceClient : WebClient<IStandardVatTypeApiServiceAsyncClient>, IStandardVatTypeApiServiceAsyncClient, IStandardVatTypeApiServiceClient
+	{
+		public StandardVatTypeApiServiceClient(WebClientConfiguration config, ILog<StandardVatTypeApiServiceClient> log, IHttpSender httpSender) : base(config, log, httpSender)
+		{
+
+		}
+
+		/// <summary>
+		/// The client is its own async service object.
+		/// </summary>
+		public override IStandardVatTypeApiServiceAsyncClient Service => this;
+	
+		/// <summary>
+		/// The async form returns the sender's task as it is. It does no logging, so failures
+		/// surface only when the task is awaited.
+		/// </summary>
+		public Task<Response<List<SaperaContracts.StandardVatType>>> GetAllStandardVatTypesAsync(SaperaContracts.GetAllStandardVatTypesRequest request)
+		{
+			// Response type and route segments must match the server's operation.
+			var task = _httpSender.PostAsync<Response<List<SaperaContracts.StandardVatType>>>(request, "accounting", "standardVatType", "getAllStandardVatTypes");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		/// <summary>
+		/// Blocking form. It holds the calling thread for the whole HTTP round trip.
+		/// </summary>
+		public Response<List<SaperaContracts.StandardVatType>> GetAllStandardVatTypes(SaperaContracts.GetAllStandardVatTypesRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<List<SaperaContracts.StandardVatType>>>(request, "accounting", "standardVatType", "getAllStandardVatTypes");
+				return result;
+			}
+			catch (Exception e)
+			{
+				// Logs the full exception text at warning level. The exception is still rethrown
+				// afterwards.
+				_log.Warn(e.ToString());
+				// A bare throw preserves the original stack trace.
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// Returns a single VAT type wrapped in GetResult. The all-types call returns an unwrapped
+		/// List.
+		/// </summary>
+		public Task<Response<GetResult<SaperaContracts.StandardVatType>>> GetStandardVatTypeAsync(SaperaContracts.GetStandardVatTypeRequest request)
+		{
+			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.StandardVatType>>>(request, "accounting", "standardVatType", "getStandardVatType");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<GetResult<SaperaContracts.StandardVatType>> GetStandardVatType(SaperaContracts.GetStandardVatTypeRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<GetResult<SaperaContracts.StandardVatType>>>(request, "accounting", "standardVatType", "getStandardVatType");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	}
+}

@@ -1,0 +1,206 @@
+using System.Threading.Tasks;
+using Qualara.Core.Contract.WebClient;
+using Qualara.Core.Contract.Logging;
+using Qualara.Core.Contract.WebClient;
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using System;
+
+using SaperaContracts = Qualara.PointOfSale.OfflinePos.SaperaContracts;
+namespace Qualara.Accounting.Web.ServiceClients
+{
+	/// <summary>
+	/// Typed client for the vatSettlement operations of the accounting service. Calls are posted to
+	/// "accounting", "vatSettlement" and the operation name. Async forms hand failures back through
+	/// the task. Blocking forms log a failure as a warning and then rethrow it.
+	/// </summary>
+	internal class VatSettlementApiServiceClient : WebClient<IVatSettlementApiServiceAsyncClient>, IVatSettlementApiServiceAsyncClient, IVatSettlementApiServiceClient
+	{
+		public VatSettlementApiServiceClient(WebClientConfiguration config, ILog<VatSettlementApiServiceClient> log, IHttpSender httpSender) : base(config, log, httpSender)
+		{
+
+		}
+
+		/// <summary>
+		/// The client is its own async service object.
+		/// </summary>
+		public override IVatSettlementApiServiceAsyncClient Service => this;
+	
+		/// <summary>
+		/// No logging or catching happens here. The caller who awaits the task owns any failure.
+		/// </summary>
+		public Task<Response<GetResult<SaperaContracts.VatSettlement>>> GetVatSettlementAsync(SaperaContracts.GetVatSettlementRequest request)
+		{
+			// The route segments must match the server's operation name. The result type must
+			// match the reply's shape.
+			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.VatSettlement>>>(request, "accounting", "vatSettlement", "getVatSettlement");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		/// <summary>
+		/// Blocking form. It holds the calling thread until the post returns.
+		/// </summary>
+		public Response<GetResult<SaperaContracts.VatSettlement>> GetVatSettlement(SaperaContracts.GetVatSettlementRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<GetResult<SaperaContracts.VatSettlement>>>(request, "accounting", "vatSettlement", "getVatSettlement");
+				return result;
+			}
+			catch (Exception e)
+			{
+				// The full exception text, with its stack trace, is written at warning level
+				// before the exception is rethrown.
+				_log.Warn(e.ToString());
+				// A bare throw keeps the original stack trace intact.
+				throw;
+			}
+		}
+	
+		public Task<Response<GetResult<SaperaContracts.VatSettlementCalendar>>> GetVatSettlementCalendarAsync(SaperaContracts.GetVatSettlementCalendarRequest request)
+		{
+			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.VatSettlementCalendar>>>(request, "accounting", "vatSettlement", "getVatSettlementCalendar");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<GetResult<SaperaContracts.VatSettlementCalendar>> GetVatSettlementCalendar(SaperaContracts.GetVatSettlementCalendarRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<GetResult<SaperaContracts.VatSettlementCalendar>>>(request, "accounting", "vatSettlement", "getVatSettlementCalendar");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// The request is named for data, but the reply type is VatSettlementDataWithDetails
+		/// wrapped in GetResult.
+		/// </summary>
+		public Task<Response<GetResult<SaperaContracts.VatSettlementDataWithDetails>>> GetVatSettlementDataAsync(SaperaContracts.GetVatSettlementDataRequest request)
+		{
+			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.VatSettlementDataWithDetails>>>(request, "accounting", "vatSettlement", "getVatSettlementData");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<GetResult<SaperaContracts.VatSettlementDataWithDetails>> GetVatSettlementData(SaperaContracts.GetVatSettlementDataRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<GetResult<SaperaContracts.VatSettlementDataWithDetails>>>(request, "accounting", "vatSettlement", "getVatSettlementData");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// Paged result with no GetResult wrapper. Paging parameters travel in the request.
+		/// </summary>
+		public Task<Response<SaperaContracts.VatSettlementPagedResult>> GetVatSettlementPageAsync(SaperaContracts.GetVatSettlementPageRequest request)
+		{
+			var task = _httpSender.PostAsync<Response<SaperaContracts.VatSettlementPagedResult>>(request, "accounting", "vatSettlement", "getVatSettlementPage");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<SaperaContracts.VatSettlementPagedResult> GetVatSettlementPage(SaperaContracts.GetVatSettlementPageRequest request)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<SaperaContracts.VatSettlementPagedResult>>(request, "accounting", "vatSettlement", "getVatSettlementPage");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// Commands go through the same POST path as queries. Only the route and the result type
+		/// differ.
+		/// </summary>
+		public Task<Response<SaperaContracts.PerformVatSettlementResult>> PerformVatSettlementAsync(SaperaContracts.PerformVatSettlementCommand command)
+		{
+			var task = _httpSender.PostAsync<Response<SaperaContracts.PerformVatSettlementResult>>(command, "accounting", "vatSettlement", "performVatSettlement");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<SaperaContracts.PerformVatSettlementResult> PerformVatSettlement(SaperaContracts.PerformVatSettlementCommand command)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<SaperaContracts.PerformVatSettlementResult>>(command, "accounting", "vatSettlement", "performVatSettlement");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// Returns RefreshVatSettlementStatusResult. The start-update command below returns only
+		/// Unit.
+		/// </summary>
+		public Task<Response<SaperaContracts.RefreshVatSettlementStatusResult>> RefreshVatSettlementStatusAsync(SaperaContracts.RefreshVatSettlementStatusCommand command)
+		{
+			var task = _httpSender.PostAsync<Response<SaperaContracts.RefreshVatSettlementStatusResult>>(command, "accounting", "vatSettlement", "refreshVatSettlementStatus");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<SaperaContracts.RefreshVatSettlementStatusResult> RefreshVatSettlementStatus(SaperaContracts.RefreshVatSettlementStatusCommand command)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<SaperaContracts.RefreshVatSettlementStatusResult>>(command, "accounting", "vatSettlement", "refreshVatSettlementStatus");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	
+		/// <summary>
+		/// The reply is Response&lt;Unit&gt;, which carries the outcome and no data.
+		/// </summary>
+		public Task<Response<Unit>> StartUpdateVatSettlementsStatusAsync(SaperaContracts.StartUpdateVatSettlementsStatusCommand command)
+		{
+			var task = _httpSender.PostAsync<Response<Unit>>(command, "accounting", "vatSettlement", "startUpdateVatSettlementsStatus");
+			task.ConfigureAwait(false);
+			return task;
+		}
+		
+		public Response<Unit> StartUpdateVatSettlementsStatus(SaperaContracts.StartUpdateVatSettlementsStatusCommand command)
+		{
+			try
+			{
+				var result = _httpSender.Post<Response<Unit>>(command, "accounting", "vatSettlement", "startUpdateVatSettlementsStatus");
+				return result;
+			}
+			catch (Exception e)
+			{
+				_log.Warn(e.ToString());
+				throw;
+			}
+		}
+	}
+}

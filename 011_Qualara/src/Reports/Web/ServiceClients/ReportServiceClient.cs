@@ -1,0 +1,377 @@
+#region using
+
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+using Qualara.Core.Contract.Api.Requests;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.Logging;
+using Qualara.Core.Contract.WebClient;
+
+#endregion
+
+namespace Qualara.Reports.Web.ServiceClients
+{
+    #region IReportApiServiceAsyncClient
+
+    /// <summary>
+    /// Async contract for the report endpoints. Each member pairs with a blocking twin in
+    /// IReportApiServiceClient, and the two must stay in step, with the same request type, response
+    /// type and route.
+    /// </summary>
+    internal interface IReportApiServiceAsyncClient
+    {
+
+        Task<Response<CreateReportResult>> CreateReportAsync(CreateReportCommand command);
+
+        Task<Response<DeleteResultCode>> DeleteReportAsync(DeleteReportCommand command);
+
+        Task<Response<Unit>> DeleteReportsBySystemNamesAsync(DeleteReportsBySystemNamesCommand command);
+
+        Task<Response<IList<Report>>> GetAllReportsAsync(GetAllReportsRequest request);
+
+        Task<Response<GetResult<Report>>> GetReportAsync(GetReportRequest request);
+
+        Task<Response<GetResult<Report>>> GetReportBySystemNameAsync(GetReportBySystemNameRequest request);
+
+        Task<Response<IList<KeyedResult<int, ReportDescriptor>>>> GetReportDescriptorsAsync(GetReportDescriptorsRequest request);
+
+        Task<Response<GetResult<List<ReportHotKey>>>> GetReportHotKeysAsync(GetReportHotKeysRequest request);
+
+        Task<Response<List<DynamicOption>>> GetReportParameterDynamicOptionsAsync(GetReportParameterDynamicOptionsRequest request);
+
+        Task<ResponseList<Report>> GetReportsBySystemNamesAsync(GetReportsBySystemNamesRequest request);
+
+        Task<Response<IList<Report>>> GetReportsByTagAsync(GetReportsByTagRequest request);
+
+        Task<Response<IList<Report>>> GetReportsByTagNameAsync(GetReportsByTagNameRequest request);
+
+        Task<Response<InitReportingServicesStructureResult>> RestoreReportingServicesStructureAsync(RestoreReportingServicesStructureCommand command);
+
+        Task<Response<UpdateReportResult>> UpdateReportAsync(UpdateReportCommand command);
+
+    }
+
+    #endregion
+
+    #region IReportApiServiceClient
+
+    /// <summary>
+    /// Blocking contract for the same report endpoints. A member added here needs its async twin
+    /// and a matching route in ReportApiServiceClient.
+    /// </summary>
+    internal interface IReportApiServiceClient
+    {
+
+        Response<CreateReportResult> CreateReport(CreateReportCommand command);
+
+        Response<DeleteResultCode> DeleteReport(DeleteReportCommand command);
+
+        Response<Unit> DeleteReportsBySystemNames(DeleteReportsBySystemNamesCommand command);
+
+        Response<IList<Report>> GetAllReports(GetAllReportsRequest request);
+
+        Response<GetResult<Report>> GetReport(GetReportRequest request);
+
+        Response<GetResult<Report>> GetReportBySystemName(GetReportBySystemNameRequest request);
+
+        Response<IList<KeyedResult<int, ReportDescriptor>>> GetReportDescriptors(GetReportDescriptorsRequest request);
+
+        Response<GetResult<List<ReportHotKey>>> GetReportHotKeys(GetReportHotKeysRequest request);
+
+        Response<List<DynamicOption>> GetReportParameterDynamicOptions(GetReportParameterDynamicOptionsRequest request);
+
+        ResponseList<Report> GetReportsBySystemNames(GetReportsBySystemNamesRequest request);
+
+        Response<IList<Report>> GetReportsByTag(GetReportsByTagRequest request);
+
+        Response<IList<Report>> GetReportsByTagName(GetReportsByTagNameRequest request);
+
+        Response<InitReportingServicesStructureResult> RestoreReportingServicesStructure(RestoreReportingServicesStructureCommand command);
+
+        Response<UpdateReportResult> UpdateReport(UpdateReportCommand command);
+
+    }
+
+    #endregion
+
+    #region ReportApiServiceClient
+
+    /// <summary>
+    /// One class serves both the async and blocking contracts. Every call is a POST to the
+    /// "reports" service, "report" controller, with the action named after the method; renaming an
+    /// action string breaks the call even though it still compiles.
+    /// </summary>
+    internal class ReportApiServiceClient : WebClient<IReportApiServiceAsyncClient>, IReportApiServiceAsyncClient,
+        IReportApiServiceClient
+    {
+        public ReportApiServiceClient(WebClientConfiguration config, ILog<ReportApiServiceClient> log,
+            IHttpSender httpSender) : base(config, log, httpSender)
+        {
+        }
+
+        /// <summary>
+        /// The base WebClient exposes the async contract through Service, so callers going through
+        /// Service reach these same methods on this instance.
+        /// </summary>
+        public override IReportApiServiceAsyncClient Service => this;
+
+        /// <summary>
+        /// The async variants have no try/catch, so failures reach the awaiting caller without the
+        /// warning the blocking variants log.
+        /// </summary>
+        public Task<Response<CreateReportResult>> CreateReportAsync(CreateReportCommand command) =>
+            _httpSender.PostAsync<Response<CreateReportResult>>(command, "reports", "report", "createReport");
+
+        /// <summary>
+        /// Blocking call. A transport or deserialization failure is logged as a warning and then
+        /// rethrown unchanged, so callers still see the original exception.
+        /// </summary>
+        public Response<CreateReportResult> CreateReport(CreateReportCommand command)
+        {
+            try
+            {
+                return _httpSender.Post<Response<CreateReportResult>>(command, "reports", "report", "createReport");
+            }
+            catch (Exception ex)
+            {
+                // The full ToString is logged so the stack trace and inner exceptions survive in
+                // the log even if the caller swallows the exception.
+                _log.Warn(ex.ToString());
+                // A bare throw keeps the original stack trace, whereas "throw ex" would reset it
+                // to this frame.
+                throw;
+            }
+        }
+
+        public Task<Response<DeleteResultCode>> DeleteReportAsync(DeleteReportCommand command) =>
+            _httpSender.PostAsync<Response<DeleteResultCode>>(command, "reports", "report", "deleteReport");
+
+        public Response<DeleteResultCode> DeleteReport(DeleteReportCommand command)
+        {
+            try
+            {
+                return _httpSender.Post<Response<DeleteResultCode>>(command, "reports", "report", "deleteReport");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Deletes a batch by system name. The Unit payload means success carries no data, so the
+        /// caller can only inspect the Response envelope.
+        /// </summary>
+        public Task<Response<Unit>> DeleteReportsBySystemNamesAsync(DeleteReportsBySystemNamesCommand command) =>
+            _httpSender.PostAsync<Response<Unit>>(command, "reports", "report", "deleteReportsBySystemNames");
+
+        public Response<Unit> DeleteReportsBySystemNames(DeleteReportsBySystemNamesCommand command)
+        {
+            try
+            {
+                return _httpSender.Post<Response<Unit>>(command, "reports", "report", "deleteReportsBySystemNames");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<IList<Report>>> GetAllReportsAsync(GetAllReportsRequest request) =>
+            _httpSender.PostAsync<Response<IList<Report>>>(request, "reports", "report", "getAllReports");
+
+        public Response<IList<Report>> GetAllReports(GetAllReportsRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<Response<IList<Report>>>(request, "reports", "report", "getAllReports");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<GetResult<Report>>> GetReportAsync(GetReportRequest request) =>
+            _httpSender.PostAsync<Response<GetResult<Report>>>(request, "reports", "report", "getReport");
+
+        public Response<GetResult<Report>> GetReport(GetReportRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<Response<GetResult<Report>>>(request, "reports", "report", "getReport");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<GetResult<Report>>> GetReportBySystemNameAsync(GetReportBySystemNameRequest request) =>
+            _httpSender.PostAsync<Response<GetResult<Report>>>(request, "reports", "report", "getReportBySystemName");
+
+        public Response<GetResult<Report>> GetReportBySystemName(GetReportBySystemNameRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<Response<GetResult<Report>>>(request, "reports", "report", "getReportBySystemName");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Descriptors come back keyed by an int, one KeyedResult per key, rather than as a plain
+        /// list.
+        /// </summary>
+        public Task<Response<IList<KeyedResult<int, ReportDescriptor>>>> GetReportDescriptorsAsync(GetReportDescriptorsRequest request) =>
+            _httpSender.PostAsync<Response<IList<KeyedResult<int, ReportDescriptor>>>>(request, "reports", "report", "getReportDescriptors");
+
+        public Response<IList<KeyedResult<int, ReportDescriptor>>> GetReportDescriptors(GetReportDescriptorsRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<Response<IList<KeyedResult<int, ReportDescriptor>>>>(request, "reports", "report", "getReportDescriptors");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<GetResult<List<ReportHotKey>>>> GetReportHotKeysAsync(GetReportHotKeysRequest request) =>
+            _httpSender.PostAsync<Response<GetResult<List<ReportHotKey>>>>(request, "reports", "report", "getReportHotKeys");
+
+        public Response<GetResult<List<ReportHotKey>>> GetReportHotKeys(GetReportHotKeysRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<Response<GetResult<List<ReportHotKey>>>>(request, "reports", "report", "getReportHotKeys");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<List<DynamicOption>>> GetReportParameterDynamicOptionsAsync(GetReportParameterDynamicOptionsRequest request) =>
+            _httpSender.PostAsync<Response<List<DynamicOption>>>(request, "reports", "report", "getReportParameterDynamicOptions");
+
+        public Response<List<DynamicOption>> GetReportParameterDynamicOptions(GetReportParameterDynamicOptionsRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<Response<List<DynamicOption>>>(request, "reports", "report", "getReportParameterDynamicOptions");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// This is the only report call whose response type is ResponseList rather than Response of
+        /// a list, so its shape differs from GetReportsByTag and GetAllReports.
+        /// </summary>
+        public Task<ResponseList<Report>> GetReportsBySystemNamesAsync(GetReportsBySystemNamesRequest request) =>
+            _httpSender.PostAsync<ResponseList<Report>>(request, "reports", "report", "getReportsBySystemNames");
+
+        public ResponseList<Report> GetReportsBySystemNames(GetReportsBySystemNamesRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<ResponseList<Report>>(request, "reports", "report", "getReportsBySystemNames");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<IList<Report>>> GetReportsByTagAsync(GetReportsByTagRequest request) =>
+            _httpSender.PostAsync<Response<IList<Report>>>(request, "reports", "report", "getReportsByTag");
+
+        public Response<IList<Report>> GetReportsByTag(GetReportsByTagRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<Response<IList<Report>>>(request, "reports", "report", "getReportsByTag");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<IList<Report>>> GetReportsByTagNameAsync(GetReportsByTagNameRequest request) =>
+            _httpSender.PostAsync<Response<IList<Report>>>(request, "reports", "report", "getReportsByTagName");
+
+        public Response<IList<Report>> GetReportsByTagName(GetReportsByTagNameRequest request)
+        {
+            try
+            {
+                return _httpSender.Post<Response<IList<Report>>>(request, "reports", "report", "getReportsByTagName");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The command and response type names differ (Restore versus
+        /// InitReportingServicesStructureResult), but the route action is
+        /// "restoreReportingServicesStructure" and must match the server.
+        /// </summary>
+        public Task<Response<InitReportingServicesStructureResult>> RestoreReportingServicesStructureAsync(RestoreReportingServicesStructureCommand command) =>
+            _httpSender.PostAsync<Response<InitReportingServicesStructureResult>>(command, "reports", "report", "restoreReportingServicesStructure");
+
+        public Response<InitReportingServicesStructureResult> RestoreReportingServicesStructure(RestoreReportingServicesStructureCommand command)
+        {
+            try
+            {
+                return _httpSender.Post<Response<InitReportingServicesStructureResult>>(command, "reports", "report", "restoreReportingServicesStructure");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<UpdateReportResult>> UpdateReportAsync(UpdateReportCommand command) =>
+            _httpSender.PostAsync<Response<UpdateReportResult>>(command, "reports", "report", "updateReport");
+
+        public Response<UpdateReportResult> UpdateReport(UpdateReportCommand command)
+        {
+            try
+            {
+                return _httpSender.Post<Response<UpdateReportResult>>(command, "reports", "report", "updateReport");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+    }
+
+    #endregion
+
+}

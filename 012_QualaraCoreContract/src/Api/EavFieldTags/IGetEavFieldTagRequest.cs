@@ -1,0 +1,16 @@
+using Qualara.Core.Contract.Api.Requests;
+using JetBrains.Annotations;
+
+namespace Qualara.Core.Contract.Api.EavFieldTags;
+
+/// <summary>
+/// Use this request to get an EAV field tag.
+/// </summary>
+[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+public interface IGetEavFieldTagRequest : IRequest
+{
+    /// <summary>
+    /// Technical id of the tag to read.
+    /// </summary>
+    int Id { get; set; }
+}

@@ -1,0 +1,8 @@
+using Qualara.Core.Contract.Api.Attributes;
+
+namespace Qualara.Core.Contract.Api.EavFields.Api;
+
+[PublicModel]
+public class GetEavFieldsRequest : IGetEavFieldsRequest
+{
+}

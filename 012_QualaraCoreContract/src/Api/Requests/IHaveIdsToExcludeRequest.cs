@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api.Attributes;
+using JetBrains.Annotations;
+
+namespace Qualara.Core.Contract.Api.Requests;
+
+[PublicModel(DeclareAsImplementedInterface = BooleanOption.True)]
+[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature )]
+public interface IHaveIdsToExcludeRequest: IRequest
+{
+    /// <summary>
+    /// Unset means no ids are excluded.
+    /// </summary>
+    Optional<List<int>> IdsToExclude { get; set; }
+}

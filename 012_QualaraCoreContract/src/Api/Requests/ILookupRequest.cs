@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Qualara.Core.Contract.Api.Attributes;
+using JetBrains.Annotations;
+
+namespace Qualara.Core.Contract.Api.Requests;
+
+/// <summary>
+/// Generated for C# and Kotlin only. MaxOptions caps the number of returned matches.
+/// </summary>
+[PublicModel(DeclareAsImplementedInterface = BooleanOption.True, ApiClient = ApiClient.CSharp | ApiClient.Kotlin)]
+[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature )]
+public interface ILookupRequest
+{
+    string Pattern { get; }
+    Optional<List<int>> IdsToExclude { get; }
+    int MaxOptions { get; }
+}

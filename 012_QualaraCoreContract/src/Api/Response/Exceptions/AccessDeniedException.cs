@@ -1,0 +1,10 @@
+using System;
+
+namespace Qualara.Core.Contract.Api.Response.Exceptions;
+
+public class AccessDeniedException : Exception
+{
+    public AccessDeniedException(string message) : base(message)
+    {
+    }
+}

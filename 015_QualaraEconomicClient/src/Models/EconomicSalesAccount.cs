@@ -1,0 +1,9 @@
+namespace Qualara.EconomicClient.Models;
+
+/// <summary>
+/// Wraps a full account model under SalesAccount.
+/// </summary>
+public class EconomicSalesAccount : EconomicEntity
+{
+    public EconomicAccount? SalesAccount { get; set; }
+}

@@ -1,0 +1,404 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.Store;
+
+namespace Qualara.PointOfSale.OfflinePos.Orders;
+
+/// <summary>
+/// Lookups the order pages need (task types, settings, stores, addresses, layouts, states,
+/// payment terms, action codes, customers and users), cached so editing also works offline.
+/// </summary>
+public sealed partial class OrderEditing
+{
+    /// Carrier types the browser offers; offline they are the ones of recently fetched orders.
+    public Task<IReadOnlyList<TaskTypeChoice>> TaskTypesAsync() =>
+        CachedAsync<IReadOnlyList<TaskTypeChoice>>("tasktypes", async () => (await md.CallAsync(async clients =>
+                (await clients.Resolve<Scheduling.Web.ServiceClients.ITaskTypeApiServiceAsyncClient>()
+                    .GetTaskTypesAsync(new Scheduling.Web.ServiceClients.GetTaskTypesRequest
+                    {
+                        IncludeArchived = false.ToOptional()
+                    })).UnwrapValue()
+            .Where(it => !it.IsArchived)
+            .Select(it => new TaskTypeChoice(it.Id, it.DisplayName, (it.TaskStates ?? [])
+                .Select(state => new TaskStateChoice(state.Id, state.DisplayName)).ToList()))
+            .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase).ToList(), nameof(TaskTypesAsync))));
+
+    /// Does the organizational unit require a task type? Read from its task management flag.
+    public async Task<bool> TaskTypeRequiredAsync(int organizationalUnitId)
+    {
+        try
+        {
+            // The flag value counts only when it is a bool. A missing flag, a null value or
+            // another type all read as false.
+            return await CachedAsync($"tasktyperequired:{organizationalUnitId}", async () =>
+                (await md.CallAsync(async clients => (await clients
+                        .Resolve<Scheduling.Web.ServiceClients.ITaskManagementApiServiceAsyncClient>()
+                        .GetTaskManagementFlagValueAsync(
+                            new Qualara.Core.BusinessLogicContracts.Boundaries.Response.GetFlagValueRequest
+                        {
+                            FlagKey = new Qualara.Core.Contract.Flags.FeatureFlagTreePosition
+                            {
+                                Category = "SchedulingFunctionalityCategory",
+                                FlagName = "EnableTaskManagement"
+                            },
+                            RelevantOrganizationalUnitId = organizationalUnitId
+                        })).UnwrapValue(), nameof(TaskTypeRequiredAsync)))?.TypedValue as bool? ?? false);
+        }
+        catch (OfflineException)
+        {
+            return false;   // offline without the cached value: off is the safe default
+        }
+    }
+
+    /// Whether an operator code is created for new orders and whether it also solves operator conditions.
+    public async Task<OperatorAtCreation> OperatorAtCreationAsync(int organizationalUnitId)
+    {
+        try
+        {
+            // The settings object is dereferenced without a null check, so a null response fails
+            // here instead of falling back.
+            return await CachedAsync($"operatoratcreation:{organizationalUnitId}", async () =>
+            {
+                var settings = (await md.CallAsync(async clients => (await clients
+                            .Resolve<Security.Web.ServiceClients.IAdministratorSettingsApiServiceAsyncClient>()
+                            .GetOperatorAssignmentSettingsForNewOrdersAsync(
+                                new Qualara.Core.BusinessLogicContracts.Boundaries.Request.EmptyRequest { })).UnwrapValue(),
+                    nameof(OperatorAtCreationAsync)));
+                return new OperatorAtCreation(settings.OperatorCodeAutoCreatedForNewUsers,
+                    settings.OperatorCodeEnabledToSolveConditionsOfOperator);
+            });
+        }
+        catch (OfflineException)
+        {
+            return new OperatorAtCreation(false, false);   // offline: no automatic operator code
+        }
+    }
+
+    /// Show the description field at all, organizational unit allowing: the SupportDescription flag.
+    public Task<bool> SupportsDescriptionAsync(int organizationalUnitId) =>
+        BoolSettingAsync(SupportDescriptionSetting, organizationalUnitId);
+
+    /// Is the organizational unit field shown on the organizational unit?
+    public Task<bool> ShowsOrganizationalUnitAsync(int organizationalUnitId) =>
+        BoolSettingAsync(ShowOrganizationalUnitSetting, organizationalUnitId);
+
+    /// Units a new order can go to.
+    public async Task<IReadOnlyList<OrderStore>> StoresAsync()
+    {
+        try
+        {
+            // The stores are sorted by name case-insensitively under the current culture before
+            // caching, so offline they come back in the same order.
+            return await CachedAsync<IReadOnlyList<OrderStore>>("stores",
+                async () => (await md.CallAsync(SellableStores.AccessibleAsync, nameof(StoresAsync)))
+                .Select(it => new OrderStore(it.Id, it.DisplayName))
+                .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase).ToList());
+        }
+        catch (OfflineException)
+        {
+            return [];   // offline without cached stores: no choice to offer
+        }
+    }
+
+    /// Is the parent field offered at all on the organizational unit? Off when unknown offline.
+    public Task<bool> ShowsParentOrderAsync(int organizationalUnitId) =>
+        BoolSettingAsync(ShowParentOrderSetting, organizationalUnitId);
+
+    /// Product instance codes: the SupportProductInstances flag turns the section on.
+    public Task<bool> SupportsProductInstancesAsync(int organizationalUnitId) =>
+        BoolSettingAsync(SupportProductInstancesSetting, organizationalUnitId, ProductSettingsCategory);
+
+    /// <summary>
+    /// One cache entry exists per category, system name and organizational unit. The same system
+    /// name in two categories is therefore cached separately.
+    /// </summary>
+    private async Task<bool> BoolSettingAsync(string systemName, int organizationalUnitId,
+        string category = SettingsCategory)
+    {
+        try
+        {
+            // Only a bool setting value counts. Anything else reads as false, as does being
+            // offline with no cached value.
+            return await CachedAsync($"setting:{category}:{systemName}:{organizationalUnitId}", async () =>
+                (await md.CallAsync(async clients => (await clients
+                        .Resolve<Administration.Web.ServiceClients.IAdminSettingsApiServiceAsyncClient>()
+                        .GetAdministratorSettingByOrganizationalUnitAndSystemnameAsync(
+                            new Core.BusinessLogicContracts.Boundaries.Request.
+                                GetAdministratorSettingByOrganizationalUnitAndSystemnameRequest
+                            {
+                                OrganizationalUnitId = organizationalUnitId,
+                                SettingsCategory = category,
+                                SystemName = systemName
+                            })).UnwrapValue(), nameof(BoolSettingAsync)))?.Value as bool? ?? false);
+        }
+        catch (OfflineException)
+        {
+            return false;
+        }
+    }
+
+    /// The customer's addresses, invoice first, then business, the blank ones left out.
+    public async Task<IReadOnlyList<OrderAddress>> CustomerAddressesAsync(int customerId) =>
+        ((await md.CallAsync(async clients => (await clients
+                    .Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>()
+                    .GetActorsAsync(new Qualara.Actors.Web.ServiceClients.GetActorsRequest
+                    {
+                        Ids = new List<int> { customerId }.ToOptional<IList<int>>(),
+                        PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.Addresses
+                    })).UnwrapValue().FirstOrDefault(), nameof(CustomerAddressesAsync)))?.Addresses ?? [])
+                .Where(it => !string.IsNullOrWhiteSpace(it.AddressLine1))
+                .OrderBy(it => it.AddressType?.SystemName switch
+                {
+                    var kind when kind == "Invoice" => 0,
+                    var kind when kind == "Business" => 1,
+                    _ => 2
+                })
+                .Select(it => new OrderAddress(it.AddressLine1, Blank(it.AddressLine2),
+                    it.PostalCode ?? "", Blank(it.PostalDistrict), Blank(it.Country)))
+            .Distinct().ToList();
+
+    /// Existing orders the parent field can point to: looked up on the server by pattern,
+    /// limited to the customer's orders when already chosen, and never to the order itself or
+    /// to its children (re-parenting one under its own child would make a loop).
+    public async Task<IReadOnlyList<OrderReference>> ParentOrderChoicesAsync(string pattern, int? customerId,
+        int? orderId) => await md.CallAsync(async clients =>
+    {
+        var orders =
+            clients.Resolve<Financial.Web.ServiceClients.ISalesOrderApiServiceAsyncClient>();
+        var exclude = new List<int>();
+        // Only an existing order has children to exclude. For a new order, orderId is null and the
+        // lookup runs with no exclusions.
+        if (orderId is { } id)
+        {
+            exclude.Add(id);
+            // Only the children returned for this order are excluded. Deeper descendants are not
+            // collected here.
+            exclude.AddRange((await orders.GetSalesOrdersByParentAsync(
+                    new Financial.Web.ServiceClients.GetSalesOrdersByParentRequest { SalesOrderId = id }))
+                .UnwrapValue().Select(it => it.Id));
+        }
+        // An empty exclude list is sent as null rather than as an empty optional, so the request
+        // carries no exclusion at all. The server is asked for at most 12 choices.
+        var choices = (await orders.LookupSalesOrdersAsync(
+            new Financial.Web.ServiceClients.LookupSalesOrdersRequest
+            {
+                Pattern = pattern,
+                MaxOptions = 12,
+                CustomerId = customerId?.ToOptional(),
+                IdsToExclude = exclude.Count > 0 ? exclude.ToOptional() : null
+            })).UnwrapValue();
+        // The label joins identifier, customer name and subject with " · " and skips blank parts.
+        // For example, "SO-17", null and "Repair" become "SO-17 · Repair".
+        return choices.Select(it => new OrderReference(it.Id, it.Identifier,
+            string.Join(" · ", new[] { it.Identifier, it.Customer?.FullName, it.Subject }
+                .Where(text => !string.IsNullOrWhiteSpace(text)))))
+            .ToList();
+    }, nameof(ParentOrderChoicesAsync));
+
+    /// The page composition for a type, cell by cell: the server's layout, else the type's
+    /// default layout. Cached per type.
+    public Task<IReadOnlyList<LayoutCell>> LayoutAsync(OrderTypeInfo type) =>
+        CachedAsync($"layout:{type.Id}", () => FetchLayoutAsync(type));
+
+    private async Task<IReadOnlyList<LayoutCell>> FetchLayoutAsync(OrderTypeInfo type)
+    {
+        var layout = await md.CallAsync(async clients =>
+            (await clients.Resolve<Financial.Web.ServiceClients.ISalesOrderTypeApiServiceAsyncClient>()
+                .GetSalesOrderEditLayoutAsync(
+                    new Financial.Web.ServiceClients.GetSalesOrderEditLayoutRequest
+                    {
+                        SalesOrderTypeId = type.Id,
+                        Kind = Financial.Web.ServiceClients.SalesOrderEditLayoutKind.Edit
+                    })).UnwrapValue().GetValueOrDefault(), nameof(FetchLayoutAsync));
+        // A missing layout, or one with no field positions, falls back to the type's default
+        // layout. Rich-text positions alone do not count as a layout.
+        if (layout?.FieldPositions is not { Count: > 0 } positions)
+            return type.DefaultLayout();
+        // A row span below 1 is raised to 1, so every cell covers at least one row. Field cells
+        // come first, followed by the rich-text cells, which carry no field kind or uuid.
+        return positions.Select(it => new LayoutCell(
+                    it.FieldKind, it.SalesOrderTypeFieldUuid, null,
+                    it.Position.Row, it.Position.Column, it.Position.ColumnSpan, Math.Max(1, it.Position.RowSpan)))
+                .Concat(layout.RichTextPositions?.Select(it => new LayoutCell(
+                    null, null, it.RichText,
+                    it.Position.Row, it.Position.Column, it.Position.ColumnSpan, Math.Max(1, it.Position.RowSpan)))
+                    ?? []).ToList();
+    }
+
+    /// Item states available on the organizational unit. Read once per unit.
+    public async Task<IReadOnlyList<ItemStateInfo>> ItemStatesAsync(int organizationalUnitId)
+    {
+        try
+        {
+            // A null response is cached as an empty list, so later calls do not ask the server
+            // again.
+            return await CachedAsync<IReadOnlyList<ItemStateInfo>>($"itemstates:{organizationalUnitId}", async () =>
+                (await md.CallAsync(async clients => (await clients
+                        .Resolve<Financial.Web.ServiceClients.IItemStateApiServiceAsyncClient>()
+                        .GetAvailableItemStateByOrganizationalUnitIdAsync(
+                            new Financial.Web.ServiceClients.GetAvailableItemStateByOrganizationalUnitIdRequest
+                            {
+                                OrganizationalUnitId = organizationalUnitId
+                            })).UnwrapValue(), nameof(ItemStatesAsync)))?
+                    .Select(it => new ItemStateInfo(it.Identifier, it.DisplayName)).ToList() ??
+                []);
+        }
+        catch (OfflineException)
+        {
+            return [];   // offline without the cached states
+        }
+    }
+
+    /// Selectable payment terms, by name. Cached.
+    public Task<IReadOnlyList<OrderPaymentTermChoice>> PaymentTermsAsync() =>
+        CachedAsync<IReadOnlyList<OrderPaymentTermChoice>>("paymentterms", async () => (await md.CallAsync(async clients =>
+                (await clients.Resolve<Accounting.Web.ServiceClients.IPaymentTermApiServiceAsyncClient>()
+                    .GetPaymentTermsAsync(new Accounting.Web.ServiceClients.GetPaymentTermsRequest()))
+                .UnwrapValues().Select(it => new OrderPaymentTermChoice(
+                    new OrderPaymentTerm(it.Identifier, it.PaymentDueDays, it.IsRunningMonth),
+                    string.IsNullOrWhiteSpace(it.DisplayName) ? it.Identifier : it.DisplayName))
+                .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase).ToList(),
+            nameof(PaymentTermsAsync))));
+
+    /// The customer's default payment term on the organizational unit, if any.
+    public async Task<OrderPaymentTerm?> CustomerPaymentTermAsync(int customerId, int organizationalUnitId)
+    {
+        // A missing preference, or one without a payment term, gives null, meaning the customer
+        // has no default term.
+        var term = await md.CallAsync(async clients => (await clients
+                .Resolve<Accounting.Web.ServiceClients.IDebtorCategoryApiServiceAsyncClient>()
+                .GetActorDebtorPreferencesAsync(new Accounting.Web.ServiceClients.GetActorDebtorPreferencesRequest
+                {
+                    ActorId = customerId,
+                    OrganizationalUnitId = organizationalUnitId.ToOptional()
+                })).UnwrapValue().GetValueOrDefault()?.PaymentTerm, nameof(CustomerPaymentTermAsync));
+        return term is null ? null
+            : new OrderPaymentTerm(term.Identifier, term.PaymentDueDays, term.IsRunningMonth);
+    }
+
+    /// Action code choices with their VAT exemption, account mode and cost price use. Cached.
+    public Task<IReadOnlyList<ActionCodeInfo>> ActionCodesAsync() =>
+        CachedAsync<IReadOnlyList<ActionCodeInfo>>("actioncodes", async () => (await md.CallAsync(async clients =>
+                (await clients.Resolve<Financial.Web.ServiceClients.IActionCodeApiServiceAsyncClient>()
+                    .GetAllActionCodesAsync(new Financial.Web.ServiceClients.GetAllActionCodesRequest()))
+                .UnwrapValue().Select(it => new ActionCodeInfo(it.Id, it.DisplayName, it.ExemptVat, it.AccountMode, it.UseCostPrice))
+                .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase).ToList(),
+            nameof(ActionCodesAsync))));
+
+    /// Fills the cache before going offline: types, action codes, payment terms, every type's
+    /// layout and the reactions of its boolean fields, and the customer instances of the given orders.
+    public async Task PrepareOfflineAsync(IEnumerable<int> orderIds)
+    {
+        // Without a local store there is nothing to fill, so nothing is fetched.
+        if (me is null)
+            return;
+        var types = await TypesAsync();
+        await ActionCodesAsync();
+        await PaymentTermsAsync();
+        foreach (var type in types)
+        {
+            await LayoutAsync(type);
+            // Only boolean fields with a non-zero EAV field id are prepared. For each of them, the
+            // reaction is cached for both the true and the false value, so toggling works offline
+            // either way.
+            foreach (var field in type.Fields.Where(it =>
+                         it.Kind == OrderFieldKind.Boolean && it.EavFieldId != 0))
+            {
+                await FieldReactionAsync(type.Id, field.EavFieldId, true);
+                await FieldReactionAsync(type.Id, field.EavFieldId, false);
+            }
+        }
+        foreach (var orderId in orderIds)
+        {
+            // Loading each order also caches it. Orders that cannot be loaded, or have no
+            // customer, are skipped.
+            if ((await LoadAsync(orderId))?.CustomerId is { } customerId)
+                await CustomerInstancesAsync(customerId);
+        }
+    }
+
+    /// The type catalogue last seen online: the browser renders offline from it.
+    public IReadOnlyList<OrderTypeInfo> KnownTypes() =>
+        me?.Get("types") is { } json
+            ? json.FromOrderJson<List<OrderTypeInfo>>()
+            : [];
+
+    /// <summary>
+    /// Customers are fetched without a server-side filter, then filtered here: enabled customers
+    /// with a name whose full name or name contains the trimmed search, case-insensitive under the
+    /// current culture. An empty or blank search matches every such customer. At most the first ten
+    /// matches are kept, in server order.
+    /// </summary>
+    public async Task<IReadOnlyList<CustomerInfo>> CustomersAsync(string search) =>
+        await md.CallAsync(async clients => (await clients
+            .Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>()
+            .GetActorsAsync(new Qualara.Actors.Web.ServiceClients.GetActorsRequest
+            {
+                PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.DebtorCategories,
+            })).UnwrapValue()
+            .Where(it => it.IsCustomer && it.IsEnabled && !it.Name.IsNullOrEmpty()
+                         && (search.Trim().Length == 0
+                             || it.FullName.Contains(search.Trim(), StringComparison.CurrentCultureIgnoreCase)
+                             || it.Name.Contains(search.Trim(), StringComparison.CurrentCultureIgnoreCase)))
+            .Take(10)
+            .Select(it => new CustomerInfo
+            {
+                Id = it.Id,
+                Are2B2C = it.IsTypePrivate,
+                Is2B2C = it.IsTypePrivate,
+                B2BAccountingCategoryId = it.DebtorCategoryIds?.FirstOrDefault(category =>
+                    !(category.SystemName ?? "").EndsWith("_Private", StringComparison.OrdinalIgnoreCase))?.Id ?? 0,
+                B2CAccountingCategoryId = it.DebtorCategoryIds?.FirstOrDefault(category =>
+                    (category.SystemName ?? "").EndsWith("_Private", StringComparison.OrdinalIgnoreCase))?.Id ?? 0,
+                Name = String.IsNullOrEmpty(it.Name.FirstName) ? it.Name.LastName : $"{it.Name.FirstName} {it.Name.LastName}",
+                CivilRegistrationNumber = it.CivilRegistrationNumber,
+                Sort = it.CustomerNumber ?? "",
+                Identifier = it.Identifier ?? "",
+                Reference = string.Join(", ", new[] { it.Name.LastName, it.Name.FirstName }
+                    .Where(name => !string.IsNullOrWhiteSpace(name))),
+                Addresses = (it.Addresses ?? new List<Qualara.Core.Contract.Api.Addresses.Address>())
+                    .Where(address => !string.IsNullOrWhiteSpace(address.AddressLine1))
+                    .Select(address => new OrderAddress(address.AddressLine1, Blank(address.AddressLine2),
+                        address.PostalCode ?? "", Blank(address.PostalDistrict), Blank(address.Country)))
+                    .ToList()
+            }).ToList(), nameof(CustomersAsync));
+
+    /// <summary>
+    /// Online, the result is the server's answer alone, at most ten users. Offline with a cache,
+    /// the result is the cached users whose name contains the trimmed search, again at most ten.
+    /// Without a cache the offline exception is not caught and reaches the caller.
+    /// </summary>
+    public async Task<IReadOnlyList<OrderUser>> UsersAsync(string search)
+    {
+        // Users already found are kept in the cache: online the lookup result is merged into it,
+        // offline the cached list stands in, narrowed by the same search.
+        var known = me?.Get("users") is { } text
+            ? text.FromOrderJson<List<OrderUser>>()
+            : new List<OrderUser>();
+        try
+        {
+            var found = await md.CallAsync(async clients => (await clients
+                    .Resolve<Qualara.Security.Web.ServiceClients.IUserApiServiceAsyncClient>()
+                    .LookupUsersAsync(new Qualara.Security.Web.ServiceClients.LookupUsersRequest
+                    {
+                        Pattern = search.Trim(),
+                        MaxOptions = 10
+                    })).UnwrapValue()
+                .Select(it => new OrderUser(it.Id, it.DisplayValue)).ToList(), nameof(UsersAsync));
+            // Cached entries with the same id as a found user are dropped before the found ones
+            // are appended. A renamed user is therefore stored once, under the new name, and the
+            // cache only grows by ids not seen before.
+            me?.Put("users", known
+                .Where(it => found.All(user => user.Id != it.Id))
+                .Concat(found).ToList().ToOrderJson());
+            return found;
+        }
+        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.OfflineException) when (me is not null)
+        {
+            return known
+                .Where(it => it.Name.Contains(search.Trim(), StringComparison.CurrentCultureIgnoreCase))
+                .Take(10).ToList();
+        }
+    }
+}

@@ -1,0 +1,447 @@
+using Qualara.ApplicationBuilder.Web.ServiceClients;
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.App;
+using Qualara.Inventory.Web.ServiceClients;
+using Qualara.Financial.Web.ServiceClients;
+using Qualara.PointOfSale.OfflinePos.Orders;
+using Qualara.PointOfSale.OfflinePos.Store.Localization;
+using ExhaustiveMatching;
+
+namespace Qualara.PointOfSale.OfflinePos.App.Online;
+
+public sealed partial class Invoices
+{
+    public async Task<bool> ExportAfterBookAsync(int organizationalUnitId) => await hvi.Session.CallAsync(async clients =>
+    {
+        var settings = clients.Resolve<ISettingsApiServiceAsyncClient>();
+        var result = await settings.GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
+        {
+            CategorySystemName = "InvoiceCategory",
+            SettingSystemNames = ["InvoiceExportAfterBook"],
+            LevelId = new LevelId { Id = organizationalUnitId, TypeSystemName = "OrganizationalUnit" }
+        });
+        // A missing setting or an unset value counts as false.
+        var seenBy = result.UnwrapValue().FirstOrDefault()?.BoolValue ?? false;
+
+        return seenBy;
+    }, nameof(ExportAfterBookAsync));
+
+
+    public Task MarkServicedAsync(IReadOnlyList<int> instanceIds) =>
+        instanceIds.Count == 0 ? Task.CompletedTask : hvi.Session.CallAsync(async clients =>
+        {
+            var products = clients.Resolve<IProductInstanceApiServiceAsyncClient>();
+            var result = await products.MarkProductInstancesServicePerformedAsync(
+                new MarkProductInstancesServicePerformedCommand { ProductInstanceIds = instanceIds });
+            result.EnsureSuccess();
+            return true;
+        }, nameof(MarkServicedAsync));
+
+
+    public Task CompleteOrderTasksAsync(IReadOnlyList<int> taskIds) =>
+        taskIds.Count == 0 ? Task.CompletedTask : hvi.Session.CallAsync(async clients =>
+        {
+            var taskApi = clients.Resolve<ISalesOrderTasksApiServiceAsyncClient>();
+            var result = await taskApi.CompleteSalesOrderTasksAsync(new CompleteSalesOrderTasksCommand
+            {
+                TaskIds = taskIds.ToList()
+            });
+            result.EnsureSuccess();
+            return true;
+        }, nameof(CompleteOrderTasksAsync));
+
+
+    public async Task<string?> SendEanAsync(int invoiceId, string requisitionNumber,
+        EanRequisites? before = null, EanRequisites? after = null)
+    {
+        var result = await hvi.Session.CallAsync(async clients =>
+        {
+            var eanRequisitions = clients.Resolve<IInvoiceEanRequisitionsApiServiceAsyncClient>();
+            var settings = clients.Resolve<ISettingsApiServiceAsyncClient>();
+            var dbLocation = clients.Resolve<IInvoiceEanRequisitionDatabaseLocationApiServiceAsyncClient>();
+            var getResponse = await settings.GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
+            {
+                CategorySystemName = "InvoiceEanRequisitionCategory",
+                SettingSystemNames =
+                [
+                    "InvoiceEanRequisitionPurchaseOrderIdentifier",
+                    "InvoiceEanRequisitionPurchaseOrderRadioButton"
+                ],
+                LevelId = new LevelId { Id = 1, TypeSystemName = "OrganizationSystem" }
+            });
+            var databaseLocation = await dbLocation.GetInvoiceEanRequisitionDatabaseLocationAsync();
+            var valueMap = getResponse.UnwrapValue()
+                .ToDictionary(it => it.SettingDefinition.SystemName, it => it);
+            SettingValueOnly getSetting(string key)
+            {
+                // Both requested settings must come back. A missing one throws here instead of
+                // falling back to a default, because the identifier prefix and the required flag
+                // are taken from them.
+                return valueMap.GetValueOrDefault(key)
+                    ?? throw new InvalidOperationException($"Unknown setting key: {key}");
+            }
+
+            var purchaseOrderIdentifierSetting = getSetting("InvoiceEanRequisitionPurchaseOrderIdentifier");
+            var purchaseOrderRadioButtonSetting = getSetting("InvoiceEanRequisitionPurchaseOrderRadioButton");
+
+            var getInvoiceResponse = await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(
+                new GetInvoiceRequest
+                {
+                    Id = invoiceId,
+                    PropertiesToLoad = InvoiceProperties.Customer
+                });
+
+            var invoice = getInvoiceResponse.UnwrapValue().GetValueOrDefault()
+                          ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
+
+            var paymentMethod = invoice.PaymentModeOption?.PaymentMethod;
+
+            // A non-empty requisition number always means manual entry. Without one, the invoice
+            // option applies only when the payment method asks for it; otherwise the value stays
+            // null. The server then returns no code, and the null arm below reports this as a
+            // missing requisition number.
+            intext? purchaseOrderRadioButton = requisitionNumber is { Length: > 0 }
+                ? intext.Manual
+                : paymentMethod?.PurchaseOrderRadioButton == true
+                    ? intext.Invoice
+                    : null;
+
+            var request = new CreateInvoiceEanRequisitionCommand
+            {
+                InvoiceId = invoiceId,
+                PurchaseOrderIdentifier = requisitionNumber == "" ? null : requisitionNumber,
+                PurchaseOrderRadioButton = purchaseOrderRadioButton,
+                IdentifierRequired = purchaseOrderRadioButtonSetting.BoolValue ?? false,
+                IdentifierPrefix = paymentMethod?.PurchaseOrderIdentifier == true
+                    ? purchaseOrderIdentifierSetting.StringValue
+                    : null,
+                Billing = DatabaseBilling(paymentMethod?.Billing),
+                DatabaseLocation = databaseLocation.UnwrapValue(),
+                IdType = idType(paymentMethod?.Id),
+                NewBillings = after is null
+                    ? null
+                    : paymentMethod?.Id is { Length: >0 and <15 } paymentMethodId
+                        ? DatabaseRequisites(after, getMode(paymentMethodId))
+                        : null,
+                OldBillings = before is not null && !before.Equals(after)
+                    ? DatabaseRequisites(before, Texts.L("Fakturaen har tidligere været sendt til ikke-eksisterende EAN-nummer"))
+                    : null,
+                DelBilling = true
+            };
+
+            var response = await eanRequisitions.CreateInvoiceEanRequisitionAsync(request);
+
+            return response.UnwrapValue();
+        }, nameof(SendEanAsync));
+
+        // The null arm comes after the catch-all for non-null codes, so it only handles a missing
+        // result code. A new enum value that is not listed here throws instead of being shown as a
+        // message.
+        return result switch
+        {
+            CreateInvoiceEanRequisitionResultCode.Success => null,
+            CreateInvoiceEanRequisitionResultCode.InvoiceNotBooked => Texts.L("Fakturaen er ikke bogført."),
+            CreateInvoiceEanRequisitionResultCode.MissingInvoicePaymentModeOption =>
+                Texts.L("Kan ikke oprette EAN-afsendelse for en faktura uden kunde"),
+            CreateInvoiceEanRequisitionResultCode.MissingEan => Texts.L("EAN-nummer mangler"),
+            CreateInvoiceEanRequisitionResultCode.MissingIdentificationData => Texts.L("CVR mangler"),
+            CreateInvoiceEanRequisitionResultCode.InvalidIdentificationData =>
+                Texts.L("CVR er ugyldig på kunde eller anden betaler"),
+            CreateInvoiceEanRequisitionResultCode.InvoiceEanLookupOff =>
+                Texts.L("EAN-afsendelse er slået fra i Sapera"),
+            CreateInvoiceEanRequisitionResultCode.Error => Texts.L("Fejl ved oprettelse af EAN-faktura"),
+            { } code => throw ExhaustiveMatch.Failed(code),
+            null => Texts.L("Rekvisitionsnummer er påkrævet for EAN-faktura")
+        };
+
+        EanBilling? DatabaseBilling(PaymentMethod? option)
+        {
+            if (option == null) return null;
+            return new EanBilling(option.CustomerIdentification, option.CompanyIdentification,
+                option.CompanyBillingNumber, option.EanReference, option.Department);
+        }
+
+        EanRequisitesModel DatabaseRequisites(EanRequisites? it, string mode) => new(
+            Ean: it?.Ean,
+            Cvr: it?.Cvr,
+            Pnr: it?.Pnr,
+            CompanyNumber: it?.CompanyNumber,
+            Reference: it?.Reference,
+            IdType: idType(it?.PaymentMethodId),
+            Mode: mode);
+
+        EanIdTypeModel? idType(string? s) =>
+            s == null ? null :
+            s == EanPaymentType.IsCustomer ? EanIdTypeModel.IsCustomer :
+            s == EanPaymentType.IsOtherPayer ? EanIdTypeModel.IsOtherPayer :
+            s == EanPaymentType.IsAnotherCompany ? EanIdTypeModel.IsAnotherCompany : null;
+
+        // Maps the payment-method id recorded for a previous send to the note attached to the new
+        // billing. For invoice 42, "42" or "0" gives no note, "42i" or "id" means another
+        // customer, "42io" or "+id" means the payer, and "42ia" or "idd" means another company.
+        // Any other value throws, which aborts the whole EAN send.
+        string? getMode(string s) =>
+            new[] { invoiceId.ToString(), "0" }.Contains(s) ? null :
+            new[] { invoiceId.ToString() + "i", "id" }.Contains(s) ? Texts.L("Fakturaen har tidligere været sendt til anden kunde") :
+            new[] { invoiceId.ToString() + "io", "+id" }.Contains(s) ? Texts.L("Fakturaen har tidligere været sendt til betaler") :
+            new[] { invoiceId.ToString() + "ia", "idd" }.Contains(s) ? Texts.L("Fakturaen har tidligere været sendt til andet firma") :
+            throw new ArgumentOutOfRangeException();
+    }
+
+
+    public async Task ResetAccountsAsync(int invoiceId)
+    {
+        var updates = await hvi.Session.CallAsync(async clients =>
+        {
+            var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
+            var itemAccouting = clients.Resolve<ISalesItemAccountingApiServiceAsyncClient>();
+
+            var response = await invoices.GetInvoiceAsync(new GetInvoiceRequest
+            {
+                Id = invoiceId,
+                PropertiesToLoad = InvoiceProperties.SalesData
+            });
+            var invoice = response.UnwrapValue().GetValueOrDefault()
+                          ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
+            // Only lines with a positive product id can have their accounts reset. Lines without
+            // inventory data, or with no product, are left untouched, which makes the
+            // null-forgiving operators below hold.
+            var items = (invoice.InvoiceItems ?? [])
+                .Where(it => it.InventoryItemData?.ProductId > 0)
+                .ToList();
+
+            var result = new List<IModelUpdateContract<InvoiceModificationContext>>();
+            // Keys are requested in batches of 50. For example, 120 items take three calls with
+            // 50, 50 and 20 keys.
+            foreach (var batch in items.Chunk(50))
+            {
+                var financialData = (await itemAccouting.GetSalesItemsFinancialDataAsync(
+                    new GetSalesItemsFinancialDataRequest
+                    {
+                        Keys = batch.Select(it => new SalesItemFinancialDataKey
+                        {
+                            ProductId = it.InventoryItemData!.ProductId!.Value,
+                            OrganizationalUnitId = invoice.OrganizationalUnitId,
+                            CustomerActorId = invoice.Customer?.ActorId,
+                            IsExemptVat = it.IsExemptVat,
+                            IsUsed = it.HasUsedVat,
+                            ForceSaleAsNew = it.ForceSaleAsNew,
+                            IsProductInstancePurchase = it.IsProductInstancePurchase
+                        }).ToList()
+                    })).UnwrapValue();
+                // Zip pairs each item with its result by position, so this relies on the server
+                // returning results in key order. A line whose result has no value keeps its
+                // current accounts.
+                foreach (var (item, accountingResult) in batch.Zip(financialData))
+                {
+                    // Lines with no financial data are skipped instead of being cleared.
+                    if (accountingResult.GetValueOrDefault() is not { } accounting) continue;
+                    result.Add(new ChangeInvoiceItemModelUpdate
+                    {
+                        ItemId = item.Id,
+                        FinancialData = accounting,
+                        IsFinancialDataChangedManually = false
+                    });
+                }
+            }
+
+            return result;
+        }, nameof(ResetAccountsAsync));
+
+        // If nothing changed, the update call is skipped entirely, so an invoice without product
+        // lines is never saved.
+        if (updates.Count == 0) return;
+
+        var updateResult = await hvi.Session.CallAsync(async clients =>
+        {
+            var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
+            var response = await invoices.UpdateInvoiceAsync(
+                new UpdateInvoiceCommand
+                {
+                    EntityId = invoiceId, ModelUpdates = updates
+                });
+
+            return response.UnwrapValue();
+        }, nameof(ResetAccountsAsync));
+
+        // Any code other than Success is turned into an exception, so callers only see a normal
+        // return when the invoice was saved.
+        if (updateResult.Code != UpdateInvoiceResultCode.Success)
+            throw new InvalidOperationException(Texts.LF("Sapera gemte ikke fakturaen: {0}", updateResult.Code));
+    }
+    
+
+    public async Task<string?> RetryBookingAsync(int invoiceId)
+    {
+        var result = await hvi.Session.CallAsync(async clients =>
+        {
+            var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
+            var response = await invoices.RetryInvoiceAccountingBookingAsync(
+                new RetryInvoiceAccountingBookingCommand { InvoiceId = invoiceId });
+            return response.UnwrapValue();
+        }, nameof(RetryBookingAsync));
+
+        return result switch
+        {
+            RetryInvoiceAccountingBookingResultCode.Success => null,
+            RetryInvoiceAccountingBookingResultCode.InvoiceCannotBeRetried =>
+                Texts.L("Fakturaen kan ikke bogføres igen i sin nuværende tilstand."),
+            RetryInvoiceAccountingBookingResultCode.InvoiceDidNotFailBooking =>
+                Texts.L("Fakturaens bogføring fejlede ikke."),
+            RetryInvoiceAccountingBookingResultCode.InvoiceAlreadyBookedOnBilag =>
+                Texts.L("Fakturaen er allerede bogført på et bilag."),
+            RetryInvoiceAccountingBookingResultCode.InvoiceBookingPostingsCreationFailed =>
+                Texts.L("Sapera kunne ikke danne posteringerne. Se fejlen på fakturaen i Sapera."),
+            { } code => throw ExhaustiveMatch.Failed(code)
+        };
+    }
+
+
+    public async Task<string?> RebookAsync(int invoiceId)
+    {
+        var result = await hvi.Session.CallAsync(async clients =>
+        {
+            var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
+            var response = await invoices.RebookInvoiceAccountingAsync(
+                new RebookInvoiceAccountingCommand { InvoiceId = invoiceId });
+            return response.UnwrapValue();
+        }, nameof(RebookAsync));
+
+        // Any failure returns the main code first, followed by one "identifier: code" entry per
+        // dispatch, all joined with "; ".
+        if (result.Code == RebookInvoiceAccountingResultCode.Success) return null;
+
+        var distributions = (result.RebookDispatchResults ?? [])
+            .Select(it => $"{it.Identifier}: {it.Code}");
+
+        return Texts.LF("Sapera genbogførte ikke fakturaen: {0}",
+            string.Join("; ", new[] { result.Code.ToString() }.Concat(distributions)));
+    }
+
+
+    public async Task<string?> BookAsync(int invoiceId)
+    {
+        var result = await hvi.Session.CallAsync(async clients =>
+        {
+            var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
+            var response = await invoices.BookInvoiceAsync(new BookInvoiceCommand { InvoiceId = invoiceId });
+            return response.UnwrapValue();
+        }, nameof(BookAsync));
+
+        // Codes that are not listed fall through to a generic message that includes the raw code.
+        // Unlike the other switches, this one never throws for an unknown value.
+        return result.Code switch
+        {
+            InvoiceBookResultCode.Success => null,
+            InvoiceBookResultCode.AlreadyBooked => Texts.L("Fakturaen er allerede bogført."),
+            InvoiceBookResultCode.PartsNotSold => Texts.L("Sapera kunne ikke bogføre fakturaen") + ": " +
+                                                  string.Join("; ",
+                                                      (result.PartSaleErrors ?? [])
+                                                      .Select(PartSaleError)),
+            _ => Texts.L("Sapera kunne ikke bogføre fakturaen") + $" ({result.Code})."
+        };
+    }
+
+    private static string PartSaleError(PartSaleError error)
+    {
+        // K only marks the text for translation, and L then translates it. A new error kind throws
+        // instead of producing an empty reason.
+        string reason = Texts.L(error.Kind switch
+        {
+            PartSaleErrorKind.AlreadySold => Texts.K("serienummervaren er solgt"),
+            PartSaleErrorKind.CostPriceExceedsRemainingValue =>
+                Texts.K("kostprisen er højere end serienummervarens restværdi"),
+            PartSaleErrorKind.Missing => Texts.K("serienummervaren findes ikke længere"),
+            PartSaleErrorKind.CannotBeInstance => Texts.K("delen kan ikke være en serienummervare"),
+            PartSaleErrorKind.StockNotAllowed => Texts.K("varen er en lagervare, men fakturaen bruger ikke lager"),
+            PartSaleErrorKind.InvalidAmount => Texts.K("antal og beløb skal være positive"),
+            { } code => throw ExhaustiveMatch.Failed(error.Kind)
+        });
+        // The remaining value is always shown in Danish number format, for example 1234.5 becomes
+        // "1.234,50", whatever the current culture is.
+        string remaining = error.RemainingValue is { } remainingValue
+            ? " (" + remainingValue.ToString("N2", System.Globalization.CultureInfo.GetCultureInfo("da-DK")) + ")"
+            : "";
+        // When both the invoice line and the product instance exist, the label reads "line
+        // (instance)". Without a line, only the instance is shown, and the label may then be null.
+        string? label = error.InvoiceItem is { } invoiceItem
+            ? invoiceItem.DisplayValue + " (" + error.ProductInstance?.DisplayValue + ")"
+            : error.ProductInstance?.DisplayValue;
+        return $"{label}: {reason}{remaining}";
+    }
+
+
+    public async Task<IReadOnlyList<string>> SubscriptionsAndRentalsAsync(int invoiceId) => await hvi.Session.CallAsync<IReadOnlyList<string>>(async clients =>
+    {
+        var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
+
+        var subscriptionResponse = await invoices.GetInvoiceCustomerSubscriptionsAsync(
+            new GetInvoiceCustomerSubscriptionsRequest
+            {
+                InvoiceId = invoiceId
+            });
+
+        var subscriptions = subscriptionResponse.UnwrapValue().Entities;
+
+        var instances = (await invoices.GetInvoiceInstanceRentalsAsync(
+            new GetInvoiceInstanceRentalsRequest
+            {
+                InvoiceId = invoiceId
+            })).UnwrapValue().Entities;
+
+        // Rental dates are converted to local time before being shown as day-month-year.
+        // Subscriptions are always listed before rentals.
+        return subscriptions
+            .Select(it => Texts.LF("Abonnement {0} #{1}", it.SubscriptionName, it.CustomerSubscriptionIdentifier))
+            .Concat(instances.Select(it => Texts.LF("Udlejning {0} {1:dd-MM-yyyy} - {2:dd-MM-yyyy}",
+                it.SubscriptionName, it.RentedFrom.ToLocalTime(), it.RentedTo.ToLocalTime())))
+            .ToList();
+    }, nameof(SubscriptionsAndRentalsAsync));
+
+
+    public async Task<InvoiceEmail> EmailAsync(int invoiceId)
+    {
+        var form = await hvi.Session.CallAsync(async clients =>
+        {
+            var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
+            var response = await invoices.GetInvoiceReportEmailFormAsync(new GetInvoiceReportEmailFormRequest
+            {
+                SourceEntityId = invoiceId
+            });
+            return response.UnwrapValue();
+        }, nameof(EmailAsync));
+
+        // Blank addresses are dropped, so the To field holds only usable recipients, separated by
+        // ", ".
+        var to = (form.To ?? [])
+            .Select(it => it.Email)
+            .Where(it => !string.IsNullOrWhiteSpace(it));
+        return new InvoiceEmail(string.Join(", ", to), form.Subject ?? "", form.Body ?? "");
+    }
+
+
+    public async Task SendEmailAsync(int invoiceId, InvoiceEmail email)
+    {
+        // Both commas and semicolons are accepted as separators. Blank entries are dropped, and
+        // each address is also used as its display name.
+        var to = email.To.Split([',', ';'], StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+            .Select(it => new EmailAndName(it, it))
+            .ToList();
+        // Throws before any server call when no recipient remains after splitting.
+        if (to.Count == 0) throw new InvalidOperationException(Texts.L("Angiv en modtager."));
+
+        await hvi.Session.CallAsync(async clients =>
+        {
+            var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
+            var response = await invoices.SendInvoiceReportByEmailAsync(new SendInvoiceReportByEmailCommand
+            {
+                EntityId = invoiceId,
+                To = to,
+                Subject = email.Subject,
+                Body = email.Body
+            });
+            return response.UnwrapValue();
+        }, nameof(SendEmailAsync));
+    }
+}

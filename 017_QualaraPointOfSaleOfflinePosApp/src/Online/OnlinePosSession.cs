@@ -1,0 +1,3 @@
+using System.Net.Http.Json;
+
+namespace Qualara.PointOfSale.OfflinePos.App.Online;
