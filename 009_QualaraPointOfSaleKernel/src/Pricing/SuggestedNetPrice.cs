@@ -5,4 +5,4 @@ namespace Qualara.PointOfSale.Kernel.Pricing;
 /// <summary>
 /// BehaviorKind may be null while Amount is still set, so callers cannot assume a behavior exists.
 /// </summary>
-public sealed record SuggestedNetPrice(decimal Amount, Discounts.SuggestedNetPriceBehaviorKind? BehaviorKind);
+public sealed record SuggestedNetPrice(decimal Amount, SuggestedNetPriceBehaviorKind? BehaviorKind);

@@ -1,7 +1,7 @@
 namespace Qualara.Core.Contract.Api;
 
-using System.Collections.Generic;
-using System.Linq;
+using global::System.Collections.Generic;
+using global::System.Linq;
 using Attributes;
 
 [PublicModel]

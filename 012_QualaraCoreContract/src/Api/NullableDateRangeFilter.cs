@@ -1,6 +1,6 @@
 namespace Qualara.Core.Contract.Api;
 
-using System;
+using global::System;
 using Qualara.Core.Contract.Api.Attributes;
 
 /// <summary>

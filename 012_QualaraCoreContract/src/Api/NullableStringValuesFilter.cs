@@ -1,6 +1,6 @@
 namespace Qualara.Core.Contract.Api;
 
-using System.Collections.Generic;
+using global::System.Collections.Generic;
 using Attributes;
 
 [PublicModel]

@@ -1,6 +1,6 @@
 namespace Qualara.Core.Contract.Api;
 
-using System;
+using global::System;
 using Attributes;
 using Newtonsoft.Json;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Json.ExcludeEntityResolver;
 using ExhaustiveMatching;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

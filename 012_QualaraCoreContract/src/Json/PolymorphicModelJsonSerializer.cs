@@ -3,6 +3,7 @@ using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.App;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace Qualara.Core.Contract.Json;
 

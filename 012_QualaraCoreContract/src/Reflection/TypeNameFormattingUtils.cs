@@ -2,7 +2,7 @@ using System.Text;
 
 namespace Qualara.Core.Contract.Reflection;
 
-public class TypeNameFormattingUtils
+public static class TypeNameFormattingUtils
 {
     /// <summary>
     /// E.g. names ["Int32"] and "List`1" give "List&lt;Int32&gt;".
@@ -44,7 +44,7 @@ public class TypeNameFormattingUtils
     /// <summary>
     /// Recurses into type arguments, e.g. Dictionary&lt;String, List&lt;Int32&gt;&gt;.
     /// </summary>
-    public static string FormatType(Type type)
+    public static string FormatType(this Type type)
     {
         if (type.IsGenericType)
         {

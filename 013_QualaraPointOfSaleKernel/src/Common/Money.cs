@@ -21,7 +21,7 @@ internal static class Money
 
         var step3 = mode switch
         {
-            MoneyRoundingMode.Up => step2 + 1,
+            MoneyRoundingMode.Standard => step2 + 1,
             MoneyRoundingMode.ToEven => step2 % 2 == 0 ? step2 : step2 + 1,
             _ => throw ExhaustiveMatch.Failed(mode)
         };

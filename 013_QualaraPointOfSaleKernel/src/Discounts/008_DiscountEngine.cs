@@ -25,7 +25,7 @@ internal static class LineCalculator
         var availableDiscounts = line.WhereApplicable(line.GetAvailableDiscounts(discounts, customer, true));
 
         if (availableDiscounts.Count == 0)
-            return LineCalculation.Unchanged(line, DiscountLineResultKind.NoApplicableDiscounts);
+            return LineCalculation.Unchanged(line, DiscountLineResultKind.NoDiscountsFound);
 
         var costPrice = line.Source.Facts.CostPrice;
         // A zero cost price returns null rather than an unchanged line, so cost-based pricing
@@ -38,7 +38,7 @@ internal static class LineCalculator
             var otherPrice = it.Amount.Kind switch
             {
                 DiscountAmountKind.Percent => costPrice + Money.PercentToAmount(costPrice, it.Amount.Value),
-                DiscountAmountKind.Absolute => costPrice + it.Amount.Value,
+                DiscountAmountKind.Fixed => costPrice + it.Amount.Value,
                 _ => throw ExhaustiveMatch.Failed(it.Amount.Kind)
             };
 
@@ -51,9 +51,9 @@ internal static class LineCalculator
 
         var (bestDiscount, bestProfit) = strategy switch
         {
-            DiscountSelectionStrategy.MaximumAbsolute => available.OrderBy(it => it.Profit).Last(),
-            DiscountSelectionStrategy.MinimumAbsolute => available.OrderBy(it => it.Profit).First(),
-            DiscountSelectionStrategy.FirstEntered => available.First(),
+            DiscountSelectionStrategy.BestForConsumer => available.OrderBy(it => it.Profit).Last(),
+            DiscountSelectionStrategy.BestForShop => available.OrderBy(it => it.Profit).First(),
+            DiscountSelectionStrategy.Ordered => available.First(),
             _ => throw ExhaustiveMatch.Failed(strategy)
         };
 
@@ -70,21 +70,21 @@ internal static class LineCalculator
         var availableDiscounts = line.WhereApplicable(line.GetAvailableDiscounts(discounts, customer, true));
 
         if (availableDiscounts.Count == 0)
-            return LineCalculation.Unchanged(line, DiscountLineResultKind.NoApplicableDiscounts);
+            return LineCalculation.Unchanged(line, DiscountLineResultKind.NoDiscountsFound);
 
         var zeroLevelDiscounts = availableDiscounts
-            .Where(it => it.CalculationKind == DiscountCalculationKind.Zero).ToList();
+            .Where(it => it.CalculationKind == DiscountCalculationKind.Aggregation).ToList();
 
         var levelOneDiscounts = availableDiscounts
-            .Where(it => it.CalculationKind == DiscountCalculationKind.One).ToList();
+            .Where(it => it.CalculationKind == DiscountCalculationKind.Exclusive).ToList();
 
         if (levelOneDiscounts.Count > 0)
         {
             var s = strategy switch
             {
-                DiscountSelectionStrategy.MaximumAbsolute => DiscountMath.SelectWithMaxAmount(levelOneDiscounts, line),
-                DiscountSelectionStrategy.MinimumAbsolute => DiscountMath.SelectWithMinAmount(levelOneDiscounts, line),
-                DiscountSelectionStrategy.FirstEntered => ( levelOneDiscounts[0], DiscountMath.AbsoluteAmount(levelOneDiscounts[0], line) ),
+                DiscountSelectionStrategy.BestForConsumer => DiscountMath.SelectWithMaxAmount(levelOneDiscounts, line),
+                DiscountSelectionStrategy.BestForShop => DiscountMath.SelectWithMinAmount(levelOneDiscounts, line),
+                DiscountSelectionStrategy.Ordered => ( levelOneDiscounts[0], DiscountMath.AbsoluteAmount(levelOneDiscounts[0], line) ),
                 _ => throw ExhaustiveMatch.Failed(strategy)
             };
 
@@ -94,13 +94,13 @@ internal static class LineCalculator
                 // saves more than their combined amount. Otherwise the level-zero discounts all
                 // apply together.
                 var totalDiscountAmount = zeroLevelDiscounts.Sum(it => DiscountMath.AbsoluteAmount(it, line));
-                if (maxPair.AmountToSubtract > totalDiscountAmount)
+                if (maxPair.Amount > totalDiscountAmount)
                     zeroLevelDiscounts = [maxPair.Discount];
             }
         }
 
         var discountAmount = zeroLevelDiscounts
-            .Where(it => it.Amount.Kind == DiscountAmountKind.Absolute)
+            .Where(it => it.Amount.Kind == DiscountAmountKind.Fixed)
             .Sum(it => DiscountMath.AbsoluteAmount(it, line));
 
         var percentValue = zeroLevelDiscounts
@@ -128,7 +128,7 @@ internal static class LineCalculator
         // This happens with a negative discount, which would raise the line above its original
         // amount.
         if (amount > line.Amount)
-            return LineCalculation.Unchanged(line, DiscountLineResultKind.AmountOfDiscountLessZero);
+            return LineCalculation.Unchanged(line, DiscountLineResultKind.AmountWithDiscountBiggerThanAmount);
         
         // If the discount reaches the minimum limit, the line is left unchanged rather than
         // discounted.
@@ -136,8 +136,8 @@ internal static class LineCalculator
                                  && discountAmount >= minimi;
 
         return hasLimitsDiscounts
-            ? LineCalculation.Unchanged(line, DiscountLineResultKind.HasDiscountAmountNotMoreMinimalAmount)
-            : new LineCalculation(amount, DiscountLineResultKind.NewAmountCalculated, discounts);
+            ? LineCalculation.Unchanged(line, DiscountLineResultKind.LimitExceeded)
+            : new LineCalculation(amount, DiscountLineResultKind.CalculatedCorrectly, discounts);
     }
 }
 
@@ -186,14 +186,14 @@ internal static class MultiLineDiscountCalculator
                 case DiscountKind.ProductsForFixedPrice:
                     FillProductsForFixedPrice(discount, discountRate, items);
                     break;
-                case DiscountKind.XProductsForYProducts:
+                case DiscountKind.XProductsForYProductsPrice:
                     FillXProductsForYProducts(discount, discountRate, items);
                     break;
-                case DiscountKind.PricePercentOrAmount:
+                case DiscountKind.MultilinePercentOrPriceAmount:
                     FillMultilinePercentOrPriceAmount(discount, items);
                     break;
-                case DiscountKind.BarcodeWildcard:
-                case DiscountKind.Barcode:
+                case DiscountKind.PercentOrFixedAmount:
+                case DiscountKind.PercentOrFixedAmountBasedOnCostPrice:
                     throw new InvalidOperationException("Single line discounts are not supported in this context.");
                 default:
                     throw ExhaustiveMatch.Failed(discount.Kind);
@@ -214,7 +214,7 @@ internal static class MultiLineDiscountCalculator
     {
         foreach (var it in items)
         {
-            it.DiscountAmount = Money.RoundDown(discount.Amount.Kind == DiscountAmountKind.Absolute
+            it.DiscountAmount = Money.RoundDown(discount.Amount.Kind == DiscountAmountKind.Fixed
                 ? (it.Line.AmountPerItem() - discount.Amount.Value) * it.Quantity
                 : Money.PercentToAmount(it.Line.Amount, discount.Amount.Value));
         }

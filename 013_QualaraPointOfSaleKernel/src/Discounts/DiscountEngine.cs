@@ -18,7 +18,7 @@ public sealed class DiscountEngine: IDiscountEngine
 
         // 1) One discount can be applied to multiple lines.
         var crossLineCandidates = discounts
-            .Where(it => it.Kind is DiscountKind.FixedAmountForProducts or DiscountKind.FixedAmountForXProductsForYProducts or DiscountKind.PercentOrAmount && it.QuantityCondition > 0)
+            .Where(it => it.Kind is DiscountKind.ProductsForFixedPrice or DiscountKind.XProductsForYProductsPrice or DiscountKind.MultilinePercentOrPriceAmount && it.QuantityCondition > 0)
             .ToList();
         var fixedAmountDiscounts = discounts.Where(it => it.Kind is DiscountKind.PercentOrFixedAmountBasedOnCostPrice).ToList();
         // Lines claimed here take their result from the multi-line calculation and skip the later
@@ -46,11 +46,11 @@ public sealed class DiscountEngine: IDiscountEngine
 
         // 3) Apply discounts to each line individually.
         var normalDiscounts = discounts.Except(crossLineCandidates).Except(fixedAmountDiscounts).ToList();
-        // Lines whose earlier result is None get a second chance with the ordinary discounts,
+        // Lines whose earlier result is NoDiscountsFound get a second chance with the ordinary discounts,
         // overwriting it.
         lines
             .Where(it => !it.Source.SkipIndividualLineCalculation)
-            .Where(it => !calculations.TryGetValue(it, out var c) || c.Kind == DiscountLineResultKind.None)
+            .Where(it => !calculations.TryGetValue(it, out var c) || c.Kind == DiscountLineResultKind.NoDiscountsFound)
             .ToList()
             .ForEach(it =>
             {
@@ -59,8 +59,8 @@ public sealed class DiscountEngine: IDiscountEngine
 
         return lines.Select(line => {
             // Lines skipped from individual calculation and not covered by a multi-line result
-            // keep their amount as NotApplicable.
-            var calc = calculations.GetValueOrDefault(line) ?? LineCalculation.Unchanged(line, DiscountLineResultKind.NotApplicable);
+            // keep their amount as Skipped.
+            var calc = calculations.GetValueOrDefault(line) ?? LineCalculation.Unchanged(line, DiscountLineResultKind.Skipped);
             return new DiscountLineResult
             {
                 Line = line.Source,

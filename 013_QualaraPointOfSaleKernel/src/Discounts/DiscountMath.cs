@@ -13,7 +13,7 @@ internal static class DiscountMath
     public static decimal AbsoluteAmount(this DiscountAmount amount, EngineLine line) => amount.Kind switch
     {
         DiscountAmountKind.Percent => Money.Round(Money.PercentToAmount(line.Amount, amount.Value), MidpointRounding.ToEven),
-        DiscountAmountKind.FixedAmountForProduct => Money.Round(amount.Value * line.Quantity, MidpointRounding.ToEven),
+        DiscountAmountKind.Fixed => Money.Round(amount.Value * line.Quantity, MidpointRounding.ToEven),
         var o => throw ExhaustiveMatch.Failed(amount.Kind)
     };
 
@@ -21,10 +21,10 @@ internal static class DiscountMath
     {
         return discount.Kind switch
         {
-            DiscountKind.PercentForProduct => discount.Amount.AbsoluteAmount(line),
-            DiscountKind.PercentOrAmount => discount.Amount.AbsoluteAmount(line),
-            DiscountKind.FixedAmountForProducts => AbsoluteAmountForProductsForFixedPrice(discount, line),
-            DiscountKind.FixedAmountForXProductsForYProducts => AbsoluteAmountForXProductsForYProductsPrice(discount, line),
+            DiscountKind.PercentOrFixedAmount => discount.Amount.AbsoluteAmount(line),
+            DiscountKind.MultilinePercentOrPriceAmount => discount.Amount.AbsoluteAmount(line),
+            DiscountKind.ProductsForFixedPrice => AbsoluteAmountForProductsForFixedPrice(discount, line),
+            DiscountKind.XProductsForYProductsPrice => AbsoluteAmountForXProductsForYProductsPrice(discount, line),
             DiscountKind.PercentOrFixedAmountBasedOnCostPrice => throw new InvalidOperationException($"DiscountKind.PercentOrFixedAmountBasedOnCostPrice is not expected"),
             var o => throw ExhaustiveMatch.Failed(discount.Kind)
         };
@@ -40,11 +40,11 @@ internal static class DiscountMath
 
         return discount.Kind switch
         {
-            DiscountKind.PercentForProduct => quantity >= q,
-            DiscountKind.PercentOrAmount => quantity >= q,
+            DiscountKind.PercentOrFixedAmount => quantity >= q,
+            DiscountKind.MultilinePercentOrPriceAmount => quantity >= q,
             DiscountKind.PercentOrFixedAmountBasedOnCostPrice => quantity >= q,
-            DiscountKind.FixedAmountForProducts => quantity == q,
-            DiscountKind.FixedAmountForXProductsForYProducts => quantity == q,
+            DiscountKind.ProductsForFixedPrice => quantity == q,
+            DiscountKind.XProductsForYProductsPrice => quantity == q,
             var o => throw ExhaustiveMatch.Failed(discount.Kind)
         };
     }

@@ -55,6 +55,18 @@ public class LocalizableApiAttribute : Attribute
 [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
 public class MustUseReturnValueAttribute : Attribute
 {
+    public MustUseReturnValueAttribute()
+    {
+    }
+
+    public MustUseReturnValueAttribute(string justification)
+    {
+    }
+}
+
+[AttributeUsage(AttributeTargets.All)]
+public class PublicAPIAttribute : Attribute
+{
 }
 
 /// <summary>

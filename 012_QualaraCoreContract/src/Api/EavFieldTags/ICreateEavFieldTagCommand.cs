@@ -8,7 +8,7 @@ namespace Qualara.Core.Contract.Api.EavFieldTags;
 /// <summary>
 /// Use this command to create an EAV field tag.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface ICreateEavFieldTagCommand : ICommand, IRequest
 {
     /// <summary>

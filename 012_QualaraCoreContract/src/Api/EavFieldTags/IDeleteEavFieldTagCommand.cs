@@ -7,7 +7,7 @@ namespace Qualara.Core.Contract.Api.EavFieldTags;
 /// <summary>
 /// Removes a tag by its technical id.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface IDeleteEavFieldTagCommand : ICommand, IRequest
 {
     /// <summary>

@@ -6,7 +6,7 @@ namespace Qualara.Core.Contract.Api.EavFieldTags;
 /// <summary>
 /// Use this request to get an EAV field tag.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface IGetEavFieldTagRequest : IRequest
 {
     /// <summary>

@@ -7,7 +7,7 @@ namespace Qualara.Core.Contract.Api.EavFieldTags;
 /// <summary>
 /// Partial update: DisplayName changes only when set.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface IUpdateEavFieldTagCommand : ICommand, IRequest
 {
     /// <summary>

@@ -6,8 +6,8 @@ namespace Qualara.Core.Contract.Api.Requests;
 /// <summary>
 /// Declared twice, giving C# an implemented interface and TypeScript a plain model.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature
-                  | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature
+                  | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 [PublicModel(DeclareAsImplementedInterface = BooleanOption.True, ApiClient = ApiClient.CSharp)]
 [PublicModel(ApiClient = ApiClient.TypeScript)]
 public interface IGetEntryPageRequestBase

@@ -5,7 +5,7 @@ using JetBrains.Annotations;
 namespace Qualara.Core.Contract.Api.Requests;
 
 [PublicModel(DeclareAsImplementedInterface = BooleanOption.True)]
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature )]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface IHaveIdsToExcludeRequest: IRequest
 {
     /// <summary>

@@ -7,7 +7,7 @@ namespace Qualara.Core.Contract.Api.Requests;
 /// Models the need to look up a free value for some (entity) property (fields).
 /// </summary>
 [PublicModel(DeclareAsImplementedInterface = BooleanOption.True)]
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature )]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface IIsStringUniqueRequest : IHaveIdsToExcludeRequest
 {
     /// <summary>

@@ -8,7 +8,7 @@ namespace Qualara.Core.Contract.Api.Requests;
 /// Generated for C# and Kotlin only. MaxOptions caps the number of returned matches.
 /// </summary>
 [PublicModel(DeclareAsImplementedInterface = BooleanOption.True, ApiClient = ApiClient.CSharp | ApiClient.Kotlin)]
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature )]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface ILookupRequest
 {
     string Pattern { get; }

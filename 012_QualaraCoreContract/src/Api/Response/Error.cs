@@ -94,8 +94,8 @@ public class ErrorOrValue<T>
     /// JsonIgnore keeps IsFailed out of the payload, since it is derived from Error.
     /// </summary>
     [Newtonsoft.Json.JsonIgnore]
-    [System.Diagnostics.CodeAnalysis.MemberNotNullWhen(returnValue: true, nameof(Error))]
-    [System.Diagnostics.CodeAnalysis.MemberNotNullWhen(returnValue: false, nameof(Value))]
+    [global::System.Diagnostics.CodeAnalysis.MemberNotNullWhen(returnValue: true, nameof(Error))]
+    [global::System.Diagnostics.CodeAnalysis.MemberNotNullWhen(returnValue: false, nameof(Value))]
     public bool IsFailed => Error != null;
 
     public Error? Error { get; private set; }

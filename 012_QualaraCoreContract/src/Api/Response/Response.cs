@@ -17,6 +17,9 @@ public class Response<T> : IResponse {
 
     public static Response<T> Create(ErrorOrValue<T> value)
         => new Response<T> { ErrorOrValue = value };
+
+    public static Response<T> Create(T value)
+        => Create(new ErrorOrValue<T>(value));
     
     public void EnsureSuccess()
     {

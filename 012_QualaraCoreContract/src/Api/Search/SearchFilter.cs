@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Qualara.Core.Contract.Api.Search;
 
-using System.Collections.Generic;
+using global::System.Collections.Generic;
 using ExhaustiveMatching;
 
 public static class SearchFilter

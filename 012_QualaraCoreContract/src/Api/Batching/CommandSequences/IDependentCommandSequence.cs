@@ -6,7 +6,7 @@ namespace Qualara.Core.Contract.Api.Batching.CommandSequences;
 /// <summary>
 /// Represents a sequence of commands that are dependent on each other.
 /// </summary>
-public interface IDependentCommandSequence
+public interface IDependentCommandSequence : ICommandSequence
 {
     /// <summary>
     /// Gets the command that should be executed before the dependent commands. The dependent commands should only run if the primary command was processed successfully.

@@ -8,7 +8,7 @@ namespace Qualara.Core.Contract.Api.EavFields.Api;
 /// <summary>
 /// Field type is given by name, not by the EavFieldKind number.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface ICreateEavFieldCommand : ICommand, IRequest
 {
     string DisplayName { get; init; }

@@ -14,7 +14,7 @@ namespace Qualara.Core.Contract.Api.EavFields.Api;
 ///
 /// Null means unchanged (for most properties below); an empty string clears the logical value (only applies to string and memo kind).
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface IUpdateEavFieldCommand : ICommand, IRequest
 {
     /// <summary>

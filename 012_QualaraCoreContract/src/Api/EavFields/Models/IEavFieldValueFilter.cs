@@ -6,7 +6,7 @@ namespace Qualara.Core.Contract.Api.EavFields.Models;
 /// <summary>
 /// EavFieldValue restrictions which may be sent alongside requests.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface IEavFieldValueFilter
 {
     /// <summary>

@@ -8,7 +8,7 @@ namespace Qualara.Core.Contract.Api.NumberSeries.Commands;
 /// <summary>
 /// An unset EndNumber creates an open-ended series. The system name is unique per org unit.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface ICreateNumberSeriesCommand : ICommand, IRequest, IHaveOrganizationalUnitId
 {
     // The stable identifier of the number series within an org unit.

@@ -6,7 +6,7 @@ namespace Qualara.Core.Contract.Api.NumberSeries.Requests;
 /// <summary>
 /// Use this request to get the next number series value of an organizational unit.
 /// </summary>
-[MeansImplicitUse(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature)]
+[UsedImplicitly(ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
 public interface IGetNextNumberSeriesValueRequest : IRequest
 {
     /// <summary>

@@ -1,10 +1,10 @@
 namespace Qualara.Core.Contract.Api.Response.Result;
 
-using System;
+using global::System;
 using Attributes;
 
 /// <summary>
 /// Wraps an enum result code for commands that return no other data.
 /// </summary>
 [PublicModel]
-public record CommandResult<TResultCode>(TResultCode ResultCode) where TResultCode : System.Enum;
+public record CommandResult<TResultCode>(TResultCode ResultCode) where TResultCode : global::System.Enum;

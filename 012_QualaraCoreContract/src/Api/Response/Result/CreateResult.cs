@@ -6,7 +6,7 @@ namespace Qualara.Core.Contract.Api.Response.Result;
 /// Returns the id assigned to a newly created entity.
 /// </summary>
 [PublicModel]
-[System.Diagnostics.DebuggerDisplay("CreateResult: Id={Id}")]
+[global::System.Diagnostics.DebuggerDisplay("CreateResult: Id={Id}")]
 public class CreateResult
 {
     public int Id { get; init; }

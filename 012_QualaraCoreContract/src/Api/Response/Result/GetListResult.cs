@@ -1,6 +1,6 @@
 namespace Qualara.Core.Contract.Api.Response.Result;
 
-using System.Collections.Generic;
+using global::System.Collections.Generic;
 using Attributes;
 
 /// <summary>
@@ -18,7 +18,7 @@ public class GetListResult<TEntity>
     public string EntityName => typeof(TEntity).Name;
 
     public static GetListResult<TEntity> Empty() => new GetListResult<TEntity>
-        { Entities = System.Array.Empty<TEntity>() };
+        { Entities = global::System.Array.Empty<TEntity>() };
 
     public void Deconstruct(out IReadOnlyList<TEntity> entities, out bool moreAvailable)
     {

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace Qualara.Core.Contract.Api.Response.Result;
 
 [PublicModel]
-[System.Diagnostics.DebuggerDisplay("GetResult: ResultCode={ResultCode} Value={Value}")]
+[global::System.Diagnostics.DebuggerDisplay("GetResult: ResultCode={ResultCode} Value={Value}")]
 public class GetResult<T>
 {
     public GetResultCode ResultCode { get; private set; }

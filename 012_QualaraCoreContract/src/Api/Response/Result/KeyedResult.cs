@@ -4,7 +4,7 @@ using Qualara.Core.Contract.Api.Attributes;
 namespace Qualara.Core.Contract.Api.Response.Result;
 
 [PublicModel]
-[System.Diagnostics.DebuggerDisplay("KeyedResult: ResultCode={ResultCode} Key={Key} Value={Value}")]
+[global::System.Diagnostics.DebuggerDisplay("KeyedResult: ResultCode={ResultCode} Key={Key} Value={Value}")]
 public class KeyedResult<TKey,TValue> : GetResult<TValue>
 {
     public TKey Key { get; }

@@ -1,6 +1,6 @@
 namespace Qualara.Core.Contract.Api.Response.Result;
 
-using System;
+using global::System;
 using Attributes;
 
 /// <summary>

@@ -1,0 +1,5 @@
+namespace Qualara.Core.Contract.Api.EavFields.ModelUpdates;
+
+public interface IClearEavValueModelUpdate : ISetEavValueModelUpdate
+{
+}

@@ -1,0 +1,8 @@
+namespace Qualara.Core.Contract.Api.System.Tenant;
+
+public enum TenantKind
+{
+    Tenant,
+    Template,
+    Main
+}

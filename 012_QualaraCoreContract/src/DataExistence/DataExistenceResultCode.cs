@@ -1,0 +1,6 @@
+namespace Qualara.Core.Contract.DataExistence;
+
+public enum DataExistenceResultCode
+{
+    Success
+}

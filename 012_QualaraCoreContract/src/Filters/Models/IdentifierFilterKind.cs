@@ -1,0 +1,7 @@
+namespace Qualara.Core.Contract.Filters.Models;
+
+public enum IdentifierFilterKind
+{
+    Pattern,
+    ExactMatch
+}

@@ -1,0 +1,6 @@
+namespace Qualara.Core.Contract.Tokens;
+
+public interface ITokenContext
+{
+    string GetCurrentToken();
+}
