@@ -7,7 +7,6 @@ namespace Qualara.Core
     using App.ModuleInits;
     using Audit;
     using Authentication;
-    using Batching;
     using Caching;
     using Container;
     using Contract.App;
@@ -42,7 +41,6 @@ namespace Qualara.Core
     using Scrambler;
     using Services;
     using ServiceImpl.Commands;
-    using ServiceImpl.Queries;
     using ServiceImpl.Requests;
     using Tasks;
     using Tenant.Deployment;

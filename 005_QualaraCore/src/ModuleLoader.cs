@@ -161,9 +161,9 @@ namespace Qualara.Core
             var directory = System.AppDomain.CurrentDomain.BaseDirectory;
             if (directory != null)
             {
-                // Only top-level files matching qualara.*.dll are loaded; the entry assembly is
-                // already loaded and other libraries load through normal resolution.
-                foreach (var file in Directory.GetFiles(directory, "qualara.*.dll", SearchOption.TopDirectoryOnly))
+                // Only top-level files matching qualara.*.dll, in any letter case, are loaded; the
+                // entry assembly is already loaded and other libraries load through normal resolution.
+                foreach (var file in Directory.GetFiles(directory, "qualara.*.dll", new EnumerationOptions { MatchCasing = MatchCasing.CaseInsensitive }))
                 {
                     Assembly.LoadFrom(file); //Core is already loaded as an entry point, this ensures it that moduled will load too
                 }

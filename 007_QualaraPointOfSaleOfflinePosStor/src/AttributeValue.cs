@@ -1,5 +1,3 @@
-using Qualara.PointOfSale.Kernel.Abstractions;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 using Microsoft.Data.Sqlite;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;

@@ -62,11 +62,11 @@ public sealed class CustomerDirectory
 		}
 
 		// With no usable name, the id is shown instead.
-		return new CustomerInfo { Id = id, Name = name.Length > 0 ? name : $"Kunde {id}", Kind = CustomerKind.Private };
+		return new CustomerInfo { Id = id, Name = name.Length > 0 ? name : $"Kunde {id}", Kind = CustomerKinds.Person };
 	}
 
 	/// <summary>A new customer, waiting until Sapera can take them.</summary>
-	public CustomerInfo Create(string name, CustomerKind kind, string? phone, string? email, int? clubGroupId = null, bool isConsentReceived = false, string? debtorCategory = null, string? cvr = null, string? address = null, string? postalCode = null, string? city = null)
+	public CustomerInfo Create(string name, int kind, string? phone, string? email, int? clubGroupId = null, bool isConsentReceived = false, string? debtorCategory = null, string? cvr = null, string? address = null, string? postalCode = null, string? city = null)
 	{
 		var customer = new CustomerInfo
 		{

@@ -6,8 +6,8 @@ namespace Qualara.PointOfSale.OfflinePos.Store;
 public enum JournalState
 {
     Pending = 0,
-    Applied = 1,
-    Conflict = 2,
-    Failed = 3,
+    Sent = 1,
+    Changed = 2,
+    Rejected = 3,
     Dropped = 4,
 }

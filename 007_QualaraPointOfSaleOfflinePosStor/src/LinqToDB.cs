@@ -26,27 +26,26 @@ namespace Qualara.PointOfSale.OfflinePos.Store
         int Id,
         string SystemName,
         string DisplayName,
-        Web.ServiceClients.ProductDashboardSourceKind SourceType,
+        Snapshot.ProductDashboardSourceKind SourceType,
         int Order,
         bool IsSearchSupported,
         IReadOnlyList<ProductHit> Products,
-        Web.ServiceClients.ProductLayoutKind LayoutType = Web.ServiceClients.ProductLayoutKind.TILE)
+        Snapshot.ProductLayoutKind LayoutType = Snapshot.ProductLayoutKind.Tiles)
     {
         /// <summary>
         /// Both plain and category tables count as table layout; every other layout is treated as
         /// tiles.
         /// </summary>
         public bool IsTable =>
-            LayoutType is Web.ServiceClients.ProductLayoutKind.TABLE or Web.ServiceClients.ProductLayoutKind.CATEGORY_TABLE;
+            LayoutType is Snapshot.ProductLayoutKind.Grid or Snapshot.ProductLayoutKind.InlineGrid;
 
         /// <summary>
-        /// Only these three source kinds carry their own product list; other tab sources are
+        /// Only these two source kinds carry their own product list; other tab sources are
         /// expected to get products elsewhere.
         /// </summary>
         public bool HasOwnProducts =>
-            SourceType is Web.ServiceClients.ProductDashboardSourceKind.PRODUCT_TAB
-                or Web.ServiceClients.ProductDashboardSourceKind.LOCATION_TAB
-                or Web.ServiceClients.ProductDashboardSourceKind.CATEGORY_TAB;
+            SourceType is Snapshot.ProductDashboardSourceKind.Custom
+                or Snapshot.ProductDashboardSourceKind.ProductCategory;
     }
     public sealed class ProductTableExtras
     {

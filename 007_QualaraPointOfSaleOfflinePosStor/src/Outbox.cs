@@ -2,7 +2,6 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 using Qualara.PointOfSale.Kernel.Signing;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 using Microsoft.Data.Sqlite;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;

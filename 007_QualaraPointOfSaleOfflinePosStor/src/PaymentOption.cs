@@ -1,4 +1,4 @@
-using Qualara.Accounting.Web.ServiceClients;
+using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;
 

@@ -1,4 +1,4 @@
-using Qualara.Inventory.Web.ServiceClients;
+using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;
 
@@ -21,14 +21,13 @@ public sealed record ProductAttributeInfo(
     ProductAttributeKind Kind)
 {
     /// <summary>Numeric kinds capture a typed number on a variant.</summary>
-    public bool IsNumeric => Kind is ProductAttributeKind.Integer
-        or ProductAttributeKind.IntegerOptions
+    public bool IsNumeric => Kind is ProductAttributeKind.Int
+        or ProductAttributeKind.IntOptions
         or ProductAttributeKind.Decimal
         or ProductAttributeKind.DecimalOptions;
 
     /// <summary>Options kinds capture exactly one option on a variant.</summary>
-    public bool IsOptions => Kind is ProductAttributeKind.Options
-        or ProductAttributeKind.IntegerOptions
-        or ProductAttributeKind.DecimalOptions
-        or ProductAttributeKind.Combinations;
+    public bool IsOptions => Kind is ProductAttributeKind.StringOptions
+        or ProductAttributeKind.IntOptions
+        or ProductAttributeKind.DecimalOptions;
 }

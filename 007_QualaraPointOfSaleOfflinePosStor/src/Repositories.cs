@@ -1,6 +1,5 @@
 using System.Text.Json;
-using Qualara.Financial.Web.ServiceClients;
-using Qualara.PointOfSale.Web.ServiceClients;
+using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;
 

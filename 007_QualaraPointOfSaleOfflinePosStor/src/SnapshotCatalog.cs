@@ -1,10 +1,8 @@
 using System.Data.Common;
 using System.Globalization;
 using System.Runtime.CompilerServices;
-using Qualara.Accounting.Web.ServiceClients;
-using Qualara.Inventory.Web.ServiceClients;
+using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
 using Qualara.PointOfSale.Kernel.Discounts;
-using Qualara.PointOfSale.Web.ServiceClients;
 using Qualara.PointOfSale.Kernel.Pricing;
 using Microsoft.Data.Sqlite;
 
@@ -160,7 +158,7 @@ public sealed class SnapshotCatalog
 		// Category tabs list every enabled product in the joined categories, with phased-out items
 		// and items without an identifier last, capped at CategoryTabLimit. Product tabs keep
 		// their stored order and include disabled products.
-		command.CommandText = sourceType == ProductDashboardSourceKind.Category ? $"""
+		command.CommandText = sourceType == ProductDashboardSourceKind.ProductCategory ? $"""
 			{HitSelect}
 			FROM tab_categories t
 			JOIN products p ON p.category_id = t.category_id

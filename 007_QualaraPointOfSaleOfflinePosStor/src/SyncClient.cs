@@ -97,7 +97,7 @@ public sealed class SyncClient(HttpClient http, int storeId, string snapshotPath
             outbox.ResetCustomerLinks();
             // All counts are zero because nothing was applied incrementally; ServerReset marks the
             // 410 path apart from a plain schema-mismatch replacement.
-            return new ChangeSummary(0, 0, 0, 0, time.GetLocalNow(), SnapshotReplaced: true){ServerReset = true};
+            return new ChangeSummary(0, 0, 0, 0, time.GetLocalNow(), Replaced: true){ServerReset = true};
         }
         try
         {
@@ -105,7 +105,7 @@ public sealed class SyncClient(HttpClient http, int storeId, string snapshotPath
             if (ReadMeta(temporary, "schema_version") != SchemaVersion.ToString(CultureInfo.InvariantCulture))
             {
                 await DownloadSnapshotAsync(cancellation);
-                return new ChangeSummary(0, 0, 0, 0, time.GetLocalNow(), SnapshotReplaced: true);
+                return new ChangeSummary(0, 0, 0, 0, time.GetLocalNow(), Replaced: true);
             }
 
             return changes.Apply(snapshotPath, temporary);

@@ -30,7 +30,7 @@ public sealed class OrderJournal
     public PendingOrderEdit? PendingEdit(int orderId)
     {
         var entry = journal.OpenFor(EntityKey(orderId))
-            .LastOrDefault(it => it.Kind == EditKind && it.State == JournalState.Waiting);
+            .LastOrDefault(it => it.Kind == EditKind && it.State == JournalState.Pending);
         return entry is null ? null : new PendingOrderEdit(entry, entry.Payload.FromOrderJson<EditOrderChange>());
     }
 
@@ -38,7 +38,7 @@ public sealed class OrderJournal
     /// An order is blocked while any entry for it is sending or failed, whatever its kind.
     /// </summary>
     public bool IsBlocked(int orderId) => journal.OpenFor(EntityKey(orderId)).Any(it =>
-        it.State is JournalState.Sending or JournalState.Failed);
+        it.State is JournalState.Changed or JournalState.Rejected);
 
     /// <summary>Ordren som den skal rettes: den ventende rettelse, ellers ordren hentet til enheden.</summary>
     public async Task<OrderEdit?> EditStartAsync(int orderId)

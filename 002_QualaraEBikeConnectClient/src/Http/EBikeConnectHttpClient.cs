@@ -1,7 +1,6 @@
 using System.Net;
 using System.Net.Http.Headers;
 using Qualara.Core.Contract.Extensions;
-using Qualara.Core.Contract.Extensions.Polyfills;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient.Http;
 using Qualara.Core.DateAndTime;

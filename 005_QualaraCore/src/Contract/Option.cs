@@ -29,7 +29,7 @@ namespace Qualara.Core.Contract
 
         public bool IsSome => _isSome;
 
-        public T Value => _isSome ? (_value) : (throw new InvalidOperationException("Can't retrieve value from None option instance"));
+        public T Value => _isSome ? _value : throw new InvalidOperationException("Can't retrieve value from None option instance");
     }
 
     public static class Option

@@ -9,7 +9,7 @@ namespace Qualara.Core.DateAndTime
         {
             Year = year;
             Month = month;
-            MonthStart = DateUtils.GetStartOfDay(year, month);
+            MonthStart = DateUtils.GetStartOfDay(year, month, 1);
             MonthEnd = DateUtils.GetMonthEnd(MonthStart);
 
             // Week numbers are clamped to the budget year. A month start that falls in the

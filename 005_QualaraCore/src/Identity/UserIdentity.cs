@@ -8,7 +8,6 @@ using System.Security.Principal;
 using System.Threading;
 using Qualara.Core.Authentication;
 using Qualara.Core.Contract.Api.System.Identity;
-using Qualara.Core.Contract.Api.System.Organization;
 using Qualara.Core.Contract.Api.System.Tenant;
 using Qualara.Core.Contract.Extensions.Polyfills;
 using Qualara.Core.Operations;

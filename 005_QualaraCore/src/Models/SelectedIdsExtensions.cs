@@ -17,10 +17,10 @@ namespace Qualara.Core.Models
             // passing silently.
             switch (selectedIds.Kind)
             {
-                case SelectedIdsKind.IncludeOnly:
+                case SelectedIdsKind.Include:
                     selectedIds.Ensure(it => it.IncludeIds).IsSome();
                     break;
-                case SelectedIdsKind.ExcludeOnly:
+                case SelectedIdsKind.Exclude:
                     selectedIds.Ensure(it => it.ExcludeIds).IsSome();
                     break;
                 default:
@@ -50,8 +50,8 @@ namespace Qualara.Core.Models
         {
             return selectedIds.Kind switch
             {
-                SelectedIdsKind.IncludeOnly => new IdsFilter.IncludeIdsFilter(selectedIds.IncludeIds.Value),
-                SelectedIdsKind.ExcludeOnly => new IdsFilter.ExcludeIdsFilter(selectedIds.ExcludeIds.Value),
+                SelectedIdsKind.Include => new IdsFilter.IncludeIdsFilter(selectedIds.IncludeIds.Value),
+                SelectedIdsKind.Exclude => new IdsFilter.ExcludeIdsFilter(selectedIds.ExcludeIds.Value),
                 _ => throw ExhaustiveMatch.Failed(selectedIds.Kind)
             };
         }

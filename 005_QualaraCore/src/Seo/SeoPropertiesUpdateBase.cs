@@ -3,6 +3,7 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Seo;
 using Qualara.Core.ModelUpdates;
 using Qualara.Core.Validation.Guards;
+using Qualara.Core.Validation.Guards.Validators;
 
 namespace Qualara.Core.Seo
 {

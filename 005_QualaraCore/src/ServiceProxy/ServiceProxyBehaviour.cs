@@ -7,7 +7,6 @@ using Qualara.Core.Api;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Exceptions;
-using Qualara.Core.Contract.Api.Response.Monade;
 using Qualara.Core.Contract.Exceptions;
 using Qualara.Core.Contract.Json;
 using Qualara.Core.Contract.Response;
@@ -30,7 +29,7 @@ namespace Qualara.Core.ServiceProxy
 
         /// <summary>
         /// Any failure here, including a null request, is rethrown as RequestValidationException,
-        /// so CreateError maps it to ErrorCode.RequestValidation rather than a generic error.
+        /// so CreateError maps it to ErrorCode.Validation rather than a generic error.
         /// </summary>
         private static void ValidateRequest(IRequest request)
         {
@@ -190,14 +189,14 @@ namespace Qualara.Core.ServiceProxy
             {
                 case RequestValidationException requestValidationException:
                     {
-                        code = ErrorCode.RequestValidation;
+                        code = ErrorCode.Validation;
                         message = requestValidationException.ToResponseErrorMessage();
                         break;
                     }
 
                 case TenantDatabaseSettingsNotFoundException tenantDatabaseSettingsNotFoundException:
                     {
-                        code = ErrorCode.TenantDatabaseSettingsNotFound;
+                        code = ErrorCode.NoTenant;
                         message = tenantDatabaseSettingsNotFoundException.Message;
                         break;
                     }
@@ -211,7 +210,7 @@ namespace Qualara.Core.ServiceProxy
 
                 case EntityNotExistsException entityNotExistsException:
                     {
-                        code = ErrorCode.EntityNotExists;
+                        code = ErrorCode.NotExists;
                         message = entityNotExistsException.Message;
                         break;
                     }
@@ -232,14 +231,14 @@ namespace Qualara.Core.ServiceProxy
 
                 case ServerTimeoutException serverTimeoutException:
                     {
-                        code = ErrorCode.ServerTimeout;
+                        code = ErrorCode.Timeout;
                         message = serverTimeoutException.Message;
                         break;
                     }
                     
                 case JsonDeserializationException jsonDeserializationException:
                     {
-                        code = ErrorCode.JsonDeserialization;
+                        code = ErrorCode.JsonDeserializationError;
                         message = jsonDeserializationException.Message;
                         messageData = jsonDeserializationException.JsonData;
                         break;
@@ -247,7 +246,7 @@ namespace Qualara.Core.ServiceProxy
 
                 default:
                     {
-                        code = ErrorCode.GenericException;
+                        code = ErrorCode.InternalError;
                         message = exception.Message;
                         break;
                     }

@@ -375,13 +375,13 @@ namespace Qualara.Core.Util
         {
             switch (filter.Kind)
             {
-                case StringFilterKind.Contains:
+                case StringFilterKind.Pattern:
                     return Expression.Lambda<Func<TEntity, bool>>(
                         Expression.Call(memberAccessor.Body, typeof(string).GetMethod("Contains", new[] { typeof(string) })!, Expression.Constant(filter.Pattern!.Value)),
                         memberAccessor.Parameters.Single());
-                case StringFilterKind.IsEmpty:
+                case StringFilterKind.HasNoValue:
                     return IsNullOrEmpty(memberAccessor);
-                case StringFilterKind.IsNotEmpty:
+                case StringFilterKind.HasValue:
                     return IsNullOrEmpty(memberAccessor).Not();
                 default:
                     // Any StringFilterKind not handled here throws, so a new kind needs its own

@@ -665,7 +665,7 @@ public partial class GoodsReceiptPage : IAsyncDisposable
 	private async Task RetryAsync(JournalEntry change)
 	{
 		// A conflict is retried with askAnyway, a failure as a plain retry.
-		Journal.Retry(change.Id, askAnyway: change.State == JournalState.Conflict);
+		Journal.Retry(change.Id, askAnyway: change.State == JournalState.Changed);
 		await AfterChangeAsync();
 	}
 
@@ -688,7 +688,7 @@ public partial class GoodsReceiptPage : IAsyncDisposable
 			await Runner.RunAsync();
 			// Only the first conflict or failure is shown as the message.
 			var open = Receipts.OpenChanges(receipt.Id)
-				.FirstOrDefault(it => it.State is JournalState.Conflict or JournalState.Failed);
+				.FirstOrDefault(it => it.State is JournalState.Changed or JournalState.Rejected);
 			_message = open?.Message ?? T["Sendt til Sapera."];
 			_messageIsError = open is not null;
 		}

@@ -651,7 +651,7 @@ public class SalesOrdersPage : ComponentBase, IAsyncDisposable
 
 		// Changes that failed or were rejected stay visible on the order until they are dealt with
 		// on the changes screen.
-		foreach (var stopped in _changes.Where(it => it.State is JournalState.Failed or JournalState.Rejected))
+		foreach (var stopped in _changes.Where(it => it.State is JournalState.Changed or JournalState.Rejected))
 		{
 			builder.OpenElement(278, "div");
 			builder.AddAttribute(279, "class", "mobile-card mobile-card-warn");
@@ -848,7 +848,7 @@ public class SalesOrdersPage : ComponentBase, IAsyncDisposable
 		// The reload comes first, so the check below finds the saved order in the fresh list.
 		await LoadAsync(false);
 		// An error is recorded on the change itself.
-		var stopped = _savedChange is { } changeId && Journal.Find(changeId) is { State: JournalState.Failed or JournalState.Rejected } failed
+		var stopped = _savedChange is { } changeId && Journal.Find(changeId) is { State: JournalState.Changed or JournalState.Rejected } failed
 			? failed : null;
 		var outcome = stopped is null ? null : T.Format("Ordren blev ikke gemt i Misavia: {0}", stopped.Message);
 		// The saved order is opened only if it is in the user's list.
@@ -969,7 +969,7 @@ public class SalesOrdersPage : ComponentBase, IAsyncDisposable
 					it.Kind == "salesorder.changequantity"
 					&& it.State == JournalState.Pending
 					&& SalesOrderService.Read<ChangeQuantityChange>(it.Payload).ItemId == line.Id))
-			Journal.Mark(pending.Id, JournalState.Superseded, T["Erstattet af en nyere ændring"]);
+			Journal.Mark(pending.Id, JournalState.Dropped, T["Erstattet af en nyere ændring"]);
 		// If the new value equals the fetched quantity, superseding the pending change is enough.
 		// For example, with fetched 2, pending 3 and a − tap, the result is 2 and no new change is
 		// queued.
@@ -1033,7 +1033,7 @@ public class SalesOrdersPage : ComponentBase, IAsyncDisposable
 	private string ChangeState(JournalEntry change) => change.State switch
 	{
 		JournalState.Pending => T["venter på at komme i Misavia"],
-		JournalState.Failed => T["ordren er ændret i Misavia"],
+		JournalState.Changed => T["ordren er ændret i Misavia"],
 		JournalState.Rejected => T["afvist af Misavia"],
 		_ => "",
 	};

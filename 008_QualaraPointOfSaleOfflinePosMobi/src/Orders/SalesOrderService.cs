@@ -299,7 +299,7 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
         // replayed a second time.
         foreach (var quick in QuickChanges(edited.Id!.Value))
         {
-            uz.Mark(quick.Id, JournalState.Superseded, Localization.Texts.L("Samlet i ordreændringen"));
+            uz.Mark(quick.Id, JournalState.Dropped, Localization.Texts.L("Samlet i ordreændringen"));
         }
 
         return id;
@@ -339,7 +339,7 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
     // Hurtige ændringer, der ikke er kommet til QUALARA‑siden ændret endnu, foldes ind i fremviseren, så kassen
     // ikke mærker andet end at de lå der allerede; går det galt rammer afspilningen istedet.
     private IEnumerable<JournalEntry> QuickChanges(int orderId) =>
-        OpenChanges(orderId).Where(it => it.State == JournalState.Open && it.Kind is AddItemKind or ChangeQuantityKind);
+        OpenChanges(orderId).Where(it => it.State == JournalState.Pending && it.Kind is AddItemKind or ChangeQuantityKind);
 
     private static void Fold(OrderEdit order, JournalEntry quick)
     {

@@ -33,7 +33,7 @@ public interface IHttpSender
     Task<Response<HtmlPage>> GetHtmlPageAsync(IRequest request, string moduleName, string serviceName, string method);
 }
 
-public interface IWebClient<T> where T : class
+public interface IWebClient<out T> where T : class
 {
     T Service { get; }
 

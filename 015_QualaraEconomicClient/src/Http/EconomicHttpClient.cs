@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Net.Http;
 using System.Text;
-using Qualara.Core.Contract.Constants;
 using Qualara.Core.Contract.WebClient.Http;
 using Qualara.Core.Logging.Performance;
 using Qualara.EconomicClient.Models;

@@ -103,7 +103,7 @@ public partial class SalesOrdersScreen
         // or a new order without an id, gets the "saved on the till" text. Otherwise the order's
         // identifier is shown.
         var pending = _savedChange is { } changeId ? Changes.Find(changeId) : null;
-        (_message, _error) = pending is { State: JournalState.Sent or JournalState.Failed }
+        (_message, _error) = pending is { State: JournalState.Changed or JournalState.Rejected }
             ? (null, T.Format("{0} blev ikke gemt i Sapera: {1}", _singular, pending.Message))
             : pending is { State: JournalState.Pending } || id == null
                 ? (T.Format("{0} er gemt på kassen og sendes til Sapera, når der er forbindelse.", _singular), _error)

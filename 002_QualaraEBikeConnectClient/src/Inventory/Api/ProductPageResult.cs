@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Qualara.Core.Contract.Extensions.Polyfills;
 using Qualara.EBikeConnectClient.Http.Models;
 using Qualara.EBikeConnectClient.Inventory.Models;
 

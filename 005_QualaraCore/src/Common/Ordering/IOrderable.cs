@@ -3,6 +3,13 @@ using Qualara.Core.Contract;
 
 namespace Qualara.Core.Common.Ordering
 {
+	/// <summary>
+	/// An orderable entity whose order key is an int.
+	/// </summary>
+	public interface IOrderable : IOrderable<int>
+	{
+	}
+
 	public interface IOrderable<TOrderKey> : IDomainEntity where TOrderKey : IComparable<TOrderKey>
 	{
 		int Order { get; set; }

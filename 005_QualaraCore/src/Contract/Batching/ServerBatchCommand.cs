@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Qualara.Core.App.QualaraServices;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Batching.CommandSequences;
 using Qualara.Core.Contract.Batching.CommandSequences;

@@ -55,7 +55,7 @@ namespace Qualara.Core.Contract.Lookup
         private List<TEntity> DoLookup(TRequest request)
         {
             var result = new List<TEntity>();
-            var subPatterns = SearchFilter.SplitToSubPatterns(request.Pattern);
+            var subPatterns = SearchFilter.SplitToSubPatterns(request.Pattern, SubPatternsBehaviour.TakeAll);
             // When the pattern yields no sub-patterns, this returns an empty list without opening
             // a database scope.
             if (!subPatterns.Any())
@@ -65,7 +65,7 @@ namespace Qualara.Core.Contract.Lookup
 
             using (var scope = _dbScopeContext.CreateReadDbScope())
             {
-                var query = scope.Query<TEntity>();
+                IQueryable<TEntity> query = scope.Query<TEntity>();
                 // Sub-patterns are applied one after another, and each filter gets the query
                 // produced by the previous one.
                 query = ApplyLookup(request, query, subPatterns);

@@ -42,7 +42,7 @@ namespace Qualara.Core.Contract.Validation
 
                 if (entityIdsToExclude != null && entityIdsToExclude.Any())
                 {
-                    query = query.WhereNotIn(it => it.Id, entityIdsToExclude);
+                    query = query.WhereIdNotIn(it => it.Id, entityIdsToExclude);
                 }
 
                 return !query.Any();

@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using Qualara.Core.Data.Session.Reader.IncludeAll;
 
 namespace Qualara.Core.Data.Session
 {

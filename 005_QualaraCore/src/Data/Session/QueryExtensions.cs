@@ -150,7 +150,7 @@ namespace Qualara.Core.Data.Session
             => query.Where(EnumConstraintBuilderWithLimits.In(memberAccessor, values));
 
         /// <summary>
-        /// Unspecified and any unknown option leave the query unfiltered; No negates the yes
+        /// None and any unknown option leave the query unfiltered; No negates the yes
         /// condition rather than taking a separate expression.
         /// </summary>
         public static IQuery<TEntity> WhereYesOrNo<TEntity>(this IQuery<TEntity> query,
@@ -161,7 +161,7 @@ namespace Qualara.Core.Data.Session
             {
                 BoolFilterOptions.Yes => query.Where(yesCondition),
                 BoolFilterOptions.No => query.Where(yesCondition.Not()),
-                BoolFilterOptions.Unspecified => query,
+                BoolFilterOptions.None => query,
                 _ => query
             };
 

@@ -208,13 +208,13 @@ namespace Qualara.Core.Data.Session
             Expression<Func<TEntity, bool>> isNull = Expression.Lambda<Func<TEntity, bool>>(Expression.Equal(memberAccessor.Body, Expression.Constant(null)), memberAccessor.Parameters.Single());
             switch (filter.FilterKind)
             {
-                case NullableRangeFilterKind.SatisfiesNullability:
+                case NullableRangeFilterKind.IsNull:
                     return where(isNull);
                 case NullableRangeFilterKind.Range:
                     // Range is asserted non-null for the Range kind; if it is null here, reading
                     // Value throws.
                     return where(ConstraintBuilder.InRange(memberAccessor, filter.Range!.Value));
-                case NullableRangeFilterKind.Not:
+                case NullableRangeFilterKind.IsNotNull:
                     return where(isNull.Not());
                 default:
                     // ExhaustiveMatch.Failed produces the exception for a kind that none of the
@@ -225,9 +225,9 @@ namespace Qualara.Core.Data.Session
 
         public static IQueryable<TEntity> WhereInRangeOrSatisfiesNullability<TEntity>(this IQueryable<TEntity> query, Expression<Func<TEntity, DateTimeOffset?>> memberAccessor, Optional<NullableDateRangeFilter> optionalFilter) where TEntity : class
         {
-            // Named arguments pick the internal generic overload, with the IQueryable being passed
-            // as its Where function through the method group conversion.
-            return optionalFilter?.Value == null ? query : WhereInRangeOrSatisfiesNullability(query: query, memberAccessor: memberAccessor, filter: optionalFilter.Value);
+            // The internal generic overload gets the IQueryable's Where as its Where function,
+            // through the method group conversion.
+            return optionalFilter?.Value == null ? query : WhereInRangeOrSatisfiesNullability<IQueryable<TEntity>, TEntity>(query.Where, memberAccessor, optionalFilter.Value);
         }
 
         public static IQueryable<TEntity> WhereInRangeOrSatisfiesNullability<TEntity>(this IQueryable<TEntity> query, Expression<Func<TEntity, int?>> memberAccessor, Optional<NullableIntegerRangeFilter> optionalFilter) where TEntity : class
@@ -240,7 +240,7 @@ namespace Qualara.Core.Data.Session
             Expression<Func<TEntity, bool>> isNull = Expression.Lambda<Func<TEntity, bool>>(Expression.Equal(memberAccessor.Body, Expression.Constant(null)), memberAccessor.Parameters.Single());
             switch (filter.FilterKind)
             {
-                case NullableRangeFilterKind.SatisfiesNullability:
+                case NullableRangeFilterKind.IsNull:
                     return query.Where(isNull);
                 case NullableRangeFilterKind.Range:
                     // For the Range kind, null values are always excluded, even when no bounds are
@@ -265,7 +265,7 @@ namespace Qualara.Core.Data.Session
                         constraint = constraint.And(excludeZero);
                     }
                     return query.Where(constraint);
-                case NullableRangeFilterKind.Not:
+                case NullableRangeFilterKind.IsNotNull:
                     return query.Where(isNull.Not());
                 default:
                     throw ExhaustiveMatch.Failed(filter.FilterKind);

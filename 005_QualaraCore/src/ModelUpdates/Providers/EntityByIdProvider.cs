@@ -9,7 +9,6 @@ namespace Qualara.Core.ModelUpdates.Providers
     using Qualara.Core.Contract.Api.Response.Exceptions;
     using Qualara.Core.Contract.Api.Response.Result;
     using Qualara.Core.Contract.Logging;
-    using Qualara.Core.Data.Repository;
     using Qualara.Core.Data.Scope;
     using Qualara.Core.Data.Session;
     using Qualara.Core.Logging.Performance;

@@ -38,7 +38,7 @@ namespace Qualara.Core.ModelUpdates.Session
 
             if (item == null)
             {
-                throw Exceptions.EntityNotExistsException.Create<TItem>(itemId);
+                throw Contract.Api.Response.Exceptions.EntityNotExistsException.Create<TItem>(itemId);
             }
 
             if (validationCheck != null)

@@ -44,6 +44,11 @@ namespace Qualara.Core.ServiceImpl.Commands
             _dbScopeContext = dbScopeContext;
         }
         
+        public TModel Create<TCommand>(TCommand command) where TCommand : IModelCreateCommand<TModel>
+        {
+            return Create(command, command.CreateModel);
+        }
+
         /// <summary>
         /// Uses the supplied getter instead of command.CreateModel. The created event is raised
         /// only after the transaction has been committed and disposed.
@@ -66,7 +71,7 @@ namespace Qualara.Core.ServiceImpl.Commands
                 return (updatedModel, null);
             }
             catch (Exception e) when (_dbExceptionHandler.IsConcurrencyException(e)) {
-                return (null, ErrorCode.ConcurrencyError);
+                return (null, ErrorCode.ConcurrencyConflict);
             }
         }
         

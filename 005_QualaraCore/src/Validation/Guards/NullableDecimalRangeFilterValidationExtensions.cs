@@ -20,7 +20,7 @@ namespace Qualara.Core.Validation.Guards
       {
         // Between needs at least one criterion, either a Range or an ExcludeZero flag. A Range
         // that is present must also be a valid range.
-        case NullableRangeFilterKind.Between:
+        case NullableRangeFilterKind.Range:
           Verify.Ensure(filter, it => it.Range)
             .IsNoneOr()
             .IsValidRange();
@@ -29,8 +29,8 @@ namespace Qualara.Core.Validation.Guards
           break;
         // NoValue and HasValue test only whether a value exists, so any Range must be absent.
         // ExcludeZero is not checked for these kinds.
-        case NullableRangeFilterKind.NoValue:
-        case NullableRangeFilterKind.HasValue:
+        case NullableRangeFilterKind.IsNull:
+        case NullableRangeFilterKind.IsNotNull:
           Verify.Ensure(filter, it => it.Range)
             .IsNone();
           break;

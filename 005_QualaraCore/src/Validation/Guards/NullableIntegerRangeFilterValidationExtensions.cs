@@ -19,7 +19,7 @@ namespace Qualara.Core.Validation.Guards
       {
         // A Between filter with neither Range nor ExcludeZero set is rejected, because it would
         // select nothing specific.
-        case NullableRangeFilterKind.Between:
+        case NullableRangeFilterKind.Range:
           Verify.Ensure(filter, it => it.Range)
             .IsNoneOr()
             .IsValidRange();
@@ -27,8 +27,8 @@ namespace Qualara.Core.Validation.Guards
             throw ValidationExceptions.Argument(nameof(filter), "Range or ExcludeZero is expected");
           break;
         // Presence-only kinds must not carry a Range.
-        case NullableRangeFilterKind.NoValue:
-        case NullableRangeFilterKind.HasValue:
+        case NullableRangeFilterKind.IsNull:
+        case NullableRangeFilterKind.IsNotNull:
           Verify.Ensure(filter, it => it.Range)
             .IsNone();
           break;

@@ -7,7 +7,6 @@ using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Extensions;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.Logger;
 using JetBrains.Annotations;
 
 namespace Qualara.SyncTool.Actions

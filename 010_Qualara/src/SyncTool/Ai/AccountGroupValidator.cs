@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Qualara.EBikeConnect;
 
 namespace Qualara.SyncTool.Ai;
 

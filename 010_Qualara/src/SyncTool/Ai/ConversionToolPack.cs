@@ -1,6 +1,4 @@
 using System.Text.Json;
-using Qualara.Core.Contract.Common.BusinessObjects;
-using Qualara.Core.Contract.Common.Services;
 
 namespace Qualara.SyncTool.Ai;
 

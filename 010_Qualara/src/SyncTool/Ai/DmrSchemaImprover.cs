@@ -1,4 +1,3 @@
-using Qualara.Core.AI;
 
 namespace Qualara.SyncTool.Ai;
 

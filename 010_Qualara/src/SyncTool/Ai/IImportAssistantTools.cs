@@ -164,7 +164,7 @@ public interface IImportAssistantTools
    ComparisonReport CheckComparison(string filePath);
 
    /// <summary>Lists what exists only in the target system for a folder.</summary>
-   MisaviaOnlyReport ListMisaviaOnly(string folder);
+   SaperaOnlyReport ListSaperaOnly(string folder);
 
    /// <summary>Copies category accounts from one unit to the destination units.</summary>
    CopyCategoryAccountsResult CopyCategoryAccounts(string sourceUnit, IReadOnlyList<string> destinationUnits);

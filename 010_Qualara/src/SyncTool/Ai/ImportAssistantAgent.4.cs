@@ -1,19 +1,4 @@
-using Qualara.EBikeConnectClient.Service;
-using Qualara.EBikeConnectClient.Types.DataContracts.CandidateImport;
-using Qualara.EBikeConnectClient.Types.DataContracts.Financial;
-using Qualara.EBikeConnectClient.Types.DataContracts.Host;
-using Qualara.ImportExport.Generic;
-using Qualara.ImportExport.Generic.Query;
-using Qualara.ImportExport.Generic.Results;
-using Qualara.ImportExport.Generic.Setup;
-using Qualara.ImportExport.Generic.Setup.Extractor;
-using Qualara.Common.Configuration;
-using Qualara.Common.NLog;
-using Qualara.Core.Service;
-using Qualara.Core.Types.DataContracts.Entities;
 using Qualara.EBikeConnectClient;
-using Qualara.EBikeConnectClient.Types.DataContracts.Security;
-using Qualara.EBikeConnectClient.Types.Environment;
 using System.Data;
 using System.Text.Json;
 

@@ -112,7 +112,7 @@ namespace Qualara.SyncTool.Ai
                 figureRows,
                 files, decisionLines, openPoints,
                 sections ?? Array.Empty<ConversionReportSection>(), ReportFinanceSetup(report.Folder),
-                ReportReconciliation.Attachments(report.Folder), SaperaHealthCheck.Recent(_modelController, HealthCheckMaxAge),
+                ReportReconciliation.Attachments(report.Folder), MisaviaHealthCheck.Recent(_modelController, HealthCheckMaxAge),
                 categoryValued, ReportStandardMapping());
             try
             {

@@ -220,10 +220,10 @@ namespace Qualara.SyncTool.Ai
             }
 
             // Identifier validation is switched on unless the caller set the parameter explicitly.
-            var defaultTrue = step.Parameters.FirstOrDefault(p => p.ParameterName == BaseImportActionParameterNames.UseSaperaIdentifierValidationRules);
+            var defaultTrue = step.Parameters.FirstOrDefault(p => p.ParameterName == BaseImportActionParameterNames.UseMisaviaIdentifierValidationRules);
             // Setting the value to true happens only when the parameter already exists (for
             // example, seeded from the action defaults) and the caller did not supply it.
-            if (defaultTrue != null && proposal.Parameters?.ContainsKey(BaseImportActionParameterNames.UseSaperaIdentifierValidationRules) != true)
+            if (defaultTrue != null && proposal.Parameters?.ContainsKey(BaseImportActionParameterNames.UseMisaviaIdentifierValidationRules) != true)
                 defaultTrue.ParameterValue = "true";
 
             _modelController.RaiseUiPropertyChangedEvents();

@@ -5,8 +5,6 @@ using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
-using Qualara.ServiceClient.BaseClasses;
-using Qualara.ServiceClient.CsWriter.Extensions;
 using System.Data;
 
 namespace Qualara.SyncTool.Ai;
@@ -302,7 +300,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
                 var request = new GetDraftEntriesPageRequest
                 {
                     DraftId = Optional.New(draft.Id),
-                    IsBookedOptions = Optional.New(BoolFilterOptions.False),
+                    IsBookedOptions = Optional.New(BoolFilterOptions.No),
                     PropertiesToLoad = Optional.New(DraftEntryPropertiesToLoad.Appendix | DraftEntryPropertiesToLoad.Accounts),
                     IncludeOverallEntryCount = withTotal,
                     Offset = offset,
@@ -330,7 +328,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
             entryClient.GetDraftEntriesPage(new GetDraftEntriesPageRequest
             {
                 DraftId = Optional.New(draft.Id),
-                IsBookedOptions = Optional.New(BoolFilterOptions.True),
+                IsBookedOptions = Optional.New(BoolFilterOptions.Yes),
                 Offset = 0,
                 Count = 1
             }).UnwrapValue().Entries.Count > 0;

@@ -296,7 +296,7 @@ namespace Qualara.SyncTool.Ai
                     Unavailable: false);
             }
 
-            var result = SaperaJournalLookup.List(_modelController, workspace);
+            var result = MisaviaJournalLookup.List(_modelController, workspace);
 
             // A null lookup result becomes an empty list flagged Unavailable, so callers can tell
             // it from a workspace with no journals.

@@ -1,9 +1,8 @@
 using System.Globalization;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
-using Qualara.Core.Contract.Api.Query;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Api.Response.Result.Extensions;
+using static Qualara.Core.Contract.Api.Response.Result.Extensions;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
@@ -39,7 +38,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
 
             // Any result code other than Deleted counts as a refusal. UsageKinds may be null and
             // then lists nothing.
-            var deleted = result.DeleteResultCode == DeleteResultCode.Deleted;
+            var deleted = result.DeleteResultCode == DeleteResultCode.Success;
             return new ConversionSetupResult(deleted, deleted
                 ? $"Financial year {start:dd-MM-yyyy} – {end:dd-MM-yyyy} deleted."
                 : $"Sapera didn't delete it ({result.DeleteResultCode}): it is used by {
@@ -224,7 +223,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
             var instance = client.GetProductInstancesByIdentifiers(
                                new GetProductInstancesByIdentifiersRequest { Identifiers = [identifier] })
                                .UnwrapValue()
-                               .FirstOrDefault(it => it.ResultCode == GetResultCode.Ok)?.UnwrapValue()
+                               .FirstOrDefault(it => it.ResultCode == GetResultCode.Success)?.UnwrapValue()
                            ?? throw new ArgumentException($"No machine with identifier '{identifier}'.");
 
             // An unchanged serial number returns success without asking for confirmation, so

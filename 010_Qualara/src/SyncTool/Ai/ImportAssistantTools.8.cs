@@ -2,29 +2,15 @@ using System.Collections.Frozen;
 using System.Threading;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Query.Sorting;
-using Qualara.Core.Contract.Diagnostics.Logging;
 using Qualara.Core.Contract.Tokens;
 using Qualara.EBikeConnectClient;
-using Qualara.Globalization;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.Parties.Web.ServiceClients;
-using Qualara.Products.Web.ServiceClients;
-using Qualara.Sales.Web.ServiceClients;
-using Qualara.Shared.Web.ServiceClients;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Common.DataAccess;
-using Qualara.SyncTool.Common.GlobalData;
-using Qualara.Transaction.Web.ServiceClients;
-using Qualara.VehicleData.Web.ServiceClients;
 using Microsoft.Data.SqlClient;
 using ExhaustiveMatching;
-using Qualara.Reporting.Web.ServiceClients;
-using Qualara.Core.Contract.Abstractions;
 using System.Text.RegularExpressions;
 using System.IO;
 using System.Diagnostics;
-using Qualara.Core.Contract.Api.Query.Criteria;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Services;
@@ -262,7 +248,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
         try
         {
             var result = client.GetStockBookingOperationState(new GetStockBookingOperationStateRequest { Id = id }).UnwrapValue();
-            if (result.ResultCode != GetResultCode.Ok || result.UnwrapValue() is not { } state)
+            if (result.ResultCode != GetResultCode.Success || result.UnwrapValue() is not { } state)
                 return null;
             // Parsed as (ResultCode null or Ok) and no message: only then is there nothing to
             // report.

@@ -60,7 +60,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
     var page = entryApi.GetDraftEntriesPage(new GetDraftEntriesPageRequest
     {
       DraftId = Optional.New(batch.Id),
-      IsBookedOptions = Optional.New(BoolFilterOptions.False),
+      IsBookedOptions = Optional.New(BoolFilterOptions.No),
       PropertiesToLoad = Optional.New(DraftEntryPropertiesToLoad.Appendix | DraftEntryPropertiesToLoad.Accounts),
       AppendixNumbers = Optional.New<IList<int>>(new List<int> { fromAppendixNo, toAppendixNo }),
       Offset = 0,

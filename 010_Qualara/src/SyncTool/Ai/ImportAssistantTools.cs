@@ -1,13 +1,9 @@
 using System.Globalization;
 using System.Text;
 using Qualara.SyncTool.Actions.BaseClasses;
-using Qualara.SyncTool.Actions.ImportActions;
-using Qualara.SyncTool.Ai.ReferenceLookups;
 using Qualara.SyncTool.Ai.SourceDb;
 using Qualara.SyncTool.Ai.SurveySetup;
 using Qualara.SyncTool.DataProviders;
-using Qualara.SyncTool.Models;
-using Qualara.SyncTool.Settings;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync;
 using Qualara.SyncTool.Sync.BaseClasses;
@@ -15,11 +11,6 @@ using CsvHelper;
 using CsvHelper.Configuration;
 using Microsoft.Data.SqlClient;
 using MethodStep = Qualara.SyncTool.Sync.MethodStep;
-using Qualara.EBikeConnect.Facade;
-using Qualara.EBikeConnect.Dto;
-using Qualara.SyncTool.Models.Common;
-using Qualara.SyncTool.Common.ApiService;
-using Qualara.SyncTool.Common.ApiService.Models;
 using ActionStep = Qualara.SyncTool.Sync.ActionStep;
 
 namespace Qualara.SyncTool.Ai

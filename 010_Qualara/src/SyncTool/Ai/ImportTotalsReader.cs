@@ -5,7 +5,6 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Paging.Util;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.Organization.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Actions.ProductsImportAction;
 using Qualara.SyncTool.Actions.WebShopCategoriesImportAction;

@@ -355,7 +355,7 @@ public static class MisaviaHealthCheck
     /// Forbindelse, platform, branch og skema for sessionens tenant paa Saperas SQL-server. <c>null</c> naar
     /// forbindelsen, platformen eller tenantens skema ikke kan bestemmes.
     /// </summary>
-    public static MisaviaSqlTarget? SqlTarget(ModelController modelController, string? sessionConnectionString)
+    public static SaperaSqlTarget? SqlTarget(ModelController modelController, string? sessionConnectionString)
     {
         var platform = modelController.ActiveSessionInfo.TargetPlatform ?? "";
         var tenant = modelController.ActiveSessionInfo.Tenant ?? "";
@@ -375,7 +375,7 @@ public static class MisaviaHealthCheck
         try
         {
             var schema = ResolveSchema(connection, platform, branch, tenant);
-            return schema is null ? null : new MisaviaSqlTarget(connection, platform, branch, schema);
+            return schema is null ? null : new SaperaSqlTarget(connection, platform, branch, schema);
         }
         catch (SqlException)
         {

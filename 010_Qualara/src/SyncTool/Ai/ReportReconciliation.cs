@@ -235,14 +235,14 @@ public sealed class ReportReconciliation
         })];
 
     private int ReportId(string systemName)
-        => MisaviaReports.FindId(_modelController, systemName)
+        => SaperaReports.FindId(_modelController, systemName)
            ?? throw new InvalidOperationException($"Misavia has no report '{systemName}'.");
 
     /// <summary>
     /// Runs the report to completion and downloads the rendered bytes.
     /// </summary>
     private byte[] Download(int reportId, IReadOnlyList<ReportParameterValue> parameters, ReportFormat format, CancellationToken cancellationToken)
-        => MisaviaReports.Download(_modelController, reportId, parameters, format, PollTimeoutSeconds, cancellationToken);
+        => SaperaReports.Download(_modelController, reportId, parameters, format, PollTimeoutSeconds, cancellationToken);
 
     /// <summary>
     /// The report as a checkable table: one row per line, the non-empty cells

@@ -9,7 +9,6 @@ using Qualara.Core.Contract.Tokens;
 using Qualara.EBikeConnectClient;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Store;
 using NLog;
 
 namespace Qualara.SyncTool.Ai

@@ -6,25 +6,10 @@ using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Accounting.Web.ServiceClients;
-using Qualara.Core.Config.Settings;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Fullfilment.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.Loading.Web.ServiceClients;
-using Qualara.Marketing.Web.ServiceClients;
-using Qualara.Metrics.Web.ServiceClients;
-using Qualara.NumberSeries.Web.ServiceClients;
-using Qualara.Payment.Web.ServiceClients;
-using Qualara.Prisliste.Web.ServiceClients;
-using Qualara.Procurement.Web.ServiceClients;
-using Qualara.PublicWork.Web.ServiceClients;
-using Qualara.Redemption.Web.ServiceClients;
-using Qualara.Understructure.Web.ServiceClients;
-using Qualara.Sales.Web.ServiceClients;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
-using Qualara.Service.Web.ServiceClients;
-using Qualara.Sms.Web.ServiceClients;
 using Qualara.SyncTool.Common;
 
 namespace Qualara.SyncTool.Ai

@@ -45,8 +45,8 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
 				Offset = offset,
 				Count = DmrProductPageSize,
 				OrganizationalUnitId = _modelController.ActiveSessionInfo.OrganizationalUnitId.ToOptional(),
-				IsProductInstancesSupportedOptions = BoolFilterOptions.IsTrue.ToOptional(),
-				IsDeletedOptions = BoolFilterOptions.IsFalse.ToOptional(),
+				IsProductInstancesSupportedOptions = BoolFilterOptions.Yes.ToOptional(),
+				IsDeletedOptions = BoolFilterOptions.No.ToOptional(),
 				PropertiesToLoad = ProductProperties.Basic.ToOptional(),
 				PageEntryPropertiesToLoad = ProductPageEntryProperties.None.ToOptional()
 			}).UnwrapValue().Entries;

@@ -6,20 +6,10 @@ using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Tokens;
-using Qualara.Core.SharedDataContract;
-using Qualara.Customer.Web.ServiceClients;
-using Qualara.Document.Web.ServiceClients;
-using Qualara.EBikeConnectClient.Security;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.Master.Web.ServiceClients;
-using Qualara.Order.Web.ServiceClients;
-using Qualara.Product.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.SyncTool.Common;
-using Qualara.Task.Contract;
-using Qualara.Warehouse.Web.ServiceClients;
-using Qualara.Warehouse.Web.ServiceClients.Extensions;
 
 namespace Qualara.SyncTool.Ai;
 

@@ -8,7 +8,6 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Model;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Emails;

@@ -1,35 +1,10 @@
 using Qualara.Accounting.Web.ServiceClients;
-using Qualara.Api.Client.Common;
-using Qualara.Address.Web.ServiceClients;
-using Qualara.Booking.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Configuration.QualaraConfigs;
-using Qualara.Core.Contract.Api.Configuration.Ftp;
-using Qualara.Core.Contract.Api.Configuration.MinioStorage;
-using Qualara.Core.Contract.Api.Configuration.SharepointStorage;
-using Qualara.Core.Contract.Api.Configuration.WindowsFileSystemStorage;
-using Qualara.Core.Contract.Api.Events;
-using Qualara.Core.Contract.Api.Queries;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Tokens;
-using Qualara.EBikeConnectClient.AdapterLogic;
-using Qualara.EBikeConnectClient.Configuration;
-using Qualara.Finance.Web.ServiceClients;
-using Qualara.Organization.Web.ServiceClients;
-using Qualara.Price.Web.ServiceClients;
-using Qualara.Price.Web.ServiceClients.Price;
-using Qualara.Price.Web.ServiceClients.PriceProfile;
-using Qualara.Resources.Web.ServiceClients;
-using Qualara.Scheduler.Web.ServiceClients;
-using Qualara.StorageProvider.ServiceClients;
-using Qualara.SyncTool.Bookings;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Old;
-using Qualara.WebIntegration.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
-using Qualara.Auditing.Web.ServiceClients;
-using Qualara.Template.Web.ServiceClients;
 
 namespace Qualara.SyncTool.Ai;
 
@@ -38,16 +13,16 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
     /// <summary>The on-the-spot Misavia check, with the chat-supplied connection held in reserve.</summary>
     private HealthCheckReport RunSqlHealthCheck()
     {
-        var result = MisaviaHealthCheck.Run(_modelController, _modelController.Model.CancellationToken, _misaviaConnection);
+        var result = MisaviaHealthCheck.Run(_modelController, _modelController.Model.CancellationToken, _saperaConnection);
 
         // A stale connection whose login no longer works: let it go, so it is asked for again
         // instead of looping on the dead one. The login failure is exactly "Login failed" — an
         // unreachable server says nothing about logins.
-        var loginFailed = !result.Ran && _misaviaConnection != null
+        var loginFailed = !result.Ran && _saperaConnection != null
             && result.Message.Contains("Login failed", StringComparison.OrdinalIgnoreCase);
         if (loginFailed)
         {
-            _misaviaConnection = null;
+            _saperaConnection = null;
         }
 
         // A prompt is raised only on a dropped login or a missing connection-string setting; any
@@ -56,14 +31,14 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
         {
             // Blocks until the chat answers. With no handler set, or with a null or empty answer,
             // the first result is returned unchanged and the connection stays null.
-            var supplied = AskMisaviaConnection?.Invoke().GetAwaiter().GetResult();
+            var supplied = AskSaperaConnection?.Invoke().GetAwaiter().GetResult();
             if (supplied is { Length: > 0 })
             {
                 // The password is migrated before the string is stored, and only the first item of
                 // the returned pair is kept; the check is then rerun at once so the answer
                 // reflects the supplied connection.
-                _misaviaConnection = CredentialManager.MigrateConnectionStringPassword(supplied).Item1;
-                return MisaviaHealthCheck.Run(_modelController, _modelController.Model.CancellationToken, _misaviaConnection);
+                _saperaConnection = CredentialManager.MigrateConnectionStringPassword(supplied).Item1;
+                return MisaviaHealthCheck.Run(_modelController, _modelController.Model.CancellationToken, _saperaConnection);
             }
         }
 

@@ -271,7 +271,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
         // With exactly 200, a third, empty page is fetched before it stops.
         for (int offset = 0; ; offset += 100)
         {
-            StockDraftPageResult page = client.GetStockDraftPage(new GetStockDraftPageRequest { Offset = offset, Count = 100, IsDeletedOptions = BoolFilterOptions.False.ToOptional() }).UnwrapValue();
+            StockDraftPageResult page = client.GetStockDraftPage(new GetStockDraftPageRequest { Offset = offset, Count = 100, IsDeletedOptions = BoolFilterOptions.No.ToOptional() }).UnwrapValue();
             drafts.AddRange(page.Entries);
             if (page.Entries.Count < 100) return drafts;
         }

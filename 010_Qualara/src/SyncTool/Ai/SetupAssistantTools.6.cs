@@ -109,7 +109,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
 			{
 				var found = productClient.GetProductInfosByIdentifiers(
 					new GetProductInfosByIdentifiersRequest { Identifiers = batch.ToList() }).UnwrapValue();
-				return found.Where(it => it.ResultCode == GetResultCode.Succeeded).Select(it => it.UnwrapValue());
+				return found.Where(it => it.ResultCode == GetResultCode.Success).Select(it => it.UnwrapValue());
 			})
 			.GroupBy(it => it.ProductIdentifier, StringComparer.OrdinalIgnoreCase)
 			.ToDictionary(it => it.Key, it => it.First(), StringComparer.OrdinalIgnoreCase);
@@ -153,7 +153,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
 							// Allowing forces the value on, disallowing forces it off, so the
 							// product stays an exception to whatever its category says.
 							OverrideIsAddProductInstanceAsBaseProductToStockAllowedMode = Optional.New(
-								allowed ? OverrideMode.ForceSetValue : OverrideMode.ForceClearValue),
+								allowed ? OverrideMode.Yes : OverrideMode.No),
 						},
 					},
 				}).EnsureSuccess()));

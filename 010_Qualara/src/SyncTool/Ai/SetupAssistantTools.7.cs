@@ -1,10 +1,7 @@
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Filters.Query;
-using Qualara.Core.Contract.Api.Queries;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Configuration.Application;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.WebShop.Web.ServiceClients;
@@ -295,7 +292,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
                         {
                             PaymentTermId = term.Id
                         }).UnwrapValue()
-                        == DeleteResultCode.DeletedWithAffiliations)
+                        == DeleteResultCode.EntityInUse)
                     {
                         throw new InvalidOperationException(
                             $"Betalingsbetingelsen '{term.Identifier}' er i brug og er ikke slettet.");

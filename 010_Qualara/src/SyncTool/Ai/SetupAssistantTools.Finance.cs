@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Qualara.Accounting;
-using Qualara.Accounting.WebService.Response;
-using Qualara.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.Organizing.Web.ServiceClients;
-using Qualara.Payment.Web.ServiceClients;
 using Qualara.SyncTool.Common;
 
 namespace Qualara.SyncTool.Ai

@@ -38,9 +38,9 @@ public class AccountingFacade
         // throw KeyNotFoundException.
         var errors = new Dictionary<MarkAsDeletedResultCode,string>() 
         { 
-            {MarkAsDeletedResultCode.AccountAlreadyMarkedAsDeleted, "already marked as deleted" },
-            {MarkAsDeletedResultCode.AccountInUse, "account is in use"},
-            {MarkAsDeletedResultCode.AccountDoesNotExist, "account does not exists"}
+            {MarkAsDeletedResultCode.EntityIsAlreadyMarkedAsDeleted, "already marked as deleted" },
+            {MarkAsDeletedResultCode.EntityIsInUse, "account is in use"},
+            {MarkAsDeletedResultCode.EntityNotFound, "account does not exists"}
         };
 
         var response = _accountApi.DeleteAccount(new DeleteAccountCommand
@@ -61,7 +61,7 @@ public class AccountingFacade
 
         // Only an in-use refusal triggers the extra usage query; the other refusals stop after the
         // single warning.
-        if (response == MarkAsDeletedResultCode.AccountInUse)
+        if (response == MarkAsDeletedResultCode.EntityIsInUse)
         {
             var usageKinds = _accountApi.GetAccountUsage(new GetAccountUsageRequest() { Id = saperaAccountToBeDeleted.Id })
                 .UnwrapGetResultValue().UsageKinds;

@@ -66,22 +66,22 @@ public static class ActorIdentifiers
 		return Response<IList<KeyedResult<string, Actor>>>.Create(new ErrorOrValue<IList<KeyedResult<string, Actor>>>((IList<KeyedResult<string, Actor>>)request.Identifiers.Select(delegate(string asked)
 		{
 			KeyedResult<string, Actor> result = byKey.GetValueOrDefault(asked);
-			if (result?.ResultCode == GetResultCode.Found)
+			if (result?.ResultCode == GetResultCode.Success)
 			{
 				return result;
 			}
 			if (legacyOf.TryGetValue(asked, out var legacy))
 			{
 				KeyedResult<string, Actor> value = byKey.GetValueOrDefault(legacy);
-				if (value?.ResultCode == GetResultCode.Found)
+				if (value?.ResultCode == GetResultCode.Success)
 				{
 					// Re-keyed to the asked form so callers never see the "_" prefix.
-					return new KeyedResult<string, Actor>(GetResultCode.Found, asked, value.GetValueOrDefault());
+					return new KeyedResult<string, Actor>(GetResultCode.Success, asked, value.GetValueOrDefault());
 				}
 			}
 			// The server's own non-found answer is kept when present; otherwise NotFound is
 			// synthesised.
-			return result ?? new KeyedResult<string, Actor>(GetResultCode.NotFound, asked, null);
+			return result ?? new KeyedResult<string, Actor>(GetResultCode.NotExists, asked, null);
 		}).ToList()));
 	}
 }

@@ -33,7 +33,6 @@ using System.Xml;
 using Qualara.Core.Contract.Extensions;
 using System.Runtime.CompilerServices;
 using Qualara.SyncTool.DataProviders;
-using Qualara.SyncTool.OleDbConnector.Workers;
 
 namespace Qualara.SyncTool.Common
 {

@@ -9,7 +9,7 @@ using Qualara.SyncTool.Common.Bulk;
 
 /// <summary>
 /// Wraps the shared <see cref="HttpSender"/> so every post request is gated through the
-/// ambient <see cref="SaperaCallThrottle"/>, without any action knowing about throttling.
+/// ambient <see cref="MisaviaCallThrottle"/>, without any action knowing about throttling.
 ///
 /// When an ambient throttle is set, we wait on it, call through, and record the elapsed
 /// time for the call kind. If no throttle is set, calls pass straight through to the inner
@@ -65,7 +65,7 @@ public sealed class ThrottledHttpSender : IHttpSender
     {
         // Reads the ambient throttle once, so the wait and the record use the same throttle even
         // if it changes during the await.
-        var ambient = SaperaCallThrottle.Current;
+        var ambient = MisaviaCallThrottle.Current;
         // Without an ambient throttle the call is neither paced nor timed.
         if (ambient is not { } current) return await _inner.PostAsync<TResponse>(request, moduleName, serviceName, method);
         var (throttle, cancel) = current;
@@ -106,7 +106,7 @@ public sealed class ThrottledHttpSender : IHttpSender
     /// </summary>
     private T Throttled<T>(string moduleName, string serviceName, string method, Func<T> call)
     {
-        var ambient = SaperaCallThrottle.Current;
+        var ambient = MisaviaCallThrottle.Current;
         if (ambient is not { } current) return call();
         var (throttle, cancel) = current;
 

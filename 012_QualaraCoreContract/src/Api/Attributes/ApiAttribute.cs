@@ -181,6 +181,17 @@ public enum ApiClient
     All = TypeScript + CSharp + Swift + Kotlin,
     AllExceptTypeScript = CSharp + Swift + Kotlin,
     AllExceptCSharp = TypeScript + Swift + Kotlin,
+
+    // Targets that server-side contracts (Qualara.Core) are marked for; further bits, OR-ed like the
+    // clients above.
+    Service = 16,
+    Gateway = 32,
+    Ui = 64,
+    System = 128,
+    Generate = 256,
+    Ignore = 512,
+    Desktop = 1024,
+    Mobile = 2048,
 }
 
 /// <summary>
@@ -206,5 +217,6 @@ public enum BooleanOption
 {
     Undefined = 0,
     True,
-    False
+    False,
+    TrueForAllClients
 }

@@ -9,7 +9,7 @@ namespace Qualara.Core.Contract.Api.Requests;
 /// </summary>
 [PublicModel(DeclareAsImplementedInterface = BooleanOption.True, ApiClient = ApiClient.CSharp | ApiClient.Kotlin)]
 [UsedImplicitly(ImplicitUseKindFlags.InstantiatedWithFixedConstructorSignature | ImplicitUseKindFlags.InstantiatedNoFixedConstructorSignature, ImplicitUseTargetFlags.WithInheritors)]
-public interface ILookupRequest
+public interface ILookupRequest : IRequest
 {
     string Pattern { get; }
     Optional<List<int>> IdsToExclude { get; }

@@ -254,7 +254,7 @@ namespace Qualara.SyncTool.OleDbConnector
             try
             {
                 var tokens = new List<CancellationToken>(capacity: 2);
-                var hb = Qualara.SyncTool.WatchdogRunner.CurrentToken;
+                var hb = WatchdogRunner.CurrentToken;
                 if (hb.CanBeCanceled) tokens.Add(hb);
 
                 var mc = Model?.CancellationToken;

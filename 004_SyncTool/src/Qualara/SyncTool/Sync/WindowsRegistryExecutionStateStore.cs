@@ -29,20 +29,19 @@ namespace Qualara.SyncTool.Sync
         {
             // A missing value or key reads as 0. Convert.ToInt32 throws if the stored value is not
             // numeric.
-            return Convert.ToInt32(Registry.GetValue(GetRegistryPath(definitionIdentifier,tenant,orgUnits) , CurrentSequenceNoValueName, 0));
+            return Convert.ToInt32(Microsoft.Win32.Registry.GetValue(GetRegistryPath(definitionIdentifier,tenant,orgUnits) , CurrentSequenceNoValueName, 0));
         }
 
         public void SetCurrentSequenceNo(string definitionIdentifier, string tenant, string orgUnits, int value)
         {
-            Registry.SetValue(GetRegistryPath(definitionIdentifier, tenant, orgUnits), CurrentSequenceNoValueName, value);
+            Microsoft.Win32.Registry.SetValue(GetRegistryPath(definitionIdentifier, tenant, orgUnits), CurrentSequenceNoValueName, value);
         }
         public DateTimeOffset? GetDateTimeOffset(string definitionIdentifier, string tenant, string orgUnits, string key)
         {
-            // Only a string value parses here. SetDateTimeOffset writes a long, which the registry
-            // stores as a non-string kind, so "as string" yields null for values written by this
-            // class.
+            // SetDateTimeOffset writes a long (a QWORD value); ToString lets it parse, as a string
+            // value does.
             if (long.TryParse(
-               Registry.GetValue(GetRegistryPath(definitionIdentifier, tenant, orgUnits), key, null) as string,
+               Microsoft.Win32.Registry.GetValue(GetRegistryPath(definitionIdentifier, tenant, orgUnits), key, null)?.ToString(),
                     out var unixMillis))
             {
                 return DateTimeOffset.FromUnixTimeMilliseconds(unixMillis);
@@ -54,8 +53,8 @@ namespace Qualara.SyncTool.Sync
         {
             // A timestamp later than the local clock pauses under an attached debugger; the value
             // is still written.
-            if (value > DateTimeOffset.Now) Debugger.Break();
-               Registry.SetValue(
+            if (value > DateTimeOffset.Now && Debugger.IsAttached) Debugger.Break();
+               Microsoft.Win32.Registry.SetValue(
                    GetRegistryPath(definitionIdentifier, tenant, orgUnits),
                    key,
                    value.ToUnixTimeMilliseconds());
@@ -63,14 +62,14 @@ namespace Qualara.SyncTool.Sync
 
         public string? GetString(string definitionIdentifier, string tenant, string orgUnits, string key)
         {
-            return Registry.GetValue(
+            return Microsoft.Win32.Registry.GetValue(
                  GetRegistryPath(definitionIdentifier, tenant, orgUnits),
                  key,
                  null) as string;
         }
         public void SetString(string definitionIdentifier, string tenant, string orgUnits, string key, string value)
         {
-            Registry.SetValue(
+            Microsoft.Win32.Registry.SetValue(
                  GetRegistryPath(definitionIdentifier, tenant, orgUnits),
                  key,
                  value
@@ -81,7 +80,7 @@ namespace Qualara.SyncTool.Sync
         {
             // ToString lets both DWORD and string values parse; anything else gives null.
             if (int.TryParse(
-                Registry.GetValue(
+                Microsoft.Win32.Registry.GetValue(
                      GetRegistryPath(definitionIdentifier, tenant, orgUnits),
                      key,
                      null)?.ToString(),
@@ -94,7 +93,7 @@ namespace Qualara.SyncTool.Sync
 
         public void SetEntityId(string definitionIdentifier, string tenant, string orgUnits, string key, int value)
         {
-            Registry.SetValue(
+            Microsoft.Win32.Registry.SetValue(
                  GetRegistryPath(definitionIdentifier, tenant, orgUnits),
                  key,
                  value
@@ -104,7 +103,7 @@ namespace Qualara.SyncTool.Sync
         public string? GetRefreshToken(string tenant, string user)
         {
             // Reads the key's default (unnamed) value; null when the key or value is absent.
-            return Registry.GetValue(
+            return Microsoft.Win32.Registry.GetValue(
                  GetRegistryPath(RefreshTokenKey, tenant, user),
                  "",
                  null)?.ToString();
@@ -112,7 +111,7 @@ namespace Qualara.SyncTool.Sync
 
         public void SetRefreshToken(string tenant, string user, string refreshToken)
         {
-            Registry.SetValue(
+            Microsoft.Win32.Registry.SetValue(
                  GetRegistryPath(RefreshTokenKey, tenant, user),
                  "",
                  refreshToken

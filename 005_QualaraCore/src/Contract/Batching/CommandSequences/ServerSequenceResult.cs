@@ -28,7 +28,7 @@ namespace Qualara.Core.Contract.Batching.CommandSequences
 		{
 			return new ServerSequenceResult(response)
 			{
-				DependentCommandsRunStatus = response.IsFailed ? DependentCommandsRunStatus.PrimaryCommandFailed : DependentCommandsRunStatus.Success
+				DependentCommandsRunStatus = response.IsFailed ? DependentCommandsRunStatus.NotRunBecausePrimaryFailed : DependentCommandsRunStatus.Run
 			};
 		}
 	}

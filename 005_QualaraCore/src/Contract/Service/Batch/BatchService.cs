@@ -6,7 +6,7 @@ namespace Qualara.Core.Contract.Service.Batch
     using Qualara.Core.Contract.Batching.CommandSequences;
     using Qualara.Core.Contract.Extensions;
     using Qualara.Core.Contract.Response;
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     /// <summary>
     /// Batch service.

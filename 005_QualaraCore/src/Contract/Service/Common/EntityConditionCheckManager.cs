@@ -76,7 +76,7 @@ public class EntityConditionCheckManager<TEntity> : IEntityConditionCheckManager
                 errorMessage += " and additional filters applied";
             }
 
-            return Qualara.Core.Contract.Response.Response.Failure<bool>(ErrorCode.ContractViolation, errorMessage);
+            return Qualara.Core.Contract.Response.Response.Failure<bool>(ErrorCode.NotExists, errorMessage);
         }
 
         query = conditionFilter(query);

@@ -2,9 +2,8 @@ namespace Qualara.Core.Contract.Service.Common
 {
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Response;
-    using Qualara.Core.Layers;
-    using System;
-    using System.Linq;
+    using global::System;
+    using global::System.Linq;
     using Qualara.Core.App;
 
     /// <summary>

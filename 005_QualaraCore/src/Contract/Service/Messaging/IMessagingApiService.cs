@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.Migrations.Integration;
 using Qualara.Core.Contract.Service;
 using Qualara.Core.Contract.Service.Messaging.Commands;
 using Qualara.Core.Features;

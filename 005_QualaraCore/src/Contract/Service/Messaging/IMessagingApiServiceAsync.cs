@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.Migrations.Integration;
 using Qualara.Core.Contract.Service.Messaging.Commands;
 
 namespace Qualara.Core.Contract.Service.Messaging

@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Service.System.Scaling;
 
 namespace Qualara.Core.Contract.Service.System
 {

@@ -4,7 +4,6 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Commands;
 using Qualara.Core.Contract.Requests;
 using Qualara.Core.Contract.Service.System.Heartbeat;
-using Qualara.Core.Contract.Service.System.Scaling;
 using Qualara.Core.Features;
 using Qualara.Core.Roslyn;
 using Qualara.Core.Tenant;

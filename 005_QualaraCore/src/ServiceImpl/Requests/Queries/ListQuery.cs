@@ -87,7 +87,7 @@ namespace Qualara.Core.ServiceImpl.Requests.Queries
                 query = query.WhereIdIn(_ids);
             }
             if (_idsToExclude != null) {
-                query = query.WhereNotIn(x => x.Id, _idsToExclude);
+                query = query.WhereIdNotIn(x => x.Id, _idsToExclude);
             }
             foreach (var filter in _filters) {
                 query = filter(query);

@@ -33,6 +33,16 @@ namespace Qualara.Core.ServiceImpl.Requests.Queries
         }
     }
 
+    public static class SingleQuery {
+        public static SingleQuery<T> ById<T>(int id) where T : class, IDomainEntity {
+            return new SingleQuery<T>(e => e.Id == id);
+        }
+
+        public static SingleQuery<T> BySystemName<T>(string systemName) where T : class, IDomainEntity, IHaveSystemName {
+            return new SingleQuery<T>(e => e.SystemName == systemName);
+        }
+    }
+
     /// <summary>
     /// Single query limited to entities whose OrganizationalUnitId is in the given list.
     /// </summary>

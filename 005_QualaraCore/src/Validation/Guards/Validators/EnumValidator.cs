@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Qualara.Core.Reflection;
-using Qualara.Core.Util.Extensions;
 
 namespace Qualara.Core.Validation.Guards.Validators
 {

@@ -1,4 +1,3 @@
-using Qualara.Core.Validation.Exceptions;
 
 namespace Qualara.Core.Validation.Guards.Validators
 {

@@ -401,7 +401,7 @@ namespace Qualara.Core.Validation.Guards.Validators
 
                 if (spec.NotEmptySearchPattern)
                 {
-                    if (SearchFilter.SplitToSubPatterns(value).Count == 0)
+                    if (SearchFilter.SplitToSubPatterns(value, SubPatternsBehaviour.TakeAll).Count == 0)
                     {
                         errors.Add("Search pattern does not contain meaning parts");
                     }
@@ -409,7 +409,7 @@ namespace Qualara.Core.Validation.Guards.Validators
 
                 if (spec.SearchPatternWithUpTo10SubPatterns)
                 {
-                    if (SearchFilter.SplitToSubPatterns(value).Count > SearchFilter.MaxSubPatterns)
+                    if (SearchFilter.SplitToSubPatterns(value, SubPatternsBehaviour.TakeAll).Count > SearchFilter.MaxSubPatterns)
                     {
                         errors.Add($"Search pattern is too complex. Max allowed subparts:{SearchFilter.MaxSubPatterns}");
                     }

@@ -1,7 +1,7 @@
 namespace Qualara.Accounting.Web.ServiceClients
 {
 	#region ChangeFinancialAccountModelUpdate
-	public partial class ChangeFinancialAccountModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.FinancialAccounts.FinancialAccount>
+	public partial class ChangeFinancialAccountModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<FinancialAccount>
 	{
 		/// <summary>
 		/// Every property is an Optional wrapper, so a partial update can tell "leave unchanged"
@@ -9,7 +9,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// value that clears the link, which is different from leaving the property unset.
 		/// </summary>
 		public global::Qualara.Core.Contract.Api.Optional<int?> AllocationAccountId { get; set; }
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.FinancialAccounts.FinancialAccountBookingMode> BookingMode { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<FinancialAccountBookingMode> BookingMode { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<int?> ClosingAccountId { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<string> Code { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<int?> CreateImportEntriesInOrganizationalUnitId { get; set; }
@@ -24,12 +24,12 @@ namespace Qualara.Accounting.Web.ServiceClients
 		public global::Qualara.Core.Contract.Api.Optional<bool> IsActorRequired { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<bool> IsEnabled { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<bool> IsEnabledForManualEntries { get; set; }
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.FinancialAccounts.PaymentEntriesGenerationMode> PaymentEntriesGenerationMode { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<PaymentEntriesGenerationMode> PaymentEntriesGenerationMode { get; set; }
 		/// <summary>
 		/// The enum type is nullable inside Optional, so a set null clears the purpose kind.
 		/// BookingMode above is not nullable and can only be changed, never cleared.
 		/// </summary>
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.FinancialAccounts.FinancialAccountPurposeKind?> PurposeKind { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<FinancialAccountPurposeKind?> PurposeKind { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<bool> ShowMovementsInDrafts { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<int?> StandardAccountId { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<bool> SuppressVatIfContraAccount { get; set; }
@@ -38,7 +38,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeFinancialEntryVatTypeCommand
-	public partial class ChangeFinancialEntryVatTypeCommand : global::Qualara.Core.Contract.Api.Batching.ICommandWithResult<global::Qualara.Accounting.Web.Contract.Api.FinancialEntries.ChangeFinancialEntryVatTypeResult>
+	public partial class ChangeFinancialEntryVatTypeCommand : global::Qualara.Core.Contract.Api.Batching.ICommandWithResult<ChangeFinancialEntryVatTypeResult>
 	{
 		/// <summary>
 		/// Both ids are required members, so an object initializer that omits either fails to
@@ -57,11 +57,11 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// IsSuccess is false.
 		/// </summary>
 		public bool IsSuccess { get; set; }
-		public global::Qualara.Accounting.Web.Contract.Api.FinancialEntries.ChangeFinancialEntryVatTypeResultCode ResultCode { get; set; }
+		public ChangeFinancialEntryVatTypeResultCode ResultCode { get; set; }
 	}
 	#endregion
 	#region ChangeImportAccountingDraftModelUpdate
-	public partial class ChangeImportAccountingDraftModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.AccountingDrafts.ImportAccountingDraft>
+	public partial class ChangeImportAccountingDraftModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<ImportAccountingDraft>
 	{
 		/// <summary>
 		/// The column name properties below are plain strings, so setting one to null is a set
@@ -80,12 +80,12 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// leaving it unchanged.
 		/// </summary>
 		public global::Qualara.Core.Contract.Api.Optional<global::System.DateTimeOffset?> IgnoreEntriesBeforeDate { get; set; }
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.AccountingDrafts.ImportAccountingDraftMode> Mode { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<ImportAccountingDraftMode> Mode { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<bool> ShouldShowMatchedByDefault { get; set; }
 	}
 	#endregion
 	#region ChangeIncomingPaymentOptionModelUpdate
-	public partial class ChangeIncomingPaymentOptionModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.PaymentOptions.IncomingPaymentOption>
+	public partial class ChangeIncomingPaymentOptionModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<IncomingPaymentOption>
 	{
 		/// <summary>
 		/// The custom settlement accounts are int?, so a set null clears them. FinancialAccountId
@@ -119,14 +119,14 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeInventioItIntegrationSettingsModelUpdate
-	public partial class ChangeInventioItIntegrationSettingsModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.ThirdParyIntegrations.EBoksIntegration.InventioItIntegrationSettings>
+	public partial class ChangeInventioItIntegrationSettingsModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<EBoksIntegration.InventioItIntegrationSettings>
 	{
 		public global::Qualara.Core.Contract.Api.Optional<string> AppendixNumberPrefix { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<string> SmartAlias { get; set; }
 	}
 	#endregion
 	#region ChangeInventioItOuToDimensionCodeAssociationModelUpdate
-	public partial class ChangeInventioItOuToDimensionCodeAssociationModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.ThirdParyIntegrations.EBoksIntegration.InventioItIntegrationSettings>
+	public partial class ChangeInventioItOuToDimensionCodeAssociationModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<EBoksIntegration.InventioItIntegrationSettings>
 	{
 		/// <summary>
 		/// AssociationId is required and not Optional, because it selects the association being
@@ -137,7 +137,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeInventioItSmartApiMethodModelUpdate
-	public partial class ChangeInventioItSmartApiMethodModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.ThirdParyIntegrations.EBoksIntegration.InventioItIntegrationSettings>
+	public partial class ChangeInventioItSmartApiMethodModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<EBoksIntegration.InventioItIntegrationSettings>
 	{
 		public global::Qualara.Core.Contract.Api.Optional<string> ReferenceName { get; set; }
 		/// <summary>
@@ -149,7 +149,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeOrderIncomingPaymentOptionModelUpdate
-	public partial class ChangeOrderIncomingPaymentOptionModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.PaymentOptions.IncomingPaymentOption>
+	public partial class ChangeOrderIncomingPaymentOptionModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<IncomingPaymentOption>
 	{
 		/// <summary>
 		/// The order type names Order as required, so the target position must always be supplied.
@@ -160,13 +160,13 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeOrderOutgoingPaymentOptionModelUpdate
-	public partial class ChangeOrderOutgoingPaymentOptionModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.PaymentOptions.OutgoingPaymentOption>
+	public partial class ChangeOrderOutgoingPaymentOptionModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<OutgoingPaymentOption>
 	{
 		public required int Order { get; set; }
 	}
 	#endregion
 	#region ChangeOutgoingPaymentOptionModelUpdate
-	public partial class ChangeOutgoingPaymentOptionModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.PaymentOptions.OutgoingPaymentOption>
+	public partial class ChangeOutgoingPaymentOptionModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<OutgoingPaymentOption>
 	{
 		/// <summary>
 		/// Outgoing options carry a contra account in place of the incoming side's settlement
@@ -208,7 +208,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangePaymentTermModelUpdate
-	public partial class ChangePaymentTermModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.PaymentTerms.PaymentTerm>
+	public partial class ChangePaymentTermModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<PaymentTerm>
 	{
 		/// <summary>
 		/// Cash discount days and percent are both nullable, so each can be cleared on its own.
@@ -222,7 +222,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeReceiptModelUpdate
-	public partial class ChangeReceiptModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.Receipts.Receipt>
+	public partial class ChangeReceiptModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<Receipt>
 	{
 		/// <summary>
 		/// Every field here is non-nullable inside Optional. A receipt update can change each value
@@ -236,7 +236,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeRecurringAppendixTemplateLineModelUpdate
-	public partial class ChangeRecurringAppendixTemplateLineModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.RecurringAppendixTemplates.RecurringAppendixTemplate>
+	public partial class ChangeRecurringAppendixTemplateLineModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<RecurringAppendixTemplate>
 	{
 		/// <summary>
 		/// The nullable references on a line, such as account, actor, contra account, VAT type and
@@ -244,12 +244,12 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// </summary>
 		public global::Qualara.Core.Contract.Api.Optional<int?> AccountId { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<int?> ActorId { get; set; }
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.AccountingAppendices.AccountingAllocationKind?> AllocationKind { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<AccountingAllocationKind?> AllocationKind { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<decimal> Amount { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<int?> ContraAccountId { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<string> Description { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<int?> DueDateOffsetDays { get; set; }
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.AccountingAppendices.EntryKind> EntryKind { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<EntryKind> EntryKind { get; set; }
 		/// <summary>
 		/// LineId is required and picks which line of the template gets updated, even though the
 		/// contract's model type is the template itself.
@@ -260,14 +260,14 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeRecurringAppendixTemplateModelUpdate
-	public partial class ChangeRecurringAppendixTemplateModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.RecurringAppendixTemplates.RecurringAppendixTemplate>
+	public partial class ChangeRecurringAppendixTemplateModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<RecurringAppendixTemplate>
 	{
 		/// <summary>
 		/// DayOfMonth is nullable, so a set null clears it. DayOfMonthKind is set separately, and
 		/// the two are sent exactly as given.
 		/// </summary>
 		public global::Qualara.Core.Contract.Api.Optional<int?> DayOfMonth { get; set; }
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.RecurringAppendixTemplates.RecurringAppendixDayOfMonthKind> DayOfMonthKind { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<RecurringAppendixDayOfMonthKind> DayOfMonthKind { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<string> Description { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<string> DisplayName { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<int> DraftId { get; set; }
@@ -279,12 +279,12 @@ namespace Qualara.Accounting.Web.ServiceClients
 		public global::Qualara.Core.Contract.Api.Optional<bool> IsPaused { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<bool> IsRunAutomatically { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<int> LeadDays { get; set; }
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.RecurringAppendixTemplates.RecurringAppendixPeriodKind> PeriodKind { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<RecurringAppendixPeriodKind> PeriodKind { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<global::System.DateTimeOffset> StartDate { get; set; }
 	}
 	#endregion
 	#region ChangeReminderStepSetupModelUpdate
-	public partial class ChangeReminderStepSetupModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.Reminders.ReminderStepSetup>
+	public partial class ChangeReminderStepSetupModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<ReminderStepSetup>
 	{
 		/// <summary>
 		/// Each reminder field is nullable and can be cleared independently of the others.
@@ -296,7 +296,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeSumFromAccountModelUpdate
-	public partial class ChangeSumFromAccountModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.Accounts.SumFromAccount>
+	public partial class ChangeSumFromAccountModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<SumFromAccount>
 	{
 		/// <summary>
 		/// A sum-from account takes only a starting number. The interval variant below adds
@@ -311,7 +311,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeSumIntervalAccountModelUpdate
-	public partial class ChangeSumIntervalAccountModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.Accounts.SumIntervalAccount>
+	public partial class ChangeSumIntervalAccountModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<SumIntervalAccount>
 	{
 		/// <summary>
 		/// From and to are separate Optionals, so the two bounds can be changed one at a time.
@@ -326,7 +326,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeTextAccountModelUpdate
-	public partial class ChangeTextAccountModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.Accounts.TextAccount>
+	public partial class ChangeTextAccountModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<TextAccount>
 	{
 		public global::Qualara.Core.Contract.Api.Optional<string> Description { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<string> DisplayName { get; set; }
@@ -336,7 +336,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeVatTypePropertiesModelUpdate
-	public partial class ChangeVatTypePropertiesModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<global::Qualara.Accounting.Web.Contract.Api.VatTypes.VatType>
+	public partial class ChangeVatTypePropertiesModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<VatType>
 	{
 		public global::Qualara.Core.Contract.Api.Optional<string> Code { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<string> DisplayName { get; set; }
@@ -362,7 +362,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// If this is left unset, no entity kinds are sent in the request; a set empty array is
 		/// sent as a value.
 		/// </summary>
-		public global::Qualara.Core.Contract.Api.Optional<global::Qualara.Accounting.Web.Contract.Api.ActorAccountingData.AccountingDataExistenceKind[]> RelatedEntitiesToCheck { get; set; }
+		public global::Qualara.Core.Contract.Api.Optional<AccountingDataExistenceKind[]> RelatedEntitiesToCheck { get; set; }
 		public required int RelatedEntityId { get; set; }
 	}
 	#endregion
@@ -378,7 +378,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Each entry pairs an appendix number with its organizational unit. Because the list is a
 		/// required member, it has to be assigned.
 		/// </summary>
-		public required global::System.Collections.Generic.IList<global::Qualara.Accounting.Web.Contract.Api.AccountingAppendices.AppendixNumberAndOrganizationalUnit> Appendixes { get; set; }
+		public required global::System.Collections.Generic.IList<AppendixNumberAndOrganizationalUnit> Appendixes { get; set; }
 	}
 	#endregion
 	#region CheckAppendixesBookedRequest
@@ -407,7 +407,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// The value is nullable, so it can be absent. ResultCode is the field that tells why.
 		/// </summary>
 		public bool? HasFinancialEntries { get; set; }
-		public global::Qualara.Accounting.Web.Contract.Api.AccountingAppendices.CheckAppendixHasFinancialEntriesResultCode ResultCode { get; set; }
+		public CheckAppendixHasFinancialEntriesResultCode ResultCode { get; set; }
 	}
 	#endregion
 	#region CheckCreditorCategoriesValidForCurrentAccountingMetadataRequest
@@ -468,7 +468,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	#region CheckDraftSourceFlowsProcessedForInvoicesRequest
 	public partial class CheckDraftSourceFlowsProcessedForInvoicesRequest : global::Qualara.Core.Contract.Api.Requests.IRequest
 	{
-		public required global::Qualara.Accounting.Web.Contract.Api.AccountingAppendices.EntryKind EntryKind { get; set; }
+		public required EntryKind EntryKind { get; set; }
 		/// <summary>
 		/// The invoice identifiers are strings, unlike the integer appendix numbers in the appendix
 		/// variant, and they are qualified by EntryKind.

@@ -6,10 +6,7 @@ namespace Qualara.Actors.Web.ServiceClients
     using Qualara.Core.Contract.Api;
     using Qualara.Core.Contract.Api.Attributes;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
     using Qualara.Core.Contract.Api.Response;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
-    using Qualara.Core.Contract.Api.EavFields.Attributes;
     using Qualara.Core.Contract.Api.EavFields.Entities;
 
 	/// <summary>

@@ -4,12 +4,9 @@ namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api;
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
-    using Qualara.Core.Contract.Api.EavFields.Attributes;
     using Qualara.Core.Contract.Api.EavFields.Entities;
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
 
 	/// <summary>
 	/// Blocking custom field client; each call mirrors an asynchronous counterpart.

@@ -4,11 +4,9 @@ using System.Threading.Tasks;
 namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
     using Qualara.Core.Contract.Api.OrganizationalUnits;
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
 
     /// <summary>
     /// Asynchronous check for data that refers to actors; it extends the blocking contract.

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
     using Qualara.Core.Contract.Api.OrganizationalUnits;
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
 
 	/// <summary>
 	/// Blocking check for related data on actors, which returns a list of ActorDataExistenceResult

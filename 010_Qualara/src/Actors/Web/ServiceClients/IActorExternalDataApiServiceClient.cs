@@ -1,11 +1,9 @@
 namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
     using Qualara.Core.Contract.Api.OrganizationalUnits;
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
 
 	/// <summary>
 	/// Blocking contract for external data updates on actors.

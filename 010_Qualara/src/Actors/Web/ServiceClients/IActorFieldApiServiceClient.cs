@@ -1,12 +1,8 @@
 namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
-    using Qualara.Core.Contract.Api.EavFields.Attributes;
     using Qualara.Core.Contract.Api.EavFields.Requests;
     using Qualara.Core.Contract.Api.Response;
-    using Qualara.Core.Contract.Api.Response.Validation;
-	using Microsoft.Rest;
 
 	/// <summary>
 	/// Blocking field lookup contract.

@@ -4,8 +4,6 @@ namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
     using Qualara.Core.Contract.Api.Response;
 
 	/// <summary>

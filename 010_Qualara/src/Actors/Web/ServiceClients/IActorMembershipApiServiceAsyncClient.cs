@@ -5,9 +5,7 @@ namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
     using Qualara.Core.Contract.Api.Response;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
 
 	/// <summary>
 	/// Asynchronous membership client covering both directions: groups of an actor and actors in a

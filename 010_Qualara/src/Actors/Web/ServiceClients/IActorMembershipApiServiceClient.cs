@@ -4,9 +4,7 @@ namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
     using Qualara.Core.Contract.Api.Response;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
 
 	/// <summary>
 	/// Blocking membership contract; each call mirrors an asynchronous one.

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
     using Qualara.Core.Contract.Api.Response;
-    using Qualara.Core.Contract.Api.Response.Validation;
 
 
     /// <summary>

@@ -4,13 +4,11 @@ namespace Qualara.Actors.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api;
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.EntityAccessRight;
     using Qualara.Core.Contract.Api.NumberSeries.Commands;
     using Qualara.Core.Contract.Api.NumberSeries.Requests;
     using Qualara.Core.Contract.Api.OrganizationalUnits;
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Api.Response.Result;
-    using Qualara.Core.Contract.Api.Response.Validation;
 
 
 	/// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Qualara.LayoutEngine.Contract.Api.Response;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Messaging;

@@ -1,4 +1,3 @@
-using Qualara.LayoutEngine.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Messaging;
 using Qualara.Core.Contract.Api.Response;

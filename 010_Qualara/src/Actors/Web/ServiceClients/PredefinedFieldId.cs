@@ -1,4 +1,3 @@
-using Qualara.LayoutEngine.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 
 namespace Qualara.Actors.Web.ServiceClients

@@ -4,11 +4,7 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.System.Tenant;
-using Qualara.Core.Contract.Api.System.User;
 using System.Text.Json.Serialization;
-using Qualara.Core.Contract.Expressions;
-using Qualara.Core.Contract.Api.Batching.Validation;
-using Qualara.Core.Contract.Api.Batching.Dependencies;
 using Qualara.Core.Contract.Api.Requests;
 
 namespace Qualara.Actors.Web.ServiceClients

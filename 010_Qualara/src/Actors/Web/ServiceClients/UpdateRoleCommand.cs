@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Models;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Response.Result;
 

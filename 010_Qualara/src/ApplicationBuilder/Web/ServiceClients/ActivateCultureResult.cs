@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Localization;
 using ExhaustiveMatching;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients;

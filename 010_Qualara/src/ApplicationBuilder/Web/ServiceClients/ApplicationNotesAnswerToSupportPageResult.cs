@@ -13,7 +13,7 @@ public class ApplicationNotesAnswerToSupportPageResult : IPageResult<Application
     /// </summary>
     public ApplicationNotesAnswerToSupportPageResult()
     {
-        Entries = new();
+        Entries = new List<ApplicationNotesAnswerToSupport>();
     }
 
     #endregion

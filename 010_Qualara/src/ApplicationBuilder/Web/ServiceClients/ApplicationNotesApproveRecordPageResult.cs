@@ -12,7 +12,7 @@ public class ApplicationNotesApproveRecordPageResult : IPageResult<ApplicationNo
     /// </summary>
     public ApplicationNotesApproveRecordPageResult()
     {
-        Entries = new();
+        Entries = new List<ApplicationNotesApproveRecord>();
     }
 
     #endregion

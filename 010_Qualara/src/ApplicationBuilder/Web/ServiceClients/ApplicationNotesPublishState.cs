@@ -1,5 +1,4 @@
 using System;
-using Qualara.LayoutEngine.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using System.Text.Json.Serialization;
 

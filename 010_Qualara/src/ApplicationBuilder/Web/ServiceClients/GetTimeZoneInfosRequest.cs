@@ -1,7 +1,6 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Requests;
-using Qualara.Core.Contract.Api.System.SystemInfo;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients
 {

@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Constants;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api;
 

@@ -3,50 +3,11 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 
-using CopySettingValuesCommand = Qualara.Core.Contract.Settings.Api.Model.Command.CopySettingValuesCommand;
-using CopySettingValuesResultCode = Qualara.Core.Contract.Settings.Api.Model.Command.CopySettingValuesResultCode;
-using CreateSettingCategoryCommand = Qualara.Core.Contract.Settings.Api.Model.Command.CreateSettingCategoryCommand;
-using CreateSettingLevelCommand = Qualara.Core.Contract.Settings.Api.Model.Command.CreateSettingLevelCommand;
-using CreateSettingValueTypeCommand = Qualara.Core.Contract.Settings.Api.Model.Command.CreateSettingValueTypeCommand;
-using DeleteSettingCategoryCommand = Qualara.Core.Contract.Settings.Api.Model.Command.DeleteSettingCategoryCommand;
-using RemoveSettingLevelCommand = Qualara.Core.Contract.Settings.Api.Model.Command.RemoveSettingLevelCommand;
-using RemoveSettingValueOverridesCommand = Qualara.Core.Contract.Settings.Api.Model.Command.RemoveSettingValueOverridesCommand;
-using RemoveSettingValueTypeCommand = Qualara.Core.Contract.Settings.Api.Model.Command.RemoveSettingValueTypeCommand;
-using ResetSettingValueCommand = Qualara.Core.Contract.Settings.Api.Model.Command.ResetSettingValueCommand;
-using SetSettingValueCommand = Qualara.Core.Contract.Settings.Api.Model.Command.SetSettingValueCommand;
-using UpdateSettingCategoryCommand = Qualara.Core.Contract.Settings.Api.Model.Command.UpdateSettingCategoryCommand;
-using UpdateSettingValueTypeCommand = Qualara.Core.Contract.Settings.Api.Model.Command.UpdateSettingValueTypeCommand;
 
-using GetAllSettingValuesRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetAllSettingValuesRequest;
-using GetCategoriesSettingValuesRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetCategoriesSettingValuesRequest;
-using GetChildrenSettingLevelsRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetChildrenSettingLevelsRequest;
-using GetSettingCategoriesRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingCategoriesRequest;
-using GetSettingCategoryBySystemNameRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingCategoryBySystemNameRequest;
-using GetSettingLevelByNameRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingLevelByNameRequest;
-using GetSettingLevelRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingLevelRequest;
-using GetSettingLevelsForTypeRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingLevelsForTypeRequest;
-using GetSettingLevelsRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingLevelsRequest;
-using GetSettingLevelTypeRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingLevelTypeRequest;
-using GetSettingLevelTypesRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingLevelTypesRequest;
-using GetSettingTypesRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingTypesRequest;
-using GetSettingValuesRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingValuesRequest;
-using GetSettingValuesForTenantsRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingValuesForTenantsRequest;
-using GetSettingValuesOnlyRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingValuesOnlyRequest;
-using GetSettingValuesOnLevelsRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingValuesOnLevelsRequest;
-using GetSettingValueTypeBySystemNameRequest = Qualara.Core.Contract.Settings.Api.Model.Request.GetSettingValueTypeBySystemNameRequest;
 
 using CreateResult = Qualara.Core.Contract.Api.Response.Result.CreateResult;
 
-using SettingCategory = Qualara.Core.Contract.Settings.Api.Model.SettingCategory;
-using SettingLevel = Qualara.Core.Contract.Settings.Api.Model.SettingLevel;
-using SettingLevelEntity = Qualara.Core.Contract.Settings.Api.Model.SettingLevelEntity;
-using SettingLevelType = Qualara.Core.Contract.Settings.Api.Model.SettingLevelType;
-using SettingValue = Qualara.Core.Contract.Settings.Api.Model.SettingValue;
-using SettingValueOnLevel = Qualara.Core.Contract.Settings.Api.Model.SettingValueOnLevel;
-using SettingValueOnly = Qualara.Core.Contract.Settings.Api.Model.SettingValueOnly;
-using SettingValueType = Qualara.Core.Contract.Settings.Api.Model.SettingValueType;
 
-using TenantAndLevel = Qualara.Core.Contract.Settings.Api.Model.Request.TenantAndLevel;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients;
 

@@ -3,17 +3,8 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 
-using CreateTemplateCommand = Qualara.Core.Contract.Tenant.Api.Model.Command.CreateTemplateCommand;
-using UpdateTemplateCommand = Qualara.Core.Contract.Tenant.Api.Model.Command.UpdateTemplateCommand;
-using DeleteTemplateCommand = Qualara.Core.Contract.Tenant.Api.Model.Command.DeleteTemplateCommand;
 
-using IsTemplateNameUniqueRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.IsTemplateNameUniqueRequest;
-using GetTemplateByNameRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.GetTemplateByNameRequest;
-using GetTemplateRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.GetTemplateRequest;
-using GetTemplatesRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.GetTemplatesRequest;
-using CheckFeatureSelectedForTemplateRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.CheckFeatureSelectedForTemplateRequest;
 
-using Template = Qualara.Core.Contract.Tenant.Api.Model.Response.Result.Template;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients;
 

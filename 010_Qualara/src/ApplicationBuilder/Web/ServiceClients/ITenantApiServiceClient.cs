@@ -3,20 +3,10 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 
-using CreateTenantCommand = Qualara.Core.Contract.Tenant.Api.Model.Command.CreateTenantCommand;
-using UpdateTenantCommand = Qualara.Core.Contract.Tenant.Api.Model.Command.UpdateTenantCommand;
-using MarkTenantAsDeletedCommand = Qualara.Core.Contract.Tenant.Api.Model.Command.MarkTenantAsDeletedCommand;
-using RequestRedeploymentCommand = Qualara.Core.Contract.Tenant.Api.Model.Command.RequestRedeploymentCommand;
-using UpdateTenantDeletionRequirementCommand = Qualara.Core.Contract.Tenant.Api.Model.Command.UpdateTenantDeletionRequirementCommand;
 
-using GetTenantByDomainNameRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.GetTenantByDomainNameRequest;
-using GetTenantsRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.GetTenantsRequest;
-using IsFeatureSelectedForTenantRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.IsFeatureSelectedForTenantRequest;
-using TenantDomainNameExistsRequest = Qualara.Core.Contract.Tenant.Api.Model.Request.TenantDomainNameExistsRequest;
 
-using Tenant = Qualara.Core.Contract.Tenant.Api.Model.Result.Tenant;
 
-using GetTenantByDomainNameResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.Core.Contract.Tenant.Api.Model.Result.Tenant>;
+using GetTenantByDomainNameResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.ApplicationBuilder.Web.ServiceClients.Tenant>;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients;
 

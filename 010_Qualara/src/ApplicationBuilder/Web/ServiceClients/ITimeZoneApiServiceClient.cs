@@ -3,13 +3,9 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 
-using GetResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.Core.Contract.Settings.TimeZone.Api.Model.Result.ServerTimeZoneModel>;
+using GetResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.ApplicationBuilder.Web.ServiceClients.ServerTimeZoneModel>;
 
-using GetServerTimeZoneRequest = Qualara.Core.Contract.Settings.TimeZone.Api.Model.Request.GetServerTimeZoneRequest;
-using GetTimeZoneInfosRequest = Qualara.Core.Contract.Settings.TimeZone.Api.Model.Request.GetTimeZoneInfosRequest;
 
-using ServerTimeZoneModel = Qualara.Core.Contract.Settings.TimeZone.Api.Model.Result.ServerTimeZoneModel;
-using TimeZoneInfoModel = Qualara.Core.Contract.Settings.TimeZone.Api.Model.Result.TimeZoneInfoModel;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients;
 

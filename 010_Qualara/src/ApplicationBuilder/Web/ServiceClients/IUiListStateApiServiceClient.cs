@@ -3,22 +3,11 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 
-using CreateUiListStateCommand = Qualara.Core.Contract.Ui.List.State.Api.Model.Command.CreateUiListStateCommand;
-using DeleteUiListStateCommand = Qualara.Core.Contract.Ui.List.State.Api.Model.Command.DeleteUiListStateCommand;
-using SetUiListStateIsDefaultCommand = Qualara.Core.Contract.Ui.List.State.Api.Model.Command.SetUiListStateIsDefaultCommand;
-using SetUiListStateIsDefaultForOrganizationalUnitCommand = Qualara.Core.Contract.Ui.List.State.Api.Model.Command.SetUiListStateIsDefaultForOrganizationalUnitCommand;
-using UpdateUiListStateCommand = Qualara.Core.Contract.Ui.List.State.Api.Model.Command.UpdateUiListStateCommand;
 
-using GetUiListStatePageRequest = Qualara.Core.Contract.Ui.List.State.Api.Model.Request.GetUiListStatePageRequest;
-using GetUiListStateRequest = Qualara.Core.Contract.Ui.List.State.Api.Model.Request.GetUiListStateRequest;
-using GetUiListStatesModelRequest = Qualara.Core.Contract.Ui.List.State.Api.Model.Request.GetUiListStatesModelRequest;
 
-using UiListState = Qualara.Core.Contract.Ui.List.State.Api.Model.Response.Result.UiListState;
-using UiListStatePageResult = Qualara.Core.Contract.Ui.List.State.Api.Model.Response.Result.UiListStatePageResult;
-using UiListStatesModel = Qualara.Core.Contract.Ui.List.State.Api.Model.Response.Result.UiListStatesModel;
 
-using GetResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.Core.Contract.Ui.List.State.Api.Model.Response.Result.UiListState>;
-using GetUiListStatesModelResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.Core.Contract.Ui.List.State.Api.Model.Response.Result.UiListStatesModel>;
+using GetResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.ApplicationBuilder.Web.ServiceClients.UiListState>;
+using GetUiListStatesModelResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.ApplicationBuilder.Web.ServiceClients.UiListStatesModel>;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients;
 

@@ -3,24 +3,13 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 
-using CreateUiTabContainerStateCommand = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Command.CreateUiTabContainerStateCommand;
-using DeleteUiTabContainerStateCommand = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Command.DeleteUiTabContainerStateCommand;
-using SetUiTabContainerStateIsDefaultCommand = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Command.SetUiTabContainerStateIsDefaultCommand;
-using SetUiTanContainerStateIsDefaultForOrganizationalUnitCommand = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Command.SetUiTanContainerStateIsDefaultForOrganizationalUnitCommand;
 
-using UpdateUiTabContainerStateCommand = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Command.UpdateUiTabContainerStateCommand;
 
-using GetUiTabContainerStatePageRequest = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Request.GetUiTabContainerStatePageRequest;
-using GetUiTabContainerStateRequest = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Request.GetUiTabContainerStateRequest;
-using GetUiTabContainerStatesModelRequest = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Request.GetUiTabContainerStatesModelRequest;
 
-using UiTabContainerState = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Response.Result.UiTabContainerState;
-using UiTabContainerStatePageResult = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Response.Result.UiTabContainerStatePageResult;
 
-using GetResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Response.Result.UiTabContainerState>;
-using UiTabContainerStatesModel = Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Response.Result.UiTabContainerStatesModel;
+using GetResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.ApplicationBuilder.Web.ServiceClients.UiTabContainerState>;
 
-using GetUiTabContainerStatesModelResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.Core.Contract.Ui.Tab.Container.State.Api.Model.Response.Result.UiTabContainerStatesModel>;
+using GetUiTabContainerStatesModelResult = Qualara.Core.Contract.Api.Response.Result.GetResult<Qualara.ApplicationBuilder.Web.ServiceClients.UiTabContainerStatesModel>;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients;
 

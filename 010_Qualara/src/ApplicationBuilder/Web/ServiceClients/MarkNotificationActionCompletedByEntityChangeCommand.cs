@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Constants.Notification;
 using Qualara.Core.Contract.Api.Requests;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients

@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Attributes;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Audit;
-using Qualara.Core.Contract.Api.Constants.Notification;
 using System;
 using System.Diagnostics;
 

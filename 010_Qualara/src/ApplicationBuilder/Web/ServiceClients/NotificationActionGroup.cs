@@ -1,5 +1,4 @@
 using System;
-using Qualara.Core.Contract.Api.Constants.Notification;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients
 {

@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Constants.Notification;
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Qualara.Catalogs.WebApi.Contract;
-using Qualara.Catalogs.WebApi.Contract.Models;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Batching.CommandSequences;
@@ -13,27 +11,10 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Core.Contract.WebClient.Exceptions;
 
 namespace Qualara.Catalogs.Web.ServiceClients
 {
-	using ICatalogApiServiceAsyncClient = Qualara.Catalogs.WebApi.Contract.ICatalogApiServiceAsyncClient;
-	using ICatalogApiServiceClient = Qualara.Catalogs.WebApi.Contract.ICatalogApiServiceClient;
-	using ICatalogValueApiServiceAsyncClient = Qualara.Catalogs.WebApi.Contract.ICatalogValueApiServiceAsyncClient;
-	using ICatalogValueApiServiceClient = Qualara.Catalogs.WebApi.Contract.ICatalogValueApiServiceClient;
-	using ISimpleCatalogApiServiceAsyncClient = Qualara.Catalogs.WebApi.Contract.ISimpleCatalogApiServiceAsyncClient;
-	using ISimpleCatalogApiServiceClient = Qualara.Catalogs.WebApi.Contract.ISimpleCatalogApiServiceClient;
-	using ISimpleCatalogBatchApiServiceAsyncClient = Qualara.Catalogs.WebApi.Contract.ISimpleCatalogBatchApiServiceAsyncClient;
-	using ISimpleCatalogBatchApiServiceClient = Qualara.Catalogs.WebApi.Contract.ISimpleCatalogBatchApiServiceClient;
-	using ISimpleCatalogValueApiServiceAsyncClient = Qualara.Catalogs.WebApi.Contract.ISimpleCatalogValueApiServiceAsyncClient;
-	using ISimpleCatalogValueApiServiceClient = Qualara.Catalogs.WebApi.Contract.ISimpleCatalogValueApiServiceClient;
-	using ISimpleCatalogValueBatchApiServiceAsyncClient = Qualara.Catalogs.WebApi.Contract.ISimpleCatalogValueBatchApiServiceAsyncClient;
-	using ISimpleCatalogValueBatchApiServiceClient = Qualara.Catalogs.WebApi.Contract.ISimpleCatalogValueBatchApiServiceClient;
-	using ICountryApiServiceAsyncClient = Qualara.Catalogs.WebApi.Contract.ICountryApiServiceAsyncClient;
-	using ICountryApiServiceClient = Qualara.Catalogs.WebApi.Contract.ICountryApiServiceClient;
 	
-	using IPostalDistrictApiServiceAsyncClient = Qualara.Catalogs.WebApi.Contract.IPostalDistrictApiServiceAsyncClient;
-	using IPostalDistrictApiServiceClient = Qualara.Catalogs.WebApi.Contract.IPostalDistrictApiServiceClient;
 	
 	#region Async Clients
 	/// <summary>

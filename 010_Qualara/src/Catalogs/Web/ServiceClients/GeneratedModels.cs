@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using Qualara.Catalogs.WebApi.Contract;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Batching.CommandSequences;
@@ -9,13 +8,9 @@ using Qualara.Core.Contract.Api.Localization;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Resources.Enums;
 
 namespace Qualara.Catalogs.Web.ServiceClients
 {
-	using SimpleCatalog = Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalog;
-	using SimpleCatalogValue = Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalogValue;
-	using SimpleCatalogResourceEditModel = Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalogResourceEditModel;
 	
 	#region Models
 /// <summary>
@@ -46,7 +41,7 @@ namespace Qualara.Catalogs.Web.ServiceClients
 /// <summary>
 /// From Catalogs.WebApi.Contract Models.
 /// </summary>
-	public class CatalogValueResourceModelUpdate : IModelUpdateContract<Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalogValue>
+	public class CatalogValueResourceModelUpdate : IModelUpdateContract<SimpleCatalogValue>
 	{
 		
 		/// <summary>
@@ -88,7 +83,7 @@ namespace Qualara.Catalogs.Web.ServiceClients
 /// <summary>
 /// From Catalogs.WebApi.Contract Models.
 /// </summary>
-	public class ChangeCatalogModelUpdate : IModelUpdateContract<Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalog>
+	public class ChangeCatalogModelUpdate : IModelUpdateContract<SimpleCatalog>
 	{
 		
 		/// <summary>
@@ -106,7 +101,7 @@ namespace Qualara.Catalogs.Web.ServiceClients
 /// <summary>
 /// From Catalogs.WebApi.Contract Models.
 /// </summary>
-	public class ChangeCatalogValueModelUpdate : IModelUpdateContract<Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalogValue>
+	public class ChangeCatalogValueModelUpdate : IModelUpdateContract<SimpleCatalogValue>
 	{
 		
 		/// <summary>
@@ -179,7 +174,7 @@ namespace Qualara.Catalogs.Web.ServiceClients
 		/// The model updates are applied to the new catalog. The list starts empty, so a catalog
 		/// can be created with only a system name.
 		/// </summary>
-		public List<IModelUpdateContract<Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalog>> ModelUpdates { get; set; } = new();
+		public List<IModelUpdateContract<SimpleCatalog>> ModelUpdates { get; set; } = new();
 		
 		public required string SystemName { get; set; }
 	}
@@ -195,12 +190,12 @@ namespace Qualara.Catalogs.Web.ServiceClients
 		/// </summary>
 		public required int CatalogId { get; set; }
 		
-		public List<IModelUpdateContract<Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalogValue>> ModelUpdates { get; set; } = new();
+		public List<IModelUpdateContract<SimpleCatalogValue>> ModelUpdates { get; set; } = new();
 	}
 /// <summary>
 /// From Catalogs.WebApi.Contract Commands.
 /// </summary>
-	public class EnableCatalogModelUpdate : IModelUpdateContract<Qualara.Catalogs.WebApi.Contract.Models.SimpleCatalog>
+	public class EnableCatalogModelUpdate : IModelUpdateContract<SimpleCatalog>
 	{
 		
 		/// <summary>

@@ -4,11 +4,9 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.Service.Diagnostic;
-using Microsoft.Extensions.DependencyInjection;
 using System.Threading.Tasks;
 using System;
 using Qualara.Core.Contract.WebClient;
-using static Qualara.Core.Contract.Configuration.WebClientServiceConfigurationKeys;
 
 // NOT EDITABLE - GENERATED CODE
 #nullable enable

@@ -5,11 +5,9 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.Service.Messaging;
 using Qualara.Core.Contract.Service.Messaging.Commands;
-using Microsoft.Extensions.DependencyInjection;
 using System.Threading.Tasks;
 using System;
 using Qualara.Core.Contract.WebClient;
-using static Qualara.Core.Contract.Configuration.WebClientServiceConfigurationKeys;
 
 // NOT EDITABLE - GENERATED CODE
 #nullable enable

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Data;
 
 namespace Qualara.Financial.Web.ServiceClients;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Requests;
-using Qualara.Financial.Web.Core.Contract.Dtos.PurchaseInvoices.Lookups;
 
 namespace Qualara.Financial.Web.ServiceClients;
 

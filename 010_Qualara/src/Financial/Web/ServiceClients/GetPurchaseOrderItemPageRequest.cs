@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Requests;
-using Qualara.Financial.Web.Core.Contract.Dtos.PurchaseOrders.Lookups;
 
 namespace Qualara.Financial.Web.ServiceClients;
 

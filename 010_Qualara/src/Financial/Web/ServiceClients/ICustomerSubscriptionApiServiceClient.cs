@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Net.Http;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Api.Client;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Config;
 using Newtonsoft.Json;
 
 namespace Qualara.Financial.Web.ServiceClients

@@ -1,10 +1,8 @@
 using System.Net.Http;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Api.Client;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Config;
 using Newtonsoft.Json;
 
 namespace Qualara.Financial.Web.ServiceClients

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Batching;
-using Qualara.Core.Contract.Api.Client;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Batching.CommandSequences;

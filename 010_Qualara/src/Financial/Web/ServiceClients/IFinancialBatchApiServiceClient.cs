@@ -3,10 +3,8 @@ using System.Net.Http;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Batching;
-using Qualara.Core.Contract.Api.Client;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Config;
 using Newtonsoft.Json;
 using Qualara.Core.Contract.Api.Batching.CommandSequences;
 

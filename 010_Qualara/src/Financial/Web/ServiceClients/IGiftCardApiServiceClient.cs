@@ -4,7 +4,6 @@ using Qualara.Core.Contract.Api.Audit;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.DataTypes.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

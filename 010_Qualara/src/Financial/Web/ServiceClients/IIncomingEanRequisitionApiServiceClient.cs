@@ -6,7 +6,6 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Streams;
-using Qualara.Core.Contract.DataTypes.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

@@ -7,54 +7,51 @@ using Qualara.Core.Contract.Api.Response.Result;
 namespace Qualara.Financial.Web.ServiceClients;
 
 /// <summary>
-/// Although every name here ends in Async, these members return Response values directly, so
-/// callers through this interface block.
+/// These members return Response values directly, so callers through this interface block.
 /// </summary>
 public interface ILoyaltyPointsApiServiceClient
 {
     [MustUseReturnValue]
-    Response<int> GetLoyaltyPointsAsync(GetLoyaltyPointsRequest request);
+    Response<int> GetLoyaltyPoints(GetLoyaltyPointsRequest request);
     
     /// <summary>
     /// Returns a ResponseList rather than a Response, with estimates keyed by Guid.
     /// </summary>
     [MustUseReturnValue]
-    ResponseList<KeyedResult<Guid, int>> GetEstimatedLoyaltyPointsAsync(GetEstimatedLoyaltyPointsRequest request);
+    ResponseList<KeyedResult<Guid, int>> GetEstimatedLoyaltyPoints(GetEstimatedLoyaltyPointsRequest request);
 
     /// <summary>
     /// The Try prefix and the result type mean a failed application is reported in the result, not
     /// thrown.
     /// </summary>
     [MustUseReturnValue]
-    Response<LoyaltyPointsResult> TryApplyLoyaltyPointsAsync(TryApplyLoyaltyPointsCommand command);
+    Response<LoyaltyPointsResult> TryApplyLoyaltyPoints(TryApplyLoyaltyPointsCommand command);
 
     [MustUseReturnValue]
-    Response<SpendLoyaltyPointsResult> SpendLoyaltyPointsAsync(SpendLoyaltyPointsCommand command);
+    Response<SpendLoyaltyPointsResult> SpendLoyaltyPoints(SpendLoyaltyPointsCommand command);
     
     /// <summary>
     /// Reports a result kind, so discarding a spend that cannot be discarded comes back as a value.
     /// </summary>
     [MustUseReturnValue]
-    Response<DiscardSpendLoyaltyPointsResultKind> DiscardSpendLoyaltyPointsAsync(DiscardSpendLoyaltyPointsCommand command);
+    Response<DiscardSpendLoyaltyPointsResultKind> DiscardSpendLoyaltyPoints(DiscardSpendLoyaltyPointsCommand command);
 
     /// <summary>
     /// Only enqueues the recount for all actors; the counts change later.
     /// </summary>
     [MustUseReturnValue]
-    Response<Unit> EnqueueUpdateLoyaltyPointCountsForAllActorsAsync(
+    Response<Unit> EnqueueUpdateLoyaltyPointCountsForAllActors(
         EnqueueUpdateLoyaltyPointCountsForAllActorsCommand command);
 
     [MustUseReturnValue]
-    Response<LoyaltyPointsSpentPageResult> GetSpentLoyaltyPointsPageAsync(GetSpentLoyaltyPointsPageRequest request);
+    Response<LoyaltyPointsSpentPageResult> GetSpentLoyaltyPointsPage(GetSpentLoyaltyPointsPageRequest request);
     
     [MustUseReturnValue]
-    Response<LoyaltyPointsReceivedPageResult> GetReceivedLoyaltyPointsPageAsync(GetReceivedLoyaltyPointsPageRequest request);
+    Response<LoyaltyPointsReceivedPageResult> GetReceivedLoyaltyPointsPage(GetReceivedLoyaltyPointsPageRequest request);
 }
 
 /// <summary>
-/// Redeclares each inherited member with the same name and parameters but a Task return type, so
-/// these hide the blocking members. Callers see the Task versions through this interface, and
-/// implementers must supply both.
+/// Adds a Task-returning ...Async twin of each inherited member; implementers must supply both.
 /// </summary>
 public interface ILoyaltyPointsApiServiceAsyncClient : ILoyaltyPointsApiServiceClient
 {

@@ -1,10 +1,6 @@
 namespace Qualara.Financial.Web.ServiceClients
 {
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.Models;
-    using Qualara.Core.Contract.Api.Query;
-    using Qualara.Core.Contract.Api.Request;
-    using Qualara.Core.Contract.Api.Request.PartialRequests;
     using Qualara.Core.Contract.Api.Response.Result;
 
     /// <summary>

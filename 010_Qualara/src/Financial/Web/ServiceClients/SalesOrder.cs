@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using Qualara.Customers.Web.ServiceClients;
-using Qualara.Contract;
 using Qualara.Core.Contract.Api.Audit;
 using Qualara.Core.Contract.Api.EavFields.Entities;
 using Qualara.Core.Contract.Api.System.Tenant;

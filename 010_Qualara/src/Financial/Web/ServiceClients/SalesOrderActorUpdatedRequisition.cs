@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Qualara.Contract;
 using Qualara.Core.Contract.WorkQueues;
 
 namespace Qualara.Financial.Web.ServiceClients;

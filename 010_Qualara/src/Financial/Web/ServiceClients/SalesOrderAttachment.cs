@@ -1,6 +1,4 @@
 using System.Diagnostics;
-using Qualara.Receivables.Web.ServiceClients;
-using Qualara.Contract;
 using Qualara.Core.Contract.Api.Audit;
 
 namespace Qualara.Financial.Web.ServiceClients;

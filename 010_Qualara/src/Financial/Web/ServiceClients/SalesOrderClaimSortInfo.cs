@@ -1,4 +1,3 @@
-using Qualara.Contract;
 using Qualara.Core.Contract.Api;
 
 namespace Qualara.Financial.Web.ServiceClients;

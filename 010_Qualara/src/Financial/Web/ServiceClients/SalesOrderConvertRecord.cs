@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Qualara.Contract;
 using Qualara.Core.Contract;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Audit;

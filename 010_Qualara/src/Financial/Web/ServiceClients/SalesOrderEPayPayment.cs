@@ -1,7 +1,5 @@
 using System.Diagnostics;
 using Qualara.Core.Contract.Api.Audit;
-using Qualara.Receivables.Web.ServiceClients;
-using Qualara.WebPayment.Web.ServiceClients;
 
 namespace Qualara.Financial.Web.ServiceClients;
 

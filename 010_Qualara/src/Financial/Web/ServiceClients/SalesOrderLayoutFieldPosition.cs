@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Qualara.Core.Contract.Api.Audit;
 
 namespace Qualara.Financial.Web.ServiceClients

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Qualara.Core.Contract;
 using Qualara.Core.Contract.Api.Audit;
 using Qualara.Core.Contract.Api.EavFields;

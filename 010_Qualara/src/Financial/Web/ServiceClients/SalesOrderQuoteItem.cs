@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Qualara.Core.Contract.Api.Audit;
 using Qualara.Inventory.Web.ServiceClients;
 using SuggestedNetPriceBehaviorKind = Qualara.Inventory.Web.ServiceClients.SuggestedNetPriceBehaviorKind;

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Qualara.Scheduling.Web.ServiceClients;
 
 namespace Qualara.Financial.Web.ServiceClients

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Qualara.Core.Contract.Api.EavFields.Entities;
 using Qualara.Inventory.Web.ServiceClients;
 

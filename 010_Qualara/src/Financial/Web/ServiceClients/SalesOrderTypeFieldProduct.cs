@@ -1,3 +1,4 @@
+using System.Diagnostics;
 namespace Qualara.Financial.Web.ServiceClients
 {
     /// <summary>

@@ -2,16 +2,8 @@ using Qualara.Core.Contract.Api;
 
 namespace Qualara.Insights.Web.ServiceClients;
 
-/// <summary>
-/// Tells the assistant how to handle auto settlement: show a preview, ignore it, or create the
-/// settlements.
-/// </summary>
-public enum AssistantAutoSettlementMode
-{
-    Preview,
-    Ignore,
-    Create
-}
+// AssistantAutoSettlementMode, AssistantCreateResultKind and IAssistantCreateResult: the server schema
+// (QualaraInsightsApiSchema.cs) defines them, with its numbers; the repeats that stood here are dropped.
 
 /// <summary>
 /// Create result for an auto settlement; it carries no created id, only its kind.
@@ -48,31 +40,6 @@ public class AssistantAutoSettlementProposal
         ActorIds = [];
         Customers = [];
     }
-}
-
-/// <summary>
-/// Discriminator of the create result kinds; the create result classes below carry it in their Kind
-/// property.
-/// </summary>
-public enum AssistantCreateResultKind
-{
-    Banking,
-    DraftEntry,
-    Invoice,
-    PurchaseInvoice,
-    PurchaseOrder,
-    Quote,
-    SalesOrder
-}
-
-/// <summary>
-/// Polymorphic base of all create results; the Kind value names the concrete type the server
-/// produced.
-/// </summary>
-public interface IAssistantCreateResult
-    : IPolymorphicModel
-{
-    public AssistantCreateResultKind Kind { get; set; }
 }
 
 /// <summary>

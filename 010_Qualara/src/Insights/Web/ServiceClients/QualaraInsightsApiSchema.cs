@@ -3,10 +3,6 @@ namespace Qualara.Insights.Web.ServiceClients
     using System;
     using Qualara.Core.Contract.Api;
     using Qualara.Core.Contract.Api.Attributes;
-    using Qualara.Core.Contract.Api.Models;
-    using Qualara.Core.Contract.Api.Query;
-    using Qualara.Core.Contract.Api.Request;
-    using Qualara.Core.Contract.Api.Request.PartialRequests;
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Api.Response.Result;
 

@@ -1,3 +1,5 @@
+using Qualara.Inventory.Web.ServiceClients;
+
 namespace Qualara.Inventory.Common.Entities
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Inventory.Web.ServiceClients.Query;
 
 namespace Qualara.Inventory.Web.ServiceClients;
 

@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.BusinessValidation;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response.Result;
 

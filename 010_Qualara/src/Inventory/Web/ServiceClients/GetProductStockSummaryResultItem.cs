@@ -1,3 +1,5 @@
+using Qualara.Core.Contract.Api;
+
 namespace Qualara.Inventory.Web.ServiceClients;
 
 /// <summary>

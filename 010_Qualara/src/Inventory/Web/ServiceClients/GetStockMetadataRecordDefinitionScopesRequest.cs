@@ -1,8 +1,6 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Message.ModelGeneration;
 using Qualara.Core.Contract.Api.Requests;
-using Qualara.Core.Contract.Api.Requests.PropertyValidation;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -1,7 +1,6 @@
 using System.Text.Json;
 
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Api.Client;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Streams;

@@ -4,13 +4,6 @@ using Qualara.Core.Contract.Api.OrganizationalUnits;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.BulkOperations.Models;
-using Qualara.Inventory.Contract.Api.Commands;
-using Qualara.Inventory.Contract.Api.Commands.ProductAggregation;
-using Qualara.Inventory.Contract.Api.Commands.ProductAttribute;
-using Qualara.Inventory.Contract.Api.Commands.ProductLocation;
-using Qualara.Inventory.Contract.Api.Commands.ProductPurchaseQuantitySettings;
-using Qualara.Inventory.Contract.Api.Commands.ProductVariantItem;
-using Qualara.Inventory.Contract.Api.Queries.Product;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -1,8 +1,6 @@
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Inventory.Contract.Api.Commands.ProductAttribute;
-using Qualara.Inventory.Contract.Api.Queries.Product;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

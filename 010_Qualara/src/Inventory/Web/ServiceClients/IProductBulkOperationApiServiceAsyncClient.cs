@@ -2,8 +2,6 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.BulkOperations.Models;
-using Qualara.Inventory.Contract.Api.Commands.ProductBulkOperations;
-using Qualara.Inventory.Contract.Api.Queries.Product;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

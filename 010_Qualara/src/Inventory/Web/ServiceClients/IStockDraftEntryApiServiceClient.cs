@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Inventory.Web.Contract.Http.Api.StockDraftEntryApplicationService;
-using Qualara.Inventory.Web.Contract.Http.Api.StockDraftEntryApplicationService.Command;
-using Qualara.Inventory.Web.Contract.Http.Api.StockDraftEntryApplicationService.Query;
 
 namespace Qualara.Inventory.Web.ServiceClients;
 

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Inventory.Web.Contract.Http.Api.StockEntryApplicationService;
-using Qualara.Inventory.Web.Contract.Http.Api.StockEntryApplicationService.Command;
-using Qualara.Inventory.Web.Contract.Http.Api.StockEntryApplicationService.Data;
-using Qualara.Inventory.Web.Contract.Http.Api.StockEntryApplicationService.Deletion;
-using Qualara.Inventory.Web.Contract.Http.Api.StockEntryApplicationService.Query;
 
 namespace Qualara.Inventory.Web.ServiceClients;
 

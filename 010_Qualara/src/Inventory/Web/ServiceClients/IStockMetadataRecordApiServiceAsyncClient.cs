@@ -3,9 +3,6 @@ using System.Threading.Tasks;
 using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Inventory.Web.Contract.Http.Api.StockMetadataRecordApplicationService;
-using Qualara.Inventory.Web.Contract.Http.Api.StockMetadataRecordApplicationService.Command;
-using Qualara.Inventory.Web.Contract.Http.Api.StockMetadataRecordApplicationService.Query;
 
 namespace Qualara.Inventory.Web.ServiceClients;
 

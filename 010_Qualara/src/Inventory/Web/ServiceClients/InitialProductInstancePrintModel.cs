@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Message.ModelGeneration;
 using Qualara.Reports.Web.ServiceClients;
 
 namespace Qualara.Inventory.Web.ServiceClients

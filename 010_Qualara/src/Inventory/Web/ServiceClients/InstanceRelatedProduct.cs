@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Qualara.Core.Contract.Api.Message.ModelGeneration;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

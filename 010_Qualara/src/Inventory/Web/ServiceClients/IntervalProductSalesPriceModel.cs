@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Audit;
-using Qualara.Core.Contract.Api.Message.ModelGeneration;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -5,7 +5,6 @@ using System.Text.Json.Serialization;
 using System.Xml.XPath;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Audit;
-using Qualara.Core.Contract.Api.Message.ModelGeneration;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -8,7 +8,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// Filter on one inventory attribute's value; each value kind has its own Optional criterion,
     /// and unset ones do not restrict the result.
     /// </summary>
-    public class InventoryAttributeValueFilter
+    public partial class InventoryAttributeValueFilter
     {
         /// <summary>
         /// Tri-state filter on a boolean attribute.

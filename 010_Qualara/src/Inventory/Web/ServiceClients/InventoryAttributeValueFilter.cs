@@ -1,11 +1,9 @@
-using Qualara.Core.Contract.ApiTypes.Attributes;
-
 namespace Qualara.Inventory.Web.ServiceClients
 {
     /// <summary>
     /// Attribute value filter scoped to one product category.
     /// </summary>
-    public class InventoryAttributeValueFilter : AttributeValueFilterBase
+    public partial class InventoryAttributeValueFilter
     {
         /// <summary>
         /// Category the attribute filter applies to; a plain int, so it is 0 when unset.

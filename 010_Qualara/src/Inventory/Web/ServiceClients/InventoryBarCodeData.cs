@@ -1,6 +1,5 @@
 using System.IO.Compression;
 using System.Xml.XPath;
-using Qualara.Core.Contract.Api.Message.ModelGeneration;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Qualara.Core.Contract.Api.Audit;
-using Qualara.Core.Contract.Api.Message.ModelGeneration;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -1,3 +1,4 @@
+using Qualara.Inventory.Common.Entities;
 using Qualara.Core.Contract.Api.Audit;
 using Qualara.Core.Contract.Api.Response.Result;
 using System;

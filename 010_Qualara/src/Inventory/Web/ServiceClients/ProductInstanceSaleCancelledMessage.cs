@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.System.Tenant;
-using Qualara.Core.Contract.Api.System.Tenant.Topology;
 using Qualara.Core.Contract.Api.Messaging;
 using System;
 

@@ -1,7 +1,6 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Messaging;
 using Qualara.Core.Contract.Api.System.Tenant;
-using Qualara.Core.Contract.Api.System.Tenant.Topology;
 using System;
 
 namespace Qualara.Inventory.Web.ServiceClients

@@ -6,7 +6,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// Sort order for merge operation queries; unlike the required sort infos, it relies on default
     /// values.
     /// </summary>
-    public class ProductMergeOperationSortInfo
+    public partial class ProductMergeOperationSortInfo
     {
         #region Public properties
 

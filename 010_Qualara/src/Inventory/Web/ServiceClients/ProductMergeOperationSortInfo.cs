@@ -6,7 +6,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// <summary>
     /// Product merge operation sort informations.
     /// </summary>
-    public class ProductMergeOperationSortInfo
+    public partial class ProductMergeOperationSortInfo
     {
         /// <summary> <inheritdoc cref="ProductMergeOperationSortField"/> </summary>
         [DataMember(Name = "field", IsRequired = false)]

@@ -1,3 +1,4 @@
+using Qualara.Inventory.Common.Entities;
 using System.Diagnostics;
 
 namespace Qualara.Inventory.Web.ServiceClients;

@@ -12,11 +12,7 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 
 using ExhaustiveMatching;
-using CsvHelper.Configuration.Attributes;
 
-using Qualara.Core.Contract.Localization;
-using Qualara.Core.Contract.Api.Queries.Filter.Criteria;
-using Qualara.Core.Contract.Api.Queries.Filter;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -1,3 +1,5 @@
+using Qualara.Inventory.Common.Entities;
+
 namespace Qualara.Inventory.Web.ServiceClients {
     public class OrganizationalUnitToInvalidAccounts {
         

@@ -12,12 +12,8 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 
 using ExhaustiveMatching;
-using CsvHelper.Configuration.Attributes;
 
-using Qualara.Core.Contract.Localization;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Queries.Filter.Criteria;
-using Qualara.Core.Contract.Api.Queries.Filter;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Commands;
 

@@ -14,9 +14,7 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 
 using ExhaustiveMatching;
-using CsvHelper.Configuration.Attributes;
 
-using Qualara.Core.Contract.Localization;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

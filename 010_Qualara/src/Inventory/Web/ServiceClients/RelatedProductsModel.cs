@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Qualara.Core.Contract.Model.Serialization;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -1,6 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Queries.Filter.Criteria;
-using Qualara.Core.Contract.Api.Queries.Filter;
 using System.Collections.Generic;
 
 

@@ -1,7 +1,6 @@
 namespace Qualara.Media.Web.ServiceClients
 {
 	using Qualara.Core.Contract.Api.System;
-	using Qualara.Core.Contract.Text;
 
 	/// <summary>
 	/// Feature identifiers used to switch media functionality on and off.

@@ -1,7 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Commands.ModelUpdateParts.Containers;
-using Qualara.Core.Contract.Api.Commands.ModelUpdateParts.Primitives;
 using System;
 
 namespace Qualara.PointOfSale.Web.ServiceClients;

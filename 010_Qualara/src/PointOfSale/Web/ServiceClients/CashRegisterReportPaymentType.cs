@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Models;
 
 namespace Qualara.PointOfSale.Web.ServiceClients;
 

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Models;
 
 namespace Qualara.PointOfSale.Web.ServiceClients;
 

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Models;
 
 namespace Qualara.PointOfSale.Web.ServiceClients;
 

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Financial.Web.ServiceClients.GlobalDiscount;
 
 namespace Qualara.PointOfSale.Web.ServiceClients;
 

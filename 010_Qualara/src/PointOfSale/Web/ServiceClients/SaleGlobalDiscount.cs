@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Qualara.Financial.Web.ServiceClients.GlobalDiscount;
 
 namespace Qualara.PointOfSale.Web.ServiceClients;
 

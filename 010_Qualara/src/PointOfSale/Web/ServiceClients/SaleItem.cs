@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Qualara.Financial.Web.ServiceClients;
-using Qualara.Financial.Web.ServiceClients.GlobalDiscount;
 using Qualara.Inventory.Web.ServiceClients;
 
 namespace Qualara.PointOfSale.Web.ServiceClients;

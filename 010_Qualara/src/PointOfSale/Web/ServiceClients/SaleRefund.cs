@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Qualara.Financial.Web.ServiceClients.DebtAccount;
 
 namespace Qualara.PointOfSale.Web.ServiceClients;
 

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Model;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response.Result;
 using System.Collections.Generic;

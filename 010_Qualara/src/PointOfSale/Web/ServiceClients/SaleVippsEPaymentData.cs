@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Model;
 
 namespace Qualara.PointOfSale.Web.ServiceClients {
     /// <summary>

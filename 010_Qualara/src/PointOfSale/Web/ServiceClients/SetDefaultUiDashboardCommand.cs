@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Model;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response.Result;
 

@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Model;
 using Qualara.Core.Contract.Api.Push;
 
 namespace Qualara.PointOfSale.Web.ServiceClients {

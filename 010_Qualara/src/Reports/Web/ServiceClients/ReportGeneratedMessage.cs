@@ -1,10 +1,7 @@
 namespace Qualara.Reports.Web.ServiceClients
 {
-    using Qualara.Core.Contract.Api.Bq;
     using Qualara.Core.Contract.Api.Localization;
     using Qualara.Core.Contract.Api.Messaging;
-    using Qualara.Core.Contract.Api.Monitoring;
-    using Qualara.Core.Contract.Api.PointOfSale;
     using Qualara.Core.Contract.Api.System;
     using Qualara.Reports.Web.ServiceClients;
     using System;

@@ -1,6 +1,5 @@
 namespace Qualara.Reports.Web.ServiceClients
 {
-    using Qualara.Core.Contract.Api.Pdf;
     using System.Collections.Generic;
 
     /// <summary>

@@ -1,7 +1,6 @@
 using Qualara.Core.Contract.Api.Addresses;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api;
-using Qualara.EBikeConnect.SyncTool.Scheduling.CalendarTasks;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

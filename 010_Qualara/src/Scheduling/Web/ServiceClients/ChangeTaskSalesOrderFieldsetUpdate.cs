@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.EBikeConnect.SyncTool.Scheduling.CalendarTasks;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

@@ -1,7 +1,6 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Color;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.EBikeConnect.SyncTool.Scheduling.TaskStates;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

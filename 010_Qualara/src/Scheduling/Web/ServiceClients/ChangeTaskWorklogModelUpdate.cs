@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.EBikeConnect.SyncTool.Scheduling.TaskWorklogs;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

@@ -1,7 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.EBikeConnect.SyncTool.Scheduling.CalendarTasks;
-using Qualara.EBikeConnect.SyncTool.Scheduling.RecurrenceSettings;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Requests;
-using Qualara.EBikeConnect.SyncTool.Scheduling.TaskStates;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

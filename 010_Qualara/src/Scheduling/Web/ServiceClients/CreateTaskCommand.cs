@@ -1,8 +1,6 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.EBikeConnect.SyncTool.Scheduling.CalendarTasks;
-using Qualara.Scheduling.Web.CalendarTasks.Models;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.EBikeConnect.SyncTool.Scheduling.TaskTypes;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.EBikeConnect.SyncTool.Scheduling.RecurrenceSettings;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

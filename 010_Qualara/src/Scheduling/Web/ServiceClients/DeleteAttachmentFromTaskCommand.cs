@@ -1,7 +1,6 @@
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Scheduling.Web.CalendarTasks.Models;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

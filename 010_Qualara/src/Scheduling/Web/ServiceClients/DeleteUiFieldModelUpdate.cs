@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.EBikeConnect.SyncTool.Scheduling.TaskTypes;
 
 namespace Qualara.Scheduling.Web.ServiceClients;
 

@@ -1,4 +1,3 @@
-using Qualara.Mapper.Core;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;

@@ -1,4 +1,3 @@
-using Qualara.SyncTool.DataProviders.Attributes;
 
 namespace Qualara.SyncTool.Actions.AccountBudgetImportAction {
     /// <summary>

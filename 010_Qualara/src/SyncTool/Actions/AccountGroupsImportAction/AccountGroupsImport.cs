@@ -155,13 +155,13 @@ namespace Qualara.SyncTool.Actions.AccountGroupsImportAction
             // nothing.
             switch (res)
             {
-                case Core.Contract.Api.Response.Result.DeleteResultCode.InUse:
+                case Core.Contract.Api.Response.Result.DeleteResultCode.EntityInUse:
                     result.Warnings.Add($"Account group '{destination.SystemName}' is in use (accounts are still linked, or it is a system group) — not deleted.");
                     break;
-                case Core.Contract.Api.Response.Result.DeleteResultCode.Deleted_Not_Found:
+                case Core.Contract.Api.Response.Result.DeleteResultCode.EntityNotExists:
                     result.Warnings.Add($"Account group '{destination.SystemName}' no longer exists — nothing to delete.");
                     break;
-                case Core.Contract.Api.Response.Result.DeleteResultCode.Deleted:
+                case Core.Contract.Api.Response.Result.DeleteResultCode.Success:
                     break;
             }
 

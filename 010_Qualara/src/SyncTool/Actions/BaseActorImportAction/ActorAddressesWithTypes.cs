@@ -1,6 +1,5 @@
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Actors;
 using Qualara.Core.Contract.Api.Addresses;
 using Qualara.Core.Contract.Extensions;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
-using Qualara.Core.Contract.Utils;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;

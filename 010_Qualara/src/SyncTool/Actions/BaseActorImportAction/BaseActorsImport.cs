@@ -125,7 +125,7 @@ public abstract class BaseActorsImport<TActorType, TDestinationType, TActorModif
                         }
 
                         break;
-                    case EavFieldKind.Integer:
+                    case EavFieldKind.Int:
                         // The integer is widened to decimal so it can be compared using the same
                         // 0.1 tolerance as decimal fields.
                         if (int.TryParse(value, out var intValue) &&
@@ -224,7 +224,7 @@ public abstract class BaseActorsImport<TActorType, TDestinationType, TActorModif
                                | ActorProperties.CommunicationPreferences
         }).UnwrapValue();
 
-        var customers = results.Where(keyedResult => keyedResult.ResultCode == GetResultCode.Ok).ToList();
+        var customers = results.Where(keyedResult => keyedResult.ResultCode == GetResultCode.Success).ToList();
 
         // Only keys with ResultCode Ok are recorded here. An identifier that came back with any
         // other code stays out of _existingActors and will be requested again on the next call.

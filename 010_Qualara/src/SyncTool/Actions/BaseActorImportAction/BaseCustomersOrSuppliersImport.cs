@@ -21,10 +21,8 @@ using Qualara.Core.Contract.Extensions;
 using Qualara.Core.Extensions;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Actions.CustomersImportAction;
-using Qualara.SyncTool.Bootstrap;
 using Qualara.SyncTool.Sync;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Factory;
 using Qualara.SyncTool.Sync.Extensions;
 
 
@@ -356,7 +354,7 @@ public abstract class BaseCustomersOrSuppliersImport<TActorType, TSupplierOrCust
         {
             hashSet.Add(new ActorEmail
             {
-                Kind = EmailKind.InvoiceEmail,
+                Kind = EmailKind.Invoice,
                 Email = new Email { Address = source.InvoiceEmail }
             });
         }
@@ -365,7 +363,7 @@ public abstract class BaseCustomersOrSuppliersImport<TActorType, TSupplierOrCust
         {
             hashSet.Add(new ActorEmail
             {
-                Kind = EmailKind.Other,
+                Kind = EmailKind.Secondary,
                 Email = new Email { Address = source.Email }
             });
         }
@@ -995,8 +993,8 @@ public abstract class BaseCustomersOrSuppliersImport<TActorType, TSupplierOrCust
             var addEmailUpdate = new AddEmailUpdate
             {
                 Address = addedEmail.Email.Address,
-                IsInvoice = (addedEmail.Kind == EmailKind.InvoiceEmail).New(),
-                MakePrimary = addedEmail.Kind == EmailKind.Other,
+                IsInvoice = (addedEmail.Kind == EmailKind.Invoice).New(),
+                MakePrimary = addedEmail.Kind == EmailKind.Secondary,
 
             };
             modelUpdates.Add(addEmailUpdate);

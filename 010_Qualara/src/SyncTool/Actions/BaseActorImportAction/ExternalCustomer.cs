@@ -8,7 +8,7 @@ namespace Qualara.SyncTool.Actions.BaseActorImportAction
 	{
 		public DateTimeOffset? BirthDay { get; set; }
 
-		public string? DefaultSalesPriceType { get; set; }
+		public string? DefaultPriceType { get; set; }
 		public string? DebtorCategory { get; set; }
 		public bool? IsDisabled { get; set; }
 	}

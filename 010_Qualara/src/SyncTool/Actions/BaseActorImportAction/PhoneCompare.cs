@@ -1,5 +1,4 @@
 using Qualara.Actors.Web.ServiceClients;
-using Qualara.Core.Contract.Api.Actors;
 using Qualara.Core.Contract.Api.Addresses;
 using Qualara.Core.Contract.Extensions;
 

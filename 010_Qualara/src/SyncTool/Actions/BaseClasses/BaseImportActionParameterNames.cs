@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Enums;
 
 namespace Qualara.SyncTool.Actions.BaseClasses
 {

@@ -1,13 +1,8 @@
-using Qualara.Core.Contract.Enums;
-using Qualara.Core.Contract.Errors;
 using Qualara.Core.Contract.Exceptions;
-using Qualara.Core.Contract.Loggers;
 using Qualara.Core.Contract.Tokens;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Properties;
-using Qualara.SyncTool.Resources;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.Csv;
 
 namespace Qualara.SyncTool.Actions.BaseClasses
 {
@@ -37,7 +32,7 @@ namespace Qualara.SyncTool.Actions.BaseClasses
 
         public override string GetLocalizedActionName()
         {
-            return Resource.ActionMisaviaCommand;
+            return Resource.ActionSaperaCommand;
         }
 
         protected override void ProcessInternal(CancellationToken cancellationToken)

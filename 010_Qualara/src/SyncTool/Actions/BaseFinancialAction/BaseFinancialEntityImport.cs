@@ -3,7 +3,6 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Api.ServiceClient;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Core.Contract.Logging;
 using Qualara.Inventory.Web.ServiceClients;
@@ -110,7 +109,7 @@ public abstract class BaseFinancialEntityImport<TExternalEntity, TEntity> :
 
         // Full contact details are only loaded when customer info is to be copied from the system;
         // otherwise the basic actor is enough for lookup.
-        var actorProperties = ReadCustomerInfoFromMisavia
+        var actorProperties = ReadCustomerInfoFromSapera
             ? ActorProperties.BasicActor | ActorProperties.Organization | ActorProperties.Person |
               ActorProperties.Addresses | ActorProperties.Phones | ActorProperties.Emails
             : ActorProperties.BasicActor;
@@ -140,9 +139,9 @@ public abstract class BaseFinancialEntityImport<TExternalEntity, TEntity> :
     /// The setting is read once and cached for the lifetime of this import instance; it defaults to
     /// false.
     /// </summary>
-    protected bool ReadCustomerInfoFromMisavia => _readCustomerInfoFromMisavia ??=
+    protected bool ReadCustomerInfoFromSapera => _readCustomerInfoFromMisavia ??=
         Model.Settings.GetActiveStepBooleanParameterValue(
-            BaseFinancialEntityImportAction.ReadCustomerInfoFromMisavia, false);
+            BaseFinancialEntityImportAction.ReadCustomerInfoFromSapera, false);
 
     /// <summary>
     /// When enabled, every customer, address and contact field of each item is overwritten from the
@@ -151,7 +150,7 @@ public abstract class BaseFinancialEntityImport<TExternalEntity, TEntity> :
     /// </summary>
     private void ApplyCustomerInfoFromMisavia(List<TExternalEntity> sourceList)
     {
-        if (!ReadCustomerInfoFromMisavia)
+        if (!ReadCustomerInfoFromSapera)
             return;
 
         foreach (var item in sourceList)

@@ -43,7 +43,7 @@ public abstract class BaseFinancialItemImportAction : BaseImportAction
 
     /// <summary>
     /// ForceSalesOrderIdentifierInHigherRangeThan has no default value;
-    /// UseSaperaIdentifierValidationRules defaults to "false", stored as text as parameter values
+    /// UseMisaviaIdentifierValidationRules defaults to "false", stored as text as parameter values
     /// are here.
     /// </summary>
     public override List<ParameterInfo> GetParameters()
@@ -57,7 +57,7 @@ public abstract class BaseFinancialItemImportAction : BaseImportAction
             },
             new ParameterInfo()
             {
-                ParameterName = BaseImportActionParameterNames.UseSaperaIdentifierValidationRules,
+                ParameterName = BaseImportActionParameterNames.UseMisaviaIdentifierValidationRules,
                 ParameterValue = "false",
                 ParameterType = ParameterType.Boolean
             },

@@ -10,7 +10,6 @@ using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Utils;
 using System.Threading;
 using System.Collections.Generic;
 using System.Globalization;
@@ -86,7 +85,7 @@ namespace Qualara.SyncTool.Actions.ChangeStandardNumberSeriesAction
             }
 
             // Inherited rows cannot be edited at an organizational unit below the level where they are defined.
-            if (listResult.InheritanceRecordKind == Core.Contract.Api.OrganizationalUnits.InheritanceRecordKind.Inherits)
+            if (listResult.InheritanceRecordKind == Core.Contract.Api.OrganizationalUnits.InheritanceRecordKind.InheritsValue)
             {
                 Model.AddError(string.Format(Properties.Resource.ErrNumberSeriesInheritedLevel, systemName, listResult.OrganizationalUnitId));
                 return;

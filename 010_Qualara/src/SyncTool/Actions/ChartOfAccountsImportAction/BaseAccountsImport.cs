@@ -168,13 +168,13 @@ namespace Qualara.SyncTool.Actions.ChartOfAccountsImportAction
         protected void CheckDeleteResult(int number, int id, Response<DeleteAccountResult> checkResponse)
         {
             var resultCode = checkResponse.UnwrapValue().ResultCode;
-            if (resultCode == MarkAsDeletedResultCode.NotFound)
+            if (resultCode == MarkAsDeletedResultCode.EntityNotFound)
             {
                 Logger.Warn($"Cannot delte account {number}. Not found.");
                 return;
             }
 
-            if (resultCode == MarkAsDeletedResultCode.InUse)
+            if (resultCode == MarkAsDeletedResultCode.EntityIsInUse)
             {
                 Logger.Warn($"Cannot delte account {number}. Account in use.");
                 var usageResult = _accountApi.GetAccountUsage(new GetAccountUsageRequest() { Id = id });

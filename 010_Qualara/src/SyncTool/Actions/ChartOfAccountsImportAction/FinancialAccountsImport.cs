@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Request;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
@@ -223,7 +222,7 @@ namespace Qualara.SyncTool.Actions.ChartOfAccountsImportAction
             // This runs even after a failed call, so it depends on UnwrapValue's behaviour for a
             // failed result.
             var operationResult = updateFinancialCommand.UnwrapValue();
-            if (!operationResult.IsSuccess) result.Add(new Error(Core.Contract.Api.Response.ErrorCode.Default, "Update Financial account error", $"{operationResult.ResultCode}"));
+            if (!operationResult.IsSuccess) result.Add(new Error(Core.Contract.Api.Response.ErrorCode.InternalError, "Update Financial account error", $"{operationResult.ResultCode}"));
 
             return result;
         }
@@ -342,7 +341,7 @@ namespace Qualara.SyncTool.Actions.ChartOfAccountsImportAction
                 // This unwraps even after a failed delete; the outcome depends on UnwrapValue's
                 // behaviour for failures. An account that is in use is only traced, not counted as
                 // an error.
-                if (deleteAccountResult.UnwrapValue().ResultCode == MarkAsDeletedResultCode.AlreadyInUse) Trace($"Account in use {accountKey}");
+                if (deleteAccountResult.UnwrapValue().ResultCode == MarkAsDeletedResultCode.EntityIsInUse) Trace($"Account in use {accountKey}");
             }
         }
         

@@ -2,7 +2,6 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.Api.Response.Commands.Results;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;

@@ -2,7 +2,6 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.Api.Response.Commands.Results;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
@@ -162,7 +161,7 @@ public class TextAccountsImport(
                                 );
                                 operationResult.Add(
                                     new Error(
-                                        ErrorCode.Conflict,
+                                        ErrorCode.ConcurrencyConflict,
                                         $"Cannot change account type. Account in use",
                                         usedIn
                                     )

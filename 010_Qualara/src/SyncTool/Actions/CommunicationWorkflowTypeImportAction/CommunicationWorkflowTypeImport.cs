@@ -3,7 +3,6 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.DataProviders;
-using Qualara.SyncTool.Extensions;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Extensions;
 using System;

@@ -6,11 +6,10 @@ using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Batching.CommandSequences;
 using Qualara.Core.Contract.Api.EavFields.Entities;
-using Qualara.Core.Contract.Api.Optional;
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
-using Qualara.SyncTool.Actions.ActorsContactsImportAction;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Sync.BaseClasses;
@@ -207,7 +206,7 @@ public class CustomerContactPersonsImport : BaseEntityImportV2<ExternalCustomerC
                 {
                     Ids = new(batch.ToList()),
                     PropertiesToLoad = ActorProperties.Relations,
-                    IncludeArchived = true.ToOptional()
+                    IncludeArchived = true.New()
                 })
                 .UnwrapValue();
             foreach (var it in actors)
@@ -225,7 +224,7 @@ public class CustomerContactPersonsImport : BaseEntityImportV2<ExternalCustomerC
                 {
                     Ids = new(batch.ToList()),
                     PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.Emails | ActorProperties.Fields | ActorProperties.Phones,
-                    IncludeArchived = true.ToOptional()
+                    IncludeArchived = true.New()
                 })
                 .UnwrapValue();
             foreach (var it in actors)

@@ -15,7 +15,6 @@ using Qualara.SyncTool.Common;
 using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Extensions;
-using Qualara.SyncTool.SyncProcessImpl;
 
 namespace Qualara.SyncTool.Actions.CustomerDeliveryAddressesImportAction;
 

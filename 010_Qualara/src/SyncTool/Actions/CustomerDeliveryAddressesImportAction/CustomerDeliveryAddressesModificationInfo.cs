@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Models;
 using Qualara.SyncTool.Sync.BaseClasses;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;

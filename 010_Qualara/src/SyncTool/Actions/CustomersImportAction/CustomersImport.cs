@@ -1,5 +1,4 @@
 using Qualara.Actors.Web.ServiceClients;
-using Qualara.EBikeConnectClient.Models;
 using Qualara.SyncTool.Actions.BaseActorImportAction;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.DataProviders;

@@ -1,9 +1,6 @@
 using Qualara.Actors.Web.ServiceClients;
-using Qualara.BikeWeb.Service.AddFieldInfoEndpoint.Models;
 using Qualara.Core.Contract.Extensions;
-using Qualara.Models;
 using Qualara.SyncTool.Actions.BaseActorImportAction;
-using Qualara.SyncTool.Clients;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Extensions;

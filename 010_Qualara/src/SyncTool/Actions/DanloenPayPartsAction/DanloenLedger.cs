@@ -46,7 +46,7 @@ public class DanloenLedger
                         // Records come sorted by creation time here, but the fold order below is
                         // by record id.
                         Property = EventLogRecordSortProperty.CreatedAt,
-                        SortDirection = SortDirection.Asc
+                        SortDirection = SortDirection.Ascending
                     }
                 },
                 Count = args.Count,

@@ -1,15 +1,12 @@
 using System.Globalization;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Extensions;
-using Qualara.Core.Contract.Interfaces;
-using Qualara.Scheduling.BaseClasses.IntegrationInterfaces;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.Financial.Web.ServiceClients;
-using Qualara.Financial.ServiceClient.MyDayApi.DataModels;
 using Parameter = Qualara.SyncTool.Properties.Resource;
 
 namespace Qualara.SyncTool.Actions.DanloenPayPartsAction

@@ -6,7 +6,6 @@ using Qualara.Core.Contract.Paging.Util;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
-using Qualara.SyncTool.Actions.TimesheetCommonAction;
 using Qualara.Financial.Web.ServiceClients;
 
 namespace Qualara.SyncTool.Actions.DanloenPayPartsAction;
@@ -272,7 +271,7 @@ public sealed class DanloenPayPartsPlanner
         // unless the pay part mapping names it, it is a problem for the product.
         foreach (var (productId, codes) in taggedCodes.Where(it => it.Value.Count > 1 && !settings.PayPartMapping.ContainsKey(it.Key.ToString(CultureInfo.InvariantCulture))))
         {
-            problems.Add(new DanloenProblem(DanloenProblemKind.ProductWithSeveralCodes, String.Format(Text("DanloenErrSeveralSearchTags"), productId, String.Join(", ", codes)), null, productId, null));
+            problems.Add(new DanloenProblem(DanloenProblemKind.SeveralSearchTags, String.Format(Text("DanloenErrSeveralSearchTags"), productId, String.Join(", ", codes)), null, productId, null));
         }
 
         // This is the same condition as the problem loop above. Keep both in step, or a product
@@ -336,7 +335,7 @@ public sealed class DanloenPayPartsPlanner
             }
             else if (!meta.UnitsAllowed)
             {
-                problems.Add(new DanloenProblem(DanloenProblemKind.PayPartCodeWithoutUnits, String.Format(Text("DanloenErrPayPartCodeNoUnits"), code, meta.Description), null, null, code));
+                problems.Add(new DanloenProblem(DanloenProblemKind.PayPartCodeNoUnits, String.Format(Text("DanloenErrPayPartCodeNoUnits"), code, meta.Description), null, null, code));
                 badCodes.Add(code);
             }
         }

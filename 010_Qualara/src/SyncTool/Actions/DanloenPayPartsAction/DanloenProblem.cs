@@ -1,9 +1,4 @@
 using Qualara.Core.Contract.Extensions;
-using Qualara.Scheduling.DataModels;
-using Qualara.Scheduling.Global;
-using Qualara.Scheduling.ServiceClient.TaskWorklogApi.DataModels;
-using Qualara.Security.ServiceClient.UserApi.DataModels;
-using Qualara.Financial.ServiceClient.MyDayApi.DataModels;
 
 namespace Qualara.SyncTool.Actions.DanloenPayPartsAction
 {

@@ -360,7 +360,7 @@ public class DebtorCategoriesImport
             // Forbidden error, and the entry is not updated.
             if (getResponse.UnwrapValue().ResultCode != GetResultCode.Success)
             {
-                result.Errors.Add(new Error(ErrorCode.Forbidden, "Access denied or internal error"));
+                result.Errors.Add(new Error(ErrorCode.AccessDenied, "Access denied or internal error"));
                 continue;
             }
 

@@ -9,7 +9,6 @@ using Qualara.Core.Contract.Paging.Util;
 using Qualara.Core.Util.Calculation;
 using Qualara.Communication.Web.ServiceClients;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Utilities;
 using Qualara.SyncTool.Properties;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Financial.Web.ServiceClients;

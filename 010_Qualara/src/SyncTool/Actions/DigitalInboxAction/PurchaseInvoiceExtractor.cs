@@ -12,7 +12,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
-using Qualara.SyncTool.Sync.BaseClasses.ParameterInfos;
 using Qualara.SyncTool.Actions.ProductsImportAction;
 
 namespace Qualara.SyncTool.Actions.DigitalInboxAction

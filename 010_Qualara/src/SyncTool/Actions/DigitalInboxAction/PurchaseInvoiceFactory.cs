@@ -3,19 +3,14 @@ using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Communication.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Addresses;
-using Qualara.Core.Contract.Api.ApiErrors;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
-using Qualara.Core.Contract.Paging.Types;
 using Qualara.Core.Contract.Paging.Util;
-using Qualara.Core.Contract.Translations;
 using Qualara.Core.Container;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.SyncTool.Actions.DigitalInboxAction.BatchDialogAction;
-using Qualara.SyncTool.Aspects.Rollout;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.SyncTool.Sync.BaseClasses;
 using System.Net;
@@ -878,7 +873,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 				}).UnwrapValue();
 
 				var productIds = productsInfoBySupplierIdentifier
-					.Where(kvp => kvp.ResultCode == GetResultCode.Ok)
+					.Where(kvp => kvp.ResultCode == GetResultCode.Success)
 					.Select(kvp => kvp.UnwrapValue())
 					.ToList();
 
@@ -1276,7 +1271,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 					SerialNumber = serialNumber
 				}).UnwrapValue();
 
-				if (instanceResult.ResultCode != GetResultCode.Ok)
+				if (instanceResult.ResultCode != GetResultCode.Success)
 				{
 					_parsedPdfResult.AddLogMessage($"Product instance with SerialNumber '{serialNumber}' for product Id {productId} was not found. Line created without instance reference.");
 					return;
@@ -1381,7 +1376,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 				})
 				.UnwrapValue();
 
-			if (exchangeRateResult.ResultCode != GetResultCode.Ok)
+			if (exchangeRateResult.ResultCode != GetResultCode.Success)
 			{
 				throw new InvalidOperationException(
 					string.Format(
@@ -1409,7 +1404,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 
 			var result = _currencyApiServiceClient.GetCurrency(new GetCurrencyRequest { Id = prefCurrencyId.Value }).UnwrapValue();
 
-			return result.ResultCode == GetResultCode.Ok ? result.UnwrapValue() : null;
+			return result.ResultCode == GetResultCode.Success ? result.UnwrapValue() : null;
 		}
 
 		private Currency FindCurrencyByCode(string code)
@@ -1419,7 +1414,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 			if (IsoToSystemName.TryGetValue(code, out var systemName))
 			{
 				var result = _currencyApiServiceClient.GetCurrencyBySystemName(new GetCurrencyBySystemNameRequest { SystemName = systemName }).UnwrapValue();
-				if (result.ResultCode == GetResultCode.Ok)
+				if (result.ResultCode == GetResultCode.Success)
 				{
 					return result.UnwrapValue();
 				}

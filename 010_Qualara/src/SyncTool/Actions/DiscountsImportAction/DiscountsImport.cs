@@ -781,7 +781,7 @@ public class DiscountsImport : BaseEntityImportV2<ExternalDiscount, Discount, Di
             if (!parseDiscountKind)
             {
                 defaultOpRes.Add(new Error(
-                    ErrorCode.ValidationFailed,
+                    ErrorCode.Validation,
                     $"{source.Kind} is not known discount types. {knownDiscountKinds}"
                 ));
 

@@ -1,14 +1,11 @@
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.ModelSync;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
-using Qualara.Core.Contract.Constants;
-using Qualara.Core.Contract.Enums;
+using static Qualara.Core.Contract.Constants;
 using Qualara.SyncTool.Actions.BaseClasses;
-using Qualara.SyncTool.Actions.ImportActionsCommon;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 using System;

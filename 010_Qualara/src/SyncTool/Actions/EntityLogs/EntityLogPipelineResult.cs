@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Data.Commands;
 
 namespace Qualara.SyncTool.Actions.EntityLogs
 {

@@ -3,7 +3,6 @@ using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Paging.Filter;
 using Qualara.Core.Contract.Paging.Util;
 using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Sync.BaseClasses;
@@ -189,7 +188,7 @@ public class ExchangeRatesImport : BaseEntityImportV2<ExternalExchangeRate, Exch
         // ends the old one on 2024-03-04.
         var newEnd = day.AddDays(-1);
         if (!_options.EndOverlappingRates) {
-            operationResult.Add(new Error(ErrorCode.ConflictingExchangeRate,
+            operationResult.Add(new Error(ErrorCode.AlreadyExists,
                 string.Format(Properties.Resource.ErrorExchangeRateCovered, currency.IsoCode ?? currency.SystemName, covering.Rate, covering.FromDate.Date.ToString("d"), covering.ToDate?.Date.ToString("d") ?? "-", newEnd.ToString("d")), ""));
             return false;
         }
@@ -219,7 +218,7 @@ public class ExchangeRatesImport : BaseEntityImportV2<ExternalExchangeRate, Exch
 
     private Currency? CreateCurrencyIfAllowed(ExternalExchangeRate src, OperationResult operationResult) {
         if (!_options.CreateMissingCurrencies) {
-            operationResult.Add(new Error(ErrorCode.ReferenceNotFound, string.Format(Properties.Resource.ErrorCurrencyNotInSapera, src.CurrencyCode), ""));
+            operationResult.Add(new Error(ErrorCode.NotExists, string.Format(Properties.Resource.ErrorCurrencyNotInSapera, src.CurrencyCode), ""));
             return null;
         }
 

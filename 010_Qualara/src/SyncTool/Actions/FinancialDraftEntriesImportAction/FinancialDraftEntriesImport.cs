@@ -159,7 +159,7 @@ namespace Qualara.SyncTool.Actions.FinancialDraftEntriesImportAction
                 Dictionary<string, int> actorCache = ReferenceEquals(roleIdentifiersToActorsMap, debtorsResult) ? _debtorActorCache : _creditorActorCache;
                 foreach (KeyedResult<string, Actor> keyedResult in roleIdentifiersToActorsMap)
                 {
-                    Actor actor = keyedResult.ResultCode == GetResultCode.Found ? keyedResult.UnwrapValue() : null;
+                    Actor actor = keyedResult.ResultCode == GetResultCode.Success ? keyedResult.UnwrapValue() : null;
                     if (actor == null)
                     {
                         continue;
@@ -815,7 +815,7 @@ namespace Qualara.SyncTool.Actions.FinancialDraftEntriesImportAction
                 {
                     // A missing machine is warned about once and remembered, so its entries get no
                     // machine instead of failing.
-                    if (keyedResult.ResultCode == GetResultCode.Found && keyedResult.UnwrapValue() is ProductInstance machine)
+                    if (keyedResult.ResultCode == GetResultCode.Success && keyedResult.UnwrapValue() is ProductInstance machine)
                     {
                         _productInstances[keyedResult.Key] = (machine.Id, machine.SerialNumber);
                     }

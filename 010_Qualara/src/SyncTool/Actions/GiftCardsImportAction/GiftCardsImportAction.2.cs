@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Qualara.SyncTool.Actions.BaseClasses;
-using Qualara.SyncTool.Actions.Queries;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Extensions;
-using Qualara.SyncTool.Import;
 using Qualara.SyncTool.Sync.BaseClasses;
 
 namespace Qualara.SyncTool.Actions.GiftCardsImportAction

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.App.Container;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Paging.Util;
 using Qualara.Financial.Web.ServiceClients;
@@ -134,7 +133,7 @@ public class GiftCardsImport : BaseEntityImportV2<ExternalGiftCard, GiftCard, Ba
             // The custom number is a 32bit integer; a source number that is not one cannot be registered.
             if (!int.TryParse(src.Identifier.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out var customNumericIdentifier))
             {
-                itemResult.Add(new Error(ErrorCode.VALIDATION,
+                itemResult.Add(new Error(ErrorCode.Validation,
                     $"Gift card number '{src.Identifier}' is not a number: give the digits as Identifier and the printed code as ExternalReference."));
                 continue;
             }
@@ -145,7 +144,7 @@ public class GiftCardsImport : BaseEntityImportV2<ExternalGiftCard, GiftCard, Ba
                     string.Equals(it.DisplayName, src.GiftCardType.Trim(), StringComparison.OrdinalIgnoreCase));
             if (giftCardType == null)
             {
-                itemResult.Add(new Error(ErrorCode.NOT_FOUND,
+                itemResult.Add(new Error(ErrorCode.NotExists,
                     $"Gift card type '{src.GiftCardType}' does not exist (types: {_giftCardTypes.Select(it => it.DisplayName).AsJoinedString(", ")})."));
                 continue;
             }

@@ -5,7 +5,7 @@ namespace Qualara.SyncTool.Actions.InternalHealthCheckAction;
 /// ("Opsætning", "Data" or "Drift"). Nothing here runs a query. The scripts only read; none of them
 /// writes to a real table. Table variables are the only things they insert into.
 /// </summary>
-internal static class HealthCheckSqlTemplates
+internal static partial class HealthCheckSqlTemplates
 {
 	/// <summary>
 	/// The public catalogue, with one entry per check script. Order in the list has no effect on

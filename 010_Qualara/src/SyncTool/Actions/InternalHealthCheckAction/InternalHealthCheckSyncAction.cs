@@ -1,6 +1,5 @@
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.Core.Contract.App.Container;
 using Qualara.SyncTool.OleDbConnector;
 using Qualara.SyncTool.Sync.Extensions;
 using Microsoft.Data.SqlClient;

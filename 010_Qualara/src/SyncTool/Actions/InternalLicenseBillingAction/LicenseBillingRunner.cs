@@ -1,6 +1,5 @@
 using System.Data;
 using System.Linq;
-using Qualara.SyncTool.Actions.InternalQualaraToBusiness.Helpers;
 using Microsoft.Data.SqlClient;
 
 namespace Qualara.SyncTool.Actions.InternalLicenseBillingAction;

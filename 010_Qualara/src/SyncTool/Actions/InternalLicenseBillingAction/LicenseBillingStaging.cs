@@ -1,6 +1,5 @@
 #region using
 using System.Data;
-using Qualara.SyncTool.Utilities;
 
 namespace Qualara.SyncTool.Actions.InternalLicenseBillingAction;
 #endregion

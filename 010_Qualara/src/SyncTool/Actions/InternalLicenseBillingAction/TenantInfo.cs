@@ -1,5 +1,4 @@
 #region using
-using Qualara.SyncTool.Utilities;
 
 namespace Qualara.SyncTool.Actions.InternalLicenseBillingAction;
 #endregion

@@ -2,11 +2,8 @@ using System.Data;
 using System.Threading;
 using Microsoft.Data.SqlClient;
 using Qualara.SyncTool.Actions.BaseClasses;
-using Qualara.SyncTool.Actions.Infrastructure;
-using Qualara.SyncTool.Actions.Infrastructure.Interfaces;
 using Qualara.SyncTool.Actions.InternalTransferImportAction;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Extensions;
 using Qualara.SyncTool.Sync.BaseClasses;
 using ParameterInfo = Qualara.SyncTool.Sync.BaseClasses.ParameterInfo;
 

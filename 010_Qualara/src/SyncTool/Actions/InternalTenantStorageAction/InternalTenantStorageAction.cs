@@ -4,8 +4,6 @@ using System.Threading;
 using Microsoft.Data.SqlClient;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Dal;
-using Qualara.SyncTool.Extensions;
 using Qualara.SyncTool.OleDbConnector;
 using Qualara.SyncTool.Sync.BaseClasses;
 using ParameterInfo = Qualara.SyncTool.Sync.BaseClasses.ParameterInfo;

@@ -770,7 +770,7 @@ namespace Qualara.SyncTool.Actions.InternalTransferImportAction
             // The first EAV field of kind Identifier supplies the identification. An actor without
             // one gets null.
             return actor.EavFields
-                .FirstOrDefault(f => f.EavFieldValue.Field.Type.Kind == EavFieldKind.Identifier)
+                .FirstOrDefault(f => f.EavFieldValue.Field.Type.Kind == EavFieldKind.String)
                 ?.EavFieldValue.StringValue;
         }
 
@@ -791,7 +791,7 @@ namespace Qualara.SyncTool.Actions.InternalTransferImportAction
             };
 
             // A services email is preferred, then any email. Blank values leave the field unset.
-            string email = (customer.Emails.FirstOrDefault(it => it.Kind == Core.Contract.Api.Emails.EmailKind.ServicesEmail) ?? customer.Emails.FirstOrDefault())?.Email?.Address;
+            string email = (customer.Emails.FirstOrDefault(it => it.Kind == Core.Contract.Api.Emails.EmailKind.Secondary) ?? customer.Emails.FirstOrDefault())?.Email?.Address;
             if (!string.IsNullOrWhiteSpace(email))
             {
                 update.Email = email.ToOptional();

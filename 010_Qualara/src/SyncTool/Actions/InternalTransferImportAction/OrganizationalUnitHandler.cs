@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Qualara.Security.Web.ServiceClients;
-using Qualara.SyncTool.Actions.Infrastructure;
-using Qualara.SyncTool.Actions.Infrastructure.Interfaces;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Dal;
 using Qualara.SyncTool.Sync.BaseClasses;
 
 namespace Qualara.SyncTool.Actions.InternalTransferImportAction

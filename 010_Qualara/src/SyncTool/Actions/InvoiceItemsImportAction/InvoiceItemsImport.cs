@@ -5,22 +5,17 @@ using Qualara.Core.Common;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Api.Security;
-using Qualara.Core.Contract.Api.Security.Identity;
 using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Service;
-using Qualara.Core.Contract.Service.App;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseFinancialAction;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.DataProviders;
-using Qualara.SyncTool.Infrastructure;
 using Qualara.SyncTool.Sync;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Contract = Qualara.Core.Contract.Api.Response.Contract;
 using Qualara.SyncTool.Properties;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.Financial.Types;
 using Error = Qualara.Core.Contract.Api.Response.Error;
 using Qualara.SyncTool.Sync.Extensions;
 using Qualara.Core.Contract.Api.Response;
@@ -478,13 +473,13 @@ namespace Qualara.SyncTool.Actions.InvoiceItemsImportAction
             // was not found.
             if (modelUpdates.IsEmpty())
             {
-                operationResult.Add(new Error(ErrorCode.NotFound, "Line not saved", ""));
+                operationResult.Add(new Error(ErrorCode.NotExists, "Line not saved", ""));
                 return;
             }
             // get invoice id
             if (string.IsNullOrEmpty(src.InvoiceIdentifier))
             {
-                operationResult.Add(new Error(ErrorCode.NotFound, Resource.ErrInvoiceIdentifierMissing, ""));
+                operationResult.Add(new Error(ErrorCode.NotExists, Resource.ErrInvoiceIdentifierMissing, ""));
                 return;
             }
 
@@ -508,7 +503,7 @@ namespace Qualara.SyncTool.Actions.InvoiceItemsImportAction
             }
             else
             {
-                operationResult.Add(new Error(ErrorCode.DataAccessError, "Invoice " + src.InvoiceIdentifier + " not found", ""));
+                operationResult.Add(new Error(ErrorCode.InternalError, "Invoice " + src.InvoiceIdentifier + " not found", ""));
                 return;
             }
         }

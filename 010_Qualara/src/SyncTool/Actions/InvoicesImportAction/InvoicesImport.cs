@@ -75,7 +75,7 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 
 			// Identifiers that the service did not find or could not return are dropped here; the
 			// base class then treats those source rows as having no destination.
-			List<Invoice> result = response.Where(response => response.ResultCode == GetResultCode.Ok)
+			List<Invoice> result = response.Where(response => response.ResultCode == GetResultCode.Success)
 				.Select(res => res.UnwrapValue()).ToList();
 
 			List<int> productInstanceIds =
@@ -172,7 +172,7 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 				// nothing is sent to the service.
 				if (customer == null)
 				{
-					opResult.Add(new Error(ErrorCode.EntityNotFound,
+					opResult.Add(new Error(ErrorCode.NotExists,
 						string.Format(Resource.WarnCannotFetchCustomer, externalInvoice.CustomerIdentifier)));
 					continue;
 				}

@@ -1,7 +1,6 @@
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Common.Analysis;
 using Qualara.SyncTool.Common.Bulk;
-using Qualara.SyncTool.Interfaces;
 using Qualara.SyncTool.Sync.BaseClasses;
 using SyncToolModel = Qualara.SyncTool.Common.ModelController;
 using Resource = Qualara.SyncTool.Properties.Resource;

@@ -146,7 +146,7 @@ public class NonStockEntriesImportAction : BaseImportAction
 
         parameters.Add(new ParameterInfo() { ParameterName = DefaultProductIdentifier, ParameterValue = "TXT" });
         parameters.Add(new ParameterInfo() { ParameterName = MaxParallelCalls, ParameterValue = "8" });
-        parameters.Add(new ParameterInfo() { ParameterName = BaseImportActionParameterNames.UseSaperaIdentifierValidationRules, ParameterValue = "false", ParameterType = ParameterType.Boolean});
+        parameters.Add(new ParameterInfo() { ParameterName = BaseImportActionParameterNames.UseMisaviaIdentifierValidationRules, ParameterValue = "false", ParameterType = ParameterType.Boolean});
         //add all the parameters here that you want to be able to change in the UI
         return parameters;
     }

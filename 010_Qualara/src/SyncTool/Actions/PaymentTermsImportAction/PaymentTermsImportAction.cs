@@ -67,8 +67,8 @@ namespace Qualara.SyncTool.Actions.PaymentTermsImportAction
                                     $"Payment term {externalPaymentTerm.Identifier}: the due date formula '{BcDateFormula.Decode(dueFormula)}' " +
                                     "has no Sapera equivalent (days, or the running month plus days).");
 
-                            externalPaymentTerm.PaymentDueDays = resolved.Days;
-                            externalPaymentTerm.IsRunningMonth = resolved.IsRunningMonth;
+                            externalPaymentTerm.PaymentDueDays = resolved.days;
+                            externalPaymentTerm.IsRunningMonth = resolved.isEndOfMonth;
                             _dueFromFormula.Add(externalPaymentTerm.Identifier ?? "");
                         }
                     }
@@ -82,9 +82,9 @@ namespace Qualara.SyncTool.Actions.PaymentTermsImportAction
                             // so is one that does not resolve at all. Cash discount days are left
                             // null in both cases and no error is raised.
                             var resolved = BcDateFormula.PaymentTerm(discountFormula);
-                            if (resolved.HasValue && !resolved.Value.IsRunningMonth)
+                            if (resolved.HasValue && !resolved.Value.isEndOfMonth)
                             {
-                                externalPaymentTerm.CashDiscountDays = resolved.Value.Days;
+                                externalPaymentTerm.CashDiscountDays = resolved.Value.days;
                                 _discountFromFormula.Add(externalPaymentTerm.Identifier ?? "");
                             }
                         }
@@ -192,11 +192,11 @@ namespace Qualara.SyncTool.Actions.PaymentTermsImportAction
                 }
 
                 var getPaymentTermResult = getPaymentTermResponse.UnwrapValue();
-                if (getPaymentTermResult.ResultCode != GetResultCode.Successful)
+                if (getPaymentTermResult.ResultCode != GetResultCode.Success)
                 {
                     persistNewResult[externalPaymentTerm.Identifier].Errors.Add(
                         new Core.Contract.Api.Response.Error(
-                            Core.Contract.Api.Response.ErrorCode.DataRetrievalFailed,
+                            Core.Contract.Api.Response.ErrorCode.InternalError,
                             "Access denied or internal error",
                             ""));
                     continue;

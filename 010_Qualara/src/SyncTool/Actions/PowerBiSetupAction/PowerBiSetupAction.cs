@@ -86,7 +86,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSetupAction
             var initializer = new AzureSqlInitializer(new PowerBiSyncContext
             {
                 AzureSqlConnectionString = dbConnStr,
-                MisaviaConnectionString = "",
+                SaperaConnectionString = "",
                 Logger = Model.Logger,
                 ReportProgress = AddToJobResult
             });

@@ -1,5 +1,4 @@
 using System.Collections.Immutable;
-using Qualara.Core.Extentions;
 using Qualara.Core.Logging;
 using Qualara.Core;
 using Microsoft.Data.SqlClient;

@@ -1,4 +1,3 @@
-using Qualara.SyncTool.Actions.PowerBiSyncAction.Dto;
 using Microsoft.Data.SqlClient;
 
 namespace Qualara.SyncTool.Actions.PowerBiSyncAction;

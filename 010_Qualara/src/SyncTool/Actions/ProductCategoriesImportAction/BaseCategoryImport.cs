@@ -4,7 +4,7 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Api.Response.Result.Extensions;
+using static Qualara.Core.Contract.Api.Response.Result.Extensions;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;

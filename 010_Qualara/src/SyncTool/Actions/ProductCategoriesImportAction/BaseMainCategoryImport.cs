@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Request.Params;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;

@@ -1,5 +1,4 @@
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.SyncTool.Provider.FileProviders.Reports;
 using Qualara.SyncTool.Sync.BaseClasses;
 
 namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction

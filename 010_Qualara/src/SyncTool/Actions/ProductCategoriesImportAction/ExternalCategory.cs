@@ -1,8 +1,6 @@
-using Qualara.SyncTool.Provider.FileProviders;
 using Qualara.Inventory.Web.ServiceClients;
 using NLog;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.Inventory.Web.ServiceClients.Exceptions;
 using Qualara.Core.Contract.Api.OrganizationalUnits;
 using Qualara.SyncTool.Common;
 

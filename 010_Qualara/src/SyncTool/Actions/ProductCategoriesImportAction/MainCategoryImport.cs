@@ -1,18 +1,14 @@
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Common;
 using Qualara.Core.Contract.Api.OrganizationalUnits;
-using Qualara.SyncTool.Provider.FileProviders;
 using Qualara.SyncTool.Sync.Extensions;
 using NLog;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Qualara.SyncTool.DataProviders;
-using Qualara.Inventory.Web.ServiceClients.Exceptions;
-using Qualara.Inventory.Web.ServiceClients.EmailSchedule;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Stock = Qualara.Inventory.Web.ServiceClients.Stock;
-using Qualara.Core.Contract.Api.Periods;
 
 namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
 {

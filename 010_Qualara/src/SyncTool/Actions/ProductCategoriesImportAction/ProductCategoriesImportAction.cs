@@ -1,16 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using Qualara.SyncTool.Provider.FileProviders;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.Extensions;
 using Qualara.SyncTool.DataProviders;
-using Qualara.SyncTool.Provider;
 using Qualara.SyncTool.Actions.BaseClasses;
-using Qualara.SyncTool.Sync.Setting.Project;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.Inventory.Web.ServiceClients.Exceptions;
 using System.Threading;
 using ParameterInfo = Qualara.SyncTool.Sync.BaseClasses.ParameterInfo;
 

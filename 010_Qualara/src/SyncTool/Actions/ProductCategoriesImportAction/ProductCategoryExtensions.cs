@@ -27,7 +27,7 @@ namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
     {
       // A Direct record holds its own values. Any other kind defers to the record named by its
       // ParentId, so the recursion climbs the chain until it reaches a Direct record.
-      if (record.RecordKind == Qualara.Core.Contract.Api.OrganizationalUnits.InheritanceRecordKind.Direct)
+      if (record.RecordKind == Qualara.Core.Contract.Api.OrganizationalUnits.InheritanceRecordKind.DefinesValue)
         return record.Item;
       // A non-direct record with no parent has nothing to inherit from, so it is treated as
       // invalid data.

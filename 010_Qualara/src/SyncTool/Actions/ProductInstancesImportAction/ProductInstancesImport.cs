@@ -1,7 +1,6 @@
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Optional;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Inventory.Web.ServiceClients;
@@ -229,7 +228,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
 
             foreach (var productInstanceResult in productInstances.UnwrapValue())
             {
-                if (productInstanceResult.ResultCode == GetResultCode.Ok)
+                if (productInstanceResult.ResultCode == GetResultCode.Success)
                 {
                     var productInstance = productInstanceResult.UnwrapValue();
                     var extendedProductInstance = new ExtendedProductInstance() { ProductInstance = productInstance };
@@ -331,7 +330,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
             // is not.
             if (productInstanceModificationModel.GetSupportedDataSourceMapping(nameof(ExternalProductInstance.State)) is { } stateMapping && stateMapping.IsMappedToSource())
             {
-                productInstanceModificationModel.AddModificationInfo(nameof(ExternalProductInstance.StockCount),
+                productInstanceModificationModel.AddModificationInfo(nameof(ExtendedProductInstance.StockCount),
                     source.State,
                     destination.StockCount,
                     true,
@@ -556,7 +555,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
                                 },
                                 OverrideSupportProductInstancesMode = new Optional<OverrideMode>()
                                 {
-                                    Value = OverrideMode.Enabled
+                                    Value = OverrideMode.Yes
                                 }
                             }
                         }
@@ -779,9 +778,9 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
                 ? _productApi.GetProductInfoByIdentifier(new GetProductInfoByIdentifierRequest() { Identifier = source.ProductIdentifier }).UnwrapValue()
                 : null;
 
-            if (productFound == null || productFound.ResultCode == GetResultCode.NotFound)
+            if (productFound == null || productFound.ResultCode == GetResultCode.NotExists)
             {
-                operationResult.Errors.Add(new Error(ErrorCode.Unknown, $"Product {source.ProductIdentifier} could not be found", ""));
+                operationResult.Errors.Add(new Error(ErrorCode.InternalError, $"Product {source.ProductIdentifier} could not be found", ""));
 
                 _productInfos.Add(source.ProductIdentifier, null);
                 return false;
@@ -810,7 +809,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
             }
 
             var actor = _actorsByIdentifiers.SingleOrDefault(it => it.Key == identifier);
-            if (actor == null || actor.ResultCode != GetResultCode.Ok)
+            if (actor == null || actor.ResultCode != GetResultCode.Success)
                 return null;
 
             return actor.UnwrapValue().Id;
@@ -855,7 +854,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
 
             // An owner whose lookup failed adds no update, so the existing owner is kept.
             var actor = _actorsByIdentifiers.SingleOrDefault(abi => abi.Key == source.CurrentOwnerIdentifier);
-            if (actor?.ResultCode != GetResultCode.Ok)
+            if (actor?.ResultCode != GetResultCode.Success)
             {
                 return;
             }
@@ -994,7 +993,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
         protected override OperationResult PersistUpdated(ProductInstanceModifications productInstanceModificationModel, ExternalProductInstance source, ExtendedProductInstance destination)
         {
             var operationResult = new OperationResult();
-            if (productInstanceModificationModel.IsFieldModified(nameof(ExternalProductInstance.StockCount)))
+            if (productInstanceModificationModel.IsFieldModified(nameof(ExtendedProductInstance.StockCount)))
             {
                 if (_settlementDraft == null)
                 {
@@ -1103,7 +1102,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
                 AddSalesPriceToInstance(destination.ProductInstance.Id, source.SalesPrice, operationResult);
             }
 
-            if (productInstanceModificationModel.IsFieldModified(nameof(ExternalProductInstance.StockCount)))
+            if (productInstanceModificationModel.IsFieldModified(nameof(ExtendedProductInstance.StockCount)))
             {
                 AddInstanceToStock(destination.ProductInstance.Product.Id, source, destination, operationResult, destination.ProductInstance.SerialNumber);
             }
@@ -1358,7 +1357,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
                 StockDraftId = Optional.ToOptional(stockDraftId),
                 ProductId = Optional.ToOptional(productId),
                 ProductInstanceSerialNumberPattern = Optional.ToOptional(serialNumber),
-                IsBookedOptions = Optional.ToOptional(BoolFilterOptions.False)
+                IsBookedOptions = Optional.ToOptional(BoolFilterOptions.No)
             })
             .UnwrapValue()
             .Entries

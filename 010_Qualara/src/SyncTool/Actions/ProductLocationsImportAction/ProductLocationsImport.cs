@@ -50,9 +50,9 @@ public class ProductLocationsImport : BaseEntityImportV2<ProductLocation, Produc
         // ExternalLinkExisting falls through to the error reporting below.
         switch (response.UnwrapValue())
         {
-            case DeleteResultCode.Ok:
+            case DeleteResultCode.Success:
                 return operationResult;
-            case DeleteResultCode.ExternalLinkExisting:
+            case DeleteResultCode.EntityInUse:
             {
                 // The list holds the location id, which is used as the LocationIds filter for
                 // finding the products that reference it.
@@ -104,13 +104,13 @@ public class ProductLocationsImport : BaseEntityImportV2<ProductLocation, Produc
         // returns a non-Ok code gets a generic BadRequest instead.
         var result = response.UnwrapValue();
         // Add the error
-        if (!response.IsFailed && result == DeleteResultCode.Ok)
+        if (!response.IsFailed && result == DeleteResultCode.Success)
         {
             return operationResult;
         }
         else
         {
-            operationResult.Add(response.IsFailed ? response.Error : new Error(ErrorCode.BadRequest, "Could not delete product location", ""));
+            operationResult.Add(response.IsFailed ? response.Error : new Error(ErrorCode.Validation, "Could not delete product location", ""));
             return operationResult;
         }
     }

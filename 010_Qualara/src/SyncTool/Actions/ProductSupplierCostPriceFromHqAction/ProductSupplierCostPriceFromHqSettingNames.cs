@@ -1,7 +1,6 @@
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseClasses;
-using Qualara.SyncTool.Actions.Common;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;

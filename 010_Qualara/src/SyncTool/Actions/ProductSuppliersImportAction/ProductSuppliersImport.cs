@@ -70,7 +70,7 @@ namespace Qualara.SyncTool.Actions.ProductSuppliersImportAction
                 }).UnwrapValue();
             
             var allProducts = productsResponse
-                .Where(kr => kr.ResultCode == Qualara.Core.Contract.Api.Response.Result.GetResultCode.Ok)
+                .Where(kr => kr.ResultCode == Qualara.Core.Contract.Api.Response.Result.GetResultCode.Success)
                 .Select(keyedResult => keyedResult.UnwrapValue()).ToList();
             
             // ToDictionary throws if two returned products share an Identifier.
@@ -106,7 +106,7 @@ namespace Qualara.SyncTool.Actions.ProductSuppliersImportAction
                 .UnwrapValue();
             
             var allActors = actorsResponse
-                .Where(keyedResult => keyedResult.ResultCode == Qualara.Core.Contract.Api.Response.Result.GetResultCode.Ok)
+                .Where(keyedResult => keyedResult.ResultCode == Qualara.Core.Contract.Api.Response.Result.GetResultCode.Success)
                 .Select(result => result.UnwrapValue()).ToList();
             
             // Keys the map by the supplier's SupplierIdentifier field value, the same text used in
@@ -134,7 +134,7 @@ namespace Qualara.SyncTool.Actions.ProductSuppliersImportAction
             
             if (destination.ProductSupplier == null)
             {
-                result.Add(new Error(ErrorCode.EntityNotExist, $"Product supplier {modificationModel.Identifier} not found", ""));
+                result.Add(new Error(ErrorCode.NotExists, $"Product supplier {modificationModel.Identifier} not found", ""));
                 return result;
             }
             
@@ -343,13 +343,13 @@ namespace Qualara.SyncTool.Actions.ProductSuppliersImportAction
 
                 if (!_actorIdentifierActorMapping.TryGetValue(productSupplier.SupplierIdentifier, out var actor))
                 {
-                    operationResult.Add(new Error(ErrorCode.UnformattedNotice, $"Cannot find supplier identifier{productSupplier.SupplierIdentifier}", ""));
+                    operationResult.Add(new Error(ErrorCode.Validation, $"Cannot find supplier identifier{productSupplier.SupplierIdentifier}", ""));
                     continue;
                 }
                 
                 if (!_productIdentifierIdMapping.TryGetValue(productSupplier.ProductIdentifier, out var product))
                 {
-                    operationResult.Add(new Error(ErrorCode.UnformattedNotice, $"Cannot find product identifier{productSupplier.ProductIdentifier}", ""));
+                    operationResult.Add(new Error(ErrorCode.Validation, $"Cannot find product identifier{productSupplier.ProductIdentifier}", ""));
                     continue;
                 }
                 

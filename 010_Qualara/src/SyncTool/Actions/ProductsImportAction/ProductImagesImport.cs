@@ -115,7 +115,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                         // first, so the null-tolerant condition does not hide that case.
                         var getResult = getProducResponse.UnwrapValue();
 
-                        if (getProducResponse.IsFailed || (getResult != null && getResult.ResultCode == GetResultCode.NotFound))
+                        if (getProducResponse.IsFailed || (getResult != null && getResult.ResultCode == GetResultCode.NotExists))
                         {
                             Logger.Warn("Cannot find product " + identifier);
                             continue;

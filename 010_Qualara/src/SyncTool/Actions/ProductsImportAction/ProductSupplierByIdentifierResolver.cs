@@ -1,4 +1,4 @@
-using Qualara.Core.Contract.Api.Optional;
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Properties;

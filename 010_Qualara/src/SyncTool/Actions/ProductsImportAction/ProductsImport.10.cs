@@ -4,25 +4,12 @@ using System.Dynamic;
 using System.Linq;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Exceptions;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
-using Qualara.EBikeConnectClient.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.Inventory.Web.ServiceClients.AdvancedSearch;
-using Qualara.Inventory.Web.ServiceClients.Presentation;
 using Qualara.Media.Web.ServiceClients;
-using Qualara.Organization.Web.ServiceClients;
-using Qualara.Reporting.Web.ServiceClients;
-using Qualara.SyncTool.Actions.ProductsImportAction.Progressive;
-using Qualara.SyncTool.Contracts.PowerBi;
-using Qualara.SyncTool.DtoProfiler;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.BaseClasses.ConfigurationMapper;
-using Qualara.SyncTool.Sync.BaseClasses.Linking;
-using Qualara.SyncTool.Sync.BaseClasses.Loggers;
-using Qualara.SyncTool.Sync.Configuration;
 using ExhaustiveMatching;
 using AttributeMapping = Qualara.SyncTool.Contracts.PowerBi.AttributeMapping;
 using ProductModel = Qualara.Inventory.Web.ServiceClients.ProductModel;
@@ -446,13 +433,13 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 var deleteResult = response.UnwrapValue();
                 // Every delete result code maps to an outcome; an unknown code throws instead of
                 // being ignored.
-                if (deleteResult.Code == MarkAsDeletedResultCode.Deleted)
+                if (deleteResult.Code == MarkAsDeletedResultCode.Success)
                     Trace("Product " + GetDestinationIdentifier(newEntity) + " deleted");
-                else if (deleteResult.Code == MarkAsDeletedResultCode.ObjectNotFound)
+                else if (deleteResult.Code == MarkAsDeletedResultCode.EntityNotFound)
                     operationResult.Add(new Error(ErrorCode.ConcurrencyConflict, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Does not exists"));
-                else if (deleteResult.Code == MarkAsDeletedResultCode.ObjectIsInUse)
-                    operationResult.Add(new Error(ErrorCode.RowDetailExistsForMasterRow, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Product in use"));
-                else if (deleteResult.Code == MarkAsDeletedResultCode.ObjectIsAlreadyDeleted)
+                else if (deleteResult.Code == MarkAsDeletedResultCode.EntityIsInUse)
+                    operationResult.Add(new Error(ErrorCode.CannotDeleteEntityInUse, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Product in use"));
+                else if (deleteResult.Code == MarkAsDeletedResultCode.EntityIsAlreadyMarkedAsDeleted)
                     operationResult.Add(new Error(ErrorCode.AlreadyExists, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Already deleted"));
                 else
                     throw ExhaustiveMatch.Failed(deleteResult.Code);

@@ -1,13 +1,9 @@
-using Qualara.Core.Config.AppConfigParser;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Core.Contract.Paging.Util;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.SyncTool.Config;
-using Qualara.SyncTool.Helpers;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.Mandator.Persistance;
 using ExhaustiveMatching;
 
 namespace Qualara.SyncTool.Actions.ProductsImportAction;

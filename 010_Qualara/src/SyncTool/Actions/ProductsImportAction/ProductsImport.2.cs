@@ -8,9 +8,7 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;
-using Qualara.SyncTool.Model.OrganizationalUnit;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.CsvConversion;
 
 
 namespace Qualara.SyncTool.Actions.ProductsImportAction;
@@ -86,7 +84,7 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
                 Count = _chunkSize,
                 BarCodes = !sourceProductIds.Any() ? chunkList.ToOptionalIList() : null,
                 Ids = sourceProductIds.ToOptionalIfAny(),
-                IsDeletedOptions = BoolFilterOptions.Active.New(),
+                IsDeletedOptions = BoolFilterOptions.No.New(),
                 PropertiesToLoad = productPagePropertiesToLoad.New(),
                 PageEntryPropertiesToLoad = pageEntryPropertiesToLoad.New(),
                 OrganizationalUnitPropertiesRequest = organizationalUnitPropertiesRequest != null ? organizationalUnitPropertiesRequest.New() : null

@@ -1,22 +1,14 @@
 using CsvHelper.Configuration.Attributes;
-using Qualara.Actors.Web.Contract;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api.EavFields.Entities;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.Inventory.Web.ServiceClients.Filters;
 using Qualara.SyncTool.Actions.BarCodeImportAction;
-using Qualara.SyncTool.Actions.Common;
 using Qualara.SyncTool.Actions.ProductCategoriesImportAction;
-using Qualara.SyncTool.Clients;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.EbikeConnect;
-using Qualara.SyncTool.Lib;
-using Qualara.SyncTool.Log;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;
-using OfficeOpenXml;
 using System.Collections.Concurrent;
 
 namespace Qualara.SyncTool.Actions.ProductsImportAction

@@ -2,9 +2,7 @@ using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
 using Qualara.SyncTool.Actions.ProductsImportAction;
-using Qualara.SyncTool.Converters;
 using Qualara.SyncTool.Actions.BaseClasses;
-using Qualara.SyncTool.Extensions;
 using Qualara.SyncTool.Sync.BaseClasses;
 using System;
 using System.Collections.Generic;
@@ -79,7 +77,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 // The new value is always true, compared with "currently disabled". Missing
                 // properties count as enabled, so a difference is recorded. No other field is
                 // compared for a deactivated product.
-                productModifications.AddModificationInfo(nameof(ImportOptions.IsDeactivate), true, !(optDestinationProductSpecificProperties?.IsEnabled ?? true), isDeleteOnly: true);
+                productModifications.AddModificationInfo(nameof(ProductImportOptions.IsDeactivate), true, !(optDestinationProductSpecificProperties?.IsEnabled ?? true), isDeleteOnly: true);
                 return;
             }
 
@@ -129,7 +127,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             // Inherit or On means no automatic cost price update.
             bool autoUpdateCostPrice = product.AutoUpdateCostPriceMode == Core.Contract.Api.OverrideMode.Inherit
                 ? categoryProperties?.AutoUpdateCostPrice ?? false
-                : destination.Product.AutoUpdateCostPriceMode == Core.Contract.Api.OverrideMode.On;
+                : destination.Product.AutoUpdateCostPriceMode == Core.Contract.Api.OverrideMode.Yes;
             var isVariant = destinationProductOrVariant.ProductVariant != null;
             // Kind is compared only when the row value parses as a ProductKind. An unparseable
             // value is silently ignored.
@@ -153,7 +151,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
             if (source.SupportProductInstances != null)
             {
-                productModifications.AddModificationInfo(nameof(ExternalProduct.SupportProductInstances), source.SupportProductInstances == true ? OverrideMode.On : OverrideMode.Off, product.OverrideSupportProductInstancesMode);
+                productModifications.AddModificationInfo(nameof(ExternalProduct.SupportProductInstances), source.SupportProductInstances == true ? OverrideMode.Yes : OverrideMode.No, product.OverrideSupportProductInstancesMode);
             }
             productModifications.AddModificationInfo(nameof(ExternalProduct.IsPhasedOut), source.IsPhasedOut, product.PhasedOut);
 
@@ -211,7 +209,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
             // DefaultCostPrice is fed from the row's CostPrice. It is mandatory only when cost
             // price is mapped, its column allows updates, and automatic updating is on.
-            productModifications.AddModificationInfo(nameof(source.DefaultCostPrice), source.CostPrice, destination.OverridableProperties.Value.DefaultCostPrice, 0.02M, isMandatory: useCostPrices != null && _importOptions.SupportedColumns.TryGetValue(nameof(source.CostPrice), out var importColumn) && importColumn.AllowUpdate && autoUpdateCostPrice, isDeleteOnly: true);
+            productModifications.AddModificationInfo(ProductImportSupportedColumns.DefaultCostPrice, source.CostPrice, destination.OverridableProperties.Value.DefaultCostPrice, 0.02M, isMandatory: useCostPrices != null && _importOptions.SupportedColumns.TryGetValue(nameof(source.CostPrice), out var importColumn) && importColumn.AllowUpdate && autoUpdateCostPrice, isDeleteOnly: true);
             AddImageModificationInfo(source, productModifications, destinationProductOrVariant);
 
             AddWebShopMappingModificationsIfNeeded(nameof(ExternalProduct.WebShopCategory1), source.WebShopCategory1, destination, productModifications);
@@ -251,7 +249,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             // side is joined with "," and the destination side with ";".
             if (productModifications.SearchTagsToBeRemoved.Any() && isSearchTagMappingDefined)
             {
-                productModifications.AddModificationInfo(nameof(ExternalProduct.SearchTag), string.Join(",", sourceTagInSource.ToList(stInSource => stInSource)),
+                productModifications.AddModificationInfo(ProductImportSupportedColumns.SearchTag, string.Join(",", sourceTagInSource.ToList(stInSource => stInSource)),
                     string.Join(";", destinationTagInDest.ToList(stInDest => stInDest.DisplayName)), isDeleteOnly: true, additionalMandatoryMappingDependencyCondition: true);
             }
 
@@ -318,7 +316,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             if (_importOptions.RemoveOtherSuppliers)
             {
                 productModifications.ProductSuppliersToBeRemoved = destination.Suppliers.Value.Where(ps => ps.SupplierActorId != supplierActorId).ToList(ps => ps.Id);
-                productModifications.AddModificationInfo(nameof(ImportOptions.RemoveOtherSuppliers), source.SupplierIdentifier, string.Join(",", destination.Suppliers.Value.ToDistinctList(ps => GetSupplierIdentifierFromCache(ps.SupplierActorId)).Where(s => s != source.SupplierIdentifier)), isDeleteOnly: true, additionalMandatoryMappingDependencyCondition: !string.IsNullOrWhiteSpace(source.SupplierIdentifier) && productModifications.ProductSuppliersToBeRemoved.Any());
+                productModifications.AddModificationInfo(nameof(ProductImportOptions.RemoveOtherSuppliers), source.SupplierIdentifier, string.Join(",", destination.Suppliers.Value.ToDistinctList(ps => GetSupplierIdentifierFromCache(ps.SupplierActorId)).Where(s => s != source.SupplierIdentifier)), isDeleteOnly: true, additionalMandatoryMappingDependencyCondition: !string.IsNullOrWhiteSpace(source.SupplierIdentifier) && productModifications.ProductSuppliersToBeRemoved.Any());
             }
 
             bool isOtherSupplierProductIdentifierChanged = productModifications.AddModificationInfo(nameof(source.SupplierIdentifier), source.SupplierIdentifier, supplierIdentifierFromCache);
@@ -360,18 +358,18 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             // The effective template is the product's own, else the category's. It is compared
             // with the configured standard template and is mandatory only when one is configured.
             var templateId = destination.Product.TemplateId ?? destination.Product.Category?.Template?.Id;
-            if (productModifications.AddModificationInfo(nameof(ExternalProduct.Template), _standardTemplate?.Id, templateId, isMandatory: _standardTemplate != null, isDeleteOnly: true))
+            if (productModifications.AddModificationInfo(ProductImportSupportedColumns.Template, _standardTemplate?.Id, templateId, isMandatory: _standardTemplate != null, isDeleteOnly: true))
             {
                 productModifications.ChangedTemplateId = _standardTemplate?.Id;
             }
             var variantTemplateId = destination.Product.VariantTemplateId ?? destination.Product.Category?.VariantTemplate?.Id;
-            if (productModifications.AddModificationInfo(nameof(ExternalProduct.VariantTemplate), _standardVariantTemplate?.Id, variantTemplateId, isMandatory: _standardVariantTemplate != null, isDeleteOnly: true))
+            if (productModifications.AddModificationInfo(ProductImportSupportedColumns.VariantTemplate, _standardVariantTemplate?.Id, variantTemplateId, isMandatory: _standardVariantTemplate != null, isDeleteOnly: true))
             {
                 productModifications.ChangedVariantTemplateId = _standardVariantTemplate?.Id;
             }
 
             var instanceTemplateId = destination.Product.InstanceTemplateId ?? destination.Product.Category?.InstanceTemplate?.Id;
-            if (productModifications.AddModificationInfo(nameof(ExternalProduct.InstanceTemplate), _standardInstanceTemplate?.Id, instanceTemplateId, isMandatory: _standardInstanceTemplate != null, isDeleteOnly: true))
+            if (productModifications.AddModificationInfo(ProductImportSupportedColumns.InstanceTemplate, _standardInstanceTemplate?.Id, instanceTemplateId, isMandatory: _standardInstanceTemplate != null, isDeleteOnly: true))
             {
                 productModifications.ChangedInstanceTemplateId = _standardInstanceTemplate?.Id;
             }

@@ -15,10 +15,6 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 {
     public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, DestinationProductExtendend, ProductModifications, ProductImportOptions>
     {
-        private readonly SearchTagHelper _searchTagHelper;
-        private WebShopCategoriesHelper _webShopCategoriesHelper;
-        private DiscountCodePricing _discountCodePricing;
-
         // Gets modification info only for variants as for product other info is fetched
         private void GetModificationInfoForVariant(
             ExternalProduct source, DestinationProductExtendend destinationProductOrVariant,

@@ -2,24 +2,12 @@ using CsvHelper;
 using Qualara.Core.Config;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Providers;
-using Qualara.Core.Contract.Api.Queries;
-using Qualara.Core.Contract.CSharp.Builders.Expressions;
 using Qualara.Core.Contract.Extensions;
-using Qualara.Core.Contract.Models;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BarCodeImportAction;
 using Qualara.SyncTool.Actions.ProductLocationsImportAction;
-using Qualara.SyncTool.Actions.ProductPhysicalsImportAction;
-using Qualara.SyncTool.Actions.ProductPricesImportAction;
 using Qualara.SyncTool.Actions.SearchTagsImportAction;
-using Qualara.SyncTool.Actions.StockAdjustmentProductsImportAction;
-using Qualara.SyncTool.Actions.ValidateProductCategoryAttributes;
-using Qualara.SyncTool.Helpers;
-using Qualara.SyncTool.Sync.AccountabilityImportProvider;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.ProductsImportProvider.BaseClasses;
-using Qualara.SyncTool.Sync.ProductsImportProvider.ManageProductsImportSupport;
 using ExhaustiveMatching;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -85,7 +73,7 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
         // The destination side of the info lists only UserDefined codes. The field is marked
         // modified only when something will actually be added or removed.
         productModifications.AddModificationInfo(
-            nameof(ExternalProduct.BarCode),
+            ProductImportSupportedColumns.BarCode,
             string.Join(",", source.BarCodes.ToList().Select(bc => bc.Code)),
             string.Join(",", barCodesInDestination.Where(bc => bc.Kind == ProductBarCodeKind.UserDefined)
                                                                                                   .ToList().Select(bc => bc.Code)),
@@ -206,12 +194,12 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
         // product in variant-update mode.
         bool updateProductVariantsMode = !string.IsNullOrEmpty(source.VariantIdentifierOrBarCode) || !string.IsNullOrEmpty(source.VariantIdentifier);
 
-        bool overriddenProductVariantsMode = destinationProduct?.OverrideSupportProductVariantsMode == OverrideMode.Enforced;
+        bool overriddenProductVariantsMode = destinationProduct?.OverrideSupportProductVariantsMode == OverrideMode.Yes;
 
 
         // Cost price changes only trigger the product change at OrganizationalUnitId -1.
         if ((modification.IsFieldModified(nameof(ExternalProduct.CostPrice)) && OrganizationalUnitId == -1) ||
-            (modification.IsFieldModified(nameof(ExternalProduct.DefaultCostPrice)) && OrganizationalUnitId == -1) ||
+            (modification.IsFieldModified(ProductImportSupportedColumns.DefaultCostPrice) && OrganizationalUnitId == -1) ||
             modification.IsFieldModified(nameof(ExternalProduct.Ean)) ||
             modification.IsFieldModified(nameof(ExternalProduct.Description)) ||
             modification.IsFieldModified(nameof(ExternalProduct.DisplayName)) ||
@@ -221,7 +209,7 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
             modification.IsFieldModified(nameof(ExternalProduct.Width)) ||
             modification.IsFieldModified(nameof(ExternalProduct.Length)) ||
             modification.IsFieldModified(nameof(ExternalProduct.Height)) ||
-            modification.IsFieldModified(nameof(ExternalProduct.SearchTag)) ||
+            modification.IsFieldModified(ProductImportSupportedColumns.SearchTag) ||
             modification.SearchTagsToBeAdded.Any() ||
             modification.SearchTagsToBeRemoved.Any() ||
             modification.IsFieldModified(nameof(ExternalProduct.IsEnabled)) ||
@@ -229,11 +217,11 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
             modification.IsFieldModified(nameof(ExternalProduct.PhasedOutReplaceNumber)) ||
             modification.IsFieldModified(nameof(ExternalProduct.IncludedInSearch)) ||
             modification.IsFieldModified(nameof(ExternalProduct.IsFractionalQuantityAllowed)) ||
-            modification.IsFieldModified(nameof(ExternalProduct.Template)) ||
-            modification.IsFieldModified(nameof(ExternalProduct.VariantTemplate)) ||
+            modification.IsFieldModified(ProductImportSupportedColumns.Template) ||
+            modification.IsFieldModified(ProductImportSupportedColumns.VariantTemplate) ||
             modification.IsFieldModified(nameof(ExternalProduct.ProductKind)) ||
             modification.IsFieldModified(nameof(ExternalProduct.SupportProductInstances)) ||
-            modification.IsFieldModified(nameof(ExternalProduct.InstanceTemplate))
+            modification.IsFieldModified(ProductImportSupportedColumns.InstanceTemplate)
             || (updateProductVariantsMode && !overriddenProductVariantsMode))
         {
             var changeProductModelUpdate = GetChangeProductModelUpdate(source, modification, operationResult);
@@ -244,7 +232,7 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
             {
                 changeProductModelUpdate.OverrideSupportProductVariantsMode = new Optional<OverrideMode>
                 {
-                    Value = OverrideMode.Enforced
+                    Value = OverrideMode.Yes
                 };
             }
 
@@ -283,7 +271,7 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
             modelUpdates.AddRange(productAttributeModelUpdates);
         }
         // BarCodes
-        if (modification.IsFieldModified(nameof(ExternalProduct.BarCode)) && modification.BarCodesToBeAdded.Count > 0)
+        if (modification.IsFieldModified(ProductImportSupportedColumns.BarCode) && modification.BarCodesToBeAdded.Count > 0)
         {
             var newBarCodes = modification.BarCodesToBeAdded.ToList().Select(barCodeToAdd => new AddProductBarCodeModelUpdate
             {
@@ -292,7 +280,7 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
             modelUpdates.AddRange(newBarCodes);
         }
 
-        if (modification.IsFieldModified(nameof(ExternalProduct.BarCode)) && modification.BarCodesToBeRemoved.Count > 0)
+        if (modification.IsFieldModified(ProductImportSupportedColumns.BarCode) && modification.BarCodesToBeRemoved.Count > 0)
         {
             var lala = modification.BarCodesToBeRemoved.ToList().Select(barCodeToRemove => new RemoveProductBarCodeModelUpdate
             {

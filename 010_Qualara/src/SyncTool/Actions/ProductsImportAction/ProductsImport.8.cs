@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Commands.ModelUpdates;
-using Qualara.Core.Contract.Api.Commands.ModelUpdates.Factory;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
@@ -16,7 +14,6 @@ using Qualara.Core.Contract.WorkQueues;
 using ExhaustiveMatching;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.Services;
 using ProcessItemAttributeValueModificationHelper = Qualara.Inventory.Web.ServiceClients.ProcessItemAttributeValueModificationHelper;
 
 namespace Qualara.SyncTool.Actions.ProductsImportAction
@@ -181,7 +178,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 									{
 										operationResult.Add(
 											new Error(
-												ErrorCode.NotFound,
+												ErrorCode.NotExists,
 												"Cannot delete conflicting product. Barcode " + string.Join(",", conflictingBarCodes) + " ",
 												""
 											)
@@ -199,7 +196,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 					{
 						operationResult.Add(
 							new Error(
-								ErrorCode.NotFound,
+								ErrorCode.NotExists,
 								$"Cannot add variant since barcode exists on other product. Product {externalProduct.Identifier} conflicts with barcodes {string.Join(",", conflictingBarCodes)} ",
 								""
 							)
@@ -356,7 +353,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 						return true;
 
 					case BackgroundWorkerRequisitionState.Failed:
-						result.Add(new Error(ErrorCode.OperationFailed, "Reset of not counted products failed", requisition.Error));
+						result.Add(new Error(ErrorCode.InternalError, "Reset of not counted products failed", requisition.Error));
 						return false;
 
 					case BackgroundWorkerRequisitionState.Processing:
@@ -368,7 +365,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 				}
 			}
 
-			result.Add(new Error(ErrorCode.OperationFailed, $"Reset of not counted products did not complete within {timeout}", ""));
+			result.Add(new Error(ErrorCode.InternalError, $"Reset of not counted products did not complete within {timeout}", ""));
 			return false;
 		}
 
@@ -417,8 +414,8 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 			if (modification.IsFieldModified(nameof(source.VariantDisplayName))
 				|| modification.IsFieldModified(nameof(source.VariantSalesPrice))
 				|| modification.IsFieldModified(nameof(source.VariantCostPrice))
-				|| modification.IsFieldModified(nameof(source.DefaultVariantCostPrice))
-				|| modification.IsFieldModified(nameof(source.VariantBarCode))
+				|| modification.IsFieldModified(ProductImportSupportedColumns.DefaultVariantCostPrice)
+				|| modification.IsFieldModified(ProductImportSupportedColumns.VariantBarCode)
 				|| modification.IsFieldModified(nameof(source.VariantPrimaryImageUrl))
 				|| modification.IsFieldModified(nameof(source.VariantImageUrl1))
 				|| modification.IsFieldModified(nameof(source.VariantImageUrl2))
@@ -446,7 +443,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 							CostPrice = modification.IsFieldModified(nameof(source.VariantCostPrice))
 								? source.VariantCostPrice
 								: null,
-							DefaultCostPrice = modification.IsFieldModified(nameof(source.DefaultVariantCostPrice))
+							DefaultCostPrice = modification.IsFieldModified(ProductImportSupportedColumns.DefaultVariantCostPrice)
 								? source.VariantCostPrice
 								: null,
 							OverrideProductSalesPrice = modification.IsFieldModified(nameof(source.VariantSalesPrice))
@@ -477,7 +474,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
 				// New barcodes are added only to an existing variant. Without one, the barcode
 				// change is dropped here.
-				if (modification.IsFieldModified(nameof(source.VariantBarCode)) && destinationVariant != null)
+				if (modification.IsFieldModified(ProductImportSupportedColumns.VariantBarCode) && destinationVariant != null)
 				{
 					variantModelUpdates.AddRange(
 					modification.VariantBarCodesToBeAdded.Select(

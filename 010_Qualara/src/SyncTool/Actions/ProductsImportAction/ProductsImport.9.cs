@@ -71,18 +71,18 @@ public partial class ProductsImport: BaseEntityImportV2<ExternalProduct, Destina
                     case MarkAsDeletedResultCode.Success:
                         return true;
 
-                    case MarkAsDeletedResultCode.ProductNotFound:
+                    case MarkAsDeletedResultCode.EntityNotFound:
                         // The error strings here are empty, so only the code tells these cases
                         // apart.
-                        result.Errors.Add(new Error(ErrorCode.BadRequest, "", ""));
+                        result.Errors.Add(new Error(ErrorCode.Validation, "", ""));
                         break;
 
-                    case MarkAsDeletedResultCode.NotUsingCZPREM:
-                        result.Errors.Add(new Error(ErrorCode.UnsupportedAction, "", ""));
+                    case MarkAsDeletedResultCode.EntityIsInUse:
+                        result.Errors.Add(new Error(ErrorCode.MethodNotFound, "", ""));
                         break;
 
-                    case MarkAsDeletedResultCode.AlreadyDeleted:
-                        result.Errors.Add(new Error(ErrorCode.CustomError, "Already deleted", ""));
+                    case MarkAsDeletedResultCode.EntityIsAlreadyMarkedAsDeleted:
+                        result.Errors.Add(new Error(ErrorCode.InternalError, "Already deleted", ""));
                         break;
 
                     default:

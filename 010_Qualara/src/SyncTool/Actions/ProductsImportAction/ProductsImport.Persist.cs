@@ -1,24 +1,10 @@
-using Qualara.Admin.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Reporting;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.Api.RightChecks;
-using Qualara.Core.Contract.Core;
-using Qualara.Core.Contract.Datatable;
-using Qualara.Core.Contract.ICalls;
 using Qualara.Core.Contract.Tokens;
-using Qualara.Core.Contract.UserStorage;
-using Qualara.Inventory.Config;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.SyncTool.Common.Helpers;
-using Qualara.SyncTool.Entities;
-using Qualara.SyncTool.Helpers;
-using Qualara.SyncTool.Model;
 using Qualara.SyncTool.Sync;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.TaskMonitoring;
-using Qualara.SyncTool.Sync.Temp;
 using ExhaustiveMatching;
 using System;
 using System.Collections.Generic;
@@ -233,7 +219,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 {
                     var error = $"Cannot import product {src.Identifier} - {src.DisplayName}. No category has been matched! Category: {category}. Category in source: {src.CategoryIdentifier}. Default Category: {_importOptions.DefaultCategory}";
                     Logger.Error(error);
-                    operationResult.Add(new Qualara.Core.Contract.Api.Response.Error(ErrorCode.ConnectException, error));
+                    operationResult.Add(new Qualara.Core.Contract.Api.Response.Error(ErrorCode.InternalError, error));
                 }
                 else if (exisingProduct != null) // product with the given identifier exists in SAPERA -> try to add variants
                 {
@@ -509,7 +495,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                             if (barCode.Kind != ProductBarCodeKind.UserDefined || barCode.ProductVariantId != null)
                             {
                                 AddCreationError(new Qualara.Core.Contract.Api.Response.Error(
-                                    ErrorCode.Conflict,
+                                    ErrorCode.ConcurrencyConflict,
                                     $"Cannot create product {source.Identifier}: the identifier is already used as {barCode.Kind} bar code on {(barCode.ProductVariantId != null ? "a variant of " : "")}product {GetProductIdentifierForError(barCode)}"));
                                 return;
                             }

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Request;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Paging.Util;

@@ -287,18 +287,18 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 return new List<string>();
 
             var isSalesPriceExclVatMappedFromSource =
-                mappingByDestinationColumn.TryGetValue(nameof(ProductImportRow.SalesPriceExclVat), out var salesPriceExclVatMapping)
+                mappingByDestinationColumn.TryGetValue(nameof(ExternalProduct.SalesPriceExclVat), out var salesPriceExclVatMapping)
                 && salesPriceExclVatMapping!.IsMappedToSource();
 
             var isSalesPriceMappedFromSource =
-                mappingByDestinationColumn.TryGetValue(nameof(ProductImportRow.SalesPrice), out var salesPriceMapping)
+                mappingByDestinationColumn.TryGetValue(nameof(ExternalProduct.SalesPrice), out var salesPriceMapping)
                 && salesPriceMapping!.IsMappedToSource();
 
             // With both mapped, or with the excl-VAT price unmapped, nothing is derived.
             if (!isSalesPriceExclVatMappedFromSource || isSalesPriceMappedFromSource)
                 return new List<string>();
 
-            return [nameof(ProductImportRow.SalesPrice)];
+            return [nameof(ExternalProduct.SalesPrice)];
         }
 
         private EBikeConnectConnectionUpdater CreateEBikeConnectConnectionUpdater()

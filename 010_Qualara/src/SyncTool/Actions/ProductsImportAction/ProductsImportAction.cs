@@ -2,22 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Entities;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Units;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.SyncTool.Actions.BaseActions;
-using Qualara.SyncTool.Actions.InvoiceExport;
-using Qualara.SyncTool.Configuration.SyncTool;
-using Qualara.SyncTool.Entities;
-using Qualara.SyncTool.Entities.Models;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.Complex;
-using Qualara.SyncTool.Sync.Complex.Filters;
-using Qualara.SyncTool.Utilities.Providers.EntityProvider;
 
 namespace Qualara.SyncTool.Actions.ProductsImportAction
 {
@@ -231,11 +222,11 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 Height = modification.IsFieldModified(nameof(ExternalProduct.Height)) ? Length.Millimeters(source.Height ?? 0) : (Optional<Length>?)null,
                 TemplateId = modification.ChangedTemplateId.HasValue ? modification.ChangedTemplateId : (Optional<int?>?)null,
                 VariantTemplateId = modification.ChangedVariantTemplateId.HasValue ? modification.ChangedVariantTemplateId : (Optional<int?>?)null,
-                OverrideSupportProductVariantsMode = modification.ChangedVariantTemplateId.HasValue ? OverrideMode.Enabled : (Optional<OverrideMode>?)null,
+                OverrideSupportProductVariantsMode = modification.ChangedVariantTemplateId.HasValue ? OverrideMode.Yes : (Optional<OverrideMode>?)null,
                 InstanceTemplateId = modification.ChangedInstanceTemplateId.HasValue ? modification.ChangedInstanceTemplateId : (Optional<int?>?)null,
-                CostPrice = modification.IsFieldModified(nameof(ExternalProduct.CostPrice)) && !modification.IsFieldModified(nameof(ExternalProduct.DefaultCostPrice))
+                CostPrice = modification.IsFieldModified(nameof(ExternalProduct.CostPrice)) && !modification.IsFieldModified(ProductImportSupportedColumns.DefaultCostPrice)
                     ? source.CostPrice : (Optional<decimal?>?)null,
-                DefaultCostPrice = modification.IsFieldModified(nameof(ExternalProduct.DefaultCostPrice)) ? source.CostPrice : (Optional<decimal?>?)null,
+                DefaultCostPrice = modification.IsFieldModified(ProductImportSupportedColumns.DefaultCostPrice) ? source.CostPrice : (Optional<decimal?>?)null,
                 DisplayName = modification.IsFieldModified(nameof(ExternalProduct.DisplayName)) ? source.DisplayName : (Optional<string>?)null,
                 GlobalTradeItemNumber = modification.IsFieldModified(nameof(ExternalProduct.Ean)) ? source.Ean : (Optional<string>?)null,
                 Description = modification.IsFieldModified(nameof(ExternalProduct.Description)) && source.Description != null
@@ -254,7 +245,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                     ? source.IsFractionalQuantityAllowed.Value
                     : (Optional<bool>?)null,
                 OverrideSupportProductInstancesMode = modification.IsFieldModified("SupportProductInstances") && source.SupportProductInstances.HasValue
-                    ? source.SupportProductInstances.Value ? OverrideMode.Enabled : OverrideMode.Disabled
+                    ? source.SupportProductInstances.Value ? OverrideMode.Yes : OverrideMode.No
                     : (Optional<OverrideMode>?)null,
                 IsEnabled = source.IsEnabled.HasValue ? source.IsEnabled.Value : (Optional<bool>?)null,
                 ProductCategoryId = modification.IsFieldModified(nameof(ExternalProduct.CategoryIdentifier)) && categoryId != null ? categoryId.Value : (Optional<int>?)null,
@@ -282,7 +273,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 return getProductResult.UnwrapValue().GetValueOrDefault();
             }
 
-            result.Add(new Error(ErrorCode.OperationFailed, "Product " + source.PhasedOutReplaceNumber + " cannot be resolved", ""));
+            result.Add(new Error(ErrorCode.InternalError, "Product " + source.PhasedOutReplaceNumber + " cannot be resolved", ""));
             return null;
         }
 

@@ -23,7 +23,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
         /// Static and shared by all callers, so the last step applied sets the rules for every
         /// later call.
         /// </summary>
-        public static bool UseSaperaIdentifierValidationRules;
+        public static bool UseMisaviaIdentifierValidationRules;
 
         public static void ApplyStepValidationRule(StepSettings step)
         {
@@ -32,7 +32,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 return;
             }
 
-            UseSaperaIdentifierValidationRules = step.GetBooleanParameterValue(BaseImportActionParameterNames.UseSaperaIdentifierValidationRules);
+            UseMisaviaIdentifierValidationRules = step.GetBooleanParameterValue(BaseImportActionParameterNames.UseMisaviaIdentifierValidationRules);
         }
 
         public static string FixNotValidIdentifierChars(string sourceIdentifier)
@@ -61,11 +61,11 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
             // Every disallowed character becomes "/", e.g. "AB:12" becomes "AB/12".
             var targetIdentifier =
-                (UseSaperaIdentifierValidationRules ? WrongProductIdentifierCharRegexSapera : WrongProductIdentifierCharRegex)
+                (UseMisaviaIdentifierValidationRules ? WrongProductIdentifierCharRegexSapera : WrongProductIdentifierCharRegex)
                     .Replace(sourceIdentifier.Trim(), "/");
 
             //Remove illegal first chars
-            if (UseSaperaIdentifierValidationRules)
+            if (UseMisaviaIdentifierValidationRules)
             {
                 // Under these rules any listed punctuation first char gets "0" prepended, but only
                 // leading "/" and "*" are removed, e.g. "/X" becomes "0X" and ".X" becomes "0.X".
@@ -90,7 +90,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             targetIdentifier = targetIdentifier.Trim().ToUpper();
 
             //identifier must be cut off at the 100th char
-            if (UseSaperaIdentifierValidationRules && targetIdentifier.Length > 100)
+            if (UseMisaviaIdentifierValidationRules && targetIdentifier.Length > 100)
             {
                 targetIdentifier = targetIdentifier.Substring(0, 100);
             }

@@ -2,7 +2,6 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Filters;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
@@ -376,7 +375,7 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoiceItemsImportAction
         {
             if (modelUpdates.IsEmpty())
             {
-                operationResult.Add(new Error(ErrorCode.BadRequest, "Line not saved"));
+                operationResult.Add(new Error(ErrorCode.Validation, "Line not saved"));
             }
             else
             {
@@ -396,7 +395,7 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoiceItemsImportAction
                 }
                 else
                 {
-                    operationResult.Add(new Error(ErrorCode.EntityNotFound, $"Purchase invoice {supplierRef} not found"));
+                    operationResult.Add(new Error(ErrorCode.NotExists, $"Purchase invoice {supplierRef} not found"));
                 }
             }
         }

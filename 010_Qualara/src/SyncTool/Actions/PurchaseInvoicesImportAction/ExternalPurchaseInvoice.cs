@@ -1,4 +1,3 @@
-using Qualara.SyncTool.Util;
 
 namespace Qualara.SyncTool.Actions.PurchaseInvoicesImportAction
 {

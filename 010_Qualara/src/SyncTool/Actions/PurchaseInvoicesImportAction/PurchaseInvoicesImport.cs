@@ -1,13 +1,10 @@
-using Qualara.SyncTool.Logging;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Addresses;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Optional;
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
-using Qualara.Core.Contract.Business;
-using Qualara.Core.OleDB;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseFinancialAction;
 using Qualara.SyncTool.Common;
@@ -234,11 +231,11 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoicesImportAction
 
                 var purchaseInvoiceResult = _purchaseInvoiceApiServiceClient.CreatePurchaseInvoice(new CreatePurchaseInvoiceCommand
                 {
-                    OrganizationalUnitId = OrganizationalUnitId.ToOptional(),
+                    OrganizationalUnitId = OrganizationalUnitId.New(),
 
                     // We create PruchaseInvoice with draft state so that an importer can update it 
                     // with multiple persists and then explicitly finalize it.
-                    DraftState = PurchaseInvoiceState.Draft.ToOptional(),
+                    DraftState = PurchaseInvoiceState.Draft.New(),
                     ModelUpdates = modelUpdates
                 });
 
@@ -396,7 +393,7 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoicesImportAction
             // Results that were not fetched are dropped, and a later GetSupplier call returns null
             // for them.
             var supplierDict = supplierResult
-                .Where(a => a.ResultCode == GetResultCode.Fetched)
+                .Where(a => a.ResultCode == GetResultCode.Success)
                 .ToList()
                 .ToDictionary(a => a.Key, a => a.UnwrapValue());
 

@@ -10,7 +10,6 @@ using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Extensions;
-using Qualara.Warehouse.Web.ServiceClients;
 
 namespace Qualara.SyncTool.Actions.PurchaseOrderItemsImportAction
 {

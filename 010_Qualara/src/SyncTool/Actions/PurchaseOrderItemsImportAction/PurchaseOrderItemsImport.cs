@@ -116,7 +116,7 @@ namespace Qualara.SyncTool.Actions.PurchaseOrderItemsImportAction
             // Orders not returned with Ok are skipped silently. Their items then look absent, and
             // PerformItemUpdate reports those lines as "not found".
             foreach (var po in purchaseOrders
-                .Where(res => res.ResultCode == GetResultCode.Ok)
+                .Where(res => res.ResultCode == GetResultCode.Success)
                 .Select(res => res.UnwrapValue()).ToList())
             {
                 // Indexed by business key, with no item order, so every item of one order shares a
@@ -330,7 +330,7 @@ namespace Qualara.SyncTool.Actions.PurchaseOrderItemsImportAction
             else
             {
                 operationResult.Add(new Qualara.Core.Contract.Api.Response.Error(
-                    Qualara.Core.Contract.Api.Response.ErrorCode.EntityNotFound,
+                    Qualara.Core.Contract.Api.Response.ErrorCode.NotExists,
                     $"Purchase order {src.SupplierIdentifier} / {src.SupplierReference} not found — import the orders first"));
             }
         }
@@ -365,7 +365,7 @@ namespace Qualara.SyncTool.Actions.PurchaseOrderItemsImportAction
                 RoleSystemName = "Supplier"
             }).UnwrapValue();
 
-            var result = response.ToList().Where(a => a.ResultCode == GetResultCode.Ok)
+            var result = response.ToList().Where(a => a.ResultCode == GetResultCode.Success)
                 .ToDictionary(a => a.Key, a => a.UnwrapValue());
 
             // AddRange into a Dictionary would throw on an existing key. The ContainsKey filter

@@ -164,14 +164,14 @@ public class PurchaseOrdersImport : BaseEntityImportV2<ExternalPurchaseOrder, Pu
             var supplier = GetSupplier(externalPurchaseOrder.SupplierIdentifier);
             if (supplier == null)
             {
-                operationResult.Add(new Error(ErrorCode.ActorToDeleteNotFound,
+                operationResult.Add(new Error(ErrorCode.NotExists,
                     string.Format(Resource.WarnCannotFetchSupplier, externalPurchaseOrder.SupplierIdentifier), ""));
                 continue;
             }
 
             if (_currencies.ByCode(externalPurchaseOrder.CurrencyCode) == null)
             {
-                operationResult.Add(new Error(ErrorCode.ActorToDeleteNotFound,
+                operationResult.Add(new Error(ErrorCode.NotExists,
                     string.Format(Resource.ErrorCurrencyNotInSapera, externalPurchaseOrder.CurrencyCode), ""));
                 continue;
             }
@@ -209,7 +209,7 @@ public class PurchaseOrdersImport : BaseEntityImportV2<ExternalPurchaseOrder, Pu
         // Rows with an unknown currency get only an error; no field of the order is touched.
         if (_currencies.ByCode(source.CurrencyCode) == null)
         {
-            operationResult.Add(new Error(ErrorCode.ActorToDeleteNotFound,
+            operationResult.Add(new Error(ErrorCode.NotExists,
                 string.Format(Resource.ErrorCurrencyNotInSapera, source.CurrencyCode), ""));
             return operationResult;
         }

@@ -84,7 +84,7 @@ namespace Qualara.SyncTool.Actions.RefundCouponsImportAction
                 // text fail, for example "-5" or "1,000".
                 if (!int.TryParse(refundCouponSource.Identifier.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out int customNumericIdentifier))
                 {
-                    operationResult.Add(new Error(ErrorCode.Common, $"Refund coupon number '{refundCouponSource.Identifier}' is not a number: give its digits as Identifier."));
+                    operationResult.Add(new Error(ErrorCode.InternalError, $"Refund coupon number '{refundCouponSource.Identifier}' is not a number: give its digits as Identifier."));
 
                     continue;
                 }

@@ -13,7 +13,6 @@ namespace Qualara.SyncTool.Actions.RestockAction
     using Qualara.Core.Contract.Api.Response.Result;
     using Qualara.Core.Contract.App;
     using Qualara.Core.Contract.Extensions;
-    using Qualara.Core.Contract.Helper;
     using Qualara.Core.Contract.Paging.Util;
     using Qualara.Financial.Web.ServiceClients;
     using Qualara.Inventory.Web.ServiceClients;
@@ -242,7 +241,7 @@ namespace Qualara.SyncTool.Actions.RestockAction
 
                 // The supplier price is used only when the lookup returns Ok; otherwise the
                 // default cost price, then the cost price, is the fallback.
-                var pPsPrice = pPsPriceResult.ResultCode == GetResultCode.Ok ? pPsPriceResult.GetValueOrDefault() : (productInfo.DefaultCostPrice ?? productInfo.CostPrice);
+                var pPsPrice = pPsPriceResult.ResultCode == GetResultCode.Success ? pPsPriceResult.GetValueOrDefault() : (productInfo.DefaultCostPrice ?? productInfo.CostPrice);
                 var pqs = product.PurchaseQuantitySettings.FirstOrDefault(pqs => pqs.OrganizationalUnitId == this._restockOrganizationalUnitId);
 
                 // Throws if the product's addition stock account is absent from the non-deleted

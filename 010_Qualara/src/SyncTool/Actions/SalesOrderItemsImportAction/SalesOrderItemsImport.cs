@@ -317,7 +317,7 @@ public class SalesOrderItemsImport
         // was not found, so the line is reported as not saved instead of sending an empty command.
         if (modelUpdates.IsEmpty())
         {
-            operationResult.Add(new Error(ErrorCode.IncorrectParameter, "Line not saved", ""));
+            operationResult.Add(new Error(ErrorCode.Validation, "Line not saved", ""));
             return;
         }
         // Step settings are read before the order lookup so that both warning switches below use
@@ -356,7 +356,7 @@ public class SalesOrderItemsImport
         }
         else
         {
-            operationResult.Add(new Error(ErrorCode.ValidationEntityNotFound, "SalesOrder " + src.SalesOrderIdentifier + " not found", ""));
+            operationResult.Add(new Error(ErrorCode.NotExists, "SalesOrder " + src.SalesOrderIdentifier + " not found", ""));
         }
     }
 

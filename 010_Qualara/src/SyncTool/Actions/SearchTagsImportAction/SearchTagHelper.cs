@@ -153,7 +153,7 @@ namespace Qualara.SyncTool.Actions.SearchTagsImportAction
       if (parentSearchTag == null && !string.IsNullOrEmpty(parentName))
       {
         operationResult.Add(errorLog: new Error(
-                    errorCode: ErrorCode.ValidationFailed,
+                    errorCode: ErrorCode.Validation,
                     clientMessage: $"Cannot find parent {parentName}",
                     correlationId: ""));
         return false;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Threading;
 using Qualara.SyncTool.Actions.BaseClasses;
-using Qualara.SyncTool.Actions.ImportAction;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;

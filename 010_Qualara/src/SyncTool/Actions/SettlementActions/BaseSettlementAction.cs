@@ -911,7 +911,7 @@ public abstract class BaseSettlementAction : BaseAction
         // Only a successful Found result counts. SingleOrDefault throws if the identifier yields
         // more than one found actor.
         Actor? actor = response
-            .SingleOrDefault(keyedResult => keyedResult.IsSuccess() && keyedResult.ResultCode == GetResultCode.Found)?
+            .SingleOrDefault(keyedResult => keyedResult.IsSuccess() && keyedResult.ResultCode == GetResultCode.Success)?
             .UnwrapValue();
 
         if (actor == null)
@@ -1038,7 +1038,7 @@ public abstract class BaseSettlementAction : BaseAction
     /// </summary>
     public static string? GetEavIdentifier(Actor actor) =>
         actor.EavFields
-            .FirstOrDefault(f => f.EavFieldValue.Field?.Type?.Kind == EavFieldKind.Identifier)
+            .FirstOrDefault(f => f.EavFieldValue.Field?.Type?.Kind == EavFieldKind.String)
             ?.EavFieldValue.StringValue;
 
     private static SetInvoiceCustomerDataModelUpdate CreateSetInvoiceCustomerDataModelUpdate(Actor customer)
@@ -1060,7 +1060,7 @@ public abstract class BaseSettlementAction : BaseAction
 
         // A central billing email is preferred, with the first email as the fallback. Blank
         // addresses are not sent.
-        ActorEmail? email = customer.Emails.FirstOrDefault(it => it.Kind == EmailKind.CentralBilling)
+        ActorEmail? email = customer.Emails.FirstOrDefault(it => it.Kind == EmailKind.Invoice)
                             ?? customer.Emails.FirstOrDefault();
         if (!string.IsNullOrWhiteSpace(email?.Email?.Address))
         {

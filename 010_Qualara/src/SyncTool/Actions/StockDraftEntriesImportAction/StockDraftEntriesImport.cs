@@ -428,7 +428,7 @@ public class StockDraftEntriesImport : BaseEntityImportV2<ExternalProductStock, 
             if (!_productBarCodeOwnerDescriptors.TryGetValue(src.BarCodeOrIdentifier, out InventoryBarCodeOwnerDescriptor? productDescriptor) || productDescriptor == null)
             {
                 OperationResult operationResult = new OperationResult();
-                operationResult.Add(new Error(ErrorCode.NoRecordsFound, $"Product with identifier {src.BarCodeOrIdentifier} cannot be found", ""));
+                operationResult.Add(new Error(ErrorCode.NotExists, $"Product with identifier {src.BarCodeOrIdentifier} cannot be found", ""));
 
                 result.Add(GetSourceIdentifier(src), operationResult);
                 continue;
@@ -449,7 +449,7 @@ public class StockDraftEntriesImport : BaseEntityImportV2<ExternalProductStock, 
             if (productEntry == null)
             {
                 OperationResult operationResult = new OperationResult();
-                operationResult.Add(new Error(ErrorCode.NoRecordsFound, $"Product with identifier {src.BarCodeOrIdentifier} Kind {productDescriptor.OwnerKind.ToString()} cannot be found", ""));
+                operationResult.Add(new Error(ErrorCode.NotExists, $"Product with identifier {src.BarCodeOrIdentifier} Kind {productDescriptor.OwnerKind.ToString()} cannot be found", ""));
 
                 result.Add(GetSourceIdentifier(src), operationResult);
                 continue;
@@ -482,7 +482,7 @@ public class StockDraftEntriesImport : BaseEntityImportV2<ExternalProductStock, 
             // Override, or when the mode is Inherit and the category's settings for this unit
             // enable it.
             var updatesCostPrice =
-                product.AutoUpdateCostPriceMode == OverrideMode.Override ||
+                product.AutoUpdateCostPriceMode == OverrideMode.Yes ||
                 product.AutoUpdateCostPriceMode == OverrideMode.Inherit &&
                 (productBusinessSettings?.AutoUpdateCostPrice ?? false);
             var productOverridableProperties = productEntry.OverridableProperties.Value;

@@ -5,8 +5,6 @@ using System.Threading;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Actions.ProductsImportAction;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Common.LogMessages.SkipReasons;
-using Qualara.SyncTool.Common.ThreadProcessing;
 using Qualara.SyncTool.Sync;
 using Qualara.SyncTool.Sync.BaseClasses;
 
@@ -70,7 +68,7 @@ public class StockDraftEntriesImportAction : BaseImportAction
             new ParameterInfo{ParameterName = "AllowUpdate", ParameterValue = "true"},
             new ParameterInfo{ParameterName = "ClearDraft", ParameterValue = "true"},
             new ParameterInfo{ParameterName = "DraftIdentifier", ParameterValue = ""},
-            new ParameterInfo{ParameterName = BaseImportActionParameterNames.UseSaperaIdentifierValidationRules, ParameterValue = "false", ParameterType = ParameterType.Boolean},
+            new ParameterInfo{ParameterName = BaseImportActionParameterNames.UseMisaviaIdentifierValidationRules, ParameterValue = "false", ParameterType = ParameterType.Boolean},
         }.ToList();
     }
 

@@ -8,7 +8,6 @@ using Qualara.SyncTool.Actions.BaseActorImportAction;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.DataProviders;
-using Qualara.SyncTool.Internals;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Extensions;
@@ -114,7 +113,7 @@ namespace Qualara.SyncTool.Actions.SuppliersImportAction
                     }).UnwrapValue();
                 // Only a real value sets the cost account and text; otherwise both stay null, and
                 // any source value then counts as modified.
-                if (getPreferencesResult.ResultCode == Core.Contract.Api.Response.Result.GetResultCode.IsValue)
+                if (getPreferencesResult.ResultCode == Core.Contract.Api.Response.Result.GetResultCode.Success)
                 {
                     var prefs = getPreferencesResult.UnwrapValue();
                     item.DefaultCostAccount = prefs.DefaultDraftEntryAccount?.Number;

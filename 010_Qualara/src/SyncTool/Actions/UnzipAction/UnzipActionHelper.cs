@@ -3,23 +3,6 @@ using System.Collections.Generic;
 namespace Qualara.SyncTool.Actions.UnzipAction
 {
     /// <summary>
-    /// Returns the extracted file paths, not the archive paths.
-    /// </summary>
-    public interface IZipExtractor
-    {
-        /// <summary>
-        /// Extracts all zip archives matching fileMask in sourceFolder to
-        /// destinationFolder. Returns the full paths of the extracted files.
-        /// </summary>
-        IEnumerable<string> ExtractAll(
-            string sourceFolder,
-            string fileMask,
-            string destinationFolder,
-            bool overwriteExisting,
-            bool deleteZipAfterExtract);
-    }
-
-    /// <summary>
     /// Each key is optional; when it is absent the action keeps its configured value.
     /// </summary>
     public static class UnzipActionParameterNames

@@ -286,7 +286,7 @@ namespace Qualara.SyncTool.Actions.VatTypesImportAction
                 {
                     Error(deleteResp.Error.Message);
                 }
-                else if (deleteResp.UnwrapValue().Code == Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Conflict)
+                else if (deleteResp.UnwrapValue().Code == Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.EntityInUse)
                 {
                     Error("Vattype is in use " + vt.Code + " " + vt.DisplayName);
                 }

@@ -1,12 +1,8 @@
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Messages;
-using Qualara.Core.Contract.Messages.AdminLog;
-using Qualara.Core.Contract.Messages.ChangePublication;
 using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Extensions;
-using Qualara.SyncTool.Sync.Logger;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

@@ -186,7 +186,7 @@ namespace Qualara.SyncTool.Actions.WebShopCategoriesImportAction
             // found fails the row.
             if (parentCategory == null && !string.IsNullOrEmpty(parentName))
             {
-                operationResult.Add(new Error(ErrorCode.NotFound, $"Cannot find parent {parentName}", ""));
+                operationResult.Add(new Error(ErrorCode.NotExists, $"Cannot find parent {parentName}", ""));
                 return false;
             }
 

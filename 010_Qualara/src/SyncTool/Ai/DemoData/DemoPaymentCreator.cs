@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
-using Qualara.Core.Contract.Api.Optional;
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Tokens;
@@ -430,7 +430,7 @@ public sealed class DemoPaymentCreator
         // Lookups that did not return OK are left out; callers see them as missing keys.
         // ToDictionary throws if two results share a Key.
         return results
-            .Where(it => it.ResultCode == GetResultCode.OK)
+            .Where(it => it.ResultCode == GetResultCode.Success)
             .ToDictionary(it => it.Key, it => it.UnwrapValue());
     }
 }

@@ -158,7 +158,7 @@ public sealed class DemoSalesInvoiceCreator
         }).UnwrapValue();
         // Only identifiers with a Found result enter the cache. Any other identifier later fails
         // the lookup in TryCreateInvoice and its invoice is skipped with an error.
-        foreach (var entry in result.Where(it => it.ResultCode == Qualara.Core.Contract.Api.Response.Result.GetResultCode.Found).ToDictionary(it => it.Key, it => it.UnwrapValue()))
+        foreach (var entry in result.Where(it => it.ResultCode == Qualara.Core.Contract.Api.Response.Result.GetResultCode.Success).ToDictionary(it => it.Key, it => it.UnwrapValue()))
         {
             var (identification, actor) = entry;
             _customers[identification] = new SalesActorDescriptor

@@ -1,5 +1,4 @@
 using System.Globalization;
-using Qualara.SyncTool.Ai.Techniques;
 using Qualara.SyncTool.Common;
 using Microsoft.Data.SqlClient;
 using System.Text;

@@ -1,6 +1,5 @@
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using Qualara.SyncTool.Ai.SourceDb.Bc;
 
 namespace Qualara.SyncTool.Ai.SourceDb;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO.Compression;
 using System.Runtime.Loader;
 
-using Qualara.SyncTool.Jobs;
 
 using ExcelDataReader;
 

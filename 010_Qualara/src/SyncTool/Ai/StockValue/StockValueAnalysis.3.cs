@@ -30,7 +30,7 @@ namespace Qualara.SyncTool.Ai.StockValue
                         Count = 1,
                         IncludeOverallEntryCount = true,
                         CalculateTotalCostPrice = true.ToOptional(),
-                        IsBookedOptions = BoolFilterOptions.ShowNotBooked.ToOptional()
+                        IsBookedOptions = BoolFilterOptions.No.ToOptional()
                     });
                 if (stockResult.IsFailed)
                 {

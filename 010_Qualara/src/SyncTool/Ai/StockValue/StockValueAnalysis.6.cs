@@ -1,8 +1,6 @@
 using System.Globalization;
 using System.Runtime.CompilerServices;
-using Qualara.Core.Interfaces;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.SyncTool.Configuration;
 using Qualara.SyncTool.DataProviders;
 
 namespace Qualara.SyncTool.Ai.StockValue;

@@ -5,7 +5,6 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.Api.Response.Errors;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Reports.Web.ServiceClients;

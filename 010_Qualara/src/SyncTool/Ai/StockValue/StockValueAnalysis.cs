@@ -1,16 +1,9 @@
 using Qualara.Accounting.Web.ServiceClients;
-using Qualara.Core.Api.Extensions;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Request;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Api.Response.Result.Errors;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.SyncTool.Ai.Tools;
 using Qualara.SyncTool.Common;
-using Qualara.SyncTool.Config;
-using Qualara.SyncTool.Tasks;
-using Qualara.SyncTool.Tasks.Diagnostics;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json;
 

@@ -137,7 +137,7 @@ public sealed class SurveyFieldCleanup
                 outcomes.Add(new DeleteFieldOutcome(systemName, code.ToString()));
                 // Only a Deleted result code adds to the count. Other codes are still recorded as
                 // outcomes.
-                if (code == Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Deleted)
+                if (code == Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Success)
                     deletedCount++;
             }
             catch (Exception ex)

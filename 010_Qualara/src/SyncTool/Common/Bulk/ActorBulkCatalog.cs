@@ -19,13 +19,13 @@ public sealed class ActorBulkCatalog
     private static readonly HashSet<EavFieldKind> SupportedFieldKinds =
         new()
         {
-            EavFieldKind.Text,
-            EavFieldKind.Integer,
+            EavFieldKind.String,
+            EavFieldKind.Int,
             EavFieldKind.DateTime,
             EavFieldKind.Decimal,
             EavFieldKind.Boolean,
             EavFieldKind.Memo,
-            EavFieldKind.Option
+            EavFieldKind.Options
         };
 
     /// <summary>
@@ -142,13 +142,13 @@ public sealed class ActorBulkCatalog
 
         return field.Type.Kind switch
         {
-            EavFieldKind.Text   => value.StringValue ?? string.Empty,
+            EavFieldKind.String   => value.StringValue ?? string.Empty,
             EavFieldKind.Memo   => value.MemoValue ?? value.StringValue ?? string.Empty,
-            EavFieldKind.Integer => value.IntValue?.ToString(CultureInfo.CurrentCulture) ?? string.Empty,
+            EavFieldKind.Int => value.IntValue?.ToString(CultureInfo.CurrentCulture) ?? string.Empty,
             EavFieldKind.Decimal => value.DecimalValue is { } number ? DecimalText(number) : string.Empty,
             EavFieldKind.DateTime => value.DateValue?.ToString("d", CultureInfo.CurrentCulture) ?? string.Empty,
             EavFieldKind.Boolean => value.BooleanValue is { } flag ? flag ? "ja" : "nej" : string.Empty,
-            EavFieldKind.Option =>
+            EavFieldKind.Options =>
                 (field as EavOptionsField)?.Options?.FirstOrDefault(it => it.Id == value.IntValue)?.DisplayName
                 ?? string.Empty,
             _ => string.Empty
@@ -174,11 +174,11 @@ public sealed class ActorBulkCatalog
         // FieldUpdate later reports it as typed.
         return field.Type.Kind switch
         {
-            EavFieldKind.Integer when TryInt(trimmed, out var number) => number.ToString(CultureInfo.CurrentCulture),
+            EavFieldKind.Int when TryInt(trimmed, out var number) => number.ToString(CultureInfo.CurrentCulture),
             EavFieldKind.Decimal when TryDecimal(trimmed, out var number) => DecimalText(number),
             EavFieldKind.DateTime when TryDate(trimmed, out var date) => date.ToString("d", CultureInfo.CurrentCulture),
             EavFieldKind.Boolean when TryBool(trimmed, out var flag) => flag ? "ja" : "nej",
-            EavFieldKind.Option => Option(field, trimmed)?.DisplayName ?? trimmed,
+            EavFieldKind.Options => Option(field, trimmed)?.DisplayName ?? trimmed,
             _ => trimmed
         };
     }
@@ -205,7 +205,7 @@ public sealed class ActorBulkCatalog
         var trimmed = value.Trim();
         switch (field.Type.Kind)
         {
-            case EavFieldKind.Text:
+            case EavFieldKind.String:
                 // A text field whose type system name is "Url" gets its own update, sent without
                 // the 255-character cut that plain text gets.
                 if (field.Type.SystemName == "Url")
@@ -224,7 +224,7 @@ public sealed class ActorBulkCatalog
             case EavFieldKind.Memo:
                 return (new SetMemoEavFieldValueModelUpdate { FieldSystemName = systemName, Value = trimmed }, null);
 
-            case EavFieldKind.Integer when TryInt(trimmed, out var number):
+            case EavFieldKind.Int when TryInt(trimmed, out var number):
                 return (new SetIntEavValueModelUpdate { FieldSystemName = systemName, Value = number }, null);
 
             case EavFieldKind.Decimal when TryDecimal(trimmed, out var number):
@@ -238,12 +238,12 @@ public sealed class ActorBulkCatalog
 
             // Matched by display label or system name, so a pasted system name resolves too; an
             // unmatched value falls to the next case, which answers with the valid choices.
-            case EavFieldKind.Option when Option(field, trimmed) is { Id: var optionId }:
+            case EavFieldKind.Options when Option(field, trimmed) is { Id: var optionId }:
                 return (new SetOptionsEavValueModelUpdate { FieldSystemName = systemName, Value = optionId }, null);
 
             // The error text lists the option labels in their display order, so the message shows
             // what the cell may hold.
-            case EavFieldKind.Option:
+            case EavFieldKind.Options:
                 return (null, string.Join(", ", this.FieldOptions(field.Id)));
 
             // Reached when an integer, decimal, date or yes/no value does not parse, so the error

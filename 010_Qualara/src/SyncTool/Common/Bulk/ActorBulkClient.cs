@@ -227,7 +227,7 @@ public sealed class ActorBulkClient : IThrottledBulkClient
             request.ActorIds = Optional.New<IList<int>>(page);
             // Id loads include archived actors and all enabled states, so an actor chosen by id is
             // not dropped by the default filters. Deleted actors stay excluded through NewRequest.
-            request.IsArchivedOptions = BoolFilterOptions.All.ToOptional();
+            request.IsArchivedOptions = BoolFilterOptions.Both.ToOptional();
             request.EnabledStates = Optional.New<IList<ActorEnabledState>>(new List<ActorEnabledState>
             {
                 ActorEnabledState.Enabled, ActorEnabledState.Disabled, ActorEnabledState.NotSupported
@@ -410,8 +410,8 @@ public sealed class ActorBulkClient : IThrottledBulkClient
         Count = count,
         PropertiesToLoad = Properties,
         RoleSystemName = RoleSystemName.ToOptional(),
-        IsArchivedOptions = BoolFilterOptions.OnlyNotMatching.ToOptional(),
-        IsDeletedOptions = BoolFilterOptions.OnlyNotMatching.ToOptional(),
+        IsArchivedOptions = BoolFilterOptions.No.ToOptional(),
+        IsDeletedOptions = BoolFilterOptions.No.ToOptional(),
         SortInfo = new List<ActorSortInfo>
         {
             new ActorSortInfo
@@ -621,9 +621,9 @@ public sealed class ActorBulkClient : IThrottledBulkClient
 
         return response.UnwrapValue().DeletedResultCode switch
         {
-            MarkAsDeletedResultCode.MarkedAsDeleted or MarkAsDeletedResultCode.AlreadyMarkedAsDeleted => null,
-            MarkAsDeletedResultCode.UsedInAccountingEntries => text("BulkDeleteActorInUse"),
-            MarkAsDeletedResultCode.NotExists => text("BulkDeleteActorNotExists"),
+            MarkAsDeletedResultCode.Success or MarkAsDeletedResultCode.EntityIsAlreadyMarkedAsDeleted => null,
+            MarkAsDeletedResultCode.EntityIsInUse => text("BulkDeleteActorInUse"),
+            MarkAsDeletedResultCode.EntityNotFound => text("BulkDeleteActorNotExists"),
             var code => code.ToString()
         };
     }

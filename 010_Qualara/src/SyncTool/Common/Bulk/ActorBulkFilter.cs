@@ -40,7 +40,7 @@ namespace Qualara.SyncTool.Common.Bulk
         public BulkEnableState EnableState { get; set; }
 
         /// <summary>Consent filter — "all" leaves it out of the request.</summary>
-        public BoolFilterOptions Consent { get; set; } = BoolFilterOptions.All;
+        public BoolFilterOptions Consent { get; set; } = BoolFilterOptions.Both;
 
         /// <summary>SalesPriceType id to filter by.</summary>
         public int? EffectiveSalesPriceTypeId { get; set; }
@@ -88,7 +88,7 @@ namespace Qualara.SyncTool.Common.Bulk
         /// EffectiveSalesPriceTypeIsNot don't count, since they only shape other criteria.
         /// </summary>
         public bool IsUnrestricted
-            => Text(SearchText) is null && Text(IdentifierPattern) is null && Text(NamePattern) is null && Text(EmailPattern) is null && Text(ZipCodePattern) is null && Text(CityPattern) is null && Text(CountryPattern) is null && CategoryIds.Count == 0 && CommunicationKinds.Count == 0 && Consent == BoolFilterOptions.All && FieldId is null && EffectiveSalesPriceTypeId is null && !Archived && !IsCleanup;
+            => Text(SearchText) is null && Text(IdentifierPattern) is null && Text(NamePattern) is null && Text(EmailPattern) is null && Text(ZipCodePattern) is null && Text(CityPattern) is null && Text(CountryPattern) is null && CategoryIds.Count == 0 && CommunicationKinds.Count == 0 && Consent == BoolFilterOptions.Both && FieldId is null && EffectiveSalesPriceTypeId is null && !Archived && !IsCleanup;
 
         /// <summary>Folds the search into a page request.</summary>
         /// <param name="request">The request to set the filters on.</param>
@@ -97,7 +97,7 @@ namespace Qualara.SyncTool.Common.Bulk
         {
             // Always sent, so an unarchived search asks for non-archived actors only rather than
             // leaving the archive state open.
-            request.IsArchivedOptions = (Archived ? BoolFilterOptions.True : BoolFilterOptions.False).ToOptional();
+            request.IsArchivedOptions = (Archived ? BoolFilterOptions.Yes : BoolFilterOptions.No).ToOptional();
 
             // Blank or whitespace-only inputs are dropped and the rest trimmed, so an empty box
             // never becomes an empty pattern.
@@ -145,7 +145,7 @@ namespace Qualara.SyncTool.Common.Bulk
             // PreferredCommunicationKind values.
             if (CommunicationKinds.Count > 0) request.PreferredCommunicationKinds = Optional.New<IList<PreferredCommunicationKind>>(CommunicationKinds.Select(it => (PreferredCommunicationKind)it).ToList());
 
-            if (Consent != BoolFilterOptions.All) request.IsConsentReceivedOptions = Consent.ToOptional();
+            if (Consent != BoolFilterOptions.Both) request.IsConsentReceivedOptions = Consent.ToOptional();
 
             // A field id the catalog doesn't know adds no EAV filter at all, with no error.
             if (FieldId is { } fieldId && catalog.Field(fieldId) is { } field)
@@ -154,9 +154,9 @@ namespace Qualara.SyncTool.Common.Bulk
                 // no restriction on the request.
                 StringFilter? fieldFilter = FieldFilterKind switch
                 {
-                    ActorFieldFilterKind.HasValue => new StringFilter { Kind = StringFilterKind.NotEmpty },
-                    ActorFieldFilterKind.HasNoValue => new StringFilter { Kind = StringFilterKind.Empty },
-                    _ => Text(FieldPattern) is { } pattern ? new StringFilter { Kind = StringFilterKind.WildCard, Pattern = pattern.ToOptional() } : null,
+                    ActorFieldFilterKind.HasValue => new StringFilter { Kind = StringFilterKind.HasValue },
+                    ActorFieldFilterKind.HasNoValue => new StringFilter { Kind = StringFilterKind.HasNoValue },
+                    _ => Text(FieldPattern) is { } pattern ? new StringFilter { Kind = StringFilterKind.Pattern, Pattern = pattern.ToOptional() } : null,
                 };
 
                 // Only one EAV filter is sent, and it replaces any list already on the request.
@@ -222,7 +222,7 @@ namespace Qualara.SyncTool.Common.Bulk
             // enum member needs a new text key.
             if (CommunicationKinds.Count > 0) parts.Add(string.Format(text("BulkDescCommunicationFormat")!, string.Join(", ", CommunicationKinds.Select(it => text("BulkCommunication_" + (PreferredCommunicationKind)it)))));
 
-            if (Consent != BoolFilterOptions.All) parts.Add(text(Consent == BoolFilterOptions.True ? "BulkConsentYes" : "BulkConsentNo")!);
+            if (Consent != BoolFilterOptions.Both) parts.Add(text(Consent == BoolFilterOptions.Yes ? "BulkConsentYes" : "BulkConsentNo")!);
 
             if (EffectiveSalesPriceTypeId is { } typeId) parts.Add(string.Format(text(EffectiveSalesPriceTypeIsNot ? "BulkDescPriceTypeIsNotFormat" : "BulkDescPriceTypeIsFormat")!, catalog.SalesPriceTypeName(typeId, text)));
 

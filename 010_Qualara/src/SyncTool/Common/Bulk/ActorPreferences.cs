@@ -90,11 +90,11 @@ public static class ActorPreferences
     private static ActorPreference DebtorYesNo(string key, Func<DebtorCategoryOverride, OverrideMode> read,
         Action<UpdateActorsDebtorCategoryCommand, Optional<OverrideMode>> write) =>
         new(key, ActorPreferenceKind.YesNo,
-            record => Debtor(record, it => read(it) switch { OverrideMode.ForcedEnabled => (false, "yes"),
-                                                             OverrideMode.ForcedDisabled => (false, "no"),
+            record => Debtor(record, it => read(it) switch { OverrideMode.Yes => (false, "yes"),
+                                                             OverrideMode.No => (false, "no"),
                                                              _ => (true, (string?)null) }),
-            (c, inherit, value) => write(DebtorCommand(c), Optional.New(inherit ? OverrideMode.InheritFromCategory
-                                                                      : value == "yes" ? OverrideMode.ForcedEnabled : OverrideMode.ForcedDisabled)));
+            (c, inherit, value) => write(DebtorCommand(c), Optional.New(inherit ? OverrideMode.Inherit
+                                                                      : value == "yes" ? OverrideMode.Yes : OverrideMode.No)));
 
     /// <summary>
     /// A null record or one of another type reads as inherited with no value, so a row without a

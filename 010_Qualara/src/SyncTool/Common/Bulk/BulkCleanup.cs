@@ -47,7 +47,7 @@ internal static class BulkCleanup
     /// <summary>
     /// The NEVER filter: a filter without a range.
     /// </summary>
-    public static Qualara.Core.Contract.Api.NullableDateRangeFilter Never() => new(NullableRangeFilterKind.Exists, null);
+    public static Qualara.Core.Contract.Api.NullableDateRangeFilter Never() => new(NullableRangeFilterKind.IsNotNull, null);
 
     /// <summary>
     /// The before-cut-off filter: a far lower end and the cut-off as upper end.

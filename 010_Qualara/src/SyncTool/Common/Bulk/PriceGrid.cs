@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Qualara.Inventory.Web.ServiceClients;
-using QualaraDataContext;
 using ExhaustiveMatching;
 
 namespace Qualara.SyncTool.Common.Bulk

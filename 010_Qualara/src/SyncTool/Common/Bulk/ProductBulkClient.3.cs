@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Exceptions;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Inventory.Web.ServiceClients;
 using System.Collections.Concurrent;

@@ -7,7 +7,6 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Tokens;
-using Qualara.Core.Contract.Tokens.Usertypes;
 using Qualara.Inventory.Web.ServiceClients;
 
 namespace Qualara.SyncTool.Common.Bulk;

@@ -109,7 +109,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
       Count = count,
       RoleSystemName = "Supplier".ToOptional(),
       PropertiesToLoad = ActorProperties.FieldSet,
-      SortInfo = [new() { SortProperty = ActorSortProperty.IdentifierSearch, SortDirection = Core.Contract.Api.SortDirection.Asc }],
+      SortInfo = [new() { SortProperty = ActorSortProperty.IdentifierSearch, SortDirection = Core.Contract.Api.SortDirection.Ascending }],
     };
     // A blank or null text sends no search pattern, so the first page of suppliers by number is
     // returned unfiltered.
@@ -216,7 +216,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
     // Distinct keeps a product named twice from being loaded twice.
     var hits = identifiers.Chunk(100).SelectMany(batch => this.Throttle.Measure("read", cancellationToken, () => this.Resolve<IProductApiServiceClient>()
       .GetProductInfosByIdentifiers(new() { Identifiers = batch.ToList() }).UnwrapValue()
-      .Where(it => it.ResultCode == Core.Contract.Api.Response.Result.GetResultCode.Successful).Select(it => it.UnwrapValue().Id).ToList())).Distinct().ToList();
+      .Where(it => it.ResultCode == Core.Contract.Api.Response.Result.GetResultCode.Success).Select(it => it.UnwrapValue().Id).ToList())).Distinct().ToList();
     return this.LoadVariantSources(hits, catalog, attributeId, cancellationToken)
       .GroupBy(it => it.Identifier, StringComparer.OrdinalIgnoreCase).ToDictionary(it => it.Key, it => it.First(), StringComparer.OrdinalIgnoreCase);
   }

@@ -2,7 +2,6 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Paging;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;

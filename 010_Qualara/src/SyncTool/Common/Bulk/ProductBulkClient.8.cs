@@ -309,7 +309,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
             {
                 Offset = offset,
                 Count = 100,
-                IsDeleted = BoolFilterOptions.NotDeleted.ToOptional(),
+                IsDeleted = BoolFilterOptions.No.ToOptional(),
             }).UnwrapValue();
 
             foreach (var entry in page.Entries)

@@ -33,7 +33,7 @@ public sealed partial class ProductBulkClient
             SortInfo =
             [
                 new ProductSortInfo
-                    { Property = ProductSortProperty.Identifier, SortDirection = Qualara.Core.Contract.Api.SortDirection.Asc }
+                    { Property = ProductSortProperty.Identifier, SortDirection = Qualara.Core.Contract.Api.SortDirection.Ascending }
             ]
         };
     }
@@ -190,7 +190,7 @@ public sealed partial class ProductBulkClient
                     {
                         StockDraftId = journalId.ToOptional(),
                         Description = "Ukurans".ToOptional(),
-                        IsBookedOptions = BoolFilterOptions.True.ToOptional(),
+                        IsBookedOptions = BoolFilterOptions.Yes.ToOptional(),
                         Offset = offset,
                         Count = 100
                     }).UnwrapValue().Entries);

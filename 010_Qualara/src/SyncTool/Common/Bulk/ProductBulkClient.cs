@@ -195,9 +195,9 @@ namespace Qualara.SyncTool.Common.Bulk
          // DeleteNotPossible is reported separately as in use.
          return response.UnwrapValue().Code switch
          {
-            MarkAsDeletedResultCode.Deleted or MarkAsDeletedResultCode.AlreadyDeleted => (true, false, null),
-            MarkAsDeletedResultCode.DeleteNotPossible => (false, true, text("BulkDeleteInUse")),
-            MarkAsDeletedResultCode.NotExists => (false, false, text("BulkDeleteNotExists")),
+            MarkAsDeletedResultCode.Success or MarkAsDeletedResultCode.EntityIsAlreadyMarkedAsDeleted => (true, false, null),
+            MarkAsDeletedResultCode.EntityIsInUse => (false, true, text("BulkDeleteInUse")),
+            MarkAsDeletedResultCode.EntityNotFound => (false, false, text("BulkDeleteNotExists")),
             var other => (false, false, other.ToString()),
          };
       }

@@ -41,9 +41,9 @@ namespace Qualara.SyncTool.Common.Bulk
         /// NoMatters is the unset state for the three-way flags, so a new filter excludes nothing
         /// on these.
         /// </summary>
-        public BoolFilterOptions PhasedOut { get; set; } = BoolFilterOptions.NoMatters;
-        public BoolFilterOptions HasImages { get; set; } = BoolFilterOptions.NoMatters;
-        public BoolFilterOptions FractionalQuantity { get; set; } = BoolFilterOptions.NoMatters;
+        public BoolFilterOptions PhasedOut { get; set; } = BoolFilterOptions.Both;
+        public BoolFilterOptions HasImages { get; set; } = BoolFilterOptions.Both;
+        public BoolFilterOptions FractionalQuantity { get; set; } = BoolFilterOptions.Both;
 
         /// <summary>
         /// Cleanup constraints, given either as a number of years or as an
@@ -98,7 +98,7 @@ namespace Qualara.SyncTool.Common.Bulk
         /// Cleanup constraints and the fractional-quantity flag make the search work on a set of
         /// ids rather than a plain query; any other criterion alone leaves this false.
         /// </summary>
-        public bool IsIdSetSearch => IsCleanup || FractionalQuantity != BoolFilterOptions.NoMatters;
+        public bool IsIdSetSearch => IsCleanup || FractionalQuantity != BoolFilterOptions.Both;
 
         /// <summary>
         /// No criteria at all was given, so the filter selects the whole
@@ -116,9 +116,9 @@ namespace Qualara.SyncTool.Common.Bulk
             IntervalSalesPriceTypeId == null &&
             LocationIds.Count == 0 &&
             AttributeId == null &&
-            PhasedOut == BoolFilterOptions.NoMatters &&
-            HasImages == BoolFilterOptions.NoMatters &&
-            FractionalQuantity == BoolFilterOptions.NoMatters &&
+            PhasedOut == BoolFilterOptions.Both &&
+            HasImages == BoolFilterOptions.Both &&
+            FractionalQuantity == BoolFilterOptions.Both &&
             !IsForced &&
             !IsCleanup;
 

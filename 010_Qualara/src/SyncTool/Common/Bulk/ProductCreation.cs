@@ -1,6 +1,5 @@
 using System.Globalization;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Common;
 using Qualara.Inventory.Web.ServiceClients;
 
 namespace Qualara.SyncTool.Common.Bulk;

@@ -1,6 +1,5 @@
 using System.Globalization;
 
-using Qualara.SyncTool.Inventory;
 
 namespace Qualara.SyncTool.Common.Bulk;
 
@@ -39,22 +38,22 @@ public static class ProductEditing
         // instead.
         if (size.Height != null || clearEmpty)
         {
-            change.Height = new Core.Contract.Api.Units.Length(Core.Contract.Api.Units.LengthUnit.Centimeter, size.Height.GetValueOrDefault()).ToOptional();
+            change.Height = new Core.Contract.Api.Units.Length(Core.Contract.Api.Units.LengthUnit.Centimeters, size.Height.GetValueOrDefault()).ToOptional();
         }
 
         if (size.Width != null || clearEmpty)
         {
-            change.Width = new Core.Contract.Api.Units.Length(Core.Contract.Api.Units.LengthUnit.Centimeter, size.Width.GetValueOrDefault()).ToOptional();
+            change.Width = new Core.Contract.Api.Units.Length(Core.Contract.Api.Units.LengthUnit.Centimeters, size.Width.GetValueOrDefault()).ToOptional();
         }
 
         if (size.Length != null || clearEmpty)
         {
-            change.Length = new Core.Contract.Api.Units.Length(Core.Contract.Api.Units.LengthUnit.Centimeter, size.Length.GetValueOrDefault()).ToOptional();
+            change.Length = new Core.Contract.Api.Units.Length(Core.Contract.Api.Units.LengthUnit.Centimeters, size.Length.GetValueOrDefault()).ToOptional();
         }
 
         if (size.Weight != null || clearEmpty)
         {
-            change.Weight = new Core.Contract.Api.Units.Weight(Core.Contract.Api.Units.WeightUnit.Kilogram, size.Weight.GetValueOrDefault()).ToOptional();
+            change.Weight = new Core.Contract.Api.Units.Weight(Core.Contract.Api.Units.WeightUnit.Kg, size.Weight.GetValueOrDefault()).ToOptional();
         }
     }
 

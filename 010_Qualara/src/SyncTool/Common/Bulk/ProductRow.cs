@@ -150,7 +150,7 @@ public sealed record CostPrices(decimal? CostPrice, decimal? DefaultCostPrice, b
 		// Walks up Inherit records through ParentId until a record holds its own value; a missing
 		// parent keeps the current record, so the walk stops there. The depth cap of 50 ends a
 		// cyclic or very deep chain, after which the record reached is read as is.
-		for (var depth = 0; record.RecordKind == InheritanceRecordKind.Inherit && record.ParentId is int parent && depth < 50; depth++)
+		for (var depth = 0; record.RecordKind == InheritanceRecordKind.InheritsValue && record.ParentId is int parent && depth < 50; depth++)
 			record = props.FirstOrDefault(it => it.Id == parent) ?? record;
 		return record.Item?.AutoUpdateCostPrice == true;
 	}

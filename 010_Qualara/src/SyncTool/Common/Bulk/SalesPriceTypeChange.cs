@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Request;
 using Qualara.Inventory.Web.ServiceClients;
 
 namespace Qualara.SyncTool.Common.Bulk;

@@ -5,44 +5,6 @@ using Qualara.SyncTool.Properties;
 namespace Qualara.SyncTool.Common.Session;
 
 /// <summary>
-/// One potential match between a destination field and a source column.
-/// </summary>
-public readonly record struct ColumnMatch(
-    string DestinationColumn,
-    string SourceColumn,
-    ColumnMatchQuality Quality);
-
-/// <summary>How a destination field and a source column were matched, which the UI reports.</summary>
-public enum ColumnMatchQuality
-{
-    /// <summary>The two headers normalize to the same name.</summary>
-    Exact,
-
-    /// <summary>One of the destination's translated labels or synonyms is this column's header.</summary>
-    Label,
-
-    /// <summary>The names line up by a weak synonym or by spelling.</summary>
-    Fuzzy,
-}
-
-/// <summary>
-/// The result of an automatic match between a sheet's columns and a destination's fields.
-/// </summary>
-/// <remarks>
-/// <para>
-/// <see cref="Matches"/> is the unambiguous part. <see cref="Ambiguous"/> holds, for each
-/// destination the automatch could not settle, the sheet's columns that match it and are still
-/// free; the automatch does not decide between them.
-/// </para>
-/// <para>
-/// A destination whose candidates were all taken by other destinations is left out of both.
-/// </para>
-/// </remarks>
-public sealed record ColumnMatchResult(
-    IReadOnlyList<ColumnMatch> Matches,
-    IReadOnlyDictionary<string, IReadOnlyList<string>> Ambiguous);
-
-/// <summary>
 /// Matches a source sheet's headers to a destination's column names by name, because a user
 /// with a homemade spreadsheet will rename "OfflineProductOfflineProductNumber" to "Item No.",
 /// and may be working through someone else's system under nothing but its Danish interface.

@@ -299,3 +299,90 @@ namespace Qualara.SyncTool.Sync.BaseClasses
         }
     }
 }
+
+// In the root namespace, so every import finds these forms without a using.
+namespace Qualara.SyncTool
+{
+    using Qualara.SyncTool.Sync.BaseClasses;
+
+    /// <summary>
+    /// The other forms in which the imports call <see cref="BaseModificationInfo.AddModificationInfo(string, object, object, bool?, bool?, bool?)"/>,
+    /// with named options. As extension methods they are only chosen when no instance form fits the call.
+    /// Options that mean the comparison of the instance form are mapped onto it: a tolerance
+    /// (<c>maximumDifference</c>, <c>delta</c> or a decimal fourth argument) makes a smaller numeric difference equal;
+    /// <c>isModified</c> sets the result, <c>ignoreChangesDetection</c> records the field as unchanged,
+    /// <c>additionalMandatoryMappingDependencyCondition</c> marks it modified; <c>forceChange</c> compares an unmapped field too;
+    /// <c>isMandatory: false</c> leaves the field out, as does <c>canBeIgnored</c> with no source value;
+    /// <c>isSupported: false</c> and <c>isReadOnly: true</c> record it as not updatable. The other options only describe
+    /// the call and do not change the comparison.
+    /// </summary>
+    public static class BaseModificationInfoExtensions
+    {
+        public static bool AddModificationInfo(this BaseModificationInfo info, string fieldName = null, object sourceValue = null, object destValue = null,
+            object trivialityLimit = null, bool? isSupported = null, bool? isReadOnly = null,
+            decimal? maximumDifference = null, decimal? delta = null, bool? isMandatory = null, bool? isModified = null,
+            bool? forceChange = null, bool? ignoreChangesDetection = null, bool? additionalMandatoryMappingDependencyCondition = null,
+            bool? canBeIgnored = null, bool? isNotComparable = null, bool? geq = null, bool? warnOnError = null, bool? required = null,
+            bool? ignoreCaseAndTrim = null, bool? isApplicable = null, bool? isDeleteOnly = null, bool? Modify = null, bool? Mandatory = null,
+            bool? Skip = null, string valueName = null, object oldValue = null, object newValue = null, bool? showModification = null, bool? isMoney = null)
+        {
+            fieldName ??= valueName;
+            sourceValue ??= oldValue;
+            destValue ??= newValue;
+            if (isMandatory == false || (canBeIgnored == true && sourceValue == null))
+            {
+                return false;
+            }
+            if (isSupported == false || isReadOnly == true)
+            {
+                info.DoesNotSupportUpdateValues[fieldName] = new KeyValuePair<object, object>(sourceValue, destValue);
+                return false;
+            }
+            var tolerance = maximumDifference ?? delta ?? trivialityLimit as decimal?;
+            bool? overwriteIsModified = isModified
+                ?? (ignoreChangesDetection == true ? false : additionalMandatoryMappingDependencyCondition == true ? true : null);
+            return info.Compare(fieldName, sourceValue, destValue, tolerance, trivialityLimit as bool? ?? true, overwriteIsModified, forceChange == true);
+        }
+
+        /// <summary>The form whose fourth argument is named <c>isValuesCreateInstead</c>; it only describes the call.</summary>
+        public static bool AddModificationInfo(this BaseModificationInfo info, string fieldName, object sourceValue, object destinationValue,
+            bool? isValuesCreateInstead, bool? overwriteIsModified = null, bool? evaluateEvenIfFieldIsNotMapped = false)
+        {
+            return info.AddModificationInfo(fieldName, sourceValue, destinationValue, true, overwriteIsModified, evaluateEvenIfFieldIsNotMapped);
+        }
+
+        /// <summary>The chained form (<c>isModification</c>, optionally <c>delta</c>): returns the info for the next call.</summary>
+        public static BaseModificationInfo AddModificationInfo(this BaseModificationInfo info, string fieldName, object sourceValue, object destinationValue,
+            bool isModification, decimal delta = 0)
+        {
+            info.Compare(fieldName, sourceValue, destinationValue, delta, true, null, false);
+            return info;
+        }
+
+        /// <summary>The form with <c>includeInComparison</c> and <c>isModification</c>, which only describe the call.</summary>
+        public static bool AddModificationInfo(this BaseModificationInfo info, string fieldName, object sourceValue, object destinationValue,
+            bool includeInComparison, bool isModification) =>
+            info.Compare(fieldName, sourceValue, destinationValue, null, true, null, false);
+
+        /// <summary>As above, with a tolerance.</summary>
+        public static bool AddModificationInfo(this BaseModificationInfo info, string fieldName, object sourceValue, object destinationValue,
+            decimal delta, bool includeInComparison, bool isModification) =>
+            info.Compare(fieldName, sourceValue, destinationValue, delta, true, null, false);
+
+        public static void AddNewInfo(this BaseModificationInfo info, string valueName, object newValue) => info.AddNewInfo(valueName, newValue);
+
+        private static bool Compare(this BaseModificationInfo info, string fieldName, object sourceValue, object destinationValue,
+            decimal? tolerance, bool additionalValidation, bool? overwriteIsModified, bool evaluateEvenIfFieldIsNotMapped)
+        {
+            // As in the decimal form: a difference under the tolerance counts as equal, null counting as 0.
+            if (tolerance is > 0 && IsNumberOrNull(sourceValue) && IsNumberOrNull(destinationValue)
+                && Math.Abs(Convert.ToDecimal(sourceValue ?? 0m) - Convert.ToDecimal(destinationValue ?? 0m)) < tolerance)
+            {
+                destinationValue = sourceValue;
+            }
+            return info.AddModificationInfo(fieldName, sourceValue, destinationValue, additionalValidation, overwriteIsModified, evaluateEvenIfFieldIsNotMapped);
+        }
+
+        private static bool IsNumberOrNull(object value) => value is null or decimal or double or float or int or long or short or byte;
+    }
+}

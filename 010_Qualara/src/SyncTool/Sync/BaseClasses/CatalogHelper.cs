@@ -45,8 +45,8 @@ public class CatalogHelper
         var response = CatalogClient.GetCatalogBySystemName(new GetCatalogBySystemNameRequest { SystemName = catalogName });
         if (response.IsFailed) return null;
         var getCatalogResult = response.UnwrapValue();
-        if (getCatalogResult.ResultCode == GetResultCode.NotFound ||
-            getCatalogResult.ResultCode == GetResultCode.TooManyFound)
+        if (getCatalogResult.ResultCode == GetResultCode.NotExists ||
+            getCatalogResult.ResultCode == GetResultCode.ValidationFailed)
             return null;
 
         return getCatalogResult.GetValueOrDefault();

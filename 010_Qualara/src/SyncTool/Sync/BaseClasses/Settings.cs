@@ -10,7 +10,6 @@ namespace Qualara.SyncTool.Sync.BaseClasses
     using System.Runtime.Serialization;
     using Qualara.Core.Contract.Extensions;
     using Qualara.SyncTool.Common;
-    using Qualara.SyncTool.Common.Controllers;
 
     /// <inheritdoc />
     [DataContract]

@@ -12,7 +12,6 @@ using System.Xml.Serialization;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Common;
 using ExhaustiveMatching;
-using Qualara.SyncTool.Sync.BaseClasses.Shared;
 using SyncTool.Sync.BaseClasses;
 
 namespace Qualara.SyncTool.Sync.BaseClasses;

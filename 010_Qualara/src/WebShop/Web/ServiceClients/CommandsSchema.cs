@@ -3,9 +3,6 @@ using Qualara.Core.Contract.Api.Attributes;
 using Qualara.Core.Contract.Api.Audit;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.DataGrid;
-using Qualara.Core.Contract.Api.DataGrid.Filters;
-using Qualara.Core.Contract.Api.Pageable;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response.Result;
 

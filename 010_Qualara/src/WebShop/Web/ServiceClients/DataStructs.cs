@@ -1,8 +1,6 @@
 using System.Diagnostics;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Audit;
-using Qualara.Core.Contract.Api.DataGrid.Filters;
-using Qualara.Core.Contract.Api.Pageable;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.WorkQueues;
 using Qualara.Core.Contract.Seo;

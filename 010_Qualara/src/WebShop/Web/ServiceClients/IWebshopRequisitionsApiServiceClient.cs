@@ -1,12 +1,6 @@
-using ZENLELIX.Hub.Contract.Qualara.Commands;
-using ZENLELIX.Hub.Contract.Qualara.Response;
-using ZENLELIX.Hubservice.Contract.Qualara.Response;
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Api.Authentication.Service;
-using Qualara.Core.Contract.Api.Location;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Valsarel.Qualara.Contract.Api.Requests;
 
 namespace Qualara.WebShop.Web.ServiceClients
 {

@@ -1,4 +1,3 @@
-using ZENLELIX.Hub.Contract.Qualara;
 
 namespace Qualara.WebShop.Web.ServiceClients
 {

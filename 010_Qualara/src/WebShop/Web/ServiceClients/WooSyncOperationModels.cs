@@ -1,7 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Models;
-using ExhaustiveMatching;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;

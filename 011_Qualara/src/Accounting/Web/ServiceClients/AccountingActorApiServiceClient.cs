@@ -36,11 +36,11 @@ namespace Qualara.Accounting.Web.ServiceClients
         /// Async variant with no try/catch: faults are not logged here and reach the caller through
         /// the returned task.
         /// </summary>
-        public Task<Response<GetResult<Qualara.Core.Contract.Api.EntityUsage<Contract.AccountingActorUsageKind>>>> GetAccountingActorUsageAsync(GetAccountingActorUsageRequest request)
+        public Task<Response<GetResult<Qualara.Core.Contract.Api.EntityUsage<AccountingActorUsageKind>>>> GetAccountingActorUsageAsync(GetAccountingActorUsageRequest request)
         {
             // The last three arguments form the route (service, controller, operation). They must
             // match the backend endpoint exactly, since nothing here checks them.
-            var response = _httpSender.PostAsync<Response<GetResult<Qualara.Core.Contract.Api.EntityUsage<Contract.AccountingActorUsageKind>>>>((IRequest)request, "accounting", "accountingActor", "getAccountingActorUsage");
+            var response = _httpSender.PostAsync<Response<GetResult<Qualara.Core.Contract.Api.EntityUsage<AccountingActorUsageKind>>>>((IRequest)request, "accounting", "accountingActor", "getAccountingActorUsage");
             response.ConfigureAwait(false);
             return response;
         }
@@ -48,11 +48,11 @@ namespace Qualara.Accounting.Web.ServiceClients
         /// <summary>
         /// Sync variant: any exception is logged as a warning and then rethrown unchanged.
         /// </summary>
-        public Response<GetResult<Qualara.Core.Contract.Api.EntityUsage<Contract.AccountingActorUsageKind>>> GetAccountingActorUsage(GetAccountingActorUsageRequest request)
+        public Response<GetResult<Qualara.Core.Contract.Api.EntityUsage<AccountingActorUsageKind>>> GetAccountingActorUsage(GetAccountingActorUsageRequest request)
         {
             try
             {
-                return _httpSender.Post<Response<GetResult<Qualara.Core.Contract.Api.EntityUsage<Contract.AccountingActorUsageKind>>>>((IRequest)request, "accounting", "accountingActor", "getAccountingActorUsage");
+                return _httpSender.Post<Response<GetResult<Qualara.Core.Contract.Api.EntityUsage<AccountingActorUsageKind>>>>((IRequest)request, "accounting", "accountingActor", "getAccountingActorUsage");
             }
             catch (System.Exception e)
             {
@@ -66,18 +66,18 @@ namespace Qualara.Accounting.Web.ServiceClients
         /// Posts the command and returns the backend's result; whether the e-mail is actually sent
         /// later is up to the backend.
         /// </summary>
-        public Task<Response<Contract.QueueEmailForAccountingActorsResult>> QueueEmailForAccountingActorsAsync(Contract.QueueEmailForAccountingActorsCommand command)
+        public Task<Response<QueueEmailForAccountingActorsResult>> QueueEmailForAccountingActorsAsync(QueueEmailForAccountingActorsCommand command)
         {
-            var response = _httpSender.PostAsync<Response<Contract.QueueEmailForAccountingActorsResult>>((IRequest)command, "accounting", "accountingActor", "queueEmailForAccountingActors");
+            var response = _httpSender.PostAsync<Response<QueueEmailForAccountingActorsResult>>((IRequest)command, "accounting", "accountingActor", "queueEmailForAccountingActors");
             response.ConfigureAwait(false);
             return response;
         }
 
-        public Response<Contract.QueueEmailForAccountingActorsResult> QueueEmailForAccountingActors(Contract.QueueEmailForAccountingActorsCommand command)
+        public Response<QueueEmailForAccountingActorsResult> QueueEmailForAccountingActors(QueueEmailForAccountingActorsCommand command)
         {
             try
             {
-                return _httpSender.Post<Response<Contract.QueueEmailForAccountingActorsResult>>((IRequest)command, "accounting", "accountingActor", "queueEmailForAccountingActors");
+                return _httpSender.Post<Response<QueueEmailForAccountingActorsResult>>((IRequest)command, "accounting", "accountingActor", "queueEmailForAccountingActors");
             }
             catch (System.Exception e)
             {
@@ -85,18 +85,18 @@ namespace Qualara.Accounting.Web.ServiceClients
                 throw;
             }
         }
-        public Task<Response<Contract.SendSmsInAccountingResult>> SendSmsInAccountingAsync(Contract.SendSmsInAccountingCommand command)
+        public Task<Response<SendSmsInAccountingResult>> SendSmsInAccountingAsync(SendSmsInAccountingCommand command)
         {
-            var response = _httpSender.PostAsync<Response<Contract.SendSmsInAccountingResult>>((IRequest)command, "accounting", "accountingActor", "sendSmsInAccounting");
+            var response = _httpSender.PostAsync<Response<SendSmsInAccountingResult>>((IRequest)command, "accounting", "accountingActor", "sendSmsInAccounting");
             response.ConfigureAwait(false);
             return response;
         }
 
-        public Response<Contract.SendSmsInAccountingResult> SendSmsInAccounting(Contract.SendSmsInAccountingCommand command)
+        public Response<SendSmsInAccountingResult> SendSmsInAccounting(SendSmsInAccountingCommand command)
         {
             try
             {
-                return _httpSender.Post<Response<Contract.SendSmsInAccountingResult>>((IRequest)command, "accounting", "accountingActor", "sendSmsInAccounting");
+                return _httpSender.Post<Response<SendSmsInAccountingResult>>((IRequest)command, "accounting", "accountingActor", "sendSmsInAccounting");
             }
             catch (System.Exception e)
             {

@@ -1,6 +1,3 @@
-using Qualara.PointOfSale.OfflinePos.MisaviaContracts.AccountingServices;
-using Qualara.PointOfSale.OfflinePos.MisaviaContracts.AccountingServices.CostAllocationScheme;
-using Qualara.PointOfSale.OfflinePos.MisaviaContracts.CostCenterServices;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Audit;
 using Qualara.Core.Contract.Api.Requests;

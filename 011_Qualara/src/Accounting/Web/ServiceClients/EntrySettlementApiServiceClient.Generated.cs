@@ -8,7 +8,6 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using System;
 
-using SaperaContracts = Qualara.PointOfSale.OfflinePos.SaperaContracts;
 namespace Qualara.Accounting.Web.ServiceClients
 {
 	/// <summary>
@@ -34,12 +33,12 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// The async form neither logs nor catches. A failure reaches the caller only through the
 		/// returned task, so whoever awaits it has to handle or log it.
 		/// </summary>
-		public Task<Response<SaperaContracts.CheckSettlementsExistForActorsResult>> CheckSettlementsExistForActorsAsync(SaperaContracts.CheckSettlementsExistForActorsRequest request)
+		public Task<Response<CheckSettlementsExistForActorsResult>> CheckSettlementsExistForActorsAsync(CheckSettlementsExistForActorsRequest request)
 		{
 			// The route segments must match the server's operation name exactly. The result type
 			// must match what the server sends back, or deserialisation into Response<T> will not
 			// line up.
-			var task = _httpSender.PostAsync<Response<SaperaContracts.CheckSettlementsExistForActorsResult>>(request, "accounting", "entrySettlement", "checkSettlementsExistForActors");
+			var task = _httpSender.PostAsync<Response<CheckSettlementsExistForActorsResult>>(request, "accounting", "entrySettlement", "checkSettlementsExistForActors");
 			task.ConfigureAwait(false);
 			return task;
 		}
@@ -47,11 +46,11 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// Blocking form of the same call. It occupies the calling thread until the sender returns.
 		/// </summary>
-		public Response<SaperaContracts.CheckSettlementsExistForActorsResult> CheckSettlementsExistForActors(SaperaContracts.CheckSettlementsExistForActorsRequest request)
+		public Response<CheckSettlementsExistForActorsResult> CheckSettlementsExistForActors(CheckSettlementsExistForActorsRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<SaperaContracts.CheckSettlementsExistForActorsResult>>(request, "accounting", "entrySettlement", "checkSettlementsExistForActors");
+				var result = _httpSender.Post<Response<CheckSettlementsExistForActorsResult>>(request, "accounting", "entrySettlement", "checkSettlementsExistForActors");
 				return result;
 			}
 			catch (Exception e)
@@ -69,18 +68,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Returns one page of deleted entry-settlement relations. Paging state travels in the
 		/// request, and this client keeps none between calls.
 		/// </summary>
-		public Task<Response<SaperaContracts.DeletedEntrySettlementRelationsPage>> GetDeletedEntrySettlementRelationsPageAsync(SaperaContracts.GetDeletedEntrySettlementRelationsPageRequest request)
+		public Task<Response<DeletedEntrySettlementRelationsPage>> GetDeletedEntrySettlementRelationsPageAsync(GetDeletedEntrySettlementRelationsPageRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<SaperaContracts.DeletedEntrySettlementRelationsPage>>(request, "accounting", "entrySettlement", "getDeletedEntrySettlementRelationsPage");
+			var task = _httpSender.PostAsync<Response<DeletedEntrySettlementRelationsPage>>(request, "accounting", "entrySettlement", "getDeletedEntrySettlementRelationsPage");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<SaperaContracts.DeletedEntrySettlementRelationsPage> GetDeletedEntrySettlementRelationsPage(SaperaContracts.GetDeletedEntrySettlementRelationsPageRequest request)
+		public Response<DeletedEntrySettlementRelationsPage> GetDeletedEntrySettlementRelationsPage(GetDeletedEntrySettlementRelationsPageRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<SaperaContracts.DeletedEntrySettlementRelationsPage>>(request, "accounting", "entrySettlement", "getDeletedEntrySettlementRelationsPage");
+				var result = _httpSender.Post<Response<DeletedEntrySettlementRelationsPage>>(request, "accounting", "entrySettlement", "getDeletedEntrySettlementRelationsPage");
 				return result;
 			}
 			catch (Exception e)
@@ -94,18 +93,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Relations for a single actor. The list comes wrapped in GetResult, not GetListResult as
 		/// in the entries-based call below, so callers unwrap the two differently.
 		/// </summary>
-		public Task<Response<GetResult<IList<SaperaContracts.EntrySettlementRelation>>>> GetEntrySettlementRelationsForActorAsync(SaperaContracts.GetEntrySettlementRelationsForActorRequest request)
+		public Task<Response<GetResult<IList<EntrySettlementRelation>>>> GetEntrySettlementRelationsForActorAsync(GetEntrySettlementRelationsForActorRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<IList<SaperaContracts.EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForActor");
+			var task = _httpSender.PostAsync<Response<GetResult<IList<EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForActor");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<GetResult<IList<SaperaContracts.EntrySettlementRelation>>> GetEntrySettlementRelationsForActor(SaperaContracts.GetEntrySettlementRelationsForActorRequest request)
+		public Response<GetResult<IList<EntrySettlementRelation>>> GetEntrySettlementRelationsForActor(GetEntrySettlementRelationsForActorRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<IList<SaperaContracts.EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForActor");
+				var result = _httpSender.Post<Response<GetResult<IList<EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForActor");
 				return result;
 			}
 			catch (Exception e)
@@ -119,18 +118,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Relations for a set of entries. This call returns GetListResult, while the single-entry
 		/// variant returns GetResult over an IList.
 		/// </summary>
-		public Task<Response<GetListResult<SaperaContracts.EntrySettlementRelation>>> GetEntrySettlementRelationsForEntriesAsync(SaperaContracts.GetEntrySettlementRelationsForEntriesRequest request)
+		public Task<Response<GetListResult<EntrySettlementRelation>>> GetEntrySettlementRelationsForEntriesAsync(GetEntrySettlementRelationsForEntriesRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetListResult<SaperaContracts.EntrySettlementRelation>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntries");
+			var task = _httpSender.PostAsync<Response<GetListResult<EntrySettlementRelation>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntries");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<GetListResult<SaperaContracts.EntrySettlementRelation>> GetEntrySettlementRelationsForEntries(SaperaContracts.GetEntrySettlementRelationsForEntriesRequest request)
+		public Response<GetListResult<EntrySettlementRelation>> GetEntrySettlementRelationsForEntries(GetEntrySettlementRelationsForEntriesRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetListResult<SaperaContracts.EntrySettlementRelation>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntries");
+				var result = _httpSender.Post<Response<GetListResult<EntrySettlementRelation>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntries");
 				return result;
 			}
 			catch (Exception e)
@@ -140,18 +139,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 			}
 		}
 	
-		public Task<Response<GetResult<IList<SaperaContracts.EntrySettlementRelation>>>> GetEntrySettlementRelationsForEntryAsync(SaperaContracts.GetEntrySettlementRelationsForEntryRequest request)
+		public Task<Response<GetResult<IList<EntrySettlementRelation>>>> GetEntrySettlementRelationsForEntryAsync(GetEntrySettlementRelationsForEntryRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<IList<SaperaContracts.EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntry");
+			var task = _httpSender.PostAsync<Response<GetResult<IList<EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntry");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<GetResult<IList<SaperaContracts.EntrySettlementRelation>>> GetEntrySettlementRelationsForEntry(SaperaContracts.GetEntrySettlementRelationsForEntryRequest request)
+		public Response<GetResult<IList<EntrySettlementRelation>>> GetEntrySettlementRelationsForEntry(GetEntrySettlementRelationsForEntryRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<IList<SaperaContracts.EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntry");
+				var result = _httpSender.Post<Response<GetResult<IList<EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntry");
 				return result;
 			}
 			catch (Exception e)
@@ -165,18 +164,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Returns a state for each appendix as KeyedResult pairs, so each AppendixSettlementKey in
 		/// the request can be matched to its own result.
 		/// </summary>
-		public Task<Response<IList<KeyedResult<SaperaContracts.AppendixSettlementKey, SaperaContracts.AppendixSettlementState>>>> GetSettlementStateForAppendicesAsync(SaperaContracts.GetSettlementStateForAppendicesRequest request)
+		public Task<Response<IList<KeyedResult<AppendixSettlementKey, AppendixSettlementState>>>> GetSettlementStateForAppendicesAsync(GetSettlementStateForAppendicesRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<IList<KeyedResult<SaperaContracts.AppendixSettlementKey, SaperaContracts.AppendixSettlementState>>>>(request, "accounting", "entrySettlement", "getSettlementStateForAppendices");
+			var task = _httpSender.PostAsync<Response<IList<KeyedResult<AppendixSettlementKey, AppendixSettlementState>>>>(request, "accounting", "entrySettlement", "getSettlementStateForAppendices");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<IList<KeyedResult<SaperaContracts.AppendixSettlementKey, SaperaContracts.AppendixSettlementState>>> GetSettlementStateForAppendices(SaperaContracts.GetSettlementStateForAppendicesRequest request)
+		public Response<IList<KeyedResult<AppendixSettlementKey, AppendixSettlementState>>> GetSettlementStateForAppendices(GetSettlementStateForAppendicesRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<IList<KeyedResult<SaperaContracts.AppendixSettlementKey, SaperaContracts.AppendixSettlementState>>>>(request, "accounting", "entrySettlement", "getSettlementStateForAppendices");
+				var result = _httpSender.Post<Response<IList<KeyedResult<AppendixSettlementKey, AppendixSettlementState>>>>(request, "accounting", "entrySettlement", "getSettlementStateForAppendices");
 				return result;
 			}
 			catch (Exception e)
@@ -189,14 +188,14 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// Command with no payload in the answer. Response&lt;Unit&gt; carries only the outcome.
 		/// </summary>
-		public Task<Response<Unit>> PerformAppendixInternalSettlementsAsync(SaperaContracts.PerformAppendixInternalSettlementsCommand command)
+		public Task<Response<Unit>> PerformAppendixInternalSettlementsAsync(PerformAppendixInternalSettlementsCommand command)
 		{
 			var task = _httpSender.PostAsync<Response<Unit>>(command, "accounting", "entrySettlement", "performAppendixInternalSettlements");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<Unit> PerformAppendixInternalSettlements(SaperaContracts.PerformAppendixInternalSettlementsCommand command)
+		public Response<Unit> PerformAppendixInternalSettlements(PerformAppendixInternalSettlementsCommand command)
 		{
 			try
 			{
@@ -213,18 +212,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// Commands are posted the same way as requests. Only the route and the result type differ.
 		/// </summary>
-		public Task<Response<SaperaContracts.PerformAutomaticSettlementResult>> PerformAutomaticSettlementAsync(SaperaContracts.PerformAutomaticSettlementCommand command)
+		public Task<Response<PerformAutomaticSettlementResult>> PerformAutomaticSettlementAsync(PerformAutomaticSettlementCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<SaperaContracts.PerformAutomaticSettlementResult>>(command, "accounting", "entrySettlement", "performAutomaticSettlement");
+			var task = _httpSender.PostAsync<Response<PerformAutomaticSettlementResult>>(command, "accounting", "entrySettlement", "performAutomaticSettlement");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<SaperaContracts.PerformAutomaticSettlementResult> PerformAutomaticSettlement(SaperaContracts.PerformAutomaticSettlementCommand command)
+		public Response<PerformAutomaticSettlementResult> PerformAutomaticSettlement(PerformAutomaticSettlementCommand command)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<SaperaContracts.PerformAutomaticSettlementResult>>(command, "accounting", "entrySettlement", "performAutomaticSettlement");
+				var result = _httpSender.Post<Response<PerformAutomaticSettlementResult>>(command, "accounting", "entrySettlement", "performAutomaticSettlement");
 				return result;
 			}
 			catch (Exception e)
@@ -238,18 +237,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Settles the entries named in the command on the server and returns the outcome as
 		/// PerformEntriesSettlementResult.
 		/// </summary>
-		public Task<Response<SaperaContracts.PerformEntriesSettlementResult>> PerformEntriesSettlementAsync(SaperaContracts.PerformEntriesSettlementCommand command)
+		public Task<Response<PerformEntriesSettlementResult>> PerformEntriesSettlementAsync(PerformEntriesSettlementCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<SaperaContracts.PerformEntriesSettlementResult>>(command, "accounting", "entrySettlement", "performEntriesSettlement");
+			var task = _httpSender.PostAsync<Response<PerformEntriesSettlementResult>>(command, "accounting", "entrySettlement", "performEntriesSettlement");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<SaperaContracts.PerformEntriesSettlementResult> PerformEntriesSettlement(SaperaContracts.PerformEntriesSettlementCommand command)
+		public Response<PerformEntriesSettlementResult> PerformEntriesSettlement(PerformEntriesSettlementCommand command)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<SaperaContracts.PerformEntriesSettlementResult>>(command, "accounting", "entrySettlement", "performEntriesSettlement");
+				var result = _httpSender.Post<Response<PerformEntriesSettlementResult>>(command, "accounting", "entrySettlement", "performEntriesSettlement");
 				return result;
 			}
 			catch (Exception e)

@@ -8,7 +8,6 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using System;
 
-using SaperaContracts = Qualara.PointOfSale.OfflinePos.SaperaContracts;
 namespace Qualara.Accounting.Web.ServiceClients
 {
 	/// <summary>
@@ -31,11 +30,11 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// The async form does not log. Exceptions surface only when the returned task is awaited.
 		/// </summary>
-		public Task<Response<SaperaContracts.CreateAccountsByStandardAccountsResult>> CreateAccountsByStandardAccountsAsync(SaperaContracts.CreateAccountsByStandardAccountsCommand command)
+		public Task<Response<CreateAccountsByStandardAccountsResult>> CreateAccountsByStandardAccountsAsync(CreateAccountsByStandardAccountsCommand command)
 		{
 			// The route must match the server operation name. The expected response type must
 			// match the server's reply shape.
-			var task = _httpSender.PostAsync<Response<SaperaContracts.CreateAccountsByStandardAccountsResult>>(command, "accounting", "standardAccount", "createAccountsByStandardAccounts");
+			var task = _httpSender.PostAsync<Response<CreateAccountsByStandardAccountsResult>>(command, "accounting", "standardAccount", "createAccountsByStandardAccounts");
 			task.ConfigureAwait(false);
 			return task;
 		}
@@ -43,11 +42,11 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// Blocking form. It holds the calling thread until the HTTP post completes.
 		/// </summary>
-		public Response<SaperaContracts.CreateAccountsByStandardAccountsResult> CreateAccountsByStandardAccounts(SaperaContracts.CreateAccountsByStandardAccountsCommand command)
+		public Response<CreateAccountsByStandardAccountsResult> CreateAccountsByStandardAccounts(CreateAccountsByStandardAccountsCommand command)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<SaperaContracts.CreateAccountsByStandardAccountsResult>>(command, "accounting", "standardAccount", "createAccountsByStandardAccounts");
+				var result = _httpSender.Post<Response<CreateAccountsByStandardAccountsResult>>(command, "accounting", "standardAccount", "createAccountsByStandardAccounts");
 				return result;
 			}
 			catch (Exception e)
@@ -63,18 +62,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// Returns every standard account as a plain List, with no GetResult wrapper.
 		/// </summary>
-		public Task<Response<List<SaperaContracts.StandardAccount>>> GetAllStandardAccountsAsync(SaperaContracts.GetAllStandardAccountsRequest request)
+		public Task<Response<List<StandardAccount>>> GetAllStandardAccountsAsync(GetAllStandardAccountsRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<List<SaperaContracts.StandardAccount>>>(request, "accounting", "standardAccount", "getAllStandardAccounts");
+			var task = _httpSender.PostAsync<Response<List<StandardAccount>>>(request, "accounting", "standardAccount", "getAllStandardAccounts");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<List<SaperaContracts.StandardAccount>> GetAllStandardAccounts(SaperaContracts.GetAllStandardAccountsRequest request)
+		public Response<List<StandardAccount>> GetAllStandardAccounts(GetAllStandardAccountsRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<List<SaperaContracts.StandardAccount>>>(request, "accounting", "standardAccount", "getAllStandardAccounts");
+				var result = _httpSender.Post<Response<List<StandardAccount>>>(request, "accounting", "standardAccount", "getAllStandardAccounts");
 				return result;
 			}
 			catch (Exception e)
@@ -87,18 +86,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// The missing-accounts model arrives wrapped in GetResult.
 		/// </summary>
-		public Task<Response<GetResult<SaperaContracts.MissingStandardAccountsModel>>> GetMissingStandardAccountsAsync(SaperaContracts.GetMissingStandardAccountsRequest request)
+		public Task<Response<GetResult<MissingStandardAccountsModel>>> GetMissingStandardAccountsAsync(GetMissingStandardAccountsRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.MissingStandardAccountsModel>>>(request, "accounting", "standardAccount", "getMissingStandardAccounts");
+			var task = _httpSender.PostAsync<Response<GetResult<MissingStandardAccountsModel>>>(request, "accounting", "standardAccount", "getMissingStandardAccounts");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<GetResult<SaperaContracts.MissingStandardAccountsModel>> GetMissingStandardAccounts(SaperaContracts.GetMissingStandardAccountsRequest request)
+		public Response<GetResult<MissingStandardAccountsModel>> GetMissingStandardAccounts(GetMissingStandardAccountsRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<SaperaContracts.MissingStandardAccountsModel>>>(request, "accounting", "standardAccount", "getMissingStandardAccounts");
+				var result = _httpSender.Post<Response<GetResult<MissingStandardAccountsModel>>>(request, "accounting", "standardAccount", "getMissingStandardAccounts");
 				return result;
 			}
 			catch (Exception e)
@@ -112,18 +111,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Fetches a single standard account wrapped in GetResult, unlike the list call above,
 		/// which is unwrapped.
 		/// </summary>
-		public Task<Response<GetResult<SaperaContracts.StandardAccount>>> GetStandardAccountAsync(SaperaContracts.GetStandardAccountRequest request)
+		public Task<Response<GetResult<StandardAccount>>> GetStandardAccountAsync(GetStandardAccountRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.StandardAccount>>>(request, "accounting", "standardAccount", "getStandardAccount");
+			var task = _httpSender.PostAsync<Response<GetResult<StandardAccount>>>(request, "accounting", "standardAccount", "getStandardAccount");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<GetResult<SaperaContracts.StandardAccount>> GetStandardAccount(SaperaContracts.GetStandardAccountRequest request)
+		public Response<GetResult<StandardAccount>> GetStandardAccount(GetStandardAccountRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<SaperaContracts.StandardAccount>>>(request, "accounting", "standardAccount", "getStandardAccount");
+				var result = _httpSender.Post<Response<GetResult<StandardAccount>>>(request, "accounting", "standardAccount", "getStandardAccount");
 				return result;
 			}
 			catch (Exception e)

@@ -8,7 +8,6 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using System;
 
-using SaperaContracts = Qualara.PointOfSale.OfflinePos.SaperaContracts;
 namespace Qualara.Accounting.Web.ServiceClients
 {
 	/// <summary>
@@ -32,10 +31,10 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// The async form returns the sender's task as it is. It does no logging, so failures
 		/// surface only when the task is awaited.
 		/// </summary>
-		public Task<Response<List<SaperaContracts.StandardVatType>>> GetAllStandardVatTypesAsync(SaperaContracts.GetAllStandardVatTypesRequest request)
+		public Task<Response<List<StandardVatType>>> GetAllStandardVatTypesAsync(GetAllStandardVatTypesRequest request)
 		{
 			// Response type and route segments must match the server's operation.
-			var task = _httpSender.PostAsync<Response<List<SaperaContracts.StandardVatType>>>(request, "accounting", "standardVatType", "getAllStandardVatTypes");
+			var task = _httpSender.PostAsync<Response<List<StandardVatType>>>(request, "accounting", "standardVatType", "getAllStandardVatTypes");
 			task.ConfigureAwait(false);
 			return task;
 		}
@@ -43,11 +42,11 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// Blocking form. It holds the calling thread for the whole HTTP round trip.
 		/// </summary>
-		public Response<List<SaperaContracts.StandardVatType>> GetAllStandardVatTypes(SaperaContracts.GetAllStandardVatTypesRequest request)
+		public Response<List<StandardVatType>> GetAllStandardVatTypes(GetAllStandardVatTypesRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<List<SaperaContracts.StandardVatType>>>(request, "accounting", "standardVatType", "getAllStandardVatTypes");
+				var result = _httpSender.Post<Response<List<StandardVatType>>>(request, "accounting", "standardVatType", "getAllStandardVatTypes");
 				return result;
 			}
 			catch (Exception e)
@@ -64,18 +63,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Returns a single VAT type wrapped in GetResult. The all-types call returns an unwrapped
 		/// List.
 		/// </summary>
-		public Task<Response<GetResult<SaperaContracts.StandardVatType>>> GetStandardVatTypeAsync(SaperaContracts.GetStandardVatTypeRequest request)
+		public Task<Response<GetResult<StandardVatType>>> GetStandardVatTypeAsync(GetStandardVatTypeRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.StandardVatType>>>(request, "accounting", "standardVatType", "getStandardVatType");
+			var task = _httpSender.PostAsync<Response<GetResult<StandardVatType>>>(request, "accounting", "standardVatType", "getStandardVatType");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<GetResult<SaperaContracts.StandardVatType>> GetStandardVatType(SaperaContracts.GetStandardVatTypeRequest request)
+		public Response<GetResult<StandardVatType>> GetStandardVatType(GetStandardVatTypeRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<SaperaContracts.StandardVatType>>>(request, "accounting", "standardVatType", "getStandardVatType");
+				var result = _httpSender.Post<Response<GetResult<StandardVatType>>>(request, "accounting", "standardVatType", "getStandardVatType");
 				return result;
 			}
 			catch (Exception e)

@@ -7,7 +7,6 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using System;
 
-using SaperaContracts = Qualara.PointOfSale.OfflinePos.SaperaContracts;
 namespace Qualara.Accounting.Web.ServiceClients
 {
 	/// <summary>
@@ -30,11 +29,11 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// No logging or catching happens here. The caller who awaits the task owns any failure.
 		/// </summary>
-		public Task<Response<GetResult<SaperaContracts.VatSettlement>>> GetVatSettlementAsync(SaperaContracts.GetVatSettlementRequest request)
+		public Task<Response<GetResult<VatSettlement>>> GetVatSettlementAsync(GetVatSettlementRequest request)
 		{
 			// The route segments must match the server's operation name. The result type must
 			// match the reply's shape.
-			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.VatSettlement>>>(request, "accounting", "vatSettlement", "getVatSettlement");
+			var task = _httpSender.PostAsync<Response<GetResult<VatSettlement>>>(request, "accounting", "vatSettlement", "getVatSettlement");
 			task.ConfigureAwait(false);
 			return task;
 		}
@@ -42,11 +41,11 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// Blocking form. It holds the calling thread until the post returns.
 		/// </summary>
-		public Response<GetResult<SaperaContracts.VatSettlement>> GetVatSettlement(SaperaContracts.GetVatSettlementRequest request)
+		public Response<GetResult<VatSettlement>> GetVatSettlement(GetVatSettlementRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<SaperaContracts.VatSettlement>>>(request, "accounting", "vatSettlement", "getVatSettlement");
+				var result = _httpSender.Post<Response<GetResult<VatSettlement>>>(request, "accounting", "vatSettlement", "getVatSettlement");
 				return result;
 			}
 			catch (Exception e)
@@ -59,18 +58,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 			}
 		}
 	
-		public Task<Response<GetResult<SaperaContracts.VatSettlementCalendar>>> GetVatSettlementCalendarAsync(SaperaContracts.GetVatSettlementCalendarRequest request)
+		public Task<Response<GetResult<VatSettlementCalendar>>> GetVatSettlementCalendarAsync(GetVatSettlementCalendarRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.VatSettlementCalendar>>>(request, "accounting", "vatSettlement", "getVatSettlementCalendar");
+			var task = _httpSender.PostAsync<Response<GetResult<VatSettlementCalendar>>>(request, "accounting", "vatSettlement", "getVatSettlementCalendar");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<GetResult<SaperaContracts.VatSettlementCalendar>> GetVatSettlementCalendar(SaperaContracts.GetVatSettlementCalendarRequest request)
+		public Response<GetResult<VatSettlementCalendar>> GetVatSettlementCalendar(GetVatSettlementCalendarRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<SaperaContracts.VatSettlementCalendar>>>(request, "accounting", "vatSettlement", "getVatSettlementCalendar");
+				var result = _httpSender.Post<Response<GetResult<VatSettlementCalendar>>>(request, "accounting", "vatSettlement", "getVatSettlementCalendar");
 				return result;
 			}
 			catch (Exception e)
@@ -84,18 +83,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// The request is named for data, but the reply type is VatSettlementDataWithDetails
 		/// wrapped in GetResult.
 		/// </summary>
-		public Task<Response<GetResult<SaperaContracts.VatSettlementDataWithDetails>>> GetVatSettlementDataAsync(SaperaContracts.GetVatSettlementDataRequest request)
+		public Task<Response<GetResult<VatSettlementDataWithDetails>>> GetVatSettlementDataAsync(GetVatSettlementDataRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<SaperaContracts.VatSettlementDataWithDetails>>>(request, "accounting", "vatSettlement", "getVatSettlementData");
+			var task = _httpSender.PostAsync<Response<GetResult<VatSettlementDataWithDetails>>>(request, "accounting", "vatSettlement", "getVatSettlementData");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<GetResult<SaperaContracts.VatSettlementDataWithDetails>> GetVatSettlementData(SaperaContracts.GetVatSettlementDataRequest request)
+		public Response<GetResult<VatSettlementDataWithDetails>> GetVatSettlementData(GetVatSettlementDataRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<SaperaContracts.VatSettlementDataWithDetails>>>(request, "accounting", "vatSettlement", "getVatSettlementData");
+				var result = _httpSender.Post<Response<GetResult<VatSettlementDataWithDetails>>>(request, "accounting", "vatSettlement", "getVatSettlementData");
 				return result;
 			}
 			catch (Exception e)
@@ -108,18 +107,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// Paged result with no GetResult wrapper. Paging parameters travel in the request.
 		/// </summary>
-		public Task<Response<SaperaContracts.VatSettlementPagedResult>> GetVatSettlementPageAsync(SaperaContracts.GetVatSettlementPageRequest request)
+		public Task<Response<VatSettlementPagedResult>> GetVatSettlementPageAsync(GetVatSettlementPageRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<SaperaContracts.VatSettlementPagedResult>>(request, "accounting", "vatSettlement", "getVatSettlementPage");
+			var task = _httpSender.PostAsync<Response<VatSettlementPagedResult>>(request, "accounting", "vatSettlement", "getVatSettlementPage");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<SaperaContracts.VatSettlementPagedResult> GetVatSettlementPage(SaperaContracts.GetVatSettlementPageRequest request)
+		public Response<VatSettlementPagedResult> GetVatSettlementPage(GetVatSettlementPageRequest request)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<SaperaContracts.VatSettlementPagedResult>>(request, "accounting", "vatSettlement", "getVatSettlementPage");
+				var result = _httpSender.Post<Response<VatSettlementPagedResult>>(request, "accounting", "vatSettlement", "getVatSettlementPage");
 				return result;
 			}
 			catch (Exception e)
@@ -133,18 +132,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Commands go through the same POST path as queries. Only the route and the result type
 		/// differ.
 		/// </summary>
-		public Task<Response<SaperaContracts.PerformVatSettlementResult>> PerformVatSettlementAsync(SaperaContracts.PerformVatSettlementCommand command)
+		public Task<Response<PerformVatSettlementResult>> PerformVatSettlementAsync(PerformVatSettlementCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<SaperaContracts.PerformVatSettlementResult>>(command, "accounting", "vatSettlement", "performVatSettlement");
+			var task = _httpSender.PostAsync<Response<PerformVatSettlementResult>>(command, "accounting", "vatSettlement", "performVatSettlement");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<SaperaContracts.PerformVatSettlementResult> PerformVatSettlement(SaperaContracts.PerformVatSettlementCommand command)
+		public Response<PerformVatSettlementResult> PerformVatSettlement(PerformVatSettlementCommand command)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<SaperaContracts.PerformVatSettlementResult>>(command, "accounting", "vatSettlement", "performVatSettlement");
+				var result = _httpSender.Post<Response<PerformVatSettlementResult>>(command, "accounting", "vatSettlement", "performVatSettlement");
 				return result;
 			}
 			catch (Exception e)
@@ -158,18 +157,18 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// Returns RefreshVatSettlementStatusResult. The start-update command below returns only
 		/// Unit.
 		/// </summary>
-		public Task<Response<SaperaContracts.RefreshVatSettlementStatusResult>> RefreshVatSettlementStatusAsync(SaperaContracts.RefreshVatSettlementStatusCommand command)
+		public Task<Response<RefreshVatSettlementStatusResult>> RefreshVatSettlementStatusAsync(RefreshVatSettlementStatusCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<SaperaContracts.RefreshVatSettlementStatusResult>>(command, "accounting", "vatSettlement", "refreshVatSettlementStatus");
+			var task = _httpSender.PostAsync<Response<RefreshVatSettlementStatusResult>>(command, "accounting", "vatSettlement", "refreshVatSettlementStatus");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<SaperaContracts.RefreshVatSettlementStatusResult> RefreshVatSettlementStatus(SaperaContracts.RefreshVatSettlementStatusCommand command)
+		public Response<RefreshVatSettlementStatusResult> RefreshVatSettlementStatus(RefreshVatSettlementStatusCommand command)
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<SaperaContracts.RefreshVatSettlementStatusResult>>(command, "accounting", "vatSettlement", "refreshVatSettlementStatus");
+				var result = _httpSender.Post<Response<RefreshVatSettlementStatusResult>>(command, "accounting", "vatSettlement", "refreshVatSettlementStatus");
 				return result;
 			}
 			catch (Exception e)
@@ -182,14 +181,14 @@ namespace Qualara.Accounting.Web.ServiceClients
 		/// <summary>
 		/// The reply is Response&lt;Unit&gt;, which carries the outcome and no data.
 		/// </summary>
-		public Task<Response<Unit>> StartUpdateVatSettlementsStatusAsync(SaperaContracts.StartUpdateVatSettlementsStatusCommand command)
+		public Task<Response<Unit>> StartUpdateVatSettlementsStatusAsync(StartUpdateVatSettlementsStatusCommand command)
 		{
 			var task = _httpSender.PostAsync<Response<Unit>>(command, "accounting", "vatSettlement", "startUpdateVatSettlementsStatus");
 			task.ConfigureAwait(false);
 			return task;
 		}
 		
-		public Response<Unit> StartUpdateVatSettlementsStatus(SaperaContracts.StartUpdateVatSettlementsStatusCommand command)
+		public Response<Unit> StartUpdateVatSettlementsStatus(StartUpdateVatSettlementsStatusCommand command)
 		{
 			try
 			{

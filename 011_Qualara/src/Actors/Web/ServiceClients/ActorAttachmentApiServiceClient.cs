@@ -4,8 +4,6 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Actors.Api.Requests;
-using Qualara.Actors.Web.ServiceClients.Contracts;
 
 namespace Qualara.Actors.Web.ServiceClients
 {

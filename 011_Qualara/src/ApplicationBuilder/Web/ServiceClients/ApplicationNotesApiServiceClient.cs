@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Qualara.ApplicationBuilder.Web.ServiceContracts;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;

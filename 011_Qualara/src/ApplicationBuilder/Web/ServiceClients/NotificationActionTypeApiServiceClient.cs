@@ -4,13 +4,11 @@ using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Core.Contract.WebClient.Authorization;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 
 
 namespace Qualara.ApplicationBuilder.Web.ServiceClients {

@@ -35,7 +35,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             // The action name must match the server route exactly, including case. Renaming it
             // here without renaming the server action would make calls fail.
-            var task = _httpSender.PostAsync<Response<bool>>(request, controller: "appBuilder", service: "template", action: "checkFeatureSelectedForTemplate");
+            var task = _httpSender.PostAsync<Response<bool>>(request, "appBuilder", "template", "checkFeatureSelectedForTemplate");
             task.ConfigureAwait(false);
             return task;
         }
@@ -48,7 +48,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<bool>>(request, controller: "appBuilder", service: "template", action: "checkFeatureSelectedForTemplate");
+                return _httpSender.Post<Response<bool>>(request, "appBuilder", "template", "checkFeatureSelectedForTemplate");
             }
             catch (System.Exception ex)
             {
@@ -66,7 +66,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<int>> CreateTemplateAsync(CreateTemplateCommand command)
         {
-            var task = _httpSender.PostAsync<Response<int>>(command, controller: "appBuilder", service: "template", action: "createTemplate");
+            var task = _httpSender.PostAsync<Response<int>>(command, "appBuilder", "template", "createTemplate");
             task.ConfigureAwait(false);
             return task;
         }
@@ -75,7 +75,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<int>>(command, controller: "appBuilder", service: "template", action: "createTemplate");
+                return _httpSender.Post<Response<int>>(command, "appBuilder", "template", "createTemplate");
             }
             catch (System.Exception ex)
             {
@@ -90,7 +90,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<Unit>> DeleteTemplateAsync(DeleteTemplateCommand command)
         {
-            var task = _httpSender.PostAsync<Response<Unit>>(command, controller: "appBuilder", service: "template", action: "deleteTemplate");
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "appBuilder", "template", "deleteTemplate");
             task.ConfigureAwait(false);
             return task;
         }
@@ -99,7 +99,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<Unit>>(command, controller: "appBuilder", service: "template", action: "deleteTemplate");
+                return _httpSender.Post<Response<Unit>>(command, "appBuilder", "template", "deleteTemplate");
             }
             catch (System.Exception ex)
             {
@@ -110,7 +110,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
 
         public Task<Response<Template>> GetTemplateAsync(GetTemplateRequest request)
         {
-            var task = _httpSender.PostAsync<Response<Template>>(request, controller: "appBuilder", service: "template", action: "getTemplate");
+            var task = _httpSender.PostAsync<Response<Template>>(request, "appBuilder", "template", "getTemplate");
             task.ConfigureAwait(false);
             return task;
         }
@@ -119,7 +119,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<Template>>(request, controller: "appBuilder", service: "template", action: "getTemplate");
+                return _httpSender.Post<Response<Template>>(request, "appBuilder", "template", "getTemplate");
             }
             catch (System.Exception ex)
             {
@@ -134,7 +134,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<GetResult<Template>>> GetTemplateByNameAsync(GetTemplateByNameRequest request)
         {
-            var task = _httpSender.PostAsync<Response<GetResult<Template>>>(request, controller: "appBuilder", service: "template", action: "getTemplateByName");
+            var task = _httpSender.PostAsync<Response<GetResult<Template>>>(request, "appBuilder", "template", "getTemplateByName");
             task.ConfigureAwait(false);
             return task;
         }
@@ -143,7 +143,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<GetResult<Template>>>(request, controller: "appBuilder", service: "template", action: "getTemplateByName");
+                return _httpSender.Post<Response<GetResult<Template>>>(request, "appBuilder", "template", "getTemplateByName");
             }
             catch (System.Exception ex)
             {
@@ -158,7 +158,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<List<Template>>> GetTemplatesAsync(GetTemplatesRequest request)
         {
-            var task = _httpSender.PostAsync<Response<List<Template>>>(request, controller: "appBuilder", service: "template", action: "getTemplates");
+            var task = _httpSender.PostAsync<Response<List<Template>>>(request, "appBuilder", "template", "getTemplates");
             task.ConfigureAwait(false);
             return task;
         }
@@ -167,7 +167,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<List<Template>>>(request, controller: "appBuilder", service: "template", action: "getTemplates");
+                return _httpSender.Post<Response<List<Template>>>(request, "appBuilder", "template", "getTemplates");
             }
             catch (System.Exception ex)
             {
@@ -182,7 +182,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<bool>> IsTemplateNameUniqueAsync(IsTemplateNameUniqueRequest request)
         {
-            var task = _httpSender.PostAsync<Response<bool>>(request, controller: "appBuilder", service: "template", action: "isTemplateNameUnique");
+            var task = _httpSender.PostAsync<Response<bool>>(request, "appBuilder", "template", "isTemplateNameUnique");
             task.ConfigureAwait(false);
             return task;
         }
@@ -191,7 +191,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<bool>>(request, controller: "appBuilder", service: "template", action: "isTemplateNameUnique");
+                return _httpSender.Post<Response<bool>>(request, "appBuilder", "template", "isTemplateNameUnique");
             }
             catch (System.Exception ex)
             {
@@ -206,7 +206,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<Unit>> UpdateTemplateAsync(UpdateTemplateCommand command)
         {
-            var task = _httpSender.PostAsync<Response<Unit>>(command, controller: "appBuilder", service: "template", action: "updateTemplate");
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "appBuilder", "template", "updateTemplate");
             task.ConfigureAwait(false);
             return task;
         }
@@ -215,7 +215,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<Unit>>(command, controller: "appBuilder", service: "template", action: "updateTemplate");
+                return _httpSender.Post<Response<Unit>>(command, "appBuilder", "template", "updateTemplate");
             }
             catch (System.Exception ex)
             {

@@ -32,7 +32,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<CreateResult>> CreateTenantAsync(CreateTenantCommand command)
         {
-            var task = _httpSender.PostAsync<Response<CreateResult>>(command, controller: "appBuilder", service: "tenant", action: "createTenant");
+            var task = _httpSender.PostAsync<Response<CreateResult>>(command, "appBuilder", "tenant", "createTenant");
             task.ConfigureAwait(false);
             return task;
         }
@@ -41,7 +41,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<CreateResult>>(command, controller: "appBuilder", service: "tenant", action: "createTenant");
+                return _httpSender.Post<Response<CreateResult>>(command, "appBuilder", "tenant", "createTenant");
             }
             catch (System.Exception ex)
             {
@@ -56,7 +56,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<GetResult<Tenant>>> GetTenantByDomainNameAsync(GetTenantByDomainNameRequest request)
         {
-            var task = _httpSender.PostAsync<Response<GetResult<Tenant>>>(request, controller: "appBuilder", service: "tenant", action: "getTenantByDomainName");
+            var task = _httpSender.PostAsync<Response<GetResult<Tenant>>>(request, "appBuilder", "tenant", "getTenantByDomainName");
             task.ConfigureAwait(false);
             return task;
         }
@@ -65,7 +65,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<GetResult<Tenant>>>(request, controller: "appBuilder", service: "tenant", action: "getTenantByDomainName");
+                return _httpSender.Post<Response<GetResult<Tenant>>>(request, "appBuilder", "tenant", "getTenantByDomainName");
             }
             catch (System.Exception ex)
             {
@@ -76,7 +76,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
 
         public Task<Response<List<Tenant>>> GetTenantsAsync(GetTenantsRequest request)
         {
-            var task = _httpSender.PostAsync<Response<List<Tenant>>>(request, controller: "appBuilder", service: "tenant", action: "getTenants");
+            var task = _httpSender.PostAsync<Response<List<Tenant>>>(request, "appBuilder", "tenant", "getTenants");
             task.ConfigureAwait(false);
             return task;
         }
@@ -85,7 +85,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<List<Tenant>>>(request, controller: "appBuilder", service: "tenant", action: "getTenants");
+                return _httpSender.Post<Response<List<Tenant>>>(request, "appBuilder", "tenant", "getTenants");
             }
             catch (System.Exception ex)
             {
@@ -99,7 +99,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<bool>> IsFeatureSelectedForTenantAsync(IsFeatureSelectedForTenantRequest request)
         {
-            var task = _httpSender.PostAsync<Response<bool>>(request, controller: "appBuilder", service: "tenant", action: "isFeatureSelectedForTenant");
+            var task = _httpSender.PostAsync<Response<bool>>(request, "appBuilder", "tenant", "isFeatureSelectedForTenant");
             task.ConfigureAwait(false);
             return task;
         }
@@ -108,7 +108,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<bool>>(request, controller: "appBuilder", service: "tenant", action: "isFeatureSelectedForTenant");
+                return _httpSender.Post<Response<bool>>(request, "appBuilder", "tenant", "isFeatureSelectedForTenant");
             }
             catch (System.Exception ex)
             {
@@ -123,7 +123,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<IReadOnlyList<TenantDeletionRequirementKind>>> MarkTenantAsDeletedAsync(MarkTenantAsDeletedCommand command)
         {
-            var task = _httpSender.PostAsync<Response<IReadOnlyList<TenantDeletionRequirementKind>>>(command, controller: "appBuilder", service: "tenant", action: "markTenantAsDeleted");
+            var task = _httpSender.PostAsync<Response<IReadOnlyList<TenantDeletionRequirementKind>>>(command, "appBuilder", "tenant", "markTenantAsDeleted");
             task.ConfigureAwait(false);
             return task;
         }
@@ -136,7 +136,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<IReadOnlyList<TenantDeletionRequirementKind>>>(command, controller: "appBuilder", service: "tenant", action: "markTenantAsDeleted");
+                return _httpSender.Post<Response<IReadOnlyList<TenantDeletionRequirementKind>>>(command, "appBuilder", "tenant", "markTenantAsDeleted");
             }
             catch (System.Exception ex)
             {
@@ -153,7 +153,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<Unit>> RequestRedeploymentAsync(RequestRedeploymentCommand command)
         {
-            var task = _httpSender.PostAsync<Response<Unit>>(command, controller: "appBuilder", service: "tenant", action: "requestRedeployment");
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "appBuilder", "tenant", "requestRedeployment");
             task.ConfigureAwait(false);
             return task;
         }
@@ -162,7 +162,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<Unit>>(command, controller: "appBuilder", service: "tenant", action: "requestRedeployment");
+                return _httpSender.Post<Response<Unit>>(command, "appBuilder", "tenant", "requestRedeployment");
             }
             catch (System.Exception ex)
             {
@@ -177,7 +177,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<bool>> TenantDomainNameExistsAsync(TenantDomainNameExistsRequest request)
         {
-            var task = _httpSender.PostAsync<Response<bool>>(request, controller: "appBuilder", service: "tenant", action: "tenantDomainNameExists");
+            var task = _httpSender.PostAsync<Response<bool>>(request, "appBuilder", "tenant", "tenantDomainNameExists");
             task.ConfigureAwait(false);
             return task;
         }
@@ -186,7 +186,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<bool>>(request, controller: "appBuilder", service: "tenant", action: "tenantDomainNameExists");
+                return _httpSender.Post<Response<bool>>(request, "appBuilder", "tenant", "tenantDomainNameExists");
             }
             catch (System.Exception ex)
             {
@@ -197,7 +197,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
 
         public Task<Response<Unit>> UpdateTenantAsync(UpdateTenantCommand command)
         {
-            var task = _httpSender.PostAsync<Response<Unit>>(command, controller: "appBuilder", service: "tenant", action: "updateTenant");
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "appBuilder", "tenant", "updateTenant");
             task.ConfigureAwait(false);
             return task;
         }
@@ -206,7 +206,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<Unit>>(command, controller: "appBuilder", service: "tenant", action: "updateTenant");
+                return _httpSender.Post<Response<Unit>>(command, "appBuilder", "tenant", "updateTenant");
             }
             catch (System.Exception ex)
             {
@@ -221,7 +221,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<Unit>> UpdateTenantDeletionRequirementAsync(UpdateTenantDeletionRequirementCommand command)
         {
-            var task = _httpSender.PostAsync<Response<Unit>>(command, controller: "appBuilder", service: "tenant", action: "updateTenantDeletionRequirement");
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "appBuilder", "tenant", "updateTenantDeletionRequirement");
             task.ConfigureAwait(false);
             return task;
         }
@@ -233,7 +233,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<Unit>>(command, controller: "appBuilder", service: "tenant", action: "updateTenantDeletionRequirement");
+                return _httpSender.Post<Response<Unit>>(command, "appBuilder", "tenant", "updateTenantDeletionRequirement");
             }
             catch (System.Exception ex)
             {

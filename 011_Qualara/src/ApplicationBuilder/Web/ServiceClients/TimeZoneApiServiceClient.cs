@@ -32,7 +32,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<GetResult<ServerTimeZoneModel>>> GetServerTimeZoneAsync(GetServerTimeZoneRequest request)
         {
-            var task = _httpSender.PostAsync<Response<GetResult<ServerTimeZoneModel>>>(request, controller: "appBuilder", service: "timeZone", action: "getServerTimeZone");
+            var task = _httpSender.PostAsync<Response<GetResult<ServerTimeZoneModel>>>(request, "appBuilder", "timeZone", "getServerTimeZone");
             task.ConfigureAwait(false);
             return task;
         }
@@ -41,7 +41,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<GetResult<ServerTimeZoneModel>>>(request, controller: "appBuilder", service: "timeZone", action: "getServerTimeZone");
+                return _httpSender.Post<Response<GetResult<ServerTimeZoneModel>>>(request, "appBuilder", "timeZone", "getServerTimeZone");
             }
             catch (System.Exception ex)
             {
@@ -56,7 +56,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         /// </summary>
         public Task<Response<IReadOnlyList<TimeZoneInfoModel>>> GetTimeZoneInfosAsync(GetTimeZoneInfosRequest request)
         {
-            var task = _httpSender.PostAsync<Response<IReadOnlyList<TimeZoneInfoModel>>>(request, controller: "appBuilder", service: "timeZone", action: "getTimeZoneInfos");
+            var task = _httpSender.PostAsync<Response<IReadOnlyList<TimeZoneInfoModel>>>(request, "appBuilder", "timeZone", "getTimeZoneInfos");
             task.ConfigureAwait(false);
             return task;
         }
@@ -65,7 +65,7 @@ namespace Qualara.ApplicationBuilder.Web.ServiceClients
         {
             try
             {
-                return _httpSender.Post<Response<IReadOnlyList<TimeZoneInfoModel>>>(request, controller: "appBuilder", service: "timeZone", action: "getTimeZoneInfos");
+                return _httpSender.Post<Response<IReadOnlyList<TimeZoneInfoModel>>>(request, "appBuilder", "timeZone", "getTimeZoneInfos");
             }
             catch (System.Exception ex)
             {

@@ -5,7 +5,6 @@ namespace Qualara.Financial.Web.ServiceClients
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Logging;
     using Qualara.Core.Contract.WebClient;
-    using Qualara.Financial.Web.Contracts;
 
     internal class CollectSalesOrderApiServiceClient : WebClient<ICollectSalesOrderApiServiceAsyncClient>, ICollectSalesOrderApiServiceAsyncClient, ICollectSalesOrderApiServiceClient
     {

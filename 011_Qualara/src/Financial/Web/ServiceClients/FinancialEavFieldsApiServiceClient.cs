@@ -12,7 +12,7 @@ namespace Qualara.Financial.Web.ServiceClients
     /// </summary>
     internal class FinancialEavFieldsApiServiceClient : WebClient<IFinancialEavFieldsApiServiceAsyncClient>, IFinancialEavFieldsApiServiceAsyncClient, IFinancialEavFieldsApiServiceClient
     {
-        public FinancialEavFieldsApiServiceClient(WebClientConfiguration config, ILog<FinancialEavFieldsApiServiceClient> log, IHttpSender httpSender) : base(config: config, log: log, httpSender: httpSender)
+        public FinancialEavFieldsApiServiceClient(WebClientConfiguration config, ILog<FinancialEavFieldsApiServiceClient> log, IHttpSender httpSender) : base(config, log, httpSender)
         {
         }
 

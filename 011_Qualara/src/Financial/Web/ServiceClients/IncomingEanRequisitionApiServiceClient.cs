@@ -16,7 +16,7 @@ namespace Qualara.Financial.Web.ServiceClients
         /// All three dependencies go straight to the base class; this class keeps no state of its
         /// own.
         /// </summary>
-        public IncomingEanRequisitionApiServiceClient(WebClientConfiguration config, ILog<IncomingEanRequisitionApiServiceClient> log, IHttpSender httpSender) : base(config: config, log: log, httpSender: httpSender)
+        public IncomingEanRequisitionApiServiceClient(WebClientConfiguration config, ILog<IncomingEanRequisitionApiServiceClient> log, IHttpSender httpSender) : base(config, log, httpSender)
         {
         }
 

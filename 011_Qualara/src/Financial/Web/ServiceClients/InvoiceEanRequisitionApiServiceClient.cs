@@ -13,7 +13,7 @@ namespace Qualara.Financial.Web.ServiceClients
     /// </summary>
     internal class InvoiceEanRequisitionApiServiceClient : WebClient<IInvoiceEanRequisitionApiServiceAsyncClient>, IInvoiceEanRequisitionApiServiceAsyncClient, IInvoiceEanRequisitionApiServiceClient
     {
-        public InvoiceEanRequisitionApiServiceClient(WebClientConfiguration config, ILog<InvoiceEanRequisitionApiServiceClient> log, IHttpSender httpSender) : base(config: config, log: log, httpSender: httpSender)
+        public InvoiceEanRequisitionApiServiceClient(WebClientConfiguration config, ILog<InvoiceEanRequisitionApiServiceClient> log, IHttpSender httpSender) : base(config, log, httpSender)
         {
         }
 

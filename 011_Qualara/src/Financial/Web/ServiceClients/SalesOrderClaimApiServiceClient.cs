@@ -7,9 +7,7 @@ using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Requests;
-using Qualara.Core.Contract.ServiceClients;
 using Qualara.Core.Contract.Extensions;
-using Qualara.Financial.Web.ApiServices;
 
 namespace Qualara.Financial.Web.ServiceClients
 {

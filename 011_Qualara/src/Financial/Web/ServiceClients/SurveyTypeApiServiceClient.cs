@@ -8,12 +8,9 @@ using Qualara.Core.Contract.Api.Streams;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Exceptions;
-using Qualara.Core.Contract.WebClient.Serialization;
-using Qualara.Core.Contract.Utility;
 
 namespace Qualara.Financial.Web.ServiceClients
 {
-    using Qualara.Core.Contract.Api.Response.RabbitCachedResults;
     /// <summary>
     /// Typed client for the survey type endpoints. Every call posts its request to the route built
     /// from "financial", "surveyType" and the operation name, so each blocking method and its async

@@ -7,12 +7,9 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Streams;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Exceptions;
-using Qualara.Core.Contract.WebClient.Serialization;
-using Qualara.Core.Contract.Utility;
 
 namespace Qualara.Financial.Web.ServiceClients
 {
-    using Qualara.Core.Contract.Api.Response.RabbitCachedResults;
     /// <summary>
     /// Client for the partner integration endpoints under "financial" and "yamahaIntegration". It
     /// has one stream download and one XML parse call, each in a blocking and an async form.

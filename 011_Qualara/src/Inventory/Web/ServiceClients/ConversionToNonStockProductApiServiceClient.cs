@@ -12,7 +12,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// </summary>
     internal class ConversionToNonStockProductApiServiceClient :
         WebClient<IConversionToNonStockProductApiServiceAsyncClient>,
-        IConversionToNonStockProductApiServiceClient
+        IConversionToNonStockProductApiServiceAsyncClient, IConversionToNonStockProductApiServiceClient
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="Qualara.Inventory.Web.ServiceClients.ConversionToNonStockProductApiServiceClient" /> class.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Web;
-using Qualara.CatalogPrice.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Batching.CommandSequences;
 using Qualara.Core.Contract.Api.Requests;
@@ -11,20 +10,6 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Streams;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Inventory.Contract.Inventory.BarCode;
-using Qualara.Inventory.Contract.Inventory.BarCode.Printing;
-using Qualara.Inventory.Contract.Inventory.Batch;
-using Qualara.Inventory.Contract.Inventory.BlockedCostPriceAdjustment;
-using Qualara.Inventory.Contract.Inventory.BlockedCostPriceAdjustment.Commands;
-using Qualara.Inventory.Contract.Inventory.Claim.Commands;
-using Qualara.Inventory.Contract.Inventory.Web.Client;
-using Qualara.Inventory.Contract.Inventory.Web.Client.BarCode;
-using Qualara.Inventory.Contract.Inventory.Web.Client.BarCode.Printing;
-using Qualara.Inventory.Contract.Inventory.Web.Client.Batch;
-using Qualara.Inventory.Contract.Inventory.Web.Client.BlockedCostPriceAdjustment;
-using Qualara.Inventory.Contract.Inventory.Web.Client.Claim;
-using Qualara.PointOfSale.ProductDefinition.Contract.ProductDefinition.OpenOrder;
-using Qualara.PointOfSale.ProductDefinition.Contract.ProductDefinition.Web.Client.Product;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -1,8 +1,6 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.NumberSeries.Commands;
 using Qualara.Core.Contract.Api.NumberSeries.Requests;
-using Qualara.Core.Contract.Api.NumberSeries.Responses;
-using Qualara.Core.Contract.Api.NumberSeries.Results;
 using Qualara.Core.Contract.Api.OrganizationalUnits;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;

@@ -23,7 +23,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<Qualara.Core.Contract.Api.Streams.IStreamWithMetadata>> GetInventoryThumbnailStreamAsync(GetInventoryThumbnailStreamRequest request)
 		{
-			var task = _httpSender.GetStreamAsync(request: request, server: "inventory", controller: "inventoryMediaItem", method: "getInventoryThumbnailStream");
+			var task = _httpSender.GetStreamAsync(request, "inventory", "inventoryMediaItem", "getInventoryThumbnailStream");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -36,7 +36,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.GetStream(request: request, server: "inventory", controller: "inventoryMediaItem", method: "getInventoryThumbnailStream");
+				return _httpSender.GetStream(request, "inventory", "inventoryMediaItem", "getInventoryThumbnailStream");
 			}
 			catch (Exception ex)
 			{

@@ -23,7 +23,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<Unit>> ClearLabelDraftAsync(ClearLabelDraftCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<Unit>>(request: command, server: "inventory", controller: "labelDraft", method: "clearLabelDraft");
+			var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "labelDraft", "clearLabelDraft");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -33,7 +33,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<Unit>>(request: command, server: "inventory", controller: "labelDraft", method: "clearLabelDraft");
+				return _httpSender.Post<Response<Unit>>(command, "inventory", "labelDraft", "clearLabelDraft");
 			}
 			catch (Exception ex)
 			{
@@ -49,7 +49,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		/// </summary>
 		public System.Threading.Tasks.Task<Response<int>> CreateLabelDraftAsync(CreateLabelDraftCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<int>>(request: command, server: "inventory", controller: "labelDraft", method: "createLabelDraft");
+			var task = _httpSender.PostAsync<Response<int>>(command, "inventory", "labelDraft", "createLabelDraft");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -59,7 +59,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<int>>(request: command, server: "inventory", controller: "labelDraft", method: "createLabelDraft");
+				return _httpSender.Post<Response<int>>(command, "inventory", "labelDraft", "createLabelDraft");
 			}
 			catch (Exception ex)
 			{
@@ -75,7 +75,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		/// </summary>
 		public System.Threading.Tasks.Task<Response<DeleteResultCode>> DeleteLabelDraftAsync(DeleteLabelDraftCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<DeleteResultCode>>(request: command, server: "inventory", controller: "labelDraft", method: "deleteLabelDraft");
+			var task = _httpSender.PostAsync<Response<DeleteResultCode>>(command, "inventory", "labelDraft", "deleteLabelDraft");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -85,7 +85,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<DeleteResultCode>>(request: command, server: "inventory", controller: "labelDraft", method: "deleteLabelDraft");
+				return _httpSender.Post<Response<DeleteResultCode>>(command, "inventory", "labelDraft", "deleteLabelDraft");
 			}
 			catch (Exception ex)
 			{
@@ -101,7 +101,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		/// </summary>
 		public System.Threading.Tasks.Task<Response<System.Collections.Generic.List<LabelDraftInfo>>> GetAllLabelDraftsAsync(GetAllLabelDraftsRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<System.Collections.Generic.List<LabelDraftInfo>>>(request: request, server: "inventory", controller: "labelDraft", method: "getAllLabelDrafts");
+			var task = _httpSender.PostAsync<Response<System.Collections.Generic.List<LabelDraftInfo>>>(request, "inventory", "labelDraft", "getAllLabelDrafts");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -111,7 +111,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<System.Collections.Generic.List<LabelDraftInfo>>>(request: request, server: "inventory", controller: "labelDraft", method: "getAllLabelDrafts");
+				return _httpSender.Post<Response<System.Collections.Generic.List<LabelDraftInfo>>>(request, "inventory", "labelDraft", "getAllLabelDrafts");
 			}
 			catch (Exception ex)
 			{
@@ -123,7 +123,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<GetResult<LabelDraft>>> GetLabelDraftAsync(GetLabelDraftRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<LabelDraft>>>(request: request, server: "inventory", controller: "labelDraft", method: "getLabelDraft");
+			var task = _httpSender.PostAsync<Response<GetResult<LabelDraft>>>(request, "inventory", "labelDraft", "getLabelDraft");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -133,7 +133,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<GetResult<LabelDraft>>>(request: request, server: "inventory", controller: "labelDraft", method: "getLabelDraft");
+				return _httpSender.Post<Response<GetResult<LabelDraft>>>(request, "inventory", "labelDraft", "getLabelDraft");
 			}
 			catch (Exception ex)
 			{
@@ -145,7 +145,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<Unit>> UpdateLabelDraftAsync(UpdateLabelDraftCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<Unit>>(request: command, server: "inventory", controller: "labelDraft", method: "updateLabelDraft");
+			var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "labelDraft", "updateLabelDraft");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -155,7 +155,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<Unit>>(request: command, server: "inventory", controller: "labelDraft", method: "updateLabelDraft");
+				return _httpSender.Post<Response<Unit>>(command, "inventory", "labelDraft", "updateLabelDraft");
 			}
 			catch (Exception ex)
 			{

@@ -34,7 +34,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			// The server, controller and method strings form the route and must match the server's
 			// endpoint names exactly. Renaming the C# method leaves them unchanged.
-			var task = _httpSender.PostAsync<Response<Unit>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "addItemsToLabelDraft");
+			var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "labelDraftEntry", "addItemsToLabelDraft");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -44,7 +44,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<Unit>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "addItemsToLabelDraft");
+				return _httpSender.Post<Response<Unit>>(command, "inventory", "labelDraftEntry", "addItemsToLabelDraft");
 			}
 			catch (Exception ex)
 			{
@@ -60,7 +60,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<Unit>> AddToLabelDraftFromReturnSalesAsync(AddToLabelDraftFromReturnSalesCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<Unit>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "addToLabelDraftFromReturnSales");
+			var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "labelDraftEntry", "addToLabelDraftFromReturnSales");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -70,7 +70,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<Unit>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "addToLabelDraftFromReturnSales");
+				return _httpSender.Post<Response<Unit>>(command, "inventory", "labelDraftEntry", "addToLabelDraftFromReturnSales");
 			}
 			catch (Exception ex)
 			{
@@ -82,7 +82,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<int>> CreateLabelDraftEntryAsync(CreateLabelDraftEntryCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<int>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "createLabelDraftEntry");
+			var task = _httpSender.PostAsync<Response<int>>(command, "inventory", "labelDraftEntry", "createLabelDraftEntry");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -92,7 +92,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<int>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "createLabelDraftEntry");
+				return _httpSender.Post<Response<int>>(command, "inventory", "labelDraftEntry", "createLabelDraftEntry");
 			}
 			catch (Exception ex)
 			{
@@ -108,7 +108,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		/// </summary>
 		public System.Threading.Tasks.Task<Response<System.Collections.Generic.IList<LabelDraftEntry>>> GetLabelDraftEntriesAsync(GetLabelDraftEntriesRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<System.Collections.Generic.IList<LabelDraftEntry>>>(request: request, server: "inventory", controller: "labelDraftEntry", method: "getLabelDraftEntries");
+			var task = _httpSender.PostAsync<Response<System.Collections.Generic.IList<LabelDraftEntry>>>(request, "inventory", "labelDraftEntry", "getLabelDraftEntries");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -118,7 +118,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<System.Collections.Generic.IList<LabelDraftEntry>>>(request: request, server: "inventory", controller: "labelDraftEntry", method: "getLabelDraftEntries");
+				return _httpSender.Post<Response<System.Collections.Generic.IList<LabelDraftEntry>>>(request, "inventory", "labelDraftEntry", "getLabelDraftEntries");
 			}
 			catch (Exception ex)
 			{
@@ -130,7 +130,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<GetResult<LabelDraftEntry>>> GetLabelDraftEntryAsync(GetLabelDraftEntryRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<LabelDraftEntry>>>(request: request, server: "inventory", controller: "labelDraftEntry", method: "getLabelDraftEntry");
+			var task = _httpSender.PostAsync<Response<GetResult<LabelDraftEntry>>>(request, "inventory", "labelDraftEntry", "getLabelDraftEntry");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -140,7 +140,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<GetResult<LabelDraftEntry>>>(request: request, server: "inventory", controller: "labelDraftEntry", method: "getLabelDraftEntry");
+				return _httpSender.Post<Response<GetResult<LabelDraftEntry>>>(request, "inventory", "labelDraftEntry", "getLabelDraftEntry");
 			}
 			catch (Exception ex)
 			{
@@ -152,7 +152,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<Unit>> RemoveLabelDraftEntryAsync(RemoveLabelDraftEntryCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<Unit>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "removeLabelDraftEntry");
+			var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "labelDraftEntry", "removeLabelDraftEntry");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -162,7 +162,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<Unit>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "removeLabelDraftEntry");
+				return _httpSender.Post<Response<Unit>>(command, "inventory", "labelDraftEntry", "removeLabelDraftEntry");
 			}
 			catch (Exception ex)
 			{
@@ -174,7 +174,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<Unit>> UpdateLabelDraftEntryAsync(UpdateLabelDraftEntryCommand command)
 		{
-			var task = _httpSender.PostAsync<Response<Unit>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "updateLabelDraftEntry");
+			var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "labelDraftEntry", "updateLabelDraftEntry");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -184,7 +184,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<Unit>>(request: command, server: "inventory", controller: "labelDraftEntry", method: "updateLabelDraftEntry");
+				return _httpSender.Post<Response<Unit>>(command, "inventory", "labelDraftEntry", "updateLabelDraftEntry");
 			}
 			catch (Exception ex)
 			{

@@ -1,7 +1,6 @@
 namespace Qualara.Inventory.Web.ServiceClients
 {
     using Qualara.Core.Contract.App;
-    using Qualara.Core.Contract.DependencyInjection;
     using Qualara.Core.Contract.WebClient;
 
     /// <summary>

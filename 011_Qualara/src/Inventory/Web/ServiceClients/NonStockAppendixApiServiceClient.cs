@@ -27,7 +27,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		/// </summary>
 		public System.Threading.Tasks.Task<Response<System.Collections.Generic.IReadOnlyList<KeyedResult<int, NonStockAppendix>>>> GetNonStockAppendicesByIdsAsync(GetNonStockAppendicesByIdsRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<System.Collections.Generic.IReadOnlyList<KeyedResult<int, NonStockAppendix>>>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendicesByIds");
+			var task = _httpSender.PostAsync<Response<System.Collections.Generic.IReadOnlyList<KeyedResult<int, NonStockAppendix>>>>(request, "inventory", "nonStockAppendix", "getNonStockAppendicesByIds");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -37,7 +37,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<System.Collections.Generic.IReadOnlyList<KeyedResult<int, NonStockAppendix>>>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendicesByIds");
+				return _httpSender.Post<Response<System.Collections.Generic.IReadOnlyList<KeyedResult<int, NonStockAppendix>>>>(request, "inventory", "nonStockAppendix", "getNonStockAppendicesByIds");
 			}
 			catch (Exception ex)
 			{
@@ -49,7 +49,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 
 		public System.Threading.Tasks.Task<Response<GetResult<NonStockAppendix>>> GetNonStockAppendixAsync(GetNonStockAppendixRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetResult<NonStockAppendix>>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendix");
+			var task = _httpSender.PostAsync<Response<GetResult<NonStockAppendix>>>(request, "inventory", "nonStockAppendix", "getNonStockAppendix");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -59,7 +59,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<GetResult<NonStockAppendix>>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendix");
+				return _httpSender.Post<Response<GetResult<NonStockAppendix>>>(request, "inventory", "nonStockAppendix", "getNonStockAppendix");
 			}
 			catch (Exception ex)
 			{
@@ -77,7 +77,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			// The key type here is InventoryAppendixSourceModel, so that model must round-trip
 			// through System.Text.Json for the keys to come back.
-			var task = _httpSender.PostAsync<Response<System.Collections.Generic.IList<KeyedResult<InventoryAppendixSourceModel, NonStockAppendix>>>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendixesBySources");
+			var task = _httpSender.PostAsync<Response<System.Collections.Generic.IList<KeyedResult<InventoryAppendixSourceModel, NonStockAppendix>>>>(request, "inventory", "nonStockAppendix", "getNonStockAppendixesBySources");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -87,7 +87,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<System.Collections.Generic.IList<KeyedResult<InventoryAppendixSourceModel, NonStockAppendix>>>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendixesBySources");
+				return _httpSender.Post<Response<System.Collections.Generic.IList<KeyedResult<InventoryAppendixSourceModel, NonStockAppendix>>>>(request, "inventory", "nonStockAppendix", "getNonStockAppendixesBySources");
 			}
 			catch (Exception ex)
 			{
@@ -102,7 +102,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		/// </summary>
 		public System.Threading.Tasks.Task<Response<GetListResult<NonStockAppendix>>> GetNonStockAppendixesRelatedToStockAppendixesAsync(GetNonStockAppendixesRelatedToStockAppendixesRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<GetListResult<NonStockAppendix>>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendixesRelatedToStockAppendixes");
+			var task = _httpSender.PostAsync<Response<GetListResult<NonStockAppendix>>>(request, "inventory", "nonStockAppendix", "getNonStockAppendixesRelatedToStockAppendixes");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -112,7 +112,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<GetListResult<NonStockAppendix>>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendixesRelatedToStockAppendixes");
+				return _httpSender.Post<Response<GetListResult<NonStockAppendix>>>(request, "inventory", "nonStockAppendix", "getNonStockAppendixesRelatedToStockAppendixes");
 			}
 			catch (Exception ex)
 			{
@@ -127,7 +127,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		/// </summary>
 		public System.Threading.Tasks.Task<Response<NonStockAppendixPageResult>> GetNonStockAppendixPageAsync(GetNonStockAppendixPageRequest request)
 		{
-			var task = _httpSender.PostAsync<Response<NonStockAppendixPageResult>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendixPage");
+			var task = _httpSender.PostAsync<Response<NonStockAppendixPageResult>>(request, "inventory", "nonStockAppendix", "getNonStockAppendixPage");
 			task.ConfigureAwait(false);
 			
 			return task;
@@ -137,7 +137,7 @@ namespace Qualara.Inventory.Web.ServiceClients {
 		{
 			try
 			{
-				return _httpSender.Post<Response<NonStockAppendixPageResult>>(request: request, server: "inventory", controller: "nonStockAppendix", method: "getNonStockAppendixPage");
+				return _httpSender.Post<Response<NonStockAppendixPageResult>>(request, "inventory", "nonStockAppendix", "getNonStockAppendixPage");
 			}
 			catch (Exception ex)
 			{

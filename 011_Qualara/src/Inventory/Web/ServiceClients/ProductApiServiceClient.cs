@@ -8,7 +8,6 @@ using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;
-using Qualara.Core.Contract.Services;
 using Qualara.Core.Contract.WebClient;
 using Qualara.Inventory.Web.ServiceClients;
 

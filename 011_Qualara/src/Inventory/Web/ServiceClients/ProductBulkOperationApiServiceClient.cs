@@ -13,7 +13,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// </summary>
     internal class ProductBulkOperationApiServiceClient :
         WebClient<IProductBulkOperationApiServiceAsyncClient>,
-        IProductBulkOperationApiServiceClient
+        IProductBulkOperationApiServiceAsyncClient, IProductBulkOperationApiServiceClient
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="ProductBulkOperationApiServiceClient" /> class.

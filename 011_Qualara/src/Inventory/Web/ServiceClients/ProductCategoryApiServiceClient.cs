@@ -3,9 +3,7 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Inventory.Web.Clients;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Inventory.Web.Contracts.ServiceClients;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.Api.Settings;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
 

@@ -11,7 +11,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// </summary>
     internal class ProductSearchApiServiceClient :
         WebClient<IProductSearchApiServiceAsyncClient>,
-        IProductSearchApiServiceClient
+        IProductSearchApiServiceAsyncClient, IProductSearchApiServiceClient
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="ProductSearchApiServiceClient" /> class.

@@ -4,7 +4,6 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Inventory.Contract.ApiRequests.RelatedSalesOrder;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {

@@ -2,7 +2,6 @@ using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Hosting;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
 using System;

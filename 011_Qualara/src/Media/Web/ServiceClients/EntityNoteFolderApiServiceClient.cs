@@ -1,4 +1,3 @@
-using Qualara.Media.Web.Contracts;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;

@@ -1,6 +1,5 @@
 using System.Text.Json;
 using Qualara.Media.Web.ServiceClients;
-using Qualara.Media.Web.Contracts;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;

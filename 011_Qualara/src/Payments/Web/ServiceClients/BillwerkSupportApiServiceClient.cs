@@ -1,7 +1,6 @@
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Payments.Web.Clients.BillwerkSupportApiService;
 
 namespace Qualara.Payments.Web.ServiceClients;
 

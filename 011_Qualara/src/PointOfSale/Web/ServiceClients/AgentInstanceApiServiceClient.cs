@@ -4,7 +4,6 @@ namespace Qualara.PointOfSale.Web.ServiceClients
     using Qualara.Core.Contract.Logging;
     using System.Net.Http;
     using System.Threading.Tasks;
-    using Qualara.Core.Contract.Abstraction;
     using Qualara.Core.Contract.Api.Response;
     using Qualara.Core.Contract.Api.Response.Result;
     using Qualara.Core.Contract.Api.Streams;

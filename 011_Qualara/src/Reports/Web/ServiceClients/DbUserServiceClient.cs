@@ -11,31 +11,7 @@ using Qualara.Core.Contract.WebClient;
 
 namespace Qualara.Reports.Web.ServiceClients
 {
-    #region IDbUserApiServiceAsyncClient
-
-    /// <summary>
-    /// Async contract for the current database user lookup, with its blocking twin in
-    /// IDbUserApiServiceClient.
-    /// </summary>
-    internal interface IDbUserApiServiceAsyncClient
-    {
-
-        Task<Response<GetCurrentDbUserResult>> GetCurrentDbUserAsync(GetCurrentDbUserInfoRequest request);
-
-    }
-
-    #endregion
-
-    #region IDbUserApiServiceClient
-
-    internal interface IDbUserApiServiceClient
-    {
-
-        Response<GetCurrentDbUserResult> GetCurrentDbUser(GetCurrentDbUserInfoRequest request);
-
-    }
-
-    #endregion
+    // IDbUserApiServiceAsyncClient and IDbUserApiServiceClient: the public interfaces of 010 (same operations) are used; the internal copies that stood here are dropped.
 
     #region DbUserApiServiceClient
 

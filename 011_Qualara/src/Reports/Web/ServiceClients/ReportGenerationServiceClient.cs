@@ -12,49 +12,7 @@ using Qualara.Core.Contract.WebClient;
 
 namespace Qualara.Reports.Web.ServiceClients
 {
-    #region IReportGenerationApiServiceAsyncClient
-
-    /// <summary>
-    /// Async contract for generation. Generation, status polling, download and upload to media are
-    /// separate calls, so the caller drives the sequence between them.
-    /// </summary>
-    internal interface IReportGenerationApiServiceAsyncClient
-    {
-
-        Task<Response<GenerateReportResult>> GenerateReportAsync(GenerateReportCommand command);
-
-        Task<Response<IStreamWithMetadata>> GetGeneratedReportAsync(GetGeneratedReportRequest request);
-
-        Task<Response<IStreamWithMetadata>> GetGeneratedReportStreamAsync(GetGeneratedReportStreamRequest request);
-
-        Task<Response<GetQueuedReportStatusResult>> GetQueuedReportStatusAsync(GetQueuedReportStatusRequest request);
-
-        Task<Response<UploadGeneratedReportToMediaResult>> UploadGeneratedReportToMediaAsync(
-            UploadGeneratedReportToMediaCommand command);
-
-    }
-
-    #endregion
-
-    #region IReportGenerationApiServiceClient
-
-    internal interface IReportGenerationApiServiceClient
-    {
-
-        Response<GenerateReportResult> GenerateReport(GenerateReportCommand command);
-
-        Response<IStreamWithMetadata> GetGeneratedReport(GetGeneratedReportRequest request);
-
-        Response<IStreamWithMetadata> GetGeneratedReportStream(GetGeneratedReportStreamRequest request);
-
-        Response<GetQueuedReportStatusResult> GetQueuedReportStatus(GetQueuedReportStatusRequest request);
-
-        Response<UploadGeneratedReportToMediaResult> UploadGeneratedReportToMedia(
-            UploadGeneratedReportToMediaCommand command);
-
-    }
-
-    #endregion
+    // IReportGenerationApiServiceAsyncClient and IReportGenerationApiServiceClient: the public interfaces of 010 (same operations) are used; the internal copies that stood here are dropped.
 
     #region ReportGenerationApiServiceClient
 
@@ -81,6 +39,22 @@ namespace Qualara.Reports.Web.ServiceClients
             try
             {
                 return _httpSender.Post<Response<GenerateReportResult>>(command, "reports", "reportGeneration", "generateReport");
+            }
+            catch (Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
+
+        public Task<Response<EnqueueDraftReportQueueItemResult>> EnqueueDraftReportQueueItemAsync(EnqueueDraftReportQueueItemCommand command) =>
+            _httpSender.PostAsync<Response<EnqueueDraftReportQueueItemResult>>(command, "reports", "reportGeneration", "enqueueDraftReportQueueItem");
+
+        public Response<EnqueueDraftReportQueueItemResult> EnqueueDraftReportQueueItem(EnqueueDraftReportQueueItemCommand command)
+        {
+            try
+            {
+                return _httpSender.Post<Response<EnqueueDraftReportQueueItemResult>>(command, "reports", "reportGeneration", "enqueueDraftReportQueueItem");
             }
             catch (Exception ex)
             {

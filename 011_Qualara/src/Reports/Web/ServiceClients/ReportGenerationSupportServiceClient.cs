@@ -11,30 +11,7 @@ using Qualara.Core.Contract.WebClient;
 
 namespace Qualara.Reports.Web.ServiceClients
 {
-    #region IReportGenerationSupportApiServiceAsyncClient
-
-    /// <summary>
-    /// Async contract for the support endpoint that repopulates the generation queue.
-    /// </summary>
-    internal interface IReportGenerationSupportApiServiceAsyncClient
-    {
-
-        Task<Response<RepopulateReportGenerationQueueResult>> RepopulateReportGenerationQueueAsync(RepopulateReportGenerationQueueCommand command);
-
-    }
-
-    #endregion
-
-    #region IReportGenerationSupportApiServiceClient
-
-    internal interface IReportGenerationSupportApiServiceClient
-    {
-
-        Response<RepopulateReportGenerationQueueResult> RepopulateReportGenerationQueue(RepopulateReportGenerationQueueCommand command);
-
-    }
-
-    #endregion
+    // IReportGenerationSupportApiServiceAsyncClient and IReportGenerationSupportApiServiceClient: the public interfaces of 010 (same operations) are used; the internal copies that stood here are dropped.
 
     #region ReportGenerationSupportApiServiceClient
 

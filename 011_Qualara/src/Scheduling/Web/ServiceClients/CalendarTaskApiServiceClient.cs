@@ -2,12 +2,7 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Scheduling.CalendarTask.Contract;
-using Qualara.Scheduling.CalendarTask.Contract.Commands;
-using Qualara.Scheduling.CalendarTask.Contract.DataContract;
 // Contracts such as item, attachment, etc
-using Qualara.Scheduling.CalendarTask.Contract.DataContract.Items;
-using Qualara.Scheduling.CalendarTask.Contract.DataContract.Items.Attachments;
 // Requests
 using CT = Qualara.Scheduling.CalendarTask.Contract.Requests;
 

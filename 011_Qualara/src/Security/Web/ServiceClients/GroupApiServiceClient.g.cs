@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.CommandSequences;
-using Qualara.Core.Contract.Api.Queries;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Data.Entity;
 using Qualara.Core.Contract.Logging;
-using Qualara.Core.Contract.Utility.Converters;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Core.Contract.WebClient.Rest;
 
 namespace Qualara.Security.Web.ServiceClients
 {

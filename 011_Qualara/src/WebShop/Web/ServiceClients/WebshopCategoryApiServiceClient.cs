@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Logging;
-using Qualara.Core.Contract.Web;
 using Qualara.Core.Contract.WebClient;
 using System;
 using System.Collections.Generic;

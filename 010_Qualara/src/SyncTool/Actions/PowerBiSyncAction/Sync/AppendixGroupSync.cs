@@ -126,7 +126,7 @@ internal class AppendixGroupSync : BasePowerBiSync
 			WHERE p.AccNo IS NOT NULL";
 
 		Log("Henter bilags-par fra Misavia (mange-til-mange)...");
-		using var misavia = OpenMisavia();
+		using var misavia = OpenSapera();
 		// A long timeout (900 s), because the query scans every stock entry and joins six source
 		// branches.
 		using var cmd = new Microsoft.Data.SqlClient.SqlCommand(sql, misavia) { CommandTimeout = 900 };
@@ -173,7 +173,7 @@ internal class AppendixGroupSync : BasePowerBiSync
 			  {OuFilter("fe.OrganizationalUnitId")}
 			GROUP BY fe.MetadataRecordId, fe.AppendixNo";
 
-		using var misavia = OpenMisavia();
+		using var misavia = OpenSapera();
 		using var cmd = new Microsoft.Data.SqlClient.SqlCommand(sql, misavia) { CommandTimeout = 900 };
 		using var reader = cmd.ExecuteReader();
 		using var dest = OpenAzureSql();

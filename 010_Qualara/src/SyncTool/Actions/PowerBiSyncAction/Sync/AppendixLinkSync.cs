@@ -364,7 +364,7 @@ internal class AppendixLinkSync : BasePowerBiSync
 
             // The source connection is closed before each bulk write, so only one connection is
             // held during the append.
-            using (var misavia = OpenMisavia())
+            using (var misavia = OpenSapera())
             {
                 // The ids come from int columns and are inlined as literals. That is why the IN
                 // list is built by concatenation rather than passed as parameters.
@@ -393,7 +393,7 @@ internal class AppendixLinkSync : BasePowerBiSync
                 WHERE se.Appendix_Id = sa.Id AND se.OrganizationalUnitId IN ({ous}) {CutoffClause("se.CreatedAt")})";
 
         var ids = new List<int>();
-        using var misavia = OpenMisavia();
+        using var misavia = OpenSapera();
         using var cmd = new SqlCommand(sql, misavia);
         cmd.CommandTimeout = 600;
         using var reader = cmd.ExecuteReader();
@@ -424,7 +424,7 @@ internal class AppendixLinkSync : BasePowerBiSync
             var batch = ids.GetRange(i, Math.Min(BatchSize, ids.Count - i));
             var staging = BuildSchema();
 
-            using (var misavia = OpenMisavia())
+            using (var misavia = OpenSapera())
             {
                 var sql = BuildProjectionSql("AND sa.Id IN (" + string.Join(",", batch) + ")");
                 using var cmd = new SqlCommand(sql, misavia);
@@ -484,7 +484,7 @@ internal class AppendixLinkSync : BasePowerBiSync
             WHERE src.SourceType = 'PosSale' AND st.UpdatedInfo_ModifiedAt >= @lastSync";
 
         var ids = new List<int>();
-        using var misavia = OpenMisavia();
+        using var misavia = OpenSapera();
         using var cmd = new SqlCommand(sql, misavia);
         cmd.CommandTimeout = 600;
         // The inclusive >= means rows modified exactly at the last sync time are picked up again

@@ -99,7 +99,7 @@ internal class InvoiceSync : BasePowerBiSync
         // Created or updated at or after lastSync qualifies, so a row stamped exactly at the
         // boundary is read again next run; the upsert absorbs the repeat.
         var invoiceIds = new List<int>();
-        using var conn = OpenMisavia();
+        using var conn = OpenSapera();
         using var cmd = new SqlCommand(sql, conn);
         cmd.Parameters.Add("@lastSync", SqlDbType.DateTimeOffset).Value = lastSync;
         // Ten minutes, because a first run with an early lastSync may scan every invoice.
@@ -142,7 +142,7 @@ internal class InvoiceSync : BasePowerBiSync
         // No ids means no query; the empty table still carries the schema.
         if (invoiceIds.Count == 0) return t;
 
-        using var conn = OpenMisavia();
+        using var conn = OpenSapera();
         // Ids are inlined in batches of 1000, so 2500 ids give three queries of 1000, 1000 and
         // 500. They are ints from the reader, so joining them into the IN list cannot inject text.
         for (int offset = 0; offset < invoiceIds.Count; offset += 1000)

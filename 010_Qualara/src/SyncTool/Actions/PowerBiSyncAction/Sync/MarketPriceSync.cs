@@ -31,7 +31,7 @@ internal class MarketPriceSync : BasePowerBiSync
             return 0;
         }
 
-        var ownSchema = "Tenant_" + Ctx.MisaviaTenantId;
+        var ownSchema = "Tenant_" + Ctx.SaperaTenantId;
         Log($"Reading the benchmark for EANs bought by at least {Ctx.MarketPriceMinContributors} other customers...");
         // The own tenant is excluded by platform plus schema, so the benchmark never includes this
         // customer's own purchases.
@@ -88,7 +88,7 @@ internal class MarketPriceSync : BasePowerBiSync
         SqlResilience.Open(conn, Ctx.ReportProgress, Ctx.CancellationToken);
         using var cmd = new SqlCommand(sql, conn);
         cmd.CommandTimeout = 900;
-        cmd.Parameters.Add("@platform", SqlDbType.NVarChar, 20).Value = Ctx.MisaviaPlatform;
+        cmd.Parameters.Add("@platform", SqlDbType.NVarChar, 20).Value = Ctx.SaperaPlatform;
         cmd.Parameters.Add("@schema", SqlDbType.NVarChar, 50).Value = tenantSchema;
         cmd.Parameters.Add("@min", SqlDbType.Int).Value = Ctx.MarketPriceMinContributors;
         cmd.Parameters.Add("@high", SqlDbType.Int).Value = Ctx.MarketPriceHighReliabilityContributors;

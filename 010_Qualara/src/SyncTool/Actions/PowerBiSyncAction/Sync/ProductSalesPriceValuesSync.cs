@@ -1,4 +1,3 @@
-using Qualara.SyncTool.Infrastructure;
 using System;
 using System.Data;
 using Microsoft.Data.SqlClient;

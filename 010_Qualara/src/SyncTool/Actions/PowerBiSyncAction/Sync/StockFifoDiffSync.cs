@@ -136,7 +136,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
 
 		// Every temp-table read has to stay inside this using block: the #tables are dropped when
 		// the connection closes.
-		using ( SqlConnection remote = OpenMisavia() )
+		using ( SqlConnection remote = OpenSapera() )
 		{
 			Phase( "connect to Misavia" );
 			using ( SqlCommand cmdF = new SqlCommand( filterSql, remote ) )

@@ -48,7 +48,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
 			FROM {T( "Inventory", "ProductLocations" )} pl
 			WHERE pl.OrganizationalUnitId IN ({string.Join( ",", Ctx.AccessibleOuIds )})";
 
-			using SqlConnection remote = OpenMisavia();
+			using SqlConnection remote = OpenSapera();
 			using SqlCommand cmd = new SqlCommand( sql, remote );
 			cmd.CommandTimeout = 120;
 			using SqlDataReader reader = cmd.ExecuteReader();

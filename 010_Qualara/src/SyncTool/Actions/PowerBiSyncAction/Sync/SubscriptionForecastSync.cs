@@ -1,5 +1,3 @@
-using Qualara.Core.DataAccess;
-using Qualara.DatabaseAccess;
 
 using Microsoft.Data.SqlClient;
 
@@ -98,7 +96,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
             // The query emits only months from the current month through current + 17, so a month
             // is dropped when the 48-row tally cannot reach it from next_run, e.g. a next_run more
             // than 47 months in the past.
-            using (SqlConnection sourceConn = this.OpenMisavia())
+            using (SqlConnection sourceConn = this.OpenSapera())
             using (SqlCommand cmd = new SqlCommand(sql, sourceConn))
             {
                 cmd.CommandTimeout = 300;

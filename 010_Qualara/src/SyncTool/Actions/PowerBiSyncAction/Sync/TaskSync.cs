@@ -1,5 +1,3 @@
-using Qualara.Core.DataAccess;
-using Qualara.DatabaseAccess;
 
 using Microsoft.Data.SqlClient;
 
@@ -158,7 +156,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
 
             Log("Querying tasks (full replace)...");
 
-            using (SqlConnection sourceConn = this.OpenMisavia())
+            using (SqlConnection sourceConn = this.OpenSapera())
             using (SqlCommand cmd = new SqlCommand(sql, sourceConn))
             {
                 cmd.CommandTimeout = 600;

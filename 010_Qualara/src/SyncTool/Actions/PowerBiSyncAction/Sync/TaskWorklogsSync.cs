@@ -1,5 +1,3 @@
-using Qualara.Core.DataAccess;
-using Qualara.DatabaseAccess;
 
 using Microsoft.Data.SqlClient;
 
@@ -160,7 +158,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
             // because the filter only looks at the worklog's own timestamps.
             Log("Querying task worklogs (" + SinceText(lastSync) + ")...");
 
-            using (SqlConnection sourceConn = this.OpenMisavia())
+            using (SqlConnection sourceConn = this.OpenSapera())
             using (SqlCommand cmd = new SqlCommand(sql, sourceConn))
             {
                 cmd.CommandTimeout = 600;

@@ -1,5 +1,3 @@
-using Qualara.Core.DataAccess;
-using Qualara.DatabaseAccess;
 
 using Microsoft.Data.SqlClient;
 
@@ -38,7 +36,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
 
             this.Log("Querying user → organizational unit access (full replace)...");
 
-            using (SqlConnection sourceConn = this.OpenMisavia())
+            using (SqlConnection sourceConn = this.OpenSapera())
             using (SqlCommand cmd = new SqlCommand(sql, sourceConn))
             {
                 cmd.CommandTimeout = 300;

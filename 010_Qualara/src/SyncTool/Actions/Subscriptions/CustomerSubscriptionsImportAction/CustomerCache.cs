@@ -100,7 +100,7 @@ public class CustomerCache
         {
             var actorsResponse = _apiResolver.ActorApiServiceClient.GetActors(new GetActorsRequest
             {
-                Ids = customersChunk.ToIList().ToOptional(),
+                Ids = customersChunk.ToIList().New(),
                 PropertiesToLoad = ActorProperties.All
             }).UnwrapValue();
             allActors.AddRange(actorsResponse);

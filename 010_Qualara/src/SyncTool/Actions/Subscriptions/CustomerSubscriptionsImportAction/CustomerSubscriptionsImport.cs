@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Paging.Util;
-using Qualara.Core.Contract.Util.Extensions.DataRecord;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction;
 using Qualara.SyncTool.Common;
@@ -206,7 +205,7 @@ namespace Qualara.SyncTool.Actions.Subscriptions.CustomerSubscriptionsImportActi
         {
             if (customer == null)
             {
-                operationResult.Errors.Add(new Core.Contract.Api.Response.Error(Core.Contract.Api.Response.ErrorCode.NotFound, "Cannot resolve customer " + src.CustomerIdentifier, ""));
+                operationResult.Errors.Add(new Core.Contract.Api.Response.Error(Core.Contract.Api.Response.ErrorCode.NotExists, "Cannot resolve customer " + src.CustomerIdentifier, ""));
                 return false;
             }
             return true;
@@ -216,7 +215,7 @@ namespace Qualara.SyncTool.Actions.Subscriptions.CustomerSubscriptionsImportActi
         {
             if (src.StartAt == null)
             {
-                operationResult.Errors.Add(new Core.Contract.Api.Response.Error(Core.Contract.Api.Response.ErrorCode.NotFound, "StartAt must have value", ""));
+                operationResult.Errors.Add(new Core.Contract.Api.Response.Error(Core.Contract.Api.Response.ErrorCode.NotExists, "StartAt must have value", ""));
                 return false;
             }
             return true;

@@ -1,7 +1,4 @@
-using Qualara.Backend.Core.Contract.ApiContractsVersions.V2.Inventory.CommandModels.Models;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Request.Optional;
-using Qualara.Core.Contract.Api.Response.Exception;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Extensions;
@@ -17,9 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Qualara.Backend.Core.Contract.ApiContractsVersions.V2.Inventory.QueryResponse;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Extensions.Api;
 using Qualara.SyncTool.Actions.ProductsImportAction;
 
 namespace Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction;
@@ -293,7 +288,7 @@ public class SubscriptionItemsImport : BaseEntityImportV2<ExternalSubscriptionIt
             // A missing product is recorded on this item, and the loop moves on to the rest.
             if (!string.IsNullOrEmpty(error))
             {
-                operationResult.Add(new Error(ErrorCode.OperationError, error));
+                operationResult.Add(new Error(ErrorCode.InternalError, error));
                 continue;
             }
             
@@ -379,7 +374,7 @@ public class SubscriptionItemsImport : BaseEntityImportV2<ExternalSubscriptionIt
         var modelUpdates = GetModelUpdates(source, destination, modificationModel, out var error);
         if (!string.IsNullOrEmpty(error))
         {
-            operationResult.Add(new Error(ErrorCode.OperationError, error));
+            operationResult.Add(new Error(ErrorCode.InternalError, error));
             return operationResult;
         }
         

@@ -1,12 +1,4 @@
 using System;
-using Qualara.EBikeConnect;
-using Qualara.EBikeConnect.Subscriptions;
-using Qualara.SyncTool.ExternalSources;
-using Qualara.SyncTool.ExternalSources.ImportDocument;
-using Qualara.SyncTool.Localization;
-using Qualara.SyncTool.Models;
-using Qualara.SyncTool.Notifications;
-using Qualara.SyncTool.Services;
 using NLog.LayoutRenderers;
 using static Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction.ExternalCustomerSubscription;
 namespace Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction

@@ -1,15 +1,4 @@
 using Azure.Core;
-using Qualara.Core.DI;
-using Qualara.EBikeConnect;
-using Qualara.EBikeConnect.Subscriptions;
-using Qualara.SyncTool.ExternalSources;
-using Qualara.SyncTool.ExternalSources.ImportDocument;
-using Qualara.SyncTool.ExternalSources.Types;
-using Qualara.SyncTool.Jobs.ImportSubscriptions;
-using Qualara.SyncTool.Localization;
-using Qualara.SyncTool.Models;
-using Qualara.SyncTool.Notifications;
-using Qualara.SyncTool.Services;
 using NLog;
 
 namespace Qualara.SyncTool.Actions.Subscriptions.SubscriptionsImportAction

@@ -81,7 +81,7 @@ public sealed class JournalRunner
             {
                 // An open change that is no longer new has been dealt with already, or
                 // set aside: everything after it on the same entity waits behind it.
-                if (entry.State != JournalState.New)
+                if (entry.State != JournalState.Pending)
                 {
                     // A change set aside or out of date stays open and keeps holding back later
                     // ones on its entity until something else resolves it.
@@ -106,7 +106,7 @@ public sealed class JournalRunner
                 // of being retried every round.
                 if (!_handlers.TryGetValue(entry.Kind, out var handler))
                 {
-                    journal.Mark(entry.Id, JournalState.SetAside,
+                    journal.Mark(entry.Id, JournalState.Rejected,
                         Store.Localization.Texts.LF("Appen kender ikke ændringen '{0}'", entry.Kind));
                     blocked.Add(entry.EntityKey);
                     continue;
@@ -123,7 +123,7 @@ public sealed class JournalRunner
                     // the ones behind it on the same entity wait.
                     if (!check.Holds)
                     {
-                        journal.Mark(entry.Id, JournalState.OutOfDate, check.Reason);
+                        journal.Mark(entry.Id, JournalState.Changed, check.Reason);
                         blocked.Add(entry.EntityKey);
                         continue;
                     }
@@ -132,7 +132,7 @@ public sealed class JournalRunner
                     // apply below.
                     var answer = await handler.ApplyAsync(entry);
 
-                    journal.Mark(entry.Id, JournalState.Applied, remoteEcho: answer);
+                    journal.Mark(entry.Id, JournalState.Sent, remoteEcho: answer);
                     // Raised inside the gate, once per applied change, so a handler must not call
                     // RunAsync and wait on it.
                     Applied?.Invoke();
@@ -147,14 +147,14 @@ public sealed class JournalRunner
                 {
                     // A refusal blocks the entity like any other failure, so later changes on it
                     // wait until this one is dealt with.
-                    journal.Mark(entry.Id, JournalState.SetAside, refused.Message);
+                    journal.Mark(entry.Id, JournalState.Rejected, refused.Message);
                     blocked.Add(entry.EntityKey);
                 }
                 catch (Exception fault) when (fault is not OutOfMemoryException)
                 {
                     // Any other failure sets the change aside with a shortened reason,
                     // and what comes after it on the same entity waits behind it.
-                    journal.Mark(entry.Id, JournalState.SetAside, Short(fault.Message));
+                    journal.Mark(entry.Id, JournalState.Rejected, Short(fault.Message));
                     blocked.Add(entry.EntityKey);
                 }
             }
@@ -224,7 +224,7 @@ public sealed class JournalRunner
                 // While new changes of the signed-in user are still waiting, the next
                 // round comes after the retry interval instead of the normal one.
                 var retry = journal.OpenEntries().Any(it =>
-                    it.State == JournalState.New && it.BelongsTo(session.Login?.UserId));
+                    it.State == JournalState.Pending && it.BelongsTo(session.Login?.UserId));
 
                 // Cancellation during the wait ends the loop quietly; a wake cuts the wait short
                 // without ending it.

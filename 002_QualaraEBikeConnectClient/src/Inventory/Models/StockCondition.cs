@@ -1,0 +1,7 @@
+namespace Qualara.EBikeConnectClient.Inventory.Models;
+
+public enum StockCondition
+{
+    New,
+    Used
+}

@@ -1,0 +1,10 @@
+using Qualara.Core.Contract.Api;
+
+namespace Qualara.Financial.Web.ServiceClients;
+
+/// <summary>
+/// Sets or removes the Sunday work shift of a task assignee option. The concrete type travels in the JSON.
+/// </summary>
+public interface ITaskAssigneeOptionSundayWorkShiftUpdate : IPolymorphicModel
+{
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Ai.Web.ServiceClients;
+
+public enum AiInteractionRoleKind
+{
+    User = 1,
+    Assistant = 2,
+}

@@ -1,0 +1,7 @@
+namespace Qualara.Ai.Web.ServiceClients;
+
+public enum ChatResponseContentBlockKind
+{
+    Text = 1,
+    ToolUseRequest = 2,
+}

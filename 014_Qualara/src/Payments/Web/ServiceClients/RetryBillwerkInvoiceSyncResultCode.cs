@@ -1,0 +1,7 @@
+namespace Qualara.Payments.Web.ServiceClients;
+
+public enum RetryBillwerkInvoiceSyncResultCode
+{
+    Success = 1,
+    InvoiceNotFound = 2,
+}

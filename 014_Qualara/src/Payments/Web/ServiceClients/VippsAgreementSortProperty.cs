@@ -1,0 +1,6 @@
+namespace Qualara.Payments.Web.ServiceClients;
+
+public enum VippsAgreementSortProperty
+{
+    DisplayName = 1,
+}

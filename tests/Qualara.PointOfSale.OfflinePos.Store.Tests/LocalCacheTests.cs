@@ -1,0 +1,43 @@
+namespace Qualara.PointOfSale.OfflinePos.Store.Tests;
+
+public sealed class LocalCacheTests : IDisposable
+{
+    private readonly TestFiles _files = new();
+
+    [Fact]
+    public void Payloads_lists_and_settings_are_kept_on_the_device()
+    {
+        var at = new DateTimeOffset(2026, 3, 4, 5, 6, 7, TimeSpan.Zero);
+        var cache = new LocalCache(_files.PathOf("cache.db"), new FixedTime(at), new UiStall(TimeProvider.System));
+        cache.Put("task", "7", "{\"v\":1}");
+        cache.Put("task", "7", "{\"v\":2}");
+        cache.PutList("tasks.mine", ["7", "9"]);
+        cache.SetSetting("language", "en");
+
+        var reopened = new LocalCache(_files.PathOf("cache.db"), TimeProvider.System, new UiStall(TimeProvider.System));
+        var payload = reopened.Get("task", "7")!;
+        Assert.Equal(("{\"v\":2}", at), (payload.Payload, payload.FetchedAt.ToUniversalTime()));
+        Assert.Null(reopened.Get("tasktype", "7"));
+        Assert.Equal(["7", "9"], reopened.GetList("tasks.mine")!.Keys);
+        Assert.Null(reopened.GetList("tasks.other"));
+        Assert.Equal("en", reopened.GetSetting("language"));
+
+        reopened.SetSetting("language", null);
+        Assert.Null(cache.GetSetting("language"));
+    }
+
+    [Fact]
+    public void Display_settings_read_their_defaults_until_set()
+    {
+        var cache = new LocalCache(_files.PathOf("cache.db"), TimeProvider.System, new UiStall(TimeProvider.System));
+        var prices = new PriceDisplay(cache);
+        var density = new FieldDensity(cache, compactByDefault: true);
+
+        Assert.Equal((false, true, true), (prices.ExVat, density.Compact, new FieldStyle(cache).AsPaper));
+        prices.ExVat = true;
+        density.Compact = false;
+        Assert.Equal((true, false), (new PriceDisplay(cache).ExVat, new FieldDensity(cache, true).Compact));
+    }
+
+    public void Dispose() => _files.Dispose();
+}
