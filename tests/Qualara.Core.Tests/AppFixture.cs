@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using NLog;
 using NLog.Config;
 using NLog.Targets;
@@ -22,7 +23,7 @@ public sealed class AppFixture
 {
     public AppFixture()
     {
-        Log = new MemoryTarget("memory") { Layout = "${logger}|${level}|${message}" };
+        Log = new LinesTarget { Layout = "${logger}|${level}|${message}" };
         var config = new LoggingConfiguration();
         config.AddRuleForAllLevels(Log);
         LogManager.Configuration = config;
@@ -33,9 +34,16 @@ public sealed class AppFixture
 
     public IApplication App { get; }
     public IAppContainer Container => App.Context.Container;
-    public MemoryTarget Log { get; }
+    public LinesTarget Log { get; }
 
-    public bool Logged(string text) => Log.Logs.ToList().Any(l => l.Contains(text));
+    public bool Logged(string text) => Log.Lines.Any(l => l.Contains(text));
+}
+
+/// <summary>Keeps every rendered log line; safe to read while loggers write.</summary>
+public sealed class LinesTarget : TargetWithLayout
+{
+    public ConcurrentQueue<string> Lines { get; } = new();
+    protected override void Write(LogEventInfo logEvent) => Lines.Enqueue(RenderLogEvent(Layout, logEvent));
 }
 
 [CollectionDefinition("app")]

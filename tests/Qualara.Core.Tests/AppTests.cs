@@ -72,6 +72,7 @@ public sealed class AppTests(AppFixture app)
 
 #pragma warning disable CS0612
         var error = Assert.ThrowsAny<Exception>(() => bus.RaiseEvent(new Bad()));
+        Assert.Equal("EventSubscribersException", error.GetType().Name);
 #pragma warning restore CS0612
 
         Assert.Equal(2, ran);
@@ -126,7 +127,7 @@ public sealed class AppTests(AppFixture app)
             .Build());
 
         for (var i = 0; i < 100 && !app.Logged("\"qualified_method_name\":\"Shop.GetPrice\""); i++) await Task.Delay(50);
-        var line = app.Log.Logs.ToList().Single(l => l.Contains("Shop.GetPrice"));
+        var line = app.Log.Lines.Single(l => l.Contains("Shop.GetPrice"));
         Assert.StartsWith("MonitoringLogger|Trace|", line);
         Assert.Contains("\"service_name\":\"tests\"", line);
         Assert.Contains("\"total_duration_ms\":12", line);

@@ -165,7 +165,7 @@ namespace Qualara.Core.ServiceProxy
             object errorOrValue = Activator.CreateInstance(
                 typeof (ErrorOrValue<>).MakeGenericType(valueType), error);
             
-            MethodInfo createMethod = responseType.GetMethod(nameof(Response<bool>.Create));
+            MethodInfo createMethod = responseType.GetMethod(nameof(Response<bool>.Create), new[] { errorOrValue.GetType() });
             
             if (createMethod == null)
             {

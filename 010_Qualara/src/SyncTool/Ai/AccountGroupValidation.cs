@@ -59,7 +59,7 @@ namespace Qualara.SyncTool.Ai
                     {
                         OrganizationalUnitId = mc.ActiveSessionInfo.OrganizationalUnitId
                     }).UnwrapValue()
-                        .Where(a => !a.IsDeleted && (a.AccountKind == AccountKind.Balance || a.AccountKind == AccountKind.Resultat))
+                        .Where(a => !a.IsDeleted && (a.AccountKind == AccountKind.BalanceSheet || a.AccountKind == AccountKind.ProfitAndLoss))
                         .ToList();
                     var groups = LoadGroups(mc);
 

@@ -15,5 +15,11 @@ namespace Qualara.SyncTool.DataProviders
     /// moreRows tells the caller to keep calling until the source is exhausted.
     /// </summary>
     List<TResult> Process(ProcessRecord<TResult> processRecord, out bool moreRows);
+
+    /// <summary>
+    /// The same call with the record type named, as some imports write it: Process&lt;TResult&gt;(...).
+    /// </summary>
+    List<TResult> Process<TRecord>(ProcessRecord<TResult> processRecord, out bool moreRows) where TRecord : TResult
+      => Process(processRecord, out moreRows);
   }
 }

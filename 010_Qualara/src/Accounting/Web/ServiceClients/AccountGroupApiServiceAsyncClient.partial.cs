@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Api.Paging;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using System.Threading.Tasks;

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Api.Paging;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using System.Threading.Tasks;

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Rules;
 using Qualara.Core.Contract.Api.Response.Result;
 
 namespace Qualara.Accounting.Web.ServiceClients;

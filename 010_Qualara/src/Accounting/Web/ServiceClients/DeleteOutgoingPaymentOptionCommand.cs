@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Rules;
 
 namespace Qualara.Accounting.Web.ServiceClients;
 

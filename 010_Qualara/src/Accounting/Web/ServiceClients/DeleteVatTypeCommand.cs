@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Rules;
 
 namespace Qualara.Accounting.Web.ServiceClients;
 

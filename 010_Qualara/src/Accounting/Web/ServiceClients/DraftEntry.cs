@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Qualara.Core.Contract.Api.Audit;
-using Qualara.Core.Contract.Api.Rules;
 
 namespace Qualara.Accounting.Web.ServiceClients;
 

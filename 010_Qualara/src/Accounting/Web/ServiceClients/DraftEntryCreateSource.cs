@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Rules;
 
 namespace Qualara.Accounting.Web.ServiceClients;
 

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Qualara.Core.Contract.Api.Rules;
 
 namespace Qualara.Accounting.Web.ServiceClients;
 

@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Rules;
 
 namespace Qualara.Accounting.Web.ServiceClients;
 

@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Records;
 using System.Diagnostics;
 
 namespace Qualara.Accounting.Web.ServiceClients;

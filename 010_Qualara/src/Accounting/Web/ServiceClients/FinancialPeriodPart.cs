@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Records;
 using System;
 using System.Diagnostics;
 

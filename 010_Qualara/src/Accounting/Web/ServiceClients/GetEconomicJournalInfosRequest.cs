@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Projections;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response.Result;
 

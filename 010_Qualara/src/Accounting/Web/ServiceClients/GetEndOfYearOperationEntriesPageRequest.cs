@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Projections;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response.Result;
 

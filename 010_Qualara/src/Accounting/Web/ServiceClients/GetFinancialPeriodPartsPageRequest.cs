@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Projections;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response.Result;
 

@@ -1,10 +1,7 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Paging;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Api.Multilanguage;
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Api.EntityService;
 
 namespace Qualara.Accounting.Web.ServiceClients
 {

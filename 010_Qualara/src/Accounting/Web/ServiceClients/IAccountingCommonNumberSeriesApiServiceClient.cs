@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Paging;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Api.Multilanguage;
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Core.Contract.Api.EntityService;
 using Qualara.Core.Contract.Api.OrganizationalUnits;
 using Qualara.Core.Contract.Api.NumberSeries.Commands;
 using Qualara.Core.Contract.Api.NumberSeries.Requests;

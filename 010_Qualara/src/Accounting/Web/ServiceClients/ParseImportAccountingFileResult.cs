@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.LocalizableTexts;
 using System.Collections.Generic;
 
 namespace Qualara.Accounting.Web.ServiceClients

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.LocalizableTexts;
 using System.Collections.Generic;
 
 namespace Qualara.Accounting.Web.ServiceClients

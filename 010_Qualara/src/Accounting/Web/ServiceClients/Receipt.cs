@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Audit;
-using Qualara.Core.Contract.Api.LocalizableTexts;
 using Qualara.Core.Contract.Api.Response.Result;
 using System.Diagnostics;
 

@@ -1,31 +1,15 @@
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Accounting.Web.ServiceClients;
-using Qualara.Core.Contract.Api.Attributes.BackgroundJobs;
-using Qualara.Core.Contract.Api.GetPageInDbContext;
-using Qualara.Core.Contract.Api.BackgroundJobs;
-using Qualara.Core.Contract.Api.Response.Page;
 using ACW = Qualara.Accounting.Web;
-using Qualara.Core.Contract.Api.TimePeriods;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Accounting.Web;
 using Qualara.Communication.Web.ServiceClients;
-using Qualara.Accounting.Contract.Api.CaseMetadata;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Api.Attributes;
-using Qualara.Accounting.Web.Services;
 using Qualara.Core.Contract.Api.OrganizationalUnits;
-using Qualara.Core.Config;
-using Qualara.Core.Contract.Api.DocumentGeneration;
-using Qualara.Core.Contract.Api.BackgroundTasks;
-using Qualara.Core.MicroserviceClient;
-using Qualara.Core.Api.Request;
-using Qualara.Core.Queries;
-using Qualara.Core.Contract.Api.PocoDataReader;
 using Newtonsoft.Json;
-using Qualara.Core.Contract.Api.Request;
 using System.Net.Http;
-using Qualara.Core.Contract.Api.Services;
 
 namespace Qualara.Accounting.Web.ServiceClients
 {

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Optional;
 using System.Collections.Generic;
 
 namespace Qualara.Communication.Web.ServiceClients

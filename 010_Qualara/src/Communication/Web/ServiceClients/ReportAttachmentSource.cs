@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Optional;
 using Qualara.Reports.Web.ServiceClients;
 using System.Collections.Generic;
 

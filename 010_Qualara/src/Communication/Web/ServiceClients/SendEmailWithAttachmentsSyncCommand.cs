@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Optional;
 using System.Collections.Generic;
 
 namespace Qualara.Communication.Web.ServiceClients

@@ -1,7 +1,6 @@
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Optional;
 using System;
 
 namespace Qualara.Communication.Web.ServiceClients

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api.Audit;
 using Qualara.Core.Contract.Api.Localization;
-using Qualara.Core.Contract.Api.Optional;
 using System;
 using System.Diagnostics;
 

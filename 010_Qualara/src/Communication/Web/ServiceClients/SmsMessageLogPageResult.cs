@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Localization;
-using Qualara.Core.Contract.Api.Optional;
 using Qualara.Core.Contract.Api.Response.Result;
 using System.Collections.Generic;
 

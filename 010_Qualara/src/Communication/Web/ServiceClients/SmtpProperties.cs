@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Optional;
 
 namespace Qualara.Communication.Web.ServiceClients
 {

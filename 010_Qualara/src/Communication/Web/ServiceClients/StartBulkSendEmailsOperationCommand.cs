@@ -1,7 +1,6 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Optional;
 using System;
 using System.Collections.Generic;
 

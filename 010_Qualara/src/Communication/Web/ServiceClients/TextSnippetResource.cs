@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Localization;
-using Qualara.Core.Contract.Api.Optional;
 
 namespace Qualara.Communication.Web.ServiceClients
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Qualara.Core.Contract.Api.Localization;
-using Qualara.Core.Contract.Api.Optional;
 
 namespace Qualara.Communication.Web.ServiceClients
 {

@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Localization;
-using Qualara.Core.Contract.Api.Optional;
 
 namespace Qualara.Communication.Web.ServiceClients
 {

@@ -339,7 +339,7 @@ public abstract class BaseCustomersOrSuppliersImport<TActorType, TSupplierOrCust
         {
             hashSet.Add(new ActorPhone
             {
-                Kind = isOrganization ? PhoneKind.WorkDirect : PhoneKind.Private,
+                Kind = isOrganization ? PhoneKind.Office : PhoneKind.Home,
                 Phone = new Phone { Number = source.Phone }
             });
         }

@@ -536,7 +536,7 @@ public abstract class BaseAction : IBaseAction
             modificationInfo?.AddWarning(skipReason);
         }
 
-        _modelController.WriteRowToCompareFile(modificationInfo, skipReason);
+        _modelController.WriteRowToCompareFile(modificationInfo, "Skipped", skipReason, "");
     }
 
     public virtual void FetchDataStart()

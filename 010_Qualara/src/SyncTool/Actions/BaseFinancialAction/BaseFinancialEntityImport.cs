@@ -110,9 +110,9 @@ public abstract class BaseFinancialEntityImport<TExternalEntity, TEntity> :
         // Full contact details are only loaded when customer info is to be copied from the system;
         // otherwise the basic actor is enough for lookup.
         var actorProperties = ReadCustomerInfoFromSapera
-            ? ActorProperties.BasicActor | ActorProperties.Organization | ActorProperties.Person |
+            ? ActorProperties.FieldSet | ActorProperties.FieldSet | ActorProperties.FieldSet |
               ActorProperties.Addresses | ActorProperties.Phones | ActorProperties.Emails
-            : ActorProperties.BasicActor;
+            : ActorProperties.FieldSet;
 
         var fetchedCustomers = !customerIdentifiesToFetch.Any()
             ? []

@@ -362,7 +362,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 
         private static string GetValidFileName(string sourceFileName)
         {
-            return sourceFileName?.ReplaceInvalidChars();
+            return sourceFileName?.MakeValidFileName();
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Qualara.Core.Common;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
@@ -402,7 +403,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
             // multiplier stays at 1.0.
             var vatRatePercantage = vatType != null && vatType.Rate != null ? (1.0M + ((decimal)vatType.Rate) / 100.0M) : 1.0M;
             unitSaleCalculatedPrice *= vatRatePercantage;
-            unitSaleCalculatedPrice = unitSaleCalculatedPrice.RoundMoneyAmount();
+            unitSaleCalculatedPrice = unitSaleCalculatedPrice.GetRoundedMoneyAmount();
             // The discount service is sent absolute quantity and amount. The sign is taken here so
             // credit lines (negative quantity) can be flipped back afterwards.
             var sign = Math.Sign(quantity);
@@ -414,7 +415,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                     new DiscountCalculationLine
                     {
                         Quantity = Math.Abs(quantity),
-                        Amount = Math.Abs(unitSaleCalculatedPrice).RoundMoneyAmount(),
+                        Amount = Math.Abs(unitSaleCalculatedPrice).GetRoundedMoneyAmount(),
                         DiscountProductInfo = new DiscountProductInfo
                         {
                             ProductId = productInfo.Id
@@ -447,7 +448,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                 Quantity = quantity,
                 CalculatedDiscount = null,
                 ManualDiscountAmount = manualDiscountAmount ?? 0,
-                Price = (unitSaleCalculatedPrice / quantity).RoundMoneyAmount(),
+                Price = (unitSaleCalculatedPrice / quantity).GetRoundedMoneyAmount(),
                 IsFinancialDataChangedManually = Optional.New(true),
                 InventoryItemData = inventoryData,
                 FinancialData = financialData,

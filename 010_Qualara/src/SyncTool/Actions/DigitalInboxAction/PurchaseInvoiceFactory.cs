@@ -1305,7 +1305,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 				IsUserDefinedPriceAllowed = productInfo.IsUserDefinedPriceAllowed,
 				IsFinancialAccountChangeAllowed = productInfo.IsFinancialAccountChangeAllowed,
 				IsProductInstanceRequired = productInfo.IsInstanceRequired,
-				InstanceRequirement = _requireInstance ? InstanceRequirementOnPurchaseKind.Ignore : InstanceRequirementOnPurchaseKind.Forbid,
+				InstanceRequirement = _requireInstance ? InstanceRequirementOnPurchaseKind.OneInstancePerLine : InstanceRequirementOnPurchaseKind.None,
 			};
 		}
 

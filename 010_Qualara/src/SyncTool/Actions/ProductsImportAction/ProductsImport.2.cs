@@ -259,15 +259,15 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
         // Indexes are always loaded. Suppliers are also loaded when the main supplier is needed
         // for filtering, even if the source has no supplier column.
         var destinationProductPagePropertiesToLoad =
-            ProductPageEntryProperties.Indexes |
+            ProductPageEntryProperties.None |
             (sourceProperties.SourceIncludesSearchTags ? ProductPageEntryProperties.SearchTags : 0) |
-            (sourceProperties.SourceIncludeVariants ? ProductPageEntryProperties.Variants : 0) |
+            (sourceProperties.SourceIncludeVariants ? ProductPageEntryProperties.VariantOverridableProperties : 0) |
             (sourceProperties.SourceIncludesSalesPrices ? ProductPageEntryProperties.SalesPrices : 0) |
             (sourceProperties.SourceIncludesPurchaseQuantitySettings ? ProductPageEntryProperties.PurchaseQuantitySettings : 0) |
 
-            (sourceProperties.SourceIncludesSalesPrices ? ProductPageEntryProperties.OrganizationalUnitSalesPrices : 0) |
+            (sourceProperties.SourceIncludesSalesPrices ? ProductPageEntryProperties.SalesPrices : 0) |
 
-            (sourceProperties.SourceIncludeVariants ? ProductPageEntryProperties.VariantIndexes : 0) |
+            (sourceProperties.SourceIncludeVariants ? ProductPageEntryProperties.VariantCurrentSalesPrice : 0) |
             (sourceProperties.SourceIncludesSupplier || NeedsMainSupplierOfDestination ? ProductPageEntryProperties.Suppliers : 0)
 
             ;
@@ -322,15 +322,15 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
 
         var destinationProductPagePropertiesToLoad =
             (sourceProductPage.SourceIncludesImages ? ProductProperties.ProductImages : 0) |
-            (sourceProductPage.SourceIncludeCategories ? ProductProperties.ProductCategories : 0) |
+            (sourceProductPage.SourceIncludeCategories ? ProductProperties.Category : 0) |
 
-            (sourceProductPage.SourceIncludeVariants ? ProductProperties.ProductVariantImages : 0) |
-            (sourceProductPage.SourceIncludesLocation ? ProductProperties.ProductLocations : 0) |
+            (sourceProductPage.SourceIncludeVariants ? ProductProperties.Variants : 0) |
+            (sourceProductPage.SourceIncludesLocation ? ProductProperties.Location : 0) |
             (sourceProductPage.SourceIncludesAttributes ? ProductProperties.AttributeValues : 0) |
-            (sourceProductPage.SourceIncludeVariants ? ProductProperties.ProductVariantAttributes : 0) |
-            (sourceProductPage.SourceIncludeVariants ? ProductProperties.ProductVariantAttributeValues : 0) |
-            (!(_importOptions.AllowToMergeProducts ?? false) && !sourceProductPage.SourceIncludesBarCodes ? 0 : ProductProperties.ProductBarCodes) |
-            (sourceProductPage.SourceIncludeWebProperties ? ProductProperties.WebPropertyValues : 0)
+            (sourceProductPage.SourceIncludeVariants ? ProductProperties.Variants : 0) |
+            (sourceProductPage.SourceIncludeVariants ? ProductProperties.AttributeValues : 0) |
+            (!(_importOptions.AllowToMergeProducts ?? false) && !sourceProductPage.SourceIncludesBarCodes ? 0 : ProductProperties.Barcodes) |
+            (sourceProductPage.SourceIncludeWebProperties ? ProductProperties.Basic : 0)
             ;
         return destinationProductPagePropertiesToLoad;
     }

@@ -35,7 +35,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             UseMisaviaIdentifierValidationRules = step.GetBooleanParameterValue(BaseImportActionParameterNames.UseMisaviaIdentifierValidationRules);
         }
 
-        public static string FixNotValidIdentifierChars(string sourceIdentifier)
+        public static string FixNotValidIdentifierChars(this string sourceIdentifier)
         {
             if (sourceIdentifier == null)
             {

@@ -1,3 +1,4 @@
+using Qualara.Core.Common;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
@@ -232,7 +233,7 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoiceItemsImportAction
             if (productPageEntry == null)
             {
                 modificationInfo.AddError(
-                    string.IsNullOrEmpty(source.ProductIdentifier) ? Resource.ErrItemLineWithoutProduct.FormatString(source.ItemOrder, source.DisplayName) : Resource.ErrProductNotFound.FormatString(source.ProductIdentifier));
+                    string.IsNullOrEmpty(source.ProductIdentifier) ? string.Format(Resource.ErrItemLineWithoutProduct, source.ItemOrder, source.DisplayName) : string.Format(Resource.ErrProductNotFound, source.ProductIdentifier));
                 return;
             }
 

@@ -327,7 +327,7 @@ public sealed partial class StockValueAnalysis
     }
 
     private static bool IsSettlementFamily(StockEntryKind kind)
-        => kind is StockEntryKind.Settlement or StockEntryKind.SettlementReversal;
+        => kind is StockEntryKind.Settlement or StockEntryKind.SettlementAdjustment;
 
     /// <summary>
     /// Sums, per stock account, the cost of stock movements up to <paramref name="asOf"/> that

@@ -245,10 +245,19 @@ public abstract class BaseEntityImportV2<TSource, TDestination, TBaseModificatio
     protected abstract Dictionary<string, OperationResult> PersistNew(IList<TSource> sources);
 
 
-    protected abstract OperationResult PersistUpdated(TBaseModificationInfo modificationModel, TSource source,
-        TDestination destination);
+    /// <summary>An import that does not override this cannot update: each changed row is reported as an error.</summary>
+    protected virtual OperationResult PersistUpdated(TBaseModificationInfo modificationModel, TSource source,
+        TDestination destination) => NotSupported("Updating");
 
-    protected abstract OperationResult Delete(TDestination destination);
+    /// <summary>An import that does not override this cannot delete: each row to delete is reported as an error.</summary>
+    protected virtual OperationResult Delete(TDestination destination) => NotSupported("Deleting");
+
+    private OperationResult NotSupported(string what)
+    {
+        var result = new OperationResult();
+        result.Add(new Error(ErrorCode.MethodNotFound, $"{what} is not supported by {GetType().Name}.", ""));
+        return result;
+    }
 
     public int Process()
     {

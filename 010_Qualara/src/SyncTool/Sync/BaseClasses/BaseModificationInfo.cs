@@ -91,11 +91,12 @@ namespace Qualara.SyncTool.Sync.BaseClasses
             return IsNew && NewValues.ContainsKey(fieldName) || ModifiedValues.ContainsKey(fieldName) && !DoesNotSupportUpdateValues.ContainsKey(fieldName);
         }
 
-        public void AddNewInfo(string fieldName, object sourceValue)
+        /// <summary>Returns this info, so calls can be chained.</summary>
+        public BaseModificationInfo AddNewInfo(string fieldName, object sourceValue)
         {
             if (sourceValue == null)
             {
-                return;
+                return this;
             }
 
             // A value-type default such as 0 or false is meant to be left out. Because != compares
@@ -107,6 +108,7 @@ namespace Qualara.SyncTool.Sync.BaseClasses
             {
                 NewValues.Add(fieldName, sourceValue);
             }
+            return this;
         }
 
         public void AddWarning(string identifier, string warning)
@@ -369,7 +371,7 @@ namespace Qualara.SyncTool
             decimal delta, bool includeInComparison, bool isModification) =>
             info.Compare(fieldName, sourceValue, destinationValue, delta, true, null, false);
 
-        public static void AddNewInfo(this BaseModificationInfo info, string valueName, object newValue) => info.AddNewInfo(valueName, newValue);
+        public static BaseModificationInfo AddNewInfo(this BaseModificationInfo info, string valueName, object newValue) => info.AddNewInfo(valueName, newValue);
 
         private static bool Compare(this BaseModificationInfo info, string fieldName, object sourceValue, object destinationValue,
             decimal? tolerance, bool additionalValidation, bool? overwriteIsModified, bool evaluateEvenIfFieldIsNotMapped)

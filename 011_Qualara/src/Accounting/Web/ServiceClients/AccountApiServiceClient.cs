@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Qualara.Core.Contract.Api.Request;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;

@@ -1,4 +1,3 @@
-using Qualara.Accounting.Integration.Contract.Api;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;

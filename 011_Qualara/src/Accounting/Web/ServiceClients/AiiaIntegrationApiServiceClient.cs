@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using Qualara.AccountingInternal.Contract;
-using Qualara.AccountingInternal.Contract.ServiceContracts;
 using Qualara.Core.Contract.Api.Requests;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;

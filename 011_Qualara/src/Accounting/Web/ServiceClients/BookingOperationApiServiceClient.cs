@@ -10,7 +10,6 @@ namespace Qualara.Accounting.Web.ServiceClients
     using Qualara.Core.Contract.Logging;
     using Qualara.Core.Contract.WebClient;
 
-    using Qualara.Accounting.Web.ServiceClients.Interfaces;
     
     /// <summary>
     /// Same pattern as the draft entry client, but every route uses the bookingOperation segment

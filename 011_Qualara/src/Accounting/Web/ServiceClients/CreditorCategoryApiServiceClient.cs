@@ -1,5 +1,4 @@
 using Qualara.Core.Contract;
-using Qualara.Core.Contract.Api.Ingredients.Dynamic;
 using Qualara.Core.Contract.Api.OrganizationalUnits;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;

@@ -8,7 +8,6 @@ using Qualara.Core.Contract.WebClient;
 using System.Collections.Generic;
 using Unit = Qualara.Core.Contract.Api.Response.Result.Unit;
 using System.Threading.Tasks;
-using Qualara.PointOfSale.OfflinePos.Contractors.AccountingServices;
 
 namespace Qualara.Accounting.Web.ServiceClients
 {

@@ -11,7 +11,6 @@ namespace Qualara.Accounting.Web.ServiceClients
     using Qualara.Core.Contract.Logging;
     using Qualara.Core.Contract.WebClient;
 
-    using Qualara.Accounting.Web.ServiceClients.Interfaces;
     
     /// <summary>
     /// Serves both the async and the sync contract from one instance, so each route below has an

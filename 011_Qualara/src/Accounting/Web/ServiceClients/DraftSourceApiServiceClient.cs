@@ -7,17 +7,6 @@ using System;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Accounting.Web.ApiServices;
-using Qualara.Accounting.Application.Contract.Api.CheckDraftSourceFlowsProcessedForAppendixes;
-using Qualara.Accounting.Application.Contract.Api.CheckDraftSourceFlowsProcessedForInvoices;
-using Qualara.Accounting.Application.Contract.Api.CreateDraftSourceFlow;
-using Qualara.Accounting.Application.Contract.Api.DiscardDraftSourceFlow;
-using Qualara.Accounting.Application.Contract.Api.DiscardDraftSourceFlows;
-using Qualara.Accounting.Application.Contract.Api.GetDraftSourceFlowGeneratedAppendixes;
-using Qualara.Accounting.Application.Contract.Api.IsDraftSourceFlowDiscardPossible;
-using Qualara.Accounting.Application.Contract.Api.IsDraftSourceFlowHaveNonSystemBookedEntries;
-using Qualara.Accounting.Application.Contract.Api.RetryDraftSourceFlowExport;
-using Qualara.Accounting.Application.Contract.Api.RetryDraftSourceFlowProcessing;
 
 namespace Qualara.Accounting.Web.ServiceClients {
     internal class DraftSourceApiServiceClient : WebClient<IDraftSourceApiServiceAsyncClient>, IDraftSourceApiServiceAsyncClient, IDraftSourceApiServiceClient

@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Accounting.Web.ApiServices;
-using Qualara.Accounting.Application.Contract.Api.GetAllDraftTypes;
 
 namespace Qualara.Accounting.Web.ServiceClients {
     internal class DraftTypeApiServiceClient : WebClient<IDraftTypeApiServiceAsyncClient>, IDraftTypeApiServiceAsyncClient, IDraftTypeApiServiceClient

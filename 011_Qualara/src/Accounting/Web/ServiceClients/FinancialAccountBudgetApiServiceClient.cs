@@ -3,7 +3,6 @@ using Qualara.Core.Contract.WebClient;
 using System;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.BaseConcepts;
 using Qualara.Core.Contract.Logging;
 using Qualara.Accounting.Web.ServiceClients;
 

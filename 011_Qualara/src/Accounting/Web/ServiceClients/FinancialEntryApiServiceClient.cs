@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.BaseConcepts;
 using Qualara.Core.Contract.Logging;
 using Qualara.Accounting.Web.ServiceClients;
 

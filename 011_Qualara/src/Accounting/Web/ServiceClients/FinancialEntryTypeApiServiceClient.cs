@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
-using Qualara.Accounting.Web.ApiServices;
-using Qualara.Accounting.Application.Contract.Api.GetAllEntryTypes;
 
 namespace Qualara.Accounting.Web.ServiceClients {
     internal class FinancialEntryTypeApiServiceClient : WebClient<IFinancialEntryTypeApiServiceAsyncClient>, IFinancialEntryTypeApiServiceAsyncClient, IFinancialEntryTypeApiServiceClient

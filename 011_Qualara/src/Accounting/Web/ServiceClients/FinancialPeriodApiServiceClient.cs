@@ -1,9 +1,3 @@
-using Qualara.Accounting.Presentation.ServiceInterfaces.FinancialPeriod.Requests;
-using Qualara.Accounting.Presentation.ServiceInterfaces.FinancialPeriod.Responses;
-using Qualara.Accounting.Presentation.ServiceInterfaces.FinancialPeriod.Results;
-using Qualara.Accounting.Web.Areas.Services.Contracts.FinancialPeriodApi;
-using Qualara.Accounting.Web.Areas.Services.Contracts.FinancialPeriodApi.Requests;
-using Qualara.Accounting.Web.Areas.Services.Contracts.FinancialPeriodApi.Responses;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;

@@ -1,8 +1,3 @@
-using Qualara.Accounting.Presentation.ServiceInterfaces.FinancialSetup.Requests;
-using Qualara.Accounting.Presentation.ServiceInterfaces.FinancialSetup.Responses;
-using Qualara.Accounting.Web.Areas.Services.Contracts.FinancialSetupApi;
-using Qualara.Accounting.Web.Areas.Services.Contracts.FinancialSetupApi.Requests;
-using Qualara.Accounting.Web.Areas.Services.Contracts.FinancialSetupApi.Responses;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Logging;

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Authentication;
 using Qualara.Core.Contract.BulkOperations.Models;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using Qualara.Communication.Web.ServiceClients.Structures;
 
 
 namespace Qualara.Communication.Web.ServiceClients

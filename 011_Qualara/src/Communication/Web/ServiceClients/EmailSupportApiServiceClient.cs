@@ -10,7 +10,6 @@ using Qualara.Core.Contract.WebClient;
 using System;
 using System.Threading.Tasks;
 
-using Qualara.Communication.Web.ServiceClients.Structures;
 
 
 namespace Qualara.Communication.Web.ServiceClients

@@ -4,7 +4,6 @@ using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient;
 // Contracts such as item, attachment, etc
 // Requests
-using CT = Qualara.Scheduling.CalendarTask.Contract.Requests;
 
 namespace Qualara.Scheduling.Web.ServiceClients
 {

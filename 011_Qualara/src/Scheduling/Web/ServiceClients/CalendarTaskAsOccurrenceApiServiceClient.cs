@@ -69,7 +69,7 @@ internal class CalendarTaskAsOccurrenceApiServiceClient :
         // The action name is sent as a literal string. Renaming the server action without changing
         // it here still compiles but sends requests to a missing route.
         var task = this._httpSender.PostAsync<Response<TaskOccurrenceReference>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "updateTaskOccurrence");
+                                                                                 command, ServiceName, ControllerName, "updateTaskOccurrence");
         task.ConfigureAwait(false);
         return task;
     }
@@ -87,7 +87,7 @@ internal class CalendarTaskAsOccurrenceApiServiceClient :
         try
         {
             var result = this._httpSender.Post<Response<TaskOccurrenceReference>>(
-                                                                                  command, ServiceName, ControllerName: ControllerName, ActionName: "updateTaskOccurrence");
+                                                                                  command, ServiceName, ControllerName, "updateTaskOccurrence");
             return result;
         }
         catch (System.Exception e)

@@ -68,7 +68,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // The returned task is handed back without being awaited. Any failure therefore surfaces
         // only when the caller awaits it, and nothing is logged in this class.
         var task = this._httpSender.PostAsync<Response<TaskOccurrenceReference>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "addAssigneeToTaskOccurrence");
+                                                                                 command, ServiceName, ControllerName, "addAssigneeToTaskOccurrence");
         task.ConfigureAwait(false);
         return task;
     }
@@ -86,7 +86,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         try
         {
             var result = this._httpSender.Post<Response<TaskOccurrenceReference>>(
-                                                                                  command, ServiceName, ControllerName: ControllerName, ActionName: "addAssigneeToTaskOccurrence");
+                                                                                  command, ServiceName, ControllerName, "addAssigneeToTaskOccurrence");
             return result;
         }
         catch (System.Exception e)
@@ -130,7 +130,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // The response is a list of references, one per occurrence that was changed in the single
         // posted command. It is not a single reference.
         var task = this._httpSender.PostAsync<Response<List<TaskOccurrenceReference>>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "changeAssigneesOfTaskOccurrences");
+                                                                                 command, ServiceName, ControllerName, "changeAssigneesOfTaskOccurrences");
         task.ConfigureAwait(false);
         return task;
     }
@@ -148,7 +148,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         try
         {
             var result = this._httpSender.Post<Response<List<TaskOccurrenceReference>>>(
-                                                                                  command, ServiceName, ControllerName: ControllerName, ActionName: "changeAssigneesOfTaskOccurrences");
+                                                                                  command, ServiceName, ControllerName, "changeAssigneesOfTaskOccurrences");
             return result;
         }
         catch (System.Exception e)
@@ -181,7 +181,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // Deletion is posted as a command and answers with a unit response. By the handler's
         // contract, an occurrence that is already missing is not an error.
         var task = this._httpSender.PostAsync<Response<Unit>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "deleteTaskOccurrence");
+                                                                                 command, ServiceName, ControllerName, "deleteTaskOccurrence");
         task.ConfigureAwait(false);
         return task;
     }
@@ -199,7 +199,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         try
         {
             var result = this._httpSender.Post<Response<Unit>>(
-                                                                                  command, ServiceName, ControllerName: ControllerName, ActionName: "deleteTaskOccurrence");
+                                                                                  command, ServiceName, ControllerName, "deleteTaskOccurrence");
             return result;
         }
         catch (System.Exception e)
@@ -236,8 +236,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // Changing the argument order must keep the request first.
         var task = this._httpSender.PostAsync<Response<TasksOccurrencesPageResult>>(request: request,
                ServiceName,
-               ControllerName: ControllerName,
-               ActionName: "getNotScheduledTasksOccurrencesPage");
+               ControllerName,
+               "getNotScheduledTasksOccurrencesPage");
         task.ConfigureAwait(false);
         return task;
     }
@@ -256,8 +256,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         {
             var result = this._httpSender.Post<Response<TasksOccurrencesPageResult>>(request: request,
                ServiceName,
-               ControllerName: ControllerName,
-               ActionName: "getNotScheduledTasksOccurrencesPage");
+               ControllerName,
+               "getNotScheduledTasksOccurrencesPage");
             return result;
         }
         catch (System.Exception e)
@@ -324,8 +324,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // type and action name.
         var task = this._httpSender.PostAsync<Response<CalendarTaskOccurrencesResult>>(request: request,
                ServiceName,
-               ControllerName: ControllerName,
-               ActionName: "getTasksOccurrences");
+               ControllerName,
+               "getTasksOccurrences");
         task.ConfigureAwait(false);
         return task;
     }
@@ -344,8 +344,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         {
             var result = this._httpSender.Post<Response<CalendarTaskOccurrencesResult>>(request: request,
                ServiceName,
-               ControllerName: ControllerName,
-               ActionName: "getTasksOccurrences");
+               ControllerName,
+               "getTasksOccurrences");
             return result;
         }
         catch (System.Exception e)
@@ -395,8 +395,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // result type, so a typo between them would not be caught at compile time.
         var task = this._httpSender.PostAsync<Response<CalendarTaskOccurrencesResult>>(request: request,
                ServiceName,
-               ControllerName: ControllerName,
-               ActionName: "getTasksOccurrencesForDateRange");
+               ControllerName,
+               "getTasksOccurrencesForDateRange");
         task.ConfigureAwait(false);
         return task;
     }
@@ -415,8 +415,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         {
             var result = this._httpSender.Post<Response<CalendarTaskOccurrencesResult>>(request: request,
                ServiceName,
-               ControllerName: ControllerName,
-               ActionName: "getTasksOccurrencesForDateRange");
+               ControllerName,
+               "getTasksOccurrencesForDateRange");
             return result;
         }
         catch (System.Exception e)
@@ -469,8 +469,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // type argument must be changed together.
         var task = this._httpSender.PostAsync<Response<CalendarTaskOccurrencesPacket>>(request: request,
                ServiceName,
-               ControllerName: ControllerName,
-               ActionName: "getTasksOccurrencesPacket");
+               ControllerName,
+               "getTasksOccurrencesPacket");
         task.ConfigureAwait(false);
         return task;
     }
@@ -488,8 +488,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         {
             var result = this._httpSender.Post<Response<CalendarTaskOccurrencesPacket>>(request: request,
                ServiceName,
-               ControllerName: ControllerName,
-               ActionName: "getTasksOccurrencesPacket");
+               ControllerName,
+               "getTasksOccurrencesPacket");
             return result;
         }
         catch (System.Exception e)
@@ -528,7 +528,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // Removing an assignee that is not present is not an exception. Only sender failures take
         // the exceptional path.
         var task = this._httpSender.PostAsync<Response<TaskOccurrenceReference>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "removeAssigneeFromTaskOccurrence");
+                                                                                 command, ServiceName, ControllerName, "removeAssigneeFromTaskOccurrence");
         task.ConfigureAwait(false);
         return task;
     }
@@ -545,7 +545,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         try
         {
             var result = this._httpSender.Post<Response<TaskOccurrenceReference>>(
-                                                                                  command, ServiceName, ControllerName: ControllerName, ActionName: "removeAssigneeFromTaskOccurrence");
+                                                                                  command, ServiceName, ControllerName, "removeAssigneeFromTaskOccurrence");
             return result;
         }
         catch (System.Exception e)
@@ -585,7 +585,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // This posts to this class's own controller. The same action name on the other occurrence
         // client targets a different route.
         var task = this._httpSender.PostAsync<Response<TaskOccurrenceReference>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "updateTaskOccurrence");
+                                                                                 command, ServiceName, ControllerName, "updateTaskOccurrence");
         task.ConfigureAwait(false);
         return task;
     }
@@ -602,7 +602,7 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         try
         {
             var result = this._httpSender.Post<Response<TaskOccurrenceReference>>(
-                                                                                  command, ServiceName, ControllerName: ControllerName, ActionName: "updateTaskOccurrence");
+                                                                                  command, ServiceName, ControllerName, "updateTaskOccurrence");
             return result;
         }
         catch (System.Exception e)

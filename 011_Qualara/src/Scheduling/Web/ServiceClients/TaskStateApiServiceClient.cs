@@ -53,7 +53,7 @@ internal class TaskStateApiServiceClient :
         // The boolean travels wrapped in a response, so a failed check can be told apart from a
         // false result.
         var task = this._httpSender.PostAsync<Response<bool>>(
-                                                                request, ServiceName, ControllerName: ControllerName, ActionName: "checkTaskStateSystemNameUnique");
+                                                                request, ServiceName, ControllerName, "checkTaskStateSystemNameUnique");
         task.ConfigureAwait(false);
         return task;
     }
@@ -75,7 +75,7 @@ internal class TaskStateApiServiceClient :
         try
         {
             var result = this._httpSender.Post<Response<bool>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "checkTaskStateSystemNameUnique");
+                    request, ServiceName, ControllerName, "checkTaskStateSystemNameUnique");
             return result;
         }
         catch (System.Exception e)
@@ -101,7 +101,7 @@ internal class TaskStateApiServiceClient :
         // The created identifier is returned inside the create result. Validation errors come back
         // in the response rather than as exceptions.
         var task = this._httpSender.PostAsync<Response<CreateResult>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "createTaskState");
+                                                                                 command, ServiceName, ControllerName, "createTaskState");
         task.ConfigureAwait(false);
         return task;
     }
@@ -125,7 +125,7 @@ internal class TaskStateApiServiceClient :
             // The blocking create logs and rethrows, so a failed send never yields a partially
             // filled result.
             var result = this._httpSender.Post<Response<CreateResult>>(
-                    command, ServiceName, ControllerName: ControllerName, ActionName: "createTaskState");
+                    command, ServiceName, ControllerName, "createTaskState");
             return result;
         }
         catch (System.Exception e)
@@ -155,7 +155,7 @@ internal class TaskStateApiServiceClient :
         // The list type is part of the deserialization contract, and the server payload must be
         // readable as that list.
         var task = this._httpSender.PostAsync<Response<IList<TaskState>>>(
-                                                                                     request, ServiceName, ControllerName: ControllerName, ActionName: "getAllTaskStates");
+                                                                                     request, ServiceName, ControllerName, "getAllTaskStates");
         task.ConfigureAwait(false);
         return task;
     }
@@ -182,7 +182,7 @@ internal class TaskStateApiServiceClient :
         {
             // This wraps the call so a failure is logged before it is rethrown.
             var result = this._httpSender.Post<Response<IList<TaskState>>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "getAllTaskStates");
+                    request, ServiceName, ControllerName, "getAllTaskStates");
             return result;
         }
         catch (System.Exception e)
@@ -215,7 +215,7 @@ internal class TaskStateApiServiceClient :
         // This returns the edit model shape. The by-id lookup below returns a different type, and
         // the two are not interchangeable.
         var task = this._httpSender.PostAsync<Response<GetResult<TaskStateEntityResourceEditModel>>>(
-                                                                                     request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskState");
+                                                                                     request, ServiceName, ControllerName, "getTaskState");
         task.ConfigureAwait(false);
         return task;
     }
@@ -246,7 +246,7 @@ internal class TaskStateApiServiceClient :
             // A record that is not found comes back as an error code in the response. Only sender
             // exceptions reach the catch.
             var result = this._httpSender.Post<Response<GetResult<TaskStateEntityResourceEditModel>>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskState");
+                    request, ServiceName, ControllerName, "getTaskState");
             return result;
         }
         catch (System.Exception e)
@@ -277,7 +277,7 @@ internal class TaskStateApiServiceClient :
         // This is a lookup by identifier that returns the plain state type rather than the edit
         // model.
         var task = this._httpSender.PostAsync<Response<GetResult<TaskState>>>(
-                                                                                request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskStateById");
+                                                                                request, ServiceName, ControllerName, "getTaskStateById");
         task.ConfigureAwait(false);
         return task;
     }
@@ -305,7 +305,7 @@ internal class TaskStateApiServiceClient :
         {
             // This logs and rethrows the same way as the other blocking methods.
             var result = this._httpSender.Post<Response<GetResult<TaskState>>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskStateById");
+                    request, ServiceName, ControllerName, "getTaskStateById");
             return result;
         }
         catch (System.Exception e)
@@ -335,7 +335,7 @@ internal class TaskStateApiServiceClient :
     {
         // Lookup by system name returns the entity type, which differs from both by-id variants.
         var task = this._httpSender.PostAsync<Response<GetResult<TaskStateEntity>>>(
-                                                                                request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskStateBySystemName");
+                                                                                request, ServiceName, ControllerName, "getTaskStateBySystemName");
         task.ConfigureAwait(false);
         return task;
     }
@@ -364,7 +364,7 @@ internal class TaskStateApiServiceClient :
             // A missing system name is reported in the response. Exceptions here come from the
             // send itself.
             var result = this._httpSender.Post<Response<GetResult<TaskStateEntity>>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskStateBySystemName");
+                    request, ServiceName, ControllerName, "getTaskStateBySystemName");
             return result;
         }
         catch (System.Exception e)
@@ -397,7 +397,7 @@ internal class TaskStateApiServiceClient :
         // The list response is keyed by an int, so each entry carries its key beside the edit
         // model.
         var task = this._httpSender.PostAsync<ResponseList<KeyedResult<int, TaskStateEntityResourceEditModel>>>(
-                                                                                     request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskStates");
+                                                                                     request, ServiceName, ControllerName, "getTaskStates");
         task.ConfigureAwait(false);
         return task;
     }
@@ -415,7 +415,7 @@ internal class TaskStateApiServiceClient :
         {
             // This logs and rethrows the same way as the other blocking methods.
             var result = this._httpSender.Post<ResponseList<KeyedResult<int, TaskStateEntityResourceEditModel>>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskStates");
+                    request, ServiceName, ControllerName, "getTaskStates");
             return result;
         }
         catch (System.Exception e)
@@ -445,7 +445,7 @@ internal class TaskStateApiServiceClient :
         // By the handler's contract, an empty list is a valid success when none of the names
         // match.
         var task = this._httpSender.PostAsync<ResponseList<TaskStateEntity>>(
-                                                                                request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskStatesBySystemNames");
+                                                                                request, ServiceName, ControllerName, "getTaskStatesBySystemNames");
         task.ConfigureAwait(false);
         return task;
     }
@@ -472,7 +472,7 @@ internal class TaskStateApiServiceClient :
         {
             // This wraps the call so a failure is logged and then rethrown.
             var result = this._httpSender.Post<ResponseList<TaskStateEntity>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "getTaskStatesBySystemNames");
+                    request, ServiceName, ControllerName, "getTaskStatesBySystemNames");
             return result;
         }
         catch (System.Exception e)
@@ -504,7 +504,7 @@ internal class TaskStateApiServiceClient :
         // The result is true when any of the given identifiers is in use. It does not say which
         // one.
         var task = this._httpSender.PostAsync<Response<bool>>(
-                                                              request, ServiceName, ControllerName: ControllerName, ActionName: "isStateUsed");
+                                                              request, ServiceName, ControllerName, "isStateUsed");
         task.ConfigureAwait(false);
         return task;
     }
@@ -534,7 +534,7 @@ internal class TaskStateApiServiceClient :
             // On failure the exception is logged and rethrown rather than answered with false, so
             // a usage check cannot silently pass.
             var result = this._httpSender.Post<Response<bool>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "isStateUsed");
+                    request, ServiceName, ControllerName, "isStateUsed");
             return result;
         }
         catch (System.Exception e)
@@ -563,7 +563,7 @@ internal class TaskStateApiServiceClient :
     {
         // Uniqueness is checked within the grid of task states, not across all of them.
         var task = this._httpSender.PostAsync<Response<bool>>(
-                                                                request, ServiceName, ControllerName: ControllerName, ActionName: "isTaskStateDisplayNameUnique");
+                                                                request, ServiceName, ControllerName, "isTaskStateDisplayNameUnique");
         task.ConfigureAwait(false);
         return task;
     }
@@ -590,7 +590,7 @@ internal class TaskStateApiServiceClient :
         {
             // This logs and rethrows the same way as the other blocking methods.
             var result = this._httpSender.Post<Response<bool>>(
-                    request, ServiceName, ControllerName: ControllerName, ActionName: "isTaskStateDisplayNameUnique");
+                    request, ServiceName, ControllerName, "isTaskStateDisplayNameUnique");
             return result;
         }
         catch (System.Exception e)
@@ -612,7 +612,7 @@ internal class TaskStateApiServiceClient :
         // Removing a state that does not exist returns no content. A state still in use is
         // reported in the response.
         var task = this._httpSender.PostAsync<Response<Unit>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "removeTaskState");
+                                                                                 command, ServiceName, ControllerName, "removeTaskState");
         task.ConfigureAwait(false);
         return task;
     }
@@ -633,7 +633,7 @@ internal class TaskStateApiServiceClient :
             // Server-side refusals arrive in the response. Only exceptions are logged here before
             // they are rethrown.
             var result = this._httpSender.Post<Response<Unit>>(
-                    command, ServiceName, ControllerName: ControllerName, ActionName: "removeTaskState");
+                    command, ServiceName, ControllerName, "removeTaskState");
             return result;
         }
         catch (System.Exception e)
@@ -665,7 +665,7 @@ internal class TaskStateApiServiceClient :
         // The update returns a unit response, so the caller must re-read the state to see the
         // stored values.
         var task = this._httpSender.PostAsync<Response<Unit>>(
-                                                                                 command, ServiceName, ControllerName: ControllerName, ActionName: "updateTaskState");
+                                                                                 command, ServiceName, ControllerName, "updateTaskState");
         task.ConfigureAwait(false);
         return task;
     }
@@ -694,7 +694,7 @@ internal class TaskStateApiServiceClient :
         {
             // The blocking update logs the failure and rethrows it with the original trace.
             var result = this._httpSender.Post<Response<Unit>>(
-                    command, ServiceName, ControllerName: ControllerName, ActionName: "updateTaskState");
+                    command, ServiceName, ControllerName, "updateTaskState");
             return result;
         }
         catch (System.Exception e)
