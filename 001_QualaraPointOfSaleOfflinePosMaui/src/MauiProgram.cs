@@ -327,7 +327,7 @@ public static class MauiProgram
 
         var app = builder.Build();
 
-        var journal = app.Services.GetRequiredService<SaperaClient.Changes.JournalRunner>();
+        var journal = app.Services.GetRequiredService<JalbeZa.Changes.JournalRunner>();
 
         _ = Task.Run(() => journal.LoopAsync(app.Services.GetRequiredService<MobileOptions>().LoopInterval, CancellationToken.None));
 

@@ -58,7 +58,7 @@ public sealed class EditOrderHandler(SaperaSession session, OrderEditing editing
         // If the reload returns null, the hooks get the edited copy instead of nothing.
         var saved = await editing.LoadAsync(change.OrderId) ?? change.Edited;
         foreach (var hook in hooks)
-            await hook.SavedAsync(saved, synced: false);
+            await hook.SavedAsync(saved, created: false);
         return "Gemt";
     }
 }

@@ -229,7 +229,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
         private async Task<CreateSalesOrderQuoteItemModelUpdate> NewQuoteItemAsync(OrderLineEdit line, int order, int organizationalUnitId,
             ActionCodeLookup actionCodes, OrderEdit quote)
         {
-            ProductInfo product = await md.CallAsync(async (clients) =>
+            ProductInfo product = await _session.CallAsync(async (clients) =>
                 (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>().GetProductInfoAsync(new GetProductInfoRequest
                 {
                     Id = line.ProductId,
@@ -334,7 +334,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
             DiscountCalculationResult result;
             try
             {
-                result = await md.CallAsync(async (clients) =>
+                result = await _session.CallAsync(async (clients) =>
                 {
                     IList<MembershipEntity> groups = (await ((IQualaraAppContainer)clients).Resolve<IActorMembershipApiServiceAsyncClient>().GetActorGroupsMembershipsAsync(new GetActorGroupsMembershipsRequest { ActorId = customerId })).UnwrapValue();
                     DebtorCategory? debtorCategory = (await ((IQualaraAppContainer)clients).Resolve<IDebtorCategoryApiServiceAsyncClient>().GetActorDebtorCategoryAsync(new GetActorDebtorCategoryRequest { ActorId = customerId })).UnwrapValue().GetValueOrDefault();
@@ -355,7 +355,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
                     })).UnwrapValue();
                 }, "ApplyDiscountsAsync");
             }
-            catch (SaperaRefusedException)
+            catch (MisaviaRefusedException)
             {
                 // A refused discount call is not an error here; the new lines are saved without
                 // automatic discounts.

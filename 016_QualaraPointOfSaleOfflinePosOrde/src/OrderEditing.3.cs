@@ -24,7 +24,7 @@ public sealed partial class OrderEditing
     {
         try
         {
-            return await md.CallAsync(async clients =>
+            return await _session.CallAsync(async clients =>
             {
                 var debtors = clients.Resolve<IDebtorCategoryApiServiceAsyncClient>();
                 var debtor = (await debtors.GetActorDebtorPreferencesAsync(new GetActorDebtorPreferencesRequest
@@ -48,7 +48,7 @@ public sealed partial class OrderEditing
                 return reply.FirstOrDefault()?.GetValueOrDefault()?.SalesPrice?.Amount;
             }, "CustomerTypePriceAsync");
         }
-        catch (SaperaRefusedException)
+        catch (MisaviaRefusedException)
         {
             // A refusal from Sapera is treated as having no customer price rather than as an
             // error.
@@ -61,7 +61,7 @@ public sealed partial class OrderEditing
     /// <summary>Saves a quotation's header changes.</summary>
     private async Task UpdateQuoteAsync(int quoteId, List<IModelUpdateContract<SalesOrderQuote>> updates)
     {
-        var reply = await md.CallAsync(async clients =>
+        var reply = await _session.CallAsync(async clients =>
         {
             var api = clients.Resolve<ISalesOrderQuoteApiServiceAsyncClient>();
             return (await api.UpdateSalesOrderQuoteAsync(new UpdateSalesOrderQuoteCommand
@@ -176,7 +176,7 @@ public sealed partial class OrderEditing
     }
 
     /// <summary>The currencies the account offers, with the default first.</summary>
-    public async Task<IReadOnlyList<QuoteCurrency>> CurrenciesAsync() => _currencies ??= await md.CallAsync(
+    public async Task<IReadOnlyList<QuoteCurrency>> CurrenciesAsync() => _currencies ??= await _session.CallAsync(
         async clients =>
         {
             var reply = (await clients.Resolve<ICurrencyApiServiceAsyncClient>()
@@ -196,7 +196,7 @@ public sealed partial class OrderEditing
         // The default currency's rate is 100 by definition, with no call to Sapera; for example a
         // foreign rate of 745 means 745 default units per 100 foreign.
         if (currency.IsDefault) return 100;
-        var rate = await md.CallAsync(async clients =>
+        var rate = await _session.CallAsync(async clients =>
             (await clients.Resolve<ICurrencyConvertApiServiceAsyncClient>().GetExchangeRateForDateAsync(
                 new GetExchangeRateForDateRequest { Date = DateTimeOffset.Now, ForeignCurrencyId = currency.Id })
             ).UnwrapValue(), "ExchangeRateAsync");
@@ -205,24 +205,7 @@ public sealed partial class OrderEditing
     }
 
     /// <summary>Products Sapera suggests instead of, or together with, a product.</summary>
-    public async Task<IReadOnlyList<RelatedOffer>> RelatedProductsAsync(int productId) =>
-        await md.CallAsync(async clients =>
-        {
-            var reply = (await clients.Resolve<IRelatedProductApiServiceAsyncClient>()
-                .GetRelatedProductsV2Async(new GetRelatedProductsV2Request { ProductId = productId })).UnwrapValue();
-            return reply.GetResults().Select(result =>
-            {
-                var offer = result.GetValueOrDefault()!;
-                var product = offer.RelatedProduct;
-                return new RelatedOffer
-                {
-                    ProductId = product?.ProductId ?? 0,
-                    Name = RelatedProductDescription(product!),
-                    Reason = product?.Reason ?? "", Note = offer.Note ?? "",
-                    UnitPriceExclVat = offer.UnitPriceExclVat
-                };
-            }).ToList();
-        }, "RelatedProductsAsync");
+    public Task<IReadOnlyList<RelatedOffer>> RelatedProductsAsync(int productId) => LoadRelatedOffersAsync(productId);
 
     // ---- creating and saving -----------------------------------------------------------------
 
@@ -246,7 +229,7 @@ public sealed partial class OrderEditing
     /// </summary>
     public async Task<OrderEdit> CreateHeaderAsync(OrderEdit order, int organizationalUnitId, Guid uniqueId)
     {
-        var reply = await md.CallAsync(async clients =>
+        var reply = await _session.CallAsync(async clients =>
         {
             var api = clients.Resolve<ISalesOrderApiServiceAsyncClient>();
             var command = new CreateSalesOrderCommand
@@ -300,7 +283,7 @@ public sealed partial class OrderEditing
         var updates = HeaderUpdates(original, edited);
         if (updates.Count > 0)
         {
-            var reply = await md.CallAsync(async clients =>
+            var reply = await _session.CallAsync(async clients =>
             {
                 var api = clients.Resolve<ISalesOrderApiServiceAsyncClient>();
                 return (await api.UpdateSalesOrderAsync(new UpdateSalesOrderCommand

@@ -53,7 +53,7 @@ public sealed partial class OrderEditing
                 // twice.
                 line.IsAddSent = true;
                 if (progress is not null) await progress();
-                var added_item = (await md.CallAsync(async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>()
+                var added_item = (await _session.CallAsync(async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>()
                     .AddProductToSalesOrderAsync(new()
                     {
                         SalesOrderId = orderId,
@@ -264,7 +264,7 @@ public sealed partial class OrderEditing
             return;
         }
 
-        var settings = await md.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetContraAccountSettingsAsync(new()
+        var settings = await _session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetContraAccountSettingsAsync(new()
         {
             ActionCodeId = code.Id,
             ProductId = line.ProductId,
@@ -284,7 +284,7 @@ public sealed partial class OrderEditing
     {
         try
         {
-            return (await md.CallAsync(async clients => (await clients.Resolve<ISalesItemAccountingApiServiceAsyncClient>().GetSalesItemsFinancialDataAsync(new()
+            return (await _session.CallAsync(async clients => (await clients.Resolve<ISalesItemAccountingApiServiceAsyncClient>().GetSalesItemsFinancialDataAsync(new()
             {
                 Keys = [new()
                 {
@@ -298,7 +298,7 @@ public sealed partial class OrderEditing
                 }]
             })).UnwrapValue())).FirstOrDefault()?.GetValueOrDefault();
         }
-        catch (SaperaRefusedException)
+        catch (MisaviaRefusedException)
         {
             return null;
         }
@@ -306,7 +306,7 @@ public sealed partial class OrderEditing
 
     private async Task UpdateAsync(int orderId, List<IModelUpdateContract<SalesOrder>> updates)
     {
-        var result = await md.CallAsync(async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().UpdateSalesOrderAsync(new()
+        var result = await _session.CallAsync(async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().UpdateSalesOrderAsync(new()
         {
             EntityId = orderId,
             ModelUpdates = updates

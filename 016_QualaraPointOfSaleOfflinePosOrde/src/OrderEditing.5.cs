@@ -241,7 +241,7 @@ public sealed partial class OrderEditing
     /// a value are dropped.
     /// </summary>
     public Task<IReadOnlyList<OrderTypeInfo>> TypesAsync()
-        => CachedAsync<IReadOnlyList<OrderTypeInfo>>("types", async () => await md.CallAsync(async clients =>
+        => CachedAsync<IReadOnlyList<OrderTypeInfo>>("types", async () => await _session.CallAsync(async clients =>
             (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderTypeApiServiceAsyncClient>().GetSalesOrderTypesAsync(new GetSalesOrderTypesRequest()))
                 .UnwrapValue().Select(it => it.GetValueOrDefault()).OfType<SalesOrderType>().OrderBy(it => it.Order).Select(Type).ToList()));
     /// <summary>
@@ -256,10 +256,8 @@ public sealed partial class OrderEditing
         }
         try
         {
-            return await CachedAsync<int?>($"defaulttasktype:{organizationalUnitId}", async () => await md.CallAsync(async clients =>
-                (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderTypeApiServiceAsyncClient>().GetSalesOrderDefaultTaskTypeAsync(
-                    new GetSalesOrderDefaultTaskTypeRequest {OrganizationalUnitId = organizationalUnitId}))
-                .UnwrapValue()?.TaskTypeId));
+            return await CachedAsync($"defaulttasktype:{organizationalUnitId}",
+                () => TaskTypeForNewOrderAsync(organizationalUnitId));
         }
         catch (OfflineException)
         {
@@ -276,7 +274,7 @@ public sealed partial class OrderEditing
             // with a size of 50, 120 ids take three calls.
             foreach (var chunk in productIds.Distinct().Chunk(UserPageSize))
             {
-                rules.AddRange(await md.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderProductRuleApiServiceAsyncClient>().GetMatchingSalesOrderProductRulesAsync(new GetMatchingSalesOrderProductRulesRequest
+                rules.AddRange(await _session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderProductRuleApiServiceAsyncClient>().GetMatchingSalesOrderProductRulesAsync(new GetMatchingSalesOrderProductRulesRequest
                 {
                     SalesOrderTypeId = orderTypeId,
                     ProductIds = chunk,
@@ -285,7 +283,7 @@ public sealed partial class OrderEditing
                     (it.ProductsToAdd ?? []).Select(add => add.ProductId).ToList(), it.MakesAssigneeOperator)).ToList()));
             }
         }
-        catch (SaperaCallException)
+        catch (MisaviaCallException)
         {
             // Tilbuddet kommer aldrig til at hænge på reglerne.
         }

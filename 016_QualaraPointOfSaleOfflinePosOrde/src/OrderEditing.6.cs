@@ -13,7 +13,7 @@ public sealed partial class OrderEditing
 {
     /// Carrier types the browser offers; offline they are the ones of recently fetched orders.
     public Task<IReadOnlyList<TaskTypeChoice>> TaskTypesAsync() =>
-        CachedAsync<IReadOnlyList<TaskTypeChoice>>("tasktypes", async () => (await md.CallAsync(async clients =>
+        CachedAsync<IReadOnlyList<TaskTypeChoice>>("tasktypes", async () => (await _session.CallAsync(async clients =>
                 (await clients.Resolve<Scheduling.Web.ServiceClients.ITaskTypeApiServiceAsyncClient>()
                     .GetTaskTypesAsync(new Scheduling.Web.ServiceClients.GetTaskTypesRequest
                     {
@@ -24,26 +24,13 @@ public sealed partial class OrderEditing
                 .Select(state => new TaskStateChoice(state.Id, state.DisplayName)).ToList()))
             .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase).ToList(), nameof(TaskTypesAsync))));
 
-    /// Does the organizational unit require a task type? Read from its task management flag.
+    /// Does the organizational unit require a task type? Read from its setting.
     public async Task<bool> TaskTypeRequiredAsync(int organizationalUnitId)
     {
         try
         {
-            // The flag value counts only when it is a bool. A missing flag, a null value or
-            // another type all read as false.
-            return await CachedAsync($"tasktyperequired:{organizationalUnitId}", async () =>
-                (await md.CallAsync(async clients => (await clients
-                        .Resolve<Scheduling.Web.ServiceClients.ITaskManagementApiServiceAsyncClient>()
-                        .GetTaskManagementFlagValueAsync(
-                            new Qualara.Core.BusinessLogicContracts.Boundaries.Response.GetFlagValueRequest
-                        {
-                            FlagKey = new Qualara.Core.Contract.Flags.FeatureFlagTreePosition
-                            {
-                                Category = "SchedulingFunctionalityCategory",
-                                FlagName = "EnableTaskManagement"
-                            },
-                            RelevantOrganizationalUnitId = organizationalUnitId
-                        })).UnwrapValue(), nameof(TaskTypeRequiredAsync)))?.TypedValue as bool? ?? false);
+            return await CachedAsync($"tasktyperequired:{organizationalUnitId}",
+                () => TaskTypeRequiredFromSettingsAsync(organizationalUnitId));
         }
         catch (OfflineException)
         {
@@ -51,23 +38,13 @@ public sealed partial class OrderEditing
         }
     }
 
-    /// Whether an operator code is created for new orders and whether it also solves operator conditions.
+    /// Whether the operator is asked for, or must be given, when an order is created.
     public async Task<OperatorAtCreation> OperatorAtCreationAsync(int organizationalUnitId)
     {
         try
         {
-            // The settings object is dereferenced without a null check, so a null response fails
-            // here instead of falling back.
-            return await CachedAsync($"operatoratcreation:{organizationalUnitId}", async () =>
-            {
-                var settings = (await md.CallAsync(async clients => (await clients
-                            .Resolve<Security.Web.ServiceClients.IAdministratorSettingsApiServiceAsyncClient>()
-                            .GetOperatorAssignmentSettingsForNewOrdersAsync(
-                                new Qualara.Core.BusinessLogicContracts.Boundaries.Request.EmptyRequest { })).UnwrapValue(),
-                    nameof(OperatorAtCreationAsync)));
-                return new OperatorAtCreation(settings.OperatorCodeAutoCreatedForNewUsers,
-                    settings.OperatorCodeEnabledToSolveConditionsOfOperator);
-            });
+            return await CachedAsync($"operatoratcreation:{organizationalUnitId}",
+                () => OperatorAtCreationFromSettingsAsync(organizationalUnitId));
         }
         catch (OfflineException)
         {
@@ -91,7 +68,7 @@ public sealed partial class OrderEditing
             // The stores are sorted by name case-insensitively under the current culture before
             // caching, so offline they come back in the same order.
             return await CachedAsync<IReadOnlyList<OrderStore>>("stores",
-                async () => (await md.CallAsync(SellableStores.AccessibleAsync, nameof(StoresAsync)))
+                async () => (await _session.CallAsync(SellableStores.AccessibleAsync, nameof(StoresAsync)))
                 .Select(it => new OrderStore(it.Id, it.DisplayName))
                 .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase).ToList());
         }
@@ -118,19 +95,9 @@ public sealed partial class OrderEditing
     {
         try
         {
-            // Only a bool setting value counts. Anything else reads as false, as does being
-            // offline with no cached value.
-            return await CachedAsync($"setting:{category}:{systemName}:{organizationalUnitId}", async () =>
-                (await md.CallAsync(async clients => (await clients
-                        .Resolve<Administration.Web.ServiceClients.IAdminSettingsApiServiceAsyncClient>()
-                        .GetAdministratorSettingByOrganizationalUnitAndSystemnameAsync(
-                            new Core.BusinessLogicContracts.Boundaries.Request.
-                                GetAdministratorSettingByOrganizationalUnitAndSystemnameRequest
-                            {
-                                OrganizationalUnitId = organizationalUnitId,
-                                SettingsCategory = category,
-                                SystemName = systemName
-                            })).UnwrapValue(), nameof(BoolSettingAsync)))?.Value as bool? ?? false);
+            // Offline with no cached value reads as false.
+            return await CachedAsync($"setting:{category}:{systemName}:{organizationalUnitId}",
+                () => BoolSettingAsync(category, systemName, organizationalUnitId));
         }
         catch (OfflineException)
         {
@@ -140,7 +107,7 @@ public sealed partial class OrderEditing
 
     /// The customer's addresses, invoice first, then business, the blank ones left out.
     public async Task<IReadOnlyList<OrderAddress>> CustomerAddressesAsync(int customerId) =>
-        ((await md.CallAsync(async clients => (await clients
+        ((await _session.CallAsync(async clients => (await clients
                     .Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>()
                     .GetActorsAsync(new Qualara.Actors.Web.ServiceClients.GetActorsRequest
                     {
@@ -162,7 +129,7 @@ public sealed partial class OrderEditing
     /// limited to the customer's orders when already chosen, and never to the order itself or
     /// to its children (re-parenting one under its own child would make a loop).
     public async Task<IReadOnlyList<OrderReference>> ParentOrderChoicesAsync(string pattern, int? customerId,
-        int? orderId) => await md.CallAsync(async clients =>
+        int? orderId) => await _session.CallAsync(async clients =>
     {
         var orders =
             clients.Resolve<Financial.Web.ServiceClients.ISalesOrderApiServiceAsyncClient>();
@@ -203,7 +170,7 @@ public sealed partial class OrderEditing
 
     private async Task<IReadOnlyList<LayoutCell>> FetchLayoutAsync(OrderTypeInfo type)
     {
-        var layout = await md.CallAsync(async clients =>
+        var layout = await _session.CallAsync(async clients =>
             (await clients.Resolve<Financial.Web.ServiceClients.ISalesOrderTypeApiServiceAsyncClient>()
                 .GetSalesOrderEditLayoutAsync(
                     new Financial.Web.ServiceClients.GetSalesOrderEditLayoutRequest
@@ -231,18 +198,8 @@ public sealed partial class OrderEditing
     {
         try
         {
-            // A null response is cached as an empty list, so later calls do not ask the server
-            // again.
-            return await CachedAsync<IReadOnlyList<ItemStateInfo>>($"itemstates:{organizationalUnitId}", async () =>
-                (await md.CallAsync(async clients => (await clients
-                        .Resolve<Financial.Web.ServiceClients.IItemStateApiServiceAsyncClient>()
-                        .GetAvailableItemStateByOrganizationalUnitIdAsync(
-                            new Financial.Web.ServiceClients.GetAvailableItemStateByOrganizationalUnitIdRequest
-                            {
-                                OrganizationalUnitId = organizationalUnitId
-                            })).UnwrapValue(), nameof(ItemStatesAsync)))?
-                    .Select(it => new ItemStateInfo(it.Identifier, it.DisplayName)).ToList() ??
-                []);
+            return await CachedAsync($"itemstates:{organizationalUnitId}",
+                () => FetchItemStatesAsync(organizationalUnitId));
         }
         catch (OfflineException)
         {
@@ -252,7 +209,7 @@ public sealed partial class OrderEditing
 
     /// Selectable payment terms, by name. Cached.
     public Task<IReadOnlyList<OrderPaymentTermChoice>> PaymentTermsAsync() =>
-        CachedAsync<IReadOnlyList<OrderPaymentTermChoice>>("paymentterms", async () => (await md.CallAsync(async clients =>
+        CachedAsync<IReadOnlyList<OrderPaymentTermChoice>>("paymentterms", async () => (await _session.CallAsync(async clients =>
                 (await clients.Resolve<Accounting.Web.ServiceClients.IPaymentTermApiServiceAsyncClient>()
                     .GetPaymentTermsAsync(new Accounting.Web.ServiceClients.GetPaymentTermsRequest()))
                 .UnwrapValues().Select(it => new OrderPaymentTermChoice(
@@ -266,7 +223,7 @@ public sealed partial class OrderEditing
     {
         // A missing preference, or one without a payment term, gives null, meaning the customer
         // has no default term.
-        var term = await md.CallAsync(async clients => (await clients
+        var term = await _session.CallAsync(async clients => (await clients
                 .Resolve<Accounting.Web.ServiceClients.IDebtorCategoryApiServiceAsyncClient>()
                 .GetActorDebtorPreferencesAsync(new Accounting.Web.ServiceClients.GetActorDebtorPreferencesRequest
                 {
@@ -279,7 +236,7 @@ public sealed partial class OrderEditing
 
     /// Action code choices with their VAT exemption, account mode and cost price use. Cached.
     public Task<IReadOnlyList<ActionCodeInfo>> ActionCodesAsync() =>
-        CachedAsync<IReadOnlyList<ActionCodeInfo>>("actioncodes", async () => (await md.CallAsync(async clients =>
+        CachedAsync<IReadOnlyList<ActionCodeInfo>>("actioncodes", async () => (await _session.CallAsync(async clients =>
                 (await clients.Resolve<Financial.Web.ServiceClients.IActionCodeApiServiceAsyncClient>()
                     .GetAllActionCodesAsync(new Financial.Web.ServiceClients.GetAllActionCodesRequest()))
                 .UnwrapValue().Select(it => new ActionCodeInfo(it.Id, it.DisplayName, it.ExemptVat, it.AccountMode, it.UseCostPrice))
@@ -291,7 +248,7 @@ public sealed partial class OrderEditing
     public async Task PrepareOfflineAsync(IEnumerable<int> orderIds)
     {
         // Without a local store there is nothing to fill, so nothing is fetched.
-        if (me is null)
+        if (_cache is null)
             return;
         var types = await TypesAsync();
         await ActionCodesAsync();
@@ -320,7 +277,7 @@ public sealed partial class OrderEditing
 
     /// The type catalogue last seen online: the browser renders offline from it.
     public IReadOnlyList<OrderTypeInfo> KnownTypes() =>
-        me?.Get("types") is { } json
+        _cache?.Get("types") is { } json
             ? json.FromOrderJson<List<OrderTypeInfo>>()
             : [];
 
@@ -331,7 +288,7 @@ public sealed partial class OrderEditing
     /// matches are kept, in server order.
     /// </summary>
     public async Task<IReadOnlyList<CustomerInfo>> CustomersAsync(string search) =>
-        await md.CallAsync(async clients => (await clients
+        await _session.CallAsync(async clients => (await clients
             .Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>()
             .GetActorsAsync(new Qualara.Actors.Web.ServiceClients.GetActorsRequest
             {
@@ -373,12 +330,12 @@ public sealed partial class OrderEditing
     {
         // Users already found are kept in the cache: online the lookup result is merged into it,
         // offline the cached list stands in, narrowed by the same search.
-        var known = me?.Get("users") is { } text
+        var known = _cache?.Get("users") is { } text
             ? text.FromOrderJson<List<OrderUser>>()
             : new List<OrderUser>();
         try
         {
-            var found = await md.CallAsync(async clients => (await clients
+            var found = await _session.CallAsync(async clients => (await clients
                     .Resolve<Qualara.Security.Web.ServiceClients.IUserApiServiceAsyncClient>()
                     .LookupUsersAsync(new Qualara.Security.Web.ServiceClients.LookupUsersRequest
                     {
@@ -389,12 +346,12 @@ public sealed partial class OrderEditing
             // Cached entries with the same id as a found user are dropped before the found ones
             // are appended. A renamed user is therefore stored once, under the new name, and the
             // cache only grows by ids not seen before.
-            me?.Put("users", known
+            _cache?.Put("users", known
                 .Where(it => found.All(user => user.Id != it.Id))
                 .Concat(found).ToList().ToOrderJson());
             return found;
         }
-        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.OfflineException) when (me is not null)
+        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.OfflineException) when (_cache is not null)
         {
             return known
                 .Where(it => it.Name.Contains(search.Trim(), StringComparison.CurrentCultureIgnoreCase))

@@ -19,7 +19,7 @@ public sealed partial class OrderEditing
     /// RelatedOffer. A product that is missing or has no related products yields an empty list.
     /// </summary>
     private Task<IReadOnlyList<RelatedOffer>> LoadRelatedOffersAsync(int productId) =>
-        md.CallAsync<IReadOnlyList<RelatedOffer>>(async clients =>
+        _session.CallAsync<IReadOnlyList<RelatedOffer>>(async clients =>
         {
             // Asks for the single product with only its related products loaded. FirstOrDefault
             // covers an empty result, so an unknown id gives no offers.
@@ -90,7 +90,7 @@ public sealed partial class OrderEditing
     {
         // Reads the default task type setting at the organizational-unit level of the settings
         // category.
-        var settings = await md.CallAsync<List<SettingValueOnly>>(async clients =>
+        var settings = await _session.CallAsync<List<SettingValueOnly>>(async clients =>
             (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(
                 new GetSettingValuesOnlyRequest
                 {
@@ -102,31 +102,31 @@ public sealed partial class OrderEditing
         return settings.FirstOrDefault(it => it.SystemName == DefaultTaskTypeSetting)?.IntValue;
     }
 
-    public async Task<bool> TaskTypeRequiredAsync(int organizationalUnitId)
+    private async Task<bool> TaskTypeRequiredFromSettingsAsync(int organizationalUnitId)
     {
-        var settings = await md.CallAsync<List<SettingValueOnly>>(async clients =>
+        var settings = await _session.CallAsync<List<SettingValueOnly>>(async clients =>
             (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(
                 new GetSettingValuesOnlyRequest
                 {
                     CategorySystemName = SettingsCategory,
                     SettingSystemNames = new List<string> { TaskTypeRequiredSetting },
                     LevelId = new LevelId { Id = organizationalUnitId, TypeSystemName = "OrganizationalUnit" }
-                })).UnwrapValue(), nameof(TaskTypeRequiredAsync));
+                })).UnwrapValue(), nameof(TaskTypeRequiredFromSettingsAsync));
         // A missing setting or a missing bool value counts as false, so a task type is not
         // required by default.
         return settings.FirstOrDefault(it => it.SystemName == TaskTypeRequiredSetting)?.BoolValue ?? false;
     }
 
-    public async Task<OperatorAtCreation> OperatorAtCreationAsync(int organizationalUnitId)
+    private async Task<OperatorAtCreation> OperatorAtCreationFromSettingsAsync(int organizationalUnitId)
     {
-        var settings = await md.CallAsync<List<SettingValueOnly>>(async clients =>
+        var settings = await _session.CallAsync<List<SettingValueOnly>>(async clients =>
             (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(
                 new GetSettingValuesOnlyRequest
                 {
                     CategorySystemName = SettingsCategory,
                     SettingSystemNames = new List<string> { AskOperatorSetting, ForceOperatorSetting },
                     LevelId = new LevelId { Id = organizationalUnitId, TypeSystemName = "OrganizationalUnit" }
-                })).UnwrapValue(), nameof(OperatorAtCreationAsync));
+                })).UnwrapValue(), nameof(OperatorAtCreationFromSettingsAsync));
         // Both flags are read in one call, and each defaults to false when absent.
         var ask = settings.FirstOrDefault(it => it.SystemName == AskOperatorSetting)?.BoolValue ?? false;
         var force = settings.FirstOrDefault(it => it.SystemName == ForceOperatorSetting)?.BoolValue ?? false;
@@ -139,7 +139,7 @@ public sealed partial class OrderEditing
     /// </summary>
     public async Task<bool> BoolSettingAsync(string category, string systemName, int organizationalUnitId)
     {
-        var settings = await md.CallAsync<List<SettingValueOnly>>(async clients =>
+        var settings = await _session.CallAsync<List<SettingValueOnly>>(async clients =>
             (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(
                 new GetSettingValuesOnlyRequest
                 {

@@ -14,12 +14,12 @@ public sealed partial class OrderEditing
     /// <summary>
     /// Fetches the order by id and maps it to an <see cref="OrderEdit"/>. returns null when the order is not found. Any failure propagates.
     /// </summary>
-    public async Task<OrderEdit?> LoadAsync(int id)
+    public async Task<OrderEdit?> FetchAsync(int id)
     {
-        // The fetch runs through md.CallAsync, so its errors reach the caller unchanged. The user
+        // The fetch runs through _session.CallAsync, so its errors reach the caller unchanged. The user
         // name lookup for the assignee is a second awaited call made while the model is being
         // built.
-        var order = await md.CallAsync(app => app.GetService<ISalesOrderClient>().FetchAsync(id), "FetchAsync");
+        var order = await _session.CallAsync(new OrderLoader { id = id }.LoadOrderAsync, nameof(FetchAsync));
         // A missing order yields null before any mapping runs, so callers must handle null rather
         // than expect an empty model.
         if (order == null) return null;
@@ -74,7 +74,7 @@ public sealed partial class OrderEditing
             ParentOrderIdentifier = order.Parent?.SalesOrderId != null ? order.Parent!.Identifier : null,
             CollectAtUnitId = order.CollectAtOrganizationalUnitId,
             Values = (order.EavFieldValues ?? []).Where(value => systemNames.ContainsKey(value.EavFieldId)).ToDictionary(value => systemNames[value.EavFieldId], Value),
-            Lines = (order.SalesOrderItems ?? []).OrderBy(it => it.Order).Select(line => new OrderLineEdit(line)).ToList(),
+            Lines = (order.SalesOrderItems ?? []).OrderBy(it => it.Order).Select(Projections.Instance.ToLineEdit).ToList(),
         };
     }
 }

@@ -13,10 +13,10 @@ public sealed partial class OrderEditing
 {
     // ------------------------------- remote calls -------------------------------
 
-    private async Task<IReadOnlyList<ItemStateInfo>> FetchItemStatesAsync()
+    private async Task<IReadOnlyList<ItemStateInfo>> FetchItemStatesAsync(int organizationalUnitId)
     {
         // Gate on the show-item-state server setting.
-        var settings = await md.CallAsync(async clients =>
+        var settings = await _session.CallAsync(async clients =>
             (await clients.Resolve<ISettingsApiServiceAsyncClient>()
                 .GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
                 {
@@ -33,7 +33,7 @@ public sealed partial class OrderEditing
         // empty list instead of null.
         if (!show) return [];
 
-        var states = await md.CallAsync(async clients =>
+        var states = await _session.CallAsync(async clients =>
             (await clients.Resolve<ISalesOrderItemStateApiServiceAsyncClient>()
                 .GetSalesOrderItemStatesAsync(new GetSalesOrderItemStatesRequest()))
                 .UnwrapValue(), "ItemStatesAsync");
@@ -50,7 +50,7 @@ public sealed partial class OrderEditing
 
     private async Task<IReadOnlyList<CustomerInfo>?> SearchCustomersAsync(string search)
     {
-        return await md.CallAsync(async clients =>
+        return await _session.CallAsync(async clients =>
         {
             // Only the first 8 matches are fetched. Disabled customers are included, so they can
             // still be found and picked.
@@ -76,11 +76,7 @@ public sealed partial class OrderEditing
         // could match every unsold instance.
         if (string.IsNullOrWhiteSpace(search)) return [];
 
-        // The stock snapshot is read before the search, so availability may trail the instance
-        // page slightly.
-        var stock = await md.CallProductInstanceStockAsync(CancellationToken.None);
-
-        var page = await md.CallAsync(async clients =>
+        var page = await _session.CallAsync(async clients =>
             (await clients.Resolve<IProductInstanceApiServiceAsyncClient>().GetProductInstancePageAsync(new GetProductInstancePageRequest
             {
                 Offset = 0,
@@ -90,6 +86,8 @@ public sealed partial class OrderEditing
                 PropertiesToLoad = (ProductInstancePageProperties.MainData | ProductInstancePageProperties.BaseData | ProductInstancePageProperties.OwnerId | ProductInstancePageProperties.AspUserId).ToOptional()
             })).UnwrapValue());
 
+        // The page carries the stock of its instances.
+        var stock = page.StockInfo.ToDictionary(it => it.ProductInstanceId);
         return page.Entries.Select(it =>
         {
             // The label joins the identifier, a display name and the serial in brackets, with
@@ -107,7 +105,7 @@ public sealed partial class OrderEditing
     }
 
     private async Task<IReadOnlyList<OrderInstanceOption>> FetchCustomerInstancesAsync(int customerId)
-        => await md.CallAsync(async clients =>
+        => await _session.CallAsync(async clients =>
         {
             // Sold instances are included here, since the filter is by current owner only. At most
             // 50 are returned.
@@ -128,7 +126,7 @@ public sealed partial class OrderEditing
 
     private async Task<IReadOnlyList<OrderInstanceOption>> FetchVariantInstancesAsync(int productId, int? variantId)
     {
-        var items = await md.CallAsync(async clients =>
+        var items = await _session.CallAsync(async clients =>
         {
             var page = (await clients.Resolve<IProductInstanceApiServiceAsyncClient>().GetProductInstancePageAsync(new GetProductInstancePageRequest
             {

@@ -25,7 +25,7 @@ public sealed partial class OrderEditing
 
         try
         {
-            var result = await CachedAsync("allusers", async () => await md.CallAsync(async clients =>
+            var result = await CachedAsync("allusers", async () => await _session.CallAsync(async clients =>
             {
                 var users = new List<OrderUser>();
 
@@ -57,7 +57,7 @@ public sealed partial class OrderEditing
             // Offline ringer den ikke tilbage — næste forsøg må have sin chance.
             return [];
         }
-        catch (SaperaRefusedException)
+        catch (MisaviaRefusedException)
         {
             return _allUsers = [];
         }
@@ -75,7 +75,7 @@ public sealed partial class OrderEditing
 
         try
         {
-            return await md.CallAsync(async clients =>
+            return await _session.CallAsync(async clients =>
             {
                 var response = await clients.Resolve<IUserApiServiceAsyncClient>().GetUsersAsync(new GetUsersRequest
                 {
@@ -97,7 +97,7 @@ public sealed partial class OrderEditing
     /// </summary>
     public async Task<IReadOnlyList<OrderLineLocation>> LineLocationsAsync(int productId, int? variantId, int organizationalUnitId)
     {
-        return await md.CallAsync<IReadOnlyList<OrderLineLocation>>(async clients =>
+        return await _session.CallAsync<IReadOnlyList<OrderLineLocation>>(async clients =>
         {
             var response = await clients.Resolve<IStockSummaryApiServiceAsyncClient>().GetProductAvailabilityOverviewAsync(new GetProductAvailabilityOverviewRequest
             {
@@ -143,86 +143,17 @@ public sealed partial class OrderEditing
         });
     }
 
-    /// <summary>Styk der matcher den søgte kostpris.</summary>
-    public async Task<IReadOnlyList<CostInstanceHit>> CostInstancesAsync(string? search)
-    {
-        // At most TopInstances units come back, from offset zero, with no further paging.
-        var page = await md.CallAsync(async clients =>
-            (await clients.Resolve<IProductInstanceApiServiceAsyncClient>().GetProductInstanceOverviewAsync(new GetProductInstanceOverviewRequest
-            {
-                OperationIntent = 2,
-                SearchPrice = TryParsePrice(search),
-                Offset = 0,
-                Count = TopInstances
-            })).UnwrapValue());
+    /// <summary>Usolgte styk der matcher søgningen, og om de er på lager.</summary>
+    public Task<IReadOnlyList<CostInstanceHit>> CostInstancesAsync(string? search) =>
+        SearchProductInstancesAsync(search ?? "");
 
-        // ToDictionary throws if the stock info lists the same unit twice.
-        var stock = (page.StockInfo ?? []).ToDictionary(it => it.ProductInstanceId);
-        return page.Entries.Select(e =>
-        {
-            // A unit without stock info gets null consumption rather than zeros.
-            stock.TryGetValue(e.Id, out var s);
-            return new CostInstanceHit(e.Id, e.ProductInstanceNo, e.ProductId, e.VariantId, e.CostPrice,
-                e.HasPandGuarantee || e.HasTradeInGuarantee, s == null ? null : new StyktEnhedsmålForbrug(s.WasteQuantity, s.WasteQuantityUnit));
-        }).ToList();
-    }
+    /// <summary>Varens (og variantens) usolgte styk.</summary>
+    public Task<IReadOnlyList<OrderInstanceOption>> LineInstancesAsync(int productId, int? variantId) =>
+        FetchVariantInstancesAsync(productId, variantId);
 
-    /// <summary>Varens (og variantens) styk, ældste først, med forbruget hvor det kendes.</summary>
-    public async Task<IReadOnlyList<OrderInstanceOption>> LineInstancesAsync(int productId, int? variantId)
-    {
-        return await md.CallAsync(async clients =>
-        {
-            var response = await clients.Resolve<IProductInstanceApiServiceAsyncClient>().GetProductInstanceOverviewAsync(new GetProductInstanceOverviewRequest
-            {
-                OperationIntent = 2,
-                HasProductId = productId,
-                MatchVariantIdRaw = variantId ?? -1,
-                FilterOutFutureDates = false,
-                Offset = 0,
-                Count = TopInstances
-            });
-            var page = response.UnwrapValue();
-
-            var stock = (page.StockInfo ?? []).ToDictionary(it => it.ProductInstanceId);
-            return (IReadOnlyList<OrderInstanceOption>)page.Entries
-                .Select(e =>
-                {
-                    stock.TryGetValue(e.Id, out var s);
-                    return new OrderInstanceOption(e.Id, e.ProductInstanceNo, e.ProductId, e.VariantId, e.CostPrice, e.CreateOn,
-                        s == null ? null : new StyktEnhedsmålForbrug(s.WasteQuantity, s.WasteQuantityUnit));
-                })
-                .OrderBy(it => it.CreateOn)
-                .ToList();
-        });
-    }
-
-    /// <summary>Kundens købte styk, nyeste først; huskes pr. kunde.</summary>
-    public Task<IReadOnlyList<OrderInstanceOption>> CustomerInstancesAsync(int customerId) => CachedAsync($"instances:{customerId}", () =>
-        md.CallAsync(async clients =>
-        {
-            var response = await clients.Resolve<IProductInstanceApiServiceAsyncClient>().GetProductInstanceOverviewAsync(new GetProductInstanceOverviewRequest
-            {
-                OperationIntent = 2,
-                HasCustomerId = customerId,
-                BoughtSale = true,
-                LoadLastTransaction = true,
-                FilterOutFutureDates = false,
-                Offset = 0,
-                Count = TopInstances
-            });
-
-            var page = response.UnwrapValue();
-            var stock = (page.StockInfo ?? []).ToDictionary(it => it.ProductInstanceId);
-            return (IReadOnlyList<OrderInstanceOption>)page.Entries
-                .Select(e =>
-                {
-                    stock.TryGetValue(e.Id, out var s);
-                    return new OrderInstanceOption(e.Id, e.ProductInstanceNo, e.ProductId, e.VariantId, e.CostPrice, e.CreateOn,
-                        s == null ? null : new StyktEnhedsmålForbrug(s.WasteQuantity, s.WasteQuantityUnit));
-                })
-                .OrderByDescending(it => it.CreateOn)
-                .ToList();
-        }));
+    /// <summary>Kundens styk; huskes pr. kunde.</summary>
+    public Task<IReadOnlyList<OrderInstanceOption>> CustomerInstancesAsync(int customerId) =>
+        CachedAsync($"instances:{customerId}", () => FetchCustomerInstancesAsync(customerId));
 
     /// <summary>
     /// Ordrens reaktion på at et ja/nej-felt ændres; huskes pr. (ordretype, felt, værdi).
@@ -232,7 +163,7 @@ public sealed partial class OrderEditing
 
     private async Task<FieldReaction> FetchReactionAsync(int typeId, int eavFieldId, bool value)
     {
-        var reaction = await md.CallAsync(async clients =>
+        var reaction = await _session.CallAsync(async clients =>
             (await clients.Resolve<ISalesOrderReactionsApiServiceAsyncClient>().GetSalesOrderReactionOnBooleanFieldChangeAsync(
                 new GetSalesOrderReactionOnBooleanFieldChangeRequest
                 {

@@ -8,7 +8,6 @@ using Qualara.Core.Contract.Api.EavFields.Entities;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.PointOfSale.OfflinePos.Store.Money;
 
 namespace Qualara.PointOfSale.OfflinePos.Orders;
 
@@ -101,23 +100,20 @@ public sealed partial class OrderEditing
         type.SupportsClickAndCollect);
 
     private static OrderFieldInfo Field(SalesOrderTypeField field) => new(
-        field.EavField!.SystemName, field.EavField.Name, Kind(field.EavField.FieldKind),
-        field.EavField.EavFieldValueSetName, field.EavField.IsSystem, field.EavField.IsStandard,
-        field.Options?.ToDictionary(
-            it => field.EavField.EavFieldValueSetName == "SalesOrderItemStateValueSet" && int.TryParse(it.Value, out var stateId)
-                ? Texts.L(((SalesOrderItemState)stateId).ToString())
-                : it.Value,
-            it => it.Id),
-        field.UserEditable, field.IsRequired);
+        field.Uuid, field.EavField!.SystemName, field.EavField.DisplayName, Kind(field.EavField.Type?.Kind),
+        field.IsMandatory,
+        ((field.EavField as EavOptionsField)?.Options ?? [])
+            .OrderBy(Projections.Instance.OptionOrder).Select(Projections.Instance.OptionIdAndName).ToList(),
+        field.EavField.Id);
 
     private static OrderFieldKind Kind(EavFieldKind? kind) => kind switch
     {
-        EavFieldKind.Text => OrderFieldKind.Text,
+        EavFieldKind.String => OrderFieldKind.Text,
         EavFieldKind.Memo => OrderFieldKind.Memo,
-        EavFieldKind.Number => OrderFieldKind.Number,
-        EavFieldKind.Integer => OrderFieldKind.Integer,
+        EavFieldKind.Decimal => OrderFieldKind.Number,
+        EavFieldKind.Int => OrderFieldKind.Integer,
         EavFieldKind.Boolean => OrderFieldKind.Boolean,
-        EavFieldKind.Date => OrderFieldKind.Date,
+        EavFieldKind.DateTime => OrderFieldKind.Date,
         EavFieldKind.Options => OrderFieldKind.Options,
         _ => OrderFieldKind.Other
     };

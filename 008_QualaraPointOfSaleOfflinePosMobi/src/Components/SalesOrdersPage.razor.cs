@@ -1,8 +1,8 @@
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Orders.Components;
-using Qualara.PointOfSale.OfflinePos.MisaviaClient;
-using Qualara.PointOfSale.OfflinePos.MisaviaClient.Changes;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
@@ -31,7 +31,7 @@ public class SalesOrdersPage : ComponentBase, IAsyncDisposable
 	[Inject] private MobileOptions Options { get; set; } = null!;
 	[Inject] private JournalRunner Runner { get; set; } = null!;
 	[Inject] private ChangeJournal Journal { get; set; } = null!;
-	[Inject] private MisaviaSession Session { get; set; } = null!;
+	[Inject] private SaperaSession Session { get; set; } = null!;
 	[Inject] private ProductLookup Products { get; set; } = null!;
 	[Inject] private SalesOrderService Orders { get; set; } = null!;
 	[Inject] private UiErrors Errors { get; set; } = null!;

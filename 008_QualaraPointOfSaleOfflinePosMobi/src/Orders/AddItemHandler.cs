@@ -102,7 +102,7 @@ public sealed class AddItemHandler(SaperaSession session, SalesOrderService orde
                 return data;
             }
         }
-        catch (SaperaRefusedException)
+        catch (MisaviaRefusedException)
         {
             // Fall through to the product's own sales account.
         }

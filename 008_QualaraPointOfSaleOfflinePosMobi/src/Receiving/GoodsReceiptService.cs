@@ -11,7 +11,7 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.PointOfSale.OfflinePos.MisaviaClient;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 
@@ -20,7 +20,7 @@ namespace Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 /// <summary>
 /// Goods receipt on Misavia purchase deliveries: cached receipts, staged counts and journaled changes.
 /// </summary>
-public sealed class GoodsReceiptService(MisaviaSession session, LocalCache cache, ChangeJournal journal)
+public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache, ChangeJournal journal)
 {
     public const string ReceiveKind = "receipt.receive";
 

@@ -1,5 +1,5 @@
 using Qualara.Financial.Web.ServiceClients;
-using Qualara.PointOfSale.OfflinePos.MisaviaClient;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;

@@ -19,8 +19,8 @@ public partial class OrderEditor : ComponentBase
 	RenderFragment Element(LayoutCell cell) => cell.Kind switch
 	{
 		SalesOrderFieldKind.Identifier => ReadOnly(T["Nummer"], Order.Identifier ?? T["Ny"]),
-		SalesOrderFieldKind.StateName => ReadOnly(T["Status"], Order.StateName ?? T["Kladde"]),
-		SalesOrderFieldKind.TypeName => (RenderFragment)(__builder2 =>
+		SalesOrderFieldKind.State => ReadOnly(T["Status"], Order.StateName ?? T["Kladde"]),
+		SalesOrderFieldKind.OrderType => (RenderFragment)(__builder2 =>
 		{
 			__builder2.OpenElement(759, "label");
 			__builder2.AddAttribute(760, "class", "ord-field");
@@ -58,12 +58,12 @@ public partial class OrderEditor : ComponentBase
 		SalesOrderFieldKind.Email => Text(T["E-mail"], Order.Email, it => Order.Email = it),
 		SalesOrderFieldKind.Phone => Text(T["Telefon"], Order.Phone, it => Order.Phone = it),
 		SalesOrderFieldKind.Subject => Text(T["Emne"], Order.Subject, it => Order.Subject = it),
-		SalesOrderFieldKind.InstanceName => InstanceElement(),
-		SalesOrderFieldKind.PromisedTime => Date(T["Lovet færdig"], Order.PromisedAt, it => Order.PromisedAt = it, @default: false),
-		SalesOrderFieldKind.TaskStart => StartElement(),
-		SalesOrderFieldKind.TaskEnd => Date(T["Slut"], Order.TaskEnd, it => Order.TaskEnd = it, @default: true),
-		SalesOrderFieldKind.InvoiceDate => Date(T["Fakturadato"], Order.InvoiceDate, it => Order.InvoiceDate = it, @default: false),
-		SalesOrderFieldKind.MaxAmount => (RenderFragment)(__builder2 =>
+		SalesOrderFieldKind.ProductInstance => InstanceElement(),
+		SalesOrderFieldKind.PromisedCompletionDate => Date(T["Lovet færdig"], Order.PromisedAt, it => Order.PromisedAt = it, withTime: false),
+		SalesOrderFieldKind.StartDate => StartElement(),
+		SalesOrderFieldKind.EndDate => Date(T["Slut"], Order.TaskEnd, it => Order.TaskEnd = it, withTime: true),
+		SalesOrderFieldKind.InvoiceDate => Date(T["Fakturadato"], Order.InvoiceDate, it => Order.InvoiceDate = it, withTime: false),
+		SalesOrderFieldKind.MaxTotal => (RenderFragment)(__builder2 =>
 		{
 			__builder2.OpenElement(775, "label");
 			__builder2.AddAttribute(776, "class", "ord-field ord-max-total");
@@ -84,13 +84,13 @@ public partial class OrderEditor : ComponentBase
 			__builder2.CloseElement();
 			__builder2.CloseElement();
 		}),
-		SalesOrderFieldKind.PaymentTerms => PaymentTermElement(),
-		SalesOrderFieldKind.OtherPayerName => OtherPayerElement(),
+		SalesOrderFieldKind.PaymentTerm => PaymentTermElement(),
+		SalesOrderFieldKind.OtherPayer => OtherPayerElement(),
 		SalesOrderFieldKind.DeliveryAddress => AddressElement(),
-		SalesOrderFieldKind.ParentIdentifier => ParentOrderElement(),
-		SalesOrderFieldKind.OrganizationalUnitInstance => StoreElement(T["Afdeling"], "ord-unit", Order.OrganizationalUnitId, false, it => Order.OrganizationalUnitId = it ?? Order.OrganizationalUnitId),
-		SalesOrderFieldKind.CollectAtOrganizationalUnitInstance => StoreElement(T["Afhentes i"], "ord-collect-at", Order.CollectAtUnitId, true, it => Order.CollectAtUnitId = it),
-		SalesOrderFieldKind.TaskDescription => (Order.TaskTypeId ?? FallbackTaskTypeId) is null
+		SalesOrderFieldKind.ParentSalesOrder => ParentOrderElement(),
+		SalesOrderFieldKind.OrganizationalUnit => StoreElement(T["Afdeling"], "ord-unit", Order.OrganizationalUnitId, false, it => Order.OrganizationalUnitId = it ?? Order.OrganizationalUnitId),
+		SalesOrderFieldKind.CollectAtOrganizationalUnit => StoreElement(T["Afhentes i"], "ord-collect-at", Order.CollectAtUnitId, true, it => Order.CollectAtUnitId = it),
+		SalesOrderFieldKind.Description => (Order.TaskTypeId ?? FallbackTaskTypeId) is null
 			? (RenderFragment)(__builder2 =>
 			{
 				__builder2.OpenElement(788, "div");
@@ -111,12 +111,12 @@ public partial class OrderEditor : ComponentBase
 			}),
 		SalesOrderFieldKind.PublicNote => Memo(T["Note"], Order.PublicNote, it => Order.PublicNote = it),
 		SalesOrderFieldKind.InternalNote => Memo(T["Intern note"], Order.InternalNote, it => Order.InternalNote = it),
-		SalesOrderFieldKind.CurrencyInstance => CurrencyElement(),
-		SalesOrderFieldKind.CustomerInstance => CustomerElement(),
-		SalesOrderFieldKind.AssignedUser => AssigneeElement(),
-		SalesOrderFieldKind.TaskTypeInstance => TaskTypeElement(),
-		SalesOrderFieldKind.TaskStateInstance => TaskStateElement(),
-		SalesOrderFieldKind.Field => Field(Type.Fields.First(it => it.Uuid == cell.FieldUuid)),
+		SalesOrderFieldKind.Currency => CurrencyElement(),
+		SalesOrderFieldKind.Customer => CustomerElement(),
+		SalesOrderFieldKind.Assignee => AssigneeElement(),
+		SalesOrderFieldKind.TaskType => TaskTypeElement(),
+		SalesOrderFieldKind.TaskState => TaskStateElement(),
+		SalesOrderFieldKind.TypeField => Field(Type.Fields.First(it => it.Uuid == cell.FieldUuid)),
 
 		// Rich text: sanitized, read-only.
 		_ => (RenderFragment)(__builder2 =>
@@ -191,7 +191,7 @@ public partial class OrderEditor : ComponentBase
 
 	RenderFragment TaskStateElement()
 	{
-		return TaskStateContent;
+		return RenderTaskState;
 	}
 
 	void SetTaskState(int? stateId)
@@ -311,7 +311,7 @@ public partial class OrderEditor : ComponentBase
 	{
 		// Runs at most once, and not at all for quotes or when the layout has no payment-term
 		// cell.
-		if (_paymentTermsLoaded || Order.IsQuote || Layout.All(it => it.Kind != SalesOrderFieldKind.PaymentTerms))
+		if (_paymentTermsLoaded || Order.IsQuote || Layout.All(it => it.Kind != SalesOrderFieldKind.PaymentTerm))
 			return;
 
 		// Set before the await so a second call during loading returns early; a failed load is not

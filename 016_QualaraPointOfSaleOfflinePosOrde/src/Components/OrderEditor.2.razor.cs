@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using System.Text.Json;
 using Qualara.PointOfSale.Kernel;
 using Qualara.PointOfSale.Kernel.Pricing;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 using Qualara.PointOfSale.OfflinePos.Shared;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Microsoft.AspNetCore.Components;
@@ -40,7 +39,7 @@ public partial class OrderEditor : ComponentBase
 			__builder.AddAttribute(11, "data-autofocus");
 			__builder.AddAttribute(12, "title", T["Søg kunde"]);
 			__builder.AddAttribute(13, "placeholder", T["Søg kunde: navn eller telefon"]);
-			__builder.AddAttribute(14, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, SearchCustomers));
+			__builder.AddAttribute(14, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, FindCustomersAsync));
 			__builder.AddAttribute(15, "autocomplete", "off");
 			__builder.AddAttribute(16, "data-scan", "field");
 			__builder.CloseElement();
@@ -140,7 +139,7 @@ public partial class OrderEditor : ComponentBase
 			__builder.AddAttribute(16, "class", "pos-field pos-search-input");
 			__builder.AddAttribute(17, "placeholder", T["Søg medarbejder: navn"]);
 			__builder.AddAttribute(18, "value", _userQuery);
-			__builder.AddAttribute(19, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, SearchUsers));
+			__builder.AddAttribute(19, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, OnUserInput));
 			__builder.AddAttribute(20, "autocomplete", "off");
 			__builder.AddAttribute(21, "data-scan", "field");
 			__builder.CloseElement();
@@ -157,28 +156,6 @@ public partial class OrderEditor : ComponentBase
 		}
 		__builder.CloseElement();
 	};
-
-	/// Lists the people the order's task type is assigned to. A scanned number is
-	/// taken as a scan instead.
-	private async Task SearchUsers(ChangeEventArgs e)
-	{
-		_userQuery = e.Value?.ToString();
-		// A query starting with '0' is treated as a scanned code. It is handed to
-		// Order.BarcodeScanned and no user search runs for it.
-		if (_userQuery is {Length: > 0} text && text[0] is '0')
-		{
-			Order.BarcodeScanned = text;
-			return;
-		}
-
-		var users = await Editing.UsersAsync(FallbackTaskTypeId, _userQuery);
-
-		// A stale result for an earlier query must not win.
-		if (e.Value?.ToString() == _userQuery)
-		{
-			_userHits = users;
-		}
-	}
 
 	private async Task ChooseUser(OrderUser user)
 	{
@@ -198,20 +175,8 @@ public partial class OrderEditor : ComponentBase
 	{
 		var label = field.IsMandatory ? $"{field.Name} *" : field.Name;
 
-		var value = Order.Values.GetValueOrDefault(field.SystemName);
-		return field.Kind switch
-		{
-			OrderFieldKind.Boolean => Check(label, value is true, v => Order.Values[field.SystemName] = v ? true : null),
-			OrderFieldKind.Number => Number(label, value as decimal?, v => Order.Values[field.SystemName] = v),
-			OrderFieldKind.Integer => Number(label, value as decimal?, v => Order.Values[field.SystemName] = v is null ? null : (int)v),
-			OrderFieldKind.Date => Date(label, value as DateTimeOffset?, v => Order.Values[field.SystemName] = v, false),
-			OrderFieldKind.Memo => Memo(label, (value as OrderMemo)?.Text, v => Order.Values[field.SystemName] = Blank(v) is { } text ? new OrderMemo(text) : null),
-			OrderFieldKind.Options => Options(label, field, value, v => Order.Values[field.SystemName] = Blank(v)),
-
-			// A list or nested order and anything else has no input here.
-			OrderFieldKind.Other => ReadOnly(label, value?.ToString() ?? "–"),
-			_ => Text(label, value as string, v => Order.Values[field.SystemName] = Blank(v)),
-		};
+		// RenderTemplateField (OrderEditor.4.razor.cs) draws the input for each kind of field.
+		return builder => RenderTemplateField(field, label, builder);
 	}
 
 	/// The order's type. Changing it re-reads its fields.
@@ -223,35 +188,6 @@ public partial class OrderEditor : ComponentBase
 		{
 			Order.TypeId = id;
 			await OnTypeChanged.InvokeAsync(id);
-		}
-	}
-
-	/// Blank lists the recent customers; a bare number searches by phone; text runs
-	/// the name search.
-	private async Task SearchCustomers(ChangeEventArgs e)
-	{
-		var text = (_customerQuery = e.Value?.ToString()) ?? "";
-
-		// One request per keystroke, so a slow answer cannot overwrite a later one.
-		var request = Interlocked.Increment(ref _customerSearch);
-
-		// Only text that parses as a whole number goes to the phone search, e.g. "12345678". "12
-		// 34" has a space, so it goes to the name search.
-		var hits = string.IsNullOrWhiteSpace(text)
-			? await Editing.RecentCustomersAsync()
-			: long.TryParse(text, out _)
-				? await Editing.CustomersByPhoneAsync(text)
-				: await Editing.CustomersAsync(text);
-
-		// A result that outlived a later keystroke is no answer.
-		if (request == _customerSearch)
-		{
-			// Whether this exact query found any, so the create offer waits for the
-			// search to have actually answered.
-			_customerSearchedFor = text.Trim();
-			// Focus is placed from the new hit count before the hits themselves are swapped in.
-			RestoreFocus(hits.Count, "[data-hit]");
-			_customerHits = hits;
 		}
 	}
 
@@ -270,7 +206,7 @@ public partial class OrderEditor : ComponentBase
 	{
 		if (await FullProductSearch() is { } hit)
 		{
-			await AddLine(hit);
+			await AddProductAsync(hit);
 		}
 	}
 
@@ -313,54 +249,6 @@ public partial class OrderEditor : ComponentBase
 		});
 	}
 
-	/// Text typed meanwhile becomes a scan — a barcode is told from typing by arriving in
-	/// one burst, and a shelf number read here would be lost into a search box. The word
-	/// may both take a search and be spoken; the scan handling decides and reports back.
-	/// Blank still opens the search's own starting point. A second request starts
-	/// before the first one's answers; only the one still wanted is shown.
-	private async Task SearchProducts(ChangeEventArgs e)
-	{
-		_productQuery = e.Value?.ToString() ?? "";
-		// Text starting with an apostrophe, '0', '2' or '7' goes to the scan handler instead of
-		// the search. This only happens when a handler is set. The leading apostrophes are
-		// stripped before it is passed on.
-		if (_productQuery is {Length: > 0} text
-			&& text[0] is '\'' or '0' or '2' or '7'
-			&& ScanningProducts is { } scanning)
-		{
-			await scanning(text.TrimStart('\''));
-
-			// Spoken or added — leaving it here would search for the word next.
-			if (_productQuery == text)
-			{
-				// The query becomes null when the current hits are exactly one product whose data
-				// is loaded. Otherwise it becomes an empty box.
-				_productQuery = _productHits is [{ } single] && _products?.ContainsKey(single.Position) == true
-					? null : "";
-			}
-			return;
-		}
-
-		// Bumping the counter makes any search still in flight stale. AddLine bumps the same
-		// counter.
-		var request = Interlocked.Increment(ref _productRequest);
-		var text2 = _productQuery;
-		// A query shorter than OrderEdit.SearchMinimum searches with null instead of the text.
-		var hits = await Editing.SearchAsync(text2 is { Length: >= OrderEdit.SearchMinimum } ? text2 : null);
-
-		// Both the request number and the text must still match, so a result for an older query is
-		// dropped.
-		if (request == _productRequest && _productQuery == text2)
-		{
-			RestoreFocus(hits.Count, "[data-product-hit]");
-			_productHits = hits;
-			// Hits with a negative position have no product to load and are left out. The products
-			// are keyed by position.
-			_products = (await Editing.ProductsAsync(from hit in _productHits where hit.Position >= 0 select hit.Position))
-				.ToDictionary(product => product.Position);
-		}
-	}
-
 	/// Swaps the chosen line for another item, keeping its place. The search box is
 	/// focused for picking the replacement.
 	private async Task ReplaceAsync(OrderLineEdit line)
@@ -372,90 +260,6 @@ public partial class OrderEditor : ComponentBase
 		// The box it opens in does not exist until after the next paint.
 		await Task.Yield();
 		await _productSearch.FocusAsync();
-	}
-
-	/// Fills in the line's own product data before it joins the order, then re-prices
-	/// it — <see cref="OrderEdit.FitNewLine"/> fills the group position in before the
-	/// sum is taken.
-	private async Task AddLine(ProductHit hit)
-	{
-		OrderLineEdit line;
-		// Taking a new request number cancels any pending search result. It also lets the code
-		// below tell whether a scan or search arrived during the awaits.
-		var search = ++_productRequest;
-		if (_replacing is { } replaced)
-		{
-			replaced.ProductId = hit.ProductId;
-			replaced.VariantId = hit.VariantId;
-			replaced.Name = hit.Name;
-			replaced.LinkProductId = hit.LinkProductId;
-			// The product fields are set before FillLineAsync because it reads them to fill in the
-			// rest of the line.
-			await Editing.FillLineAsync(replaced);
-
-			// A new item gets this group's rate and grading; both need the new
-			// product data, which `FillLineAsync` supplies.
-			Order.FitNewLine(replaced);
-			line = replaced;
-			_replacing = null;
-		}
-		else
-		{
-			line = new OrderLineEdit
-			{
-				ProductId = hit.ProductId,
-				VariantId = hit.VariantId,
-				Name = hit.Name,
-				ActionCodeId = Type.DefaultActionCodeId,
-				Quantity = 1,
-			};
-			await Editing.FillLineAsync(line);
-
-			// Within a fixed-price group, what the price does not take yet.
-			Order.FitNewLine(line);
-			// The line is fitted to its group before it is added, so it never sits in the list
-			// unfitted.
-			Order.Lines.Add(line);
-		}
-
-		// After any replacement is done; whatever is scanned by then wins.
-		if (search == _productRequest)
-		{
-			ClearProductSearch();
-		}
-
-		// The order is repriced after the line is in place. The spoken total below comes from this
-		// result.
-		var money = Order.Repriced();
-		await OnLinesAdded.InvokeAsync();
-		if (OrderItemAdded is { } spoken)
-		{
-			var number = Number(money.Total);
-			// When the total is null, the spoken text carries only the product name.
-			await spoken(hit.Name, number == null ? null : T.Format($"Ordren er på {number} kroner."));
-		}
-
-		if (search == _productRequest)
-		{
-			// With Invariant set, a search that found exactly one product is cleared after adding
-			// it.
-			if (Invariant && _productHits is [_])
-			{
-				ClearProductSearch();
-			}
-
-			// Found on the shelf: the buyer may want whatever goes with it.
-			if (hit.Position >= 0
-				&& !string.IsNullOrEmpty(Order.BarcodeScanned)
-				&& !_closing)
-			{
-				// `line` is the replaced line or the new one, so related offers follow whichever
-				// was actually added.
-				await OfferRelatedAsync(line);
-			}
-		}
-
-		this.StateHasChanged();
 	}
 
 	/// The buyer may want something that goes with the product they took — an
@@ -537,7 +341,7 @@ public partial class OrderEditor : ComponentBase
 			// The related product's own VAT rate, 25 % where none is known.
 			line.VatRate = ProductVatRate?.Invoke(offer.ProductId, offer.VariantId) ?? 25m;
 
-			// Same as `AddLine`: a linked product in a group is priced and graded by it.
+			// Same as `AddProductAsync`: a linked product in a group is priced and graded by it.
 			line.CostPrice = ProductCostPrice?.Invoke(offer.ProductId, offer.VariantId);
 			Order.FitNewLine(line);
 

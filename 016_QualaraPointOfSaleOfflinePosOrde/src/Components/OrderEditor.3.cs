@@ -94,7 +94,7 @@ public sealed partial class OrderEditor : ComponentBase
 			builder.AddAttribute(8, "class", "pos-field pos-search-input ord-other-payer-search");
 			builder.AddAttribute(9, "placeholder", T["Søg anden betaler"]);
 			builder.AddAttribute(10, "disabled", !Order.IsEditable);
-			builder.AddAttribute(11, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, SearchOtherPayers));
+			builder.AddAttribute(11, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, OnPayerInput));
 			builder.AddAttribute(12, "autocomplete", "off");
 			builder.CloseElement();
 			foreach (var customer in _payerHits)
@@ -118,38 +118,6 @@ public sealed partial class OrderEditor : ComponentBase
 		}
 		builder.CloseElement();
 	};
-
-	/// <summary>Queries the customers while the payer is typed.</summary>
-	/// <param name="e">The search box changing.</param>
-	private async Task SearchOtherPayers(ChangeEventArgs e)
-	{
-		// The query is kept in a field before any await, because the reply is later checked
-		// against whatever the box holds at that moment.
-		_payerQuery = e.Value?.ToString();
-		// An empty or blank box, or a terminal without a subsidiary, clears the hits at once
-		// instead of searching; a query of only spaces never reaches the service.
-		if (string.IsNullOrWhiteSpace(_payerQuery)
-				|| !TerminalScope.Locate(TerminalRuntime.Current(), out var scope) || scope.Subsidiary is null)
-		{
-			_payerHits = [];
-			StateHasChanged();
-			return;
-		}
-		// When search actions are available, the criteria come from them and the cashier;
-		// otherwise the search is by the typed text, capped at 10 customers.
-		CustomerSearchOptions criteria = HasSearchActions()
-				? OrderActions.SearchCustomerByName(_payerQuery, Order.Cashier)
-				: new(_payerQuery, Limit: 10);
-		var found = await TerminalRuntime.Current().Customers
-				.SearchAsync(scope.Subsidiary.Value, criteria);
-		// The query can change while the search is awaited; a reply for an older query is dropped
-		// so a slow answer never overwrites the hits for what is typed now. The comparison is
-		// ordinal, so "Ann" and "ann" count as different queries.
-		if (!string.Equals(found.Query, _payerQuery, StringComparison.Ordinal))
-			return;
-		_payerHits = found.Customers;
-		StateHasChanged();
-	}
 
 	/// <summary>Puts the chosen payer against the order.</summary>
 	/// <param name="customer">The customer the office returned.</param>
@@ -359,15 +327,15 @@ public sealed partial class OrderEditor : ComponentBase
 	};
 
 	/// <summary>
-	/// Loads the stores once, and only when the layout holds a store or
-	/// subsidiary field.
+	/// Loads the stores once, and only when the layout holds a unit or
+	/// collect-at field.
 	/// </summary>
 	private async Task LoadStoresAsync()
 	{
-		// The stores are fetched only when the layout has a store or subsidiary field. The flag is
+		// The stores are fetched only when the layout has a unit or collect-at field. The flag is
 		// set before the await, so a second call made while the first is still loading returns at
 		// once and does not fetch twice.
-		if (_storesLoaded || !Layout.Any(it => it.Kind is SalesOrderFieldKind.Store or SalesOrderFieldKind.Subsidiary))
+		if (_storesLoaded || !Layout.Any(it => it.Kind is SalesOrderFieldKind.OrganizationalUnit or SalesOrderFieldKind.CollectAtOrganizationalUnit))
 			return;
 		_storesLoaded = true;
 		_stores = await Editing.StoresAsync();
@@ -412,7 +380,7 @@ public sealed partial class OrderEditor : ComponentBase
 			builder.AddAttribute(18, "class", "pos-field pos-search-input ord-parent-search");
 			builder.AddAttribute(19, "placeholder", T["Søg ordre"]);
 			builder.AddAttribute(20, "disabled", !Order.IsEditable);
-			builder.AddAttribute(21, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, SearchParentOrders));
+			builder.AddAttribute(21, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, OnParentInput));
 			builder.AddAttribute(22, "autocomplete", "off");
 			builder.CloseElement();
 			foreach (var hit in _parentHits)
@@ -428,27 +396,6 @@ public sealed partial class OrderEditor : ComponentBase
 		}
 		builder.CloseElement();
 	};
-
-	/// <summary>Queries the orders while the field is typed.</summary>
-	/// <param name="e">The search box changing.</param>
-	private async Task SearchParentOrders(ChangeEventArgs e)
-	{
-		_parentQuery = e.Value?.ToString();
-		if (string.IsNullOrWhiteSpace(_parentQuery)
-				|| !TerminalScope.Locate(TerminalRuntime.Current(), out var scope) || scope.Subsidiary is null)
-		{
-			_parentHits = [];
-			StateHasChanged();
-			return;
-		}
-		var found = await Editing.SearchParentOrdersAsync(scope.Subsidiary.Value, _parentQuery);
-		// A reply whose query no longer matches the box is dropped, so hits from an earlier,
-		// slower search never replace the current ones.
-		if (!string.Equals(found.Query, _parentQuery, StringComparison.Ordinal))
-			return;
-		_parentHits = found.Orders;
-		StateHasChanged();
-	}
 
 	/// <summary>Puts the chosen order against the new one as its parent.</summary>
 	/// <param name="order">The order the office returned.</param>

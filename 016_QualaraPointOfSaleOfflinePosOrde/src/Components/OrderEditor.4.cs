@@ -2,13 +2,10 @@ using System.Globalization;
 using System.Text.Json;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.Kernel.Pricing;
-using Qualara.PointOfSale.Kernel.Pricing.Profit;
 using Qualara.PointOfSale.OfflinePos.Orders;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 using Qualara.PointOfSale.OfflinePos.Shared;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.Financial.Web.ServiceClients.Models;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Microsoft.AspNetCore.Components;
 
@@ -32,45 +29,45 @@ public partial class OrderEditor
 	/// </summary>
 	private static readonly HashSet<SalesOrderFieldKind> NotOnQuotes =
 	[
-		SalesOrderFieldKind.PartsId,
-		SalesOrderFieldKind.PartSaleCost,
-		SalesOrderFieldKind.CalcUnitId,
-		SalesOrderFieldKind.AccountId,
-		SalesOrderFieldKind.StateId,
-		SalesOrderFieldKind.Desc1,
-		SalesOrderFieldKind.Desc2,
-		SalesOrderFieldKind.CultivationDate,
-		SalesOrderFieldKind.Date,
-		SalesOrderFieldKind.InstanceGuid
+		SalesOrderFieldKind.OtherPayer,
+		SalesOrderFieldKind.PaymentTerm,
+		SalesOrderFieldKind.PromisedCompletionDate,
+		SalesOrderFieldKind.MaxTotal,
+		SalesOrderFieldKind.InvoiceDate,
+		SalesOrderFieldKind.TaskType,
+		SalesOrderFieldKind.Assignee,
+		SalesOrderFieldKind.TaskState,
+		SalesOrderFieldKind.StartDate,
+		SalesOrderFieldKind.EndDate
 	];
 
+	/// <summary>
+	/// The fields Element draws, apart from those IsShown decides on by a setting of their own.
+	/// </summary>
 	private static readonly HashSet<SalesOrderFieldKind> Shown =
 	[
-		SalesOrderFieldKind.ProductId,
-		SalesOrderFieldKind.Quantity,
-		SalesOrderFieldKind.PartRetailPrice,
-		SalesOrderFieldKind.Discount,
-		SalesOrderFieldKind.DiscountPctAmt,
-		SalesOrderFieldKind.BaseAmount,
-		SalesOrderFieldKind.TotalCosts,
-		SalesOrderFieldKind.TotalPrice,
-		SalesOrderFieldKind.ChargeType,
-		SalesOrderFieldKind.PartsId,
-		SalesOrderFieldKind.Notes,
-		SalesOrderFieldKind.PartSaleCost,
-		SalesOrderFieldKind.CalcUnitId,
-		SalesOrderFieldKind.AccountId,
-		SalesOrderFieldKind.StateId,
-		SalesOrderFieldKind.Desc1,
-		SalesOrderFieldKind.ActionCodeId,
-		SalesOrderFieldKind.MovementId,
-		SalesOrderFieldKind.ItemText,
-		SalesOrderFieldKind.ProductInstanceId,
-		SalesOrderFieldKind.Desc2,
-		SalesOrderFieldKind.CultivationDate,
-		SalesOrderFieldKind.Date,
-		SalesOrderFieldKind.InstanceGuid,
-		SalesOrderFieldKind.LocationId
+		SalesOrderFieldKind.Identifier,
+		SalesOrderFieldKind.State,
+		SalesOrderFieldKind.OrderType,
+		SalesOrderFieldKind.RequisitionNumber,
+		SalesOrderFieldKind.Customer,
+		SalesOrderFieldKind.OtherPayer,
+		SalesOrderFieldKind.DeliveryAddress,
+		SalesOrderFieldKind.CustomerReferenceNumber,
+		SalesOrderFieldKind.PaymentTerm,
+		SalesOrderFieldKind.Email,
+		SalesOrderFieldKind.Phone,
+		SalesOrderFieldKind.PromisedCompletionDate,
+		SalesOrderFieldKind.Subject,
+		SalesOrderFieldKind.MaxTotal,
+		SalesOrderFieldKind.InvoiceDate,
+		SalesOrderFieldKind.TaskType,
+		SalesOrderFieldKind.Assignee,
+		SalesOrderFieldKind.TaskState,
+		SalesOrderFieldKind.StartDate,
+		SalesOrderFieldKind.EndDate,
+		SalesOrderFieldKind.PublicNote,
+		SalesOrderFieldKind.InternalNote
 	];
 
 	private sealed record LineTotals(decimal ExVat, decimal Vat, decimal Total);

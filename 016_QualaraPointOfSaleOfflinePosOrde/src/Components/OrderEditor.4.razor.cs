@@ -15,9 +15,9 @@ public partial class OrderEditor
 	private void RenderTemplateField(OrderFieldInfo field, string label, RenderTreeBuilder __builder2)
 	{
 		object? value = Order.Values.TryGetValue(field.SystemName, out object? found) ? found : null;
-		switch (field.Type)
+		switch (field.Kind)
 		{
-			case OrderFieldInfo.Boolean:
+			case OrderFieldKind.Boolean:
 				__builder2.OpenElement(1135, "label");
 				__builder2.AddAttribute(1136, "class", "ord-field ord-check");
 				__builder2.OpenElement(1137, "input");
@@ -34,7 +34,7 @@ public partial class OrderEditor
 				__builder2.CloseElement();
 				__builder2.CloseElement();
 				break;
-			case OrderFieldInfo.Decimal:
+			case OrderFieldKind.Number:
 				__builder2.OpenElement(1145, "label");
 				__builder2.AddAttribute(1146, "class", "ord-field");
 				__builder2.OpenElement(1147, "span");
@@ -51,7 +51,7 @@ public partial class OrderEditor
 				__builder2.CloseElement();
 				__builder2.CloseElement();
 				break;
-			case OrderFieldInfo.Int:
+			case OrderFieldKind.Integer:
 				__builder2.OpenElement(1157, "label");
 				__builder2.AddAttribute(1158, "class", "ord-field");
 				__builder2.OpenElement(1159, "span");
@@ -70,7 +70,7 @@ public partial class OrderEditor
 				__builder2.CloseElement();
 				__builder2.CloseElement();
 				break;
-			case OrderFieldInfo.Date:
+			case OrderFieldKind.Date:
 				__builder2.OpenComponent<OrderDateInput>(1185);
 				__builder2.AddAttribute(1186, "class", "ord-field");
 				__builder2.AddAttribute(1187, "label", label);
@@ -79,7 +79,7 @@ public partial class OrderEditor
 				__builder2.AddAttribute(1190, "ValueChanged", EventCallback.Factory.Create<DateTimeOffset?>(this, it => Order.Values[field.SystemName] = it));
 				__builder2.CloseComponent();
 				break;
-			case OrderFieldInfo.Memo:
+			case OrderFieldKind.Memo:
 				__builder2.OpenComponent<OrderMemoInput>(1191);
 				__builder2.AddAttribute(1192, "class", "ord-field");
 				__builder2.AddAttribute(1193, "label", label);
@@ -88,7 +88,7 @@ public partial class OrderEditor
 				__builder2.AddAttribute(1196, "ValueChanged", EventCallback.Factory.Create<string?>(this, it => Order.Values[field.SystemName] = new OrderMemo(it ?? "")));
 				__builder2.CloseComponent();
 				break;
-			case OrderFieldInfo.OptionSet:
+			case OrderFieldKind.Options:
 				__builder2.OpenElement(1169, "label");
 				__builder2.AddAttribute(1170, "class", "ord-field");
 				__builder2.OpenElement(1171, "span");

@@ -1,7 +1,3 @@
-using Qualara.Core.Contract.Orders;
-using Qualara.PointOfSale.OfflinePos.Orders.Abstracts;
-using Qualara.PointOfSale.OfflinePos.Orders.Models;
-using Qualara.PointOfSale.OfflinePos.Orders.Services;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
@@ -26,7 +22,7 @@ public partial class OrderEditor : ComponentBase
         }
 
         // Local hits load off the UI thread and render immediately.
-        var local = await Task.Run(() => Suggestions.Payers(query));
+        var local = await Task.Run(() => CustomerSearch(query));
         // Typing goes on while the local search runs, so a result for an older query is dropped
         // rather than shown over newer input.
         if (query != _payerQuery?.Trim()) return;
@@ -92,7 +88,7 @@ public partial class OrderEditor : ComponentBase
         await Task.Delay(250);
         if (query != _productQuery?.Trim()) return;
 
-        var hits = await Task.Run(() => Suggestions.Products(query));
+        var hits = await Task.Run(() => ProductSearch(query));
         if (query == _productQuery?.Trim()) _productHits = hits;
     }
 

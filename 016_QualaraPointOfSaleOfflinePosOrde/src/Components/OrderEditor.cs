@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Qualara.PointOfSale.OfflinePos.Shared;
-using Qualara.PointOfSale.OfflinePos.Shared.Grid;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 
 namespace Qualara.PointOfSale.OfflinePos.Orders.Components;

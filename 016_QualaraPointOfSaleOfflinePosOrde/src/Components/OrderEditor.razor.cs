@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Qualara.Financial.Web.ServiceClients;
-using Qualara.PointOfSale.OfflinePos.Shared.State;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 
@@ -9,23 +8,8 @@ namespace Qualara.PointOfSale.OfflinePos.Orders.Components;
 /// <summary>The sales order editor, laid out by Sapera's own layout for the document class.</summary>
 public partial class OrderEditor : ComponentBase
 {
-	private OrderLineEdit? _stockOpen;
-	private IReadOnlyList<OrderLineLocation>? _lineLocations;
-	private IReadOnlyList<OrderInstanceOption>? _lineInstances;
-	// The customer the instance list was loaded for, so a parameter change reloads it once.
-	private int? _instancesFor;
-	private string? _problem;
-	private string? _productQuery;
-	private bool _exVat;
-	private IReadOnlyList<OrderInstanceOption> _instances = [];
-	private IReadOnlyList<ProductHit> _productHits = [];
-
-	private static readonly HashSet<SalesOrderFieldKind> NotOnQuotes = [SalesOrderFieldKind.OpenUntil, SalesOrderFieldKind.VouchersCost, SalesOrderFieldKind.InvoiceEmail];
-	private static readonly HashSet<SalesOrderFieldKind> Shown = [SalesOrderFieldKind.Number, SalesOrderFieldKind.Reference, SalesOrderFieldKind.CustomerText, SalesOrderFieldKind.DeliverAt, SalesOrderFieldKind.PaymentTerms, SalesOrderFieldKind.Payway, SalesOrderFieldKind.Reason, SalesOrderFieldKind.OpenUntil, SalesOrderFieldKind.InvoiceEmail, SalesOrderFieldKind.VouchersCost];
-	private FieldStyle Fields { get; set; }
-	// The host's price display - gross or net, live.
-	private PriceDisplay Prices { get; set; } = null!;
-	private Texts T { get; set; } = null!;
+	// The state fields, NotOnQuotes/Shown and the injected Fields/Prices/T are declared once, in
+	// OrderEditor.cs, OrderEditor.4.cs and OrderEditor.3.razor.cs.
 
 	[Parameter][EditorRequired] public OrderEdit Order { get; set; } = null!;
 	[Parameter][EditorRequired] public OrderTypeInfo Type { get; set; } = null!;
@@ -237,14 +221,14 @@ public partial class OrderEditor : ComponentBase
 		// and show the reported currency only when currencies exist.
 		return cell.Kind switch
 		{
-			null or SalesOrderFieldKind.Unset => cell.RichText is not null,
-			SalesOrderFieldKind.Text => SupportsDescription && !Order.IsQuote,
-			SalesOrderFieldKind.MainOrder => ShowsParentOrder && !Order.IsQuote,
+			null => cell.RichText is not null,
+			SalesOrderFieldKind.Description => SupportsDescription && !Order.IsQuote,
+			SalesOrderFieldKind.ParentSalesOrder => ShowsParentOrder && !Order.IsQuote,
 			SalesOrderFieldKind.OrganizationalUnit => ShowsOrganizationalUnit && !Order.IsQuote,
-			SalesOrderFieldKind.Collect => Type.SupportsCollect && !Order.IsQuote,
-			SalesOrderFieldKind.ReportedCurrency => Order.IsQuote && Currencies.Count > 0,
+			SalesOrderFieldKind.CollectAtOrganizationalUnit => Type.SupportsCollect && !Order.IsQuote,
+			SalesOrderFieldKind.Currency => Order.IsQuote && Currencies.Count > 0,
 			SalesOrderFieldKind.ProductInstance => SupportsProductInstances,
-			SalesOrderFieldKind.EavField => cell.FieldUuid is { } uuid && Type.Fields.Any(it => it.Uuid == uuid),
+			SalesOrderFieldKind.TypeField => cell.FieldUuid is { } uuid && Type.Fields.Any(it => it.Uuid == uuid),
 			{ } kind => Shown.Contains(kind) && (!Order.IsQuote || !NotOnQuotes.Contains(kind)),
 		};
 	}
@@ -275,6 +259,6 @@ public partial class OrderEditor : ComponentBase
 	}
 
 	/// <summary>Long-text fields and memos run the strip's width.</summary>
-	private bool IsLongText(LayoutCell cell) => (cell.Kind is SalesOrderFieldKind.Text or SalesOrderFieldKind.Notes or SalesOrderFieldKind.Note)
-		|| (cell.Kind is SalesOrderFieldKind.EavField && Type.Fields.FirstOrDefault(it => it.Uuid == cell.FieldUuid)?.Kind == OrderFieldKind.Memo);
+	private bool IsLongText(LayoutCell cell) => (cell.Kind is SalesOrderFieldKind.Description or SalesOrderFieldKind.PublicNote or SalesOrderFieldKind.InternalNote)
+		|| (cell.Kind is SalesOrderFieldKind.TypeField && Type.Fields.FirstOrDefault(it => it.Uuid == cell.FieldUuid)?.Kind == OrderFieldKind.Memo);
 }

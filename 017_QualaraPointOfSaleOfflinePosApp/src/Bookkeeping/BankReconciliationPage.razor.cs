@@ -302,7 +302,7 @@ public partial class BankReconciliationPage : IDisposable
             _drafts = await Bank.DraftsAsync();
             _accounts = await Drafts.AccountsAsync();
         }
-        catch (SaperaClient.OfflineException)
+        catch (JalbeZa.OfflineException)
         {
             _drafts = Array.Empty<BankDraft>();
             _error = T["Sapera kan ikke nås lige nu. Bogføringen kræver forbindelse."];

@@ -408,7 +408,7 @@ public sealed class BankReconciliations(RegisterAccess access)
                     result = (await aiia.GetAiiaAccountAsync(
                         new GetAiiaAccountRequest { ImportAccountingDraftId = draft.Id })).UnwrapValue();
                 }
-                catch (SaperaRefusedException)
+                catch (MisaviaRefusedException)
                 {
                     return new BankBalance(ledgerBalance, null, null, null, null, false, true);
                 }

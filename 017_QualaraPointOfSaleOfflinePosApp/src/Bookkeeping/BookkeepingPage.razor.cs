@@ -232,7 +232,7 @@ public class BookkeepingPage : ComponentBase
 		{
 			_drafts = await Books.DraftsAsync();
 		}
-		catch (SaperaClient.OfflineException)
+		catch (JalbeZa.OfflineException)
 		{
 			_drafts = Array.Empty<DraftSummary>();
 			_error = T["Sapera kan ikke nås lige nu. Bogføringen kræver forbindelse."];

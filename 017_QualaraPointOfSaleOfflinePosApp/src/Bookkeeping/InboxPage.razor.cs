@@ -924,7 +924,7 @@ public class InboxPage : ComponentBase
         {
             await work();
         }
-        catch (Qualara.PointOfSale.OfflinePos.MisaviaClient.OfflineException)
+        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.OfflineException)
         {
             _error = T["Misavia kan ikke nås lige nu. Indbakken kræver forbindelse."];
         }

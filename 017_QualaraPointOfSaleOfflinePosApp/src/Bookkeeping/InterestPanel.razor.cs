@@ -16,7 +16,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Online;
-using SaperaClient;
+using JalbeZa;
 
 /// Lets the operator start an interest calculation in Sapera: on a chosen debtor group — or
 /// for selected customers — into a chosen daybook draft at a chosen rate, and lists the runs

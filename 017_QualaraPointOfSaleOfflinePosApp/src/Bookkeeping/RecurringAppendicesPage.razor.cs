@@ -36,7 +36,7 @@ public partial class RecurringAppendicesPage
 		{
 			_templates = await Recurring.ListAsync();
 		}
-		catch (SaperaClient.OfflineException)
+		catch (JalbeZa.OfflineException)
 		{
 			// Set an empty list rather than leaving null, so the markup shows the error instead of
 			// the loading text forever.

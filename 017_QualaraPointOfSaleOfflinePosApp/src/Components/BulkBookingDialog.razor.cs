@@ -285,7 +285,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                 // Being offline gets its own fixed message. Every other exception goes through
                 // Errors.Report, which supplies the text to show. OutOfMemoryException is never
                 // caught.
-                _error = ex is OfflinePos.SaperaClient.OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex);
+                _error = ex is OfflinePos.JalbeZa.OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex);
             }
         }
 
@@ -325,7 +325,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             }
             catch (Exception ex) when (ex is not OutOfMemoryException)
             {
-                _error = ex is OfflinePos.SaperaClient.OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex);
+                _error = ex is OfflinePos.JalbeZa.OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex);
             }
             finally
             {
@@ -344,7 +344,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             try { _errors = await Bulk.ErrorsAsync(run); }
             catch (Exception ex) when (ex is not OutOfMemoryException)
             {
-                _error = ex is OfflinePos.SaperaClient.OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex);
+                _error = ex is OfflinePos.JalbeZa.OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex);
             }
         }
     }

@@ -11,7 +11,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
 public partial class CalendarPage : ComponentBase, IAsyncDisposable
 {
     [Inject] private TimeProvider Time { get; set; } = default!;
-    [Inject] private SaperaClient.Changes.JournalRunner Runner { get; set; } = default!;
+    [Inject] private JalbeZa.Changes.JournalRunner Runner { get; set; } = default!;
     [Inject] private Mobile.Tasks.TaskService Tasks { get; set; } = default!;
     [Inject] private IJSRuntime Js { get; set; } = default!;
     [Inject] private Online.RegisterAccess Access { get; set; } = default!;

@@ -313,7 +313,7 @@ public class CustomerAddressesPanel : ComponentBase
 		{
 			await action();
 		}
-		catch (SaperaClient.OfflineException)
+		catch (JalbeZa.OfflineException)
 		{
 			// An unreachable back office gets its own message. Every other exception goes to the
 			// error reporter, except out-of-memory, which propagates.

@@ -133,7 +133,7 @@ public partial class DocumentsPage : ComponentBase
         {
             // An unreachable Sapera gets a fixed message instead of going through the general
             // error report.
-            _error = ex is SaperaClient.OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex);
+            _error = ex is JalbeZa.OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex);
         }
         finally { _busy = false; }
     }

@@ -125,7 +125,7 @@ public class ExchangeLabelReturnDialog : ComponentBase
 		{
 			_error = T["Byttemærker kræver forbindelse til Sapera"];
 		}
-		catch (Exception ex) when (ex is SaperaCallException or InvalidOperationException)
+		catch (Exception ex) when (ex is MisaviaCallException or InvalidOperationException)
 		{
 			// Only the first line of the message is shown, keeping multi-line service errors to
 			// one row in the dialog.

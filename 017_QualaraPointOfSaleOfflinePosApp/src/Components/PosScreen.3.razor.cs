@@ -334,7 +334,7 @@ public partial class PosScreen
                         : T.Format("Salget {0} findes ikke", code[2..]));
                 }
             }
-            catch (SaperaClient.OfflineException)
+            catch (JalbeZa.OfflineException)
             {
                 Toast(T["Salget ligger i Sapera, som ikke kan nås lige nu"]);
             }

@@ -798,7 +798,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
         {
             Toast(T["Salget ligger i Sapera, som ikke kan nås lige nu"]);
         }
-        catch (Exception e) when (e is SaperaCallException or InvalidOperationException or JsonException)
+        catch (Exception e) when (e is MisaviaCallException or InvalidOperationException or JsonException)
         {
             // Only the first line of the error message is shown so multi-line server errors fit in
             // the toast.

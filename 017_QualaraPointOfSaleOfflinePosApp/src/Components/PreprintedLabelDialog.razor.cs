@@ -60,7 +60,7 @@ public class PreprintedLabelDialog : ComponentBase
 		{
 			_error = T["Byttemærker kræver forbindelse til Sapera"];
 		}
-		catch (Exception e) when (e is SaperaCallException or InvalidOperationException)
+		catch (Exception e) when (e is MisaviaCallException or InvalidOperationException)
 		{
 			// Only the first line of the message is shown, trimmed, so multi-line server detail
 			// stays out of the dialog.

@@ -86,7 +86,7 @@ public partial class SalesHistoryPage : ComponentBase
             // salg i perioden."
             _sales = await History.OnlineAsync(_scope, _days, _search);
         }
-        catch (OfflinePos.SaperaClient.OfflineException)
+        catch (OfflinePos.JalbeZa.OfflineException)
         {
             _sales = Array.Empty<SaleSummary>();
             _error = T["Sapera kan ikke nås lige nu. Salg fra denne enhed kan ses under \"Denne enhed\"."];

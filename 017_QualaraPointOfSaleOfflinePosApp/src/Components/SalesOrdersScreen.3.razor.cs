@@ -69,7 +69,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
-            _error = exception is SaperaClient.OfflineException
+            _error = exception is JalbeZa.OfflineException
                 ? T["Sapera kan ikke nås lige nu."]
                 : Errors.Report(exception, nameof(OpenTransferAsync));
         }
@@ -108,7 +108,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
-            _error = exception is SaperaClient.OfflineException
+            _error = exception is JalbeZa.OfflineException
                 ? T["Sapera kan ikke nås lige nu."]
                 : Errors.Report(exception, nameof(TransferPaymentAsync));
         }
@@ -168,7 +168,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
-            _error = exception is SaperaClient.OfflineException
+            _error = exception is JalbeZa.OfflineException
                 ? T["Sapera kan ikke nås lige nu."]
                 : Errors.Report(exception, nameof(SaveSerialsAsync));
         }
@@ -212,7 +212,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
-            _error = exception is SaperaClient.OfflineException
+            _error = exception is JalbeZa.OfflineException
                 ? T["Sapera kan ikke nås lige nu."]
                 : Errors.Report(exception, nameof(CollectAsync));
         }
@@ -248,7 +248,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
-            _error = exception is SaperaClient.OfflineException
+            _error = exception is JalbeZa.OfflineException
                 ? T["Sapera kan ikke nås lige nu."]
                 : Errors.Report(exception, nameof(CollectPaymentAsync));
         }
@@ -413,7 +413,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
-            _error = exception is SaperaClient.OfflineException
+            _error = exception is JalbeZa.OfflineException
                 ? T["Sapera kan ikke nås lige nu."]
                 : Errors.Report(exception, nameof(SendPaymentLinkAsync));
         }
@@ -562,7 +562,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
                     sent++;
                 }
                 catch (Exception exception) when (exception is not OutOfMemoryException
-                                                    and not SaperaClient.OfflineException)
+                                                    and not JalbeZa.OfflineException)
                 {
                     failed.Add(order.Identifier + ": " + Errors.Report(exception, nameof(MailTickedAsync)));
                 }

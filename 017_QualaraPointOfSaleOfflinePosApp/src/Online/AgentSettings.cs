@@ -88,7 +88,7 @@ public sealed class AgentSettings
        {
           await SetAsync( PosAgentApp, "PosCashRegisterId", level, new SetIntSettingValueModelUpdate { Value = id } );
        }
-       catch ( SaperaCallException ex )
+       catch ( MisaviaCallException ex )
        {
           LastError = ex.Message;
        }
@@ -137,7 +137,7 @@ public sealed class AgentSettings
              outbox.SetSetting( RestoredKey, time.GetLocalNow().ToString( "O" ) );
           }
        }
-       catch ( SaperaCallException ex )
+       catch ( MisaviaCallException ex )
        {
           LastError = ex.Message;
        }
@@ -154,7 +154,7 @@ public sealed class AgentSettings
           {
              await save();
           }
-          catch ( SaperaCallException ex )
+          catch ( MisaviaCallException ex )
           {
              LastError = ex.Message;
           }

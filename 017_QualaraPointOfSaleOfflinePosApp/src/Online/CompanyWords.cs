@@ -45,7 +45,7 @@ public static class CompanyWords
                         .GetLocalizableCaptionsAsync(new GetLocalizableCaptionsRequest())).UnwrapValue(), "RefreshAsync"))
                 .Select(it => it.GetValueOrDefault()).OfType<LocalizableCaption>().ToList();
         }
-        catch (SaperaCallException)
+        catch (MisaviaCallException)
         {
             // The cached set and the texts already applied stay untouched when Sapera cannot be
             // reached.

@@ -54,7 +54,7 @@ public sealed class Dashboards(RegisterAccess access, ReportPrints reports, Time
                     ShowAsApplicationMenuItem = Optional.ToOptional(Qualara.Core.Contract.Api.BoolFilterOptions.EqualToTrue)
                 })).UnwrapValue().Entities ?? [];
             }
-            catch (SaperaRefusedException)
+            catch (MisaviaRefusedException)
             {
                 menu = [];
             }

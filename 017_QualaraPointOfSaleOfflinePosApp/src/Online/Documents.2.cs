@@ -152,7 +152,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online {
                     { [1] = it?.LoadingOrDiscount1, [2] = it?.LoadingOrDiscount2, [3] = it?.LoadingOrDiscount3 }
                     .Where(it => !string.IsNullOrWhiteSpace(it.Value?.Caption)).ToDictionary(it => it.Key, it => it.Value!);
             }
-            catch (SaperaRefusedException) { return new Dictionary<int, PurchaseSettingLoadingOrDiscount>(); }
+            catch (MisaviaRefusedException) { return new Dictionary<int, PurchaseSettingLoadingOrDiscount>(); }
         }
 
         /// What an invoice booked on the records holds, with a description where Sapera knows one,

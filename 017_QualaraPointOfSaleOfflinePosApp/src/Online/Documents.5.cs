@@ -280,7 +280,7 @@ public sealed partial class Documents
             }, operation: nameof(PurchaseOrderApprovalAsync));
             return null;
         }
-        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.SaperaRefusedException ex)
+        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.MisaviaRefusedException ex)
         {
             // Kun meldingens første linje vises.
             return ex.Message.Split('\n')[0];
@@ -311,7 +311,7 @@ public sealed partial class Documents
             }, operation: nameof(PurchaseOrderStepAsync));
             return null;
         }
-        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.SaperaRefusedException ex)
+        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.MisaviaRefusedException ex)
         {
             // Kun meldingens første linje vises.
             return ex.Message.Split('\n')[0];
@@ -330,7 +330,7 @@ public sealed partial class Documents
                 operation: nameof(OrderPurchaseOrderAsync));
             return null;
         }
-        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.SaperaRefusedException ex)
+        catch (Qualara.PointOfSale.OfflinePos.JalbeZa.MisaviaRefusedException ex)
         {
             // Kun meldingens første linje vises.
             return ex.Message.Split('\n')[0];

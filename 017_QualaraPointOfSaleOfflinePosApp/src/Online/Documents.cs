@@ -218,7 +218,7 @@ public sealed partial class Documents(RegisterAccess access)
     {
         try
         {
-            // Only SaperaRefusedException becomes a message; offline and any other failures still
+            // Only MisaviaRefusedException becomes a message; offline and any other failures still
             // propagate.
             await access.Session.CallAsync(
                 async clients => (await clients.Resolve<ISalesOrderQuoteApiServiceAsyncClient>()
@@ -226,7 +226,7 @@ public sealed partial class Documents(RegisterAccess access)
                 nameof(DiscardQuoteAsync));
             return null;
         }
-        catch (SaperaRefusedException e)
+        catch (MisaviaRefusedException e)
         {
             // Only the first line of the refusal is kept, so a multi-line cloud message shows as a
             // single line.
@@ -278,7 +278,7 @@ public sealed partial class Documents(RegisterAccess access)
             IReadOnlyDictionary<int, string> names = await UserNamesAsync(clients, [request.ApproverUserId]);
             return new InvoiceApproval(request.Id, request.ApproverUserId, names.GetValueOrDefault(request.ApproverUserId), request.RequestComment);
         }
-        catch (SaperaRefusedException) { return null; }
+        catch (MisaviaRefusedException) { return null; }
     }
 
     /// <summary>Display names of users, keyed by user id — the cloud's own lookup calls, one batched send.</summary>

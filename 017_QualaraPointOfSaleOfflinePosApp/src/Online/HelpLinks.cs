@@ -45,11 +45,11 @@ public sealed class HelpLinks(RegisterAccess access, Texts t) : IHelpLinks {
           return response.UnwrapValue().GetValueOrDefault()?.HelpPageUrl;
         }, nameof(UrlAsync));
 
-        // only a reachable/unknown result is cached — a thrown SaperaCallException leaves the tag
+        // only a reachable/unknown result is cached — a thrown MisaviaCallException leaves the tag
         // unattempted, so the next call retries
         access.Cache.SetSetting(key, string.IsNullOrWhiteSpace(url) ? null : url.Trim());
         _fetched[helpTag] = url;
-      } catch (SaperaCallException) {
+      } catch (MisaviaCallException) {
         // best-effort: no URL this time — the tag stays unattempted, refetch later
       }
     }

@@ -48,7 +48,7 @@ public sealed class HomeCharts
             return fresh;
         }
         catch (OfflineException) { return Known(); }
-        catch (SaperaRefusedException ex) when (ex.IsAccessDenied) { return null; }
+        catch (MisaviaRefusedException ex) when (ex.IsAccessDenied) { return null; }
     }
 
     async Task<HomeChartData> FetchAsync(IAppContainer clients)

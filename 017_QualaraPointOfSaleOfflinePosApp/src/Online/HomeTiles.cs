@@ -8,7 +8,7 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;
-using Qualara.PointOfSale.OfflinePos.MisaviaClient;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.Web.ServiceClients;
 using ExhaustiveMatching;

@@ -141,7 +141,7 @@ public sealed class Notifications(RegisterAccess access) : IDisposable
 
             Changed?.Invoke();
         }
-        catch (SaperaCallException)
+        catch (MisaviaCallException)
         {
             // sin red o el web server caido: se reintenta en el proximo poll.
         }
@@ -157,7 +157,7 @@ public sealed class Notifications(RegisterAccess access) : IDisposable
     /// <summary>Marca como completado el grupo en el server (mini per-group).</summary>
     public async Task CompleteAsync(NotificationGroup group)
     {
-        // A SaperaCallException from this call reaches the caller, unlike in RefreshAsync.
+        // A MisaviaCallException from this call reaches the caller, unlike in RefreshAsync.
         await _access.Session.CallAsync(async clients => await clients.Resolve<INotificationActionApiServiceAsyncClient>()
             .MarkNotificationActionsCompletedAsync(new()
             {

@@ -118,7 +118,7 @@ public sealed partial class Documents
 			})).UnwrapValue());
 			return values.FirstOrDefault()?.BoolValue == true;
 		}
-		catch (SaperaCallException)
+		catch (MisaviaCallException)
 		{
 			return false;
 		}
@@ -144,7 +144,7 @@ public sealed partial class Documents
 			})).UnwrapValue();
 			return values.FirstOrDefault()?.BoolValue == true;
 		}
-		catch (SaperaRefusedException)
+		catch (MisaviaRefusedException)
 		{
 			return false;
 		}

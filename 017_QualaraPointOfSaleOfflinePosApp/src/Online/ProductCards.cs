@@ -4,7 +4,7 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;
 
-using Qualara.PointOfSale.OfflinePos.MisaviaClient;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 

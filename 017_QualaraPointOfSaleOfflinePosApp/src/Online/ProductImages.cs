@@ -118,7 +118,7 @@ public sealed class ProductImages
                         })).UnwrapValue();
                         await thumbnail.Stream.CopyToAsync(buffer);
                     }
-                    catch (Exception exception) when (SaperaRefusedException.IsSaperaError(exception))
+                    catch (Exception exception) when (MisaviaRefusedException.IsMisaviaError(exception))
                     {
                         using var whole = (await media.GetMediaItemStreamAsync(new GetMediaItemStreamRequest { Id = id })).UnwrapValue();
                         // The fallback may follow a partly copied thumbnail, so the buffer is
@@ -144,7 +144,7 @@ public sealed class ProductImages
                 // The event is raised on the background task, not on the screen's thread.
                 Arrived?.Invoke();
             }
-            catch (Exception exception) when (exception is SaperaCallException or InvalidDataException or IOException)
+            catch (Exception exception) when (exception is MisaviaCallException or InvalidDataException or IOException)
             {
                 _failed[id] = time.GetUtcNow().UtcDateTime;
                 logger.LogInformation("Picture {Id} not fetched: {Reason}", id, exception.Message.Split('\n')[0]);

@@ -1,4 +1,4 @@
-using Qualara.PointOfSale.OfflinePos.MisaviaClient;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
@@ -17,11 +17,11 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online;
 public sealed class RegisterAccess
 {
     public event Action? Changed;
-    private MisaviaSession _session;
+    private SaperaSession _session;
     private LocalCache _cache;
     private HttpClient _syncHttp;
     private PosDeviceOptions _options;
-    public RegisterAccess(MisaviaSession session, LocalCache cache, HttpClient syncHttp,
+    public RegisterAccess(SaperaSession session, LocalCache cache, HttpClient syncHttp,
         PosDeviceOptions options)
     {
         _session = session;
@@ -36,7 +36,7 @@ public sealed class RegisterAccess
         _storeHasCashRegister = true;
         _operators = LoadOperators(_cache);
     }
-    public MisaviaSession Session => _session;
+    public SaperaSession Session => _session;
     public LocalCache Cache => _cache;
     public bool IsLoggedIn => _session.IsLoggedIn;
     // Real round trip, not device state: logged in but Misavia unreachable

@@ -91,7 +91,7 @@ public sealed class SalesOrders
         Capital(caption?.PluralCaption) ?? "Salgsordrer");
       access.Cache.SetSetting("salesorder_captions", _captions.Singular + "|" + _captions.Plural);
     }
-    catch (SaperaCallException)
+    catch (MisaviaCallException)
     {
       // Only set when nothing is set yet, so a cached caption survives a later failed background
       // fetch.

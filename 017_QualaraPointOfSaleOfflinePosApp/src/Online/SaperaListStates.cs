@@ -45,7 +45,7 @@ public sealed class SaperaListStates
                 this.access.Cache.SetSetting(key, JsonSerializer.Serialize(states));
                 return states;
             }
-            catch (SaperaCallException)
+            catch (MisaviaCallException)
             {
                 // Out of reach: the settings as this register last saw them stand.
             }

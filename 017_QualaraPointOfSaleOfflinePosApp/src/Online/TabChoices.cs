@@ -65,7 +65,7 @@ public sealed class TabChoices
                 // the register is offline or the call fails.
                 _access.Cache.SetSetting(saperaKey, JsonSerializer.Serialize(hidden));
             }
-            catch (SaperaCallException)
+            catch (MisaviaCallException)
             {
             }
         }

@@ -43,7 +43,7 @@ public sealed class TableColumns(RegisterAccess access)
         // The key is per tab, so each tab caches its own list.
         var key = $"table-columns-sapera:{tabId}";
 
-        // When signed out, the server is never asked. Only SaperaCallException falls through to
+        // When signed out, the server is never asked. Only MisaviaCallException falls through to
         // the cache, and any other exception propagates.
         if (access.IsLoggedIn)
             try
@@ -65,7 +65,7 @@ public sealed class TableColumns(RegisterAccess access)
                     return server;
                 }
             }
-            catch (SaperaCallException)
+            catch (MisaviaCallException)
             {
                 // Fall back to the cache; nothing to do if that is empty either.
             }

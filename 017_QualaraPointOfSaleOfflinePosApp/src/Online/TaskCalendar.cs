@@ -454,7 +454,7 @@ public sealed class TaskCalendar
                new CheckPendingTimeTrackingForTasksRequest { TaskIds = taskIds });
            return response.UnwrapValue().TaskIdsWithPendingTimeTracking.ToHashSet();
        }
-       catch (Exception x) when (SaperaRefusedException.IsSaperaError(x))
+       catch (Exception x) when (MisaviaRefusedException.IsMisaviaError(x))
        {
            return new HashSet<int>(); // Afviser serveren kaldet, vises ingen timer som løbende.
        }

@@ -58,7 +58,7 @@ public sealed class TaskIcons(RegisterAccess access)
                 access.Cache.Put("taskicon", id.ToString(System.Globalization.CultureInfo.InvariantCulture), dataUrl);
                 any = true;
             }
-            catch (Qualara.PointOfSale.OfflinePos.JalbeZa.SaperaCallException)
+            catch (Qualara.PointOfSale.OfflinePos.JalbeZa.MisaviaCallException)
             {
                 // Icon is decoration: a missing/unreadable file never blocks an action.
             }

@@ -51,7 +51,7 @@ public sealed class SaleExchangeLabels(
         }
         catch (OfflineException) { return t["Byttemærker kræver forbindelse til Sapera"]; }
         // Sapera-kald og printerfejl (InvalidOperationException) — første linje vises.
-        catch (Exception error) when (error is SaperaCallException or InvalidOperationException)
+        catch (Exception error) when (error is MisaviaCallException or InvalidOperationException)
         {
             // Only the first line of a multi-line message is shown, trimmed.
             return error.Message.Split('\n')[0].Trim();

@@ -40,7 +40,7 @@ public static class CSharpExpressionSafety
                 {
                     continue;
                 }
-                if (node.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.DynamicKeyword) || symbol is IDynamicTypeSymbol)
+                if (symbol is IDynamicTypeSymbol)
                 {
                     reason = "'dynamic' is not allowed in an expression.";
                     return false;

@@ -1014,6 +1014,9 @@ namespace Qualara.SyncTool.Common
             return password;
         }
 
+        /// <summary>The form with <c>required</c>: a missing required parameter throws.</summary>
+        public string GetParameterValue(string parameterName, bool? required) => GetParameterValue(parameterName, required == true);
+
         public string GetParameterValue(string parameterName, bool throwIfNotFound = false)
         {
             var par = Model.Settings.GetParametersReadOnlySnapshotList().SingleOrDefault(par => par.ParameterName == parameterName);
@@ -2362,7 +2365,7 @@ namespace Qualara.SyncTool.Common
                     if (string.IsNullOrEmpty(dynSourceValue.ToString())) continue;
 
                     UpdateUiTable(rowIndex, columnIndex, dynSourceValue.ToString());
-                    if (!string.IsNullOrEmpty(dynRemoteValue.ToString()) && Model.ColumnNameToIndexDictionary.TryGetValue(columnName + "Remote", out int remoteColumnIndex))
+                    if (!string.IsNullOrEmpty((string)dynRemoteValue.ToString()) && Model.ColumnNameToIndexDictionary.TryGetValue(columnName + "Remote", out int remoteColumnIndex))
                     {
                         UpdateUiTable(rowIndex, remoteColumnIndex, dynRemoteValue.ToString());
                     }

@@ -196,6 +196,12 @@ namespace Qualara.SyncTool.Common
             }
         }
 
+        /// <summary>
+        /// The form the invoice extractor calls; a value that does not parse gives null, as above.
+        /// </summary>
+        public static decimal? GetDecimalOrNull(this string decimalAsString, string decimalSeparator, bool? allowFormatExceptions)
+            => GetDecimalOrNull(decimalAsString, decimalSeparator);
+
         private static decimal? ParseWithPreferredDecimalSeparator(string value, string decimalSeparator)
         {
             if (decimalSeparator != "." && decimalSeparator != ",")

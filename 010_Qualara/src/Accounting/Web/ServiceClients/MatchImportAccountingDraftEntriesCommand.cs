@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Requests;

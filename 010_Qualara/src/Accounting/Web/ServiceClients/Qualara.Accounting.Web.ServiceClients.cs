@@ -119,14 +119,14 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeInventioItIntegrationSettingsModelUpdate
-	public partial class ChangeInventioItIntegrationSettingsModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<EBoksIntegration.InventioItIntegrationSettings>
+	public partial class ChangeInventioItIntegrationSettingsModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<InventioItIntegrationSettings>
 	{
 		public global::Qualara.Core.Contract.Api.Optional<string> AppendixNumberPrefix { get; set; }
 		public global::Qualara.Core.Contract.Api.Optional<string> SmartAlias { get; set; }
 	}
 	#endregion
 	#region ChangeInventioItOuToDimensionCodeAssociationModelUpdate
-	public partial class ChangeInventioItOuToDimensionCodeAssociationModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<EBoksIntegration.InventioItIntegrationSettings>
+	public partial class ChangeInventioItOuToDimensionCodeAssociationModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<InventioItIntegrationSettings>
 	{
 		/// <summary>
 		/// AssociationId is required and not Optional, because it selects the association being
@@ -137,7 +137,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 	}
 	#endregion
 	#region ChangeInventioItSmartApiMethodModelUpdate
-	public partial class ChangeInventioItSmartApiMethodModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<EBoksIntegration.InventioItIntegrationSettings>
+	public partial class ChangeInventioItSmartApiMethodModelUpdate : global::Qualara.Core.Contract.Api.Commands.IModelUpdateContract<InventioItIntegrationSettings>
 	{
 		public global::Qualara.Core.Contract.Api.Optional<string> ReferenceName { get; set; }
 		/// <summary>

@@ -28,7 +28,7 @@ namespace Qualara.SyncTool.Actions.BaseActorImportAction
             {
                 var actorsFromApi = client.GetActors(new GetActorsRequest()
                 {
-                    Ids = ctorIdBatch.ToList().ToOptional(),
+                    Ids = ctorIdBatch.ToList().ToOptionalIList(),
                     PropertiesToLoad = ActorProperties.Addresses
                 });
 

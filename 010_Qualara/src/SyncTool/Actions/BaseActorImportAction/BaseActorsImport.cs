@@ -1,5 +1,7 @@
+using Qualara.Core.Contract.Extensions;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api.EavFields.Entities;
+using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 

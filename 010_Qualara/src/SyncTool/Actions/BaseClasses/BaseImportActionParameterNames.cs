@@ -7,14 +7,15 @@ namespace Qualara.SyncTool.Actions.BaseClasses
     /// </summary>
     public static class BaseImportActionParameterNames
     {
-        public static string AllowCreate = nameof(AllowCreate);
-        public static string AllowUpdate = nameof(AllowUpdate);
-        public static string IsDelete = nameof(IsDelete);
-        public static string DebugEnabled = nameof(DebugEnabled);
-        public static string ProcessAllInOneBatch = nameof(ProcessAllInOneBatch);
-        public static string SucceedEvenIfNoInputFile = nameof(SucceedEvenIfNoInputFile);
-        public static string ProcessedFolder = nameof(ProcessedFolder);
-        public static string HeaderRow = nameof(HeaderRow);
-        public static string UseMisaviaIdentifierValidationRules = nameof(UseMisaviaIdentifierValidationRules);
+        public const string AllowCreate = nameof(AllowCreate);
+        public const string AllowUpdate = nameof(AllowUpdate);
+        public const string IsDelete = nameof(IsDelete);
+        public const string DebugEnabled = nameof(DebugEnabled);
+        public const string ProcessAllInOneBatch = nameof(ProcessAllInOneBatch);
+        public const string SucceedEvenIfNoInputFile = nameof(SucceedEvenIfNoInputFile);
+        public const string ProcessedFolder = nameof(ProcessedFolder);
+        public const string HeaderRow = nameof(HeaderRow);
+        public const string UseMisaviaIdentifierValidationRules = nameof(UseMisaviaIdentifierValidationRules);
+        public const string IdentifierPrefix = nameof(IdentifierPrefix);
     }
 }

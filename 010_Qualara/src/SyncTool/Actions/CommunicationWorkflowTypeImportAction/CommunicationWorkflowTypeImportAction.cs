@@ -1,4 +1,5 @@
 using System.Threading;
+using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Actions.CommunicationWorkflowTypeImportAction;
 using Qualara.SyncTool.Properties;

@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response;
@@ -18,7 +19,7 @@ namespace Qualara.SyncTool.Actions.ComposedProductsImportAction;
 public class ProductComposedProductImport(ModelController modelController, BaseOleDbImportOptions importOptions)
     : BaseEntityImportV2<ExternalComposedProduct, ExtendedComposedProduct, ModificationModel, BaseOleDbImportOptions>(modelController, importOptions)
 {
-    private readonly IProductApiServiceClient _productApiServiceClient =  AppContainer.Resolve<IProductApiServiceClient>();
+    private IProductApiServiceClient _productApiServiceClient => AppContainer.Resolve<IProductApiServiceClient>();
 
     protected override OperationResult PersistUpdated(ModificationModel modificationModel, ExternalComposedProduct source,
         ExtendedComposedProduct destination)
@@ -42,7 +43,7 @@ public class ProductComposedProductImport(ModelController modelController, BaseO
         // bundle even if its components already match.
         updateContracts.Add(new ChangeProductModelUpdate
         {
-            Type = ProductKind.Grouped
+            Type = Optional.New(ProductKind.Grouped)
         });
 
         UpdateProductCommand updateCommand = new()

@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
@@ -106,9 +107,9 @@ namespace Qualara.SyncTool.Actions.CreateSalesOrderFromPurchaseOrderAction
                 {
                     Count = args.Count,
                     Offset = args.Offset,
-                    PurchaseOrderStates = new[] { PurchaseOrderState.Ordered }.ToIList(),
-                    SupplierActorId = _supplier.Id,
-                    UpdatedAt = new Qualara.Core.Contract.Api.Range<DateTimeOffset?>(lastRun, null),
+                    PurchaseOrderStates = Optional.New(new[] { PurchaseOrderState.Ordered }.ToIList()),
+                    SupplierActorId = Optional.New(_supplier.Id),
+                    UpdatedAt = Optional.New(new Qualara.Core.Contract.Api.Range<DateTimeOffset?>(lastRun, null)),
                     PropertiesToLoad = PurchaseOrderProperties.PurchaseOrderItems
                 },
                 r => _purchaseOrderApiServiceClient.GetPurchaseOrdersPage(r).UnwrapValue());
@@ -382,9 +383,9 @@ namespace Qualara.SyncTool.Actions.CreateSalesOrderFromPurchaseOrderAction
             {
                 Count = 50,
                 Offset = 0,
-                OrganizationalUnitIds = new[] { _headOfficeOrganizationalUnitId }.ToIList(),
-                RequisitionNumberPattern = purchaseOrderIdentifier,
-                PropertiesToLoad = SalesOrderProperties.Basic
+                OrganizationalUnitIds = Optional.New(new[] { _headOfficeOrganizationalUnitId }.ToIList()),
+                RequisitionNumberPattern = Optional.New(purchaseOrderIdentifier),
+                PropertiesToLoad = Optional.New(SalesOrderProperties.Basic)
             }).UnwrapValue();
 
             // RequisitionNumberPattern is a pattern and not necessarily exact — match on equality here.
@@ -405,19 +406,19 @@ namespace Qualara.SyncTool.Actions.CreateSalesOrderFromPurchaseOrderAction
             // uses to detect orders that were already mirrored.
             var modelUpdates = new List<IModelUpdateContract<SalesOrder>>
             {
-                new SetSalesOrderCustomerDataModelUpdate { Actor = customerDescriptor },
+                new SetSalesOrderCustomerDataModelUpdate { Actor = Optional.New<Qualara.Financial.Web.ServiceClients.SalesActorDescriptor?>(customerDescriptor) },
                 new ChangeSalesOrderModelUpdate
                 {
-                    RequisitionNumber = purchaseOrder.Identifier,
-                    Subject = purchaseOrder.Subject.IsNullOrEmpty() ? "PO " + purchaseOrder.Identifier : purchaseOrder.Subject
+                    RequisitionNumber = Optional.New(purchaseOrder.Identifier),
+                    Subject = Optional.New(purchaseOrder.Subject.IsNullOrEmpty() ? "PO " + purchaseOrder.Identifier : purchaseOrder.Subject)
                 }
             };
 
             var response = _salesOrderApiServiceClient.CreateSalesOrder(new CreateSalesOrderCommand
             {
-                OrganizationalUnitId = _headOfficeOrganizationalUnitId,
-                SalesOrderTypeId = _salesOrderTypeId.HasValue ? _salesOrderTypeId.Value : null,
-                CreateReason = SalesOrderCreationReason.ExternalConversion,
+                OrganizationalUnitId = Optional.New(_headOfficeOrganizationalUnitId),
+                SalesOrderTypeId = _salesOrderTypeId.HasValue ? Optional.New(_salesOrderTypeId.Value) : null,
+                CreateReason = Optional.New(SalesOrderCreationReason.ExternalConversion),
                 ModelUpdates = modelUpdates
             });
 
@@ -446,13 +447,13 @@ namespace Qualara.SyncTool.Actions.CreateSalesOrderFromPurchaseOrderAction
                 var response = _salesOrderApiServiceClient.AddProductToSalesOrder(new AddProductToSalesOrderCommand
                 {
                     SalesOrderId = salesOrderId,
-                    OrganizationalUnitId = _headOfficeOrganizationalUnitId,
+                    OrganizationalUnitId = Optional.New(_headOfficeOrganizationalUnitId),
                     Product = new ProductDescriptorParameter
                     {
                         Kind = ProductDescriptorKind.Id,
-                        Id = item.InventoryItemData.ProductId
+                        Id = Optional.New(item.InventoryItemData.ProductId)
                     },
-                    Quantity = item.Quantity
+                    Quantity = Optional.New(item.Quantity)
                 });
 
                 if (response.IsFailed)

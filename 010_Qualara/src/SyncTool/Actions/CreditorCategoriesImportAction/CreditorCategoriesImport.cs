@@ -205,7 +205,7 @@ namespace Qualara.SyncTool.Actions.CreditorCategoriesImportAction
                 {
                     // A read that succeeds but returns a non-success code is recorded as an error,
                     // and the category is left with names only.
-                    operationResult.Errors.Add(new Qualara.Core.Contract.Api.Response.Error(Core.Contract.Api.Response.ErrorCode.New, "Access denied or internal error"));
+                    operationResult.Errors.Add(new Qualara.Core.Contract.Api.Response.Error(Core.Contract.Api.Response.ErrorCode.AccessDenied, "Access denied or internal error", ""));
                 }
                 else
                 {

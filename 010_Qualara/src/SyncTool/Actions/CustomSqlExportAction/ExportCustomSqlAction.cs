@@ -189,8 +189,8 @@ namespace Qualara.SyncTool.Actions.CustomSqlExportAction
 
         private void BuildQueryAndExecuteWithReader(int previewCount)
         {
-            _modelController.BuildSourceQuery(previewCount: previewCount);
-            _modelController.ExecuteWithDataReader(withMapping: false);
+            _modelController.BuildSourceQuery(previewCount);
+            _modelController.ExecuteWithDataReader(fetchOnly: true);
         }
 
         /// <summary>

@@ -204,7 +204,7 @@ public class CustomerContactPersonsImport : BaseEntityImportV2<ExternalCustomerC
         {
             var actors = _actorApiServiceClient.GetActors(new GetActorsRequest
                 {
-                    Ids = new(batch.ToList()),
+                    Ids = Optional.New<IList<int>>(batch),
                     PropertiesToLoad = ActorProperties.Relations,
                     IncludeArchived = true.New()
                 })
@@ -222,7 +222,7 @@ public class CustomerContactPersonsImport : BaseEntityImportV2<ExternalCustomerC
         {
             var actors = _actorApiServiceClient.GetActors(new GetActorsRequest
                 {
-                    Ids = new(batch.ToList()),
+                    Ids = Optional.New<IList<int>>(batch),
                     PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.Emails | ActorProperties.Fields | ActorProperties.Phones,
                     IncludeArchived = true.New()
                 })
@@ -275,13 +275,13 @@ public class CustomerContactPersonsImport : BaseEntityImportV2<ExternalCustomerC
         var plan = ContactPersonPlan.For(source.ContactPersons, destination.ContactPersons);
         modificationInfo.Plan = plan;
         modificationInfo.AddModificationInfo(
-            nameof(modificationInfo.NewContactPersons),
+            CustomerContactPersonsSupportedColumns.NewContactPersons,
             plan.ToCreate.AsJoinedString(it => it.ToString(), "; "),
             destination.ContactPersons.AsJoinedString(it => it.ToString(), "; "),
             true, plan.ToCreate.Any(), true);
         // The old value stays null because an update plan only carries the new data.
         modificationInfo.AddModificationInfo(
-            nameof(modificationInfo.ContactPersonUpdates),
+            CustomerContactPersonsSupportedColumns.ContactPersonUpdates,
             plan.ToUpdate.AsJoinedString(it => it.ToString(), "; "),
             null,
             true, plan.ToUpdate.Any(), true);

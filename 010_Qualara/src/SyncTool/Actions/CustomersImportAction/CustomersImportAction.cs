@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using System.Threading;
-using Response = Qualara.Core.Contract.Api.Response.Response;
 
 namespace Qualara.SyncTool.Actions.CustomersImportAction;
 

@@ -51,17 +51,17 @@ public class DebtorCategoriesImport
         Action<ChangeDebtorCategoryModelUpdate, Optional<int?>> updateAssignment)[]
         SalesAccountColumns =
         [
-            (nameof(ExternalDebtorCategory.SalesAccountNumber), it => it.SalesAccountId,
+            (DebtorCategoriesImportAction.SalesAccountNumber, it => it.SalesAccountId,
                 (update, id) => update.SalesAccountId = id),
-            (nameof(ExternalDebtorCategory.SalesAccountWithoutVatNumber), it => it.SalesAccountWithoutVatId,
+            (DebtorCategoriesImportAction.SalesAccountWithoutVatNumber, it => it.SalesAccountWithoutVatId,
                 (update, id) => update.SalesAccountWithoutVatId = id),
-            (nameof(ExternalDebtorCategory.DiscountAccountNumber), it => it.DiscountAccountId,
+            (DebtorCategoriesImportAction.DiscountAccountNumber, it => it.DiscountAccountId,
                 (update, id) => update.DiscountAccountId = id),
-            (nameof(ExternalDebtorCategory.DiscountAccountWithoutVatNumber), it => it.DiscountAccountWithoutVatId,
+            (DebtorCategoriesImportAction.DiscountAccountWithoutVatNumber, it => it.DiscountAccountWithoutVatId,
                 (update, id) => update.DiscountAccountWithoutVatId = id),
-            (nameof(ExternalDebtorCategory.ServiceSalesAccountNumber), it => it.ServiceSalesAccountId,
+            (DebtorCategoriesImportAction.ServiceSalesAccountNumber, it => it.ServiceSalesAccountId,
                 (update, id) => update.ServiceSalesAccountId = id),
-            (nameof(ExternalDebtorCategory.ServiceSalesAccountWithoutVatNumber),
+            (DebtorCategoriesImportAction.ServiceSalesAccountWithoutVatNumber,
                 it => it.ServiceSalesAccountWithoutVatId,
                 (update, id) => update.ServiceSalesAccountWithoutVatId = id)
         ];
@@ -107,7 +107,7 @@ public class DebtorCategoriesImport
         // Disabled price types are excluded, so a source naming a disabled type finds no match.
         _priceTypes = _priceTypeApiServiceClient.GetSalesPriceTypes(new GetSalesPriceTypesRequest
         {
-            IncludeDisabled = false
+            IncludeDisabled = Optional.New(false)
         }).UnwrapValue();
 
         // This projection is not materialised, so it runs again each time _paymentTerms is
@@ -191,7 +191,7 @@ public class DebtorCategoriesImport
     {
         var debtorCategories = _debtorCategoryApiServiceClient.GetDebtorCategoriesByOrganizationalUnit(
             new GetDebtorCategoriesByOrganizationalUnitRequest
-                { OrganizationalUnitId = OrganizationalUnitId }).UnwrapValue();
+                { OrganizationalUnitId = Optional.New(OrganizationalUnitId) }).UnwrapValue();
         return debtorCategories.ToList();
     }
 
@@ -360,7 +360,7 @@ public class DebtorCategoriesImport
             // Forbidden error, and the entry is not updated.
             if (getResponse.UnwrapValue().ResultCode != GetResultCode.Success)
             {
-                result.Errors.Add(new Error(ErrorCode.AccessDenied, "Access denied or internal error"));
+                result.Errors.Add(new Error(ErrorCode.AccessDenied, "Access denied or internal error", ""));
                 continue;
             }
 

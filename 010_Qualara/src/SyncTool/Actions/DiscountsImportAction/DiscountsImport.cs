@@ -783,7 +783,7 @@ public class DiscountsImport : BaseEntityImportV2<ExternalDiscount, Discount, Di
                 defaultOpRes.Add(new Error(
                     ErrorCode.Validation,
                     $"{source.Kind} is not known discount types. {knownDiscountKinds}"
-                ));
+                , ""));
 
                 continue;
             }

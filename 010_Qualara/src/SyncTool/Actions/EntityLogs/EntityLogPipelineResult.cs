@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api.Commands;
 
 namespace Qualara.SyncTool.Actions.EntityLogs
 {

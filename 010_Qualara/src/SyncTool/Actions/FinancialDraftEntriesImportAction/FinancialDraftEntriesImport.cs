@@ -101,12 +101,12 @@ namespace Qualara.SyncTool.Actions.FinancialDraftEntriesImportAction
 
             IFinancialAccountApiServiceClient financialAccountClient = AppContainer.Resolve<IFinancialAccountApiServiceClient>();
             // org unit scope from the import options
-            _financialAccounts = financialAccountClient.GetFinancialAccounts(new GetFinancialAccountsRequest { OrganizationalUnitId = OrganizationalUnitId })
+            _financialAccounts = financialAccountClient.GetFinancialAccounts(new GetFinancialAccountsRequest { OrganizationalUnitId = Optional.New(OrganizationalUnitId) })
                 .UnwrapValues().Where(fa => !fa.IsDeleted).ToDictionary(fa => fa.Number, fa => fa);
 
             IVatTypeApiServiceClient vatTypeApiServiceClient = AppContainer.Resolve<IVatTypeApiServiceClient>();
             // org unit scope from the import options
-            _vatTypeIdsByCode = vatTypeApiServiceClient.GetAllVatTypes(new GetAllVatTypesRequest { OrganizationalUnitId = OrganizationalUnitId })
+            _vatTypeIdsByCode = vatTypeApiServiceClient.GetAllVatTypes(new GetAllVatTypesRequest { OrganizationalUnitId = Optional.New(OrganizationalUnitId) })
                 .UnwrapValue().Where(vt => !string.IsNullOrWhiteSpace(vt.Code))
                 .GroupBy(vt => vt.Code.Trim(), StringComparer.InvariantCultureIgnoreCase)
                 .ToDictionary(g => g.Key, g => g.First().Id, StringComparer.InvariantCultureIgnoreCase);
@@ -315,7 +315,7 @@ namespace Qualara.SyncTool.Actions.FinancialDraftEntriesImportAction
             _checkedForEarlierRun = true;
             int entryCount = _draftEntryClient.GetDraftEntriesPage(new GetDraftEntriesPageRequest
             {
-                DraftId = _draft.Id,
+                DraftId = Optional.New(_draft.Id),
                 AlternativeAppendixNumberPattern = first.AltAppendixNo.ToOptional(),
                 FinancialAccountIds = AccountIds(first.AccountNumber),
                 ContraFinancialAccountIds = first.ContraAccountNumber is int contraAccountNumber ? AccountIds(contraAccountNumber) : null,
@@ -410,8 +410,8 @@ namespace Qualara.SyncTool.Actions.FinancialDraftEntriesImportAction
         private bool HasEntries(IList<int> appendixNumbers) =>
             _draftEntryClient.GetDraftEntriesPage(new GetDraftEntriesPageRequest
             {
-                DraftId = _draft.Id,
-                AppendixNumbers = appendixNumbers,
+                DraftId = Optional.New(_draft.Id),
+                AppendixNumbers = Optional.New(appendixNumbers),
                 Offset = 0,
                 Count = 1
             }).UnwrapValue().Entries.Count > 0;
@@ -425,8 +425,8 @@ namespace Qualara.SyncTool.Actions.FinancialDraftEntriesImportAction
             {
                 IList<DraftEntry> page = _draftEntryClient.GetDraftEntriesPage(new GetDraftEntriesPageRequest
                 {
-                    DraftId = _draft.Id,
-                    AppendixNumbers = new List<int> { appendixNo },
+                    DraftId = Optional.New(_draft.Id),
+                    AppendixNumbers = Optional.New<System.Collections.Generic.IList<int>>(new List<int> { appendixNo }),
                     Offset = offset,
                     Count = ResumePageSize
                 }).UnwrapValue().Entries;
@@ -489,7 +489,7 @@ namespace Qualara.SyncTool.Actions.FinancialDraftEntriesImportAction
         {
             IList<DraftEntry> entries = _draftEntryClient.GetDraftEntriesPage(new GetDraftEntriesPageRequest
             {
-                DraftId = _draft.Id,
+                DraftId = Optional.New(_draft.Id),
                 AlternativeAppendixNumberPattern = voucher.ToOptional(),
                 PropertiesToLoad = DraftEntryPropertiesToLoad.Appendix.ToOptional(),
                 Offset = 0,
@@ -946,9 +946,9 @@ namespace Qualara.SyncTool.Actions.FinancialDraftEntriesImportAction
             // The checks run in order and the first non-null reason wins: account, then contra
             // account, then actor. The totals cover every chunk so far, so one bad chunk can stop
             // the run on its own.
-            if (Model.RunGuard?.MissingReferences(_rowsChecked, _rowsWithoutAccount, "financial account", "left out (IgnoreNonFinancialAccounts), so their amounts are missing")
+            if ((Model.RunGuard?.MissingReferences(_rowsChecked, _rowsWithoutAccount, "financial account", "left out (IgnoreNonFinancialAccounts), so their amounts are missing")
                 ?? Model.RunGuard?.MissingReferences(_rowsChecked, _rowsWithoutContraAccount, "contra account", "posted without their contra account")
-                ?? Model.RunGuard?.MissingReferences(_rowsChecked, _rowsWithoutActor, "customer/supplier", "posted without the customer/supplier") is string reason)
+                ?? Model.RunGuard?.MissingReferences(_rowsChecked, _rowsWithoutActor, "customer/supplier", "posted without the customer/supplier")) is string reason)
             {
                 Model.StopRun(reason);
             }

@@ -134,7 +134,7 @@ public class GiftCardsImport : BaseEntityImportV2<ExternalGiftCard, GiftCard, Ba
             if (!int.TryParse(src.Identifier.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out var customNumericIdentifier))
             {
                 itemResult.Add(new Error(ErrorCode.Validation,
-                    $"Gift card number '{src.Identifier}' is not a number: give the digits as Identifier and the printed code as ExternalReference."));
+                    $"Gift card number '{src.Identifier}' is not a number: give the digits as Identifier and the printed code as ExternalReference.", ""));
                 continue;
             }
 
@@ -145,7 +145,7 @@ public class GiftCardsImport : BaseEntityImportV2<ExternalGiftCard, GiftCard, Ba
             if (giftCardType == null)
             {
                 itemResult.Add(new Error(ErrorCode.NotExists,
-                    $"Gift card type '{src.GiftCardType}' does not exist (types: {_giftCardTypes.Select(it => it.DisplayName).AsJoinedString(", ")})."));
+                    $"Gift card type '{src.GiftCardType}' does not exist (types: {_giftCardTypes.Select(it => it.DisplayName).AsJoinedString(", ")}).", ""));
                 continue;
             }
 

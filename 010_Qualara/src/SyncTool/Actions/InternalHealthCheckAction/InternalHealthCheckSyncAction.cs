@@ -124,22 +124,22 @@ public class InternalHealthCheckSyncAction : BaseAction
 
         AddToJobResult("Running health checks across all platforms and tenants...");
         var runner = new HealthCheckRunner(
-            saperaConnStr: saperaConnStr,
+            sourceConnectionString: saperaConnStr,
             platforms: platformList,
             skipList: skipList,
             numberSeriesFreePct: numberSeriesFreePct,
             stockVsAccountingDiffPct: stockVsAccountingDiffPct,
             stockAccountsOverride: stockAccountsOverride,
-            negativeStockCountThreshold: negativeStockCountThreshold,
-            negativeStockValueThreshold: negativeStockValueThreshold,
-            fifoValueDiffPct: fifoValueDiffPct,
-            fifoValueDiffAbs: fifoValueDiffAbs,
-            activityDays: activityDays,
-            timeTrackerNotCompletedMonths: timeTrackerNotCompletedMonths,
-            timeTrackerNotCompletedOkCount: timeTrackerNotCompletedOkCount,
+            negCount: negativeStockCountThreshold,
+            negValue: negativeStockValueThreshold,
+            fifoPct: fifoValueDiffPct,
+            fifoAbs: fifoValueDiffAbs,
+            actDays: activityDays,
+            timeTrackerMonths: timeTrackerNotCompletedMonths,
+            timeTrackerOkCount: timeTrackerNotCompletedOkCount,
             log: AddToJobResult,
-            logError: msg => { Model.AddError(msg); },
-            reportProgress: ReportPhaseProgress,
+            reportError: msg => { Model.AddError(msg); },
+            reportCrawlProgress: ReportPhaseProgress,
             heartbeat: () => WatchdogRunner.Heartbeat(Model.OpId));
 
         // The three tables are filled here and left with their synced_at column unset. It is

@@ -226,12 +226,12 @@ namespace Qualara.SyncTool.Actions.InternalLicenseBillingAction
                 Execute(connection, "IF OBJECT_ID('dbo.lic_activity_monthly', 'U') IS NOT NULL DROP TABLE dbo.lic_activity_monthly");
                 foreach (var table in LicenseBillingSchema.FinalTables)
                 {
-                    var tableName = table.tableName;
+                    var tableName = table.Table;
                     Execute(connection, $"IF OBJECT_ID('{tableName}', 'U') IS NOT NULL DROP TABLE {tableName}");
                 }
                 foreach (var table in LicenseBillingSchema.StagingTables)
                 {
-                    var tableName = table.tableName;
+                    var tableName = table.Table;
                     Execute(connection, $"IF OBJECT_ID('{tableName}', 'U') IS NOT NULL DROP TABLE {tableName}");
                 }
                 AddToJobResult("Dropped all license-billing tables.");
@@ -267,11 +267,11 @@ IF OBJECT_ID('dbo.lic_fact_billing_evidence', 'U') IS NOT NULL AND COL_LENGTH('d
             // because each DDL is expected to create only when absent.
             foreach (var table in LicenseBillingSchema.StagingTables)
             {
-                Execute(connection, table.ddl);
+                Execute(connection, table.Sql);
             }
             foreach (var table in LicenseBillingSchema.FinalTables)
             {
-                Execute(connection, table.ddl);
+                Execute(connection, table.Sql);
             }
 
             // The snapshot table is created outside FinalTables and so is never dropped, even on

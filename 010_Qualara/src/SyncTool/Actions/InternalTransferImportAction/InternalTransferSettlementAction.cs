@@ -224,7 +224,7 @@ namespace Qualara.SyncTool.Actions.InternalTransferImportAction
 
                 modelUpdates.Add(new Financial.Web.ServiceClients.CreatePurchaseInvoiceItemModelUpdate()
                 {
-                    Order = ++sortOrder,
+                    Order = Optional.New(++sortOrder),
                     Quantity = 1m,
                     Price = 0m,
                     IsFinancialDataChangedManually = Optional.New(true),
@@ -430,7 +430,7 @@ namespace Qualara.SyncTool.Actions.InternalTransferImportAction
                 PaymentKind = paymentKind.ToOptional<Financial.Web.ServiceClients.BankPaymentKind>(),
                 BankAccountNumber = paymentInfo != null ? paymentInfo.BankAccountNumber.ToOptional<string>() : null,
                 BankRegistrationNumber = paymentInfo != null ? paymentInfo.BankClearingNumber.ToOptional<string>() : null,
-                PaymentDate = paymentDate.ToOptional(),
+                PaymentDate = paymentDate.New(),
             };
 
             modelUpdates.Add(changePurchaseInvoice);

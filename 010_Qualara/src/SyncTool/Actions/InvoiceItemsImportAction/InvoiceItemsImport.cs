@@ -13,7 +13,6 @@ using Qualara.SyncTool.Common;
 using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Sync;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Contract = Qualara.Core.Contract.Api.Response.Contract;
 using Qualara.SyncTool.Properties;
 using Qualara.Inventory.Web.ServiceClients;
 using Error = Qualara.Core.Contract.Api.Response.Error;

@@ -159,7 +159,7 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 
 			// The historical flag defaults to true when the step does not set it, and the same
 			// value decides whether a payment identifier is set after creation.
-			bool markHistorical = Model.Settings.GetActiveStepBooleanParameterValue(InvoicesImportAction.MarkHistorical, true);
+			bool markHistorical = Model.Settings.GetActiveStepBooleanParameterValue(InvoiceImportAction.MarkHistorical, true);
 
 			foreach (ExternalInvoice externalInvoice in source)
 			{
@@ -173,7 +173,7 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 				if (customer == null)
 				{
 					opResult.Add(new Error(ErrorCode.NotExists,
-						string.Format(Resource.WarnCannotFetchCustomer, externalInvoice.CustomerIdentifier)));
+						string.Format(Resource.WarnCannotFetchCustomer, externalInvoice.CustomerIdentifier), ""));
 					continue;
 				}
 

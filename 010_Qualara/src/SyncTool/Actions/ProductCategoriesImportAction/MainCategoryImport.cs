@@ -8,7 +8,6 @@ using System.Data;
 using System.Linq;
 using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Stock = Qualara.Inventory.Web.ServiceClients.Stock;
 
 namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
 {

@@ -292,7 +292,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
 
             // Compared only when an instance template was configured. It checks the product's
             // instance template, not one set on the instance itself.
-            productInstanceModificationModel.AddModificationInfo(nameof(ProductInstanceModifications.InstanceTemplate),
+            productInstanceModificationModel.AddModificationInfo(ProductInstancesImportAction.InstanceTemplate,
                 _instanceTemplate?.Id,
                 destination.ProductInstance?.Product?.ActualInstanceTemplateId,
                 _instanceTemplate != null,
@@ -1058,7 +1058,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
 
             AddAddressModelUpdate(productInstanceModificationModel, source, productInstanceModelUpdates);
 
-            if (productInstanceModificationModel.IsFieldModified(nameof(ProductInstanceModifications.InstanceTemplate)))
+            if (productInstanceModificationModel.IsFieldModified(ProductInstancesImportAction.InstanceTemplate))
             {
                 var updateProductCommand = new UpdateProductCommand()
                 {

@@ -11,8 +11,6 @@ using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;
 using Qualara.SyncTool.Sync.BaseClasses;
 using ExhaustiveMatching;
-using AttributeMapping = Qualara.SyncTool.Contracts.PowerBi.AttributeMapping;
-using ProductModel = Qualara.Inventory.Web.ServiceClients.ProductModel;
 
 namespace Qualara.SyncTool.Actions.ProductsImportAction
 {
@@ -436,11 +434,11 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 if (deleteResult.Code == MarkAsDeletedResultCode.Success)
                     Trace("Product " + GetDestinationIdentifier(newEntity) + " deleted");
                 else if (deleteResult.Code == MarkAsDeletedResultCode.EntityNotFound)
-                    operationResult.Add(new Error(ErrorCode.ConcurrencyConflict, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Does not exists"));
+                    operationResult.Add(new Error(ErrorCode.ConcurrencyConflict, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Does not exists", ""));
                 else if (deleteResult.Code == MarkAsDeletedResultCode.EntityIsInUse)
-                    operationResult.Add(new Error(ErrorCode.CannotDeleteEntityInUse, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Product in use"));
+                    operationResult.Add(new Error(ErrorCode.CannotDeleteEntityInUse, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Product in use", ""));
                 else if (deleteResult.Code == MarkAsDeletedResultCode.EntityIsAlreadyMarkedAsDeleted)
-                    operationResult.Add(new Error(ErrorCode.AlreadyExists, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Already deleted"));
+                    operationResult.Add(new Error(ErrorCode.AlreadyExists, "Cannot delete product " + GetDestinationIdentifier(newEntity) + ": Already deleted", ""));
                 else
                     throw ExhaustiveMatch.Failed(deleteResult.Code);
             }

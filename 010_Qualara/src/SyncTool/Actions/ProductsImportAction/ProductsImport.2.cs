@@ -100,9 +100,9 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
 
             var retrievedProductPage = destination.UnwrapValue().Entries;
 
-            // SupplierIndex values from every chunk are collected here and resolved in one pass
+            // The supplier actor ids from every chunk are collected here and resolved in one pass
             // after the loop.
-            productIdSet.AddRange(retrievedProductPage.SelectMany(v => v.SupplierIndex));
+            productIdSet.AddRange(retrievedProductPage.SelectMany(v => v.Suppliers?.Value?.Select(it => it.SupplierActorId) ?? []));
 
             foreach (var productPageEntry in retrievedProductPage)
             {

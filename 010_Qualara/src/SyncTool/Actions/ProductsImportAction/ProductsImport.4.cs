@@ -142,7 +142,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 GetModificationInfoForVariant(source, destinationProductOrVariant, productModifications, destination, destinationSourceMappingByDestinationColumn, autoUpdateCostPrice);
             }
             const decimal oneDecimalPlaceComparisonMaxValue = 0.0M;
-            ProductPurchaseQuantitySettings? purchaseQuantitySettings = destination.PurchaseQuantitySettings?.Value;
+            ProductPurchaseQuantitySettings? purchaseQuantitySettings = destination.PurchaseQuantitySettings?.Value?.GetValueOrDefault();
             productModifications.AddModificationInfo(nameof(ExternalProduct.IncludedInSearch), source.IncludedInSearch, product.IncludedInSearch);
             if (source.IsFractionalQuantityAllowed != null)
             {

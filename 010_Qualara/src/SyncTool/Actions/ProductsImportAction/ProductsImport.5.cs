@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Qualara.Core.Contract;
 using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Paging.Util;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.SyncTool.Sync.BaseClasses;
@@ -44,7 +45,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                     "VariantBarCode", String.Join(",", sourceAndDestinationDistinctBarCodes), String.Join(",", sourceAllBarCodesNotVariantIdentifierOrInternalId),
                     true);
 
-                productModifications.VariantBarCodesToBeAdded.AddRange(barCodesToBeAdded);
+                productModifications.VariantBarCodesToBeAdded.UnionWith(barCodesToBeAdded);
             }
 
             var destinationVariantOverridablePropertiesModel = destination.VariantsOverridableProperties?.Value
@@ -111,10 +112,10 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             if (!_importOptions.AutoUpdateInstanceSalesPriceToNewProductSalesPrice)
                 return;
 
-            // Reads all instances page by page, blocking on each async call.
+            // Reads all instances of the product page by page.
             foreach (var instance in EntityByPageRetriever.GetByPages<GetProductInstancePageRequest, ProductInstance>(
-                pa => new GetProductInstancePageRequest { ProductId = destination.Product.Id, PageArgs = pa },
-                req => GetProductInstancesAsync(req).GetAwaiter().GetResult()))
+                pa => new GetProductInstancePageRequest { ProductIds = Optional.NewList(destination.Product.Id), Offset = pa.Offset, Count = pa.Count },
+                req => _apiResolver.ProductInstanceApiServiceClient.GetProductInstancePage(req).UnwrapValue()))
             {
                 if (instance.SalesPrice != source.SalesPrice)
                 {

@@ -326,7 +326,7 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
         {
             WebDisplayName = source.WebDisplayName == null ? null : Optional.New(webDisplayName),
             WebDescription = source.WebLongDescription == null ? null : Optional.New(webDescription),
-            OverridenManageStockPolicy = source.ManageStock == null ? null : Optional.New<WebManageStockPolicy?>(source.ManageStock == true ? WebManageStockPolicy.Enabled : WebManageStockPolicy.Disabled),
+            OverridenManageStockPolicy = source.ManageStock == null ? null : Optional.New<WebManageStockPolicy?>(source.ManageStock == true ? WebManageStockPolicy.ManageStock : WebManageStockPolicy.DoNotManageStock),
             OverridenBackorderHandling = source.WebProductBackorderHandling == null ? null : Optional.New<WebProductBackorderHandling?>(source.WebProductBackorderHandling == null ? null : (WebProductBackorderHandling)source.WebProductBackorderHandling),
         });
 

@@ -14,7 +14,6 @@ using Qualara.Core.Contract.WorkQueues;
 using ExhaustiveMatching;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;
-using ProcessItemAttributeValueModificationHelper = Qualara.Inventory.Web.ServiceClients.ProcessItemAttributeValueModificationHelper;
 
 namespace Qualara.SyncTool.Actions.ProductsImportAction
 {
@@ -84,9 +83,9 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 			{
 				new ChangeProductVariantModelUpdate()
 				{
-					DefaultCostPrice = externalProduct.VariantCostPrice,
-					CostPrice = externalProduct.VariantCostPrice,
-					DisplayName = externalProduct.VariantDisplayName
+					DefaultCostPrice = Optional.New(externalProduct.VariantCostPrice),
+					CostPrice = Optional.New(externalProduct.VariantCostPrice),
+					DisplayName = Optional.New(externalProduct.VariantDisplayName)
 				}
 			};
 			// Matches an existing variant by identifier or by any of its barcodes, so a
@@ -106,7 +105,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 				var createVariantCommand = new CreateProductVariantCommand()
 				{
 					Product = new ProductReference() { Id = productId },
-					Identifier = externalProduct.VariantIdentifier ?? externalProduct.VariantIdentifierOrBarCode,
+					Identifier = Optional.New(externalProduct.VariantIdentifier ?? externalProduct.VariantIdentifierOrBarCode),
 					DisplayName = externalProduct.VariantDisplayName,
 					ModelUpdates = modelUpdates
 				};
@@ -349,14 +348,14 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
 				switch (requisition.State)
 				{
-					case BackgroundWorkerRequisitionState.Succeeded:
+					case BackgroundWorkerRequisitionState.Completed:
 						return true;
 
 					case BackgroundWorkerRequisitionState.Failed:
 						result.Add(new Error(ErrorCode.InternalError, "Reset of not counted products failed", requisition.Error));
 						return false;
 
-					case BackgroundWorkerRequisitionState.Processing:
+					case BackgroundWorkerRequisitionState.Running:
 						Thread.Sleep(pollInterval);
 						break;
 
@@ -437,15 +436,15 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 						{
 							// Unchanged fields are sent as null, so the variant keeps its current
 							// values.
-							DisplayName = modification.IsFieldModified(nameof(source.VariantDisplayName))
+							DisplayName = Optional.New(modification.IsFieldModified(nameof(source.VariantDisplayName))
 								? source.VariantDisplayName
-								: null,
-							CostPrice = modification.IsFieldModified(nameof(source.VariantCostPrice))
+								: null),
+							CostPrice = Optional.New(modification.IsFieldModified(nameof(source.VariantCostPrice))
 								? source.VariantCostPrice
-								: null,
-							DefaultCostPrice = modification.IsFieldModified(ProductImportSupportedColumns.DefaultVariantCostPrice)
+								: null),
+							DefaultCostPrice = Optional.New(modification.IsFieldModified(ProductImportSupportedColumns.DefaultVariantCostPrice)
 								? source.VariantCostPrice
-								: null,
+								: null),
 							OverrideProductSalesPrice = modification.IsFieldModified(nameof(source.VariantSalesPrice))
 								? Optional.New(true)
 								: null

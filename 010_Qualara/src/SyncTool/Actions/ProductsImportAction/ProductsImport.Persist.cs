@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Extensions;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response;
@@ -11,8 +12,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Collections.Concurrent;
-using DataColumn = Qualara.Core.Contract.Datatable.DataColumn;
-using static Qualara.SyncTool.Sync.TableComparison;
 
 namespace Qualara.SyncTool.Actions.ProductsImportAction
 {
@@ -37,7 +36,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 {
                     CostPrice =
                         modification.IsFieldModified(nameof(ExternalProduct.SupplierCostPrice))
-                            ? src.SupplierCostPrice.ToOptional()
+                            ? src.SupplierCostPrice.New()
                             : null,
                     SupplierIdentifier =
                         modification.IsFieldModified(nameof(ExternalProduct.SupplierProductIdentifier))
@@ -219,7 +218,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 {
                     var error = $"Cannot import product {src.Identifier} - {src.DisplayName}. No category has been matched! Category: {category}. Category in source: {src.CategoryIdentifier}. Default Category: {_importOptions.DefaultCategory}";
                     Logger.Error(error);
-                    operationResult.Add(new Qualara.Core.Contract.Api.Response.Error(ErrorCode.InternalError, error));
+                    operationResult.Add(new Qualara.Core.Contract.Api.Response.Error(ErrorCode.InternalError, error, ""));
                 }
                 else if (exisingProduct != null) // product with the given identifier exists in SAPERA -> try to add variants
                 {
@@ -341,8 +340,8 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                     {
                         OrganizationalUnitId = OrganizationalUnitId.ToOptional(),
                         ProductIds = batch.Select(it => it.ProductId).ToList(),
-                        CostPrice = costPrice != null ? costPrice.ToOptional() : null,
-                        DefaultCostPrice = defaultCostPrice != null ? defaultCostPrice.ToOptional() : null
+                        CostPrice = costPrice != null ? costPrice.New() : null,
+                        DefaultCostPrice = defaultCostPrice != null ? defaultCostPrice.New() : null
                     });
 
                     if (result.IsFailed)
@@ -496,7 +495,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                             {
                                 AddCreationError(new Qualara.Core.Contract.Api.Response.Error(
                                     ErrorCode.ConcurrencyConflict,
-                                    $"Cannot create product {source.Identifier}: the identifier is already used as {barCode.Kind} bar code on {(barCode.ProductVariantId != null ? "a variant of " : "")}product {GetProductIdentifierForError(barCode)}"));
+                                    $"Cannot create product {source.Identifier}: the identifier is already used as {barCode.Kind} bar code on {(barCode.ProductVariantId != null ? "a variant of " : "")}product {GetProductIdentifierForError(barCode)}", ""));
                                 return;
                             }
 

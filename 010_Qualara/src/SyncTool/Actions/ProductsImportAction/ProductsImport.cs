@@ -45,7 +45,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction {
         private const int AttributeStringValueMaxLength = 255;
         private const int AttributeUrlValueMaxLength = 2083;
         private const int AttributeMemoValueMaxLength = 2500;
-        private Dictionary<(decimal?, decimal?), List<(int, OperationResult)>> _pendingNewCostPrices;
+        private Dictionary<(decimal? CostPrice, decimal? DefaultCostPrice), List<(int ProductId, OperationResult OperationResult)>> _pendingNewCostPrices;
         private AdaptiveParallel _createParallel;
         private StockDraft StockDraft { get; set; }
         private IList<ProductTemplate> Templates { get; set; }

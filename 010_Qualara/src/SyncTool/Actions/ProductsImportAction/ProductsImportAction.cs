@@ -31,13 +31,13 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             {
                 Amount = amount,
                 SalesPriceTypeId = salesPriceType.Id,
-                IsApplicable = salesPriceType.Kind == SalesPriceTypeKind.Interval ? _importOptions.MakeIntervalPricesApplicable.GetValueOrDefault() : (Optional<bool>?)null
+                IsApplicable = salesPriceType.Kind == SalesPriceTypeKind.Interval ? Optional.New(_importOptions.MakeIntervalPricesApplicable.GetValueOrDefault()) : (Optional<bool>?)null
             }).ToList();
 
             SalesPriceChangeSet changeSet = new SalesPriceChangeSet()
             {
-                SetSalesPriceModels = setSalePriceModels,
-                OrganizationalUnitId = ouId,
+                SetSalesPriceModels = Optional.New<IList<SetSalePriceModel>>(setSalePriceModels),
+                OrganizationalUnitId = Optional.New(ouId),
             };
 
             if (needSetCurrentPriceType)
@@ -48,7 +48,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                                        priceTypes.FirstOrDefault(it => it.Kind == SalesPriceTypeKind.Ordinal);
                 if (defaultPriceType != null)
                 {
-                    changeSet.CurrentSalesPriceTypeId = defaultPriceType.Id;
+                    changeSet.CurrentSalesPriceTypeId = Optional.New(defaultPriceType.Id);
                 }
             }
 
@@ -66,7 +66,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
         {
             changeSet = new SalesPriceChangeSet()
             {
-                OrganizationalUnitId = ouId
+                OrganizationalUnitId = Optional.New(ouId)
             };
             var isSalesPriceModified = modifications.IsFieldModified(nameof(ExternalProduct.SalesPrice));
             var isCurrentPriceTypeModified = modifications.IsFieldModified(nameof(ExternalProduct.CurrentPriceType));
@@ -95,7 +95,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                 {
                     Amount = newSalesPriceAmount,
                     SalesPriceTypeId = it.Id,
-                    IsApplicable = it.Kind == SalesPriceTypeKind.Interval ? _importOptions.MakeIntervalPricesApplicable.GetValueOrDefault() : (Optional<bool>?)null
+                    IsApplicable = it.Kind == SalesPriceTypeKind.Interval ? Optional.New(_importOptions.MakeIntervalPricesApplicable.GetValueOrDefault()) : (Optional<bool>?)null
                 }));
             }
 
@@ -147,18 +147,18 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
                     // This runs after the models are built, so it wins over
                     // MakeIntervalPricesApplicable for this one type.
-                    currentPriceTypeSetSalesPriceModel.IsApplicable = false;
+                    currentPriceTypeSetSalesPriceModel.IsApplicable = Optional.New(false);
                 }
             }
 
             if (currentPriceTypeId.HasValue)
             {
-                changeSet.CurrentSalesPriceTypeId = currentPriceTypeId.Value;
+                changeSet.CurrentSalesPriceTypeId = Optional.New(currentPriceTypeId.Value);
             }
 
             if (setSalesPriceModels.Any())
             {
-                changeSet.SetSalesPriceModels = setSalesPriceModels.ToIList();
+                changeSet.SetSalesPriceModels = Optional.New(setSalesPriceModels.ToIList());
             }
 
             return true;
@@ -173,13 +173,13 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             attributeUpdates.Add(new SetProductAttributeValueModelUpdate
             {
                 ProductAttributeId = attributeValue.ProductAttribute.Id,
-                DateValue = attributeValue.DateValue != null && attributeValue.DateValue != DateTimeOffset.MinValue ? attributeValue.DateValue.Value : null,
-                StringValue = !string.IsNullOrEmpty(attributeValue.StringValue) ? attributeValue.StringValue : null,
-                DecimalValue = attributeValue.DecimalValue == null ? null : attributeValue.DecimalValue.GetValueOrDefault(),
-                BoolValue = attributeValue.BoolValue == null ? null : attributeValue.BoolValue.GetValueOrDefault(),
-                MemoValue = !string.IsNullOrEmpty(attributeValue.MemoValue) ? attributeValue.MemoValue : null,
-                IntValue = attributeValue.IntValue == null ? null : attributeValue.IntValue.Value,
-                EntityIdValue = attributeValue.EntityIdValue == null ? null : attributeValue.EntityIdValue.GetValueOrDefault(),
+                DateValue = attributeValue.DateValue != null && attributeValue.DateValue != DateTimeOffset.MinValue ? Optional.New(attributeValue.DateValue.Value) : null,
+                StringValue = Optional.New(!string.IsNullOrEmpty(attributeValue.StringValue) ? attributeValue.StringValue : null),
+                DecimalValue = attributeValue.DecimalValue == null ? null : Optional.New(attributeValue.DecimalValue.GetValueOrDefault()),
+                BoolValue = attributeValue.BoolValue == null ? null : Optional.New(attributeValue.BoolValue.GetValueOrDefault()),
+                MemoValue = Optional.New(!string.IsNullOrEmpty(attributeValue.MemoValue) ? attributeValue.MemoValue : null),
+                IntValue = attributeValue.IntValue == null ? null : Optional.New(attributeValue.IntValue.Value),
+                EntityIdValue = attributeValue.EntityIdValue == null ? null : Optional.New(attributeValue.EntityIdValue.GetValueOrDefault()),
             });
         }
 
@@ -213,45 +213,45 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             // zero, not null.
             return new ChangeProductModelUpdate()
             {
-                Identifier = modification.IsFieldModified(nameof(ExternalProduct.NewIdentifier)) && !string.IsNullOrEmpty(source.NewIdentifier) ? source.NewIdentifier : (Optional<string>?)null,
+                Identifier = modification.IsFieldModified(nameof(ExternalProduct.NewIdentifier)) && !string.IsNullOrEmpty(source.NewIdentifier) ? Optional.New(source.NewIdentifier) : (Optional<string>?)null,
                 Weight = modification.IsFieldModified(nameof(ExternalProduct.WeightInGrams))
-                    ? Weight.Gram(source.WeightInGrams ?? 0)
+                    ? Optional.New(Weight.Gram(source.WeightInGrams ?? 0))
                     : (Optional<Weight>?)null,
-                Width = modification.IsFieldModified(nameof(ExternalProduct.Width)) ? Length.Millimeters(source.Width ?? 0) : (Optional<Length>?)null,
-                Length = modification.IsFieldModified(nameof(ExternalProduct.Length)) ? Length.Millimeters(source.Length ?? 0) : (Optional<Length>?)null,
-                Height = modification.IsFieldModified(nameof(ExternalProduct.Height)) ? Length.Millimeters(source.Height ?? 0) : (Optional<Length>?)null,
-                TemplateId = modification.ChangedTemplateId.HasValue ? modification.ChangedTemplateId : (Optional<int?>?)null,
-                VariantTemplateId = modification.ChangedVariantTemplateId.HasValue ? modification.ChangedVariantTemplateId : (Optional<int?>?)null,
-                OverrideSupportProductVariantsMode = modification.ChangedVariantTemplateId.HasValue ? OverrideMode.Yes : (Optional<OverrideMode>?)null,
-                InstanceTemplateId = modification.ChangedInstanceTemplateId.HasValue ? modification.ChangedInstanceTemplateId : (Optional<int?>?)null,
+                Width = modification.IsFieldModified(nameof(ExternalProduct.Width)) ? Optional.New(Length.Millimeters(source.Width ?? 0)) : (Optional<Length>?)null,
+                Length = modification.IsFieldModified(nameof(ExternalProduct.Length)) ? Optional.New(Length.Millimeters(source.Length ?? 0)) : (Optional<Length>?)null,
+                Height = modification.IsFieldModified(nameof(ExternalProduct.Height)) ? Optional.New(Length.Millimeters(source.Height ?? 0)) : (Optional<Length>?)null,
+                TemplateId = modification.ChangedTemplateId.HasValue ? Optional.New(modification.ChangedTemplateId) : (Optional<int?>?)null,
+                VariantTemplateId = modification.ChangedVariantTemplateId.HasValue ? Optional.New(modification.ChangedVariantTemplateId) : (Optional<int?>?)null,
+                OverrideSupportProductVariantsMode = modification.ChangedVariantTemplateId.HasValue ? Optional.New(OverrideMode.Yes) : (Optional<OverrideMode>?)null,
+                InstanceTemplateId = modification.ChangedInstanceTemplateId.HasValue ? Optional.New(modification.ChangedInstanceTemplateId) : (Optional<int?>?)null,
                 CostPrice = modification.IsFieldModified(nameof(ExternalProduct.CostPrice)) && !modification.IsFieldModified(ProductImportSupportedColumns.DefaultCostPrice)
-                    ? source.CostPrice : (Optional<decimal?>?)null,
-                DefaultCostPrice = modification.IsFieldModified(ProductImportSupportedColumns.DefaultCostPrice) ? source.CostPrice : (Optional<decimal?>?)null,
-                DisplayName = modification.IsFieldModified(nameof(ExternalProduct.DisplayName)) ? source.DisplayName : (Optional<string>?)null,
-                GlobalTradeItemNumber = modification.IsFieldModified(nameof(ExternalProduct.Ean)) ? source.Ean : (Optional<string>?)null,
+                    ? Optional.New(source.CostPrice) : (Optional<decimal?>?)null,
+                DefaultCostPrice = modification.IsFieldModified(ProductImportSupportedColumns.DefaultCostPrice) ? Optional.New(source.CostPrice) : (Optional<decimal?>?)null,
+                DisplayName = modification.IsFieldModified(nameof(ExternalProduct.DisplayName)) ? Optional.New(source.DisplayName) : (Optional<string>?)null,
+                GlobalTradeItemNumber = modification.IsFieldModified(nameof(ExternalProduct.Ean)) ? Optional.New(source.Ean) : (Optional<string>?)null,
                 Description = modification.IsFieldModified(nameof(ExternalProduct.Description)) && source.Description != null
-                    ? source.Description
+                    ? Optional.New(source.Description)
                     : (Optional<string>?)null,
                 PhasedOut = modification.IsFieldModified(nameof(ExternalProduct.IsPhasedOut)) && source.IsPhasedOut.HasValue
-                    ? source.IsPhasedOut.Value
+                    ? Optional.New(source.IsPhasedOut.Value)
                     : (Optional<bool>?)null,
                 PhasedOutReplaceProductId = modification.IsFieldModified(nameof(ExternalProduct.PhasedOutReplaceNumber)) && productInfo != null
-                    ? (int?)productInfo.Id
+                    ? Optional.New((int?)productInfo.Id)
                     : (Optional<int?>?)null,
                 IncludedInSearch = modification.IsFieldModified(nameof(ExternalProduct.IncludedInSearch)) && source.IncludedInSearch.HasValue
-                    ? source.IncludedInSearch.Value
+                    ? Optional.New(source.IncludedInSearch.Value)
                     : (Optional<bool>?)null,
                 IsFractionalQuantityAllowed = modification.IsFieldModified(nameof(ExternalProduct.IsFractionalQuantityAllowed)) && source.IsFractionalQuantityAllowed.HasValue
-                    ? source.IsFractionalQuantityAllowed.Value
+                    ? Optional.New(source.IsFractionalQuantityAllowed.Value)
                     : (Optional<bool>?)null,
                 OverrideSupportProductInstancesMode = modification.IsFieldModified("SupportProductInstances") && source.SupportProductInstances.HasValue
-                    ? source.SupportProductInstances.Value ? OverrideMode.Yes : OverrideMode.No
+                    ? Optional.New(source.SupportProductInstances.Value ? OverrideMode.Yes : OverrideMode.No)
                     : (Optional<OverrideMode>?)null,
-                IsEnabled = source.IsEnabled.HasValue ? source.IsEnabled.Value : (Optional<bool>?)null,
-                ProductCategoryId = modification.IsFieldModified(nameof(ExternalProduct.CategoryIdentifier)) && categoryId != null ? categoryId.Value : (Optional<int>?)null,
-                OrganizationalUnitId = this.OrganizationalUnitId,
-                Type = modification.IsFieldModified(nameof(ExternalProduct.ProductKind)) && productKind != null ? productKind.Value : (Optional<ProductKind>?)null,
-                UsePurchaseQuantitySettings = modification.IsFieldModified("UsePurchaseQuantitySettings") ? source.UsePurchaseQuantitySettings : null,
+                IsEnabled = source.IsEnabled.HasValue ? Optional.New(source.IsEnabled.Value) : (Optional<bool>?)null,
+                ProductCategoryId = modification.IsFieldModified(nameof(ExternalProduct.CategoryIdentifier)) && categoryId != null ? Optional.New(categoryId.Value) : (Optional<int>?)null,
+                OrganizationalUnitId = Optional.New(this.OrganizationalUnitId),
+                Type = modification.IsFieldModified(nameof(ExternalProduct.ProductKind)) && productKind != null ? Optional.New(productKind.Value) : (Optional<ProductKind>?)null,
+                UsePurchaseQuantitySettings = modification.IsFieldModified("UsePurchaseQuantitySettings") ? Optional.New(source.UsePurchaseQuantitySettings) : null,
             };
         }
 

@@ -376,7 +376,7 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoiceItemsImportAction
         {
             if (modelUpdates.IsEmpty())
             {
-                operationResult.Add(new Error(ErrorCode.Validation, "Line not saved"));
+                operationResult.Add(new Error(ErrorCode.Validation, "Line not saved", ""));
             }
             else
             {
@@ -396,7 +396,7 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoiceItemsImportAction
                 }
                 else
                 {
-                    operationResult.Add(new Error(ErrorCode.NotExists, $"Purchase invoice {supplierRef} not found"));
+                    operationResult.Add(new Error(ErrorCode.NotExists, $"Purchase invoice {supplierRef} not found", ""));
                 }
             }
         }

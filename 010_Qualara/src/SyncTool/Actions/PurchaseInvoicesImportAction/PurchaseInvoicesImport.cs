@@ -28,11 +28,11 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoicesImportAction
     {
         #region Private fields
 
-        private readonly IPurchaseInvoiceApiServiceClient _purchaseInvoiceApiServiceClient = ((IQualaraAppContainer)AppContainer).Resolve<IPurchaseInvoiceApiServiceClient>();
+        private IPurchaseInvoiceApiServiceClient _purchaseInvoiceApiServiceClient => ((IQualaraAppContainer)AppContainer).Resolve<IPurchaseInvoiceApiServiceClient>();
 
-        private readonly IActorApiServiceClient _actorApiServiceClient = ((IQualaraAppContainer)AppContainer).Resolve<IActorApiServiceClient>();
+        private IActorApiServiceClient _actorApiServiceClient => ((IQualaraAppContainer)AppContainer).Resolve<IActorApiServiceClient>();
 
-        private readonly ICurrencyApiServiceClient _currencyApiServiceClient = ((IQualaraAppContainer)AppContainer).Resolve<ICurrencyApiServiceClient>();
+        private ICurrencyApiServiceClient _currencyApiServiceClient => ((IQualaraAppContainer)AppContainer).Resolve<ICurrencyApiServiceClient>();
 
         /// <summary>
         /// Loaded once in Init. Currency codes that are not in this list resolve to no currency.

@@ -331,7 +331,7 @@ namespace Qualara.SyncTool.Actions.PurchaseOrderItemsImportAction
             {
                 operationResult.Add(new Qualara.Core.Contract.Api.Response.Error(
                     Qualara.Core.Contract.Api.Response.ErrorCode.NotExists,
-                    $"Purchase order {src.SupplierIdentifier} / {src.SupplierReference} not found — import the orders first"));
+                    $"Purchase order {src.SupplierIdentifier} / {src.SupplierReference} not found — import the orders first", ""));
             }
         }
 

@@ -65,7 +65,7 @@ namespace Qualara.SyncTool.Actions.RefundCouponSettlementAction
                         {
                             Count = args.Count,
                             Offset = args.Offset,
-                            OrganizationalUnitId = customerOuId,
+                            OrganizationalUnitId = Optional.New(customerOuId),
                         },
                         request => _refundCouponApiServiceClient.GetRefundCouponPage(request).UnwrapValue()));
             }

@@ -84,7 +84,7 @@ namespace Qualara.SyncTool.Actions.RefundCouponsImportAction
                 // text fail, for example "-5" or "1,000".
                 if (!int.TryParse(refundCouponSource.Identifier.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out int customNumericIdentifier))
                 {
-                    operationResult.Add(new Error(ErrorCode.InternalError, $"Refund coupon number '{refundCouponSource.Identifier}' is not a number: give its digits as Identifier."));
+                    operationResult.Add(new Error(ErrorCode.InternalError, $"Refund coupon number '{refundCouponSource.Identifier}' is not a number: give its digits as Identifier.", ""));
 
                     continue;
                 }
@@ -93,9 +93,9 @@ namespace Qualara.SyncTool.Actions.RefundCouponsImportAction
                 {
                     Kind = RefundCouponKind.PosSale,
                     Amount = refundCouponSource.Amount,
-                    CustomNumericIdentifier = customNumericIdentifier,
+                    CustomNumericIdentifier = Optional.New(customNumericIdentifier),
                     FinancialDate = refundCouponSource.SoldAt.HasValue
-                        ? new DateTimeOffset(refundCouponSource.SoldAt.Value)
+                        ? Optional.New(new DateTimeOffset(refundCouponSource.SoldAt.Value))
                         : (Optional<DateTimeOffset>?)null,
                 });
 

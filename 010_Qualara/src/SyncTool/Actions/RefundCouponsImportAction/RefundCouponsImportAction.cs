@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Qualara.SyncTool.Actions.BaseClasses;
+using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Common;
 using static Qualara.SyncTool.Actions.BaseClasses.BaseImportActionParameterNames;
 using Resource = Qualara.SyncTool.Properties.Resource;

@@ -27,7 +27,7 @@ public class SalesOrderItemsImport
     (ModelController modelController, BaseOleDbImportOptions importOptions)
     : BaseFinancialItemsImport<ExternalSalesOrderItem, SalesOrderItem>(modelController, importOptions)
 {
-    private readonly ISalesOrderApiServiceClient _salesOrderApiServiceClient = AppContainer.Resolve<ISalesOrderApiServiceClient>();
+    private ISalesOrderApiServiceClient _salesOrderApiServiceClient => AppContainer.Resolve<ISalesOrderApiServiceClient>();
     
     private Dictionary<string, SalesOrder> _salesOrders;
     private Dictionary<int, SalesOrder> _salesOrdersById;

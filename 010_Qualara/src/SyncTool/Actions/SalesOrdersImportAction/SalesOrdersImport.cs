@@ -224,7 +224,7 @@ namespace Qualara.SyncTool.Actions.SalesOrdersImportAction
                 // nothing is created, unlike updates, where a missing customer is only a warning.
                 if (GetCustomer(src.CustomerIdentifier) == null)
                 {
-                    res.Add(new Error(ErrorCode.NotExists, string.Format(Resource.WarnCannotFetchCustomer, src.CustomerIdentifier)));
+                    res.Add(new Error(ErrorCode.NotExists, string.Format(Resource.WarnCannotFetchCustomer, src.CustomerIdentifier), ""));
                     continue;
                 }
 
@@ -240,7 +240,7 @@ namespace Qualara.SyncTool.Actions.SalesOrdersImportAction
                 // GetModelUpdates).
                 if (!string.IsNullOrEmpty(src.SalesOrderType) && salesOrderType == null)
                 {
-                    res.Add(new Error(ErrorCode.NotExists, "Cannot find sales order type " + src.SalesOrderType));
+                    res.Add(new Error(ErrorCode.NotExists, "Cannot find sales order type " + src.SalesOrderType, ""));
                     continue;
                 }
 

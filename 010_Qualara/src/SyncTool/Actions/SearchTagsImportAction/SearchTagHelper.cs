@@ -72,7 +72,7 @@ namespace Qualara.SyncTool.Actions.SearchTagsImportAction
       var response = _searchTagApiServiceClient.CreateSearchTag(sendBodyPostContract);
       if (response.IsFailed)
       {
-        operationResult.Add(errorLog: response.Error);
+        operationResult.Add(response.Error);
         return null;
       }
       var webShopCategoryEntityId = response.UnwrapValue();
@@ -94,7 +94,7 @@ namespace Qualara.SyncTool.Actions.SearchTagsImportAction
       var response = _searchTagTypeApiServiceClient.CreateSearchTagType(new CreateSearchTagTypeCommand { DisplayName = SearchTagTypeDisplayName!.Trim() });
       if (response.IsFailed)
       {
-        operationResult.Add(errorLog: response.Error);
+        operationResult.Add(response.Error);
         return null;
       }
       SearchTagTypeId = response.UnwrapValue();
@@ -152,10 +152,10 @@ namespace Qualara.SyncTool.Actions.SearchTagsImportAction
     {
       if (parentSearchTag == null && !string.IsNullOrEmpty(parentName))
       {
-        operationResult.Add(errorLog: new Error(
-                    errorCode: ErrorCode.Validation,
-                    clientMessage: $"Cannot find parent {parentName}",
-                    correlationId: ""));
+        operationResult.Add(new Error(
+                    ErrorCode.Validation,
+                    $"Cannot find parent {parentName}",
+                    ""));
         return false;
       }
       return true;

@@ -756,7 +756,7 @@ public abstract class BaseSettlementAction : BaseAction
             BankRegistrationNumber = paymentInfo != null
                 ? Optional.ToOptional(paymentInfo.BankClearingNumber)
                 : null,
-            PaymentDate = Optional.ToOptional(paymentDueDate)
+            PaymentDate = Optional.New(paymentDueDate)
         });
 
         Actor supplier = info.Supplier;

@@ -16,7 +16,7 @@ public static class DemandHistory
             : sold;
     }
 
-    public static List<MonthSales> Before(MinMaxItem item, DateTime origin, int months)
+    public static List<MonthSales> Before(MinMaxItem item, DateTime origin, int months = 12)
     {
         // Months before the first movement are excluded; without a movement, all months qualify.
         var firstMonth = item.FirstMovement is { } first ? new DateTime(first.Year, first.Month, 1) : DateTime.MinValue;

@@ -128,7 +128,7 @@ namespace Qualara.SyncTool.Common.Analysis
 
             // A blank ABC class counts as "C". An unknown class falls back to the "C" cover, and
             // to 0.5 and 1 months if "C" is missing too.
-            var cover = parameters.Cover.TryGetValue(string.IsNullOrWhiteSpace(abc) ? "C" : abc.Trim().ToUpperInvariant(), out var c) ? c : parameters.Cover.GetValueOrDefault("C", (0.5m, 1m));
+            var cover = parameters.Cover.TryGetValue(string.IsNullOrWhiteSpace(abc) ? "C" : abc.Trim().ToUpperInvariant(), out var c) ? c : parameters.Cover.GetValueOrDefault("C", (Min: 0.5m, Max: 1m));
             var min = (int)Math.Ceiling(perMonth.Value * cover.Min);
             // Max is never below min, even if the cover table has Max under Min. Example: 3.2 per
             // month with cover 0.5 and 1 gives min 2 and max 4.

@@ -38,10 +38,10 @@ namespace Qualara.SyncTool.Common.Analysis
         public int NewProductMonths { get; init; } = 6;
 
         /// <summary>
-        /// Per product class, a factor and months of cover; for example class B uses 0.75 and 1.5
-        /// months.
+        /// Per product class, the months of cover for min and for max; for example class B uses
+        /// 0.75 and 1.5 months.
         /// </summary>
-        public IReadOnlyDictionary<string, (decimal Factor, decimal Months)> Cover { get; init; } =
+        public IReadOnlyDictionary<string, (decimal Min, decimal Max)> Cover { get; init; } =
             new Dictionary<string, (decimal, decimal)>
             {
                 ["A"] = (1m, 2m),

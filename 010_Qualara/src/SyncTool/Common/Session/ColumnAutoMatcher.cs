@@ -396,6 +396,9 @@ public static partial class ColumnAutoMatcher
 
     private static string Joined(IReadOnlyList<string> words) => string.Concat(words);
 
+    /// <summary>Whether two names, their words joined, are spelled at most one mark apart.</summary>
+    private static bool IsNear(IReadOnlyList<string> a, IReadOnlyList<string> b) => EditDistanceAtMostOne(Joined(a), Joined(b));
+
     /// <summary>Whether the two spellings differ in at most one inserted, dropped or changed mark.</summary>
     private static bool EditDistanceAtMostOne(string a, string b)
     {

@@ -152,7 +152,7 @@ public static class OptionParameterAdapter
             ParameterInfo parameter = new ParameterInfo
             {
                 ParameterName = field.Name,
-                ParameterType = field.Kind == Kind.Bool ? ParameterType.Boolean : ParameterType.Other,
+                ParameterType = field.Kind == Kind.Bool ? ParameterType.Boolean : ParameterType.String,
                 ParameterValue = value,
                 SupportOverwrite = true,
             };

@@ -6,6 +6,6 @@ namespace Qualara.SyncTool.Sync.BaseClasses;
 /// </summary>
 public class ModificationModel : BaseModificationInfo
 {
-   public List<ComposedProductsImportAction.ExternalComposedProductItem> AddedComposedProductItems = new();
+   public List<Qualara.SyncTool.Actions.ComposedProductsImportAction.ExternalComposedProductItem> AddedComposedProductItems = new();
    public List<int> RemoveComposedProductItems = new();
 }

@@ -7,6 +7,7 @@ using Qualara.Core.Contract.Tokens;
 using Qualara.Core.Contract.WebClient;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.Security.Web.ServiceClients;
+using Localization = Qualara.PointOfSale.OfflinePos.Store.Localization;
 
 namespace Qualara.PointOfSale.OfflinePos.JalbeZa;
 
@@ -96,16 +97,16 @@ public sealed class SaperaSession : IDisposable
             MarkOffline(e);
             return Localization.Texts.L("Sapera kan ikke nås lige nu. Log på når der er forbindelse.");
         }
-        catch (Exception e) when (SaperaRefusedException.IsSaperaError(e))
+        catch (Exception e) when (MisaviaRefusedException.IsMisaviaError(e))
         {
             return Localization.Texts.LF("Sapera afviste login: {0}", e.Message);
         }
         // The server's own in-response two-factor code, or a code the user typed, both mean the
         // code was wrong. Only a first request without a code asks for one.
-        if (result.ResultCode is LoginResultCode.TwoFactorRequired or LoginResultCode.TwoFactorRequiredInResponse)
+        if (result.ResultCode is LoginResultCode.OneTimePasswordRequired or LoginResultCode.InvalidOneTimePassword)
         {
             AsksForOneTimePassword = true;
-            return result.ResultCode == LoginResultCode.TwoFactorRequiredInResponse ||
+            return result.ResultCode == LoginResultCode.InvalidOneTimePassword ||
                    !string.IsNullOrWhiteSpace(oneTimePassword)
                 ? Localization.Texts.L("Engangskoden passer ikke. Skriv den kode, din godkendelsesapp viser nu.")
                 : Localization.Texts.L("Skriv engangskoden fra din godkendelsesapp.");
@@ -114,11 +115,11 @@ public sealed class SaperaSession : IDisposable
             return result.ResultCode switch
             {
                 LoginResultCode.InvalidCredentials => Localization.Texts.L("Forkert firma, bruger eller adgangskode."),
-                LoginResultCode.InactiveUser => Localization.Texts.L("Brugeren er deaktiveret."),
-                LoginResultCode.AccessDenied => Localization.Texts.L("Adgang nægtet. Kontakt din administrator."),
-                LoginResultCode.LoginAttemptExceeded => Localization.Texts.LF(
+                LoginResultCode.UserDisabled => Localization.Texts.L("Brugeren er deaktiveret."),
+                LoginResultCode.IpBlocked => Localization.Texts.L("Adgang nægtet. Kontakt din administrator."),
+                LoginResultCode.WaitBeforeNextAttempt => Localization.Texts.LF(
                     "For mange forsøg. Vent venligst {0} før næste forsøg.", Delay(result.LoginAttemptDelayInSeconds)),
-                LoginResultCode.TOTPNotEnabled => Localization.Texts.L("Sapera kræver engangskode af brugeren, men den er ikke sat op. Sæt den op i Sapera først."),
+                LoginResultCode.OneTimePasswordDisabled => Localization.Texts.L("Sapera kræver engangskode af brugeren, men den er ikke sat op. Sæt den op i Sapera først."),
                 _ => Localization.Texts.LF("Login lykkedes ikke ({0}).", result.ResultCode),
             };
 
@@ -132,7 +133,8 @@ public sealed class SaperaSession : IDisposable
             result.Token!,
             result.ExpiresIn,
             result.RefreshTokenInfo?.Token,
-            result.RefreshTokenInfo?.ExpiresIn);
+            result.RefreshTokenInfo?.ExpiresIn,
+            OrganizationalUnitId: 0);
 
         // Forretningen kommer fra den person der logger på.
         using (TokenContext.BeginScope(result.Token!))
@@ -172,7 +174,7 @@ public sealed class SaperaSession : IDisposable
         // Every call needs a login. Without one it is a refusal, not offline, so CheckAsync treats
         // it as "not sitting as a register".
         if (_login is not { } login)
-            throw new SaperaRefusedException(Localization.Texts.L("Kassen er ikke logget på Sapera."));
+            throw new MisaviaRefusedException(Localization.Texts.L("Kassen er ikke logget på Sapera."));
 
         // Simulated offline fails before any network use and is reported exactly like a real
         // outage.
@@ -218,15 +220,15 @@ public sealed class SaperaSession : IDisposable
             // An expired login cannot be recovered here, so the stored login is cleared and
             // Changed fires before the refusal is raised.
             LogOut();
-            throw new SaperaRefusedException(Localization.Texts.L("Kassens login hos Sapera er udløbet. Log ind igen i menuen → Log kassen på Sapera."));
+            throw new MisaviaRefusedException(Localization.Texts.L("Kassens login hos Sapera er udløbet. Log ind igen i menuen → Log kassen på Sapera."));
         }
         catch (Exception e) when (NotAnswered(e) is { } problem)
         {
-            throw new SaperaRefusedException(problem);
+            throw new MisaviaRefusedException(problem);
         }
-        catch (Exception e) when (SaperaRefusedException.IsSaperaError(e))
+        catch (Exception e) when (MisaviaRefusedException.IsMisaviaError(e))
         {
-            throw new SaperaRefusedException(e);
+            throw new MisaviaRefusedException(e);
         }
     }
 
@@ -280,7 +282,7 @@ public sealed class SaperaSession : IDisposable
         {
             return false;
         }
-        catch (SaperaRefusedException e)
+        catch (MisaviaRefusedException e)
         {
             LastError = e.Message;
             // The server answered but refused, for example when it is reachable and the user lacks
@@ -342,7 +344,7 @@ public sealed class SaperaSession : IDisposable
             if (_clients is null || _clientsGateway != gatewayUrl)
             {
                 // Dannes på en baggrundstråd, ikke på kassens Dispatcher.
-                var fresh = await Task.Run(() => SaperaClients.Build(gatewayUrl)).ConfigureAwait(false);
+                var fresh = await Task.Run(() => JalbeZas.Build(gatewayUrl)).ConfigureAwait(false);
                 // The old container is disposed only after the new one is built. A failed build
                 // leaves the old clients in place.
                 _clients?.Dispose();
@@ -485,6 +487,6 @@ public static class SellableStores
         // Relies on the server answering in request order with one entry per unit, and on index 0
         // being SellPermission because it is the only permission asked for. A shorter answer
         // throws IndexOutOfRange instead of dropping units.
-        return units.Where((_, index) => results[index].PermissionValues[0] == PermissionValue.Allowed).ToList();
+        return units.Where((_, index) => results[index].PermissionValues[0] == PermissionValue.Allow).ToList();
     }
 }

@@ -69,7 +69,7 @@ internal class ProductPricePreferencesSync : BasePowerBiSync
 		// Deleting by product_id first also removes product and variant preference rows that no
 		// longer exist at the source; the upsert alone would leave them behind.
 		DeletePreferencesForProducts(azure2, changed);
-		return BulkUpsert(azure2, staging2, "dim_product_price_preferences", upsertKeyColumn: "id");
+		return BulkUpsert(azure2, staging2, "dim_product_price_preferences", keyColumn: "id");
 	}
 
 	/// <summary>

@@ -69,8 +69,8 @@ internal class ProductPricesSync : BasePowerBiSync
 		DataTable variantStaging = BuildVariantStaging(changed);
 		int copied = 0;
 		// Empty staging tables are skipped so no upsert call is made for them.
-		if (productStaging.Rows.Count > 0) copied += BulkUpsert(azure, productStaging, "dim_product_prices", upsertKeyColumn: "id");
-		if (variantStaging.Rows.Count > 0) copied += BulkUpsert(azure, variantStaging, "dim_product_prices", upsertKeyColumn: "id");
+		if (productStaging.Rows.Count > 0) copied += BulkUpsert(azure, productStaging, "dim_product_prices", keyColumn: "id");
+		if (variantStaging.Rows.Count > 0) copied += BulkUpsert(azure, variantStaging, "dim_product_prices", keyColumn: "id");
 		return copied;
 	}
 

@@ -31,9 +31,9 @@ namespace Qualara.SyncTool.Actions.Subscriptions.CustomerSubscriptionsImportActi
                 // both changed, the kind is Amount but Percent is still filled.
                 discountSource.Kind = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.Discount) ? CustomerSubscriptionDiscountSourceKind.Amount :
                                       modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.DiscountPct) ? CustomerSubscriptionDiscountSourceKind.Percent : CustomerSubscriptionDiscountSourceKind.FixedPrice;
-                discountSource.Amount = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.Discount) ? src.Discount.ToOptional() : null;
-                discountSource.Percent = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.DiscountPct) ? src.DiscountPct.ToOptional() : null;
-                discountSource.FixedPrice = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.FixedPrice) ? src.FixedPrice.ToOptional() : null;
+                discountSource.Amount = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.Discount) ? src.Discount.New() : null;
+                discountSource.Percent = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.DiscountPct) ? src.DiscountPct.New() : null;
+                discountSource.FixedPrice = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.FixedPrice) ? src.FixedPrice.New() : null;
             }
 
             var factorSource = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.PriceFactor) ||
@@ -48,15 +48,15 @@ namespace Qualara.SyncTool.Actions.Subscriptions.CustomerSubscriptionsImportActi
                 factorSource.Kind = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.PriceFactor) ?
                     CustomerSubscriptionFactorSourceKind.Price : CustomerSubscriptionFactorSourceKind.Quantity;
 
-                factorSource.PriceFactor = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.PriceFactor) ? src.PriceFactor.ToOptional() : null;
-                factorSource.QuantityFactor = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.QtyFactor) ? src.QtyFactor.ToOptional() : null;
+                factorSource.PriceFactor = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.PriceFactor) ? src.PriceFactor.New() : null;
+                factorSource.QuantityFactor = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.QtyFactor) ? src.QtyFactor.New() : null;
             }
 
             modelUpdates.Add(new ChangeCustomerSubscriptionModelUpdate
             {
-                StartPeriod = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.StartAt) ? src.StartAt.ToOptional() : null,
+                StartPeriod = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.StartAt) ? src.StartAt.New() : null,
                 Subject = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.Subject) ? Optional.ToOptionalNullableRefType(src.Subject) : null,
-                EndAt = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.EndAt) ? src.EndAt.ToOptional() : null,
+                EndAt = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.EndAt) ? src.EndAt.New() : null,
                 ShouldRunFullPeriod = modificationInfo.IsFieldModified(CustomerSubscriptionSupportedColumns.ShouldRunFullPeriod) ? src.ShouldRunFullPeriod.ToOptional() : null,
                 Discount = discountSource != null ? discountSource.ToOptional() : null,
                 Factor = factorSource != null ? factorSource.ToOptional() : null,

@@ -288,7 +288,7 @@ public class SubscriptionItemsImport : BaseEntityImportV2<ExternalSubscriptionIt
             // A missing product is recorded on this item, and the loop moves on to the rest.
             if (!string.IsNullOrEmpty(error))
             {
-                operationResult.Add(new Error(ErrorCode.InternalError, error));
+                operationResult.Add(new Error(ErrorCode.InternalError, error, ""));
                 continue;
             }
             
@@ -374,7 +374,7 @@ public class SubscriptionItemsImport : BaseEntityImportV2<ExternalSubscriptionIt
         var modelUpdates = GetModelUpdates(source, destination, modificationModel, out var error);
         if (!string.IsNullOrEmpty(error))
         {
-            operationResult.Add(new Error(ErrorCode.InternalError, error));
+            operationResult.Add(new Error(ErrorCode.InternalError, error, ""));
             return operationResult;
         }
         

@@ -268,7 +268,7 @@ public class SubscriptionsImport :
             {
                 InvoiceSettings = salesInvoiceSettings.ToOptional(),
                 SalesOrderSettings = salesOrderSettings.ToOptional(),
-                InvoicingMethod = src.CreateAsSalesOrder ? SalesSubscriptionInvoicingMethod.SalesOrder : SalesSubscriptionInvoicingMethod.SalesInvoice,
+                InvoicingMethod = src.CreateAsSalesOrder ? SalesSubscriptionInvoicingMethod.SalesOrder : SalesSubscriptionInvoicingMethod.Invoice,
             };
 
             var createSalesSubscriptionResult = _subscriptionApiServiceClient.CreateSalesSubscription(new CreateSalesSubscriptionCommand
@@ -317,14 +317,14 @@ public class SubscriptionsImport :
             SalesOrderSettings = salesOrderState.ToOptional(),
             OrganizationalUnitId = OrganizationalUnitId.ToOptional(),
             Period = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.Period) ? GetSubscriptionPeriodKind(src.Period).ToOptional() : null,
-            StartAt = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.StartAt) ? src.StartAt.ToOptional() : null,
+            StartAt = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.StartAt) ? src.StartAt.New() : null,
             ShouldGroupPerCustomer = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.GroupInvoiceOrderByCustomer) ? src.GroupInvoiceOrderByCustomer.ToOptional() : null,
             ShouldAddLineWithPeriod = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.AddLineWithPeriod) ? src.AddLineWithPeriod.ToOptional() : null,
             ShouldAddLineWithSubject = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.AddLineWithSubject) ? src.AddLineWithSubject.ToOptional() : null,
             ShouldAddLineWithDisplayName = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.AddLineWithDisplayName) ? src.AddLineWithDisplayName.ToOptional() : null,
-            PeriodsCountToRunFirstTime = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.PeriodsToIncludeInFirstRun) ? src.PeriodsToIncludeInFirstRun.ToOptional() : null,
-            ActionCodeId = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.ActionCode) ? GetActionCodeId(src.ActionCode).ToOptional() : null,
-            ActionCodeForNewItemsId = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.ActionCodeForNewItems) ? GetActionCodeId(src.ActionCodeForNewItems).ToOptional() : null,
+            PeriodsCountToRunFirstTime = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.PeriodsToIncludeInFirstRun) ? src.PeriodsToIncludeInFirstRun.New() : null,
+            ActionCodeId = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.ActionCode) ? GetActionCodeId(src.ActionCode).New() : null,
+            ActionCodeForNewItemsId = modificationInfo.IsFieldModified(SubscriptionSupportedColumns.ActionCodeForNewItems) ? GetActionCodeId(src.ActionCodeForNewItems).New() : null,
         }
         );
 

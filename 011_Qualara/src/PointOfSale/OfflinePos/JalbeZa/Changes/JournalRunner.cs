@@ -132,7 +132,7 @@ public sealed class JournalRunner
                     // apply below.
                     var answer = await handler.ApplyAsync(entry);
 
-                    journal.Mark(entry.Id, JournalState.Sent, remoteEcho: answer);
+                    journal.Mark(entry.Id, JournalState.Sent, null, result: answer);
                     // Raised inside the gate, once per applied change, so a handler must not call
                     // RunAsync and wait on it.
                     Applied?.Invoke();

@@ -1,0 +1,101 @@
+// Stand-in for the Qualara server's security module (not in this repo): login, login with a refresh token, login to
+// an organizational unit, logout and the current user, for the users kept under "security/user" (the data file's, or
+// those created through the user service) with their "password".
+using System.Text.Json.Nodes;
+
+namespace Qualara.Stubs.Gateway;
+
+public sealed class Accounts(Store store, string tenant, TimeSpan tokenLifetime)
+{
+    // LoginResultCode.Success/InvalidCredentials and RefreshTokenLoginResultCode.RefreshTokenNotFound, as integers.
+    private const int Success = 1, InvalidCredentials = 2, RefreshTokenNotFound = 3;
+    private const int AuthenticationRequired = 3; // ErrorCode
+
+    private readonly Dictionary<string, Session> _tokens = new(), _refreshTokens = new();
+
+    private sealed record Session(JsonObject User, int OrganizationalUnitId, string TokenId = "");
+
+    public static bool Answers(string service, string operation) =>
+        service == "authentication" && operation is "login" or "loginWithRefreshToken" or "loginToOrganizationalUnit" or "logout"
+        || service == "user" && operation == "getCurrentUser";
+
+    public JsonNode? Answer(string operation, JsonObject sent, string? authorization) => operation switch
+    {
+        "login" => Login(sent),
+        "loginWithRefreshToken" => _refreshTokens.TryGetValue(Text(sent, "refreshToken") ?? "", out var session)
+            ? Issue(session, Shapes.Unwrap(sent["issueRefreshToken"]) is JsonValue v && v.TryGetValue<bool>(out var issue) && issue)
+            : new JsonObject { ["resultCode"] = RefreshTokenNotFound },
+        "loginToOrganizationalUnit" => Issue(SessionOf(authorization) with { OrganizationalUnitId = Number(sent, "organizationalUnitId") }, true),
+        "logout" => Logout(authorization),
+        _ => CurrentUser(SessionOf(authorization)),
+    };
+
+    private JsonNode? Logout(string? authorization)
+    {
+        _tokens.Remove(TokenOf(authorization));
+        return null;
+    }
+
+    private JsonObject Login(JsonObject sent)
+    {
+        var name = Text(sent, "userNameOrEMail")?.Trim();
+        var password = Text(sent, "password");
+        var user = store.All("security/user").FirstOrDefault(u =>
+            (string.Equals(Text(u, "name"), name, StringComparison.OrdinalIgnoreCase) || string.Equals(Text(u, "eMail"), name, StringComparison.OrdinalIgnoreCase))
+            && password is not null && Text(u, "password") == password);
+        var tenantOk = tenant.Length == 0 || string.Equals(Text(sent, "tenantDomainName")?.Trim(), tenant, StringComparison.OrdinalIgnoreCase);
+        return user is null || !tenantOk
+            ? new JsonObject { ["resultCode"] = InvalidCredentials, ["loginAttemptDelayInSeconds"] = 0 }
+            : Issue(new Session(user, Number(user, "organizationalUnitId")), true);
+    }
+
+    /// <summary>A LoginResult (or RefreshTokenLoginResult) with a new token, and a new refresh token when asked.</summary>
+    private JsonObject Issue(Session session, bool refreshToken)
+    {
+        var token = Guid.NewGuid().ToString("N");
+        var tokenId = Guid.NewGuid().ToString();
+        _tokens[token] = session with { TokenId = tokenId };
+        var result = new JsonObject
+        {
+            ["resultCode"] = Success, ["token"] = token, ["tokenId"] = tokenId, ["expiresIn"] = DateTimeOffset.Now + tokenLifetime,
+            ["userInfo"] = new JsonObject { ["id"] = Store.IdOf(session.User), ["displayName"] = Text(session.User, "displayName"), ["tenantName"] = tenant },
+        };
+        if (refreshToken)
+        {
+            var refresh = Guid.NewGuid().ToString("N");
+            _refreshTokens[refresh] = session;
+            result["refreshTokenInfo"] = new JsonObject { ["tokenId"] = Guid.NewGuid().ToString(), ["token"] = refresh, ["expiresIn"] = DateTimeOffset.Now.AddDays(30) };
+        }
+        return result;
+    }
+
+    /// <summary>A GetCurrentUserResult.</summary>
+    private JsonObject CurrentUser(Session session)
+    {
+        var user = (JsonObject)session.User.DeepClone();
+        user.Remove("password");
+        return new JsonObject
+        {
+            ["organizationalUnitId"] = session.OrganizationalUnitId, ["tenantName"] = tenant, ["tokenId"] = session.TokenId, ["user"] = user,
+        };
+    }
+
+    private Session SessionOf(string? authorization) =>
+        _tokens.GetValueOrDefault(TokenOf(authorization)) ?? throw new RefusedException(AuthenticationRequired, "Token is revoked or invalid");
+
+    /// <summary>The raw token; a "Bearer " before it is allowed.</summary>
+    private static string TokenOf(string? authorization) =>
+        authorization?.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) == true ? authorization[7..].Trim() : authorization?.Trim() ?? "";
+
+    private static string? Text(JsonObject o, string name) =>
+        Shapes.Unwrap(Shapes.Get(o, name)) is JsonValue v && v.TryGetValue<string>(out var s) ? s : null;
+
+    private static int Number(JsonObject o, string name) =>
+        Shapes.Unwrap(Shapes.Get(o, name)) is JsonValue v && v.TryGetValue<int>(out var n) ? n : 0;
+}
+
+/// <summary>A refusal, answered as the envelope's error with <paramref name="code"/> (ErrorCode).</summary>
+public sealed class RefusedException(int code, string message) : Exception(message)
+{
+    public int Code { get; } = code;
+}

@@ -1,0 +1,185 @@
+// Stand-in for the Qualara server (the gateway the service clients post to; not in this repo and not rebuilt).
+// It answers POST {base}/api/{module}/{service}/{operation} (JSON, or multipart/form-data for uploads) as HTTP 200 with
+// the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
+// downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
+// every other route works on what the Store keeps, by the operation's prefix. Every request goes to a JSON-lines file.
+// Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
+// RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
+// the program's folder.
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace Qualara.Stubs.Gateway;
+
+public static class GatewayApp
+{
+    private const int NotExists = 5, JsonDeserializationError = 14; // ErrorCode
+
+    private static readonly (string Kind, string[] Prefixes)[] Kinds =
+    [
+        ("create", ["create", "add", "register"]),
+        ("get", ["get", "find", "lookup", "search", "list"]),
+        ("update", ["update", "change", "set"]),
+        ("delete", ["delete", "remove"]),
+    ];
+
+    public static WebApplication Build(string[] args)
+    {
+        var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+        var settings = builder.Configuration.GetSection("Gateway");
+        string? PathOf(string name) => settings[name] is { Length: > 0 } path ? Path.GetFullPath(path, AppContext.BaseDirectory) : null;
+
+        var data = PathOf("Data") is { } dataPath ? JsonNode.Parse(File.ReadAllText(dataPath)) as JsonObject : null;
+        var store = new Store();
+        foreach (var (key, entities) in data?["kept"] as JsonObject ?? [])
+        foreach (var entity in (entities as JsonArray ?? []).OfType<JsonObject>())
+            store.Keep(key, entity, Store.IdOf(entity));
+        var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
+        var shapes = new Shapes(PathOf("Clients"));
+        var log = new RequestLog(PathOf("RequestLog"));
+        var gate = new object();
+
+        var app = builder.Build();
+        app.Logger.LogInformation("Qualara gateway stand-in: {Count} client operations known; requests go to {Log}", shapes.Count, log.Path);
+
+        app.MapPost("/{**path}", async (HttpContext http, string path) =>
+        {
+            var route = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            if (route.Length < 3) return Results.NotFound();
+            JsonObject sent;
+            Store.KeptFile? file;
+            try
+            {
+                (sent, file) = await ReadAsync(http.Request);
+            }
+            catch (JsonException e)
+            {
+                log.Write(http, null);
+                return Fail(JsonDeserializationError, e.Message);
+            }
+            log.Write(http, sent);
+            lock (gate)
+            {
+                try
+                {
+                    return Envelope(route[^3] == "security" && Accounts.Answers(route[^2], route[^1])
+                        ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
+                        : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
+                }
+                catch (RefusedException e)
+                {
+                    return Fail(e.Code, e.Message);
+                }
+            }
+        });
+
+        app.MapGet("/{**path}", (HttpContext http, string path) =>
+        {
+            var route = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            if (route.Length < 3) return Results.NotFound();
+            var sent = new JsonObject();
+            foreach (var (name, value) in http.Request.Query)
+                sent[name] = Scalar(value.ToString());
+            log.Write(http, sent);
+            var key = $"{route[^3]}/{route[^2]}";
+            lock (gate)
+            {
+                var file = Store.RequestedId(sent, route[^2]) is { } id ? store.FileOf(key, id) : null;
+                return file is null ? Fail(NotExists, $"{key} keeps no such file") : Results.File(file.Content, file.MediaType, file.Name);
+            }
+        });
+        return app;
+    }
+
+    /// <summary>Works on what <paramref name="store"/> keeps under "module/service", by the operation's prefix, and
+    /// answers in the shape the client expects.</summary>
+    private static JsonNode? Respond(Store store, Shapes shapes, string module, string service, string operation, JsonObject sent, Store.KeptFile? file)
+    {
+        var key = $"{module}/{service}";
+        var type = shapes.Of(service, operation);
+        var id = Store.RequestedId(sent, service);
+        var one = id is { } named ? store.Find(key, named) : null;
+        List<JsonObject>? many = null;
+        switch (Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind)
+        {
+            case "create":
+                one = store.Keep(key, sent);
+                break;
+            case "get" when id is null:
+                many = store.Filter(key, sent);
+                break;
+            case "get" when one is null && Shapes.NamesOne(type):
+                throw new RefusedException(NotExists, $"{key} keeps no {id}");
+            case "update":
+                // Without an id it is the service's one settings entity.
+                if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
+                if (one is not null) Store.Merge(one, sent);
+                break;
+            case "delete":
+                var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];
+                store.Remove(key, one is not null ? [one] : store.All(key).Where(e => ids.Contains(Store.IdOf(e))));
+                break;
+        }
+        if (file is not null && one is not null && Store.IdOf(one) is { } fileId)
+            store.KeepFile(key, fileId, file);
+        return Shapes.Answer(type, one, many);
+    }
+
+    private static async Task<(JsonObject Sent, Store.KeptFile? File)> ReadAsync(HttpRequest request)
+    {
+        if (!request.HasFormContentType)
+        {
+            var text = await new StreamReader(request.Body).ReadToEndAsync();
+            return (text.Length == 0 ? [] : JsonNode.Parse(text) as JsonObject ?? throw new JsonException("The body is not a JSON object"), null);
+        }
+        var form = await request.ReadFormAsync();
+        var sent = new JsonObject();
+        foreach (var (name, value) in form)
+            sent[Shapes.Camel(name.Trim('"'))] = Scalar(value.ToString());
+        if (form.Files.FirstOrDefault() is not { } upload) return (sent, null);
+        using var content = new MemoryStream();
+        await upload.CopyToAsync(content);
+        sent["fileLength"] = upload.Length;
+        return (sent, new Store.KeptFile(content.ToArray(), upload.FileName,
+            string.IsNullOrEmpty(upload.ContentType) ? "application/octet-stream" : upload.ContentType));
+    }
+
+    /// <summary>A form or query value: a number or a bool when it reads as one.</summary>
+    private static JsonNode Scalar(string value) =>
+        int.TryParse(value, out var number) ? number : bool.TryParse(value, out var flag) ? flag : value;
+
+    private static IResult Envelope(JsonNode? value) =>
+        Json(new JsonObject { ["errorOrValue"] = value is null ? new JsonObject() : new JsonObject { ["value"] = value } });
+
+    private static IResult Fail(int code, string message) =>
+        Json(new JsonObject { ["errorOrValue"] = new JsonObject { ["error"] = new JsonObject { ["errorCode"] = code, ["message"] = message, ["data"] = "" } } });
+
+    private static IResult Json(JsonNode body) => Results.Text(body.ToJsonString(), "application/json");
+
+    /// <summary>Every request, one JSON line each: time, method, path (with the query), body (a password masked).</summary>
+    private sealed class RequestLog
+    {
+        public RequestLog(string? path)
+        {
+            Path = path;
+            if (path is null) return;
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path)!);
+            File.WriteAllText(path, "");
+        }
+
+        public string? Path { get; }
+
+        public void Write(HttpContext http, JsonObject? body)
+        {
+            if (Path is null) return;
+            var logged = body?.DeepClone() as JsonObject;
+            if (logged?.ContainsKey("password") == true) logged["password"] = "***";
+            var line = new JsonObject
+            {
+                ["time"] = DateTimeOffset.Now, ["method"] = http.Request.Method,
+                ["path"] = (http.Request.Path + http.Request.QueryString).ToString(), ["body"] = logged,
+            };
+            lock (this) File.AppendAllText(Path, line.ToJsonString() + Environment.NewLine);
+        }
+    }
+}

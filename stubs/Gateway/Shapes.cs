@@ -1,0 +1,189 @@
+// Stand-in for the Qualara server (not in this repo): gives its answers the shape of the value type T of the
+// Response<T> that each service client expects, read from the Qualara.<Module>.Web.ServiceClients assemblies.
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace Qualara.Stubs.Gateway;
+
+public sealed class Shapes
+{
+    private const string ClientsFiles = "Qualara.*.Web.ServiceClients.dll";
+    private static readonly string[] GoodCodes = ["Success", "Allow", "Done", "Ok"];
+
+    /// <summary>T of Response&lt;T&gt; per "service/operation": a client class XApiServiceClient posts its method
+    /// YAsync to ".../x/y" (module aside: no service name is used by two modules).</summary>
+    private readonly Dictionary<string, Type> _types = new(StringComparer.OrdinalIgnoreCase);
+
+    public Shapes(string? clientsRoot)
+    {
+        foreach (var assembly in ClientAssemblies(clientsRoot))
+        foreach (var type in TypesOf(assembly).Where(t => t.IsClass && t.Name.EndsWith("ApiServiceClient")))
+        {
+            var service = Camel(type.Name[..^"ApiServiceClient".Length]);
+            try
+            {
+                foreach (var method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    if (method.Name.EndsWith("Async") && ValueType(method.ReturnType) is { } value)
+                        _types[$"{service}/{Camel(method.Name[..^"Async".Length])}"] = value;
+            }
+            catch (Exception e) when (e is TypeLoadException or FileNotFoundException) { }
+        }
+    }
+
+    public int Count => _types.Count;
+
+    public Type? Of(string service, string operation) => _types.GetValueOrDefault($"{service}/{operation}");
+
+    /// <summary>The client assemblies already loaded or beside this program, then the newest of each found under
+    /// <paramref name="root"/> (their bin folders).</summary>
+    private static List<Assembly> ClientAssemblies(string? root)
+    {
+        var found = AppDomain.CurrentDomain.GetAssemblies().Where(a => IsClients(a.GetName().Name)).ToList();
+        bool Known(string name) => found.Any(a => a.GetName().Name == name);
+        foreach (var path in Directory.GetFiles(AppContext.BaseDirectory, ClientsFiles))
+            if (!Known(Path.GetFileNameWithoutExtension(path)))
+                found.Add(Assembly.Load(Path.GetFileNameWithoutExtension(path)));
+        if (root is null || !Directory.Exists(root)) return found;
+        var options = new EnumerationOptions { RecurseSubdirectories = true, IgnoreInaccessible = true };
+        foreach (var copies in Directory.EnumerateFiles(root, ClientsFiles, options)
+                     .Where(p => !p.Contains($"{Path.DirectorySeparatorChar}obj{Path.DirectorySeparatorChar}"))
+                     .GroupBy(Path.GetFileNameWithoutExtension))
+            if (!Known(copies.Key))
+                try { found.Add(Assembly.LoadFrom(copies.OrderByDescending(File.GetLastWriteTimeUtc).First())); }
+                catch (Exception e) when (e is BadImageFormatException or FileLoadException) { }
+        return found;
+    }
+
+    private static bool IsClients(string? name) =>
+        name is not null && name.StartsWith("Qualara.") && name.EndsWith(".Web.ServiceClients");
+
+    private static IEnumerable<Type> TypesOf(Assembly assembly)
+    {
+        try { return assembly.GetTypes(); }
+        catch (ReflectionTypeLoadException e) { return e.Types.OfType<Type>(); }
+    }
+
+    /// <summary>Task&lt;Response&lt;T&gt;&gt; (or a ResponseList&lt;T&gt;, a Response&lt;IList&lt;T&gt;&gt;) gives T.</summary>
+    private static Type? ValueType(Type returned)
+    {
+        if (!returned.IsGenericType || returned.GetGenericTypeDefinition() != typeof(Task<>)) return null;
+        for (var r = returned.GetGenericArguments()[0]; r is not null; r = r.BaseType)
+            if (r.IsGenericType && r.GetGenericTypeDefinition().Name == "Response`1") return r.GetGenericArguments()[0];
+        return null;
+    }
+
+    /// <summary>
+    /// The answer of type <paramref name="type"/> (unknown: the plain JSON) about <paramref name="one"/> (the entity
+    /// the request names, or made) or <paramref name="many"/> (those a list request finds).
+    /// </summary>
+    public static JsonNode? Answer(Type? type, JsonObject? one, List<JsonObject>? many)
+    {
+        if (type is null) return one?.DeepClone() ?? (many is null ? null : new JsonArray(many.Select(e => e.DeepClone()).ToArray()));
+        type = Nullable.GetUnderlyingType(type) ?? type;
+        var generic = type.IsGenericType ? type.GetGenericTypeDefinition().Name : "";
+        var first = one ?? many?.FirstOrDefault();
+        if (type.Name == "Unit" || type == typeof(string)) return null;
+        if (type == typeof(bool)) return true;
+        if (IsNumber(type)) return one?["id"]?.DeepClone() ?? (JsonNode)(many?.Count ?? 0);
+        if (type.IsEnum) return Good(type);
+        if (generic is "GetResult`1" or "KeyedResult`2")
+        {
+            var result = new JsonObject { ["resultCode"] = first is null ? 1 : 0, ["value"] = Conform(first, type.GetGenericArguments()[^1]) };
+            if (generic == "KeyedResult`2") result["key"] = Conform(first?["id"], type.GetGenericArguments()[0]);
+            return result;
+        }
+        var entries = many ?? (one is null ? [] : [one]);
+        if (generic == "GetListResult`1")
+            return new JsonObject { ["entities"] = List(type.GetGenericArguments()[0], entries), ["moreAvailable"] = false };
+        if (Element(type) is { } element) return List(element, entries);
+        var properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
+        if (many is not null && properties.FirstOrDefault(p => p.CanWrite && Element(p.PropertyType) is { } e && !IsScalar(e)) is { } list)
+        {
+            // A page: its list holds what was found, its counts count them.
+            var page = new JsonObject { [Camel(list.Name)] = List(Element(list.PropertyType)!, many) };
+            foreach (var count in properties.Where(p => p.Name.EndsWith("Count") && IsNumber(Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType)))
+                page[Camel(count.Name)] = many.Count;
+            return page;
+        }
+        return Conform(first ?? new JsonObject(), type);
+    }
+
+    /// <summary>True for the answers that name one entity (a GetResult, a single object), not a list or a value.</summary>
+    public static bool NamesOne(Type? type)
+    {
+        if (type is null) return false;
+        type = Nullable.GetUnderlyingType(type) ?? type;
+        return !IsScalar(type) && type.Name != "Unit" && Element(type) is null
+               && !(type.IsGenericType && type.GetGenericTypeDefinition().Name is "GetResult`1" or "KeyedResult`2" or "GetListResult`1");
+    }
+
+    private static JsonArray List(Type element, List<JsonObject> entries) =>
+        new(entries.Select(e => Answer(element, e, null)).ToArray());
+
+    /// <summary>What of <paramref name="node"/> fits <paramref name="type"/>: the properties it has, Optional&lt;T&gt; as
+    /// {"value":…}, polymorphic models as sent (with their "modelType"); the rest is left out, so the client's
+    /// deserializer keeps its defaults.</summary>
+    private static JsonNode? Conform(JsonNode? node, Type type)
+    {
+        type = Nullable.GetUnderlyingType(type) ?? type;
+        if (type.IsGenericType && type.GetGenericTypeDefinition().Name == "Optional`1")
+            return Conform(Unwrap(node), type.GetGenericArguments()[0]) is { } inner ? new JsonObject { ["value"] = inner } : null;
+        node = Unwrap(node);
+        if (node is null) return null;
+        if (type == typeof(object)) return node.DeepClone();
+        if (node is JsonValue value) return Fits(value.GetValueKind(), type) ? value.DeepClone() : null;
+        if (Element(type) is { } element)
+            return node is JsonArray array ? new JsonArray(array.Select(i => Conform(i, element)).OfType<JsonNode>().ToArray()) : null;
+        if (node is not JsonObject source || IsScalar(type)) return null;
+        if (source.ContainsKey("modelType")) return source.DeepClone();
+        if (type.IsAbstract || type.IsInterface) return null;
+        var conformed = new JsonObject();
+        foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            if (property.GetIndexParameters().Length == 0 && Conform(Get(source, property.Name), property.PropertyType) is { } fit)
+                conformed[Camel(property.Name)] = fit;
+        return conformed;
+    }
+
+    private static bool Fits(JsonValueKind kind, Type type) => kind switch
+    {
+        JsonValueKind.Number => IsNumber(type) || type.IsEnum,
+        JsonValueKind.True or JsonValueKind.False => type == typeof(bool),
+        JsonValueKind.String => type == typeof(string) || type == typeof(DateTime) || type == typeof(DateTimeOffset)
+                                || type == typeof(Guid) || type == typeof(TimeSpan) || type == typeof(DateOnly) || type == typeof(TimeOnly),
+        _ => false,
+    };
+
+    /// <summary>An Optional's {"value":…} gives its value.</summary>
+    public static JsonNode? Unwrap(JsonNode? node) =>
+        node is JsonObject { Count: 1 } o && o.TryGetPropertyValue("value", out var inner) ? inner : node;
+
+    public static JsonNode? Get(JsonObject source, string name) =>
+        source.FirstOrDefault(p => string.Equals(p.Key, name, StringComparison.OrdinalIgnoreCase)).Value;
+
+    private static Type? Element(Type type)
+    {
+        if (type == typeof(string)) return null;
+        if (type.IsArray) return type.GetElementType();
+        var enumerable = type.IsInterface && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>)
+            ? type
+            : type.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+        return enumerable?.GetGenericArguments()[0];
+    }
+
+    private static JsonNode Good(Type enumType)
+    {
+        var name = Enum.GetNames(enumType).FirstOrDefault(n => GoodCodes.Contains(n, StringComparer.OrdinalIgnoreCase))
+                   ?? Enum.GetNames(enumType).FirstOrDefault();
+        return name is null ? 0 : Convert.ToInt64(Enum.Parse(enumType, name));
+    }
+
+    private static bool IsNumber(Type type) =>
+        type.IsPrimitive && type != typeof(bool) && type != typeof(char) || type == typeof(decimal);
+
+    private static bool IsScalar(Type type) =>
+        type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+        || type == typeof(DateTimeOffset) || type == typeof(Guid) || type == typeof(TimeSpan);
+
+    public static string Camel(string name) => name.Length == 0 ? name : char.ToLowerInvariant(name[0]) + name[1..];
+}

@@ -1,0 +1,97 @@
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.Core.Container;
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Response.Exceptions;
+using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.App;
+using Qualara.Core.Contract.Config;
+using Qualara.Core.Contract.Tokens;
+using Qualara.Core.Contract.WebClient;
+using Qualara.Security.Web.ServiceClients;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.Gateway.Tests;
+
+/// <summary>The gateway stand-in on a loopback port, with the data file it ships with (user "demo", password "demo"), and the
+/// Security service clients pointed at it as the POS and the SyncTool build them.</summary>
+public sealed class GatewayTests : IAsyncLifetime
+{
+    private readonly string _log = Path.Combine(Path.GetTempPath(), $"gateway-{Guid.NewGuid():N}.jsonl");
+    private WebApplication _gateway = null!;
+    private IAppContainer _clients = null!;
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", _log, "--Gateway:Clients", ""]);
+        await _gateway.StartAsync();
+        var builder = new AppContainerBuilder();
+        new Qualara.Core.Contract.ModuleInit().RegisterComponents(builder);
+        var moduleInit = typeof(LoginCommand).Assembly.GetType("Qualara.Security.Web.ServiceClients.ModuleInit", throwOnError: true)!;
+        ((IModuleRegistrar)Activator.CreateInstance(moduleInit, nonPublic: true)!).RegisterComponents(builder);
+        builder.RegisterInstance(new WebClientConfiguration { BaseAddress = _gateway.Urls.Single() });
+        builder.RegisterInstance<IKeyValueConfiguration>(new NoKeys());
+        _clients = builder.Build();
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _gateway.DisposeAsync();
+        File.Delete(_log);
+    }
+
+    [Fact]
+    public async Task Logs_in_through_the_security_client_and_refuses_a_wrong_password()
+    {
+        var authentication = _clients.Resolve<IAuthenticationApiServiceAsyncClient>();
+        var users = _clients.Resolve<IUserApiServiceAsyncClient>();
+
+        var refused = (await authentication.LoginAsync(Login("demo", "wrong"))).UnwrapValue();
+        Assert.Equal((LoginResultCode.InvalidCredentials, null), (refused.ResultCode, refused.Token));
+
+        var login = (await authentication.LoginAsync(Login("demo", "demo"))).UnwrapValue();
+        Assert.Equal(LoginResultCode.Success, login.ResultCode);
+        using (TokenContext.BeginScope(login.Token))
+            Assert.Equal("demo", (await users.GetCurrentUserAsync(new GetCurrentUserRequest())).UnwrapValue().User.Name);
+        await Assert.ThrowsAsync<AuthenticationRequiredException>(async () =>
+            (await users.GetCurrentUserAsync(new GetCurrentUserRequest())).UnwrapValue());
+
+        // The SyncTool's way: the blocking client, with the refresh token.
+        var refreshed = _clients.Resolve<IAuthenticationApiServiceClient>().LoginWithRefreshToken(new LoginWithRefreshTokenCommand
+        {
+            TenantDomainName = "demo", RefreshToken = login.RefreshTokenInfo.Token, IssueRefreshToken = true,
+        }).UnwrapValue();
+        Assert.Equal(RefreshTokenLoginResultCode.Success, refreshed.ResultCode);
+        Assert.NotEqual(login.Token, refreshed.Token);
+    }
+
+    [Fact]
+    public async Task Keeps_what_a_client_creates_updates_and_deletes_and_logs_the_requests()
+    {
+        var users = _clients.Resolve<IUserApiServiceAsyncClient>();
+
+        var id = (await users.CreateUserAsync(new CreateUserCommand { Name = "bob", DisplayName = "Bob", Password = "pw", OrganizationalUnitId = 1 })).UnwrapValue().Id;
+        await users.UpdateUserAsync(new UpdateUserCommand { EntityId = id, ModelUpdates = [new SetEmailUserModelUpdate { EMail = "bob@localhost" }] });
+        var bob = (await GetUser(users, id)).UnwrapValue();
+        Assert.Equal(("bob", "Bob", "bob@localhost"), (bob.Name, bob.DisplayName, bob.EMail));
+        Assert.Equal(LoginResultCode.Success,
+            (await _clients.Resolve<IAuthenticationApiServiceAsyncClient>().LoginAsync(Login("bob", "pw"))).UnwrapValue().ResultCode);
+
+        await users.DeleteUserAsync(new DeleteUserCommand { EntityId = id });
+        Assert.Equal(GetResultCode.NotExists, (await GetUser(users, id)).ResultCode);
+
+        var logged = File.ReadAllLines(_log).Select(line => JsonNode.Parse(line)!).ToList();
+        Assert.Contains(logged, line => (string?)line["path"] == "/api/security/user/createUser" && (string?)line["body"]!["name"] == "bob");
+    }
+
+    private static async Task<GetResult<User>> GetUser(IUserApiServiceAsyncClient users, int id) =>
+        (await users.GetUserAsync(new GetUserRequest { Id = Optional.New(id), QueryBy = QueryUserBy.Id })).UnwrapValue();
+
+    private static LoginCommand Login(string user, string password) =>
+        new() { TenantDomainName = "demo", UserNameOrEMail = user, Password = password };
+
+    private sealed class NoKeys : IKeyValueConfiguration
+    {
+        public IReadOnlyDictionary<string, string> Dictionary { get; } = new Dictionary<string, string>();
+    }
+}

@@ -1,0 +1,83 @@
+using Newtonsoft.Json.Linq;
+using Qualara.Ai.Web.ServiceClients;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.WebClient;
+using Qualara.Media.Web.ServiceClients;
+
+namespace Qualara.ServiceClients.Tests;
+
+public class ServiceClientTests
+{
+    public static IEnumerable<object[]> Modules() => Clients.Modules();
+
+    [Theory]
+    [MemberData(nameof(Modules))]
+    public void Every_interface_a_module_registers_resolves_to_its_client(string module)
+    {
+        var (container, registered) = Clients.Build("http://127.0.0.1:1/", Clients.ModuleInit(module));
+
+        Assert.NotEmpty(registered);
+        foreach (var (from, to) in registered)
+            Assert.IsType(to, container.Resolve(from));
+        // Each client is registered under the service type it serves, and every contract both plain and as IWebClient<>.
+        foreach (var (from, to) in registered)
+        {
+            var contract = from.IsGenericType && from.GetGenericTypeDefinition() == typeof(IWebClient<>) ? from.GetGenericArguments()[0] : from;
+            Assert.Contains((contract, to), registered);
+            Assert.Contains((typeof(IWebClient<>).MakeGenericType(contract), to), registered);
+            Assert.Contains((to.BaseType!.GetGenericArguments()[0], to), registered);
+        }
+    }
+
+    [Fact]
+    public async Task A_command_goes_to_its_route_and_the_result_comes_back()
+    {
+        using var gateway = new Gateway("""{"errorOrValue":{"value":{"improvedText":"Better text."}}}""");
+        var (container, _) = Clients.Build(gateway.Url, Clients.ModuleInit("Qualara.Ai.Web.ServiceClients"));
+
+        var response = await container.Resolve<IImproveTextApiServiceAsyncClient>()
+            .ImproveTextAsync(new ImproveTextCommand { Text = "better text", Kind = TextImproveKind.PlainText });
+
+        Assert.Equal("Better text.", response.UnwrapValue().ImprovedText);
+        var got = await gateway.Served;
+        Assert.Equal(("POST", "/api/ai/improveText/improveText"), (got.Method, got.Url));
+        var body = JObject.Parse(got.Body);
+        Assert.Equal("better text", (string?)body["text"]);
+        Assert.Equal((int)TextImproveKind.PlainText, (int)body["kind"]!);
+    }
+
+    [Fact]
+    public async Task A_media_item_downloads_with_a_get()
+    {
+        using var gateway = new Gateway("PDF-BYTES", "application/pdf",
+            response => response.AddHeader("Content-Disposition", "inline; filename=bill.pdf"));
+        var (container, _) = Clients.Build(gateway.Url, Clients.ModuleInit("Qualara.Media.Web.ServiceClients"));
+
+        using var file = (await container.Resolve<IMediaItemApiServiceAsyncClient>()
+            .GetMediaItemStreamAsync(new GetMediaItemStreamRequest { Id = 9 })).UnwrapValue();
+
+        Assert.Equal("PDF-BYTES", await new StreamReader(file.Stream).ReadToEndAsync());
+        var got = await gateway.Served;
+        Assert.Equal(("GET", "/api/media/mediaItem/getMediaItemStream/?id=9"), (got.Method, got.Url));
+    }
+
+    [Fact]
+    public async Task A_media_item_uploads_as_a_multipart_form()
+    {
+        using var gateway = new Gateway("""{"errorOrValue":{"value":41}}""");
+        var (container, _) = Clients.Build(gateway.Url, Clients.ModuleInit("Qualara.Media.Web.ServiceClients"));
+
+        var id = await container.Resolve<IMediaItemApiServiceAsyncClient>().CreateMediaItemAndUploadAsync(new CreateMediaItemAndUploadCommand
+        {
+            FileName = "a.txt", MediaItemName = "note", MediaType = "text/plain",
+            FileRepresentation = new MemoryStream("file-content"u8.ToArray()),
+        });
+
+        Assert.Equal(41, id.UnwrapValue());
+        var got = await gateway.Served;
+        Assert.Equal(("POST", "/api/media/mediaItem/createMediaItemAndUpload"), (got.Method, got.Url));
+        Assert.StartsWith("multipart/form-data", got.ContentType);
+        Assert.Contains("file-content", got.Body);
+        Assert.Contains("name=\"MediaItemName\"", got.Body);
+    }
+}
