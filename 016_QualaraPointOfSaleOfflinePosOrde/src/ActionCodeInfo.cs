@@ -7,22 +7,22 @@ public sealed record ActionCodeInfo(
     int Id,
     string Name,
     bool ExemptVat,
-    ActionCodeAccountMode AccountMode = ActionCodeAccountMode.None,
+    ActionCodeAccountMode? AccountMode = null,
     bool UseCostPrice = false)
 {
     /// <summary>Whether a line with this code is admissible on the chosen instance.</summary>
     public bool FitsLine(OrderLineEdit line, int? orderInstanceId) => AccountMode switch
     {
-        ActionCodeAccountMode.Stock => orderInstanceId is not null,
-        ActionCodeAccountMode.Consignment => orderInstanceId is not null,
-        ActionCodeAccountMode.Production =>
+        ActionCodeAccountMode.UseInstanceManufacturerAccount => orderInstanceId is not null,
+        ActionCodeAccountMode.CostRelatedInstance => orderInstanceId is not null,
+        ActionCodeAccountMode.PartSaleSelectedInstance =>
             line.Quantity > 0m && (line.Price ?? line.ExpectedPrice ?? 0m) >= 0m,
         _ => true
     };
 
-    /// <summary>A code that books against the order's own chosen instance.</summary>
+    /// <summary>A code that books against an instance chosen on the line.</summary>
     public bool IsOnChosenInstance =>
-        AccountMode is ActionCodeAccountMode.InstanceStock or ActionCodeAccountMode.InstanceConsignment;
+        AccountMode is ActionCodeAccountMode.CostSelectedInstance or ActionCodeAccountMode.PartSaleSelectedInstance;
 
     /// <summary>The line's resolved price under this code; null when the code prices from cost and none is known.</summary>
     public decimal? PriceFor(OrderLineEdit line) =>

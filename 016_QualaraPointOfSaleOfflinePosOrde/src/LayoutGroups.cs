@@ -57,7 +57,7 @@ public static partial class LayoutGroups
 	/// A single line of text narrower than the grid, with nothing of a field's to it.
 	/// </summary>
 	public static bool IsCaption(LayoutCell cell) =>
-		cell.Kind is null or SalesOrderFieldKind.None
+		cell.Kind is null
 		&& cell.ColumnSpan < GridColumns
 		&& cell.RichText is { } html
 		&& Text(html) is { Length: > 0 and <= CaptionMaxLength } text

@@ -85,9 +85,9 @@ public sealed class OrderEdit
 
     /// <summary>Om ordern kan ändras.</summary>
     public bool IsEditable
-        => IsQuote ? QuoteState is null or SalesOrderQuoteState.Valued
-                     : State is null or SalesOrderState.New or SalesOrderState.Preliminary
-                                or SalesOrderState.Booked;
+        => IsQuote ? QuoteState is null or SalesOrderQuoteState.Draft
+                     : State is null or SalesOrderState.Draft or SalesOrderState.InProgress
+                                or SalesOrderState.WorkDone;
 
     /// <summary>
     /// Tar över orderhuvudet från en annan order — allt utom raderna, offertens id

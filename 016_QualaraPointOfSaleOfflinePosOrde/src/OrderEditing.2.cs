@@ -367,9 +367,9 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
             // results leaves every line without a discount.
             foreach (((OrderLineEdit Line, CreateSalesOrderQuoteItemModelUpdate Change) it, DiscountCalculationLineResult discount) in lines.Zip(result.Lines ?? Array.Empty<DiscountCalculationLineResult>()))
             {
-                // Only results given as an amount are used; any other kind leaves the line's
+                // Only correctly calculated results are used; any other kind leaves the line's
                 // discount unset.
-                if (discount.AmountKind != DiscountAmountKind.DiscountAmount)
+                if (discount.AmountKind != DiscountAmountKind.CalculatedCorrectly)
                 {
                     continue;
                 }

@@ -71,8 +71,8 @@ public sealed partial class OrderEditing
             })).UnwrapValue();
         }, "UpdateQuoteAsync");
 
-        // Any code but Ok throws, so the caller never continues as if the quotation were saved.
-        if (reply.Code != UpdateSalesOrderQuoteResultCode.Ok)
+        // Any code but Success throws, so the caller never continues as if the quotation were saved.
+        if (reply.Code != UpdateSalesOrderQuoteResultCode.Success)
         {
             throw new InvalidOperationException(Texts.LF("Sapera gemte ikke tilbuddet: {0}", reply.Code));
         }
@@ -251,18 +251,18 @@ public sealed partial class OrderEditing
             // A duplicate UniqueId means Sapera already created this order on an earlier attempt,
             // so its id is adopted instead of failing; the identifier is filled in from the fetch
             // below.
-            case CreateSalesOrderResultCode.AlreadyExists when
+            case CreateSalesOrderResultCode.FoundDuplicates when
                 reply.CheckDuplicatesResult?.DuplicateEntityId is { } orderId:
                 order.Id = orderId;
                 break;
-            case CreateSalesOrderResultCode.Ok when reply.SalesOrder is { } saved:
+            case CreateSalesOrderResultCode.Success when reply.SalesOrder is { } saved:
                 (order.Id, order.Identifier) = (saved.Id, saved.Identifier);
                 break;
             default:
                 throw new InvalidOperationException(Texts.LF("Sapera oprettede ikke ordren: {0}", reply.Code));
         }
 
-        // The order is read back even after Ok, so identifier, state and unit reflect what Sapera
+        // The order is read back even after Success, so identifier, state and unit reflect what Sapera
         // stored, including for an order adopted as a duplicate.
         var opened = await FetchAsync(order.Id!.Value) ??
                      throw new InvalidOperationException(Texts.L("Ordren Sapera oprettede kan ikke læses"));
@@ -292,7 +292,7 @@ public sealed partial class OrderEditing
                     ModelUpdates = updates
                 })).UnwrapValue();
             }, "SaveAsync");
-            if (reply.Code != UpdateSalesOrderResultCode.Ok)
+            if (reply.Code != UpdateSalesOrderResultCode.Success)
             {
                 throw new InvalidOperationException(Texts.LF("Sapera gemte ikke ordren: {0}", reply.Code));
             }

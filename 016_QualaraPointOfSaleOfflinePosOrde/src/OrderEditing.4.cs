@@ -3,6 +3,7 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
+using Localization = Qualara.PointOfSale.OfflinePos.Store.Localization;
 
 namespace Qualara.PointOfSale.OfflinePos.Orders;
 
@@ -59,7 +60,7 @@ public sealed partial class OrderEditing
                         SalesOrderId = orderId,
                         Product = new()
                         {
-                            Kind = ProductDescriptorKind.Product,
+                            Kind = ProductDescriptorKind.Id,
                             Id = line.ProductId.ToOptional()
                         },
                         VariantId = line.VariantId?.ToOptional(),
@@ -268,7 +269,7 @@ public sealed partial class OrderEditing
         {
             ActionCodeId = code.Id,
             ProductId = line.ProductId,
-            ProductInstanceId = code.AccountMode is ActionCodeAccountMode.Instance or ActionCodeAccountMode.SaleOrReInstance ? orderInstanceId : code.AccountMode is ActionCodeAccountMode.ReplenishmentInstance or ActionCodeAccountMode.ReplenishmentReInstance ? line.CostInstanceId : null,
+            ProductInstanceId = code.AccountMode is ActionCodeAccountMode.UseInstanceManufacturerAccount or ActionCodeAccountMode.CostRelatedInstance ? orderInstanceId : code.AccountMode is ActionCodeAccountMode.CostSelectedInstance or ActionCodeAccountMode.PartSaleSelectedInstance ? line.CostInstanceId : null,
             OrganizationalUnitId = organizationalUnitId
         })).UnwrapValue());
         // Only an explicit false fails. A null IsSuccess passes on to the settings.

@@ -282,44 +282,10 @@ public sealed partial class OrderEditing
             : [];
 
     /// <summary>
-    /// Customers are fetched without a server-side filter, then filtered here: enabled customers
-    /// with a name whose full name or name contains the trimmed search, case-insensitive under the
-    /// current culture. An empty or blank search matches every such customer. At most the first ten
-    /// matches are kept, in server order.
+    /// Customers whose name, number or phone matches the search, at most eight; disabled ones too.
     /// </summary>
     public async Task<IReadOnlyList<CustomerInfo>> CustomersAsync(string search) =>
-        await _session.CallAsync(async clients => (await clients
-            .Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>()
-            .GetActorsAsync(new Qualara.Actors.Web.ServiceClients.GetActorsRequest
-            {
-                PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.DebtorCategories,
-            })).UnwrapValue()
-            .Where(it => it.IsCustomer && it.IsEnabled && !it.Name.IsNullOrEmpty()
-                         && (search.Trim().Length == 0
-                             || it.FullName.Contains(search.Trim(), StringComparison.CurrentCultureIgnoreCase)
-                             || it.Name.Contains(search.Trim(), StringComparison.CurrentCultureIgnoreCase)))
-            .Take(10)
-            .Select(it => new CustomerInfo
-            {
-                Id = it.Id,
-                Are2B2C = it.IsTypePrivate,
-                Is2B2C = it.IsTypePrivate,
-                B2BAccountingCategoryId = it.DebtorCategoryIds?.FirstOrDefault(category =>
-                    !(category.SystemName ?? "").EndsWith("_Private", StringComparison.OrdinalIgnoreCase))?.Id ?? 0,
-                B2CAccountingCategoryId = it.DebtorCategoryIds?.FirstOrDefault(category =>
-                    (category.SystemName ?? "").EndsWith("_Private", StringComparison.OrdinalIgnoreCase))?.Id ?? 0,
-                Name = String.IsNullOrEmpty(it.Name.FirstName) ? it.Name.LastName : $"{it.Name.FirstName} {it.Name.LastName}",
-                CivilRegistrationNumber = it.CivilRegistrationNumber,
-                Sort = it.CustomerNumber ?? "",
-                Identifier = it.Identifier ?? "",
-                Reference = string.Join(", ", new[] { it.Name.LastName, it.Name.FirstName }
-                    .Where(name => !string.IsNullOrWhiteSpace(name))),
-                Addresses = (it.Addresses ?? new List<Qualara.Core.Contract.Api.Addresses.Address>())
-                    .Where(address => !string.IsNullOrWhiteSpace(address.AddressLine1))
-                    .Select(address => new OrderAddress(address.AddressLine1, Blank(address.AddressLine2),
-                        address.PostalCode ?? "", Blank(address.PostalDistrict), Blank(address.Country)))
-                    .ToList()
-            }).ToList(), nameof(CustomersAsync));
+        await SearchCustomersAsync(search) ?? [];
 
     /// <summary>
     /// Online, the result is the server's answer alone, at most ten users. Offline with a cache,

@@ -278,8 +278,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
 
             public async Task<SalesOrder?> LoadOrderAsync(IAppContainer clients)
             {
-                // Lines, order and line EAV fields, extra lines and applied rules are requested
-                // together so the editor has everything in one call. Returns the default when the
+                // Everything the editor needs (ForEdit) is requested together, in one call. Returns the default when the
                 // result carries no value.
                 return
                     (
@@ -288,11 +287,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
                             (new GetSalesOrderRequest
                             {
                                 Id = id,
-                                PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.Lines
-                                    | SalesOrderProperties.OrderEavFields
-                                    | SalesOrderProperties.LineEavFields
-                                    | SalesOrderProperties.ExtraLines
-                                    | SalesOrderProperties.AppliedRules)
+                                PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.ForEdit)
                             })
                     )
                         .UnwrapValue()

@@ -36,7 +36,7 @@ public sealed partial class OrderEditing
             Id = order.Id,
             Identifier = order.Identifier,
             State = order.State,
-            StateName = StateNames.GetValueOrDefault((int)order.State, order.State.ToString()).L(),
+            StateName = Texts.L(StateNames.GetValueOrDefault((int)order.State, order.State.ToString())),
             TypeId = order.Type?.Id ?? 0,
             OrganizationalUnitId = order.OrganizationalUnitId,
             CustomerId = order.Customer?.ActorId,

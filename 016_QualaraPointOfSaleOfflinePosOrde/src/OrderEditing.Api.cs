@@ -61,12 +61,10 @@ public sealed partial class OrderEditing
                 RoleSystemName = "Customer".ToOptional(),
                 SearchPattern = search.Trim().ToOptional(),
                 EnabledStates = new List<ActorEnabledState> { ActorEnabledState.Enabled, ActorEnabledState.Disabled }.ToOptional<IList<ActorEnabledState>>(),
-                PropertiesToLoad = ActorProperties.Id | ActorProperties.DisplayName | ActorProperties.PhoneNumber
+                PropertiesToLoad = ActorProperties.Phones | ActorProperties.Emails
             })).UnwrapValue();
 
-            // The name falls back from the display name to the system name and then to the
-            // username.
-            return page.Entries.Select(it => new CustomerInfo(it.Id, it.DisplayName ?? it.SystemName ?? it.Username, it.PhoneNumber)).ToList();
+            return page.Entries.Select(Projections.Instance.ToCustomerInfo).ToList();
         });
     }
 
@@ -83,7 +81,7 @@ public sealed partial class OrderEditing
                 Count = 30,
                 SearchPattern = search.Trim().ToOptional(),
                 IsSoldStates = new List<ProductInstanceIsSoldState> { ProductInstanceIsSoldState.NotSold }.ToOptional<IList<ProductInstanceIsSoldState>>(),
-                PropertiesToLoad = (ProductInstancePageProperties.MainData | ProductInstancePageProperties.BaseData | ProductInstancePageProperties.OwnerId | ProductInstancePageProperties.AspUserId).ToOptional()
+                PropertiesToLoad = ProductInstancePageProperties.Product.ToOptional()
             })).UnwrapValue());
 
         // The page carries the stock of its instances.

@@ -176,9 +176,9 @@ public sealed partial class OrderEditing
         // kind.
         return reaction.ActionKind switch
         {
-            SalesOrderReactionOnBooleanFieldKind.AddProducts when reaction.AddProductsToSalesOrder is { } add
+            SalesOrderReactionOnBooleanFieldKind.AddProductsToSalesOrder when reaction.AddProductsToSalesOrder is { } add
                 => new FieldReaction(add.Products.Select(it => new ReactionProduct(it.ProductId, it.Quantity)).ToList(), add.CauseReference, null),
-            SalesOrderReactionOnBooleanFieldKind.RemoveProducts when reaction.RemoveProductsFromSalesOrder is { } remove
+            SalesOrderReactionOnBooleanFieldKind.RemoveProductsFromSalesOrder when reaction.RemoveProductsFromSalesOrder is { } remove
                 => new FieldReaction([], null, remove.CauseReference),
             _ => new FieldReaction([], null, null)
         };
@@ -203,7 +203,7 @@ public sealed partial class OrderEditing
         [SalesOrderQuoteState.Draft] = "Kladde",
         [SalesOrderQuoteState.Accepted] = "Accepteret",
         [SalesOrderQuoteState.Discarded] = "Kasseret",
-        [SalesOrderQuoteState.SecondRevisionAccepted] = "Anden revision accepteret"
+        [SalesOrderQuoteState.OtherRevisionAccepted] = "Anden revision accepteret"
     };
 
     /// <summary>Opslag af handlingskoder pr. id.</summary>

@@ -223,7 +223,7 @@ public sealed partial class OrderEditing
                 .Where(it => systemNames.ContainsKey(it.FieldId) || it.Field != null)
                 .ToDictionary(it => it.Field?.SystemName ?? systemNames[it.FieldId], Value),
 
-            Lines = (o.SalesOrderQuoteItems ?? []).OrderBy(it => it.Order).Select(Line).ToList()
+            Lines = (o.SalesOrderQuoteItems ?? []).OrderBy(it => it.Order).Select(Projections.Instance.ToLineEdit).ToList()
         };
     }
 
@@ -250,13 +250,13 @@ public sealed partial class OrderEditing
                 .UnwrapValue(),
             nameof(CreateQuoteAsync));
 
-        // Success yields the new id; AlreadyExistsForUniqueId yields the id of the quote already
+        // Success yields the new id; FoundDuplicates yields the id of the quote already
         // made under this UniqueId; any other code leaves id null so the next line throws with
         // that code.
         var id = result.Code switch
         {
             CreateSalesOrderQuoteResultCode.Success => result.Id,
-            CreateSalesOrderQuoteResultCode.AlreadyExistsForUniqueId =>
+            CreateSalesOrderQuoteResultCode.FoundDuplicates =>
                 result.CheckDuplicatesResult?.DuplicateEntityId,
             _ => null
         };

@@ -22,50 +22,39 @@ public static class OrderTypeInfoExtensions
 	{
 		var cells = new List<LayoutCell>
 		{
-			// row 0: website
-			new(SalesOrderFieldKind.Hostname, null, Row: 0, Col: 0, Span: 2),
-			new(SalesOrderFieldKind.WebLock, null, Row: 0, Col: 2, Span: 2),
-			new(SalesOrderFieldKind.AffiliateCode, null, Row: 0, Col: 4, Span: 2),
-			new(SalesOrderFieldKind.Number, null, Row: 0, Col: 6, Span: 3),
-			new(SalesOrderFieldKind.UndoInvoice, null, Row: 0, Col: 9, Span: 3),
+			// rows 0-6: the order
+			Cell(SalesOrderFieldKind.Identifier, row: 0, col: 0, span: 3),
+			Cell(SalesOrderFieldKind.OrderType, row: 0, col: 3, span: 3),
+			Cell(SalesOrderFieldKind.State, row: 0, col: 6, span: 3),
+			Cell(SalesOrderFieldKind.OrganizationalUnit, row: 0, col: 9, span: 3),
+			Cell(SalesOrderFieldKind.Customer, row: 1, col: 0, span: 6),
+			Cell(SalesOrderFieldKind.OtherPayer, row: 1, col: 6, span: 6),
+			Cell(SalesOrderFieldKind.Email, row: 2, col: 0, span: 4),
+			Cell(SalesOrderFieldKind.Phone, row: 2, col: 4, span: 4),
+			Cell(SalesOrderFieldKind.DeliveryAddress, row: 2, col: 8, span: 4),
+			Cell(SalesOrderFieldKind.RequisitionNumber, row: 3, col: 0, span: 4),
+			Cell(SalesOrderFieldKind.CustomerReferenceNumber, row: 3, col: 4, span: 4),
+			Cell(SalesOrderFieldKind.PaymentTerm, row: 3, col: 8, span: 4),
+			Cell(SalesOrderFieldKind.Subject, row: 4, col: 0, span: 12),
+			Cell(SalesOrderFieldKind.ProductInstance, row: 5, col: 0, span: 4),
+			Cell(SalesOrderFieldKind.ParentSalesOrder, row: 5, col: 4, span: 4),
+			Cell(SalesOrderFieldKind.CollectAtOrganizationalUnit, row: 5, col: 8, span: 4),
+			Cell(SalesOrderFieldKind.MaxTotal, row: 6, col: 0, span: 4),
+			Cell(SalesOrderFieldKind.InvoiceDate, row: 6, col: 4, span: 4),
+			Cell(SalesOrderFieldKind.Currency, row: 6, col: 8, span: 4),
 
-			// rows 1-2: sales details
-			new(SalesOrderFieldKind.Customer, null, Row: 1, Col: 0, Span: 4),
-			new(SalesOrderFieldKind.Date_, null, Row: 1, Col: 4, Span: 2),
-			new(SalesOrderFieldKind.CustomTags, null, Row: 1, Col: 6, Span: 6),
-			new(SalesOrderFieldKind.Contact, null, Row: 2, Col: 0, Span: 6),
-			new(SalesOrderFieldKind.SalesMan, null, Row: 2, Col: 6, Span: 3),
-			new(SalesOrderFieldKind.CreationDate, null, Row: 2, Col: 9, Span: 3),
+			// right block, rows 0-2: the task
+			Cell(SalesOrderFieldKind.TaskType, row: 0, col: 12, span: 6),
+			Cell(SalesOrderFieldKind.TaskState, row: 0, col: 18, span: 6),
+			Cell(SalesOrderFieldKind.Assignee, row: 1, col: 12, span: 6),
+			Cell(SalesOrderFieldKind.PromisedCompletionDate, row: 1, col: 18, span: 6),
+			Cell(SalesOrderFieldKind.StartDate, row: 2, col: 12, span: 6),
+			Cell(SalesOrderFieldKind.EndDate, row: 2, col: 18, span: 6),
 
-			// rows 3-4: reference
-			new(SalesOrderFieldKind.ExternalReference, null, Row: 3, Col: 0, Span: 6),
-			new(SalesOrderFieldKind.ExternalId, null, Row: 3, Col: 6, Span: 6),
-			new(SalesOrderFieldKind.DocumentNr, null, Row: 4, Col: 0, Span: 6),
-			new(SalesOrderFieldKind.Reference, null, Row: 4, Col: 6, Span: 3),
-			new(SalesOrderFieldKind.ManualId, null, Row: 4, Col: 9, Span: 3),
-
-			// row 5: fleet
-			new(SalesOrderFieldKind.Fleet, null, Row: 5, Col: 0, Span: 12),
-
-			// row 6: per-fleet editor
-			new(SalesOrderFieldKind.FleetCustomer, null, Row: 6, Col: 0, Span: 3),
-			new(SalesOrderFieldKind.TaxCode, null, Row: 6, Col: 3, Span: 3),
-			new(SalesOrderFieldKind.TaxCheck, null, Row: 6, Col: 6, Span: 3),
-
-			// right block, rows 0-1: treatment panels
-			new(SalesOrderFieldKind.TreatmentGenderPanel, null, Row: 0, Col: 12, Span: 5),
-			new(SalesOrderFieldKind.OrderingTreatmentPanel, null, Row: 0, Col: 17, Span: 4),
-
-			new(SalesOrderFieldKind.PatientOrderingTreatmentPanel, null, Row: 0, Col: 21, Span: 3),
-			new(SalesOrderFieldKind.PatientGenderPanel, null, Row: 1, Col: 12, Span: 6),
-
-			// right block, rows 1-4: totals/payment
-			new(SalesOrderFieldKind.Discount, null, Row: 1, Col: 18, Span: 6),
-			new(SalesOrderFieldKind.Invoice, null, Row: 2, Col: 12, Span: 12, Height: 3),
-
-			// right block, rows 5-7: notes
-			new(SalesOrderFieldKind.Observations, null, Row: 5, Col: 12, Span: 6, Height: 3),
-			new(SalesOrderFieldKind.AddNote, null, Row: 5, Col: 18, Span: 6, Height: 3),
+			// right block, rows 3-7: description and notes
+			Cell(SalesOrderFieldKind.Description, row: 3, col: 12, span: 12, height: 2),
+			Cell(SalesOrderFieldKind.PublicNote, row: 5, col: 12, span: 6, height: 3),
+			Cell(SalesOrderFieldKind.InternalNote, row: 5, col: 18, span: 6, height: 3),
 		};
 
 		// custom fields, in type order, two per row, each mapped to its uuid
@@ -74,11 +63,14 @@ public static class OrderTypeInfoExtensions
 		// column 0. Custom fields only fill columns 0-11 of the left block. With no fields, only
 		// the core cells are returned.
 		foreach (var (f, i) in type.Fields.Select((it, i) => (it, i)))
-			cells.Add(new LayoutCell(SalesOrderFieldKind.CustomField, f.Uuid,
-				Row: row + (i / 2), Col: (i % 2) * 6, Span: 6));
+			cells.Add(Cell(SalesOrderFieldKind.TypeField,
+				row: row + (i / 2), col: (i % 2) * 6, span: 6, uuid: f.Uuid));
 
 		// Core cells always come first, in the order listed, followed by custom fields in type
 		// order.
 		return cells;
 	}
+
+	private static LayoutCell Cell(SalesOrderFieldKind kind, int row, int col, int span, int height = 1, Guid? uuid = null) =>
+		new(kind, uuid, null, row, col, span, height);
 }

@@ -14,24 +14,24 @@ public static class SalesOrderStateExtensions
 	/// </summary>
 	public static string Tone(this SalesOrderState state) => state switch
 	{
-		SalesOrderState.Created => "info",
-		SalesOrderState.Finalized => "ok",
+		SalesOrderState.InProgress => "info",
+		SalesOrderState.WorkDone => "ok",
 		SalesOrderState.Completed => "done",
-		SalesOrderState.Refused or SalesOrderState.Ordered => "special",
-		SalesOrderState.Canceled or SalesOrderState.Voided => "danger",
+		SalesOrderState.Converting or SalesOrderState.Converted => "special",
+		SalesOrderState.Discarded or SalesOrderState.Aborted => "danger",
 		_ => "neutral",
 	};
 
 	/// <summary>
-	/// Completed and Finalized share an icon but keep distinct tones, so only the tone tells them
+	/// Completed and WorkDone share an icon but keep distinct tones, so only the tone tells them
 	/// apart.
 	/// </summary>
 	public static string Icon(this SalesOrderState state) => state switch
 	{
-		SalesOrderState.Created => "clock",
-		SalesOrderState.Completed or SalesOrderState.Finalized => "check-circle",
-		SalesOrderState.Refused or SalesOrderState.Ordered => "refresh",
-		SalesOrderState.Canceled or SalesOrderState.Voided => "x",
+		SalesOrderState.InProgress => "clock",
+		SalesOrderState.Completed or SalesOrderState.WorkDone => "check-circle",
+		SalesOrderState.Converting or SalesOrderState.Converted => "refresh",
+		SalesOrderState.Discarded or SalesOrderState.Aborted => "x",
 		_ => "file",
 	};
 }

@@ -184,9 +184,9 @@ public partial class OrderEditor : ComponentBase
     {
         ActionCodeInfo? code = ActionCodes.FirstOrDefault(it => it.Id == line.ActionCodeId);
 
-        // The third value is true only for codes in InstanceSales mode. It drives both the
+        // The third value is true only for part-sale codes. It drives both the
         // out-of-stock confirmation and the manual cost prompt.
-        _costPick = (line, previousCode, code?.AccountMode == ActionCodeAccountMode.InstanceSales);
+        _costPick = (line, previousCode, code?.AccountMode == ActionCodeAccountMode.PartSaleSelectedInstance);
         _costQuery = "";
         _costHits = [];
         _costConfirm = null;
@@ -324,9 +324,9 @@ public partial class OrderEditor : ComponentBase
 
         if (HasClaim(line))
         {
-            // A claim can be undone, unless the code chosen is of the default-error kind.
+            // A claim can be undone, unless the code chosen is a claim too.
             ActionCodeInfo? chosen = ActionCodes.FirstOrDefault(it => it.Id == codeId);
-            if (chosen is not { AccountMode: ActionCodeAccountMode.DefaultError })
+            if (chosen is not { AccountMode: ActionCodeAccountMode.Claim })
             {
                 // This must run before ActionCodeId is overwritten below, because it records the
                 // code and position to restore.
@@ -559,6 +559,13 @@ public partial class OrderEditor : ComponentBase
             lines.Sum(it => it.Vat),
             lines.Sum(it => it.Total));
     }
+
+    /// <summary>
+    /// A part sale is booked to the chosen instance, not paid by the customer; every other line is.
+    /// </summary>
+    private bool IsPaidByCustomer(OrderLineEdit line)
+        => ActionCodes.FirstOrDefault(it => it.Id == line.ActionCodeId)?.AccountMode
+            != ActionCodeAccountMode.PartSaleSelectedInstance;
 
     /// <summary>
     /// This formats with Danish grouping and two decimals. For example, 1234.5 becomes "1.234,50",

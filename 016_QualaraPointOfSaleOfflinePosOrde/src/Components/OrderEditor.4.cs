@@ -281,14 +281,14 @@ public partial class OrderEditor
 
 	/// <summary>
 	/// A line with no action code counts as a service line; with a code it is a service line only
-	/// when the matching action code is in service account mode, so an unknown code gives false.
+	/// when the matching action code books to its selected account, so an unknown code gives false.
 	/// </summary>
 	private bool IsServiceLine(OrderLineEdit line)
 	{
 		if (line.ActionCodeId != null)
 			return ActionCodes.FirstOrDefault(it => it.Id == line.ActionCodeId)
 				       ?.AccountMode ==
-			       ActionCodeAccountMode.Service;
+			       ActionCodeAccountMode.UseSelectedAccount;
 
 		return true;
 	}

@@ -25,6 +25,7 @@ using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
 using System.Reflection;
+using ParameterInfo = Qualara.SyncTool.Sync.BaseClasses.ParameterInfo;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Threading;

@@ -97,7 +97,7 @@ public class LoginCommand : ConsoleCommand
                     $"Invalid credentials. Tenant: {_tenant} User: {_user} RefreshToken: {(string.IsNullOrEmpty(refreshtoken) ? "" : "***")} Token: {newToken}");
             }
 
-            var loginResult = _authenticationClient.Login(new LoginCommand
+            var loginResult = _authenticationClient.Login(new Qualara.Security.Web.ServiceClients.LoginCommand
                 {
                     TenantDomainName = _tenant,
                     UserNameOrEMail = _user,

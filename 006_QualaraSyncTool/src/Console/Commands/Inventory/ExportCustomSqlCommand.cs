@@ -3,7 +3,6 @@ using Qualara.SyncTool.Actions.CustomSqlExportAction;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Maintenance;
-using Qualara.SyncTool.UserInterface.Utilities;
 using ManyConsole;
 using Model = Qualara.SyncTool.Common.Model;
 

@@ -16,7 +16,7 @@ namespace Qualara.SyncTool.Console.Commands.Inventory;
 /// Writes every product of one organizational unit to a text file, one line per product built from
 /// a placeholder template, then optionally uploads it by FTP.
 /// </summary>
-public class ExportProductData : BaseMisaviaSync
+public class ExportProductData : BaseSaperaSync
 {
     private readonly string? _cultureName;
     private readonly string _fileName;

@@ -1,5 +1,4 @@
 using Qualara.SyncTool.Console.Commands.BaseClasses;
-using Qualara.SyncTool.UserInterface.Utilities;
 using ManyConsole;
 using NLog;
 

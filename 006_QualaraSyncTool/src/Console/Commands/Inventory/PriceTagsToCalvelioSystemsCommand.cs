@@ -1,7 +1,6 @@
 using System;
 using Qualara.SyncTool.Actions.PriceTagsToCalvelioSystems;
 using Qualara.SyncTool.Console.Commands.BaseClasses;
-using Qualara.SyncTool.UserInterface.Utilities;
 using ManyConsole;
 
 namespace Qualara.SyncTool.Console.Commands.Inventory;

@@ -7,7 +7,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// <summary>
     /// Audit log entries of one product category, read a page at a time by Offset and Count.
     /// </summary>
-    public class GetProductCategoryAuditLogsPageRequest: IGetEntryPageRequestBase
+    public class GetProductCategoryAuditLogsPageRequest: IRequest, IGetEntryPageRequestBase
     {
         /// <summary>
         /// Time at which proceeding audit log should be loaded. If not specified, the current time is used.

@@ -5,7 +5,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// <summary>
     /// Minimal paging: Count entries starting at Offset.
     /// </summary>
-    public class GetProductInfoLitePageRequest: IGetEntryPageRequestBase
+    public class GetProductInfoLitePageRequest: IRequest, IGetEntryPageRequestBase
     {
         public required int Count { get; set; }
         public bool? IncludeOverallEntryCount { get; set; }

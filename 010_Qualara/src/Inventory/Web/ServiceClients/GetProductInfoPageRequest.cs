@@ -9,7 +9,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// All Optional members that are left unset add no restriction, while every set filter further
     /// narrows the page.
     /// </summary>
-    public class GetProductInfoPageRequest: IGetEntryPageRequestBase
+    public class GetProductInfoPageRequest: IRequest, IGetEntryPageRequestBase
     {
         /// <summary>
         /// Specifies product categories to which the resulted product infos must belong.

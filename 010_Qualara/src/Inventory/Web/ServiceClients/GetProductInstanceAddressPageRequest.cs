@@ -6,7 +6,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// Addresses are paged per owner actor; OwnerActorId is required together with Count and
     /// Offset.
     /// </summary>
-    public class GetProductInstanceAddressPageRequest: IGetEntryPageRequestBase
+    public class GetProductInstanceAddressPageRequest: IRequest, IGetEntryPageRequestBase
     {
         public required int Count { get; set; }
         public bool? IncludeOverallEntryCount { get; set; }

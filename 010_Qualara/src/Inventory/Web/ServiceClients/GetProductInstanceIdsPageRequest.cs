@@ -9,7 +9,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// Only ids are returned; each set Optional filter narrows the result further, and unset ones
     /// apply no restriction.
     /// </summary>
-    public class GetProductInstanceIdsPageRequest: IGetEntryPageRequestBase
+    public class GetProductInstanceIdsPageRequest: IRequest, IGetEntryPageRequestBase
     {
         public Optional<IList<int>> ActualStockOrganizationalUnitIds { get; set; }
         public Optional<string> AddressLine1Pattern { get; set; }

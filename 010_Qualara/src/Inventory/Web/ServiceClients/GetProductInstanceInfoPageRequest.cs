@@ -9,7 +9,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// A narrower filter set than the ids page, returning full instance infos; unset Optional
     /// members add no restriction.
     /// </summary>
-    public class GetProductInstanceInfoPageRequest: IGetEntryPageRequestBase
+    public class GetProductInstanceInfoPageRequest: IRequest, IGetEntryPageRequestBase
     {
         public Optional<IList<InventoryAttributeValueFilter>> AttributeValueFilters { get; set; }
         /// <summary>

@@ -8,7 +8,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     /// <summary>
     /// SortInfo defaults to an empty list; user and time filters narrow the instalment plans.
     /// </summary>
-    public class GetProductInstanceInstalmentPlanPageRequest: IGetEntryPageRequestBase
+    public class GetProductInstanceInstalmentPlanPageRequest: IRequest, IGetEntryPageRequestBase
     {
         public required int Count { get; set; }
         /// <summary>

@@ -117,7 +117,7 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 			baseModificationInfo.AddModificationInfo(PaymentIdentifier, null, null, 0.1m, true,
 				!destination.PaymentIdentifier.HasValue && destination.State == InvoiceState.Historical, true);
 			baseModificationInfo.AddModificationInfo(CustomerOrganizationIdentifier, source.CustomerOrganizationIdentifier ?? customer?.OrganizationFieldset?.OrganizationalIdentifier, destination.Customer?.OrganizationIdentifier);
-			baseModificationInfo.AddModificationInfo(CustomerPhone, source.CustomerPhone ?? customer?.Phones?.FirstOrDefault()?.Phone?.Number, destination.PhoneNumber);
+			baseModificationInfo.AddModificationInfo(BaseFinancialEntityImportAction.CustomerPhone, source.CustomerPhone ?? customer?.Phones?.FirstOrDefault()?.Phone?.Number, destination.PhoneNumber);
 			baseModificationInfo.AddModificationInfo(CustomerOrganizationName, source.CustomerOrganizationName, destination.Customer?.OrganizationName);
 			baseModificationInfo.AddModificationInfo(CustomerEan, source.CustomerEan, destination.Customer?.Ean);
 			baseModificationInfo.AddModificationInfo(AddressLine1, source.AddressLine1 ?? address?.AddressLine1, destination.Address?.AddressLine1);
@@ -248,7 +248,7 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 			baseModificationInfo.AddNewInfo(CustomerOrganizationIdentifier, source.CustomerOrganizationIdentifier);
 			baseModificationInfo.AddNewInfo(CustomerOrganizationName, source.CustomerOrganizationName);
 			baseModificationInfo.AddNewInfo(CustomerEan, source.CustomerEan);
-			baseModificationInfo.AddNewInfo(CustomerPhone, source.CustomerPhone);
+			baseModificationInfo.AddNewInfo(BaseFinancialEntityImportAction.CustomerPhone, source.CustomerPhone);
 			baseModificationInfo.AddNewInfo(AddressLine1, source.AddressLine1);
 			baseModificationInfo.AddNewInfo(AddressLine2, source.AddressLine2);
 			baseModificationInfo.AddNewInfo(PostalCode, source.PostalCode);
@@ -346,7 +346,7 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 			bool changeCustomerOrganizationIdentifier = modificationInfo.IsFieldModified(CustomerOrganizationIdentifier);
 			bool changeCustomerOrganizationName = modificationInfo.IsFieldModified(CustomerOrganizationName);
 			bool changeCustomerEmail = modificationInfo.IsFieldModified(CustomerEmail);
-			bool changeCustomerPhone = modificationInfo.IsFieldModified(CustomerPhone);
+			bool changeCustomerPhone = modificationInfo.IsFieldModified(BaseFinancialEntityImportAction.CustomerPhone);
 			bool changeCustomerData = changeCustomerFullName || changeCustomerOrganizationIdentifier ||
 			                          changeCustomerOrganizationName || changeCustomerEmail || changeCustomerPhone ||
 			                          changeCustomerIdentifier;
