@@ -1,4 +1,3 @@
-using Qualara.Core.Contract.Api.Optional;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.Inventory.Web.ServiceClients;
@@ -37,7 +36,7 @@ public sealed class ProductLookup(
     {
         // An id with no catalog entry raises InvalidOperationException, which is turned into null
         // here.
-        try { return _catalog?.GetProduct(productId).Name; }
+        try { return _catalog?.GetProduct(productId, null).Name; }
         catch (InvalidOperationException) { return null; }
     }
 

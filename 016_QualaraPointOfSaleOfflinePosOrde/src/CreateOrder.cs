@@ -11,7 +11,7 @@ public sealed record CreatedOrder(int Id, string Identifier);
 /// What a queued new order carries: the order as entered and, once Sapera has created
 /// its header, the saved copy.
 /// </summary>
-public sealed record CreateOrderChange(Guid LocalId, int OrganizationalUnitId, OrderEdit Order, OrderEdit Saved);
+public sealed record CreateOrderChange(Guid LocalId, int OrganizationalUnitId, OrderEdit Order, OrderEdit? Saved = null);
 
 /// <summary>The journal kind for orders created while offline.</summary>
 public sealed class CreateOrderHandler(OrderEditing editing, ChangeJournal journal,

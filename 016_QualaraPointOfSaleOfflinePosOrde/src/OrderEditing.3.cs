@@ -8,12 +8,9 @@ using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.Kernel;
-using Qualara.PointOfSale.OfflinePos.Api.Entities;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Shared;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.PointOfSale.OfflinePos.Store.Terminal;
-using Qualara.PointOfSale.UI;
 
 namespace Qualara.PointOfSale.OfflinePos.Orders;
 
@@ -116,8 +113,8 @@ public sealed partial class OrderEditing
         CompareString(before.RequisitionNumber, after.RequisitionNumber, v => change.RequisitionNumber = v);
         CompareString(before.CustomerReferenceNumber, after.CustomerReferenceNumber,
             v => change.CustomerReferenceNumber = v);
-        CompareString(before.PublicNote, after.PublicNote, v => change.PublicNote = v);
-        CompareString(before.InternalNote, after.InternalNote, v => change.InternalNote = v);
+        CompareString(before.PublicNote, after.PublicNote, v => change.PublicNoteSource = v);
+        CompareString(before.InternalNote, after.InternalNote, v => change.InternalNoteSource = v);
         if (after.IsExemptVat != before.IsExemptVat)
         {
             change.IsExemptVat = after.IsExemptVat.ToOptional();
@@ -158,7 +155,7 @@ public sealed partial class OrderEditing
         {
             updates.Add(new ChangeSalesOrderQuoteCurrencyModelUpdate
             {
-                Currency = new CurrencyInfo { CurrencyId = after.CurrencyId, Rate = after.ExchangeRate }
+                Currency = new Financial.Web.ServiceClients.CurrencyInfo { CurrencyId = after.CurrencyId, Rate = after.ExchangeRate }
             });
         }
 

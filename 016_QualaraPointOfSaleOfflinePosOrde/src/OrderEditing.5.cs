@@ -1,17 +1,12 @@
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.EavFields.Queries;
-using Qualara.Core.Contract.Api.Query;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.App;
-using Qualara.Core.Container.Context;
-using Qualara.Core.Json;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
 using System.Text.Json;
 using F = Qualara.Core.Contract.Api.EavFields;
-using S = Qualara.Core.Contract.Api.StructuredData;
 
 namespace Qualara.PointOfSale.OfflinePos.Orders;
 
@@ -78,8 +73,8 @@ public sealed partial class OrderEditing
         Text(before.Subject, after.Subject, v => change.Subject = v);
         Text(before.RequisitionNumber, after.RequisitionNumber, v => change.RequisitionNumber = v);
         Text(before.CustomerReferenceNumber, after.CustomerReferenceNumber, v => change.CustomerReferenceNumber = v);
-        Text(before.PublicNote, after.PublicNote, v => change.PublicNote = v);
-        Text(before.InternalNote, after.InternalNote, v => change.InternalNote = v);
+        Text(before.PublicNote, after.PublicNote, v => change.PublicNoteSource = v);
+        Text(before.InternalNote, after.InternalNote, v => change.InternalNoteSource = v);
         if (after.PromisedAt != before.PromisedAt)
         {
             change.PromisedCompletionDate = new Optional<DateTimeOffset?> {Value = after.PromisedAt};

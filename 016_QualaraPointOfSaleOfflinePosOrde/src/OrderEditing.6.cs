@@ -176,7 +176,7 @@ public sealed partial class OrderEditing
                     new Financial.Web.ServiceClients.GetSalesOrderEditLayoutRequest
                     {
                         SalesOrderTypeId = type.Id,
-                        Kind = Financial.Web.ServiceClients.SalesOrderEditLayoutKind.Edit
+                        Kind = Financial.Web.ServiceClients.SalesOrderEditLayoutKind.Full
                     })).UnwrapValue().GetValueOrDefault(), nameof(FetchLayoutAsync));
         // A missing layout, or one with no field positions, falls back to the type's default
         // layout. Rich-text positions alone do not count as a layout.

@@ -73,7 +73,7 @@ public sealed partial class OrderEditing
             ParentOrderId = order.Parent?.SalesOrderId,
             ParentOrderIdentifier = order.Parent?.SalesOrderId != null ? order.Parent!.Identifier : null,
             CollectAtUnitId = order.CollectAtOrganizationalUnitId,
-            Values = (order.EavFieldValues ?? []).Where(value => systemNames.ContainsKey(value.EavFieldId)).ToDictionary(value => systemNames[value.EavFieldId], Value),
+            Values = (order.EavFieldValues ?? []).Where(value => systemNames.ContainsKey(value.FieldId)).ToDictionary(value => systemNames[value.FieldId], Value),
             Lines = (order.SalesOrderItems ?? []).OrderBy(it => it.Order).Select(Projections.Instance.ToLineEdit).ToList(),
         };
     }

@@ -190,7 +190,7 @@ public sealed partial class OrderEditing
             QuoteState = o.State,
             Id = o.Id,
             Identifier = o.Identifier,
-            StateName = Texts.L(QuoteStateNames.GetValueOrDefault(o.State, o.State.ToString())),
+            StateName = Texts.L(QuoteStateNames.GetValueOrDefault(o.State.GetValueOrDefault(), o.State.ToString())),
 
             TypeId = o.Type?.Id ?? 0,
             OrganizationalUnitId = o.OrganizationalUnitId,

@@ -113,7 +113,7 @@ public sealed class OrderJournal
         // returned value.
         var newLocalId = Guid.NewGuid();
         journal.Add(CreateKind, NewEntityKey(newLocalId), title,
-            new CreateOrderChange(newLocalId, organizationalUnitId, order.Copy()).ToOrderJson());
+            new CreateOrderChange(newLocalId, organizationalUnitId, order.Copy()).ToOrderJson(), "{}");
         return newLocalId;
     }
 

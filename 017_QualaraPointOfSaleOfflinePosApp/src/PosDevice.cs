@@ -74,7 +74,7 @@ public sealed class PosDevice : IDisposable
         // The session cache, journal, crash log and signing key all live in the folder that
         // contains the outbox file, so moving OutboxPath moves all device state with it.
         var onlineCache = _onlineCache = new LocalCache(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(options.OutboxPath))!, "online.db"), time, Stall);
-        _session = new SaperaSession(new CacheSessionStorage(onlineCache, options.LoginProtection), time, Stall);
+        _session = new SaperaSession(new App.Online.CacheSessionStorage(onlineCache, options.LoginProtection), time, Stall);
         Online = new RegisterAccess(_session, onlineCache, http, options);
 
         // This read has to come after Online is assigned, because ReadCashRegisters writes to it.
@@ -91,7 +91,7 @@ public sealed class PosDevice : IDisposable
             Path.Combine(Path.GetDirectoryName(Path.GetFullPath(options.OutboxPath))!, "order-journal.db"), time, Stall,
             () => { var login = _session.Login; return login == null ? null : new JournalUser(login.UserId, login.UserName); });
         SigningKey = DeviceSigningKey.LoadOrCreate(Path.GetDirectoryName(Path.GetFullPath(options.OutboxPath))!,
-            options.StoreName, time, options.KeyProtection);
+            options.DeviceName ?? options.StoreName, time, options.KeyProtection);
     }
 
     public PosDeviceOptions Options { get; }
@@ -105,7 +105,7 @@ public sealed class PosDevice : IDisposable
     {
         var folder = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Path.GetFullPath(Options.OutboxPath)))!, dataFolder);
         Directory.CreateDirectory(folder);
-        _session.CopyLoginTo(new CacheSessionStorage(new LocalCache(Path.Combine(folder, "online.db"), _time, Stall), Options.LoginProtection));
+        _session.CopyLoginTo(new App.Online.CacheSessionStorage(new LocalCache(Path.Combine(folder, "online.db"), _time, Stall), Options.LoginProtection));
     }
 
     /// <summary>
@@ -234,7 +234,8 @@ public sealed class PosDevice : IDisposable
         services.AddSingleton<StockAppendices>();
         services.AddSingleton<BankReconciliations>();
         services.AddSingleton<HomeLists>();
-        services.AddSingleton<IWebPages, NoWebPages>();
+        // A host's own web pages, registered before this, win over NoWebPages.
+        services.TryAddSingleton<IWebPages, NoWebPages>();
         services.AddSingleton<SyncToolLink>();
         // Both handlers are registered under IChangeHandler, so consumers resolving
         // IEnumerable<IChangeHandler> receive both of them.
@@ -310,34 +311,32 @@ public sealed class PosDevice : IDisposable
         // moment. Later syncs do not refresh this instance.
         services.AddSingleton(provider =>
         {
-            var settings = new PosSettings();
             var store = _catalog.ReadMeta("store_name");
-            // A store name that is missing or empty in the snapshot falls back to the configured
-            // name.
-            settings.StoreName = store is { Length: > 0 } ? store : Options.StoreName;
-            settings.CompanyIdentifier = _catalog.ReadMeta("company_identifier");
-            // Draft sales orders are allowed if either the option or the register setting is true.
-            // A missing setting counts as false.
-            settings.AllowDraftSalesOrders = Options.AllowDraftSalesOrders
-                || _catalog.LoadSettings("PosCashRegister")
-                    .GetValueOrDefault("IsFetchSalesOrdersInDraftStateAllowed")?.BoolValue == true;
-            // An explicit option, whether true or false, overrides the register setting. Only a
-            // null option defers to it.
-            settings.ShowStartSaleScreen = Options.ShowStartSaleScreen
-                ?? _catalog.LoadSettings("PosCashRegister").GetValueOrDefault("ShowStartSaleDialog")?.BoolValue == true;
-            settings.ForceOperatorSelect = _catalog.LoadSettings("PosCashRegister")
-                .GetValueOrDefault("ForceOperatorSelectOnStartSaleScreen")?.BoolValue == true;
-            // The timeout stays null when the setting is missing, and no default is substituted
-            // here.
-            settings.StartSaleTimeoutSeconds = _catalog.LoadSettings("PosCashRegister")
-                .GetValueOrDefault("StartSaleDialogTimeoutInSeconds")?.IntValue;
-            // Context buttons are shown unless the setting is explicitly false, so a missing
-            // setting shows them.
-            settings.ShowContextButtons = _catalog.LoadSettings("PosCashRegister")
-                .GetValueOrDefault("ShowCashRegisterContextButtons")?.BoolValue != false;
-            settings.RequireCustomerForInstances = _catalog.LoadSettings("PosCashRegister")
-                .GetValueOrDefault("IsCustomerRequiredOnSaleOrReturnProductInstance")?.BoolValue == true;
-            return settings;
+            var register = _catalog.LoadSettings("PosCashRegister");
+            return new PosSettings
+            {
+                // A store name that is missing or empty in the snapshot falls back to the configured
+                // name.
+                StoreName = store is { Length: > 0 } ? store : Options.StoreName,
+                CompanyIdentifier = _catalog.ReadMeta("company_identifier"),
+                // Draft sales orders are allowed if either the option or the register setting is true.
+                // A missing setting counts as false.
+                AllowDraftSalesOrders = Options.AllowDraftSalesOrders
+                    || register.GetValueOrDefault("IsFetchSalesOrdersInDraftStateAllowed")?.BoolValue == true,
+                // An explicit option, whether true or false, overrides the register setting. Only a
+                // null option defers to it.
+                ShowStartSaleScreen = Options.ShowStartSaleScreen
+                    ?? register.GetValueOrDefault("ShowStartSaleDialog")?.BoolValue == true,
+                ForceOperatorSelect = register.GetValueOrDefault("ForceOperatorSelectOnStartSaleScreen")?.BoolValue == true,
+                // The timeout stays null when the setting is missing, and no default is substituted
+                // here.
+                StartSaleTimeoutSeconds = register.GetValueOrDefault("StartSaleDialogTimeoutInSeconds")?.IntValue,
+                // Context buttons are shown unless the setting is explicitly false, so a missing
+                // setting shows them.
+                ShowContextButtons = register.GetValueOrDefault("ShowCashRegisterContextButtons")?.BoolValue != false,
+                RequireCustomerForInstances = register
+                    .GetValueOrDefault("IsCustomerRequiredOnSaleOrReturnProductInstance")?.BoolValue == true,
+            };
         });
         services.AddSingleton<IPriceResolver, PriceResolver>();
         services.AddSingleton<IDiscountEngine, DiscountEngine>();

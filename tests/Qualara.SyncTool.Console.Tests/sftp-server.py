@@ -1,10 +1,10 @@
-# SFTP server for the SyncTool console tests, on top of Debian's python3-asyncssh: 127.0.0.1, a free port (printed
-# on the first line), one user with a password, files under a root folder.
-# Usage: python3 sftp-server.py ROOT USER PASSWORD
+# SFTP server for the SyncTool console tests, on top of Debian's python3-asyncssh: on 127.0.0.1:PORT, one user with
+# a password, the files under ROOT. Prints "ready" when it listens.
+# Usage: python3 sftp-server.py ROOT USER PASSWORD PORT
 import asyncio, sys
 import asyncssh
 
-root, user, password = sys.argv[1:4]
+root, user, password, port = sys.argv[1:5]
 
 class Server(asyncssh.SSHServer):
     def begin_auth(self, username):
@@ -17,9 +17,9 @@ class Server(asyncssh.SSHServer):
         return (username, pw) == (user, password)
 
 async def main():
-    server = await asyncssh.listen('127.0.0.1', 0, server_host_keys=[asyncssh.generate_private_key('ssh-ed25519')],
-                                   server_factory=Server, sftp_factory=lambda chan: asyncssh.SFTPServer(chan, chroot=root))
-    print(server.sockets[0].getsockname()[1], flush=True)
+    await asyncssh.listen('127.0.0.1', int(port), server_host_keys=[asyncssh.generate_private_key('ssh-ed25519')],
+                          server_factory=Server, sftp_factory=lambda chan: asyncssh.SFTPServer(chan, chroot=root))
+    print('ready', flush=True)
     await asyncio.Future()
 
 asyncio.run(main())

@@ -3,6 +3,7 @@ using System.Text;
 using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Extensions;
+using SyncTool.Sync.BaseClasses;
 using Xunit;
 
 namespace Qualara.SyncTool.Tests;
@@ -50,14 +51,14 @@ public class DataSourceTests
     public void Xml()
     {
         var file = TempFile(".xml");
-        File.WriteAllText(file, """<items><item no="A-1"><Price>12.5</Price></item><item no="B-2"><Price>3</Price></item></items>""");
-        var controller = SyncToolHost.ControllerFor(file, ("Identifier", "@no"), ("Price", "Price"));
+        File.WriteAllText(file, """<items><item no="A-1"><price>12.5</price></item><item no="B-2"><price>3</price></item><item /></items>""");
+        var controller = SyncToolHost.ControllerFor(file, ("Identifier", "@no"), ("Price", "price"));
         using var retriever = DataRetrieverFactory.Create<Row>(controller, null);
         var rows = retriever.Process((record, row) =>
         {
             row.Identifier = record.GetStringOrNull("Identifier");
             row.Price = record.GetDecimalOrNull("Price");
-            return true;
+            return row.Identifier != null;
         }, out _);
         AssertRows(rows);
     }

@@ -27,6 +27,7 @@ public static class SyncToolHost
               </configSections>
               <KeyValues>
                 <add key="GatewayUrl" value="{Gateway.BaseUrl}{"{0}"}/" />
+                <add key="CompareDirectory" value="{Path.Combine(folder, "compare")}" />
               </KeyValues>
             </configuration>
             """);
@@ -38,11 +39,14 @@ public static class SyncToolHost
     public static ModelController ControllerFor(string file, params (string Destination, string Source)[] mappings)
     {
         var controller = new ModelController(new Model());
+        // As during a run: the readers' column helpers find the step through this.
+        Sync.Extensions.OleDbDataReaderExtensions.ModelController.Value = controller;
         var step = controller.Model.Settings.ActiveStepSettings;
         step.FileName = file;
+        step.UseNativeFileProvider = true;
         foreach (var (destination, source) in mappings)
         {
-            step.DestinationSourceMappings.Add(new DestinationSourceMapping(step) { DestinationColumn = destination, SourceColumn = source });
+            step.DestinationSourceMappings.Add(new DestinationSourceMapping(step) { DestinationColumn = destination, SourceColumn = source, AllowUpdate = true });
         }
         return controller;
     }

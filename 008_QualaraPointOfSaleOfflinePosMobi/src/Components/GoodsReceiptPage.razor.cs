@@ -642,7 +642,7 @@ public partial class GoodsReceiptPage : IAsyncDisposable
 		if (Receipts.MissingSerialNumbers(receipt) is { Count: > 0 } missing)
 		{
 			_message = T.Format("Serienumre mangler: {0}",
-				string.Join(", ", missing.Select(it => $"{it.Line.Name} ({it.Units})")));
+				string.Join(", ", missing.Select(it => $"{it.Line.Name} ({it.Missing})")));
 			_messageIsError = true;
 			return;
 		}
@@ -664,8 +664,8 @@ public partial class GoodsReceiptPage : IAsyncDisposable
 
 	private async Task RetryAsync(JournalEntry change)
 	{
-		// A conflict is retried with askAnyway, a failure as a plain retry.
-		Journal.Retry(change.Id, askAnyway: change.State == JournalState.Changed);
+		// A conflict is retried ignoring its precondition, a failure as a plain retry.
+		Journal.Retry(change.Id, ignorePrecondition: change.State == JournalState.Changed);
 		await AfterChangeAsync();
 	}
 

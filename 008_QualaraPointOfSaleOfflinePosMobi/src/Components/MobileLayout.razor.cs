@@ -1,8 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Qualara.Core.Contract;
-using static System.Runtime.InteropServices.JavaScript.JSType;
-using Qualara.Core.Contract.CoreValues;
 using Qualara.PointOfSale.OfflinePos.Shared;
 using Qualara.PointOfSale.OfflinePos.Store;
 

@@ -208,7 +208,7 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
                 it.Quantity,
                 it.Price,
                 it.Amount,
-                InvoicedOrRegistered: it.InvoicedQuantity != 0 || it.DispatchedQuantity != 0))]);
+                IsLocked: it.InvoicedQuantity != 0 || it.DispatchedQuantity != 0))]);
 
         uy.Put("salesorder", Key(view.Id), JsonSerializer.Serialize(view, Json));
         return view;
@@ -236,7 +236,7 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
     public JournalEntry WorkDone(OrderView order) => uz.Add(
         WorkDoneKind,
         EntityKey(order.Id),
-        Localization.Texts.LF("{0}: arbejde udført", order.Identifier),
+        Store.Localization.Texts.LF("{0}: arbejde udført", order.Identifier),
         JsonSerializer.Serialize(new WorkDoneChange(order.Id, order.Identifier), Json),
         JsonSerializer.Serialize(new OrderPrecondition(order.State), Json));
 
@@ -299,7 +299,7 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
         // replayed a second time.
         foreach (var quick in QuickChanges(edited.Id!.Value))
         {
-            uz.Mark(quick.Id, JournalState.Dropped, Localization.Texts.L("Samlet i ordreændringen"));
+            uz.Mark(quick.Id, JournalState.Dropped, Store.Localization.Texts.L("Samlet i ordreændringen"));
         }
 
         return id;
@@ -374,10 +374,10 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
 
     public static string StateName(SalesOrderState state) => state switch
     {
-        SalesOrderState.Draft => Localization.Texts.L("Kladde"),
-        SalesOrderState.InProgress => Localization.Texts.L("I gang"),
-        SalesOrderState.Completed => Localization.Texts.L("Afsluttet"),
-        SalesOrderState.WorkFinished => Localization.Texts.L("Arbejde udført"),
+        SalesOrderState.Draft => Store.Localization.Texts.L("Kladde"),
+        SalesOrderState.InProgress => Store.Localization.Texts.L("I gang"),
+        SalesOrderState.Completed => Store.Localization.Texts.L("Afsluttet"),
+        SalesOrderState.WorkFinished => Store.Localization.Texts.L("Arbejde udført"),
         _ => $"Status {(int)state}",
     };
 

@@ -1,7 +1,7 @@
 using Qualara.Financial.Web.ServiceClients;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
 using Qualara.PointOfSale.OfflinePos.Store;
-using Qualara.PointOfSale.OfflinePos.Store.Controls;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using ExhaustiveMatching;
 

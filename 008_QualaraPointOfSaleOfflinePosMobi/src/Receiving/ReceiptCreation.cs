@@ -1,6 +1,5 @@
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
-using Qualara.PointOfSale.OfflinePos.Shared.Receiving;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using ExhaustiveMatching;
 

@@ -34,11 +34,11 @@ namespace Qualara.PointOfSale.OfflinePos.Mobile.Receiving
                 var current = (delivery.PurchaseDeliveryItems ?? [])
                     .FirstOrDefault(it => it.Id == line.ItemId);
                 if (current is null)
-                    return PreconditionCheck.Changed(Localization.Texts.LF("Linjen {0} er fjernet i Sapera", line.Name));
+                    return PreconditionCheck.Changed(Store.Localization.Texts.LF("Linjen {0} er fjernet i Sapera", line.Name));
                 // The check compares against the quantity the device saw when recording, so any
                 // change made in Sapera since then stops the replay instead of overwriting it.
                 if (current.Quantity != line.FromQuantity)
-                    return PreconditionCheck.Changed(Localization.Texts.LF("Antallet på {0} er ændret i Sapera til {1:0.##} (var {2:0.##})", line.Name, current.Quantity, line.FromQuantity));
+                    return PreconditionCheck.Changed(Store.Localization.Texts.LF("Antallet på {0} er ændret i Sapera til {1:0.##} (var {2:0.##})", line.Name, current.Quantity, line.FromQuantity));
             }
             return PreconditionCheck.Ok;
         }
@@ -87,12 +87,12 @@ namespace Qualara.PointOfSale.OfflinePos.Mobile.Receiving
                 // inventory data must come from the server's current line, not from the journal
                 // entry.
                 var delivery = await LoadAsync(change.ReceiptId)
-                    ?? throw new ChangeRefusedException(Localization.Texts.L("Modtagelsen findes ikke længere i Sapera"));
+                    ?? throw new ChangeRefusedException(Store.Localization.Texts.L("Modtagelsen findes ikke længere i Sapera"));
                 foreach (var chosen in change.Instances)
                 {
                     var baseItem = (delivery.PurchaseDeliveryItems ?? [])
                         .FirstOrDefault(it => it.Id == chosen.ItemId)
-                        ?? throw new ChangeRefusedException(Localization.Texts.LF("Linjen til {0} er fjernet i Sapera", chosen.DisplayName));
+                        ?? throw new ChangeRefusedException(Store.Localization.Texts.LF("Linjen til {0} er fjernet i Sapera", chosen.DisplayName));
                     // A detached copy of the line's inventory data with the chosen instance id.
                     var idata = JsonSerializer.Deserialize<PurchaseDeliveryItemInventoryData>(
                         JsonSerializer.Serialize(baseItem.InventoryItemData))!;
@@ -133,7 +133,7 @@ namespace Qualara.PointOfSale.OfflinePos.Mobile.Receiving
                     // Any extra product missing from the lookup refuses the whole change before
                     // anything is sent, so no partial update reaches the server.
                     var product = products.GetValueOrDefault(extra.ProductId)
-                        ?? throw new ChangeRefusedException(Localization.Texts.LF("Produktet {0} findes ikke i Sapera", extra.Name));
+                        ?? throw new ChangeRefusedException(Store.Localization.Texts.LF("Produktet {0} findes ikke i Sapera", extra.Name));
                     updates.Add(new CreatePurchaseDeliveryItemModelUpdate
                     {
                         Uuid = extra.Uuid.ToOptional(),

@@ -1,6 +1,4 @@
-using Qualara.PointOfSale.OfflinePos.App.Laundering;
 using Qualara.PointOfSale.OfflinePos.App.Online;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 using ExhaustiveMatching;
 using Microsoft.AspNetCore.Components;
 

@@ -1,5 +1,4 @@
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 

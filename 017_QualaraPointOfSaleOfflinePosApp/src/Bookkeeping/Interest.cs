@@ -7,11 +7,9 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Services;
 using Qualara.Core.Contract.BulkOperations.Models;
 using Qualara.Core.Contract.App;
 using Qualara.PointOfSale.OfflinePos.App.Online;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts.Message;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Bookkeeping;
 

@@ -5,7 +5,6 @@ using Qualara.Core.Contract.Api;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.PointOfSale.OfflinePos.Store.Resilience;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using ExhaustiveMatching;
 
@@ -58,7 +57,7 @@ public sealed class MailInbox
                                 IncomingEmailMessageState.Rejected,
                                 IncomingEmailMessageState.Discarded,
                             },
-                            _ => throw folder.ExhaustiveMatchFailed(),
+                            _ => throw ExhaustiveMatch.Failed(folder),
                         }),
                     PropertiesToLoad = Optional.ToOptional(
                         IncomingEmailMessagePageEntryProperties.ExtractedData),
@@ -312,7 +311,7 @@ public sealed class MailInbox
                 Texts.L("Aflæsning af PDF'er er slået fra i Saperas opsætning af indbakken."),
             StartIncomingEmailMessageDataExtractionResultCode.NoPdfAvailable =>
                 Texts.L("Mailen har ingen PDF at aflæse."),
-            _ => throw result.ExhaustiveMatchFailed(),
+            _ => throw ExhaustiveMatch.Failed(result),
         };
     }
 
@@ -333,7 +332,7 @@ public sealed class MailInbox
             SplitIncomingEmailMessageByPdfAttachmentsResultCode.Success => null,
             SplitIncomingEmailMessageByPdfAttachmentsResultCode.NotEnoughPdfAttachments =>
                 Texts.L("Mailen har ingen PDF'er at opdele efter."),
-            _ => throw result.ExhaustiveMatchFailed(),
+            _ => throw ExhaustiveMatch.Failed(result),
         };
     }
 
@@ -363,7 +362,7 @@ public sealed class MailInbox
                 Texts.L("Mailen venter ikke på godkendelse."),
             IncomingEmailMessageApprovalResultCode.ApprovalDisabledByConfiguration =>
                 Texts.L("Godkendelse af mails er slået fra i Saperas opsætning."),
-            _ => throw result.ExhaustiveMatchFailed(),
+            _ => throw ExhaustiveMatch.Failed(result),
         };
     }
 
@@ -383,7 +382,7 @@ public sealed class MailInbox
             case LinkIncomingEmailToEntityResultCode.MailAlreadyCompleted:
                 throw new InvalidOperationException(Texts.L("Mailen er allerede afsluttet."));
             default:
-                throw result.ResultCode.ExhaustiveMatchFailed();
+                throw ExhaustiveMatch.Failed(result.ResultCode);
         }
     }
 

@@ -2,7 +2,6 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Container;
-using Qualara.Domain.Core;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;

@@ -339,33 +339,3 @@ public sealed class PostingArchive
         return it.ExportedToInventioItAt is not null ? "InventioIt" : null;
     }
 }
-
-/// <summary>
-/// A booked entry as SAPERA stores it, or an unbooked draft entry shown alongside.
-/// </summary>
-/// <param name="AppendixNo">SAPERA's bilagsnummer, per organisationsenhed.</param>
-/// <param name="BookedAt">When SAPERA booked the entry – the entry itself only carries the financial date. Null when
-/// not booked.</param>
-public sealed record BookedEntry(
-    int Id,
-    int AppendixNo,
-    DateTimeOffset Date,
-    int? AccountNumber,
-    string? AccountName,
-    string Description,
-    decimal GrossAmount,
-    string? VatCode,
-    EntryKind Kind,
-    DateTimeOffset? BookedAt);
-
-/// <summary>One document attached to an appendix: its display name, the SAPERA media item behind the file,
-/// the MIME type, and when it was added.</summary>
-public sealed record AppendixDocument(int Id, string DisplayName, int? MediaItemId, string MimeType, DateTimeOffset? CreatedAt);
-
-/// <summary>
-/// An appendix fetched whole, for the correction overview: the entries SAPERA booked on it and
-/// its not yet booked draft entries. <see cref="Reversed"/> says SAPERA has reversed it.
-/// </summary>
-public sealed record AppendixDetails(
-    int Id, int AppendixNo, string? Owner, int DraftId, DateTimeOffset? Created, bool Reversed,
-    IReadOnlyList<BookedEntry> Booked, IReadOnlyList<BookedEntry> Working);

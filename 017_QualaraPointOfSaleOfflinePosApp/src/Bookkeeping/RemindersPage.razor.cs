@@ -188,7 +188,7 @@ public class RemindersPage : ComponentBase {
             // designs[0] is taken as the reminder report; which design comes first is decided by
             // ReportsForAsync.
             var document = await Reports.RenderAsync(designs[0].Item1, T.Format("Rykker {0}", reminder.Debtor),
-                [new ReportArgument("selectedEntityId", ReportParameterKind.Ref, reminder.Id)]);
+                [new ReportArgument("selectedEntityId", ReportParameterKind.Integer, reminder.Id)]);
             // The whole PDF is base64-encoded into the iframe src, so a 300 KB letter becomes a
             // string of about 400 KB held in component state until closed.
             _preview = "data:application/pdf;base64," + Convert.ToBase64String(document.Pdf);

@@ -1,7 +1,6 @@
 using Qualara.Core.Container;
 using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Collections;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Financial.Web.ServiceClients;

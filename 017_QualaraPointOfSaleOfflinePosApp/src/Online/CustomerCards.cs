@@ -5,7 +5,6 @@ using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Addresses;
 using Qualara.Core.Contract.Api.Addresses.ModelUpdates;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Complex;
 using Qualara.Core.Contract.App;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;

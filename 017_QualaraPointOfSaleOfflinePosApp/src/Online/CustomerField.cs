@@ -1,4 +1,3 @@
-using Qualara.PointOfSale.Kernel.Abstractions;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 

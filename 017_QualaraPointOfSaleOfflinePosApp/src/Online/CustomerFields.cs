@@ -7,7 +7,6 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.EavFields.ModelUpdates;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api.EavFields.Entities;
-using Qualara.Core.Contract.Api.EavFields.Extensions;
 using Qualara.Core.Contract.App;
 using Store.Localization;
 

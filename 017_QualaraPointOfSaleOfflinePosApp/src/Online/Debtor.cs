@@ -1,8 +1,6 @@
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
 using Qualara.Core.Contract.Api;
-using Qualara.PointOfSale.OfflinePos.App.Logging;
-using Qualara.PointOfSale.OfflinePos.App.Orders;
 using Microsoft.AspNetCore.Components;
 
 /// <summary>

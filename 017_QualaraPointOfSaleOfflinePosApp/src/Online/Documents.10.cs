@@ -1,11 +1,9 @@
 using Qualara.ApplicationBuilder.Web.ServiceClients;
-using Qualara.Core.Contract.Api.Request;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
 using Qualara.Core.Container;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.PointOfSale.Kernel.Abstractions;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using ApiOptional = Qualara.Core.Contract.Api.Optional;

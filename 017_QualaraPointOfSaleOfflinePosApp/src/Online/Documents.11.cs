@@ -3,12 +3,11 @@ using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.Api.Response.Value.Filter;
 using Qualara.Core.Container;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.Sale.Web.ServiceClient;
+using Qualara.PointOfSale.Web.ServiceClients;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 

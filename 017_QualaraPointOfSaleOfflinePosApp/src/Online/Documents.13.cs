@@ -1,8 +1,6 @@
 using System.Security.Cryptography;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.API.Request.Range;
-using Qualara.Core.Contract.API.Request.Sort;
 using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;

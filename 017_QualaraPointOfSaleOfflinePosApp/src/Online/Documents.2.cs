@@ -1,7 +1,6 @@
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
-using Ml = Qualara.Core.Contract.App.Localization.Model;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;

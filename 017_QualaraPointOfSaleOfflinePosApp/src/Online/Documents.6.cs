@@ -84,7 +84,7 @@ public sealed partial class Documents
                         // The report is rendered for this single order, passed as the
                         // "selectedEntityId" parameter with the order id.
                         ReportId = report.Id, FileName = Texts.LF("Indkøbsordre {0}.pdf", number), ContextTagSystemName = Optional.ToOptional(PurchaseOrderReportTag),
-                        Parameters = [new ReportParameterValue { Name = "selectedEntityId", Value = new ParameterValue { ParameterKind = Reports.Web.ServiceClients.ReportParameterKind.Id, IntValue = Optional.ToOptional(id) } }]
+                        Parameters = [new ReportParameterValue { Name = "selectedEntityId", Value = new ParameterValue { ParameterKind = Reports.Web.ServiceClients.ReportParameterKind.Integer, IntValue = Optional.ToOptional(id) } }]
                     }
                 ])
             })).UnwrapValue();

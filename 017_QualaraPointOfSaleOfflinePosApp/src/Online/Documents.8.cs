@@ -1,14 +1,9 @@
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.Api.Optional;
-using Qualara.Core.Contract.Rules;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.PointOfSale.OfflinePos.Store.Api;
-using Qualara.PointOfSale.OfflinePos.Store.Domain;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.Shared.Rules.Financial;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 

@@ -1,4 +1,3 @@
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 using Microsoft.AspNetCore.Components;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;

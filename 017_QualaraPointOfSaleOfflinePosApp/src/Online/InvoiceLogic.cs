@@ -1,7 +1,5 @@
-using Qualara.Extensions.Collections;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Core.Contract;
-using Qualara.Core.Contract.Shared;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 

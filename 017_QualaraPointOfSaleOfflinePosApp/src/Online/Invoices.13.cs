@@ -2,10 +2,8 @@ using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Container;
-using Qualara.Financial.Web.OperationContracts;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using Qualara.PointOfSale.Models;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;

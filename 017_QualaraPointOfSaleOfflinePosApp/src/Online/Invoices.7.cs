@@ -16,9 +16,7 @@ using Qualara.Actors.Web.ServiceClients;
 
 using Qualara.Core.Contract.Api.Commands;
 
-using Qualara.Core.Contract.Api.Entity;
 
-using Qualara.Core.Contract.Api.Optional;
 
 using Qualara.Core.Contract.Api.Response.Result;
 

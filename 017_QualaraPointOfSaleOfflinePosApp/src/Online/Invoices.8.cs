@@ -8,7 +8,6 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.App;
 using Qualara.Core.Container;
-using Qualara.Core.Core.Context.Public;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Financial.Web.ServiceClients;

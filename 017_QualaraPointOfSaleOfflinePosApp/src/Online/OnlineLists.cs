@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.Text.Json;
 using Qualara.Accounting.Web.ServiceClients;
-using Qualara.Actors.ServiceInterface;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Communication.Web.ServiceClients;
 using Qualara.Core.Container;

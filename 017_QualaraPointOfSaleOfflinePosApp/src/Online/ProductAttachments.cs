@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.Api.Custom;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Api.Streams;
 using Qualara.Inventory.Web.ServiceClients;

@@ -231,11 +231,3 @@ public sealed class ProductCards(RegisterAccess access, SnapshotCatalog catalog)
         access.Session.CallAsync(async clients => (await clients.Resolve<IProductApiServiceAsyncClient>().UpdateProductAsync(
             new UpdateProductCommand { EntityId = productId, ModelUpdates = updates })).UnwrapValue(), nameof(UpdateAsync));
 }
-public sealed record ProductCardData(
-    int Id, string Name, string Identifier, string? Description, string? Gtin, decimal? CostPrice,
-    bool PhasedOut, string? Category, int PriceOrganizationalUnitId,
-    IReadOnlyList<PriceRow> Prices, IReadOnlyList<BarcodeRow> Barcodes, IReadOnlyList<StockRow> Stock, IReadOnlyList<int> ImageIds);
-
-/// <summary>One row of a product's stock at a site: what is available, stocked, added,
-///                 subtracted and reserved there.</summary>
-public sealed record StockSummaryRow(int OrganizationalUnitId, string? LocationName, decimal Available, decimal StockCount, decimal AddedCount, decimal SubtractedCount, decimal ReservedCount);

@@ -1,4 +1,3 @@
-using Qualara.PointOfSale.OfflinePos.Shared.Orders;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 

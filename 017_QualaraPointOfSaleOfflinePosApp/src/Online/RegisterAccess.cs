@@ -200,7 +200,7 @@ public sealed class RegisterAccess
         using var request = new HttpRequestMessage(HttpMethod.Get, "api/stores");
         // The token is fetched from the session when the request is made. If there is none, the
         // request is never sent.
-        request.Headers.Add("X-Misavia-User-Token", await _session.CurrentTokenAsync()
+        request.Headers.Add("X-Sapera-User-Token", await _session.CurrentTokenAsync()
             ?? throw new InvalidOperationException(Texts.L("Kassen er ikke logget på Misavia.")));
         using var response = await _syncHttp.SendAsync(request);
         response.EnsureSuccessStatusCode();
@@ -213,20 +213,20 @@ public sealed class RegisterAccess
         var request = new HttpRequestMessage(method, "api/calendar-feed");
         // Uses the token held on the current login. When no one is logged in, this throws before
         // any request is built.
-        request.Headers.Add("X-Misavia-User-Token", _session.Login?.Token
+        request.Headers.Add("X-Sapera-User-Token", _session.Login?.Token
             ?? throw new InvalidOperationException(Texts.L("Kassen er ikke logget på Misavia.")));
         return request;
     }
 
     /// <summary>Which platform the sync server speaks for. Anonymous: the
     /// login screen asks before anyone is logged in.</summary>
-    public async Task<MisaviaPlatform?> PlatformAsync()
+    public async Task<SaperaPlatform?> PlatformAsync()
     {
         try
         {
             using var response = await _syncHttp.GetAsync("api/platform");
             return response.IsSuccessStatusCode
-                ? await response.Content.ReadFromJsonAsync<MisaviaPlatform>(JsonSerializerOptions.Web)
+                ? await response.Content.ReadFromJsonAsync<SaperaPlatform>(JsonSerializerOptions.Web)
                 : null;
         }
         catch (Exception e) when (e is HttpRequestException or TaskCanceledException)

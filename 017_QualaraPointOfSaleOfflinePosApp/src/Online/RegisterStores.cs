@@ -1,4 +1,3 @@
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 

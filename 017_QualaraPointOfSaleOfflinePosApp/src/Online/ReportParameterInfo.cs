@@ -34,11 +34,11 @@ public sealed record ReportParameterInfo(
 )
 {
 	/// <summary>
-	/// True for a <c>TextboxString</c> parameter whose <c>Name</c> ends with
+	/// True for a <c>String</c> parameter whose <c>Name</c> ends with
 	/// <c>currentdate</c> (case-insensitive).
 	/// </summary>
 	public bool IsCurrentDate
-		=> Kind is ReportParameterKind.TextboxString
+		=> Kind is ReportParameterKind.String
 			&& Name.EndsWith("currentdate", StringComparison.OrdinalIgnoreCase);
 
 	/// <summary>

@@ -10,7 +10,6 @@ using Qualara.Core.Contract.App;
 using Qualara.Core.Container;
 using Qualara.Reports.Web.ServiceClients;
 
-using Qualara.PointOfSale.OfflinePos.App.Sapera;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
@@ -22,7 +21,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online;
 public sealed class ReportPrints
 {
     private readonly RegisterAccess _access;
-    private readonly Qualara.PointOfSale.OfflinePos.App.Sapera.PosDeviceOptions _options;
+    private readonly Qualara.PointOfSale.OfflinePos.App.PosDeviceOptions _options;
 
     /// <summary>Sapera-taggen for hver rapporttype.</summary>
     public const string SalesOrderTag = "Financial.SalesOrder";
@@ -62,7 +61,7 @@ public sealed class ReportPrints
     /// <summary>Kvitteringen som Sapera renderer den.</summary>
     public Task<ReportDocument> SaleAsync(int saleId, string name, int? reportId = null)
         => RenderAsync(SaleTag, "saleId", saleId, name, reportId,
-            ReportParameterKind.SecurityFilterId);
+            ReportParameterKind.String);
 
     /// <summary>Etiketten for en kladdelinje.</summary>
     public Task<ReportDocument> LabelDraftAsync(int labelDraftId, string name)
@@ -117,7 +116,7 @@ public sealed class ReportPrints
 
         return await RenderAsync(report.Id, name, new[]
         {
-            new ReportArgument("parentEntityId", ReportParameterKind.IntValueCompositePrimaryKey, bookingOperationId),
+            new ReportArgument("parentEntityId", ReportParameterKind.Integer, bookingOperationId),
         });
     }
 
@@ -126,7 +125,7 @@ public sealed class ReportPrints
     /// kopier følger præferencen.
     /// </summary>
     private async Task<ReportDocument> RenderAsync(string tag, string parameter, int id, string name, int? reportId,
-        ReportParameterKind kind = ReportParameterKind.IntValueCompositePrimaryKey)
+        ReportParameterKind kind = ReportParameterKind.Integer)
     {
         return await _access.Session.CallAsync(async clients =>
         {
@@ -146,7 +145,7 @@ public sealed class ReportPrints
                         new ReportParameterValue
                         {
                             Name = parameter,
-                            Value = kind == ReportParameterKind.SecurityFilterId
+                            Value = kind == ReportParameterKind.String
                                 ? new ParameterValue
                                 {
                                     ParameterKind = kind,

@@ -50,7 +50,7 @@ public static class ReportDefaults
             ReportParameterKind.Boolean => text is "true" or "True" or "1",
             ReportParameterKind.DateTime => DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : null,
             ReportParameterKind.Integer => int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : null,
-            ReportParameterKind.Money => AmountInput.Parse(text ?? ""),
+            ReportParameterKind.Float => AmountInput.Parse(text ?? ""),
             _ => text,
         };
     }

@@ -1,4 +1,3 @@
-using Qualara.Core.Connection;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;

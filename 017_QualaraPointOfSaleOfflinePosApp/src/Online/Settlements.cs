@@ -10,20 +10,6 @@ using Texts = Qualara.PointOfSale.OfflinePos.Store.Localization.Texts;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
-/// <summary>An entry with what is still unsettled on it in <paramref name="Remaining"/>.</summary>
-public sealed record OpenEntry(int Id, DateTimeOffset Date, DateTimeOffset? DueDate, string? InvoiceIdentifier,
-    string? Description, int AppendixNo, decimal Amount, decimal Remaining)
-{
-    /// <summary>Untouched — nothing of it is settled yet.</summary>
-    public bool IsFull => Remaining == Amount;
-
-    /// <summary>Partially settled — only the open rest of it is unsettled.</summary>
-    public bool IsPart => Remaining != Amount && Remaining != 0;
-
-    /// <summary>Open at all — only these are offered for settlement.</summary>
-    public bool IsOpen => Remaining != 0;
-}
-
 /// <summary>An actor with its summed unsettled amount.</summary>
 public sealed record UnsettledActor(int ActorId, string? Name, decimal Amount);
 

@@ -18,7 +18,7 @@ public sealed class SupplierCards
     /// <summary>
     /// SaveAsync relies on these properties being loaded for the ids it reads.
     /// </summary>
-    const ActorProperties Loaded = ActorProperties.OrganizationFieldset | ActorProperties.Phones | ActorProperties.Emails | ActorProperties.Addresses | ActorProperties.PaymentInfo;
+    const ActorProperties Loaded = ActorProperties.FieldSet | ActorProperties.Phones | ActorProperties.Emails | ActorProperties.Addresses | ActorProperties.PaymentInfo;
 
     public SupplierCards(RegisterAccess access) { registerAccess = access; }
 

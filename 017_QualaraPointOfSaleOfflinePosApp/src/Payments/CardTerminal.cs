@@ -12,7 +12,6 @@ using Qualara.PointOfSale.OfflinePos.Shared.Payments;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.App.Online;
-using Qualara.PointOfSale.OfflinePos.Store.Settings;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Payments;
 

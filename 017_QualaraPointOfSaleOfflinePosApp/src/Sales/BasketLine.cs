@@ -9,7 +9,7 @@ public sealed class BasketLine(
     CatalogProduct product,
     PriceResult price,
     decimal quantity,
-    bool isOrdinalPriceForced)
+    bool isOrdinalPriceForced = false)
 {
     /// <summary>
     /// A new Guid for every instance, so two lines for the same product stay separate.

@@ -105,7 +105,7 @@ public sealed class DeviceIdentity(Outbox outbox)
     /// </summary>
     public long NextNumber()
     {
-        var block = Block ?? throw new InvalidOperationException(Localization.Texts.L("Kassen er ikke sat op med bonnumre endnu"));
+        var block = Block ?? throw new InvalidOperationException(Store.Localization.Texts.L("Kassen er ikke sat op med bonnumre endnu"));
         // The series counter starts at 1, so the first number is block.Start. Example: Start 5000
         // and counter 3 give 5002.
         var number = block.Start + outbox.NextNumber(Series(block)) - 1;
@@ -113,7 +113,7 @@ public sealed class DeviceIdentity(Outbox outbox)
         // until a new block is used.
         if (number > block.End)
         {
-            throw new InvalidOperationException(Localization.Texts.L("Kassens bonnumre er brugt op — den skal have forbindelse og hente nye"));
+            throw new InvalidOperationException(Store.Localization.Texts.L("Kassens bonnumre er brugt op — den skal have forbindelse og hente nye"));
         }
         return number;
     }

@@ -88,7 +88,7 @@ public sealed class OnlinePaymentReleaser(VoucherClient vouchers, DocumentClient
     {
         try
         {
-            if (payment.Kind == PaymentKind.Coupon)
+            if (payment.Kind == PaymentKind.RefundCoupon)
             {
                 // ExternalId is assumed set for online payments; a null throws
                 // InvalidOperationException, which is not caught here.

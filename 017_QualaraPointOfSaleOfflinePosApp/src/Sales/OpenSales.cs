@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
-using Qualara.PointOfSale.Kernel.Tickets;
 using Qualara.PointOfSale.OfflinePos.Store;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Sales;
@@ -44,7 +43,7 @@ public sealed class OpenSales(Outbox outbox, SnapshotCatalog catalog)
             // A parked sale is stored as a sale with a new id, no payments, no charges and no
             // shift balance or tendered amount, so any of those it had are not restored on load.
             var stored = new StoredSale(
-                Id: System.Guid.NewGuid(),
+                SaleId: System.Guid.NewGuid(),
                 Lines: sale.Lines.Select(Store).ToList(),
                 Payments: new List<SalePayment>(),
                 GlobalDiscount: sale.GlobalDiscount,
@@ -54,8 +53,8 @@ public sealed class OpenSales(Outbox outbox, SnapshotCatalog catalog)
                 ParkedAt: sale.ParkedAt,
                 Notes: sale.Notes,
                 ReservationId: sale.ReservationId,
-                ShiftBalance: null,
-                Tendered: null,
+                DebtorSettlement: null,
+                Deposit: null,
                 InProduction: sale.InProduction);
             // The key is the prefix followed by the slot number, such as "parked:3"; the load
             // parses the number back from it.

@@ -16,9 +16,9 @@ public sealed record SalePayment(PaymentKind Kind, decimal Amount, string Displa
 
     /// <summary>Terminal tender that the terminal has approved: it carries an authorisation reference or a terminal receipt.</summary>
     public bool IsTerminalApproved
-        => Kind is PaymentKind.CashAdvanceOnline && (Reference is not null || TerminalReceipt is not null);
+        => Kind is PaymentKind.Card && (Reference is not null || TerminalReceipt is not null);
 
     /// <summary>A tender that counts as approved: a terminal-approved tender or a fiat tender.</summary>
     public bool IsApproved
-        => IsTerminalApproved || Kind is PaymentKind.Fiat;
+        => IsTerminalApproved || Kind is PaymentKind.Cash;
 }

@@ -335,7 +335,7 @@ public sealed class SaleSession
         bool lockOut = _catalog.LoadSettings("inventory.stock")
                            .GetValueOrDefault("inventory.stock.reset.location.during.booking")?.BoolValue ?? false;
         // An unknown or missing setting counts as Default, which means no location is chosen.
-        return ((kind is (int)LocationSelectionKind.Choose or (int)LocationSelectionKind.Automatic)
+        return ((kind is (int)LocationSelectionKind.Ask or (int)LocationSelectionKind.Auto)
                     ? (LocationSelectionKind)kind.Value
                     : LocationSelectionKind.Default,
             lockOut);
@@ -414,7 +414,7 @@ public sealed class SaleSession
         // 1 A and 1 B, there are 2 sets. The grouping with the most sets wins, then the one with
         // the most parts.
         var chosen = groups
-                     .Select(it => (it.GroupProductId, it.Parts,
+                     .Select(it => (GroupProductId: it.GroupId, it.Parts,
                          Sets: it.Parts.All(part => part.Quantity > 0)
                              ? it.Parts.Min(part => Math.Floor(plain.Where(line => Matches(line, part))
                                                                     .Sum(line => line.Quantity)
@@ -447,7 +447,7 @@ public sealed class SaleSession
         // Only emptied plain lines are removed. Other lines with a quantity of zero are left
         // alone.
         _lines.RemoveAll(it => it.Quantity == 0 && plain.Contains(it));
-        var grouped = _catalog.GetProduct(chosen.GroupProductId);
+        var grouped = _catalog.GetProduct(chosen.GroupProductId, null);
         // The grouped product goes onto an existing grouped line of the same product when there is
         // one, and that line's sources are added to.
         var existing = SoldLines.FirstOrDefault(it => it.Product.ProductId == grouped.ProductId
@@ -983,7 +983,7 @@ public sealed class SaleSession
     public bool CanPayWithVipps => !IsEmpty && Vipps == null && AmountDue > 0 && !HasCharges
                                    && PaymentBlockedReason == null
                                    && (Customer == null || Customer.Id != null)
-                                   && _payments.All(it => it.Kind != PaymentKind.StoreCoupon
+                                   && _payments.All(it => it.Kind != PaymentKind.RefundCoupon
                                                           && it.Kind != PaymentKind.Vipps);
 
     /// <summary>
@@ -1339,7 +1339,7 @@ public sealed class SaleSession
         foreach (var sold in _lines.Where(it => it.GiftCard != null))
             lines.AddRange(new ReceiptComposer(_receiptLayout).ComposeGiftCard(receiptSale, sold.GiftCard!.Number,
                 sold.GiftCard.TypeName, sold.Amount, completedAt));
-        foreach (var coupon in _payments.Where(it => it.Kind == PaymentKind.StoreCoupon))
+        foreach (var coupon in _payments.Where(it => it.Kind == PaymentKind.RefundCoupon))
             lines.AddRange(new ReceiptComposer(_receiptLayout).ComposeRefundCoupon(receiptSale, coupon.Reference ?? "",
                 -coupon.Amount, completedAt));
         foreach (var receipt in _payments.Where(it => it.TerminalReceipt != null))
@@ -1724,7 +1724,7 @@ public sealed class SaleSession
             {
                 decimal amount = results[i].CalculatedAmount;
                 // A line with a maximum price never costs more than that price for its quantity.
-                if (line.Price.SuggestedNetPrice is { BehaviorKind: Kernel.Pricing.SuggestedNetPriceBehaviorKind.MaximumPrice } maximum)
+                if (line.Price.SuggestedNetPrice is { BehaviorKind: Kernel.Pricing.SuggestedNetPriceBehaviorKind.AppliedIfLowerThanNetPriceAfterAutomaticDiscounts } maximum)
                     amount = Math.Min(amount, Round(line.Quantity * maximum.Amount));
                 line.Amount = amount;
                 line.AppliedDiscountIds = results[i].AppliedDiscountIds;
@@ -1818,7 +1818,7 @@ public sealed class SaleSession
     /// the price and the suggested amount, plus supplements; otherwise the line's unit price.
     /// </summary>
     private static decimal DiscountBasePrice(BasketLine line) =>
-        line.Price.SuggestedNetPrice is { BehaviorKind: Kernel.Pricing.SuggestedNetPriceBehaviorKind.MinimumPrice } minimum
+        line.Price.SuggestedNetPrice is { BehaviorKind: Kernel.Pricing.SuggestedNetPriceBehaviorKind.UsedAsAutomaticDiscountsBase } minimum
             ? Math.Min(line.Price.Price, minimum.Amount) + line.SupplementsPrice
             : line.UnitPrice;
 

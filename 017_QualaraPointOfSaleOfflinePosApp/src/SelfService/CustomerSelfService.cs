@@ -161,7 +161,7 @@ public sealed partial class CustomerSelfService : IDisposable
             // when the sale closes.
             if (!IsActiveLocked() || _lookups >= MaxLookups)
             {
-                return new SelfServiceAnswer("closed");
+                return new SelfServiceAnswer("closed", null);
             }
             _lookups++;
             customer = _customers.FindByPhone(phone);
@@ -178,7 +178,7 @@ public sealed partial class CustomerSelfService : IDisposable
         Changed?.Invoke();
         if (customer is null)
         {
-            return new SelfServiceAnswer("notfound");
+            return new SelfServiceAnswer("notfound", null);
         }
         CustomerIdentified?.Invoke(customer);
         return new SelfServiceAnswer("found", FirstName(customer.Name));
@@ -192,12 +192,12 @@ public sealed partial class CustomerSelfService : IDisposable
         {
             if (!IsActiveLocked())
             {
-                return new SelfServiceAnswer("closed");
+                return new SelfServiceAnswer("closed", null);
             }
             // Needs a name and at least 8 digits in the phone number, whatever the separators are.
             if (string.IsNullOrWhiteSpace(signUp.Name) || CustomerDirectory.PhoneDigits(signUp.Phone).Length < 8)
             {
-                return new SelfServiceAnswer("invalid");
+                return new SelfServiceAnswer("invalid", null);
             }
             // A phone number that already exists re-uses that customer and ignores the other data
             // in the form.

@@ -3,7 +3,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.SelfService;
 /// <summary>
 /// Det køberen ser på sin telefon, i det trin de er i.
 /// </summary>
-public sealed record SelfServiceView(string Step, string FirstName, string? Phone, bool HasClub, string? QrSvg)
+public sealed record SelfServiceView(string Step, string FirstName, string? Phone = null, bool HasClub = false, string? QrSvg = null)
 {
     /// <summary>
     /// Url is separate from the positional fields, so it can be left out when there is no link to

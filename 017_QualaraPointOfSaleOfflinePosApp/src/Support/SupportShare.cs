@@ -56,7 +56,7 @@ public sealed class SupportShare(SupportClient client, SupportDiagnostics diagno
             Message = null;
             // If the server call throws, State stays Off and no poll begins, so the caller sees
             // the failure.
-            session = await client.StartAsync(register);
+            session = await client.StartAsync(register, CancellationToken.None);
         }
         finally
         {
@@ -83,7 +83,7 @@ public sealed class SupportShare(SupportClient client, SupportDiagnostics diagno
             return;
         }
 
-        Apply(id, await client.AnswerAsync(id, approve));
+        Apply(id, await client.AnswerAsync(id, approve, CancellationToken.None));
     }
 
     public async Task StopAsync()
@@ -109,7 +109,7 @@ public sealed class SupportShare(SupportClient client, SupportDiagnostics diagno
             return;
         }
 
-        await client.SendStylesAsync(id, styles);
+        await client.SendStylesAsync(id, styles, CancellationToken.None);
         // Set only after the send succeeds, so a failed send is retried on the next NeedsStyles
         // check.
         _stylesSent = true;
@@ -131,7 +131,7 @@ public sealed class SupportShare(SupportClient client, SupportDiagnostics diagno
             report = diagnostics.Json();
             _diagnosticsSent = now;
         }
-        Apply(id, await client.SendFrameAsync(id, frame, report));
+        Apply(id, await client.SendFrameAsync(id, frame, report, CancellationToken.None));
     }
 
     public void Dispose()

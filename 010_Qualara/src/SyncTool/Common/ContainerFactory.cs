@@ -2,7 +2,6 @@ using Qualara.Core.Container;
 using Qualara.Core.Contract.WebClient;
 using Qualara.SyncTool.Sync;
 using CoreModuleInit = Qualara.Core.ModuleInit;
-using ConfigModuleInit = Qualara.Core.Config.ModuleInit;
 using ContractModuleInit = Qualara.Core.Contract.ModuleInit;
 
 namespace Qualara.SyncTool.Common;
@@ -21,7 +20,8 @@ public static class ContainerFactory
 		new ContractModuleInit().RegisterComponents(appContainerBuilder);
 		new ModuleInit().RegisterComponents(appContainerBuilder);
 		new CoreModuleInit().RegisterComponents(appContainerBuilder);
-		new ConfigModuleInit().RegisterComponents(appContainerBuilder);
+		// Key-value configuration (app.config KeyValues section) is one shared instance.
+		appContainerBuilder.RegisterInstance<Qualara.Core.Contract.Config.IKeyValueConfiguration>(Qualara.Core.Config.KeyValueConfiguration.Instance);
 		new Qualara.Accounting.Web.ServiceClients.ModuleInit().RegisterComponents(appContainerBuilder);
 		new Qualara.Actors.Web.ServiceClients.ModuleInit().RegisterComponents(appContainerBuilder);
 		new Qualara.ApplicationBuilder.Web.ServiceClients.ModuleInit().RegisterComponents(appContainerBuilder);

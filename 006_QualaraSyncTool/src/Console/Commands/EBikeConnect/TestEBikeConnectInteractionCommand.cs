@@ -1,5 +1,7 @@
 using System.Security.Authentication;
+using Qualara.Core.Config;
 using Qualara.Core.Contract.App;
+using Qualara.EBikeConnectClient.Http.Models;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Test;
@@ -21,6 +23,15 @@ public class TestEBikeConnectInteractionCommand : ConsoleCommand
     {
         // The container is disposed when Run ends, after the processor has finished.
         using var appContainer = ContainerFactory.Create("");
+        // The connection comes from the KeyValues configuration here, as the E-Bike actions take it from their step.
+        var connectionInfo = appContainer.Resolve<IEBikeConnectionInfo>();
+        var keyValues = KeyValueConfiguration.Instance.Dictionary;
+        connectionInfo.Oauth2Endpoint = keyValues.GetValueOrDefault("EBikeConnectOauth2Endpoint");
+        connectionInfo.ApiEndpoint = keyValues.GetValueOrDefault("EBikeConnectApiEndpoint");
+        connectionInfo.ApiVersion = keyValues.GetValueOrDefault("EBikeConnectApiVersion");
+        connectionInfo.ClientId = keyValues.GetValueOrDefault("EBikeConnectClientId");
+        connectionInfo.ClientSecret = keyValues.GetValueOrDefault("EBikeConnectClientSecret");
+        connectionInfo.RefreshToken = keyValues.GetValueOrDefault("EBikeConnectRefreshToken");
         var service = appContainer.Resolve<TestEBikeConnectInteractionProcessor>();
         service.RunAsync().GetAwaiter().GetResult();
         return 0;

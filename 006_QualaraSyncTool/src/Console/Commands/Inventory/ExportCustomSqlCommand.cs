@@ -2,7 +2,6 @@ using Qualara.Core.Contract.App;
 using Qualara.SyncTool.Actions.CustomSqlExportAction;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.Sync.Maintenance;
 using ManyConsole;
 using Model = Qualara.SyncTool.Common.Model;
 

@@ -86,9 +86,9 @@ public class ExportProductData : BaseSaperaSync
                 do
                 {
                     var sortInfo = new List<ProductSortInfo>
-                        { new() { Property = ProductSortProperty.Identifier, SortDirection = Qualara.Core.Contract.Api.SortDirection.Asc } };
+                        { new() { Property = ProductSortProperty.Identifier, SortDirection = Qualara.Core.Contract.Api.SortDirection.Ascending } };
 
-                    var loadedProperties = ProductPageEntryProperties.Product | ProductPageEntryProperties.OrganizationalUnitProperties | ProductPageEntryProperties.CurrentSalesPrice;
+                    var loadedProperties = ProductPageEntryProperties.OverridableProperties | ProductPageEntryProperties.CurrentSalesPrice;
                     // Pages of 100 sorted by identifier so that advancing the offset by the page
                     // size visits each product once.
                     var entryResult =

@@ -7,7 +7,7 @@ namespace Qualara.Accounting.Web.ServiceClients;
 /// Paged request for an actor's financial entries. Offset and Count are required and select the
 /// page.
 /// </summary>
-public class GetActorFinancialEntriesPageRequest : IGetEntryPageRequestBase
+public class GetActorFinancialEntriesPageRequest : IRequest, IGetEntryPageRequestBase
 {
     public required int ActorId { get; set; }
 

@@ -6,7 +6,7 @@ namespace Qualara.Accounting.Web.ServiceClients;
 /// <summary>
 /// Paged summary request for an actor. Filter is required alongside Offset and Count.
 /// </summary>
-public class GetActorFinancialSummaryPageRequest : IGetEntryPageRequestBase
+public class GetActorFinancialSummaryPageRequest : IRequest, IGetEntryPageRequestBase
 {
     public required int ActorId { get; set; }
 

@@ -7,7 +7,7 @@ namespace Qualara.Accounting.Web.ServiceClients;
 /// Paged request for unsettled info of the required entry kind. The include and exclude actor lists
 /// are separate optional filters.
 /// </summary>
-public class GetActorUnsettledInfosPageRequest : IGetEntryPageRequestBase
+public class GetActorUnsettledInfosPageRequest : IRequest, IGetEntryPageRequestBase
 {
     public Optional<IList<int>> ActorIds { get; set; }
 

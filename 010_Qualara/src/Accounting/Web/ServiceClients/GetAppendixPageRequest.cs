@@ -6,7 +6,7 @@ namespace Qualara.Accounting.Web.ServiceClients;
 /// <summary>
 /// Paged appendix request. Appendix ids and numbers are separate optional filters.
 /// </summary>
-public class GetAppendixPageRequest : IGetEntryPageRequestBase
+public class GetAppendixPageRequest : IRequest, IGetEntryPageRequestBase
 {
     public Optional<NullableStringValuesFilter> AlternativeAppendixNumbersFilter { get; set; }
 

@@ -4,7 +4,7 @@ using Qualara.Core.Contract.Api.Requests;
 
 namespace Qualara.Communication.Web.ServiceClients;
 
-public class GetEmailQueueItemPageRequest : IGetEntryPageRequestBase
+public class GetEmailQueueItemPageRequest : IRequest, IGetEntryPageRequestBase
 {
 	/// <summary>
 	/// Count and Offset are required paging values, so a page starts at Offset and holds up to

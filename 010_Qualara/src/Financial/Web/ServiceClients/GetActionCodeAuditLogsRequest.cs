@@ -6,7 +6,7 @@ namespace Qualara.Financial.Web.ServiceClients
 	/// <summary>
 	/// Paged request; Offset and Count are required, and the At range is applied only when set.
 	/// </summary>
-	public class GetActionCodeAuditLogsRequest : IGetEntryPageRequestBase
+	public class GetActionCodeAuditLogsRequest : IRequest, IGetEntryPageRequestBase
 	{
 		public Optional<Range<DateTimeOffset?>> At { get; set; }
 		public required int Count { get; set; }

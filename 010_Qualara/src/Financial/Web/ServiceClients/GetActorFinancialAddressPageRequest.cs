@@ -7,7 +7,7 @@ namespace Qualara.Financial.Web.ServiceClients
 	/// Each Optional filter applies only when set; SortInfo starts empty, leaving ordering to the
 	/// service.
 	/// </summary>
-	public class GetActorFinancialAddressPageRequest : IGetEntryPageRequestBase
+	public class GetActorFinancialAddressPageRequest : IRequest, IGetEntryPageRequestBase
 	{
 		/// <summary>
 		/// When set, restricts results to these actor ids.

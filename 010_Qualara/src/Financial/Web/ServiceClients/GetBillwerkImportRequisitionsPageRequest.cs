@@ -4,7 +4,7 @@ using Qualara.Core.Contract.Api.Requests;
 
 namespace Qualara.Financial.Web.ServiceClients
 {
-	public class GetBillwerkImportRequisitionsPageRequest : IGetEntryPageRequestBase
+	public class GetBillwerkImportRequisitionsPageRequest : IRequest, IGetEntryPageRequestBase
 	{
 		public required int Count { get; set; }
 

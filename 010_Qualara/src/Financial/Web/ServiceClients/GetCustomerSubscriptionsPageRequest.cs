@@ -6,7 +6,7 @@ namespace Qualara.Financial.Web.ServiceClients
 	/// <summary>
 	/// Optional filters apply only when set; Offset and Count are required for paging.
 	/// </summary>
-	public class GetCustomerSubscriptionsPageRequest : IGetEntryPageRequestBase
+	public class GetCustomerSubscriptionsPageRequest : IRequest, IGetEntryPageRequestBase
 	{
 		public Optional<IReadOnlyList<CustomerSubscriptionActivityState>> ActivityStates { get; set; }
 

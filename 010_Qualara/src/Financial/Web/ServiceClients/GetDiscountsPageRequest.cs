@@ -4,7 +4,7 @@ using Qualara.Core.Contract.Api.Requests;
 
 namespace Qualara.Financial.Web.ServiceClients
 {
-	public class GetDiscountsPageRequest : IGetEntryPageRequestBase
+	public class GetDiscountsPageRequest : IRequest, IGetEntryPageRequestBase
 	{
 		public Optional<List<int>> ActorGroupIds { get; set; }
 

@@ -6,7 +6,7 @@ namespace Qualara.Financial.Web.ServiceClients
 	/// <summary>
 	/// Each Optional filter applies only when set; Offset and Count are required for paging.
 	/// </summary>
-	public class GetDispatchesPageRequest : IGetEntryPageRequestBase
+	public class GetDispatchesPageRequest : IRequest, IGetEntryPageRequestBase
 	{
 		public required int Count { get; set; }
 

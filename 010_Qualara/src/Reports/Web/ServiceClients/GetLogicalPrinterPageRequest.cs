@@ -5,7 +5,7 @@ namespace Qualara.Reports.Web.ServiceClients
 	/// <summary>
 	/// Requests a page by Offset and Count; IncludeOverallEntryCount asks for the total count.
 	/// </summary>
-	public class GetLogicalPrinterPageRequest : IGetEntryPageRequestBase
+	public class GetLogicalPrinterPageRequest : IRequest, IGetEntryPageRequestBase
 	{
 		public required int Count { get; set; }
 		public bool? IncludeOverallEntryCount { get; set; }

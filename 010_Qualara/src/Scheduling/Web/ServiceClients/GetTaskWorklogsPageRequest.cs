@@ -7,7 +7,7 @@ namespace Qualara.Scheduling.Web.ServiceClients
     /// <summary>
     /// Paged work log query; Offset and Count are required and the other filters are Optional.
     /// </summary>
-    public class GetTaskWorklogsPageRequest : IGetEntryPageRequestBase
+    public class GetTaskWorklogsPageRequest : IRequest, IGetEntryPageRequestBase
     {
         public required int Count { get; set; }
         public bool? IncludeOverallEntryCount { get; set; }

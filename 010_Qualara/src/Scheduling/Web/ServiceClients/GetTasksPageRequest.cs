@@ -9,7 +9,7 @@ namespace Qualara.Scheduling.Web.ServiceClients
     /// <summary>
     /// Paged task query; Offset and Count are required, while every filter is Optional.
     /// </summary>
-    public class GetTasksPageRequest : IGetEntryPageRequestBase
+    public class GetTasksPageRequest : IRequest, IGetEntryPageRequestBase
     {
         public Optional<Assignee> Assignee { get; set; }
         public Optional<int> AssigneeUserId { get; set; }

@@ -35,6 +35,12 @@ public record DanloenEndpoints(string AuthorizeUrl, string TokenUrl, string Grap
     /// </summary>
     public static DanloenEndpoints For(string environment)
     {
+        // The "DanloenUrl" setting (key-value configuration) points all three at another host, such as a
+        // stand-in on this machine: {url}/auth, {url}/token and {url}/graphql.
+        if (Qualara.Core.Config.KeyValueConfiguration.Instance.Dictionary.TryGetValue("DanloenUrl", out var url) && !string.IsNullOrWhiteSpace(url))
+        {
+            return new DanloenEndpoints(url.TrimEnd('/') + "/auth", url.TrimEnd('/') + "/token", url.TrimEnd('/') + "/graphql");
+        }
         // A null or blank environment, or any misspelling, falls through to the demo endpoints.
         // Only "Production", ignoring case and surrounding spaces, selects live data; for example
         // " production " matches.

@@ -18,6 +18,9 @@ using Qualara.Accounting.Web.ServiceClients;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BankPaymentKind = Qualara.Financial.Web.ServiceClients.BankPaymentKind;
+using CurrencyInfo = Qualara.Financial.Web.ServiceClients.CurrencyInfo;
+using FikNumber = Qualara.Financial.Web.ServiceClients.FikNumber;
 
 namespace Qualara.SyncTool.Actions.DigitalInboxAction
 {

@@ -614,7 +614,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
             // Identifiers are upper-cased first and the identifier format is applied after invalid
             // characters are removed; an empty result falls back to the configured unknown-product
             // identifier, itself upper-cased.
-            string unknowId = _activeSettings.GetParameterValue(nameof(Actions.ProductsImportAction.ProductsStepParameters.UnknownProductIdentifier))?.ToUpper();
+            string unknowId = _activeSettings.GetParameterValue(DigitalInboxSettingsNames.UnknownProductIdentifier)?.ToUpper();
             string result = ProductsUtils.FixNotValidIdentifierChars(value?.ToUpper());
             string format = _settings.GetActiveStepParameterValue("IdentifierFormat");
             if (!string.IsNullOrEmpty(format))
@@ -641,7 +641,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
             catch (FormatException failure)
             {
                 throw new InvalidOperationException(
-                    string.Format(Resource.IdentifierFormatMisconfigured, nameof(ProductsStepParameters.IdentifierFormat), identifierFormat),
+                    string.Format(Resource.IdentifierFormatMisconfigured, DigitalInboxSettingsNames.IdentifierFormat, identifierFormat),
                     failure);
             }
         }

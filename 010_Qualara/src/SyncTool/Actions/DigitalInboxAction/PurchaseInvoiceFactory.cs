@@ -14,6 +14,9 @@ using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.SyncTool.Sync.BaseClasses;
 using System.Net;
+using BankPaymentKind = Qualara.Financial.Web.ServiceClients.BankPaymentKind;
+using CurrencyInfo = Qualara.Financial.Web.ServiceClients.CurrencyInfo;
+using FikNumber = Qualara.Financial.Web.ServiceClients.FikNumber;
 
 namespace Qualara.SyncTool.Actions.DigitalInboxAction
 {

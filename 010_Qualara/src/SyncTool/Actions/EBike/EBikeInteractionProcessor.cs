@@ -97,7 +97,7 @@ namespace Qualara.SyncTool.Actions.EBike
             const int pageSize = 100;
             Report(string.Format(Properties.Resource.StatusEBikeExportFetching, companyCode, customerNumber ?? Properties.Resource.LabelEBikeAllCustomers, pageSize, exportPath));
 
-            var request = new GetProductsRequest
+            var request = new Qualara.EBikeConnectClient.Inventory.Api.GetProductsRequest
             {
                 CompanyCode = companyCode,
                 CustomerNumber = customerNumber,
@@ -109,7 +109,7 @@ namespace Qualara.SyncTool.Actions.EBike
             bool hasMore;
             do
             {
-                var pageResult = HttpClient.SendHttpRequestAsync<GetProductsRequest, ProductPageResult>(
+                var pageResult = HttpClient.SendHttpRequestAsync<Qualara.EBikeConnectClient.Inventory.Api.GetProductsRequest, Qualara.EBikeConnectClient.Inventory.Api.ProductPageResult>(
                     EBikeConnectHttpConstants.Methods.ProductOverview,
                     request,
                     new EBikeConnectPagingModel(page, pageSize)).UnwrapValueAsync().GetAwaiter().GetResult();
@@ -120,7 +120,7 @@ namespace Qualara.SyncTool.Actions.EBike
                 productCount += pageCount;
                 // The first page overwrites the file and later pages append to it. The counter is
                 // incremented before this line, so page == 1 here means the first page.
-                ProductCsvExporter.ExportToCsv(products, exportPath, overwrite: page == 1);
+                ProductCsvExporter.ExportToCsv(products, exportPath, overwriteFile: page == 1);
 
                 var pageStatus = string.Format(Properties.Resource.StatusEBikeExportPage, page, pageCount, productCount, hasMore ? Properties.Resource.LabelEBikeMorePagesFollow : "");
                 ModelController.Model.Information = pageStatus;

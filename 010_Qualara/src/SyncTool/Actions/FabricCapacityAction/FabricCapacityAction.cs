@@ -38,7 +38,8 @@ namespace Qualara.SyncTool.Actions.FabricCapacityAction
 
         public override string ActionName { get; } = "Fabric Capacity";
         private const string ApiVersion = "2023-11-01";
-        private const string ArmRoot = "https://management.azure.com";
+        /// <summary>Azure Resource Manager; the "AzureArmUrl" setting (key-value configuration) points it elsewhere.</summary>
+        private static string ArmRoot => Qualara.Core.Config.KeyValueConfiguration.Instance.Dictionary.GetValueOrDefault("AzureArmUrl") ?? "https://management.azure.com";
         private static readonly string[] _scopes = { "https://management.azure.com/.default" };
         /// <summary>
         /// One shared client for all instances and runs, so repeated steps reuse connections

@@ -16,6 +16,7 @@ using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Properties;
+using CurrencyInfo = Qualara.Financial.Web.ServiceClients.CurrencyInfo;
 using static Qualara.SyncTool.Actions.BaseFinancialAction.BaseFinancialEntityImportAction;
 using BaseFinancialEntityImport = Qualara.SyncTool.Actions.BaseFinancialAction.BaseFinancialEntityImport<Qualara.SyncTool.Actions.InvoicesImportAction.ExternalInvoice, Qualara.Financial.Web.ServiceClients.Invoice>;
 

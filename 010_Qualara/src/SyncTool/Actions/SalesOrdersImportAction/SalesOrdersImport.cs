@@ -18,6 +18,7 @@ using Qualara.SyncTool.DataProviders;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Qualara.SyncTool.Sync.Extensions;
+using CurrencyInfo = Qualara.Financial.Web.ServiceClients.CurrencyInfo;
 
 namespace Qualara.SyncTool.Actions.SalesOrdersImportAction
 {

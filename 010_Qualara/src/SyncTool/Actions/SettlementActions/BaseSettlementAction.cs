@@ -17,6 +17,7 @@ using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseClasses;
+using BankPaymentKind = Qualara.Financial.Web.ServiceClients.BankPaymentKind;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Properties;
 using Qualara.SyncTool.Sync.BaseClasses;

@@ -265,10 +265,10 @@ public class StepSettings : NotificationProcess
         }
     }
 
-    public bool SupportsNativeProvider => FileType is FileType.Excel or FileType.FixedWidth;
+    public bool SupportsNativeProvider => FileType is FileType.CSV or FileType.Excel or FileType.FixedWidth;
 
     /// <summary>
-    /// XML and SQL sources are always handled natively. Excel and fixed-width are handled natively
+    /// XML and SQL sources are always handled natively. CSV, Excel and fixed-width are handled natively
     /// only when the native provider is switched on.
     /// </summary>
     public bool IsNativeFile

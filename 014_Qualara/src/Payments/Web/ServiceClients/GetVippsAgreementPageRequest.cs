@@ -8,7 +8,7 @@ namespace Qualara.Payments.Web.ServiceClients;
 /// <summary>
 /// Count and Offset page the results; each Optional filter applies only when it holds a value.
 /// </summary>
-public class GetVippsAgreementPageRequest : IGetEntryPageRequestBase
+public class GetVippsAgreementPageRequest : IRequest, IGetEntryPageRequestBase
 {
     public required int Count { get; set; }
 

@@ -9,7 +9,7 @@ namespace Qualara.Payments.Web.ServiceClients;
 /// This is paged like the agreement page request, with extra filters on serial number and
 /// organizational unit.
 /// </summary>
-public class GetVippsSalesUnitPageRequest : IGetEntryPageRequestBase
+public class GetVippsSalesUnitPageRequest : IRequest, IGetEntryPageRequestBase
 {
     public required int Count { get; set; }
 

@@ -1,7 +1,7 @@
 using Qualara.Core.Contract.Config;
 using Qualara.Core.Contract.Logging;
 using Qualara.Core.Contract.WebClient.Http;
-using Qualara.EconomicClient.Facade;
+using Qualara.EconomicClient.Models;
 using Qualara.EconomicClient.Http;
 using Qualara.EconomicClient.Settings;
 using Qualara.SyncTool.Actions.BaseClasses;
@@ -53,7 +53,7 @@ public class EconomicExportAction : BaseExecuteAction
     }
 
     /// <summary>The lists the export writes: parameter name → file name and how it is read and written.</summary>
-    private static readonly Dictionary<string, (string File, Action<EconomicApiFacade, CsvExporter, string> Export)> Exports = new()
+    private static readonly Dictionary<string, (string File, Action<EconomicReads, CsvExporter, string> Export)> Exports = new()
     {
         [EconomicExportSettingNames.ExportChartOfAccounts] = ("accounts.csv", (api, csv, file) => csv.ExportToCsv(Read(api.GetAccountsAsync), file)),
         [EconomicExportSettingNames.ExportVatTypes] = ("vat-types.csv", (api, csv, file) => csv.ExportToCsv(Read(api.GetVatTypesAsync), file)),
@@ -65,6 +65,24 @@ public class EconomicExportAction : BaseExecuteAction
         [EconomicExportSettingNames.ExportProducts] = ("products.csv", (api, csv, file) => csv.ExportToCsv(Read(api.GetProductsAsync), file)),
         [EconomicExportSettingNames.ExportPaymentTerms] = ("payment-terms.csv", (api, csv, file) => csv.ExportToCsv(Read(api.GetPaymentTermsAsync), file)),
     };
+
+    /// <summary>
+    /// The lists the export reads, each whole (page by page) from its e-conomic REST collection.
+    /// </summary>
+    internal sealed class EconomicReads(EconomicHttpClient http)
+    {
+        public Task<IList<EconomicAccount>> GetAccountsAsync() => http.GetByPagesAsync<EconomicAccount>("accounts");
+        public Task<IList<EconomicVatType>> GetVatTypesAsync() => http.GetByPagesAsync<EconomicVatType>("vat-types");
+        public Task<IList<EconomicVatAccount>> GetVatAccountsAsync() => http.GetByPagesAsync<EconomicVatAccount>("vat-accounts");
+        public Task<IList<EconomicCustomer>> GetCustomersAsync() => http.GetByPagesAsync<EconomicCustomer>("customers");
+        public Task<IList<EconomicCustomerGroupReference>> GetCustomerGroupsAsync() => http.GetByPagesAsync<EconomicCustomerGroupReference>("customer-groups");
+        public Task<IList<EconomicSupplier>> GetSuppliersAsync() => http.GetByPagesAsync<EconomicSupplier>("suppliers");
+        public Task<IList<EconomicSupplierGroupReference>> GetSupplierGroupsAsync() => http.GetByPagesAsync<EconomicSupplierGroupReference>("supplier-groups");
+        public Task<IList<EconomicProduct>> GetProductsAsync() => http.GetByPagesAsync<EconomicProduct>("products");
+        public Task<IList<EconomicPaymentTermsReference>> GetPaymentTermsAsync() => http.GetByPagesAsync<EconomicPaymentTermsReference>("payment-terms");
+        public Task<IList<EconomicAccountingYear>> GetAccountingYearsAsync() => http.GetByPagesAsync<EconomicAccountingYear>("accounting-years");
+        public Task<IList<EconomicEntry>> GetEntriesAsync(string accountingYear) => http.GetByPagesAsync<EconomicEntry>($"accounting-years/{accountingYear}/entries");
+    }
 
     private static List<T> Read<T>(Func<Task<IList<T>>> call) => RunSyncWithRetry(call, maxRetries: 6, initialDelayMs: 500).ToList();
 
@@ -81,7 +99,7 @@ public class EconomicExportAction : BaseExecuteAction
 
         var factory = new EconomicHttpClientFactory(new EconomicHttpClientSettings(AppContainer.Resolve<IKeyValueConfiguration>()),
             AppContainer.Resolve<IHttpClientFacade>(), AppContainer.Resolve<ILog<EconomicHttpClient>>());
-        var api = new EconomicApiFacade(factory.Create(grantToken));
+        var api = new EconomicReads(factory.Create(grantToken));
         var csv = new CsvExporter(Thread.CurrentThread.CurrentCulture.Name);
 
         foreach (var (name, (file, export)) in Exports)
