@@ -26,6 +26,7 @@ public sealed class OrderEditPanelTests : BunitContext
         _gateway.Answer("/api/financial/salesOrderProductRule/getMatchingSalesOrderProductRules", "[]");
         _gateway.Answer("/api/security/organizationalUnit/getAccessibleOrganizationalUnits", """[{"id":7,"displayName":"Butik"}]""");
         _gateway.Answer("/api/accounting/paymentTerm/getPaymentTerms", "[]");
+        _gateway.Answer("/api/inventory/productInstance/getProductInstancePage", """{"entries":[]}""");
         _gateway.Answer("/api/financial/salesOrder/updateSalesOrder", """{"code":1}""");
         _gateway.Answer("/api/financial/salesOrder/addProductToSalesOrder",
             """{"salesOrderItems":[{"id":101,"quantity":1,"itemCurrency":{"currencyId":1,"rate":100},"inventoryItemData":{"productId":9}}]}""");
@@ -43,7 +44,7 @@ public sealed class OrderEditPanelTests : BunitContext
             .Add(it => it.OrderId, 12)
             .Add(it => it.OrganizationalUnitId, 7)
             .Add(it => it.CustomerSearch, _ => [])
-            .Add(it => it.ProductSearch, query => [new ProductHit(9, null, "Kæde", null, "K1", 199m, 4, false)])
+            .Add(it => it.ProductSearch, _ => [new ProductHit(9, null, "Kæde", null, "K1", 199m, 4, false)])
             .Add(it => it.ProductName, _ => "")
             .Add(it => it.OnSaved, order => saved = order));
         panel.WaitForAssertion(() => Assert.Contains("SO-12", panel.Find("h2").TextContent), TimeSpan.FromSeconds(10));

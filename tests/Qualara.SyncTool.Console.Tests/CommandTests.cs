@@ -33,6 +33,7 @@ public class CommandTests
     [InlineData("Missing option: environment, password, user", "Login", "-tenant=demo")]
     [InlineData("Missing option: ssdFile", "ExecuteModel", "-dryRun")]
     [InlineData("You must supply either a token or a user/password", "ExportProductData", Tenant, Platform, "-organizationalUnit=Main", "-fileName=x.txt")]
+    [InlineData("Missing option: fileName, oleDbConnectionString, organizationalUnit, query", "ExportCustomSql", Tenant, User, Platform)]
     [InlineData("Command name not recognized.", "Nothing")]
     public void A_wrong_command_line_prints_the_usage_and_fails(string message, params string[] args)
     {
@@ -44,15 +45,20 @@ public class CommandTests
     }
 
     [Fact]
-    public void ExecuteModel_runs_the_example_definition()
+    public void ExecuteModel_imports_the_products_of_the_example_after_a_login()
     {
         var examples = Path.Combine(AppContext.BaseDirectory, "examples");
         foreach (var file in Directory.GetFiles(examples)) File.Copy(file, Path.Combine(_folder, Path.GetFileName(file)));
 
+        // The definition holds no password: the run logs in with the refresh token that Login keeps.
+        Assert.Equal(0, ConsoleHost.Run(_folder, "Login", "-environment=local", "-tenant=demo", "-user=demo", "-password=demo").Code);
         var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=products.ssd");
 
         Assert.True(code == 0, output);
-        Assert.Contains("\"identifier\":\"B-100\"", File.ReadAllText(Path.Combine(ConsoleHost.Folder, "gateway.jsonl")));
+        var created = File.ReadAllLines(Path.Combine(ConsoleHost.Folder, "gateway.jsonl")).Where(line => line.Contains("/createProduct")).ToList();
+        Assert.Equal(2, created.Count);
+        Assert.Contains("\"identifier\":{\"value\":\"B-100\"}", created[0] + created[1]);
+        Assert.Contains("\"amount\":2499.5", created[0] + created[1]);
     }
 
     [Fact]

@@ -10,7 +10,8 @@ using Qualara.Tests.Loopback;
 namespace Qualara.SyncTool.Console.Tests;
 
 /// <summary>
-/// What the console program meets here: the gateway stand-in (stubs/Gateway, in-process, with gateway-data.json) and
+/// What the console program meets here: the gateway stand-in (stubs/Gateway, in-process, with the data file of the
+/// console's examples) and
 /// an EBikeConnect listener, both named in the KeyValues section of a config file that System.Configuration reads
 /// (APP_CONFIG_FILE), and the state and credential stores in a temporary folder.
 /// </summary>
@@ -22,8 +23,8 @@ public static class ConsoleHost
 
     static ConsoleHost()
     {
-        Gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "gateway-data.json"),
-            "--Gateway:RequestLog", Path.Combine(Folder, "gateway.jsonl"), "--Gateway:Clients", ""]);
+        Gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "examples", "gateway-data.json"),
+            "--Gateway:RequestLog", Path.Combine(Folder, "gateway.jsonl"), "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
         Gateway.StartAsync().GetAwaiter().GetResult();
         var config = Path.Combine(Folder, "console.config");
         File.WriteAllText(config, $"""
@@ -33,6 +34,7 @@ public static class ConsoleHost
               </configSections>
               <KeyValues>
                 <add key="GatewayUrl" value="{Gateway.Urls.Single()}/" />
+                <add key="CompareDirectory" value="{Folder}" />
                 <add key="EBikeConnectOauth2Endpoint" value="{EBikeConnect.BaseUrl}oauth" />
                 <add key="EBikeConnectApiEndpoint" value="{EBikeConnect.BaseUrl}api" />
                 <add key="EBikeConnectApiVersion" value="v1" />

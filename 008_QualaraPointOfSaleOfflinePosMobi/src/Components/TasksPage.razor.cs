@@ -163,14 +163,14 @@ public partial class TasksPage
 	private static string TaskTone(Qualara.Scheduling.Web.ServiceClients.TaskStateKind kind) => kind switch
 	{
 		Qualara.Scheduling.Web.ServiceClients.TaskStateKind.Done => "ok",
-		Qualara.Scheduling.Web.ServiceClients.TaskStateKind.Progress => "info",
+		Qualara.Scheduling.Web.ServiceClients.TaskStateKind.InProgress => "info",
 		_ => "neutral"
 	};
 
 	private static string TaskIcon(Qualara.Scheduling.Web.ServiceClients.TaskStateKind kind) => kind switch
 	{
 		Qualara.Scheduling.Web.ServiceClients.TaskStateKind.Done => "check-circle",
-		Qualara.Scheduling.Web.ServiceClients.TaskStateKind.Progress => "clock",
+		Qualara.Scheduling.Web.ServiceClients.TaskStateKind.InProgress => "clock",
 		_ => "file"
 	};
 }

@@ -59,7 +59,7 @@ public sealed class TaskService
 						Offset = 0,
 						Count = 100,
 						AssigneeUserId = Optional.ToOptional( login.UserId ),
-						TaskStateKinds = Optional.ToOptional<IList<TaskStateKind>>( new List<TaskStateKind> { TaskStateKind.InProgress, TaskStateKind.DoNotShow, TaskStateKind.NotDone } )
+						TaskStateKinds = Optional.ToOptional<IList<TaskStateKind>>( new List<TaskStateKind> { TaskStateKind.InProgress, TaskStateKind.Undefined, TaskStateKind.ToDo } )
 					}) ).UnwrapValue());
 
 				var taskIds = page.Entries
@@ -151,7 +151,7 @@ public sealed class TaskService
 		var view = new TaskView(
 			task.Id, task.Title, task.Description,
 			task.TaskType?.DisplayName,
-			task.TaskState?.Id, task.TaskState?.DisplayName, task.TaskState?.TaskStateKind ?? TaskStateKind.NotDone,
+			task.TaskState?.Id, task.TaskState?.DisplayName, task.TaskState?.TaskStateKind ?? TaskStateKind.ToDo,
 			task.Schedule?.FromDate, task.Schedule?.ToDate,
 			task.RelatedEntity?.EntityType, task.RelatedEntity?.EntityId, task.RelatedEntity?.EntityIdentifier,
 			states,
@@ -185,7 +185,7 @@ public sealed class TaskService
 				UserIds = new[] { login.UserId }
 			} ) );
 		// On a version conflict the stored lock is kept rather than cleared.
-		if( page.IsError( ErrorCode.VersionConflict ) )
+		if( page.IsError( ErrorCode.ConcurrencyConflict ) )
 			return LockedUpTo();
 
 		var mine = page.UnwrapValue().FirstOrDefault( it => it.Key == login.UserId );

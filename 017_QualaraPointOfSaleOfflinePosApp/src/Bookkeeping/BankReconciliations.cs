@@ -383,8 +383,8 @@ public sealed class BankReconciliations(RegisterAccess access)
             }, nameof(ProcessAsync));
         return result.ResultCode switch
         {
-            ProcessImportAccountingDraftEntriesResultCode.Succeeded => null,
-            ProcessImportAccountingDraftEntriesResultCode.SuccessButEmpty => Texts.L("Der var intet at bogføre"),
+            ProcessImportAccountingDraftEntriesResultCode.Success => null,
+            ProcessImportAccountingDraftEntriesResultCode.NothingToProcess => Texts.L("Der var intet at bogføre"),
             ProcessImportAccountingDraftEntriesResultCode.TaskAlreadyRunning => Texts.L("Udtrækket er allerede i gang"),
             _ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(result.ResultCode)
         };
@@ -465,7 +465,7 @@ public sealed class BankReconciliations(RegisterAccess access)
                 return (await api.TriggerAiiaAccountUpdateAsync(
                     new TriggerAiiaAccountUpdateCommand { AccountingDraftId = draftId })).UnwrapValue();
             }, nameof(SyncWithBankAsync));
-        return result.Kind == TriggerAiiaAccountUpdateResultKind.IntegrationUpdatedAccounts;
+        return result.Kind == TriggerAiiaAccountUpdateResultKind.Success;
     }
 
     public async Task<bool> IsLoadingFromBankAsync(int draftId)

@@ -28,7 +28,7 @@ public sealed class DraftLine
     public Guid Key { get; } = Guid.NewGuid();
     public int? Id { get; set; }            // server line id (entryId)
     public int? AppendixNo { get; set; }
-    public EntryKind Kind { get; set; } = EntryKind.Debit;
+    public EntryKind Kind { get; set; } = EntryKind.Financial;
     public DateTimeOffset Date { get; set; }
     public int? AccountId { get; set; }
     public int? ContraAccountId { get; set; } // optional
@@ -71,7 +71,7 @@ public sealed class DraftLine
     /// Credit lines also need an actor; a line whose debit and credit cancel out is never complete.
     /// </summary>
     public bool IsComplete => AppendixNo is { } && AccountId is { } && !string.IsNullOrWhiteSpace(Description)
-        && Amount != 0 && (Kind == EntryKind.Debit || ActorId is { });
+        && Amount != 0 && (Kind == EntryKind.Financial || ActorId is { });
 
     /// <summary>
     /// Kind, date, actor and currency fields are ignored, so a row with only those set still counts

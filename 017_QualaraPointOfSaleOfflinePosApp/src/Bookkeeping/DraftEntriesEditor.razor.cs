@@ -54,7 +54,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
             DraftLine? current = _current;
             // General lines have no customer or supplier, so they can never be settled.
             return current is { CanEdit: true } && current.ActorId != null &&
-                   current.Kind is EntryKind.Debit or EntryKind.Credit;
+                   current.Kind is EntryKind.Debtor or EntryKind.Creditor;
         }
     }
 

@@ -228,7 +228,7 @@ public sealed class PostingArchive
             })).UnwrapValue())!;
         var drafted = draft.Entries.Select(it => new BookedEntry(
             it.Id, appendix.AppendixNo, it.FinancialDate, it.Account?.Number, it.Account?.DisplayName, it.Description ?? "",
-            it.Amount, it.VatType?.Code, it.EntryType?.Kind ?? EntryKind.Cost, null)).OrderBy(it => it.Id).ToList();
+            it.Amount, it.VatType?.Code, it.EntryType?.Kind ?? EntryKind.Financial, null)).OrderBy(it => it.Id).ToList();
         return new AppendixDetails(appendix.Id, appendix.AppendixNo, appendix.Draft?.DisplayName, appendix.DraftId,
             appendix.CreatedInfo?.ModifiedAt, appendix.Reversed?.At != null, booked, drafted);
     }
@@ -321,7 +321,7 @@ public sealed class PostingArchive
     /// </summary>
     private static BookedEntry Entry(FinancialEntry it) => new(
         it.Id, it.AppendixNo, it.FinancialDate, it.FinancialAccount?.Number, it.FinancialAccount?.DisplayName,
-        it.Description ?? "", it.Amount, it.VatType?.Code, it.EntryType?.Kind ?? EntryKind.Cost, it.BookedAt);
+        it.Description ?? "", it.Amount, it.VatType?.Code, it.EntryType?.Kind ?? EntryKind.Financial, it.BookedAt);
 
     /// <summary>What a booking operation's external exports ended in: a failure message, or which foreign system got it.</summary>
     private static string? ExportState(BookingOperationWithTotals it)

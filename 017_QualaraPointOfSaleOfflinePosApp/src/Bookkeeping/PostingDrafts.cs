@@ -294,9 +294,9 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 			})).UnwrapValue())!;
 		return result.ResultCode switch
 		{
-			RemoveDraftEntriesFromDraftResultCode.Ok => null,
-			RemoveDraftEntriesFromDraftResultCode.NoEntriesFound => Texts.L("Ingenting at slette"),
-			RemoveDraftEntriesFromDraftResultCode.NotEnoughPermissions => Texts.L("Du har ikke adgang til at rydde kladden."),
+			RemoveDraftEntriesFromDraftResultCode.Success => null,
+			RemoveDraftEntriesFromDraftResultCode.NothingToRemove => Texts.L("Ingenting at slette"),
+			RemoveDraftEntriesFromDraftResultCode.InsufficientPermissions => Texts.L("Du har ikke adgang til at rydde kladden."),
 			_ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(result.ResultCode),
 		};
 	}
@@ -430,7 +430,7 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 				Currency = line.CurrencyChanged ? Currency(line) : null,
 			})).UnwrapValue())!;
 		// Any result other than AccessProhibited is taken as done.
-		if (result.ResultCode == EntryOperationResultCode.AccessProhibited)
+		if (result.ResultCode == EntryOperationResultCode.InsufficientPermissions)
 			throw new InvalidOperationException(Texts.L("Du har ikke lov til at rette posteringen"));
 		line.CurrencyChanged = false;
 	}
@@ -442,7 +442,7 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 			{
 				EntryId = lineId,
 			})).UnwrapValue())!;
-		if (result.ResultCode == EntryOperationResultCode.AccessProhibited)
+		if (result.ResultCode == EntryOperationResultCode.InsufficientPermissions)
 			throw new InvalidOperationException(Texts.L("Du har ikke lov til at slette posteringen"));
 	}
 
@@ -546,7 +546,7 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 					BookDraftEntriesResult? booked = state.BookingResult;
 					// A success without a booking result counts as an Ok booking with no problems.
 					return new BookingOutcome(booked?.ResultCode ?? BookDraftEntriesResultCode.Ok, booked?.BookingOperationId,
-						Problems(booked?.AppendixResults ?? []), started.Code == StartDraftBookingResultCode.AlreadyStarted);
+						Problems(booked?.AppendixResults ?? []), started.Code == StartDraftBookingResultCode.PendingRequisitionExists);
 				case DraftEntriesBookingRequisitionStateKind.Failed:
 				case DraftEntriesBookingRequisitionStateKind.Exception:
 					throw new InvalidOperationException(Texts.LF("Sapera kunne ikke bogføre kladden: {0}", state.Error ?? state.State.ToString()));
@@ -596,27 +596,27 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 	/// One Sapera validation code, translated; a code without a text answers by its own name.
 	public static string CodeText(ValidateAppendixByDateResultCode code) => Texts.L(code switch
 	{
-		ValidateAppendixByDateResultCode.Ok => Texts.K("Gyldig"),
-		ValidateAppendixByDateResultCode.EntryAlreadyPosted => Texts.K("Allerede bogført"),
-		ValidateAppendixByDateResultCode.DifferenceInAmount => Texts.K("Beløb difference"),
-		ValidateAppendixByDateResultCode.FinancialDateNotFromCurrentPeriod => Texts.K("Posteringer tilhører ikke den aktuelle finansielle periode"),
-		ValidateAppendixByDateResultCode.InvalidEntriesAccordingToFinancialSetup => Texts.K("Posteringerne er ikke gyldige iht. finansopsætning"),
-		ValidateAppendixByDateResultCode.FinancialDateNotFromOpenPeriod => Texts.K("Finansdato tilhører en lukket periode"),
-		ValidateAppendixByDateResultCode.BothDebitAndCreditAmountEntries => Texts.K("Både debet og kredit beløb kan ikke udfyldes på en gang"),
-		ValidateAppendixByDateResultCode.ActorIsNotAllowed => Texts.K("Aktør og posteringstype stemmer ikke"),
+		ValidateAppendixByDateResultCode.Success => Texts.K("Gyldig"),
+		ValidateAppendixByDateResultCode.AlreadyBooked => Texts.K("Allerede bogført"),
+		ValidateAppendixByDateResultCode.AmountDifference => Texts.K("Beløb difference"),
+		ValidateAppendixByDateResultCode.InvalidWithAccountingPeriod => Texts.K("Posteringer tilhører ikke den aktuelle finansielle periode"),
+		ValidateAppendixByDateResultCode.InvalidWithFinancialSetup => Texts.K("Posteringerne er ikke gyldige iht. finansopsætning"),
+		ValidateAppendixByDateResultCode.AccountingPeriodPartIsClosed => Texts.K("Finansdato tilhører en lukket periode"),
+		ValidateAppendixByDateResultCode.AmountIsEmpty => Texts.K("Både debet og kredit beløb kan ikke udfyldes på en gang"),
+		ValidateAppendixByDateResultCode.InvalidActor => Texts.K("Aktør og posteringstype stemmer ikke"),
 		ValidateAppendixByDateResultCode.BookingOnAccountIsNotAllowed => Texts.K("Bogføring på konto er ikke tilladt"),
-		ValidateAppendixByDateResultCode.BookingOnAccountIsNotAllowedIfAppendixSumIsNotZero => Texts.K("Bogføring på kontoen er ikke tilladt, hvis bilagssummen er forskellig fra 0."),
-		ValidateAppendixByDateResultCode.OrganizationalUnitNotSpecified => Texts.K("Org. enhed er ikke angivet"),
-		ValidateAppendixByDateResultCode.ManualEntriesOnAccountAreForbidden => Texts.K("Manuelle posteringer er ikke tilladt for konto"),
-		ValidateAppendixByDateResultCode.ManualEntriesOnContraAccountAreForbidden => Texts.K("Manuelle posteringer er ikke tilladt for modkonto"),
-		ValidateAppendixByDateResultCode.ActorIsRequiredForAccount => Texts.K("Kunde/leverandør er påkrævet for konto"),
-		ValidateAppendixByDateResultCode.ActorIsRequiredForContraAccount => Texts.K("Kunde/leverandør er påkrævet for modkonto"),
-		ValidateAppendixByDateResultCode.AccountIsNotDefined => Texts.K("Konto er ikke defineret"),
-		ValidateAppendixByDateResultCode.OrganizationUnitIsNotDefined => Texts.K("Organisatorisk enhed er ikke defineret"),
-		ValidateAppendixByDateResultCode.DebitorAccountForActorIsNotUsed => Texts.K("Debitor-konto for handling anvendes ikke"),
-		ValidateAppendixByDateResultCode.CreditorAccountForActorIsNotUsed => Texts.K("Kreditor-konto for handling anvendes ikke"),
-		ValidateAppendixByDateResultCode.ActorIsNotDefined => Texts.K("Kunde/leverandør er ikke defineret"),
-		ValidateAppendixByDateResultCode.ContraAccountIsNotDefined => Texts.K("Modkonto er ikke defineret"),
+		ValidateAppendixByDateResultCode.BookingNonZeroValueOnAccountIsNotAllowed => Texts.K("Bogføring på kontoen er ikke tilladt, hvis bilagssummen er forskellig fra 0."),
+		ValidateAppendixByDateResultCode.OrganizationalUnitIsEmpty => Texts.K("Org. enhed er ikke angivet"),
+		ValidateAppendixByDateResultCode.ManualEntriesDisallowedForAccount => Texts.K("Manuelle posteringer er ikke tilladt for konto"),
+		ValidateAppendixByDateResultCode.ManualEntriesDisallowedForContraAccount => Texts.K("Manuelle posteringer er ikke tilladt for modkonto"),
+		ValidateAppendixByDateResultCode.ActorRequiredForAccount => Texts.K("Kunde/leverandør er påkrævet for konto"),
+		ValidateAppendixByDateResultCode.ActorRequiredForContraAccount => Texts.K("Kunde/leverandør er påkrævet for modkonto"),
+		ValidateAppendixByDateResultCode.AccountNotDefined => Texts.K("Konto er ikke defineret"),
+		ValidateAppendixByDateResultCode.OrganizationalUnitNotDefined => Texts.K("Organisatorisk enhed er ikke defineret"),
+		ValidateAppendixByDateResultCode.ActorDebtorAccountNotUsed => Texts.K("Debitor-konto for handling anvendes ikke"),
+		ValidateAppendixByDateResultCode.ActorCreditorAccountNotUsed => Texts.K("Kreditor-konto for handling anvendes ikke"),
+		ValidateAppendixByDateResultCode.ActorNotDefined => Texts.K("Kunde/leverandør er ikke defineret"),
+		ValidateAppendixByDateResultCode.ContraAccountNotDefined => Texts.K("Modkonto er ikke defineret"),
 		_ => code.ToString(),
 	});
 
@@ -640,11 +640,11 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 	private static IReadOnlyList<AppendixProblem> Problems(IReadOnlyList<ValidateAppendixResult> results)
 		=> results.Where(it => !it.IsSuccess).SelectMany<ValidateAppendixResult, AppendixProblem>(it =>
 			it.ByDateResults.Count != 0
-				? it.ByDateResults.Where(result => result.ResultCode != ValidateAppendixByDateResultCode.Ok)
+				? it.ByDateResults.Where(result => result.ResultCode != ValidateAppendixByDateResultCode.Success)
 					.Select(result => new AppendixProblem(it.AppendixNo, result.DraftEntry?.DraftEntryId,
-						result.FinancialDate, result.ResultCode == ValidateAppendixByDateResultCode.DifferenceInAmount
+						result.FinancialDate, result.ResultCode == ValidateAppendixByDateResultCode.AmountDifference
 							? $"{CodeText(result.ResultCode)}: {result.AmountDifference:N2}"
-							: CodeText(result.ResultCode)) { IsClosedPeriod = result.ResultCode == ValidateAppendixByDateResultCode.FinancialDateNotFromOpenPeriod })
+							: CodeText(result.ResultCode)) { IsClosedPeriod = result.ResultCode == ValidateAppendixByDateResultCode.AccountingPeriodPartIsClosed })
 				: [new AppendixProblem(it.AppendixNo, null, null, Texts.L("Bilaget er ikke gyldigt"))])
 		.ToList();
 

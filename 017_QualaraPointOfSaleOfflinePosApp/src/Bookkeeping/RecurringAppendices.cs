@@ -210,7 +210,7 @@ public sealed class RecurringAppendices(RegisterAccess access)
         // error.
         return result switch
         {
-            DeleteResultCode.Deleted or DeleteResultCode.Missing => null,
+            DeleteResultCode.Success or DeleteResultCode.Missing => null,
             _ => LF("Skabelonen kunne ikke slettes ({0})", result)
         };
     }
@@ -236,18 +236,18 @@ public sealed class RecurringAppendices(RegisterAccess access)
         // matching confirmation flag set.
         return result.ResultCode switch
         {
-            RunRecurringAppendixResultCode.Started => await WaitForRunAsync(id, Day(result.OccurrenceDate), draftName),
-            RunRecurringAppendixResultCode.NoUpcomingOccurrence => new RecurringRunOutcome(
-                L("Der er ingen næste forekomst."), Retry: true),
-            RunRecurringAppendixResultCode.OccurrenceNotNext => new RecurringRunOutcome(
-                L("Kun den næste forekomst kan køres."), Retry: true),
-            RunRecurringAppendixResultCode.OccurrenceTooOld => new RecurringRunOutcome(
-                LF("Datoen {0} ligger ikke i nogen regnskabsperiode.", Format(financial)), Retry: true),
-            RunRecurringAppendixResultCode.OccurrenceAlreadyCompleted => new RecurringRunOutcome(
+            RunRecurringAppendixResultCode.Queued => await WaitForRunAsync(id, Day(result.OccurrenceDate), draftName),
+            RunRecurringAppendixResultCode.NoNextOccurrence => new RecurringRunOutcome(
+                L("Der er ingen næste forekomst."), IsProblem: true),
+            RunRecurringAppendixResultCode.NotNextOccurrence => new RecurringRunOutcome(
+                L("Kun den næste forekomst kan køres."), IsProblem: true),
+            RunRecurringAppendixResultCode.FinancialDateNotInPeriod => new RecurringRunOutcome(
+                LF("Datoen {0} ligger ikke i nogen regnskabsperiode.", Format(financial)), IsProblem: true),
+            RunRecurringAppendixResultCode.AlreadyGenerated => new RecurringRunOutcome(
                 LF("Forekomsten den {0} er allerede kørt. Skal den køres en gang til?", Format(Day(result.OccurrenceDate))), false)
                 { AsksRunAgain = true, OccurrenceDate = Day(result.OccurrenceDate) },
             RunRecurringAppendixResultCode.FinancialDateInClosedPeriod => ClosedPeriod(result, financial),
-            _ => new RecurringRunOutcome($"{result.ResultCode}", Retry: true)
+            _ => new RecurringRunOutcome($"{result.ResultCode}", IsProblem: true)
         };
     }
 
@@ -302,18 +302,18 @@ public sealed class RecurringAppendices(RegisterAccess access)
     public static string PeriodText(RecurringAppendixPeriodKind period) => period switch
     {
         RecurringAppendixPeriodKind.Monthly => L("Månedlig"),
-        RecurringAppendixPeriodKind.Bimonthly => L("Hver anden måned"),
+        RecurringAppendixPeriodKind.EverySecondMonth => L("Hver anden måned"),
         RecurringAppendixPeriodKind.Quarterly => L("Kvartalsvis"),
-        RecurringAppendixPeriodKind.SemiAnnual => L("Halvårlig"),
-        RecurringAppendixPeriodKind.Annual => L("Årlig"),
+        RecurringAppendixPeriodKind.HalfYearly => L("Halvårlig"),
+        RecurringAppendixPeriodKind.Yearly => L("Årlig"),
         _ => $"{period}"
     };
 
     public static string DayKindText(RecurringAppendixDayOfMonthKind kind) => kind switch
     {
         RecurringAppendixDayOfMonthKind.FixedDay => L("Fast dag"),
-        RecurringAppendixDayOfMonthKind.FirstDayOfMonth => L("Første dag i måneden"),
-        RecurringAppendixDayOfMonthKind.LastDayOfMonth => L("Sidste dag i måneden"),
+        RecurringAppendixDayOfMonthKind.FirstDay => L("Første dag i måneden"),
+        RecurringAppendixDayOfMonthKind.LastDay => L("Sidste dag i måneden"),
         _ => $"{kind}"
     };
 
@@ -329,7 +329,7 @@ public sealed class RecurringAppendices(RegisterAccess access)
         // Without the right to post in a closed period and with no open date to move to, there is
         // no choice to offer, so the run just ends with a message.
         if (!result.IsPostingInClosedPeriodAllowed && firstOpen is null)
-            return new RecurringRunOutcome(LF("Datoen {0} ligger i en lukket periode, og du har ikke ret til at oprette posteringer i den.", Format(date)), Retry: true);
+            return new RecurringRunOutcome(LF("Datoen {0} ligger i en lukket periode, og du har ikke ret til at oprette posteringer i den.", Format(date)), IsProblem: true);
         // The wording depends on which options remain. With no open date, the only choice is
         // posting on the date. With an open date, posting on the date is offered only when the
         // user is allowed to post in a closed period.
@@ -340,7 +340,7 @@ public sealed class RecurringAppendices(RegisterAccess access)
                 : LF("Datoen {0} ligger i en lukket periode. Skal den flyttes til første åbne dato {1}?", Format(date), Format(firstOpen));
         // Retry is false because the caller is expected to answer the question and run again with
         // the dates stored here.
-        return new RecurringRunOutcome(question, Retry: false)
+        return new RecurringRunOutcome(question, IsProblem: false)
         {
             AsksClosedPeriod = true,
             CanPostOnDate = result.IsPostingInClosedPeriodAllowed,
@@ -355,7 +355,7 @@ public sealed class RecurringAppendices(RegisterAccess access)
     {
         // With no occurrence date there is nothing to poll for, so the caller only learns that
         // posting has been handed to the draft.
-        if (occurrenceDate is not { } date) return new RecurringRunOutcome(LF("Posteringerne bliver oprettet i kladden {0}.", draftName ?? ""), Retry: false);
+        if (occurrenceDate is not { } date) return new RecurringRunOutcome(LF("Posteringerne bliver oprettet i kladden {0}.", draftName ?? ""), IsProblem: false);
         const int maxAttempts = 10;
         var attempt = 0;
         while (attempt < maxAttempts)
@@ -373,10 +373,10 @@ public sealed class RecurringAppendices(RegisterAccess access)
             // in progress, so the loop tries again.
             switch (occurrence?.State)
             {
-                case RecurringAppendixOccurrenceState.Completed:
+                case RecurringAppendixOccurrenceState.Generated:
                     return new RecurringRunOutcome(LF("Bilag {0} er oprettet i kladden {1}.", occurrence.AppendixNo, draftName ?? ""), false);
                 case RecurringAppendixOccurrenceState.Failed:
-                    return new RecurringRunOutcome(LF("Posteringerne kunne ikke oprettes: {0}", occurrence.ErrorInfo ?? ""), Retry: true);
+                    return new RecurringRunOutcome(LF("Posteringerne kunne ikke oprettes: {0}", occurrence.ErrorInfo ?? ""), IsProblem: true);
             }
             attempt++;
         }
@@ -409,12 +409,12 @@ public sealed class RecurringAppendices(RegisterAccess access)
     AddRecurringAppendixTemplateLineModelUpdate AddLine(RecurringLineForm line) => new()
     {
         AccountId = line.AccountId,
-        ActorId = line.Kind == EntryKind.Account ? null : line.ActorId,
+        ActorId = line.Kind == EntryKind.Financial ? null : line.ActorId,
         AllocationKind = line.AllocationKind,
         Amount = line.Amount,
         ContraAccountId = line.ContraAccountId,
         Description = string.IsNullOrWhiteSpace(line.Description) ? null : line.Description.Trim(),
-        DueDateOffsetDays = line.Kind == EntryKind.Account ? null : line.DueDateOffsetDays,
+        DueDateOffsetDays = line.Kind == EntryKind.Financial ? null : line.DueDateOffsetDays,
         EntryKind = line.Kind,
             OrganizationalUnitId = line.OrganizationalUnitId ?? access.OrganizationalUnitId,
         VatTypeId = line.VatTypeId
@@ -428,12 +428,12 @@ public sealed class RecurringAppendices(RegisterAccess access)
     {
         LineId = lineId,
         AccountId = new Optional<int?> { Value = line.AccountId },
-        ActorId = new Optional<int?> { Value = line.Kind == EntryKind.Account ? null : line.ActorId },
+        ActorId = new Optional<int?> { Value = line.Kind == EntryKind.Financial ? null : line.ActorId },
         AllocationKind = new Optional<AccountingAllocationKind?> { Value = line.AllocationKind },
         Amount = line.Amount,
         ContraAccountId = new Optional<int?> { Value = line.ContraAccountId },
         Description = new Optional<string?> { Value = string.IsNullOrWhiteSpace(line.Description) ? null : line.Description.Trim() },
-        DueDateOffsetDays = new Optional<int?> { Value = line.Kind == EntryKind.Account ? null : line.DueDateOffsetDays },
+        DueDateOffsetDays = new Optional<int?> { Value = line.Kind == EntryKind.Financial ? null : line.DueDateOffsetDays },
         EntryKind = line.Kind,
             OrganizationalUnitId = line.OrganizationalUnitId ?? access.OrganizationalUnitId,
         VatTypeId = new Optional<int?> { Value = line.VatTypeId }

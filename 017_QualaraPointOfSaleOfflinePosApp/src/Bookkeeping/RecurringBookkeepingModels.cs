@@ -24,7 +24,7 @@ public sealed class RecurringTemplateForm
     public string Name { get; set; } = "";
     public string Description { get; set; } = "";
     public RecurringAppendixPeriodKind Period { get; set; } = RecurringAppendixPeriodKind.Monthly;
-    public RecurringAppendixDayOfMonthKind DayKind { get; set; } = RecurringAppendixDayOfMonthKind.Day;
+    public RecurringAppendixDayOfMonthKind DayKind { get; set; } = RecurringAppendixDayOfMonthKind.FixedDay;
     public int? DayOfMonth { get; set; }
     /// <summary>
     /// Uses the local clock's date when the form is created.
@@ -55,7 +55,7 @@ public sealed class RecurringTemplateForm
 public sealed class RecurringLineForm
 {
     public int? Id { get; set; }
-    public EntryKind Kind { get; set; } = EntryKind.Debet;
+    public EntryKind Kind { get; set; } = EntryKind.Financial;
     public int? AccountId { get; set; }
     public int? ContraAccountId { get; set; }
     public int? VatTypeId { get; set; }
@@ -71,7 +71,7 @@ public sealed class RecurringLineForm
     /// A debit line needs an account and any other kind needs an actor, and both need a nonzero
     /// amount, so a line with amount 0 never counts as complete.
     /// </summary>
-    public bool IsComplete => Amount != 0 && (Kind == EntryKind.Debet ? AccountId is not null : ActorId is not null);
+    public bool IsComplete => Amount != 0 && (Kind == EntryKind.Financial ? AccountId is not null : ActorId is not null);
     /// <summary>
     /// A line with only a VAT type, allocation or due-date offset set still counts as empty.
     /// </summary>
@@ -92,11 +92,11 @@ public sealed record RecurringOccurrence(
     /// </summary>
     public string StateText => State switch
     {
-        RecurringAppendixOccurrenceState.Posted => Texts.L("Oprettet"),
+        RecurringAppendixOccurrenceState.Generated => Texts.L("Oprettet"),
         RecurringAppendixOccurrenceState.Skipped => Texts.L("Sprunget over"),
         RecurringAppendixOccurrenceState.Failed => Texts.L("Fejlet"),
-        RecurringAppendixOccurrenceState.Reversed => Texts.L("Tilbageført"),
-        RecurringAppendixOccurrenceState.Processing => Texts.L("I gang"),
+        RecurringAppendixOccurrenceState.Reverted => Texts.L("Tilbageført"),
+        RecurringAppendixOccurrenceState.Queued => Texts.L("I gang"),
         _ => State.ToString()
     };
 }

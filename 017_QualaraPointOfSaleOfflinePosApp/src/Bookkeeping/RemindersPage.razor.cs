@@ -398,14 +398,14 @@ public class RemindersPage : ComponentBase {
                 builder.OpenElement(42, "button");
                 builder.AddAttribute(43, "class", "reminders-settle-open");
                 builder.AddAttribute(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this,
-                    () => SettleAllAsync(DueEntriesAutomaticSettlementMode.OpenItem)));
+                    () => SettleAllAsync(DueEntriesAutomaticSettlementMode.OpenPost)));
                 builder.AddContent(45, T["Udlign alle automatisk (åben post)"]);
                 builder.CloseElement();
                 builder.AddMarkupContent(46, "\n\t\t\t\t\t");
                 builder.OpenElement(47, "button");
                 builder.AddAttribute(48, "class", "reminders-settle-full");
                 builder.AddAttribute(49, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this,
-                    () => SettleAllAsync(DueEntriesAutomaticSettlementMode.Balance)));
+                    () => SettleAllAsync(DueEntriesAutomaticSettlementMode.Saldo)));
                 builder.AddContent(50, T["Udlign alle (saldo metode)"]);
                 builder.CloseElement();
                 builder.CloseElement();

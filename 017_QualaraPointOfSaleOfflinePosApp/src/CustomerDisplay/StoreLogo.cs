@@ -57,7 +57,7 @@ public sealed class StoreLogo(SnapshotCatalog catalog, Outbox outbox, RegisterAc
 			(byte[] data, string type) = await access.Session.CallAsync(async clients =>
 			{
 				using var image = (await clients.Resolve<IMediaItemApiServiceAsyncClient>()
-					.GetThumbnailStreamAsync(new() { Id = imageId, Size = ThumbnailSize.Unicontroller })).UnwrapValue();
+					.GetThumbnailStreamAsync(new() { Id = imageId, Size = ThumbnailSize.Size200x200 })).UnwrapValue();
 				using var buffer = new MemoryStream();
 				await image.Stream.CopyToAsync(buffer);
 				// An empty media type is kept as image/png.

@@ -123,7 +123,7 @@ public sealed class Assistant(RegisterAccess access)
         // Only a Created result with a step id has anything to wait for. Any other code, or a
         // missing step id, means the chat is still busy with an earlier message, and the user is
         // told to wait.
-        return sent.ResultCode == SendAssistantChatMessageResultCode.Created && sent.AssistantStepId is { } stepId
+        return sent.ResultCode == SendAssistantChatMessageResultCode.Success && sent.AssistantStepId is { } stepId
             ? await WaitAsync(stepId, cancel)
             : new(null, null, null, Texts.L("Assistenten arbejder stadig på det forrige - vent et øjeblik."));
     }
@@ -143,7 +143,7 @@ public sealed class Assistant(RegisterAccess access)
                 var approved = (await assistants.ApproveAssistantProposalAsync(new() { ChatId = chatId })).UnwrapValue();
                 // A null result, or any code other than Carrying, gives no step. The caller then
                 // reports the proposal as no longer open.
-                return approved?.ResultCode == ApproveAssistantProposalResultCode.Carrying ? approved.AssistantStepId : null;
+                return approved?.ResultCode == ApproveAssistantProposalResultCode.Success ? approved.AssistantStepId : null;
             }
 
             // A blank or whitespace-only reason is sent as no reason at all, and any other reason
@@ -153,7 +153,7 @@ public sealed class Assistant(RegisterAccess access)
                 ChatId = chatId,
                 Reason = string.IsNullOrWhiteSpace(reason) ? null : reason.Trim().ToOptional()
             })).UnwrapValue();
-            return rejected?.ResultCode == RejectAssistantProposalResultCode.Carrying ? rejected.AssistantStepId : null;
+            return rejected?.ResultCode == RejectAssistantProposalResultCode.Success ? rejected.AssistantStepId : null;
         }, nameof(AnswerProposalAsync));
 
         // Approving and rejecting both end here. A step id means the server is carrying the answer
@@ -178,7 +178,7 @@ public sealed class Assistant(RegisterAccess access)
             // and is polled again.
             switch (step?.Step.State)
             {
-                case AssistantChatStepState.Done:
+                case AssistantChatStepState.Processed:
                     // A blank reply becomes null, so a step that only produced a proposal or a
                     // document shows no empty text.
                     return new(string.IsNullOrWhiteSpace(step.Step.ReplyText) ? null : step.Step.ReplyText,

@@ -14,7 +14,7 @@ public static class CompanyWords
 {
     private static readonly Dictionary<LocalizableCaptionEntityKind, (string Singular, string Plural)> Defaults = new()
     {
-        [LocalizableCaptionEntityKind.ProductWithSerialNumber] = ("Serienummervare", "Serienummervarer"),
+        [LocalizableCaptionEntityKind.ProductInstance] = ("Serienummervare", "Serienummervarer"),
         [LocalizableCaptionEntityKind.SalesOrder] = ("Salgsordre", "Salgsordrer"),
         [LocalizableCaptionEntityKind.SerialNumber] = ("Serienummer", "Serienumre"),
     };

@@ -188,7 +188,7 @@ public sealed class CustomerCards(RegisterAccess access)
             {
                 updates.Add(new AddPhoneModelUpdate
                 {
-                    PhoneKind = PhoneKind.Preferred,
+                    PhoneKind = PhoneKind.Home,
                     PhoneNumber = newNumber,
                 });
             }

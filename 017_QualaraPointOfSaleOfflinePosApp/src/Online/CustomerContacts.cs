@@ -168,7 +168,7 @@ public sealed class CustomerContacts
     }
     if (!string.IsNullOrWhiteSpace(phone))
     {
-      updates.Add(new AddPhoneModelUpdate { PhoneKind = PhoneKind.Mobile, PhoneNumber = phone.Trim() });
+      updates.Add(new AddPhoneModelUpdate { PhoneKind = PhoneKind.Sms, PhoneNumber = phone.Trim() });
     }
 
     // The actor is created first because the relation needs its id; if linking then fails, the new

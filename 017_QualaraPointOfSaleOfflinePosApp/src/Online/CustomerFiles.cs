@@ -103,7 +103,7 @@ public sealed class CustomerFiles(RegisterAccess access)
             // refused delete as done.
             if ((await clients.Resolve<IActorAttachmentApiServiceAsyncClient>().DeleteActorAttachmentAsync(
                 new DeleteActorAttachmentCommand { ActorAttachmentId = attachmentId })).UnwrapValue()
-                != Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Deleted)
+                != Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Success)
                     throw new System.InvalidOperationException(
                         Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Sapera ville ikke slette filen."));
 

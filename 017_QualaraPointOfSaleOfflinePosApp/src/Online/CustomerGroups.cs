@@ -68,8 +68,8 @@ public sealed class CustomerGroups(RegisterAccess access)
                             ActorId = customerId,
                             Group = new GroupReference { Id = groupId },
                             Operation = member
-                                ? MembershipOperationType.Apply
-                                : MembershipOperationType.Discard,
+                                ? MembershipOperationType.Add
+                                : MembershipOperationType.Remove,
                             OrganizationalUnitId = access.OrganizationalUnitId
                         }
                     ]

@@ -367,7 +367,7 @@ public sealed class Customers
         }
         if (!string.IsNullOrWhiteSpace(draft.Phone))
         {
-            updates.Add(new AddPhoneModelUpdate { PhoneKind = draft.IsCompany ? PhoneKind.Work : PhoneKind.Mobile, PhoneNumber = draft.Phone!.Trim() });
+            updates.Add(new AddPhoneModelUpdate { PhoneKind = draft.IsCompany ? PhoneKind.Office : PhoneKind.Sms, PhoneNumber = draft.Phone!.Trim() });
         }
         // An address is only added when both the street and the postal code are given. The address
         // type is looked up in Sapera by its system name, which costs one extra call.

@@ -47,13 +47,13 @@ public sealed record DebtorSettings(
     public required IReadOnlyList<PaymentTermChoice> Stores { get; init; }
 
     /// <summary>
-    /// An initializer that omits these three gets AllowedOrForced.
+    /// An initializer that omits these three gets Inherit.
     /// </summary>
-    public OverrideMode ReferenceRequired { get; init; } = OverrideMode.AllowedOrForced;
+    public OverrideMode ReferenceRequired { get; init; } = OverrideMode.Inherit;
 
-    public OverrideMode ContactRequired { get; init; } = OverrideMode.AllowedOrForced;
+    public OverrideMode ContactRequired { get; init; } = OverrideMode.Inherit;
 
-    public OverrideMode RequestorRequired { get; init; } = OverrideMode.AllowedOrForced;
+    public OverrideMode RequestorRequired { get; init; } = OverrideMode.Inherit;
 
     /// <summary>
     /// A flag or account with no key here makes an indexer lookup throw KeyNotFoundException, so

@@ -74,14 +74,14 @@ public sealed class InstallationRegistration
 
                 var command = new RegisterAppCommand
                 {
-                    AppKind = AppKind.PointOfSale.ToOptional(),
+                    AppKind = AppKind.MisaviaOffline.ToOptional(),
                     SubscriptionPurchaseId = NotBoughtInStore,
                     // Hex, without dashes.
                     AppInstallationId = identity.DeviceId.ToString("N"),
                     DeviceKind = platform switch
                     {
                         InstallationPlatform.Android => DeviceKind.Android.ToOptional(),
-                        InstallationPlatform.iOS => DeviceKind.Apple.ToOptional(),
+                        InstallationPlatform.iOS => DeviceKind.iOS.ToOptional(),
                         _ => null,
                     },
                     SubscriptionId = SubscriptionId.ToOptional(),

@@ -75,7 +75,7 @@ public sealed class LabelDrafts
         if (LastDraftId == draftId) LastDraftId = null;
         return code switch
         {
-            Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Deleted or Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.NotFound => null,
+            Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Success or Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.NotFound => null,
             Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.IsBeingUsed => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Sapera kan ikke slette kladden, da den er i brug."),
             _ => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Sapera slettede ikke kladden."),
         };

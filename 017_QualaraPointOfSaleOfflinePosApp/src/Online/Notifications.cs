@@ -180,7 +180,7 @@ public sealed class Notifications(RegisterAccess access) : IDisposable
                 Count = 50,
                 NotificationActionTypeSystemName = WebshopOrder.ToOptional(),
                 OrganizationalUnitIds = new List<int> { _access.OrganizationalUnitId }.ToOptional(),
-                CompletedState = BoolFilterOptions.False.ToOptional()
+                CompletedState = BoolFilterOptions.No.ToOptional()
             })
             .UnwrapValue();
 

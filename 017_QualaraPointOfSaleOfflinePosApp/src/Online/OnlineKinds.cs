@@ -88,5 +88,95 @@ public enum ScreenSettingKind
     Choice,
 }
 
+/// <summary>The tiles of the home page, each a count or a figure from Sapera.</summary>
+public enum HomeTileKind
+{
+    OpenQuotes,
+    OrderStatus,
+    OrdersAtRisk,
+    PurchaseInvoicesToPay,
+    RevenueBudget,
+    UnbookedInvoices,
+    UnsettledCustomers,
+    UnsettledSuppliers,
+}
+
+/// <summary>The voucher lists: gift cards and refund coupons.</summary>
+public enum VoucherList
+{
+    GiftCards,
+    RefundCoupons,
+}
+
+/// <summary>Which documents a list shows: all, the open ones or the done ones.</summary>
+public enum DocumentFilter
+{
+    All,
+    Open,
+    Done,
+}
+
+/// <summary>Where an invoice date falls: in an open period, a closed one, or no period at all.</summary>
+public enum InvoiceDateState
+{
+    Open,
+    Closed,
+    NoPeriod,
+}
+
+/// <summary>The cost price a stock draft's products are reset to.</summary>
+public enum CostPriceReset
+{
+    Default,
+    Average,
+    AvailabilityAverage,
+    LatestPurchase,
+}
+
+/// <summary>Whose sales the sales history shows: this device's, this register's or the whole store's.</summary>
+public enum SalesScope
+{
+    ThisDevice,
+    ThisRegister,
+    Store,
+}
+
+/// <summary>The documents a product card lists the product on.</summary>
+public enum ProductDocumentKind
+{
+    SalesOrders,
+    Invoices,
+    PurchaseOrders,
+    PurchaseInvoices,
+}
+
+/// <summary>A step a purchase order is taken: completed, back to draft, or discarded.</summary>
+public enum PurchaseOrderStep
+{
+    Complete,
+    BackToDraft,
+    Discard,
+}
+
+/// <summary>What is done with a purchase order's approval: asked for, given or refused.</summary>
+public enum PurchaseOrderApproval
+{
+    Request,
+    Approve,
+    Reject,
+}
+
+/// <summary>The entity an audit log belongs to.</summary>
+public enum AuditOwner
+{
+    Customer,
+    Invoice,
+    Product,
+    PurchaseInvoice,
+    RecurringAppendix,
+    SalesOrder,
+    StockDraft,
+}
+
 /// <summary>An address type offered for a customer's address.</summary>
 public sealed record AddressTypeOption(int Id, string SystemName, string DisplayName);

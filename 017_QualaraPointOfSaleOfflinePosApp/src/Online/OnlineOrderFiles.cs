@@ -217,7 +217,7 @@ public sealed class SalesOrderFiles(RegisterAccess access)
 
             // Any outcome other than Deleted is reported to the user as a localized error,
             // including the case where nothing was removed.
-            if (result != Core.Contract.Api.Response.Result.DeleteResultCode.Deleted)
+            if (result != Core.Contract.Api.Response.Result.DeleteResultCode.Success)
                 throw new InvalidOperationException(Texts.L("Sapera ville ikke slette filen."));
 
             // The true value only satisfies CallAsync's need for a result and is thrown away.
@@ -286,7 +286,7 @@ public sealed class SalesOrderFiles(RegisterAccess access)
                 })).UnwrapValue();
 
             // Anything other than Deleted is reported to the user as a localized error.
-            if (result != Core.Contract.Api.Response.Result.DeleteResultCode.Deleted)
+            if (result != Core.Contract.Api.Response.Result.DeleteResultCode.Success)
                 throw new InvalidOperationException(Texts.L("Sapera ville ikke slette filen."));
 
             return true;
@@ -304,7 +304,7 @@ public sealed class SalesOrderFiles(RegisterAccess access)
                 })).UnwrapValue();
 
             // Anything other than Deleted is reported to the user as a localized error.
-            if (result != Core.Contract.Api.Response.Result.DeleteResultCode.Deleted)
+            if (result != Core.Contract.Api.Response.Result.DeleteResultCode.Success)
                 throw new InvalidOperationException(Texts.L("Sapera ville ikke slette filen."));
 
             return true;

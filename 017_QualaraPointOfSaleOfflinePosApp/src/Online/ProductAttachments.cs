@@ -107,7 +107,7 @@ public sealed class ProductAttachments(RegisterAccess access)
             (await clients.Resolve<IInventoryAttachmentApiServiceAsyncClient>()
                 .DeleteInventoryAttachmentAsync(new() { InventoryAttachmentId = attachmentId })).UnwrapValue());
         // Any answer other than Deleted counts as failure and is shown to the user as an error.
-        if (result != DeleteResultCode.Deleted)
+        if (result != DeleteResultCode.Success)
             throw new InvalidOperationException(L("Sapera ville ikke slette filen."));
     }
 }

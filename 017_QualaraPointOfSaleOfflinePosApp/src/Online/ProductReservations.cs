@@ -40,7 +40,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online
                     var rows = (await stock.GetStockEntryPageAsync(new GetStockEntryPageRequest
                     {
                         ProductId = Optional.ToOptional(productId),
-                        IsReservationOptions = Optional.ToOptional(BoolFilterOptions.True),
+                        IsReservationOptions = Optional.ToOptional(BoolFilterOptions.Yes),
                         Offset = page * PageSize,
                         Count = PageSize
                     })).UnwrapValue();
@@ -65,7 +65,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online
                     var rows = (await procurement.GetPurchaseOrderItemPageAsync(new GetPurchaseOrderItemPageRequest
                     {
                         ProductIds = Optional.ToOptional((IList<int>)new List<int> { productId }),
-                        IsDeliveredOptions = Optional.ToOptional(BoolFilterOptions.False),
+                        IsDeliveredOptions = Optional.ToOptional(BoolFilterOptions.No),
                         PurchaseOrderStates = Optional.ToOptional<IList<PurchaseOrderState>>(new List<PurchaseOrderState> { PurchaseOrderState.Ordered }),
                         Offset = page * PageSize,
                         Count = PageSize
@@ -89,7 +89,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online
                     var rows = (await invoices.GetPurchaseInvoiceItemPageAsync(new GetPurchaseInvoiceItemPageRequest
                     {
                         ProductIds = Optional.ToOptional((IList<int>)new List<int> { productId }),
-                        HasPurchaseOrderItemReferenceOptions = Optional.ToOptional(BoolFilterOptions.False),
+                        HasPurchaseOrderItemReferenceOptions = Optional.ToOptional(BoolFilterOptions.No),
                         PurchaseInvoiceStates = Optional.ToOptional<IList<PurchaseInvoiceState>>(
                         new List<PurchaseInvoiceState> { PurchaseInvoiceState.Voucher, PurchaseInvoiceState.Ordered, PurchaseInvoiceState.Requisition }),
                         Offset = page * PageSize,

@@ -510,7 +510,7 @@ public sealed class RegisterAccess
                 .UnwrapValue(), "AskOuAsync");
         // Only one entity and one permission are asked for, so the first value of the first entry
         // is the whole answer.
-        return checks[0].PermissionValues[0] == PermissionValue.OK;
+        return checks[0].PermissionValues[0] == PermissionValue.Allow;
     }
 
     private async Task<Dictionary<string, bool>> AllowedAsync(int userId, string entityType, IList<string> keys,
@@ -540,7 +540,7 @@ public sealed class RegisterAccess
         var values = checks[0].PermissionValues;
         // Answers are matched to keys by position, so the permission values must come back in the
         // order the keys were sent. A key that appears twice makes ToDictionary throw.
-        return keys.Select((key, index) => (key, index)).ToDictionary(it => it.key, it => values[it.index] == PermissionValue.OK);
+        return keys.Select((key, index) => (key, index)).ToDictionary(it => it.key, it => values[it.index] == PermissionValue.Allow);
     }
 
     /// <summary>The PIN is kept hashed together with the operator's id, so

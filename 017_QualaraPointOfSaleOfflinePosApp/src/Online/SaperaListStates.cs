@@ -122,7 +122,7 @@ public sealed class SaperaListStates
                 DisplayName = name,
                 AccessKind = groupIds is { Count: > 0 }
                     ? UiStateAccessKind.UserGroups
-                    : forEveryone ? UiStateAccessKind.ForAllUsers : UiStateAccessKind.PersonalOnly,
+                    : forEveryone ? UiStateAccessKind.Global : UiStateAccessKind.User,
                 UserGroupIds = groupIds is { Count: > 0 } ? groupIds.ToList().ToOptional<IList<int>>() : null,
                 ModelUpdates = updates
             })).UnwrapValue();

@@ -178,14 +178,14 @@ public sealed class Settlements
 
         // A refusal carries no partial count; the whole command is reported as failed with a
         // localized reason.
-        if (result.Code != PerformEntriesSettlementResultCode.Ok)
+        if (result.Code != PerformEntriesSettlementResultCode.Success)
             throw new InvalidOperationException(Texts.L(result.Code switch
             {
-                PerformEntriesSettlementResultCode.EntryAmountsHaveSameSign =>
+                PerformEntriesSettlementResultCode.SameSign =>
                     Texts.K("Posterne har samme fortegn og kan ikke udlignes mod hinanden."),
-                PerformEntriesSettlementResultCode.EntriesHaveDifferentActors =>
+                PerformEntriesSettlementResultCode.DifferentActor =>
                     Texts.K("Posterne hører til forskellige kunder/leverandører."),
-                PerformEntriesSettlementResultCode.EntriesAreDifferentType =>
+                PerformEntriesSettlementResultCode.DifferentEntryKind =>
                     Texts.K("Posterne er af forskellig art."),
                 _ => Texts.K("Sapera afviste udligningen.")
             }));
@@ -201,7 +201,7 @@ public sealed class Settlements
         {
             return (await clients.Resolve<IEntrySettlementApiServiceAsyncClient>().PerformAutomaticSettlementAsync(new()
             {
-                ActorIds = new List<int> { actorId }.ToOptional<IList<int>>(), Mode = AutomaticSettlementMode.Settle.ToOptional()
+                ActorIds = new List<int> { actorId }.ToOptional<IList<int>>(), Mode = AutomaticSettlementMode.Full.ToOptional()
             })).UnwrapValue();
         }, nameof(SettleAutomaticallyAsync))).ActorResults.FirstOrDefault(it => !it.IsSuccess);
         // A failure without its own error text gets the generic refusal message.
@@ -210,14 +210,14 @@ public sealed class Settlements
 
     /// <summary>How much is still unsettled on an entry of <paramref name="amount"/> when <paramref name="settledAmounts"/> are already settled, signed by the entry kind.</summary>
     public static decimal Remaining(decimal amount, EntryKind kind, decimal settledAmounts)
-        => Math.Round(amount + Math.Sign(amount) * (kind == EntryKind.Payable ? 1 : -1) * settledAmounts, 2);
+        => Math.Round(amount + Math.Sign(amount) * (kind == EntryKind.Creditor ? 1 : -1) * settledAmounts, 2);
 
     /// <summary>Pairs debits against credits by remaining amount, left to right; a remainder keeps going against the next entry.</summary>
     public static List<EntriesSettlementModel> Pair(EntryKind kind, IReadOnlyList<OpenEntry> chosen)
     {
         // Payable pairs are sent with negative amounts and receivable pairs with positive ones;
         // the pairing itself always works on positive magnitudes.
-        var direction = kind == EntryKind.Payable ? -1 : 1;
+        var direction = kind == EntryKind.Creditor ? -1 : 1;
         // Closed entries and zero rests are dropped, so a chosen entry that is already settled
         // never takes part in a pair.
         var debits = chosen.Where(it => it.IsOpen && it.Remaining > 0).Select(it => (it.Id, Left: it.Remaining)).ToList();

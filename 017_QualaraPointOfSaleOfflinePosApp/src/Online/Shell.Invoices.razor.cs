@@ -135,7 +135,7 @@ public sealed class InvoiceFiles : IOwnerFiles
                 // Any result other than Deleted becomes an exception, so callers never see a
                 // delete that silently did nothing.
                 if ((await clients.Resolve<IInvoiceAttachmentApiServiceAsyncClient>()
-                    .DeleteInvoiceAttachmentAsync(new DeleteInvoiceAttachmentCommand { InvoiceAttachmentId = attachmentId })).UnwrapValue() != DeleteResultCode.Deleted)
+                    .DeleteInvoiceAttachmentAsync(new DeleteInvoiceAttachmentCommand { InvoiceAttachmentId = attachmentId })).UnwrapValue() != DeleteResultCode.Success)
                     throw new InvalidOperationException(Texts.L("Sapera ville ikke slette filen."));
 
                 // DeleteAsync ignores this value. It only gives the lambda a result.

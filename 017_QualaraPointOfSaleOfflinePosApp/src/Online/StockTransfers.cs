@@ -72,7 +72,7 @@ public sealed class StockTransfers(RegisterAccess access)
                         Offset = offset,
                         Count = PageSize,
                         DraftIds = new List<int> { draftId }.ToOptional<IList<int>>(),
-                        IsProcessed = BoolFilterOptions.False.ToOptional()
+                        IsProcessed = BoolFilterOptions.No.ToOptional()
                     }))
                 .UnwrapValue()
                 .Entries;

@@ -75,7 +75,7 @@ public sealed class SupplierCards
             else if (phone != null)
                 updates.Add(new ChangePhoneModelUpdate { ActorPhoneId = phone.Id, PhoneNumber = number.ToOptional() });
             else
-                updates.Add(new AddPhoneModelUpdate { PhoneKind = PhoneKind.Phone, PhoneNumber = number });
+                updates.Add(new AddPhoneModelUpdate { PhoneKind = PhoneKind.Office, PhoneNumber = number });
         }
         if (Clean(edited.Email) != Clean(loaded.Email))
         {

@@ -136,7 +136,7 @@ public sealed class Suppliers
         if (!string.IsNullOrWhiteSpace(email))
             updates.Add(new AddEmailUpdate { Address = email.Trim(), MakePrimary = true });
         if (!string.IsNullOrWhiteSpace(phone))
-            updates.Add(new AddPhoneModelUpdate { PhoneKind = PhoneKind.Work, PhoneNumber = phone.Trim() });
+            updates.Add(new AddPhoneModelUpdate { PhoneKind = PhoneKind.Office, PhoneNumber = phone.Trim() });
         return await _access.Session.CallAsync(async (IAppContainer clients) => (await ((IQualaraAppContainer)clients)
             .Resolve<IActorApiServiceAsyncClient>().CreateActorAsync(new CreateActorCommand
             {

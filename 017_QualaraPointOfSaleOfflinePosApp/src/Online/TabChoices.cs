@@ -200,10 +200,10 @@ public sealed class TabChoices
                     TabContainerSystemName = container,
                     DisplayName = name,
                     AccessKind = groupIds is { Count: > 0 }
-                        ? UiStateAccessKind.SpecificGroups
+                        ? UiStateAccessKind.UserGroups
                         : forEveryone
-                            ? UiStateAccessKind.Public
-                            : UiStateAccessKind.Private,
+                            ? UiStateAccessKind.Global
+                            : UiStateAccessKind.User,
                     UserGroupIds = groupIds is { Count: > 0 }
                         ? groupIds.ToList().ToOptional<IList<int>>()
                         : null,

@@ -36,7 +36,7 @@ public sealed record SaleAcquisition(
     /// <summary>The danish name of a delivery state; <c>null</c> for no state and for any other state.</summary>
     public static string? DeliveryStateName(SaleDeliveryState? state) => state switch
     {
-        SaleDeliveryState.Dispatched => Texts.L("I levering"),
+        SaleDeliveryState.InDelivery => Texts.L("I levering"),
         SaleDeliveryState.Delivered => Texts.L("Leveret"),
         _ => null,
     };

@@ -78,7 +78,7 @@ public sealed record TaskItem(
     /// Whether the task has been finished, judged by its state's <em>kind</em>
     /// (<see cref="TaskStateKind"/>) rather than its label.
     /// </summary>
-    public bool IsDone => StateKind == TaskStateKind.Finished;
+    public bool IsDone => StateKind == TaskStateKind.Done;
 
     /// <summary>
     /// Whether the task sits on a timed slot of the day. A task with no <see cref="From"/>, spanning

@@ -23,7 +23,7 @@ public sealed record TaskTypeInfo(
     bool IsManualStates)
 {
     /// <summary>Første planlagte trin, ellers første trin der ikke er afsluttet.</summary>
-    public CalendarState? FirstOpen => States.FirstOrDefault(it => it.Kind == TaskStateKind.Planned)
+    public CalendarState? FirstOpen => States.FirstOrDefault(it => it.Kind == TaskStateKind.ToDo)
         ?? States.FirstOrDefault(it => it.Kind != TaskStateKind.Done);
 
     /// <summary>Første afsluttede trin.</summary>

@@ -8,14 +8,8 @@ using Avalonia.Media;
 using Avalonia.VisualTree;
 using Qualara.SyncTool.Actions.ExecuteCustomSqlAction;
 using Qualara.SyncTool.Actions.ProductsImportAction;
-using Qualara.SyncTool.Actions.PurgeOrphanedDataAction;
 using Qualara.SyncTool.CSharpExpressions;
-using Qualara.SyncTool.LoggerConfig;
 using Qualara.SyncTool.Sync.BaseClasses;
-using Qualara.SyncTool.UI.Avalonia.Logging;
-using Qualara.SyncTool.Sync.Debugging;
-using Qualara.SyncTool.Sync.DependencyInjection;
-using Qualara.SyncTool.UI.Avalonia.ViewModel;
 using NLog;
 using SyncTool.Sync.BaseClasses;
 

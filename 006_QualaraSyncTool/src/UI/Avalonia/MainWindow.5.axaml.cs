@@ -14,6 +14,7 @@ using Avalonia.Input;
 using Avalonia.Platform.Storage;
 using Qualara.Core.Contract;
 using Qualara.SyncTool.Sync.BaseClasses;
+using ParameterInfo = Qualara.SyncTool.Sync.BaseClasses.ParameterInfo;
 using Microsoft.Data.SqlClient;
 using NLog;
 using NLog.Config;

@@ -20,7 +20,7 @@ public static class StockLevelGridExtensions
     {
         StockLevel.None => new StatusMark("danger", null),
         StockLevel.Low => new StatusMark("warn", null),
-        StockLevel.Available => new StatusMark("ok", null),
+        StockLevel.InStock => new StatusMark("ok", null),
         _ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(level),
     };
 
@@ -33,7 +33,7 @@ public static class StockLevelGridExtensions
     {
         StockLevel.None => t["Ikke på lager"],
         StockLevel.Low => t["Lav beholdning"],
-        StockLevel.Available => t["På lager"],
+        StockLevel.InStock => t["På lager"],
         _ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(level),
     };
 }

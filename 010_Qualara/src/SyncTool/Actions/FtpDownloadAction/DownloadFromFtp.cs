@@ -211,7 +211,7 @@ namespace Qualara.SyncTool.Actions.FtpDownloadAction
         /// </summary>
         private static string ResolveLocalFilePath(string localDirectory, string fileName)
         {
-            var localFileName = Path.Combine(localDirectory, fileName);
+            var localFileName = Path.Combine(localDirectory ?? "", fileName);
             var baseDirectory = Path.GetFullPath(string.IsNullOrEmpty(localDirectory) ? "." : localDirectory);
             var relativePath = Path.GetRelativePath(baseDirectory, Path.GetFullPath(localFileName));
             if (relativePath == "." || relativePath == ".."

@@ -197,7 +197,7 @@ internal class HealthCheckRunner
         }
     }
 
-    private DataTable RunChecksForTenant(string platform, string schemaName, string tenantName)
+    internal DataTable RunChecksForTenant(string platform, string schemaName, string tenantName)
     {
         var findings = BuildFindingsTable();
         var accountingCatalog = $"Qualara#{platform}#master#Accounting";

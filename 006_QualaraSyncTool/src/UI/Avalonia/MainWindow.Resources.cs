@@ -1,0 +1,12 @@
+namespace Qualara.SyncTool.UI.Avalonia;
+
+public partial class MainWindow
+{
+    /// <summary>
+    /// The UI strings under the name the window's code uses for them (<c>Resources.X</c>), which the inherited
+    /// <c>Window.Resources</c> dictionary would otherwise take.
+    /// </summary>
+    private sealed class Resources : global::Qualara.SyncTool.UI.Avalonia.Resources
+    {
+    }
+}
