@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.Inventory.Web.ServiceClients;

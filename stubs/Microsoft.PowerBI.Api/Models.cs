@@ -47,6 +47,103 @@ namespace Microsoft.PowerBI.Api.Models
         public string? Name { get; set; }
         public string? ConfiguredBy { get; set; }
         public bool? IsRefreshable { get; set; }
+        public bool? IsEffectiveIdentityRequired { get; set; }
+        public bool? IsEffectiveIdentityRolesRequired { get; set; }
+    }
+
+    public class Report
+    {
+        public Guid Id { get; set; }
+        public string? Name { get; set; }
+        public string DatasetId { get; set; } = "";
+        public string? WebUrl { get; set; }
+    }
+
+    public class Reports { public IList<Report> Value { get; set; } = new List<Report>(); }
+
+    public class Page
+    {
+        /// <summary>The page's internal name, which an export names.</summary>
+        public string Name { get; set; } = "";
+        public string? DisplayName { get; set; }
+        public int? Order { get; set; }
+    }
+
+    public class Pages { public IList<Page> Value { get; set; } = new List<Page>(); }
+
+    public enum FileFormat { PDF, PPTX, PNG, XLSX, DOCX, CSV, XML, MHTML, IMAGE, ACCESSIBLEPDF }
+
+    public class EffectiveIdentity
+    {
+        public EffectiveIdentity() { }
+
+        public EffectiveIdentity(string username, IList<string>? reports = null, IList<string>? datasets = null, IList<string>? roles = null, string? customData = null)
+        {
+            Username = username;
+            Reports = reports;
+            Datasets = datasets;
+            Roles = roles;
+            CustomData = customData;
+        }
+
+        public string? Username { get; set; }
+        public IList<string>? Reports { get; set; }
+        public IList<string>? Datasets { get; set; }
+        public IList<string>? Roles { get; set; }
+        public string? CustomData { get; set; }
+    }
+
+    public class ExportReportSettings
+    {
+        public string? Locale { get; set; }
+        public bool? IncludeHiddenPages { get; set; }
+    }
+
+    public class ExportReportPage
+    {
+        public ExportReportPage() { }
+        public ExportReportPage(string pageName) => PageName = pageName;
+        public string? PageName { get; set; }
+    }
+
+    public class ExportFilter
+    {
+        public ExportFilter() { }
+        public ExportFilter(string filter) => Filter = filter;
+        public string? Filter { get; set; }
+    }
+
+    public class PowerBIReportExportConfiguration
+    {
+        public ExportReportSettings? Settings { get; set; }
+        public IList<ExportReportPage>? Pages { get; set; }
+        public IList<ExportFilter>? ReportLevelFilters { get; set; }
+        public IList<EffectiveIdentity>? Identities { get; set; }
+    }
+
+    public class ExportReportRequest
+    {
+        public ExportReportRequest() { }
+
+        public ExportReportRequest(FileFormat format, PowerBIReportExportConfiguration? powerBIReportConfiguration = null)
+        {
+            Format = format;
+            PowerBIReportConfiguration = powerBIReportConfiguration;
+        }
+
+        public FileFormat Format { get; set; }
+        public PowerBIReportExportConfiguration? PowerBIReportConfiguration { get; set; }
+    }
+
+    public enum ExportState { Undefined, NotStarted, Running, Succeeded, Failed }
+
+    public class Export
+    {
+        public string Id { get; set; } = "";
+        public ExportState Status { get; set; }
+        public int PercentComplete { get; set; }
+        public string? ReportName { get; set; }
+        public string? ResourceFileExtension { get; set; }
     }
 
     public class Datasets { public IList<Dataset> Value { get; set; } = new List<Dataset>(); }
@@ -216,5 +313,43 @@ namespace Microsoft.PowerBI.Api.Models.Credentials
         public string Password { get; }
         public override string CredentialType => "Basic";
         public override string CredentialData => ToCredentialData(("username", Username), ("password", Password));
+    }
+}
+
+namespace Microsoft.PowerBI.Api.Models
+{
+    public class DatasetExecuteQueriesQuery
+    {
+        public DatasetExecuteQueriesQuery() { }
+        public DatasetExecuteQueriesQuery(string query) => Query = query;
+        public string? Query { get; set; }
+    }
+
+    public class DatasetExecuteQueriesSerializationSettings
+    {
+        public bool? IncludeNulls { get; set; }
+    }
+
+    public class DatasetExecuteQueriesRequest
+    {
+        public IList<DatasetExecuteQueriesQuery> Queries { get; set; } = new List<DatasetExecuteQueriesQuery>();
+        public DatasetExecuteQueriesSerializationSettings? SerializerSettings { get; set; }
+        public string? ImpersonatedUserName { get; set; }
+    }
+
+    /// <summary>Rows come as JSON objects keyed by the query's column names ("[Header]" or "Table[Column]").</summary>
+    public class DatasetExecuteQueriesTableResult
+    {
+        public IList<System.Text.Json.Nodes.JsonObject> Rows { get; set; } = new List<System.Text.Json.Nodes.JsonObject>();
+    }
+
+    public class DatasetExecuteQueriesQueryResult
+    {
+        public IList<DatasetExecuteQueriesTableResult> Tables { get; set; } = new List<DatasetExecuteQueriesTableResult>();
+    }
+
+    public class DatasetExecuteQueriesResponse
+    {
+        public IList<DatasetExecuteQueriesQueryResult> Results { get; set; } = new List<DatasetExecuteQueriesQueryResult>();
     }
 }

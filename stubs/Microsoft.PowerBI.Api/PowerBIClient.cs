@@ -55,6 +55,7 @@ namespace Microsoft.PowerBI.Api
             Datasets = new DatasetsOperations(this);
             Imports = new ImportsOperations(this);
             Gateways = new GatewaysOperations(this);
+            Reports = new ReportsOperations(this);
         }
 
         public Uri BaseUri { get; }
@@ -63,6 +64,7 @@ namespace Microsoft.PowerBI.Api
         public DatasetsOperations Datasets { get; }
         public ImportsOperations Imports { get; }
         public GatewaysOperations Gateways { get; }
+        public ReportsOperations Reports { get; }
 
         internal T? Send<T>(HttpMethod method, string path, object? body = null, HttpContent? content = null)
         {
@@ -80,6 +82,22 @@ namespace Microsoft.PowerBI.Api
         }
 
         internal void Send(HttpMethod method, string path, object? body = null) => Send<object>(method, path, body);
+
+        /// <summary>The answer's body as a stream (the caller disposes it).</summary>
+        internal Stream GetStream(string path)
+        {
+            using var request = new HttpRequestMessage(HttpMethod.Get, new Uri(BaseUri, "v1.0/myorg/" + path));
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", AccessToken());
+            var response = _http.Send(request, HttpCompletionOption.ResponseHeadersRead);
+            if (!response.IsSuccessStatusCode)
+            {
+                var text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                response.Dispose();
+                throw new Microsoft.Rest.HttpOperationException(
+                    $"Operation returned an invalid status code '{response.StatusCode}'", new Microsoft.Rest.HttpResponseMessageWrapper(response.StatusCode, text));
+            }
+            return response.Content.ReadAsStream();
+        }
 
         public void Dispose()
         {
@@ -129,11 +147,36 @@ namespace Microsoft.PowerBI.Api
         public void UpdateParametersInGroup(Guid groupId, string datasetId, UpdateMashupParametersRequest request) =>
             client.Send(HttpMethod.Post, $"groups/{groupId}/datasets/{datasetId}/Default.UpdateParameters", request);
 
+        public Dataset GetDatasetInGroup(Guid groupId, string datasetId) =>
+            client.Send<Dataset>(HttpMethod.Get, $"groups/{groupId}/datasets/{datasetId}")!;
+
+        /// <summary>Runs DAX queries against the dataset (the executeQueries call); the answer holds one result per query.</summary>
+        public DatasetExecuteQueriesResponse ExecuteQueriesInGroup(Guid groupId, string datasetId, DatasetExecuteQueriesRequest request) =>
+            client.Send<DatasetExecuteQueriesResponse>(HttpMethod.Post, $"groups/{groupId}/datasets/{datasetId}/executeQueries", request)!;
+
         public Models.Datasources GetDatasourcesInGroup(Guid groupId, string datasetId) =>
             client.Send<Models.Datasources>(HttpMethod.Get, $"groups/{groupId}/datasets/{datasetId}/datasources") ?? new Models.Datasources();
 
         public void UpdateRefreshScheduleInGroup(Guid groupId, string datasetId, RefreshScheduleRequest request) =>
             client.Send(HttpMethod.Patch, $"groups/{groupId}/datasets/{datasetId}/refreshSchedule", request);
+    }
+
+    public class ReportsOperations(PowerBIClient client)
+    {
+        public Models.Reports GetReportsInGroup(Guid groupId) =>
+            client.Send<Models.Reports>(HttpMethod.Get, $"groups/{groupId}/reports") ?? new Models.Reports();
+
+        public Pages GetPagesInGroup(Guid groupId, Guid reportId) =>
+            client.Send<Pages>(HttpMethod.Get, $"groups/{groupId}/reports/{reportId}/pages") ?? new Pages();
+
+        public Export ExportToFileInGroup(Guid groupId, Guid reportId, ExportReportRequest request) =>
+            client.Send<Export>(HttpMethod.Post, $"groups/{groupId}/reports/{reportId}/ExportTo", request)!;
+
+        public Export GetExportToFileStatusInGroup(Guid groupId, Guid reportId, string exportId) =>
+            client.Send<Export>(HttpMethod.Get, $"groups/{groupId}/reports/{reportId}/exports/{exportId}")!;
+
+        public Stream GetFileOfExportToFileInGroup(Guid groupId, Guid reportId, string exportId) =>
+            client.GetStream($"groups/{groupId}/reports/{reportId}/exports/{exportId}/file");
     }
 
     public class ImportsOperations(PowerBIClient client)

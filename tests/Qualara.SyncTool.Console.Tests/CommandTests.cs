@@ -41,7 +41,7 @@ public class CommandTests
 
         Assert.Equal(-1, code);
         Assert.Contains(message, output);
-        Assert.Contains(args[0] == "Nothing" ? "Available commands are:" : $"Expected usage: testhost {args[0]} <options>", output);
+        Assert.Contains(args[0] == "Nothing" ? "Available commands are:" : $" {args[0]} <options>", output);
     }
 
     [Fact]

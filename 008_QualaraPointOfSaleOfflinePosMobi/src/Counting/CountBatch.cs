@@ -1,4 +1,4 @@
-using Inventory = Qualara.Inventory.Web.ServiceClients;
+using Qualara.Inventory.Web.ServiceClients;
 
 namespace Qualara.PointOfSale.OfflinePos.Mobile.Counting;
 
@@ -14,7 +14,7 @@ public sealed record CountBatch(
     string UserName,
     IReadOnlyList<CountLine> Lines)
 {
-    public Inventory.StockDraftKind DraftKind { get; init; }
+    public StockDraftKind DraftKind { get; init; }
 }
 
 /// <summary>A counted line and how far it is from the stock on hand (counted − on hand).</summary>

@@ -1,4 +1,4 @@
-using Inventory = Qualara.Inventory.Web.ServiceClients;
+using Qualara.Inventory.Web.ServiceClients;
 
 namespace Qualara.PointOfSale.OfflinePos.Mobile.Counting;
 
@@ -10,7 +10,7 @@ public sealed record CountDrafts(IReadOnlyList<CountDraft> Drafts, DateTimeOffse
 public sealed record CountDraft(
     int Id,
     string Name,
-    Inventory.StockDraftKind Kind,
+    StockDraftKind Kind,
     int EntriesCount,
     bool IsNegativeCountAllowed);
 

@@ -716,8 +716,8 @@ namespace Qualara.SyncTool.UI.Avalonia
             {
                 bool resolved = parameter.ParameterType switch
                 {
-                    ParameterType.File => await ResolveFileParameterAsync(parameter),
-                    ParameterType.DbConnection => await ResolveDbConnectionParameterAsync(parameter),
+                    ParameterType.OpenFileDialog => await PickParameterFileAsync(parameter),
+                    ParameterType.DbConnectionDialog => await ResolveDbConnectionParameterAsync(parameter),
                     _ => true
                 };
 

@@ -657,8 +657,8 @@ public partial class MainWindow
     /// </summary>
     public TextFileTypeOption[] TextFileTypes =>
     [
-        new(Resources.InputFileTypeCsv, FileType.Csv),
-        new(Resources.InputFileTypeFixedWidth, FileType.FixedWidthLength),
+        new(Resources.InputFileTypeCsv, FileType.CSV),
+        new(Resources.InputFileTypeFixedWidth, FileType.FixedWidth),
     ];
 
     private void SetInputSourceComboItems()

@@ -203,7 +203,7 @@ public partial class MainWindow : Window
     {
         using var _ = WaitCursor();
 
-        ModelController.BuildRawInputSource(fetch: true);
+        ModelController.BuildRawInputSource(fetchData: true);
         ModelController.BuildDestinationSourceMapping();
         RefreshPreviewGrid();
         RefreshMappingSourceSelections();

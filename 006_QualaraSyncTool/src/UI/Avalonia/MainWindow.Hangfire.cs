@@ -307,28 +307,8 @@ namespace Qualara.SyncTool.UI.Avalonia
             }
         }
 
-        private async Task<bool> PromptSaveBeforeCloseAsync()
-        {
-            if (!Model.IsDirty)
-                return true;          // nothing to save; close straight through
-
-            // Yes = save then close, No = close without saving, Cancel = stay open.
-            var result = await new ThreeChoiceDialog { TitleText = Resources.SaveTitleText, MessageText = Resources.SaveQuestionMessage }.ShowDialog<WrappedDialogResult>(this);
-            {
-                if (result is WrappedDialogResult.Yes)
-                {
-                    // A settings file that already exists is saved in place; a new instance goes
-                    // through the save-as path. Its result decides whether closing goes on.
-                    return Model.IsNotNewInstance ? SaveFileInDifferentFormat(Model.SettingFile) : SaveFileInDifferentFormat();
-                }
-
-                else if (result is WrappedDialogResult.No)
-                    return true;
-            }
-            // Reached for Cancel and for any other result, including a dialog closed without a
-            // choice, so the window stays open.
-            return false;        //cancel
-        }
+        // The close prompt of MainWindow.5.axaml.cs, which also offers to keep the AI conversation.
+        private Task<bool> PromptSaveBeforeCloseAsync() => ConfirmClosingUnsavedChangesAsync();
         #endregion
 
         #region MODEL PROPERTY CHANGED
@@ -445,28 +425,8 @@ namespace Qualara.SyncTool.UI.Avalonia
             await PerformLogin(showErrors: true);
         }
 
-        private async Task PerformLogin(bool showErrors)
-        {
-            using (WaitCursor())
-            {
-                try
-                {
-                    Model.LoginError = string.Empty;
-                    var auth = AuthenticationServiceFactory.Create();
-                    var details = await auth.Login(ActiveSessionInfo.User, ActiveSessionInfo.Tenant, ActiveSessionInfo.Password);
-                    ActiveSessionInfo.LoadSessionDetails(details);
-                }
-                catch (Exception) when (showErrors)
-                {
-                    ModelController.AddError(Resources.AuthenticationFailed);
-                    Model.LoginError = Resources.LoginFailed;
-                }
-                finally
-                {
-                    RefreshMessages();
-                }
-            }
-        }
+        // The session login of MainWindow.cs (SyncToolLogin), which also initializes the steps and the schedule.
+        private Task PerformLogin(bool showErrors) => LoginAsync(showErrors);
 
         private void Logout_OnClick(object sender, RoutedEventArgs e)
         {
@@ -489,7 +449,7 @@ namespace Qualara.SyncTool.UI.Avalonia
         #region ACTIONS TAB
 
         // Top-level "Import" / "Advanced" options driving the filter on the Select Action combo.
-        public ObservableCollection<ActionTypeOption> ActionTypes { get; }
+        public ObservableCollection<ActionTypeOption> ActionTypes { get; } = [];
 
         private void RebuildActionTypes()
         {
@@ -506,7 +466,7 @@ namespace Qualara.SyncTool.UI.Avalonia
 
         // Focused view for the Select Action combo: only actions whose kind matches the
         // current kind filter, and those permitted by the current access mode.
-        public ObservableCollection<BaseAction> FilteredActions { get; }
+        public ObservableCollection<BaseAction> FilteredActions { get; } = [];
 
         private bool IsAdministrator => Model.IsAdministrator;
 
@@ -728,7 +688,7 @@ namespace Qualara.SyncTool.UI.Avalonia
             }
             // The sheet is picked before the wait cursor so the dialog is not covered by a busy
             // state.
-            var chosenSheet = await PickExcelSheetAsync(path);
+            var chosenSheet = await SelectExcelSheetAsync(path);
             using var busy = WaitCursor();
             // Let the wait cursor render before the load starts.
             await Dispatcher.UIThread.InvokeAsync(() => { }, DispatcherPriority.Render);

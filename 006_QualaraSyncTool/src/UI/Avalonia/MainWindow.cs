@@ -98,7 +98,7 @@ namespace Qualara.SyncTool.UI.Avalonia
                     var cancel = false;
                     // Sets cancel instead of throwing when the run should stop; the early return
                     // still passes through the using block, so the wait cursor ends.
-                    ModelController.ThrowIfFileModeAndInputFileDoesNotExists(ref cancel);
+                    ModelController.ThrowIfFileModeAndInputFileDoesNotExists(out cancel);
 
                     if (cancel)
                     {
