@@ -1,5 +1,6 @@
 using Azure.Core;
 using Microsoft.PowerBI.Api.Models;
+using Qualara.SyncTool.Actions.PowerBiExportAction;
 using Qualara.SyncTool.Actions.PowerBiPublishAction;
 using Qualara.SyncTool.Ai;
 using Xunit;
@@ -28,6 +29,25 @@ public class PowerBiAndInvoiceTests
         var refresh = powerBi.Calls.Single(it => it.Path.EndsWith("/refreshes") && it.Body.Length > 0);
         Assert.Equal($"/v1.0/myorg/groups/{workspaceId}/datasets/ds-1/refreshes", refresh.Path);
         Assert.Equal("""{"notifyOption":"NoNotification","type":"Full"}""", refresh.Body);
+    }
+
+    [Fact]
+    public void AnExportedPageBecomesASheetWithItsKeyFiguresAndTables()
+    {
+        var path = Path.Combine(Path.GetTempPath(), $"pbi-{Guid.NewGuid():N}.xlsx");
+        var rows = new[] { new object?[] { "Nord", 1200.5m }, new object?[] { "Syd", null } };
+        ExcelPageWriter.Write(path, "MisaviaBI", [new ExcelPage("Salg: oversigt", [("Omsætning", 99m)], [new ExcelTable("Pr. region", ["Region", "Beløb"], rows)])]);
+
+        using var workbook = new ClosedXML.Excel.XLWorkbook(path);
+        var sheet = workbook.Worksheets.Single();
+        Assert.Equal("Salg- oversigt", sheet.Name);
+        Assert.Equal("Omsætning", sheet.Cell(4, 1).GetString());
+        Assert.Equal(99, sheet.Cell(4, 2).GetDouble());
+        Assert.Equal("Pr. region", sheet.Cell(6, 1).GetString());
+        Assert.Equal("Beløb", sheet.Cell(7, 2).GetString());
+        Assert.Equal(1200.5, sheet.Cell(8, 2).GetDouble());
+        Assert.True(sheet.Cell(9, 2).IsEmpty());
+        File.Delete(path);
     }
 
     [Fact]

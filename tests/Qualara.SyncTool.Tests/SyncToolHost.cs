@@ -16,6 +16,9 @@ public static class SyncToolHost
 {
     public static readonly GatewayStandIn Gateway = new();
 
+    /// <summary>A loopback stand-in of the e-conomic REST API (EconomicRestApiBaseUrl).</summary>
+    public static readonly GatewayStandIn Economic = new();
+
     static SyncToolHost()
     {
         var folder = Directory.CreateTempSubdirectory("synctool-tests").FullName;
@@ -28,6 +31,8 @@ public static class SyncToolHost
               <KeyValues>
                 <add key="GatewayUrl" value="{Gateway.BaseUrl}{"{0}"}/" />
                 <add key="CompareDirectory" value="{Path.Combine(folder, "compare")}" />
+                <add key="EconomicRestApiBaseUrl" value="{Economic.BaseUrl}" />
+                <add key="EconomicRestApiAppSecretToken" value="test-app-secret" />
               </KeyValues>
             </configuration>
             """);

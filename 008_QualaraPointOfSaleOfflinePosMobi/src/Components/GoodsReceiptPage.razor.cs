@@ -202,7 +202,7 @@ public partial class GoodsReceiptPage : IAsyncDisposable
 	{
 		// Scans arrive from JavaScript, not from a Blazor event, so they are ignored unless an
 		// Open receipt is shown, and the page re-renders itself afterwards.
-		if (_receipt is not { State: PurchaseDeliveryState.Open } open)
+		if (_receipt is not { State: PurchaseDeliveryState.Draft } open)
 			return;
 		await HandleCodeAsync(code);
 		StateHasChanged();
@@ -234,7 +234,7 @@ public partial class GoodsReceiptPage : IAsyncDisposable
 	async Task LoadLocationsAsync(ReceiptView receipt)
 	{
 		_locations = Array.Empty<(int Id, string Name)>();
-		if (receipt.State != PurchaseDeliveryState.Open || receipt.OrganizationalUnitId is not int unit)
+		if (receipt.State != PurchaseDeliveryState.Draft || receipt.OrganizationalUnitId is not int unit)
 			return;
 		try
 		{

@@ -78,7 +78,7 @@ public class SalesOrdersPage : ComponentBase, IAsyncDisposable
 
 	/// <summary>Lines may only change while the order is open.</summary>
 	private bool CanChangeLines => _order?.State is SalesOrderState.Draft
-		or SalesOrderState.TilbudTilSalg or SalesOrderState.Arbejdssedler;
+		or SalesOrderState.InProgress;
 
 	/// <summary>
 	/// This blocks a second "work done" while one is still queued. Failed or rejected entries do
@@ -342,7 +342,7 @@ public class SalesOrdersPage : ComponentBase, IAsyncDisposable
 		builder.CloseComponent();
 		builder.AddContent(125, T["Ret ordre"]);
 		builder.CloseElement();
-		if (order.State == SalesOrderState.Arbejdssedler)
+		if (order.State == SalesOrderState.InProgress)
 		{
 			builder.OpenElement(126, "button");
 			builder.AddAttribute(127, "class", "pos-primary");

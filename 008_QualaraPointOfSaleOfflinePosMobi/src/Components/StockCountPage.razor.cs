@@ -175,7 +175,7 @@ public class StockCountPage : ComponentBase, IAsyncDisposable
         builder.CloseElement();
         builder.CloseElement();
 
-        if (draft.Kind == StockDraftKind.RegulationInternal)
+        if (draft.Kind == StockDraftKind.StockAdjustment)
         {
             builder.OpenElement(60, "p");
             builder.AddAttribute(61, "class", "pos-hint count-regulation-hint");
@@ -566,19 +566,19 @@ public class StockCountPage : ComponentBase, IAsyncDisposable
 
     private static string KindName(StockDraftKind kind) => kind switch
     {
-        StockDraftKind.StatusStockCount => Texts.L("Statusoptælling"),
-        StockDraftKind.SupplyInternal => Texts.L("Levering"),
-        StockDraftKind.TransferInternal => Texts.L("Intern overførsel"),
-        StockDraftKind.RegulationInternal => Texts.L("Lagerregulering"),
+        StockDraftKind.Settlement => Texts.L("Statusoptælling"),
+        StockDraftKind.Delivery => Texts.L("Levering"),
+        StockDraftKind.InternalTransfer => Texts.L("Intern overførsel"),
+        StockDraftKind.StockAdjustment => Texts.L("Lagerregulering"),
         _ => Texts.L("Kladde")
     };
 
     private static string KindTone(StockDraftKind kind) => kind switch
     {
-        StockDraftKind.StatusStockCount => "info",
-        StockDraftKind.SupplyInternal => "ok",
-        StockDraftKind.TransferInternal => "special",
-        StockDraftKind.RegulationInternal => "warn",
+        StockDraftKind.Settlement => "info",
+        StockDraftKind.Delivery => "ok",
+        StockDraftKind.InternalTransfer => "special",
+        StockDraftKind.StockAdjustment => "warn",
         _ => "neutral"
     };
 }

@@ -28,7 +28,7 @@ public sealed class StockCountSendHandler(SaperaSession session) : IChangeHandle
             var entries = clients.Resolve<IStockDraftEntryApiServiceAsyncClient>();
             var now = DateTimeOffset.Now;
             IReadOnlyList<(CountLine Line, decimal Count)> counts = batch.Lines.Select(it => (it, it.Quantity)).ToList();
-            if (batch.DraftKind == StockDraftKind.VarianceCount)
+            if (batch.DraftKind == StockDraftKind.StockAdjustment)
             {
                 var available = (await clients.Resolve<IStockEntryApiServiceAsyncClient>()
                     .GetStockItemsInLocationAvailabilityAsync(new()

@@ -43,7 +43,7 @@ public sealed class StockCountService(SaperaSession session, LocalCache cache, C
                         "DraftsAsync"))
                     .Where(it => !it.StockDraft.IsHidden)
                     .Select(it => new CountDraft(it.StockDraft.Id, it.StockDraft.DisplayName, it.StockDraft.Kind, it.StockDraftEntriesCount, it.StockDraft.IsNegativeCountInEntryAllowed))
-                    .OrderBy(it => it.Kind switch { StockDraftKind.Inventory => 0, StockDraftKind.VarianceCount => 1, _ => 2 })
+                    .OrderBy(it => it.Kind switch { StockDraftKind.Settlement => 0, StockDraftKind.StockAdjustment => 1, _ => 2 })
                     .ThenBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase)
                     .ToList();
 

@@ -72,7 +72,7 @@ public abstract class SalesOrderHandlerBase : IChangeHandler
     protected Task<SalesOrder?> LoadAsync(int orderId) => session.CallAsync(async clients =>
         (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new GetSalesOrderRequest
         {
-            Id = orderId, PropertiesToLoad = SalesOrderProperties.All.ToOptional()
+            Id = orderId, PropertiesToLoad = SalesOrderProperties.ForEdit.ToOptional()
         })).UnwrapValue().GetValueOrDefault());
 
     /// <summary>Sender én elementopdatering og returnerer en tekst for resultatet.</summary>
@@ -86,9 +86,9 @@ public abstract class SalesOrderHandlerBase : IChangeHandler
         // text.
         return result.Code switch
         {
-            UpdateSalesOrderResultCode.Saved => "Gemt",
-            UpdateSalesOrderResultCode.SavedInventoryReservationFailed => Texts.L("Gemt (kunne ikke reserveres på lager)"),
-            UpdateSalesOrderResultCode.AlreadySaved => "Var allerede gemt",
+            UpdateSalesOrderResultCode.Success => "Gemt",
+            UpdateSalesOrderResultCode.FailedToAllocateOnStock => Texts.L("Gemt (kunne ikke reserveres på lager)"),
+            UpdateSalesOrderResultCode.FoundDuplicates => "Var allerede gemt",
             _ => result.Code.ToString()
         };
     }

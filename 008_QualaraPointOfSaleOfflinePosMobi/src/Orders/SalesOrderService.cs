@@ -34,7 +34,7 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
 
     /// <summary>Det normale sæt på begge sider: de afsluttede, aflyste og boglagte ordrer udgjorde aldrig
     /// andet end vægt på telefonen, og i foreningen var listen for lang at hente til en QUALARA.</summary>
-    private static readonly SalesOrderState[] Closed = [SalesOrderState.Completed, SalesOrderState.Cancelled, SalesOrderState.Archived];
+    private static readonly SalesOrderState[] Closed = [SalesOrderState.Completed, SalesOrderState.Discarded, SalesOrderState.Aborted];
 
     /// <summary>Markørerne pr. ordre: sidste version set, og hvor denne ordre nu sidder — gemt, eller
     /// alle afvejede ikke gemt endnu.</summary>
@@ -174,7 +174,7 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
                 Id = orderId,
                 // Linjerne med — detalen viser hvad ordren rummer, og et kald der bie for at hente dem,
                 // giver kun en visning at stå før hun er der.
-                PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.LoadItems),
+                PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.SalesOrderItems),
             })).UnwrapValue().GetValueOrDefault());
 
         if (order is null)
@@ -377,7 +377,7 @@ public sealed class SalesOrderService : global::Qualara.PointOfSale.OfflinePos.O
         SalesOrderState.Draft => Store.Localization.Texts.L("Kladde"),
         SalesOrderState.InProgress => Store.Localization.Texts.L("I gang"),
         SalesOrderState.Completed => Store.Localization.Texts.L("Afsluttet"),
-        SalesOrderState.WorkFinished => Store.Localization.Texts.L("Arbejde udført"),
+        SalesOrderState.WorkDone => Store.Localization.Texts.L("Arbejde udført"),
         _ => $"Status {(int)state}",
     };
 

@@ -92,7 +92,7 @@ public abstract class GoodsReceiptHandlerBase : IChangeHandler
             return (await deliveries.GetPurchaseDeliveryAsync(new GetPurchaseDeliveryRequest
             {
                 Id = receiptId,
-                PropertiesToLoad = PurchaseDeliveryProperties.Lines,
+                PropertiesToLoad = PurchaseDeliveryProperties.Items,
             })).UnwrapValue().GetValueOrDefault();
         });
 }

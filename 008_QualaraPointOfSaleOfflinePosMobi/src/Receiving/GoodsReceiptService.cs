@@ -14,6 +14,7 @@ using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
+using CurrencyInfo = Qualara.Financial.Web.ServiceClients.CurrencyInfo;
 
 namespace Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 
@@ -69,8 +70,8 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                     new GetPurchaseDeliveriesPageRequest
                     {
                         Offset = 0, Count = 50, OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptional(),
-                        States = new List<PurchaseDeliveryState> { PurchaseDeliveryState.Draft, PurchaseDeliveryState.Treated }.ToOptional(),
-                        PropertiesToLoad = PurchaseDeliveryProperties.Supplier | PurchaseDeliveryProperties.PurchaseDeliveryItems,
+                        States = new List<PurchaseDeliveryState> { PurchaseDeliveryState.Draft, PurchaseDeliveryState.Processed }.ToOptional(),
+                        PropertiesToLoad = PurchaseDeliveryProperties.Basic | PurchaseDeliveryProperties.Items,
                     }).UnwrapValue(), nameof(OverviewAsync));
                 // Each delivery is cached in full first, so the key list written next points at
                 // entries that exist.
@@ -86,8 +87,8 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                     new GetPurchaseOrdersPageRequest
                     {
                         Offset = 0, Count = 50, OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptional(),
-                        PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Approved }.ToOptional(),
-                        PurchaseOrderDeliveryStates = new List<PurchaseOrderDeliveryState> { PurchaseOrderDeliveryState.ToBeDelivered, PurchaseOrderDeliveryState.PartiallyDelivered }.ToOptional(),
+                        PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Ordered }.ToOptional(),
+                        PurchaseOrderDeliveryStates = new List<PurchaseOrderDeliveryState> { PurchaseOrderDeliveryState.None, PurchaseOrderDeliveryState.PartlyDelivered }.ToOptional(),
                     }).UnwrapValue(), nameof(OverviewAsync));
                 var toReceive = orders.Entries.Select(it => new OrderToReceive(it.Id, it.Identifier, it.Supplier?.FullName, it.Subject, it.OrderedDate, it.DeliveryState)).ToList();
                 cache.Put("purchaseorders", "open", JsonSerializer.Serialize(toReceive, Json));
@@ -128,7 +129,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 {
                     Offset = start, Count = ArchivePage,
                     OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptional(),
-                    PropertiesToLoad = PurchaseDeliveryProperties.Supplier | PurchaseDeliveryProperties.PurchaseDeliveryItems,
+                    PropertiesToLoad = PurchaseDeliveryProperties.Basic | PurchaseDeliveryProperties.Items,
                     SortInfo = [new PurchaseDeliverySortInfo { Property = PurchaseDeliverySortProperty.Identifier, SortDirection = SortDirection.Descending }],
                 }).UnwrapValue(), nameof(ArchiveAsync));
             deliveries.AddRange(page.Entries);
@@ -180,7 +181,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
         return await session.CallAsync(async clients =>
         {
             var invoices = (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().GetPurchaseInvoicesByPurchaseDeliveryAsync(
-                new GetPurchaseInvoicesByPurchaseDeliveryRequest { PurchaseDeliveryId = receiptId }).UnwrapValue())!;
+                new GetPurchaseInvoicesByPurchaseDeliveryRequest { PurchaseDeliveryId = receiptId, PropertiesToLoad = PurchaseInvoiceProperties.Basic }).UnwrapValue())!;
             return invoices.Select(it => (it.Identifier, it.State)).ToList();
         }, nameof(InvoicesAsync));
     }
@@ -188,7 +189,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
     public async Task<ReceiptView?> FetchAsync(int receiptId)
     {
         var delivery = await session.CallAsync(async clients => (await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveryAsync(
-            new GetPurchaseDeliveryRequest { Id = receiptId, PropertiesToLoad = PurchaseDeliveryProperties.Supplier | PurchaseDeliveryProperties.PurchaseDeliveryItems }).UnwrapValue()).GetValueOrDefault(), nameof(FetchAsync));
+            new GetPurchaseDeliveryRequest { Id = receiptId, PropertiesToLoad = PurchaseDeliveryProperties.Basic | PurchaseDeliveryProperties.Items }).UnwrapValue()).GetValueOrDefault(), nameof(FetchAsync));
         // A delivery Misavia no longer returns gives null, and the cached entry is left as it
         // was.
         return delivery is null ? null : await StoreAsync(delivery);
@@ -359,8 +360,8 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 new GetPurchaseOrdersPageRequest
                 {
                     Offset = 0, Count = 50, SupplierActorId = supplierId.ToOptional(), ExcludeIds = onReceipt.Count == 0 ? null : onReceipt.ToOptional(),
-                    PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Approved }.ToOptional(),
-                    PurchaseOrderDeliveryStates = new List<PurchaseOrderDeliveryState> { PurchaseOrderDeliveryState.ToBeDelivered, PurchaseOrderDeliveryState.PartiallyDelivered }.ToOptional(),
+                    PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Ordered }.ToOptional(),
+                    PurchaseOrderDeliveryStates = new List<PurchaseOrderDeliveryState> { PurchaseOrderDeliveryState.None, PurchaseOrderDeliveryState.PartlyDelivered }.ToOptional(),
                     HasItems = true.ToOptional(),
                 }).UnwrapValue())!;
             return page.Entries.Select(it => new OrderToReceive(it.Id, it.Identifier, it.Supplier?.FullName, it.Subject, it.OrderedDate, it.DeliveryState)).ToList();
@@ -400,7 +401,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                         continue;
                     }
                     var serialTracked = orderItem.InventoryItemData.IsProductInstanceRequired &&
-                                        orderItem.InventoryItemData.InstanceRequirement == InstanceRequirementOnPurchaseKind.AlwaysSelectProductInstanceForEachDraft;
+                                        orderItem.InventoryItemData.InstanceRequirement == InstanceRequirementOnPurchaseKind.OneInstancePerLine;
                     // Items that need an instance picked per unit get one line per unit with
                     // quantity 1. Example: 3 remaining gives three lines. A fractional remainder
                     // is truncated by the cast, so 2.5 gives two lines. Other items get one line
@@ -440,7 +441,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
     private static async Task<PurchaseDelivery> DeliveryWithItemsAsync(IAppContainer clients, int receiptId)
     {
         var delivery = (await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveryAsync(
-            new GetPurchaseDeliveryRequest { Id = receiptId, PropertiesToLoad = PurchaseDeliveryProperties.PurchaseDeliveryItems })
+            new GetPurchaseDeliveryRequest { Id = receiptId, PropertiesToLoad = PurchaseDeliveryProperties.Items })
             .UnwrapValue()).GetValueOrDefault();
         return delivery ?? throw new InvalidOperationException(Texts.L("Modtagelsen findes ikke længere i Misavia"));
     }
@@ -582,7 +583,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
             {
                 Offset = 0, Count = 50, ProductIds = new List<int> { productId }.ToOptional(),
                 SearchPattern = string.IsNullOrWhiteSpace(search) ? null : search.Trim().ToOptional(),
-                PropertiesToLoad = ProductInstancePageProperties.All.ToOptional(),
+                PropertiesToLoad = ProductInstancePageProperties.Default.ToOptional(),
             }).UnwrapValue(), nameof(InstancesAsync));
         // ToDictionary throws if an instance has two stock entries.
         var stock = (page.StockInfo ?? []).ToDictionary(it => it.ProductInstanceId);
@@ -734,8 +735,8 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
     public static string StateName(PurchaseDeliveryState state) => state switch
     {
         PurchaseDeliveryState.Draft => Texts.L("Kladde"),
-        PurchaseDeliveryState.Treated => Texts.L("Behandlet"),
-        PurchaseDeliveryState.PutInStock => Texts.L("På lager"),
+        PurchaseDeliveryState.Processed => Texts.L("Behandlet"),
+        PurchaseDeliveryState.InStock => Texts.L("På lager"),
         PurchaseDeliveryState.Discarded => Texts.L("Kasseret"),
         _ => $"Status {(int)state}",
     };
@@ -774,8 +775,8 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 Remark = string.IsNullOrWhiteSpace(item.Remark) ? null : item.Remark,
                 LocationId = item.Location is { LocationId: > 0 } place ? place.LocationId : null,
                 LocationName = string.IsNullOrWhiteSpace(item.Location?.DisplayName) ? null : item.Location.DisplayName,
-                NeedsSerialNumbers = item.InventoryItemData is { IsProductInstanceRequired: true, InstanceRequirement: InstanceRequirementOnPurchaseKind.AlwaysCreateProductInstanceForEachDraft },
-                NeedsInstance = item.InventoryItemData is { IsProductInstanceRequired: true, InstanceRequirement: InstanceRequirementOnPurchaseKind.AlwaysSelectProductInstanceForEachDraft },
+                NeedsSerialNumbers = item.InventoryItemData is { IsProductInstanceRequired: true, InstanceRequirement: InstanceRequirementOnPurchaseKind.Drafts },
+                NeedsInstance = item.InventoryItemData is { IsProductInstanceRequired: true, InstanceRequirement: InstanceRequirementOnPurchaseKind.OneInstancePerLine },
                 InstanceId = item.InventoryItemData?.InstanceId,
                 // Serial numbers already drafted on the line.
                 SerialNumbers = [.. (item.InstanceDrafts ?? []).Select(draft => draft.SerialNumber).Where(serial => !string.IsNullOrWhiteSpace(serial))],
@@ -783,7 +784,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
         {
             SupplierReference = delivery.SupplierReference,
             IsInvoiced = delivery.InvoiceState != PurchaseDeliveryInvoiceState.None,
-            IsFullyInvoiced = delivery.InvoiceState == PurchaseDeliveryInvoiceState.All,
+            IsFullyInvoiced = delivery.InvoiceState == PurchaseDeliveryInvoiceState.FullyInvoiced,
             CurrencyId = delivery.Currency?.CurrencyId,
             DeliveryDate = delivery.DeliveryDate,
             OrganizationalUnitId = delivery.OrganizationalUnitId,

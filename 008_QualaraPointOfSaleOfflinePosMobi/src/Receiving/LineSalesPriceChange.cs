@@ -27,10 +27,10 @@ public sealed class InStockHandler(SaperaSession session, GoodsReceiptService re
 
     /// <summary>
     /// The state seen when the change was queued is ignored. Only the current state decides, and
-    /// only StockAcknowledged or StockRegistration may proceed.
+    /// only InStock or Processed may proceed.
     /// </summary>
     protected override bool IsStateValid(PurchaseDeliveryState seen, PurchaseDeliveryState current)
-        => current is PurchaseDeliveryState.StockAcknowledged or PurchaseDeliveryState.StockRegistration;
+        => current is PurchaseDeliveryState.InStock or PurchaseDeliveryState.Processed;
 
     /// <summary>
     /// Shared by Draft and Incomplete, since both mean quantities or serial numbers still need
@@ -47,18 +47,18 @@ public sealed class InStockHandler(SaperaSession session, GoodsReceiptService re
             => (await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().RegisterPurchaseDeliveryInStockAsync(
                     new RegisterPurchaseDeliveryInStockCommand { PurchaseDeliveryId = change.ReceiptId })).UnwrapValue(),
             "DoApplyAsync");
-        // Only InStock and AlreadyInStock count as success, so a replay that finds the receipt
+        // Only Success and AlreadyRegistered count as success, so a replay that finds the receipt
         // already stocked still confirms. Every other known code refuses with a readable reason,
         // and an unknown code fails through ExhaustiveMatch instead of passing silently.
         return result.Code switch
         {
-            PurchaseDeliveryStockRegistrationResultCode.InStock => Texts.L("Lagt på lager"),
-            PurchaseDeliveryStockRegistrationResultCode.AlreadyInStock => Texts.L("Var allerede på lager"),
-            PurchaseDeliveryStockRegistrationResultCode.NotFound => throw new ChangeRefusedException(Texts.L("Modtagelsen findes ikke længere i Sapera")),
-            PurchaseDeliveryStockRegistrationResultCode.Draft or PurchaseDeliveryStockRegistrationResultCode.Incomplete => throw new ChangeRefusedException(NotReady),
-            PurchaseDeliveryStockRegistrationResultCode.NoStock => throw new ChangeRefusedException(Texts.L("Lager er ikke benyttet for butikken i Sapera")),
-            PurchaseDeliveryStockRegistrationResultCode.WrongCompany => throw new ChangeRefusedException(Texts.L("Modtagelsen hører til et andet regnskab")),
-            PurchaseDeliveryStockRegistrationResultCode.WrongStock => throw new ChangeRefusedException(Texts.L("Modtagelsen hører til et andet lager")),
+            PurchaseDeliveryStockRegistrationResultCode.Success => Texts.L("Lagt på lager"),
+            PurchaseDeliveryStockRegistrationResultCode.AlreadyRegistered => Texts.L("Var allerede på lager"),
+            PurchaseDeliveryStockRegistrationResultCode.NotExists => throw new ChangeRefusedException(Texts.L("Modtagelsen findes ikke længere i Sapera")),
+            PurchaseDeliveryStockRegistrationResultCode.NotReady or PurchaseDeliveryStockRegistrationResultCode.QuantityIsMissing => throw new ChangeRefusedException(NotReady),
+            PurchaseDeliveryStockRegistrationResultCode.StockIsNotUsed => throw new ChangeRefusedException(Texts.L("Lager er ikke benyttet for butikken i Sapera")),
+            PurchaseDeliveryStockRegistrationResultCode.DifferentAccountingMetadataRecordsAreUsed => throw new ChangeRefusedException(Texts.L("Modtagelsen hører til et andet regnskab")),
+            PurchaseDeliveryStockRegistrationResultCode.DifferentStockMetadataRecordsAreUsed => throw new ChangeRefusedException(Texts.L("Modtagelsen hører til et andet lager")),
             _ => throw ExhaustiveMatch.Failed(result.Code)
         };
     }

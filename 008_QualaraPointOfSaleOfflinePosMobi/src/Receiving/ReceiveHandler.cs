@@ -176,7 +176,7 @@ namespace Qualara.PointOfSale.OfflinePos.Mobile.Receiving
 
             // The result code distinguishes a replay the server had already applied, so a resent
             // entry reports as already saved rather than failing.
-            return result.Code == UpdatePurchaseDeliveryResultCode.ActionPreviouslySucceeded
+            return result.Code == UpdatePurchaseDeliveryResultCode.FoundDuplicates
                 ? "Var allerede gemt"
                 : "Gemt";
         }

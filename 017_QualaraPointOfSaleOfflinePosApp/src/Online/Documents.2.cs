@@ -16,7 +16,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online {
         /// Take a purchase invoice through one step of its approval. What each one of them does,
         /// and who one of them may be handed to, is Saperas rules rather than ours
         public async Task<string> InvoiceApprovalAsync(InvoiceApprovalStep step, int id, string comment,
-            int? approverUserId = null, int? salesOrderId = null) => await hhe.Session.CallAsync(async clients =>
+            int? approverUserId = null, int? salesOrderId = null) => await access.Session.CallAsync(async clients =>
         {
             // The id is the purchase invoice for Request only. The other steps take it as the
             // approval request's id.
@@ -64,7 +64,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online {
         /// at today's rate where the supplier has one
         public async Task<int> CreatePurchaseInvoiceAsync(int supplierId, string supplierName)
         {
-            var result = await hhe.Session.CallAsync(
+            var result = await access.Session.CallAsync(
                 async clients =>
                 {
                     var updates = new List<IModelUpdateContract<PurchaseInvoice>>
@@ -78,14 +78,14 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online {
 
                     // The currency is only set when the supplier has one. Otherwise the invoice
                     // keeps whatever currency Sapera gives by default.
-                    if (await SupplierCurrencyAsync(clients, supplierId, hhe.OrganizationalUnitId) is { } currencyId)
+                    if (await SupplierCurrencyAsync(clients, supplierId, access.OrganizationalUnitId) is { } currencyId)
                         updates.Add(new ChangePurchaseInvoiceCurrencyModelUpdate
                         {
                             Currency = new() { CurrencyId = currencyId, Rate = await RateAsync(clients, currencyId, (DateTimeOffset)DateTimeOffset.Now.Date) }
                         });
 
                     return (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().CreatePurchaseInvoiceAsync(
-                            new CreatePurchaseInvoiceCommand { OrganizationalUnitId = hhe.OrganizationalUnitId.ToOptional(), UniqueId = Guid.NewGuid().ToOptional(), ModelUpdates = updates }))
+                            new CreatePurchaseInvoiceCommand { OrganizationalUnitId = access.OrganizationalUnitId.ToOptional(), UniqueId = Guid.NewGuid().ToOptional(), ModelUpdates = updates }))
                         .UnwrapValue();
                 }, nameof(CreatePurchaseInvoiceAsync));
 
@@ -100,14 +100,14 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online {
         {
             // The unit is read before the session call, so the whole call uses the unit that was
             // current when it started.
-            var unit = hhe.OrganizationalUnitId;
-            return await hhe.Session.CallAsync(
+            var unit = access.OrganizationalUnitId;
+            return await access.Session.CallAsync(
                 clients => CreatePurchaseInvoiceFromOrderAsync(clients, orderId, unit),
                 nameof(CreatePurchaseInvoiceFromOrderAsync));
         }
 
         /// The purchases of a supplier that can be invoiced, the newest first
-        public async Task<IReadOnlyList<InvoiceableReceipt>> InvoiceableReceiptsAsync(int supplierId) => await hhe.Session.CallAsync(
+        public async Task<IReadOnlyList<InvoiceableReceipt>> InvoiceableReceiptsAsync(int supplierId) => await access.Session.CallAsync(
             async clients => (await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveriesPageAsync(
                     new GetPurchaseDeliveriesPageRequest
                     {
@@ -129,8 +129,8 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online {
             nameof(InvoiceableReceiptsAsync));
 
         public async Task<int> CreatePurchaseInvoiceFromReceiptAsync(int receiptId) =>
-            await hhe.Session.CallAsync(clients => CreatePurchaseInvoiceFromReceiptAsync(clients, receiptId,
-                hhe.OrganizationalUnitId), nameof(CreatePurchaseInvoiceFromReceiptAsync));
+            await access.Session.CallAsync(clients => CreatePurchaseInvoiceFromReceiptAsync(clients, receiptId,
+                access.OrganizationalUnitId), nameof(CreatePurchaseInvoiceFromReceiptAsync));
 
         /// The descriptions we gave the three codes of Sapera's table, by code, with whether each
         /// works against the total the way a discount does. Empty where Sapera keeps no table

@@ -34,12 +34,12 @@ public sealed partial class Documents
 		if (vat is null)
 		{
 			// Without a chosen VAT option, the rate is the one of the stock account.
-			rate = (await hhe.Session.CallAsync(async clients => (await clients
+			rate = (await access.Session.CallAsync(async clients => (await clients
 				.Resolve<IFinancialAccountApiServiceAsyncClient>()
 				.GetFinancialAccountByNumberAsync(new GetFinancialAccountByNumberRequest
 				{
 					Number = data.StockAccountNumber,
-					OrganizationalUnitId = hhe.OrganizationalUnitId.ToOptional()
+					OrganizationalUnitId = access.OrganizationalUnitId.ToOptional()
 				})).UnwrapValue().GetValueOrDefault(), nameof(SetPurchaseInvoiceLineVatAsync)))?.VatType?.Rate;
 		}
 
@@ -166,7 +166,7 @@ public sealed partial class Documents
 			DateTimeOffset? day = after.InvoiceDate;
 			// Without an invoice date the rate becomes null, and a rate stored before is then
 			// cleared by the update below.
-			var rate = day is null ? null : await hhe.Session.CallAsync(clients => RateAsync(clients, currencyId, day.Value), nameof(SavePurchaseInvoiceHeadAsync));
+			var rate = day is null ? null : await access.Session.CallAsync(clients => RateAsync(clients, currencyId, day.Value), nameof(SavePurchaseInvoiceHeadAsync));
 
 			// The rate goes in its own update, after the head update, so the lookup uses a date
 			// that is already saved.
@@ -189,7 +189,7 @@ public sealed partial class Documents
 		// The duplicate lookup excludes this invoice itself; an invoice without an identifier is
 		// shown as "#" and its id, for example "#42".
 		return before.Access.Details && reference is not null && after.SupplierId is { } supplierId
-			? (await hhe.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
+			? (await access.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
 					.GetPurchaseInvoicesBySupplierReferenceAsync(new GetPurchaseInvoicesBySupplierReferenceRequest
 					{
 						SupplierActorId = supplierId,
@@ -212,12 +212,12 @@ public sealed partial class Documents
 			case BankPaymentKind.BankTransfer:
 				// Blank numbers are not sent, so values already stored are kept instead of
 				// cleared.
-				if (Present(head.BankRegistrationNumber) is { } registrationNumber)
+				if (TrimOrNull(head.BankRegistrationNumber) is { } registrationNumber)
 				{
 					change.BankRegistrationNumber = registrationNumber.ToOptional();
 				}
 
-				if (Present(head.BankAccountNumber) is { } accountNumber)
+				if (TrimOrNull(head.BankAccountNumber) is { } accountNumber)
 				{
 					change.BankAccountNumber = accountNumber.ToOptional();
 				}
@@ -225,12 +225,12 @@ public sealed partial class Documents
 				break;
 			// A Fik payment is sent only when both the code and the creditor number are present;
 			// the payment id may be empty and is then sent as "".
-			case BankPaymentKind.Fik when head.FikCode is { } code && Present(head.FikCreditorNumber) is { } creditorNumber:
+			case BankPaymentKind.Fik when head.FikCode is { } code && TrimOrNull(head.FikCreditorNumber) is { } creditorNumber:
 				change.FikNumber = new FikNumber
 					{
 						FikCode = code,
 						CreditorNumber = creditorNumber,
-						IdentificationNumber = Present(head.FikPaymentId) ?? ""
+						IdentificationNumber = TrimOrNull(head.FikPaymentId) ?? ""
 					}.ToOptional();
 				break;
 			case BankPaymentKind.Fik:
@@ -240,14 +240,14 @@ public sealed partial class Documents
 			case BankPaymentKind.Other:
 				break;
 			case BankPaymentKind.Iban:
-				if (Present(head.Iban) is { } account)
+				if (TrimOrNull(head.Iban) is { } account)
 				{
 					// Spaces are removed, so "DK50 0040 0440" is sent as "DK50 0040 0440" without
 					// spaces, as "DK5000400440".
 					change.InternationalBankAccountNumber = account.Replace(" ", "", StringComparison.Ordinal).ToOptional();
 				}
 
-				if (Present(head.Bic) is { } bic)
+				if (TrimOrNull(head.Bic) is { } bic)
 				{
 					change.BankIdentifierCode = bic.ToOptional();
 				}
@@ -300,12 +300,12 @@ public sealed partial class Documents
 	/// </summary>
 	public async Task<int> CreateSalesOrderForCustomerAsync(int customerId, string name, string email, string phone)
 	{
-		return await hhe.Session.CallAsync(
+		return await access.Session.CallAsync(
 			async clients =>
 			{
 				var result = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().CreateSalesOrderAsync(new CreateSalesOrderCommand
 				{
-					OrganizationalUnitId = hhe.OrganizationalUnitId.ToOptional(),
+					OrganizationalUnitId = access.OrganizationalUnitId.ToOptional(),
 					UniqueId = Guid.NewGuid().ToOptional(),
 					ModelUpdates = new List<IModelUpdateContract<SalesOrder>>
 					{
@@ -344,7 +344,7 @@ public sealed partial class Documents
 			throw new InvalidOperationException(Texts.L("Fakturaen har ingen produkter at lægge på en ordre."));
 		}
 
-		await hhe.Session.CallAsync(async clients =>
+		await access.Session.CallAsync(async clients =>
 			(await clients.Resolve<ISalesOrderApiServiceAsyncClient>().AddProductsToSalesOrderAsync(new AddProductsToSalesOrderCommand
 			{
 				SalesOrderId = salesOrderId,
@@ -366,7 +366,7 @@ public sealed partial class Documents
 	/// <summary>
 	/// Asks Sapera to process the purchase invoice, with or without accepting a duplicate.
 	/// </summary>
-	public async Task<InvoiceProcessCheck> ProcessPurchaseInvoiceAsync(int invoiceId, bool duplicateAccepted) => await hhe.Session.CallAsync(
+	public async Task<InvoiceProcessCheck> ProcessPurchaseInvoiceAsync(int invoiceId, bool duplicateAccepted) => await access.Session.CallAsync(
 		clients => clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().ProcessPurchaseInvoiceAsync(new ProcessPurchaseInvoiceCommand
 		{
 			PurchaseInvoiceId = invoiceId,
@@ -388,7 +388,7 @@ public sealed partial class Documents
 			throw new InvalidOperationException(Texts.L("Fakturadato er påkrævet."));
 		}
 
-		var result = await hhe.Session.CallAsync(
+		var result = await access.Session.CallAsync(
 			async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
 				.BookPurchaseInvoiceAsync(new BookPurchaseInvoiceCommand { PurchaseInvoiceId = invoiceId })).UnwrapValue(),
 			nameof(BookPurchaseInvoiceAsync));

@@ -19,7 +19,7 @@ public sealed partial class Documents
 
     public async Task<IReadOnlyList<string>> BookPurchaseInvoicesAsync(IReadOnlyList<(int Id, string Number)> invoices)
     {
-        var e = await hhe.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().BookPurchaseInvoicesAsync(new()
+        var e = await access.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().BookPurchaseInvoicesAsync(new()
         {
             PurchaseInvoiceIds = [.. invoices.Select(it => it.Id)],
         })).UnwrapValue(), nameof(BookPurchaseInvoicesAsync));
@@ -37,7 +37,7 @@ public sealed partial class Documents
 
     public async Task<IReadOnlyList<StockAdjustmentRow>> StockAdjustmentDifferenceAsync(int invoiceId)
     {
-        return await hhe.Session.CallAsync(async clients =>
+        return await access.Session.CallAsync(async clients =>
         {
             var api = clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>();
             var e = (await api.GetPurchaseInvoiceStockAdjustmentDifferenceAsync(new()
@@ -65,7 +65,7 @@ public sealed partial class Documents
 
     public async Task<string?> RetryPurchaseInvoiceAccountingAsync(int invoiceId)
     {
-        var e = await hhe.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
+        var e = await access.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
             .RetryPurchaseInvoiceAccountingBookingAsync(new()
         {
             PurchaseInvoiceId = invoiceId,
@@ -84,7 +84,7 @@ public sealed partial class Documents
 
     async Task<PurchaseInvoice> PurchaseInvoiceAsync(int invoiceId)
     {
-        return await hhe.Session.CallAsync(async clients =>
+        return await access.Session.CallAsync(async clients =>
         {
             var api = clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>();
             // A missing invoice surfaces as an exception with a localized text rather than a null.
@@ -208,7 +208,7 @@ public sealed partial class Documents
                     it.Value?.ToDecimal(), it.Quantity?.ToDecimal(), it.SortValue?.ToDecimal(),
                     it.Message!.Message))];
         }
-        return await hhe.Session.CallAsync(compute, nameof(NegativeStockAsync));
+        return await access.Session.CallAsync(compute, nameof(NegativeStockAsync));
     }
 
     /// <summary>
@@ -217,7 +217,7 @@ public sealed partial class Documents
     /// </summary>
     public async Task AddInvoiceToStockAsync(int invoiceId, Guid? lineUuid, DateTimeOffset deliveryDate, decimal? quantity)
     {
-        await hhe.Session.CallAsync(async clients =>
+        await access.Session.CallAsync(async clients =>
         {
             var api = clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>();
             // With a line Uuid, only that line is stocked, optionally with a quantity. Otherwise
@@ -399,7 +399,7 @@ public sealed partial class Documents
             }
             return result;
         }
-        return await hhe.Session.CallAsync(find, nameof(OrderMatchesAsync));
+        return await access.Session.CallAsync(find, nameof(OrderMatchesAsync));
     }
 
     public async Task MatchInvoiceLineAsync(int invoiceId, int lineId, OrderLineMatch match)
@@ -433,7 +433,7 @@ public sealed partial class Documents
 
         // Split: this line keeps the share the order takes, a copy keeps the rest for
         // the next match — the same shape a delivery's split has.
-        var source = (await hhe.Session.CallAsync(async clients =>
+        var source = (await access.Session.CallAsync(async clients =>
         {
             var api = clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>();
             var e = (await api.GetPurchaseInvoiceAsync(new()
@@ -479,7 +479,7 @@ public sealed partial class Documents
         remainder.FinancialData = source.FinancialData;
         // The changed line and its copy go in one update, so the quantities are saved together and
         // the invoice never holds only half of the split.
-        var result = await hhe.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
+        var result = await access.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
             .UpdatePurchaseInvoiceAsync(new()
         {
             EntityId = invoiceId,
@@ -499,7 +499,7 @@ public sealed partial class Documents
     /// </summary>
     public async Task<string?> RemoveInvoiceFromStockAsync(int invoiceId, IReadOnlyList<int> lineIds)
     {
-        var result = await hhe.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
+        var result = await access.Session.CallAsync(async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
             .RemovePurchaseInvoiceItemsFromStockAsync(new()
             {
                 PurchaseInvoiceId = invoiceId,

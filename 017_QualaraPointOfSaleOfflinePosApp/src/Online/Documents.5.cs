@@ -17,7 +17,7 @@ public sealed partial class Documents
 
     private async Task UpdatePurchaseInvoiceAsync(int invoiceId, IModelUpdateContract<PurchaseInvoice> update)
     {
-        var result = await hhe.Session.CallAsync(
+        var result = await access.Session.CallAsync(
             async clients => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
                     .UpdatePurchaseInvoiceAsync(new UpdatePurchaseInvoiceCommand
                     {
@@ -36,7 +36,7 @@ public sealed partial class Documents
 
     /// <summary>Genbeholdning mod minimum — og prisen den købes til.</summary>
     public async Task<IReadOnlyList<RestockSuggestion>> RestockSuggestionsAsync(int? supplierId)
-        => await hhe.Session.CallAsync(async clients =>
+        => await access.Session.CallAsync(async clients =>
         {
             var response = await clients.Resolve<IFinancialReportApiServiceAsyncClient>()
                 .GetRestockProductInfosForPurchaseAsync(new GetRestockProductInfosForPurchaseRequest
@@ -87,8 +87,8 @@ public sealed partial class Documents
     /// organisatoriske enhed, nyeste først.</summary>
     public async Task<IReadOnlyDictionary<int, IReadOnlyList<RelatedDocument>>> SupplierDraftOrdersAsync(IReadOnlyList<int> supplierIds)
     {
-        var unit = hhe.OrganizationalUnitId;
-        return await hhe.Session.CallAsync(async clients =>
+        var unit = access.OrganizationalUnitId;
+        return await access.Session.CallAsync(async clients =>
         {
             var result = new Dictionary<int, IReadOnlyList<RelatedDocument>>();
             // Duplicate supplier ids are queried once. There is one page request per supplier, so
@@ -151,9 +151,9 @@ public sealed partial class Documents
     {
         // The product is looked up even when a price is given, because the line needs its
         // identifier, kind and instance rules. An unknown id throws before the order is touched.
-        var product = (await hhe.Session.CallAsync(async clients =>
+        var product = (await access.Session.CallAsync(async clients =>
             (await clients.Resolve<IProductApiServiceAsyncClient>().GetProductInfosAsync(
-                new GetProductInfosRequest { Ids = new List<int> { productId }, OrganizationUnitId = hhe.OrganizationalUnitId })).UnwrapValue(),
+                new GetProductInfosRequest { Ids = new List<int> { productId }, OrganizationUnitId = access.OrganizationalUnitId })).UnwrapValue(),
             operation: nameof(AddPurchaseOrderLineAsync))).ToList().FirstOrDefault()
             ?? throw new InvalidOperationException(Store.Localization.Texts.L("Produktet findes ikke i Sapera."));
         await UpdatePurchaseOrderAsync(orderId, new CreatePurchaseOrderItemModelUpdate
@@ -222,16 +222,16 @@ public sealed partial class Documents
     {
         var update = new ChangePurchaseOrderModelUpdate();
         var changed = false;
-        // Both sides go through hhi before comparing, so only a difference after that
+        // Both sides go through TrimOrNull before comparing, so only a difference after that
         // normalisation counts as a change. The stored value is the normalised one.
-        if (hhi(after.SupplierReference) != hhi(before.SupplierReference))
+        if (TrimOrNull(after.SupplierReference) != TrimOrNull(before.SupplierReference))
         {
-            update.SupplierReference = new Optional<string?> { Value = hhi(after.SupplierReference) };
+            update.SupplierReference = new Optional<string?> { Value = TrimOrNull(after.SupplierReference) };
             changed = true;
         }
-        if (hhi(after.Subject) != hhi(before.Subject))
+        if (TrimOrNull(after.Subject) != TrimOrNull(before.Subject))
         {
-            update.Subject = new Optional<string?> { Value = hhi(after.Subject) };
+            update.Subject = new Optional<string?> { Value = TrimOrNull(after.Subject) };
             changed = true;
         }
         if (after.OrderedDate != before.OrderedDate)
@@ -244,7 +244,7 @@ public sealed partial class Documents
     }
 
     private async Task UpdatePurchaseOrderAsync(int orderId, IModelUpdateContract<PurchaseOrder> update)
-        => await hhe.Session.CallAsync(
+        => await access.Session.CallAsync(
             async clients => (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>()
                     .UpdatePurchaseOrderAsync(new UpdatePurchaseOrderCommand
                     {
@@ -262,7 +262,7 @@ public sealed partial class Documents
         // connection failure or an unknown step, still propagate.
         try
         {
-            await hhe.Session.CallAsync(async clients =>
+            await access.Session.CallAsync(async clients =>
             {
                 var api = clients.Resolve<IPurchaseOrderApiServiceAsyncClient>();
                 return step switch
@@ -293,7 +293,7 @@ public sealed partial class Documents
         // otherwise.
         try
         {
-            await hhe.Session.CallAsync(async clients =>
+            await access.Session.CallAsync(async clients =>
             {
                 var api = clients.Resolve<IPurchaseOrderApiServiceAsyncClient>();
                 return step switch
@@ -322,7 +322,7 @@ public sealed partial class Documents
         // Same contract again: null on success, the first line of the refusal text otherwise.
         try
         {
-            await hhe.Session.CallAsync(async clients =>
+            await access.Session.CallAsync(async clients =>
                 (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>()
                     .OrderPurchaseOrderAsync(new OrderPurchaseOrder { PurchaseOrderId = id })).UnwrapValue(),
                 operation: nameof(OrderPurchaseOrderAsync));
@@ -338,7 +338,7 @@ public sealed partial class Documents
     /// <summary>Forhåndsudfyldt mailformular til et tilbud fra Sapera.</summary>
     public async Task<InvoiceEmail> QuoteEmailAsync(int quoteId)
     {
-        var form = await hhe.Session.CallAsync(
+        var form = await access.Session.CallAsync(
             async clients => (await clients.Resolve<ISalesOrderQuoteApiServiceAsyncClient>()
                     .GetSalesOrderQuoteReportEmailFormAsync(new GetSalesOrderQuoteReportEmailFormRequest
                     {
@@ -365,7 +365,7 @@ public sealed partial class Documents
         // An empty or separator-only field is stopped here, before any server call.
         if (to.Count == 0)
             throw new InvalidOperationException(Store.Localization.Texts.L("Angiv en modtager."));
-        var result = await hhe.Session.CallAsync(
+        var result = await access.Session.CallAsync(
             async clients => (await clients.Resolve<ISalesOrderQuoteApiServiceAsyncClient>()
                     .SendSalesOrderQuoteReportByEmailAsync(new SendSalesOrderQuoteReportByEmailCommand
                     {

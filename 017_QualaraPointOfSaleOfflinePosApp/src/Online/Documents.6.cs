@@ -20,7 +20,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online;
 public sealed partial class Documents
 {
     public async Task<InvoiceEmail> PurchaseOrderEmailAsync(int id)
-        => (await hhe.Session.CallAsync(async clients =>
+        => (await access.Session.CallAsync(async clients =>
         {
             var order = (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>().GetPurchaseOrderAsync(new GetPurchaseOrderRequest { Id = id })).UnwrapValue().GetValueOrDefault()
                 ?? throw new InvalidOperationException(Texts.L("Indkøbsordren findes ikke længere i Sapera."));
@@ -50,12 +50,12 @@ public sealed partial class Documents
         // This check runs before the session call, so an empty recipient list never reaches
         // Sapera.
         if (to.Count == 0) throw new InvalidOperationException(Texts.L("Angiv en modtager."));
-        await hhe.Session.CallAsync(async clients =>
+        await access.Session.CallAsync(async clients =>
         {
             var settings = (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
             {
                 CategorySystemName = "ReportsCategory", SettingSystemNames = ["GeneralSenderEmail", "GeneralSenderDisplayName"],
-                LevelId = new LevelId { Id = hhe.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" }
+                LevelId = new LevelId { Id = access.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" }
             })).UnwrapValue();
             var senderEmail = settings.FirstOrDefault(it => it.SystemName == "GeneralSenderEmail")?.StringValue;
             // Sending is refused when the store has no sender address configured, since the mail
@@ -75,7 +75,7 @@ public sealed partial class Documents
                 {
                     From = new Core.Contract.Api.EmailAndName(senderEmail, string.IsNullOrWhiteSpace(senderName) ? senderEmail : senderName),
                     To = to, Subject = email.Subject, HtmlBody = System.Net.WebUtility.HtmlEncode(email.Body).Replace("\n", "<br>"),
-                    OrganizationalUnitId = Optional.ToOptional(hhe.OrganizationalUnitId)
+                    OrganizationalUnitId = Optional.ToOptional(access.OrganizationalUnitId)
                 },
                 ReportAttachments = Optional.ToOptional<IList<ReportAttachmentSource>>(
                 [
@@ -126,19 +126,19 @@ public sealed partial class Documents
                 .ToDictionary(it => it.Key, it => Math.Abs(it.Sum(summary => summary.ReservedQuantity))));
     }
 
-    public async Task<IReadOnlyList<HomeListRow>> CustomerQuotesAsync(int customerId) => (await hhe.Session.CallAsync(clients => QuotesAsync(clients, DocumentFilter.All, null, customerId), nameof(CustomerQuotesAsync)))!;
+    public async Task<IReadOnlyList<HomeListRow>> CustomerQuotesAsync(int customerId) => (await access.Session.CallAsync(clients => QuotesAsync(clients, DocumentFilter.All, null, customerId), nameof(CustomerQuotesAsync)))!;
 
-    public async Task<IReadOnlyList<HomeListRow>> InstancePurchaseInvoicesAsync(int productInstanceId) => (await hhe.Session.CallAsync(clients => PurchaseInvoicesAsync(clients, DocumentFilter.All, null, productInstanceId), nameof(InstancePurchaseInvoicesAsync)))!;
-    public async Task<IReadOnlyList<HomeListRow>> InstancePurchaseOrdersAsync(int productInstanceId) => (await hhe.Session.CallAsync(clients => PurchaseOrdersAsync(clients, DocumentFilter.All, null, productInstanceId), nameof(InstancePurchaseOrdersAsync)))!;
+    public async Task<IReadOnlyList<HomeListRow>> InstancePurchaseInvoicesAsync(int productInstanceId) => (await access.Session.CallAsync(clients => PurchaseInvoicesAsync(clients, DocumentFilter.All, null, productInstanceId), nameof(InstancePurchaseInvoicesAsync)))!;
+    public async Task<IReadOnlyList<HomeListRow>> InstancePurchaseOrdersAsync(int productInstanceId) => (await access.Session.CallAsync(clients => PurchaseOrdersAsync(clients, DocumentFilter.All, null, productInstanceId), nameof(InstancePurchaseOrdersAsync)))!;
 
-    public async Task<IReadOnlyList<HomeListRow>> InstanceQuotesAsync(int productInstanceId) => (await hhe.Session.CallAsync(clients => QuotesAsync(clients, DocumentFilter.All, null, null, productInstanceId), nameof(InstanceQuotesAsync)))!;
+    public async Task<IReadOnlyList<HomeListRow>> InstanceQuotesAsync(int productInstanceId) => (await access.Session.CallAsync(clients => QuotesAsync(clients, DocumentFilter.All, null, null, productInstanceId), nameof(InstanceQuotesAsync)))!;
 
-    public async Task<IReadOnlyList<HomeListRow>> ProductQuotesAsync(int productId) => (await hhe.Session.CallAsync(clients => QuotesAsync(clients, DocumentFilter.All, null, null, null, productId), nameof(ProductQuotesAsync)))!;
+    public async Task<IReadOnlyList<HomeListRow>> ProductQuotesAsync(int productId) => (await access.Session.CallAsync(clients => QuotesAsync(clients, DocumentFilter.All, null, null, null, productId), nameof(ProductQuotesAsync)))!;
 
     /// <summary>
     /// Goods receipts for a product and/or a single product instance, newest first.
     /// </summary>
-    public async Task<IReadOnlyList<HomeListRow>> ReceiptsOfAsync(int? productId, int? productInstanceId) => (await hhe.Session.CallAsync(async clients =>
+    public async Task<IReadOnlyList<HomeListRow>> ReceiptsOfAsync(int? productId, int? productInstanceId) => (await access.Session.CallAsync(async clients =>
     {
         // Only one page of Rows entries is read, starting at offset 0. A filter that is null is
         // not sent, so giving neither id leaves the product and instance filters out of the

@@ -233,7 +233,7 @@ public sealed partial class Documents
  /// Reads the purchase order setting for whether changes to an order update the product. It is read
  /// at the level of the current organizational unit.
  /// </summary>
- private async Task<List<Qualara.ApplicationBuilder.Web.ServiceClients.SettingValueOnly>> PurchaseOrderSettingsAsync(IAppContainer clients) => (await clients.Resolve<Qualara.ApplicationBuilder.Web.ServiceClients.ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new Qualara.ApplicationBuilder.Web.ServiceClients.GetSettingValuesOnlyRequest { CategorySystemName = "PurchaseOrderCategory", SettingSystemNames = ["PurchaseOrderUpdateProductOnOrderChangesSetting"], LevelId = new Qualara.ApplicationBuilder.Web.ServiceClients.LevelId { Id = this.hhe.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" } })).UnwrapValue();
+ private async Task<List<Qualara.ApplicationBuilder.Web.ServiceClients.SettingValueOnly>> PurchaseOrderSettingsAsync(IAppContainer clients) => (await clients.Resolve<Qualara.ApplicationBuilder.Web.ServiceClients.ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new Qualara.ApplicationBuilder.Web.ServiceClients.GetSettingValuesOnlyRequest { CategorySystemName = "PurchaseOrderCategory", SettingSystemNames = ["PurchaseOrderUpdateProductOnOrderChangesSetting"], LevelId = new Qualara.ApplicationBuilder.Web.ServiceClients.LevelId { Id = this.access.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" } })).UnwrapValue();
 
  internal static string? TrimmedText(string text) => string.IsNullOrWhiteSpace(text) ? null : text.Trim();
 }

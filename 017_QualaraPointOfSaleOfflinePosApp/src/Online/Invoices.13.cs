@@ -89,7 +89,7 @@ public sealed partial class Invoices
             CustomerDescriptor? payerUpdate = null;
             if (after.OtherPayer?.ActorId is int payerId)
             {
-                (payerUpdate, resolvedPayerEmail) = await hvi.Session.CallAsync(clients => PayerAsync(clients, payerId));
+                (payerUpdate, resolvedPayerEmail) = await registerAccess.Session.CallAsync(clients => PayerAsync(clients, payerId));
             }
 
             invoiceUpdate.OtherPayer = new Optional<CustomerDescriptor?> { Value = payerUpdate };
@@ -158,7 +158,7 @@ public sealed partial class Invoices
         // today's rate for it.
         if (after.CurrencyId is int currencyId && currencyId != before.CurrencyId)
         {
-            var rate = await hvi.Session.CallAsync(async clients =>
+            var rate = await registerAccess.Session.CallAsync(async clients =>
             {
                 var rates = await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetCurrenciesAsync(new GetCurrenciesRequest());
                 return rates.UnwrapValues()?.FirstOrDefault(item => item.CurrencyId == currencyId)?.Rate;
@@ -186,7 +186,7 @@ public sealed partial class Invoices
 
         if (updates.Count > 0)
         {
-            var response = await hvi.Session.CallAsync(clients => clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceRequest { Id = invoiceId, Updates = updates }));
+            var response = await registerAccess.Session.CallAsync(clients => clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceRequest { Id = invoiceId, Updates = updates }));
             // Any result code other than Ok is raised as an error carrying the code. Nothing here
             // retries the request or restores the before state.
             if (response.Code != UpdateInvoiceResultCode.Ok)

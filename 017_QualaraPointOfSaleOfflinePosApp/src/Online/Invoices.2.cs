@@ -4,7 +4,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online;
 public sealed partial class Invoices {
   /// <summary>Returns currencies available for creation.</summary>
   public async Task<IReadOnlyList<InvoiceCurrency>> CurrenciesAsync() =>
-    await hvi.Session.CallAsync(async clients => {
+    await registerAccess.Session.CallAsync(async clients => {
       var set = await clients.Resolve<ICurrencyApiServiceAsyncClient>().GetCurrenciesAsync(new());
       // Default currencies sort first, then by ISO code in ordinal order. A blank display name
       // falls back to the ISO code.
@@ -23,7 +23,7 @@ public sealed partial class Invoices {
   }
   /// <summary>Returns payment terms available for invoice creation.</summary>
   public async Task<IReadOnlyList<InvoicePaymentTerm>> PaymentTermsAsync() =>
-    await hvi.Session.CallAsync(async clients => {
+    await registerAccess.Session.CallAsync(async clients => {
       var set = await clients.Resolve<IPaymentTermApiServiceAsyncClient>().GetPaymentTermsAsync(new());
       // A blank display name falls back to the identifier. The list is sorted by name using the
       // current culture.
@@ -31,7 +31,7 @@ public sealed partial class Invoices {
     }, "PaymentTermsAsync");
   /// <summary>Calculates the current invoice due date from the selected payment term.</summary>
   public async Task<DateTimeOffset> DueDateAsync(int organizationalUnitId, InvoicePaymentTerm term, DateTimeOffset invoiceDate) =>
-    await hvi.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetDefaultInvoicePaymentDueDateAsync(new() {
+    await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetDefaultInvoicePaymentDueDateAsync(new() {
       OrganizationalUnitId = organizationalUnitId,
       InvoiceDate = invoiceDate,
       PaymentTerm = new PaymentTermInfo {
@@ -47,11 +47,11 @@ public sealed partial class Invoices {
   static string? Blank(string? text) => string.IsNullOrWhiteSpace(text) ? null : text.Trim();
   /// <summary>Returns effective POS settings for issuing a credit note from an invoice.</summary>
   public async Task<CreditNoteOptions> CreditNoteOptionsAsync() =>
-    await hvi.Session.CallAsync(async clients => {
+    await registerAccess.Session.CallAsync(async clients => {
       var settings = (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new() {
         CategorySystemName = "InvoiceCategory",
         SettingSystemNames = new List<string> { "InvoiceCreditNoteAppendixBehaviour", "CreditNoteInvoiceDateBehaviorSetting" },
-        LevelId = new() { Id = hvi.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" }
+        LevelId = new() { Id = registerAccess.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" }
       })).UnwrapValue();
       // A missing setting falls back to Default for the appendix and Today for the date. Any value
       // other than MustUse or Inherit leaves both appendix flags false.
@@ -64,7 +64,7 @@ public sealed partial class Invoices {
   public async Task<int> CreateCreditNoteAsync(int invoiceId, bool useOriginalAppendix = false, DateTimeOffset? invoiceDate = null) {
     // A missing invoice surfaces as InvalidOperationException rather than a null reference further
     // down.
-    var invoice = await hvi.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new() { Id = invoiceId, PropertiesToLoad = (InvoiceProperties.InvoiceItems | InvoiceProperties.Customer).ToOptional() }))
+    var invoice = await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new() { Id = invoiceId, PropertiesToLoad = (InvoiceProperties.InvoiceItems | InvoiceProperties.Customer).ToOptional() }))
       .UnwrapValue().GetValueOrDefault(), "CreateCreditNoteAsync") ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
     var updates = new List<IModelUpdateContract<InvoiceModificationContext>>();
     // Each copied line keeps its order and price but takes the negated quantity, so a line of 3
@@ -121,7 +121,7 @@ public sealed partial class Invoices {
     if (invoice.Currency is { } currency) updates.Add(new ChangeInvoiceCurrencyModelUpdate { Currency = currency });
     // A fresh Guid is used as UniqueId on every call, so calling again creates a second credit
     // note rather than matching the first attempt.
-    var result = await hvi.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().CreateInvoiceAndReserveAsync(new() {
+    var result = await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().CreateInvoiceAndReserveAsync(new() {
       OriginalInvoiceId = new() { Value = invoice.Id },
       OrganizationalUnitId = invoice.OrganizationalUnitId.ToOptional(),
       UniqueId = Guid.NewGuid().ToOptional(),
@@ -160,7 +160,7 @@ public sealed partial class Invoices {
       // Which instance is sent depends on the account mode. Cost modes use the caller's
       // costInstanceId and Rigs modes use the line's own instance. Any other mode sends null, and
       // a line without a product sends product 0.
-      var result = await hvi.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetContraAccountSettingsAsync(new() { ActionCodeId = code.Id, ProductId = line.ProductId ?? 0, ProductInstanceId = code.AccountMode is ActionCodeAccountMode.Cost or ActionCodeAccountMode.CostNegative ? costInstanceId : code.AccountMode is ActionCodeAccountMode.Rigs or ActionCodeAccountMode.RigsNegative ? line.InstanceId : null, OrganizationalUnitId = organizationalUnitId })).UnwrapValue(), "SetLineActionCodeAsync");
+      var result = await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetContraAccountSettingsAsync(new() { ActionCodeId = code.Id, ProductId = line.ProductId ?? 0, ProductInstanceId = code.AccountMode is ActionCodeAccountMode.Cost or ActionCodeAccountMode.CostNegative ? costInstanceId : code.AccountMode is ActionCodeAccountMode.Rigs or ActionCodeAccountMode.RigsNegative ? line.InstanceId : null, OrganizationalUnitId = organizationalUnitId })).UnwrapValue(), "SetLineActionCodeAsync");
       if (!result.IsSuccess) throw new InvalidOperationException(Texts.LF("Forkoden {0} kan ikke bruges på {1}: {2}", code.Name, line.Name, result.Code));
       change.ContraAccountSettings = result.ContraAccountSettings.ToOptional();
       // VAT exemption is kept if either the action code or the invoice is exempt.

@@ -27,7 +27,7 @@ public sealed partial class Invoices
     /// </summary>
     public async Task<IReadOnlyList<SaleDiscountChoice>> DiscountChoicesAsync(int invoiceId)
     {
-        return await hvi.Session.CallAsync((async clients =>
+        return await registerAccess.Session.CallAsync((async clients =>
         {
             // With no sets, the calculation uses the discount exclusions and inclusions already
             // stored on each line.
@@ -226,7 +226,7 @@ public sealed partial class Invoices
     {
         // All updates go in one UpdateInvoice command, so they are saved together or not at all.
         // Any result code other than Success is turned into an exception that shows the code.
-        UpdateInvoiceResult result = await hvi.Session.CallAsync(async clients =>
+        UpdateInvoiceResult result = await registerAccess.Session.CallAsync(async clients =>
             (await ((IQualaraAppContainer)clients).Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceCommand
             {
                 EntityId = invoiceId,
@@ -245,10 +245,10 @@ public sealed partial class Invoices
     {
         // A fresh unique id is sent with each call, and the draft is created for this register's
         // organizational unit before the customer is set.
-        CreateInvoiceResult result = await hvi.Session.CallAsync(async clients =>
+        CreateInvoiceResult result = await registerAccess.Session.CallAsync(async clients =>
             (await ((IQualaraAppContainer)clients).Resolve<IInvoiceApiServiceAsyncClient>().CreateInvoiceAndReserveAsync(new CreateInvoiceAndReserveCommand
             {
-                OrganizationalUnitId = hvi.OrganizationalUnitId.ToOptional(),
+                OrganizationalUnitId = registerAccess.OrganizationalUnitId.ToOptional(),
                 UniqueId = Guid.NewGuid().ToOptional(),
                 ModelUpdates = [],
             })).UnwrapValue(),
@@ -267,7 +267,7 @@ public sealed partial class Invoices
     /// <summary>Makes a copy of the invoice with its lines (<c>CopyInvoice</c>) and returns it.</summary>
     public async Task<int> CopyAsync(int invoiceId)
     {
-        CopyInvoiceResult result = await hvi.Session.CallAsync(async clients =>
+        CopyInvoiceResult result = await registerAccess.Session.CallAsync(async clients =>
             (await ((IQualaraAppContainer)clients).Resolve<IInvoiceApiServiceAsyncClient>().CopyInvoiceAsync(new CopyInvoiceCommand
             {
                 InvoiceId = invoiceId,

@@ -20,7 +20,7 @@ public sealed partial class Invoices
 {
     /// <summary>Marks the invoice delivered and waits for Sapera.</summary>
     public Task MarkDeliveredAsync(int invoiceId, InvoiceDeliveredByKind deliveredBy) =>
-        hvi.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
+        registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
             .MarkInvoicesDeliveredByAsync(new MarkInvoicesDeliveredByCommand
             {
                 InvoiceIds = [invoiceId],
@@ -29,12 +29,12 @@ public sealed partial class Invoices
 
     /// <summary>Discards the invoice.</summary>
     public Task DiscardAsync(int invoiceId) =>
-        hvi.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
+        registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
             .DiscardInvoiceAsync(new DiscardInvoiceCommand { InvoiceId = invoiceId })).UnwrapValue(), nameof(DiscardAsync));
 
     /// <summary>Whether the booking behind the invoice may be deleted, read straight from Sapera.</summary>
     public async Task<InvoiceBookingCheck> BookingCheckAsync(int invoiceId)
-        => await hvi.Session.CallAsync(async clients =>
+        => await registerAccess.Session.CallAsync(async clients =>
         {
             var invoice = (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
                 .GetInvoiceAsync(new() { Id = invoiceId, PropertiesToLoad = ToOptional(InvoiceProperties.SaleOrderBooking) })).UnwrapValue().GetValueOrDefault();
@@ -65,7 +65,7 @@ public sealed partial class Invoices
         })).UnwrapValue().FirstOrDefault()?.BoolValue ?? false;
         // The setting defaults to off when Sapera returns no value, so a unit without the setting
         // is never asked. No signed-on user also ends the check here, before the order is read.
-        if (!ask || hvi.UserId is not { } userId)
+        if (!ask || registerAccess.UserId is not { } userId)
             return null;
         // Only the order's own fields are needed, so no related properties are loaded.
         var order = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>()
@@ -75,7 +75,7 @@ public sealed partial class Invoices
         // Only a positive operator user id counts as a booked operator. Zero, a negative id or no
         // operator leaves bookingUserId null.
         var bookingUserId = order.Operator?.UserId is > 0 and var operatorUserId ? operatorUserId : (int?)null;
-        var others = hvi.Operators.Where(it => it.UserId != userId).ToList();
+        var others = registerAccess.Operators.Where(it => it.UserId != userId).ToList();
         // There is nothing to choose only when no other operator exists and the order already
         // belongs to the signed-on one. If the order has another operator or none, the question is
         // still asked, even when the list holds just the signed-on operator.
@@ -83,7 +83,7 @@ public sealed partial class Invoices
             return null;
         // The signed-on operator is put first and removed from the others, so the list never holds
         // them twice. A missing user name becomes an empty string.
-        return new(salesOrderId, bookingUserId, [new(userId, hvi.UserName ?? "", null), .. others]);
+        return new(salesOrderId, bookingUserId, [new(userId, registerAccess.UserName ?? "", null), .. others]);
     }
 
     /// <summary>The product, variant and instance attributes that the invoice's items are
@@ -137,7 +137,7 @@ public sealed partial class Invoices
                 continue;
             // Each owner gets its own session call. An owner written earlier stays written if a
             // later one throws.
-            await hvi.Session.CallAsync(async clients =>
+            await registerAccess.Session.CallAsync(async clients =>
             {
                 switch (missing.Owner)
                 {
@@ -194,7 +194,7 @@ public sealed partial class Invoices
     /// <summary>Sets the order's operator.</summary>
     public async Task SetOrderOperatorAsync(int salesOrderId, int operatorUserId)
     {
-        var result = await hvi.Session.CallAsync(async clients =>
+        var result = await registerAccess.Session.CallAsync(async clients =>
             (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().UpdateSalesOrderAsync(new()
             {
                 EntityId = salesOrderId,
@@ -208,7 +208,7 @@ public sealed partial class Invoices
 
     /// <summary>Whether the date lies in an open, a closed or no financial period of the unit.</summary>
     public Task<InvoiceDateState> DateStateAsync(int organizationalUnitId, DateTimeOffset date)
-        => hvi.Session.CallAsync(clients => DateStateAsync(clients, organizationalUnitId, date), nameof(DateStateAsync));
+        => registerAccess.Session.CallAsync(clients => DateStateAsync(clients, organizationalUnitId, date), nameof(DateStateAsync));
 
     private static async Task<InvoiceDateState> DateStateAsync(IAppContainer clients, int organizationalUnitId,
         DateTimeOffset date)
@@ -228,7 +228,7 @@ public sealed partial class Invoices
     /// <summary>Changes the invoice's date. A rejected command is thrown up to the caller.</summary>
     public async Task SetInvoiceDateAsync(int invoiceId, DateTimeOffset date)
     {
-        var result = await hvi.Session.CallAsync(async clients =>
+        var result = await registerAccess.Session.CallAsync(async clients =>
             (await clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new()
             {
                 EntityId = invoiceId,
@@ -266,7 +266,7 @@ public sealed partial class Invoices
     /// up to the caller.</summary>
     public async Task<string?> SendPaymentLinkAsync(int invoiceId)
     {
-        var result = await hvi.Session.CallAsync(async clients =>
+        var result = await registerAccess.Session.CallAsync(async clients =>
             (await clients.Resolve<IPaymentLinkApiServiceAsyncClient>().GenerateInvoicePaymentLinkAsync(new()
             {
                 InvoiceId = invoiceId,
@@ -290,7 +290,7 @@ public sealed partial class Invoices
     /// to the caller.</summary>
     public async Task<string?> CollectPaymentAsync(int invoiceId)
     {
-        var result = await hvi.Session.CallAsync(async clients =>
+        var result = await registerAccess.Session.CallAsync(async clients =>
             (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
                 .CapturePaymentAsync(new() { InvoiceId = invoiceId })).UnwrapValue(), nameof(CollectPaymentAsync));
         // Only Success returns null. An unknown code throws instead of being shown as a reason.

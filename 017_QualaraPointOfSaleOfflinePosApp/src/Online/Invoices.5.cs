@@ -12,7 +12,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
 public sealed partial class Invoices
 {
-    public async Task<bool> ExportAfterBookAsync(int organizationalUnitId) => await hvi.Session.CallAsync(async clients =>
+    public async Task<bool> ExportAfterBookAsync(int organizationalUnitId) => await registerAccess.Session.CallAsync(async clients =>
     {
         var settings = clients.Resolve<ISettingsApiServiceAsyncClient>();
         var result = await settings.GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
@@ -29,7 +29,7 @@ public sealed partial class Invoices
 
 
     public Task MarkServicedAsync(IReadOnlyList<int> instanceIds) =>
-        instanceIds.Count == 0 ? Task.CompletedTask : hvi.Session.CallAsync(async clients =>
+        instanceIds.Count == 0 ? Task.CompletedTask : registerAccess.Session.CallAsync(async clients =>
         {
             var products = clients.Resolve<IProductInstanceApiServiceAsyncClient>();
             var result = await products.MarkProductInstancesServicePerformedAsync(
@@ -40,7 +40,7 @@ public sealed partial class Invoices
 
 
     public Task CompleteOrderTasksAsync(IReadOnlyList<int> taskIds) =>
-        taskIds.Count == 0 ? Task.CompletedTask : hvi.Session.CallAsync(async clients =>
+        taskIds.Count == 0 ? Task.CompletedTask : registerAccess.Session.CallAsync(async clients =>
         {
             var taskApi = clients.Resolve<ISalesOrderTasksApiServiceAsyncClient>();
             var result = await taskApi.CompleteSalesOrderTasksAsync(new CompleteSalesOrderTasksCommand
@@ -55,7 +55,7 @@ public sealed partial class Invoices
     public async Task<string?> SendEanAsync(int invoiceId, string requisitionNumber,
         EanRequisites? before = null, EanRequisites? after = null)
     {
-        var result = await hvi.Session.CallAsync(async clients =>
+        var result = await registerAccess.Session.CallAsync(async clients =>
         {
             var eanRequisitions = clients.Resolve<IInvoiceEanRequisitionsApiServiceAsyncClient>();
             var settings = clients.Resolve<ISettingsApiServiceAsyncClient>();
@@ -192,7 +192,7 @@ public sealed partial class Invoices
 
     public async Task ResetAccountsAsync(int invoiceId)
     {
-        var updates = await hvi.Session.CallAsync(async clients =>
+        var updates = await registerAccess.Session.CallAsync(async clients =>
         {
             var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
             var itemAccouting = clients.Resolve<ISalesItemAccountingApiServiceAsyncClient>();
@@ -253,7 +253,7 @@ public sealed partial class Invoices
         // lines is never saved.
         if (updates.Count == 0) return;
 
-        var updateResult = await hvi.Session.CallAsync(async clients =>
+        var updateResult = await registerAccess.Session.CallAsync(async clients =>
         {
             var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
             var response = await invoices.UpdateInvoiceAsync(
@@ -274,7 +274,7 @@ public sealed partial class Invoices
 
     public async Task<string?> RetryBookingAsync(int invoiceId)
     {
-        var result = await hvi.Session.CallAsync(async clients =>
+        var result = await registerAccess.Session.CallAsync(async clients =>
         {
             var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
             var response = await invoices.RetryInvoiceAccountingBookingAsync(
@@ -300,7 +300,7 @@ public sealed partial class Invoices
 
     public async Task<string?> RebookAsync(int invoiceId)
     {
-        var result = await hvi.Session.CallAsync(async clients =>
+        var result = await registerAccess.Session.CallAsync(async clients =>
         {
             var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
             var response = await invoices.RebookInvoiceAccountingAsync(
@@ -322,7 +322,7 @@ public sealed partial class Invoices
 
     public async Task<string?> BookAsync(int invoiceId)
     {
-        var result = await hvi.Session.CallAsync(async clients =>
+        var result = await registerAccess.Session.CallAsync(async clients =>
         {
             var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
             var response = await invoices.BookInvoiceAsync(new BookInvoiceCommand { InvoiceId = invoiceId });
@@ -372,7 +372,7 @@ public sealed partial class Invoices
     }
 
 
-    public async Task<IReadOnlyList<string>> SubscriptionsAndRentalsAsync(int invoiceId) => await hvi.Session.CallAsync<IReadOnlyList<string>>(async clients =>
+    public async Task<IReadOnlyList<string>> SubscriptionsAndRentalsAsync(int invoiceId) => await registerAccess.Session.CallAsync<IReadOnlyList<string>>(async clients =>
     {
         var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
 
@@ -402,7 +402,7 @@ public sealed partial class Invoices
 
     public async Task<InvoiceEmail> EmailAsync(int invoiceId)
     {
-        var form = await hvi.Session.CallAsync(async clients =>
+        var form = await registerAccess.Session.CallAsync(async clients =>
         {
             var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
             var response = await invoices.GetInvoiceReportEmailFormAsync(new GetInvoiceReportEmailFormRequest
@@ -431,7 +431,7 @@ public sealed partial class Invoices
         // Throws before any server call when no recipient remains after splitting.
         if (to.Count == 0) throw new InvalidOperationException(Texts.L("Angiv en modtager."));
 
-        await hvi.Session.CallAsync(async clients =>
+        await registerAccess.Session.CallAsync(async clients =>
         {
             var invoices = clients.Resolve<IInvoiceApiServiceAsyncClient>();
             var response = await invoices.SendInvoiceReportByEmailAsync(new SendInvoiceReportByEmailCommand

@@ -28,7 +28,7 @@ public sealed partial class Invoices
         {
             // The lambda reads offset when it runs, so each iteration requests the page at the
             // current offset.
-            var page = await hvi.Session.CallAsync(async clients =>
+            var page = await registerAccess.Session.CallAsync(async clients =>
             {
                 var query = new GetInvoicesPageRequest
                 {

@@ -47,8 +47,8 @@ public sealed partial class Documents
 	/// </summary>
 	public async Task AddPurchaseInvoiceLineAsync(int invoiceId, int productId, int? variantId, string name, decimal quantity, SupplierVat supplierVat)
 	{
-		int unit = hhe.OrganizationalUnitId;
-		List<ProductInfo> source = await hhe.Session.CallAsync(clients => ((IQualaraAppContainer)clients).Resolve<IPurchaseInvoicesAsyncClient>().GetProductInformationAsync(new ProductRequest
+		int unit = access.OrganizationalUnitId;
+		List<ProductInfo> source = await access.Session.CallAsync(clients => ((IQualaraAppContainer)clients).Resolve<IPurchaseInvoicesAsyncClient>().GetProductInformationAsync(new ProductRequest
 		{
 			OrganizationalUnitId = unit,
 			ProductIds = { productId }
@@ -58,7 +58,7 @@ public sealed partial class Documents
 		ProductInfo product = source.FirstOrDefault() ?? throw new InvalidOperationException(Texts.L("Produktet findes ikke i Sapera."));
 		// Looks up the addition stock account under financial type 14; a missing account stops the
 		// line from being added.
-		FinancialAccount financialAccount = await hhe.Session.CallAsync(clients => ((IQualaraAppContainer)clients).Resolve<IFinancialAccountsAsyncClient>().FindFinancialAccountByAccountNumberForFinancialTypeAsync(product.AdditionStockAccountNumber, 14))
+		FinancialAccount financialAccount = await access.Session.CallAsync(clients => ((IQualaraAppContainer)clients).Resolve<IFinancialAccountsAsyncClient>().FindFinancialAccountByAccountNumberForFinancialTypeAsync(product.AdditionStockAccountNumber, 14))
 			?? throw new InvalidOperationException(Texts.LF("Lagerkontoen {0} findes ikke i Sapera", product.AdditionStockAccountNumber));
 		VatOption vatOption = supplierVat?.Default;
 		CreatePurchaseInvoiceItemModelUpdate createPurchaseInvoiceItemModelUpdate = new CreatePurchaseInvoiceItemModelUpdate
@@ -106,13 +106,13 @@ public sealed partial class Documents
 	{
 		try
 		{
-			List<SettingValueOnly> values = await hhe.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
+			List<SettingValueOnly> values = await access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
 			{
 				CategorySystemName = "PurchaseOrderCategory",
 				SettingSystemNames = new List<string>(1) { "PurchaseOrderUpdateProductOnOrderChangesSetting" },
 				LevelId = new LevelId
 				{
-					Id = hhe.OrganizationalUnitId,
+					Id = access.OrganizationalUnitId,
 					TypeSystemName = "OrganizationalUnit"
 				}
 			})).UnwrapValue());

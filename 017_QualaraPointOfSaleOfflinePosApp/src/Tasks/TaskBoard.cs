@@ -89,8 +89,8 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
     /// <summary>Et afventende "Ny opgave" er en postering i stedet for et svar fra
     /// serveren.</summary>
     public JournalEntry Create(TaskChange change) =>
-        journal.Add(CreateKind, key: $"newtask:{change.LocalId}",
-            summary: change.Title ?? Texts.L("Ny opgave"),
+        journal.Add(CreateKind, entityKey: $"newtask:{change.LocalId}",
+            description: change.Title ?? Texts.L("Ny opgave"),
             payload: JsonSerializer.Serialize(change with { TaskId = null }, Json), "{}");
 
     /// <summary>
@@ -98,8 +98,8 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
     /// same key.
     /// </summary>
     public JournalEntry Edit(TaskItem task, TaskChange change) =>
-        journal.Add(EditKind, key: TaskService.EntityKey(task.Id),
-            summary: task.Title + ": " + Texts.L("ændret"),
+        journal.Add(EditKind, entityKey: TaskService.EntityKey(task.Id),
+            description: task.Title + ": " + Texts.L("ændret"),
             payload: JsonSerializer.Serialize(change with { TaskId = task.Id }, Json), "{}");
 
     public JournalEntry? ToggleDone(TaskItem task, TaskTypeInfo? type)
@@ -226,9 +226,9 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
     {
         // EndsOn takes precedence over EndsAfter when both are set, although both values are still
         // sent.
-        var stopKind = repeat.EndsOn is not null ? RecurrenceStopKind.OnDate
-            : repeat.EndsAfter is not null ? RecurrenceStopKind.AfterOccurrences
-            : RecurrenceStopKind.Never;
+        var stopKind = repeat.EndsOn is not null ? RecurrenceStopKind.StopRecurrenceOnDate
+            : repeat.EndsAfter is not null ? RecurrenceStopKind.StopRecurrenceAfterNOccurrences
+            : RecurrenceStopKind.NoRecurrenceStop;
         // The end date is taken as local midnight with the local UTC offset that applies on that
         // date, so daylight saving changes between now and then are respected.
         DateTimeOffset? stopOn = repeat.EndsOn is { } endsOn
@@ -243,7 +243,7 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
                 return new ChangeTaskDailyRecurrenceSettingsModelUpdate
                 {
                     DailyRecurrenceSettingsKind = Optional.ToOptional(repeat.Kind == "weekdays"
-                        ? DailyRecurrenceSettingsKind.EveryWorkday
+                        ? DailyRecurrenceSettingsKind.EveryWeekDay
                         : DailyRecurrenceSettingsKind.EveryNthDay),
                     NthDay = repeat.Kind == "weekdays" ? null : Optional.ToOptional(interval),
                     RecurrenceStart = Optional.ToOptional(start),
@@ -266,7 +266,7 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
             case "monthly":
                 return new ChangeTaskMonthlyRecurrenceSettingsModelUpdate
                 {
-                    MonthlyRecurrenceSettingsKind = Optional.ToOptional(MonthlyRecurrenceSettingsKind.DayOfMonth),
+                    MonthlyRecurrenceSettingsKind = Optional.ToOptional(MonthlyRecurrenceSettingsKind.Day),
                     NthMonth = Optional.ToOptional(interval),
                     NthDay = new Optional<int?> { Value = repeat.DayOfMonth ?? start.LocalDateTime.Day },
                     RecurrenceStart = Optional.ToOptional(start),
@@ -353,7 +353,7 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
                 {
                     IncludeArchived = Optional.ToOptional(false),
                     PropertiesToLoad = Optional.ToOptional(TaskTypeProperties.TaskStates | TaskTypeProperties.TaskPriorities
-                        | TaskTypeProperties.DefaultColor | TaskTypeProperties.UiFields | TaskTypeProperties.AssigneeSettings),
+                        | TaskTypeProperties.Basic | TaskTypeProperties.UiFields | TaskTypeProperties.AssigneeSettings),
                 })).UnwrapValue();
                 return found.Where(it => !it.IsArchived)
                     .OrderBy(it => it.DisplayName, StringComparer.CurrentCultureIgnoreCase)
@@ -397,10 +397,10 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
                 {
                     case "mine": request.AssigneeUserId = Optional.ToOptional(me); break;
                     case "created": request.CreatedBy = Optional.ToOptional(me); break;
-                    case "unassigned": request.Assignee = Optional.ToOptional(new Assignee { Kind = AssigneeKind.None }); break;
+                    case "unassigned": request.Assignee = Optional.ToOptional(new Assignee { Kind = AssigneeKind.Unassigned }); break;
                 }
                 if (!withDone)
-                    request.TaskStateKinds = Optional.ToOptional<IList<TaskStateKind>>([TaskStateKind.Open, TaskStateKind.InProgress, TaskStateKind.New]);
+                    request.TaskStateKinds = Optional.ToOptional<IList<TaskStateKind>>([TaskStateKind.ToDo, TaskStateKind.InProgress]);
 
                 var entries = new List<CalendarTask>();
                 var offset = 0;
@@ -421,7 +421,7 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
                 // With done tasks included, closed ones are kept only if completed within the last
                 // 14 days; open and in-progress ones are always kept. Without done tasks the
                 // server already filters by state kind, so this predicate passes everything.
-                return entries.Where(it => !withDone || it.TaskState?.TaskStateKind is not TaskStateKind.Closed
+                return entries.Where(it => !withDone || it.TaskState?.TaskStateKind is not TaskStateKind.Done
                         || it.CompletedAt is { } doneAt && doneAt > time.GetLocalNow().AddDays(-14))
                     .Select(Item).ToList();
             }, nameof(ListAsync));
@@ -532,7 +532,7 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
         // defaults to Open.
         var state = type?.States.FirstOrDefault(it => it.Id == change.StateId) ?? type?.FirstOpen;
         return new TaskItem(0, change.Title ?? "", change.Headline, change.Description, change.TypeId, type?.Name,
-            change.Color ?? type?.Color ?? "#3b82f6", state?.Id, state?.Name, state?.Kind ?? TaskStateKind.Open,
+            change.Color ?? type?.Color ?? "#3b82f6", state?.Id, state?.Name, state?.Kind ?? TaskStateKind.ToDo,
             priority?.Id, priority?.Name, priority?.Kind, change.From, change.To,
             change.IsAllDay ?? false, change.IsFloating ?? false, change.Repeat ?? TaskRepeat.None,
             change.AddAssignees ?? [], null, null, null, 0,
@@ -631,7 +631,7 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
             Hex(color),
             task.TaskState?.Id,
             task.TaskState?.DisplayName,
-            task.TaskState?.TaskStateKind ?? TaskStateKind.New,
+            task.TaskState?.TaskStateKind ?? TaskStateKind.ToDo,
             task.TaskPriority?.Id,
             task.TaskPriority?.DisplayName,
             task.TaskPriority?.Kind,
@@ -678,15 +678,15 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
     private static TaskRepeat Repeat(IRecurrenceSettings? settings)
     {
         static DateOnly? Ends(RecurrenceStopKind kind, DateTimeOffset? on) =>
-            kind == RecurrenceStopKind.OnDate && on is { } date ? DateOnly.FromDateTime(date.LocalDateTime) : null;
+            kind == RecurrenceStopKind.StopRecurrenceOnDate && on is { } date ? DateOnly.FromDateTime(date.LocalDateTime) : null;
 
         static int? After(RecurrenceStopKind kind, int? count) =>
-            kind == RecurrenceStopKind.AfterOccurrences ? count : null;
+            kind == RecurrenceStopKind.StopRecurrenceAfterNOccurrences ? count : null;
 
         return settings switch
         {
             DailyRecurrenceSettings daily => new TaskRepeat(
-                daily.DailyRecurrenceSettingsKind == DailyRecurrenceSettingsKind.EveryWorkday ? "weekdays" : "daily",
+                daily.DailyRecurrenceSettingsKind == DailyRecurrenceSettingsKind.EveryWeekDay ? "weekdays" : "daily",
                 daily.NthDay ?? 1, [], null, null,
                 Ends(daily.RecurrenceStopKind, daily.StopRecurrenceOn),
                 After(daily.RecurrenceStopKind, daily.StopRecurrenceAfterNOccurrences)),

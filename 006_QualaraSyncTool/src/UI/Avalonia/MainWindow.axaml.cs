@@ -148,6 +148,7 @@ namespace Qualara.SyncTool.UI.Avalonia
       InitializeComponent();
       DataContext = Model;
       SetInputSourceComboItems();
+      RebuildActionTypes();
       InitializeLanguageSelector();
 
       string version = System.Reflection.Assembly.GetEntryAssembly()

@@ -16,6 +16,8 @@ public static class Program
     public static void Main(string[] args)
     {
         VelopackApp.Build().Run();
+        // Only an installed build looks for a newer version (SYNCTOOL_UPDATE_URL, empty to switch it off).
+        VelopackUpdater.CheckAndApply();
         Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         var culture = UiSettings.LoadCulture();
         if (culture != null)

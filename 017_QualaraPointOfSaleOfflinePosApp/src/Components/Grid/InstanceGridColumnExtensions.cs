@@ -25,10 +25,10 @@ public static class InstanceGridColumnExtensions
 
     /// <summary>The availability states offered by the "Availability" filter, in display order.</summary>
     public static readonly ProductInstanceAvailabilityState[] AvailabilityStates =
-        [ProductInstanceAvailabilityState.Stockkeeping, ProductInstanceAvailabilityState.NotAvailable,
-         ProductInstanceAvailabilityState.External, ProductInstanceAvailabilityState.Reserved,
-         ProductInstanceAvailabilityState.OnStock, ProductInstanceAvailabilityState.NotInStock,
-         ProductInstanceAvailabilityState.NegativeStock];
+        [ProductInstanceAvailabilityState.Available, ProductInstanceAvailabilityState.NotAvailable,
+         ProductInstanceAvailabilityState.Foreign, ProductInstanceAvailabilityState.Reserved,
+         ProductInstanceAvailabilityState.InStock, ProductInstanceAvailabilityState.NotInStock,
+         ProductInstanceAvailabilityState.NegativeStockCount];
 
     /// <summary>The choices for the "Lagerenhed", "Produktkategori" and "Primærleverandør" columns, each
     /// carrying IDs and names.</summary>
@@ -468,13 +468,13 @@ public static class InstanceGridColumnExtensions
     public static string AvailabilityStateName(Texts t, ProductInstanceAvailabilityState state)
         => t[state switch
         {
-            ProductInstanceAvailabilityState.Stockkeeping => Texts.K("Lagertal"),
+            ProductInstanceAvailabilityState.Available => Texts.K("Lagertal"),
             ProductInstanceAvailabilityState.NotAvailable => Texts.K("Ikke tilgængelig"),
             ProductInstanceAvailabilityState.Reserved => Texts.K("Reserveret"),
-            ProductInstanceAvailabilityState.OnStock => Texts.K("På lager"),
+            ProductInstanceAvailabilityState.InStock => Texts.K("På lager"),
             ProductInstanceAvailabilityState.NotInStock => Texts.K("Ikke på lager"),
-            ProductInstanceAvailabilityState.NegativeStock => Texts.K("Negativt lagertal"),
-            ProductInstanceAvailabilityState.External => Texts.K("Fremmed"),
+            ProductInstanceAvailabilityState.NegativeStockCount => Texts.K("Negativt lagertal"),
+            ProductInstanceAvailabilityState.Foreign => Texts.K("Fremmed"),
             _ => throw ExhaustiveMatch.Failed(state),
         }];
 

@@ -6,7 +6,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components.Grid;
 /// <summary>
 /// A status mark resolved to a semantic tone and an icon identifier.
 /// </summary>
-public sealed record StatusMark(string Tone, string? Icon);
+public sealed record StatusMark(string Tone, string? Icon = null);
 
 /// <summary>
 /// App wrapper extensions for <see cref="StockLevel"/>: the status mark and the localized name.

@@ -53,6 +53,11 @@ namespace Qualara.SyncTool.Actions.PowerBiPublishAction
                 .FirstOrDefault(it => string.Equals(it.Name, workspaceName, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>The report named <paramref name="reportName"/> (case-insensitive) in the workspace, or null.</summary>
+        public Report FindReport(Guid workspaceId, string reportName) =>
+            Client.Reports.GetReportsInGroup(workspaceId).Value
+                .FirstOrDefault(it => string.Equals(it.Name, reportName, StringComparison.OrdinalIgnoreCase));
+
         /// <summary>
         /// The app (client) secret: the environment variable, then the shared stored credential, then
         /// <paramref name="fallback"/> (the step parameter, which may itself be a credential reference).

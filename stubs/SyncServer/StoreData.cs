@@ -1,0 +1,50 @@
+// Stand-in for what the sync server reads a store's catalog from (the Qualara back end, not in this repo): the data
+// file the stand-in is started with, read afresh for every snapshot and change file. Enum values are numbers, as in the
+// snapshot (payment option types and button commands as Store.Snapshot.ServerEnums numbers them).
+using System.Text.Json;
+
+namespace Qualara.Stubs.SyncServer;
+
+public sealed class StoreData
+{
+    private static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web) { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+
+    public required StoreInfo Store { get; init; }
+    public PlatformInfo? Platform { get; init; }
+    public List<CashRegister> CashRegisters { get; init; } = [];
+    public List<Operator> Operators { get; init; } = [];
+    public List<Category> Categories { get; init; } = [];
+    public List<Product> Products { get; init; } = [];
+    public List<Customer> Customers { get; init; } = [];
+    public List<PaymentOption> PaymentOptions { get; init; } = [];
+    public List<ScreenButton> ScreenButtons { get; init; } = [];
+    public List<Tab> Tabs { get; init; } = [];
+    public List<Setting> Settings { get; init; } = [];
+    public List<GiftCardType> GiftCardTypes { get; init; } = [];
+    public List<Voucher> Vouchers { get; init; } = [];
+
+    public static StoreData Load(string path) => JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), Json)!;
+
+    /// <summary>A customer the device created offline, from its outbox document (the Store's CustomerInfo).</summary>
+    public static Customer? CustomerOf(string payload) => JsonSerializer.Deserialize<Customer>(payload, Json);
+}
+
+public sealed record StoreInfo(int Id, string Name, string? CompanyIdentifier = null);
+public sealed record PlatformInfo(string Name, string GatewayUrl, string Tenant, bool LoginRequired = false);
+public sealed record CashRegister(int Id, string Name, bool IsEnabled = true, bool SignedTransactions = false);
+public sealed record Operator(int UserId, string Name, string? Pin = null);
+public sealed record Category(int Id, string DisplayName, string? SalesAccount = null, decimal? VatRate = null, string? VatAccount = null);
+public sealed record Product(int Id, string Name, string? Identifier, int CategoryId, decimal? Price = null, decimal? CostPrice = null,
+    List<string>? Barcodes = null, decimal? Stock = null, bool IsEnabled = true);
+public sealed record Customer(int? Id, string Name, int Kind = 1, string? Phone = null, string? Email = null, string? Address = null,
+    string? PostalCode = null, string? City = null);
+public sealed record PaymentOption(string SystemName, string DisplayName, int Type, int Order = 0, bool QuickAccess = true, string? Shortcut = null);
+public sealed record ScreenButton(int Row, int Col, string Caption, int Command, string? PaymentOption = null, int RowSpan = 1, int ColSpan = 1,
+    int? Background = null);
+public sealed record Tab(int Id, string SystemName, string DisplayName, List<int> Products);
+public sealed record Setting(string Category, string Name, string? String = null, int? Int = null, bool? Bool = null, decimal? Decimal = null);
+public sealed record GiftCardType(int TypeId, string DisplayName, decimal? Amount = null, bool MultipleWithdraws = true, int? ProductId = null);
+
+/// <summary>A gift card ("giftcard") or refund coupon ("refundcoupon"), as VoucherClient reads it.</summary>
+public sealed record Voucher(string Kind, long Number, decimal Amount, decimal Remaining, int? IssuedInOu = null, bool IsSold = true,
+    bool IsDiscarded = false, bool IsMultipleWithdrawsAllowed = true, bool HasWithdraws = false, string Description = "");

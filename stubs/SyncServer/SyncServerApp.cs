@@ -1,0 +1,249 @@
+// Stand-in for the sync server the point of sale talks to (POS_SYNC_SERVER; not in this repo and not rebuilt). It answers
+// the routes of the Store's SyncClient, DeviceRegistrationClient, VoucherClient, VippsClient, DocumentClient,
+// SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the one store
+// of its data file, also under the tenant prefix that SyncServerAddress.For puts in front. What devices send (outbox,
+// registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
+// SyncServer:Outbox holds it too. Settings (--SyncServer:Name=value): Data (the data file, default sample-store.json),
+// Outbox (default received-outbox.json, empty for none); relative paths are taken from the program's folder.
+// Access keys and user tokens are taken as they come; sales orders and invoices are none; Vipps pays at once.
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+
+namespace Qualara.Stubs.SyncServer;
+
+public static class SyncServerApp
+{
+    private static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web) { WriteIndented = true };
+    private static readonly Regex TenantPrefix = new("^(/platforms/[^/]+)?/tenants/([^/]+)(?=/)");
+
+    public static WebApplication Build(string[] args)
+    {
+        var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+        if (builder.Configuration["urls"] is null) builder.WebHost.UseUrls("http://localhost:5299");
+        var settings = builder.Configuration.GetSection("SyncServer");
+        var dataPath = Path.GetFullPath(settings["Data"] ?? "sample-store.json", AppContext.BaseDirectory);
+        var outboxPath = (settings["Outbox"] ?? "received-outbox.json") is { Length: > 0 } file ? Path.GetFullPath(file, AppContext.BaseDirectory) : null;
+        StoreData Data() => StoreData.Load(dataPath);
+
+        var gate = new object();
+        var vouchers = new Vouchers(Data().Vouchers, Data().Store.Id);
+        var outbox = new[] { "sales", "payouts", "customers", "conversions" }.ToDictionary(it => it, _ => new Dictionary<string, JsonNode?>());
+        var received = new List<Customer>();
+        var links = new Dictionary<Guid, int>();
+        var served = new HashSet<int>();
+        var devices = new Dictionary<Guid, int>();
+        var support = new HashSet<string>();
+        long nextNumber = 1, vippsSales = 0;
+
+        var app = builder.Build();
+        app.Logger.LogInformation("Sync server stand-in: store from {Data}; received documents go to {Outbox}", dataPath, outboxPath);
+        // An address with a tenant (…/platforms/{p}/tenants/{t}/api/…) reaches the same routes when it names the data file's tenant.
+        app.Use((http, next) =>
+        {
+            var match = TenantPrefix.Match(http.Request.Path.Value ?? "");
+            if (!match.Success) return next(http);
+            if (Uri.UnescapeDataString(match.Groups[2].Value) != Data().Platform?.Tenant)
+            {
+                http.Response.StatusCode = StatusCodes.Status404NotFound;
+                return Task.CompletedTask;
+            }
+            http.Request.PathBase = match.Value;
+            http.Request.Path = http.Request.Path.Value![match.Length..];
+            return next(http);
+        });
+        app.UseRouting();
+
+        app.MapGet("api/ping", () => Results.Ok());
+        app.MapGet("api/platforms", () => Data().Platform is { } platform ? [new { platform.Name, platform.GatewayUrl }] : Array.Empty<object>());
+        app.MapGet("api/platform", () => Data().Platform is { } platform
+            ? Results.Ok(new { platform.GatewayUrl, platform.Tenant, platform.LoginRequired }) : Results.NotFound());
+        app.MapGet("api/stores", () =>
+        {
+            var data = Data();
+            return new[] { new { OrganizationalUnitId = data.Store.Id, data.Store.Name, CashRegisters = data.CashRegisters.Count(it => it.IsEnabled) } };
+        });
+
+        // Every other route is for one store; another store is not on this server.
+        var store = app.MapGroup("api/stores/{s:int}").AddEndpointFilter(async (context, next) =>
+            context.HttpContext.Request.RouteValues["s"] is string s && s == Data().Store.Id.ToString()
+                ? await next(context)
+                : Results.Text($"Butik {context.HttpContext.Request.RouteValues["s"]} findes ikke på sync-serveren.", statusCode: StatusCodes.Status409Conflict));
+
+        byte[] Catalog(bool changes)
+        {
+            var data = Data();
+            lock (gate)
+            {
+                // A change file carries the whole store again, with the products it no longer has.
+                var ids = data.Products.Select(it => it.Id).ToList();
+                var deleted = changes ? served.Except(ids).ToList() : [];
+                served.UnionWith(ids);
+                return SnapshotBuilder.Build(data, received.ToList(), deleted);
+            }
+        }
+        store.MapGet("snapshot", () => Results.File(Catalog(changes: false), "application/octet-stream"));
+        store.MapGet("changes", (string? since) => Results.File(Catalog(changes: true), "application/octet-stream"));
+
+        store.MapPost("outbox", (Upload upload) =>
+        {
+            lock (gate)
+            {
+                var receipt = new Dictionary<string, List<string>>();
+                foreach (var (kind, documents) in new[] { ("sales", upload.Sales), ("payouts", upload.Payouts), ("customers", upload.Customers) })
+                {
+                    foreach (var document in documents ?? [])
+                    {
+                        outbox[kind][document.Id] = Parsed(document.Payload);
+                        // A customer created on the device gets its id here, and is in the catalog from now on.
+                        if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)
+                            && StoreData.CustomerOf(document.Payload) is { } customer)
+                        {
+                            var id = Data().Customers.Concat(received).Select(it => it.Id ?? 0).DefaultIfEmpty(0).Max() + 1;
+                            received.Add(customer with { Id = id });
+                            links[localId] = id;
+                        }
+                    }
+                    receipt[kind] = (documents ?? []).Select(it => it.Id).ToList();
+                }
+                Save();
+                app.Logger.LogInformation("Outbox: {Sales} sales, {Payouts} payouts, {Customers} customers received",
+                    receipt["sales"].Count, receipt["payouts"].Count, receipt["customers"].Count);
+                return receipt;
+            }
+        });
+        store.MapGet("outbox", () =>
+        {
+            lock (gate) return outbox.ToDictionary(it => it.Key, it => it.Value.Select(document => new { Id = document.Key, Payload = document.Value }).ToList());
+        });
+        store.MapPost("devicelog", async (HttpRequest request) =>
+        {
+            app.Logger.LogWarning("Device log:\n{Text}", await new StreamReader(request.Body).ReadToEndAsync());
+            return Results.Ok();
+        });
+        store.MapGet("customers/links", () =>
+        {
+            lock (gate) return links.Select(it => new { LocalId = it.Key, ActorId = it.Value }).ToList();
+        });
+        store.MapGet("registers/{register:int}/imports", (int register) => new { Pending = 0, Failed = Array.Empty<object>() });
+
+        object Block()
+        {
+            var start = nextNumber;
+            nextNumber += 1000;
+            return new { Start = start, End = nextNumber - 1 };
+        }
+        store.MapPost("devices", (Registration registration) =>
+        {
+            if (Data().CashRegisters.All(it => it.Id != registration.CashRegisterId)) return Results.NotFound();
+            lock (gate)
+            {
+                devices[registration.DeviceId] = registration.CashRegisterId;
+                return Results.Ok(Block());
+            }
+        });
+        store.MapPost("devices/{deviceId:guid}/blocks", (Guid deviceId) =>
+        {
+            lock (gate) return devices.ContainsKey(deviceId) ? Results.Ok(Block()) : Results.NotFound();
+        });
+
+        IResult Answer((Voucher? Voucher, string? Error) result) =>
+            result.Error is null ? Results.Ok(result.Voucher) : Results.UnprocessableEntity(new { result.Error, result.Voucher });
+        store.MapGet("vouchers/{kind}/{number:long}", (string kind, long number) =>
+        {
+            lock (gate) return vouchers.Find(kind, number) is { } voucher ? Results.Ok(voucher) : Results.NotFound();
+        });
+        store.MapPost("vouchers/{kind}/{number:long}/withdraws", (string kind, long number, Withdrawal withdrawal) =>
+        {
+            lock (gate) return Answer(vouchers.Withdraw(kind, number, withdrawal.WithdrawId, withdrawal.Amount));
+        });
+        store.MapDelete("withdraws/{id:guid}", (Guid id) =>
+        {
+            lock (gate) return vouchers.DiscardWithdraw(id) ? Results.Ok() : Results.NotFound();
+        });
+        store.MapPost("refundcoupons", (Coupon coupon) =>
+        {
+            lock (gate) return Results.Ok(vouchers.Issue("refundcoupon", coupon.CouponId, null, coupon.Amount, false, coupon.Description ?? "").Voucher);
+        });
+        store.MapPost("giftcards", (GiftCardSale sale) =>
+        {
+            var name = Data().GiftCardTypes.FirstOrDefault(it => it.TypeId == sale.TypeId)?.DisplayName ?? "Gavekort";
+            lock (gate) return Answer(vouchers.Issue("giftcard", sale.CardId, sale.Number, sale.Amount, sale.IsRecurrent, name));
+        });
+        foreach (var kind in new[] { "giftcard", "refundcoupon" })
+            store.MapDelete(kind + "s/{id:guid}", (Guid id) =>
+            {
+                lock (gate) return vouchers.Discard(kind, id) ? Results.Ok() : Results.NotFound();
+            });
+
+        store.MapPost("vipps", () =>
+        {
+            lock (gate) return new { SaleId = ++vippsSales };
+        });
+        store.MapGet("vipps/{sale:int}", (int sale) => new { State = "paid", Message = "Betalt" });
+        store.MapDelete("vipps/{sale:int}", (int sale) => new { State = "cancelled", Message = "Annulleret" });
+
+        store.MapGet("salesorders", () => Array.Empty<object>());
+        store.MapGet("salesorders/{id:int}", (int id) => Results.NotFound());
+        store.MapGet("invoices", () => Array.Empty<object>());
+        store.MapPost("salesorders/{id:int}/lock", (int id) => Results.NotFound());
+        store.MapDelete("salesorders/{id:int}/lock", (int id) => Results.NotFound());
+        store.MapPost("conversions", (Conversion conversion) =>
+        {
+            lock (gate)
+            {
+                outbox["conversions"][conversion.SaleId] = Parsed(conversion.Payload);
+                Save();
+                return new { conversion.Kind, Number = 10000L + outbox["conversions"].Count };
+            }
+        });
+
+        IResult Support(string id)
+        {
+            lock (gate) return support.Contains(id) ? Results.Ok(new { Viewer = "", State = "waiting" }) : Results.NotFound();
+        }
+        store.MapPost("support", () =>
+        {
+            var id = Guid.NewGuid().ToString("N");
+            lock (gate) support.Add(id);
+            return new { Id = id, Code = Random.Shared.Next(100000, 1000000).ToString() };
+        });
+        store.MapGet("support/{id}", Support);
+        foreach (var step in new[] { "answer", "styles", "frame" })
+            store.MapPost("support/{id}/" + step, Support);
+        store.MapDelete("support/{id}", (string id) =>
+        {
+            lock (gate) support.Remove(id);
+            return Results.Ok();
+        });
+
+        store.MapPost("selfservice", (HttpRequest request) =>
+        {
+            var token = Guid.NewGuid().ToString("N");
+            return new { Token = token, Url = $"{request.Scheme}://{request.Host}/selfservice/{token}" };
+        });
+        store.MapGet("selfservice/{token}/requests", (string token) => Array.Empty<object>());
+        store.MapPost("selfservice/{token}/requests/{id}", (string token, string id) => Results.Ok());
+        store.MapDelete("selfservice/{token}", (string token) => Results.Ok());
+        return app;
+
+        void Save()
+        {
+            if (outboxPath is not null) File.WriteAllText(outboxPath, JsonSerializer.Serialize(outbox, Json));
+        }
+    }
+
+    private static JsonNode? Parsed(string payload)
+    {
+        try { return JsonNode.Parse(payload); }
+        catch (JsonException) { return JsonValue.Create(payload); }
+    }
+
+    private sealed record Document(string Id, string Payload);
+    private sealed record Upload(List<Document>? Sales, List<Document>? Payouts, List<Document>? Customers);
+    private sealed record Registration(Guid DeviceId, int CashRegisterId);
+    private sealed record Withdrawal(Guid WithdrawId, decimal Amount, Guid SaleId);
+    private sealed record Coupon(Guid CouponId, decimal Amount, Guid SaleId, string? Description);
+    private sealed record GiftCardSale(Guid CardId, int TypeId, decimal Amount, bool IsRecurrent, Guid SaleId, long? Number);
+    private sealed record Conversion(string SaleId, string Kind, int CustomerId, decimal Total, string Payload);
+}

@@ -1,0 +1,44 @@
+using Qualara.SyncTool.Actions.EconomicExportAction;
+using Xunit;
+
+namespace Qualara.SyncTool.Tests;
+
+/// <summary>The e-conomic export step: the lists it is asked for are read page by page from e-conomic and written as CSV files.</summary>
+public class EconomicExportTests
+{
+    [Fact]
+    public void TheChartOfAccountsIsReadPageByPageAndWrittenAsCsv()
+    {
+        var folder = Directory.CreateTempSubdirectory("synctool-economic").FullName;
+        var economic = SyncToolHost.Economic;
+        economic.Reply("accounts", _ => economic.Calls.Count(it => it.Path.EndsWith("/accounts")) == 1
+            ? """{"collection":[{"accountNumber":1010,"name":"Salg"}],"pagination":{"results":2,"pageSize":1}}"""
+            : """{"collection":[{"accountNumber":2010,"name":"Vareforbrug"}],"pagination":{"results":2,"pageSize":1}}""");
+        var controller = SyncToolHost.ControllerFor(Path.Combine(folder, "unused.csv"));
+        controller.Initialize();
+        var action = controller.Model.Actions.Values.OfType<EconomicExportAction>().Single();
+        controller.Model.SelectedAction = action;
+        var step = controller.Model.Settings.ActiveStepSettings;
+        foreach (var parameter in action.GetParameters())
+        {
+            parameter.ParameterValue = parameter.ParameterName switch
+            {
+                EconomicExportSettingNames.LocalPath => folder,
+                EconomicExportSettingNames.EConomicSecret => "grant-token",
+                EconomicExportSettingNames.ExportChartOfAccounts => "true",
+                _ when parameter.ParameterName.StartsWith("Export") => "false",
+                _ => parameter.ParameterValue,
+            };
+            step.Parameters.Add(parameter);
+        }
+
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        var csv = File.ReadAllText(Path.Combine(folder, "accounts.csv"));
+        Assert.Contains("1010", csv);
+        Assert.Contains("Vareforbrug", csv);
+        Assert.Equal(2, economic.Calls.Count(it => it.Path.EndsWith("/accounts")));
+        Assert.False(File.Exists(Path.Combine(folder, "customers.csv")));
+    }
+}
