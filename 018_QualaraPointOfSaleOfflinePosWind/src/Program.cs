@@ -210,7 +210,7 @@ internal static class Program
             {
                 var folder = WindowsSetup.RegisterFolder(name);
                 Directory.CreateDirectory(folder);
-                return new CacheSessionStorage(new LocalCache(Path.Combine(folder, "online.db"), TimeProvider.System, stall), null);
+                return new App.Online.CacheSessionStorage(new LocalCache(Path.Combine(folder, "online.db"), TimeProvider.System, stall), null);
             }),
         };
 

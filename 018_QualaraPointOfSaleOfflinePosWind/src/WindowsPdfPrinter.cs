@@ -97,7 +97,7 @@ public sealed class WindowsPdfPrinter(TimeProvider time) : INamedPdfPrinter
         using var source = new InMemoryRandomAccessStream();
         await source.WriteAsync(pdf.AsBuffer());
         source.Seek(0);
-        using var document = await PdfDocument.LoadFromStreamAsync(source);
+        var document = await PdfDocument.LoadFromStreamAsync(source);
         var images = new List<Image>();
         for (var index = 0U; index < document.PageCount; index++)
         {

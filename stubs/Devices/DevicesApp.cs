@@ -9,6 +9,7 @@ public static class DevicesApp
     public static WebApplication Build(string[] args)
     {
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+        builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
         if (builder.Configuration["urls"] is null) builder.WebHost.UseUrls("http://127.0.0.1:8080");
         var settings = builder.Configuration.GetSection("Devices");
         var output = Path.GetFullPath(settings["Output"] ?? "printed", AppContext.BaseDirectory);

@@ -31,7 +31,7 @@ public static class Terminal
         {
             if (!operations.TryGetValue(operation, out var it)) return Results.NotFound();
             if (it.Aborted) return Results.Ok(new { TransactionOutcome = "Aborted", TerminalResponse = new { Description = "Afbrudt" } });
-            var amount = (it.Sale.TransactionAmount / 100m).ToString("N2", CultureInfo.GetCultureInfo("da-DK"));
+            var amount = (it.Sale.TransactionAmount / 100m).ToString("0.00", CultureInfo.InvariantCulture);
             var text = $"Worldline (stand-in)\n{(it.Sale.TransactionAmount < 0 ? "Retur" : "Køb")} {it.Sale.CurrencyCode} {amount}\nVisa ************1234\nGodkendt\n";
             return Results.Ok(new
             {

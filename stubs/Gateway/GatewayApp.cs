@@ -107,6 +107,9 @@ public static class GatewayApp
                 break;
             case "get" when id is null:
                 many = store.Filter(key, sent);
+                // A page request names its window: "offset" and "count".
+                if (Shapes.Unwrap(Shapes.Get(sent, "count")) is JsonValue size && size.TryGetValue<int>(out var count) && count > 0)
+                    many = many.Skip(Shapes.Unwrap(Shapes.Get(sent, "offset")) is JsonValue from && from.TryGetValue<int>(out var offset) ? offset : 0).Take(count).ToList();
                 break;
             case "get" when one is null && Shapes.NamesOne(type):
                 throw new RefusedException(NotExists, $"{key} keeps no {id}");

@@ -5,7 +5,8 @@
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
 // SyncServer:Outbox holds it too. Settings (--SyncServer:Name=value): Data (the data file, default sample-store.json),
 // Outbox (default received-outbox.json, empty for none); relative paths are taken from the program's folder.
-// Access keys and user tokens are taken as they come; sales orders and invoices are none; Vipps pays at once.
+// Access keys and user tokens are taken as they come; sales orders and invoices are none; Vipps pays at once; the
+// calendar feed's calendar is empty.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -20,6 +21,7 @@ public static class SyncServerApp
     public static WebApplication Build(string[] args)
     {
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+        builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
         if (builder.Configuration["urls"] is null) builder.WebHost.UseUrls("http://localhost:5299");
         var settings = builder.Configuration.GetSection("SyncServer");
         var dataPath = Path.GetFullPath(settings["Data"] ?? "sample-store.json", AppContext.BaseDirectory);
@@ -37,7 +39,7 @@ public static class SyncServerApp
         long nextNumber = 1, vippsSales = 0;
 
         var app = builder.Build();
-        app.Logger.LogInformation("Sync server stand-in: store from {Data}; received documents go to {Outbox}", dataPath, outboxPath);
+        app.Logger.LogInformation("Sync server stand-in: store from {Data}; received documents go to {Outbox}", dataPath, outboxPath ?? "memory only");
         // An address with a tenant (…/platforms/{p}/tenants/{t}/api/…) reaches the same routes when it names the data file's tenant.
         app.Use((http, next) =>
         {
@@ -63,6 +65,18 @@ public static class SyncServerApp
             var data = Data();
             return new[] { new { OrganizationalUnitId = data.Store.Id, data.Store.Name, CashRegisters = data.CashRegisters.Count(it => it.IsEnabled) } };
         });
+
+        // One calendar feed, whoever asks; its calendar has no events.
+        object? feed = null;
+        app.MapGet("api/calendar-feed", () => feed is null ? Results.NoContent() : Results.Ok(feed));
+        app.MapPost("api/calendar-feed", (FeedRequest request) =>
+            feed = new { Path = $"calendar/{Guid.NewGuid():N}.ics", CreatedAt = DateTimeOffset.Now, request.IncludeCustomers });
+        app.MapDelete("api/calendar-feed", () =>
+        {
+            feed = null;
+            return Results.Ok();
+        });
+        app.MapGet("calendar/{name}.ics", (string name) => Results.Text("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//Qualara//Sync stand-in//DA\r\nEND:VCALENDAR\r\n", "text/calendar"));
 
         // Every other route is for one store; another store is not on this server.
         var store = app.MapGroup("api/stores/{s:int}").AddEndpointFilter(async (context, next) =>
@@ -245,5 +259,6 @@ public static class SyncServerApp
     private sealed record Withdrawal(Guid WithdrawId, decimal Amount, Guid SaleId);
     private sealed record Coupon(Guid CouponId, decimal Amount, Guid SaleId, string? Description);
     private sealed record GiftCardSale(Guid CardId, int TypeId, decimal Amount, bool IsRecurrent, Guid SaleId, long? Number);
+    private sealed record FeedRequest(bool IncludeCustomers);
     private sealed record Conversion(string SaleId, string Kind, int CustomerId, decimal Total, string Payload);
 }

@@ -1,3 +1,7 @@
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.Json;
+using Qualara.Security.Web.ServiceClients;
 using Qualara.SyncTool.Actions.EconomicExportAction;
 using Xunit;
 
@@ -9,12 +13,18 @@ public class EconomicExportTests
     [Fact]
     public void TheChartOfAccountsIsReadPageByPageAndWrittenAsCsv()
     {
+        // e-conomic pages by 20: 21 results means a second page.
         var folder = Directory.CreateTempSubdirectory("synctool-economic").FullName;
         var economic = SyncToolHost.Economic;
         economic.Reply("accounts", _ => economic.Calls.Count(it => it.Path.EndsWith("/accounts")) == 1
-            ? """{"collection":[{"accountNumber":1010,"name":"Salg"}],"pagination":{"results":2,"pageSize":1}}"""
-            : """{"collection":[{"accountNumber":2010,"name":"Vareforbrug"}],"pagination":{"results":2,"pageSize":1}}""");
+            ? """{"collection":[{"accountNumber":1010,"name":"Salg"}],"pagination":{"results":21,"pageSize":20}}"""
+            : """{"collection":[{"accountNumber":2010,"name":"Vareforbrug"}],"pagination":{"results":21,"pageSize":20}}""");
         var controller = SyncToolHost.ControllerFor(Path.Combine(folder, "unused.csv"));
+        controller.Model.ActiveSessionInfo.Token = "test-token";
+        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
+        var json = controller.Resolve<IJsonService>();
+        SyncToolHost.Gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
+        SyncToolHost.Gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
         controller.Initialize();
         var action = controller.Model.Actions.Values.OfType<EconomicExportAction>().Single();
         controller.Model.SelectedAction = action;

@@ -12,10 +12,10 @@ public sealed record ClosingRow(
     public string? Comment { get; init; }
     /// <summary>
     /// Both flags are derived from State, so IsDraft and IsDone can never both be true; a state
-    /// other than Draft or Posted leaves both false.
+    /// other than Draft or AppendixesAccepted leaves both false.
     /// </summary>
     public bool IsDraft => State == SettlementState.Draft;
-    public bool IsDone => State == SettlementState.Posted;
+    public bool IsDone => State == SettlementState.AppendixesAccepted;
 }
 
 /// <summary>

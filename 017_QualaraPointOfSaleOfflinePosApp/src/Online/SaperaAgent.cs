@@ -148,7 +148,7 @@ public sealed class SaperaAgent : IAsyncDisposable
                     {
                         new()
                         {
-                            Quantity = count, Kind = perInstance ? ExchangeLabelKind.PerInstance : ExchangeLabelKind.PerProduct,
+                            Quantity = count, Kind = perInstance ? ExchangeLabelKind.ExchangeLabelPerInstance : ExchangeLabelKind.ExchangeLabelPerSaleItem,
                             // Printing is this app's to do, so Sapera is told not to.
                             IsPrintNeeded = false.ToOptional(),
                         },
@@ -161,9 +161,9 @@ public sealed class SaperaAgent : IAsyncDisposable
             GenerateExchangeLabelsResultCode.Success => [.. result.Items
                 .SelectMany(it => it.ExchangeLabels)
                 .Select(it => new ExchangeLabelNumber(it.Id, it.Identifier, it.NumericIdentifier))],
-            GenerateExchangeLabelsResultCode.RegisterNotConnected => throw new InvalidOperationException(
+            GenerateExchangeLabelsResultCode.AgentNotConnected => throw new InvalidOperationException(
                 Texts.L("Sapera ser ikke kassen som forbundet agent. Prøv igen om lidt.")),
-            GenerateExchangeLabelsResultCode.MissingExchangeLabelPrinterOnRegister =>
+            GenerateExchangeLabelsResultCode.PrinterNameNotDefined =>
                 throw new InvalidOperationException(Texts.L("Sapera mangler en printer til byttemærker.")),
             _ => throw ExhaustiveMatch.Failed(result.Code),
         };

@@ -154,7 +154,7 @@ namespace Qualara.SyncTool.UI.Avalonia
                 SharedHttpClient,
                 ResolveApiKey(modelController),
                 ResolveModel(modelController),
-                null,
+                modelController.GetConfigValue("AnthropicBaseUrl"),
                 ResolveMaxTokens(modelController));
             if (!llmClient.IsConfigured)
             {
