@@ -15,6 +15,7 @@ using Microsoft.AspNetCore.Components.WebView.Maui;
 using Microsoft.Extensions.DependencyInjection;
 using Speech;
 using UIKit;
+using Localization = Qualara.PointOfSale.OfflinePos.Store.Localization;
 
 namespace Qualara.PointOfSale.OfflinePos.Maui;
 

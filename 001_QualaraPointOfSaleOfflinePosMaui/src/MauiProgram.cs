@@ -153,7 +153,7 @@ public static class MauiProgram
                 // The register reports which platform it is installed on.
                 Installation = OperatingSystem.IsMacCatalyst()
                     ? InstallationPlatform.Macos
-                    : InstallationPlatform.Windows,
+                    : InstallationPlatform.iOS,
 
                 KeyProtection = new KeychainKeyProtection(),
             },

@@ -1,4 +1,3 @@
-using ObjCRuntime;
 using UIKit;
 using Velopack;
 using Velopack.Locators;
