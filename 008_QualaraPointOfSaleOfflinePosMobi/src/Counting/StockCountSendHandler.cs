@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
@@ -55,7 +56,7 @@ public sealed class StockCountSendHandler(SaperaSession session) : IChangeHandle
                 StockAppendixSource = new()
                 {
                     StockDraftId = batch.DraftId,
-                    Description = "Sapera Go: " + batch.UserName,
+                    Description = ("Sapera Go: " + batch.UserName).ToOptional(),
                 },
                 StockDraftEntrySources = counts.Select(it => new CreateStockDraftEntrySource
                 {

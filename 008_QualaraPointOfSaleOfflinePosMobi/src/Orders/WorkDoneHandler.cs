@@ -1,6 +1,7 @@
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
 using Qualara.PointOfSale.OfflinePos.Store;
@@ -39,7 +40,7 @@ public sealed class WorkDoneHandler(SaperaSession session, SalesOrderService ord
         {
             SalesOrderId = change.OrderId,
             OnDoneMessageUpdate = new SalesOrderOnDoneMessageUpdate { Skip = true.ToOptional() }.ToOptional()
-        })).EnsureSuccess();
+        })).EnsureSuccessAsync();
         return Texts.L("Meldt udført");
     }
 }

@@ -46,7 +46,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
             {
                 CategorySystemName = "PurchaseDeliveryCategory", SettingSystemNames = ["PurchaseDeliveryUpdateProductOnDeliveryChangesSetting"],
                 LevelId = new LevelId { Id = organizationalUnitId, TypeSystemName = "OrganizationalUnit" },
-            }).UnwrapValue(), nameof(UpdatesProductsOnChangesAsync));
+            }).UnwrapValueAsync(), nameof(UpdatesProductsOnChangesAsync));
             // If the setting is missing or the call fails, the result is false.
             return values.FirstOrDefault()?.BoolValue ?? false;
         }
@@ -69,10 +69,10 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 var deliveries = await session.CallAsync(clients => clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveriesPageAsync(
                     new GetPurchaseDeliveriesPageRequest
                     {
-                        Offset = 0, Count = 50, OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptional(),
-                        States = new List<PurchaseDeliveryState> { PurchaseDeliveryState.Draft, PurchaseDeliveryState.Processed }.ToOptional(),
+                        Offset = 0, Count = 50, OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptionalIList(),
+                        States = new List<PurchaseDeliveryState> { PurchaseDeliveryState.Draft, PurchaseDeliveryState.Processed }.ToOptionalIList(),
                         PropertiesToLoad = PurchaseDeliveryProperties.Basic | PurchaseDeliveryProperties.Items,
-                    }).UnwrapValue(), nameof(OverviewAsync));
+                    }).UnwrapValueAsync(), nameof(OverviewAsync));
                 // Each delivery is cached in full first, so the key list written next points at
                 // entries that exist.
                 foreach (var delivery in deliveries.Entries)
@@ -86,10 +86,10 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 var orders = await session.CallAsync(clients => clients.Resolve<IPurchaseOrderApiServiceAsyncClient>().GetPurchaseOrdersPageAsync(
                     new GetPurchaseOrdersPageRequest
                     {
-                        Offset = 0, Count = 50, OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptional(),
-                        PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Ordered }.ToOptional(),
-                        PurchaseOrderDeliveryStates = new List<PurchaseOrderDeliveryState> { PurchaseOrderDeliveryState.None, PurchaseOrderDeliveryState.PartlyDelivered }.ToOptional(),
-                    }).UnwrapValue(), nameof(OverviewAsync));
+                        Offset = 0, Count = 50, OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptionalIList(),
+                        PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Ordered }.ToOptionalIList(),
+                        PurchaseOrderDeliveryStates = new List<PurchaseOrderDeliveryState> { PurchaseOrderDeliveryState.None, PurchaseOrderDeliveryState.PartlyDelivered }.ToOptionalIList(),
+                    }).UnwrapValueAsync(), nameof(OverviewAsync));
                 var toReceive = orders.Entries.Select(it => new OrderToReceive(it.Id, it.Identifier, it.Supplier?.FullName, it.Subject, it.OrderedDate, it.DeliveryState)).ToList();
                 cache.Put("purchaseorders", "open", JsonSerializer.Serialize(toReceive, Json));
             }
@@ -128,10 +128,10 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 new GetPurchaseDeliveriesPageRequest
                 {
                     Offset = start, Count = ArchivePage,
-                    OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptional(),
+                    OrganizationalUnitIds = new List<int> { login.OrganizationalUnitId }.ToOptionalIList(),
                     PropertiesToLoad = PurchaseDeliveryProperties.Basic | PurchaseDeliveryProperties.Items,
                     SortInfo = [new PurchaseDeliverySortInfo { Property = PurchaseDeliverySortProperty.Identifier, SortDirection = SortDirection.Descending }],
-                }).UnwrapValue(), nameof(ArchiveAsync));
+                }).UnwrapValueAsync(), nameof(ArchiveAsync));
             deliveries.AddRange(page.Entries);
             // A short page means the end of the list, so no empty page is asked for.
             if (page.Entries.Count < ArchivePage) { break; }
@@ -148,7 +148,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
     public async Task DiscardAsync(int receiptId)
     {
         await session.CallAsync(clients => clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().DiscardPurchaseDeliveryAsync(
-            new DiscardPurchaseDeliveryCommand { PurchaseDeliveryId = receiptId }).UnwrapValue(), nameof(DiscardAsync));
+            new DiscardPurchaseDeliveryCommand { PurchaseDeliveryId = receiptId }).UnwrapValueAsync(), nameof(DiscardAsync));
         // The staged count for a discarded receipt is cleared. Its cached receipt entry is left as
         // it was.
         Save(receiptId, Empty);
@@ -157,21 +157,21 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
     public async Task<ReceiptView?> MoveToDraftAsync(int receiptId)
     {
         await session.CallAsync(clients => clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().MovePurchaseDeliveryToDraftAsync(
-            new MovePurchaseDeliveryToDraftCommand { PurchaseDeliveryId = receiptId }).UnwrapValue(), nameof(MoveToDraftAsync));
+            new MovePurchaseDeliveryToDraftCommand { PurchaseDeliveryId = receiptId }).UnwrapValueAsync(), nameof(MoveToDraftAsync));
         return await FetchAsync(receiptId);
     }
 
     public async Task<ReceiptView?> RemoveFromStockAsync(int receiptId)
     {
         await session.CallAsync(clients => clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().RemovePurchaseDeliveryFromStockAsync(
-            new RemovePurchaseDeliveryFromStockCommand { PurchaseDeliveryId = receiptId }).UnwrapValue(), nameof(RemoveFromStockAsync));
+            new RemovePurchaseDeliveryFromStockCommand { PurchaseDeliveryId = receiptId }).UnwrapValueAsync(), nameof(RemoveFromStockAsync));
         return await FetchAsync(receiptId);
     }
 
     public async Task<ReceiptView?> MarkFullyInvoicedAsync(int receiptId)
     {
         await session.CallAsync(clients => clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().MarkPurchaseDeliveryFullyInvoicedAsync(
-            new MarkPurchaseDeliveryFullyInvoicedCommand { PurchaseDeliveryId = receiptId }).UnwrapValue(), nameof(MarkFullyInvoicedAsync));
+            new MarkPurchaseDeliveryFullyInvoicedCommand { PurchaseDeliveryId = receiptId }).UnwrapValueAsync(), nameof(MarkFullyInvoicedAsync));
         return await FetchAsync(receiptId);
     }
 
@@ -181,7 +181,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
         return await session.CallAsync(async clients =>
         {
             var invoices = (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().GetPurchaseInvoicesByPurchaseDeliveryAsync(
-                new GetPurchaseInvoicesByPurchaseDeliveryRequest { PurchaseDeliveryId = receiptId, PropertiesToLoad = PurchaseInvoiceProperties.Basic }).UnwrapValue())!;
+                new GetPurchaseInvoicesByPurchaseDeliveryRequest { PurchaseDeliveryId = receiptId, PropertiesToLoad = PurchaseInvoiceProperties.Basic }).UnwrapValueAsync())!;
             return invoices.Select(it => (it.Identifier, it.State)).ToList();
         }, nameof(InvoicesAsync));
     }
@@ -189,7 +189,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
     public async Task<ReceiptView?> FetchAsync(int receiptId)
     {
         var delivery = await session.CallAsync(async clients => (await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveryAsync(
-            new GetPurchaseDeliveryRequest { Id = receiptId, PropertiesToLoad = PurchaseDeliveryProperties.Basic | PurchaseDeliveryProperties.Items }).UnwrapValue()).GetValueOrDefault(), nameof(FetchAsync));
+            new GetPurchaseDeliveryRequest { Id = receiptId, PropertiesToLoad = PurchaseDeliveryProperties.Basic | PurchaseDeliveryProperties.Items }).UnwrapValueAsync()).GetValueOrDefault(), nameof(FetchAsync));
         // A delivery Misavia no longer returns gives null, and the cached entry is left as it
         // was.
         return delivery is null ? null : await StoreAsync(delivery);
@@ -199,7 +199,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
     public async Task<ReceiptCreation> CreateFromOrderAsync(OrderToReceive order)
     {
         var created = await session.CallAsync(clients => clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().CreatePurchaseDeliveryBasedOnPurchaseOrderAsync(
-            new CreatePurchaseDeliveryBasedOnPurchaseOrderCommand { PurchaseOrderId = order.Id, UniqueId = Guid.NewGuid().ToOptional() }).UnwrapValue(), nameof(CreateFromOrderAsync));
+            new CreatePurchaseDeliveryBasedOnPurchaseOrderCommand { PurchaseOrderId = order.Id, UniqueId = Guid.NewGuid().ToOptional() }).UnwrapValueAsync(), nameof(CreateFromOrderAsync));
         if (created.Code != CreatePurchaseDeliveryBasedOnPurchaseOrderResultCode.Success)
         {
             return new ReceiptCreation(null, $"Misavia kunne ikke oprette modtagelsen ({created.Code})");
@@ -223,7 +223,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 new GetActorsPageRequest
                 {
                     Offset = 0, Count = 20, RoleSystemName = "Supplier".ToOptional(), SearchPattern = text.Trim().ToOptional(), PropertiesToLoad = ActorProperties.None,
-                }).UnwrapValue()).Entries;
+                }).UnwrapValueAsync()).Entries;
             return actors.Select(it => (it.Id, it.ActorText ?? $"#{it.Id}")).ToList();
         }, nameof(SuppliersAsync));
     }
@@ -240,7 +240,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
             {
                 OrganizationalUnitId = login.OrganizationalUnitId.ToOptional(), UniqueId = Guid.NewGuid().ToOptional(),
                 ModelUpdates = [new SetPurchaseDeliverySupplierModelUpdate { Actor = new Optional<ActorDescriptor?> { Value = new ActorDescriptor { ActorId = supplierId, FullName = supplierName } } }],
-            }).UnwrapValue(), nameof(CreateBlankAsync));
+            }).UnwrapValueAsync(), nameof(CreateBlankAsync));
         if (created.Code != CreatePurchaseDeliveryResultCode.Success)
         {
             return new ReceiptCreation(null, $"Misavia kunne ikke oprette modtagelsen ({created.Code})");
@@ -284,7 +284,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
             // With no cached receipt, any given currency counts as a change.
             if (currencyId is { } changedCurrencyId && changedCurrencyId != Get(receiptId)?.CurrencyId)
             {
-                var currencies = await clients.Resolve<ICurrencyApiServiceAsyncClient>().GetCurrenciesAsync(new GetCurrenciesRequest { Ids = (new List<int> { changedCurrencyId }).ToOptional() });
+                var currencies = await clients.Resolve<ICurrencyApiServiceAsyncClient>().GetCurrenciesAsync(new GetCurrenciesRequest { Ids = (new List<int> { changedCurrencyId }).ToOptionalIList() });
                 var currency = currencies.UnwrapValues().FirstOrDefault();
                 // The default currency is sent with a fixed rate of 100. Any other currency takes
                 // today's rate from Misavia. If no rate is found, the save throws and nothing is
@@ -293,7 +293,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 if (currency?.IsDefault != true)
                 {
                     var exchangeRate = await clients.Resolve<ICurrencyConvertApiServiceAsyncClient>().GetExchangeRateForDateAsync(
-                        new GetExchangeRateForDateRequest { Date = DateTimeOffset.Now, ForeignCurrencyId = changedCurrencyId }).UnwrapValue();
+                        new GetExchangeRateForDateRequest { Date = DateTimeOffset.Now, ForeignCurrencyId = changedCurrencyId }).UnwrapValueAsync();
                     rate = exchangeRate.IsSuccess() ? exchangeRate.UnwrapValue().Rate : null;
                 }
                 updates.Add(new ChangePurchaseDeliveryCurrencyModelUpdate
@@ -303,7 +303,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
             }
 
             return (await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().UpdatePurchaseDeliveryAsync(
-                new UpdatePurchaseDeliveryCommand { EntityId = receiptId, ModelUpdates = updates }).UnwrapValue())!;
+                new UpdatePurchaseDeliveryCommand { EntityId = receiptId, ModelUpdates = updates }).UnwrapValueAsync())!;
         }, nameof(SaveHeaderAsync));
         return await FetchAsync(receiptId);
     }
@@ -324,7 +324,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                         OtherPayer = new Optional<ActorDescriptor?> { Value = supplierId is { } id ? new ActorDescriptor { ActorId = id, FullName = supplierName ?? "" } : null },
                     },
                 ],
-            }).UnwrapValue())!, nameof(SetOtherPayerAsync));
+            }).UnwrapValueAsync())!, nameof(SetOtherPayerAsync));
         return await FetchAsync(receiptId);
     }
 
@@ -334,7 +334,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
         return await session.CallAsync(async clients =>
         {
             var locations = (await clients.Resolve<IProductLocationApiServiceAsyncClient>().GetProductLocationsByOrganizationalUnitIdsAsync(
-                new GetProductLocationsByOrganizationalUnitIdsRequest { OrganizationalUnitIds = new List<int> { organizationalUnitId } }).UnwrapValue())!;
+                new GetProductLocationsByOrganizationalUnitIdsRequest { OrganizationalUnitIds = new List<int> { organizationalUnitId } }).UnwrapValueAsync())!;
             return locations.OrderByDescending(it => it.IsDefault)
                 .ThenBy(it => it.DisplayName, StringComparer.CurrentCultureIgnoreCase)
                 .Select(it => (it.Id, it.DisplayName)).ToList();
@@ -359,11 +359,11 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
             var page = (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>().GetPurchaseOrdersPageAsync(
                 new GetPurchaseOrdersPageRequest
                 {
-                    Offset = 0, Count = 50, SupplierActorId = supplierId.ToOptional(), ExcludeIds = onReceipt.Count == 0 ? null : onReceipt.ToOptional(),
-                    PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Ordered }.ToOptional(),
-                    PurchaseOrderDeliveryStates = new List<PurchaseOrderDeliveryState> { PurchaseOrderDeliveryState.None, PurchaseOrderDeliveryState.PartlyDelivered }.ToOptional(),
+                    Offset = 0, Count = 50, SupplierActorId = supplierId.ToOptional(), ExcludeIds = onReceipt.Count == 0 ? null : onReceipt.ToOptionalIList(),
+                    PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Ordered }.ToOptionalIList(),
+                    PurchaseOrderDeliveryStates = new List<PurchaseOrderDeliveryState> { PurchaseOrderDeliveryState.None, PurchaseOrderDeliveryState.PartlyDelivered }.ToOptionalIList(),
                     HasItems = true.ToOptional(),
-                }).UnwrapValue())!;
+                }).UnwrapValueAsync())!;
             return page.Entries.Select(it => new OrderToReceive(it.Id, it.Identifier, it.Supplier?.FullName, it.Subject, it.OrderedDate, it.DeliveryState)).ToList();
         }, nameof(OrdersToAddAsync));
     }
@@ -380,7 +380,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
             var onReceipt = (delivery.PurchaseDeliveryItems ?? [])
                 .Select(it => it.PurchaseOrderItemReference?.PurchaseOrderItemId).OfType<int>().ToHashSet();
             var ordersPage = (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>().GetPurchaseOrdersByIdsAsync(
-                new GetPurchaseOrdersByIdsRequest { Ids = orderIds.ToList(), PropertiesToLoad = PurchaseOrderProperties.PurchaseOrderItems }).UnwrapValue())!;
+                new GetPurchaseOrdersByIdsRequest { Ids = orderIds.ToList(), PropertiesToLoad = PurchaseOrderProperties.PurchaseOrderItems }).UnwrapValueAsync())!;
             var orders = ordersPage.Select(it => it.GetValueOrDefault()).OfType<PurchaseOrder>().ToList();
 
             var updates = new List<IModelUpdateContract<PurchaseDelivery>>();
@@ -432,7 +432,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                 return true;
             }
             await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().UpdatePurchaseDeliveryAsync(
-                new UpdatePurchaseDeliveryCommand { EntityId = receiptId, ModelUpdates = updates }).UnwrapValue();
+                new UpdatePurchaseDeliveryCommand { EntityId = receiptId, ModelUpdates = updates }).UnwrapValueAsync();
             return true;
         }, nameof(AddOrdersAsync));
         return await FetchAsync(receiptId);
@@ -442,7 +442,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
     {
         var delivery = (await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveryAsync(
             new GetPurchaseDeliveryRequest { Id = receiptId, PropertiesToLoad = PurchaseDeliveryProperties.Items })
-            .UnwrapValue()).GetValueOrDefault();
+            .UnwrapValueAsync()).GetValueOrDefault();
         return delivery ?? throw new InvalidOperationException(Texts.L("Modtagelsen findes ikke længere i Misavia"));
     }
 
@@ -454,7 +454,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
             {
                 EntityId = receiptId,
                 ModelUpdates = [new ChangePurchaseDeliveryItemModelUpdate { ItemId = lineId, Remark = new Optional<string?> { Value = string.IsNullOrWhiteSpace(remark) ? null : remark.Trim() } }],
-            }).UnwrapValue())!, nameof(SetLineRemarkAsync));
+            }).UnwrapValueAsync())!, nameof(SetLineRemarkAsync));
         return await FetchAsync(receiptId);
     }
 
@@ -469,7 +469,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
                     ItemId = lineId,
                     Location = new StockLocation { LocationId = locationId, OrganizationalUnitId = organizationalUnitId, DisplayName = locationName }.ToOptional(),
                 }],
-            }).UnwrapValue())!, nameof(SetLineLocationAsync));
+            }).UnwrapValueAsync())!, nameof(SetLineLocationAsync));
         return await FetchAsync(receiptId);
     }
 
@@ -565,7 +565,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
         return await session.CallAsync(async clients =>
         {
             var instances = (await clients.Resolve<IProductInstanceApiServiceAsyncClient>().GenerateProductInstancesAsync(
-                new GenerateProductInstancesCommand { ProductId = productId, Count = count }).UnwrapValue()).Instances ?? [];
+                new GenerateProductInstancesCommand { ProductId = productId, Count = count }).UnwrapValueAsync()).Instances ?? [];
             // Instances with neither a serial number nor an identifier are dropped, so the list
             // can be shorter than count.
             return instances.Select(it => string.IsNullOrWhiteSpace(it.SerialNumber) ? it.Identifier : it.SerialNumber).Where(it => !string.IsNullOrWhiteSpace(it)).ToList();
@@ -581,10 +581,10 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
         var page = await session.CallAsync(clients => clients.Resolve<IProductInstanceApiServiceAsyncClient>().GetProductInstancePageAsync(
             new GetProductInstancePageRequest
             {
-                Offset = 0, Count = 50, ProductIds = new List<int> { productId }.ToOptional(),
+                Offset = 0, Count = 50, ProductIds = new List<int> { productId }.ToOptionalIList(),
                 SearchPattern = string.IsNullOrWhiteSpace(search) ? null : search.Trim().ToOptional(),
                 PropertiesToLoad = ProductInstancePageProperties.Default.ToOptional(),
-            }).UnwrapValue(), nameof(InstancesAsync));
+            }).UnwrapValueAsync(), nameof(InstancesAsync));
         // ToDictionary throws if an instance has two stock entries.
         var stock = (page.StockInfo ?? []).ToDictionary(it => it.ProductInstanceId);
         // Instances without a variant match any variant, and a null variantId keeps all instances.
@@ -755,7 +755,7 @@ public sealed class GoodsReceiptService(SaperaSession session, LocalCache cache,
         {
             // One call per distinct order on the delivery, made while building each view.
             var order = await session.CallAsync(async clients => (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>().GetPurchaseOrderAsync(
-                new GetPurchaseOrderRequest { Id = orderId }).UnwrapValue()).GetValueOrDefault(), nameof(StoreAsync));
+                new GetPurchaseOrderRequest { Id = orderId }).UnwrapValueAsync()).GetValueOrDefault(), nameof(StoreAsync));
             foreach (var orderItem in order?.PurchaseOrderItems ?? [])
             {
                 // Expected is what is still open on the order line, never negative. It does not

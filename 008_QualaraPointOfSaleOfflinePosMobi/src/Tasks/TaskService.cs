@@ -146,7 +146,7 @@ public sealed class TaskService
 				UserIds = Optional.ToOptional<IList<int>>( new List<int> { login.UserId } )
 			} ) ).UnwrapValue() );
 
-		// A task with no state is shown with kind NotDone. Worklogs are ordered newest first, by
+		// A task with no state is shown with kind ToDo. Worklogs are ordered newest first, by
 		// date and then by start minute.
 		var view = new TaskView(
 			task.Id, task.Title, task.Description,

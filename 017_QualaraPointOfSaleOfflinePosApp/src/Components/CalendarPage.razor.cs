@@ -1,8 +1,6 @@
 using System.Globalization;
 using System.Text.Json;
 using Qualara.PointOfSale.OfflinePos.App.Online;
-using Qualara.PointOfSale.OfflinePos.App.Orders;
-using Qualara.PointOfSale.OfflinePos.Mobile.Auth;
 using Qualara.PointOfSale.OfflinePos.Mobile.Tasks;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;

@@ -26,7 +26,7 @@ public class CustomerEntriesGrid : ComponentBase
     [Parameter, EditorRequired] public IReadOnlyList<CustomerEntry> Entries { get; set; } = [];
 
     [Inject] private System.TimeProvider Time { get; set; } = default!;
-    [Inject] private MisaviaListStates ListStates { get; set; } = default!;
+    [Inject] private SaperaListStates ListStates { get; set; } = default!;
     [Inject] private UiErrors Errors { get; set; } = default!;
     [Inject] private Texts T { get; set; } = default!;
 

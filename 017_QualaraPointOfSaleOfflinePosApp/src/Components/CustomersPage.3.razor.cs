@@ -1,5 +1,4 @@
 using Qualara.PointOfSale.OfflinePos.App.Bookkeeping;
-using Qualara.PointOfSale.OfflinePos.App.Components.Shared;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Tasks;
 using Qualara.PointOfSale.OfflinePos.Orders;

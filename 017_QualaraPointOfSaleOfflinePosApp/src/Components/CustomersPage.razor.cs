@@ -17,10 +17,7 @@ using Qualara.PointOfSale.OfflinePos.App.Tasks;
 using Qualara.PointOfSale.Kernel;
 
 using QRCoder;
-using CrudService = Qualara.PointOfSale.OfflinePos.App.Online.CrudService;
-using Qualara.Logistics.Web.ServiceClients;
 using Qualara.Core.Contract;
-using Qualara.Actors.Web.ServiceClients.Types;
 using SaleSummary = Qualara.PointOfSale.OfflinePos.App.Online.SaleSummary;
 using Microsoft.AspNetCore.Components.Web;
 
@@ -29,7 +26,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
 /// <summary>The customer list, master-detail: one open customer card, with every tab the customer has.</summary>
 public partial class CustomersPage : ComponentBase
 {
-    [Inject] Localization.Texts T { get; set; } = null!;
+    [Inject] Texts T { get; set; } = null!;
     [Inject] Customers CustomerList { get; set; } = null!;
     [Inject] UiErrors Errors { get; set; } = null!;
     [Inject] SalesOrders Orders { get; set; } = null!;

@@ -1,13 +1,9 @@
-using Qualara.PointOfSale.OfflinePos.App.Shared;
-using Qualara.PointOfSale.OfflinePos.App.Components.Card;
-using Qualara.PointOfSale.OfflinePos.App.Transport;
 using Qualara.PointOfSale.OfflinePos.App.Components.Grid;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.Mobile;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Store;
-using Qualara.Financial.Shared.Invoices;
 using Qualara.Financial.Web.ServiceClients;
 using Microsoft.AspNetCore.Components;
 using System.Threading.Tasks;

@@ -273,52 +273,6 @@ public partial class InvoicesPage
     private InvoiceContact? PickContact(object? value, InvoiceContact? current) =>
         int.TryParse(value?.ToString(), out var id) ? ContactOptions(current).FirstOrDefault(it => it.ActorId == id) : null;
 
-    // Payment term choice: the due date and the address recipient follow it.
-    private async Task SetPaymentTermAsync(InvoiceHeader header, string? identifier)
-    {
-        // With no identifier, the picker dialog asks for a new term and the chosen one is applied
-        // through this same method. A cancelled dialog (null) changes nothing.
-        if (identifier is null)
-        {
-            switch (await DialogService.OpenAsync<PaymentConditionPickerDialog>(T["Betalingsbetingelser"],
-                new Dictionary<string, object?>
-                {
-                    ["Terms"] = _paymentTerms ?? [],
-                    ["Message"] = T["Aftalen om betalingsbetingelser er brudt - vælg de nye."]
-                }))
-            {
-                case PaymentConditionChoice choice:
-                    await SetPaymentTermAsync(header, choice.Identifier);
-                    break;
-                case null:
-                    return;
-            }
-        }
-
-        else if (_paymentTerms?.FirstOrDefault(it => it.Identifier == identifier) is { } term)
-        {
-            var issue = _editHeader?.IssueDate ?? header.IssueDate;
-            // Editing starts from the shown header when the header form is not open yet, so a term
-            // chosen from the dialog still has a header to change.
-            _editHeader = _editHeader ?? header;
-            // A due day of 0 or less, or an issue date that cannot be read, leaves the current due
-            // date as it is.
-            if (term.DueDay > 0 && Invoices.Date(issue) is { } issued)
-            {
-                // The due date moves to the next month only when the issue day is past the term's
-                // due day. For example, with an issue date of 10 January, a due day of 15 and a
-                // due month of 1, the month offset is 0. AddMonths gives 10 February, and adding
-                // 14 days gives 24 February.
-                var month = issued.Day <= term.DueDay ? 0 : 1;
-                _editHeader = _editHeader with { DueDate = issued.AddMonths(month + term.DueMonth).Date.AddDays(term.DueDay - 1) };
-            }
-            // The address recipient is replaced only when the term carries one that can be read as
-            // a number. Otherwise the current recipient stays.
-            if (Invoices.Number(term.AddressRecipientId) is { } recipient)
-                _editHeader = _editHeader with { AddressRecipient = recipient };
-        }
-    }
-
     private void OtherPayerPicked(CustomerListItem customer)
     {
         _pickOtherPayer = false;
@@ -369,26 +323,6 @@ public partial class InvoicesPage
             // started it, so nothing else would redraw the page.
             StateHasChanged();
         }
-    }
-
-    private async Task ChangeCustomerAsync()
-    {
-        if (_open is not { } invoice || _detail is not { } detail || _editHeader is not { } header) return;
-        _busy = true;
-        _editError = null;
-        _message = null;
-        try
-        {
-            await InvoiceList.SaveHeaderAsync(invoice.Id, detail.Header, header, invoice.State != Qualara.Financial.Web.ServiceClients.InvoiceState.BeingCreated, default);
-            _editHeader = null;
-            _detail = await InvoiceList.DetailAsync(invoice.Id);
-            _message = T.Format("Faktura {0} er gemt.", invoice.Identifier);
-        }
-        catch (Exception exception) when (exception is not OutOfMemoryException)
-        {
-            _editError = Errors.Report(exception, "SaveHeaderAsync");
-        }
-        finally { _busy = false; }
     }
 
     private async Task SaveHeaderAsync()

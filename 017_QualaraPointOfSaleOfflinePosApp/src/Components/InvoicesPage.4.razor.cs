@@ -12,8 +12,6 @@ using ExhaustiveMatching;
 
 using Microsoft.AspNetCore.Components;
 
-using static Qualara.PointOfSale.OfflinePos.Store.Localization.Language;
-using static Qualara.PointOfSale.OfflinePos.Shared.Components.ComponentHelper;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Components;
 

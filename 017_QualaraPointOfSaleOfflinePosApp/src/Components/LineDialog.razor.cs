@@ -1,7 +1,6 @@
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Printing;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
-using Qualara.PointOfSale.Kernel.Abstractions;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;
 using Qualara.PointOfSale.OfflinePos.Shared.Printing;
 using Qualara.PointOfSale.OfflinePos.Store;

@@ -1,6 +1,5 @@
 using System.Text.Json;
 using Qualara.Accounting.Web.ServiceClients;
-using Qualara.PointOfSale.Kernel.Abstractions;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.Orders;

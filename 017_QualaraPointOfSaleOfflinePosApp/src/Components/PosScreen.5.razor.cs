@@ -11,7 +11,6 @@ using Qualara.PointOfSale.OfflinePos.App.SyncTool;
 using Qualara.PointOfSale.OfflinePos.App.Updates;
 using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
-using Qualara.PointOfSale.OfflinePos.SaperaContracts;
 using Qualara.PointOfSale.OfflinePos.Shared;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;
 using Qualara.PointOfSale.OfflinePos.Shared.Payments;
@@ -25,7 +24,6 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
 /// <summary>
 /// The desk page: the catalogue buttons, a search, its results and the basket.
 /// </summary>
-[Route("/")]
 public partial class PosScreen: ComponentBase, IAsyncDisposable
 {
     [Inject] private AppUpdates Updates { get; set; }

@@ -9,6 +9,7 @@ using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.Web.ServiceClients;
+using OperatorInfo = Qualara.PointOfSale.OfflinePos.Store.OperatorInfo;
 using QRCoder;
 using ExhaustiveMatching;
 using Microsoft.AspNetCore.Components;
@@ -23,23 +24,17 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
     /// The cash register screen: the sale, the product tabs and tiles from the downloaded screen
     /// configuration, and the register menu.
     /// </summary>
-    [Route("/")]
     public partial class PosScreen : ComponentBase, IAsyncDisposable
     {
         /// <summary>The line being divided, and the quantity of the new line.</summary>
         private BasketLine? _splitLine;
-        private string? _splitQuantity;
         /// <summary>The e-mail voucher being composed.</summary>
         private MailVoucher? _voucher;
         private ElementReference _searchInput;
-        private string _query = "";
         private string? _message;
         private string? _toast;
-        private IReadOnlyList<ProductHit> _hits = Array.Empty<ProductHit>();
         private IReadOnlyList<ProductHit>? _minimumsFor;
-        private IReadOnlyDictionary<int, ProductTableExtras>? _minimums;
         private ProductHit? _variantsFor;
-        private IReadOnlyList<VariantOption>? _variants;
         private bool _paying;
         private string? _voucherCode;
         private string? _loyaltyOption;
@@ -54,7 +49,6 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private bool _saleDiscountsDialog;
         private bool _salesOrderDialog;
         private string? _salesOrderSearch;
-        private string? _salesOrdersCaption;
         private bool _invoiceDialog;
         private bool _depositDialog;
         private bool _confirmDiscardSale;
@@ -92,8 +86,6 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private IJSObjectReference? _scanner;
         private bool _isTouch;
         private (CatalogProduct, GiftCardType)? _giftCardSale;
-        private CatalogInfo? _catalogInfo;
-        private ScreenConfiguration _configuration = null!;
         private ProductTab? _tab;
         private long _unsent;
         private bool _proposal;
@@ -112,12 +104,10 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private OperatorInfo? _scannedOperator;
         private (decimal, string, string, string, bool)? _terminalPayment;
         private bool _wide;
-        private bool _navPinned;
         private bool _navFolded;
         private const string NavPinnedKey = "nav_pinned";
         private bool _navCollapsed;
         private const string NavCollapsedKey = "nav_collapsed";
-        private string? _theme;
         private const string ThemeKey = "theme";
         private string? _paymentOption;
         private bool _phoneBasket;
@@ -132,8 +122,6 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private int? _confirmDiscard;
         private string? _completedNumber;
         private const int MaxWorkTabs = 8;
-        private readonly List<WorkTab> _workTabs = new();
-        private int _nextWorkTabId;
         private WorkTab? _activeTab;
         private WorkTab? _drawing;
         private DateTimeOffset? _newTabUntil;

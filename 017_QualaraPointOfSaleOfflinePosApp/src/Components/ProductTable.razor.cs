@@ -1,4 +1,3 @@
-using Qualara.PointOfSale.Kernel.Abstractions;
 using Qualara.PointOfSale.OfflinePos.App.Components.Grid;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;

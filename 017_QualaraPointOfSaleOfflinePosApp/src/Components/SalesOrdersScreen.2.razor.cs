@@ -1,7 +1,4 @@
-using Qualara.PointOfSale.OfflinePos.App.Offline;
 using Qualara.PointOfSale.OfflinePos.App.Online;
-using Qualara.PointOfSale.OfflinePos.App.Components.Checklists;
-using Qualara.PointOfSale.OfflinePos.App.Components.Guides;
 using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Orders.Components;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;
@@ -16,10 +13,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
-using Qualara.PointOfSale.OfflinePos.App.AppBar;
-using Qualara.PointOfSale.OfflinePos.App.Components.Orders;
-using Qualara.PointOfSale.OfflinePos.App.Online.SaperaChat;
-using Qualara.PointOfSale.OfflinePos.Shared.Drive;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Components;
 
@@ -1564,7 +1557,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         builder.CloseElement();
     }
 
-    private void RenderShipmentDialog(RenderTreeBuilder builder, ShipmentDraft shipment)
+    private void RenderShipmentDialog(RenderTreeBuilder builder, ShipmentForm shipment)
     {
         builder.OpenElement(1000, "div");
         builder.AddAttribute(1001, "class", "pos-overlay");
@@ -1697,7 +1690,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         builder.CloseElement();
     }
 
-    private void RenderEmailDialog(RenderTreeBuilder builder, OrderEmailDraft mail, SalesOrderDetail detail)
+    private void RenderEmailDialog(RenderTreeBuilder builder, InvoiceEmail mail, SalesOrderDetail detail)
     {
         builder.OpenElement(1088, "div");
         builder.AddAttribute(1089, "class", "pos-overlay");

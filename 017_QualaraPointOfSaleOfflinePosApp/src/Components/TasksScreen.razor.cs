@@ -6,7 +6,6 @@ using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.PointOfSale.OfflinePos.Store.Models;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
 using Qualara.Scheduling.Web.ServiceClients;
 using Microsoft.AspNetCore.Components;

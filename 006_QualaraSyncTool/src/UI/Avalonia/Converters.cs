@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Avalonia;
+using Avalonia.Data;
 using Avalonia.Data.Converters;
 using Avalonia.Media;
 using Qualara.SyncTool.Sync.BaseClasses;
@@ -25,6 +26,16 @@ public sealed class InverseBooleanConverter : IValueConverter
 {
     public object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture) => value is not true;
     public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture) => value is not true;
+}
+
+/// <summary>
+/// "KeepActiveStep": the step list's selection becomes the active step, but a cleared selection (the active step is a copy
+/// outside the list, as while a definition loads) leaves the active step as it is.
+/// </summary>
+public sealed class KeepActiveStepConverter : IValueConverter
+{
+    public object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture) => value;
+    public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture) => value ?? BindingOperations.DoNothing;
 }
 
 /// <summary>"StringNotEmpty": true for a text with characters.</summary>

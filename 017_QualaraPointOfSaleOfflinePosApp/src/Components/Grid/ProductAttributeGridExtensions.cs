@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store;
+using ProductAttributeInfo = Qualara.PointOfSale.OfflinePos.Store.ProductAttributeInfo;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Components.Grid;
 

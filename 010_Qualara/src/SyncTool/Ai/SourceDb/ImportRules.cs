@@ -43,7 +43,7 @@ public sealed class SaperaSetupSource(ModelController modelController) : ISapera
         return accounts?.Select(it => it.Number.ToString()).ToHashSet();
     }
 
-    public (int? SalesWithVat, int? SalesWithoutVat)? DefaultActorAccounts() =>
+    public (int? customerAccountId, int? supplierAccountId)? DefaultActorAccounts() =>
         SaperaFinancialSetupLookup.GetDefaultActorAccounts(modelController);
 
     // The accounts a category's properties for this org unit point at, by the property's own name.

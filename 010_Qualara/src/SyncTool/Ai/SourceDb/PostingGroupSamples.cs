@@ -20,7 +20,7 @@ public sealed record BcPostingCombination(string InventoryPostingGroup, string G
     /// are excluded so that a level (e.g. category) without its own setup matches the parent level.
     /// </summary>
     public string AccountSignature() => string.Join("|", PostingSetupAnalysis.Roles
-        .Select(it => Accounts.GetValueOrDefault(it.Identifier) is { Length: > 0 } value && value != "0" ? value : ""));
+        .Select(it => Accounts.GetValueOrDefault(it.Role) is { Length: > 0 } value && value != "0" ? value : ""));
 }
 
 /// <summary>A possible grouping level with how well it holds on this database.</summary>

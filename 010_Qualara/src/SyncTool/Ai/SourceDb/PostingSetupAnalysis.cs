@@ -182,7 +182,7 @@ public static class PostingSetupAnalysis
             (from @group in groups
              let sets = @group.GroupBy(it => it.AccountSignature()).Select(set => set.Sum(it => it.Items)).OrderByDescending(it => it).ToList()
              let total = sets.Sum()
-             select (@group.Key, sets.Count, total, total - sets[0]))
+             select (Group: @group.Key, Sets: sets.Count, Items: total, Deviating: total - sets[0]))
             .Where(it => it.Sets > 1).OrderByDescending(it => it.Deviating).ToList();
 
         int items = combinations.Sum(it => it.Items);

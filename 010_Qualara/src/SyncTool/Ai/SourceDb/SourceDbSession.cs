@@ -1057,6 +1057,3 @@ public sealed class SourceDbSession
 	private static string? Blank(string? value) => string.IsNullOrWhiteSpace(value) ? null : value.Trim();
 }
 
-public sealed record ConnectResult(string Database, IReadOnlyList<string> Companies, string? SelectedCompany, int Tables, int TablesWithRows,
-	IReadOnlyDictionary<string, int> Categories, IReadOnlyList<string> MetadataTables,
-	IReadOnlyList<string> Extensions, int? PlanFiles);
