@@ -155,4 +155,7 @@ public class Optional<T>
     }
 
     public override string ToString() => $"{nameof(Value)}={Value}";
+
+    /// <summary>A plain value is sent as that value (a null literal stays a null Optional: not sent).</summary>
+    public static implicit operator Optional<T>(T value) => new() { Value = value };
 }

@@ -2,6 +2,8 @@ using Qualara.PointOfSale.Kernel.Totals;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.Web.ServiceClients;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind;
+using SaleGlobalDiscount = Qualara.PointOfSale.Kernel.Totals.SaleGlobalDiscount;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 
@@ -18,7 +20,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
     {
         switch (button.Command)
         {
-            case SaleScreenButtonCommandKind.Loyalty:
+            case SaleScreenButtonCommandKind.LoyaltyPointsPayment:
                 // Loyalty points belong to a customer, so a customer must be chosen before the
                 // loyalty payment view can open.
                 if (Sale.Customer?.Id is null)
@@ -45,11 +47,11 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
                 StartCardPayment(value ?? Sale.AmountDue, "Kort", button.PaymentOptionSystemName);
                 return;
 
-            case SaleScreenButtonCommandKind.Payment:
+            case SaleScreenButtonCommandKind.Pay:
                 break;
 
             case SaleScreenButtonCommandKind.CashPayment:
-            case SaleScreenButtonCommandKind.OtherPayment:
+            case SaleScreenButtonCommandKind.NotIntegratedPayment:
                 // Direct buttons post the payment at once. On an empty basket they fall through to
                 // the non-direct handling below instead.
                 if (button.IsDirect && !Sale.IsEmpty)
@@ -66,7 +68,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
                     }
                     else
                     {
-                        Sale.AddPayment(PaymentKind.Other, value ?? Sale.AmountDue, direct?.DisplayName ?? button.Caption,
+                        Sale.AddPayment(PaymentKind.NotIntegrated, value ?? Sale.AmountDue, direct?.DisplayName ?? button.Caption,
                             button.PaymentOptionSystemName);
                     }
 
@@ -84,10 +86,10 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
 
                 // A non-direct other-payment is posted right away, and the view stays open for
                 // further payments.
-                if (button.Command == SaleScreenButtonCommandKind.OtherPayment)
+                if (button.Command == SaleScreenButtonCommandKind.NotIntegratedPayment)
                 {
                     PaymentOption other = _configuration.PaymentOptions.FirstOrDefault(it => it.SystemName == button.PaymentOptionSystemName);
-                    Sale.AddPayment(PaymentKind.Other, value ?? Sale.AmountDue, other?.DisplayName ?? button.Caption,
+                    Sale.AddPayment(PaymentKind.NotIntegrated, value ?? Sale.AmountDue, other?.DisplayName ?? button.Caption,
                         button.PaymentOptionSystemName);
                     _paying = true;
                     return;
@@ -129,7 +131,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
     {
         switch (button.Command)
         {
-            case SaleScreenButtonCommandKind.ReturnToggle:
+            case SaleScreenButtonCommandKind.RefundSaleItem:
                 if (line is not null)
                 {
                     Sale.ToggleReturn(line);
@@ -146,7 +148,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
 
                 return;
 
-            case SaleScreenButtonCommandKind.LinePercentDiscount:
+            case SaleScreenButtonCommandKind.LineDiscount:
                 // Line discount type 1 is refused on products that do not allow price changes.
                 if (line is not null && button.LineDiscountType == 1 && !line.Product.IsPriceChangeAllowed)
                 {
@@ -165,17 +167,17 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
 
                 return;
 
-            case SaleScreenButtonCommandKind.SetGlobalDiscount:
+            case SaleScreenButtonCommandKind.GlobalDiscountPercent:
                 // The percent is truncated to an integer, so 12.9 becomes 12. A missing value
                 // clears the global discount.
                 Sale.SetGlobalDiscount(value is { } global ? new SaleGlobalDiscount { Percent = (int)global } : null);
                 return;
 
-            case SaleScreenButtonCommandKind.SetGlobalDiscountFixedValue:
+            case SaleScreenButtonCommandKind.GlobalDiscountFixed:
                 Sale.SetGlobalDiscount(value is { } fixedAmount ? new SaleGlobalDiscount { FixedValue = fixedAmount } : null);
                 return;
 
-            case SaleScreenButtonCommandKind.SetRemainingTotal:
+            case SaleScreenButtonCommandKind.TotalPrice:
                 if (value is not { } remaining)
                 {
                     break;
@@ -187,7 +189,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
                 Sale.SetGlobalDiscount(new SaleGlobalDiscount { FixedValue = Sale.Totals.Total - remaining });
                 break;
 
-            case SaleScreenButtonCommandKind.SetCostPrice:
+            case SaleScreenButtonCommandKind.SetCostPriceAsSalesPrice:
                 // Cost scope 2 covers the selected line only, or nothing when no line is selected.
                 // Any other scope covers every line.
                 List<BasketLine> scope = button.CostScope == 2 ? line is null ? [] : [line] : Sale.Lines.ToList();
@@ -252,7 +254,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
     {
         switch (button.Command)
         {
-            case SaleScreenButtonCommandKind.OrderDiscarded:
+            case SaleScreenButtonCommandKind.DiscardSale:
                 // Et salg med betalinger kasseres først, når det er bekræftet.
                 if (Sale.Payments.Count > 0)
                 {
@@ -263,7 +265,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
                 await DiscardSaleAsync();
                 break;
 
-            case SaleScreenButtonCommandKind.Change:
+            case SaleScreenButtonCommandKind.ParkSale:
                 // Park returns the position used, or null when parking was refused.
                 int? position = Sale.Park(button.ParkPosition);
                 if (position is not null)
@@ -276,7 +278,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
                 Toast(T["Kan ikke parkere: tom kurv, betaling i gang, eller pladsen er optaget"]);
                 break;
 
-            case SaleScreenButtonCommandKind.Stored:
+            case SaleScreenButtonCommandKind.FetchSale:
                 if (!Sale.Fetch(button.FetchPosition))
                 {
                     Toast(T["Intet parkeret salg at hente, eller kurven er ikke tom"]);
@@ -285,7 +287,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
 
                 break;
 
-            case SaleScreenButtonCommandKind.Resume:
+            case SaleScreenButtonCommandKind.ResumeSale:
                 OpenResume();
                 break;
         }
@@ -326,83 +328,83 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
     {
         switch (button.Command)
         {
-            case SaleScreenButtonCommandKind.StartSale:
+            case SaleScreenButtonCommandKind.ShowStartSaleScreen:
                 _startSale = true;
                 break;
 
-            case SaleScreenButtonCommandKind.AddProduct:
+            case SaleScreenButtonCommandKind.PlanAcquisition:
                 _acquisitionDialog = true;
                 break;
 
-            case SaleScreenButtonCommandKind.KitchenLabels:
+            case SaleScreenButtonCommandKind.CreateOrPrintSaleItemExchangeLabels:
                 await MakeExchangeLabelsAsync(line);
                 break;
 
-            case SaleScreenButtonCommandKind.KitchenLabelsAll:
+            case SaleScreenButtonCommandKind.CreateOrPrintSaleExchangeLabels:
                 await MakeExchangeLabelsAsync(null);
                 break;
 
-            case SaleScreenButtonCommandKind.Profit:
+            case SaleScreenButtonCommandKind.ProfitSummary:
                 _profitDialog = true;
                 break;
 
-            case SaleScreenButtonCommandKind.Budget:
+            case SaleScreenButtonCommandKind.ShowBudgetOverview:
                 // The budget view opens only while online; offline it is closed instead.
                 _budgetOpen = Access.IsOnline;
                 break;
 
-            case SaleScreenButtonCommandKind.ReturnSale:
+            case SaleScreenButtonCommandKind.RefundSale:
                 await MenuAsync(SaleMenuItem.ReturnSale);
                 break;
 
-            case SaleScreenButtonCommandKind.CardReceipt:
+            case SaleScreenButtonCommandKind.ReprintLatestCardReceipt:
                 await MenuAsync(SaleMenuItem.LatestCardReceipt);
                 break;
 
-            case SaleScreenButtonCommandKind.SalesOrder:
+            case SaleScreenButtonCommandKind.AddSalesOrderToSale:
                 _salesOrderDialog = true;
                 break;
 
-            case SaleScreenButtonCommandKind.SalesOrderToInvoice:
+            case SaleScreenButtonCommandKind.ConvertToInvoice:
                 _convertKind = "invoice";
                 break;
 
-            case SaleScreenButtonCommandKind.Proposal:
+            case SaleScreenButtonCommandKind.ReserveSale:
                 await ReserveAsync();
                 break;
 
-            case SaleScreenButtonCommandKind.Deposit:
+            case SaleScreenButtonCommandKind.RegisterDeposit:
                 await MenuAsync(SaleMenuItem.Deposit);
                 break;
 
-            case SaleScreenButtonCommandKind.LendOut:
+            case SaleScreenButtonCommandKind.LendOutSale:
                 await LendOutAsync();
                 break;
 
-            case SaleScreenButtonCommandKind.MoveToProduction:
+            case SaleScreenButtonCommandKind.MoveSaleToComposition:
                 await MoveToProductionAsync();
                 break;
 
-            case SaleScreenButtonCommandKind.SalesOrderToProposal:
+            case SaleScreenButtonCommandKind.ConvertToSalesOrder:
                 _convertKind = "salesorder";
                 break;
 
-            case SaleScreenButtonCommandKind.OpenDrawer:
+            case SaleScreenButtonCommandKind.OpenCashDrawer:
                 string reason = await Printer.OpenDrawerAsync();
                 // A non-null result from the printer is an error text, and it is shown instead of
                 // the success message.
                 Toast(reason ?? T["Kasseskuffen er åbnet"]);
                 break;
 
-            case SaleScreenButtonCommandKind.CashDrawerPayout:
+            case SaleScreenButtonCommandKind.OutgoingExpense:
                 _payout = (true, value);
                 break;
 
-            case SaleScreenButtonCommandKind.TotalizeReport:
+            case SaleScreenButtonCommandKind.GenerateXReport:
                 _receipt = Reports.XReport();
                 break;
 
-            case SaleScreenButtonCommandKind.CopyReceipt:
+            case SaleScreenButtonCommandKind.PrintLatestSale:
                 if (Receipts.LatestReceipt() is { } latest)
                 {
                     _receipt = latest;
@@ -412,19 +414,19 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
                 Toast(T["Der er ingen afsluttede salg på denne kasse endnu"]);
                 break;
 
-            case SaleScreenButtonCommandKind.Customer:
+            case SaleScreenButtonCommandKind.SelectCustomer:
                 _customerDialog = (true, null);
                 break;
 
-            case SaleScreenButtonCommandKind.Customer1:
+            case SaleScreenButtonCommandKind.CreatePersonCustomer:
                 _customerDialog = (true, 1);
                 break;
 
-            case SaleScreenButtonCommandKind.Customer2:
+            case SaleScreenButtonCommandKind.CreateOrganizationCustomer:
                 _customerDialog = (true, 2);
                 break;
 
-            case SaleScreenButtonCommandKind.ShowProductDashboard:
+            case SaleScreenButtonCommandKind.ShowProductDashboardTab:
                 ProductTab tab = _configuration.Tabs.FirstOrDefault(it => it.SystemName == button.ProductDashboardTabSystemName);
                 if (tab is not null)
                 {
@@ -454,7 +456,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
             return option.DisplayName;
         }
 
-        return Menu.Find(item.Button.Command, _proposal)?.Caption is { } caption
+        return Menu.Find((Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind)item.Button.Command, _proposal)?.Caption is { } caption
             ? T[caption]
             : $"Funktion {(int)item.Button.Command}";
     }

@@ -10,6 +10,7 @@ using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.Web.ServiceClients;
 using OperatorInfo = Qualara.PointOfSale.OfflinePos.Store.OperatorInfo;
+using ButtonCommand = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind;
 using QRCoder;
 using ExhaustiveMatching;
 using Microsoft.AspNetCore.Components;
@@ -465,7 +466,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         }
 
         /// <summary>Whether a button of the named command is placed on the active screen.</summary>
-        private bool OnButtons(SaleScreenButtonCommandKind command) => ActiveConfiguration.Buttons.Any(it => it.Command == command);
+        private bool OnButtons(SaleScreenButtonCommandKind command) => ActiveConfiguration.Buttons.Any(it => (SaleScreenButtonCommandKind)it.Command == command);
 
         /// <summary>Runs the entry of the register menu whose command is placed on the screen, or the module it opens.</summary>
         private async Task RunMenuEntryAsync(SaleMenuEntry entry)
@@ -473,7 +474,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             if (entry.Item != SaleMenuItem.Command)
                 await MenuAsync(entry.Item);
             else
-                await RunCommandAsync((new ScreenButton { Row = 0, Column = 0, RowSpan = 1, ColumnSpan = 1, Caption = entry.Caption, Command = entry.Command!.Value }, null));
+                await RunCommandAsync((new ScreenButton { Row = 0, Column = 0, RowSpan = 1, ColumnSpan = 1, Caption = entry.Caption, Command = (ButtonCommand)entry.Command!.Value }, null));
         }
 
         /// <summary>Opens one of the modules of the register menu, or prints one of its screens.</summary>
@@ -614,17 +615,18 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             {
                 RunPayment(button, quantity);
             }
-            else if (button.Command is SaleScreenButtonCommandKind.DeleteRow
-                                    or SaleScreenButtonCommandKind.DeleteAll
-                                    or SaleScreenButtonCommandKind.Quantity
-                                    or SaleScreenButtonCommandKind.RelativeQuantity
-                                    or SaleScreenButtonCommandKind.PriceBySupplier
-                                    or SaleScreenButtonCommandKind.AddToStockeum)
+            else if (button.Command is ButtonCommand.RefundSaleItem
+                                    or ButtonCommand.Quantity
+                                    or ButtonCommand.LineDiscount
+                                    or ButtonCommand.GlobalDiscountPercent
+                                    or ButtonCommand.GlobalDiscountFixed
+                                    or ButtonCommand.TotalPrice
+                                    or ButtonCommand.SetCostPriceAsSalesPrice)
             {
                 RunLineCommand(button, quantity, line);
             }
-            else if (button.Command is SaleScreenButtonCommandKind.ParkSale or SaleScreenButtonCommandKind.ResumeSale or SaleScreenButtonCommandKind.ParkedSales
-                                    or SaleScreenButtonCommandKind.UnfinishedSales)
+            else if (button.Command is ButtonCommand.DiscardSale or ButtonCommand.ParkSale or ButtonCommand.FetchSale
+                                    or ButtonCommand.ResumeSale)
             {
                 await RunParkingAsync(button);
             }

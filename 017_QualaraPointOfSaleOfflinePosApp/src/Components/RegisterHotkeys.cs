@@ -5,36 +5,34 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
 
 /// <summary>
 /// Salgsskærmens hotkeys samlet ét sted: faste kommandoer, sider, hurtig oprettelse,
-/// betalingsmidler og varegenveje. Parrene Alt+R/F6, Alt+X/Shift+F1, Alt+F/F2, Alt+K/F3,
+/// betalingsmidler og varegenveje. Parrene Alt+X/Shift+F1, Alt+F/F2, Alt+K/F3,
 /// Alt+Z/F4 og Alt+D/F1 udfører samme kommando.
 /// </summary>
 public sealed class RegisterHotkeys
 {
 	private static readonly Dictionary<string, SaleScreenButtonCommandKind> SaleCommands = new()
 	{
-		["Alt+R"] = SaleScreenButtonCommandKind.FocusArticle,
-		["F6"] = SaleScreenButtonCommandKind.FocusArticle,
-		["Alt+U"] = SaleScreenButtonCommandKind.ReturnOnSale,
-		["Alt+Y"] = SaleScreenButtonCommandKind.CreateTag,
-		["Alt+X"] = SaleScreenButtonCommandKind.CreateAllTags,
-		["Shift+F1"] = SaleScreenButtonCommandKind.CreateAllTags,
-		["Alt+K"] = SaleScreenButtonCommandKind.ActivateCustomerContactInfo,
-		["F3"] = SaleScreenButtonCommandKind.ActivateCustomerContactInfo,
-		["Alt+F"] = SaleScreenButtonCommandKind.CreateNewCompanyCustomer,
-		["F2"] = SaleScreenButtonCommandKind.CreateNewCompanyCustomer,
-		["Alt+D"] = SaleScreenButtonCommandKind.CreateNewPersonCustomer,
-		["F1"] = SaleScreenButtonCommandKind.CreateNewPersonCustomer,
+		// Alt+R/F6 (focus the article search) and Alt+A/F11 (focus the tender) name no command of the server's
+		// SaleScreenButtonCommandKind, and the screen runs none for them.
+		["Alt+U"] = SaleScreenButtonCommandKind.RefundSaleItem,
+		["Alt+Y"] = SaleScreenButtonCommandKind.CreateOrPrintSaleItemExchangeLabels,
+		["Alt+X"] = SaleScreenButtonCommandKind.CreateOrPrintSaleExchangeLabels,
+		["Shift+F1"] = SaleScreenButtonCommandKind.CreateOrPrintSaleExchangeLabels,
+		["Alt+K"] = SaleScreenButtonCommandKind.SelectCustomer,
+		["F3"] = SaleScreenButtonCommandKind.SelectCustomer,
+		["Alt+F"] = SaleScreenButtonCommandKind.CreateOrganizationCustomer,
+		["F2"] = SaleScreenButtonCommandKind.CreateOrganizationCustomer,
+		["Alt+D"] = SaleScreenButtonCommandKind.CreatePersonCustomer,
+		["F1"] = SaleScreenButtonCommandKind.CreatePersonCustomer,
 		["Alt+Z"] = SaleScreenButtonCommandKind.OpenCashDrawer,
 		["Ctrl+D"] = SaleScreenButtonCommandKind.OpenCashDrawer,
 		["F4"] = SaleScreenButtonCommandKind.OpenCashDrawer,
-		["Alt+A"] = SaleScreenButtonCommandKind.FocusTender,
-		["F11"] = SaleScreenButtonCommandKind.FocusTender,
-		["Alt+B"] = SaleScreenButtonCommandKind.Payment,
-		["Alt+O"] = SaleScreenButtonCommandKind.RetrieveSalesOrder,
-		["Shift+F6"] = SaleScreenButtonCommandKind.RetrieveSalesOrder,
-		["F12"] = SaleScreenButtonCommandKind.DismissSale,
-		["F10"] = SaleScreenButtonCommandKind.NewSale,
-		["Ctrl+B"] = SaleScreenButtonCommandKind.Budget
+		["Alt+B"] = SaleScreenButtonCommandKind.Pay,
+		["Alt+O"] = SaleScreenButtonCommandKind.AddSalesOrderToSale,
+		["Shift+F6"] = SaleScreenButtonCommandKind.AddSalesOrderToSale,
+		["F12"] = SaleScreenButtonCommandKind.DiscardSale,
+		["F10"] = SaleScreenButtonCommandKind.ShowStartSaleScreen,
+		["Ctrl+B"] = SaleScreenButtonCommandKind.ShowBudgetOverview
 	};
 	private static readonly Dictionary<string, PosPage> Pages = new()
 	{
