@@ -208,8 +208,8 @@ export function listen(ref) {
         ref,
         functionKeys: new Set(),
         hotkeys: new Map(),
-        setFunctionKeys(keys) { this.functionKeys = new Set(keys); },
-        setHotkeys(combos) { this.hotkeys = new Map(combos.map(it => [it.toUpperCase(), it])); },
+        setFunctionKeys(keys) { listener.functionKeys = new Set(keys); },
+        setHotkeys(combos) { listener.hotkeys = new Map(combos.map(it => [it.toUpperCase(), it])); },
         setDiscardTexts(question, yes, no) { discardTexts = [question, yes, no]; },
         dispose() {
             const at = listeners.indexOf(listener);

@@ -527,7 +527,7 @@ public class ClosingDialog : ComponentBase
 				return;
 			}
 
-			_imports = await Sync.NotInSaperaAsync(register);
+			_imports = await Sync.NotInMisaviaAsync(register);
 
 			// When the server is reachable and owes nothing, counting starts at once. A null
 			// answer means the server could not be reached, and it lands on NotInSapera.
@@ -613,7 +613,7 @@ public class ClosingDialog : ComponentBase
 
 		await RunAsync(async () =>
 		{
-			var imports = await Sync.NotInSaperaAsync(register);
+			var imports = await Sync.NotInMisaviaAsync(register);
 			// Only pending imports stop the close here; failed imports the cashier already chose
 			// to leave out do not, so the "without them" path still works on a second check.
 			if (imports is not { Pending: 0 })

@@ -284,10 +284,10 @@ public partial class PosScreen
                 break;
             // Putting a sale on account requires a customer with an id; otherwise nothing is
             // added.
-            case PaymentKind.Account when Sale.Customer?.Id == null:
+            case PaymentKind.DebtorAccount when Sale.Customer?.Id == null:
                 Toast(T["Vælg en kunde for at sætte på konto"]);
                 break;
-            case PaymentKind.CreditCard:
+            case PaymentKind.Card:
                 // Card payments go through the terminal instead of being added directly; with no
                 // amount on the card, the full amount due is charged.
                 StartCardPayment(amount ?? Sale.AmountDue, option.DisplayName, option.SystemName);
@@ -601,13 +601,13 @@ public partial class PosScreen
             case AssistantCreateResultKind.PurchaseInvoice:
                 ShowDocuments(DocumentKind.PurchaseInvoices, created.Id);
                 break;
-            case AssistantCreateResultKind.SalesInvoice:
+            case AssistantCreateResultKind.Invoice:
                 OpenInvoice(created.Id);
                 break;
-            case AssistantCreateResultKind.Voucher:
+            case AssistantCreateResultKind.DraftEntry:
                 Show(PosPage.Bookkeeping);
                 break;
-            case AssistantCreateResultKind.Other:
+            case AssistantCreateResultKind.AutoSettlement:
                 break;
             default:
                 throw ExhaustiveMatch.Failed(created.Kind);
@@ -750,10 +750,10 @@ public partial class PosScreen
                 ShowDocuments(DocumentKind.PurchaseOrders);
                 break;
             case HomeTarget.UnsettledCustomers:
-                ShowUnsettled(Qualara.Accounting.Web.ServiceClients.EntryKind.Customer);
+                ShowUnsettled(Qualara.Accounting.Web.ServiceClients.EntryKind.Debtor);
                 break;
             case HomeTarget.UnsettledSuppliers:
-                ShowUnsettled(Qualara.Accounting.Web.ServiceClients.EntryKind.Supplier);
+                ShowUnsettled(Qualara.Accounting.Web.ServiceClients.EntryKind.Creditor);
                 break;
             default:
                 throw ExhaustiveMatch.Failed(target);
@@ -812,6 +812,19 @@ public partial class PosScreen
     {
         _unsettledKind = kind;
         Show(PosPage.Unsettled);
+    }
+
+    /// <summary>Viser en side fra menuen, headeren eller en anden side: dokumenterne (med et valgt dokument)
+    /// og de uudlignede poster går gennem deres egne åbnere.</summary>
+    private void ShowPage(PosPage page, DocumentKind? documents = null, int? orderId = null, int? quoteId = null,
+        Qualara.Accounting.Web.ServiceClients.EntryKind? unsettledKind = null)
+    {
+        if (page == PosPage.Documents)
+            ShowDocuments(documents ?? _documents, orderId ?? quoteId);
+        else if (page == PosPage.Unsettled && unsettledKind is { } kind)
+            ShowUnsettled(kind);
+        else
+            Show(page);
     }
 
     /// <summary>

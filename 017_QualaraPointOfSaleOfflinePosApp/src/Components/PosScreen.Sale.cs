@@ -30,7 +30,7 @@ public partial class PosScreen
 
         if (!Terminal.IsConfigured)
         {
-            Sale.AddPayment(PaymentKind.OutsideSystem, amount, displayName, systemName);
+            Sale.AddPayment(PaymentKind.Card, amount, displayName, systemName);
             return;
         }
 
@@ -63,7 +63,7 @@ public partial class PosScreen
     {
         // An approval only counts while a request is pending. A late answer after the request was
         // cleared is neither booked nor ends anything.
-        if (_terminalPayment is { } request && result?.Outcome is TerminalOutcome.Completed)
+        if (_terminalPayment is { } request && result?.Outcome is TerminalOutcome.Approved)
         {
             // The terminal's card name is added to the label only when it differs from the option
             // name. For example, "Kort" with the card name "Visa" gives "Kort (Visa)".
@@ -80,7 +80,7 @@ public partial class PosScreen
             }
             else
             {
-                Sale.AddPayment(PaymentKind.OutsideSystem, request.Amount, label, request.SystemName, result.TransactionId, null, result.CustomerReceipt);
+                Sale.AddPayment(PaymentKind.Card, request.Amount, label, request.SystemName, result.TransactionId, null, result.CustomerReceipt);
             }
 
             Toast(result.CardName is {} cardName ? T.Format("Godkendt · {0}", cardName) : T["Godkendt"]);
@@ -95,7 +95,7 @@ public partial class PosScreen
         _terminalPayment = null;
 
         // a sale the approval settled completes by itself
-        if (result?.Outcome is TerminalOutcome.Completed && Sale.CanCompleteAutomatically)
+        if (result?.Outcome is TerminalOutcome.Approved && Sale.CanCompleteAutomatically)
         {
             SaleCompleted(Sale.Complete());
         }
@@ -716,7 +716,7 @@ public partial class PosScreen
         // An empty trail label falls back to the page's own naming.
         return tab.Page == PosPage.Sale
             ? T["Kasse"]
-            : PosMenu.Crumb(tab.Page, tab.Documents, _salesOrdersCaption)?.label ?? T["Forside"];
+            : PosMenu.Crumb(tab.Page, tab.Documents, _salesOrdersCaption)?.Name ?? T["Forside"];
     }
 
     /// <summary>The tab a touch of the toggle jumps to - the right neighbour, wrapping around.</summary>

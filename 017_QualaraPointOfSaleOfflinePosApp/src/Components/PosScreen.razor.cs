@@ -69,7 +69,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private InvoiceCharge? _charge;
         private ProductHit? _hitMenu;
         private BasketLine? _lineMenu;
-        private (int, string)? _availability;
+        private (int ProductId, string Name)? _availability;
         private BasketLine? _claimLine;
         private BasketLine? _preprintedLine;
         private bool _loginRequired;
@@ -93,7 +93,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private IReadOnlyList<string>? _receipt;
         private (bool, decimal?) _payout;
         private ScreenConfiguration? _proposalConfiguration;
-        private (bool, int?) _customerDialog;
+        private (bool Open, int? Kind) _customerDialog;
         private (string, string)? _saleInformation;
         private (ProductHit Hit, CatalogProduct Product, ProductHit? Replacement, bool FocusSearch)? _phasedOut;
         private int _imageRedrawPending;
@@ -103,7 +103,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private bool _receiptFromScan;
         private SaleDetail? _saleDetail;
         private OperatorInfo? _scannedOperator;
-        private (decimal, string, string, string, bool)? _terminalPayment;
+        private (decimal Amount, string DisplayName, string SystemName, string ClientReference, bool Resume)? _terminalPayment;
         private bool _wide;
         private bool _navFolded;
         private const string NavPinnedKey = "nav_pinned";
@@ -125,6 +125,10 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private const int MaxWorkTabs = 8;
         private WorkTab? _activeTab;
         private WorkTab? _drawing;
+        private ProductsPage? _products;
+        private LabelDraftsPage? _labelDrafts;
+        private StockDraftsPage? _stockDrafts;
+        private StockTransfersPage? _stockTransfers;
         private DateTimeOffset? _newTabUntil;
 
         /// <summary>
@@ -573,7 +577,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     _closingsOpen = true;
                     break;
                 case SaleMenuItem.TerminalSettlement:
-                    await SettleTerminalAsync();
+                    await RunSettleAsync();
                     break;
                 case SaleMenuItem.LatestCardReceipt:
                     if (Receipts.LatestTerminalReceipt() is { } device)

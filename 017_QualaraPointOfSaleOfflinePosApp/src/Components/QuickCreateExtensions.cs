@@ -36,6 +36,7 @@ public static class QuickCreateExtensions
 
 public enum QuickCreateKind
 {
+	None,
 	PersonCustomer,
 	CompanyCustomer,
 	SalesOrder,

@@ -1,4 +1,5 @@
 using Qualara.Core.Contract.Api;
+using Qualara.Inventory.Common.Entities;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;

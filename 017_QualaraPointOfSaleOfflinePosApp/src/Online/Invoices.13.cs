@@ -89,7 +89,7 @@ public sealed partial class Invoices
             CustomerDescriptor? payerUpdate = null;
             if (after.OtherPayer?.ActorId is int payerId)
             {
-                (payerUpdate, resolvedPayerEmail) = await registerAccess.Session.CallAsync(clients => PayerAsync(clients, payerId));
+                (payerUpdate, resolvedPayerEmail) = await registerAccess.Session.CallAsync(clients => LoadPayerAsync(clients, payerId));
             }
 
             invoiceUpdate.OtherPayer = new Optional<CustomerDescriptor?> { Value = payerUpdate };

@@ -1,3 +1,13 @@
+using Qualara.Accounting.Web.ServiceClients;
+using Qualara.Actors.Web.ServiceClients;
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Container;
+using Qualara.Financial.Web.ServiceClients;
+using Qualara.Inventory.Web.ServiceClients;
+using Qualara.PointOfSale.OfflinePos.Orders;
+using Qualara.PointOfSale.OfflinePos.Store.Localization;
+
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
 /// <summary>Create invoices for given actors and save drafts through Sapera API.</summary>

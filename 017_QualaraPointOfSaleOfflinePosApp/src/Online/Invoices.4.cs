@@ -239,27 +239,6 @@ public sealed partial class Invoices
             throw new InvalidOperationException(Texts.LF("Sapera gemte ikke fakturaen: {0}", result.Code));
     }
 
-    /// <summary>The line's unit price without VAT less its cost price, or null when the line
-    /// has no positive quantity or a negative amount.</summary>
-    private static decimal? Profit(InvoiceItem item)
-    {
-        // Guards the division by quantity. A line with zero or negative quantity, or with a
-        // negative amount, gets no profit at all rather than a misleading figure.
-        if (item.Quantity <= 0 || item.Amount < 0)
-            return null;
-        // A VAT-exempt line counts as zero VAT even when its financial data carries a rate.
-        // Missing financial data also counts as zero.
-        var vatRate = item.IsExemptVat ? 0 : item.FinancialData?.VatRate ?? 0;
-        // Rounds the per-unit gross to cents first, then strips VAT and rounds again. With an
-        // amount of 250 for 3 units, the unit price is 83.33. At a VatRate of 25 this gives 83.33
-        // / 1.25 = 66.664, which rounds to 66.66. VatRate is divided by PageSize, so a change to
-        // PageSize changes this result.
-        var salesPrice = Math.Round(Math.Round(item.Amount / item.Quantity, 2, MidpointRounding.AwayFromZero)
-            / (1 + vatRate / PageSize), 2, MidpointRounding.AwayFromZero);
-        // A missing cost price counts as zero, so such a line reports its whole net price as
-        // profit.
-        return Math.Round(salesPrice - (item.InventoryItemData?.CostPrice ?? 0), 2, MidpointRounding.AwayFromZero);
-    }
 
     /// <summary>Asks Sapera to send the customer a payment link for the invoice. Null when the
     /// link is sent; otherwise the reason in the shop's language. A failed command is thrown

@@ -670,8 +670,4 @@ public sealed partial class Invoices
         return Math.Round(item.AmountWithoutVat - (item.HasUsedVat ? item.VatAmount : 0m) - cost * item.Quantity, 2, MidpointRounding.AwayFromZero);
     }
 
-    /// <summary>
-    /// Whitespace-only becomes null. Any other value is trimmed.
-    /// </summary>
-    private static String? Blank(String? value) => String.IsNullOrWhiteSpace(value) ? null : value.Trim();
 }

@@ -147,7 +147,7 @@ public sealed partial class Invoices
         }, "ContactPersonsAsync");
 
     /// <summary>Betaleren og navnet på dens salgsprisprofil ; null, når aktøren ikke er kunde.</summary>
-    private static async Task<(CustomerDescriptor? Customer, string? PriceTypeName)> PayerAsync(IAppContainer clients, int payerId)
+    private static async Task<(CustomerDescriptor? Customer, string? PriceTypeName)> PayerPriceTypeAsync(IAppContainer clients, int payerId)
     {
         var actor = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new GetActorsRequest
         {
@@ -220,7 +220,7 @@ public sealed partial class Invoices
         var updates = await registerAccess.Session.CallAsync(async clients =>
         {
             final = await InvoiceDetails.InvoiceHeaderAsync(clients, invoiceId, null, withCustomerAddress: false);
-            (var customer, final.SalesPriceTypeName) = await PayerAsync(clients, customerId);
+            (var customer, final.SalesPriceTypeName) = await PayerPriceTypeAsync(clients, customerId);
             // A non-customer payer leaves no price type ID. A customer keeps the loaded ID until
             // the address branch below decides it.
             final.SalesPriceTypeId = customer is null ? null : final.SalesPriceTypeId;
