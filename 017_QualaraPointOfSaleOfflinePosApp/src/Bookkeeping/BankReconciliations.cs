@@ -42,7 +42,7 @@ public sealed class BankReconciliations(RegisterAccess access)
                 IgnoreBefore = it.Draft.IgnoreEntriesBeforeDate
             }).OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase).ToList();
 
-    public async Task<int> CreateDraftAsync(string name, int accountNumber, int? targetDraftId)
+    public async Task<int> CreateDraftAsync(string name, int accountNumber, int? targetDraftId = null)
     {
         var result = await access.Session.CallAsync(
             async clients =>
@@ -51,7 +51,7 @@ public sealed class BankReconciliations(RegisterAccess access)
                 return (await api.CreateImportAccountingDraftAsync(new CreateImportAccountingDraftCommand
                 {
                     DisplayName = name.Trim(),
-                    Mode = ImportAccountingDraftMode.Register,
+                    Mode = ImportAccountingDraftMode.File,
                     ModelUpdates =
                     [
                         new ChangeImportAccountingDraftModelUpdate
@@ -117,7 +117,7 @@ public sealed class BankReconciliations(RegisterAccess access)
                     IncludesHeader = true
                 })).UnwrapValue();
             }, nameof(ImportFileAsync));
-        if (parsed.ResultCode == ParseImportAccountingFileResultCode.Excel)
+        if (parsed.ResultCode == ParseImportAccountingFileResultCode.NotSupportedFileExtension)
             throw new InvalidOperationException(Texts.L(
                 "Sapera kan ikke læse den slags fil. Brug en CSV-fil fra banken."));
         var width = parsed.Columns.Count == 0 ? 0 : parsed.Columns.Max(it => it.ColumnIndex) + 1;
@@ -146,12 +146,12 @@ public sealed class BankReconciliations(RegisterAccess access)
                         new ImportAccountingParsedColumnToKind
                         {
                             ColumnIndex = dateColumn,
-                            Kind = ImportAccountingParsedColumnKind.EntryDate
+                            Kind = ImportAccountingParsedColumnKind.FinancialDate
                         },
                         new ImportAccountingParsedColumnToKind
                         {
                             ColumnIndex = textColumn,
-                            Kind = ImportAccountingParsedColumnKind.EntryText
+                            Kind = ImportAccountingParsedColumnKind.Description
                         },
                         new ImportAccountingParsedColumnToKind
                         {
@@ -385,7 +385,6 @@ public sealed class BankReconciliations(RegisterAccess access)
         {
             ProcessImportAccountingDraftEntriesResultCode.Success => null,
             ProcessImportAccountingDraftEntriesResultCode.NothingToProcess => Texts.L("Der var intet at bogføre"),
-            ProcessImportAccountingDraftEntriesResultCode.TaskAlreadyRunning => Texts.L("Udtrækket er allerede i gang"),
             _ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(result.ResultCode)
         };
     }
@@ -412,7 +411,7 @@ public sealed class BankReconciliations(RegisterAccess access)
                 {
                     return new BankBalance(ledgerBalance, null, null, null, null, false, true);
                 }
-                if (result.ResultCode == GetResultCode.NotFound)
+                if (result.ResultCode == GetResultCode.NotExists)
                     return new BankBalance(ledgerBalance, null, null, null, null, false, false);
                 var value = result.GetValueOrDefault();
                 if (value is null)
@@ -425,7 +424,7 @@ public sealed class BankReconciliations(RegisterAccess access)
                     account.LastSynchronized,
                     account.SyncStatus,
                     value.IsManualUpdateRequired,
-                    account.SyncStatus == AiiaAccountSyncStatus.RequireLogon);
+                    account.SyncStatus == AiiaAccountSyncStatus.Failed);
             }, nameof(BalanceAsync));
 
     public async Task<IReadOnlyList<AiiaBankAccount>> AiiaAccountsAsync(int draftId)

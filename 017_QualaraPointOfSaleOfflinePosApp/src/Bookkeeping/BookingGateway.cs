@@ -46,6 +46,8 @@ public sealed class DraftLine
     public decimal? CurrencyRate { get; set; }
     public bool CurrencyChanged { get; set; }
     public List<(int ReferenceEntryId, decimal Amount)> Settlements { get; set; } = [];
+    /// <summary>The inbox mail linked to the line's appendix from its row; local only.</summary>
+    public int? MailId { get; set; }
 
     /// <summary>Amount expressed in the chosen currency.</summary>
     public decimal? CurrencyAmount => CurrencyId is { } && CurrencyRate is > 0

@@ -36,7 +36,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Bookkeeping
     public sealed record AppendixDocument(
         int Id,
         string? Name,
-        int? MediaItemId,
+        int MediaItemId,
         string? MimeType,
         DateTimeOffset? AddedAt);
 

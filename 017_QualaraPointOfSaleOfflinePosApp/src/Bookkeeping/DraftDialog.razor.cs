@@ -42,12 +42,12 @@ public class DraftDialog : ComponentBase
 	/// offered.</summary>
 	private static readonly (DefaultSelectedCellKind Those, string Label)[] Cells =
 	{
-		(DefaultSelectedCellKind.VoucherNumber, Store.Localization.Texts.K("Bilagsnr.")),
+		(DefaultSelectedCellKind.Appendix, Store.Localization.Texts.K("Bilagsnr.")),
 		(DefaultSelectedCellKind.Date, Store.Localization.Texts.K("Finansdato")),
 		(DefaultSelectedCellKind.Account, Store.Localization.Texts.K("Finanskonto")),
-		(DefaultSelectedCellKind.Type, Store.Localization.Texts.K("Type")),
+		(DefaultSelectedCellKind.EntryKind, Store.Localization.Texts.K("Type")),
 		(DefaultSelectedCellKind.Actor, Store.Localization.Texts.K("Aktør")),
-		(DefaultSelectedCellKind.SameAsAbove, Store.Localization.Texts.K("Samme som linjen over")),
+		(DefaultSelectedCellKind.SameAsLineAbove, Store.Localization.Texts.K("Samme som linjen over")),
 	};
 
 	protected override void BuildRenderTree(RenderTreeBuilder builder)

@@ -26,7 +26,7 @@ public partial class DraftEntriesEditor: IAsyncDisposable
         // Spreading is used only for a line with an amount and no settlements yet; otherwise each
         // entry defaults to its whole remaining.
         _settleToSpread = netAmount != 0 && line.Settlements.Count == 0 ? Math.Abs(netAmount) : null;
-        await RunAsync(() => ReloadOpenEntriesAsync(actorId));
+        await RunAsync(() => LoadOpenEntriesAsync(actorId, line));
     }
 
     /// <summary>Indtastet beløb for en markeret åben post — som størrelse, begrænset til postens restbeløb.</summary>

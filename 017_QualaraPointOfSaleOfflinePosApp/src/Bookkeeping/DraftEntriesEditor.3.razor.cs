@@ -52,6 +52,8 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
         __builder.AddAttribute(20, "OnAppendixRenumbership", EventCallback.Factory.Create(this, () => RenumberAppendicesAsync(Lines)));
         __builder.AddAttribute(21, "OnRowInvalidated", EventCallback.Factory.Create(this, () => StateHasChanged()));
         __builder.AddAttribute(22, "OnPasteBlock", EventCallback.Factory.Create<IReadOnlyList<IReadOnlyList<string>>>(this, rows => ApplyPasteAsync(line, rows)));
+        // Focus in a row makes its line the current one, which the header buttons act on.
+        __builder.AddAttribute(23, "OnSelect", EventCallback.Factory.Create(this, () => _current = line));
         // The key is what keeps a cell's focus and selection with the same row when the rows are
         // re-sorted.
         __builder.SetKey(key);
@@ -99,8 +101,8 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
         // sent for booking. Problems left from the appendices just booked are replaced by what the
         // booking reports.
         _problems = [.. _problems.Where(it => invalid.Contains(it.AppendixNo)), .. outcomes.Problems];
-        // Warnings still count as a booking, so they get the same count message as success.
-        if (outcomes.Result is BookDraftEntriesResultCode.Success or BookDraftEntriesResultCode.Warnings)
+        // A partial booking still counts as a booking, so it gets the same count message as success.
+        if (outcomes.Result is BookDraftEntriesResultCode.Success or BookDraftEntriesResultCode.PartlyBooked)
         {
             _message = T.Format("{0} bilag er bogført; {1} bilag blev ikke bogført.", valid.Count, invalid.Count);
         }

@@ -121,6 +121,16 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
                 Errors.Log(e);
             }
 
+            // The mails a row can link to its appendix. Without them the editor still opens.
+            try
+            {
+                _inboxMails = (await Inbox.ListAsync(MailFolder.Open)).Where(it => it.CanProcess).ToList();
+            }
+            catch (Exception e) when (e is not OutOfMemoryException and not OfflineException)
+            {
+                Errors.Log(e);
+            }
+
             await ReloadAsync();
             await CheckPaymentDraftAsync();
 
@@ -268,15 +278,15 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
                 // in Sapera.
                 _error = T.Format("Bilag {0} er ikke gemt i Sapera endnu.", appendixNo.Value);
             }
-            else if (found.Value.HasBooked && !found.Value.WasSentByUs)
+            else if (found.Value.HasBookedEntries && !found.Value.IsAdmin)
             {
-                // The entry holds booked postings that did not come from here.
+                // The entry holds booked postings, which only an administrator may renumber.
                 _error = T.Format("Bilag {0} indeholder bogførte posteringer.", appendixNo.Value)
                     + " " + T["Kontakt en administrator."];
             }
             else
             {
-                _renumber = new Renumbering(appendixNo.Value, found.Value.AppendixId, found.Value.HasBooked, false);
+                _renumber = new Renumbering(appendixNo.Value, found.Value.Id, found.Value.HasBookedEntries, false);
                 _renumberTo = appendixNo;
             }
         }

@@ -52,7 +52,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
         get
         {
             DraftLine? current = _current;
-            // General lines have no customer or supplier, so they can never be settled.
+            // Financial lines have no customer or supplier, so they can never be settled.
             return current is { CanEdit: true } && current.ActorId != null &&
                    current.Kind is EntryKind.Debtor or EntryKind.Creditor;
         }
@@ -284,19 +284,19 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
             // A result code not listed here throws. RunAsync then reports it as an error.
             _message = result.Result switch
             {
-                BookDraftEntriesResultCode.WrittenWithReceipt => T.Format(
+                BookDraftEntriesResultCode.Success => T.Format(
                     "Kladden er bogført (bogføring {0}).",
                     result.BookingOperationId?.ToString(CultureInfo.InvariantCulture) ?? "–"),
-                BookDraftEntriesResultCode.PartiallyBooked => T[
+                BookDraftEntriesResultCode.PartlyBooked => T[
                     "Kladden er delvist bogført; bilagene herunder blev ikke bogført."],
                 BookDraftEntriesResultCode.NothingToBook => T["Der var intet at bogføre."],
-                BookDraftEntriesResultCode.WrittenWithReceiptNotReceived or
-                    BookDraftEntriesResultCode.BookedWithouReceiptNotReceived => null,
+                BookDraftEntriesResultCode.Fail or
+                    BookDraftEntriesResultCode.ExportValidationError => null,
                 _ => throw ExhaustiveMatch.Failed(result.Result)
             };
-            // The not-received codes show an error instead of a message. The reload still follows.
-            if (result.Result is BookDraftEntriesResultCode.WrittenWithReceiptNotReceived
-                or BookDraftEntriesResultCode.BookedWithouReceiptNotReceived)
+            // The failure codes show an error instead of a message. The reload still follows.
+            if (result.Result is BookDraftEntriesResultCode.Fail
+                or BookDraftEntriesResultCode.ExportValidationError)
                 _error = T["Sapera bogførte ikke kladden. Se bilagene herunder."];
             await ReloadAsync();
             _focus = FirstCell();
@@ -313,9 +313,9 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
         {
             BookingOutcome result = await Books.BookAppendicesAsync(Draft.Id, [appendix]);
             _problems = result.Problems;
-            // PartiallyBooked counts as success for a single appendix.
-            if (result.Result is BookDraftEntriesResultCode.WrittenWithReceipt
-                or BookDraftEntriesResultCode.PartiallyBooked)
+            // PartlyBooked counts as success for a single appendix.
+            if (result.Result is BookDraftEntriesResultCode.Success
+                or BookDraftEntriesResultCode.PartlyBooked)
                 _message = T.Format("Bilag {0} er bogført.", appendix);
             else
                 _error = T.Format("Sapera bogførte ikke bilag {0}.", appendix);
@@ -405,8 +405,8 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
             return;
 
         line.Kind = (EntryKind)kind;
-        // A general line has no customer or supplier.
-        if (line.Kind == EntryKind.General)
+        // A financial line has no customer or supplier.
+        if (line.Kind == EntryKind.Financial)
             line.ActorId = null;
     }
 
@@ -518,10 +518,10 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     private string FirstCell() =>
         Draft.DefaultCell switch
         {
-            DefaultSelectedCellKind.General => "date",
+            DefaultSelectedCellKind.Date => "date",
             DefaultSelectedCellKind.Account => "account",
-            DefaultSelectedCellKind.NextAppendix or DefaultSelectedCellKind.Appendix => "appendix",
-            DefaultSelectedCellKind.Kind => "kind",
+            DefaultSelectedCellKind.SameAsLineAbove or DefaultSelectedCellKind.Appendix => "appendix",
+            DefaultSelectedCellKind.EntryKind => "kind",
             DefaultSelectedCellKind.Actor => "actor",
             _ => throw ExhaustiveMatch.Failed(Draft.DefaultCell)
         };
@@ -552,7 +552,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
             {
                 "appendix" => line.AppendixNo is null,
                 "account" => line.AccountId is null,
-                "actor" => line.Kind != EntryKind.General && line.ActorId is null,
+                "actor" => line.Kind != EntryKind.Financial && line.ActorId is null,
                 "amount" => line.Amount == 0,
                 "text" => string.IsNullOrWhiteSpace(line.Description),
                 _ => false

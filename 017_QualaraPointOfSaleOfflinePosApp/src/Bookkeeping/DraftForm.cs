@@ -3,7 +3,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Bookkeeping;
 using Qualara.Accounting.Web.ServiceClients;
 
 /// <summary>
-/// Editable fields for creating a draft; the default cell starts at Debit.
+/// Editable fields for creating a draft; the default cell starts at the date.
 /// </summary>
 public sealed class DraftForm
 {
@@ -11,5 +11,5 @@ public sealed class DraftForm
     public string Identifier { get; set; } = "";
     public int? NumberSeriesId { get; set; }
     public int? DraftTypeId { get; set; }
-    public DefaultSelectedCellKind DefaultCell { get; set; } = DefaultSelectedCellKind.Debit;
+    public DefaultSelectedCellKind DefaultCell { get; set; } = DefaultSelectedCellKind.Date;
 }

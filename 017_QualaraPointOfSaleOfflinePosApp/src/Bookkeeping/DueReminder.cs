@@ -20,8 +20,8 @@ public sealed record DueReminder(
     public int ActorId { get; init; }
 
     /// <summary>Mahnbar nur in den offenen Stufen, sofern keine spätere unbeglichene Zahlung vorliegt.</summary>
-    public bool CanRemind => State is EntriesCurrentReminderKind.Due
-        or EntriesCurrentReminderKind.PreDue
-        or EntriesCurrentReminderKind.Reminder
+    public bool CanRemind => State is EntriesCurrentReminderKind.NoReminder
+        or EntriesCurrentReminderKind.Reminder1
+        or EntriesCurrentReminderKind.Reminder2
         && !HasLaterUnsettledPayment;
 }

@@ -167,7 +167,7 @@ public sealed class Interest
                 var command = new StartInterestCalculationCommand
                 {
                     CriteriaKind = customerIds.Count > 0
-                        ? StartInterestCalculationCriteriaKind.Customers
+                        ? StartInterestCalculationCriteriaKind.CustomerIds
                         : StartInterestCalculationCriteriaKind.DebtorCategory,
                     DraftId = draftId,
                     DefaultRate = rate,
@@ -230,7 +230,7 @@ public sealed class Interest
         while (System.DateTimeOffset.UtcNow < until)
         {
             status = await StatusAsync(runId);
-            if (status?.State is BulkOperationState.Success or BulkOperationState.Failed)
+            if (status?.State is BulkOperationState.Completed or BulkOperationState.Failed)
                 return status;
             // The delay runs after a non-final status, so the first status is read straight away.
             await Task.Delay(System.TimeSpan.FromSeconds(1));
@@ -345,7 +345,7 @@ public sealed class Interest
             GetActorsAsync(new()
             {
                 Ids = ids.ToOptional<IList<int>>(),
-                PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.IncludeMinimumProperties
+                PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.FieldSet
             })).
             UnwrapValue();
         return actors.ToDictionary(it => it.Id, it => Qualara.PointOfSale.OfflinePos.App.Online.Customers.Item(it).Name);

@@ -441,9 +441,9 @@ public class InterestPanel : ComponentBase
 			_setup = await InterestCalc.SetupAsync();
 			_categories = await InterestCalc.CategoriesAsync();
 			_drafts = await InterestCalc.DraftChoicesAsync();
-			(_rate, _minimum, _draftId) = (_setup.Value.Rate, _setup.Value.MinimumAmount, _setup.Value.DraftId ?? 0);
+			(_rate, _minimum, _draftId) = (_setup.Rate, _setup.MinimumAmount, _setup.DraftId ?? 0);
 			// Only the date part is kept, to fit the date input.
-			_excludeBefore = _setup.Value.ExcludeEarlierThan?.Date;
+			_excludeBefore = _setup.ExcludeEarlierThan?.Date;
 			// The runs are loaded last, so a failure in any earlier call leaves _runs null until
 			// the catch sets it.
 			_runs = await InterestCalc.RunsAsync();
@@ -491,21 +491,21 @@ public class InterestPanel : ComponentBase
 		try
 		{
 			InterestStart result = await InterestCalc.StartAsync(
-				category: _byCustomers ? null : _category,
+				categorySystemName: _byCustomers ? null : _category,
 				customerIds: _byCustomers ? _customers.Select(it => it.Id).ToList() : [],
 				draftId: _draftId,
-				defaultRate: rate,
+				rate: rate,
 				minimumAmount: minimum,
 				excludeEarlierThan: _excludeBefore is { } at ? new DateTimeOffset(at) : null,
-				skipPendingSettlementCheck: skipPendingCheck,
+				skipPendingCheck: skipPendingCheck,
 				setup: _setup);
 
 			// Starting it is a default for the next run too.
-			_setup = _setup.Value with { Rate = rate, MinimumAmount = minimum };
+			_setup = _setup with { Rate = rate, MinimumAmount = minimum };
 
 			switch (result.Kind)
 			{
-				case StartInterestCalculationResultKind.Started:
+				case StartInterestCalculationResultKind.Success:
 					// Renders the busy state before the possibly long wait on the run.
 					StateHasChanged();
 					// If there is no run id, nothing is awaited. The null then falls to the "still
@@ -528,11 +528,11 @@ public class InterestPanel : ComponentBase
 					};
 					break;
 
-				case StartInterestCalculationResultKind.NoTransactions:
+				case StartInterestCalculationResultKind.NoDebtors:
 					_message = T["Der er ingen debitorer for det valgte."];
 					break;
 
-				case StartInterestCalculationResultKind.Blocked:
+				case StartInterestCalculationResultKind.DebtorsHavePendingSettlements:
 					_pending = result.DebtorsWithPendingSettlements;
 					break;
 

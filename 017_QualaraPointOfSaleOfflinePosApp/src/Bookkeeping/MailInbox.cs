@@ -150,9 +150,9 @@ public sealed class MailInbox
         // any non-digit left after stripping skips the CVR lookup entirely and falls through to
         // the name.
         if (!string.IsNullOrWhiteSpace(identifier) && identifier.All(char.IsDigit) &&
-            await FindSupplierAsync(identifier, ActorPatternKind.CvrNumber) is { } byCvr) return byCvr;
+            await FindSupplierAsync(identifier, ActorPatternKind.OrganizationalIdentifier) is { } byCvr) return byCvr;
         if (!string.IsNullOrWhiteSpace(mail.Extract?.SupplierName) &&
-            await FindSupplierAsync(mail.Extract.SupplierName, ActorPatternKind.Name) is { } byName) return byName;
+            await FindSupplierAsync(mail.Extract.SupplierName, ActorPatternKind.OrganizationName) is { } byName) return byName;
         // With no extract and no sender address, the result is null and no lookup is made.
         return string.IsNullOrWhiteSpace(mail.SenderEmail)
             ? null
@@ -307,9 +307,9 @@ public sealed class MailInbox
         return result switch
         {
             StartIncomingEmailMessageDataExtractionResultCode.Success => null,
-            StartIncomingEmailMessageDataExtractionResultCode.NotSupportedByConfiguration =>
+            StartIncomingEmailMessageDataExtractionResultCode.NotEnabledBySettings =>
                 Texts.L("Aflæsning af PDF'er er slået fra i Saperas opsætning af indbakken."),
-            StartIncomingEmailMessageDataExtractionResultCode.NoPdfAvailable =>
+            StartIncomingEmailMessageDataExtractionResultCode.NoPdfAttachment =>
                 Texts.L("Mailen har ingen PDF at aflæse."),
             _ => throw ExhaustiveMatch.Failed(result),
         };
@@ -330,7 +330,7 @@ public sealed class MailInbox
         return result switch
         {
             SplitIncomingEmailMessageByPdfAttachmentsResultCode.Success => null,
-            SplitIncomingEmailMessageByPdfAttachmentsResultCode.NotEnoughPdfAttachments =>
+            SplitIncomingEmailMessageByPdfAttachmentsResultCode.NoPdfAttachments =>
                 Texts.L("Mailen har ingen PDF'er at opdele efter."),
             _ => throw ExhaustiveMatch.Failed(result),
         };

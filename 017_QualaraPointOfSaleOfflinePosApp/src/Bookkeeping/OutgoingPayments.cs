@@ -37,7 +37,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
     /// opened for payment, oldest first.</summary>
     public async Task<IReadOnlyList<PayableEntry>> EntriesAsync()
     {
-        return await _access.Session.CallAsync(async clients =>
+        return await _access.Session.CallAsync<IReadOnlyList<PayableEntry>>(async clients =>
         {
             var entries = new List<FinancialEntry>();
             var offset = 0;
@@ -50,7 +50,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
                     {
                         Offset = offset,
                         Count = PageSize,
-                        EntryKind = EntryKind.CreditorLiability,
+                        EntryKind = EntryKind.Creditor,
                         OrganizationalUnitIds = new List<int> { _access.OrganizationalUnitId }
                     })).UnwrapValue().Entries;
                 entries.AddRange(page);
@@ -86,7 +86,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
             var open = entries
                 .Where(it => it.ActorId.HasValue)
                 .Select(it => (Entry: it, Remaining: Settlements.Remaining(
-                    it.Amount, EntryKind.CreditorLiability, settled.GetValueOrDefault(it.Id))))
+                    it.Amount, EntryKind.Creditor, settled.GetValueOrDefault(it.Id))))
                 .Where(it => it.Remaining < 0 && it.Entry.Amount < 0)
                 .ToList();
             if (open.Count == 0)
@@ -182,7 +182,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
                 AgentProfileId = profile,
                 OrganizationalUnitSettings = ouSettings,
                 PaymentEntriesDetails = details,
-                FileGenerationOptions = OutgoingPaymentFileGenerationOptions.NoFiles
+                FileGenerationOptions = OutgoingPaymentFileGenerationOptions.DoNotGenerateFile
             })).UnwrapValue();
 
             if (result.Kind != GenerateOutgoingPaymentResultKind.Success)
@@ -277,7 +277,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
                          .GetPurchaseInvoicesByIdentifiersAsync(new GetPurchaseInvoicesByIdentifiersRequest
                          {
                              Identifiers = identifiers.ToList(),
-                             PropertiesToLoad = PurchaseInvoiceProperties.None
+                             PropertiesToLoad = PurchaseInvoiceProperties.Basic
                          })).UnwrapValue().Select(it => it.GetValueOrDefault()).OfType<PurchaseInvoice>())
                 invoices[invoice.Id] = invoice.Identifier;
         }
@@ -286,7 +286,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
         {
             // Unknown invoices get no error text. Instead they mark the identifier as not found,
             // and the caller then treats the entry as a manual one.
-            if (error.Kind == GenerateOutgoingPaymentResultKind.UnknownInvoice)
+            if (error.Kind == GenerateOutgoingPaymentResultKind.InvoicesNotFound)
             {
                 notFound.UnionWith(error.NotFoundInvoiceIdentifiers ?? Array.Empty<string>());
                 continue;
@@ -316,7 +316,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
                 new GetActorsRequest
                 {
                     Ids = chunk,
-                    PropertiesToLoad = ActorProperties.Person | ActorProperties.Organization | ActorProperties.PaymentInfo,
+                    PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.PaymentInfo,
                     IncludeArchived = true
                 })).UnwrapValue();
             foreach (var actor in result)
@@ -328,7 +328,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
     private static OutgoingPaymentEntryDetails InvoiceEntry(PayableEntry entry) => new()
     {
         InvoiceIdentifier = entry.Invoice,
-        Kind = CreateOutgoingPaymentEntryKind.PurchaseInvoiceEntry,
+        Kind = CreateOutgoingPaymentEntryKind.FromInvoice,
         DueDate = entry.DueDate
     };
 
@@ -383,7 +383,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
     {
         InvoiceIdentifier = choice.Invoice
             ?? throw new InvalidOperationException(Texts.L("Skriv fakturanummeret")),
-        Kind = CreateOutgoingPaymentEntryKind.ManualEntry,
+        Kind = CreateOutgoingPaymentEntryKind.Manual,
         DueDate = choice.Entry.DueDate,
         ManualEntryDetails = manual
     };
@@ -409,27 +409,27 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
     private static string ResultText(GenerateOutgoingPaymentResultKind kind) => kind switch
     {
         GenerateOutgoingPaymentResultKind.Success => Texts.L("Udbetaling er oprettet"),
-        GenerateOutgoingPaymentResultKind.SupplierMissingPaymentDetails =>
+        GenerateOutgoingPaymentResultKind.SupplierLacksPaymentInfo =>
             Texts.L("Leverandøren har hverken bankkonto eller FIK"),
-        GenerateOutgoingPaymentResultKind.SupplierMissingInformation =>
+        GenerateOutgoingPaymentResultKind.InvoiceLacksSupplier =>
             Texts.L("Købsfaktura har ikke leverandør info"),
-        GenerateOutgoingPaymentResultKind.UnsupportedInvoicePaymentMethod =>
+        GenerateOutgoingPaymentResultKind.InvoiceHasInvalidPaymentKind =>
             Texts.L("Købsfakturas betalingstype er ikke understøttet"),
-        GenerateOutgoingPaymentResultKind.InvalidInvoiceState =>
+        GenerateOutgoingPaymentResultKind.InvoiceHasInvalidState =>
             Texts.L("Faktura er i ugyldig tilstand"),
-        GenerateOutgoingPaymentResultKind.InvoiceAlreadyPaid or GenerateOutgoingPaymentResultKind.InvoicesAlreadyPaid =>
+        GenerateOutgoingPaymentResultKind.InvoiceAlreadyUsedInPayment or GenerateOutgoingPaymentResultKind.InvoiceIdentifiersAlreadyUsedInPayment =>
             Texts.L("Fakturaen er betalt"),
-        GenerateOutgoingPaymentResultKind.InvoiceMissingCurrencyIso =>
+        GenerateOutgoingPaymentResultKind.InvoiceCurrencyLacksIsoCode =>
             Texts.L("Fakturaens valuta mangler en ISO-kode, som kræves til IBAN-betalinger"),
-        GenerateOutgoingPaymentResultKind.DocumentTypeDoesNotSupportFikPayment =>
+        GenerateOutgoingPaymentResultKind.InvoicePaymentKindNotSupportedByBankFormat =>
             Texts.L("Det valgte bankformat understøtter ikke FIK-betalinger"),
-        GenerateOutgoingPaymentResultKind.SupplierMissingName =>
+        GenerateOutgoingPaymentResultKind.InvoiceSupplierLacksName =>
             Texts.L("Leverandørnavn mangler"),
-        GenerateOutgoingPaymentResultKind.SupplierMissingAddress =>
+        GenerateOutgoingPaymentResultKind.InvoiceSupplierLacksPaymentAddress =>
             Texts.L("Leverandøradresse mangler postdistrikt eller land"),
-        GenerateOutgoingPaymentResultKind.InvalidIbanOrBicOnInvoice =>
+        GenerateOutgoingPaymentResultKind.InvoiceHasInvalidPaymentRequisites =>
             Texts.L("IBAN eller BIC på fakturaen er ikke gyldig"),
-        GenerateOutgoingPaymentResultKind.BankAccountSetupDoesNotExist =>
+        GenerateOutgoingPaymentResultKind.OrganizationalUnitLacksPaymentAddress =>
             Texts.L("Bankkonto er ikke konfigureret for aktuel org. unit"),
         _ => Texts.LF("Sapera kunne ikke danne udbetalingen ({0})", kind.ToString())
     };

@@ -71,7 +71,7 @@ public sealed class PostingArchive
                     {
                         OrganizationalUnitId = access.OrganizationalUnitId.ToOptional(),
                         PropertiesToLoad = AccountingMetadataRecordModelProperties
-                            .Sale_CashPayment_DraftEntry_Export_Settings.ToOptional()
+                            .ExportAfterBookSettings.ToOptional()
                     })).UnwrapValue().GetValueOrDefault();
             var result = new HashSet<BookingExportTarget>();
             // Each target counts only when its setting is explicitly true; a missing record or
@@ -224,7 +224,7 @@ public sealed class PostingArchive
             (await clients.Resolve<IDraftEntryApiServiceAsyncClient>().GetDraftEntriesPageAsync(new GetDraftEntriesPageRequest
             {
                 Offset = 0, Count = PageSize, AppendixId = appendix.Id.ToOptional(), IncludeBooked = false.ToOptional(),
-                PropertiesToLoad = (DraftEntryPropertiesToLoad.Basic | DraftEntryPropertiesToLoad.Default).ToOptional()
+                PropertiesToLoad = (DraftEntryPropertiesToLoad.Accounts | DraftEntryPropertiesToLoad.VatType | DraftEntryPropertiesToLoad.EntryType).ToOptional()
             })).UnwrapValue())!;
         var drafted = draft.Entries.Select(it => new BookedEntry(
             it.Id, appendix.AppendixNo, it.FinancialDate, it.Account?.Number, it.Account?.DisplayName, it.Description ?? "",
@@ -260,7 +260,7 @@ public sealed class PostingArchive
     {
         var result = await access.Session.CallAsync(async clients =>
             (await clients.Resolve<IAccountingAppendixAttachmentApiServiceAsyncClient>().GetAccountingAppendixAttachmentsAsync(
-                new GetAccountingAppendixAttachmentsRequest { AppendixIdOrNumber = appendixId, Kind = AppendixIdOrNumberKind.Id })).UnwrapValue());
+                new GetAccountingAppendixAttachmentsRequest { AppendixIdOrNumber = appendixId, Kind = AppendixIdOrNumberKind.AppendixId })).UnwrapValue());
         // A reply with no attachment list yields an empty list.
         return (result!.Attachments ?? Array.Empty<AccountingAppendixAttachment>())
             .Select(it => new AppendixDocument(

@@ -107,12 +107,12 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 			{
 				DraftId = draftId,
 			})).UnwrapValue());
-		// A delete that needs a restart is still reported as done.
+		// A draft that is already gone is reported as done.
 		return code switch
 		{
-			DeleteResultCode.Ok => null,
-			DeleteResultCode.OkRestartRequired => null,
-			DeleteResultCode.NotDeletable => Texts.L("Kladden er i brug (posteringer, kasser eller opsætning) og kan ikke slettes"),
+			DeleteResultCode.Success => null,
+			DeleteResultCode.EntityNotExists => null,
+			DeleteResultCode.EntityInUse => Texts.L("Kladden er i brug (posteringer, kasser eller opsætning) og kan ikke slettes"),
 			_ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(code),
 		};
 	}
@@ -203,7 +203,7 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 				Offset = 0, Count = 20,
 				RoleSystemName = (kind == EntryKind.Debtor ? "Customer" : "Supplier").ToOptional(),
 				SearchPattern = search.Trim().ToOptional(),
-				PropertiesToLoad = ActorProperties.BaseProperties,
+				PropertiesToLoad = ActorProperties.FieldSet,
 			})).UnwrapValue())!;
 		return page.Entries
 			.Select(it => new LedgerActor(it.Id, Customers.Item(it).Name))
@@ -223,7 +223,7 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 				Offset = 0, Count = ids.Count,
 				ActorIds = ids.ToList().ToOptional<IList<int>>(),
 				IncludeArchived = true.ToOptional(),
-				PropertiesToLoad = ActorProperties.BaseProperties,
+				PropertiesToLoad = ActorProperties.FieldSet,
 			})).UnwrapValue())!;
 		// ToDictionary throws if Sapera returns the same actor twice.
 		return page.Entries.ToDictionary(it => it.Id, it => (string?)Customers.Item(it).Name);
@@ -320,7 +320,7 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 			Response<CheckAppendixHasFinancialEntriesResult> hasFinancialEntries = await clients.Resolve<IAppendixApiServiceAsyncClient>()
 				.CheckAppendixHasFinancialEntriesAsync(new CheckAppendixHasFinancialEntriesRequest { AppendixId = appendix.Id });
 			CheckAppendixHasFinancialEntriesResult check = hasFinancialEntries.UnwrapValue();
-			if (check.ResultCode == CheckAppendixHasFinancialEntriesResultCode.NotEnoughPermissions)
+			if (check.ResultCode == CheckAppendixHasFinancialEntriesResultCode.InsufficientPermissions)
 				throw new InvalidOperationException(Texts.L("Du har ikke adgang til bilaget."));
 
 			// A register with no user id is never counted as an administrator.
@@ -339,10 +339,10 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 			})).UnwrapValue())!;
 		return result.ResultCode switch
 		{
-			ChangeAppendixNumberResultCode.Ok => null,
-			ChangeAppendixNumberResultCode.AppendixWithNumberExists => Texts.LF("Bilagsnummer {0} er allerede i brug", newNumber),
-			ChangeAppendixNumberResultCode.AppendixWithNumberFoundInOtherCounters => Texts.LF("Bilagsnummer {0} er i konflikt med en anden nummerserie", newNumber),
-			ChangeAppendixNumberResultCode.AppendixManualChangeOfBookedEntriesProhibited => Texts.LF("Bilag {0} indeholder bogførte posteringer.", appendixNo),
+			ChangeAppendixNumberResultCode.Success => null,
+			ChangeAppendixNumberResultCode.NewAppendixNumberAlreadyUsed => Texts.LF("Bilagsnummer {0} er allerede i brug", newNumber),
+			ChangeAppendixNumberResultCode.NewAppendixNumberInRangeOfOtherNumberSeries => Texts.LF("Bilagsnummer {0} er i konflikt med en anden nummerserie", newNumber),
+			ChangeAppendixNumberResultCode.AppendixContainsBookedEntries => Texts.LF("Bilag {0} indeholder bogførte posteringer.", appendixNo),
 			_ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(result.ResultCode),
 		};
 	}
@@ -360,8 +360,8 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 				(await clients.Resolve<IDraftEntryApiServiceAsyncClient>().GetDraftEntriesPageAsync(new GetDraftEntriesPageRequest
 				{
 					Offset = offset, Count = PageSize, DraftId = draftId.ToOptional(), IncludeBooked = false.ToOptional(),
-					PropertiesToLoad = (DraftEntryPropertiesToLoad.AppendixNumberData | DraftEntryPropertiesToLoad.CustodianData
-						| DraftEntryPropertiesToLoad.CurrencyData | DraftEntryPropertiesToLoad.PlannedSettlementData).ToOptional(),
+					PropertiesToLoad = (DraftEntryPropertiesToLoad.Appendix | DraftEntryPropertiesToLoad.EntryType | DraftEntryPropertiesToLoad.Accounts
+						| DraftEntryPropertiesToLoad.VatType | DraftEntryPropertiesToLoad.PlannedSettlements).ToOptional(),
 				})).UnwrapValue())!;
 
 			lines.AddRange(page.Entries.Select(Line));
@@ -463,8 +463,8 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 			{
 				DraftId = draftId,
 			})).UnwrapValue())!;
-		// Any code other than Ok is reported as a used-up number series.
-		if (result.ResultCode != NextAccountingAppendixNumberResultCode.Ok)
+		// Any code other than Success is reported as a used-up number series.
+		if (result.ResultCode != NextAccountingAppendixNumberResultCode.Success)
 			throw new InvalidOperationException(Texts.L("Kladdens bilagsnummerserie er brugt op"));
 		return result.NextAppendixNumber;
 	}
@@ -505,7 +505,7 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 					// A success without appendix results means no problems were found.
 					return Problems(state.ValidationResult?.AppendixResults ?? []);
 				case DraftValidationRequisitionStateKind.Failed:
-				case DraftValidationRequisitionStateKind.Exception:
+				case DraftValidationRequisitionStateKind.Obsolete:
 					throw new InvalidOperationException(Texts.LF("Sapera kunne ikke validere kladden: {0}", state.Error ?? state.RequisitionState.ToString()));
 				case DraftValidationRequisitionStateKind.InProgress:
 					// The cancellation token only cuts the wait between polls; a call already sent
@@ -544,11 +544,11 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 			{
 				case DraftEntriesBookingRequisitionStateKind.Success:
 					BookDraftEntriesResult? booked = state.BookingResult;
-					// A success without a booking result counts as an Ok booking with no problems.
-					return new BookingOutcome(booked?.ResultCode ?? BookDraftEntriesResultCode.Ok, booked?.BookingOperationId,
+					// A success without a booking result counts as a successful booking with no problems.
+					return new BookingOutcome(booked?.ResultCode ?? BookDraftEntriesResultCode.Success, booked?.BookingOperationId,
 						Problems(booked?.AppendixResults ?? []), started.Code == StartDraftBookingResultCode.PendingRequisitionExists);
 				case DraftEntriesBookingRequisitionStateKind.Failed:
-				case DraftEntriesBookingRequisitionStateKind.Exception:
+				case DraftEntriesBookingRequisitionStateKind.Obsolete:
 					throw new InvalidOperationException(Texts.LF("Sapera kunne ikke bogføre kladden: {0}", state.Error ?? state.State.ToString()));
 				case DraftEntriesBookingRequisitionStateKind.InProgress:
 					await Task.Delay(TimeSpan.FromSeconds(1), time, cancellation);
@@ -654,7 +654,7 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 
 	/// The line's planned settlements, as the optional the entry commands take.
 	private static Optional<IList<DraftEntryPlannedSettlementSource>> PlannedSettlements(DraftLine line) =>
-		line.Settlements.Select(it => new DraftEntryPlannedSettlementSource { EntryId = it.EntryId, Amount = it.Amount })
+		line.Settlements.Select(it => new DraftEntryPlannedSettlementSource { EntryId = it.ReferenceEntryId, Amount = it.Amount })
 			.ToList().ToOptional<IList<DraftEntryPlannedSettlementSource>>();
 
 	private static DraftLine Line(DraftEntry it) => new()

@@ -210,7 +210,7 @@ public sealed class RecurringAppendices(RegisterAccess access)
         // error.
         return result switch
         {
-            DeleteResultCode.Success or DeleteResultCode.Missing => null,
+            DeleteResultCode.Success or DeleteResultCode.EntityNotExists => null,
             _ => LF("Skabelonen kunne ikke slettes ({0})", result)
         };
     }
@@ -263,13 +263,13 @@ public sealed class RecurringAppendices(RegisterAccess access)
     }
 
     /// <summary>Seneste forekomster med skabelonens navn, eventuelt kun for én skabelon, nyeste først.</summary>
-    public async Task<IReadOnlyList<RecurringOccurrence>> OccurrencesAsync(int? templateId) =>
+    public async Task<IReadOnlyList<RecurringOccurrence>> OccurrencesAsync(int? templateId = null) =>
         await access.Session.CallAsync(async clients =>
             (await clients.Resolve<IRecurringAppendixApiServiceAsyncClient>().GetRecurringAppendixOccurrencePageAsync(new GetRecurringAppendixOccurrencePageRequest
             {
                 Offset = 0, Count = PageSize,
                 SortInfo = [new RecurringAppendixOccurrenceSortInfo { Property = RecurringAppendixOccurrenceSortProperty.OccurrenceDate, SortDirection = SortDirection.Descending }],
-                TemplateIds = templateId is { } one ? [one] : null,
+                TemplateIds = templateId is { } one ? Optional.NewList(one) : null,
                 OrganizationalUnitId = access.OrganizationalUnitId
             })).UnwrapValue().Entries.Select(it =>
                 new RecurringOccurrence(it.Id, it.TemplateDisplayName, DateOnly.FromDateTime(it.OccurrenceDate),

@@ -90,14 +90,14 @@ public sealed class Reminders
     {
         var result = (await clients.Resolve<IReminderOperationApiServiceAsyncClient>().PerformReminderAsync(new PerformReminderCommand
         {
-            IdsToInclude = entryIds,
+            IdsToInclude = entryIds.ToOptional(),
         })).UnwrapValue();
 
         switch (result.Kind)
         {
-            case ExecuteReminderResultKind.NoRemindersToExecute:
+            case ExecuteReminderResultKind.NothingToProcess:
                 return (Array.Empty<PerformedReminder>(), Texts.L("Der er ingen rykkere at køre for de valgte."));
-            case ExecuteReminderResultKind.MissingReminderSetup:
+            case ExecuteReminderResultKind.MissingSetup:
                 // Both missing-setup lists are merged and deduplicated by display value, so a unit
                 // lacking both the draft and the fee account is named once.
                 var missing = (result.OrganizationalUnitsWithMissingReminderDraft ?? new List<EntityDescriptor>())
@@ -106,7 +106,7 @@ public sealed class Reminders
                 return (Array.Empty<PerformedReminder>(), Texts.LF("Rykkeropsætningen mangler (rykkerkladde eller gebyrkonto) for: {0}", string.Join(", ", missing)));
             // Each PerformedReminder takes its kind from the first entry only; an operation with
             // no entries gives a count of 0 and a null kind.
-            case ExecuteReminderResultKind.Executed:
+            case ExecuteReminderResultKind.Success:
             {
                 var operations = result.PerformedReminders ?? new List<DebtorReminderOperation>();
                 var names = await NamesAsync(clients, operations.Select(it => it.ActorId));
@@ -135,13 +135,13 @@ public sealed class Reminders
         var actors = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new GetActorsRequest
         {
             Ids = new List<int> { reminder.ActorId },
-            PropertiesToLoad = ActorProperties.Emails | ActorProperties.Organization,
+            PropertiesToLoad = ActorProperties.Emails | ActorProperties.FieldSet,
         })).UnwrapValue();
         var emails = (actors.FirstOrDefault() ?? throw new InvalidOperationException(Texts.L("Debitoren findes ikke længere i Sapera."))).Emails
             ?? new List<ActorEmail>();
-        // Address preference: a Recipient email first, then Work, then whatever email comes first.
-        var debtorEmail = emails.FirstOrDefault(it => it.Kind == EmailKind.Recipient)
-            ?? emails.FirstOrDefault(it => it.Kind == EmailKind.Work)
+        // Address preference: an Invoice email first, then Primary, then whatever email comes first.
+        var debtorEmail = emails.FirstOrDefault(it => it.Kind == EmailKind.Invoice)
+            ?? emails.FirstOrDefault(it => it.Kind == EmailKind.Primary)
             ?? emails.FirstOrDefault();
         var debtorAddress = debtorEmail?.Email?.Address;
         if (string.IsNullOrWhiteSpace(debtorAddress))
@@ -234,7 +234,7 @@ public sealed class Reminders
         var actors = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new GetActorsRequest
         {
             Ids = ids,
-            PropertiesToLoad = ActorProperties.Organization,
+            PropertiesToLoad = ActorProperties.FieldSet,
         })).UnwrapValue();
         // Actors the service does not return have no key here, so callers fall back to the numeric
         // actor id through GetValueOrDefault.

@@ -300,14 +300,14 @@ public class RemindersPage : ComponentBase {
     /// listed, so a new enum member must be added here or rendering that row will fail.
     /// </summary>
     private string StateName(EntriesCurrentReminderKind state) => T[state switch {
-        EntriesCurrentReminderKind.None => "Ingen rykker",
-        EntriesCurrentReminderKind.AwaitingFirst => "Afventer 1. rykker",
-        EntriesCurrentReminderKind.FirstSent => "1. rykker sendt",
-        EntriesCurrentReminderKind.AwaitingSecond => "Afventer 2. rykker",
-        EntriesCurrentReminderKind.SecondSent => "2. rykker sendt",
-        EntriesCurrentReminderKind.AwaitingThird => "Afventer 3. rykker",
-        EntriesCurrentReminderKind.ThirdSent => "3. rykker sendt",
-        EntriesCurrentReminderKind.AllSent => "Alle rykkere sendt",
+        EntriesCurrentReminderKind.NoReminder => "Ingen rykker",
+        EntriesCurrentReminderKind.PendingReminder1 => "Afventer 1. rykker",
+        EntriesCurrentReminderKind.Reminder1 => "1. rykker sendt",
+        EntriesCurrentReminderKind.PendingReminder2 => "Afventer 2. rykker",
+        EntriesCurrentReminderKind.Reminder2 => "2. rykker sendt",
+        EntriesCurrentReminderKind.PendingReminder3 => "Afventer 3. rykker",
+        EntriesCurrentReminderKind.Reminder3 => "3. rykker sendt",
+        EntriesCurrentReminderKind.AllRemindersSent => "Alle rykkere sendt",
         _ => throw ExhaustiveMatch.Failed(state)
     }];
 
@@ -315,9 +315,9 @@ public class RemindersPage : ComponentBase {
     /// Same exhaustive mapping for the reminder level shown in the history and performed lists.
     /// </summary>
     private string KindName(DebtorReminderKind kind) => T[kind switch {
-        DebtorReminderKind.First => "1. rykker",
-        DebtorReminderKind.Second => "2. rykker",
-        DebtorReminderKind.Third => "3. rykker",
+        DebtorReminderKind.Reminder1 => "1. rykker",
+        DebtorReminderKind.Reminder2 => "2. rykker",
+        DebtorReminderKind.Reminder3 => "3. rykker",
         _ => throw ExhaustiveMatch.Failed(kind)
     }];
 
@@ -391,7 +391,7 @@ public class RemindersPage : ComponentBase {
                 builder.OpenElement(37, "button");
                 builder.AddAttribute(38, "class", "reminders-settle-internal");
                 builder.AddAttribute(39, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this,
-                    () => SettleAllAsync(DueEntriesAutomaticSettlementMode.Internal)));
+                    () => SettleAllAsync(DueEntriesAutomaticSettlementMode.AppendixInternal)));
                 builder.AddContent(40, T["Udfør intern udligning"]);
                 builder.CloseElement();
                 builder.AddMarkupContent(41, "\n\t\t\t\t\t");

@@ -76,7 +76,7 @@ public sealed class StockAppendices(RegisterAccess access, SnapshotCatalog catal
         // instead of failing the whole appendix.
         try
         {
-            return catalog.GetProduct(productId).Name;
+            return catalog.GetProduct(productId, null).Name;
         }
         catch (InvalidOperationException)
         {

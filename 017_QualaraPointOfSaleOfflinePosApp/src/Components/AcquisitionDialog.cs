@@ -22,7 +22,7 @@ public class AcquisitionDialog : ComponentBase
 	[Parameter, EditorRequired] public EventCallback<Qualara.PointOfSale.OfflinePos.App.Sales.SaleAcquisition?> OnDone { get; set; }
 	[Parameter, EditorRequired] public EventCallback OnClose { get; set; }
 
-	private SaleAcquisitionKind _kind = SaleAcquisitionKind.Pickup;
+	private SaleAcquisitionKind _kind = SaleAcquisitionKind.Shop;
 	private SaleDeliveryState? _state;
 	private DateTimeOffset _time;
 
@@ -42,8 +42,8 @@ public class AcquisitionDialog : ComponentBase
 		builder.OpenElement(7, "div");
 		builder.AddAttribute(8, "class", "pos-choice");
 		builder.OpenElement(9, "button");
-		builder.AddAttribute(10, "class", "pos-secondary " + (_kind == SaleAcquisitionKind.Pickup ? "pos-chosen" : ""));
-		builder.AddAttribute(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _kind = SaleAcquisitionKind.Pickup; }));
+		builder.AddAttribute(10, "class", "pos-secondary " + (_kind == SaleAcquisitionKind.Shop ? "pos-chosen" : ""));
+		builder.AddAttribute(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _kind = SaleAcquisitionKind.Shop; }));
 		builder.AddContent(12, T["Afhentning i butikken"]);
 		builder.CloseElement();
 		builder.OpenElement(13, "button");
@@ -65,8 +65,8 @@ public class AcquisitionDialog : ComponentBase
 			// A null state reads as zero here, so Planned shows as chosen until another state is
 			// picked.
 			builder.AddAttribute(22, "class", "pos-secondary acquisition-state-planned "
-				+ (_state.GetValueOrDefault() is 0 or SaleDeliveryState.Planned ? "pos-chosen" : ""));
-			builder.AddAttribute(23, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _state = SaleDeliveryState.Planned; }));
+				+ (_state.GetValueOrDefault() is 0 or SaleDeliveryState.NotStarted ? "pos-chosen" : ""));
+			builder.AddAttribute(23, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _state = SaleDeliveryState.NotStarted; }));
 			builder.AddContent(24, T["Planlagt"]);
 			builder.CloseElement();
 			builder.OpenElement(25, "button");
@@ -151,7 +151,7 @@ public class AcquisitionDialog : ComponentBase
 	protected override void OnInitialized()
 	{
 		// With no current value, the dialog opens as a pickup planned about 30 minutes ahead.
-		_kind = Current?.Kind ?? SaleAcquisitionKind.Pickup;
+		_kind = Current?.Kind ?? SaleAcquisitionKind.Shop;
 		_state = Current?.DeliveryState;
 		_time = Current?.PlannedAt ?? Rounded(30);
 	}

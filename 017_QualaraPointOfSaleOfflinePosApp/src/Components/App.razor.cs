@@ -33,7 +33,7 @@ public sealed class WorkTab(int id)
 	/// <summary>
 	/// Defaults to invoices rather than the enum's zero value, so a new tab starts on that list.
 	/// </summary>
-	public EntryKind UnsettledKind { get; set; } = EntryKind.Invoice;
+	public EntryKind UnsettledKind { get; set; } = EntryKind.Debtor;
 
 	public HomeTileKind HomeList { get; set; }
 

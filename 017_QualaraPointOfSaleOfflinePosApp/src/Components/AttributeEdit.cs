@@ -66,16 +66,16 @@ public sealed class AttributeEdit
         bool flag;
         switch (this.Kind)
         {
-            case ProductAttributeKind.Text:
-            case ProductAttributeKind.MultilineText:
-            case ProductAttributeKind.RichText:
+            case ProductAttributeKind.String:
+            case ProductAttributeKind.Memo:
+            case ProductAttributeKind.Url:
                 // Text kinds always take the text, so a null or empty reading overwrites what the
                 // operator had.
                 this.Text = t;
                 break;
 
-            case ProductAttributeKind.Number:
-            case ProductAttributeKind.TimeDuration:
+            case ProductAttributeKind.Decimal:
+            case ProductAttributeKind.Int:
                 if (value is IConvertible && value is not string && value is not bool && value is not DateTime)
                 {
                     // Any numeric value other than a string, bool or date is converted as is, with
@@ -102,7 +102,7 @@ public sealed class AttributeEdit
                 }
                 break;
 
-            case ProductAttributeKind.Flag:
+            case ProductAttributeKind.Boolean:
                 // Text that bool.TryParse rejects leaves the flag as it was, rather than clearing
                 // it.
                 this.Flag = value is bool yes ? yes : (bool.TryParse(t, out flag) ? flag : this.Flag);

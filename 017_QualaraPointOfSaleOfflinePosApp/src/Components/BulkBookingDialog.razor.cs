@@ -228,7 +228,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     // second run. Also disabled when no selected invoice goes by EAN.
                     __builder.AddAttribute(98, "disabled", _busy || estimate.Ean == 0);
                     // Restricts the run to invoices sent by EAN.
-                    __builder.AddAttribute<MouseEventArgs>(99, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => BookAsync(SendBookedInvoiceMethod.EanSend))));
+                    __builder.AddAttribute<MouseEventArgs>(99, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => BookAsync(SendBookedInvoiceMethod.Ean))));
                     __builder.AddContent(100, (object)T.Format("Kun EAN ({0})", (object[])new object[1]
                     {
                         estimate.Ean

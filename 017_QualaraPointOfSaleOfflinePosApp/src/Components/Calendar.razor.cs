@@ -160,7 +160,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
     /// <summary>A <see cref="TaskStateKind"/> as the tone of its badge.</summary>
     private static string Tone(TaskStateKind kind) => kind switch
     {
-        TaskStateKind.Occupied => "info",
+        TaskStateKind.InProgress => "info",
         TaskStateKind.Done => "ok",
         _ => "neutral",
     };

@@ -54,7 +54,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
                                            " " + (_open == item ? "cal-card-on" : "") +
                                            " " + (_moving == item ? "cal-card-moving" : "") +
                                            " " + (_picked.Contains(Key(item)) ? "cal-card-picked" : "") +
-                                           " " + (item.StateKind == Scheduling.Web.ServiceClients.TaskStateKind.Completed
+                                           " " + (item.StateKind == Scheduling.Web.ServiceClients.TaskStateKind.Done
                                                ? "cal-card-done"
                                                : "") +
                                            " " + (item.IsBlocked ? "cal-card-blocked" : ""));

@@ -9,10 +9,9 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
 public partial class CalendarPage : IAsyncDisposable
 {
 	/// <summary>
-	/// The day view reuses the single-column renderer for the current date, scoped to the person
-	/// chosen in the filter.
+	/// The day view is the day grid for the current date, one column per person the filter shows.
 	/// </summary>
-	private RenderFragment DayView() => __builder => DayColumn(_date, _filter.Person);
+	private RenderFragment DayView() => __builder => BuildDay(__builder);
 
 	private RenderFragment WeekView() => __builder =>
 	{
@@ -140,9 +139,9 @@ public partial class CalendarPage : IAsyncDisposable
 		{
 			__builder.OpenElement(20, "div");
 			__builder.AddAttribute(21, "class", $"cal-floating-cell {(_moving is not null ? "cal-drop" : "")}");
-			__builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => TapAsync(Start(day), allDay: true, who: WhosePerson)));
+			__builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => TapAsync(Start(day), true, WhosePerson)));
 			__builder.AddEventPreventDefaultAttribute(23, "ondragover", true);
-			__builder.AddAttribute(24, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this, () => DragDropAsync(Start(day), allDay: true, who: WhosePerson)));
+			__builder.AddAttribute(24, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this, () => DragDropAsync(Start(day), true, WhosePerson)));
 			// Only untimed items go in the all-day row; timed items are laid out in the half-hour
 			// columns below.
 			foreach (var item in items.Where(it => !it.IsTimed && OnDay(it, day)))
@@ -189,9 +188,9 @@ public partial class CalendarPage : IAsyncDisposable
 				__builder.OpenElement(41, "div");
 				__builder.AddAttribute(42, "class", $"cal-slot {(_moving is not null ? "cal-drop" : "")}");
 				__builder.AddAttribute(43, "style", $"top: {Px(half * HourHeight / 2)}; height: {Px(HourHeight / 2)}");
-				__builder.AddAttribute(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => TapAsync(at, allDay: false, who: WhosePerson)));
+				__builder.AddAttribute(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => TapAsync(at, false, WhosePerson)));
 				__builder.AddEventPreventDefaultAttribute(45, "ondragover", true);
-				__builder.AddAttribute(46, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this, () => DragDropAsync(at, allDay: false, who: WhosePerson)));
+				__builder.AddAttribute(46, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this, () => DragDropAsync(at, false, WhosePerson)));
 				__builder.CloseElement();
 			}
 

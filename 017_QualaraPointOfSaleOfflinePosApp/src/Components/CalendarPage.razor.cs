@@ -501,7 +501,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
             return false;
         }
 
-        if (_filter.OnlyOpen && it.StateKind == TaskStateKind.Completed)
+        if (_filter.OnlyOpen && it.StateKind == TaskStateKind.Done)
         {
             return false;
         }

@@ -653,7 +653,7 @@ public class ClosingDialog : ComponentBase
 			// When Sapera returns no identifier, the numeric id is used, so the done text and the
 			// Z-report always have a number.
 			var closingId = string.IsNullOrWhiteSpace(booked.Identifier) ? id.ToString(CultureInfo.InvariantCulture) : booked.Identifier;
-			_done = new Done(closingId, booked.State == Qualara.PointOfSale.Web.ServiceClients.SettlementState.Booked, booked.State.ToString());
+			_done = new Done(closingId, booked.State == Qualara.PointOfSale.Web.ServiceClients.SettlementState.AppendixesAccepted, booked.State.ToString());
 			_step = Step.Done;
 
 			var slip = Reports.ZReport(closingId, start.From, booked.SettlementDate, start.Model, _comment);

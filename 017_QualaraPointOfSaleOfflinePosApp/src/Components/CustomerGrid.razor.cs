@@ -64,15 +64,15 @@ public partial class CustomerGrid
     /// The states a customer can be enabled in. They go to the server with the filter, as the grid itself can only filter
     /// the rows that are already loaded.
     /// </summary>
-    static readonly ActorEnabledState[] EnabledStates = [ActorEnabledState.Active, ActorEnabledState.Disabled];
+    static readonly ActorEnabledState[] EnabledStates = [ActorEnabledState.Enabled, ActorEnabledState.Disabled];
 
     /// <summary>What the filter is before the grid has reported its state.</summary>
-    static readonly ActorEnabledState[] DefaultEnabledStates = [ActorEnabledState.Active];
+    static readonly ActorEnabledState[] DefaultEnabledStates = [ActorEnabledState.Enabled];
 
     /// <summary><see cref="EnabledStates"/>, by name — how the chosen ones are told from the filter menu.</summary>
     string EnabledStateName(ActorEnabledState state) => state switch
     {
-        ActorEnabledState.Active => T["Aktiv"],
+        ActorEnabledState.Enabled => T["Aktiv"],
         ActorEnabledState.Disabled => T["Deaktiveret"],
         ActorEnabledState.NotSupported => T["Ikke understøttet"],
         _ => throw ExhaustiveMatch.Failed(state),
@@ -438,12 +438,12 @@ public partial class CustomerGrid
     /// </summary>
     string ReminderName(ActorCurrentReminderKind kind) => T[kind switch
     {
-        ActorCurrentReminderKind.None => Texts.K("Ingen rykker"),
-        ActorCurrentReminderKind.AwaitingReminder1 => Texts.K("Afventer 1. rykker"),
+        ActorCurrentReminderKind.NoReminder => Texts.K("Ingen rykker"),
+        ActorCurrentReminderKind.PendingReminder1 => Texts.K("Afventer 1. rykker"),
         ActorCurrentReminderKind.Reminder1 => Texts.K("1. rykker sendt"),
-        ActorCurrentReminderKind.AwaitingReminder2 => Texts.K("Afventer 2. rykker"),
+        ActorCurrentReminderKind.PendingReminder2 => Texts.K("Afventer 2. rykker"),
         ActorCurrentReminderKind.Reminder2 => Texts.K("2. rykker sendt"),
-        ActorCurrentReminderKind.AwaitingReminder3 => Texts.K("Afventer 3. rykker"),
+        ActorCurrentReminderKind.PendingReminder3 => Texts.K("Afventer 3. rykker"),
         ActorCurrentReminderKind.Reminder3 => Texts.K("3. rykker sendt"),
         ActorCurrentReminderKind.AllRemindersSent => Texts.K("Alle rykkere sendt"),
         _ => throw ExhaustiveMatch.Failed(kind),

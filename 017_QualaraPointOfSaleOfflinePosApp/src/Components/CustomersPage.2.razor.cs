@@ -16,23 +16,23 @@ public partial class CustomersPage : ComponentBase
     private static readonly CultureInfo Danish = CultureInfo.GetCultureInfo("da-DK");
 
     /// <summary>The tab names with their display texts.</summary>
-    private static readonly (string Name, string Text)[] Tabs =
+    private static readonly (string Tab, string Title)[] Tabs =
     [
-        ("Sales", "Salg".K()), ("SalesOrders", "Salgsordrer".K()), ("SalesOrderQuotes", "Tilbud".K()),
-        ("Invoices", "Fakturaer".K()), ("ActorFinancialEntreis", "Posteringer".K()),
-        ("ProductInstances", "Serienummervarer".K()), ("EntityNotes", "Noter".K()),
-        ("ActorAttachments", "Vedhæftninger".K()), ("InventoryClaims", "Reklamationer".K()),
-        ("InventoryEntries", "Lagerposteringer".K()), ("CustomerSubscriptions", "Abonnementer".K()),
-        ("CustomerRentalContracts", "Lejekontrakter".K()), ("Surveys", "".K()), ("SmsMessages", "SMS".K()),
-        ("Dispatches", "Leveringer".K()), ("CustomerDiscounts", "Rabatter".K()),
-        ("LoyaltyPrograms", "Fordelsprogrammer".K()), ("Tasks", "Opgaver".K()),
-        ("ContactPersons", "Kontaktpersoner".K()), ("ActorFinancialAddress", "Adresser".K()),
-        ("CustomerSentEmails", "Sendte mails".K()), ("InterestHistory", "Renter".K()),
+        ("Sales", Texts.K("Salg")), ("SalesOrders", Texts.K("Salgsordrer")), ("SalesOrderQuotes", Texts.K("Tilbud")),
+        ("Invoices", Texts.K("Fakturaer")), ("ActorFinancialEntreis", Texts.K("Posteringer")),
+        ("ProductInstances", Texts.K("Serienummervarer")), ("EntityNotes", Texts.K("Noter")),
+        ("ActorAttachments", Texts.K("Vedhæftninger")), ("InventoryClaims", Texts.K("Reklamationer")),
+        ("InventoryEntries", Texts.K("Lagerposteringer")), ("CustomerSubscriptions", Texts.K("Abonnementer")),
+        ("CustomerRentalContracts", Texts.K("Lejekontrakter")), ("Surveys", Texts.K("")), ("SmsMessages", Texts.K("SMS")),
+        ("Dispatches", Texts.K("Leveringer")), ("CustomerDiscounts", Texts.K("Rabatter")),
+        ("LoyaltyPrograms", Texts.K("Fordelsprogrammer")), ("Tasks", Texts.K("Opgaver")),
+        ("ContactPersons", Texts.K("Kontaktpersoner")), ("ActorFinancialAddress", Texts.K("Adresser")),
+        ("CustomerSentEmails", Texts.K("Sendte mails")), ("InterestHistory", Texts.K("Renter")),
     ];
 
     /// <summary>The tabs loaded from the server: every tab except contact persons and interest history.</summary>
     private static readonly HashSet<string> SaperaTabs =
-        Tabs.Select(it => it.Name).Where(it => it is not ("ContactPersons" or "InterestHistory")).ToHashSet();
+        Tabs.Select(it => it.Tab).Where(it => it is not ("ContactPersons" or "InterestHistory")).ToHashSet();
 
     private async Task SaveNewAsync()
     {

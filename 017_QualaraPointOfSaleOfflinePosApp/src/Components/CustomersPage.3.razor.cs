@@ -42,13 +42,13 @@ public partial class CustomersPage
                             _entries ??= await CustomerList.EntriesAsync(c.Id);
                             break;
                         case "Invoices":
-                            _invoices ??= await InvoiceList.ListAsync(customer: c.Id);
+                            _invoices ??= await InvoiceList.ListAsync("", customerId: c.Id);
                             break;
                         case "ProductInstances":
-                            _instances ??= await Instances.ListAsync(customer: c.Id);
+                            _instances ??= await Instances.ListAsync(null, ownerId: c.Id);
                             break;
                         case "InventoryClaims":
-                            _claims ??= await ClaimList.ListAsync(customer: c.Id);
+                            _claims ??= await ClaimList.ListAsync(null, customerId: c.Id);
                             break;
                         case "InventoryEntries":
                             _stock ??= await StockHistory.ForCustomerAsync(c.Id);
@@ -65,7 +65,7 @@ public partial class CustomersPage
                             // Rentals and subscriptions share one field, so both tabs always
                             // reload; caching with ??= would show the other tab's list after
                             // switching between them.
-                            _subscriptions = await Lists.CustomerSubscriptionsAsync(c.Id, Qualara.Financial.Web.ServiceClients.SalesSubscriptionKind.Rental);
+                            _subscriptions = await Lists.CustomerSubscriptionsAsync(c.Id, Qualara.Financial.Web.ServiceClients.SalesSubscriptionKind.Rent);
                             break;
                         case "SmsMessages":
                             _sms ??= await Lists.CustomerSmsAsync(c.Id);

@@ -288,11 +288,11 @@ public partial class CustomersPage : ComponentBase
                     // Only active customers are archived and only archived ones are restored; the
                     // call is skipped when none qualify.
                     if (ticked.Where(it => it.State == CustomerState.Active).Select(it => it.Id).ToList() is { Count: > 0 } archive)
-                        await CustomerList.ArchiveAsync(archive, archived: true);
+                        await CustomerList.ArchiveAsync(archive, archive: true);
                     break;
                 case CustomerBulkAction.Unarchive:
                     if (ticked.Where(it => it.State == CustomerState.Archived).Select(it => it.Id).ToList() is { Count: > 0 } unarchive)
-                        await CustomerList.ArchiveAsync(unarchive, archived: false);
+                        await CustomerList.ArchiveAsync(unarchive, archive: false);
                     break;
                 case CustomerBulkAction.Delete:
                     List<string> refused = [];
@@ -311,9 +311,9 @@ public partial class CustomersPage : ComponentBase
                     var (failures, refusal) = await CustomerList.BulkAsync(
                         action switch
                         {
-                            CustomerBulkAction.Enable => ActorBulkOperationAction.EnableCustomers,
-                            CustomerBulkAction.Disable => ActorBulkOperationAction.DisableCustomers,
-                            _ => ActorBulkOperationAction.EnableCustomersWithConsent
+                            CustomerBulkAction.Enable => ActorBulkOperationAction.Enable,
+                            CustomerBulkAction.Disable => ActorBulkOperationAction.Disable,
+                            _ => ActorBulkOperationAction.EnableWithConsent
                         },
                         ticked.Select(it => it.Id).ToList());
                     // A refusal of the whole job wins over a count of customers that failed one by
@@ -369,7 +369,7 @@ public partial class CustomersPage : ComponentBase
         try
         {
             var rendered = await Reports.RenderAsync(report.Id, report.Name + " · " + customer.Name,
-                [new ReportArgument("selectedEntityId", ReportParameterKind.EntityRef, customer.Id)]);
+                [new ReportArgument("selectedEntityId", ReportParameterKind.Integer, customer.Id)]);
             // The PDF is shown inline as a data URL.
             _customerPreview = "data:application/pdf;base64," + Convert.ToBase64String(rendered.Pdf);
         }
@@ -439,12 +439,12 @@ public partial class CustomersPage : ComponentBase
         _settling = false;
         // Reloads only when settling actually changed something.
         if (changed)
-            await SavedAsync();
+            await SaveEditAsync();
     }
 
     private async Task MergedAsync(int intoId)
     {
-        await SavedAsync();
+        await SaveEditAsync();
         // After a merge the surviving customer's card is edited; set after the reload so the
         // reload cannot override it.
         _editing = intoId;   // the survivor's card, not the deleted one

@@ -131,7 +131,7 @@ public class DashboardPage : ComponentBase
 					builder.AddAttribute(31, "style", "flex: 0 0 calc(" + widget.WidthPercent.ToString() + "% - 10px)");
 					switch (widget.Kind)
 					{
-						case UiWidgetKind.ReportPdf when widget.ReportSystemName is { } report:
+						case UiWidgetKind.Report when widget.ReportSystemName is { } report:
 							if (_reports.TryGetValue(report, out var content))
 							{
 								// Cached values that are not data URIs are error messages and are
@@ -163,7 +163,7 @@ public class DashboardPage : ComponentBase
 
 						// Only absolute http or https addresses are framed; anything else falls
 						// through to the default "shown in Sapera" notice.
-						case UiWidgetKind.Url when widget.Url != null
+						case UiWidgetKind.ExternalUrl when widget.Url != null
 						                          && Uri.TryCreate(widget.Url, UriKind.Absolute, out var address)
 						                          && (address.Scheme == "https" || address.Scheme == "http"):
 							builder.OpenElement(42, "iframe");
@@ -214,7 +214,7 @@ public class DashboardPage : ComponentBase
 							}
 							break;
 
-						case UiWidgetKind.SalesOrders:
+						case UiWidgetKind.SalesOrderList:
 							builder.OpenElement(66, "h4");
 							builder.OpenComponent<Icon>(67);
 							builder.AddComponentParameter(68, "Name", "file");
@@ -258,7 +258,7 @@ public class DashboardPage : ComponentBase
 
 						// A Power BI widget with no report name falls through to the default
 						// notice.
-						case UiWidgetKind.PowerBi when !string.IsNullOrEmpty(widget.PowerBiReport):
+						case UiWidgetKind.PowerBiReport when !string.IsNullOrEmpty(widget.PowerBiReport):
 							builder.OpenComponent<PowerBiWidget>(91);
 							builder.AddComponentParameter(92, "ReportSystemName", widget.PowerBiReport);
 							builder.CloseComponent();
@@ -335,7 +335,7 @@ public class DashboardPage : ComponentBase
 		var widgets = _rows.SelectMany(it => it.Widgets).ToList();
 
 		// Åbne salgsordrer: én forespørgsel tegner alle sådanne widgets.
-		if (widgets.Any(it => it.Kind == UiWidgetKind.SalesOrders))
+		if (widgets.Any(it => it.Kind == UiWidgetKind.SalesOrderList))
 		{
 			try
 			{
@@ -352,7 +352,7 @@ public class DashboardPage : ComponentBase
 		}
 
 		// Én PDF pr. rapport, også når den optræder flere gange.
-		foreach (var report in widgets.Where(it => it.Kind == UiWidgetKind.ReportPdf)
+		foreach (var report in widgets.Where(it => it.Kind == UiWidgetKind.Report)
 			                        .Select(it => it.ReportSystemName).OfType<string>().Distinct())
 		{
 			// A report already cached, including one that failed earlier, is not asked for again.

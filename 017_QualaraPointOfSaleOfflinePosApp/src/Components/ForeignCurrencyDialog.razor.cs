@@ -158,8 +158,8 @@ public class ForeignCurrencyDialog : ComponentBase
 						ForeignCurrencyId = currencyId,
 						Amount = Math.Max(0, Sale.AmountDue)
 					})).UnwrapValue();
-				if (converted.ResultCode != ConvertMoneyAmountResultCode.Ok)
-					throw new SaperaCallException(T.Format("Sapera har ingen kurs for valutaen ({0}).",
+				if (converted.ResultCode != ConvertMoneyAmountResultCode.Success)
+					throw new MisaviaRefusedException(T.Format("Sapera har ingen kurs for valutaen ({0}).",
 						converted.ResultCode));
 
 				// Label falls back from ISO code to display name to the id, e.g. "#7", when the
@@ -211,7 +211,7 @@ public class ForeignCurrencyDialog : ComponentBase
 					})).UnwrapValue());
 			// When no rate is found, the earlier amount, rate and foreign value stay as they were;
 			// only the error is set.
-			if (converted.ResultCode != ConvertMoneyAmountResultCode.Ok)
+			if (converted.ResultCode != ConvertMoneyAmountResultCode.Success)
 			{
 				_error = T.Format("Sapera har ingen kurs for valutaen ({0}).", converted.ResultCode);
 				return;

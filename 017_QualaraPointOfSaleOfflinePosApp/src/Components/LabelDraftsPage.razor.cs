@@ -731,7 +731,7 @@ public class LabelDraftsPage : ComponentBase
 	private Task ChooseStockDraftAsync(LabelDraftLine line) => RunAsync(async () =>
 	{
 		var drafts = (await StockDrafts.ListAsync())
-			.Where(it => it.DraftKind == Qualara.Inventory.Web.ServiceClients.StockDraftKind.Arrival).ToList();
+			.Where(it => it.DraftKind == Qualara.Inventory.Web.ServiceClients.StockDraftKind.Delivery).ToList();
 		_toStock = (line, drafts);
 	});
 

@@ -68,7 +68,7 @@ public partial class LoyaltyPointsDialog : Microsoft.AspNetCore.Components.Compo
 			// Earlier loyalty payments on this sale store their points in Reference, so they are
 			// taken off the Sapera balance. A reference that does not parse as an integer counts
 			// as 0.
-			var redeemed = this.Sale.Payments.Where(it => it.Kind == PaymentKind.Loyalty)
+			var redeemed = this.Sale.Payments.Where(it => it.Kind == PaymentKind.LoyaltyPoints)
 				.Sum(it => int.TryParse(it.Reference, out var p) ? p : 0);
 			// Clamped at 0 so redemptions above the balance never show a negative amount. Example:
 			// balance 500, already redeemed 200 gives 300.
@@ -97,7 +97,7 @@ public partial class LoyaltyPointsDialog : Microsoft.AspNetCore.Components.Compo
 		var points = this._points!.Value;
 		// The points go in Reference in invariant culture, the format the redeemed sum in
 		// OnInitializedAsync parses back.
-		this.Sale.AddPayment(PaymentKind.Loyalty, this.Amount,
+		this.Sale.AddPayment(PaymentKind.LoyaltyPoints, this.Amount,
 			this.T.Format("{0} ({1:N0} point)", this.Option.DisplayName, points), this.Option.SystemName,
 			points.ToString(CultureInfo.InvariantCulture));
 		// OnPaid runs before OnClose so the caller sees the payment while the dialog is still

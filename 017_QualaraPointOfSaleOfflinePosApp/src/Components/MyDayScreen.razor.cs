@@ -863,8 +863,8 @@ public class MyDayScreen : ComponentBase, IAsyncDisposable
 	/// rest neutral.</summary>
 	private static string Tone(TaskStateKind kind) => kind switch
 	{
-		TaskStateKind.Working => "info",
-		TaskStateKind.Completed => "ok",
+		TaskStateKind.InProgress => "info",
+		TaskStateKind.Done => "ok",
 		_ => "neutral",
 	};
 

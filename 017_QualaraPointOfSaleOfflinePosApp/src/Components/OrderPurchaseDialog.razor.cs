@@ -175,7 +175,7 @@ public partial class OrderPurchaseDialog : ComponentBase
 	{
 		// Input that is empty or fails to parse becomes a quantity of 0, so the row no longer
 		// counts towards enabling the order button.
-		row.Quantity = AmountInput.Parse(e.Value?.ToString() ?? "") ?? 0m;
+		row.Quantity = Qualara.PointOfSale.OfflinePos.Shared.NumberExpression.Evaluate(e.Value?.ToString() ?? "") ?? 0m;
 	}
 
 	private async Task OrderAsync()

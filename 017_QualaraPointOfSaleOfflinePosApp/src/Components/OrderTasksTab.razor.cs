@@ -210,8 +210,8 @@ public partial class OrderTasksTab : ComponentBase
                 null,
                 start,
                 Math.Max(form.Minutes, 0),
-                IsSpecial: false,
-                AssigneeUserId: form.ToMe ? Access.UserId ?? 0 : 0));
+                IsFloating: false,
+                UserId: form.ToMe ? Access.UserId ?? 0 : 0));
             _new = null;
             _message = T.Format("{0} er lagt på ordren.", form.Title.Trim());
         });
@@ -261,7 +261,7 @@ public partial class OrderTasksTab : ComponentBase
     /// <summary>Whether the task's type can be finished: only one with a state of that kind.</summary>
     private bool CanComplete(OrderTask item)
         => _types.FirstOrDefault(it => it.Id == item.TypeId) is { } type
-           && type.States.Any(it => it.Kind == TaskStateKind.Completed);
+           && type.States.Any(it => it.Kind == TaskStateKind.Done);
 
     private async Task DeleteAsync(OrderTask item)
     {

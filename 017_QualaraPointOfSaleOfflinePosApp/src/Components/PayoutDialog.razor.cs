@@ -34,8 +34,8 @@ public class PayoutDialog : ComponentBase
 	[Inject] private UiErrors Errors { get; set; }
 	[Inject] private Texts T { get; set; }
 
-	/// <summary>	Kun betalingsformer af typen Offline eller Rewards; findes ingen, bruges kontant. </summary>
-	private IEnumerable<PaymentOption> Options => (PaymentOptions.Where(it => it.Type is Accounting.Web.ServiceClients.PaymentOptionType.Offline or Accounting.Web.ServiceClients.PaymentOptionType.Rewards)).DefaultIfEmpty(new PaymentOption("cash", "Kontant", Accounting.Web.ServiceClients.PaymentOptionType.Offline, 0, true));
+	/// <summary>	Kun betalingsformer af typen Cash eller NotIntegrated; findes ingen, bruges kontant. </summary>
+	private IEnumerable<PaymentOption> Options => (PaymentOptions.Where(it => it.Type is Store.Snapshot.PaymentOptionType.Cash or Store.Snapshot.PaymentOptionType.NotIntegrated)).DefaultIfEmpty(new PaymentOption("cash", "Kontant", Store.Snapshot.PaymentOptionType.Cash, 0, true));
 
 	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{

@@ -269,7 +269,7 @@ public class PosMenu : ComponentBase, IDisposable
 						Entry(PosPage.ApprovalRequests, T["Godkendelser"], online),
 						Document(DocumentKind.PurchaseOrders, T["Indkøbsordrer"])
 					} : [],
-					..loggedIn && permissions.FinancialEntries ? new[] { new MenuEntry("Unsettled", T["Udligning"], Page == PosPage.Unsettled, online, () => OnShowUnsettled.InvokeAsync(EntryKind.Unsettled)) } : []
+					..loggedIn && permissions.FinancialEntries ? new[] { new MenuEntry("Unsettled", T["Udligning"], Page == PosPage.Unsettled, online, () => OnShowUnsettled.InvokeAsync(EntryKind.Debtor)) } : []
 				]),
 
 			new(

@@ -53,7 +53,7 @@ public class PreprintedLabelDialog : ComponentBase
 				_error = T.Format("Byttemærket {0} sidder allerede på salget", label.Identifier);
 				return;
 			}
-			Sale.AttachExchangeLabels((Line, label));
+			Sale.AttachExchangeLabels([(Line, label)]);
 			await OnAdded.InvokeAsync(label.Identifier);
 		}
 		catch (OfflineException)

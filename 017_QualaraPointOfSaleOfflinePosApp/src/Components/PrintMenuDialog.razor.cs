@@ -148,7 +148,7 @@ public class PrintMenuDialog : ComponentBase
 					}
 					builder.CloseElement();
 				}
-				else if (parameter.Kind == ReportParameterKind.Date)
+				else if (parameter.Kind == ReportParameterKind.DateTime)
 				{
 					builder.OpenElement(46, "input");
 					builder.AddAttribute(47, "class", "pos-field");
@@ -157,7 +157,7 @@ public class PrintMenuDialog : ComponentBase
 					builder.AddAttribute(50, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => _values[parameter.Name] = e.Value?.ToString()!));
 					builder.CloseElement();
 				}
-				else if (parameter.Kind == ReportParameterKind.YesNo)
+				else if (parameter.Kind == ReportParameterKind.Boolean)
 				{
 					builder.OpenElement(51, "input");
 					builder.AddAttribute(52, "type", "checkbox");
@@ -171,7 +171,7 @@ public class PrintMenuDialog : ComponentBase
 				{
 					// Int and Decimal fields get the amount styling and a decimal keypad. All
 					// other kinds fall back to plain text.
-					var numeric = parameter.Kind is ReportParameterKind.Int or ReportParameterKind.Decimal;
+					var numeric = parameter.Kind is ReportParameterKind.Integer or ReportParameterKind.Float;
 					builder.OpenElement(55, "input");
 					builder.AddAttribute(56, "data-scan", "field");
 					builder.AddAttribute(57, "class", "pos-field " + (numeric ? "pos-amount" : ""));
@@ -336,7 +336,7 @@ public class PrintMenuDialog : ComponentBase
 		// parameter could be reported as missing even though the user never saw a field for it.
 		// YesNo is skipped because an unchecked box is a valid answer, not an empty one.
 		var missing = report.Parameters
-			.Where(it => Context?.ContainsKey(it.Name) != true && it.IsRequired && it.Kind != ReportParameterKind.YesNo && string.IsNullOrWhiteSpace(Text(it)))
+			.Where(it => Context?.ContainsKey(it.Name) != true && it.IsRequired && it.Kind != ReportParameterKind.Boolean && string.IsNullOrWhiteSpace(Text(it)))
 			.Select(it => it.Prompt)
 			.ToList();
 		if (missing.Count > 0)
@@ -354,7 +354,7 @@ public class PrintMenuDialog : ComponentBase
             // preset value therefore reaches the report exactly once.
             var arguments = ReportDefaults.Arguments(report, _values)
                 .Where(it => Context?.ContainsKey(it.Name) != true)
-                .Concat((Context ?? new Dictionary<string, int>()).Select(it => new ReportArgument(it.Key, ReportParameterKind.Int, it.Value)))
+                .Concat((Context ?? new Dictionary<string, int>()).Select(it => new ReportArgument(it.Key, ReportParameterKind.Integer, it.Value)))
                 .ToList();
 			var document = await Reports.RenderAsync(report.Id, report.Name, arguments);
 

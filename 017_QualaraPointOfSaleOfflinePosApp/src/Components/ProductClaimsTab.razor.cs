@@ -58,7 +58,7 @@ public class ProductClaimsTab : ComponentBase
 		try
 		{
 			// Reloads on every parameter set, not only when ProductId changes.
-			_claims = await Claims.ListAsync(productId: ProductId);
+			_claims = await Claims.ListAsync(search: null, productId: ProductId);
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{

@@ -1301,7 +1301,7 @@ public class ProductEditDialog : ComponentBase
 			// The product's own category is always kept, so the select can still show its current
 			// value. A category with no purpose listed counts as fitting both kinds.
 			_categories = _categories
-				.Where(it => it.Id == loaded.CategoryId || ProductEditData.Fits(purposes.GetValueOrDefault(it.Id, ProductCategoryPurpose.Both), loaded.Kind))
+				.Where(it => it.Id == loaded.CategoryId || ProductEditData.Fits(purposes.GetValueOrDefault(it.Id, ProductCategoryPurpose.StockAndService), loaded.Kind))
 				.ToList();
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
@@ -1521,7 +1521,7 @@ public class ProductEditDialog : ComponentBase
 	/// </summary>
 	private bool _pickingSupplier;
 
-	private Task LoadSupplierChoicesAsync() => RunAsync(async () => _supplierChoices = await SupplierList.ListAsync());
+	private Task LoadSupplierChoicesAsync() => RunAsync(async () => _supplierChoices = await SupplierList.ListAsync(null));
 
 	/// <summary>
 	/// Adds a supplier picked in the supplier search - it is written together with the

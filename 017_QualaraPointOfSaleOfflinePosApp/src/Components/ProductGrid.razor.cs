@@ -170,7 +170,7 @@ public partial class ProductGrid : ComponentBase, IDisposable
     private Texts T { get; set; }
 
     /// <summary>
-    /// The same keys as the SoldColumn entries in CreateColumns; ShowsSoldCounts presumably checks
+    /// The same keys as the SoldColumn entries in CreateColumns; ShowsSoldCounts checks
     /// these, so they have to stay in step.
     /// </summary>
     private static readonly string[] SoldCountKeys =
@@ -185,6 +185,9 @@ public partial class ProductGrid : ComponentBase, IDisposable
     ];
 
     private GridState _grid;
+
+    /// <summary>Whether one of the sold-count columns is shown.</summary>
+    private bool ShowsSoldCounts => _grid is not null && _grid.Columns.Any(SoldCountKeys.Contains);
 
     private async Task GridChangedAsync(GridState state)
     {

@@ -128,7 +128,7 @@ public partial class PurchaseAssistantView: ComponentBase
 			_restockChosen.Clear();
 			_restockQuantities.Clear();
 			_restockTargets.Clear();
-			var suggestions = await Docs.RestockSuggestionsAsync();
+			var suggestions = await Docs.RestockSuggestionsAsync(null);
 			_restock = suggestions;
 			_supplierDrafts = await Docs.SupplierDraftOrdersAsync(
 				suggestions.Where(it => it.SupplierId.HasValue).Select(it => it.SupplierId.Value).Distinct().ToList());

@@ -30,7 +30,7 @@ public class ReceiptArchivePage : ComponentBase
 	private IReadOnlyList<GridColumn<ReceiptArchiveRow>> _columns = [];
 
 	private IReadOnlyList<ReceiptArchiveRow>? _rows;
-	private ReceiptView? _open;
+	private Mobile.Receiving.ReceiptView? _open;
 	private string? _error;
 	private bool _busy;
 	private bool _confirmRemoveStock;
@@ -228,7 +228,7 @@ public class ReceiptArchivePage : ComponentBase
 			builder.CloseElement();
 
 			// Invoice creation and marking apply only to finished receipts.
-			if (receipt.State == PurchaseDeliveryState.Finished)
+			if (receipt.State == PurchaseDeliveryState.InStock)
 			{
 				builder.OpenElement(102, "div");
 				builder.AddAttribute(103, "class", "pos-card-section receipt-invoices");
@@ -322,7 +322,7 @@ public class ReceiptArchivePage : ComponentBase
 			// Removing from stock is offered only for a finished receipt that has no invoice.
 			// IsInvoiced is checked here, not IsFullyInvoiced, so a single invoice already hides
 			// the button.
-			if (receipt.State == PurchaseDeliveryState.Finished && !receipt.IsInvoiced)
+			if (receipt.State == PurchaseDeliveryState.InStock && !receipt.IsInvoiced)
 			{
 				builder.OpenElement(150, "div");
 				builder.AddAttribute(151, "class", "pos-card-section");
@@ -488,7 +488,7 @@ public class ReceiptArchivePage : ComponentBase
 			_message = null;
 			// Invoices are fetched only for finished receipts, because the invoice section is
 			// rendered only for them. For other states _invoices stays null.
-			if (_open?.State == PurchaseDeliveryState.Finished)
+			if (_open?.State == PurchaseDeliveryState.InStock)
 			{
 				_invoices = await Receipts.InvoicesAsync(id);
 			}
@@ -544,7 +544,7 @@ public class ReceiptArchivePage : ComponentBase
 	});
 
 	/// <summary>The button's state, the error/waiting display and a refreshed list of purchase invoices around a step on the receipt.</summary>
-	private async Task RunOnOpenAsync(Func<ReceiptView, Task> step)
+	private async Task RunOnOpenAsync(Func<Mobile.Receiving.ReceiptView, Task> step)
 	{
 		if (_open is not { } receipt)
 		{
@@ -570,10 +570,9 @@ public class ReceiptArchivePage : ComponentBase
 	/// <summary>The status's colour.</summary>
 	private static string Tone(PurchaseDeliveryState state) => state switch
 	{
-		PurchaseDeliveryState.Posting => "warn",
-		PurchaseDeliveryState.PartiallyPosted => "info",
-		PurchaseDeliveryState.Finished => "ok",
-		PurchaseDeliveryState.Canceled => "danger",
+		PurchaseDeliveryState.Processed => "warn",
+		PurchaseDeliveryState.InStock => "ok",
+		PurchaseDeliveryState.Discarded => "danger",
 		_ => "neutral",
 	};
 

@@ -19,7 +19,7 @@ public class SettlementDialog : ComponentBase
 {
     [Parameter, EditorRequired] public int ActorId { get; set; }
     [Parameter, EditorRequired] public string Name { get; set; } = "";
-    [Parameter] public EntryKind Kind { get; set; } = EntryKind.Debitor;
+    [Parameter] public EntryKind Kind { get; set; } = EntryKind.Debtor;
     /// <summary>True when anything was settled.</summary>
     [Parameter] public EventCallback<bool> OnClose { get; set; }
 
@@ -289,12 +289,12 @@ public class SettlementDialog : ComponentBase
             _entries ??= [];
             // Errors.Report is called to read the failure text and look for "AccessDenied". When
             // neither special case applies, the switch below calls it a second time.
-            _denied = Errors.Report(exception, nameof(LoadAsync), ServiceClient.SourceLine()).Contains("AccessDenied", StringComparison.Ordinal);
+            _denied = Errors.Report(exception, nameof(LoadAsync)).Contains("AccessDenied", StringComparison.Ordinal);
             _error = exception switch
             {
                 OfflineException => T["Udligning kræver forbindelse til Sapera."],
                 _ when _denied => T["Du har ikke adgang til at se posteringer i Sapera (tilladelsen \"Vis finansposter\" på afdelingen)."],
-                _ => Errors.Report(exception, nameof(LoadAsync), ServiceClient.SourceLine()),
+                _ => Errors.Report(exception, nameof(LoadAsync)),
             };
         }
     }
@@ -363,7 +363,7 @@ public class SettlementDialog : ComponentBase
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
-            _error = Errors.Report(exception, nameof(RunAsync), ServiceClient.SourceLine());
+            _error = Errors.Report(exception, nameof(RunAsync));
         }
         finally
         {

@@ -269,7 +269,7 @@ public class StartPage : ComponentBase, IDisposable {
 	/// ellers startdato, før i dag). Færdige tæller ikke. Null, når intet er hentet endnu.</summary>
 	private (int Today, int Overdue)? MyTasks {
 		get {
-			IReadOnlyList<TaskItem>? items = Board.Cached("mine");
+			IReadOnlyList<TaskItem>? items = Board.Cached("mine", false, null);
 			if (items is null) {
 				return null;
 			}

@@ -146,7 +146,7 @@ public partial class StockDraftsPage : ComponentBase
     /// Optællingskladder uden forbindelse: de, der sidst er hentet.
     /// </summary>
     private IReadOnlyList<StockDraftSummary> OfflineCountDrafts() => Counts.Cached().Drafts
-        .Where(it => it.Kind is StockDraftKind.StockCount or StockDraftKind.RedStockCount)
+        .Where(it => it.Kind is StockDraftKind.Settlement or StockDraftKind.StockAdjustment)
         .Select(it => new StockDraftSummary(it.Id, StockDrafts.DisplayName(it.Name),
             StockDrafts.KindName(it.Kind), it.EntriesCount, it.IsNegativeCountAllowed, false, false)
         { IsCount = true, DraftKind = it.Kind })
@@ -163,8 +163,8 @@ public partial class StockDraftsPage : ComponentBase
 
     /// <summary>Den lokale kladde som kassestedets egne indgange ses mod.</summary>
     private static CountDraft CountDraftOf(StockDraftSummary draft) => new(
-        draft.Id, draft.Name, draft.DraftKind == StockDraftKind.RedStockCount
-            ? StockDraftKind.RedStockCount : StockDraftKind.StockCount,
+        draft.Id, draft.Name, draft.DraftKind == StockDraftKind.StockAdjustment
+            ? StockDraftKind.StockAdjustment : StockDraftKind.Settlement,
         draft.EntriesCount, draft.AllowsNegative);
 
     /// <summary>Scanneren: finder produktet og lægger det i kladden.</summary>
@@ -279,12 +279,12 @@ public partial class StockDraftsPage : ComponentBase
             // drafts where they are entered or counted directly. Such a line starts at 0, because
             // its count follows the number of picked units.
             bool variant = product.RequiresInstance
-                && _draft?.DraftKind is not (StockDraftKind.StockCount or StockDraftKind.Purchase
-                    or StockDraftKind.RedStockCount);
+                && _draft?.DraftKind is not (StockDraftKind.Settlement or StockDraftKind.Delivery
+                    or StockDraftKind.StockAdjustment);
             return new NewLine(hit.ProductId, hit.VariantId, name)
             {
                 Count = variant ? 0 : 1,
-                NeedsSerialNumbers = product.RequiresInstance && _draft?.DraftKind is StockDraftKind.Purchase,
+                NeedsSerialNumbers = product.RequiresInstance && _draft?.DraftKind is StockDraftKind.Delivery,
                 InstanceChoices = variant
                     ? Catalog.Instances(hit.ProductId, hit.VariantId) : null,
                 CostPrice = product.VariantCostPrice ?? product.ProductCostPrice ?? 0,
@@ -684,7 +684,7 @@ public partial class StockDraftsPage : ComponentBase
         {
             // Later counts are only looked up for store counts; for other kinds no warning is
             // shown and nothing is deleted.
-            _laterCounts = draft.DraftKind == StockDraftKind.StockCount
+            _laterCounts = draft.DraftKind == StockDraftKind.Settlement
                 ? await Drafts.LaterCountsAsync(draft.Id) : 0;
             _bookWarnings = await Drafts.BookingWarningsAsync(draft.Id);
         });

@@ -329,7 +329,7 @@ public class StockTransfersPage : ComponentBase
 		builder.OpenElement(130, "span");
 		builder.AddAttribute(131, "class", "pos-muted");
 		builder.AddContent(132, T.Format("Pris: {0}",
-			StockTransfers.PriceKindName(open.PriceKind ?? StockTransferEntrySalesPriceKind.StandardPrice)));
+			StockTransfers.PriceKindName(open.PriceKind ?? StockTransferEntrySalesPriceKind.SalesPrice)));
 		builder.CloseElement();
 		builder.OpenElement(134, "button");
 		builder.AddAttribute(135, "class", "pos-secondary pos-danger transfers-delete-draft");

@@ -1252,7 +1252,7 @@ public class SuppliersPage : ComponentBase
           __builder.AddComponentParameter(
             232,
             "Kind",
-            EntryKind.Supplier
+            EntryKind.Creditor
           );
           // The dialog reports whether anything changed, which decides if the list and invoices
           // reload.

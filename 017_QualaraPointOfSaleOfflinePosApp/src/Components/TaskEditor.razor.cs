@@ -306,7 +306,7 @@ public partial class TaskEditor
 			// has none.
 			if (Type?.Priorities.All(it => it.Id != _priorityId) == true)
 			{
-				_priorityId = Type.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.NormalPriority)?.Id ?? 0;
+				_priorityId = Type.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.Medium)?.Id ?? 0;
 			}
 
 			_fields = new();
@@ -324,7 +324,7 @@ public partial class TaskEditor
 		_stateId = Type?.FirstOpen?.Id;
 		// Normal priority first; a type that requires a priority falls back to its first one,
 		// otherwise 0, meaning none.
-		_priorityId = Type?.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.NormalPriority)?.Id ??
+		_priorityId = Type?.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.Medium)?.Id ??
 			(Type?.IsPriorityRequired == true ? Type.Priorities.FirstOrDefault()?.Id : 0) ?? 0;
 		_color = Type?.Color ?? "#3b82f6";
 		_minutes = Type?.ExpectedMinutes ?? 60;

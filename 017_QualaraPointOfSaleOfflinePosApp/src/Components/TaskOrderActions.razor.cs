@@ -108,7 +108,7 @@ public class TaskOrderActions : ComponentBase
 		}
 		else
 		{
-			// Only one of Draft and Started can hold, so at most one of these two buttons appears.
+			// Only one of Draft and InProgress can hold, so at most one of these two buttons appears.
 			// Move-to-draft and discard depend on SalesOrderActions' own rules.
 			if (order.State == SalesOrderState.Draft)
 			{
@@ -117,7 +117,7 @@ public class TaskOrderActions : ComponentBase
 				ActionButton(builder, 26, "pos-secondary cal-order-ready", EventCallback.Factory.Create<MouseEventArgs>(this, SetReadyAsync), "play", T["Sæt klar (påbegyndt)"]);
 			}
 
-			if (order.State == SalesOrderState.Started)
+			if (order.State == SalesOrderState.InProgress)
 			{
 				ActionButton(builder, 34, "pos-secondary cal-order-work-done", EventCallback.Factory.Create<MouseEventArgs>(this, WorkDoneAsync), "check-circle", T["Arbejde udført"]);
 			}

@@ -478,7 +478,7 @@ public class TasksScreen : ComponentBase, IDisposable
 						builder.AddContent(227, task.SalesOrder);
 						builder.CloseElement();
 					}
-					if (task.StateName != null && task.StateKind == TaskStateKind.Progress)
+					if (task.StateName != null && task.StateKind == TaskStateKind.InProgress)
 					{
 						builder.OpenComponent<StatusChip>(228);
 						builder.AddComponentParameter(229, "Text", task.StateName);
@@ -587,7 +587,7 @@ public class TasksScreen : ComponentBase, IDisposable
 		new() { Key = "TaskType", Caption = T["Opgavetype"], Filter = GridFilterKind.Options, Text = it => it.TypeName ?? "", Options = Known(_types.Select(it => it.Name)) },
 		new() { Key = "State", Caption = T["Status"], Filter = GridFilterKind.Options, Text = it => it.StateName ?? "", Options = Known(_types.SelectMany(type => type.States).Select(it => it.Name)),
 			// The coloured dot beside the text.
-			Status = it => new StatusMark(it.IsDone ? "done" : it.StateKind == TaskStateKind.Progress ? "info" : "neutral") },
+			Status = it => new StatusMark(it.IsDone ? "done" : it.StateKind == TaskStateKind.InProgress ? "info" : "neutral") },
 		new() { Key = "Priority", Caption = T["Prioritet"], Filter = GridFilterKind.Options, Text = it => it.PriorityName ?? "", Options = Known(_types.SelectMany(it => it.Priorities).Select(it => it.Name)) },
 		new() { Key = "StartDate", Caption = T["Start"], Filter = GridFilterKind.DateRange,
 			Text = it => it.From?.LocalDateTime.ToString(it.IsTimed ? "dd-MM-yyyy HH:mm" : "dd-MM-yyyy", CultureInfo.InvariantCulture) ?? "",
@@ -769,7 +769,7 @@ public class TasksScreen : ComponentBase, IDisposable
 		var priority = parsed.Priority is { } p ? p switch
 		{
 			1 => type.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.Low),
-			2 => type.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.Normal),
+			2 => type.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.Medium),
 			3 => type.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.High),
 			_ => null,
 		} : null;
@@ -783,7 +783,7 @@ public class TasksScreen : ComponentBase, IDisposable
 			From = day,
 			To = day != null && parsed.Time != null ? day.Value.AddMinutes(type.ExpectedMinutes ?? 60) : null,
 			IsFloating = day != null && parsed.Time == null,
-			PriorityId = priority?.Id ?? type.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.Normal)?.Id,
+			PriorityId = priority?.Id ?? type.Priorities.FirstOrDefault(it => it.Kind == TaskPriorityKind.Medium)?.Id,
 			StateId = type.FirstOpen?.Id,
 			AddAssignees = who == null || type.AssigneeTypeId == null ? [] : [new CalendarAssignee(who.Value, type.AssigneeTypeId.Value)],
 		});

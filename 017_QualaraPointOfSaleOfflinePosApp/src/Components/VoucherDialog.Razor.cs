@@ -286,7 +286,7 @@ public class VoucherDialog : ComponentBase
 				return;
 			}
 
-			Sale.AddPayment(Kind == VoucherKind.GiftCard ? PaymentKind.GiftCard : PaymentKind.Voucher,
+			Sale.AddPayment(Kind == VoucherKind.GiftCard ? PaymentKind.GiftCard : PaymentKind.RefundCoupon,
 				amount,
 				$"{Option.DisplayName} {voucher.Number}",
 				Option.SystemName,

@@ -179,7 +179,7 @@ public sealed class AgentSettings
           // The returned value exists only to fit CallAsync's result shape. A failure surfaces
           // through EnsureSuccess.
           return true;
-       }, callName: "SetAsync" );
+       }, caller: "SetAsync" );
     }
 
     private async Task<Dictionary<string, SettingValue>> GetAsync( string category, LevelId level, params string[] settings )
@@ -196,6 +196,6 @@ public sealed class AgentSettings
           // If the back end returns the same setting name twice, the first entry is used rather
           // than letting ToDictionary throw on a duplicate key.
           return values.GroupBy( it => it.SystemName ).ToDictionary( it => it.Key, it => it.First() );
-       }, callName: "GetAsync" );
+       }, caller: "GetAsync" );
     }
 }

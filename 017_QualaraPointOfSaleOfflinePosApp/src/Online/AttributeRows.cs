@@ -26,7 +26,7 @@ public static class AttributeRows
 
         return definitions
             .Where(it => it.IsEnabled)
-            .Where(it => it.Kind is not (ProductAttributeKind.None or ProductAttributeKind.Reference or ProductAttributeKind.Dmr))
+            .Where(it => it.Kind is not (ProductAttributeKind.Unknown or ProductAttributeKind.Actor))
             .Where(it => template is null || placed.ContainsKey(it.Id) || values.ContainsKey(it.Id))
             .OrderBy(it => placed.TryGetValue(it.Id, out var placement) ? placement.Group?.Order ?? -1 : int.MaxValue)
             .ThenBy(it => placed.TryGetValue(it.Id, out var placement) ? placement.Order : int.MaxValue)
@@ -79,7 +79,7 @@ public static class AttributeRows
                 ProductAttributeKind.String or ProductAttributeKind.Memo or ProductAttributeKind.Url => string.IsNullOrWhiteSpace(row.Text),
                 ProductAttributeKind.Int or ProductAttributeKind.Decimal => row.Number is null,
                 ProductAttributeKind.Date => row.Date is null,
-                ProductAttributeKind.Bool => row.Flag is null,
+                ProductAttributeKind.Boolean => row.Flag is null,
                 _ => row.OptionId is null
             };
 
@@ -104,7 +104,7 @@ public static class AttributeRows
             case ProductAttributeKind.Decimal: set.DecimalValue = row.Number!.Value.ToOptional(); break;
             case ProductAttributeKind.Date: set.DateValue = new DateTimeOffset(row.Date!.Value).ToOptional(); break;
             // Bool is handed to the caller's setter instead of being set on the model here.
-            case ProductAttributeKind.Bool: setFlag(row.Flag!.Value); break;
+            case ProductAttributeKind.Boolean: setFlag(row.Flag!.Value); break;
             default: set.EntityIdValue = row.OptionId!.Value.ToOptional(); break;
         }
     }

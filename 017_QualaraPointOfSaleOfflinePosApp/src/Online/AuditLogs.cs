@@ -56,7 +56,7 @@ public sealed class AuditLogs
                                AuditOwner.Customer
                                 => (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorAuditLogsPageAsync(new GetActorAuditLogsPageRequest
                                 {
-                                    HostEntityId = id, Offset = offset, Count = PageSize,
+                                    HostEntityId = id, Offset = offset, Count = PageSize, At = new(),
                                 })).UnwrapValue(),
 
                                AuditOwner.Invoice
@@ -93,7 +93,7 @@ public sealed class AuditLogs
             }
             // History entries are dropped here, after paging, so the list can hold fewer than the
             // 200 fetched logs.
-            var logs = all.Where(it => it.Kind != AuditLogKind.History).ToList();
+            var logs = all.Where(it => it.Kind != AuditLogKind.CutoffMarker).ToList();
             // Returning early when no logs are left skips the user lookup, so no user request is
             // sent with an empty id list.
             if (logs.Count == 0) return Array.Empty<AuditRow>();
@@ -147,7 +147,7 @@ public sealed class AuditLogs
 
     /// <summary>Eventtypen i oversat og læsbar form.</summary>
     static string KindName(AuditLogKind kind) => Texts.L(kind switch {
-                                                            AuditLogKind.Created => Texts.K("Oprettet"),
+                                                            AuditLogKind.Added => Texts.K("Oprettet"),
                                                             AuditLogKind.Updated => Texts.K("Ændret"),
                                                             AuditLogKind.Deleted => Texts.K("Slettet"),
                                                             _ => kind.ToString(),

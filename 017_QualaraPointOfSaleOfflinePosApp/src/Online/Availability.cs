@@ -72,8 +72,8 @@ public sealed class Availability
                 }
                 Dictionary<int, string> variantNames = System.Linq.Enumerable.ToDictionary(catalog.GetVariants(productId), it => it.VariantId, it => it.Name);
 
-                ProductAttributeDimensionInfo? rows = System.Linq.Enumerable.FirstOrDefault(overview.Dimensions, it => it.DimensionKind == ProductAttributeAvailabilityDimensionKind.RowDimension);
-                ProductAttributeDimensionInfo? columns = System.Linq.Enumerable.FirstOrDefault(overview.Dimensions, it => it.DimensionKind == ProductAttributeAvailabilityDimensionKind.ColumnDimension);
+                ProductAttributeDimensionInfo? rows = System.Linq.Enumerable.FirstOrDefault(overview.Dimensions, it => it.DimensionKind == ProductAttributeAvailabilityDimensionKind.Row);
+                ProductAttributeDimensionInfo? columns = System.Linq.Enumerable.FirstOrDefault(overview.Dimensions, it => it.DimensionKind == ProductAttributeAvailabilityDimensionKind.Column);
                 Dictionary<int, Dictionary<int, string>> values = System.Linq.Enumerable.ToDictionary(overview.ProductVariantAttributes, it => it.ProductVariantId, it => System.Linq.Enumerable.ToDictionary(it.AttributeValues, value => value.ProductAttributeId, value => value.Value));
 
                 // Returns null when the variant id is missing, the dimension is absent, or the

@@ -74,7 +74,7 @@ public sealed class BulkInvoicing
 
         switch (result.Kind)
         {
-            case BulkInvoiceResultKind.SalesOrdersQueued:
+            case BulkInvoiceResultKind.RequisitionsQueued:
                 // With no queued ids the first poll finds nothing active and the outcome is empty.
                 var ids = (result.QueuedRequisitionIds ?? new List<int>()).ToList();
                 var until = DateTimeOffset.UtcNow + Timeout;
@@ -104,7 +104,7 @@ public sealed class BulkInvoicing
                     await Task.Delay(TimeSpan.FromSeconds(1));
                 }
 
-            case BulkInvoiceResultKind.SalesOrdersHaveDifferentMetadata:
+            case BulkInvoiceResultKind.DifferentMetadataUsed:
                 // The same order can be named in several metadata errors; Distinct lists each
                 // identifier once in the message.
                 var identifiers = (result.DifferentMetadataErrors ?? new List<SalesOrdersWithDifferentMetadata>()).SelectMany(it => it.Identifiers ?? new List<string>()).Distinct();
@@ -151,8 +151,8 @@ public sealed class BulkInvoicing
             // unknown kind throws.
             return result.Kind switch
             {
-                BookAndSendInvoicesResultKind.Started => ((Guid?)result.BulkGuid, (string?)null),
-                BookAndSendInvoicesResultKind.ReportRequired => (null, Texts.L("Vælg en fakturarapport - den sendes med på mail.")),
+                BookAndSendInvoicesResultKind.Success => ((Guid?)result.BulkGuid, (string?)null),
+                BookAndSendInvoicesResultKind.ReportIsRequired => (null, Texts.L("Vælg en fakturarapport - den sendes med på mail.")),
                 BookAndSendInvoicesResultKind.NothingToBook => (null, Texts.L("Der er ingen fakturakladder at bogføre blandt de valgte.")),
                 _ => throw ExhaustiveMatch.Failed(result.Kind)
             };
@@ -206,7 +206,7 @@ public sealed class BulkInvoicing
             })).UnwrapValue();
             return result.Kind switch
             {
-                RebookInvoicesResultKind.Started => ((Guid?)result.BulkGuid, (string?)null),
+                RebookInvoicesResultKind.Success => ((Guid?)result.BulkGuid, (string?)null),
                 RebookInvoicesResultKind.NothingToRebook => (null, Texts.L("Der er ingen bogførte fakturaer at genbogføre blandt de valgte.")),
                 _ => throw ExhaustiveMatch.Failed(result.Kind)
             };
@@ -242,5 +242,5 @@ public sealed class BulkInvoicing
     /// caller's list do not reach the request.
     /// </summary>
     private static Optional<SelectedIds> Selected(IReadOnlyList<int> invoiceIds) => Optional.ToOptional(
-        new SelectedIds { Kind = SelectedIdsKind.IncludeOnly, IncludeIds = Optional.ToOptional<IReadOnlyList<int>>(invoiceIds.ToList()) });
+        new SelectedIds { Kind = SelectedIdsKind.Include, IncludeIds = Optional.ToOptional<IReadOnlyList<int>>(invoiceIds.ToList()) });
 }

@@ -37,8 +37,8 @@ public sealed record OrderClaimRow(int Id, int SalesOrderId, DateTimeOffset Crea
     /// </summary>
     public string? BookingName => BookingState switch
     {
-        Financial.Web.ServiceClients.SalesOrderClaimBookingState.HandledDuringBooking => Store.Localization.Texts.L("Håndteret ved bogføring"),
-        Financial.Web.ServiceClients.SalesOrderClaimBookingState.RequiresManualCorrection => Store.Localization.Texts.L("Kræver manuel rettelse"),
+        Financial.Web.ServiceClients.SalesOrderClaimBookingState.HandledByBooking => Store.Localization.Texts.L("Håndteret ved bogføring"),
+        Financial.Web.ServiceClients.SalesOrderClaimBookingState.CorrectionNeeded => Store.Localization.Texts.L("Kræver manuel rettelse"),
         Financial.Web.ServiceClients.SalesOrderClaimBookingState.HandledManually => Store.Localization.Texts.L("Håndteret manuelt"),
         null => null,
         _ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(BookingState)
@@ -49,11 +49,11 @@ public sealed record OrderClaimRow(int Id, int SalesOrderId, DateTimeOffset Crea
     /// Reopening needs the claim closed and either not booked or booked as needing manual
     /// correction; claims handled during booking or handled manually stay closed.
     /// </summary>
-    public bool CanReopen => !IsDeleted && !IsOpen && (BookingState is null or Financial.Web.ServiceClients.SalesOrderClaimBookingState.RequiresManualCorrection);
+    public bool CanReopen => !IsDeleted && !IsOpen && (BookingState is null or Financial.Web.ServiceClients.SalesOrderClaimBookingState.CorrectionNeeded);
     /// <summary>
     /// This ignores IsOpen, so an open or a closed claim can be marked as handled manually.
     /// </summary>
-    public bool CanMarkHandledManually => !IsDeleted && BookingState == Financial.Web.ServiceClients.SalesOrderClaimBookingState.RequiresManualCorrection;
+    public bool CanMarkHandledManually => !IsDeleted && BookingState == Financial.Web.ServiceClients.SalesOrderClaimBookingState.CorrectionNeeded;
 }
 
 public sealed record ClaimMatchCandidate(int PurchaseInvoiceItemId, string Invoice, string Name, decimal Left, decimal Quantity, bool NeedsSplit)

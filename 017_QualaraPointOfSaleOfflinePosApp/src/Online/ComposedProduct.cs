@@ -30,7 +30,7 @@ public sealed class ComposedProducts
             var product = (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>()
                 .GetProductsAsync(new GetProductsRequest
                 {
-                    Ids = new List<int> { productId }.ToOptional(),
+                    Ids = new List<int> { productId }.ToOptional<IList<int>>(),
                     PropertiesToLoad = ProductProperties.ComposedProductItems.ToOptional()
                 })).UnwrapValue().First().UnwrapValue();
 

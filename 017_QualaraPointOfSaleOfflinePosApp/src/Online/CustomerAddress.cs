@@ -81,7 +81,7 @@ public sealed class CustomerAddresses
         var result = await ((IQualaraAppContainer)clients).Resolve<IActorFinancialAddressApiServiceAsyncClient>().DeleteActorFinancialAddressAsync(
             new DeleteActorFinancialAddressCommand { AddressId = addressId });
         return result.UnwrapValue();
-    }, nameof(DeleteAsync)) is DeleteResultCode.SuccessEntity;
+    }, nameof(DeleteAsync)) is DeleteResultCode.Success;
 
     /// <summary>
     /// Null, empty or whitespace-only input becomes null. Anything else is returned trimmed, so " x

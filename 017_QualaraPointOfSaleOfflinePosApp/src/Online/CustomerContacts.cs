@@ -96,7 +96,7 @@ public sealed class CustomerContacts
       Dictionary<int, Actor> named = (await actors.GetActorsPageAsync(new GetActorsPageRequest
       {
         Offset = 0, Count = relations.Count, ActorIds = relations.Select(it => it.OtherId).Distinct().ToList(),
-        PropertiesToLoad = ActorProperties.Names | ActorProperties.Contacts,
+        PropertiesToLoad = ActorProperties.Phones | ActorProperties.Emails,
       })).UnwrapValue().Entries.ToDictionary(it => it.Id);
       // Relations whose actor the page didn't return are skipped, not failed; an actor linked
       // twice yields two rows, each with its own relation id.
@@ -116,7 +116,7 @@ public sealed class CustomerContacts
         new GetActorsPageRequest
         {
           Offset = 0, Count = 20, RoleSystemName = field.RoleSystemName, SearchPattern = search.Trim(),
-          PropertiesToLoad = ActorProperties.Names | ActorProperties.Contacts,
+          PropertiesToLoad = ActorProperties.Phones | ActorProperties.Emails,
         })).UnwrapValue().Entries;
       // Search results aren't linked yet, so their relation id is 0.
       return actors.Select(it => Contact(0, it)).ToList();

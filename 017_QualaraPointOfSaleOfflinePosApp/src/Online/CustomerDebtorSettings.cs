@@ -32,7 +32,7 @@ public sealed class CustomerDebtorSettings(RegisterAccess access)
                 .GetSalesPriceTypesAsync(new Qualara.Inventory.Web.ServiceClients.GetSalesPriceTypesRequest
                 {
                     Kinds = Optional.ToOptional<IList<Qualara.Inventory.Web.ServiceClients.SalesPriceTypeKind>>(
-                        new List<Qualara.Inventory.Web.ServiceClients.SalesPriceTypeKind> { Qualara.Inventory.Web.ServiceClients.SalesPriceTypeKind.Sales })
+                        new List<Qualara.Inventory.Web.ServiceClients.SalesPriceTypeKind> { Qualara.Inventory.Web.ServiceClients.SalesPriceTypeKind.Ordinal })
                 })).UnwrapValue();
 
             var currencies = (await clients.Resolve<Qualara.Accounting.Web.ServiceClients.ICurrencyApiServiceAsyncClient>()
@@ -98,7 +98,7 @@ public sealed class CustomerDebtorSettings(RegisterAccess access)
                 PaymentTerms: terms
                     .Select(it => new PaymentTermChoice(it.Id, string.IsNullOrWhiteSpace(it.DisplayName) ? it.Identifier : it.DisplayName))
                     .ToList(),
-                PaymentTermRequired: settingRequired)
+                IsCategoryRequired: settingRequired)
             {
                 // With no override record, every dimension loads as inherited with no explicit
                 // value. A save that keeps those defaults then sends nothing for them.

@@ -19,7 +19,7 @@ public static class CustomerListItemExtensions
         Id           = customer.IsOnDevice ? null : customer.Id,
         LocalId      = customer.LocalId,
         Name         = customer.Name,
-        Kind         = customer.IsCompany ? CustomerKind.Company : CustomerKind.Personal,
+        Kind         = customer.IsCompany ? CustomerKinds.Organization : CustomerKinds.Person,
         Phone        = customer.Phone,
         Email        = customer.Email,
         Address      = customer.Address,

@@ -132,7 +132,7 @@ public sealed class Customers
             ? _directory.Browse(MaxListed)
             : _directory.Search(search, MaxListed))
         .Select(it => new CustomerListItem(it.Id ?? 0, it.Name, null, it.Phone, it.Email, it.Address,
-            it.PostalCode, it.City, null, it.DebtorCategory, it.Balance, it.LoyaltyPoints, it.Kind == CustomerKind.Company, it.LastSale) { LocalId = it.LocalId })
+            it.PostalCode, it.City, null, it.DebtorCategory, it.Balance, it.LoyaltyPoints, it.Kind == CustomerKinds.Organization, it.LastSale) { LocalId = it.LocalId })
         .ToList();
 
     /// <summary>Aktivér/deaktivér kunden i Sapera.</summary>
@@ -149,9 +149,9 @@ public sealed class Customers
         return result.ResultCode switch
         {
             ChangeActorEnabledStateResultCode.Success => null,
-            ChangeActorEnabledStateResultCode.CannotDisable => Texts.L("Kunden kan ikke deaktiveres i Sapera."),
-            ChangeActorEnabledStateResultCode.Archived => Texts.L("Kunden er arkiveret i Sapera."),
-            ChangeActorEnabledStateResultCode.Deleted => Texts.L("Kunden er slettet i Sapera."),
+            ChangeActorEnabledStateResultCode.NotSupported => Texts.L("Kunden kan ikke deaktiveres i Sapera."),
+            ChangeActorEnabledStateResultCode.ActorIsArchived => Texts.L("Kunden er arkiveret i Sapera."),
+            ChangeActorEnabledStateResultCode.ActorIsDeleted => Texts.L("Kunden er slettet i Sapera."),
             _ => throw ExhaustiveMatch.Failed(result.ResultCode)
         };
     }
@@ -166,9 +166,9 @@ public sealed class Customers
         return result.DeletedResultCode switch
         {
             Qualara.Core.Contract.Api.Response.Result.MarkAsDeletedResultCode.Success => null,
-            Qualara.Core.Contract.Api.Response.Result.MarkAsDeletedResultCode.ReferredToByOtherRecords =>
+            Qualara.Core.Contract.Api.Response.Result.MarkAsDeletedResultCode.EntityIsInUse =>
                 Texts.L("Kunden bruges i Sapera (salg, ordrer, posteringer) og kan ikke slettes. Arkivér den i stedet."),
-            Qualara.Core.Contract.Api.Response.Result.MarkAsDeletedResultCode.AlreadyMarkedAsDeleted => null,
+            Qualara.Core.Contract.Api.Response.Result.MarkAsDeletedResultCode.EntityIsAlreadyMarkedAsDeleted => null,
             Qualara.Core.Contract.Api.Response.Result.MarkAsDeletedResultCode.EntityNotFound =>
                 Texts.L("Kunden findes ikke længere i Sapera."),
             _ => throw ExhaustiveMatch.Failed(result.DeletedResultCode)
@@ -274,7 +274,7 @@ public sealed class Customers
             })).UnwrapValue().Entries;
 
             return received.Select(it => new LoyaltyEntry(it.ChangeRecord.CreatedAt, it.ChangeRecord.Points,
-                    it.PointsSourceKind == LoyaltyPointsSourceKind.ExternalCrmCustomerOrder
+                    it.PointsSourceKind == LoyaltyPointsSourceKind.WebShopSaleOrder
                         ? Texts.L("Optjent på webshopordre") : Texts.L("Optjent på salg")))
                 .Concat(spent.Select(it => new LoyaltyEntry(it.ChangeRecord.CreatedAt, -Math.Abs(it.ChangeRecord.Points), Texts.L("Brugt på salg"))))
                 .OrderByDescending(it => it.Date).ToList();
@@ -322,7 +322,7 @@ public sealed class Customers
 
     /// <summary>Opretter kunden i kassens lokale kundekartotek.</summary>
     public CustomerInfo Create(string name, bool isCompany, string? phone, string? email) =>
-        _directory.Create(name, isCompany ? CustomerKind.Company : CustomerKind.Person, phone, email);
+        _directory.Create(name, isCompany ? CustomerKinds.Organization : CustomerKinds.Person, phone, email);
 
     private async Task<int> AddressTypeAsync(string systemName)
     {
@@ -402,7 +402,7 @@ public sealed class Customers
         {
             Id = id,
             Name = name,
-            Kind = draft.IsCompany ? CustomerKind.Company : CustomerKind.Person,
+            Kind = draft.IsCompany ? CustomerKinds.Organization : CustomerKinds.Person,
             Phone = draft.Phone,
             Email = draft.Email
         };
@@ -448,12 +448,11 @@ public sealed class Customers
                     SearchPattern = string.IsNullOrWhiteSpace(search) ? null : Optional.ToOptional(search.Trim()),
                     EnabledStates = enabledState is { } state
                         ? Optional.ToOptional<IList<ActorEnabledState>>([state]) : null,
-                    IncludeArchived = Optional.ToOptional(archived != BoolFilterOptions.Include),
+                    IncludeArchived = Optional.ToOptional(archived != BoolFilterOptions.No),
                     IsActiveOptions = active is null ? null : Optional.ToOptional(active.Value),
                     IsArchivedOptions = Optional.ToOptional(archived),
                     IsDeletedOptions = Optional.ToOptional(deleted),
-                    PropertiesToLoad = ActorProperties.Organization | ActorProperties.Person |
-                        ActorProperties.Phones | ActorProperties.Emails | ActorProperties.Addresses
+                    PropertiesToLoad = ActorProperties.Phones | ActorProperties.Emails | ActorProperties.Addresses
                 };
 
                 return (await api.GetActorsPageAsync(request)).UnwrapValue().Entries;
@@ -477,17 +476,17 @@ public sealed class Customers
         bool active = selected.Contains(CustomerState.Active);
         bool archived = selected.Contains(CustomerState.Archived);
         bool deleted = selected.Contains(CustomerState.Deleted);
-        // Archived and deleted selected without active is its own case: Active is Include and both
-        // other filters are Exclude.
+        // Archived and deleted selected without active is its own case: Active is No and both
+        // other filters are None.
         if (!active && archived && deleted)
         {
-            return (BoolFilterOptions.Include, BoolFilterOptions.Exclude, BoolFilterOptions.Exclude);
+            return (BoolFilterOptions.No, BoolFilterOptions.None, BoolFilterOptions.None);
         }
-        // Example: {Active, Archived} gives (null, Include|Exclusively, Include). {Archived} alone
-        // gives (null, Exclude|Exclusively, Exclude).
-        BoolFilterOptions onlyActive = active ? BoolFilterOptions.Include : BoolFilterOptions.Exclude;
-        return (null, archived ? onlyActive | BoolFilterOptions.Exclusively : onlyActive,
-            deleted ? onlyActive | BoolFilterOptions.Exclusively : onlyActive);
+        // Example: {Active, Archived} gives (null, No|Yes, No). {Archived} alone
+        // gives (null, None|Yes, None).
+        BoolFilterOptions onlyActive = active ? BoolFilterOptions.No : BoolFilterOptions.None;
+        return (null, archived ? onlyActive | BoolFilterOptions.Yes : onlyActive,
+            deleted ? onlyActive | BoolFilterOptions.Yes : onlyActive);
     }
 
     internal static CustomerListItem Item(Actor it)

@@ -51,7 +51,7 @@ public sealed class Dashboards(RegisterAccess access, ReportPrints reports, Time
             {
                 menu = (await api.GetUiDashboardsAsync(new GetUiDashboardsRequest
                 {
-                    ShowAsApplicationMenuItem = Optional.ToOptional(Qualara.Core.Contract.Api.BoolFilterOptions.EqualToTrue)
+                    ShowAsApplicationMenuItem = Optional.ToOptional(Qualara.Core.Contract.Api.BoolFilterOptions.Yes)
                 })).UnwrapValue().Entities ?? [];
             }
             catch (MisaviaRefusedException)
@@ -75,7 +75,7 @@ public sealed class Dashboards(RegisterAccess access, ReportPrints reports, Time
                 .GetUiDashboardAsync(new GetUiDashboardRequest
                 {
                     Id = dashboardId,
-                    PropertiesToLoad = Optional.ToOptional(UiDashboardProperties.Widgets | UiDashboardProperties.RowDetails)
+                    PropertiesToLoad = Optional.ToOptional(UiDashboardProperties.UiWidgets | UiDashboardProperties.RowDetails)
                 })).UnwrapValue().UnwrapValue());
         // A dashboard with no widgets yields no rows.
         var widgets = dashboard.Widgets ?? [];

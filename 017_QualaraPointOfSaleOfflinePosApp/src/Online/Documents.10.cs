@@ -18,14 +18,14 @@ public sealed partial class Documents
     /// none, the invoice is processed and null is returned. Each problem carries its ready-made message.
     /// </summary>
     public async Task<InvoiceProcessCheck?> CheckInvoiceForProcessingAsync(int invoiceId, bool duplicateAccepted)
-        => await QualaraService.RunAsync(async clients =>
+        => await access.Session.CallAsync(async clients =>
         {
             var purchaseInvoices = ((IQualaraAppContainer)clients).Resolve<IPurchaseInvoiceApiServiceAsyncClient>();
             var invoiceResponse = await purchaseInvoices
                 .GetPurchaseInvoiceAsync(new GetPurchaseInvoiceRequest
                 {
                     Id = invoiceId,
-                    PropertiesToLoad = PurchaseInvoiceProperties.Supplier | PurchaseInvoiceProperties.Items,
+                    PropertiesToLoad = PurchaseInvoiceProperties.Items,
                 });
             // A missing invoice throws rather than returning a check, because there is nothing
             // left to book.
@@ -41,7 +41,7 @@ public sealed partial class Documents
 
             // Serialized lines need their serial numbers on the same invoice.
             var missingSerial = lines
-                .Where(it => it.InventoryItemData.InstanceId is null && SerialNumberBusinessRules.GetNumberKind(it.InventoryItemData) == SerialNumberKind.Provided)
+                .Where(it => it.InventoryItemData.InstanceId is null && it.InventoryItemData.InstanceRequirement == InstanceRequirementOnPurchaseKind.OneInstancePerLine)
                 .Select(it => it.InventoryItemData.DisplayName)
                 .ToList();
             if (missingSerial.Count > 0)
@@ -85,7 +85,7 @@ public sealed partial class Documents
                 var mode = check.UnwrapValue().FirstOrDefault()?.IntValue;
                 // A missing setting or any other value leaves mode outside these two, so no
                 // duplicate lookup is made.
-                if (mode is (int)DuplicateCheckKind.Warning or (int)DuplicateCheckKind.Error)
+                if (mode is (int)SupplierReferenceDuplicateCheckKind.ShowWarning or (int)SupplierReferenceDuplicateCheckKind.Disallow)
                 {
                     var duplicates = (await purchaseInvoices
                         .GetPurchaseInvoicesBySupplierReferenceAsync(new GetPurchaseInvoicesBySupplierReferenceRequest
@@ -102,7 +102,7 @@ public sealed partial class Documents
                         // Error mode returns the text as the blocking problem. Warning mode puts
                         // it in the second argument, so the caller can re-run with
                         // duplicateAccepted set once the operator has confirmed.
-                        return mode == (int)DuplicateCheckKind.Error ? new InvoiceProcessCheck(text) : new InvoiceProcessCheck(null, text);
+                        return mode == (int)SupplierReferenceDuplicateCheckKind.Disallow ? new InvoiceProcessCheck(text) : new InvoiceProcessCheck(null, text);
                     }
                 }
             }
@@ -120,7 +120,7 @@ public sealed partial class Documents
     /// before the delivery date, with the date it first does.
     /// </summary>
     public async Task<IReadOnlyList<NegativeStock>> GetNegativeStockAsync(int invoiceId, int? lineId, DateTimeOffset deliveryDate)
-        => await QualaraService.RunAsync(async clients =>
+        => await access.Session.CallAsync(async clients =>
         {
             var invoiceResponse = await ((IQualaraAppContainer)clients).Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
                 .GetPurchaseInvoiceAsync(new GetPurchaseInvoiceRequest

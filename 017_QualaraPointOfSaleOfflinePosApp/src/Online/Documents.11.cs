@@ -31,7 +31,7 @@ public sealed partial class Documents
             .GetPurchaseInvoiceAsync(new GetPurchaseInvoiceRequest
             {
                 Id = invoiceId,
-                PropertiesToLoad = PurchaseInvoiceProperties.PurchaseInvoiceItems
+                PropertiesToLoad = PurchaseInvoiceProperties.Items
             })).UnwrapValue().GetValueOrDefault()
             ?? throw new InvalidOperationException(Texts.L("Købsfakturaen findes ikke længere i Sapera."));
 
@@ -41,7 +41,7 @@ public sealed partial class Documents
 
         // Only lines pinned to a purchase order item are matched. Unpinned lines never get
         // candidates, and a missing item list counts as empty.
-        List<PurchaseInvoiceItem> pinned = (invoice.PurchaseInvoiceItems ?? []).Where(l => l.PurchaseOrderItemId is not null).ToList();
+        List<PurchaseInvoiceItem> pinned = (invoice.PurchaseInvoiceItems ?? []).Where(l => l.PurchaseOrderItemReference is not null).ToList();
         List<(int ProductId, int? VariantId, int OrganizationalUnitId)> keys = pinned
             .Select(it => (it.InventoryItemData.ProductId, it.InventoryItemData.VariantId, OrganizationalUnitId: OwnerOf(it)))
             .Distinct().ToList();
@@ -80,7 +80,7 @@ public sealed partial class Documents
                 // arrivals *for this order* only: its own delivered rows that no invoice is booked
                 // against yet, matching the line's instance when it has one
                 foreach (PurchaseDeliveryItem arrival in (order.DeliveryItems ?? [])
-                    .Where(it => it.InvoicedQuantity == 0 && it.PurchaseDelivery is { State: PurchaseDeliveryState.Delivered }
+                    .Where(it => it.InvoicedQuantity == 0 && it.PurchaseDelivery is { State: PurchaseDeliveryState.InStock }
                         && (line.InventoryItemData.InstanceId is null
                             || it.InventoryItemData?.InstanceId == line.InventoryItemData.InstanceId)))
                 {
@@ -116,31 +116,32 @@ public sealed partial class Documents
         // Paging stops after 500 offsets even if the service has more rows.
         for (int offset = 0; offset < 500; offset += Rows)
         {
-            Response<IList<RestockProductInfoForPurchase>> suggestion = await clients
+            var suggestion = await clients
                 .Resolve<IPurchaseOrderApiServiceAsyncClient>().GetRestockProductInfosForPurchasePageAsync(
                     new GetRestockProductInfosForPurchasePageRequest
                     {
                         Offset = offset,
                         Count = Rows,
                         SupplierId = supplierId.HasValue ? supplierId.Value.ToOptional() : null,
-                        StockOrganizationalUnitId = online.OrganizationalUnitId.ToOptional()
+                        StockOrganizationalUnitId = access.OrganizationalUnitId.ToOptional()
                     });
             IList<RestockProductInfoForPurchase> page = suggestion.UnwrapValue().Entries;
-            suggestions.AddRange(page.Select(it => Suggestion(it, supplierId)));
+            // Items with no recommended quantity (0 or less) are dropped before the supplier is chosen.
+            suggestions.AddRange(page.Where(it => it.RecommendedQuantity > 0).Select(it => Suggestion(it, supplierId)));
             // A short page is the last one, which saves a request that would come back empty.
             if (page.Count < Rows) break;
         }
         return suggestions;
     }
 
-    public async Task<int> QuoteSalesOrderAsync(IAppContainer clients, int quoteId)
+    public async Task<decimal> QuoteSalesOrderAsync(IAppContainer clients, int quoteId)
     {
         Response<GetResult<SalesOrderQuote>> quote = await clients
-            .Resolve<ISaleApiServiceAsyncClient>().GetSalesOrderQuoteAsync(
-                new GetSalesOrderQuoteRequest { QuoteId = quoteId });
+            .Resolve<ISalesOrderQuoteApiServiceAsyncClient>().GetSalesOrderQuoteAsync(
+                new GetSalesOrderQuoteRequest { Id = quoteId });
         // A missing quote, or a quote without a sales order or total, raises a warning instead of
         // returning zero.
-        return quote.UnwrapValue().GetValueOrDefault()?.SalesOrder?.TotalAmount
+        return quote.UnwrapValue().GetValueOrDefault()?.TotalAmount
             ?? throw new WarningException(Texts.L("Tilbuddet findes ikke længere i Sapera."));
     }
 }

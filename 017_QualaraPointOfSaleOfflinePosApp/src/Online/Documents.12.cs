@@ -18,10 +18,8 @@ public sealed partial class Documents
     /// from the quote, and returns the new sales order's id. Throws if the quote no longer exists
     /// or the order is not reported as created.
     /// </summary>
-    public async Task<int> CreateSalesOrderAsync(int quoteId)
+    public async Task<int> CreateSalesOrderAsync(int quoteId) => await access.Session.CallAsync(async clients =>
     {
-        var clients = await Sapera.ProfileSession.CreateClientsForCurrentProfileAsync();
-
         var quoteResult = await ((IQualaraAppContainer)clients).Resolve<ISalesOrderQuoteApiServiceAsyncClient>().GetSalesOrderQuoteAsync(new GetSalesOrderQuoteRequest
         {
             Id = quoteId,
@@ -127,11 +125,11 @@ public sealed partial class Documents
 
         // Anything but Created with a sales order returned is treated as failure, and the result
         // code is included in the message.
-        if (payload.Code is not CreateSalesOrderResultCode.Created || payload.SalesOrder is not { } salesOrder)
+        if (payload.Code is not CreateSalesOrderResultCode.Success || payload.SalesOrder is not { } salesOrder)
         {
             throw new InvalidOperationException(Texts.LF("Sapera oprettede ikke ordren: {0}", payload.Code));
         }
 
         return salesOrder.Id;
-    }
+    });
 }

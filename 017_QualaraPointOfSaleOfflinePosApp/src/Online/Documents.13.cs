@@ -2,6 +2,7 @@ using System.Security.Cryptography;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
+using Qualara.Core.Container;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 
@@ -9,14 +10,14 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
 public sealed partial class Documents
 {
-    private sealed partial class DetailLoader
+    private sealed partial class DetailLoader(DocumentKind kind, int id)
     {
         /// <summary>
         /// Loads the detail for the current kind and id. Quotes and purchase orders are handled
         /// explicitly, and any other kind is loaded as a purchase invoice. Service failures surface
         /// through UnwrapValue, and a missing document returns null.
         /// </summary>
-        public async Task<DocumentDetail?> LoadAsync(IQualaraAppContainer clients)
+        public async Task<DocumentDetail?> LoadAsync(IAppContainer clients)
         {
             if (kind == DocumentKind.Quotes)
             {
@@ -62,12 +63,12 @@ public sealed partial class Documents
                 string plainText = Documents.PlainText(loaded.PublicNote);
                 decimal totalAmount = loaded.TotalAmount;
                 DocumentDetail documentDetail = new DocumentDetail(item, item2, plainText, totalAmount, (decimal?)null, lines, loaded.State == (SalesOrderQuoteState)1);
-                documentDetail.IsDiscardedQuote = loaded.State == (SalesOrderQuoteState)3;
+                documentDetail = documentDetail with { IsDiscardedQuote = loaded.State == (SalesOrderQuoteState)3 };
                 // The currency total is computed from the quote's own currency and total amount.
-                documentDetail.CurrencyTotal = await Documents.CurrencyTotalAsync(clients, loaded.Currency, loaded.TotalAmount);
-                documentDetail.Related = list;
-                documentDetail.RelatedTitle = Texts.L("Revisioner");
-                documentDetail.CustomerId = loaded.Customer?.ActorId;
+                documentDetail = documentDetail with { CurrencyTotal = await Documents.CurrencyTotalAsync(clients, loaded.Currency, loaded.TotalAmount) };
+                documentDetail = documentDetail with { Related = list };
+                documentDetail = documentDetail with { RelatedTitle = Texts.L("Revisioner") };
+                documentDetail = documentDetail with { CustomerId = loaded.Customer?.ActorId };
                 return documentDetail;
             }
 
@@ -113,19 +114,19 @@ public sealed partial class Documents
                     reserved = new Dictionary<(int, int?), decimal>();
                 }
 
-                var purchaseLines = orderedLines.Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.GrossPrice, it.NetAmount)).ToList();
+                var purchaseLines = orderedLines.Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount)).ToList();
 
                 var deliveryResponse = await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveriesByPurchaseOrderAsync(new GetPurchaseDeliveriesByPurchaseOrderRequest
                 {
                     PurchaseOrderId = id,
-                    PropertiesToLoad = PurchaseDeliveryProperties.None
+                    PropertiesToLoad = PurchaseDeliveryProperties.Basic
                 });
                 var deliveries = deliveryResponse.UnwrapValue();
 
                 var invoiceResponse = await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().GetPurchaseInvoicesByPurchaseOrderAsync(new GetPurchaseInvoicesByPurchaseOrderRequest
                 {
                     PurchaseOrderId = id,
-                    PropertiesToLoad = PurchaseInvoiceProperties.None
+                    PropertiesToLoad = PurchaseInvoiceProperties.Basic
                 });
                 var invoices = invoiceResponse.UnwrapValue();
 
@@ -167,26 +168,26 @@ public sealed partial class Documents
                 decimal totalAmount = entity.TotalAmount;
                 decimal? orderedTotal = null;
                 DocumentDetail documentDetail2 = new DocumentDetail(item, item2, null, totalAmount, orderedTotal, purchaseLines, false);
-                documentDetail2.SupplierId = entity.Supplier?.ActorId;
-                documentDetail2.OrderHead = new PurchaseOrderHead(entity.SupplierReference, entity.Subject, entity.OrderedDate, entity.State == (PurchaseOrderState)1);
-                documentDetail2.Related = list;
+                documentDetail2 = documentDetail2 with { SupplierId = entity.Supplier?.ActorId };
+                documentDetail2 = documentDetail2 with { OrderHead = new PurchaseOrderHead(entity.SupplierReference, entity.Subject, entity.OrderedDate, entity.State == (PurchaseOrderState)1) };
+                documentDetail2 = documentDetail2 with { Related = list };
                 // Ordering a draft requires at least one line.
-                documentDetail2.CanOrder = entity.State == (PurchaseOrderState)1 && purchaseLines.Count > 0;
-                documentDetail2.CanEditLines = entity.State == (PurchaseOrderState)1;
-                documentDetail2.IsPendingApproval = entity.State == (PurchaseOrderState)2;
+                documentDetail2 = documentDetail2 with { CanOrder = entity.State == (PurchaseOrderState)1 && purchaseLines.Count > 0 };
+                documentDetail2 = documentDetail2 with { CanEditLines = entity.State == (PurchaseOrderState)1 };
+                documentDetail2 = documentDetail2 with { IsPendingApproval = entity.State == (PurchaseOrderState)2 };
                 // Discarding needs a draft order where no line has any delivered or invoiced
                 // quantity. This reads the raw item list rather than the sorted copy, and treats a
                 // null list as empty.
-                documentDetail2.CanDiscardOrder = entity.State == (PurchaseOrderState)1 && !(entity.PurchaseOrderItems ?? new List<PurchaseOrderItem>()).Any(it => it.DeliveredQuantity != 0m || it.InvoicedQuantity != 0m);
-                documentDetail2.CanMoveOrderToDraft = entity.State == (PurchaseOrderState)3;
+                documentDetail2 = documentDetail2 with { CanDiscardOrder = entity.State == (PurchaseOrderState)1 && !(entity.PurchaseOrderItems ?? new List<PurchaseOrderItem>()).Any(it => it.DeliveredQuantity != 0m || it.InvoicedQuantity != 0m) };
+                documentDetail2 = documentDetail2 with { CanMoveOrderToDraft = entity.State == (PurchaseOrderState)3 };
                 // Invoicing stays possible while at least one line is invoiced below its ordered
                 // quantity.
-                documentDetail2.CanInvoiceOrder = entity.State == (PurchaseOrderState)3 && orderedLines.Any(it => it.InvoicedQuantity < it.Quantity);
+                documentDetail2 = documentDetail2 with { CanInvoiceOrder = entity.State == (PurchaseOrderState)3 && orderedLines.Any(it => it.InvoicedQuantity < it.Quantity) };
                 // Completion is offered only for a state-3 order that has some delivery or
                 // invoicing progress, as given by the delivery or invoice state being 1 or 2.
-                documentDetail2.CanCompleteOrder = entity.State == (PurchaseOrderState)3
+                documentDetail2 = documentDetail2 with { CanCompleteOrder = entity.State == (PurchaseOrderState)3
                     && (entity.DeliveryState == (PurchaseOrderDeliveryState)1 || entity.DeliveryState == (PurchaseOrderDeliveryState)2
-                        || entity.InvoiceState == (PurchaseOrderInvoiceState)1 || entity.InvoiceState == (PurchaseOrderInvoiceState)2);
+                        || entity.InvoiceState == (PurchaseOrderInvoiceState)1 || entity.InvoiceState == (PurchaseOrderInvoiceState)2) };
                 return documentDetail2;
             }
 
@@ -203,7 +204,7 @@ public sealed partial class Documents
 
             var invoiceLines = (purchaseInvoice.PurchaseInvoiceItems ?? new List<PurchaseInvoiceItem>())
                 .OrderBy(it => it.Order)
-                .Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.GrossPrice, it.NetAmount))
+                .Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount))
                 .ToList();
 
             var pendingApproval = await Documents.PendingInvoiceApprovalAsync(clients, purchaseInvoice.Id);
@@ -241,12 +242,12 @@ public sealed partial class Documents
             DocumentDetail documentDetail3 = new DocumentDetail(Documents.PurchaseRow(purchaseInvoice), Documents.PurchaseStateName(purchaseInvoice.State), purchaseInvoice.Note, purchaseInvoice.TotalAmount, purchaseInvoice.RemainingAmount, invoiceLines, false);
             // Zero-amount charges are hidden from the detail list, but the head of a draft invoice
             // still receives the full list so each charge can be edited.
-            documentDetail3.Charges = charges.Where(it => it.Amount != 0m).ToList();
-            documentDetail3.PendingApproval = pendingApproval;
+            documentDetail3 = documentDetail3 with { Charges = charges.Where(it => it.Amount != 0m).ToList() };
+            documentDetail3 = documentDetail3 with { PendingApproval = pendingApproval };
             // Approval and processing are both blocked while an approval is pending. Processing
             // also needs at least one line.
-            documentDetail3.CanRequestApproval = pendingApproval == null && purchaseInvoice.State == (PurchaseInvoiceState)1;
-            documentDetail3.CanProcess = pendingApproval == null && purchaseInvoice.State == (PurchaseInvoiceState)1 && invoiceLines.Count > 0;
+            documentDetail3 = documentDetail3 with { CanRequestApproval = pendingApproval == null && purchaseInvoice.State == (PurchaseInvoiceState)1 };
+            documentDetail3 = documentDetail3 with { CanProcess = pendingApproval == null && purchaseInvoice.State == (PurchaseInvoiceState)1 && invoiceLines.Count > 0 };
 
             // Stock booking is possible only for states 1 or 2 and when the invoice does not skip
             // stock booking. The unit's manual-stock setting is queried only after those checks
@@ -254,26 +255,26 @@ public sealed partial class Documents
             bool canStock = (purchaseInvoice.State == (PurchaseInvoiceState)1 || purchaseInvoice.State == (PurchaseInvoiceState)2) && !purchaseInvoice.ShouldSkipStockBooking;
             if (canStock)
             {
-                canStock = !await Documents.PreventManualStockAsync(clients, purchaseInvoice.OrganizationalUnitId);
+                canStock = !await Documents.PreventManualAddingToStockAsync(clients, purchaseInvoice.OrganizationalUnitId);
             }
 
-            documentDetail3.CanStock = canStock;
-            documentDetail3.IsDraftInvoice = purchaseInvoice.State == (PurchaseInvoiceState)1;
-            documentDetail3.CanDiscardInvoice = purchaseInvoice.State == (PurchaseInvoiceState)1;
-            documentDetail3.CanMoveInvoiceToDraft = purchaseInvoice.State == (PurchaseInvoiceState)2;
-            documentDetail3.CanBookInvoice = purchaseInvoice.State == (PurchaseInvoiceState)2;
+            documentDetail3 = documentDetail3 with { CanStock = canStock };
+            documentDetail3 = documentDetail3 with { IsDraftInvoice = purchaseInvoice.State == (PurchaseInvoiceState)1 };
+            documentDetail3 = documentDetail3 with { CanDiscardInvoice = purchaseInvoice.State == (PurchaseInvoiceState)1 };
+            documentDetail3 = documentDetail3 with { CanMoveInvoiceToDraft = purchaseInvoice.State == (PurchaseInvoiceState)2 };
+            documentDetail3 = documentDetail3 with { CanBookInvoice = purchaseInvoice.State == (PurchaseInvoiceState)2 };
             PurchaseInvoiceState state2 = purchaseInvoice.State;
             // States 4, 6 and 7 all count as booked.
-            documentDetail3.IsBookedInvoice = state2 == (PurchaseInvoiceState)4 || state2 == (PurchaseInvoiceState)6 || state2 == (PurchaseInvoiceState)7;
-            documentDetail3.IsPaymentBanned = purchaseInvoice.IsBannedFromOutgoingPayments;
+            documentDetail3 = documentDetail3 with { IsBookedInvoice = state2 == (PurchaseInvoiceState)4 || state2 == (PurchaseInvoiceState)6 || state2 == (PurchaseInvoiceState)7 };
+            documentDetail3 = documentDetail3 with { IsPaymentBanned = purchaseInvoice.IsBannedFromOutgoingPayments };
             // Blank or whitespace-only error messages are normalised to null, so the view can test
             // for presence alone.
-            documentDetail3.AccountingBookingError = (string.IsNullOrWhiteSpace(purchaseInvoice.AccountingBookingErrorMessage) ? null : purchaseInvoice.AccountingBookingErrorMessage);
+            documentDetail3 = documentDetail3 with { AccountingBookingError = (string.IsNullOrWhiteSpace(purchaseInvoice.AccountingBookingErrorMessage) ? null : purchaseInvoice.AccountingBookingErrorMessage) };
             // Lines may be edited on a draft invoice. If the invoice names a currency found in the
             // currency list, that currency must also carry a rate, so foreign amounts can be
             // converted.
-            documentDetail3.CanEditLines = purchaseInvoice.State == (PurchaseInvoiceState)1
-                && (purchaseCurrency == null || purchaseInvoice.Currency?.Rate.HasValue == true);
+            documentDetail3 = documentDetail3 with { CanEditLines = purchaseInvoice.State == (PurchaseInvoiceState)1
+                && (purchaseCurrency == null || purchaseInvoice.Currency?.Rate.HasValue == true) };
 
             SupplierVat? supplierVat = null;
             var supplier = purchaseInvoice.Supplier;
@@ -284,25 +285,25 @@ public sealed partial class Documents
                 supplierVat = await Documents.SupplierVatAsync(clients, supplierActorId, supplier.IsExemptVat, purchaseInvoice.OrganizationalUnitId);
             }
 
-            documentDetail3.SupplierVat = supplierVat;
+            documentDetail3 = documentDetail3 with { SupplierVat = supplierVat };
 
             int? actorId = purchaseInvoice.Supplier?.ActorId;
             PurchaseInvoiceHead purchaseInvoiceHead = new PurchaseInvoiceHead(actorId, purchaseInvoice.SupplierReference, purchaseInvoice.InvoiceDate, purchaseInvoice.PaymentDate);
-            purchaseInvoiceHead.ExpectedTotal = purchaseInvoice.ExpectedTotal;
-            purchaseInvoiceHead.CurrencyId = purchaseCurrency?.Id;
-            purchaseInvoiceHead.CurrencyCode = purchaseCurrency?.IsoCode;
+            purchaseInvoiceHead = purchaseInvoiceHead with { ExpectedTotal = purchaseInvoice.ExpectedTotal };
+            purchaseInvoiceHead = purchaseInvoiceHead with { CurrencyId = purchaseCurrency?.Id };
+            purchaseInvoiceHead = purchaseInvoiceHead with { CurrencyCode = purchaseCurrency?.IsoCode };
             // A rate is exposed only when the currency resolved. A rate on an invoice whose
             // currency id is missing from the list is dropped, together with the code and id.
-            purchaseInvoiceHead.CurrencyRate = (purchaseCurrency == null) ? (decimal?)null : purchaseInvoice.Currency?.Rate;
-            purchaseInvoiceHead.Charges = (purchaseInvoice.State == (PurchaseInvoiceState)1) ? charges : null;
-            purchaseInvoiceHead.PaymentKind = purchaseInvoice.PaymentKind;
-            purchaseInvoiceHead.BankRegistrationNumber = purchaseInvoice.BankRegistrationNumber;
-            purchaseInvoiceHead.BankAccountNumber = purchaseInvoice.BankAccountNumber;
-            purchaseInvoiceHead.Iban = purchaseInvoice.InternationalBankAccountNumber;
-            purchaseInvoiceHead.Bic = purchaseInvoice.BankIdentifierCode;
-            purchaseInvoiceHead.FikCode = purchaseInvoice.FikNumber?.FikCode;
-            purchaseInvoiceHead.FikPaymentId = purchaseInvoice.FikNumber?.IdentificationNumber;
-            purchaseInvoiceHead.FikCreditorNumber = purchaseInvoice.FikNumber?.CreditorNumber;
+            purchaseInvoiceHead = purchaseInvoiceHead with { CurrencyRate = (purchaseCurrency == null) ? (decimal?)null : purchaseInvoice.Currency?.Rate };
+            purchaseInvoiceHead = purchaseInvoiceHead with { Charges = (purchaseInvoice.State == (PurchaseInvoiceState)1) ? charges : null };
+            purchaseInvoiceHead = purchaseInvoiceHead with { PaymentKind = purchaseInvoice.PaymentKind };
+            purchaseInvoiceHead = purchaseInvoiceHead with { BankRegistrationNumber = purchaseInvoice.BankRegistrationNumber };
+            purchaseInvoiceHead = purchaseInvoiceHead with { BankAccountNumber = purchaseInvoice.BankAccountNumber };
+            purchaseInvoiceHead = purchaseInvoiceHead with { Iban = purchaseInvoice.InternationalBankAccountNumber };
+            purchaseInvoiceHead = purchaseInvoiceHead with { Bic = purchaseInvoice.BankIdentifierCode };
+            purchaseInvoiceHead = purchaseInvoiceHead with { FikCode = purchaseInvoice.FikNumber?.FikCode };
+            purchaseInvoiceHead = purchaseInvoiceHead with { FikPaymentId = purchaseInvoice.FikNumber?.IdentificationNumber };
+            purchaseInvoiceHead = purchaseInvoiceHead with { FikCreditorNumber = purchaseInvoice.FikNumber?.CreditorNumber };
 
             PurchaseInvoiceState state3 = purchaseInvoice.State;
             PurchaseInvoiceState state = purchaseInvoice.State;
@@ -316,8 +317,8 @@ public sealed partial class Documents
 
             // Which head fields the user may edit depends on the state and on whether an outgoing
             // payment exists.
-            purchaseInvoiceHead.Access = PurchaseInvoiceHeadAccess.For(state3, hasOutgoingPayment);
-            documentDetail3.InvoiceHead = purchaseInvoiceHead;
+            purchaseInvoiceHead = purchaseInvoiceHead with { Access = PurchaseInvoiceHeadAccess.For(state3, hasOutgoingPayment) };
+            documentDetail3 = documentDetail3 with { InvoiceHead = purchaseInvoiceHead };
             return documentDetail3;
         }
     }

@@ -12,6 +12,8 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;
 using ExhaustiveMatching;
+using BankPaymentKind = Qualara.Financial.Web.ServiceClients.BankPaymentKind;
+using FikNumber = Qualara.Financial.Web.ServiceClients.FikNumber;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
@@ -209,7 +211,7 @@ public sealed partial class Documents
 
 		switch (head.PaymentKind)
 		{
-			case BankPaymentKind.BankTransfer:
+			case BankPaymentKind.AccountNumber:
 				// Blank numbers are not sent, so values already stored are kept instead of
 				// cleared.
 				if (TrimOrNull(head.BankRegistrationNumber) is { } registrationNumber)
@@ -225,7 +227,7 @@ public sealed partial class Documents
 				break;
 			// A Fik payment is sent only when both the code and the creditor number are present;
 			// the payment id may be empty and is then sent as "".
-			case BankPaymentKind.Fik when head.FikCode is { } code && TrimOrNull(head.FikCreditorNumber) is { } creditorNumber:
+			case BankPaymentKind.FIK when head.FikCode is { } code && TrimOrNull(head.FikCreditorNumber) is { } creditorNumber:
 				change.FikNumber = new FikNumber
 					{
 						FikCode = code,
@@ -233,11 +235,11 @@ public sealed partial class Documents
 						IdentificationNumber = TrimOrNull(head.FikPaymentId) ?? ""
 					}.ToOptional();
 				break;
-			case BankPaymentKind.Fik:
+			case BankPaymentKind.FIK:
 			// Not filled in yet: leave it to Sapera.
 			case BankPaymentKind.None:
 			case BankPaymentKind.Cash:
-			case BankPaymentKind.Other:
+			case BankPaymentKind.ManualBankPayment:
 				break;
 			case BankPaymentKind.Iban:
 				if (TrimOrNull(head.Iban) is { } account)
@@ -320,7 +322,7 @@ public sealed partial class Documents
 
 				// Any code other than Created throws, and so does a result that carries no order
 				// reference.
-				if (result.Code != CreateSalesOrderResultCode.Created)
+				if (result.Code != CreateSalesOrderResultCode.Success)
 				{
 					throw new InvalidOperationException(Texts.LF("Sapera oprettede ikke ordren: {0}", result.Code));
 				}
@@ -352,7 +354,7 @@ public sealed partial class Documents
 				{
 					Product = new ProductDescriptorParameter
 					{
-						Kind = ProductDescriptorKind.Product,
+						Kind = ProductDescriptorKind.Id,
 						Id = it.ProductId!.Value.ToOptional()
 					},
 					VariantId = it.VariantId?.ToOptional(),
@@ -366,12 +368,8 @@ public sealed partial class Documents
 	/// <summary>
 	/// Asks Sapera to process the purchase invoice, with or without accepting a duplicate.
 	/// </summary>
-	public async Task<InvoiceProcessCheck> ProcessPurchaseInvoiceAsync(int invoiceId, bool duplicateAccepted) => await access.Session.CallAsync(
-		clients => clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().ProcessPurchaseInvoiceAsync(new ProcessPurchaseInvoiceCommand
-		{
-			PurchaseInvoiceId = invoiceId,
-			IsDuplicatedPurchaseInvoiceAccepted = duplicateAccepted
-		}), nameof(ProcessPurchaseInvoiceAsync));
+	public Task<InvoiceProcessCheck?> ProcessPurchaseInvoiceAsync(int invoiceId, bool duplicateAccepted) =>
+		CheckInvoiceForProcessingAsync(invoiceId, duplicateAccepted);
 
 	/// <summary>
 	/// Books the purchase invoice (IPurchaseInvoiceApiServiceAsyncClient.BookPurchaseInvoiceAsync),
@@ -414,7 +412,7 @@ public sealed partial class Documents
 
 			// Only these three states with an appendix number count as finished; a completed state
 			// without an appendix number keeps the loop polling.
-			if (invoice.State is PurchaseInvoiceState.Completed or PurchaseInvoiceState.OrderCompletedLastDelivery or PurchaseInvoiceState.OrderCompletedCompleteDelivery
+			if (invoice.State is PurchaseInvoiceState.Booked or PurchaseInvoiceState.PaymentInProgress or PurchaseInvoiceState.Paid
 			    && invoice.AccountingAppendixNumber is { } appendix)
 			{
 				return Texts.LF("Købsfaktura {0} er bogført (bilag {1}).", invoice.Identifier!, appendix);

@@ -25,7 +25,7 @@ public sealed partial class Documents
                         ModelUpdates = new List<IModelUpdateContract<PurchaseInvoice>> { update },
                     }))
                 .UnwrapValue(),
-            operation: "UpdatePurchaseInvoiceAsync");
+            caller: "UpdatePurchaseInvoiceAsync");
 
         // Any result code other than Success becomes an exception carrying the code, so callers
         // never see a partial-success code.
@@ -36,22 +36,7 @@ public sealed partial class Documents
 
     /// <summary>Genbeholdning mod minimum — og prisen den købes til.</summary>
     public async Task<IReadOnlyList<RestockSuggestion>> RestockSuggestionsAsync(int? supplierId)
-        => await access.Session.CallAsync(async clients =>
-        {
-            var response = await clients.Resolve<IFinancialReportApiServiceAsyncClient>()
-                .GetRestockProductInfosForPurchaseAsync(new GetRestockProductInfosForPurchaseRequest
-                {
-                    UseMinOrderQuantities = true,
-                    LagerStackIds = OnlineClient.BarrackStockIds(), LagerStackMinimumStockCountCalcMode = OnlineClient.BarrackStockCalcMode()
-                });
-            // Items with no recommended quantity (0 or less) are dropped before the supplier is
-            // chosen. The supplier filter only steers supplier choice and price, so every product
-            // still appears whatever supplierId is.
-            return response.UnwrapValue().List
-                .Where(it => it.RecommendedQuantity > 0)
-                .Select(it => Suggestion(it, supplierId))
-                .ToList();
-        }, operation: "RestockSuggestionsAsync");
+        => await access.Session.CallAsync(clients => FetchRestockSuggestionsAsync(clients, supplierId), caller: "RestockSuggestionsAsync");
 
     private static RestockSuggestion Suggestion(RestockProductInfoForPurchase it, int? supplierId)
     {
@@ -100,24 +85,24 @@ public sealed partial class Documents
                 var orders = (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>()
                     .GetPurchaseOrdersPageAsync(new GetPurchaseOrdersPageRequest
                     {
-                        Offset = 0, Count = 10, PropertiesToLoad = PurchaseOrderProperties.None,
+                        Offset = 0, Count = 10, PropertiesToLoad = PurchaseOrderProperties.Basic,
                         SupplierActorId = supplierId,
                         OrganizationalUnitIds = new List<int> { unit },
                         PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Draft },
                     })).UnwrapValue().Entries;
                 // De nyeste først.
                 var open = orders.OrderByDescending(it => it.CreatedInfo?.ModifiedAt)
-                    .Select(it => new RelatedDocument(it.Id,
-                        it.SupplierReference is { Length: > 0 }
-                            ? Store.Localization.Texts.LF("Kladde {0} · {1}", it.Number, it.SupplierReference)
-                            : Store.Localization.Texts.LF("Kladde {0}", it.Number)))
+                    .Select(it => new RelatedDocument(Id: it.Id,
+                        Text: it.SupplierReference is { Length: > 0 }
+                            ? Store.Localization.Texts.LF("Kladde {0} · {1}", it.Identifier, it.SupplierReference)
+                            : Store.Localization.Texts.LF("Kladde {0}", it.Identifier)))
                     .ToList();
                 // Suppliers without drafts get no key at all, so callers must use TryGetValue
                 // rather than expect an empty list.
                 if (open.Count > 0) result[supplierId] = open;
             }
             return result;
-        }, operation: nameof(SupplierDraftOrdersAsync));
+        }, caller: nameof(SupplierDraftOrdersAsync));
     }
 
     /// <summary>Opretter én kladde-indkøbsordre pr. leverandør. Returnerer
@@ -154,7 +139,7 @@ public sealed partial class Documents
         var product = (await access.Session.CallAsync(async clients =>
             (await clients.Resolve<IProductApiServiceAsyncClient>().GetProductInfosAsync(
                 new GetProductInfosRequest { Ids = new List<int> { productId }, OrganizationUnitId = access.OrganizationalUnitId })).UnwrapValue(),
-            operation: nameof(AddPurchaseOrderLineAsync))).ToList().FirstOrDefault()
+            caller: nameof(AddPurchaseOrderLineAsync))).ToList().FirstOrDefault()
             ?? throw new InvalidOperationException(Store.Localization.Texts.L("Produktet findes ikke i Sapera."));
         await UpdatePurchaseOrderAsync(orderId, new CreatePurchaseOrderItemModelUpdate
         {
@@ -252,7 +237,7 @@ public sealed partial class Documents
                         ModelUpdates = new List<IModelUpdateContract<PurchaseOrder>> { update }
                     }))
                 .UnwrapValue(),
-            operation: nameof(UpdatePurchaseOrderAsync));
+            caller: nameof(UpdatePurchaseOrderAsync));
 
     /// <summary>Kører et godkendelsestrin på indkøbsordren. Returnerer null
     /// ved succes, ellers meldingen.</summary>
@@ -275,7 +260,7 @@ public sealed partial class Documents
                         (await api.RejectPurchaseOrderAsync(new RejectPurchaseOrderCommand { PurchaseOrderId = id })).UnwrapValue(),
                     _ => throw ExhaustiveMatch.Failed(step),
                 };
-            }, operation: nameof(PurchaseOrderApprovalAsync));
+            }, caller: nameof(PurchaseOrderApprovalAsync));
             return null;
         }
         catch (Qualara.PointOfSale.OfflinePos.JalbeZa.MisaviaRefusedException ex)
@@ -306,7 +291,7 @@ public sealed partial class Documents
                         (await api.MarkPurchaseOrderCompletedAsync(new MarkPurchaseOrderCompletedCommand { PurchaseOrderId = id })).UnwrapValue(),
                     _ => throw ExhaustiveMatch.Failed(step),
                 };
-            }, operation: nameof(PurchaseOrderStepAsync));
+            }, caller: nameof(PurchaseOrderStepAsync));
             return null;
         }
         catch (Qualara.PointOfSale.OfflinePos.JalbeZa.MisaviaRefusedException ex)
@@ -325,7 +310,7 @@ public sealed partial class Documents
             await access.Session.CallAsync(async clients =>
                 (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>()
                     .OrderPurchaseOrderAsync(new OrderPurchaseOrder { PurchaseOrderId = id })).UnwrapValue(),
-                operation: nameof(OrderPurchaseOrderAsync));
+                caller: nameof(OrderPurchaseOrderAsync));
             return null;
         }
         catch (Qualara.PointOfSale.OfflinePos.JalbeZa.MisaviaRefusedException ex)
@@ -345,7 +330,7 @@ public sealed partial class Documents
                         SourceEntityId = quoteId
                     }))
                 .UnwrapValue(),
-            operation: nameof(QuoteEmailAsync));
+            caller: nameof(QuoteEmailAsync));
         // Recipients with blank addresses are dropped and the names are not used. For example,
         // [a@x, "", b@y] becomes "a@x, b@y".
         var to = string.Join(", ", (form.To ?? new List<PrefixedEmailAndName>())
@@ -372,7 +357,7 @@ public sealed partial class Documents
                         EntityId = quoteId, To = to, Subject = email.Subject, Body = email.Body
                     }))
                 .UnwrapValue(),
-            operation: nameof(SendQuoteEmailAsync));
+            caller: nameof(SendQuoteEmailAsync));
         // Afvisningen kommer som et resultat, ikke som en undtagelse.
         if (!string.IsNullOrWhiteSpace(result.Error)) throw new InvalidOperationException(result.Error!);
     }

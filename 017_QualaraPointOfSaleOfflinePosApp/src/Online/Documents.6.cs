@@ -30,7 +30,7 @@ public sealed partial class Documents
             // non-blank address is taken.
             if (string.IsNullOrWhiteSpace(to) && order.Supplier?.ActorId is { } actorId)
                 to = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorAsync(new GetActorRequest { Id = actorId, PropertiesToLoad = Optional.ToOptional(ActorProperties.Emails) }))
-                    .UnwrapValue().GetValueOrDefault()?.Emails?.OrderBy(it => it.Kind == Core.Contract.Api.Emails.EmailKind.Regular ? 0 : 1) // regular addresses first
+                    .UnwrapValue().GetValueOrDefault()?.Emails?.OrderBy(it => it.Kind == Core.Contract.Api.Emails.EmailKind.Primary ? 0 : 1) // regular addresses first
                     .Select(it => it.Email?.Address).FirstOrDefault(it => !string.IsNullOrWhiteSpace(it));
             // When no address is found, the recipient is an empty string rather than null, so the
             // form opens empty and the user fills it in.

@@ -3,6 +3,7 @@ using System.Text.Json;
 using Qualara.PointOfSale.OfflinePos.Shared;
 using System.Text.RegularExpressions;
 using Qualara.Core.Container;
+using Qualara.Core.Contract.Api.Response.Result;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
@@ -15,8 +16,7 @@ public sealed partial class Documents
   {
    Offset = 0,
    Count = Rows,
-   PropertiesToLoad = Qualara.Core.Contract.Api.Optional.ToOptional(Qualara.Financial.Web.ServiceClients.SalesOrderQuoteProperties.Default
-       | Qualara.Financial.Web.ServiceClients.SalesOrderQuoteProperties.RemainingAmount
+   PropertiesToLoad = Qualara.Core.Contract.Api.Optional.ToOptional(Qualara.Financial.Web.ServiceClients.SalesOrderQuoteProperties.Basic
        | Qualara.Financial.Web.ServiceClients.SalesOrderQuoteProperties.OriginalQuote),
    CustomerActorId = customerId == null ? null : Qualara.Core.Contract.Api.Optional.ToOptional(customerId.Value),
    ProductInstanceIds = productInstanceId == null ? null : Qualara.Core.Contract.Api.Optional.ToOptional<IList<int>>(new List<int> { productInstanceId.Value }),
@@ -29,13 +29,13 @@ public sealed partial class Documents
   switch (filter)
   {
    case DocumentFilter.Open:
-    request.SalesOrderQuoteStates = Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState>>(new List<Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState> { Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Open });
+    request.SalesOrderQuoteStates = Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState>>(new List<Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState> { Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Draft });
     break;
    case DocumentFilter.Done:
     request.SalesOrderQuoteStates = Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState>>(new List<Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState>
     {
-     Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Accepted, Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Lost,
-     Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.OtherAccepted
+     Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Accepted, Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Discarded,
+     Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.OtherRevisionAccepted
     });
     break;
    default:
@@ -58,12 +58,12 @@ public sealed partial class Documents
   {
    Offset = 0,
    Count = Rows,
-   PropertiesToLoad = Qualara.Financial.Web.ServiceClients.PurchaseInvoiceProperties.Default,
+   PropertiesToLoad = Qualara.Financial.Web.ServiceClients.PurchaseInvoiceProperties.Basic,
    ProductInstanceIds = productInstanceId == null ? null : Qualara.Core.Contract.Api.Optional.ToOptional<IList<int>>(new List<int> { productInstanceId.Value }),
    SearchPattern = string.IsNullOrWhiteSpace(search) ? null : Qualara.Core.Contract.Api.Optional.ToOptional(search.Trim()),
    States = filter == DocumentFilter.Open ? Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState>>(new List<Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState> { Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Booked, Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.PaymentInProgress }) : null,
    RemainingFilter = filter == DocumentFilter.Open ? Qualara.Core.Contract.Api.Optional.ToOptional(new Qualara.Core.Contract.Api.Range<decimal?>(0.01m, null)) : null,
-   ExcludeStates = filter == DocumentFilter.Done ? Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState>>(new List<Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState> { Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Draft, Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Incoming, Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Cancelled }) : null,
+   ExcludeStates = filter == DocumentFilter.Done ? Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState>>(new List<Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState> { Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Draft, Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Incoming, Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Discarded }) : null,
   };
   var response = await purchases.GetPurchaseInvoicesPageAsync(request);
   // Done keeps only invoices with no remaining amount. The server has already excluded draft,
@@ -82,7 +82,7 @@ public sealed partial class Documents
   {
    Offset = 0,
    Count = Rows,
-   PropertiesToLoad = Qualara.Financial.Web.ServiceClients.PurchaseOrderProperties.Default,
+   PropertiesToLoad = Qualara.Financial.Web.ServiceClients.PurchaseOrderProperties.Basic,
    ProductInstanceIds = productInstanceId == null ? null : Qualara.Core.Contract.Api.Optional.ToOptional<IList<int>>(new List<int> { productInstanceId.Value }),
    SearchPattern = string.IsNullOrWhiteSpace(search) ? null : Qualara.Core.Contract.Api.Optional.ToOptional(search.Trim())
   };
@@ -91,10 +91,10 @@ public sealed partial class Documents
   switch (filter)
   {
    case DocumentFilter.Open:
-    request.PurchaseOrderStates = Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.PurchaseOrderState>>(new List<Qualara.Financial.Web.ServiceClients.PurchaseOrderState> { Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Draft, Qualara.Financial.Web.ServiceClients.PurchaseOrderState.AwaitingApproval, Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Ordered });
+    request.PurchaseOrderStates = Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.PurchaseOrderState>>(new List<Qualara.Financial.Web.ServiceClients.PurchaseOrderState> { Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Draft, Qualara.Financial.Web.ServiceClients.PurchaseOrderState.PendingApproval, Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Ordered });
     break;
    case DocumentFilter.Done:
-    request.PurchaseOrderStates = Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.PurchaseOrderState>>(new List<Qualara.Financial.Web.ServiceClients.PurchaseOrderState> { Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Completed, Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Cancelled });
+    request.PurchaseOrderStates = Qualara.Core.Contract.Api.Optional.ToOptional<IList<Qualara.Financial.Web.ServiceClients.PurchaseOrderState>>(new List<Qualara.Financial.Web.ServiceClients.PurchaseOrderState> { Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Completed, Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Discarded });
     break;
    default:
     request.PurchaseOrderStates = null;
@@ -112,17 +112,17 @@ public sealed partial class Documents
   // Only ordered purchase orders get a delivery suffix. It reads "delivered" when the delivery is
   // full and "partly delivered" for any other state that is not None.
   if (order.State == Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Ordered && order.DeliveryState != Qualara.Financial.Web.ServiceClients.PurchaseOrderDeliveryState.None)
-   return PurchaseOrderStateName(order.State) + " · " + Store.Localization.Texts.L(order.DeliveryState == Qualara.Financial.Web.ServiceClients.PurchaseOrderDeliveryState.Full ? "leveret" : "delvist leveret");
+   return PurchaseOrderStateName(order.State) + " · " + Store.Localization.Texts.L(order.DeliveryState == Qualara.Financial.Web.ServiceClients.PurchaseOrderDeliveryState.FullyDelivered ? "leveret" : "delvist leveret");
   return PurchaseOrderStateName(order.State);
  }
 
  public static string PurchaseOrderStateName(Qualara.Financial.Web.ServiceClients.PurchaseOrderState state) => Store.Localization.Texts.L(state switch
  {
   Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Draft => "Kladde",
-  Qualara.Financial.Web.ServiceClients.PurchaseOrderState.AwaitingApproval => "Afventer godkendelse",
+  Qualara.Financial.Web.ServiceClients.PurchaseOrderState.PendingApproval => "Afventer godkendelse",
   Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Ordered => "Bestilt",
   Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Completed => "Afsluttet",
-  Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Cancelled => "Kasseret",
+  Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Discarded => "Kasseret",
   _ => state.ToString()
  });
 
@@ -163,12 +163,12 @@ public sealed partial class Documents
  /// Labels are marked with K for extraction and then translated with L. Unknown states fall back to
  /// the enum name.
  /// </summary>
- public static string QuoteStateName(Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState state) => Store.Localization.Texts.L(state switch
+ public static string QuoteStateName(Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState? state) => Store.Localization.Texts.L(state switch
  {
-  Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Open => Store.Localization.Texts.K("Åben"),
+  Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Draft => Store.Localization.Texts.K("Åben"),
   Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Accepted => Store.Localization.Texts.K("Accepteret"),
-  Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Lost => Store.Localization.Texts.K("Kasseret"),
-  Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.OtherAccepted => Store.Localization.Texts.K("Anden revision accepteret"),
+  Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.Discarded => Store.Localization.Texts.K("Kasseret"),
+  Qualara.Financial.Web.ServiceClients.SalesOrderQuoteState.OtherRevisionAccepted => Store.Localization.Texts.K("Anden revision accepteret"),
   _ => state.ToString(),
  });
 
@@ -176,12 +176,12 @@ public sealed partial class Documents
  {
   Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Draft => Store.Localization.Texts.K("Kladde"),
   Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Processed => Store.Localization.Texts.K("Behandlet"),
-  Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Booking => Store.Localization.Texts.K("Bogføres"),
+  Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.BookingInProgress => Store.Localization.Texts.K("Bogføres"),
   Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Booked => Store.Localization.Texts.K("Bogført"),
   Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.PaymentInProgress => Store.Localization.Texts.K("Betaling i gang"),
   Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Paid => Store.Localization.Texts.K("Betalt"),
   Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Incoming => Store.Localization.Texts.K("Indgående"),
-  Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Cancelled => Store.Localization.Texts.K("Kasseret"),
+  Qualara.Financial.Web.ServiceClients.PurchaseInvoiceState.Discarded => Store.Localization.Texts.K("Kasseret"),
   _ => state.ToString(),
  });
 
@@ -208,7 +208,7 @@ public sealed partial class Documents
  private sealed class InvoiceLineAccounts(IAppContainer clients, int unit, IReadOnlyDictionary<int, Qualara.Inventory.Web.ServiceClients.ProductInfo> products)
  {
   private readonly Dictionary<int, Qualara.Accounting.Web.ServiceClients.FinancialAccount> _accounts = new();
-  public SupplierVat? Vat { get; init; }
+  public SupplierVat? Vat { get; set; }
   public bool IsExempt => Vat?.IsExempt ?? false;
   public async Task<Qualara.Financial.Web.ServiceClients.PurchaseInvoiceItemFinancialData> ForAsync(int productId)
   {
@@ -233,7 +233,7 @@ public sealed partial class Documents
  /// Reads the purchase order setting for whether changes to an order update the product. It is read
  /// at the level of the current organizational unit.
  /// </summary>
- private async Task<List<Qualara.ApplicationBuilder.Web.ServiceClients.SettingValueOnly>> PurchaseOrderSettingsAsync(IAppContainer clients) => (await clients.Resolve<Qualara.ApplicationBuilder.Web.ServiceClients.ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new Qualara.ApplicationBuilder.Web.ServiceClients.GetSettingValuesOnlyRequest { CategorySystemName = "PurchaseOrderCategory", SettingSystemNames = ["PurchaseOrderUpdateProductOnOrderChangesSetting"], LevelId = new Qualara.ApplicationBuilder.Web.ServiceClients.LevelId { Id = this.access.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" } })).UnwrapValue();
+ private async Task<List<Qualara.ApplicationBuilder.Web.ServiceClients.SettingValueOnly>> PurchaseOrderSettingsAsync(IAppContainer clients) => (await clients.Resolve<Qualara.ApplicationBuilder.Web.ServiceClients.ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new Qualara.ApplicationBuilder.Web.ServiceClients.GetSettingValuesOnlyRequest { CategorySystemName = "PurchaseOrderCategory", SettingSystemNames = ["PurchaseOrderUpdateProductOnOrderChangesSetting"], LevelId = new Qualara.ApplicationBuilder.Web.ServiceClients.LevelId { Id = access.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" } })).UnwrapValue();
 
  internal static string? TrimmedText(string text) => string.IsNullOrWhiteSpace(text) ? null : text.Trim();
 }

@@ -17,7 +17,7 @@ public sealed partial class Documents
             ?? throw new InvalidOperationException(Texts.L("Indkøbsordren findes ikke længere i Sapera."));
         // Only booked orders are invoiced; any other state stops before anything is read or
         // created.
-        if (purchaseOrder.State != PurchaseOrderState.Booked)
+        if (purchaseOrder.State != PurchaseOrderState.Ordered)
         {
             throw new InvalidOperationException(Texts.L("Kun en bestilt indkøbsordre kan faktureres."));
         }
@@ -40,8 +40,8 @@ public sealed partial class Documents
                 .GetPurchaseDeliveriesByPurchaseOrderItemIdsAsync(new GetPurchaseDeliveriesByPurchaseOrderItemIdsRequest
                 {
                     PurchaseOrderItemIds = itemIds,
-                    PropertiesToLoad = PurchaseDeliveryProperties.PurchaseDeliveryItems,
-                })).UnwrapValue().Where(it => it.State == PurchaseDeliveryState.Booked).ToList();
+                    PropertiesToLoad = PurchaseDeliveryProperties.Items,
+                })).UnwrapValue().Where(it => it.State == PurchaseDeliveryState.InStock).ToList();
 
         var productIds = orderItems.Select(it => it.InventoryItemData!.ProductId).Distinct().ToList();
         var productInfos = (await clients.Resolve<IProductApiServiceAsyncClient>().GetProductInfosAsync(
@@ -85,7 +85,7 @@ public sealed partial class Documents
             var product = products.GetValueOrDefault(line.InventoryItemData!.ProductId);
             // Products needing an instance at purchase get one line per unit so each can carry its
             // own instance; a fractional remainder rounds up, so 2.5 becomes three lines of 1.
-            var parts = product?.IsInstanceRequired == true && product.InstanceRequirementOnPurchase == InstanceRequirementOnPurchaseKind.RequireAtPurchase
+            var parts = product?.IsInstanceRequired == true && product.InstanceRequirementOnPurchase == InstanceRequirementOnPurchaseKind.OneInstancePerLine
                 ? Enumerable.Range(0, (int)Math.Ceiling(remaining)).Select(_ => decimal.One)
                 : [remaining];
             foreach (var quantity in parts)
@@ -150,7 +150,7 @@ public sealed partial class Documents
         var result = response.UnwrapValue()!;
         // Any code other than Ok is raised as an error carrying that code, so callers get an id
         // only on success.
-        if (result.Code != CreatePurchaseInvoiceResultCode.Ok)
+        if (result.Code != CreatePurchaseInvoiceResultCode.Success)
         {
             throw new InvalidOperationException(Texts.LF("Sapera oprettede ikke købsfakturaen: {0}", (object)result.Code));
         }

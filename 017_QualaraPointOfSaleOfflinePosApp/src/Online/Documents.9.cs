@@ -20,7 +20,7 @@ public sealed partial class Documents
         var receipt = (await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveryAsync(new GetPurchaseDeliveryRequest
         {
             Id = receiptId,
-            PropertiesToLoad = PurchaseDeliveryProperties.PurchaseDeliveryItems,
+            PropertiesToLoad = PurchaseDeliveryProperties.Items,
         })).UnwrapValue().GetValueOrDefault() ?? throw new InvalidOperationException(Texts.L("Varemodtagelsen findes ikke længere i Sapera."));
 
         // Lines without inventory data are dropped here, so they never reach the product lookup or
@@ -79,7 +79,7 @@ public sealed partial class Documents
             UniqueId = Optional.ToOptional(Guid.NewGuid()),
             ModelUpdates = modelUpdates,
         })).UnwrapValue();
-        return invoice.Code != CreatePurchaseInvoiceResultCode.PurchaseInvoiceCreated
+        return invoice.Code != CreatePurchaseInvoiceResultCode.Success
             ? throw new InvalidOperationException(Texts.LF("Sapera oprettede ikke købsfakturaen: {0}", invoice.Code))
             : invoice.PurchaseInvoiceId;
     }

@@ -70,31 +70,14 @@ public sealed partial class Documents(RegisterAccess access)
     /// Promote the quote to a sales order, as on the cloud. Result is the
     /// order's id.
     /// </summary>
-    public async Task<int> AcceptQuoteAsync(int quoteId) =>
-        await access.Session.CallAsync(
-            async clients => (await clients.Resolve<ISalesOrderQuoteApiServiceAsyncClient>()
-                .AcceptSalesOrderQuoteAsync(new AcceptSalesOrderQuoteCommand { QuoteId = quoteId }))
-                .UnwrapValue().SalesOrderId,
-            nameof(AcceptQuoteAsync));
+    public Task<int> AcceptQuoteAsync(int quoteId) => CreateSalesOrderAsync(quoteId);
 
     /// <summary>
     /// Reads one document of the given kind by id and maps it to a detail; the cloud's value is
     /// assumed present and is not null-checked before mapping.
     /// </summary>
     public async Task<DocumentDetail> GetAsync(DocumentKind kind, int id) =>
-        await access.Session.CallAsync(async clients => kind switch
-        {
-            DocumentKind.Quotes => (await clients.Resolve<ISalesOrderQuoteApiServiceAsyncClient>()
-                .GetSalesOrderQuoteAsync(new GetSalesOrderQuoteRequest { QuoteId = id }))
-                .UnwrapValue().GetValueOrDefault()!.ToDetail(kind, id),
-            DocumentKind.PurchaseOrders => (await clients.Resolve<IPurchaseOrderApiServiceAsyncClient>()
-                .GetPurchaseOrderAsync(new GetPurchaseOrderRequest { PurchaseOrderId = id }))
-                .UnwrapValue().GetValueOrDefault()!.ToDetail(kind, id),
-            DocumentKind.PurchaseInvoices => (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
-                .GetPurchaseInvoiceAsync(new GetPurchaseInvoiceRequest { PurchaseInvoiceId = id }))
-                .UnwrapValue().GetValueOrDefault()!.ToDetail(kind, id, await HasOutgoingPaymentAsync(clients, id)),
-            _ => throw ExhaustiveMatch.Failed(kind),
-        }, nameof(GetAsync));
+        await access.Session.CallAsync(async clients => (await new DetailLoader(kind, id).LoadAsync(clients))!, nameof(GetAsync));
 
     private static async Task<bool> HasOutgoingPaymentAsync(IAppContainer clients, int invoiceId) =>
         (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().CheckPurchaseInvoiceHasRelatedOutgoingPaymentsAsync(
@@ -114,8 +97,8 @@ public sealed partial class Documents(RegisterAccess access)
                     Offset = 0,
                     Count = 1,
                     OriginalInvoiceId = invoiceId.ToOptional(),
-                    States = new List<PurchaseInvoiceState> { PurchaseInvoiceState.Registered, PurchaseInvoiceState.Posted }.ToOptional<IList<PurchaseInvoiceState>>(),
-                    PropertiesToLoad = PurchaseInvoiceProperties.None,
+                    States = new List<PurchaseInvoiceState> { PurchaseInvoiceState.Processed, PurchaseInvoiceState.Booked }.ToOptional<IList<PurchaseInvoiceState>>(),
+                    PropertiesToLoad = PurchaseInvoiceProperties.Basic,
                     SortInfo = new List<PurchaseInvoiceSortInfo>(),
                 });
             return response.UnwrapValue().Entries.Count > 0;
@@ -125,10 +108,10 @@ public sealed partial class Documents(RegisterAccess access)
     public Task SetPaymentBanAsync(int invoiceId, bool banned) =>
         access.Session.CallAsync(async clients =>
         {
-            Response response = await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().UpdatePurchaseInvoicesBanStateAsync(
+            var response = await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().UpdatePurchaseInvoicesBanStateAsync(
                 new UpdatePurchaseInvoicesBanStateCommand
                 {
-                    QueryInvoicesBy = QueryInvoicesBy.Ids,
+                    QueryInvoicesBy = QueryInvoicesBy.Id,
                     PurchaseInvoiceIds = new List<int> { invoiceId }.ToOptional(),
                     IsBannedFromOutgoingPayments = banned,
                 });
@@ -142,7 +125,7 @@ public sealed partial class Documents(RegisterAccess access)
     public Task DiscardPurchaseInvoiceAsync(int invoiceId) =>
         access.Session.CallAsync(async clients =>
         {
-            Response response = await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
+            var response = await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
                 .DiscardPurchaseInvoiceAsync(new DiscardPurchaseInvoiceCommand { PurchaseInvoiceId = invoiceId });
             // Without EnsureSuccess a refused discard would pass unnoticed.
             response.EnsureSuccess();
@@ -185,9 +168,9 @@ public sealed partial class Documents(RegisterAccess access)
         return result.Kind switch
         {
             MovePurchaseInvoiceToDraftResultKind.Success => null,
-            MovePurchaseInvoiceToDraftResultKind.StockDocumentIsBeingModified =>
+            MovePurchaseInvoiceToDraftResultKind.StockCannotBeReverted =>
                 Texts.L("Købsfakturaen kan ikke gøres til kladde: lagerbilaget kan ikke fjernes, sandsynligvis fordi en senere optælling bruger dets posteringer."),
-            MovePurchaseInvoiceToDraftResultKind.StockDocumentNotFound =>
+            MovePurchaseInvoiceToDraftResultKind.StockAppendixDoesNotExist =>
                 Texts.L("Købsfakturaen kan ikke gøres til kladde: dens lagerbilag findes ikke."),
             _ => throw ExhaustiveMatch.Failed(result.Kind),
         };

@@ -72,7 +72,7 @@ public sealed class HomeCharts
                 { days[index] = known; return; }
 
             // Falls back to the register's unit when the catalog has no stock unit.
-            var response = (await budget.GetRevenueBudgetSummaryAsync(new GetRevenueBudgetSummaryRequest { Date = new DateTimeOffset(date.ToDateTime(TimeOnly.MinValue), now.Offset), StockOuIds = [_catalog.StockOrganizationalUnitId ?? _access.OrganizationalUnitId], RevenueSources = RevenueSources.PointOfSale })).UnwrapValue();
+            var response = (await budget.GetRevenueBudgetSummaryAsync(new GetRevenueBudgetSummaryRequest { Date = new DateTimeOffset(date.ToDateTime(TimeOnly.MinValue), now.Offset), StockOuIds = [_catalog.StockOrganizationalUnitId ?? _access.OrganizationalUnitId], RevenueSources = RevenueSources.PosSale })).UnwrapValue();
             var outcome = response.GetValueOrDefault();
             var item = outcome?.CurrentDaySummaryItem;
             // A missing summary item shows as zero rather than leaving a gap in the curve.

@@ -51,7 +51,7 @@ public sealed class HomeLists
                 var orders = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrdersPageAsync(new GetSalesOrdersPageRequest
                 {
                     Offset = 0, Count = Rows,
-                    ReadinessStatuses = new List<SalesOrderReadinessStatusKind> { SalesOrderReadinessStatusKind.Red, SalesOrderReadinessStatusKind.Yellow }.ToOptional<IList<SalesOrderReadinessStatusKind>>(),
+                    ReadinessStatuses = new List<SalesOrderReadinessStatusKind> { SalesOrderReadinessStatusKind.IsDeadlineMissed, SalesOrderReadinessStatusKind.IsPromisedSoon }.ToOptional<IList<SalesOrderReadinessStatusKind>>(),
                 })).UnwrapValue();
                 // PromisedCompletionDate: der dem Kunden zugesagte Termin.
                 return orders.Entries.Select(it => new HomeListRow(it.Id, it.Identifier, it.Customer?.FullName, it.Subject, it.CreatedInfo?.ModifiedAt, it.PromisedCompletionDate, it.TotalAmount, null)).OrderBy(it => it.Due).ToList();
@@ -60,7 +60,7 @@ public sealed class HomeLists
                 var quotes = (await clients.Resolve<ISalesOrderQuoteApiServiceAsyncClient>().GetSalesOrderQuotesPageAsync(new GetSalesOrderQuotesPageRequest
                 {
                     Offset = 0, Count = Rows,
-                    SalesOrderQuoteStates = new List<SalesOrderQuoteState> { SalesOrderQuoteState.Open }.ToOptional<IList<SalesOrderQuoteState>>(),
+                    SalesOrderQuoteStates = new List<SalesOrderQuoteState> { SalesOrderQuoteState.Draft }.ToOptional<IList<SalesOrderQuoteState>>(),
                 })).UnwrapValue();
                 // Quotes have no due date; newest modified first.
                 return quotes.Entries.Select(it => new HomeListRow(it.Id, it.Identifier, it.Customer?.FullName, it.Subject, it.CreatedInfo?.ModifiedAt, null, it.TotalAmount, null)).OrderByDescending(it => it.Date).ToList();
@@ -69,16 +69,16 @@ public sealed class HomeLists
                 var invoices = (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoicesPageAsync(new GetInvoicesPageRequest
                 {
                     Offset = 0, Count = Rows,
-                    StatesToInclude = new List<InvoiceState> { InvoiceState.ApprovedOrIssued, InvoiceState.Overdue }.ToOptional<IList<InvoiceState>>(),
+                    StatesToInclude = new List<InvoiceState> { InvoiceState.Draft, InvoiceState.BookingFailed }.ToOptional<IList<InvoiceState>>(),
                 })).UnwrapValue();
-                // Overdue invoices are marked with "!" in State; other states leave it null.
-                return invoices.Entries.Select(it => new HomeListRow(it.Id, it.Identifier, it.Customer?.FullName, it.Subject, it.InvoiceDate, it.PaymentDueDate, it.TotalAmount, it.State == InvoiceState.Overdue ? "!" : null)).OrderByDescending(it => it.Date).ToList();
+                // Invoices whose booking failed are marked with "!" in State; other states leave it null.
+                return invoices.Entries.Select(it => new HomeListRow(it.Id, it.Identifier, it.Customer?.FullName, it.Subject, it.InvoiceDate, it.PaymentDueDate, it.TotalAmount, it.State == InvoiceState.BookingFailed ? "!" : null)).OrderByDescending(it => it.Date).ToList();
 
             case HomeTileKind.PurchaseInvoicesToPay:
                 var bills = (await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().GetPurchaseInvoicesPageAsync(new GetPurchaseInvoicesPageRequest
                 {
-                    Offset = 0, Count = Rows, PropertiesToLoad = PurchaseInvoiceProperties.None,
-                    States = new List<PurchaseInvoiceState> { PurchaseInvoiceState.ApprovedOrIssued, PurchaseInvoiceState.PartiallyPaid }.ToOptional<IList<PurchaseInvoiceState>>(),
+                    Offset = 0, Count = Rows, PropertiesToLoad = PurchaseInvoiceProperties.Basic,
+                    States = new List<PurchaseInvoiceState> { PurchaseInvoiceState.Booked, PurchaseInvoiceState.PaymentInProgress }.ToOptional<IList<PurchaseInvoiceState>>(),
                     RemainingFilter = new Range<decimal?>(0.01m, null).ToOptional(),
                 })).UnwrapValue();
                 // Amount is the remaining amount, not the total, and Due comes from PaymentDate;

@@ -116,7 +116,7 @@ public sealed class HomeTiles
                 {
                     Date = now.Date,
                     StockOuIds = [catalog.StockOrganizationalUnitId ?? org],
-                    RevenueSources = RevenueSources.Sales,
+                    RevenueSources = RevenueSources.PosSale | RevenueSources.Invoice,
                 });
 
                 var summary = (await api).UnwrapValue();
@@ -153,7 +153,7 @@ public sealed class HomeTiles
                     Offset = 0,
                     Count = AmountRows,
                     IncludeOverallEntryCount = true,
-                    SalesOrderQuoteStates = new List<SalesOrderQuoteState> { SalesOrderQuoteState.Valid }.ToOptional(),
+                    SalesOrderQuoteStates = new List<SalesOrderQuoteState> { SalesOrderQuoteState.Draft }.ToOptionalIList(),
                 })).UnwrapValue();
 
                 // The amount sums only the first AmountRows entries, while the count prefers the
@@ -169,9 +169,9 @@ public sealed class HomeTiles
                 {
                     Filter = new InvoicesFilter
                     {
-                        StatesToInclude = new List<InvoiceState> { InvoiceState.Valid, InvoiceState.Paid }.ToOptional(),
+                        StatesToInclude = new List<InvoiceState> { InvoiceState.Draft, InvoiceState.Paid }.ToOptionalIList(),
                     },
-                })).UnwrapValue() ?? 0;
+                })).UnwrapValue().GetValueOrDefault();
 
                 return new HomeTile(kind, to, null, null, to > 0 ? "warn" : "ok", now);
             }
@@ -183,8 +183,8 @@ public sealed class HomeTiles
                     Offset = 0,
                     Count = AmountRows,
                     IncludeOverallEntryCount = true,
-                    PropertiesToLoad = PurchaseInvoiceProperties.None,
-                    States = new List<PurchaseInvoiceState> { PurchaseInvoiceState.Valid, PurchaseInvoiceState.PartiallyPaid }.ToOptional(),
+                    PropertiesToLoad = PurchaseInvoiceProperties.Basic,
+                    States = new List<PurchaseInvoiceState> { PurchaseInvoiceState.Booked, PurchaseInvoiceState.PaymentInProgress }.ToOptionalIList(),
                     RemainingFilter = new Qualara.Core.Contract.Api.Range<decimal?>(0.01m, null).ToOptional(),
                 })).UnwrapValue();
 
@@ -204,7 +204,7 @@ public sealed class HomeTiles
             case HomeTileKind.UnsettledCustomers:
             case HomeTileKind.UnsettledSuppliers:
             {
-                var kinded = kind == HomeTileKind.UnsettledCustomers ? EntryKind.CustomerInvoice : EntryKind.SupplierInvoice;
+                var kinded = kind == HomeTileKind.UnsettledCustomers ? EntryKind.Debtor : EntryKind.Creditor;
                 var list = await Settlements.SettleableAsync(clients, kinded, org);
                 // Count is the number of distinct actors, not entries: three unsettled invoices
                 // from one customer count as 1, while the amount sums all three.

@@ -55,7 +55,7 @@ public sealed class InventoryClaims
                         ProductIds = productId.HasValue ? new List<int> { productId.Value }.ToOptional<IList<int>>() : null,
                         SortInfo = new List<InventoryClaimSortInfo>
                         {
-                            new() { Property = InventoryClaimSortProperty.Created, SortDirection = SortDirection.Descending },
+                            new() { Property = InventoryClaimSortProperty.CreatedAt, SortDirection = SortDirection.Descending },
                         },
                     })).UnwrapValue().Entries, nameof(ListAsync));
 

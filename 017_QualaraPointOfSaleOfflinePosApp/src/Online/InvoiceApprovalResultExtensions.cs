@@ -13,10 +13,10 @@ public static class InvoiceApprovalResultExtensions
     public static string? Message(this PurchaseInvoiceApprovalResultCode code) => code switch
     {
         PurchaseInvoiceApprovalResultCode.Success => null,
-        PurchaseInvoiceApprovalResultCode.FunctionalityNotEnabled => Texts.L("Godkendelse af købsfakturaer er ikke slået til i Sapera."),
-        PurchaseInvoiceApprovalResultCode.InvoiceInWrongStatus => Texts.L("Fakturaen kan ikke sendes til godkendelse i sin tilstand."),
-        PurchaseInvoiceApprovalResultCode.AlreadyInApproval => Texts.L("Fakturaen afventer allerede godkendelse."),
-        PurchaseInvoiceApprovalResultCode.AlreadyHandled => Texts.L("Anmodningen er allerede besvaret eller annulleret."),
+        PurchaseInvoiceApprovalResultCode.NotEnabledBySettings => Texts.L("Godkendelse af købsfakturaer er ikke slået til i Sapera."),
+        PurchaseInvoiceApprovalResultCode.IncorrectInvoiceState => Texts.L("Fakturaen kan ikke sendes til godkendelse i sin tilstand."),
+        PurchaseInvoiceApprovalResultCode.AlreadyPending => Texts.L("Fakturaen afventer allerede godkendelse."),
+        PurchaseInvoiceApprovalResultCode.IncorrectRequestState => Texts.L("Anmodningen er allerede besvaret eller annulleret."),
         PurchaseInvoiceApprovalResultCode.AlreadyApproved => Texts.L("Fakturaen er allerede godkendt."),
         PurchaseInvoiceApprovalResultCode.NotAllowedToCancel => Texts.L("Du må ikke annullere anmodningen."),
         _ => throw ExhaustiveMatch.Failed(code)
@@ -29,10 +29,10 @@ public static class InvoiceApprovalResultExtensions
     public static string? Message(this ApprovePurchaseInvoiceResultCode code) => code switch
     {
         ApprovePurchaseInvoiceResultCode.Success => null,
-        ApprovePurchaseInvoiceResultCode.FunctionalityNotEnabled => Texts.L("Godkendelse af købsfakturaer er ikke slået til i Sapera."),
-        ApprovePurchaseInvoiceResultCode.AlreadyHandled => Texts.L("Anmodningen er allerede besvaret eller annulleret."),
-        ApprovePurchaseInvoiceResultCode.NotAllowedToApprove => Texts.L("Du er ikke godkender på fakturaen."),
-        ApprovePurchaseInvoiceResultCode.SalesOrderNotFound => Texts.L("Salgsordren findes ikke."),
+        ApprovePurchaseInvoiceResultCode.NotEnabledBySettings => Texts.L("Godkendelse af købsfakturaer er ikke slået til i Sapera."),
+        ApprovePurchaseInvoiceResultCode.IncorrectRequestState => Texts.L("Anmodningen er allerede besvaret eller annulleret."),
+        ApprovePurchaseInvoiceResultCode.NotApprover => Texts.L("Du er ikke godkender på fakturaen."),
+        ApprovePurchaseInvoiceResultCode.SalesOrderNotExists => Texts.L("Salgsordren findes ikke."),
         _ => throw ExhaustiveMatch.Failed(code)
     };
 
@@ -43,9 +43,9 @@ public static class InvoiceApprovalResultExtensions
     public static string? Message(this RejectPurchaseInvoiceApprovalResultCode code) => code switch
     {
         RejectPurchaseInvoiceApprovalResultCode.Success => null,
-        RejectPurchaseInvoiceApprovalResultCode.FunctionalityNotEnabled => Texts.L("Godkendelse af købsfakturaer er ikke slået til i Sapera."),
-        RejectPurchaseInvoiceApprovalResultCode.AlreadyHandled => Texts.L("Anmodningen er allerede besvaret eller annulleret."),
-        RejectPurchaseInvoiceApprovalResultCode.NotAllowedToApprove => Texts.L("Du er ikke godkender på fakturaen."),
+        RejectPurchaseInvoiceApprovalResultCode.NotEnabledBySettings => Texts.L("Godkendelse af købsfakturaer er ikke slået til i Sapera."),
+        RejectPurchaseInvoiceApprovalResultCode.IncorrectRequestState => Texts.L("Anmodningen er allerede besvaret eller annulleret."),
+        RejectPurchaseInvoiceApprovalResultCode.NotApprover => Texts.L("Du er ikke godkender på fakturaen."),
         _ => throw ExhaustiveMatch.Failed(code)
     };
 }

@@ -15,15 +15,14 @@ public sealed partial class Invoices
     /// The method only collects findings and books nothing. It throws only when the invoice can no
     /// longer be loaded.
     /// </summary>
-    public async Task<InvoiceBookingCheck> CheckBookingAsync(IAppContainer clients)
+    public async Task<InvoiceBookingCheck> CheckBookingAsync(IAppContainer clients, int invoiceId)
     {
         // Altid et friskt hentet billede – noten og ordren kan være ændret siden.
         Invoice invoice = (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
                 .GetInvoiceAsync(new GetInvoiceRequest
                 {
                     Id = invoiceId,
-                    PropertiesToLoad = (InvoiceProperties.InvoiceItems
-                                      | InvoiceProperties.ProductInstance).ToOptional()
+                    PropertiesToLoad = InvoiceProperties.InvoiceItems.ToOptional()
                 }))
             .UnwrapValue().GetValueOrDefault()
             ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
@@ -87,7 +86,7 @@ public sealed partial class Invoices
             : (await clients.Resolve<ISalesOrderTasksApiServiceAsyncClient>()
                     .GetSalesOrdersTasksAsync(new GetSalesOrdersTasksRequest { SalesOrderIds = orderIds }))
                 .UnwrapValue()
-                .Where(it => it.TaskStateKind != Scheduling.Web.ServiceClients.TaskStateKind.Closed)
+                .Where(it => it.TaskStateKind != Scheduling.Web.ServiceClients.TaskStateKind.Done)
                 .ToList();
 
         // De instanser i ordrerne, der kan markeres som serviceret.

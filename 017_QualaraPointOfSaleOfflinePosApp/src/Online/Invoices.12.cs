@@ -91,7 +91,7 @@ public sealed partial class Invoices
             (await invoices.RepairInvoiceAsync(new RepairInvoiceCommand
                 {
                     InvoiceId = invoiceId,
-                    PartsToRepair = InvoicePartsToRepair.CustomerAndPayer,
+                    PartsToRepair = InvoicePartsToRepair.ActorsOrganizationIdentifier | InvoicePartsToRepair.ActorsEan,
                 }))
                 .EnsureSuccess();
 
@@ -145,7 +145,7 @@ public sealed partial class Invoices
             .GetActorsAsync(new GetActorsRequest
             {
                 Ids = Optional.ToOptional<IList<int>>(new List<int> { payerId }),
-                PropertiesToLoad = ActorProperties.Fieldsets | ActorProperties.Emails | ActorProperties.EavFields,
+                PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.Emails | ActorProperties.Fields,
             })).UnwrapValue().FirstOrDefault() ?? throw new InvalidOperationException(Texts.L("Kunden findes ikke længere i Sapera"));
 
         List<EavFieldValue> fields = (actor.EavFields ?? new List<ActorEavFieldValue>())

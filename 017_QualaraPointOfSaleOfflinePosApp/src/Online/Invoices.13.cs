@@ -189,7 +189,7 @@ public sealed partial class Invoices
             var response = await registerAccess.Session.CallAsync(clients => clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceRequest { Id = invoiceId, Updates = updates }));
             // Any result code other than Ok is raised as an error carrying the code. Nothing here
             // retries the request or restores the before state.
-            if (response.Code != UpdateInvoiceResultCode.Ok)
+            if (response.Code != UpdateInvoiceResultCode.Success)
             {
                 throw new InvalidOperationException(Texts.LF("Sapera gemte ikke fakturaen: {0}", response.Code));
             }

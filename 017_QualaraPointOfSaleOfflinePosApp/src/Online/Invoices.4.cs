@@ -69,7 +69,7 @@ public sealed partial class Invoices
             return null;
         // Only the order's own fields are needed, so no related properties are loaded.
         var order = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>()
-            .GetSalesOrderAsync(new() { Id = salesOrderId, PropertiesToLoad = ToOptional(SalesOrderProperties.None) })).UnwrapValue().GetValueOrDefault();
+            .GetSalesOrderAsync(new() { Id = salesOrderId, PropertiesToLoad = ToOptional(SalesOrderProperties.Basic) })).UnwrapValue().GetValueOrDefault();
         if (order is null)
             return null;
         // Only a positive operator user id counts as a booked operator. Zero, a negative id or no
@@ -218,9 +218,9 @@ public sealed partial class Invoices
         // An unknown result code from Sapera throws instead of being treated as open.
         return state switch
         {
-            FinancialDateValidationResultCode.Success => InvoiceDateState.Open,
-            FinancialDateValidationResultCode.ClosedPeriod => InvoiceDateState.Closed,
-            FinancialDateValidationResultCode.NoPeriod => InvoiceDateState.NoPeriod,
+            FinancialDateValidationResultCode.PartIsOpen => InvoiceDateState.Open,
+            FinancialDateValidationResultCode.PartIsClosed => InvoiceDateState.Closed,
+            FinancialDateValidationResultCode.PartIsAbsent => InvoiceDateState.NoPeriod,
             _ => throw ExhaustiveMatch.Failed(state)
         };
     }
@@ -239,6 +239,27 @@ public sealed partial class Invoices
             throw new InvalidOperationException(Texts.LF("Sapera gemte ikke fakturaen: {0}", result.Code));
     }
 
+    /// <summary>The line's unit price without VAT less its cost price, or null when the line
+    /// has no positive quantity or a negative amount.</summary>
+    private static decimal? Profit(InvoiceItem item)
+    {
+        // Guards the division by quantity. A line with zero or negative quantity, or with a
+        // negative amount, gets no profit at all rather than a misleading figure.
+        if (item.Quantity <= 0 || item.Amount < 0)
+            return null;
+        // A VAT-exempt line counts as zero VAT even when its financial data carries a rate.
+        // Missing financial data also counts as zero.
+        var vatRate = item.IsExemptVat ? 0 : item.FinancialData?.VatRate ?? 0;
+        // Rounds the per-unit gross to cents first, then strips VAT and rounds again. With an
+        // amount of 250 for 3 units, the unit price is 83.33. At a VatRate of 25 this gives 83.33
+        // / 1.25 = 66.664, which rounds to 66.66. VatRate is divided by PageSize, so a change to
+        // PageSize changes this result.
+        var salesPrice = Math.Round(Math.Round(item.Amount / item.Quantity, 2, MidpointRounding.AwayFromZero)
+            / (1 + vatRate / PageSize), 2, MidpointRounding.AwayFromZero);
+        // A missing cost price counts as zero, so such a line reports its whole net price as
+        // profit.
+        return Math.Round(salesPrice - (item.InventoryItemData?.CostPrice ?? 0), 2, MidpointRounding.AwayFromZero);
+    }
 
     /// <summary>Asks Sapera to send the customer a payment link for the invoice. Null when the
     /// link is sent; otherwise the reason in the shop's language. A failed command is thrown
@@ -256,10 +277,10 @@ public sealed partial class Invoices
         return result.ResultKind switch
         {
             GenerateInvoicePaymentLinkResultKind.Success => null,
-            GenerateInvoicePaymentLinkResultKind.FailedToSendLink
+            GenerateInvoicePaymentLinkResultKind.ActorMissingCommunicationInfo
                 => Texts.L("Kunden har ikke gyldig e-mail eller telefon, eller samtykke."),
-            GenerateInvoicePaymentLinkResultKind.NotPosted => Texts.L("Fakturaen skal være bogført, før der kan sendes betalingslink."),
-            GenerateInvoicePaymentLinkResultKind.AlreadyPaid => Texts.L("Fakturaen er allerede betalt."),
+            GenerateInvoicePaymentLinkResultKind.InvoiceInvalidState => Texts.L("Fakturaen skal være bogført, før der kan sendes betalingslink."),
+            GenerateInvoicePaymentLinkResultKind.PaymentAlreadyCompleted => Texts.L("Fakturaen er allerede betalt."),
             _ => throw ExhaustiveMatch.Failed(result.ResultKind)
         };
     }
@@ -276,12 +297,12 @@ public sealed partial class Invoices
         return result.Code switch
         {
             CaptureEPayPaymentResultCode.Success => null,
-            CaptureEPayPaymentResultCode.InvoiceNotFound => Texts.L("Fakturaen findes ikke længere i Sapera"),
-            CaptureEPayPaymentResultCode.InvoiceNotBooked => Texts.L("Fakturaen er ikke bogført."),
-            CaptureEPayPaymentResultCode.OnlinePaymentAlreadyCompleted => Texts.L("Betalingen er allerede hentet."),
-            CaptureEPayPaymentResultCode.PaymentCaptureFailed => Texts.L("Betalingen kunne ikke hentes."),
-            CaptureEPayPaymentResultCode.CashierCodeNotValid => Texts.L("Opsætningen af onlinebetaling er ikke korrekt i Sapera."),
-            CaptureEPayPaymentResultCode.NoOnlinePaymentExists => Texts.L("Der er ingen onlinebetaling på fakturaen."),
+            CaptureEPayPaymentResultCode.InvoiceNotExists => Texts.L("Fakturaen findes ikke længere i Sapera"),
+            CaptureEPayPaymentResultCode.InvoiceIsNotBooked => Texts.L("Fakturaen er ikke bogført."),
+            CaptureEPayPaymentResultCode.EPayPaymentAlreadyCaptured => Texts.L("Betalingen er allerede hentet."),
+            CaptureEPayPaymentResultCode.EPayPaymentFailed => Texts.L("Betalingen kunne ikke hentes."),
+            CaptureEPayPaymentResultCode.EPaySettingsAreInvalid => Texts.L("Opsætningen af onlinebetaling er ikke korrekt i Sapera."),
+            CaptureEPayPaymentResultCode.InvoicePaymentNotExists => Texts.L("Der er ingen onlinebetaling på fakturaen."),
             _ => throw ExhaustiveMatch.Failed(result.Code)
         };
     }

@@ -285,13 +285,13 @@ public sealed partial class Invoices
         return result switch
         {
             RetryInvoiceAccountingBookingResultCode.Success => null,
-            RetryInvoiceAccountingBookingResultCode.InvoiceCannotBeRetried =>
+            RetryInvoiceAccountingBookingResultCode.IncorrectState =>
                 Texts.L("Fakturaen kan ikke bogføres igen i sin nuværende tilstand."),
-            RetryInvoiceAccountingBookingResultCode.InvoiceDidNotFailBooking =>
+            RetryInvoiceAccountingBookingResultCode.NoBookingError =>
                 Texts.L("Fakturaens bogføring fejlede ikke."),
-            RetryInvoiceAccountingBookingResultCode.InvoiceAlreadyBookedOnBilag =>
+            RetryInvoiceAccountingBookingResultCode.AlreadyHaveAppendixNo =>
                 Texts.L("Fakturaen er allerede bogført på et bilag."),
-            RetryInvoiceAccountingBookingResultCode.InvoiceBookingPostingsCreationFailed =>
+            RetryInvoiceAccountingBookingResultCode.FinancialGenerationError =>
                 Texts.L("Sapera kunne ikke danne posteringerne. Se fejlen på fakturaen i Sapera."),
             { } code => throw ExhaustiveMatch.Failed(code)
         };

@@ -120,7 +120,7 @@ public sealed partial class Invoices
             EPayCapturedBy = it.InvoiceEPayPayment?.CapturedByKind switch
             {
                 InvoicePaymentCapturedBy.Sapera => "Sapera",
-                InvoicePaymentCapturedBy.Manual => Texts.L("Manuelt"),
+                InvoicePaymentCapturedBy.Manually => Texts.L("Manuelt"),
                 _ => null,
             },
             EPayTransactionId = it.InvoiceEPayPayment?.EPayTransactionId,
@@ -155,14 +155,14 @@ public sealed partial class Invoices
     private static readonly Dictionary<InvoiceState, string> StateNames = new()
     {
         [InvoiceState.Draft] = Texts.K("Kladde"),
-        [InvoiceState.Accounting] = Texts.K("Bogføres"),
-        [InvoiceState.Accounted] = Texts.K("Bogført"),
-        [InvoiceState.WaitForPayment] = Texts.K("Ikke udlignet"),
-        [InvoiceState.Cancelled] = Texts.K("Annulleret"),
+        [InvoiceState.AccountingBookingInProgress] = Texts.K("Bogføres"),
+        [InvoiceState.Booked] = Texts.K("Bogført"),
+        [InvoiceState.PaymentInProgress] = Texts.K("Ikke udlignet"),
+        [InvoiceState.Discarded] = Texts.K("Annulleret"),
         [InvoiceState.Paid] = Texts.K("Betalt"),
-        [InvoiceState.Converted] = Texts.K("Konverteret"),
-        [InvoiceState.AccountingStarted] = Texts.K("Bogføring startet"),
-        [InvoiceState.AccountingFailed] = Texts.K("Bogføring fejlede"),
+        [InvoiceState.Historical] = Texts.K("Konverteret"),
+        [InvoiceState.BookingStarted] = Texts.K("Bogføring startet"),
+        [InvoiceState.BookingFailed] = Texts.K("Bogføring fejlede"),
     };
 
     private static readonly System.Globalization.CultureInfo Danish = System.Globalization.CultureInfo.GetCultureInfo("da-DK");

@@ -16,7 +16,9 @@ using Qualara.Actors.Web.ServiceClients;
 
 using Qualara.Core.Contract.Api.Commands;
 
+using Qualara.Core.Contract.Api.Entity;
 
+using Qualara.Core.Contract.Api.Optional;
 
 using Qualara.Core.Contract.Api.Response.Result;
 
@@ -670,4 +672,8 @@ public sealed partial class Invoices
         return Math.Round(item.AmountWithoutVat - (item.HasUsedVat ? item.VatAmount : 0m) - cost * item.Quantity, 2, MidpointRounding.AwayFromZero);
     }
 
+    /// <summary>
+    /// Whitespace-only becomes null. Any other value is trimmed.
+    /// </summary>
+    private static String? Blank(String? value) => String.IsNullOrWhiteSpace(value) ? null : value.Trim();
 }

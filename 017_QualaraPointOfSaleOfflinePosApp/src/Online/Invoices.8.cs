@@ -47,7 +47,7 @@ public sealed partial class Invoices
             Offset = 0,
             Count = contactIds.Count,
             ActorIds = contactIds.ToOptional<IList<int>>(),
-            PropertiesToLoad = ActorProperties.Default
+            PropertiesToLoad = ActorProperties.FieldSet
         } );
 
         // An organization name wins over the person name. A person with only a first or last name
@@ -86,7 +86,7 @@ public sealed partial class Invoices
         var customer = ( await actorClient.GetActorAsync( new GetActorRequest
         {
             Id = customerId,
-            PropertiesToLoad = ActorProperties.Obligor | ActorProperties.StudentGrade | ActorProperties.Members
+            PropertiesToLoad = ActorProperties.PaymentInfo | ActorProperties.Fields | ActorProperties.Groups
         } ) ).UnwrapValue().Value!;
 
         var obligor = customer.Obligor!;

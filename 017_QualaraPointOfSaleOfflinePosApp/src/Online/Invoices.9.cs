@@ -31,7 +31,7 @@ public sealed partial class Invoices
             var customer = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new GetActorsRequest
             {
                 Ids = Optional.ToOptional<IList<int>>([customerId]),
-                PropertiesToLoad = ActorProperties.Default | ActorProperties.Addresses | ActorProperties.Emails,
+                PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.Addresses | ActorProperties.Emails,
             })).UnwrapValue().FirstOrDefault() ?? throw new InvalidOperationException(Texts.L("Kunden findes ikke længere i Sapera"));
 
             // With no previous customer, oldDefaults stays null, so any price type set on the new

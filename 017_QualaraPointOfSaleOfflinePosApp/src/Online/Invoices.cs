@@ -35,7 +35,7 @@ public sealed partial class Invoices
     /// Credited invoices are left out of the default filter but can still be chosen from States.
     /// </summary>
     public static IReadOnlyList<int> DefaultStates => StateNames.Keys
-        .Where(it => it != InvoiceState.Credited)
+        .Where(it => it != InvoiceState.Discarded)
         .Select(it => (int)it)
         .ToList();
 
@@ -45,26 +45,23 @@ public sealed partial class Invoices
     public static string Tone(InvoiceState state) => state switch
     {
         InvoiceState.Booked => "ok",
-        InvoiceState.Sent or InvoiceState.Reminded => "info",
-        InvoiceState.Printed or InvoiceState.HandedOverToDebtCollection => "warn",
-        InvoiceState.Credited or InvoiceState.BookingPending => "danger",
-        InvoiceState.VoidInvoice => "special",
+        InvoiceState.PaymentInProgress => "info",
+        InvoiceState.Discarded or InvoiceState.BookingFailed => "danger",
         _ => "neutral"
     };
 
     /// <summary>
-    ///     Bogføring er kun mulig for en kladde og for en faktura i tilstanden <c>BookingPending</c>.
+    ///     Bogføring er kun mulig for en kladde og for en faktura i tilstanden <c>BookingFailed</c>.
     /// </summary>
     public static bool CanBook(InvoiceState state)
-        => state is InvoiceState.Draft or InvoiceState.BookingPending;
+        => state is InvoiceState.Draft or InvoiceState.BookingFailed;
 
     /// <summary>Hvad der må sendes til Sapera ved et skridt i arbejdsrummet ; se adfærdsmatricen.</summary>
     public static InvoiceHeaderAccess HeaderAccess(InvoiceState state, bool changeBooked) => state switch
     {
         InvoiceState.Draft => new InvoiceHeaderAccess(true, true, true),
-        InvoiceState.Printed or InvoiceState.Sent or InvoiceState.Booked or
-            InvoiceState.Reminded or InvoiceState.HandedOverToDebtCollection or
-            InvoiceState.BookingPending => new InvoiceHeaderAccess(false, changeBooked, true),
+        InvoiceState.Booked or InvoiceState.PaymentInProgress or
+            InvoiceState.BookingFailed => new InvoiceHeaderAccess(false, changeBooked, true),
         _ => new InvoiceHeaderAccess(false, false, false)
     };
 
@@ -127,7 +124,7 @@ public sealed partial class Invoices
 
         // The patch can return a failing result code without throwing. Any code other than Ok is
         // raised, so the caller never treats an unsaved header as saved.
-        if (result.Code != UpdateInvoiceResultCode.Ok)
+        if (result.Code != UpdateInvoiceResultCode.Success)
         {
             throw new InvalidOperationException(Texts.LF("Sapera gemte ikke fakturaen: {0}", result.Code));
         }
@@ -139,7 +136,7 @@ public sealed partial class Invoices
             var customer = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new GetActorsRequest
             {
                 Ids = new List<int> { customerId }.ToOptional<IList<int>>(),
-                PropertiesToLoad = ActorProperties.ActorContactPersons
+                PropertiesToLoad = ActorProperties.Relations
             })).UnwrapValue().FirstOrDefault();
             // Missing contacts and contacts without a full name are left out. A customer that does
             // not exist gives an empty list.
@@ -147,12 +144,12 @@ public sealed partial class Invoices
         }, "ContactPersonsAsync");
 
     /// <summary>Betaleren og navnet på dens salgsprisprofil ; null, når aktøren ikke er kunde.</summary>
-    private static async Task<(CustomerDescriptor? Customer, string? PriceTypeName)> PayerPriceTypeAsync(IAppContainer clients, int payerId)
+    private static async Task<(CustomerDescriptor? Customer, string? PriceTypeName)> PayerAsync(IAppContainer clients, int payerId)
     {
         var actor = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new GetActorsRequest
         {
             Ids = new List<int> { payerId }.ToOptional<IList<int>>(),
-            PropertiesToLoad = ActorProperties.ActorName | ActorProperties.ActorCustomerData
+            PropertiesToLoad = ActorProperties.None | ActorProperties.Roles
         })).UnwrapValue().FirstOrDefault();
         // Only an actor with customer data becomes a customer. Any other actor, or no actor,
         // yields null.
@@ -220,7 +217,7 @@ public sealed partial class Invoices
         var updates = await registerAccess.Session.CallAsync(async clients =>
         {
             final = await InvoiceDetails.InvoiceHeaderAsync(clients, invoiceId, null, withCustomerAddress: false);
-            (var customer, final.SalesPriceTypeName) = await PayerPriceTypeAsync(clients, customerId);
+            (var customer, final.SalesPriceTypeName) = await PayerAsync(clients, customerId);
             // A non-customer payer leaves no price type ID. A customer keeps the loaded ID until
             // the address branch below decides it.
             final.SalesPriceTypeId = customer is null ? null : final.SalesPriceTypeId;
@@ -256,7 +253,7 @@ public sealed partial class Invoices
         var result = await registerAccess.Session.CallAsync(async clients
             => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().PatchInvoiceAsync(InvoiceApi.BuildUpdateRequest(invoiceId, final, updates)))
                 .UnwrapValue(), "ChangeCustomerAsync");
-        if (result.Code != UpdateInvoiceResultCode.Ok)
+        if (result.Code != UpdateInvoiceResultCode.Success)
         {
             throw new InvalidOperationException(Texts.LF("Sapera gemte ikke fakturaen: {0}", result.Code));
         }

@@ -1,3 +1,6 @@
+using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Response.Result;
+
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
 /// <summary>
@@ -75,8 +78,8 @@ public sealed class LabelDrafts
         if (LastDraftId == draftId) LastDraftId = null;
         return code switch
         {
-            Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Success or Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.NotFound => null,
-            Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.IsBeingUsed => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Sapera kan ikke slette kladden, da den er i brug."),
+            Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Success or Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.EntityNotExists => null,
+            Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.EntityInUse => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Sapera kan ikke slette kladden, da den er i brug."),
             _ => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Sapera slettede ikke kladden."),
         };
     }

@@ -28,7 +28,7 @@ public sealed record RestockSuggestion(
 /// <summary>
 /// Holds either a refusal or a question raised before processing.
 /// </summary>
-public sealed record InvoiceProcessCheck(string Refusal, string Question);
+public sealed record InvoiceProcessCheck(string? Refusal, string? Question = null);
 
 /// <summary>
 /// One order line can map to a receipt line or to none; ReceiptId and ReceiptItemId stay null while

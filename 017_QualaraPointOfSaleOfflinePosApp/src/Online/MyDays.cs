@@ -109,7 +109,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
             })).UnwrapValue();
         }, nameof(RequestApprovalAsync));
 
-        return result.Code == CreateMyDayApprovalResultCode.AlreadyExists
+        return result.Code == CreateMyDayApprovalResultCode.HasApprovalRequestLater
             ? Texts.L("Der er allerede anmodet om godkendelse til en senere dag.")
             : null;
     }
@@ -130,7 +130,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
             })).UnwrapValue();
         }, nameof(FillMissingAsync));
 
-        return result.Code == WorklogsCreationResultCode.AlreadyApproved
+        return result.Code == WorklogsCreationResultCode.LockedDaysExist
             ? throw new InvalidOperationException(Texts.L("Intet blev logget. Nogle af dagene er godkendt i Min dag."))
             : result.LoggedMinutes;
     }
@@ -215,7 +215,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
             SalesOrder? order = (await api.GetSalesOrderAsync(new GetSalesOrderRequest
             {
                 Id = salesOrderId,
-                PropertiesToLoad = SalesOrderProperties.AllRelatedEntities.ToOptional()
+                PropertiesToLoad = SalesOrderProperties.ForEdit.ToOptional()
             })).UnwrapValue().GetValueOrDefault();
 
             return (order?.Tasks ?? new List<SalesOrderTaskReference>())

@@ -1,6 +1,7 @@
 using System.Globalization;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
@@ -122,7 +123,7 @@ public sealed class Notifications(RegisterAccess access) : IDisposable
                 {
                     OrganizationalUnitIds = new List<int> { _access.OrganizationalUnitId }.ToOptional()
                 })
-                .UnwrapValue());
+                .UnwrapValueAsync());
 
             // Groups with zero open items are dropped; the display name falls back to the system
             // name when it is null.
@@ -164,7 +165,7 @@ public sealed class Notifications(RegisterAccess access) : IDisposable
                 OrganizationalUnitIds = new List<int> { _access.OrganizationalUnitId }.ToOptional(),
                 NotificationActionTypeSystemNames = new List<string> { group.SystemName }.ToOptional()
             })
-            .UnwrapValue());
+            .UnwrapValueAsync());
 
         // Refreshing afterwards lets Count fall, so Seen is lowered with it.
         await RefreshAsync();
@@ -182,7 +183,7 @@ public sealed class Notifications(RegisterAccess access) : IDisposable
                 OrganizationalUnitIds = new List<int> { _access.OrganizationalUnitId }.ToOptional(),
                 CompletedState = BoolFilterOptions.No.ToOptional()
             })
-            .UnwrapValue();
+            .UnwrapValueAsync();
 
         // Only the first 50 open entries are fetched; several entries for the same order collapse
         // into one id, keeping the newest position.

@@ -45,7 +45,7 @@ public sealed class OnlineLists
                     new()
                     {
                         Property = OutgoingExpenseSortProperty.CreatedAt,
-                        SortDirection = SortDirection.Desc
+                        SortDirection = SortDirection.Descending
                     }
                 }
             })).UnwrapValue().Entries;
@@ -126,7 +126,7 @@ public sealed class OnlineLists
         {
             Offset = 0,
             Count = 100,
-            FiltersToInclude = filters
+            FiltersToInclude = filters.ToOptional()
         });
     }
 
@@ -146,7 +146,7 @@ public sealed class OnlineLists
                     it.Amount switch
                     {
                         null => null,
-                        { Kind: AmountKind.Percentage, Value: var value } => $"{value.ToString("0.##", CultureInfo.GetCultureInfo("da-DK"))} %",
+                        { Kind: AmountKind.Percent, Value: var value } => $"{value.ToString("0.##", CultureInfo.GetCultureInfo("da-DK"))} %",
                         var money => money.Value.ToString("N2", CultureInfo.GetCultureInfo("da-DK")) + " kr."
                     }, it.FromDate, it.ToDate))
                 .ToList();
@@ -181,9 +181,9 @@ public sealed class OnlineLists
                         {
                             LogiqDeliveryState.Received => Texts.L("Modtaget"),
                             LogiqDeliveryState.Processed => Texts.L("Behandlet"),
-                            LogiqDeliveryState.Delivered => Texts.L("Leveret"),
-                            LogiqDeliveryState.DeliveryFailed => Texts.L("Levering fejlede"),
-                            LogiqDeliveryState.StatusError => Texts.L("Status kunne ikke hentes"),
+                            LogiqDeliveryState.Distributed => Texts.L("Leveret"),
+                            LogiqDeliveryState.Failed => Texts.L("Levering fejlede"),
+                            LogiqDeliveryState.StatusCheckFailed => Texts.L("Status kunne ikke hentes"),
                             null => null,
                             var state => throw ExhaustiveMatch.Failed(state)
                         },
@@ -239,9 +239,9 @@ public sealed class OnlineLists
                     it.LinkState switch
                     {
                         PaymentLinkState.Active => Texts.L("Aktiv"),
-                        PaymentLinkState.Paid => Texts.L("Betalt"),
+                        PaymentLinkState.PaymentCompleted => Texts.L("Betalt"),
                         PaymentLinkState.Discarded => Texts.L("Kasseret"),
-                        PaymentLinkState.Booked => Texts.L("Bogført"),
+                        PaymentLinkState.PaymentBooked => Texts.L("Bogført"),
                         // A future server enum value this build has no name for — surfaced raw, not guessed.
                         var state => state.ToString()
                     }, string.IsNullOrWhiteSpace(it.Url) ? null : it.Url))
@@ -275,8 +275,8 @@ public sealed class OnlineLists
                     Texts.L(it.State switch
                     {
                         DispatchState.Draft => Texts.K("Kladde"),
-                        DispatchState.Delivered => Texts.K("Leveret"),
-                        DispatchState.Booked => Texts.K("Bogføres"),
+                        DispatchState.Dispatched => Texts.K("Leveret"),
+                        DispatchState.BookingInProgress => Texts.K("Bogføres"),
                         _ => "Kasseret"
                     }), it.TotalAmount, it.InvoiceId is not null))
                 .ToList();
@@ -423,9 +423,9 @@ public sealed class OnlineLists
                     it.Subject ?? "",
                     it.Status switch
                     {
-                        EmailEntityStatus.InQueue => Texts.L("I kø"),
+                        EmailEntityStatus.Queued => Texts.L("I kø"),
                         EmailEntityStatus.Sent => Texts.L("Sendt"),
-                        EmailEntityStatus.SendingFailure => Texts.L("Fejlet"),
+                        EmailEntityStatus.Failed => Texts.L("Fejlet"),
                         var status => status.ToString()
                     }, string.IsNullOrWhiteSpace(it.ErrorMessage) ? null : it.ErrorMessage))
                 .ToList();
@@ -487,7 +487,7 @@ public sealed class OnlineLists
                 })).UnwrapValue();
             // Any kind other than ByItem, including a missing label, is labelled per sales line.
             return page.Entries.Select(it => new ExchangeLabelRow(it.Id, it.Identifier,
-                it.ExchangeLabel?.Kind == ExchangeLabelKind.ByItem ? Texts.K("Pr. produkt") : Texts.K("Pr. salgslinje"),
+                it.ExchangeLabel?.Kind == ExchangeLabelKind.ExchangeLabelPerSaleItem ? Texts.K("Pr. produkt") : Texts.K("Pr. salgslinje"),
                 it.Sale?.Identifier, it.ReturnSale?.Identifier,
                 it.ExchangeLabel?.CreatedInfo?.ModifiedAt ?? DateTimeOffset.MinValue,
                 it.ExchangeLabel?.ActivationDate, it.ExchangeLabel?.Quantity,
@@ -510,8 +510,8 @@ public sealed class OnlineLists
                     RoleSystemName = "Customer",
                     SearchPattern = Pattern(search),
                     // Only the properties `CustomerRow`'s mapping reads.
-                    PropertiesToLoad = ActorProperties.EntityIds | ActorProperties.BusinessMetadata
-                                       | ActorProperties.ActorText | ActorProperties.Phones
+                    PropertiesToLoad = ActorProperties.ExternalDataRecord | ActorProperties.TaxInfo
+                                       | ActorProperties.Fields | ActorProperties.Phones
                                        | ActorProperties.Emails | ActorProperties.Addresses
                 })).UnwrapValue();
             // Only the first phone, email and address are shown. The address parts are joined and

@@ -1,5 +1,6 @@
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store;
@@ -85,7 +86,7 @@ public sealed class OnlineVouchers
                                     ? null
                                     : (Optional<IList<int>>) new List<int>(giftCardTypeIds),
                             })
-                        .UnwrapValue();
+                        .UnwrapValueAsync();
                     return result.Entries.Select(GiftCardRow).ToList();
                 }, "ListAsync");
             case VoucherList.RefundCoupons:
@@ -98,7 +99,7 @@ public sealed class OnlineVouchers
                                 Count = 100,
                                 SearchPattern = string.IsNullOrWhiteSpace(search) ? null : Optional.ToOptional(search.Trim()),
                             })
-                        .UnwrapValue();
+                        .UnwrapValueAsync();
                     return result.Entries.Select(CouponRow).ToList();
                 }, "ListAsync");
             default:
@@ -154,7 +155,7 @@ public sealed class OnlineVouchers
                     {
                         GiftCardId = id,
                         Amount = amount,
-                        Kind = GiftCardWithdrawKind.Manuel,
+                        Kind = GiftCardWithdrawKind.Manual,
                         RegisteredAt = time.GetLocalNow(),
                         Description = note,
                     }))
@@ -168,7 +169,7 @@ public sealed class OnlineVouchers
                     {
                         RefundCouponId = id,
                         Amount = amount,
-                        Kind = RefundCouponWithdrawKind.Manuel,
+                        Kind = RefundCouponWithdrawKind.Manual,
                         RegisteredAt = time.GetLocalNow(),
                         Description = note,
                     }))
@@ -231,7 +232,7 @@ public sealed class OnlineVouchers
         (card.Withdraws ?? new List<GiftCardWithdraw>())
             .Select(it => new VoucherWithdrawRow(
                 it.RegisteredAt ?? it.CreatedInfo?.ModifiedAt,
-                it.Kind == GiftCardWithdrawKind.Manuel ? "Manuel" : "Salg",
+                it.Kind == GiftCardWithdrawKind.Manual ? "Manuel" : "Salg",
                 it.Description,
                 it.State.ToString(),
                 it.Amount))
@@ -256,7 +257,7 @@ public sealed class OnlineVouchers
         (coupon.Withdraws ?? [])
             .Select(it => new VoucherWithdrawRow(
                 it.RegisteredAt ?? it.CreatedInfo?.ModifiedAt,
-                it.Kind == RefundCouponWithdrawKind.Manuel ? "Manuel" : "Salg",
+                it.Kind == RefundCouponWithdrawKind.Manual ? "Manuel" : "Salg",
                 it.RelatedEntityDescription,
                 it.State.ToString(),
                 it.Amount))

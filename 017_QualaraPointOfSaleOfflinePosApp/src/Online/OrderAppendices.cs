@@ -31,7 +31,7 @@ public sealed class OrderAppendices(RegisterAccess access)
                     {
                         SalesOrderId = orderId
                     })).UnwrapValue()))
-            .Where(it => it.State != InvoiceState.Void)
+            .Where(it => it.State != InvoiceState.Discarded)
             .ToList();
         var dispatches = await access.Session.CallAsync(
             async clients => (await ((IQualaraAppContainer)clients)
@@ -84,8 +84,8 @@ public sealed class OrderAppendices(RegisterAccess access)
                 {
                     Id = purchaseInvoiceId,
                     PropertiesToLoad = withReceipts
-                        ? PurchaseInvoiceProperties.WithItems
-                        : PurchaseInvoiceProperties.None
+                        ? PurchaseInvoiceProperties.Items
+                        : PurchaseInvoiceProperties.Basic
                 })).UnwrapValue().GetValueOrDefault());
         // An unknown purchase invoice yields an empty list rather than an error.
         if (purchase is null)
@@ -132,7 +132,7 @@ public sealed class OrderAppendices(RegisterAccess access)
                         .Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveriesByIdsAsync(new()
                         {
                             Ids = receiptIds,
-                            PropertiesToLoad = PurchaseDeliveryProperties.None
+                            PropertiesToLoad = PurchaseDeliveryProperties.Basic
                         })).UnwrapValue()))
                 .Select(it => it.GetValueOrDefault()).OfType<PurchaseDelivery>());
         }
@@ -144,7 +144,7 @@ public sealed class OrderAppendices(RegisterAccess access)
                     .GetPurchaseDeliveriesByPurchaseOrderItemIdsAsync(new()
                     {
                         PurchaseOrderItemIds = orderItemIds,
-                        PropertiesToLoad = PurchaseDeliveryProperties.None
+                        PropertiesToLoad = PurchaseDeliveryProperties.Basic
                     })).UnwrapValue());
             // A receipt found by both routes is added only once here, since ids already fetched
             // directly are skipped; the DistinctBy below still guards duplicates within each list.
@@ -170,7 +170,7 @@ public sealed class OrderAppendices(RegisterAccess access)
                 .Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new()
                 {
                     Id = invoiceId,
-                    PropertiesToLoad = InvoiceProperties.WithItems.ToOptional()
+                    PropertiesToLoad = InvoiceProperties.InvoiceItems.ToOptional()
                 })).UnwrapValue().GetValueOrDefault());
         // An unknown invoice yields an empty list rather than an error.
         if (invoice is null)
@@ -201,7 +201,7 @@ public sealed class OrderAppendices(RegisterAccess access)
                     .Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrdersByIdsAsync(new()
                     {
                         Ids = orderIds,
-                        PropertiesToLoad = SalesOrderProperties.None
+                        PropertiesToLoad = SalesOrderProperties.Basic
                     })).UnwrapValue());
             // Orders that could not be loaded are skipped; each loaded order with a stock appendix
             // costs one further call for its number.

@@ -44,7 +44,7 @@ public sealed class OrderClaims(RegisterAccess access)
                         Offset = offset,
                         Count = PageSize,
                         SearchPattern = string.IsNullOrWhiteSpace(search) ? null : search.Trim().ToOptional(),
-                        SortInfo = [new SalesOrderClaimSortInfo { Property = SalesOrderClaimSortProperty.CreatedInfoModifiedAt, SortDirection = SortDirection.Descending }],
+                        SortInfo = [new SalesOrderClaimSortInfo { Property = SalesOrderClaimSortProperty.CreatedAt, SortDirection = SortDirection.Descending }],
                     })).UnwrapValue().Entries);
             // The page entries carry the order, so its identifier and customer are filled in here;
             // ListAsync leaves them unset.
@@ -58,7 +58,7 @@ public sealed class OrderClaims(RegisterAccess access)
         {
             var names = (await access.Session.CallAsync(async clients =>
                 (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsPageAsync(
-                    new GetActorsPageRequest { Offset = 0, Count = supplierIds.Count, ActorIds = supplierIds.ToOptional<IList<int>>(), PropertiesToLoad = ActorProperties.NaturalPerson })).UnwrapValue().Entries))
+                    new GetActorsPageRequest { Offset = 0, Count = supplierIds.Count, ActorIds = supplierIds.ToOptional<IList<int>>(), PropertiesToLoad = ActorProperties.FieldSet })).UnwrapValue().Entries))
                 .Select(Customers.Item).ToDictionary(it => it.Id, it => it.Name);
             // Rows whose supplier was not returned keep their row unchanged.
             rows = rows.Select(it => it.SupplierId is { } supplierId && names.GetValueOrDefault(supplierId) is { } name ? it with { Supplier = name } : it).ToList();
@@ -94,7 +94,7 @@ public sealed class OrderClaims(RegisterAccess access)
                 new GetSalesOrderClaimMatchCandidatesRequest { SalesOrderId = salesOrderId })).UnwrapValue().GetValueOrDefault();
             // The order lines by product — each claim follows the product of the claimed line.
             var order = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(
-                new GetSalesOrderRequest { Id = salesOrderId, PropertiesToLoad = SalesOrderProperties.Items.ToOptional() })).UnwrapValue().GetValueOrDefault();
+                new GetSalesOrderRequest { Id = salesOrderId, PropertiesToLoad = SalesOrderProperties.SalesOrderItems.ToOptional() })).UnwrapValue().GetValueOrDefault();
             var products = (order?.SalesOrderItems ?? [])
                 .ToDictionary(it => it.Id, it => (it.InventoryItemData?.ProductId, it.InventoryItemData?.VariantId, it.ContraAccountSettings?.ActionCodeId));
             var itemClaims = candidates?.PurchaseInvoiceItemClaims ?? [];
@@ -161,24 +161,24 @@ public sealed class OrderClaims(RegisterAccess access)
         });
         return result.Code switch
         {
-            MatchSalesOrderClaimsResultCode.Ok => null,
-            MatchSalesOrderClaimsResultCode.NoSupplierActionCode => Texts.L("Der er ingen forkode til reklamationer i Sapera."),
-            MatchSalesOrderClaimsResultCode.PurchaseInvoiceHasBeenDeleted => Texts.L("Købsfakturaen er kasseret."),
-            MatchSalesOrderClaimsResultCode.NotPurchaseCreditInvoiceItem => Texts.L("Købsfakturalinjen er ikke en kreditlinje."),
-            MatchSalesOrderClaimsResultCode.ClaimSupplierActionCodeDiffers => Texts.L("Ordrelinjen har en anden forkode."),
-            MatchSalesOrderClaimsResultCode.NotUnmatchedInvoiceClaim => Texts.L("Ordrelinjen er ikke en reklamation."),
-            MatchSalesOrderClaimsResultCode.NotEnoughPurchaseInvoiceItemQuantityLeft => Texts.L("Købsfakturalinjens antal er brugt op."),
-            MatchSalesOrderClaimsResultCode.ClaimQuantityExceeded => Texts.L("Ordrelinjens antal er overskredet."),
-            MatchSalesOrderClaimsResultCode.MultipleCounterpartAccounts => Texts.L("Modkontoen kunne ikke findes."),
-            MatchSalesOrderClaimsResultCode.PurchaseInvoiceItemWithoutSameProductAndVariant => Texts.L("Produkterne er ikke de samme."),
-            MatchSalesOrderClaimsResultCode.PurchaseInvoiceItemMustHandleClaimInSameBookingSeries => Texts.L("Ordren og købsfakturaen hører til forskellige regnskaber."),
-            MatchSalesOrderClaimsResultCode.ClaimHasBeenDeleted => Texts.L("Ordren er kasseret."),
-            MatchSalesOrderClaimsResultCode.ClaimOutdated => Texts.L("Reklamationen er ændret imens. Prøv igen."),
-            MatchSalesOrderClaimsResultCode.ClaimReadOnly => Texts.L("Linjen kan ikke ændres."),
-            MatchSalesOrderClaimsResultCode.PurchaseInvoiceCurrentlyBeingProcessed => Texts.L("Købsfakturaen er ved at blive behandlet."),
-            MatchSalesOrderClaimsResultCode.PurchaseInvoiceItemAlreadyHandlesClaims => Texts.L("Købsfakturalinjen har allerede en modkonto."),
-            MatchSalesOrderClaimsResultCode.PurchaseInvoiceItemMustBeFullyUsed => Texts.L("Købsfakturalinjen skal matches fuldt ud - match i Sapera."),
-            MatchSalesOrderClaimsResultCode.DifferentSupplier => SupplierMismatchQuestion,
+            MatchSalesOrderClaimsResultCode.Success => null,
+            MatchSalesOrderClaimsResultCode.ClaimActionCodeNotDefined => Texts.L("Der er ingen forkode til reklamationer i Sapera."),
+            MatchSalesOrderClaimsResultCode.PurchaseInvoiceDiscarded => Texts.L("Købsfakturaen er kasseret."),
+            MatchSalesOrderClaimsResultCode.PurchaseInvoiceItemNotNegative => Texts.L("Købsfakturalinjen er ikke en kreditlinje."),
+            MatchSalesOrderClaimsResultCode.ItemHasOtherActionCode => Texts.L("Ordrelinjen har en anden forkode."),
+            MatchSalesOrderClaimsResultCode.ItemIsNotClaim => Texts.L("Ordrelinjen er ikke en reklamation."),
+            MatchSalesOrderClaimsResultCode.PurchaseInvoiceItemQuantityExceeded => Texts.L("Købsfakturalinjens antal er brugt op."),
+            MatchSalesOrderClaimsResultCode.SalesOrderItemQuantityExceeded => Texts.L("Ordrelinjens antal er overskredet."),
+            MatchSalesOrderClaimsResultCode.ContraAccountNotResolved => Texts.L("Modkontoen kunne ikke findes."),
+            MatchSalesOrderClaimsResultCode.ProductMismatch => Texts.L("Produkterne er ikke de samme."),
+            MatchSalesOrderClaimsResultCode.DifferentAccountingMetadataRecordsAreUsed => Texts.L("Ordren og købsfakturaen hører til forskellige regnskaber."),
+            MatchSalesOrderClaimsResultCode.SalesOrderDiscarded => Texts.L("Ordren er kasseret."),
+            MatchSalesOrderClaimsResultCode.ClaimChanged => Texts.L("Reklamationen er ændret imens. Prøv igen."),
+            MatchSalesOrderClaimsResultCode.ItemCannotBeChanged => Texts.L("Linjen kan ikke ændres."),
+            MatchSalesOrderClaimsResultCode.PurchaseInvoiceIsBeingProcessed => Texts.L("Købsfakturaen er ved at blive behandlet."),
+            MatchSalesOrderClaimsResultCode.PurchaseInvoiceItemHasContraAccount => Texts.L("Købsfakturalinjen har allerede en modkonto."),
+            MatchSalesOrderClaimsResultCode.PurchaseInvoiceItemNotFullyClaimed => Texts.L("Købsfakturalinjen skal matches fuldt ud - match i Sapera."),
+            MatchSalesOrderClaimsResultCode.SupplierMismatch => SupplierMismatchQuestion,
             _ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(result.Code),
         };
     }
@@ -191,8 +191,8 @@ public sealed class OrderClaims(RegisterAccess access)
                 new SetSalesOrderClaimStateCommand { ClaimId = claimId, State = open ? SalesOrderClaimState.Open : SalesOrderClaimState.Closed })).UnwrapValue());
         return result.Code switch
         {
-            SetSalesOrderClaimStateResultCode.Ok => null,
-            SetSalesOrderClaimStateResultCode.OnlyUnbookedUnmatchedClaimCanBeReopened => Texts.L("Reklamationen er håndteret ved bogføring og kan ikke genåbnes."),
+            SetSalesOrderClaimStateResultCode.Success => null,
+            SetSalesOrderClaimStateResultCode.HandledByBooking => Texts.L("Reklamationen er håndteret ved bogføring og kan ikke genåbnes."),
             _ => throw ExhaustiveMatching.ExhaustiveMatch.Failed(result.Code),
         };
     }

@@ -1,5 +1,6 @@
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
+using Qualara.Core.Contract.Api;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 
 /// <summary>Sapera creates purchase orders; cost comes from the supplier link, else from the product.</summary>
@@ -60,8 +61,8 @@ public sealed class OrderPurchasing(RegisterAccess access, Availability availabi
                     {
                         Offset = 0,
                         Count = supplierIds.Count,
-                        ActorIds = supplierIds.ToOptional(),
-                        PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.PrimaryPerson
+                        ActorIds = supplierIds.ToOptional<IList<int>>(),
+                        PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.Relations
                     })).UnwrapValue().Entries;
                 return page.ToDictionary(it => it.Id, it => Customers.Item(it).Name);
             });

@@ -47,7 +47,7 @@ public sealed class RevenueBudget
                     {
                         Date = new DateTimeOffset(date.ToDateTime(TimeOnly.MinValue), TimeZoneInfo.Local.GetUtcOffset(date.ToDateTime(TimeOnly.MinValue))),
                         StockOuIds = [access.OrganizationalUnitId],
-                        RevenueSources = withInvoices ? Web.ServiceClients.RevenueSources.IncludeInvoiceWithoutAdvPay : Web.ServiceClients.RevenueSources.KioskRevenue,
+                        RevenueSources = withInvoices ? Web.ServiceClients.RevenueSources.PosSale | Web.ServiceClients.RevenueSources.Invoice : Web.ServiceClients.RevenueSources.PosSale,
                     })).UnwrapValue().GetValueOrDefault(), "FetchAsync");
             // A missing summary returns null without touching the cache, so an older cached
             // overview stays in place.

@@ -1,5 +1,7 @@
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
+using Qualara.Core.Contract.Api;
+
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 
 /// <summary>The payout's own Sapera files, next to the invoice files on the purchases.</summary>
@@ -17,7 +19,7 @@ public sealed class PayoutFiles(RegisterAccess access, InvoiceFiles media) : IOw
             {
                 Offset = 0,
                 Count = 100,
-                OutgoingExpenseIds = new List<int> { ownerId }.ToOptional()
+                OutgoingExpenseIds = new List<int> { ownerId }.ToOptional<IList<int>>()
             })).UnwrapValue().Entries;
             return page.Select(it => new InvoiceAttachmentItem(
                 it.Id,
@@ -74,8 +76,8 @@ public sealed class PayoutFiles(RegisterAccess access, InvoiceFiles media) : IOw
                 {
                     AttachmentId = attachmentId
                 })).UnwrapValue();
-            // Any result other than Removed, including not found, counts as a failure.
-            if (code != Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Removed)
+            // Any result other than Success, including not found, counts as a failure.
+            if (code != Qualara.Core.Contract.Api.Response.Result.DeleteResultCode.Success)
             {
                 throw new InvalidOperationException(Texts.L("Sapera ville ikke slette filen."));
             }

@@ -36,7 +36,7 @@ public sealed class ProductAttachments(RegisterAccess access)
     {
         var service = clients.Resolve<IInventoryAttachmentApiServiceAsyncClient>();
         // An instance's attachments replace the product's; the two lists are never merged.
-        var items = instanceId is { } instance
+        IEnumerable<InventoryAttachment> items = instanceId is { } instance
             ? (await service.GetInventoryAttachmentsByProductInstanceAsync(new() { ProductInstanceId = instance })).UnwrapValue()
             : (await service.GetInventoryAttachmentsByProductAsync(new() { ProductId = productId })).UnwrapValue();
         // Attachments without a title use their file name, and the list is sorted by that shown

@@ -21,13 +21,13 @@ public sealed class ProductCards(RegisterAccess access, SnapshotCatalog catalog)
     // The barcode's Kind, spelled for the label.
     private static readonly Dictionary<ProductBarCodeKind, string> KindNames = new()
     {
-        [ProductBarCodeKind.ItemNumber] = "Produktnummer",
-        [ProductBarCodeKind.Own] = "Egen",
-        [ProductBarCodeKind.EAN] = "EAN",
-        [ProductBarCodeKind.VariantNumber] = "Variantnummer",
-        [ProductBarCodeKind.SerialNumber] = "Serienummer",
-        [ProductBarCodeKind.Other] = "Intern",
-        [ProductBarCodeKind.Matrix] = "Variant-EAN",
+        [ProductBarCodeKind.ProductIdentifier] = "Produktnummer",
+        [ProductBarCodeKind.UserDefined] = "Egen",
+        [ProductBarCodeKind.GlobalTradeItemNumber] = "EAN",
+        [ProductBarCodeKind.VariantIdentifier] = "Variantnummer",
+        [ProductBarCodeKind.InstanceIdentifier] = "Serienummer",
+        [ProductBarCodeKind.InternalId] = "Intern",
+        [ProductBarCodeKind.VariantGlobalTradeItemNumber] = "Variant-EAN",
     };
 
     /// <summary>Loads a product's card: details, prices, barcodes, stock and images.</summary>
@@ -153,7 +153,7 @@ public sealed class ProductCards(RegisterAccess access, SnapshotCatalog catalog)
             return await access.Session.CallAsync(async clients =>
             {
                 var response = await clients.Resolve<IMediaItemApiServiceAsyncClient>().GetThumbnailStreamAsync(
-                    new GetThumbnailStreamRequest { Id = mediaItemId, Size = ThumbnailSize.s600 });
+                    new GetThumbnailStreamRequest { Id = mediaItemId, Size = ThumbnailSize.Size600x350 });
                 var image = response.UnwrapValue();
                 using (image)
                 using (var buffer = new MemoryStream())

@@ -1,5 +1,8 @@
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
+using Qualara.Core.Contract.Api;
+using Qualara.PointOfSale.OfflinePos.Store.Localization;
+
 /// <summary>One backoffice document — a read-only summary row. The date is the document's creation
 /// date, unless the document carries a separate invoice date (<see cref="ProductDocumentKind.Invoices"/>
 /// and <see cref="ProductDocumentKind.PurchaseInvoices"/>).</summary>
@@ -92,7 +95,7 @@ public sealed class ProductDocuments
                                 Offset = 0,
                                 Count = MaxListed,
                                 ProductIds = productIds.ToOptional(),
-                                PropertiesToLoad = Qualara.Financial.Web.ServiceClients.PurchaseInvoiceProperties.None
+                                PropertiesToLoad = Qualara.Financial.Web.ServiceClients.PurchaseInvoiceProperties.Basic
                             })).UnwrapValue();
                         // Purchase-invoice page entries wrap the invoice, so each entry is
                         // unwrapped before mapping. PropertiesToLoad is None because only the
@@ -121,10 +124,10 @@ public sealed class ProductDocuments
     /// <summary>The localized purchase-order state name.</summary>
     private static string PurchaseOrderStateName(Qualara.Financial.Web.ServiceClients.PurchaseOrderState state) => Texts.L(state switch
     {
-        Qualara.Financial.Web.ServiceClients.PurchaseOrderState.New => "Kladde",
-        Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Pending => "Afventer godkendelse",
+        Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Draft => "Kladde",
+        Qualara.Financial.Web.ServiceClients.PurchaseOrderState.PendingApproval => "Afventer godkendelse",
         Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Ordered => "Bestilt",
-        Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Closed => "Afsluttet",
+        Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Completed => "Afsluttet",
         Qualara.Financial.Web.ServiceClients.PurchaseOrderState.Discarded => "Kasseret",
         _ => state.ToString(),
     });

@@ -34,7 +34,7 @@ public sealed record ProductEditData(
     /// category, so a service must set Kind explicitly or it will be accepted by product categories
     /// and refused by service ones.
     /// </summary>
-    public ProductKind Kind { get; init; } = ProductKind.Product;
+    public ProductKind Kind { get; init; } = ProductKind.Stock;
 
     /// <summary>
     /// Whether a product of the given <paramref name="kind"/> may be placed in
@@ -45,8 +45,8 @@ public sealed record ProductEditData(
     public static bool Fits(ProductCategoryPurpose purpose, ProductKind kind) =>
         purpose switch
         {
-            ProductCategoryPurpose.Product => kind != ProductKind.Service,
-            ProductCategoryPurpose.Service => kind == ProductKind.Service,
+            ProductCategoryPurpose.StockOnly => kind != ProductKind.Service,
+            ProductCategoryPurpose.ServiceOnly => kind == ProductKind.Service,
             _ => true
         };
 }

@@ -110,8 +110,8 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
                     it.ReferencedProduct?.Identifier, it.ReferencedProduct?.DisplayName ?? "",
                     it.Kind switch
                     {
-                        ProductReferenceKind.Combined => "Samlet", ProductReferenceKind.Composed => "Sammensat",
-                        ProductReferenceKind.Related => "Relateret", _ => it.Kind.ToString()
+                        ProductReferenceKind.GroupedProductPart => "Samlet", ProductReferenceKind.BundlePart => "Sammensat",
+                        ProductReferenceKind.RelatedProduct => "Relateret", _ => it.Kind.ToString()
                     }))
                 .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase).ToList();
         }, nameof(ReferencedProductsAsync));
@@ -156,7 +156,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
                 new GetProductsRequest
                 {
                     Ids = Optional.ToOptional<IList<int>>([productId]),
-                    PropertiesToLoad = Optional.ToOptional(ProductProperties.Template | ProductProperties.ProductLocations
+                    PropertiesToLoad = Optional.ToOptional(ProductProperties.Template | ProductProperties.Location
                                        | ProductProperties.Suppliers | ProductProperties.AttributeValues
                                        | ProductProperties.PurchaseQuantitySettings)
                 });
@@ -184,7 +184,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
                 : (await ((IQualaraAppContainer)clients).Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>()
                         .GetActorsPageAsync(new Qualara.Actors.Web.ServiceClients.GetActorsPageRequest
                         { Offset = 0, Count = actorIds.Count, ActorIds = Optional.ToOptional<IList<int>>(actorIds),
-                          PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.Customer })).UnwrapValue()
+                          PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.Roles })).UnwrapValue()
                     .Entries.ToDictionary(it => it.Id, it => Customers.Item(it).Name);
             return (product, definitions, names);
         }, nameof(LoadAsync));

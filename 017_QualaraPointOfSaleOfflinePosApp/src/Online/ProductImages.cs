@@ -114,7 +114,7 @@ public sealed class ProductImages
                         // A small image the server resizes, the whole picture when the server refuses it.
                         using var thumbnail = (await media.GetThumbnailStreamAsync(new GetThumbnailStreamRequest
                         {
-                            Id = id, Size = ThumbnailSize._200
+                            Id = id, Size = ThumbnailSize.Size200x200
                         })).UnwrapValue();
                         await thumbnail.Stream.CopyToAsync(buffer);
                     }

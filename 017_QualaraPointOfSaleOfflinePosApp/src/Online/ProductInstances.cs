@@ -75,8 +75,8 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                 .SendProductInstancesMessageAsync(new SendProductInstancesMessageCommand
                 {
                     MessageKind = email
-                        ? SendProductInstanceMessageKind.EMail
-                        : SendProductInstanceMessageKind.Text,
+                        ? SendProductInstanceMessageKind.Email
+                        : SendProductInstanceMessageKind.Sms,
                     Message = email
                         ? $"<p>{WebUtility.HtmlEncode(message).Replace("\n", "<br>")}</p>"
                         : message,
@@ -93,7 +93,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
 
         // This result comes back before anything is queued. The 1000 in the note is the batch
         // limit shown to the clerk, not a value read from Sapera.
-        if (batch.Kind == SendProductInstancesMessageResultKind.MaxInstancesExceeded)
+        if (batch.Kind == SendProductInstancesMessageResultKind.InstancesLimitReached)
         {
             return (0, 0, Texts.LF("Sapera sender til højst {0} serienummervarer ad gangen.", 1000));
         }
@@ -167,7 +167,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                     });
 
             var done = result.UnwrapValue();
-            return done.Code == AdjustStockItemCostPricesResultCode.Success
+            return done.Code == AdjustStockItemCostPricesResultCode.Requested
                 ? done.RequisitionIds?.Count ?? 0
                 : 0;
         });
@@ -274,7 +274,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                         ProductIds = new List<int> { productId },
                         ProductVariantIds = variantId is { } id ? new List<int> { id } : null,
                         SerialNumberPattern = string.IsNullOrWhiteSpace(search) ? null : search.Trim(),
-                        PropertiesToLoad = ProductInstancePageProperties.All,
+                        PropertiesToLoad = ProductInstancePageProperties.Default,
                         PageEntryPropertiesToLoad = ListExtras,
                     });
             return result.UnwrapValue();
@@ -331,7 +331,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                             IsSoldStates = sold is { } isSold
                                 ? new List<ProductInstanceIsSoldState>
                                 {
-                                    isSold ? ProductInstanceIsSoldState.IsSold : ProductInstanceIsSoldState.IsNotSold,
+                                    isSold ? ProductInstanceIsSoldState.Sold : ProductInstanceIsSoldState.NotSold,
                                 }
                                 : null,
                             StockAvailabilityFilter = availability is null
@@ -341,10 +341,10 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                                     OgranizationalUnitId = this.access.OrganizationalUnitId,
                                     AvailableOptions = availability.ToArray(),
                                 },
-                            ActualStockOrganizationalUnitIds = storeIds is null ? null : [.. storeIds],
-                            ProductCategoryIds = categoryIds is null ? null : [.. categoryIds],
-                            MainSupplierActorIds = supplierIds is null ? null : [.. supplierIds],
-                            PropertiesToLoad = ProductInstancePageProperties.All,
+                            ActualStockOrganizationalUnitIds = storeIds is null ? null : new List<int>(storeIds),
+                            ProductCategoryIds = categoryIds is null ? null : new List<int>(categoryIds),
+                            MainSupplierActorIds = supplierIds is null ? null : new List<int>(supplierIds),
+                            PropertiesToLoad = ProductInstancePageProperties.Default,
                             PageEntryPropertiesToLoad = ListExtras,
                         });
                 return result.UnwrapValue();
@@ -403,7 +403,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                                 Offset = 0,
                                 Count = batch.Count(),
                                 ActorIds = batch.ToList(),
-                                PropertiesToLoad = ActorProperties.Default,
+                                PropertiesToLoad = ActorProperties.FieldSet,
                             });
                         return result.UnwrapValue().Entries.Select(Customers.Item);
                     }))
@@ -435,7 +435,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                         Offset = 0,
                         Count = 1,
                         ProductInstanceIds = new List<int> { id },
-                        PropertiesToLoad = ProductInstancePageProperties.All,
+                        PropertiesToLoad = ProductInstancePageProperties.Default,
                         PageEntryPropertiesToLoad = ListExtras,
                     });
             return result.UnwrapValue();
@@ -565,7 +565,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                     new GetProductInstanceRequest
                     {
                         Id = instanceId,
-                        PropertiesToLoad = ProductInstanceProperties.Basic,
+                        PropertiesToLoad = ProductInstanceProperties.None,
                     })).UnwrapValue().GetValueOrDefault();
             var templates = (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>()
                 .GetProductInstanceTemplatesByProductsAsync(
@@ -635,8 +635,8 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
             var result = await ((IQualaraAppContainer)clients).Resolve<IActorApiServiceAsyncClient>()
                 .GetActorsAsync(new GetActorsRequest
                 {
-                    Ids = [actorId],
-                    PropertiesToLoad = ActorProperties.Default,
+                    Ids = new List<int> { actorId },
+                    PropertiesToLoad = ActorProperties.FieldSet,
                 });
             var owner = result.UnwrapValue().FirstOrDefault();
             var organization = owner?.OrganizationFieldset?.OrganizationName;
@@ -786,9 +786,9 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
             return (result.UnwrapValue().GetValueOrDefault()?.UsageKinds ?? [])
                 .Select(it => it switch
                 {
-                    ProductInstanceUsageKind.StorageMovements or ProductInstanceUsageKind.Stock => "Lagerposteringer",
-                    ProductInstanceUsageKind.LabelSlips => "Labelkladder",
-                    ProductInstanceUsageKind.Complaints => "Reklamationer",
+                    ProductInstanceUsageKind.NonStockEntry or ProductInstanceUsageKind.StockEntry => "Lagerposteringer",
+                    ProductInstanceUsageKind.LabelDraftEntry => "Labelkladder",
+                    ProductInstanceUsageKind.InventoryClaim => "Reklamationer",
                     _ => it.ToString(),
                 }).Select(Texts.L).Distinct().ToList();
         });
@@ -941,26 +941,25 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     }
 
     /// <summary>
-    /// InProgress maps to an empty text, so an in-progress step shows no state. A state not listed
+    /// Enqueued maps to an empty text, so an in-progress step shows no state. A state not listed
     /// shows its enum name untranslated.
     /// </summary>
     private static string StateName(CommunicationWorkflowStepState state) => state switch
     {
-        CommunicationWorkflowStepState.InProgress => "",
-        CommunicationWorkflowStepState.Success => Texts.L("Afsendt"),
-        CommunicationWorkflowStepState.Failure => Texts.L("Fejlet"),
+        CommunicationWorkflowStepState.Enqueued => "",
+        CommunicationWorkflowStepState.Sent => Texts.L("Afsendt"),
+        CommunicationWorkflowStepState.Failed => Texts.L("Fejlet"),
         CommunicationWorkflowStepState.Completed => Texts.L("Afsluttet"),
-        CommunicationWorkflowStepState.CompletedWithError => Texts.L("Fejlet ved afslutning"),
+        CommunicationWorkflowStepState.FailedOnComplete => Texts.L("Fejlet ved afslutning"),
         CommunicationWorkflowStepState.Cancelled => Texts.L("Annulleret"),
-        CommunicationWorkflowStepState.WaitingForApproval => Texts.L("Venter på godkendelse"),
         CommunicationWorkflowStepState.Approved => Texts.L("Godkendt"),
-        CommunicationWorkflowStepState.BlockedDueToCustomersAllowedCommunicationType =>
+        CommunicationWorkflowStepState.BlockedByCustomerCommunicationSettings =>
             Texts.L("Blokeret grundet kundens tilladte kommunikationsmetode"),
-        CommunicationWorkflowStepState.SmsSetupOfSendingServiceCallInMissing =>
+        CommunicationWorkflowStepState.SmsSettingsMissingForStep =>
                 Texts.L("Der mangler SMS opsætning af serviceindkaldelse"),
-        CommunicationWorkflowStepState.EMailSetupOfSendingServiceCallInMissing =>
+        CommunicationWorkflowStepState.EmailOrReportSettingsMissingForStep =>
                 Texts.L("Der mangler E-mail-opsætning af serviceindkaldelse"),
-        CommunicationWorkflowStepState.PreferredCommunicationMethodImpossible =>
+        CommunicationWorkflowStepState.NotSupportedCustomerPreferredCommunication =>
             Texts.L("Foretrukken kommunikation er ikke mulig"),
         CommunicationWorkflowStepState.NothingToSend => Texts.L("Der er ingen beskeder til afsendelse"),
         _ => state.ToString(),
@@ -989,14 +988,14 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     private static readonly Dictionary<ProductInstanceHistoricRecordKind, string> HistoryNames = new()
     {
         [ProductInstanceHistoricRecordKind.Sold] = Texts.K("Solgt"),
-        [ProductInstanceHistoricRecordKind.RepurchaseProcess] = Texts.K("Købt tilbage"),
-        [ProductInstanceHistoricRecordKind.Stock] = Texts.K("Lagerbevægelse"),
-        [ProductInstanceHistoricRecordKind.SalesProcessCanceled] = Texts.K("Salg annulleret"),
-        [ProductInstanceHistoricRecordKind.RepurchaseProcessCanceled] = Texts.K("Tilbagekøb annulleret"),
-        [ProductInstanceHistoricRecordKind.Created] = Texts.K("Oprettet"),
-        [ProductInstanceHistoricRecordKind.CostPriceChanged] = Texts.K("Kostpris ændret"),
-        [ProductInstanceHistoricRecordKind.Edited] = Texts.K("Rettet"),
-        [ProductInstanceHistoricRecordKind.PriceRegulation] = Texts.K("Overprisregulering"),
+        [ProductInstanceHistoricRecordKind.PurchasedBack] = Texts.K("Købt tilbage"),
+        [ProductInstanceHistoricRecordKind.StockEntry] = Texts.K("Lagerbevægelse"),
+        [ProductInstanceHistoricRecordKind.SaleCancelled] = Texts.K("Salg annulleret"),
+        [ProductInstanceHistoricRecordKind.PurchasedBackCancelled] = Texts.K("Tilbagekøb annulleret"),
+        [ProductInstanceHistoricRecordKind.Initial] = Texts.K("Oprettet"),
+        [ProductInstanceHistoricRecordKind.CostPriceChange] = Texts.K("Kostpris ændret"),
+        [ProductInstanceHistoricRecordKind.Update] = Texts.K("Rettet"),
+        [ProductInstanceHistoricRecordKind.OverpriceRegulation] = Texts.K("Overprisregulering"),
     };
 
     /// <summary>

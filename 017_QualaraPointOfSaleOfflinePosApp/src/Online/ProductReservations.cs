@@ -52,7 +52,8 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online
                             ProductStockHistory.Source(it.Appendix?.Source?.SourceType, it.Appendix?.Source?.SourceIdentifier),
                             it.StockDate,
                             it.UpdatedAt,
-                            it.ReservedCount)));
+                            it.ReservedCount,
+                            null)));
                     // A page with fewer than PageSize entries is taken as the last one, which
                     // saves a further request. An exactly full final page still costs one more
                     // call that returns nothing.
@@ -91,7 +92,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online
                         ProductIds = Optional.ToOptional((IList<int>)new List<int> { productId }),
                         HasPurchaseOrderItemReferenceOptions = Optional.ToOptional(BoolFilterOptions.No),
                         PurchaseInvoiceStates = Optional.ToOptional<IList<PurchaseInvoiceState>>(
-                        new List<PurchaseInvoiceState> { PurchaseInvoiceState.Voucher, PurchaseInvoiceState.Ordered, PurchaseInvoiceState.Requisition }),
+                        new List<PurchaseInvoiceState> { PurchaseInvoiceState.Incoming, PurchaseInvoiceState.Processed, PurchaseInvoiceState.Draft }),
                         Offset = page * PageSize,
                         Count = PageSize
                     })).UnwrapValue();
@@ -103,7 +104,8 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online
                             Texts.LF("Købsfaktura {0}", it.PurchaseInvoice?.Identifier).Trim(),
                             it.PurchaseInvoice?.InvoiceDate,
                             it.PurchaseInvoice?.UpdatedInfo?.ModifiedAt,
-                            it.Quantity)));
+                            it.Quantity,
+                            null)));
                     if (rows.Entries.Count < PageSize) break;
                 }
 

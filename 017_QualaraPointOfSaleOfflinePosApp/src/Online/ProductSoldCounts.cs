@@ -47,7 +47,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online
                         Offset = 0,
                         Count = batch.Length,
                         Ids = Optional.ToOptional((IList<int>)batch.ToList()),
-                        PageEntryPropertiesToLoad = Optional.ToOptional(ProductPageEntryProperties.SoldCountsSnapshot)
+                        PageEntryPropertiesToLoad = Optional.ToOptional(ProductPageEntryProperties.SoldCounts)
                     })).UnwrapValue().Entries, nameof(ForAsync));
                 foreach (var entry in entries)
                 {

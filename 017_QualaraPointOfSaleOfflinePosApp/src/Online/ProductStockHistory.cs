@@ -76,7 +76,7 @@ public sealed class ProductStockHistory
     public Task<IReadOnlyList<StockMovement>> ForCustomerAsync(int customerId)
         => ForActorAsync(new GetInventoryEntryInfoPageRequest
         {
-            CustomerActorIds = new List<int> { customerId }.ToOptional(),
+            CustomerActorIds = new List<int> { customerId }.ToOptional<IList<int>>(),
             Offset = 0,
             Count = PageSize,
         });
@@ -85,7 +85,7 @@ public sealed class ProductStockHistory
     public Task<IReadOnlyList<StockMovement>> ForSupplierAsync(int supplierId)
         => ForActorAsync(new GetInventoryEntryInfoPageRequest
         {
-            SupplierActorIds = new List<int> { supplierId }.ToOptional(),
+            SupplierActorIds = new List<int> { supplierId }.ToOptional<IList<int>>(),
             Offset = 0,
             Count = PageSize,
         });
@@ -131,7 +131,7 @@ public sealed class ProductStockHistory
         // kind counts as outgoing.
         return new StockMovement(it.Id, it.StockDate, store, Source(it.AppendixSourceType, it.AppendixSourceIdentifier),
             string.IsNullOrWhiteSpace(it.Description) ? null : it.Description,
-            it.InventoryEntryKind == InventoryEntryKind.InStock, it.Count, it.CostPrice, it.CostAmount, it.SalesAmount,
+            it.InventoryEntryKind == InventoryEntryKind.StockEntry, it.Count, it.CostPrice, it.CostAmount, it.SalesAmount,
             it.DbAmount);
     }
 

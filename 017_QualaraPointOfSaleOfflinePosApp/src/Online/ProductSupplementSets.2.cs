@@ -27,13 +27,13 @@ public sealed class ProductSupplementSets(RegisterAccess access)
          // First then throws instead of returning empty data.
          Product product = (await clients.Resolve<IProductApiServiceAsyncClient>().GetProductsAsync(new GetProductsRequest
          {
-            Ids = new List<int> { productId }.ToOptional(),
+            Ids = new List<int> { productId }.ToOptional<IList<int>>(),
             PropertiesToLoad = ProductProperties.SupplementSets.ToOptional()
          })).UnwrapValue().First().UnwrapValue();
 
          // A product with no links yields an empty list, not null. Rows follow the server's Order
          // field, so the editor shows the sets in their stored sequence.
-         List<SupplementSetRow> rows = (product.SupplementSets ?? new())
+         List<SupplementSetRow> rows = (product.SupplementSets ?? [])
             .OrderBy((ProductSupplementSetReference it) => it.Order)
             .Select((ProductSupplementSetReference it) => new SupplementSetRow(
                it.Id, it.SupplementSetId, it.SupplementSet?.DisplayName ?? $"#{it.SupplementSetId}"))
@@ -57,7 +57,7 @@ public sealed class ProductSupplementSets(RegisterAccess access)
             {
                Offset = 0,
                Count = 100,
-               PropertiesToLoad = ProductSupplementSetProperties.Name
+               PropertiesToLoad = ProductSupplementSetProperties.Basic
             });
 
          // Names fall back from display name to system name to "#id", so every entry has a sort

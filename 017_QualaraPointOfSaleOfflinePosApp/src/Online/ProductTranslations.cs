@@ -43,14 +43,14 @@ public sealed class ProductTranslations(RegisterAccess access)
          IList<Culture> cultures = (await clients.Resolve<ICultureApiServiceAsyncClient>()
             .GetCulturesAsync(new GetCulturesRequest
             {
-               IsActive = BoolFilterOptions.OnlyTrue.ToOptional()
+               IsActive = BoolFilterOptions.Yes.ToOptional()
             })).UnwrapValue();
 
          // This loads the resources alone. An unknown product id makes First throw.
          Product product = (await clients.Resolve<IProductApiServiceAsyncClient>().GetProductsAsync(new GetProductsRequest
          {
-            Ids = new List<int> { productId }.ToOptional(),
-            PropertiesToLoad = ProductProperties.Resources.ToOptional()
+            Ids = new List<int> { productId }.ToOptional<IList<int>>(),
+            PropertiesToLoad = ProductProperties.LocalizationResources.ToOptional()
          })).UnwrapValue().First().UnwrapValue();
 
          // The default culture is skipped because it holds the base text, not a translation. A

@@ -79,9 +79,9 @@ public sealed class PurchaseApprovals(RegisterAccess access)
     public static string StateName(PurchaseInvoiceApprovalRequestState state) => state switch
     {
         PurchaseInvoiceApprovalRequestState.Pending => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Afventer godkendelse"),
-        PurchaseInvoiceApprovalRequestState.Granted => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Godkendt"),
-        PurchaseInvoiceApprovalRequestState.Denied => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Afvist"),
-        PurchaseInvoiceApprovalRequestState.Canceled => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Annulleret"),
+        PurchaseInvoiceApprovalRequestState.Approved => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Godkendt"),
+        PurchaseInvoiceApprovalRequestState.Rejected => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Afvist"),
+        PurchaseInvoiceApprovalRequestState.Cancelled => Qualara.PointOfSale.OfflinePos.Store.Localization.Texts.L("Annulleret"),
         _ => state.ToString(),
     };
 }

@@ -90,8 +90,8 @@ public sealed class PurchaseAssistant(RegisterAccess access, SnapshotCatalog cat
                 {
                     Offset = offset,
                     Count = Chunk,
-                    PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Open }.ToOptional<IList<PurchaseOrderState>>(),
-                    PropertiesToLoad = PurchaseOrderProperties.Order
+                    PurchaseOrderStates = new List<PurchaseOrderState> { PurchaseOrderState.Ordered }.ToOptional<IList<PurchaseOrderState>>(),
+                    PropertiesToLoad = PurchaseOrderProperties.PurchaseOrderItems
                 })).UnwrapValue().Entries;
 
                 // Partly delivered items still count, and the set removes duplicate products

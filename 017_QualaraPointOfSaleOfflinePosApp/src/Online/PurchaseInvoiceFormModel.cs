@@ -121,14 +121,14 @@ public sealed record PurchaseInvoiceHeadAccess
     public static PurchaseInvoiceHeadAccess For(PurchaseInvoiceState state, bool hasOutgoingPayment) =>
         state switch
         {
-            PurchaseInvoiceState.Buffer => Draft,
-            PurchaseInvoiceState.Created => Draft,
-            PurchaseInvoiceState.Confirmed => new(Details: false, ExpectedTotal: true, Payment: true),
+            PurchaseInvoiceState.Incoming => Draft,
+            PurchaseInvoiceState.Draft => Draft,
+            PurchaseInvoiceState.Processed => new(Details: false, ExpectedTotal: true, Payment: true),
             PurchaseInvoiceState.Paid => new(Details: false, ExpectedTotal: false, Payment: !hasOutgoingPayment),
-            PurchaseInvoiceState.Posted => new(Details: false, ExpectedTotal: false, Payment: !hasOutgoingPayment),
-            PurchaseInvoiceState.RePost => None,
-            PurchaseInvoiceState.Received => None,
-            PurchaseInvoiceState.Settled => None,
+            PurchaseInvoiceState.Booked => new(Details: false, ExpectedTotal: false, Payment: !hasOutgoingPayment),
+            PurchaseInvoiceState.BookingInProgress => None,
+            PurchaseInvoiceState.PaymentInProgress => None,
+            PurchaseInvoiceState.Discarded => None,
             _ => throw ExhaustiveMatch.Failed(state)
         };
 

@@ -11,7 +11,7 @@ using Qualara.PointOfSale.Web.ServiceClients;
 using ICurrencyApiServiceAsyncClient = Qualara.Accounting.Web.ServiceClients.ICurrencyApiServiceAsyncClient;
 using GetCurrenciesRequest = Qualara.Accounting.Web.ServiceClients.GetCurrenciesRequest;
 using CashKind = Qualara.Accounting.Web.ServiceClients.CashKind;
-using PaymentOptionType = Qualara.Accounting.Web.ServiceClients.PaymentOptionType;
+using PaymentOptionType = Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType;
 using ISettingsApiServiceAsyncClient = Qualara.ApplicationBuilder.Web.ServiceClients.ISettingsApiServiceAsyncClient;
 using GetSettingValuesOnlyRequest = Qualara.ApplicationBuilder.Web.ServiceClients.GetSettingValuesOnlyRequest;
 using LevelId = Qualara.ApplicationBuilder.Web.ServiceClients.LevelId;
@@ -127,7 +127,7 @@ public sealed class RegisterClosings(
 				precondition.FromDate,
 				precondition.ToDate,
 				precondition.UnhandledSettlementDraftsCount,
-				precondition.MissingCardIssuerNames ?? [],
+				precondition.MissingCardIssuerNames?.ToList() ?? [],
 				threshold,
 				closing);
 		});
@@ -189,14 +189,14 @@ public sealed class RegisterClosings(
 		return result.ResultCode switch
 		{
 			PerformSettlementResultCode.Success => null,
-			PerformSettlementResultCode.MissingCashRegisterConnection =>
+			PerformSettlementResultCode.AgentProfileNotConnected =>
 				Texts.L("Sapera kræver kassens agent forbundet."),
-			PerformSettlementResultCode.NonDraftSettlement =>
+			PerformSettlementResultCode.IncorrectSettlementState =>
 				Texts.L("Kasseopgørelsen er ikke længere en kladde i Sapera."),
-			PerformSettlementResultCode.UnsettledItemsBetweenPeriod =>
+			PerformSettlementResultCode.ProblemSalesExists =>
 				Texts.L(
 					"Der er salg i perioden, som ikke er afsluttet (kladder eller betalte, ikke afsluttede salg). Afslut dem først."),
-			PerformSettlementResultCode.UnhandledDraftsBetweenPeriod =>
+			PerformSettlementResultCode.OtherSettlementDraftsExistsForPeriod =>
 				Texts.L(
 					"Der er en anden kasseopgørelse som kladde for perioden. Kassér den eller gør den færdig i Sapera først."),
 			_ => throw ExhaustiveMatch.Failed(result.ResultCode),
@@ -239,9 +239,9 @@ public sealed class RegisterClosings(
 			// after the perform call keeps being polled until it moves on or the three minutes run
 			// out.
 			if (settlement.State is not (SettlementState.Draft
-					or SettlementState.Performing
-					or SettlementState.PerformingLastReportProcess
-					or SettlementState.PerformingBackupBankReportProcess)
+					or SettlementState.ReadyForProcessing
+					or SettlementState.AppendicesCreated
+					or SettlementState.AppendixesSent)
 				|| DateTime.UtcNow > until)
 			{
 				return settlement;
@@ -303,13 +303,13 @@ public sealed class RegisterClosings(
 		return result.Code switch
 		{
 			SendSettlementReportEmailResultCode.Success => null,
-			SendSettlementReportEmailResultCode.MissingConditionsOrReceivers =>
+			SendSettlementReportEmailResultCode.SettingError =>
 				Texts.L(
 					"Butikkens opsætning af mail for kasseopgørelser mangler (modtager, afsender, emne eller tekst)."),
-			SendSettlementReportEmailResultCode.NotAuthorized =>
+			SendSettlementReportEmailResultCode.NotAllowed =>
 				Texts.L(
 					"Du har ikke lov til at sende kasseopgørelsen."),
-			SendSettlementReportEmailResultCode.CouldNotSendEmailMessage =>
+			SendSettlementReportEmailResultCode.EmailSendError =>
 				Texts.LF("Mailen kunne ikke sendes: {0}",
 					result.ErrorMessage),
 			SendSettlementReportEmailResultCode.ReportNotFound =>
@@ -347,7 +347,7 @@ public sealed class RegisterClosings(
 		{
 			CashAmountAtOpening = model.OpeningCash,
 			TransferToBankCashAmount = model.TransferToBank,
-			TotalCashCalculationKind = model.CashCount,
+			TotalCashCalculationKind = (SettlementTotalCashCalculationKind)model.CashCount,
 			SimplePaymentSummaryModels =
 				Optional.ToOptional<IReadOnlyList<SimplePaymentSummaryModel>>(
 					model.PaymentLines
@@ -396,7 +396,7 @@ public sealed class RegisterClosings(
 											CashKind =
 												it.IsCoin
 													? PosCashKind.Coin
-													: PosCashKind.Bill,
+													: PosCashKind.Banknote,
 										})
 										.ToList()),
 						},

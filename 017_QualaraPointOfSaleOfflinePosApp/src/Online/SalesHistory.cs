@@ -35,13 +35,13 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
             {
                 Offset = 0,
                 Count = PageSize,
-                StatesToInclude = new() { SaleState.Completed },
+                StatesToInclude = new List<SaleState> { SaleState.Completed },
                 CompletedAt = new NullableDateRangeFilter(
-                    NullableRangeFilterKind.FromOnly,
+                    NullableRangeFilterKind.Range,
                     new Range<DateTimeOffset?>(_time.GetLocalNow().Date, null)),
                 OrganizationalUnitIds = new List<int> { _access.OrganizationalUnitId },
                 SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.CreatedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
-                PropertiesToLoad = SaleProperties.None
+                PropertiesToLoad = SaleProperties.Basic
             })).UnwrapValue(), nameof(SaperaIdAsync));
         // Only completed sales from today at this unit are searched, newest first, capped at
         // PageSize. The number may match either the offline identifier or the Sapera identifier,
@@ -55,12 +55,12 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         {
             Offset = 0,
             Count = PageSize,
-            StatesToInclude = new() { SaleState.Completed },
+            StatesToInclude = new List<SaleState> { SaleState.Completed },
             CompletedAt = new NullableDateRangeFilter(
-                NullableRangeFilterKind.FromOnly,
+                NullableRangeFilterKind.Range,
                 new Range<DateTimeOffset?>(_time.GetLocalNow().Date.AddDays(1 - days), null)),
             SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.CreatedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
-            PropertiesToLoad = SaleProperties.None
+            PropertiesToLoad = SaleProperties.Basic
         };
         // Device scope filters by cash register only when this device knows its register id.
         // Otherwise it falls back to the whole organizational unit.
@@ -86,10 +86,10 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         {
             Offset = 0,
             Count = PageSize,
-            StatesToInclude = new() { SaleState.Reservation, SaleState.Lent },
+            StatesToInclude = new List<SaleState> { SaleState.Reserved, SaleState.OnLoan },
             OrganizationalUnitIds = new List<int> { _access.OrganizationalUnitId },
-            SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.ModifiedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
-            PropertiesToLoad = SaleProperties.None
+            SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.UpdatedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
+            PropertiesToLoad = SaleProperties.Basic
         });
     }
 
@@ -101,25 +101,25 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
             {
                 Offset = 0,
                 Count = PageSize,
-                StatesToInclude = new() { SaleState.Unfinished, SaleState.SuspendedByCreditCardTransaction, SaleState.SuspendedByPossibleCreditCardTransaction },
+                StatesToInclude = new List<SaleState> { SaleState.Parked, SaleState.InPayment },
                 OrganizationalUnitIds = new List<int> { _access.OrganizationalUnitId },
-                SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.ModifiedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
-                PropertiesToLoad = SaleProperties.RegularPayments | SaleProperties.CashRegister
+                SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.UpdatedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
+                PropertiesToLoad = SaleProperties.RegularPayments
             })).UnwrapValue(), nameof(UnfinishedAsync));
         return page.Entries.Select(it =>
         {
             List<RegularSalePayment> regular = it.RegularPayments ?? new List<RegularSalePayment>();
-            // Money still owed is the sum of Available regular payments plus every specific
+            // Money still owed is the sum of InProgress regular payments plus every specific
             // payment. Payments in any other state count as paid. Example: total 500 with an
-            // Available payment of 200 gives a paid figure of 300.
-            decimal remaining = regular.Where(payment => payment.State == PaymentState.Available).Sum(payment => payment.Amount)
+            // InProgress payment of 200 gives a paid figure of 300.
+            decimal remaining = regular.Where(payment => payment.State == PaymentState.InProgress).Sum(payment => payment.Amount)
                 + (it.SpecificPayments ?? new List<SpecificSalePayment>()).Sum(payment => payment.Amount);
-            // The sale counts as having open payments when any regular payment is Available or in
+            // The sale counts as having open payments when any regular payment is InProgress or in
             // a card transaction, or when any specific payment exists.
-            int progress = regular.Count(payment => payment.State is PaymentState.CreditCardTransactionInProgress or PaymentState.Available) + (it.SpecificPayments?.Count ?? 0);
+            int progress = regular.Count(payment => payment.State is PaymentState.InProgress) + (it.SpecificPayments?.Count ?? 0);
             // Only payments whose card transaction is still in progress are listed, since these
             // are the ones HandleInProgressAsync can complete or cancel.
-            List<UnfinishedPayment> entries = regular.Where(payment => payment.State == PaymentState.CreditCardTransactionInProgress)
+            List<UnfinishedPayment> entries = regular.Where(payment => payment.State == PaymentState.InProgress)
                 .Select(payment => new UnfinishedPayment(payment.Id, payment.DisplayName ?? "", payment.Amount)).ToList();
             return new UnfinishedSale(it.Id, it.Identifier, it.CreatedInfo.ModifiedAt,
                 it.TotalWithReferencedCharges, it.TotalWithReferencedCharges - remaining, progress > 0,
@@ -145,9 +145,9 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         return result switch
         {
             DiscardSaleResultCode.Success => null,
-            DiscardSaleResultCode.CouldNotDiscardBecauseTransactions => Texts.L("Salget har kortbetalinger og kan ikke kasseres."),
-            DiscardSaleResultCode.CouldNotDiscardBecauseSaleIsFinished => Texts.L("Salget er ikke ufærdigt længere."),
-            DiscardSaleResultCode.CouldNotDiscardBecauseSaleDoesNotExist => Texts.L("Salget findes ikke længere i Sapera."),
+            DiscardSaleResultCode.HasCreditCardPayments => Texts.L("Salget har kortbetalinger og kan ikke kasseres."),
+            DiscardSaleResultCode.IncorrectState => Texts.L("Salget er ikke ufærdigt længere."),
+            DiscardSaleResultCode.NotExists => Texts.L("Salget findes ikke længere i Sapera."),
             var unknown => throw ExhaustiveMatching.ExhaustiveMatch.Failed(unknown)
         };
     }
@@ -179,7 +179,7 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
                 new GetSaleRequest { Id = saleId, PropertiesToLoad = SaleProperties.Items })).UnwrapValue(), nameof(ReservationAsync))).GetValueOrDefault();
         // Only reservations and loans are returned. Any other state, or a missing sale, gives
         // null.
-        if (sale is null || sale.State is not (SaleState.Reservation or SaleState.Lent))
+        if (sale is null || sale.State is not (SaleState.Reserved or SaleState.OnLoan))
         {
             return null;
         }
@@ -221,9 +221,9 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
             Offset = 0,
             Count = 100,
             ProductInstanceIds = new List<int> { productInstanceId },
-            StatesToInclude = new() { SaleState.Completed },
+            StatesToInclude = new List<SaleState> { SaleState.Completed },
             SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.CreatedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
-            PropertiesToLoad = SaleProperties.None
+            PropertiesToLoad = SaleProperties.Basic
         });
     }
 
@@ -235,9 +235,9 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
             Offset = 0,
             Count = 100,
             ProductIds = new List<int> { productId },
-            StatesToInclude = new() { SaleState.Completed },
+            StatesToInclude = new List<SaleState> { SaleState.Completed },
             SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.CreatedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
-            PropertiesToLoad = SaleProperties.None
+            PropertiesToLoad = SaleProperties.Basic
         });
     }
 
@@ -249,9 +249,9 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
             Offset = 0,
             Count = 100,
             CustomerId = customerId,
-            StatesToInclude = new() { SaleState.Completed },
+            StatesToInclude = new List<SaleState> { SaleState.Completed },
             SortInfo = new List<SaleSortInfo> { new() { Property = SaleSortProperty.CreatedAt, SortDirection = Qualara.Core.Contract.Api.SortDirection.Descending } },
-            PropertiesToLoad = SaleProperties.None
+            PropertiesToLoad = SaleProperties.Basic
         });
     }
 
@@ -261,8 +261,8 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
             (await clients.Resolve<ISaleApiServiceAsyncClient>().GetSalesPageAsync(request)).UnwrapValue(), nameof(PageAsync));
         // When a sale has no completion time, the last modification time is shown instead.
         return page.Entries.Select(it => new SaleSummary(it.Identifier, it.CompletedAt ?? it.CreatedInfo.ModifiedAt,
-            it.TotalWithReferencedCharges, it.OperatorName, it.Customer?.DisplayName, it.CashRegister?.DisplayName, null, it.Id)
-        { IsOnLoan = it.State == SaleState.Lent }).ToList();
+            it.TotalWithReferencedCharges, it.OperatorName, it.Customer?.DisplayName, it.CashRegister?.DisplayName, null, it.Id, [])
+        { IsOnLoan = it.State == SaleState.OnLoan }).ToList();
     }
 
     // Kvitteringer kendes på stregkoden: "?S" for salg i Sapera, ellers et salg oprettet offline.
@@ -309,7 +309,7 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         }
         var found = gotten.UnwrapValue();
         return new SaleSummary(found.Identifier, found.CompletedAt ?? found.CreatedInfo.ModifiedAt,
-            found.TotalWithReferencedCharges, found.OperatorName, found.Customer?.DisplayName, found.CashRegister?.DisplayName, null, found.Id);
+            found.TotalWithReferencedCharges, found.OperatorName, found.Customer?.DisplayName, found.CashRegister?.DisplayName, null, found.Id, []);
     }
 
     public async Task<SaleDetail> DetailAsync(SaleSummary sale)
@@ -324,7 +324,7 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         // Only completed return sales are counted, and at most 100 return rows are read.
         SaleReturnItemPageResult returns = await _access.Session.CallAsync(async clients =>
             (await clients.Resolve<ISaleApiServiceAsyncClient>().GetSaleReturnItemsPageAsync(
-                new GetSaleReturnItemsPageRequest { Offset = 0, Count = 100, OriginalSaleIds = new List<int> { id }, SaleStates = new() { SaleState.Completed } })).UnwrapValue(), nameof(DetailAsync));
+                new GetSaleReturnItemsPageRequest { Offset = 0, Count = 100, OriginalSaleIds = new List<int> { id }, SaleStates = new List<SaleState> { SaleState.Completed } })).UnwrapValue(), nameof(DetailAsync));
         // Returned quantities are summed per original sale item id. Rows missing either side are
         // skipped, so they add nothing to the totals.
         var returned = returns.Entries.Where(it => it.OriginalSaleItem is not null && it.SaleReturnItem is not null)
@@ -449,9 +449,9 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         return result.ResultCode switch
         {
             SendSaleReceiptEmailResultCode.Success => null,
-            SendSaleReceiptEmailResultCode.MissingSenderAddress => Texts.L("Butikken har ingen afsender-mail i Sapera."),
-            SendSaleReceiptEmailResultCode.MissingRecipient => Texts.L("Skriv en mailadresse - kunden har ingen i Sapera."),
-            SendSaleReceiptEmailResultCode.MissingReceipt => Texts.L("Sapera har ingen kvittering for salget."),
+            SendSaleReceiptEmailResultCode.SenderEmailNotDefined => Texts.L("Butikken har ingen afsender-mail i Sapera."),
+            SendSaleReceiptEmailResultCode.RecipientEmailNotDefined => Texts.L("Skriv en mailadresse - kunden har ingen i Sapera."),
+            SendSaleReceiptEmailResultCode.ReceiptNotFound => Texts.L("Sapera har ingen kvittering for salget."),
             var unknown => throw ExhaustiveMatching.ExhaustiveMatch.Failed(unknown)
         };
     }

@@ -28,24 +28,23 @@ public sealed class SalesOrderActions
     public static bool CanDiscard(SalesOrderListItem order) => order.State == SalesOrderState.Draft;
 
     /// <summary>Back to Draft (MAUI <c>MoveToDraftAsync</c>): allowed when the order is in progress but
-    /// fulfilment has not started, or when it is in the credit-final state; completed rows are locked.</summary>
+    /// fulfilment has not started; completed rows are locked.</summary>
     public static bool CanMoveToDraft(SalesOrderListItem order) =>
-        (IsInProgress(order) && order.InvoiceState == SalesOrderInvoiceState.Unprocessed && order.DispatchState == SalesOrderDispatchState.Unprocessed) ||
-        order.State == SalesOrderState.CreditFinal;
+        IsInProgress(order) && order.InvoiceState == SalesOrderInvoiceState.None && order.DispatchState == SalesOrderDispatchState.None;
 
     /// <summary>Mark as completed: only when everything is delivered + fully invoiced.</summary>
     public static bool CanMarkCompleted(SalesOrderListItem order) =>
-        IsInProgress(order) && order.DispatchState == SalesOrderDispatchState.CompletelyProcessed
-                            && order.InvoiceState == SalesOrderInvoiceState.CompletelyProcessed;
+        IsInProgress(order) && order.DispatchState == SalesOrderDispatchState.FullyDispatched
+                            && order.InvoiceState == SalesOrderInvoiceState.FullyInvoiced;
 
     /// <summary>Abort: only when there is partial fulfillment (the service re-checks on post).</summary>
     public static bool CanAbort(SalesOrderListItem order) =>
         !CanMarkCompleted(order) &&
-        ((IsInProgress(order) && (order.InvoiceState != SalesOrderInvoiceState.Unprocessed || order.DispatchState != SalesOrderDispatchState.Unprocessed)) ||
-         (order.State == SalesOrderState.Journalised && (order.DispatchState != SalesOrderDispatchState.CompletelyProcessed || order.InvoiceState != SalesOrderInvoiceState.CompletelyProcessed)));
+        ((IsInProgress(order) && (order.InvoiceState != SalesOrderInvoiceState.None || order.DispatchState != SalesOrderDispatchState.None)) ||
+         (order.State == SalesOrderState.Completed && (order.DispatchState != SalesOrderDispatchState.FullyDispatched || order.InvoiceState != SalesOrderInvoiceState.FullyInvoiced)));
 
-    /// <summary>Reopen: only a closed order (Journalised).</summary>
-    public static bool CanReopen(SalesOrderListItem order) => order.State == SalesOrderState.Journalised;
+    /// <summary>Reopen: only a closed order (Completed).</summary>
+    public static bool CanReopen(SalesOrderListItem order) => order.State == SalesOrderState.Completed;
 
     /// <summary>Creates an editable draft copy and returns its id.</summary>
     public async Task<int> CopyAsync(int id)
@@ -60,8 +59,8 @@ public sealed class SalesOrderActions
         // ExhaustiveMatch.Failed and throws instead of being passed over.
         return result.Code switch
         {
-            CopySalesOrderResultCode.Copied => result.SalesOrder.Id,
-            CopySalesOrderResultCode.Failed => throw new InvalidOperationException(Texts.L("Kopien kunne ikke reservere lager til alle linjer.")),
+            CopySalesOrderResultCode.Success => result.SalesOrder.Id,
+            CopySalesOrderResultCode.FailedToAllocateOnStock => throw new InvalidOperationException(Texts.L("Kopien kunne ikke reservere lager til alle linjer.")),
             _ => throw ExhaustiveMatch.Failed(result.Code),
         };
     }
@@ -86,8 +85,8 @@ public sealed class SalesOrderActions
         // throws InvalidOperationException.
         if ((result.Code switch
         {
-            DiscardSalesOrderResultCode.Completed => null,
-            DiscardSalesOrderResultCode.NotDraft => Texts.L("Kun en kladde kan kasseres."),
+            DiscardSalesOrderResultCode.Success => null,
+            DiscardSalesOrderResultCode.SalesOrderIsNotInDraftState => Texts.L("Kun en kladde kan kasseres."),
             _ => throw ExhaustiveMatch.Failed(result.Code),
         }) is { } failure) throw new InvalidOperationException(failure);
     }
@@ -105,10 +104,10 @@ public sealed class SalesOrderActions
         // asks the user to deliver them first.
         if ((result.Code switch
         {
-            AbortSalesOrderResultCode.Completed => null,
-            AbortSalesOrderResultCode.NothingToAbort => Texts.L("Fakturerede og bogførte linjer er ikke udleveret — udlevér dem først."),
+            AbortSalesOrderResultCode.Success => null,
+            AbortSalesOrderResultCode.InvoicedAndBookedLinesAreNotDispatched => Texts.L("Fakturerede og bogførte linjer er ikke udleveret — udlevér dem først."),
             AbortSalesOrderResultCode.AlreadyCompleted => Texts.L("Ordren er allerede afsluttet."),
-            AbortSalesOrderResultCode.NotAbortableInState => Texts.L("Ordren kan ikke afbrydes i sin tilstand."),
+            AbortSalesOrderResultCode.WrongState => Texts.L("Ordren kan ikke afbrydes i sin tilstand."),
             _ => throw ExhaustiveMatch.Failed(result.Code),
         }) is { } failure) throw new InvalidOperationException(failure);
     }
@@ -126,10 +125,10 @@ public sealed class SalesOrderActions
         // even when the listed states allowed it.
         if ((result.Code switch
         {
-            MarkSalesOrderCompletedResultCode.Completed or MarkSalesOrderCompletedResultCode.AlreadyCompleted => null,
-            MarkSalesOrderCompletedResultCode.NotPostedState => Texts.L("Ordren kan ikke afsluttes i sin tilstand."),
-            MarkSalesOrderCompletedResultCode.ReservationsOpen => Texts.L("Ordren har reservationer på lager, der ikke er udleveret."),
-            MarkSalesOrderCompletedResultCode.PaymentNotCollected => Texts.L("Betalingen (ePay) er ikke hævet endnu."),
+            MarkSalesOrderCompletedResultCode.Success or MarkSalesOrderCompletedResultCode.AlreadyCompleted => null,
+            MarkSalesOrderCompletedResultCode.WrongState => Texts.L("Ordren kan ikke afsluttes i sin tilstand."),
+            MarkSalesOrderCompletedResultCode.PendingStockReservations => Texts.L("Ordren har reservationer på lager, der ikke er udleveret."),
+            MarkSalesOrderCompletedResultCode.EpayPaymentNotCaptured => Texts.L("Betalingen (ePay) er ikke hævet endnu."),
             _ => throw ExhaustiveMatch.Failed(result.Code),
         }) is { } failure) throw new InvalidOperationException(failure);
     }
@@ -143,8 +142,8 @@ public sealed class SalesOrderActions
             nameof(ReopenAsync));
 
     /// <summary>
-    /// Only Confirmed and CreditDraft count as in progress. Draft, Journalised and CreditFinal do
+    /// Only InProgress and WorkDone count as in progress. Draft and Completed do
     /// not, so the Can checks must test those states on their own.
     /// </summary>
-    private static bool IsInProgress(SalesOrderListItem order) => order.State is SalesOrderState.Confirmed or SalesOrderState.CreditDraft;
+    private static bool IsInProgress(SalesOrderListItem order) => order.State is SalesOrderState.InProgress or SalesOrderState.WorkDone;
 }

@@ -50,16 +50,16 @@ public sealed record SalesOrderListItem(
     public SalesOrderTasksStateKind? TasksStateKind { get; init; }
 
     /// <summary>
-    /// Defaults to Any, so an older server projection that omits this field is treated as matching
+    /// Defaults to 0, no state, so an older server projection that omits this field is treated as matching
     /// every invoice filter rather than a specific invoiced or uninvoiced state.
     /// </summary>
-    public SalesOrderInvoiceState InvoiceState { get; init; } = SalesOrderInvoiceState.Any;
+    public SalesOrderInvoiceState InvoiceState { get; init; }
 
     /// <summary>
-    /// Defaults to Any for the same reason as InvoiceState: a missing value means no dispatch
+    /// Defaults to 0 for the same reason as InvoiceState: a missing value means no dispatch
     /// constraint, not "not dispatched".
     /// </summary>
-    public SalesOrderDispatchState DispatchState { get; init; } = SalesOrderDispatchState.Any;
+    public SalesOrderDispatchState DispatchState { get; init; }
 
     /// <summary>Operator UserId of the order — picks the user-scoped Hiop instance for invoice creation.</summary>
     public int? OperatorUserId { get; init; }

@@ -25,7 +25,7 @@ public sealed record OrderTask(
     DateTimeOffset? CompletedAt)
 {
     /// <summary>Lukkede opgaver og opgaver med et fuldførelsestidspunkt regnes som udført.</summary>
-    public bool IsDone => StateKind == Qualara.Scheduling.Web.ServiceClients.TaskStateKind.Closed || CompletedAt is not null;
+    public bool IsDone => StateKind == Qualara.Scheduling.Web.ServiceClients.TaskStateKind.Done || CompletedAt is not null;
 }
 
 public sealed class SalesOrderTasks(RegisterAccess access, TaskCalendar calendar)
@@ -111,7 +111,7 @@ public sealed class SalesOrderTasks(RegisterAccess access, TaskCalendar calendar
         await _access.Session.CallAsync(async clients =>
         {
             // Typens nye tilstand bruges; har typen ingen, hentes den oprettede opgaves tilstand.
-            var state = type.States.FirstOrDefault(it => it.Kind == Qualara.Scheduling.Web.ServiceClients.TaskStateKind.New);
+            var state = type.States.FirstOrDefault(it => it.Kind == Qualara.Scheduling.Web.ServiceClients.TaskStateKind.ToDo);
             // Without a New state on the type, the created task's current state is read back; if
             // that is also missing, 0 is sent as the state id.
             var stateId = state?.Id ?? (await clients.Resolve<Qualara.Scheduling.Web.ServiceClients.ICalendarTaskApiServiceAsyncClient>()
@@ -190,9 +190,9 @@ public sealed class SalesOrderTasks(RegisterAccess access, TaskCalendar calendar
         // with booked time throws instead of returning.
         return result switch
         {
-            DeleteSalesOrderTaskResult.Removed => null,
-            DeleteSalesOrderTaskResult.DetachedOnly => Texts.L("Opgaven er taget af ordren, men ikke slettet (den bruges andre steder)."),
-            DeleteSalesOrderTaskResult.Used => throw new InvalidOperationException(Texts.L("Opgaven har bogført tid og kan ikke slettes.")),
+            DeleteSalesOrderTaskResult.Success => null,
+            DeleteSalesOrderTaskResult.DetachedButNotDeleted => Texts.L("Opgaven er taget af ordren, men ikke slettet (den bruges andre steder)."),
+            DeleteSalesOrderTaskResult.TaskHasBookedWorklogs => throw new InvalidOperationException(Texts.L("Opgaven har bogført tid og kan ikke slettes.")),
             _ => throw ExhaustiveMatch.Failed(result)
         };
     }

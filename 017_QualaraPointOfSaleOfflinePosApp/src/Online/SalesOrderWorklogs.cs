@@ -42,7 +42,7 @@ public sealed class SalesOrderWorklogs
             var userIds = worklogs.Select(it => it.UserId).Distinct().ToList();
             var usersResponse = await clients.Resolve<IUserApiServiceAsyncClient>().GetUsersAsync(new GetUsersRequest
             {
-                Ids = userIds.ToOptional()
+                Ids = userIds.ToOptional<IList<int>>()
             });
             // Users that come back empty are dropped by OfType, so their worklogs fall back to the
             // numeric user id as the name.
@@ -60,7 +60,7 @@ public sealed class SalesOrderWorklogs
             });
             // Only a BadRequest rejection is tolerated here; any other error still reaches
             // UnwrapValue on the next line, which can then fail the whole listing.
-            if (!lockResponse.IsError(ErrorCode.BadRequest))
+            if (!lockResponse.IsError(ErrorCode.Validation))
             {
                 foreach (var entry in lockResponse.UnwrapValue())
                 {
@@ -169,9 +169,9 @@ public sealed class SalesOrderWorklogs
         // any other kind throws so a new result kind cannot pass through silently.
         return kind switch
         {
-            SplitTaskWorklogResultKind.Accepted => null,
-            SplitTaskWorklogResultKind.NotEnoughUnbooked => Texts.L("Tidsregistreringen har ikke så meget ubogført tid."),
-            SplitTaskWorklogResultKind.TooShort => Texts.L("Tidsrummet er for kort til at opdele."),
+            SplitTaskWorklogResultKind.Success => null,
+            SplitTaskWorklogResultKind.NotEnoughUnbookedTime => Texts.L("Tidsregistreringen har ikke så meget ubogført tid."),
+            SplitTaskWorklogResultKind.TimeRangeTooShort => Texts.L("Tidsrummet er for kort til at opdele."),
             _ => throw ExhaustiveMatch.Failed(kind)
         };
     }

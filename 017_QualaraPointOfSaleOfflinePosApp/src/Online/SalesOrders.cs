@@ -180,7 +180,7 @@ public sealed class SalesOrders
     {
       var invoices = (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoicesBySalesOrderAsync(new GetInvoicesBySalesOrderRequest { SalesOrderId = salesOrderId })).UnwrapValue();
       return invoices
-             .Where(it => it.State is InvoiceState.Booked or InvoiceState.IsCharged && it.RemainingAmount > 0)
+             .Where(it => it.State is InvoiceState.Booked or InvoiceState.PaymentInProgress && it.RemainingAmount > 0)
              .OrderByDescending(it => it.Id)
              .Select(it => it.Identifier)
              .FirstOrDefault();
@@ -196,8 +196,8 @@ public sealed class SalesOrders
       var order = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new GetSalesOrderRequest { Id = salesOrderId })).UnwrapValue().GetValueOrDefault();
       // No question unless the order is in progress or work-done and invoiced, and either does not
       // use stock or is fully dispatched.
-      var needsQuestion = order is { State: SalesOrderState.InProgress or SalesOrderState.WorkDone, InvoiceState: SalesOrderInvoiceState.Invoiced } &&
-                          (!order.IsStockUsed || order.DispatchState == SalesOrderDispatchState.On);
+      var needsQuestion = order is { State: SalesOrderState.InProgress or SalesOrderState.WorkDone, InvoiceState: SalesOrderInvoiceState.FullyInvoiced } &&
+                          (!order.IsStockUsed || order.DispatchState == SalesOrderDispatchState.FullyDispatched);
       if (!needsQuestion) return null;
 
       var invoice = invoiceId is { } id
@@ -215,11 +215,11 @@ public sealed class SalesOrders
     {
       var order = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(
         new GetSalesOrderRequest { Id = salesOrderId,
-          PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.Lines) })).UnwrapValue().GetValueOrDefault();
+          PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.SalesOrderItems) })).UnwrapValue().GetValueOrDefault();
       // A missing order, or one that is not in progress or work-done, or that is already fully
       // invoiced, can neither be invoiced nor dispatched.
       if (order is null || order.State is not (SalesOrderState.InProgress or SalesOrderState.WorkDone)
-                       || order.InvoiceState is not (SalesOrderInvoiceState.NotInvoiced or SalesOrderInvoiceState.PartlyInvoiced))
+                       || order.InvoiceState is not (SalesOrderInvoiceState.None or SalesOrderInvoiceState.PartlyInvoiced))
         return OrderInvoicing.None;
 
       var settings = (await clients.Resolve<ISettingsApiServiceAsyncClient>()
@@ -278,7 +278,7 @@ public sealed class SalesOrders
       var canDispatch = false;
       // Only orders not yet dispatched or partly dispatched are checked; everything else keeps
       // canDispatch false.
-      if (order.DispatchState is SalesOrderDispatchState.Off or SalesOrderDispatchState.PartlyDispatched)
+      if (order.DispatchState is SalesOrderDispatchState.None or SalesOrderDispatchState.PartlyDispatched)
       {
         var level = new LevelId
         {
@@ -316,7 +316,7 @@ public sealed class SalesOrders
   public async Task<IReadOnlyList<DispatchLine>> DispatchLinesAsync(int salesOrderId)
   {
     return await access.Session.CallAsync(async clients =>
-      (((await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new GetSalesOrderRequest { Id = salesOrderId, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.Lines) })).UnwrapValue().GetValueOrDefault()
+      (((await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new GetSalesOrderRequest { Id = salesOrderId, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.SalesOrderItems) })).UnwrapValue().GetValueOrDefault()
         ?? throw new InvalidOperationException(Localization.L("Ordren findes ikke længere i Sapera"))).SalesOrderItems ?? []).Where(it => DispatchRemaining(it) > 0).OrderBy(it => it.Order)
         .Select(it => new DispatchLine(it.Id, it.InventoryItemData!.DisplayName ?? "", DispatchRemaining(it),
           it.InventoryItemData!.IsProductInstanceRequired && it.InventoryItemData.InstanceId is null)).ToList());
@@ -331,7 +331,7 @@ public sealed class SalesOrders
     // and currency come from the server at this moment rather than from the cached list.
     var command = await access.Session.CallAsync(async clients =>
     {
-      var order = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new GetSalesOrderRequest { Id = salesOrderId, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.Lines) })).UnwrapValue().GetValueOrDefault()
+      var order = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new GetSalesOrderRequest { Id = salesOrderId, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.SalesOrderItems) })).UnwrapValue().GetValueOrDefault()
                   ?? throw new InvalidOperationException(Localization.L("Ordren findes ikke længere i Sapera"));
       var lines = (order.SalesOrderItems ?? []).Where(it => quantities.GetValueOrDefault(it.Id) > 0 && it.InventoryItemData is not null)
         .OrderBy(it => it.Order).ToList();
@@ -398,12 +398,12 @@ public sealed class SalesOrders
     // different messages.
     var result = await access.Session.CallAsync(async clients =>
       (await clients.Resolve<IDispatchApiServiceAsyncClient>().CreateDispatchAsync(command)).UnwrapValue());
-    if (result.Code != CreateDispatchResultCode.OK)
+    if (result.Code != CreateDispatchResultCode.Success)
       throw new InvalidOperationException(Localization.LF("Sapera lavede ikke leveringen: {0}", result.Code));
 
     var apply = await access.Session.CallAsync(async clients =>
       (await clients.Resolve<IDispatchApiServiceAsyncClient>().ApplyDispatchAsync(new ApplyDispatchCommand { DispatchId = result.Id })).UnwrapValue());
-    if (apply.Code != ApplyDispatchResultCode.OK)
+    if (apply.Code != ApplyDispatchResultCode.Success)
       throw new InvalidOperationException(Localization.LF("Leveringen er gemt som kladde, men Sapera leverede den ikke: {0}", apply.Code));
   }
 
@@ -465,7 +465,7 @@ public sealed class SalesOrders
         })).UnwrapValue());
     // A result without an error object, or with code OK, counts as success and returns the invoice
     // id.
-    if (result.CreateInvoiceError is { } error && error.Code != CreateInvoiceResultCode.OK)
+    if (result.CreateInvoiceError is { } error && error.Code != CreateInvoiceResultCode.Success)
       throw new InvalidOperationException(InvoiceErrorText(error.Code));
     return result.Id;
   }
@@ -479,9 +479,9 @@ public sealed class SalesOrders
           SalesOrderId = salesOrderId,
           Operator = access.UserId is { } user ? Optional.ToOptional(new OperatorDescriptor { UserId = user }) : null
         })).UnwrapValue());
-    if (result.Code == CompleteSalesOrderFlowResultCode.OK) return result.InvoiceId;
+    if (result.Code == CompleteSalesOrderFlowResultCode.Success) return result.InvoiceId;
     // The invoice error text is preferred, then the server message, then the raw result code.
-    var why = result.CreateInvoiceError is { } error && error.Code != CreateInvoiceResultCode.OK
+    var why = result.CreateInvoiceError is { } error && error.Code != CreateInvoiceResultCode.Success
       ? InvoiceErrorText(error.Code)
       : result.Error?.Message is { Length: > 0 } message ? message : result.Code.ToString();
     throw new InvalidOperationException(Localization.LF("Sapera afsluttede ikke ordren ({0}): {1}", CompleteText(result.Code), why));
@@ -493,18 +493,18 @@ public sealed class SalesOrders
   /// </summary>
   private static string InvoiceErrorText(CreateInvoiceResultCode code) => Localization.L(code switch
   {
-    CreateInvoiceResultCode.NotEnoughStock =>
+    CreateInvoiceResultCode.FailedToAllocateOnStock =>
       Localization.K("Varerne kunne ikke trækkes på lageret."),
-    CreateInvoiceResultCode.DuplicatedInvoiceFound =>
+    CreateInvoiceResultCode.FoundDuplicates =>
       Localization.K("Sapera fandt en faktura, der ligner (en dublet)."),
     _ => Localization.K("Sapera lavede ikke fakturaen.")
   });
 
   private static string CompleteText(CompleteSalesOrderFlowResultCode code) => Localization.L(code switch
   {
-    CompleteSalesOrderFlowResultCode.DispatchError or CompleteSalesOrderFlowResultCode.DispatchFailed => Localization.K("levering"),
-    CompleteSalesOrderFlowResultCode.InvoiceError => Localization.K("fakturering"),
-    CompleteSalesOrderFlowResultCode.StockSettlementError => Localization.K("bogføring"),
+    CompleteSalesOrderFlowResultCode.FailedToDispatch or CompleteSalesOrderFlowResultCode.FailedToApplyDispatch => Localization.K("levering"),
+    CompleteSalesOrderFlowResultCode.FailedToInvoice => Localization.K("fakturering"),
+    CompleteSalesOrderFlowResultCode.FailedToBookInvoice => Localization.K("bogføring"),
     CompleteSalesOrderFlowResultCode.AlreadyInvoiced => Localization.K("allerede faktureret"),
     _ => Localization.K("afslutning")
   });
@@ -640,7 +640,7 @@ public sealed class SalesOrders
           CreatedAt = filter.CreatedFrom is null && filter.CreatedTo is null ? null
             : Optional.ToOptional(new Range<DateTimeOffset?>(Start(filter.CreatedFrom), End(filter.CreatedTo))),
           PromisedCompletionDate = filter.PromisedFrom is null && filter.PromisedTo is null ? null
-            : Optional.ToOptional(new NullableDateRangeFilter(NullableRangeFilterKind.IncludeEmptyDates,
+            : Optional.ToOptional(new NullableDateRangeFilter(NullableRangeFilterKind.Range,
               Optional.ToOptional(new Range<DateTimeOffset?>(Start(filter.PromisedFrom), End(filter.PromisedTo))))),
           Total = filter.TotalFrom is null && filter.TotalTo is null ? null
             : Optional.ToOptional(new Range<decimal?>(filter.TotalFrom, filter.TotalTo)),
@@ -648,7 +648,7 @@ public sealed class SalesOrders
           EmailPattern = filter.Email is { } email ? Optional.ToOptional(email) : null,
           RequisitionNumberPattern = filter.RequisitionNumber is { } requisition ? Optional.ToOptional(requisition) : null,
           ProductInstancePattern = filter.ProductInstance is { } instance ? Optional.ToOptional(instance) : null
-        })).UnwrapValue()).Entries);
+        })).UnwrapValue().Entries));
   }
 
   /// <summary>En dag fra og med dagens første tick, til og med dagens sidste.</summary>
@@ -673,7 +673,7 @@ public sealed class SalesOrders
           .GetSalesOrdersByIdsAsync(new GetSalesOrdersByIdsRequest
           {
             Ids = chunk.ToList(),
-            PropertiesToLoad = SalesOrderProperties.Nothing
+            PropertiesToLoad = SalesOrderProperties.Basic
           })).UnwrapValue();
         foreach (var order in orders.Select(it => it.GetValueOrDefault()).OfType<SalesOrder>()) found[order.Id] = Summary(order);
       }
@@ -700,7 +700,7 @@ public sealed class SalesOrders
   private async Task<SalesOrderDetail?> FetchAsync(int id)
   {
     var order = await access.Session.CallAsync(async clients =>
-      (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new GetSalesOrderRequest { Id = id, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.Nothing | SalesOrderProperties.Lines | SalesOrderProperties.EavFields | SalesOrderProperties.InventoryItemData) }))
+      (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new GetSalesOrderRequest { Id = id, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.Basic | SalesOrderProperties.SalesOrderItems | SalesOrderProperties.EavFieldValues | SalesOrderProperties.SalesOrderItems) }))
         .UnwrapValue().GetValueOrDefault());
     if (order is null) return null;
 
@@ -731,8 +731,8 @@ public sealed class SalesOrders
       order.Type?.DefaultReportId)
     {
       HasEPayment = order.EPayPayment is not null,
-      CanCollectPayment = order.EPayPayment is { State: SalesOrderEPayPaymentStateKind.Authorized },
-      CanTransferPayment = order.EPayPayment is { State: SalesOrderEPayPaymentStateKind.Started, AuthorizedAmount: > 0 },
+      CanCollectPayment = order.EPayPayment is { State: SalesOrderEPayPaymentStateKind.Booked },
+      CanTransferPayment = order.EPayPayment is { State: SalesOrderEPayPaymentStateKind.Booked, AuthorizedAmount: > 0 },
       QuoteId = order.SalesOrderQuoteId,
       QuoteIdentifier = quoteIdentifier,
       IsCollectedHere = accessible,
@@ -799,16 +799,16 @@ public sealed class SalesOrders
         new CollectSalesOrderCommand { SalesOrderId = id })).UnwrapValue());
     return result.Code switch
     {
-      CollectSalesOrderResultCode.OK => null,
+      CollectSalesOrderResultCode.Success => null,
       CollectSalesOrderResultCode.AlreadyCollected => Localization.L("Ordren er allerede afhentet."),
-      CollectSalesOrderResultCode.MissingSetupForStockTransfer => Localization.LF(
+      CollectSalesOrderResultCode.StockTransferCreationFailedDueToMissingSetup => Localization.LF(
         "Lageroverførslen kunne ikke laves: butikkernes lageropsætning mangler en overførselskladde ({0}).",
         string.Join(", ", result.OrganizationalUnitIdsWithMissingSetupForStockTransfer ?? [])),
-      CollectSalesOrderResultCode.MissingStock => Localization.LF(
+      CollectSalesOrderResultCode.StockTransferCreationFailedDueToMissingStock => Localization.LF(
         "Lageroverførslen kunne ikke laves: der mangler lager af {0}.",
         string.Join(", ", (result.StockItemsWithMissingStock ?? []).Take(5).Select(it => it.DisplayValue))),
-      CollectSalesOrderResultCode.WrongOrganizationalUnit => Localization.L("Ordren afhentes ikke i denne butik."),
-      CollectSalesOrderResultCode.MissingTransferDraft => Localization.L("Butikkens lageropsætning har ingen overførselskladde til click & collect."),
+      CollectSalesOrderResultCode.WrongOrganizationalUnitToCollectFrom => Localization.L("Ordren afhentes ikke i denne butik."),
+      CollectSalesOrderResultCode.MissingTransferDraftSetup => Localization.L("Butikkens lageropsætning har ingen overførselskladde til click & collect."),
       _ => throw ExhaustiveMatch.Failed(result.Code)
     };
   }
@@ -821,7 +821,7 @@ public sealed class SalesOrders
     await access.Session.CallAsync(async clients =>
     {
       var api = clients.Resolve<ISalesOrderApiServiceAsyncClient>();
-      var order = (await api.GetSalesOrderAsync(new GetSalesOrderRequest { Id = id, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.Lines) })).UnwrapValue().GetValueOrDefault()
+      var order = (await api.GetSalesOrderAsync(new GetSalesOrderRequest { Id = id, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.SalesOrderItems) })).UnwrapValue().GetValueOrDefault()
                   ?? throw new InvalidOperationException(Localization.L("Ordren findes ikke længere i Sapera."));
       var updates = new List<IModelUpdateContract<SalesOrder>>();
       // Lines without inventory data or not in the choice are left untouched.
@@ -851,8 +851,8 @@ public sealed class SalesOrders
         new RejectSalesOrderCollectionCommand { SalesOrderId = id })).UnwrapValue());
     return result.Code switch
     {
-      RejectSalesOrderCollectionResultCode.OK => null,
-      RejectSalesOrderCollectionResultCode.NoTransfer => Localization.L("Der er ingen overførsel at afvise."),
+      RejectSalesOrderCollectionResultCode.Success => null,
+      RejectSalesOrderCollectionResultCode.NoTransferToReject => Localization.L("Der er ingen overførsel at afvise."),
       RejectSalesOrderCollectionResultCode.NotCollected => Localization.L("Ordren er ikke afhentet."),
       _ => throw ExhaustiveMatch.Failed(result.Code)
     };
@@ -868,10 +868,10 @@ public sealed class SalesOrders
     {
       TransferSalesOrderPaymentToInvoiceResultKind.Success => null,
       TransferSalesOrderPaymentToInvoiceResultKind.InvoiceNotFound => Localization.L("Fakturaen findes ikke længere i Sapera"),
-      TransferSalesOrderPaymentToInvoiceResultKind.InvoiceAlreadyPaid => Localization.L("Fakturaen er allerede betalt."),
+      TransferSalesOrderPaymentToInvoiceResultKind.InvoicePaymentExists => Localization.L("Fakturaen er allerede betalt."),
       TransferSalesOrderPaymentToInvoiceResultKind.SalesOrderNotFound => Localization.L("Ordren findes ikke længere i Sapera."),
-      TransferSalesOrderPaymentToInvoiceResultKind.NoEPayment => Localization.L("Der er ingen onlinebetaling på ordren."),
-      TransferSalesOrderPaymentToInvoiceResultKind.InvalidPaymentState => Localization.L("Betalingen kan ikke overføres i sin nuværende tilstand."),
+      TransferSalesOrderPaymentToInvoiceResultKind.SalesOrderPaymentNotFound => Localization.L("Der er ingen onlinebetaling på ordren."),
+      TransferSalesOrderPaymentToInvoiceResultKind.SalesOrderPaymentInvalidState => Localization.L("Betalingen kan ikke overføres i sin nuværende tilstand."),
       _ => throw ExhaustiveMatch.Failed(result.ResultKind)
     };
   }
@@ -885,15 +885,15 @@ public sealed class SalesOrders
     return result.ResultKind switch
     {
       CaptureSalesOrderPaymentResultKind.Success => null,
-      CaptureSalesOrderPaymentResultKind.SalesOrderNotFound => Localization.L("Ordren findes ikke længere i Sapera."),
-      CaptureSalesOrderPaymentResultKind.NoEPayment => Localization.L("Der er ingen onlinebetaling på ordren."),
-      CaptureSalesOrderPaymentResultKind.NotInvoiced => Localization.L("Betalingen kan ikke hentes, før ordren er faktureret."),
-      CaptureSalesOrderPaymentResultKind.InvoiceNotFound => Localization.L("Fakturaen findes ikke længere i Sapera"),
-      CaptureSalesOrderPaymentResultKind.NoInvoiceEPayment => Localization.L("Der er ingen onlinebetaling på fakturaen."),
-      CaptureSalesOrderPaymentResultKind.InvoiceNotBooked => Localization.L("Fakturaen er ikke bogført."),
-      CaptureSalesOrderPaymentResultKind.AlreadyCaptured => Localization.L("Betalingen er allerede hentet."),
-      CaptureSalesOrderPaymentResultKind.CaptureFailed => Localization.L("Betalingen kunne ikke hentes."),
-      CaptureSalesOrderPaymentResultKind.InvalidSetup => Localization.L("Opsætningen af onlinebetaling er ikke korrekt i Sapera."),
+      CaptureSalesOrderPaymentResultKind.SalesOrderNotExists => Localization.L("Ordren findes ikke længere i Sapera."),
+      CaptureSalesOrderPaymentResultKind.SalesOrderPaymentNotExists => Localization.L("Der er ingen onlinebetaling på ordren."),
+      CaptureSalesOrderPaymentResultKind.SalesOrderPaymentInvalidState => Localization.L("Betalingen kan ikke hentes, før ordren er faktureret."),
+      CaptureSalesOrderPaymentResultKind.InvoiceNotExists => Localization.L("Fakturaen findes ikke længere i Sapera"),
+      CaptureSalesOrderPaymentResultKind.InvoicePaymentNotExists => Localization.L("Der er ingen onlinebetaling på fakturaen."),
+      CaptureSalesOrderPaymentResultKind.InvoiceIsNotBooked => Localization.L("Fakturaen er ikke bogført."),
+      CaptureSalesOrderPaymentResultKind.EPayPaymentAlreadyCaptured => Localization.L("Betalingen er allerede hentet."),
+      CaptureSalesOrderPaymentResultKind.EPayPaymentFailed => Localization.L("Betalingen kunne ikke hentes."),
+      CaptureSalesOrderPaymentResultKind.EPaySettingsAreInvalid => Localization.L("Opsætningen af onlinebetaling er ikke korrekt i Sapera."),
       _ => throw ExhaustiveMatch.Failed(result.ResultKind)
     };
   }
@@ -907,9 +907,9 @@ public sealed class SalesOrders
     return result.ResultKind switch
     {
       GenerateSalesOrderPaymentLinkResultKind.Success => null,
-      GenerateSalesOrderPaymentLinkResultKind.MissingContactOrConsent => Localization.L("Kunden har ikke gyldig e-mail eller telefon, eller samtykke."),
-      GenerateSalesOrderPaymentLinkResultKind.NotStarted => Localization.L("Ordren skal være påbegyndt, før der kan sendes betalingslink."),
-      GenerateSalesOrderPaymentLinkResultKind.AlreadyPaid => Localization.L("Ordren er allerede betalt."),
+      GenerateSalesOrderPaymentLinkResultKind.ActorMissingCommunicationInfo => Localization.L("Kunden har ikke gyldig e-mail eller telefon, eller samtykke."),
+      GenerateSalesOrderPaymentLinkResultKind.SaleOrderInvalidState => Localization.L("Ordren skal være påbegyndt, før der kan sendes betalingslink."),
+      GenerateSalesOrderPaymentLinkResultKind.PaymentAlreadyCompleted => Localization.L("Ordren er allerede betalt."),
       _ => throw ExhaustiveMatch.Failed(result.ResultKind)
     };
   }
@@ -919,7 +919,7 @@ public sealed class SalesOrders
     var result = await access.Session.CallAsync(async clients =>
       (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().SetSalesOrderReadyAsync(
         new SetSalesOrderReadyCommand { SalesOrderId = id })).UnwrapValue());
-    return result.Code == SetSalesOrderReadyResultCode.OK ? null : Localization.LF("Sapera satte den ikke klar: {0}", result.Code);
+    return result.Code == SetSalesOrderReadyResultCode.Success ? null : Localization.LF("Sapera satte den ikke klar: {0}", result.Code);
   }
 
   /// <summary>Markerer arbejdet som udført; er SMS spærret, sendes ingen besked.</summary>
@@ -1033,11 +1033,11 @@ public sealed class SalesOrders
     [SalesOrderState.Draft] = Localization.K("Kladde"),
     [SalesOrderState.InProgress] = Localization.K("Påbegyndt"),
     [SalesOrderState.WorkDone] = Localization.K("Arbejde udført"),
-    [SalesOrderState.Transferring] = Localization.K("Overfører"),
-    [SalesOrderState.Transferred] = Localization.K("Overført"),
-    [SalesOrderState.Invoiced] = Localization.K("Faktureret"),
-    [SalesOrderState.Cancelled] = Localization.K("Annulleret"),
-    [SalesOrderState.Interrupted] = Localization.K("Afbrudt")
+    [SalesOrderState.Converting] = Localization.K("Overfører"),
+    [SalesOrderState.Converted] = Localization.K("Overført"),
+    [SalesOrderState.Completed] = Localization.K("Faktureret"),
+    [SalesOrderState.Discarded] = Localization.K("Annulleret"),
+    [SalesOrderState.Aborted] = Localization.K("Afbrudt")
   };
 
   /// <summary>

@@ -104,7 +104,7 @@ public sealed class Settlements
                 {
                     var actors = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new()
                     {
-                        Ids = batch.ToOptional<IList<int>>(), PropertiesToLoad = ActorProperties.Fieldsets, IncludeArchived = true.ToOptional()
+                        Ids = batch.ToOptional<IList<int>>(), PropertiesToLoad = ActorProperties.FieldSet, IncludeArchived = true.ToOptional()
                     })).UnwrapValue();
                     foreach (var actor in actors) names[actor.Id] = ActorName(actor);
                 }

@@ -135,12 +135,12 @@ public sealed class Shipping(RegisterAccess access)
         // throws, so a new kind must be added to this switch.
         return result.ResultKind switch
         {
-            CreateShipmentResultKind.Succeeded => null,
-            CreateShipmentResultKind.SalesOrderNotFound => L("Ordren findes ikke længere i Sapera."),
+            CreateShipmentResultKind.Success => null,
+            CreateShipmentResultKind.SaleOrderNotFound => L("Ordren findes ikke længere i Sapera."),
             CreateShipmentResultKind.ShippingMethodNotFound => L("Fragtmetoden findes ikke længere i Sapera."),
-            CreateShipmentResultKind.Unavailable
+            CreateShipmentResultKind.InvalidConfiguration
                 => L("Shipmondo er ikke sat helt op i Sapera (API-bruger, nøgle og afsender)."),
-            CreateShipmentResultKind.Failed => LF("Shipmondo afviste forsendelsen: {0}", result.Error ?? ""),
+            CreateShipmentResultKind.Failure => LF("Shipmondo afviste forsendelsen: {0}", result.Error ?? ""),
             _ => throw ExhaustiveMatch.Failed(result.ResultKind)
         };
     }
@@ -164,11 +164,11 @@ public sealed class Shipping(RegisterAccess access)
         // As with creating, an unmapped result kind throws rather than passing as success.
         return result.ResultKind switch
         {
-            PrintShippingLabelResultKind.Succeeded => null,
-            PrintShippingLabelResultKind.SalesOrderNotFound => L("Ordren findes ikke længere i Sapera."),
-            PrintShippingLabelResultKind.NoShipmentCreated
+            PrintShippingLabelResultKind.Success => null,
+            PrintShippingLabelResultKind.SaleOrderNotFound => L("Ordren findes ikke længere i Sapera."),
+            PrintShippingLabelResultKind.MissingShipmentId
                 => L("Ordren har ingen forsendelse endnu - opret den først."),
-            PrintShippingLabelResultKind.Unavailable
+            PrintShippingLabelResultKind.InvalidConfiguration
                 => L("Shipmondo er ikke sat helt op i Sapera (API-bruger, nøgle og afsender)."),
             _ => throw ExhaustiveMatch.Failed(result.ResultKind)
         };

@@ -35,13 +35,13 @@ public sealed class StockDrafts
     /// <summary>What each kind of stock draft is called.</summary>
     private static readonly Dictionary<StockDraftKind, string> KindNames = new()
     {
-        [StockDraftKind.Entry]              = Texts.K("Optælling"),
-        [StockDraftKind.Input]              = Texts.K("Tilgang"),
+        [StockDraftKind.Delivery]              = Texts.K("Optælling"),
+        [StockDraftKind.Delivery]              = Texts.K("Tilgang"),
         [StockDraftKind.InternalTransfer]   = Texts.K("Intern overførsel"),
-        [StockDraftKind.Loss]               = Texts.K("Svind"),
-        [StockDraftKind.Adjustment]         = Texts.K("Regulering"),
-        [StockDraftKind.Devaluation]        = Texts.K("Nedskrivning"),
-        [StockDraftKind.Complaint]          = Texts.K("Reklamation"),
+        [StockDraftKind.Fraud]               = Texts.K("Svind"),
+        [StockDraftKind.StockAdjustment]         = Texts.K("Regulering"),
+        [StockDraftKind.Deprecation]        = Texts.K("Nedskrivning"),
+        [StockDraftKind.Claims]          = Texts.K("Reklamation"),
     };
 
     /// <summary>What a system basket is called, by its English name.</summary>
@@ -86,7 +86,7 @@ public sealed class StockDrafts
         return found.Where(it => !it.StockDraft.IsHidden)
                     .Select(it => new StockDraftSummary(it.StockDraft.Id, DisplayName(it.StockDraft.DisplayName), KindName(it.StockDraft.Kind),
                                                         it.StockDraftEntriesCount, it.StockDraft.IsNegativeCountInEntryAllowed,
-                                                        it.StockDraft.IsZeroCountInEntryAllowed, it.StockDraft.IsAutoBookPossible) { IsCount = it.StockDraft.Kind is StockDraftKind.Entry or StockDraftKind.Adjustment, DraftKind = it.StockDraft.Kind })
+                                                        it.StockDraft.IsZeroCountInEntryAllowed, it.StockDraft.IsAutoBookPossible) { IsCount = it.StockDraft.Kind is StockDraftKind.Delivery or StockDraftKind.StockAdjustment, DraftKind = it.StockDraft.Kind })
                     .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase)
                     .ToList();
     }
@@ -123,7 +123,7 @@ public sealed class StockDrafts
                                                 .GetActorsAsync(new()
                                                 {
                                                     Ids = ids,
-                                                    PropertiesToLoad = ActorProperties.Fieldsets
+                                                    PropertiesToLoad = ActorProperties.FieldSet
                                                 });
 
                 // A supplier shows its organisation name when that name is not empty. Otherwise it
@@ -226,12 +226,12 @@ public sealed class StockDrafts
         // instead of passing silently.
         return result switch
         {
-            RejectStockTransferEntryForStockDraftEntryResultCode.Success               => null,
+            RejectStockTransferEntryForStockDraftEntryResultCode.Rejected               => null,
             RejectStockTransferEntryForStockDraftEntryResultCode.AlreadyRejected       => Texts.L("Overførslen er allerede afvist."),
-            RejectStockTransferEntryForStockDraftEntryResultCode.TransferNotFound      => Texts.L("Overførslen bag linjen kan ikke findes."),
-            RejectStockTransferEntryForStockDraftEntryResultCode.SerialNumberItemNotFound
+            RejectStockTransferEntryForStockDraftEntryResultCode.CannotLocateTransferOperation      => Texts.L("Overførslen bag linjen kan ikke findes."),
+            RejectStockTransferEntryForStockDraftEntryResultCode.CannotLocateInstanceBySerialNumber
                                                                                        => Texts.L("Serienummervaren på linjen kan ikke findes."),
-            RejectStockTransferEntryForStockDraftEntryResultCode.MultipleTransfersFound => Texts.L("Mere end én overførselslinje passer til linjen."),
+            RejectStockTransferEntryForStockDraftEntryResultCode.MoreThenOneMatchedTransferEntry => Texts.L("Mere end én overførselslinje passer til linjen."),
 
             _ => throw ExhaustiveMatch.Failed(result)
         };
@@ -385,7 +385,7 @@ public sealed class StockDrafts
                 // Completed is the only state that means the products were added.
                 case BackgroundWorkerRequisitionState.Completed: return null;
 
-                case BackgroundWorkerRequisitionState.Faulted:
+                case BackgroundWorkerRequisitionState.Failed:
                     // The requisition's error text is shown to the user as it stands.
                     return Texts.LF("Sapera kunne ikke tilføje produkterne: {0}", requisition.Error);
 
@@ -528,8 +528,8 @@ public sealed class StockDrafts
                                                                  Filter                                                   = new(),
                                                                  DraftEntryIds                                            = new EntryIds
                                                                  {
-                                                                     Kind             = EntryIdsKind.IncludeEntryIds,
-                                                                     IncludeEntryIds  = lineIds
+                                                                     Kind             = EntryIdsKind.Include,
+                                                                     IncludeEntryIds  = lineIds.ToOptional()
                                                                  }
                                                              })).EnsureSuccess();
 
@@ -601,7 +601,7 @@ public sealed class StockDrafts
         var filter = new DraftEntryFilter();
         // With no line id, ids stays null and the whole draft is marked. With an id, only that one
         // line is marked.
-        Optional<EntryIds>? ids = lineId is { } id ? new EntryIds { Kind = EntryIdsKind.IncludeEntryIds, IncludeEntryIds = new[] { id } } : null;
+        Optional<EntryIds>? ids = lineId is { } id ? new EntryIds { Kind = EntryIdsKind.Include, IncludeEntryIds = new[] { id } } : null;
 
         return access.Session.CallAsync(async clients =>
         {
@@ -709,11 +709,11 @@ public sealed class StockDrafts
         // code throws.
         switch (started.Code)
         {
-            case BookStockDraftEntriesResultCode.InvalidDraftEntries: return Texts.L("Sapera godkendte ikke kladden. Ret linjerne og prøv igen.");
+            case BookStockDraftEntriesResultCode.ValidationFailed: return Texts.L("Sapera godkendte ikke kladden. Ret linjerne og prøv igen.");
 
-            case BookStockDraftEntriesResultCode.BookingRequestedPreviously: return Texts.L("Kladden er ved at blive bogført. Vent lidt og se den igen.");
+            case BookStockDraftEntriesResultCode.PendingRequisitionExists: return Texts.L("Kladden er ved at blive bogført. Vent lidt og se den igen.");
 
-            case BookStockDraftEntriesResultCode.Success:
+            case BookStockDraftEntriesResultCode.Started:
                 // Sapera books it in the background: this waits for it to finish, for up to three minutes.
                 var until  = time.GetUtcNow() + TimeSpan.FromMinutes(3);
                 // The requisition of the booking, or the pending one when there is none.
@@ -730,20 +730,20 @@ public sealed class StockDrafts
                     // This check has to come before the switch. A requisition that is Completed
                     // but carries a failing result code is reported as a failure rather than as
                     // booked. A null result code counts as success.
-                    if (state.State == StockBookingRequisitionStateKind.Completed && state.ResultCode is not (null or StockBookingOperationResultCode.Success))
+                    if (state.State == StockBookingRequisitionStateKind.Success && state.ResultCode is not (null or StockBookingOperationResultCode.Ok))
                         return Texts.LF("Sapera kunne ikke bogføre kladden: {0}", PlainText(state.HtmlErrorMessage) ?? state.ResultCode.ToString());
 
                     switch (state.State)
                     {
-                        case StockBookingRequisitionStateKind.Completed: return null;
+                        case StockBookingRequisitionStateKind.Success: return null;
 
-                        case StockBookingRequisitionStateKind.Faulted or StockBookingRequisitionStateKind.Cancelled:
+                        case StockBookingRequisitionStateKind.Failed or StockBookingRequisitionStateKind.Obsolete:
                             // The faulted appendix number is added when the answer gives one, for
                             // example " (bilag 7)". The reason falls back from the error text to
                             // the result code and then to the state name.
                             return Texts.LF("Sapera kunne ikke bogføre kladden{0}: {1}", state.FaultedAppendixNo is { } faulted ? Texts.LF(" (bilag {0})", faulted) : "", PlainText(state.HtmlErrorMessage) ?? state.ResultCode?.ToString() ?? state.State.ToString());
 
-                        case StockBookingRequisitionStateKind.Running:
+                        case StockBookingRequisitionStateKind.InProgress:
                             // The three-minute deadline is checked only while the booking is still
                             // running, so a final state is always reported even when it arrives
                             // late.
@@ -777,7 +777,7 @@ public sealed class StockDrafts
                                            var date = (await stockDraftEntries.GetProductsToResetDateAsync(new()
                                                                                                            {
                                                                                                                StockDraftId = draftId,
-                                                                                                               DateKind = complete ? ProductsToResetDateKind.CompleteConflict : ProductsToResetDateKind.FirstConflict
+                                                                                                               DateKind = complete ? ProductsToResetDateKind.Complete : ProductsToResetDateKind.Partly
                                                                                                            })).UnwrapValue();
 
                                            // A single entry is requested, only to get the overall
@@ -819,7 +819,7 @@ public sealed class StockDrafts
                                                            })).UnwrapValue());
 
         // A reset that is already running is reported as a reason, not polled.
-        if (started.ResultKind is ResetNotCountedResultKind.AlreadyInProgress) return Texts.L("Nulstilling af ikke optalte produkter er allerede i gang for denne kladde");
+        if (started.ResultKind is ResetNotCountedResultKind.AlreadyRunning) return Texts.L("Nulstilling af ikke optalte produkter er allerede i gang for denne kladde");
         // Without a requisition id there is nothing to wait for, and the call counts as done.
         if (started.RequisitionId?.Value is not { } requisition) return null;
 
@@ -840,7 +840,7 @@ public sealed class StockDrafts
                 case BackgroundWorkerRequisitionState.Completed: return null;
 
                 // The requisition's error text is shown to the user as it stands.
-                case BackgroundWorkerRequisitionState.Faulted: return Texts.LF("Sapera kunne ikke nulstille: {0}", work.Error);
+                case BackgroundWorkerRequisitionState.Failed: return Texts.LF("Sapera kunne ikke nulstille: {0}", work.Error);
 
                 case BackgroundWorkerRequisitionState.Running:
                     await Task.Delay(TimeSpan.FromSeconds(2));
@@ -971,7 +971,7 @@ public sealed class StockDrafts
                 case BackgroundWorkerRequisitionState.Completed: return null;
 
                 // The requisition's error text is shown to the user as it stands.
-                case BackgroundWorkerRequisitionState.Faulted: return Texts.LF("Sapera kunne ikke rette kostpriserne: {0}", work.Error);
+                case BackgroundWorkerRequisitionState.Failed: return Texts.LF("Sapera kunne ikke rette kostpriserne: {0}", work.Error);
 
                 case BackgroundWorkerRequisitionState.Running:
                     await Task.Delay(TimeSpan.FromSeconds(2));

@@ -15,14 +15,14 @@ public sealed class StockTransfers(RegisterAccess access)
 
     public static IReadOnlyList<(StockTransferEntrySalesPriceKind Kind, string Name)> PriceKinds => new[]
     {
-        (StockTransferEntrySalesPriceKind.PurchasePrice, Texts.L("Salgspris (fra min store)")),
-        (StockTransferEntrySalesPriceKind.CostPriceMinus25Percent, Texts.L("Salgspris −25 %")),
+        (StockTransferEntrySalesPriceKind.DefaultCostPrice, Texts.L("Salgspris (fra min store)")),
+        (StockTransferEntrySalesPriceKind.SalesPriceMinus25Percents, Texts.L("Salgspris −25 %")),
         (StockTransferEntrySalesPriceKind.DefaultCostPrice, Texts.L("Standardkostpris")),
         (StockTransferEntrySalesPriceKind.CostPrice, Texts.L("Kostpris")),
-        (StockTransferEntrySalesPriceKind.CostPricePlus10Percent, Texts.L("Kostpris +10 %")),
-        (StockTransferEntrySalesPriceKind.CostPriceMinus10Percent, Texts.L("Kostpris −10 %")),
-        (StockTransferEntrySalesPriceKind.CostPriceMinus70Percent, Texts.L("Kostpris −70 %")),
-        (StockTransferEntrySalesPriceKind.CostPriceMinus90Percent, Texts.L("Kostpris −90 %"))
+        (StockTransferEntrySalesPriceKind.CostPricePlus10Percents, Texts.L("Kostpris +10 %")),
+        (StockTransferEntrySalesPriceKind.CostPriceMinus10Percents, Texts.L("Kostpris −10 %")),
+        (StockTransferEntrySalesPriceKind.CostPriceMinus70Percents, Texts.L("Kostpris −70 %")),
+        (StockTransferEntrySalesPriceKind.CostPriceMinus90Percents, Texts.L("Kostpris −90 %"))
     };
 
     public static string PriceKindName(StockTransferEntrySalesPriceKind kind)
@@ -93,7 +93,7 @@ public sealed class StockTransfers(RegisterAccess access)
                                decimal count, decimal vatRate) => await access.Session.CallAsync(async clients =>
     {
         var from = access.OrganizationalUnitId;
-        var kind = draft.PriceKind ?? StockTransferEntrySalesPriceKind.PurchasePrice;
+        var kind = draft.PriceKind ?? StockTransferEntrySalesPriceKind.DefaultCostPrice;
         var stockItem = new StockItem { ProductId = productId, VariantId = variantId, InstanceId = instanceId };
         var prices = await PricesAsync(clients, stockItem, from, toOrganizationalUnitId, count);
 
@@ -154,7 +154,7 @@ public sealed class StockTransfers(RegisterAccess access)
         var result = (await clients.Resolve<IStockTransferDraftApiServiceAsyncClient>()
                 .DeleteStockTransferDraftAsync(new DeleteStockTransferDraftCommand { EntityId = draftId }))
             .UnwrapValue().ResultCode;
-        if (result != MarkAsDeletedResultCode.Success && result != MarkAsDeletedResultCode.SuccessButBatchNumberStillReferenced)
+        if (result != MarkAsDeletedResultCode.Success)
         {
             throw new InvalidOperationException(Texts.L("Sapera ville ikke slette kladden."));
         }
@@ -197,13 +197,13 @@ public sealed class StockTransfers(RegisterAccess access)
         return result.Code switch
         {
             CreateStockTransferResultCode.Success => null,
-            CreateStockTransferResultCode.SourceOrganizationalUnitHasNoStockTransferDraftConfigured =>
+            CreateStockTransferResultCode.MissingStockTransferDraftSetup =>
                 Texts.LF("Butikkernes lageropsætning mangler en kladde til interne overførsler ({0}).",
                     string.Join(", ", result.OrganizationalUnitIdsWithWrongSetup ?? [])),
-            CreateStockTransferResultCode.SourceOrganizationalUnitHasNoAccountingDraftConfigured =>
+            CreateStockTransferResultCode.MissingAccountingDraftSetup =>
                 Texts.LF("Butikkernes lageropsætning mangler en finanskladde til overførslen ({0}).",
                     string.Join(", ", result.OrganizationalUnitIdsWithWrongSetup ?? [])),
-            CreateStockTransferResultCode.NotEnoughStockTransfer =>
+            CreateStockTransferResultCode.MissingStock =>
                 Texts.LF("Der mangler lager af {0}.",
                     string.Join(", ", (result.TransferEntriesWithMissingStock?.StockItems ?? [])
                         .Take(5).Select(it => it.DisplayValue))),
@@ -287,14 +287,14 @@ public sealed class StockTransfers(RegisterAccess access)
     {
         var (price, vatInclusive) = kind switch
         {
-            StockTransferEntrySalesPriceKind.PurchasePrice => (prices.Sales, false),
-            StockTransferEntrySalesPriceKind.CostPriceMinus25Percent => (Less(prices.Sales, 25), false),
+            StockTransferEntrySalesPriceKind.SalesPrice => (prices.Sales, false),
+            StockTransferEntrySalesPriceKind.SalesPriceMinus25Percents => (Less(prices.Sales, 25), false),
             StockTransferEntrySalesPriceKind.DefaultCostPrice => (prices.DefaultCost, true),
             StockTransferEntrySalesPriceKind.CostPrice => (prices.Cost, true),
-            StockTransferEntrySalesPriceKind.CostPriceMinus10Percent => (Less(prices.Cost, 10), true),
-            StockTransferEntrySalesPriceKind.CostPriceMinus70Percent => (Less(prices.Cost, 70), true),
-            StockTransferEntrySalesPriceKind.CostPriceMinus90Percent => (Less(prices.Cost, 90), true),
-            StockTransferEntrySalesPriceKind.CostPricePlus10Percent => (prices.Cost * 1.1m, true),
+            StockTransferEntrySalesPriceKind.CostPriceMinus10Percents => (Less(prices.Cost, 10), true),
+            StockTransferEntrySalesPriceKind.CostPriceMinus70Percents => (Less(prices.Cost, 70), true),
+            StockTransferEntrySalesPriceKind.CostPriceMinus90Percents => (Less(prices.Cost, 90), true),
+            StockTransferEntrySalesPriceKind.CostPricePlus10Percents => (prices.Cost * 1.1m, true),
             _ => throw ExhaustiveMatch.Failed(kind)
         };
         if (vatInclusive && vatRate != 0)

@@ -45,8 +45,8 @@ public sealed class Suppliers
                         Offset = offset, Count = PageSize,
                         RoleSystemName = "Supplier".ToOptional(),
                         SearchPattern = string.IsNullOrWhiteSpace(search) ? null : search.Trim().ToOptional(),
-                        PropertiesToLoad = ActorProperties.MainUnit | ActorProperties.Email
-                            | ActorProperties.Phone | ActorProperties.Birthdate | ActorProperties.BillingAddresses
+                        PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.Emails
+                            | ActorProperties.Phones | ActorProperties.FieldSet | ActorProperties.Addresses
                     })).UnwrapValue().Entries, "ListAsync");
                 all.AddRange(page.Select(Customers.Item));
                 // A short page means the server has no more rows. An exact multiple of PageSize
@@ -177,8 +177,8 @@ public sealed class Suppliers
                     SupplierActorId = supplierId.ToOptional(),
                     ExcludeStates = new List<PurchaseInvoiceState>
                     {
-                        PurchaseInvoiceState.Cancelled
-                    }.ToOptional(),
+                        PurchaseInvoiceState.Discarded
+                    }.ToOptional<IList<PurchaseInvoiceState>>(),
                     RemainingFilter = unpaidOnly
                         ? new Range<decimal?>(0.01m, null).ToOptional() : null }))
                 .UnwrapValue().Entries

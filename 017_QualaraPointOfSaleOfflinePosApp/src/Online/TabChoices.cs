@@ -53,7 +53,7 @@ public sealed class TabChoices
                         .GetUiTabContainerStatesModelAsync(new()
                         {
                             TabContainerSystemName = container
-                        })).UnwrapValue();
+                        })).UnwrapValue().GetValueOrDefault();
                     // A missing default state or tab list yields an empty hidden list, which is
                     // still cached and shows every tab.
                     return states?.DefaultState?.TabStates?
@@ -98,7 +98,7 @@ public sealed class TabChoices
                 .GetUiTabContainerStatesModelAsync(new()
                 {
                     TabContainerSystemName = container
-                })).UnwrapValue();
+                })).UnwrapValue().GetValueOrDefault();
             var setups = (states?.States ?? [])
                 .Select(it => new TabSetup(
                     it.Id,

@@ -167,7 +167,7 @@ public sealed class TabsWithData
                 })).UnwrapValue()
                 .Any(it => it.HasData.GetValueOrDefault());
 
-            var posResult = await PosAsync(clients, actorId, PosDataExistenceKind.FinSales);
+            var posResult = await PosAsync(clients, actorId, PosDataExistenceKind.ActorSale);
 
             // The scheduling request sets CheckFor rather than RelatedEntitiesToCheck.
             var schedResult = (await ((IQualaraAppContainer)clients).Resolve<ISchedulingDataExistenceApiServiceAsyncClient>()
@@ -247,7 +247,7 @@ public sealed class TabsWithData
 
             var invResult = await InventoryAsync(clients, instanceId, inv);
 
-            var posResult = await PosAsync(clients, instanceId, PosDataExistenceKind.FinSales);
+            var posResult = await PosAsync(clients, instanceId, PosDataExistenceKind.ActorSale);
 
             // EntityNotes starts in the set without any check, so for an instance it always sorts
             // into the first group.

@@ -152,7 +152,7 @@ public sealed class TaskCalendar
                        FromDate = start,
                        ToDate = end,
                        GetTasks = true,
-                       PropertiesToLoad = TaskProperties.TaskState
+                       PropertiesToLoad = TaskProperties.Basic
                    });
                var result = response.UnwrapValue();
                var tasks = result.CalendarTasks.ToDictionary(it => it.Id);
@@ -232,7 +232,7 @@ public sealed class TaskCalendar
                        FirstPageFromDate = DateTimeOffset.Now,
                        PageSize = 200,
                        GetTasks = true,
-                       PropertiesToLoad = TaskProperties.TaskState,
+                       PropertiesToLoad = TaskProperties.Basic,
                        NotScheduled = true
                    });
 
@@ -431,16 +431,16 @@ public sealed class TaskCalendar
        // message, and an unknown code throws.
        var failure = result.ResultCode switch
        {
-           DeleteTaskResultCode.Success or DeleteTaskResultCode.ConfirmationForDeletingWithWorlogsNecessary => null,
-           DeleteTaskResultCode.HasWorklogs => Texts.L("Opgaven har bogført tid og kan ikke slettes."),
-           DeleteTaskResultCode.HasWorklogsInLockedPeriods => Texts.L("Opgaven har tid på godkendte dage og kan ikke slettes."),
-           DeleteTaskResultCode.InUse => Texts.L("Opgaven er i brug og kan ikke slettes."),
+           DeleteTaskResultCode.Success or DeleteTaskResultCode.BookedWorklogsExist => null,
+           DeleteTaskResultCode.WorklogsExist => Texts.L("Opgaven har bogført tid og kan ikke slettes."),
+           DeleteTaskResultCode.LockedWorklogsExist => Texts.L("Opgaven har tid på godkendte dage og kan ikke slettes."),
+           DeleteTaskResultCode.LockedForDeletion => Texts.L("Opgaven er i brug og kan ikke slettes."),
            var code => throw ExhaustiveMatching.ExhaustiveMatch.Failed(code)
        };
        if (failure is not null) throw new InvalidOperationException(failure);
 
        // Falsk, når serveren først vil have bekræftet, at bogført tid slettes med.
-       return result.ResultCode != DeleteTaskResultCode.ConfirmationForDeletingWithWorlogsNecessary;
+       return result.ResultCode != DeleteTaskResultCode.BookedWorklogsExist;
    }
 
 /// <summary>Hvilke af opgaverne, der har en timer løbende — så ikonet og "Stop timeren"-knappen følger serveren.</summary>

@@ -247,7 +247,7 @@ public sealed class TimeTrackers
         })).UnwrapValue();
         // Any code other than AnotherTrackerRunning ends here, so a refusal for some other reason
         // is not retried.
-        if (started.Code != StartTimeTrackerResultCode.AnotherTrackerRunning)
+        if (started.Code != StartTimeTrackerResultCode.AnotherTimeTrackerIsRunning)
         {
             return;
         }
@@ -293,7 +293,7 @@ public sealed class TimeTrackers
         // These ids are returned to the caller instead of thrown, so the trackers that did
         // complete stay completed.
         return results
-            .Where(it => it.Code == CompleteTimeTrackerResultCode.BookabilityExceptionDateBlocks)
+            .Where(it => it.Code == CompleteTimeTrackerResultCode.WorklogDayAlreadyApproved)
             .Select(it => it.TimeTrackerId)
             .ToList();
     }
@@ -333,10 +333,10 @@ public sealed class TimeTrackers
         // throws through ExhaustiveMatch rather than passing silently.
         var message = result.Code switch
         {
-            CompleteTimeTrackerResultCode.Success => null,
-            CompleteTimeTrackerResultCode.Synchronized => null,
-            CompleteTimeTrackerResultCode.NotFound => Texts.L("Sapera kan ikke afgøre, hvilken opgave tiden hører til."),
-            CompleteTimeTrackerResultCode.BookabilityExceptionDateBlocks => Texts.L("Dagen er allerede godkendt — tiden kan ikke registreres på den."),
+            CompleteTimeTrackerResultCode.Completed => null,
+            CompleteTimeTrackerResultCode.AlreadyCompleted => null,
+            CompleteTimeTrackerResultCode.TaskCannotBeDetermined => Texts.L("Sapera kan ikke afgøre, hvilken opgave tiden hører til."),
+            CompleteTimeTrackerResultCode.WorklogDayAlreadyApproved => Texts.L("Dagen er allerede godkendt — tiden kan ikke registreres på den."),
             _ => throw ExhaustiveMatch.Failed(result.Code),
         };
         if (message is not null)

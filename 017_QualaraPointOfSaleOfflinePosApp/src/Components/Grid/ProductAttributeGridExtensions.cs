@@ -4,6 +4,7 @@ using System.Globalization;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store;
 using ProductAttributeInfo = Qualara.PointOfSale.OfflinePos.Store.ProductAttributeInfo;
+using ProductAttributeKind = Qualara.PointOfSale.OfflinePos.Store.Snapshot.ProductAttributeKind;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Components.Grid;
 

@@ -55,7 +55,7 @@ public static class QuoteGridColumnExtensions
             Caption = t["Status"],
             Filter = GridFilterKind.Options,
             Text = it => it.State ?? "",
-            Options = Enum.GetValues<SalesOrderQuoteState>().Select(QuoteStateName).ToList(),
+            Options = Enum.GetValues<SalesOrderQuoteState>().Select(it => QuoteStateName(it)).ToList(),
             OptionOfId = id => QuoteStateName((SalesOrderQuoteState)id)
         },
         new GridColumn<HomeListRow>

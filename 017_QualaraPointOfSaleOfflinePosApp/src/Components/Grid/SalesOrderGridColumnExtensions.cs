@@ -239,7 +239,7 @@ public static class SalesOrderGridColumnExtensions
 
     /// <summary>Distinct names of the supplied users as a filter dropdown list, or
     /// <c>null</c> if empty.</summary>
-    public static IReadOnlyList<string>? UserOptions(IReadOnlyList<OrderUser>? users) =>
+    public static IReadOnlyList<string>? UserOptions(this IReadOnlyList<OrderUser>? users) =>
         users is { Count: > 0 } ? users.Select(it => it.Name).Distinct().ToList() : null;
 
     /// <summary>
@@ -250,8 +250,8 @@ public static class SalesOrderGridColumnExtensions
     static string TaskState(Texts t, Financial.Web.ServiceClients.SalesOrderTasksStateKind? kind) => kind switch
     {
         Financial.Web.ServiceClients.SalesOrderTasksStateKind.NotStarted => t["Ikke påbegyndt"],
-        Financial.Web.ServiceClients.SalesOrderTasksStateKind.Open => t["I gang"],
-        Financial.Web.ServiceClients.SalesOrderTasksStateKind.PartiallyCompleted => t["Delvist udført"],
+        Financial.Web.ServiceClients.SalesOrderTasksStateKind.InProgress => t["I gang"],
+        Financial.Web.ServiceClients.SalesOrderTasksStateKind.PartlyCompleted => t["Delvist udført"],
         Financial.Web.ServiceClients.SalesOrderTasksStateKind.Completed => t["Udført"],
         _ => ""
     };
@@ -269,14 +269,14 @@ public static class SalesOrderGridColumnExtensions
     };
 
     /// <summary>
-    /// Every value that is not PartiallyInvoiced or Invoiced maps to the same "not invoiced"
+    /// Every value that is not PartlyInvoiced or FullyInvoiced maps to the same "not invoiced"
     /// caption. That is why the InvoiceState column's Options list needs Distinct(): without it the
     /// dropdown would repeat that entry once per unmatched enum member.
     /// </summary>
     static string InvoiceState(Texts t, Financial.Web.ServiceClients.SalesOrderInvoiceState kind) => kind switch
     {
-        Financial.Web.ServiceClients.SalesOrderInvoiceState.PartiallyInvoiced => t["Delvist faktureret"],
-        Financial.Web.ServiceClients.SalesOrderInvoiceState.Invoiced => t["Faktureret"],
+        Financial.Web.ServiceClients.SalesOrderInvoiceState.PartlyInvoiced => t["Delvist faktureret"],
+        Financial.Web.ServiceClients.SalesOrderInvoiceState.FullyInvoiced => t["Faktureret"],
         _ => t["Ikke faktureret"]
     };
 }
