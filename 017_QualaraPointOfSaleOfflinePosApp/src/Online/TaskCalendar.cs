@@ -226,19 +226,17 @@ public sealed class TaskCalendar
        {
            var items = await access.Session.CallAsync(async (IAppContainer clients) =>
            {
-               var response = await clients.Resolve<ICalendarTaskOccurrenceApiServiceAsyncClient>().GetTasksOccurrencesAsync(
-                   new GetTasksOccurrencesRequest
+               var response = await clients.Resolve<ICalendarTaskOccurrenceApiServiceAsyncClient>().GetNotScheduledTasksOccurrencesPageAsync(
+                   new GetNotScheduledTasksOccurrencesPageRequest
                    {
-                       FirstPageFromDate = DateTimeOffset.Now,
-                       PageSize = 200,
-                       GetTasks = true,
-                       PropertiesToLoad = TaskProperties.Basic,
-                       NotScheduled = true
+                       Offset = 0,
+                       Count = 200,
+                       PropertiesToLoad = TaskProperties.Basic
                    });
 
                var result = response.UnwrapValue();
-               var tasks = result.CalendarTasks.ToDictionary(it => it.Id);
-               return result.CalendarTasksOccurrences
+               var tasks = result.Tasks.ToDictionary(it => it.Id);
+               return result.Occurrences
                    .Where(it => tasks.ContainsKey(it.TaskId))
                    .Select(it => Item(it, tasks[it.TaskId]))
                    .ToList();
@@ -325,8 +323,8 @@ public sealed class TaskCalendar
                    new GetTaskTypesRequest
                    {
                        IncludeArchived = false.ToOptional(),
-                       PropertiesToLoad = (TaskTypeProperties.Id | TaskTypeProperties.DisplayName | TaskTypeProperties.TaskStates
-                           | TaskTypeProperties.TaskType_ExpectedDurationMinutes | TaskTypeProperties.IsTaskStateRequired | TaskTypeProperties.AssigneeSettings).ToOptional()
+                       PropertiesToLoad = (TaskTypeProperties.Basic | TaskTypeProperties.TaskStates
+                           | TaskTypeProperties.AssigneeSettings).ToOptional()
                    });
 
                return response.UnwrapValue()
@@ -380,7 +378,7 @@ public sealed class TaskCalendar
        // typen kender. Ellers sendes der slet ingen.
        if (type.IsStateRequired)
        {
-           var state = type.States.FirstOrDefault(it => it.Kind == TaskStateKind.Scheduled) ?? type.States.FirstOrDefault();
+           var state = type.States.FirstOrDefault(it => it.Kind == TaskStateKind.ToDo) ?? type.States.FirstOrDefault();
            if (state is not null) update.TaskStateId = new Optional<int?> { Value = state.Id };
        }
 
@@ -518,12 +516,12 @@ public sealed class TaskCalendar
            IsFloating: task.IsFloating,
            IsRecurring: task.RecurrenceSettings is not null,
            Color: Hex(task.Color?.Color ?? taskType?.DefaultColor?.Color),
-           TaskStateId: taskState?.Id,
+           StateId: taskState?.Id,
            StateName: taskState?.DisplayName,
-           StateKind: taskState?.TaskStateKind ?? TaskStateKind.Other,
-           TaskTypeId: taskType?.Id,
-           TaskTypeName: taskType?.DisplayName,
-           DefaultMinutes: taskType?.ExpectedDurationMinutes,
+           StateKind: taskState?.TaskStateKind ?? TaskStateKind.Undefined,
+           TypeId: taskType?.Id,
+           TypeName: taskType?.DisplayName,
+           ExpectedMinutes: taskType?.ExpectedDurationMinutes,
            AssigneeTypeId: taskType?.AssigneeSettings?.FirstOrDefault()?.AssigneeType?.Id,
            Assignees: assignees
                .Select(it => new CalendarAssignee(it.UserId, it.AssigneeType?.Id ?? 0))
