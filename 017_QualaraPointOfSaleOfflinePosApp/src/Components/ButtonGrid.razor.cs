@@ -75,7 +75,7 @@ public class ButtonGrid : ComponentBase
         foreach (var button in Configuration.Buttons)
         {
             var availability = button.Command.Availability(IsOnline);
-            var available = availability == CommandAvailability.Available;
+            var available = availability is CommandAvailability.Available or CommandAvailability.WhenOnline;
 
             builder.OpenElement(13, "button");
             builder.AddAttribute(14, "class", "pos-grid-button " + (button.Category is { } category ? "pos-cat-" + category : "") + " " + (available ? "" : "pos-grid-off"));

@@ -46,9 +46,9 @@ public partial class DocumentsPage : ComponentBase {
 	protected override async Task OnInitializedAsync() {
 		// Ny indkøbsordre vælger først leverandøren: én ordre er én leverandørs. Det kræver, at Sapera kan nås.
 		if (CreateOnOpen && Kind == DocumentKind.PurchaseOrders && Access.IsOnline) _pickSupplier = true;
-		if (CreateOnOpen && Kind == DocumentKind.SalesQuotes && Access.IsOnline) EditQuote(null);
+		if (CreateOnOpen && Kind == DocumentKind.Quotes && Access.IsOnline) EditQuote(null);
 		// Supplier names are only needed for purchase documents, so quotes skip this call.
-		if (Kind != DocumentKind.SalesQuotes) _supplierNames = await SupplierList.NamesAsync();
+		if (Kind != DocumentKind.Quotes) _supplierNames = await SupplierList.NamesAsync();
 		_columns = Columns();
 		try {
 			// A failure to load the shared lists is only logged. The page still opens, with just
@@ -85,7 +85,7 @@ public partial class DocumentsPage : ComponentBase {
 			// from overwriting a newer list.
 			if (load != _loads) return;
 			_rows = rows;
-			if (Kind == DocumentKind.SalesQuotes) await LoadUserNamesAsync(_rows);
+			if (Kind == DocumentKind.Quotes) await LoadUserNamesAsync(_rows);
 		} catch (Exception error) when (error is not OutOfMemoryException) {
 			// Rows that are already shown are kept on failure; the list is empty only if nothing
 			// was shown before. Being offline gives a fixed message, and other errors are
@@ -104,7 +104,7 @@ public partial class DocumentsPage : ComponentBase {
 		if (_open?.Row.Id != row.Id) await OpenAsync(row.Id);
 		// Editing a quote requires that it can still be discarded, that Sapera is online and that
 		// no other call is running.
-		if (Kind == DocumentKind.SalesQuotes && _open is { CanDiscard: true } && Access.IsOnline && !_busy) EditQuote(row.Id);
+		if (Kind == DocumentKind.Quotes && _open is { CanDiscard: true } && Access.IsOnline && !_busy) EditQuote(row.Id);
 		if (Kind == DocumentKind.PurchaseInvoices && _open?.InvoiceHead is not null) _headShown = true;
 		if (Kind == DocumentKind.PurchaseOrders && _open?.OrderHead is not null) _orderHeadShown = true;
 	}
@@ -133,9 +133,9 @@ public partial class DocumentsPage : ComponentBase {
 			_orderMatches = _open is { CanEditLines: true } && Kind == DocumentKind.PurchaseInvoices ? await Docs.OrderMatchesAsync(id) : null;
 			// A failure to load the task list is shown as the page error. A failure to load the
 			// mail list is only logged.
-			if (_open is not null && Kind == DocumentKind.SalesQuotes) { try { _quoteTasks = await TaskList.QuoteTasksAsync(id); } catch (Exception error) when (error is not OutOfMemoryException) { var quoteTasksError = Errors.Report(error, nameof(OpenAsync)); _quoteTasks = null; _error = quoteTasksError; } try { _quoteMails = await SentLists.QuoteMailsAsync(id); } catch (Exception error) when (error is not OutOfMemoryException) { Errors.Log(error, nameof(OpenAsync)); _quoteMails = null; } }
+			if (_open is not null && Kind == DocumentKind.Quotes) { try { _quoteTasks = await TaskList.QuoteTasksAsync(id); } catch (Exception error) when (error is not OutOfMemoryException) { var quoteTasksError = Errors.Report(error, nameof(OpenAsync)); _quoteTasks = null; _error = quoteTasksError; } try { _quoteMails = await SentLists.QuoteMailsAsync(id); } catch (Exception error) when (error is not OutOfMemoryException) { Errors.Log(error, nameof(OpenAsync)); _quoteMails = null; } }
 			// Bilag hentes kun for tilbud og købsfakturaer; fejler det, vises ingen.
-			if (_open is not null && Kind is DocumentKind.SalesQuotes or DocumentKind.PurchaseInvoices && _attachments is null) { try { await RefreshAttachmentsAsync(id); } catch (Exception error) when (error is not OutOfMemoryException) { _attachments = null; } }
+			if (_open is not null && Kind is DocumentKind.Quotes or DocumentKind.PurchaseInvoices && _attachments is null) { try { await RefreshAttachmentsAsync(id); } catch (Exception error) when (error is not OutOfMemoryException) { _attachments = null; } }
 		} catch (Exception error) when (error is not OutOfMemoryException) { _error = error is OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(error, nameof(OpenAsync)); }
 	}
 

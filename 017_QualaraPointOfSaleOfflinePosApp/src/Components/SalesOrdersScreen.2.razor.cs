@@ -264,7 +264,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
                 builder.OpenElement(105, "button");
                 builder.AddAttribute(106, "class", "pos-link");
                 builder.AddAttribute(107, "disabled", _busy);
-                builder.AddAttribute(108, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => CompleteAnywayAsync(change)));
+                builder.AddAttribute(108, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => RetryAsync(change.Id)));
                 builder.AddContent(109, T["Gennemfør alligevel"]);
                 builder.CloseElement();
                 builder.AddMarkupContent(110, "\r\n\t\t\t\t\t\t\t");
@@ -318,9 +318,9 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         // The fragment parameters use sequence numbers spaced apart, because each fragment's own
         // content uses the numbers in between. A new frame here needs a number outside those
         // ranges.
-        builder.AddAttribute(141, "Notices", new RenderFragment<int>(NoticesFragment));
-        builder.AddAttribute(148, "Tools", new RenderFragment<int>(ToolsFragment));
-        builder.AddAttribute(246, "Common", new RenderFragment<int>(CommonFragment));
+        builder.AddAttribute(141, "Notices", new RenderFragment<int>(OrderWarnings));
+        builder.AddAttribute(148, "Tools", new RenderFragment<int>(OrderSteps));
+        builder.AddAttribute(246, "Common", new RenderFragment<int>(OrderCommonActions));
         builder.AddAttribute(277, "More", new RenderFragment<int>(MoreFragment));
         builder.AddAttribute(337, "Below", new RenderFragment<int>(BelowFragment));
         builder.CloseComponent();
@@ -330,14 +330,14 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         {
             builder.OpenComponent<CustomerPicker>(348);
             builder.AddComponentParameter(349, "OnPick", EventCallback.Factory.Create<CustomerListItem>(this, CustomerPicked));
-            builder.AddComponentParameter(350, "OnClose", EventCallback.Factory.Create(this, CloseCustomerPicker));
+            builder.AddComponentParameter(350, "OnClose", EventCallback.Factory.Create(this, () => CustomerPicked(null)));
             builder.CloseComponent();
         }
         if (_productPick != null)
         {
             builder.OpenComponent<ProductPicker>(351);
             builder.AddComponentParameter(352, "OnPick", EventCallback.Factory.Create<ProductHit>(this, ProductPicked));
-            builder.AddComponentParameter(353, "OnClose", EventCallback.Factory.Create(this, CloseProductPicker));
+            builder.AddComponentParameter(353, "OnClose", EventCallback.Factory.Create(this, () => ProductPicked(null)));
             builder.CloseComponent();
         }
         // Item1 of _customerCreate is the draft that pre-fills the dialog.
@@ -346,7 +346,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.OpenComponent<CustomerCreateDialog>(354);
             builder.AddComponentParameter(355, "Draft", create.Item1);
             builder.AddComponentParameter(356, "OnCreated", EventCallback.Factory.Create<CustomerInfo>(this, CustomerCreated));
-            builder.AddComponentParameter(357, "OnClose", EventCallback.Factory.Create(this, CloseCustomerCreate));
+            builder.AddComponentParameter(357, "OnClose", EventCallback.Factory.Create(this, () => CustomerCreated(null)));
             builder.CloseComponent();
         }
     }
@@ -364,7 +364,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         {
             builder.OpenElement(362, "button");
             builder.AddAttribute(363, "class", "pos-history-row pos-order-row pos-order-new");
-            builder.AddAttribute(364, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenPendingCreate(created)));
+            builder.AddAttribute(364, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditCreated(created)));
             builder.OpenElement(365, "span");
             builder.AddAttribute(366, "class", "pos-history-number");
             builder.AddContent(367, T["Ny"]);
@@ -393,11 +393,11 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         // orders as last fetched.
         builder.AddComponentParameter(427, "PrepareOffline", true);
         builder.AddComponentParameter(428, "Checkable", true);
-        builder.AddComponentParameter(429, "OnCheckedChanged", EventCallback.Factory.Create<IReadOnlyList<SalesOrderListItem>>(this, TickedChanged));
+        builder.AddComponentParameter(429, "OnCheckedChanged", EventCallback.Factory.Create<IReadOnlyList<SalesOrderListItem>>(this, ticked => _ticked = ticked));
         builder.AddComponentParameter(430, "RowClass", new Func<SalesOrderListItem, string>(RowClass));
         builder.AddComponentParameter(431, "Trailing", new Func<SalesOrderListItem, string>(RowNote));
-        builder.AddComponentParameter(432, "OnRowClick", EventCallback.Factory.Create<SalesOrderListItem>(this, RowClickedAsync));
-        builder.AddComponentParameter(433, "OnRowDoubleClick", EventCallback.Factory.Create<SalesOrderListItem>(this, RowDoubleClicked));
+        builder.AddComponentParameter(432, "OnRowClick", EventCallback.Factory.Create<SalesOrderListItem>(this, order => OpenAsync(order.Id)));
+        builder.AddComponentParameter(433, "OnRowDoubleClick", EventCallback.Factory.Create<SalesOrderListItem>(this, order => EditFromList(order.Id)));
         // Keeps a reference to the list. The card reads Listed and UserName from it, and the
         // reference is null until the list has rendered once.
         builder.AddComponentReferenceCapture(434, component => _list = (SalesOrderList)component);
@@ -631,7 +631,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.AddContent(508, T.Format("Afhentes i {0}", collectDetail.CollectAtName ?? T["ordrens egen butik"]));
             // The location can be changed only before the work is done and while nothing has been
             // collected.
-            if (order.State is SalesOrderState.Registered or SalesOrderState.Ready && !collectDetail.IsCollected)
+            if (order.State is SalesOrderState.Draft or SalesOrderState.InProgress && !collectDetail.IsCollected)
             {
                 builder.OpenElement(509, "button");
                 builder.AddAttribute(510, "type", "button");
@@ -757,7 +757,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         builder.CloseElement();
         // Time tracking is shown only while work is still open, meaning Registered, Ready or
         // WorkDone.
-        if (order.State is SalesOrderState.Registered or SalesOrderState.Ready or SalesOrderState.WorkDone)
+        if (order.State is SalesOrderState.Draft or SalesOrderState.InProgress or SalesOrderState.WorkDone)
         {
             builder.OpenElement(571, "div");
             builder.AddAttribute(572, "class", "pos-card-section");
@@ -859,7 +859,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.AddComponentParameter(827, "OrderIdentifier", order.Identifier);
             builder.AddComponentParameter(828, "IsDiscarded", order.State == SalesOrderState.Discarded);
             builder.AddComponentParameter(829, "CustomerId", order.CustomerActorId);
-            builder.AddComponentParameter(830, "OnOrderChanged", EventCallback.Factory.Create(this, () => OrderChangedAsync(order)));
+            builder.AddComponentParameter(830, "OnOrderChanged", EventCallback.Factory.Create(this, () => RefreshDetailAsync(order.Id)));
             builder.AddComponentParameter(831, "OnOpenOrder", EventCallback.Factory.Create<int>(this, OpenAsync));
             // The active tab is kept in _orderTab, so the tab survives re-renders and changes of
             // order.
@@ -898,7 +898,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.OpenElement(623, "button");
             builder.AddAttribute(624, "class", "pos-secondary order-collect");
             builder.AddAttribute(625, "disabled", _busy || !Access.IsOnline);
-            builder.AddAttribute(626, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CollectAsync));
+            builder.AddAttribute(626, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => CollectAsync(false)));
             builder.AddAttribute(627, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
             builder.OpenComponent<Icon>(628);
             builder.AddComponentParameter(629, "Name", "check-circle");
@@ -912,7 +912,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.OpenElement(631, "button");
             builder.AddAttribute(632, "class", "pos-secondary order-reject-collection");
             builder.AddAttribute(633, "disabled", _busy || !Access.IsOnline);
-            builder.AddAttribute(634, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, RejectCollectionAsync));
+            builder.AddAttribute(634, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => CollectAsync(true)));
             builder.AddAttribute(635, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
             builder.OpenComponent<Icon>(636);
             builder.AddComponentParameter(637, "Name", "x");
@@ -935,7 +935,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
                 builder.OpenElement(645, "select");
                 builder.AddAttribute(646, "class", "pos-field order-serial-choice");
                 builder.AddAttribute(647, "data-item", missing.ItemId);
-                builder.AddAttribute(648, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SerialChosen(missing, e)));
+                builder.AddAttribute(648, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => ChooseSerial(missing.ItemId, e.Value)));
                 builder.OpenElement(649, "option");
                 builder.AddAttribute(650, "value");
                 builder.AddContent(651, T["Vælg serienummervare"]);
@@ -992,7 +992,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
     {
         builder.OpenElement(675, "div");
         builder.AddAttribute(676, "class", "pos-actions pos-order-actions");
-        if (order.State == SalesOrderState.Registered)
+        if (order.State == SalesOrderState.Draft)
         {
             builder.OpenElement(677, "button");
             builder.AddAttribute(678, "class", "pos-secondary");
@@ -1006,7 +1006,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.AddContent(685, T["Sæt klar (påbegyndt)"]);
             builder.CloseElement();
         }
-        if (order.State == SalesOrderState.Ready)
+        if (order.State == SalesOrderState.InProgress)
         {
             builder.OpenElement(686, "button");
             builder.AddAttribute(687, "class", "pos-secondary");
@@ -1040,7 +1040,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         // Editing is allowed offline, because edits are journalled, but not while the journal
         // blocks this order.
         builder.AddAttribute(705, "disabled", _busy || Journal.IsBlocked(order.Id));
-        builder.AddAttribute(706, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => StartEdit(order)));
+        builder.AddAttribute(706, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditFromList(order.Id)));
         builder.OpenComponent<Icon>(707);
         builder.AddComponentParameter(708, "Name", "edit");
         builder.CloseComponent();
@@ -1055,7 +1055,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.AddAttribute(712, "data-hotkey", "Alt+B F9");
             builder.AddAttribute(713, "disabled", _busy || !Access.IsOnline);
             builder.AddAttribute(714, "title", Access.IsOnline ? T["Laver en faktura af ordren (Saperas Fakturér)"] : T["Kræver forbindelse"]);
-            builder.AddAttribute(715, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, InvoiceAsync));
+            builder.AddAttribute(715, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InvoiceAsync(false)));
             builder.OpenComponent<Icon>(716);
             builder.AddComponentParameter(717, "Name", "check-circle");
             builder.CloseComponent();
@@ -1069,7 +1069,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.AddAttribute(721, "data-hotkey", "Alt+B F9");
             builder.AddAttribute(722, "disabled", _busy || !Access.IsOnline);
             builder.AddAttribute(723, "title", Access.IsOnline ? T["Leverer, fakturerer og bogfører ordren på én gang (Saperas Afslut)"] : T["Kræver forbindelse"]);
-            builder.AddAttribute(724, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CompleteAsync));
+            builder.AddAttribute(724, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InvoiceAsync(true)));
             builder.OpenComponent<Icon>(725);
             builder.AddComponentParameter(726, "Name", "check-circle");
             builder.CloseComponent();
@@ -1082,7 +1082,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.AddAttribute(729, "class", "pos-secondary order-dispatch");
             builder.AddAttribute(730, "disabled", _busy || !Access.IsOnline);
             builder.AddAttribute(731, "title", Access.IsOnline ? T["Laver en levering af ordren (Saperas Lever)"] : T["Kræver forbindelse"]);
-            builder.AddAttribute(732, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenDispatchAsync(order)));
+            builder.AddAttribute(732, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenDispatchAsync(order.Id)));
             builder.OpenComponent<Icon>(733);
             builder.AddComponentParameter(734, "Name", "check-circle");
             builder.CloseComponent();
@@ -1136,14 +1136,14 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         }
         // A payment link needs an order in Ready or WorkDone, no existing e-payment, and a
         // customer to send the link to.
-        if (order.State is SalesOrderState.Ready or SalesOrderState.WorkDone
+        if (order.State is SalesOrderState.InProgress or SalesOrderState.WorkDone
             && _detail is { HasEPayment: false }
             && order.CustomerActorId.HasValue)
         {
             builder.OpenElement(765, "button");
             builder.AddAttribute(766, "class", "pos-secondary order-payment-link");
             builder.AddAttribute(767, "disabled", _busy || !Access.IsOnline);
-            builder.AddAttribute(768, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenPaymentLink(order)));
+            builder.AddAttribute(768, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => StartPaymentLink(order)));
             builder.AddAttribute(769, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
             builder.OpenComponent<Icon>(770);
             builder.AddComponentParameter(771, "Name", "wallet");
@@ -1152,12 +1152,12 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.CloseElement();
         }
         // Shipments are offered only when _shipmondo is set and the order is Ready.
-        if (_shipmondo && order.State == SalesOrderState.Ready)
+        if (_shipmondo && order.State == SalesOrderState.InProgress)
         {
             builder.OpenElement(773, "button");
             builder.AddAttribute(774, "class", "pos-secondary order-shipment-create");
             builder.AddAttribute(775, "disabled", _busy || !Access.IsOnline);
-            builder.AddAttribute(776, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenShipmentAsync(order)));
+            builder.AddAttribute(776, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => StartShipmentAsync(order.Id)));
             builder.AddAttribute(777, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
             builder.AddContent(778, T["Opret forsendelse"]);
             builder.CloseElement();
@@ -1165,7 +1165,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.OpenElement(780, "button");
             builder.AddAttribute(781, "class", "pos-secondary order-shipment-label");
             builder.AddAttribute(782, "disabled", _busy || !Access.IsOnline);
-            builder.AddAttribute(783, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => PrintShipmentLabelAsync(order)));
+            builder.AddAttribute(783, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => PrintShipmentLabelAsync(order.Id)));
             builder.AddAttribute(784, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
             builder.OpenComponent<Icon>(785);
             builder.AddComponentParameter(786, "Name", "print");
@@ -1205,13 +1205,13 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         builder.CloseElement();
         // Fetching to the sale is allowed only while work is open. It is disabled while an edit is
         // queued, so the sale does not take lines Sapera does not have yet.
-        if (order.State is SalesOrderState.Registered or SalesOrderState.Ready or SalesOrderState.WorkDone)
+        if (order.State is SalesOrderState.Draft or SalesOrderState.InProgress or SalesOrderState.WorkDone)
         {
             builder.OpenElement(810, "button");
             builder.AddAttribute(811, "class", "pos-primary");
             builder.AddAttribute(812, "data-hotkey", "Alt+O Shift+F6");
             builder.AddAttribute(813, "disabled", _busy || !Access.IsOnline || Journal.PendingEdit(order.Id) != null);
-            builder.AddAttribute(814, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => FetchToSaleAsync(order)));
+            builder.AddAttribute(814, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => FetchToSaleAsync(order.Identifier)));
             builder.AddAttribute(815, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
             builder.OpenComponent<Icon>(816);
             builder.AddComponentParameter(817, "Name", "cart");
@@ -1248,7 +1248,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.AddComponentParameter(844, "CanCancel", !askOperator.Force);
             builder.AddComponentParameter(845, "ForceOperatorSelect", askOperator.Force);
             builder.AddComponentParameter(846, "OnClose", EventCallback.Factory.Create(this, OperatorChosen));
-            builder.AddComponentParameter(847, "OnCancel", EventCallback.Factory.Create(this, CancelOperator));
+            builder.AddComponentParameter(847, "OnCancel", EventCallback.Factory.Create(this, () => _askOperator = null));
             builder.CloseComponent();
         }
         // The dispatch dialog needs both the lines and the order id they belong to.
@@ -1386,7 +1386,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
     {
         builder.OpenElement(848, "div");
         builder.AddAttribute(849, "class", "pos-overlay");
-        builder.AddAttribute(850, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CloseDispatch));
+        builder.AddAttribute(850, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => _dispatchLines = null));
         builder.OpenElement(851, "div");
         builder.AddAttribute(852, "class", "pos-dialog order-dispatch-dialog");
         builder.AddEventStopPropagationAttribute(853, "onclick", true);
@@ -1420,7 +1420,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
             builder.AddAttribute(869, "inputmode", "decimal");
             // Quantities are keyed by item id. A line with no entry shows 0.
             builder.AddAttribute(870, "value", _dispatchQuantities.GetValueOrDefault(line.ItemId).ToString("0.##", Danish));
-            builder.AddAttribute(871, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => DispatchQuantityChanged(line, e)));
+            builder.AddAttribute(871, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SetDispatchQuantity(line, e)));
             builder.CloseElement();
             builder.CloseElement();
         }
@@ -1436,7 +1436,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         builder.OpenElement(877, "button");
         builder.AddAttribute(878, "class", "pos-secondary");
         builder.AddAttribute(879, "data-hotkey", "Escape");
-        builder.AddAttribute(880, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CloseDispatch));
+        builder.AddAttribute(880, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => _dispatchLines = null));
         builder.AddContent(881, T["Annullér"]);
         builder.CloseElement();
         builder.AddMarkupContent(882, "\r\n\t\t\t\t");
@@ -1710,7 +1710,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         builder.AddAttribute(1102, "value", mail.To);
         // The email fields write straight into the draft on change, so SendEmailAsync reads what
         // is currently typed.
-        builder.AddAttribute(1103, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => mail.To = e.Value?.ToString()));
+        builder.AddAttribute(1103, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => _email = mail with { To = e.Value?.ToString() ?? "" }));
         builder.CloseElement();
         builder.CloseElement();
         builder.AddMarkupContent(1104, "\r\n\t\t\t");
@@ -1721,7 +1721,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         builder.AddAttribute(1109, "class", "pos-field order-email-subject");
         builder.AddAttribute(1110, "data-scan", "field");
         builder.AddAttribute(1111, "value", mail.Subject);
-        builder.AddAttribute(1112, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => mail.Subject = e.Value?.ToString()));
+        builder.AddAttribute(1112, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => _email = mail with { Subject = e.Value?.ToString() ?? "" }));
         builder.CloseElement();
         builder.CloseElement();
         builder.AddMarkupContent(1113, "\r\n\t\t\t");
@@ -1732,7 +1732,7 @@ public partial class SalesOrdersScreen : ComponentBase , IDisposable
         builder.AddAttribute(1118, "data-scan", "field");
         builder.AddAttribute(1119, "class", "pos-field order-email-body");
         builder.AddAttribute(1120, "rows", "6");
-        builder.AddAttribute(1121, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => mail.Body = e.Value?.ToString()));
+        builder.AddAttribute(1121, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => _email = mail with { Body = e.Value?.ToString() ?? "" }));
         builder.AddContent(1122, mail.Body);
         builder.CloseElement();
         builder.CloseElement();

@@ -65,7 +65,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
         _error = null;
         try
         {
-            _transferInvoices = await InvoiceList.ListAsync(salesOrderId: order.Summary.Id);
+            _transferInvoices = await InvoiceList.ListAsync("", salesOrderId: order.Summary.Id);
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
@@ -431,7 +431,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
             var skipped = new List<string>();
             foreach (var order in _ticked)
             {
-                if (order.State != SalesOrderState.Concept)
+                if (order.State != SalesOrderState.Draft)
                 {
                     skipped.Add(T.Format("{0} (ikke kladde)", order.Identifier));
                     continue;
@@ -460,7 +460,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
             var skipped = new List<string>();
             foreach (var order in _ticked)
             {
-                if (order.State != SalesOrderState.Påbegyndt)
+                if (order.State != SalesOrderState.InProgress)
                 {
                     skipped.Add(T.Format("{0} (ikke påbegyndt)", order.Identifier));
                     continue;
@@ -554,11 +554,11 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
             _bulkMail = null;
             var sent = 0;
             var failed = new List<string>();
-            foreach (var (order, email) in bulk.Where(it => !string.IsNullOrWhiteSpace(it.Mail.To)))
+            foreach (var (order, email) in bulk.Where(it => !string.IsNullOrWhiteSpace(it.Email.To)))
             {
                 try
                 {
-                    await Orders.SendEmailAsync(order.Id, email);
+                    await Orders.SendEmailAsync(order.Id, email, null);
                     sent++;
                 }
                 catch (Exception exception) when (exception is not OutOfMemoryException
@@ -568,7 +568,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
                 }
             }
 
-            var missing = bulk.Count(it => string.IsNullOrWhiteSpace(it.Mail.To));
+            var missing = bulk.Count(it => string.IsNullOrWhiteSpace(it.Email.To));
             _message = T.Format("{0} sendt pr. mail.", sent)
                        + (missing > 0 ? " " + T.Format("{0} uden modtager er sprunget over.", missing) : "");
             if (failed.Count > 0)
@@ -707,7 +707,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
         try
         {
             // A product missing from the catalog yields no name instead of an error.
-            return Catalog.GetProduct(productId).Name;
+            return Catalog.GetProduct(productId, null).Name;
         }
         catch (InvalidOperationException)
         {

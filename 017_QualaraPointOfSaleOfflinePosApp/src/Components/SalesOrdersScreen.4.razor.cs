@@ -87,7 +87,7 @@ public partial class SalesOrdersScreen
 
         // "Klar til afhentning" på en nyoprettet ordre sættes først nu, den fandtes ikke endnu da
         // editoren gemte den. Fejler det, står ordren stadig til godkendelse, og det kan siges.
-        if (ReadyOnSave && !_madeReady && _detail?.Summary is { State: SalesOrderState.Created } summary
+        if (ReadyOnSave && !_madeReady && _detail?.Summary is { State: SalesOrderState.Draft } summary
             && Access.IsOnline)
         {
             // The flag is set before the call, so a failed attempt is not repeated on the next
@@ -113,7 +113,7 @@ public partial class SalesOrdersScreen
     /// <summary>Prøver en ordre igen, der er blevet afvist.</summary>
     private Task RetryAsync(Guid changeId) => RunAsync(async () =>
     {
-        Changes.Retry(changeId, force: true);
+        Changes.Retry(changeId, ignorePrecondition: true);
         if (Access.IsOnline)
             await OrderRunner.RunAsync();
 

@@ -57,7 +57,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 				SalesOrderListItem steps = detail.Summary;
 				builder.OpenElement(149, "span");
 				builder.AddAttribute(150, "class", "ord-steps");
-				if (steps.State == SalesOrderState.Open)
+				if (steps.State == SalesOrderState.Draft)
 				{
 					builder.OpenElement(151, "button");
 					builder.AddAttribute(152, "class", "pos-secondary ord-step-ready");
@@ -66,7 +66,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 					// parallel server call, and while offline because these actions need the
 					// server; the title then explains why.
 					builder.AddAttribute(154, "disabled", _busy || !Access.IsOnline);
-					builder.AddAttribute(155, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => MarkReadyAsync()));
+					builder.AddAttribute(155, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorStepAsync(SetReadyAsync)));
 					// A null title makes Blazor omit the attribute, so online buttons show no
 					// tooltip.
 					builder.AddAttribute(156, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
@@ -81,7 +81,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 					builder.OpenElement(160, "button");
 					builder.AddAttribute(161, "class", "pos-secondary ord-step-done");
 					builder.AddAttribute(162, "disabled", _busy || !Access.IsOnline);
-					builder.AddAttribute(163, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => MarkWorkDoneAsync()));
+					builder.AddAttribute(163, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorStepAsync(WorkDoneAsync)));
 					builder.AddAttribute(164, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 					builder.OpenComponent<Icon>(165);
 					builder.AddComponentParameter(166, "Name", "check-circle");
@@ -98,7 +98,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 					builder.AddAttribute(169, "class", "pos-secondary ord-step-invoice");
 					builder.AddAttribute(170, "data-hotkey", "Alt+B F9");
 					builder.AddAttribute(171, "disabled", _busy || !Access.IsOnline);
-					builder.AddAttribute(172, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InvoiceAsync()));
+					builder.AddAttribute(172, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorStepAsync(() => InvoiceAsync(false))));
 					builder.AddAttribute(173, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 					builder.OpenComponent<Icon>(174);
 					builder.AddComponentParameter(175, "Name", "check-circle");
@@ -112,7 +112,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 					builder.AddAttribute(178, "class", "pos-secondary ord-step-complete");
 					builder.AddAttribute(179, "data-hotkey", "Alt+B F9");
 					builder.AddAttribute(180, "disabled", _busy || !Access.IsOnline);
-					builder.AddAttribute(181, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => CompleteAndInvoiceAsync()));
+					builder.AddAttribute(181, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorStepAsync(() => InvoiceAsync(true))));
 					builder.AddAttribute(182, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 					builder.OpenComponent<Icon>(183);
 					builder.AddComponentParameter(184, "Name", "check-circle");
@@ -136,7 +136,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 				}
 				// Fetching into the sale is offered only in the three working states; other states
 				// do not show the button.
-				if (steps.State is SalesOrderState.Open or SalesOrderState.InProgress or SalesOrderState.WorkDone)
+				if (steps.State is SalesOrderState.Draft or SalesOrderState.InProgress or SalesOrderState.WorkDone)
 				{
 					builder.OpenElement(195, "button");
 					builder.AddAttribute(196, "class", "pos-secondary ord-step-fetch");
@@ -209,7 +209,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 						builder.AddAttribute(222, "class", "pos-secondary");
 						builder.AddAttribute(223, "disabled", _busy || !Access.IsOnline);
 						builder.AddAttribute(224, "data-hotkey", "Alt+L");
-						builder.AddAttribute(225, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => MoveToDraftAsync()));
+						builder.AddAttribute(225, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorActionAsync(OrderAction.MoveToDraft)));
 						builder.AddAttribute(226, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 						builder.OpenComponent<Icon>(227);
 						builder.AddComponentParameter(228, "Name", "refresh");
@@ -222,7 +222,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 						builder.OpenElement(230, "button");
 						builder.AddAttribute(231, "class", "pos-secondary");
 						builder.AddAttribute(232, "disabled", _busy || !Access.IsOnline);
-						builder.AddAttribute(233, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => MarkCompletedAsync()));
+						builder.AddAttribute(233, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorActionAsync(OrderAction.MarkCompleted)));
 						builder.AddAttribute(234, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 						builder.OpenComponent<Icon>(235);
 						builder.AddComponentParameter(236, "Name", "check");
@@ -235,7 +235,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 						builder.OpenElement(238, "button");
 						builder.AddAttribute(239, "class", "pos-secondary");
 						builder.AddAttribute(240, "disabled", _busy || !Access.IsOnline);
-						builder.AddAttribute(241, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ReopenAsync()));
+						builder.AddAttribute(241, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorActionAsync(OrderAction.Reopen)));
 						builder.AddAttribute(242, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 						builder.OpenComponent<Icon>(243);
 						builder.AddComponentParameter(244, "Name", "refresh");
@@ -259,7 +259,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 				builder.OpenElement(249, "button");
 				builder.AddAttribute(250, "class", "pos-secondary ord-copy");
 				builder.AddAttribute(251, "disabled", _busy || !Access.IsOnline);
-				builder.AddAttribute(252, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => CopyAsync()));
+				builder.AddAttribute(252, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorActionAsync(OrderAction.Copy)));
 				builder.AddAttribute(253, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 				builder.OpenComponent<Icon>(254);
 				builder.AddComponentParameter(255, "Name", "file");
@@ -283,7 +283,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 				builder.AddAttribute(269, "class", "pos-secondary ord-step-email");
 				builder.AddAttribute(270, "data-hotkey", "Alt+E F11");
 				builder.AddAttribute(271, "disabled", _busy || !Access.IsOnline);
-				builder.AddAttribute(272, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EmailAsync()));
+				builder.AddAttribute(272, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => EditorStepAsync(OpenEmailAsync)));
 				builder.AddAttribute(273, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 				builder.OpenComponent<Icon>(274);
 				builder.AddComponentParameter(275, "Name", "file");

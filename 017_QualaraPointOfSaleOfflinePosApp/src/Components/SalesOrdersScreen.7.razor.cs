@@ -42,7 +42,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 				// Also disabled while another step is running, so a second click cannot start the
 				// same step twice.
 				__builder.AddAttribute( 12, "disabled", _busy || !Access.IsOnline );
-				__builder.AddAttribute( 13, "onclick", EventCallback.Factory.Create<MouseEventArgs>( this, async () => await StepAsync( SalesOrderActions.MarkReadyForBulkInvoicing( orderId ) ) ) );
+				__builder.AddAttribute( 13, "onclick", EventCallback.Factory.Create<MouseEventArgs>( this, ReadyForBulkInvoicingAsync ) );
 				__builder.AddAttribute( 14, "title", Access.IsOnline ? null : T["Kræver forbindelse"] );
 				__builder.OpenComponent<Icon>( 15 );
 				__builder.AddComponentParameter( 16, "Name", "check-circle" );
@@ -51,7 +51,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 				__builder.CloseElement();
 			}
 			//	order → purchase request(s); reorder uses the same flow with another default
-			if ( _detail?.Summary is { State: SalesOrderState.Unbilled or SalesOrderState.ReadyToSend } bs && bs.Id == orderId ) {
+			if ( _detail?.Summary is { State: SalesOrderState.Draft or SalesOrderState.InProgress } bs && bs.Id == orderId ) {
 				__builder.OpenElement( 20, "button" );
 				__builder.AddAttribute( 21, "class", "ord-purchase" );
 				__builder.AddAttribute( 22, "disabled", !Access.IsOnline );
@@ -147,6 +147,9 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 	};
 
 	//  A missing or rejected purchase order for this one — edit it.
+	//  Left out of the build (#if): it waits for ReuseMatching and CreateOrderStatus, which nothing defines,
+	//  and nothing renders it.
+#if OFFER_REUSE
 	private RenderFragment OfferReuse(SalesOrderListItem order) => __builder => {
 			// Renders nothing when there is no matching purchase order to reuse.
 			if ( ReuseMatching( order.Id ) is { } reuse ) {
@@ -164,4 +167,5 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 				__builder.CloseElement();
 			}
 	};
+#endif
 }

@@ -75,7 +75,7 @@ public sealed partial class Invoices
                 .GetInvoiceAsync(new GetInvoiceRequest
                 {
                     Id = invoiceId,
-                    PropertiesToLoad = InvoiceProperties.Customer | InvoiceProperties.InvoiceItems
+                    PropertiesToLoad = InvoiceProperties.InvoiceItems
                 })).UnwrapValue()
             .GetValueOrDefault();
 
@@ -133,32 +133,32 @@ public sealed partial class Invoices
         // The first pass uses no overrides, so the server's current discount state is used.
         var result = await CalculateDiscountsAsync(clients, invoiceId, null);
 
-        var discounts = result.lines
-            .Where(it => it.result.AppliedDiscounts.Any(discount => discount.DiscountId == discountId))
+        var discounts = result.Lines
+            .Where(it => it.Item2.AppliedDiscounts.Any(discount => discount.DiscountId == discountId))
             .ToList();
 
         // A discount that no line offers counts as automatic.
-        var isManual = result.lines.SelectMany(it => it.result.AvailableDiscounts ?? [])
+        var isManual = result.Lines.SelectMany(it => it.Item2.AvailableDiscounts ?? [])
             .FirstOrDefault(it => it.DiscountId == discountId)?.IsManual ?? false;
 
         // Builds sets for every line, not only touched ones, so the second calculation receives
         // sets for all lines. Duplicate item ids would make ToDictionary throw.
-        var sets = result.lines.ToDictionary(line => line.item.Id, line => (
-            included: line.result.AppliedDiscounts.Select(it => it.DiscountId).ToList(),
-            excluded: (line.result.AvailableDiscounts ?? []).Select(it => it.DiscountId).Where(it => (line.result.ExcludedAutomaticDiscountIds ?? []).Contains(it)).ToList()));
+        var sets = result.Lines.ToDictionary(line => line.Item1.Id, line => (
+            included: line.Item2.AppliedDiscounts.Select(it => it.DiscountId).ToList(),
+            excluded: (line.Item2.AvailableDiscounts ?? []).Select(it => it.DiscountId).Where(it => (line.Item2.ExcludedAutomaticDiscountIds ?? []).Contains(it)).ToList()));
 
         // If the discount is applied to any line, only those lines are changed. Otherwise the
         // lines that offer it or exclude it are changed.
         var touched = discounts.Any()
             ? discounts
-            : result.lines
-                .Where(it => (it.result.AvailableDiscounts ?? []).Any(discount => discount.DiscountId == discountId)
-                             || (it.result.ExcludedAutomaticDiscountIds ?? []).Contains(discountId))
+            : result.Lines
+                .Where(it => (it.Item2.AvailableDiscounts ?? []).Any(discount => discount.DiscountId == discountId)
+                             || (it.Item2.ExcludedAutomaticDiscountIds ?? []).Contains(discountId))
                 .ToList();
 
         foreach (var line in touched)
         {
-            var item = sets[line.item.Id];
+            var item = sets[line.Item1.Id];
 
             // When the discount is already applied, a manual discount leaves the excluded set and
             // an automatic one joins the included set. When it is not applied, a manual discount
@@ -196,13 +196,16 @@ public sealed partial class Invoices
 
         // Recalculates with the edited sets and returns updates only for the touched lines. Ids
         // missing from the sets get null.
-        var update = (await CalculateDiscountsAsync(clients, invoiceId, id => sets.TryGetValue(id, out var items) ? items : null)).lines
-            .Where(it => touched.Any(line => line.item.Id == it.item.Id))
+        var update = (await CalculateDiscountsAsync(clients, invoiceId, id => sets.TryGetValue(id, out var items) ? items : null)).Lines
+            .Where(it => touched.Any(line => line.Item1.Id == it.Item1.Id))
             .Select(line => new ChangeInvoiceItemModelUpdate
             {
-                ItemId = line.item.Id,
-                IncludedDiscountIds = line.result.AppliedDiscounts.Select(it => it.DiscountId).ToOptional(),
-                ExcludedDiscountIds = line.result.ExcludedAutomaticDiscountIds.ToOptional()
+                ItemId = line.Item1.Id,
+                CalculatedDiscount = new SaleItemCalculatedDiscountModel
+                {
+                    Discounts = line.Item2.AppliedDiscounts.Select(it => new SalesItemDiscountReferenceModel { DiscountId = it.DiscountId }).ToList(),
+                    ExcludedAutomaticDiscounts = line.Item2.ExcludedAutomaticDiscountIds.Select(it => new SalesItemDiscountReferenceModel { DiscountId = it }).ToList()
+                }.ToOptional()
             });
 
         return update.ToList<IModelUpdateContract<InvoiceModificationContext>>();

@@ -96,11 +96,11 @@ public sealed partial class Invoices
             hasInvoiceUpdate = true;
         }
 
-        // A term that is cleared, or whose name or text matches none of the known terms, is left
+        // A term that is cleared, or whose name matches none of the known terms, is left
         // out without any error, so the server keeps its current term.
         if (after.PaymentTerm != before.PaymentTerm && after.PaymentTerm is not null)
         {
-            var paymentTerm = (await PaymentTermsAsync()).FirstOrDefault(x => string.Equals(x.Name, after.PaymentTerm, StringComparison.OrdinalIgnoreCase) || PaymentTextEquals(x.Text, after.PaymentTerm));
+            var paymentTerm = (await PaymentTermsAsync()).FirstOrDefault(x => string.Equals(x.Name, after.PaymentTerm, StringComparison.OrdinalIgnoreCase));
             if (paymentTerm is not null)
             {
                 invoiceUpdate.PaymentTerm = new PaymentTermInfo
@@ -158,11 +158,7 @@ public sealed partial class Invoices
         // today's rate for it.
         if (after.CurrencyId is int currencyId && currencyId != before.CurrencyId)
         {
-            var rate = await registerAccess.Session.CallAsync(async clients =>
-            {
-                var rates = await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetCurrenciesAsync(new GetCurrenciesRequest());
-                return rates.UnwrapValues()?.FirstOrDefault(item => item.CurrencyId == currencyId)?.Rate;
-            });
+            var rate = await registerAccess.Session.CallAsync(clients => RateTodayAsync(clients, currencyId));
             // Stops before anything is sent, so a missing rate also blocks every other change in
             // this save.
             if (rate is null)
@@ -172,7 +168,7 @@ public sealed partial class Invoices
 
             updates.Add(new ChangeInvoiceCurrencyModelUpdate
             {
-                Currency = new CurrencyInfo { CurrencyId = currencyId, Rate = rate.Value },
+                Currency = new Qualara.Financial.Web.ServiceClients.CurrencyInfo { CurrencyId = currencyId, Rate = rate.Value },
             });
         }
 
@@ -186,7 +182,7 @@ public sealed partial class Invoices
 
         if (updates.Count > 0)
         {
-            var response = await registerAccess.Session.CallAsync(clients => clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceRequest { Id = invoiceId, Updates = updates }));
+            var response = await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceCommand { EntityId = invoiceId, ModelUpdates = updates })).UnwrapValue());
             // Any result code other than Ok is raised as an error carrying the code. Nothing here
             // retries the request or restores the before state.
             if (response.Code != UpdateInvoiceResultCode.Success)

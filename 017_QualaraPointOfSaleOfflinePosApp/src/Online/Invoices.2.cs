@@ -1,7 +1,9 @@
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
+using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Container;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
@@ -57,30 +59,30 @@ public sealed partial class Invoices {
   static string? Blank(string? text) => string.IsNullOrWhiteSpace(text) ? null : text.Trim();
   /// <summary>Returns effective POS settings for issuing a credit note from an invoice.</summary>
   public async Task<CreditNoteOptions> CreditNoteOptionsAsync() =>
-    await registerAccess.Session.CallAsync(async clients => {
+    await registerAccess.Session.CallAsync<CreditNoteOptions>(async clients => {
       var settings = (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new() {
         CategorySystemName = "InvoiceCategory",
         SettingSystemNames = new List<string> { "InvoiceCreditNoteAppendixBehaviour", "CreditNoteInvoiceDateBehaviorSetting" },
         LevelId = new() { Id = registerAccess.OrganizationalUnitId, TypeSystemName = "OrganizationalUnit" }
       })).UnwrapValue();
-      // A missing setting falls back to Default for the appendix and Today for the date. Any value
-      // other than MustUse or Inherit leaves both appendix flags false.
-      var appendix = (CreditNoteAppendixBehaviourKind)(settings.FirstOrDefault(it => it.SystemName == "InvoiceCreditNoteAppendixBehaviour")?.IntValue ?? (int)CreditNoteAppendixBehaviourKind.Default);
-      var date = (CreditNoteInvoiceDateBehaviorKind)(settings.FirstOrDefault(it => it.SystemName == "CreditNoteInvoiceDateBehaviorSetting")?.IntValue ?? (int)CreditNoteInvoiceDateBehaviorKind.Today);
-      // The third flag is true for every date behaviour except SameDate.
-      return new(appendix == CreditNoteAppendixBehaviourKind.MustUse, appendix == CreditNoteAppendixBehaviourKind.Inherit, date != CreditNoteInvoiceDateBehaviorKind.SameDate);
+      // A missing setting falls back to AlwaysNew for the appendix and UseCurrentDate for the date. Any value
+      // other than Ask or AlwaysOriginal leaves both appendix flags false.
+      var appendix = (CreditNoteAppendixBehaviourKind)(settings.FirstOrDefault(it => it.SystemName == "InvoiceCreditNoteAppendixBehaviour")?.IntValue ?? (int)CreditNoteAppendixBehaviourKind.AlwaysNew);
+      var date = (CreditNoteInvoiceDateBehaviorKind)(settings.FirstOrDefault(it => it.SystemName == "CreditNoteInvoiceDateBehaviorSetting")?.IntValue ?? (int)CreditNoteInvoiceDateBehaviorKind.UseCurrentDate);
+      // The third flag is true for every date behaviour except UseCurrentDate.
+      return new(appendix == CreditNoteAppendixBehaviourKind.Ask, appendix == CreditNoteAppendixBehaviourKind.AlwaysOriginal, date != CreditNoteInvoiceDateBehaviorKind.UseCurrentDate);
     }, "CreditNoteOptionsAsync");
   /// <summary>Creates a draft credit note from an existing invoice.</summary>
   public async Task<int> CreateCreditNoteAsync(int invoiceId, bool useOriginalAppendix = false, DateTimeOffset? invoiceDate = null) {
     // A missing invoice surfaces as InvalidOperationException rather than a null reference further
     // down.
-    var invoice = await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new() { Id = invoiceId, PropertiesToLoad = (InvoiceProperties.InvoiceItems | InvoiceProperties.Customer).ToOptional() }))
+    var invoice = await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new() { Id = invoiceId, PropertiesToLoad = InvoiceProperties.InvoiceItems.ToOptional() }))
       .UnwrapValue().GetValueOrDefault(), "CreateCreditNoteAsync") ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
     var updates = new List<IModelUpdateContract<InvoiceModificationContext>>();
     // Each copied line keeps its order and price but takes the negated quantity, so a line of 3
     // becomes -3. The price is flagged as manually changed so it is sent as given, and the line is
     // linked back to its source by OriginalInvoiceItemId.
-    updates.AddRange((invoice.InvoiceItems ?? new()).OrderBy(it => it.Order).Select(it => new CreateInvoiceItemModelUpdate {
+    updates.AddRange((invoice.InvoiceItems ?? []).OrderBy(it => it.Order).Select(it => new CreateInvoiceItemModelUpdate {
       Order = it.Order,
       InventoryItemData = it.InventoryItemData,
       FinancialData = it.FinancialData,
@@ -170,7 +172,7 @@ public sealed partial class Invoices {
       // Which instance is sent depends on the account mode. Cost modes use the caller's
       // costInstanceId and Rigs modes use the line's own instance. Any other mode sends null, and
       // a line without a product sends product 0.
-      var result = await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetContraAccountSettingsAsync(new() { ActionCodeId = code.Id, ProductId = line.ProductId ?? 0, ProductInstanceId = code.AccountMode is ActionCodeAccountMode.Cost or ActionCodeAccountMode.CostNegative ? costInstanceId : code.AccountMode is ActionCodeAccountMode.Rigs or ActionCodeAccountMode.RigsNegative ? line.InstanceId : null, OrganizationalUnitId = organizationalUnitId })).UnwrapValue(), "SetLineActionCodeAsync");
+      var result = await registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetContraAccountSettingsAsync(new() { ActionCodeId = code.Id, ProductId = line.ProductId ?? 0, ProductInstanceId = code.AccountMode is ActionCodeAccountMode.CostSelectedInstance or ActionCodeAccountMode.PartSaleSelectedInstance ? costInstanceId : code.AccountMode is ActionCodeAccountMode.UseInstanceManufacturerAccount or ActionCodeAccountMode.CostRelatedInstance ? line.InstanceId : null, OrganizationalUnitId = organizationalUnitId })).UnwrapValue(), "SetLineActionCodeAsync");
       if (!result.IsSuccess) throw new InvalidOperationException(Texts.LF("Forkoden {0} kan ikke bruges på {1}: {2}", code.Name, line.Name, result.Code));
       change.ContraAccountSettings = result.ContraAccountSettings.ToOptional();
       // VAT exemption is kept if either the action code or the invoice is exempt.

@@ -47,7 +47,7 @@ public sealed partial class Invoices
                     calculated.Any(line => line.Item2.AppliedDiscounts.Any(discount => discount.DiscountId == it.Key))))
                 .OrderBy(it => it.Name, StringComparer.CurrentCulture)
                 .ToList<SaleDiscountChoice>();
-        }), caption: nameof(DiscountChoicesAsync));
+        }), nameof(DiscountChoicesAsync));
     }
 
     /// <summary>
@@ -61,7 +61,7 @@ public sealed partial class Invoices
             (await ((IQualaraAppContainer)clients).Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new GetInvoiceRequest
             {
                 Id = invoiceId,
-                PropertiesToLoad = (InvoiceProperties.LoadInvoiceItems | InvoiceProperties.LoadCustomer).ToOptional()
+                PropertiesToLoad = InvoiceProperties.InvoiceItems.ToOptional()
             })).UnwrapValue().GetValueOrDefault()
             ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
         // Only lines with inventory data are sent for calculation, since the product, variant and
@@ -125,10 +125,8 @@ public sealed partial class Invoices
         var lines = calculated.UnwrapValue().Lines ?? Array.Empty<DiscountCalculationLineResult>();
         // Zip pairs each sent item with the result at the same index, so this relies on Sapera
         // returning one result per calculation line in the order sent; extra lines on either side
-        // are dropped. Lines with the ManualCashDiscountPercentage kind are left out of the
-        // result.
+        // are dropped.
         return (invoice, items.Zip(lines)
-            .Where(it => it.Item2.AmountKind is not DiscountAmountKind.ManualCashDiscountPercentage)
             .ToList<(InvoiceItem Item1, DiscountCalculationLineResult Item2)>());
     }
 
@@ -232,7 +230,7 @@ public sealed partial class Invoices
                 EntityId = invoiceId,
                 ModelUpdates = updates,
             })).UnwrapValue(),
-            caption: nameof(UpdateLinesAsync));
+            nameof(UpdateLinesAsync));
 
         if (result.Code is not UpdateInvoiceResultCode.Success)
         {
@@ -252,7 +250,7 @@ public sealed partial class Invoices
                 UniqueId = Guid.NewGuid().ToOptional(),
                 ModelUpdates = [],
             })).UnwrapValue(),
-            caption: nameof(CreateDraftAsync));
+            nameof(CreateDraftAsync));
         if (result.Code is not CreateInvoiceResultCode.Success || result.Invoice is not { } reference)
         {
             throw new InvalidOperationException(Texts.LF("Sapera oprettede ikke fakturaen: {0}", result.Code));
@@ -272,7 +270,7 @@ public sealed partial class Invoices
             {
                 InvoiceId = invoiceId,
             })).UnwrapValue(),
-            caption: nameof(CopyAsync));
+            nameof(CopyAsync));
         // A failed code or a missing reference is reported as the products not being reservable in
         // stock.
         if (result.Code is not CopyInvoiceResultCode.Success || result.Invoice is not { } reference)

@@ -4,6 +4,7 @@ using Qualara.PointOfSale.OfflinePos.Store.Localization;
 
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
+using Qualara.Core.Contract.Api;
 using static Qualara.Core.Contract.Api.Optional;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Commands;
@@ -37,7 +38,7 @@ public sealed partial class Invoices
         => await registerAccess.Session.CallAsync(async clients =>
         {
             var invoice = (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
-                .GetInvoiceAsync(new() { Id = invoiceId, PropertiesToLoad = ToOptional(InvoiceProperties.SaleOrderBooking) })).UnwrapValue().GetValueOrDefault();
+                .GetInvoiceAsync(new() { Id = invoiceId, PropertiesToLoad = Optional.ToOptional(InvoiceProperties.SaleOrderBooking) })).UnwrapValue().GetValueOrDefault();
             var booking = invoice?.SaleOrderBooking;
             // An invoice that is missing, has no booking, or has a booking id of zero or less
             // yields a check with a null answer, not false. Callers can tell "no booking" from
@@ -69,7 +70,7 @@ public sealed partial class Invoices
             return null;
         // Only the order's own fields are needed, so no related properties are loaded.
         var order = (await clients.Resolve<ISalesOrderApiServiceAsyncClient>()
-            .GetSalesOrderAsync(new() { Id = salesOrderId, PropertiesToLoad = ToOptional(SalesOrderProperties.Basic) })).UnwrapValue().GetValueOrDefault();
+            .GetSalesOrderAsync(new() { Id = salesOrderId, PropertiesToLoad = Optional.ToOptional(SalesOrderProperties.Basic) })).UnwrapValue().GetValueOrDefault();
         if (order is null)
             return null;
         // Only a positive operator user id counts as a booked operator. Zero, a negative id or no
@@ -151,7 +152,7 @@ public sealed partial class Invoices
                                 // The bool setter is passed in as a callback because each update
                                 // type has its own BoolValue property. AttributeRows.Fill can't
                                 // set it through a shared type.
-                                AttributeRows.Fill(update, row, value => update.BoolValue = ToOptional(value));
+                                AttributeRows.Fill(update, row, value => update.BoolValue = Optional.ToOptional(value));
                                 return (IModelUpdateContract<ProductUpdateModel>) update;
                             }).ToList()
                         })).UnwrapValue();
@@ -163,7 +164,7 @@ public sealed partial class Invoices
                             ModelUpdates = set.Select(row =>
                             {
                                 var update = new SetProductVariantAttributeValueModelUpdate { ProductAttributeId = row.Id };
-                                AttributeRows.Fill(update, row, value => update.BoolValue = ToOptional(value));
+                                AttributeRows.Fill(update, row, value => update.BoolValue = Optional.ToOptional(value));
                                 return (IModelUpdateContract<ProductVariantUpdateModel>) update;
                             }).ToList()
                         })).UnwrapValue();
@@ -175,7 +176,7 @@ public sealed partial class Invoices
                             ModelUpdates = set.Select(row =>
                             {
                                 var update = new SetProductInstanceAttributeValueModelUpdate { ProductAttributeId = row.Id };
-                                AttributeRows.Fill(update, row, value => update.BoolValue = ToOptional(value));
+                                AttributeRows.Fill(update, row, value => update.BoolValue = Optional.ToOptional(value));
                                 return (IModelUpdateContract<ProductInstanceModel>) update;
                             }).ToList()
                         })).UnwrapValue();
@@ -214,7 +215,7 @@ public sealed partial class Invoices
         DateTimeOffset date)
     {
         var state = (await clients.Resolve<IFinancialPeriodApiServiceAsyncClient>()
-            .CheckFinancialDateValidAsync(new() { FinancialDate = date, OrganizationalUnitId = ToOptional(organizationalUnitId) })).UnwrapValue().ResultCode;
+            .CheckFinancialDateValidAsync(new() { FinancialDate = date, OrganizationalUnitId = Optional.ToOptional(organizationalUnitId) })).UnwrapValue().ResultCode;
         // An unknown result code from Sapera throws instead of being treated as open.
         return state switch
         {

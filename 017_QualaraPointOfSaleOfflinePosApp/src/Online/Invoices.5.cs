@@ -349,13 +349,13 @@ public sealed partial class Invoices
         // instead of producing an empty reason.
         string reason = Texts.L(error.Kind switch
         {
-            PartSaleErrorKind.AlreadySold => Texts.K("serienummervaren er solgt"),
-            PartSaleErrorKind.CostPriceExceedsRemainingValue =>
+            PartSaleErrorKind.Sold => Texts.K("serienummervaren er solgt"),
+            PartSaleErrorKind.ExceedsRemainingValue =>
                 Texts.K("kostprisen er højere end serienummervarens restværdi"),
-            PartSaleErrorKind.Missing => Texts.K("serienummervaren findes ikke længere"),
-            PartSaleErrorKind.CannotBeInstance => Texts.K("delen kan ikke være en serienummervare"),
-            PartSaleErrorKind.StockNotAllowed => Texts.K("varen er en lagervare, men fakturaen bruger ikke lager"),
-            PartSaleErrorKind.InvalidAmount => Texts.K("antal og beløb skal være positive"),
+            PartSaleErrorKind.InstanceNotFound => Texts.K("serienummervaren findes ikke længere"),
+            PartSaleErrorKind.LineHasInstance => Texts.K("delen kan ikke være en serienummervare"),
+            PartSaleErrorKind.StockNotUsed => Texts.K("varen er en lagervare, men fakturaen bruger ikke lager"),
+            PartSaleErrorKind.NotPositive => Texts.K("antal og beløb skal være positive"),
             { } code => throw ExhaustiveMatch.Failed(error.Kind)
         });
         // The remaining value is always shown in Danish number format, for example 1234.5 becomes

@@ -140,7 +140,7 @@ public sealed partial class Invoices
             (InvoiceDeliveredByKind.Emailed, "E-mail"),
             (InvoiceDeliveredByKind.Downloaded, "Downloadet"),
             (InvoiceDeliveredByKind.Ean, "EAN"),
-            (InvoiceDeliveredByKind.Historic, "Historisk"),
+            (InvoiceDeliveredByKind.Historical, "Historisk"),
         }
             .Where(it => kind.HasFlag(it.Item1))
             .Select(it => Texts.L(it.Item2))

@@ -18,18 +18,21 @@ public sealed partial class Documents
 	/// </summary>
 	private static DocumentLine ToDocumentLine(PurchaseOrderItem it, Dictionary<(int, int?), decimal> ordered, Dictionary<(int, int?), decimal> reserved)
 	{
-		DocumentLine es = new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount, it.DeliveredQuantity) { Id = it.Id };
-		// Blank or whitespace-only remarks become null so the line shows no remark.
-		es.Remark = (string.IsNullOrWhiteSpace(it.Remark) ? null : it.Remark);
-		es.SalesPrice = it.SalesPrice;
 		PurchaseItemInventoryData inventoryItemData = it.InventoryItemData;
-		es.OrderedElsewhere = inventoryItemData == null
-			? null
-			: ordered.GetValueOrDefault((inventoryItemData.ProductId, inventoryItemData.VariantId));
 		PurchaseItemInventoryData reservedData = it.InventoryItemData;
-		es.Reserved = reservedData == null
-			? null
-			: reserved.GetValueOrDefault((reservedData.ProductId, reservedData.VariantId));
+		DocumentLine es = new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount, it.DeliveredQuantity)
+		{
+			Id = it.Id,
+			// Blank or whitespace-only remarks become null so the line shows no remark.
+			Remark = (string.IsNullOrWhiteSpace(it.Remark) ? null : it.Remark),
+			SalesPrice = it.SalesPrice,
+			OrderedElsewhere = inventoryItemData == null
+				? null
+				: ordered.GetValueOrDefault((inventoryItemData.ProductId, inventoryItemData.VariantId)),
+			Reserved = reservedData == null
+				? null
+				: reserved.GetValueOrDefault((reservedData.ProductId, reservedData.VariantId))
+		};
 		return es;
 	}
 
@@ -48,29 +51,27 @@ public sealed partial class Documents
 	public async Task AddPurchaseInvoiceLineAsync(int invoiceId, int productId, int? variantId, string name, decimal quantity, SupplierVat supplierVat)
 	{
 		int unit = access.OrganizationalUnitId;
-		List<ProductInfo> source = await access.Session.CallAsync(clients => ((IQualaraAppContainer)clients).Resolve<IPurchaseInvoicesAsyncClient>().GetProductInformationAsync(new ProductRequest
+		IList<ProductInfo> source = await access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>().GetProductInfosAsync(new GetProductInfosRequest
 		{
-			OrganizationalUnitId = unit,
-			ProductIds = { productId }
-		}));
+			OrganizationUnitId = unit,
+			Ids = new List<int> { productId }
+		})).UnwrapValue());
 		// An empty product lookup means the product does not exist, so the line is refused before
 		// any account lookup.
 		ProductInfo product = source.FirstOrDefault() ?? throw new InvalidOperationException(Texts.L("Produktet findes ikke i Sapera."));
-		// Looks up the addition stock account under financial type 14; a missing account stops the
-		// line from being added.
-		FinancialAccount financialAccount = await access.Session.CallAsync(clients => ((IQualaraAppContainer)clients).Resolve<IFinancialAccountsAsyncClient>().FindFinancialAccountByAccountNumberForFinancialTypeAsync(product.AdditionStockAccountNumber, 14))
+		// Looks up the addition stock account; a missing account stops the line from being added.
+		FinancialAccount financialAccount = await access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<IFinancialAccountApiServiceAsyncClient>().GetFinancialAccountByNumberAsync(new GetFinancialAccountByNumberRequest { Number = product.AdditionStockAccountNumber })).UnwrapValue().GetValueOrDefault())
 			?? throw new InvalidOperationException(Texts.LF("Lagerkontoen {0} findes ikke i Sapera", product.AdditionStockAccountNumber));
 		VatOption vatOption = supplierVat?.Default;
 		CreatePurchaseInvoiceItemModelUpdate createPurchaseInvoiceItemModelUpdate = new CreatePurchaseInvoiceItemModelUpdate
 		{
 			Uuid = Guid.NewGuid().ToOptional(),
-			Quantity = quantity
-		};
-		// A product without a cost price is added at price zero.
-		createPurchaseInvoiceItemModelUpdate.Price = product.CostPrice.GetValueOrDefault();
-		createPurchaseInvoiceItemModelUpdate.DiscountAmount = decimal.Zero;
-		createPurchaseInvoiceItemModelUpdate.IsExemptVat = supplierVat?.IsExempt ?? false;
-		createPurchaseInvoiceItemModelUpdate.InventoryItemData = new PurchaseDeliveryItemInventoryData
+			Quantity = quantity,
+			// A product without a cost price is added at price zero.
+			Price = product.CostPrice.GetValueOrDefault(),
+			DiscountAmount = decimal.Zero,
+			IsExemptVat = supplierVat?.IsExempt ?? false,
+			InventoryItemData = new PurchaseDeliveryItemInventoryData
 		{
 			ProductId = product.Id,
 			VariantId = variantId,
@@ -81,8 +82,8 @@ public sealed partial class Documents
 			IsPriceChangeAllowed = true,
 			InstanceRequirement = product.InstanceRequirementOnPurchase,
 			IsProductInstanceRequired = product.IsInstanceRequired
-		};
-		createPurchaseInvoiceItemModelUpdate.FinancialData = new PurchaseInvoiceItemFinancialData
+		},
+			FinancialData = new PurchaseInvoiceItemFinancialData
 		{
 			StockAccountNumber = product.AdditionStockAccountNumber,
 			AdditionStockAccountNumber = product.AdditionStockAccountNumber,
@@ -94,6 +95,7 @@ public sealed partial class Documents
 			VatRate = ((vatOption != null) ? new decimal?(vatOption.Rate) : financialAccount.VatType?.Rate),
 			VatTypeId = financialAccount.VatType?.Id,
 			CustomVatTypeId = vatOption?.Id
+		}
 		};
 		await UpdatePurchaseInvoiceAsync(invoiceId, createPurchaseInvoiceItemModelUpdate);
 	}

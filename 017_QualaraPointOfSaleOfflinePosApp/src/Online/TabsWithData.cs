@@ -83,51 +83,46 @@ public sealed class TabsWithData
         {
             var financial = new[]
             {
-                FinancialDataExistenceKind.SalesAccess,
-                FinancialDataExistenceKind.InvoicesAccess,
-                FinancialDataExistenceKind.FinEntriesView,
-                FinancialDataExistenceKind.SalesOrdersConnection,
-                FinancialDataExistenceKind.SalesOrdersQuoteConnection,
-                FinancialDataExistenceKind.SalesOrdersDispatchers,
-                FinancialDataExistenceKind.SalesOrdersTasks,
-                FinancialDataExistenceKind.SalesOrdersFinancialInternalNotes,
-                FinancialDataExistenceKind.InstancesAccess,
-                FinancialDataExistenceKind.ServiceAccess,
-                FinancialDataExistenceKind.TechnicalReportView,
-                FinancialDataExistenceKind.ProductDataView,
-                FinancialDataExistenceKind.FinDiscounts,
-                FinancialDataExistenceKind.FinOffers,
-                FinancialDataExistenceKind.FinLoyaltyPrograms,
-                FinancialDataExistenceKind.FinPointsOfSale,
-                FinancialDataExistenceKind.FinPresalesOrders
+                FinancialDataExistenceKind.ActorInvoice,
+                FinancialDataExistenceKind.ActorSalesOrder,
+                FinancialDataExistenceKind.ActorSalesOrderQuote,
+                FinancialDataExistenceKind.ActorDispatch,
+                FinancialDataExistenceKind.SalesOrderTask,
+                FinancialDataExistenceKind.ActorProductInstance,
+                FinancialDataExistenceKind.ActorFinancialAddress,
+                FinancialDataExistenceKind.ActorSurveys,
+                FinancialDataExistenceKind.CustomerSubscription,
+                FinancialDataExistenceKind.ActorDiscounts,
+                FinancialDataExistenceKind.CustomerRentalContract,
+                FinancialDataExistenceKind.Loyalty,
             };
 
             var inv = new[]
             {
-                InventoryDataExistenceKind.InvProductsDataList,
-                InventoryDataExistenceKind.InvOperationsEntries,
-                InventoryDataExistenceKind.InvProductsClaims
+                InventoryDataExistenceKind.ActorProductInstance,
+                InventoryDataExistenceKind.CustomerInventoryEntry,
+                InventoryDataExistenceKind.ActorClaim
             };
 
             var media = new[]
             {
-                MediaDataExistenceKind.MediaAttachments
+                MediaDataExistenceKind.MediaItem
             };
 
             var comm = new[]
             {
-                CommunicationDataExistenceKind.CommSmsMessages,
-                CommunicationDataExistenceKind.CommEmails
+                CommunicationDataExistenceKind.ActorSms,
+                CommunicationDataExistenceKind.RecipientSentEmails
             };
 
             var actors = new[]
             {
-                ActorDataExistenceKind.ActorEntityNotes
+                ActorDataExistenceKind.Attachment
             };
 
             var sched = new[]
             {
-                SchedulingDataExistenceKind.SchedDispatches
+                SchedulingDataExistenceKind.Task
             };
 
             // The service calls are awaited one after another, so the total time is the sum of all
@@ -151,7 +146,7 @@ public sealed class TabsWithData
             // All requested media kinds collapse into one flag that drives the ActorAttachments
             // tab.
             var mediaResult = (await ((IQualaraAppContainer)clients).Resolve<IMediaDataExistenceApiServiceAsyncClient>()
-                .CheckMediaDataExistenceAsync(new()
+                .CheckMediaRelatedDataExistenceAsync(new()
                 {
                     RelatedEntityId = actorId,
                     RelatedEntitiesToCheck = media.ToOptional()
@@ -160,7 +155,7 @@ public sealed class TabsWithData
 
             // The actor check collapses to a single flag that drives the EntityNotes tab.
             var actorResult = (await ((IQualaraAppContainer)clients).Resolve<IActorDataExistenceApiServiceAsyncClient>()
-                .CheckActorDataExistenceAsync(new()
+                .CheckActorHasRelatedDataAsync(new()
                 {
                     RelatedEntityId = actorId,
                     RelatedEntitiesToCheck = actors.ToOptional()
@@ -169,12 +164,11 @@ public sealed class TabsWithData
 
             var posResult = await PosAsync(clients, actorId, PosDataExistenceKind.ActorSale);
 
-            // The scheduling request sets CheckFor rather than RelatedEntitiesToCheck.
             var schedResult = (await ((IQualaraAppContainer)clients).Resolve<ISchedulingDataExistenceApiServiceAsyncClient>()
-                .CheckActorDataExistenceAsync(new()
+                .CheckSchedulingRelatedDataAsync(new()
                 {
                     RelatedEntityId = actorId,
-                    CheckFor = sched.ToOptional()
+                    RelatedEntitiesToCheck = sched.ToOptional()
                 })).UnwrapValue()
                 .Any(it => it.HasData.GetValueOrDefault());
 
@@ -189,27 +183,23 @@ public sealed class TabsWithData
             }
 
             when("Sales",                   posResult);
-            when("ProductInstances",        invResult.Contains(InventoryDataExistenceKind.InvProductsDataList));
-            when("InventoryEntries",        invResult.Contains(InventoryDataExistenceKind.InvOperationsEntries));
-            when("InventoryClaims",         invResult.Contains(InventoryDataExistenceKind.InvProductsClaims));
+            when("ProductInstances",        invResult.Contains(InventoryDataExistenceKind.ActorProductInstance));
+            when("InventoryEntries",        invResult.Contains(InventoryDataExistenceKind.CustomerInventoryEntry));
+            when("InventoryClaims",         invResult.Contains(InventoryDataExistenceKind.ActorClaim));
             when("ActorAttachments",        mediaResult);
-            when("SalesOrders",             financialResult.Contains(FinancialDataExistenceKind.SalesOrdersConnection));
-            when("SalesOrderQuotes",        financialResult.Contains(FinancialDataExistenceKind.SalesOrdersQuoteConnection));
-            when("Dispatches",              financialResult.Contains(FinancialDataExistenceKind.SalesOrdersDispatchers));
-            when("Tasks",                   financialResult.Contains(FinancialDataExistenceKind.SalesOrdersTasks));
-            when("SalesOrderInternalNotes", financialResult.Contains(FinancialDataExistenceKind.SalesOrdersFinancialInternalNotes));
-            when("Invoices",                financialResult.Contains(FinancialDataExistenceKind.InvoicesAccess));
-            when("ActorFinancialEntreis",   financialResult.Contains(FinancialDataExistenceKind.FinEntriesView));
-            when("ActorFinancialAddress",   financialResult.Contains(FinancialDataExistenceKind.ServiceAccess));
-            when("Surveys",                 financialResult.Contains(FinancialDataExistenceKind.TechnicalReportView));
-            when("CustomerSubscriptions",   financialResult.Contains(FinancialDataExistenceKind.ProductDataView));
-            when("CustomerDiscounts",       financialResult.Contains(FinancialDataExistenceKind.FinDiscounts));
-            when("CustomerRentalContracts", financialResult.Contains(FinancialDataExistenceKind.FinOffers));
-            when("LoyaltyPrograms",         financialResult.Contains(FinancialDataExistenceKind.FinLoyaltyPrograms));
-            when("PosSales",                financialResult.Contains(FinancialDataExistenceKind.FinPointsOfSale));
-            when("CustomerPresaleOrders",   financialResult.Contains(FinancialDataExistenceKind.FinPresalesOrders));
-            when("SmsMessages",             commResult.Contains(CommunicationDataExistenceKind.CommSmsMessages));
-            when("CustomerSentEmails",      commResult.Contains(CommunicationDataExistenceKind.CommEmails));
+            when("SalesOrders",             financialResult.Contains(FinancialDataExistenceKind.ActorSalesOrder));
+            when("SalesOrderQuotes",        financialResult.Contains(FinancialDataExistenceKind.ActorSalesOrderQuote));
+            when("Dispatches",              financialResult.Contains(FinancialDataExistenceKind.ActorDispatch));
+            when("Tasks",                   financialResult.Contains(FinancialDataExistenceKind.SalesOrderTask));
+            when("Invoices",                financialResult.Contains(FinancialDataExistenceKind.ActorInvoice));
+            when("ActorFinancialAddress",   financialResult.Contains(FinancialDataExistenceKind.ActorFinancialAddress));
+            when("Surveys",                 financialResult.Contains(FinancialDataExistenceKind.ActorSurveys));
+            when("CustomerSubscriptions",   financialResult.Contains(FinancialDataExistenceKind.CustomerSubscription));
+            when("CustomerDiscounts",       financialResult.Contains(FinancialDataExistenceKind.ActorDiscounts));
+            when("CustomerRentalContracts", financialResult.Contains(FinancialDataExistenceKind.CustomerRentalContract));
+            when("LoyaltyPrograms",         financialResult.Contains(FinancialDataExistenceKind.Loyalty));
+            when("SmsMessages",             commResult.Contains(CommunicationDataExistenceKind.ActorSms));
+            when("CustomerSentEmails",      commResult.Contains(CommunicationDataExistenceKind.RecipientSentEmails));
             when("EntityNotes",             actorResult);
             // Dispatches is fed by both the financial and the scheduling checks. Because
             // HashSet.Add ignores duplicates, either one being true is enough to mark the tab.
@@ -231,16 +221,14 @@ public sealed class TabsWithData
         {
             var financial = new[]
             {
-                FinancialDataExistenceKind.SalesAccess,
-                FinancialDataExistenceKind.InvoicesAccess,
-                FinancialDataExistenceKind.SalesOrdersConnection,
-                FinancialDataExistenceKind.SalesOrdersDispatchers
+                FinancialDataExistenceKind.ProductInstanceInvoice,
+                FinancialDataExistenceKind.ProductInstanceSalesOrder,
+                FinancialDataExistenceKind.ProductInstanceDispatch
             };
 
             var inv = new[]
             {
-                InventoryDataExistenceKind.InvProductsDataList,
-                InventoryDataExistenceKind.InvOperationsEntries
+                InventoryDataExistenceKind.ProductInstanceInventoryEntry
             };
 
             var financialResult = await FinancialAsync(clients, instanceId, financial);
@@ -259,14 +247,14 @@ public sealed class TabsWithData
                     result.Add(tab);
             }
             
-            when("SalesOrders",         financialResult.Contains(FinancialDataExistenceKind.SalesOrdersConnection));
-            when("Invoices",            financialResult.Contains(FinancialDataExistenceKind.InvoicesAccess));
-            when("SalesOrderQuotes",    financialResult.Contains(FinancialDataExistenceKind.SalesOrdersQuoteConnection));
-            when("Dispatches",          financialResult.Contains(FinancialDataExistenceKind.SalesOrdersDispatchers));
+            when("SalesOrders",         financialResult.Contains(FinancialDataExistenceKind.ProductInstanceSalesOrder));
+            when("Invoices",            financialResult.Contains(FinancialDataExistenceKind.ProductInstanceInvoice));
+            when("SalesOrderQuotes",    financialResult.Contains(FinancialDataExistenceKind.ProductInstanceSalesOrderQuote));
+            when("Dispatches",          financialResult.Contains(FinancialDataExistenceKind.ProductInstanceDispatch));
             // PurchaseOrders and PurchaseInvoices share the single InvOperationsEntries flag, so
             // they always appear or are absent together.
-            when("PurchaseOrders",      invResult.Contains(InventoryDataExistenceKind.InvOperationsEntries));
-            when("PurchaseInvoices",    invResult.Contains(InventoryDataExistenceKind.InvOperationsEntries));
+            when("PurchaseOrders",      invResult.Contains(InventoryDataExistenceKind.ProductInstanceInventoryEntry));
+            when("PurchaseInvoices",    invResult.Contains(InventoryDataExistenceKind.ProductInstanceInventoryEntry));
             when("PosSales",            posResult);
 
             return result;

@@ -528,9 +528,9 @@ public sealed class TaskCalendar
                .ToList(),
            SalesOrderId: task.SalesOrderFieldset?.SalesOrderId
                ?? (task.RelatedEntity?.EntityType == "SalesOrder" ? task.RelatedEntity.EntityId : null),
-           SalesOrderIdentifier: task.SalesOrderFieldset?.Identifier
+           SalesOrder: task.SalesOrderFieldset?.Identifier
                ?? (task.RelatedEntity?.EntityType == "SalesOrder" ? task.RelatedEntity.EntityIdentifier : null),
-           RelatedCustomerName: task.SalesOrderFieldset?.CustomerFullName ?? task.RelatedActorFieldset?.FullName,
+           Customer: task.SalesOrderFieldset?.CustomerFullName ?? task.RelatedActorFieldset?.FullName,
            IsBlocked: task.IsBlocked,
            Reference: string.IsNullOrWhiteSpace(task.Reference) ? null : task.Reference,
            IsTimerRunning: false,

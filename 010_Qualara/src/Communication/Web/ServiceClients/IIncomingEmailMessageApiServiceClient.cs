@@ -61,6 +61,9 @@ public interface IIncomingEmailMessageApiServiceClient
     Response<Unit> SetIncomingEmailMessagesExternalReferenceIdentifier(SetIncomingEmailMessagesExternalReferenceIdentifierCommand command);
 
     [MustUseReturnValue]
+    Response<Unit> SetIncomingEmailMessageSystemNote(SetIncomingEmailMessageSystemNoteCommand command);
+
+    [MustUseReturnValue]
     Response<SplitIncomingEmailMessageByPdfAttachmentsResult> SplitIncomingEmailMessageByPdfAttachments(SplitIncomingEmailMessageByPdfAttachmentsCommand command);
 
     [MustUseReturnValue]
@@ -122,6 +125,9 @@ public interface IIncomingEmailMessageApiServiceAsyncClient : IIncomingEmailMess
 
     [MustUseReturnValue]
     Task<Response<Unit>> SetIncomingEmailMessagesExternalReferenceIdentifierAsync(SetIncomingEmailMessagesExternalReferenceIdentifierCommand command);
+
+    [MustUseReturnValue]
+    Task<Response<Unit>> SetIncomingEmailMessageSystemNoteAsync(SetIncomingEmailMessageSystemNoteCommand command);
 
     [MustUseReturnValue]
     Task<Response<SplitIncomingEmailMessageByPdfAttachmentsResult>> SplitIncomingEmailMessageByPdfAttachmentsAsync(SplitIncomingEmailMessageByPdfAttachmentsCommand command);

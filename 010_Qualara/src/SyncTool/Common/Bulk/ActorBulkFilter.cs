@@ -129,7 +129,7 @@ namespace Qualara.SyncTool.Common.Bulk
                 IList<string> systemNames = CategoryIds.Select(catalog.CategorySystemName).OfType<string>().ToList();
                 // Suppliers filter on creditor categories and every other role on debtor
                 // categories, each scoped to the catalog's organizational unit.
-                if (catalog.Role == ActorListRole.Supplier)
+                if (catalog.Role == ActorRole.Supplier)
                 {
                     request.AccountingCreditorCategorySystemNames = systemNames.ToOptional();
                     request.AccountingCreditorCategoryOrganizationalUnitId = catalog.OrganizationalUnitId.ToOptional();

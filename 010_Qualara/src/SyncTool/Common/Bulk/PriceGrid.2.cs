@@ -139,11 +139,11 @@ namespace Qualara.SyncTool.Common.Bulk
 
                         var fact = facts.GetValueOrDefault(variant.ProductId);
                         var costAutoUpdated = fact?.Costs?.IsAutoUpdated ?? false;
-                        // A variant with no cost entry gets a null standard and FIFO cost rather
+                        // A variant with no cost entry gets a null cost rather
                         // than the product's.
                         var cost = fact is not null && fact.Facts?.VariantCosts.TryGetValue(variant.Id, out var costs) == true
                             ? costs
-                            : (Standard: null, Fifo: null);
+                            : (Stock: null, Cost: null);
 
                         // The compare price follows the same rule: the variant's own amount when
                         // it overrides, else the parent product's.
@@ -163,14 +163,13 @@ namespace Qualara.SyncTool.Common.Bulk
                                 ? variant.DisplayName
                                 : product?.DisplayName ?? string.Empty,
                             OrganizationalUnitId = unit,
-                            StandardTypeId = standardType,
-                            UsesProductPrices = !own
+                            StandardTypeId = standardType
                         }.WithCurrent(
                             own ? prices?.OrdinalSalesPriceModels?.FirstOrDefault(price => price.SalesPriceType?.Id == standardType)?.Amount : parent?.Standard,
                             own ? intervalLine?.Amount : parent?.Interval,
                             own ? intervalLine?.IsApplicable : parent?.IntervalApplicable,
-                            inherited: !own)
-                            .WithFacts(costAutoUpdated ? cost.Fifo : cost.Standard, costAutoUpdated ? cost.Standard : null, costAutoUpdated, parent?.VatRate, compare));
+                            usesProductPrices: !own)
+                            .WithFacts(cost.Cost, null, costAutoUpdated, parent?.VatRate, compare, null));
                     }
                 }
 
@@ -199,7 +198,7 @@ namespace Qualara.SyncTool.Common.Bulk
                         InstanceIdentifier = string.IsNullOrWhiteSpace(instance.SerialNumber) ? instance.Identifier : instance.SerialNumber,
                         DisplayName = product?.DisplayName ?? instance.DisplayName ?? string.Empty
                     }.WithCurrent(instance.SalesPrice, instance.DiscountSalesPrice, null)
-                     .WithFacts(instance.CostPrice, null, false, parent?.Facts?.VatRate, null));
+                     .WithFacts(instance.CostPrice, null, false, parent?.Facts?.VatRate, null, null));
                 }
             }
 

@@ -309,11 +309,11 @@ namespace Qualara.SyncTool.Common.Bulk
 
         public bool Matches( CompareFilter filter )
         {
-            // None keeps every row, including those without prices.
-            if ( filter == CompareFilter.None )
+            // All keeps every row, including those without prices.
+            if ( filter == CompareFilter.All )
                 return true;
 
-            // A row without a price or a comparison price drops out of every filter except None.
+            // A row without a price or a comparison price drops out of every filter except All.
             if ( this.EffectiveStandard is not { } standard || this.Compare is not { } compare )
                 return false;
 

@@ -239,7 +239,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
                     // Batches run in parallel, so both the set and the checked counter are updated
                     // under one lock; without it HashSet.Add and the += could race.
                     lock (found) {
-                        foreach (var it in entries.Where(it => it.Product.GrossPriceRelevantForFractionalSalesQuantity != allowed)) {
+                        foreach (var it in entries.Where(it => it.Product.IsFractionalQuantityAllowed != allowed)) {
                             found.Add(it.Product.Id);
                         }
 

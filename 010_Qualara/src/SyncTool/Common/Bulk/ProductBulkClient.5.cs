@@ -139,7 +139,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
     var membership = this.Resolve<IMembershipApiServiceClient>().UpdateMembership(new() {
       Operations =
       [
-          new() { Operation = MembershipOperationType.Add, Trustee = new() { Id = response.UnwrapValue().Id }, GroupId = id },
+          new() { Operation = Qualara.Security.Web.ServiceClients.MembershipOperationType.Add, Trustee = new() { Id = response.UnwrapValue().Id }, GroupId = id },
       ],
     });
     return membership.IsFailed ? membership.Error?.Message ?? membership.Error?.ErrorCode.ToString() : null;

@@ -41,7 +41,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
             if (product.Ean is { } ean) change.GlobalTradeItemNumber = ean.ToOptional();
             if (product.IsFractionalQuantityAllowed is { } fractional)
                 change.IsFractionalQuantityAllowed = fractional.ToOptional();
-            if (product.SearchTagIds.Count > 0) change.SearchTagIds = product.SearchTagIds.ToList().New();
+            if (product.SearchTagIds.Count > 0) change.SearchTagIds = product.SearchTagIds.ToList().ToOptionalIList();
             if (product.Dimensions is { } dimensions) ProductEditing.SetDimensions(change, dimensions, false);
             // An explicit manufacturer id wins over a number. A number that finds no partner stops
             // creation before anything is written.
@@ -90,7 +90,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
                             SupplierActorId = manufacturerActor,
                             MarkAsMain = true.ToOptional()
                         }
-                    }.New()
+                    }.ToOptionalIList()
                 }.ToOptional();
             }
 
@@ -285,7 +285,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
                 {
                     Offset = 0,
                     Count = 1,
-                    CategoryIds = new List<int> { categoryId }.New(),
+                    CategoryIds = new List<int> { categoryId }.ToOptionalIList(),
                     OrganizationalUnitId = OrganizationalUnitId.ToOptional(),
                     PageEntryPropertiesToLoad = (
                         ProductPageEntryProperties.SalesPrices

@@ -20,12 +20,12 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
     {
         string Format(string key, params object[] args) => string.Format(text(key), args);
 
-        using var scope = Tokens.TokenContext.BeginScope(Token);
+        using var scope = Qualara.Core.Contract.Tokens.TokenContext.BeginScope(Token);
 
         if (row.Delete)
         {
             var (deleted, keptInUse, error) = Throttle.Measure("write", cancellationToken,
-                () => DeleteOrDisable(row.ProductId));
+                () => DeleteOrDisable(row.ProductId, text));
             if (error != null)
                 throw new InvalidOperationException(error);
 
@@ -41,15 +41,15 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
         var change = new ChangeProductModelUpdate();
         var changed = false;
 
-        if (row.Changed("DisplayName"))
+        if (row.IsChanged("DisplayName"))
         {
             // A changed but empty display name is rejected, since a product cannot lose its name.
-            change.DisplayName = (row.Text("DisplayName") ?? throw new InvalidOperationException(text("CreateNeedsName"))).ToOptional();
+            change.DisplayName = (row.Value("DisplayName") ?? throw new InvalidOperationException(text("CreateNeedsName"))).ToOptional();
             changed = true;
         }
-        if (row.Changed("Category"))
+        if (row.IsChanged("Category"))
         {
-            if (!int.TryParse(row.Text("Category"), out var categoryId) ||
+            if (!int.TryParse(row.Value("Category"), out var categoryId) ||
                 catalog.Categories.All(it => it.Id != categoryId))
                 throw new InvalidOperationException(text("CreateNeedsCategory"));
             // A null CategoryIds list allows any category that exists in the catalogue.
@@ -60,28 +60,28 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
             changed = true;
         }
 
-        if (row.Changed("Description"))
+        if (row.IsChanged("Description"))
         {
-            change.Description = (row.Text("Description") ?? string.Empty).ToOptional();
+            change.Description = (row.Value("Description") ?? string.Empty).ToOptional();
             changed = true;
         }
-        if (row.Changed("Ean"))
+        if (row.IsChanged("Ean"))
         {
-            change.GlobalTradeItemNumber = (row.Text("Ean") ?? string.Empty).ToOptional();
+            change.GlobalTradeItemNumber = (row.Value("Ean") ?? string.Empty).ToOptional();
             changed = true;
         }
-        if (row.Changed("Fractional"))
+        if (row.IsChanged("Fractional"))
         {
             // Only the exact text "true" enables fractional quantities; any other value, or an
             // empty cell, disables them.
-            change.IsFractionalQuantityAllowed = (row.Text("Fractional") == "true").ToOptional();
+            change.IsFractionalQuantityAllowed = (row.Value("Fractional") == "true").ToOptional();
             changed = true;
         }
-        if (row.Changed("SearchTags"))
+        if (row.IsChanged("SearchTags"))
         {
             // Tokens that do not parse, and 0, are dropped. An empty cell yields an empty list,
             // which clears all tags.
-            var tags = (row.Text("SearchTags") ?? string.Empty)
+            var tags = (row.Value("SearchTags") ?? string.Empty)
                 .Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
                 .Select(it => int.TryParse(it, out var id) ? id : 0)
                 .Where(id => id != 0)
@@ -92,34 +92,34 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
         }
 
         var dimensions = new[] { "Height", "Width", "Length", "Weight" };
-        if (dimensions.Any(row.Changed))
+        if (dimensions.Any(row.IsChanged))
         {
             var numbers = new decimal?[4];
             for (var i = 0; i < dimensions.Length; i++)
             {
-                numbers[i] = ProductCreation.Number(row.Text(dimensions[i]), out var error);
+                numbers[i] = ProductCreation.Number(row.Value(dimensions[i]), out var error);
                 if (error != null || numbers[i] < 0m)
-                    throw new InvalidOperationException(Format("CreateBadNumberFormat", row.Text(dimensions[i]) ?? string.Empty));
+                    throw new InvalidOperationException(Format("CreateBadNumberFormat", row.Value(dimensions[i]) ?? string.Empty));
             }
             // Only the changed dimensions carry a value; unchanged ones pass null. An empty
             // changed cell becomes 0 through GetValueOrDefault, not null.
             var values = new ProductDimensions(
-                row.Changed("Height") ? numbers[0].GetValueOrDefault() : null,
-                row.Changed("Width") ? numbers[1].GetValueOrDefault() : null,
-                row.Changed("Length") ? numbers[2].GetValueOrDefault() : null,
-                row.Changed("Weight") ? numbers[3].GetValueOrDefault() : null);
+                row.IsChanged("Height") ? numbers[0].GetValueOrDefault() : null,
+                row.IsChanged("Width") ? numbers[1].GetValueOrDefault() : null,
+                row.IsChanged("Length") ? numbers[2].GetValueOrDefault() : null,
+                row.IsChanged("Weight") ? numbers[3].GetValueOrDefault() : null);
             ProductEditing.SetDimensions(change, values, false);
             changed = true;
         }
-        if (ProductCreation.WebKeys.Any(row.Changed))
+        if (ProductCreation.WebKeys.Any(row.IsChanged))
             updates.AddRange(new ProductWebTexts(
-                row.Text("WebDisplayName"), row.Text("WebDescription"),
-                row.Text("SeoTitle"), row.Text("SeoDescription"), row.Text("SeoKeywords")).Updates());
+                row.Value("WebDisplayName"), row.Value("WebDescription"),
+                row.Value("SeoTitle"), row.Value("SeoDescription"), row.Value("SeoKeywords")).Updates());
 
         // The Manufacturer cell counts only when the profile sets no manufacturer of its own.
-        if (rules.ManufacturerActorId == null && row.Changed("Manufacturer"))
+        if (rules.ManufacturerActorId == null && row.IsChanged("Manufacturer"))
         {
-            var name = row.Text("Manufacturer");
+            var name = row.Value("Manufacturer");
             change.ManufacturerActorId = Optional.New<int?>(name == null
                 ? null
                 : ActorIdOf(name) ?? throw new InvalidOperationException(name + ": ?"));
@@ -131,9 +131,9 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
 
         // Each changed attribute becomes its own update. An invalid value throws before any write,
         // so no part of the row is saved.
-        foreach (var attribute in catalog.Attributes.Where(it => row.Changed(ProductCreation.AttributeKey(it.Id))))
+        foreach (var attribute in catalog.Attributes.Where(it => row.IsChanged(ProductCreation.AttributeKey(it.Id))))
         {
-            var value = row.Text(ProductCreation.AttributeKey(attribute.Id));
+            var value = row.Value(ProductCreation.AttributeKey(attribute.Id));
             var (update, error) = catalog.AttributeUpdate(attribute.Id, value);
             if (update == null)
                 throw new InvalidOperationException(Format("CreateBadAttributeFormat",
@@ -146,7 +146,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
         foreach (var (image, order) in row.NewImages.Select((it, i) => (it, i)))
         {
             var mediaItemId = Throttle.Measure("write", cancellationToken,
-                () => UploadImage(row.ProductId, image, "Image file", text));
+                () => UploadImage(image, "Image file"));
             updates.Add(new AddProductImageModelUpdate
             {
                 MediaItemId = mediaItemId,
@@ -161,32 +161,32 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
         if (row.Disable)
             updates.Add(new DisableProductModelUpdate());
 
-        var rawCost = ProductCreation.Number(row.Text("CostPrice"), out var decimalCommaError);
+        var rawCost = ProductCreation.Number(row.Value("CostPrice"), out var decimalCommaError);
         var cost = rawCost.HasValue ? rules.ToDkk(rawCost.Value) : null as decimal?;
         // The cost cell is always parsed, but a bad value only fails the row when the CostPrice
         // column itself was edited.
-        if (row.Changed("CostPrice") && (decimalCommaError != null || !cost.HasValue || cost.Value < 0))
-            throw new InvalidOperationException(Format("CreateBadNumberFormat", decimalCommaError ?? row.Text("CostPrice") ?? string.Empty));
+        if (row.IsChanged("CostPrice") && (decimalCommaError != null || !cost.HasValue || cost.Value < 0))
+            throw new InvalidOperationException(Format("CreateBadNumberFormat", decimalCommaError ?? row.Value("CostPrice") ?? string.Empty));
         var (newCost, newSale, pricesError) = ProductEditing.NewPrices(row, layout, rules, text);
         if (pricesError != null)
             throw new InvalidOperationException(pricesError);
         // Null means the sales price is left as it is; only a negative value is rejected.
         if (newSale is < 0)
-            throw new InvalidOperationException(Format("CreateBadNumberFormat", row.Text("SalesPrice") ?? string.Empty));
+            throw new InvalidOperationException(Format("CreateBadNumberFormat", row.Value("SalesPrice") ?? string.Empty));
 
         // Product updates go first, in one call; prices are written only after it succeeds, so a
         // failed change never leaves new prices on an unchanged product.
         if (updates.Count > 0)
         {
             var failure = Throttle.Measure("write", cancellationToken,
-                () => ChangeProduct(row.ProductId, updates, text));
+                () => Update(row.ProductId, updates));
             if (failure != null)
                 throw new InvalidOperationException(failure);
         }
 
         // A cost from NewPrices wins over the edited cell; the cell's cost is used only when
         // CostPrice changed.
-        if ((newCost ?? (row.Changed("CostPrice") ? cost : null)) is { } cost2)
+        if ((newCost ?? (row.IsChanged("CostPrice") ? cost : null)) is { } cost2)
         {
             var error = UpdateStandardCostPrice(row.ProductId, cost2, null);
             if (error != null)
@@ -257,7 +257,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
         if (productIds.Count == 0)
             return result;
 
-        using var scope = Tokens.TokenContext.BeginScope(Token);
+        using var scope = Qualara.Core.Contract.Tokens.TokenContext.BeginScope(Token);
         var financial = Resolve<IFinancialProductApiServiceClient>();
         var pos = Resolve<IPosProductApiServiceClient>();
 

@@ -144,7 +144,7 @@ namespace Qualara.SyncTool.Common.Bulk
             return ApplyOneReporting(client, catalog, product).Error;
         }
 
-        protected override (string? Error, string? Applied) ApplyOneReporting(ProductBulkClient client, ProductBulkCatalog catalog, ProductRow product)
+        protected override (string? Error, string? Trail) ApplyOneReporting(ProductBulkClient client, ProductBulkCatalog catalog, ProductRow product)
         {
             // The delete call decides for itself whether a failed delete may fall back to
             // disabling, because usage can change between planning and applying.

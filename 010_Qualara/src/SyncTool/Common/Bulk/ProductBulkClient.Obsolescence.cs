@@ -12,11 +12,11 @@ public sealed partial class ProductBulkClient
 {
     // Paged requests page over a sort, so two pages of the same query must not
     // disagree about their order. Products are read in a stable order by id.
-    private Qualara.Inventory.Web.ServiceClients.GetProductPageRequest NewRequest(int offset, int count, int? organizationalUnitId = null)
+    private Qualara.Inventory.Web.ServiceClients.GetProductPageRequest NewRequest(int startIndex, int count, int? organizationalUnitId = null)
     {
         return new Qualara.Inventory.Web.ServiceClients.GetProductPageRequest
         {
-            Offset = offset,
+            Offset = startIndex,
             Count = count,
             OrganizationalUnitId = (organizationalUnitId ?? OrganizationalUnitId).ToOptional(),
             PropertiesToLoad = (ProductProperties.AttributeValues
@@ -209,6 +209,10 @@ public sealed partial class ProductBulkClient
 
         return already;
     }
+
+    /// <summary>A tag name as it is compared: trimmed, single-spaced and without case.</summary>
+    private static string StandardCase(string? name) =>
+        string.Join(' ', (name ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToUpperInvariant();
 
     // Names already taken are skipped rather than repeated, and the names
     // created are returned.

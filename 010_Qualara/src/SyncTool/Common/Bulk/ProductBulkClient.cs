@@ -58,7 +58,7 @@ namespace Qualara.SyncTool.Common.Bulk
             return null;
          }
 
-         var key = BulkCleanup.KeyOf(filter, token: null);
+         var key = BulkCleanup.KeyOf(filter, scope: null);
          // The cached list is reused only for the same filter key and only within
          // BulkCleanup.IdSetKeptFor; otherwise the whole funnel is re-queried and the cache
          // replaced.
@@ -76,7 +76,7 @@ namespace Qualara.SyncTool.Common.Bulk
          IProductApiServiceClient productClient = Resolve<IProductApiServiceClient>();
          // A one-row request carries the filter's criteria; each idsWhere call layers its own
          // narrowing on top of it and fetches the matching ids.
-         var request = NewRequest(skip: 0, take: 1);
+         var request = NewRequest(startIndex: 0, count: 1);
          filter.ApplyTo(request, catalog);
          HashSet<int> idsWhere(Action<ProductFilterModel> narrow, int? organizationalUnitId = null)
             => ProductIds(productClient, request, narrow, organizationalUnitId, cancellationToken);
@@ -89,14 +89,14 @@ namespace Qualara.SyncTool.Common.Bulk
 
          // The funnel: one line per match count, for the operator to read.
          var steps = new List<BulkCleanupStep>();
-         steps.Add(new BulkCleanupStep("BulkFunnelMatching", survivors.Count, null, AtOrAfterCutOff: false));
+         steps.Add(new BulkCleanupStep("BulkFunnelMatching", survivors.Count, null, Capped: false));
 
          var createdCutOff = BulkCleanup.CutOff(filter.CreatedYears, filter.CreatedBefore);
          if (createdCutOff.HasValue)
          {
             var before = createdCutOff.Value;
-            survivors.IntersectWith(idsWhere((model) => model.AddedDateFilter = BulkCleanup.Threshold.CreatedBefore(before).ToOptional()));
-            steps.Add(new BulkCleanupStep("BulkFunnelCreatedBefore", survivors.Count, before, AtOrAfterCutOff: false));
+            survivors.IntersectWith(idsWhere((model) => model.CreatedAt = BulkCleanup.CreatedBefore(before).ToOptional()));
+            steps.Add(new BulkCleanupStep("BulkFunnelCreatedBefore", survivors.Count, before, Capped: false));
          }
 
          var inactiveCutOff = BulkCleanup.CutOff(filter.InactiveYears, filter.InactiveSince);
@@ -106,9 +106,9 @@ namespace Qualara.SyncTool.Common.Bulk
             // A product with no stock movement since the cut-off is either dated before it or has
             // never moved at all, so the two queries are unioned; either alone would drop
             // never-used products.
-            var noStockSince = idsWhere((model) => model.LastStockDateFilter = BulkCleanup.Threshold.Before(since).ToOptional());
+            var noStockSince = idsWhere((model) => model.LastStockDateFilter = BulkCleanup.Before(since).ToOptional());
             noStockSince.UnionWith(idsWhere((model) => model.LastStockDateFilter = BulkCleanup.Never().ToOptional()));
-            var noSettlementSince = idsWhere((model) => model.LastSettlementDateFilter = BulkCleanup.Threshold.Before(since).ToOptional());
+            var noSettlementSince = idsWhere((model) => model.LastSettlementDateFilter = BulkCleanup.Before(since).ToOptional());
             noSettlementSince.UnionWith(idsWhere((model) => model.LastSettlementDateFilter = BulkCleanup.Never().ToOptional()));
 
             // Both the stock and the settlement condition must hold, so each union narrows the
@@ -125,10 +125,10 @@ namespace Qualara.SyncTool.Common.Bulk
             {
                var movementSince = new Action<ProductLastOperationDatesFilter>[]
                {
-                  (dates) => dates.LastSaleDateFrom = since,
-                  (dates) => dates.LastPurchaseDateFrom = since,
-                  (dates) => dates.LastTransferDateFrom = since,
-                  (dates) => dates.LastProductionDateFrom = since,
+                  (dates) => dates.LastSaleDateFilter = BulkCleanup.Since(since).ToOptional(),
+                  (dates) => dates.LastPurchaseDateFilter = BulkCleanup.Since(since).ToOptional(),
+                  (dates) => dates.LastRemovalDateFilter = BulkCleanup.Since(since).ToOptional(),
+                  (dates) => dates.LastAdditionDateFilter = BulkCleanup.Since(since).ToOptional(),
                };
 
                foreach (var movement in movementSince)
@@ -145,7 +145,7 @@ namespace Qualara.SyncTool.Common.Bulk
             // Movement is subtracted after the stock and settlement narrowing; the order of these
             // set operations does not change the result, only the step counts recorded below.
             survivors.ExceptWith(moved);
-            steps.Add(new BulkCleanupStep("BulkFunnelNoMovement", survivors.Count, since, AtOrAfterCutOff: false));
+            steps.Add(new BulkCleanupStep("BulkFunnelNoMovement", survivors.Count, since, Capped: false));
          }
 
          var unchangedCutOff = BulkCleanup.CutOff(filter.UnchangedYears, filter.UnchangedSince);
@@ -153,17 +153,17 @@ namespace Qualara.SyncTool.Common.Bulk
          {
             var since = unchangedCutOff.Value;
             // Products changed since the cut-off are removed, leaving those unchanged since.
-            var changed = idsWhere((model) => model.ChangedDateFilter = BulkCleanup.Threshold.Changed(since).ToOptional());
+            var changed = idsWhere((model) => model.ModifiedAfter = since.ToOptional());
             survivors.ExceptWith(changed);
-            steps.Add(new BulkCleanupStep("BulkFunnelUnchanged", survivors.Count, since, AtOrAfterCutOff: false));
+            steps.Add(new BulkCleanupStep("BulkFunnelUnchanged", survivors.Count, since, Capped: false));
          }
 
          if (filter.FractionalQuantity != BoolFilterOptions.Both)
          {
             var allowFractional = filter.FractionalQuantity == BoolFilterOptions.Yes;
-            (var eligible, var full) = FractionalQuantityMatches(survivors.OrderBy((it) => it).ToList(), allowFractional, limit: 100_000, progress, cancellationToken);
+            (var eligible, var full) = FractionalQuantityMatches(survivors.OrderBy((it) => it).ToList(), allowFractional, maxFound: 100_000, progress, cancellationToken);
             survivors.IntersectWith(eligible);
-            steps.Add(new BulkCleanupStep(allowFractional ? "BulkFunnelFractionalAllowed" : "BulkFunnelFractionalNotAllowed", survivors.Count, null, AtOrAfterCutOff: full));
+            steps.Add(new BulkCleanupStep(allowFractional ? "BulkFunnelFractionalAllowed" : "BulkFunnelFractionalNotAllowed", survivors.Count, null, Capped: full));
          }
 
          // Sorted ascending so the delete step walks ids in a stable order and the cached list
@@ -174,6 +174,17 @@ namespace Qualara.SyncTool.Common.Bulk
          _cleanupCache = (key, DateTime.UtcNow, cleared, funnel);
          LastCleanupFunnel = funnel;
          return cleared;
+      }
+
+      /// <summary>
+      /// The ids the request's filter matches after <paramref name="narrow"/> has added its criteria, in the given unit.
+      /// </summary>
+      private HashSet<int> ProductIds(IProductApiServiceClient productClient, GetProductPageRequest request, Action<ProductFilterModel> narrow, int? organizationalUnitId, CancellationToken cancellationToken)
+      {
+         cancellationToken.ThrowIfCancellationRequested();
+         var filter = BulkCleanup.FilterOf<ProductFilterModel>(request);
+         narrow(filter);
+         return productClient.GetProductIds(new GetProductIdsRequest { Filter = filter, OuId = (organizationalUnitId ?? OrganizationalUnitId).ToOptional() }).UnwrapValue().ToHashSet();
       }
 
 

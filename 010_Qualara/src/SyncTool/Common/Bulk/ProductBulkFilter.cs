@@ -95,6 +95,53 @@ namespace Qualara.SyncTool.Common.Bulk
         }
 
         /// <summary>
+        /// Puts the criteria that the server filters on into a page request; the cleanup constraints and the
+        /// fractional-quantity flag are applied by the id-set search instead. A forced scope narrows the chosen one.
+        /// </summary>
+        public void ApplyTo(GetProductPageRequest request, ProductBulkCatalog catalog)
+        {
+            static Optional<string> Pattern(string value) => string.IsNullOrWhiteSpace(value) ? null : value.Trim().ToOptional();
+            request.SearchPattern = Pattern(SearchText);
+            request.IdentifierPattern = Pattern(IdentifierPattern);
+            request.DisplayNamePattern = Pattern(DisplayNamePattern);
+            request.MainSupplierIdentifierPattern = Pattern(MainSupplierIdentifierPattern);
+            var categoryIds = ForcedCategoryIds == null ? CategoryIds
+                : CategoryIds.Count == 0 ? ForcedCategoryIds.ToList() : CategoryIds.Intersect(ForcedCategoryIds).ToList();
+            if (categoryIds.Count > 0 || ForcedCategoryIds != null)
+                request.CategoryIds = Optional.New<IList<int>>(categoryIds);
+            if (Kinds.Count > 0)
+                request.IncludeKind = Kinds.Select(it => (ProductKind)it).ToArray().ToOptional();
+            if (SearchTagIds.Count > 0)
+                request.SearchTagIds = Optional.New<IList<int>>(SearchTagIds.ToList());
+            if (CurrentSalesPriceTypeIds.Count > 0)
+                request.CurrentSalesPriceTypeIds = Optional.New<IList<int>>(CurrentSalesPriceTypeIds.ToList());
+            if (IntervalSalesPriceTypeId is { } intervalPriceType)
+            {
+                if (IntervalActiveNowOnly)
+                    request.CurrentSalesPriceTypeIds = Optional.New<IList<int>>(CurrentSalesPriceTypeIds.Append(intervalPriceType).Distinct().ToList());
+                else
+                    request.DefinedSalesPriceTypeIds = Optional.New<IList<int>>([intervalPriceType]);
+            }
+            if (LocationIds.Count > 0)
+                request.LocationIds = Optional.New<IList<int>>(LocationIds.ToList());
+            if (AttributeId is { } attributeId)
+                request.AttributeValueFilters = Optional.New<IList<InventoryAttributeValueFilter>>(
+                    [new InventoryAttributeValueFilter { InventoryAttributeId = attributeId, StringValuePattern = Pattern(AttributeValue) }]);
+            request.EnableStateOptions = (EnableState switch
+            {
+                BulkEnableState.Enabled => EnableStateOptions.Enabled,
+                BulkEnableState.Disabled => EnableStateOptions.Disabled,
+                _ => EnableStateOptions.All,
+            }).ToOptional();
+            request.PhasedOutOptions = PhasedOut.ToOptional();
+            request.HasImagesOrVariantsWithImagesOptions = HasImages.ToOptional();
+            if (ForcedCreatedByUserId is { } userId)
+                request.CreatedByUserIds = Optional.New<IList<int>>([userId]);
+            if (ForcedManufacturerActorId is { } manufacturerId)
+                request.ManufacturerActorIds = Optional.New<IList<int>>([manufacturerId]);
+        }
+
+        /// <summary>
         /// Cleanup constraints and the fractional-quantity flag make the search work on a set of
         /// ids rather than a plain query; any other criterion alone leaves this false.
         /// </summary>

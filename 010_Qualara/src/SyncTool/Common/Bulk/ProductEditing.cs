@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api;
 using System.Globalization;
 
 

@@ -79,7 +79,7 @@ public sealed class ProductImageCompressChange : ProductBulkChange
         // in parallel and keeping only the byte counts: the original is easily a few MB and
         // there are thousands of them, so nothing is held past its own probe.
         List<int> candidates = client.MediaItems(images.Values.SelectMany(it => it).Distinct().ToList(), cancellationToken).Values
-                                     .Where(it => it.MediaSourceKind == MediaSourceKind.Stored && CompressibleTypes.Contains(it.MimeType ?? string.Empty))
+                                     .Where(it => it.MediaSourceKind == MediaSourceKind.FileSystem && CompressibleTypes.Contains(it.MimeType ?? string.Empty))
                                      .Where(it => it.Size is not { } size || size >= (long)MinSizeKb * 1024)
                                      .Select(it => it.Id)
                                      .ToList();

@@ -387,6 +387,24 @@ namespace Qualara.Communication.Web.ServiceClients
                 throw;
             }
         }
+        public Task<Response<Unit>> SetIncomingEmailMessageSystemNoteAsync(SetIncomingEmailMessageSystemNoteCommand command)
+        {
+            var task = _httpSender.PostAsync<Response<Unit>>(command,"communication","incomingEmailMessage", "setIncomingEmailMessageSystemNote");
+            task.ConfigureAwait(false);
+            return task;
+        }
+        public Response<Unit> SetIncomingEmailMessageSystemNote(SetIncomingEmailMessageSystemNoteCommand command)
+        {
+            try
+            {
+                return _httpSender.Post<Response<Unit>>(command,"communication","incomingEmailMessage", "setIncomingEmailMessageSystemNote");
+            }
+            catch(Exception ex)
+            {
+                _log.Warn(ex.ToString());
+                throw;
+            }
+        }
 
         public Task<Response<SplitIncomingEmailMessageByPdfAttachmentsResult>> SplitIncomingEmailMessageByPdfAttachmentsAsync(SplitIncomingEmailMessageByPdfAttachmentsCommand command)
         {
