@@ -1,7 +1,8 @@
 // Stand-in for the point of sale's Windows start (018 Program.Main) on a machine without its web view: the same steps, in
 // the same order and with the same environment variables (POS_OU, POS_DATA, POS_SYNC_SERVER, POS_SYNC_KEY, POS_STORE_NAME,
-// POS_KIOSK, POS_APP=mobile, POS_GATEWAY, POS_TENANT, POS_CATALOG), with each window served by Blazor Server (BlazorHost)
-// and only the platform-neutral host services the code offers.
+// POS_APP=mobile or --mobile, POS_GATEWAY, POS_TENANT, POS_CATALOG), with each window served by Blazor Server (BlazorHost)
+// and only the platform-neutral host services the code offers. The setup is kept as 018 keeps it (WindowsSetup:
+// setup.json under the local application data folder, Misavia/OfflinePos; on Linux ~/.local/share or $XDG_DATA_HOME).
 // Start: dotnet run --project stubs/PosHost (then open http://127.0.0.1:5200/ in a browser; --urls to move it)
 using System.Globalization;
 using Microsoft.AspNetCore.Components;
@@ -62,6 +63,7 @@ public static class Program
             RunMobile(Without(args, "--mobile"));
             return;
         }
+
         // First run: the setup page comes before the device opens its files; POS_OU skips it.
         var presetUnit = Environment.GetEnvironmentVariable("POS_OU") is { Length: > 0 };
         var choice = presetUnit ? null : WindowsSetup.Load();

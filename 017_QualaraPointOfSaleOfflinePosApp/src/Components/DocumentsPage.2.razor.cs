@@ -118,7 +118,7 @@ public partial class DocumentsPage : ComponentBase {
 		if (_open?.Row.Id != id) { _copyAsked = false; _quoteCustomerTab = QuoteCustomerTab.None; _quoteEntries = null; _quoteStock = null; }
 		try {
 			_open = await Docs.GetAsync(Kind, id);
-			if (_open is not null) Trail.Here(new(PosPage.Documents, (PosMenu.Crumb(PosPage.Documents, Kind)?.Title + " " + _open.Row.Number).Trim(), id, null, Kind));
+			if (_open is not null) Trail.Here(new(PosPage.Documents, (PosMenu.Crumb(PosPage.Documents, Kind, "")?.Name + " " + _open.Row.Number).Trim(), id, null, Kind));
 			// For en bogført faktura hentes beholdningsreguleringen; fejler det, vises ingen.
 			if (_open is { IsBookedInvoice: true } && _stockAdjustment is null) { try { _stockAdjustment = await Docs.StockAdjustmentDifferenceAsync(id); } catch (Exception error) when (error is not OutOfMemoryException) { Errors.Log(error, nameof(OpenAsync)); _stockAdjustment = Array.Empty<StockAdjustmentRow>(); } }
 			// Afventer dokumentet godkendelse, hentes de salgsordrer, godkendelsen hører til.
@@ -178,7 +178,7 @@ public partial class DocumentsPage : ComponentBase {
 	/// A product missing from the catalogue throws InvalidOperationException. That case becomes
 	/// null, so the line can show without the value.
 	/// </summary>
-	private string? ProductName(int productId) { try { return Catalog.GetProduct(productId).Name; } catch (InvalidOperationException) { return null; } }
+	private string? ProductName(int productId) { try { return Catalog.GetProduct(productId, null).Name; } catch (InvalidOperationException) { return null; } }
 	private decimal? VatRate(int productId, int? variantId) { try { return Catalog.GetProduct(productId, variantId).Accounting.VatRate; } catch (InvalidOperationException) { return null; } }
 	private decimal? CostPrice(int productId, int? variantId) { try { var p = Catalog.GetProduct(productId, variantId); return p.VariantCostPrice ?? p.ProductCostPrice; } catch (InvalidOperationException) { return null; } }
 

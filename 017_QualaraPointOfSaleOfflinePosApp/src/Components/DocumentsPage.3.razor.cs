@@ -16,11 +16,11 @@ public partial class DocumentsPage : ComponentBase
     private static readonly (Qualara.Financial.Web.ServiceClients.BankPaymentKind Type, string Texts)[] PaymentKinds =
     [
         (Qualara.Financial.Web.ServiceClients.BankPaymentKind.None, Texts.K("Ingen")),
-        (Qualara.Financial.Web.ServiceClients.BankPaymentKind.BankAccount, Texts.K("Bankkonto")),
-        (Qualara.Financial.Web.ServiceClients.BankPaymentKind.Fik, Texts.K("FIK")),
+        (Qualara.Financial.Web.ServiceClients.BankPaymentKind.AccountNumber, Texts.K("Bankkonto")),
+        (Qualara.Financial.Web.ServiceClients.BankPaymentKind.FIK, Texts.K("FIK")),
         (Qualara.Financial.Web.ServiceClients.BankPaymentKind.Iban, Texts.K("IBAN")),
         (Qualara.Financial.Web.ServiceClients.BankPaymentKind.Cash, Texts.K("Kontant")),
-        (Qualara.Financial.Web.ServiceClients.BankPaymentKind.Manual, Texts.K("Manuel bankoverførsel")),
+        (Qualara.Financial.Web.ServiceClients.BankPaymentKind.ManualBankPayment, Texts.K("Manuel bankoverførsel")),
     ];
     private static readonly int[] FikCodes = [71, 73, 75, 1, 4, 15];
     private string UserName(int user) => _userNames.GetValueOrDefault(user);

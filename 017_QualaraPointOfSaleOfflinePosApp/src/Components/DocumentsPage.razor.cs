@@ -142,18 +142,18 @@ public partial class DocumentsPage : ComponentBase
         DocumentKind.Quotes =>
         [
             (DocumentFilter.Open, Texts.K("Åbne"),
-                OnStates("State", Documents.QuoteStateName(SalesOrderQuoteState.Created))),
+                OnStates("State", Documents.QuoteStateName(SalesOrderQuoteState.Draft))),
             (DocumentFilter.Done, Texts.K("Accepterede og kasserede"),
                 OnStates("State", Documents.QuoteStateName(SalesOrderQuoteState.Accepted),
                     Documents.QuoteStateName(SalesOrderQuoteState.Discarded),
-                    Documents.QuoteStateName(SalesOrderQuoteState.Converted))),
+                    Documents.QuoteStateName(SalesOrderQuoteState.OtherRevisionAccepted))),
             (DocumentFilter.All, Texts.K("Alle"), new GridState())
         ],
         DocumentKind.PurchaseInvoices =>
         [
             (DocumentFilter.Open, Texts.K("Til betaling"),
-                Remaining(OnStates("PurchaseInvoiceState", Documents.PurchaseStateName(PurchaseInvoiceState.Approved),
-                        Documents.PurchaseStateName(PurchaseInvoiceState.PartialCredited)),
+                Remaining(OnStates("PurchaseInvoiceState", Documents.PurchaseStateName(PurchaseInvoiceState.Booked),
+                        Documents.PurchaseStateName(PurchaseInvoiceState.PaymentInProgress)),
                     new GridFilter { From = 0.01M })),
             (DocumentFilter.Done, Texts.K("Betalte"),
                 Remaining(new GridState(),
@@ -163,12 +163,12 @@ public partial class DocumentsPage : ComponentBase
         DocumentKind.PurchaseOrders =>
         [
             (DocumentFilter.Open, Texts.K("Åbne"),
-                OnStates("PruchaseOrderState", Documents.PurchaseOrderStateName(PurchaseOrderState.Created),
-                    Documents.PurchaseOrderStateName(PurchaseOrderState.Exported),
-                    Documents.PurchaseOrderStateName(PurchaseOrderState.PartialDelivered))),
+                OnStates("PruchaseOrderState", Documents.PurchaseOrderStateName(PurchaseOrderState.Draft),
+                    Documents.PurchaseOrderStateName(PurchaseOrderState.PendingApproval),
+                    Documents.PurchaseOrderStateName(PurchaseOrderState.Ordered))),
             (DocumentFilter.Done, Texts.K("Afsluttede og kasserede"),
-                OnStates("PruchaseOrderState", Documents.PurchaseOrderStateName(PurchaseOrderState.Fulfilled),
-                    Documents.PurchaseOrderStateName(PurchaseOrderState.Cancelled))),
+                OnStates("PruchaseOrderState", Documents.PurchaseOrderStateName(PurchaseOrderState.Completed),
+                    Documents.PurchaseOrderStateName(PurchaseOrderState.Discarded))),
             (DocumentFilter.All, Texts.K("Alle"), new GridState())
         ],
         _ => throw ExhaustiveMatch.Failed(Kind),

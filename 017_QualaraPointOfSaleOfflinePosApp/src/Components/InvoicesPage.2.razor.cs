@@ -66,7 +66,7 @@ public partial class InvoicesPage
     {
         // For this account mode a machine that is not in stock must be confirmed first, so it is
         // held aside instead of being picked.
-        if (LineCode?.AccountMode == ActionCodeAccountMode.StockInstance2 && !found.InStock)
+        if (LineCode?.AccountMode == ActionCodeAccountMode.CostSelectedInstance && !found.InStock)
         {
             _machineConfirm = found.Instance;
             return;
@@ -476,7 +476,7 @@ public partial class InvoicesPage
             await InvoiceList.SendEmailAsync(invoice.Id, email);
             // The invoice is marked delivered only after the e-mail call returns; a failure in
             // either step goes to the e-mail dialog's own error, not the page error.
-            await MarkDeliveredAsync(invoice.Id, InvoiceDeliveredByKind.Email);
+            await MarkDeliveredAsync(invoice.Id, InvoiceDeliveredByKind.Emailed);
             _email = null;
             _message = T.Format("Faktura {0} er sendt til {1}", invoice.Identifier, email.To);
         }

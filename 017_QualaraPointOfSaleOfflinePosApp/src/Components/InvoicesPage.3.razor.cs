@@ -57,10 +57,8 @@ public partial class InvoicesPage
     // quantity and price; the rest need a product.
     private static bool FitsLine(ActionCodeInfo code, InvoiceLine line) => code.AccountMode switch
     {
-        Qualara.Financial.Web.ServiceClients.ActionCodeAccountMode.BookFromStockAndMakeOrder or Qualara.Financial.Web.ServiceClients.ActionCodeAccountMode.BookFromStock => line.InstanceId is not null,
-        Qualara.Financial.Web.ServiceClients.ActionCodeAccountMode.PartSale => line.Quantity > 0 && line.Price >= 0,
-        Qualara.Financial.Web.ServiceClients.ActionCodeAccountMode.PickedUpFromStock
-          or Qualara.Financial.Web.ServiceClients.ActionCodeAccountMode.BookToStock => line.ProductId is not null,
+        Qualara.Financial.Web.ServiceClients.ActionCodeAccountMode.CostRelatedInstance or Qualara.Financial.Web.ServiceClients.ActionCodeAccountMode.CostSelectedInstance => line.InstanceId is not null,
+        Qualara.Financial.Web.ServiceClients.ActionCodeAccountMode.PartSaleSelectedInstance => line.Quantity > 0 && line.Price >= 0,
         _ => line.ProductId is not null,
     };
 
@@ -84,7 +82,7 @@ public partial class InvoicesPage
             Number(_partSaleCost) is { } c && c >= 0 ? c :
             throw new InvalidOperationException(T["Kostprisen skal være et tal."]);
         await InvoiceList.ChangeLineAsync(invoice.Id, line.Id, decimalValue, price, discount, _linePublicNote ?? "", _lineInternalNote ?? "", _lineActionCodeId, _lineLocationId,
-            _lineMachine?.InstanceId, costPrice);
+            _lineMachine?.Id, costPrice);
     });
 
     private Task DeleteLineAsync() => ChangeLinesAsync((invoice, line) => InvoiceList.DeleteLineAsync(invoice.Id, line.Id));
@@ -240,7 +238,7 @@ public partial class InvoicesPage
         finally { _busy = false; }
     }
 
-    private InvoiceHeaderAccess HeaderAccess => Invoices.HeaderAccess(_open?.State ?? Qualara.Financial.Web.ServiceClients.InvoiceState.BeingCreated, Access.Permissions.ChangeBookedInvoice);
+    private InvoiceHeaderAccess HeaderAccess => Invoices.HeaderAccess(_open?.State ?? Qualara.Financial.Web.ServiceClients.InvoiceState.Draft, Access.Permissions.ChangeBookedInvoice);
 
     private async Task EditHeaderAsync(InvoiceHeader header)
     {
@@ -333,7 +331,7 @@ public partial class InvoicesPage
         _message = null;
         try
         {
-            await InvoiceList.SaveHeaderAsync(invoice.Id, detail.Header, header, invoice.State != Qualara.Financial.Web.ServiceClients.InvoiceState.BeingCreated);
+            await InvoiceList.SaveHeaderAsync(invoice.Id, detail.Header, header, invoice.State != Qualara.Financial.Web.ServiceClients.InvoiceState.Draft);
             _editHeader = null;
             _detail = await InvoiceList.DetailAsync(invoice.Id);
             _message = T.Format("Faktura {0} er gemt.", invoice.Identifier);

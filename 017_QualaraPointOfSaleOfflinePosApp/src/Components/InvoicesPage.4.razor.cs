@@ -145,7 +145,7 @@ public partial class InvoicesPage
                 // success text; the invoice is marked delivered only when it is null.
                 var where = await PrintRouter.PrintAsync(document, false);
                 _message = where ?? T.Format("Faktura {0} er sendt til printeren.", invoice.Identifier);
-                if (where is null) await MarkDeliveredAsync(invoice.Id, InvoiceDeliveredByKind.LocalPrint);
+                if (where is null) await MarkDeliveredAsync(invoice.Id, InvoiceDeliveredByKind.Printed);
             }
             else _preview = "data:application/pdf;base64," + Convert.ToBase64String(document.Pdf);
         }

@@ -43,13 +43,13 @@ public partial class InvoicesPage : ComponentBase {
                 _error = failure;
             } else if (_open.State == InvoiceState.BookingFailed) {
                 _error = T.Format("Sapera kunne ikke bogføre faktura {0} - den står som «Bogføring fejlede». Se fakturaen i Sapera.", invoice.Identifier);
-            } else if (_open.State is InvoiceState.Booking or InvoiceState.BookingQueued) {
+            } else if (_open.State is InvoiceState.AccountingBookingInProgress or InvoiceState.BookingStarted) {
                 _message = T.Format("Faktura {0} bogføres i Sapera.", invoice.Identifier);
             } else {
                 _message = T.Format("Faktura {0} er bogført", invoice.Identifier);
             }
             // Booked with money still to take: offer collecting it straight away.
-            if (failure is null && _open.State is InvoiceState.Booked or InvoiceState.Sent) {
+            if (failure is null && _open.State is InvoiceState.Booked or InvoiceState.PaymentInProgress) {
                 _detail = await InvoiceList.DetailAsync(invoice.Id);
                 if (_detail.HasUncollectedPayment) {
                     _confirmCollect = true;

@@ -142,8 +142,6 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             finally { _busy = false; }
         }
 
-        private string? _creditOriginalAppendix;
-
         /// <summary>
         /// Creates a credit note from the open invoice; Sapera creates it as a draft, which
         /// is then selected in the grid.

@@ -29,7 +29,7 @@ public partial class InvoicesPage
             await LoadAsync();
             // Look the new draft up by the returned id and Draft state after the reload; if it is
             // not listed, nothing is opened but the message is still shown.
-            if (_list?.Listed?.FirstOrDefault(x => x.Id == draftId && x.State == InvoiceState.Draft) is { } shown)
+            if (_list?.Listed?.FirstOrDefault(x => x.Id == draftId && x.State == Qualara.Financial.Web.ServiceClients.InvoiceState.Draft) is { } shown)
             {
                 await Open(shown);
             }

@@ -62,6 +62,7 @@ public partial class InvoicesPage : ComponentBase
 	/// something assigns it, and reading it before then yields null.
 	/// </summary>
 	private CreditNoteOptions _creditOptions = null!;
+	private bool _creditOriginalAppendix;
 	private DateTimeOffset? _creditDate;
 	private bool _confirmCreditAndNew; // Übernehmen & neu: wirklich verwerfen und etwas Neues bestellen?
 

@@ -25,8 +25,6 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
 /// </summary>
 public partial class SettingsDialog : ComponentBase
 {
-	const string SourceFile = @"E:\Git\offlinepos\PointOfSale\OfflinePos\App\Components\SettingsDialog.razor.cs";
-
 	[Inject] AppUpdates Updates { get; set; } = default!;
 	[Inject] RegisterAccess Access { get; set; } = default!;
 	[Inject] SaperaAgent Agent { get; set; } = default!;
@@ -154,7 +152,7 @@ public partial class SettingsDialog : ComponentBase
 			// On failure the page still shows the printers already known locally, with the error
 			// above them, instead of staying on the loading text.
 			_logical = LogicalPrinters.Known();
-			_printersError = Errors.Report(ex, "OnAfterRenderAsync", SourceFile);
+			_printersError = Errors.Report(ex, "OnAfterRenderAsync");
 		}
 		// Siden var allerede tegnet: tegn den igen med de hentede.
 		StateHasChanged();
@@ -176,7 +174,7 @@ public partial class SettingsDialog : ComponentBase
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
-			_printersError = Errors.Report(ex, "SetLogicalAsync", SourceFile);
+			_printersError = Errors.Report(ex, "SetLogicalAsync");
 		}
 		finally
 		{
@@ -201,7 +199,7 @@ public partial class SettingsDialog : ComponentBase
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
-			_a4Message = T.Format("Ingen IPP-printer svarede på {0}: {1}", _a4Address, Errors.Report(ex, "ConfigureA4Async", SourceFile));
+			_a4Message = T.Format("Ingen IPP-printer svarede på {0}: {1}", _a4Address, Errors.Report(ex, "ConfigureA4Async"));
 		}
 		finally
 		{
@@ -238,7 +236,7 @@ public partial class SettingsDialog : ComponentBase
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
-			Errors.Log(ex, "TogglePrintAfterSaleAsync", SourceFile);
+			Errors.Log(ex, "TogglePrintAfterSaleAsync");
 		}
 	}
 
@@ -318,7 +316,7 @@ public partial class SettingsDialog : ComponentBase
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
-			_printMessage = connector.Source?.Title + ": " + Errors.Report(ex, "FindAsync", SourceFile);
+			_printMessage = connector.Source?.Title + ": " + Errors.Report(ex, "FindAsync");
 			_printOk = false;
 		}
 	}
@@ -364,7 +362,7 @@ public partial class SettingsDialog : ComponentBase
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
 			_updateOk = false;
-			_updateMessage = Errors.Report(ex, "CheckForUpdateAsync", SourceFile);
+			_updateMessage = Errors.Report(ex, "CheckForUpdateAsync");
 		}
 		finally
 		{

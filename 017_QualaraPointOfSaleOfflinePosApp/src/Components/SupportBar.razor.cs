@@ -238,7 +238,7 @@ public class SupportBar : ComponentBase, IAsyncDisposable
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
-			Errors.Log(ex, nameof(Frame), "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\SupportBar.razor");
+			Errors.Log(ex, nameof(Frame));
 		}
 	}
 
@@ -264,7 +264,7 @@ public class SupportBar : ComponentBase, IAsyncDisposable
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
-			_error = Errors.Report(ex, nameof(AnswerAsync), "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\SupportBar.razor");
+			_error = Errors.Report(ex, nameof(AnswerAsync));
 		}
 	}
 
@@ -277,7 +277,7 @@ public class SupportBar : ComponentBase, IAsyncDisposable
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
-			_error = Errors.Report(ex, nameof(StopAsync), "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\SupportBar.razor");
+			_error = Errors.Report(ex, nameof(StopAsync));
 		}
 	}
 

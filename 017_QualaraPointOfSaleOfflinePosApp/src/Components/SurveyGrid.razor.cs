@@ -96,7 +96,7 @@ public class SurveyGrid : ComponentBase
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
-			Errors.Log(ex, nameof(OnInitializedAsync), "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\SurveyGrid.razor");
+			Errors.Log(ex, nameof(OnInitializedAsync));
 		}
 	}
 }

@@ -167,7 +167,7 @@ public class TerminalPaymentDialog : ComponentBase, IDisposable
 			// Any failure from the terminal call becomes a Failed result with the reported
 			// message, so the dialog always ends with a result and a Luk button instead of
 			// hanging.
-			_result = new TerminalResult(TerminalOutcome.Failed, null, null, Errors.Report(exception, "RunAsync", "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\TerminalPaymentDialog.razor"));
+			_result = new TerminalResult(TerminalOutcome.Failed, null, null, Errors.Report(exception, "RunAsync"));
 		}
 		// Only an approval closes on its own; other outcomes wait for staff to read them and act.
 		if (!_disposed && _result.Outcome == TerminalOutcome.Approved)

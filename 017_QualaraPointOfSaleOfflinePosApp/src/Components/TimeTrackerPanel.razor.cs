@@ -224,7 +224,7 @@ public class TimeTrackerPanel : ComponentBase, IDisposable
 		}
 		catch (Exception exception) when (exception is not OutOfMemoryException)
 		{
-			_error = Errors.Report(exception, "OnParametersSetAsync", "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\TimeTrackerPanel.razor");
+			_error = Errors.Report(exception, "OnParametersSetAsync");
 		}
 		// Set even after an error, so the panel leaves the loading text and shows the error with
 		// the start button.
@@ -256,7 +256,7 @@ public class TimeTrackerPanel : ComponentBase, IDisposable
 		}
 		catch (Exception exception) when (exception is not OutOfMemoryException)
 		{
-			_error = Errors.Report(exception, "OnTrackersChanged", "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\TimeTrackerPanel.razor");
+			_error = Errors.Report(exception, "OnTrackersChanged");
 		}
 		StateHasChanged();
 	});
@@ -310,7 +310,7 @@ public class TimeTrackerPanel : ComponentBase, IDisposable
 		}
 		catch (Exception exception) when (exception is not OutOfMemoryException)
 		{
-			_error = Errors.Report(exception, "RunAsync", "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\TimeTrackerPanel.razor");
+			_error = Errors.Report(exception, "RunAsync");
 		}
 		finally
 		{

@@ -231,7 +231,7 @@ public class UnsettledPage : ComponentBase
 				_list = Array.Empty<UnsettledActor>();
 			_error = ex is OfflineException
 				? T["Sapera kan ikke nås lige nu."]
-				: Errors.Report(ex, "LoadAsync", "E:\\Git\\cr_offlinepos\\PointOfSale\\OfflinePos\\App\\Components\\UnsettledPage.razor");
+				: Errors.Report(ex, "LoadAsync");
 		}
 		finally
 		{

@@ -17,7 +17,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online;
 
 public sealed partial class Invoices
 {
-    private async Task<DebtorCategoryPreferences> load(IAppContainer clients, int ouId, int id)
+    private static async Task<DebtorCategoryPreferences> load(IAppContainer clients, int ouId, int id)
     {
         var response = await clients.Resolve<IDebtorCategoryApiServiceAsyncClient>().GetActorDebtorPreferencesAsync(new GetActorDebtorPreferencesRequest
         {

@@ -33,23 +33,9 @@ public sealed partial class Invoices
         registerAccess.Session.CallAsync(async clients => (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
             .DiscardInvoiceAsync(new DiscardInvoiceCommand { InvoiceId = invoiceId })).UnwrapValue(), nameof(DiscardAsync));
 
-    /// <summary>Whether the booking behind the invoice may be deleted, read straight from Sapera.</summary>
-    public async Task<InvoiceBookingCheck> BookingCheckAsync(int invoiceId)
-        => await registerAccess.Session.CallAsync(async clients =>
-        {
-            var invoice = (await clients.Resolve<IInvoiceApiServiceAsyncClient>()
-                .GetInvoiceAsync(new() { Id = invoiceId, PropertiesToLoad = Optional.ToOptional(InvoiceProperties.SaleOrderBooking) })).UnwrapValue().GetValueOrDefault();
-            var booking = invoice?.SaleOrderBooking;
-            // An invoice that is missing, has no booking, or has a booking id of zero or less
-            // yields a check with a null answer, not false. Callers can tell "no booking" from
-            // "not allowed".
-            if (booking is null || booking.Id <= 0)
-                return new InvoiceBookingCheck(null);
-            // Any deletion check kind other than Allowed counts as not deletable.
-            var sales = (await clients.Resolve<IBookingApiServiceAsyncClient>()
-                .CheckIfBookingCanBeDeletedAsync(new() { Id = booking.Id })).UnwrapValue().BookingDeletionCheckKind == BookingDeletionCheckKind.Allowed;
-            return new InvoiceBookingCheck(sales);
-        }, nameof(BookingCheckAsync));
+    /// <summary>What must be settled before the invoice is booked, read straight from Sapera.</summary>
+    public Task<InvoiceBookingCheck> BookingCheckAsync(int invoiceId)
+        => registerAccess.Session.CallAsync(clients => CheckBookingAsync(clients, invoiceId), nameof(BookingCheckAsync));
 
     /// <summary>The order's operator and the list of operators to choose from, or null when
     /// the unit's setting to ask about the operator at invoicing is off, no operator is signed
@@ -113,15 +99,18 @@ public sealed partial class Invoices
         // Each missing list may be null and is then skipped. The result lists product rows first,
         // then variant rows, then instance rows.
         result.AddRange((missing.MissingProductAttributeItems ?? []).Select(it =>
-            new MissingAttributes(MissingAttributesOwner.Product, it.ProductId,
-                AttributeRows.From(it.LanguageInstances, it.IsUnconditionalInput, definitions))));
+            Missing(MissingAttributesOwner.Product, it, data.FirstOrDefault(item => item.ProductId == it.InventoryItemId))));
         result.AddRange((missing.MissingProductVariantAttributeItems ?? []).Select(it =>
-            new MissingAttributes(MissingAttributesOwner.Variant, it.ProductId,
-                AttributeRows.From(it.LanguageInstances, it.IsUnconditionalInput, definitions))));
+            Missing(MissingAttributesOwner.Variant, it, data.FirstOrDefault(item => item.VariantId == it.InventoryItemId))));
         result.AddRange((missing.MissingProductInstanceAttributeItems ?? []).Select(it =>
-            new MissingAttributes(MissingAttributesOwner.Instance, it.ProductId,
-                AttributeRows.From(it.LanguageInstances, it.IsUnconditionalInput, definitions))));
+            Missing(MissingAttributesOwner.Instance, it, data.FirstOrDefault(item => item.InstanceId == it.InventoryItemId))));
         return result;
+
+        // The owner's rows are the missing attributes' definitions, still without values; the
+        // name is the invoice line's.
+        MissingAttributes Missing(MissingAttributesOwner owner, MissingInventoryAttributesItem it, SalesItemInventoryData? line) =>
+            new(owner, it.InventoryItemId, line?.DisplayName ?? "",
+                AttributeRows.Build(null, definitions.Where(definition => it.MissingProductAttributeIds.Contains(definition.Id)), []));
     }
 
     /// <summary>Writes the changed attribute values through the owner's own update command,
@@ -132,7 +121,7 @@ public sealed partial class Invoices
         {
             // Only rows whose value differs from the original are sent. The comparison is done
             // against the fields that were loaded as missing.
-            var set = AttributeRows.Changes(missing.Fields, rows).Where(it => !it.Unchanged).Select(it => it.Row).ToList();
+            var set = AttributeRows.Changes(missing.Fields, rows).Where(it => !it.Cleared).Select(it => it.Row).ToList();
             // Nothing changed, nothing is written.
             if (set.Count == 0)
                 continue;

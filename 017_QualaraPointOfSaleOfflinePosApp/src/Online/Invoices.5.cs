@@ -55,85 +55,8 @@ public sealed partial class Invoices
     public async Task<string?> SendEanAsync(int invoiceId, string requisitionNumber,
         EanRequisites? before = null, EanRequisites? after = null)
     {
-        var result = await registerAccess.Session.CallAsync(async clients =>
-        {
-            var eanRequisitions = clients.Resolve<IInvoiceEanRequisitionsApiServiceAsyncClient>();
-            var settings = clients.Resolve<ISettingsApiServiceAsyncClient>();
-            var dbLocation = clients.Resolve<IInvoiceEanRequisitionDatabaseLocationApiServiceAsyncClient>();
-            var getResponse = await settings.GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
-            {
-                CategorySystemName = "InvoiceEanRequisitionCategory",
-                SettingSystemNames =
-                [
-                    "InvoiceEanRequisitionPurchaseOrderIdentifier",
-                    "InvoiceEanRequisitionPurchaseOrderRadioButton"
-                ],
-                LevelId = new LevelId { Id = 1, TypeSystemName = "OrganizationSystem" }
-            });
-            var databaseLocation = await dbLocation.GetInvoiceEanRequisitionDatabaseLocationAsync();
-            var valueMap = getResponse.UnwrapValue()
-                .ToDictionary(it => it.SettingDefinition.SystemName, it => it);
-            SettingValueOnly getSetting(string key)
-            {
-                // Both requested settings must come back. A missing one throws here instead of
-                // falling back to a default, because the identifier prefix and the required flag
-                // are taken from them.
-                return valueMap.GetValueOrDefault(key)
-                    ?? throw new InvalidOperationException($"Unknown setting key: {key}");
-            }
-
-            var purchaseOrderIdentifierSetting = getSetting("InvoiceEanRequisitionPurchaseOrderIdentifier");
-            var purchaseOrderRadioButtonSetting = getSetting("InvoiceEanRequisitionPurchaseOrderRadioButton");
-
-            var getInvoiceResponse = await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(
-                new GetInvoiceRequest
-                {
-                    Id = invoiceId,
-                    PropertiesToLoad = InvoiceProperties.Customer
-                });
-
-            var invoice = getInvoiceResponse.UnwrapValue().GetValueOrDefault()
-                          ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
-
-            var paymentMethod = invoice.PaymentModeOption?.PaymentMethod;
-
-            // A non-empty requisition number always means manual entry. Without one, the invoice
-            // option applies only when the payment method asks for it; otherwise the value stays
-            // null. The server then returns no code, and the null arm below reports this as a
-            // missing requisition number.
-            intext? purchaseOrderRadioButton = requisitionNumber is { Length: > 0 }
-                ? intext.Manual
-                : paymentMethod?.PurchaseOrderRadioButton == true
-                    ? intext.Invoice
-                    : null;
-
-            var request = new CreateInvoiceEanRequisitionCommand
-            {
-                InvoiceId = invoiceId,
-                PurchaseOrderIdentifier = requisitionNumber == "" ? null : requisitionNumber,
-                PurchaseOrderRadioButton = purchaseOrderRadioButton,
-                IdentifierRequired = purchaseOrderRadioButtonSetting.BoolValue ?? false,
-                IdentifierPrefix = paymentMethod?.PurchaseOrderIdentifier == true
-                    ? purchaseOrderIdentifierSetting.StringValue
-                    : null,
-                Billing = DatabaseBilling(paymentMethod?.Billing),
-                DatabaseLocation = databaseLocation.UnwrapValue(),
-                IdType = idType(paymentMethod?.Id),
-                NewBillings = after is null
-                    ? null
-                    : paymentMethod?.Id is { Length: >0 and <15 } paymentMethodId
-                        ? DatabaseRequisites(after, getMode(paymentMethodId))
-                        : null,
-                OldBillings = before is not null && !before.Equals(after)
-                    ? DatabaseRequisites(before, Texts.L("Fakturaen har tidligere været sendt til ikke-eksisterende EAN-nummer"))
-                    : null,
-                DelBilling = true
-            };
-
-            var response = await eanRequisitions.CreateInvoiceEanRequisitionAsync(request);
-
-            return response.UnwrapValue();
-        }, nameof(SendEanAsync));
+        var result = await registerAccess.Session.CallAsync(clients => UpdateEanRequisitesAsync(clients, invoiceId, requisitionNumber, before, after),
+            nameof(SendEanAsync));
 
         // The null arm comes after the catch-all for non-null codes, so it only handles a missing
         // result code. A new enum value that is not listed here throws instead of being shown as a
@@ -141,52 +64,19 @@ public sealed partial class Invoices
         return result switch
         {
             CreateInvoiceEanRequisitionResultCode.Success => null,
-            CreateInvoiceEanRequisitionResultCode.InvoiceNotBooked => Texts.L("Fakturaen er ikke bogført."),
-            CreateInvoiceEanRequisitionResultCode.MissingInvoicePaymentModeOption =>
+            CreateInvoiceEanRequisitionResultCode.InvoiceIsNotBooked => Texts.L("Fakturaen er ikke bogført."),
+            CreateInvoiceEanRequisitionResultCode.CustomerIsMissing =>
                 Texts.L("Kan ikke oprette EAN-afsendelse for en faktura uden kunde"),
-            CreateInvoiceEanRequisitionResultCode.MissingEan => Texts.L("EAN-nummer mangler"),
-            CreateInvoiceEanRequisitionResultCode.MissingIdentificationData => Texts.L("CVR mangler"),
-            CreateInvoiceEanRequisitionResultCode.InvalidIdentificationData =>
+            CreateInvoiceEanRequisitionResultCode.NoEan => Texts.L("EAN-nummer mangler"),
+            CreateInvoiceEanRequisitionResultCode.NoCvr => Texts.L("CVR mangler"),
+            CreateInvoiceEanRequisitionResultCode.InvalidEanRequisites =>
                 Texts.L("CVR er ugyldig på kunde eller anden betaler"),
-            CreateInvoiceEanRequisitionResultCode.InvoiceEanLookupOff =>
+            CreateInvoiceEanRequisitionResultCode.EanSendingDisabled =>
                 Texts.L("EAN-afsendelse er slået fra i Sapera"),
-            CreateInvoiceEanRequisitionResultCode.Error => Texts.L("Fejl ved oprettelse af EAN-faktura"),
+            CreateInvoiceEanRequisitionResultCode.NoItemsToExport => Texts.L("Fejl ved oprettelse af EAN-faktura"),
             { } code => throw ExhaustiveMatch.Failed(code),
             null => Texts.L("Rekvisitionsnummer er påkrævet for EAN-faktura")
         };
-
-        EanBilling? DatabaseBilling(PaymentMethod? option)
-        {
-            if (option == null) return null;
-            return new EanBilling(option.CustomerIdentification, option.CompanyIdentification,
-                option.CompanyBillingNumber, option.EanReference, option.Department);
-        }
-
-        EanRequisitesModel DatabaseRequisites(EanRequisites? it, string mode) => new(
-            Ean: it?.Ean,
-            Cvr: it?.Cvr,
-            Pnr: it?.Pnr,
-            CompanyNumber: it?.CompanyNumber,
-            Reference: it?.Reference,
-            IdType: idType(it?.PaymentMethodId),
-            Mode: mode);
-
-        EanIdTypeModel? idType(string? s) =>
-            s == null ? null :
-            s == EanPaymentType.IsCustomer ? EanIdTypeModel.IsCustomer :
-            s == EanPaymentType.IsOtherPayer ? EanIdTypeModel.IsOtherPayer :
-            s == EanPaymentType.IsAnotherCompany ? EanIdTypeModel.IsAnotherCompany : null;
-
-        // Maps the payment-method id recorded for a previous send to the note attached to the new
-        // billing. For invoice 42, "42" or "0" gives no note, "42i" or "id" means another
-        // customer, "42io" or "+id" means the payer, and "42ia" or "idd" means another company.
-        // Any other value throws, which aborts the whole EAN send.
-        string? getMode(string s) =>
-            new[] { invoiceId.ToString(), "0" }.Contains(s) ? null :
-            new[] { invoiceId.ToString() + "i", "id" }.Contains(s) ? Texts.L("Fakturaen har tidligere været sendt til anden kunde") :
-            new[] { invoiceId.ToString() + "io", "+id" }.Contains(s) ? Texts.L("Fakturaen har tidligere været sendt til betaler") :
-            new[] { invoiceId.ToString() + "ia", "idd" }.Contains(s) ? Texts.L("Fakturaen har tidligere været sendt til andet firma") :
-            throw new ArgumentOutOfRangeException();
     }
 
 
@@ -200,7 +90,7 @@ public sealed partial class Invoices
             var response = await invoices.GetInvoiceAsync(new GetInvoiceRequest
             {
                 Id = invoiceId,
-                PropertiesToLoad = InvoiceProperties.SalesData
+                PropertiesToLoad = InvoiceProperties.InvoiceItems
             });
             var invoice = response.UnwrapValue().GetValueOrDefault()
                           ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
@@ -221,7 +111,7 @@ public sealed partial class Invoices
                     {
                         Keys = batch.Select(it => new SalesItemFinancialDataKey
                         {
-                            ProductId = it.InventoryItemData!.ProductId!.Value,
+                            ProductId = it.InventoryItemData!.ProductId,
                             OrganizationalUnitId = invoice.OrganizationalUnitId,
                             CustomerActorId = invoice.Customer?.ActorId,
                             IsExemptVat = it.IsExemptVat,
@@ -335,7 +225,7 @@ public sealed partial class Invoices
         {
             InvoiceBookResultCode.Success => null,
             InvoiceBookResultCode.AlreadyBooked => Texts.L("Fakturaen er allerede bogført."),
-            InvoiceBookResultCode.PartsNotSold => Texts.L("Sapera kunne ikke bogføre fakturaen") + ": " +
+            InvoiceBookResultCode.PartSaleNotPossible => Texts.L("Sapera kunne ikke bogføre fakturaen") + ": " +
                                                   string.Join("; ",
                                                       (result.PartSaleErrors ?? [])
                                                       .Select(PartSaleError)),

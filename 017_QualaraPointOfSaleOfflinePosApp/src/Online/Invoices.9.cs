@@ -5,6 +5,7 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Emails;
 using Qualara.Core.Contract.Api.EavFields.Entities;
 using Qualara.Core.Contract.App;
+using Qualara.Core.Container;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store;
@@ -16,12 +17,12 @@ public sealed partial class Invoices
 {
     private sealed partial class CustomerSwitch
     {
-        public async Task<List<IModelUpdateContract<InvoiceModificationContext>>> CustomerSwitchUpdates(IQualaraAppContainer clients)
+        public async Task<List<IModelUpdateContract<InvoiceModificationContext>>> CustomerSwitchUpdates(IAppContainer clients)
         {
             var invoice = (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new GetInvoiceRequest
             {
                 Id = invoiceId,
-                PropertiesToLoad = Optional.ToOptional(InvoiceProperties.EavFields | InvoiceProperties.SalesChannel),
+                PropertiesToLoad = Optional.ToOptional(InvoiceProperties.InvoiceItems),
             })).UnwrapValue().GetValueOrDefault() ?? throw new InvalidOperationException(Texts.L("Fakturaen findes ikke længere i Sapera"));
             // Only drafts may change customer; anything else stops before any update is built.
             if (invoice.State != InvoiceState.Draft)
@@ -36,8 +37,8 @@ public sealed partial class Invoices
 
             // With no previous customer, oldDefaults stays null, so any price type set on the new
             // customer's defaults counts as a change.
-            var oldDefaults = invoice.Customer?.ActorId is { } oldId ? await Defaults(oldId) : null;
-            var defaults = await Defaults(customerId);
+            var oldDefaults = invoice.Customer?.ActorId is { } oldId ? await load(clients, ouId, oldId) : null;
+            var defaults = await load(clients, ouId, customerId);
             var defaultOu = 0;
             int? movedOu = null;
             if (defaults?.DefaultOrganizationalUnitId is { } defaultOuId)
@@ -127,14 +128,14 @@ public sealed partial class Invoices
                 },
                 Email = new Optional<string>{ Value = email?.Email?.Address },
                 Phone = new Optional<string>{ Value = customer.Phones?.FirstOrDefault()?.Phone?.Number },
-                Ean = new Optional<string>{ Value = ValuesOf("EAN") },
+                Ean = new Optional<string>{ Value = fieldValue(values, "EAN") },
             });
 
             // Lines keep invoice order, and only lines with a positive ProductId are repriced or
             // discounted.
             var ordered = invoice.InvoiceItems?.OrderBy(it => it.Order).ToList() ?? [];
             var inventoryItems = ordered.Where(it => it.InventoryItemData?.ProductId is > 0).ToList();
-            var fetchItems = inventoryItems.Where(NeedsFinancialData).ToList();
+            var fetchItems = inventoryItems.Where(it => resetsFinancialData(it, exemptChanged)).ToList();
             var itemFinancialData = new Dictionary<int, SalesItemFinancialData>();
             // Financial data is requested in chunks of 50 keys. Each response is paired with its
             // key by position.
@@ -142,15 +143,7 @@ public sealed partial class Invoices
             {
                 var response = await clients.Resolve<ISalesItemAccountingApiServiceAsyncClient>().GetSalesItemsFinancialDataAsync(new GetSalesItemsFinancialDataRequest
                 {
-                    Keys = chunk.Select(it => new SalesItemFinancialDataKey
-                    {
-                        SalesItemId = it.Id,
-                        MissingInSaleBehavior = MissingItemCalculationFinancialDataBehavior.UseDefaultValues,
-                        SaleOrganizationalUnitId = ouId,
-                        ProductId = it.InventoryItemData?.ProductId,
-                        CustomerCurrencyId = currencyId,
-                        EmployeeActorId = employeeId,
-                    }).ToList(),
+                    Keys = chunk.Select(it => financialDataKey(it, ouId, customerId, exemptVat)).ToList(),
                 });
                 // Zip pairs by position and stops at the shorter list. A chunk item with no result
                 // keeps its stored FinancialData.
@@ -200,28 +193,12 @@ public sealed partial class Invoices
                     ActorGroupIds = groups.Select(it => it.Group.Id).Distinct().ToList(),
                     DebtorCategorySystemName = category?.SystemName is { Length: > 0 } systemName ? Optional.ToOptional(systemName) : null,
                     CalculationDate = invoice.InvoiceDate ?? DateTimeOffset.Now,
-                    CalculationLines = rabatLines.Select(it => new DiscountCalculationLine
-                    {
-                        SalesItemId = it.Id,
-                        Quantity = it.Quantity,
-                        QuantityUnitId = it.QuantityUnit?.Id,
-                        Price = Optional.ToOptional(it.Price),
-                        CustomerIndication = it.CustomerIndication ?? CustomerIndication.Undefined,
-                        FinancialData = Optional.ToOptional(itemFinancialData.GetValueOrDefault(it.Id)),
-                        Product = it.InventoryItemData?.ProductId is > 0 and var p ? new() { Id = p } : null,
-                        SalesChannel = Optional.ToOptional(invoice.SalesChannel),
-                        BaseDiscount = new()
-                        {
-                            Kind = it.CalculatedDiscount?.Kind ?? DiscountAmountKind.Percent,
-                            Amount = it.CalculatedDiscount?.Amount ?? 0m,
-                            Expression = it.CalculatedDiscount?.Expression,
-                        },
-                    }).ToList(),
+                    CalculationLines = rabatLines.Select(it => discountLine(it, prices)).ToList(),
                 })).UnwrapValue();
-                // Results are matched to rabatLines by position. Lines with an UnknownCurrency
+                // Results are matched to rabatLines by position. Lines with an Unknown
                 // result keep their current discount.
                 foreach (var (item, d) in rabatLines.Zip(calc.Lines ?? []))
-                    if (d.AmountKind != DiscountAmountKind.UnknownCurrency)
+                    if (d.AmountKind != DiscountAmountKind.Unknown)
                         discounts[item.Id] = d;
             }
 
@@ -317,7 +294,7 @@ public sealed partial class Invoices
                 invoiceChange.CustomerReferenceNumber = new Optional<string> { Value = reference };
             // The requisition number is always written. A blank value clears the old customer's
             // value.
-            invoiceChange.RequisitionNumber = new Optional<string> { Value = Blank(ValuesOf("RequisitionNumber")) };
+            invoiceChange.RequisitionNumber = new Optional<string> { Value = Blank(fieldValue(values, "RequisitionNumber")) };
 
             if (defaults?.PaymentTerm is { } term)
             {

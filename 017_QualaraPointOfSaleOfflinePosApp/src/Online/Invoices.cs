@@ -67,11 +67,7 @@ public sealed partial class Invoices
 
     /// <summary>Faktura, linjer og den gyldige bogføringstilstand.</summary>
     public Task<InvoiceDetail> DetailAsync(int invoiceId)
-        => registerAccess.Session.CallAsync(clients => InvoiceDetails.LoadAsync(
-            clients.Resolve<IInvoiceApiServiceAsyncClient>(),
-            invoiceId,
-            new MutationTimestampReader(),
-            ProductInfo), "DetailAsync");
+        => registerAccess.Session.CallAsync(clients => InvoiceDetails.LoadAsync(clients, invoiceId), "DetailAsync");
 
     /// <summary>
     ///     Sætter fakturaen tilbage til kladde. Sapera afviser det, hvis tilstanden ikke tillader det.
@@ -84,51 +80,8 @@ public sealed partial class Invoices
     /// <summary>
     ///     Gemmer ændrede overskriftsfelter atomisk hos Sapera.
     /// </summary>
-    public async Task SaveHeaderAsync(int invoiceId, InvoiceHeader before, InvoiceHeader after, bool booked = false)
-    {
-        // Format, state and heading formatting travel in the same request as the date, bank
-        // account, contact and greeting. Sapera then applies the header as one change.
-        var updates = new IModelUpdateContract<InvoiceModificationContext>[]
-        {
-            new ChangeInvoiceFormatUpdate
-            {
-                // The converter name is derived from the new format, so the two cannot disagree.
-                NewFormat = (FormatType)after.Format,
-                ConvertorName = InvoiceApi.ConvertorNameForFormat((FormatType)after.Format)
-            },
-            new ChangeInvoiceStateUpdate { NewState = (InvoiceState)after.Status, BookedStatus = false },
-            new ChangeInvoiceHeadingFormattingUpdate
-            {
-                PrintableInformationHeadlineTitleId = MutationTimestampsExtensions.RequireTimestamp(before.HeadingTitleId).PartId,
-                PrintableInformationHeadlineIntroductionId = MutationTimestampsExtensions.RequireTimestamp(before.HeadingIntroductionId).PartId,
-                AlignPrintableInformationHeadlineElements = after.ElementsAligned
-            }
-        };
-
-        // The Change flags are always true, so bank account, contact person and greeting are
-        // overwritten every time. A null contact in the new header is sent as null.
-        var result = await registerAccess.Session.CallAsync(async clients =>
-            (await clients.Resolve<IInvoiceApiServiceAsyncClient>().PatchInvoiceAsync(new PatchInvoiceRequest
-            {
-                Ids = new[] { invoiceId },
-                ValueModificationType = ValueModificationType.FromUser,
-                NewInvoiceDate = after.Date,
-                ChangeBankInformation = true,
-                NewCompanyBankAccountingAccountId = after.AccountId,
-                ChangeContactPerson = true,
-                NewContactPerson = ToContactPerson(after.Contact),
-                ChangeGreetingFormula = true,
-                ChangedGreetingFormula = after.Greeting,
-                Updates = updates
-            })).UnwrapValue(), "SaveHeaderAsync");
-
-        // The patch can return a failing result code without throwing. Any code other than Ok is
-        // raised, so the caller never treats an unsaved header as saved.
-        if (result.Code != UpdateInvoiceResultCode.Success)
-        {
-            throw new InvalidOperationException(Texts.LF("Sapera gemte ikke fakturaen: {0}", result.Code));
-        }
-    }
+    public Task SaveHeaderAsync(int invoiceId, InvoiceHeader before, InvoiceHeader after, bool booked = false)
+        => SaveHeaderAsync(before, after, invoiceId, booked);
 
     public async Task<IReadOnlyList<InvoiceContact>> ContactPersonsAsync(int customerId)
         => await registerAccess.Session.CallAsync<IReadOnlyList<InvoiceContact>>(async clients =>
@@ -140,7 +93,22 @@ public sealed partial class Invoices
             })).UnwrapValue().FirstOrDefault();
             // Missing contacts and contacts without a full name are left out. A customer that does
             // not exist gives an empty list.
-            return (customer?.Contacts ?? new List<ContactPerson>()).Select(Contact).Where(it => it is not null).Cast<InvoiceContact>().ToList();
+            // The contacts are the customer's "Kontaktpersoner" relations; their names are read
+            // from the related actors.
+            var contactIds = (customer?.Relations ?? new List<ActorRelation>())
+                .Where(it => it.RelationType?.SystemName == "Kontaktpersoner" && it.RightActorId != customerId)
+                .Select(it => it.RightActorId).Distinct().ToList();
+            var contacts = contactIds.Count == 0 ? new List<Actor>() : (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new GetActorsRequest
+            {
+                Ids = contactIds.ToOptional<IList<int>>(),
+                PropertiesToLoad = ActorProperties.FieldSet
+            })).UnwrapValue().ToList();
+            return contacts.Select(it => Contact(new ContactPerson
+                {
+                    ActorId = it.Id,
+                    FullName = it.OrganizationFieldset?.OrganizationName is { Length: > 0 } name ? name : $"{it.PersonFieldset?.FirstName} {it.PersonFieldset?.LastName}".Trim()
+                }))
+                .Where(it => it is not null).Cast<InvoiceContact>().ToList();
         }, "ContactPersonsAsync");
 
     /// <summary>Betaleren og navnet på dens salgsprisprofil ; null, når aktøren ikke er kunde.</summary>
@@ -149,25 +117,26 @@ public sealed partial class Invoices
         var actor = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsAsync(new GetActorsRequest
         {
             Ids = new List<int> { payerId }.ToOptional<IList<int>>(),
-            PropertiesToLoad = ActorProperties.None | ActorProperties.Roles
+            PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.Roles
         })).UnwrapValue().FirstOrDefault();
         // Only an actor with customer data becomes a customer. Any other actor, or no actor,
         // yields null.
-        var customer = actor?.Customer is null ? null : new CustomerDescriptor
+        var customer = actor?.CustomerFieldset is null ? null : new CustomerDescriptor
         {
             ActorId = actor.Id,
-            RegistrationNumber = actor.RegistrationNumber,
-            Name = actor.OwnerName ?? actor.DisplayName
+            OrganizationIdentifier = actor.OrganizationFieldset?.OrganizationalIdentifier,
+            FullName = actor.OrganizationFieldset?.OrganizationName ?? actor.ActorText
         };
-        // PriceId er kundens prisprofil. Navnet slås også op, så kassen kan vise den uden ID.
-        var priceTypeId = actor?.Customer?.PriceId;
+        // Kundens standardsalgspristype er kundens prisprofil. Navnet slås også op, så kassen kan vise den uden ID.
+        var priceTypeId = customer is null ? null : (await clients.Resolve<IDebtorCategoryApiServiceAsyncClient>().GetActorDebtorPreferencesAsync(
+            new GetActorDebtorPreferencesRequest { ActorId = payerId })).UnwrapValue().GetValueOrDefault()?.DefaultSalesPriceTypeId;
         string? priceTypeName = null;
         // The price type name is looked up only when the customer has a price ID. A price type
         // that is not found leaves the name null.
         if (priceTypeId is { } id)
         {
             priceTypeName = (await clients.Resolve<ISalesPriceTypeApiServiceAsyncClient>().GetSalesPriceTypesAsync(
-                new GetSalesPriceTypesRequest { Ids = new[] { id }.ToOptional() })).UnwrapValue()
+                new GetSalesPriceTypesRequest { Ids = new[] { id }.ToOptional<IList<int>>() })).UnwrapValue()
                 .FirstOrDefault()?.DisplayName;
         }
         return (customer, priceTypeName);
@@ -209,56 +178,17 @@ public sealed partial class Invoices
     /// </summary>
     public async Task<string?> ChangeCustomerAsync(int invoiceId, int customerId, int? addressId = null)
     {
-        InvoiceHeader final = null!;
-        string? note = null;
-        // The header is loaded and the update list built in one session call, then patched in a
-        // second call. The captured final header is reused there so that the request carries the
-        // same header the updates were built from.
-        var updates = await registerAccess.Session.CallAsync(async clients =>
-        {
-            final = await InvoiceDetails.InvoiceHeaderAsync(clients, invoiceId, null, withCustomerAddress: false);
-            (var customer, final.SalesPriceTypeName) = await PayerAsync(clients, customerId);
-            // A non-customer payer leaves no price type ID. A customer keeps the loaded ID until
-            // the address branch below decides it.
-            final.SalesPriceTypeId = customer is null ? null : final.SalesPriceTypeId;
-            if (customer is not null)
-            {
-                final.Customer = customer;
-                if (addressId is { } id)
-                {
-                    final.CustomerAddresses = await LoadCustomerAddressesAsync(clients, customerId);
-                    // An address ID that does not belong to the new customer is dropped to null
-                    // rather than sent, so the invoice never points at another actor's address.
-                    final.CustomerAddressId = final.CustomerAddresses.Any(it => it.ActorAddressId == id) ? id : null;
-                }
-                else
-                {
-                    var addresses = await LoadCustomerAddressesAsync(clients, customerId);
-                    final.CustomerAddresses = addresses;
-                    // Without a requested address, the customer's stored address that equals the
-                    // invoice's delivery address is chosen. No equal address leaves the invoice
-                    // without an address and returns the note to the user.
-                    var match = addresses.FirstOrDefault(it => it.IsEqual(final.DeliveryAddress));
-                    final.CustomerAddressId = match?.ActorAddressId;
-                    if (match is null)
-                    {
-                        note = Texts.L("Faktura som er erklært som starttegner og er adresseret til selskaberne er uden adresse ifølge SKAT.");
-                    }
-                    final.SalesPriceTypeId = match?.AreaId ?? customer.AddressId;
-                }
-            }
-            var request = InvoiceApi.BuildUpdateRequest(invoiceId, final);
-            return request.Updates.ToList<IModelUpdateContract<InvoiceModificationContext>>();
-        }, "ChangeCustomerAsync");
+        var change = new CustomerSwitch(invoiceId, customerId, addressId);
+        var updates = await registerAccess.Session.CallAsync(clients => change.CustomerSwitchUpdates(clients), "ChangeCustomerAsync");
         var result = await registerAccess.Session.CallAsync(async clients
-            => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().PatchInvoiceAsync(InvoiceApi.BuildUpdateRequest(invoiceId, final, updates)))
+            => (await clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceCommand { EntityId = invoiceId, ModelUpdates = updates }))
                 .UnwrapValue(), "ChangeCustomerAsync");
         if (result.Code != UpdateInvoiceResultCode.Success)
         {
             throw new InvalidOperationException(Texts.LF("Sapera gemte ikke fakturaen: {0}", result.Code));
         }
 
-        return note;
+        return change.note;
     }
 
     /// <summary>
@@ -351,7 +281,7 @@ public sealed partial class Invoices
                     })).UnwrapValue().Lines?.FirstOrDefault();
                 // A kind of None means no discount applies. The line is then sent without a
                 // calculated discount model.
-                if (result is { AmountKind: not DiscountAmountKind.None })
+                if (result is { AmountKind: not DiscountAmountKind.NoDiscountsFound })
                 {
                     calculatedDiscount = new SaleItemCalculatedDiscountModel
                     {
@@ -401,53 +331,13 @@ public sealed partial class Invoices
 
     /// <summary>Linjeændringer, der prisfastsætter fakturaens linjer, når kostpriser bruges.</summary>
     private async Task<IReadOnlyList<IModelUpdateContract<InvoiceModificationContext>>> CostPriceLinesAsync(int invoiceId, bool useCostPrices)
-        => await registerAccess.Session.CallAsync(clients => InvoiceCostPricing.LinesAsync(
-            clients.Resolve<IInvoiceApiServiceAsyncClient>(),
-            clients.Resolve<ISalesItemAccountingApiServiceAsyncClient>(),
-            clients.Resolve<IAccountingTransactionApiServiceAsyncClient>(),
-            clients.Resolve<IProductStockDataApiServiceAsyncClient>(),
-            clients.Resolve<IInventoryApiServiceAsyncClient>(),
-            invoiceId, useCostPrices), "CostPriceLinesAsync");
+        => await registerAccess.Session.CallAsync(clients => resetPrices(clients, invoiceId, useCostPrices), "CostPriceLinesAsync");
 
     /// <summary>Listepris for en eksisterende linje ; null når linjen ikke kan prises.</summary>
-    private static async Task<decimal?> ResetPriceAsync(IAppContainer clients, int ouId, InvoiceItem item, bool useCostPrices,
+    private static Task<decimal?> ResetPriceAsync(IAppContainer clients, int ouId, InvoiceItem item, bool useCostPrices,
         bool exemptVat, int? priceTypeId, decimal vatRate)
-    {
-        var financial = new SalesItemFinancialDataKey
-        {
-            ProductId = item.ProductId,
-            OrganizationalUnitId = ouId,
-            IsExemptVat = exemptVat,
-            IsUsed = item.IsUsed.GetValueOrDefault(),
-            ForceSaleAsNew = item.ForceSaleAsNew ?? false,
-            IsProductInstancePurchase = item.IsProductInstancePurchase ?? false
-        };
-        // The deal type is fetched from Sapera only when cost prices are not used.
-        if (!useCostPrices)
-        {
-            financial.DealType = (await clients.Resolve<ISalesItemAccountingApiServiceAsyncClient>().GetSalesItemsFinancialDataAsync(
-                new GetSalesItemsFinancialDataRequest { Keys = new[] { financial } })).UnwrapValue().FirstOrDefault()?.GetValueOrDefault()?.DealType;
-        }
-        // The list price is looked up without a variant. The deal type read above is set on the
-        // key but does not enter the price lookup.
-        return await ListPriceAsync(clients, ouId, priceTypeId, item.ProductId, null);
-    }
+        => UnitPriceForItemAsync(clients, item, ouId, priceTypeId, useCostPrices, exemptVat, vatRate);
 
-    private static async Task<decimal?> ListPriceAsync(IAppContainer clients, int ouId, int? priceTypeId, int productId, int? variantId)
-    {
-        var price = await clients.Resolve<ISalesListPriceCalculationApiServiceAsyncClient>().GetSalesListPriceAsync(
-            new GetSalesListPriceRequest
-            {
-                OrganizationalUnitId = ouId,
-                PriceTypeId = priceTypeId ?? ListPriceDefaultPriceTypeId(clients, ouId),
-                ProductId = productId,
-                VariantId = variantId,
-                SalesAmount = null,
-                FromDate = null,
-                ToDate = null
-            });
-        // Any execution result other than 0 is read as "no price" and gives null, not an
-        // exception.
-        return price.ExecutionResult == 0 ? price.Price : null;
-    }
+    private static Task<decimal?> ListPriceAsync(IAppContainer clients, int ouId, int? priceTypeId, int productId, int? variantId)
+        => ResolveSalesItemPriceAsync(clients, ouId, priceTypeId, productId, variantId);
 }

@@ -10,8 +10,6 @@ using Qualara.SyncTool.Sync.BaseClasses;
 using CsvHelper;
 using CsvHelper.Configuration;
 using Microsoft.Data.SqlClient;
-using MethodStep = Qualara.SyncTool.Sync.MethodStep;
-using ActionStep = Qualara.SyncTool.Sync.ActionStep;
 
 namespace Qualara.SyncTool.Ai
 {

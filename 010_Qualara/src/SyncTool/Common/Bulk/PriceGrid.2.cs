@@ -139,7 +139,7 @@ namespace Qualara.SyncTool.Common.Bulk
 
                         var fact = facts.GetValueOrDefault(variant.ProductId);
                         var costAutoUpdated = fact?.Costs?.IsAutoUpdated ?? false;
-                        // A variant with no cost entry gets a null cost rather
+                        // A variant with no cost entry gets a null standard and FIFO cost rather
                         // than the product's.
                         var cost = fact is not null && fact.Facts?.VariantCosts.TryGetValue(variant.Id, out var costs) == true
                             ? costs
@@ -169,7 +169,7 @@ namespace Qualara.SyncTool.Common.Bulk
                             own ? intervalLine?.Amount : parent?.Interval,
                             own ? intervalLine?.IsApplicable : parent?.IntervalApplicable,
                             usesProductPrices: !own)
-                            .WithFacts(cost.Cost, null, costAutoUpdated, parent?.VatRate, compare, null));
+                            .WithFacts(costAutoUpdated ? cost.Cost : cost.Stock, costAutoUpdated ? cost.Stock : null, costAutoUpdated, parent?.VatRate, compare, null));
                     }
                 }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
@@ -402,37 +403,35 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
         var priceTypes = CurrentOrdinalPriceTypes(ids, cancellationToken);
         var disabled = Disabled(ids, cancellationToken);
 
-        return entries.Select(it => new ProductEditRow(
-                it.Id,
-                it.Identifier,
-                it.DisplayName,
-                it.Description,
-                it.GlobalTradeItemNumber,
-                it.FirstBarCode,
-                !(it.AllowFractionalQuantity?.Value == true),
-                it.ProductCategory?.Id,
-                it.ProductCategory?.Name,
-                it.Manufacturer?.Id,
-                it.Manufacturer?.Number,
-                it.Supplier?.Id,
-                it.Supplier?.Number,
-                it.Warehouse?.Id,
-                it.DefaultSalesInvoiceVatKey?.Name,
-                rules.IsActive(it.Enable),
-                disabled.Contains(it.Id),
-                it.SearchTags?.Select(tag => tag.Id).ToList() ?? [],
-                it.CostOnline?.Value,
-                it.StockCountOnline?.Value ?? 0,
-                prices.TryGetValue(it.Id, out var live) ? live.AmountInclVat : it.CurrentSalesPriceWithoutVatOnline?.Value,
-                prices.TryGetValue(it.Id, out var liveNet) ? liveNet.AmountNet : it.CurrentSalesPriceOnline?.Value,
-                it.SalesPriceVatRate?.Value,
-                isVatKnown,
-                it.ProductVariant?.Dimension1Value?.DisplayName,
-                it.ProductVariant?.Dimension2Value?.DisplayName,
-                it.ProductVariant?.Dimension3Value?.DisplayName,
-                it.ProductVariant?.Dimension4Value?.DisplayName,
-                priceTypes.TryGetValue(it.Id, out var typeId) ? typeId : default(int?),
-                it.CatalogItemUrl?.Value))
+        return entries.Select(it =>
+            {
+                // The sheet's cells, under the keys that SaveEdit reads back.
+                var product = it.Product;
+                var original = new Dictionary<string, string>
+                {
+                    ["DisplayName"] = product.DisplayName ?? string.Empty,
+                    ["Description"] = product.Description ?? string.Empty,
+                    ["Ean"] = product.GlobalTradeItemNumber ?? string.Empty,
+                    ["Category"] = product.CategoryId.ToString(CultureInfo.InvariantCulture),
+                    ["Fractional"] = product.IsFractionalQuantityAllowed ? "true" : "false",
+                    ["SearchTags"] = string.Join(",", (it.SearchTags?.Value ?? product.SearchTags ?? []).Select(tag => tag.Id)),
+                    ["Manufacturer"] = product.Manufacturer?.Identifier ?? string.Empty,
+                    ["Height"] = ProductEditing.Centimeters(product.Height) ?? string.Empty,
+                    ["Width"] = ProductEditing.Centimeters(product.Width) ?? string.Empty,
+                    ["Length"] = ProductEditing.Centimeters(product.Length) ?? string.Empty,
+                    ["Weight"] = ProductEditing.Kilograms(product.Weight) ?? string.Empty,
+                    ["SeoTitle"] = product.SeoProperties?.Title ?? string.Empty,
+                    ["SeoDescription"] = product.SeoProperties?.Description ?? string.Empty,
+                    ["SeoKeywords"] = product.SeoProperties?.Keywords ?? string.Empty,
+                    ["CostPrice"] = ProductEditing.Money(ProductRow.From(it, catalog, OrganizationalUnitId).StandardCostPrice),
+                    ["SalesPrice"] = ProductEditing.Money(prices.TryGetValue(product.Id, out var live) ? live.SalesPrice : it.CurrentSalesPrice?.Value?.SalesPrice),
+                };
+                var images = (product.ProductImages ?? []).OrderBy(image => image.Order)
+                    .Select(image => new ProductImageRef(image.Id, image.MediaItemId, image.IsPrimary)).ToList();
+                return new ProductEditRow(product.Id, product.Identifier, original,
+                    priceTypes.TryGetValue(product.Id, out var typeId) ? typeId : default(int?),
+                    it.SalesPriceVatRate?.Value, isVatKnown, images.Count, !disabled.Contains(product.Id), images);
+            })
             .OrderBy(it => it.Identifier, StringComparer.CurrentCultureIgnoreCase)
             .ToList();
     }

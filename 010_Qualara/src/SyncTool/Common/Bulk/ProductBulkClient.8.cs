@@ -14,6 +14,18 @@ namespace Qualara.SyncTool.Common.Bulk;
 /// </summary>
 public sealed partial class ProductBulkClient : IThrottledBulkClient
 {
+    /// <summary>
+    /// Deletes the product; one the server keeps because it is in use is switched off instead.
+    /// </summary>
+    private (bool Deleted, bool KeptInUse, string? Error) DeleteOrDisable(int productId, Func<string, string> text)
+    {
+        var (deleted, inUse, failure) = DeleteProduct(productId, text);
+        if (deleted || !inUse)
+            return (deleted, false, failure);
+        var disabled = Update(productId, new List<IModelUpdateContract<ProductUpdateModel>> { new DisableProductModelUpdate() });
+        return (false, disabled == null, disabled);
+    }
+
     /// <summary>Save the edit section of one product.</summary>
     public string SaveEdit(ProductEditRow row, CreateLayout layout, ProductBulkCatalog catalog,
         CreateRules rules, Func<string, string> text, CancellationToken cancellationToken)
