@@ -81,8 +81,13 @@ public partial class InvoicesPage
         decimal? costPrice = _partSaleCost is null || _partSaleCost.Trim() == "" ? null :
             Number(_partSaleCost) is { } c && c >= 0 ? c :
             throw new InvalidOperationException(T["Kostprisen skal være et tal."]);
-        await InvoiceList.ChangeLineAsync(invoice.Id, line.Id, decimalValue, price, discount, _linePublicNote ?? "", _lineInternalNote ?? "", _lineActionCodeId, _lineLocationId,
-            _lineMachine?.Id, costPrice);
+        await InvoiceList.SaveLineAsync(invoice.Id, line, decimalValue, price, discount, _linePublicNote ?? "", _lineInternalNote ?? "",
+            _lineLocations.FirstOrDefault(it => it.Id == _lineLocationId));
+        // The action code, its machine and part-sale cost price go through their own update, sent
+        // only when one of them changed.
+        if (_lineActionCodeId != line.ActionCodeId || _lineMachine?.Id != line.CostInstanceId || costPrice != line.CostPrice)
+            await InvoiceList.SetLineActionCodeAsync(invoice.Id, line, LineCode, _detail!.Header.OrganizationalUnitId, _detail.Header.IsExemptVat,
+                _lineMachine?.Id, costPrice);
     });
 
     private Task DeleteLineAsync() => ChangeLinesAsync((invoice, line) => InvoiceList.DeleteLineAsync(invoice.Id, line.Id));
@@ -179,15 +184,10 @@ public partial class InvoicesPage
         {
             if (_open is { } invoice && _editLine is { } line && _detail is { } detail)
             {
-                // A line can only swap with its neighbour under the same parent, at position plus
-                // step. At the first or last position there is no neighbour, so nothing is sent.
-                var sibling = detail.Lines.Where(row => row.Parent == line.Parent && row.Position == line.Position + step).FirstOrDefault();
-                if (sibling is not null)
-                {
-                    await InvoiceList.MoveLineAsync(invoice.Id, line.Id, sibling.Id);
-                    _detail = await InvoiceList.DetailAsync(invoice.Id);
-                    await LoadAsync();
-                }
+                // The line swaps with its neighbour at step; at the first or last line nothing is sent.
+                await InvoiceList.MoveLineAsync(invoice.Id, detail.Lines, line, step);
+                _detail = await InvoiceList.DetailAsync(invoice.Id);
+                await LoadAsync();
             }
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
