@@ -8,7 +8,11 @@ static class BlazorHost
     /// of what it shows, as 018 fills a ServiceCollection for each window.</summary>
     public static WebApplicationBuilder Create(string[] args)
     {
-        var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+        // Named after this program also when another one hosts it (tests), so its static files are found.
+        var builder = WebApplication.CreateBuilder(new WebApplicationOptions
+        {
+            Args = args, ContentRootPath = AppContext.BaseDirectory, ApplicationName = typeof(BlazorHost).Assembly.GetName().Name,
+        });
         builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
         if (builder.Configuration["urls"] is null) builder.WebHost.UseUrls("http://127.0.0.1:5200");
         // A window closes at once: the browser's open circuit is not waited for (its page reloads into what comes next).

@@ -28,6 +28,9 @@ public static class Program
     private static WebApplication? _running;
     private static bool _restart;
 
+    /// <summary>The web app now running: the setup's, the register's or the mobile app's.</summary>
+    internal static WebApplication? Running => _running;
+
     public static void Main(string[] args)
     {
         // 018 runs Velopack's install hooks first; this host is not installed, and updates stay with NoAppUpdater.
@@ -187,8 +190,9 @@ public static class Program
             }),
         };
 
-        using (var app = shown = BlazorHost.Show(builder, "Sapera Go", typeof(DeviceSetup), parameters))
+        using (var app = _running = shown = BlazorHost.Show(builder, "Sapera Go", typeof(DeviceSetup), parameters))
             app.Run();
+        _running = null;
 
         if (chosen is null) return false;
 
@@ -213,7 +217,7 @@ public static class Program
             CatalogPath = Environment.GetEnvironmentVariable("POS_CATALOG"),
         });
 
-        using var app = BlazorHost.Show(builder, "Sapera mobil", typeof(MobileApp));
+        using var app = _running = BlazorHost.Show(builder, "Sapera mobil", typeof(MobileApp));
         var provider = app.Services;
 
         using var stop = new CancellationTokenSource();
@@ -221,6 +225,7 @@ public static class Program
         var push = Task.Run(() => runner.LoopAsync(provider.GetRequiredService<MobileOptions>().LoopInterval, stop.Token));
 
         app.Run();
+        _running = null;
 
         stop.Cancel();
         try { push.Wait(TimeSpan.FromSeconds(5)); } catch (AggregateException e) when (e.InnerException is OperationCanceledException) { }

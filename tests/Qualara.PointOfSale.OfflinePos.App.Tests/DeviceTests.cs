@@ -6,6 +6,7 @@ using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
+using Qualara.PointOfSale.OfflinePos.App.Bookkeeping;
 using Qualara.PointOfSale.OfflinePos.App.CustomerDisplay;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Printing;
@@ -14,6 +15,8 @@ using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.App.SelfService;
 using Qualara.PointOfSale.OfflinePos.Shared.Printing;
 using Qualara.PointOfSale.OfflinePos.Store;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.JalbeZa.Tests;
 using Qualara.Stubs.SyncServer;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Tests;
@@ -23,6 +26,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Tests;
 public sealed class DeviceTests : IAsyncLifetime
 {
     private readonly string _folder = Directory.CreateTempSubdirectory("pos-device-tests").FullName;
+    private readonly Gateway _gateway = new();
     private WebApplication _server = null!;
     private HttpClient _http = null!;
     private PosDevice _device = null!;
@@ -40,6 +44,9 @@ public sealed class DeviceTests : IAsyncLifetime
             Installation = InstallationPlatform.Windows,
             CompactByDefault = true,
         };
+        // A user logged in before (018 keeps the login in online.db beside the outbox), for the jobs that go to Qualara.
+        new CacheSessionStorage(new LocalCache(Path.Combine(_folder, "online.db"), TimeProvider.System, new UiStall(TimeProvider.System)))
+            .Set(SaperaSession.LoginKey, System.Text.Json.JsonSerializer.Serialize(new SaperaLogin(_gateway.Url, "demo", 1, "demo", "T1", null, null, null, 1)));
         var endpoint = new SyncEndpoint(new Uri(options.SyncServer!), "store-key");
         _http = new HttpClient(new SyncEndpointHandler(endpoint) { InnerHandler = new HttpClientHandler() }) { BaseAddress = SyncEndpoint.Placeholder };
         _device = new PosDevice(options, _http, TimeProvider.System, new UiStall(TimeProvider.System));
@@ -57,22 +64,30 @@ public sealed class DeviceTests : IAsyncLifetime
         _device.Dispose();
         _http.Dispose();
         await _server.DisposeAsync();
+        _gateway.Dispose();
         SqliteConnection.ClearAllPools();
-        Directory.Delete(_folder, recursive: true);
+        // Texts.Current is thread-static: pool threads keep an earlier test's Texts, which reads its device's online.db,
+        // so the folders go when the test run ends.
+        var folder = _folder;
+        AppDomain.CurrentDomain.ProcessExit += (_, _) => Directory.Delete(folder, recursive: true);
+    }
+
+    /// <summary>One sync round. The stand-in writes price_values without price type ids, which the kernel takes as
+    /// "no price" (0 kr.), so they are set here until the stand-in writes them.</summary>
+    private async Task SyncAsync()
+    {
+        await _device.Sync.SyncNowAsync();
+        using var snapshot = new SqliteConnection($"Data Source={_device.Options.SnapshotPath}");
+        snapshot.Open();
+        using var command = snapshot.CreateCommand();
+        command.CommandText = "UPDATE price_values SET sales_type_id = 1, ordinal_type_id = 1";
+        command.ExecuteNonQuery();
     }
 
     /// <summary>Syncs, then pairs the device with the store's register as the pairing dialog does.</summary>
     private async Task PairAsync()
     {
-        await _device.Sync.SyncNowAsync();
-        // The stand-in writes price_values without price type ids, which the kernel takes as "no price" (0 kr.).
-        using (var snapshot = new SqliteConnection($"Data Source={_device.Options.SnapshotPath}"))
-        {
-            snapshot.Open();
-            using var command = snapshot.CreateCommand();
-            command.CommandText = "UPDATE price_values SET sales_type_id = 1, ordinal_type_id = 1";
-            command.ExecuteNonQuery();
-        }
+        await SyncAsync();
         var register = _provider.GetRequiredService<SnapshotCatalog>().LoadCashRegisters().Single();
         _device.Identity.SignIn(_provider.GetRequiredService<SnapshotCatalog>().LoadOperators().Single());
         _device.Identity.Pair(register, await _provider.GetRequiredService<DeviceRegistrationClient>().RegisterAsync(_device.Identity.DeviceId, register.Id));
@@ -127,7 +142,49 @@ public sealed class DeviceTests : IAsyncLifetime
         var payload = kept["sales"]![0]!["payload"]!;
         Assert.Equal(done.Id.ToString(), (string?)kept["sales"]![0]!["id"]);
         Assert.Equal(65m, (decimal)payload["TotalWithDiscount"]!);
-        Assert.Equal(35m, (decimal)payload["CashBack"]!);
+        Assert.Equal(-35m, (decimal)payload["CashBack"]!);
+    }
+
+    [Fact]
+    public async Task A_device_low_on_receipt_numbers_gets_the_next_block_at_the_next_sync()
+    {
+        await PairAsync();
+        await SyncAsync();
+        Assert.Equal(new NumberBlock(1, 1000), _device.Identity.Block);
+
+        Sell();
+        await SyncAsync();
+
+        Assert.Equal(new NumberBlock(1001, 2000), _device.Identity.Block);
+        Assert.Equal("1001", Sell().Number);
+    }
+
+    [Fact]
+    public async Task A_store_gone_from_the_server_is_told_and_the_sales_wait_on_the_device()
+    {
+        await PairAsync();
+        var data = Path.Combine(_folder, "store.json");
+        File.WriteAllText(data, File.ReadAllText(data).Replace("\"id\": 1, \"name\": \"Main\"", "\"id\": 2, \"name\": \"Main\""));
+        Sell();
+
+        await _device.Sync.SyncNowAsync();
+
+        Assert.Contains("Butik 1 findes ikke", _device.Sync.StoreNotOnServer);
+        Assert.False(_device.Sync.IsOnline);
+        Assert.True(_device.HasUsableSnapshot);
+        Assert.Equal(1L, _device.Sync.Unsent);
+    }
+
+    [Fact]
+    public async Task A_printer_that_does_not_answer_gives_a_message_and_no_error()
+    {
+        await PairAsync();
+        var receipts = _provider.GetRequiredService<ReceiptPrinter>();
+        Assert.NotNull(await receipts.PrintAsync(Sell().Receipt));
+
+        receipts.Choose(new PrinterChoice("network", $"127.0.0.1:{FreePort()}", "Bon"));
+
+        Assert.Contains("Bon svarer ikke", await receipts.PrintAsync(["Test"]));
     }
 
     [Fact]
@@ -149,7 +206,7 @@ public sealed class DeviceTests : IAsyncLifetime
         var data = bytes.ToArray();
         Assert.Equal([0x1B, 0x40], data[..2]);
         Assert.Contains("Kanelsnegl", Encoding.Latin1.GetString(data));
-        Assert.Contains("Main", Encoding.Latin1.GetString(data));
+        Assert.Contains("Ialt kr.:                     65,00", Encoding.Latin1.GetString(data));
     }
 
     [Fact]
@@ -161,8 +218,10 @@ public sealed class DeviceTests : IAsyncLifetime
 
         var x = string.Join("\n", _provider.GetRequiredService<RegisterReports>().XReport());
 
+        Assert.Contains("Omsætning inkl. moms:", x);
         Assert.Contains("130,00", x);
-        Assert.Contains("Kontant", x);
+        Assert.Contains("Kontant (2)", x);
+        Assert.Contains("SAF-T-kæde: 2 signerede, alle i orden", x);
     }
 
     [Fact]
@@ -173,7 +232,6 @@ public sealed class DeviceTests : IAsyncLifetime
         display.UsePort(FreePort());
         display.Configure(enabled: true, idleUrl: null);
         Assert.True(display.IsRunning, display.Error);
-        Console.WriteLine("PROBE " + _provider.GetRequiredService<CustomerDisplayPage>().Page().Length);
         using var browser = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{display.Port}/") };
 
         Assert.Contains("<html", await browser.GetStringAsync(""), StringComparison.OrdinalIgnoreCase);
@@ -208,6 +266,69 @@ public sealed class DeviceTests : IAsyncLifetime
 
         Assert.Contains("Jens", answer);
         Assert.Equal("Jens Hansen", found?.Name);
+    }
+
+    [Fact]
+    public async Task The_day_is_closed_in_qualara_booked_and_printed_as_a_z_report()
+    {
+        await PairAsync();
+        const string settlement = "/api/pos/settlement/";
+        _gateway.Answer(settlement + "getIsUnsettledItemsExists", "true");
+        _gateway.Answer(settlement + "getSettlementPrecondition", """
+            {"resultCode":0,"value":{"unsettledCashAmount":65,"totalOutgoingExpensesAmount":0,"unhandledSettlementDraftsCount":0,
+             "toDate":"2026-01-02T18:00:00+01:00","settlementConditionInRegisterAtOpening":{"amountInRegisterAtOpening":100},
+             "simplePaymentOptionInfos":[{"paymentOptionSystemName":"Card","paymentOptionDisplayName":"Kort","expectedAmount":40,"isEnabled":true}]}}
+            """);
+        _gateway.Answer("/api/appBuilder/settings/getSettingValuesOnly", """[{"systemName":"TotalCashCalculationKind","intValue":2}]""");
+        _gateway.Answer("/api/accounting/currency/getCurrencies", "[]");
+        _gateway.Answer(settlement + "createSettlement", "17");
+        _gateway.Answer(settlement + "performSettlement", """{"resultCode":1}""");
+        _gateway.Answer(settlement + "getSettlement", """{"resultCode":0,"value":{"id":17,"state":5}}""");
+        var closings = _provider.GetRequiredService<RegisterClosings>();
+
+        var start = await closings.StartAsync();
+        start.Model.ManualTotal = 160m;
+        var id = await closings.SaveAsync(null, start.Model, "Dagens afslutning");
+        Assert.Null(await closings.PerformAsync(id));
+        var booked = await closings.WaitBookedAsync(id);
+        var z = string.Join("\n", _provider.GetRequiredService<RegisterReports>().ZReport("17", null, DateTimeOffset.Now, start.Model, "Dagens afslutning"));
+
+        Assert.Equal(Qualara.PointOfSale.Web.ServiceClients.SettlementState.AppendixesAccepted, booked.State);
+        Assert.Contains("165,00", z);
+        Assert.Contains("-5,00", z);
+        Assert.Contains("Kort", z);
+        Assert.Contains("\"cashRegisterId\":1", _gateway.Requests.Single(it => it.Path.EndsWith("createSettlement")).Body);
+    }
+
+    [Fact]
+    public async Task The_days_draft_entries_are_booked_once_qualara_has_finished()
+    {
+        var polls = 0;
+        _gateway.Answer("/api/accounting/draft/startDraftBooking", """{"code":1,"startedRequisitionId":5}""");
+        _gateway.Answer("/api/accounting/draft/getDraftEntriesBookingRequisition", () => ++polls == 1
+            ? """{"resultCode":0,"value":{"state":1}}"""
+            : """{"resultCode":0,"value":{"state":2,"bookingResult":{"resultCode":1,"bookingOperationId":88}}}""");
+
+        var outcome = await _provider.GetRequiredService<PostingDrafts>().BookAsync(3);
+
+        Assert.Equal((Qualara.Accounting.Web.ServiceClients.BookDraftEntriesResultCode.Success, 88, false, 2),
+            (outcome.Result, outcome.BookingOperationId, outcome.WasAlreadyRunning, polls));
+        Assert.Contains("\"draftId\":3", _gateway.Requests.First().Body);
+    }
+
+    [Fact]
+    public async Task The_installation_is_registered_once_a_day()
+    {
+        _gateway.Answer("/api/appBuilder/appRegistration/registerApp", """{"registration":1}""");
+        var registration = _provider.GetRequiredService<InstallationRegistration>();
+
+        await registration.RegisterIfDueAsync();
+        await registration.RegisterIfDueAsync();
+
+        var sent = Assert.Single(_gateway.Requests);
+        Assert.Equal("T1", sent.Authorization);
+        Assert.Contains(_device.Identity.DeviceId.ToString("N"), sent.Body);
+        Assert.Contains("saperago.register", sent.Body);
     }
 
     private static int FreePort()

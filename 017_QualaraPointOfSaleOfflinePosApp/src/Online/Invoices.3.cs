@@ -50,6 +50,15 @@ public sealed partial class Invoices
         }), nameof(DiscountChoicesAsync));
     }
 
+    /// <summary>Switches one of the invoice's discounts on or off for its lines, as DiscountItemAsync works it
+    /// out, and saves the lines.</summary>
+    public async Task ToggleDiscountAsync(int invoiceId, int discountId)
+    {
+        var updates = await registerAccess.Session.CallAsync(
+            clients => DiscountItemAsync(clients, invoiceId, discountId), nameof(ToggleDiscountAsync));
+        await UpdateLinesAsync(invoiceId, updates);
+    }
+
     /// <summary>
     /// Sapera's calculation of the invoice's lines without changing the invoice.
     /// </summary>

@@ -407,6 +407,34 @@ public sealed class SalesOrders
       throw new InvalidOperationException(Localization.LF("Leveringen er gemt som kladde, men Sapera leverede den ikke: {0}", apply.Code));
   }
 
+  /// <summary>Which of the order's tabs hold something: tasks, worklogs, SMS, sent mails, child orders, surveys,
+  /// shipments and payment links.</summary>
+  public async Task<OrderTabsWithData> TabsWithDataAsync(int salesOrderId)
+  {
+    return await access.Session.CallAsync(async clients =>
+    {
+      var financial = (await clients.Resolve<IFinancialDataExistenceApiServiceAsyncClient>().CheckFinancialRelatedDataExistenceAsync(new()
+      {
+        RelatedEntityId = salesOrderId,
+        RelatedEntitiesToCheck = new[]
+        {
+          FinancialDataExistenceKind.SalesOrderTask, FinancialDataExistenceKind.SalesOrderTaskWorklog, FinancialDataExistenceKind.SalesOrderSms,
+          FinancialDataExistenceKind.ChildSalesOrder, FinancialDataExistenceKind.SalesOrderSurveys, FinancialDataExistenceKind.Shipments,
+          FinancialDataExistenceKind.SalesOrderPaymentLink,
+        }.ToOptional()
+      })).UnwrapValue().Where(it => it.HasData.GetValueOrDefault()).Select(it => it.RelatedEntityKind).ToHashSet();
+      var mails = (await clients.Resolve<ICommunicationDataExistenceApiServiceAsyncClient>().CheckCommunicationDataExistenceAsync(new()
+      {
+        RelatedEntityId = salesOrderId,
+        RelatedEntitiesToCheck = new[] { CommunicationDataExistenceKind.SourceSentEmails }.ToOptional()
+      })).UnwrapValue().Any(it => it.HasData.GetValueOrDefault());
+      return new OrderTabsWithData(financial.Contains(FinancialDataExistenceKind.SalesOrderTask),
+        financial.Contains(FinancialDataExistenceKind.SalesOrderTaskWorklog), financial.Contains(FinancialDataExistenceKind.SalesOrderSms),
+        mails, financial.Contains(FinancialDataExistenceKind.ChildSalesOrder), financial.Contains(FinancialDataExistenceKind.SalesOrderSurveys),
+        financial.Contains(FinancialDataExistenceKind.Shipments), financial.Contains(FinancialDataExistenceKind.SalesOrderPaymentLink));
+    });
+  }
+
   /// <summary>Om ordren har abonnementer og lejer.</summary>
   public async Task<(bool Subscriptions, bool Rentals)> SubscriptionsAndRentalsExistAsync(int salesOrderId)
   {

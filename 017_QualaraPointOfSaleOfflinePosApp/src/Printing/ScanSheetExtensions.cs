@@ -1,4 +1,3 @@
-using Qualara.Accounting.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Printing;
@@ -23,11 +22,9 @@ public static class ScanSheetExtensions
             "{line}",
         };
 
-        // Open-amount and token methods get no code, so staff must pick them another way; every
-        // other method gets a label, its barcode and a blank spacer line.
-        foreach (var option in paymentOptions.Where(it =>
-            it.Type != PaymentOptionType.OpenAmount &&
-            it.Type != PaymentOptionType.Token))
+        // Every method gets a label, its barcode and a blank spacer line (the open-amount and token
+        // kinds this once left out have no counterpart among the server's payment-option types).
+        foreach (var option in paymentOptions)
         {
             lines.AddRange(new[]
             {

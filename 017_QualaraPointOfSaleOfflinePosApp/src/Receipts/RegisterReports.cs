@@ -69,40 +69,40 @@ public sealed class RegisterReports(Outbox outbox, PosSettings settings, Snapsho
             // Sales converted to an unpaid kind are skipped entirely, so they add nothing to the
             // totals, VAT, returns or payments. They are still counted in the number of sales,
             // because that line prints sales.Count.
-            if (root.TryGetProperty("ConvertTo", out var convert)
+            if (root.TryGetProperty("convertTo", out var convert)
                 && convert.ValueKind == JsonValueKind.String
                 && SaleSession.IsUnpaidKind(convert.GetString()))
             {
                 continue; // unpaid kinds are not cashed
             }
-            total += root.GetProperty("TotalWithDiscount").GetDecimal();
-            rounding += root.GetProperty("RoundingPayment").GetDecimal();
-            cashBack += root.GetProperty("CashBack").GetDecimal();
-            if (root.TryGetProperty("ReferencedCharges", out var referenced) && referenced.ValueKind == JsonValueKind.Array)
+            total += root.GetProperty("totalWithDiscount").GetDecimal();
+            rounding += root.GetProperty("roundingPayment").GetDecimal();
+            cashBack += root.GetProperty("cashBack").GetDecimal();
+            if (root.TryGetProperty("invoices", out var referenced) && referenced.ValueKind == JsonValueKind.Array)
             {
                 foreach (var reference in referenced.EnumerateArray())
                 {
-                    invoicePayments += reference.GetProperty("AmountToPay").GetDecimal();
+                    invoicePayments += reference.GetProperty("amountToPay").GetDecimal();
                     // This counter is counted once per referenced invoice charge, not once per
                     // sale. It labels the invoice-payments row.
                     saleCount += 1;
                 }
             }
-            foreach (var line in root.GetProperty("Lines").EnumerateArray())
+            foreach (var line in root.GetProperty("lines").EnumerateArray())
             {
-                var amount = line.GetProperty("Amount").GetDecimal();
+                var amount = line.GetProperty("amount").GetDecimal();
                 // VAT and returns are taken from the line amount net of its share of the
                 // whole-sale discount, so they match the discounted total rather than the list
                 // price.
-                var visible = amount - line.GetProperty("GlobalDiscountPart").GetDecimal();
-                var rate = line.GetProperty("VatRate").GetDecimal();
+                var visible = amount - line.GetProperty("globalDiscountPart").GetDecimal();
+                var rate = line.GetProperty("vatRate").GetDecimal();
                 // Back-calculates the VAT already inside a VAT-inclusive amount. Example: visible
                 // 125.00 at rate 25 gives 125 / 125 * 25 = 25.00. Rounding is per line to two
                 // decimals, half to even, so the day's VAT is a sum of rounded line values.
                 var lineVat = decimal.Round(visible / (100 + rate) * rate, 2, MidpointRounding.ToEven);
                 // A return line lowers the VAT, while its amount counts toward returns; the total
                 // already comes from TotalWithDiscount.
-                if (line.GetProperty("IsReturn").GetBoolean())
+                if (line.GetProperty("isReturn").GetBoolean())
                 {
                     returns += visible;
                     returnLines += 1;
@@ -113,7 +113,7 @@ public sealed class RegisterReports(Outbox outbox, PosSettings settings, Snapsho
                     vat += lineVat;
                 }
             }
-            foreach (var payment in root.GetProperty("Payments").EnumerateArray())
+            foreach (var payment in root.GetProperty("payments").EnumerateArray())
             {
                 var type = payment.GetProperty("DisplayName").GetString() ?? "";
                 var isCash = payment.GetProperty("Kind").GetInt32() == (int)PaymentKind.Cash;

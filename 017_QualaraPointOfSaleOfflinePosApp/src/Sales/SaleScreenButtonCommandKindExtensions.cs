@@ -1,4 +1,4 @@
-using Qualara.PointOfSale.Web.ServiceClients;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -11,9 +11,9 @@ public static class SaleScreenButtonCommandKindExtensions
 {
     /// <summary>The commands that take a payment.</summary>
     public static bool IsPayment(this SaleScreenButtonCommandKind command)
-        => command is SaleScreenButtonCommandKind.PayTendered or SaleScreenButtonCommandKind.PayExact
-            or SaleScreenButtonCommandKind.PayCash or SaleScreenButtonCommandKind.PayByCard
-            or SaleScreenButtonCommandKind.PayByVoucher or SaleScreenButtonCommandKind.PayByCardHP;
+        => command is SaleScreenButtonCommandKind.Pay or SaleScreenButtonCommandKind.CashPayment
+            or SaleScreenButtonCommandKind.CardPayment or SaleScreenButtonCommandKind.NotIntegratedPayment
+            or SaleScreenButtonCommandKind.LoyaltyPointsPayment or SaleScreenButtonCommandKind.CompleteSale;
 
     /// <summary>
     /// Availability checks this set first, so a command listed here is Available even if it also
@@ -22,16 +22,18 @@ public static class SaleScreenButtonCommandKindExtensions
     /// </summary>
     private static readonly HashSet<SaleScreenButtonCommandKind> Available = new()
     {
-        SaleScreenButtonCommandKind.Barcode, SaleScreenButtonCommandKind.Card, SaleScreenButtonCommandKind.PayCashLevel2,
-        SaleScreenButtonCommandKind.PayCardOnSite, SaleScreenButtonCommandKind.PayCardOffsite, SaleScreenButtonCommandKind.QuickCash,
-        SaleScreenButtonCommandKind.Invalid, SaleScreenButtonCommandKind.PayTendered, SaleScreenButtonCommandKind.PayExact,
-        SaleScreenButtonCommandKind.PayCash, SaleScreenButtonCommandKind.Burst, SaleScreenButtonCommandKind.OpenCashDrawer,
-        SaleScreenButtonCommandKind.PayByCard, SaleScreenButtonCommandKind.PayByVoucher, SaleScreenButtonCommandKind.BatchTable,
-        SaleScreenButtonCommandKind.BatchSale, SaleScreenButtonCommandKind.Events, SaleScreenButtonCommandKind.Recall,
-        SaleScreenButtonCommandKind.NextPayment, SaleScreenButtonCommandKind.PayCashTendered, SaleScreenButtonCommandKind.Discount,
-        SaleScreenButtonCommandKind.UseCoupon, SaleScreenButtonCommandKind.PayTransport, SaleScreenButtonCommandKind.PayCashAdvance,
-        SaleScreenButtonCommandKind.CancelCoupon, SaleScreenButtonCommandKind.FLAX, SaleScreenButtonCommandKind.NewClosingShift,
-        SaleScreenButtonCommandKind.Home, SaleScreenButtonCommandKind.PrintReceipt,
+        SaleScreenButtonCommandKind.ShowStartSaleScreen, SaleScreenButtonCommandKind.RefundSaleItem, SaleScreenButtonCommandKind.Quantity,
+        SaleScreenButtonCommandKind.DiscardSale, SaleScreenButtonCommandKind.ParkSale, SaleScreenButtonCommandKind.FetchSale,
+        SaleScreenButtonCommandKind.ResumeSale, SaleScreenButtonCommandKind.OpenCashDrawer, SaleScreenButtonCommandKind.Pay,
+        SaleScreenButtonCommandKind.CashPayment, SaleScreenButtonCommandKind.CardPayment, SaleScreenButtonCommandKind.NotIntegratedPayment,
+        SaleScreenButtonCommandKind.LoyaltyPointsPayment, SaleScreenButtonCommandKind.CompleteSale, SaleScreenButtonCommandKind.OutgoingExpense,
+        SaleScreenButtonCommandKind.TotalPrice, SaleScreenButtonCommandKind.LineDiscount, SaleScreenButtonCommandKind.GlobalDiscountFixed,
+        SaleScreenButtonCommandKind.GlobalDiscountPercent, SaleScreenButtonCommandKind.SetCostPriceAsSalesPrice, SaleScreenButtonCommandKind.SelectCustomer,
+        SaleScreenButtonCommandKind.CreatePersonCustomer, SaleScreenButtonCommandKind.CreateOrganizationCustomer, SaleScreenButtonCommandKind.ProfitSummary,
+        SaleScreenButtonCommandKind.RefundSale, SaleScreenButtonCommandKind.RegisterDeposit, SaleScreenButtonCommandKind.ConvertToInvoice,
+        SaleScreenButtonCommandKind.ConvertToSalesOrder, SaleScreenButtonCommandKind.PlanAcquisition, SaleScreenButtonCommandKind.MoveSaleToComposition,
+        SaleScreenButtonCommandKind.GenerateXReport, SaleScreenButtonCommandKind.PrintLatestSale, SaleScreenButtonCommandKind.ReprintLatestCardReceipt,
+        SaleScreenButtonCommandKind.ShowProductDashboardTab,
     };
 
     /// <summary>
@@ -41,9 +43,7 @@ public static class SaleScreenButtonCommandKindExtensions
     /// </summary>
     private static readonly HashSet<SaleScreenButtonCommandKind> OnlineOnly = new()
     {
-        SaleScreenButtonCommandKind.PayByVendor, SaleScreenButtonCommandKind.PayByOrder, SaleScreenButtonCommandKind.PayByMenu,
-        SaleScreenButtonCommandKind.Shared, SaleScreenButtonCommandKind.Split, SaleScreenButtonCommandKind.SelectTable,
-        SaleScreenButtonCommandKind.FLAX1216, SaleScreenButtonCommandKind.FLAX32,
+
     };
 
     /// <summary>The availability class of a command: available, when online, online only, or not yet.</summary>
@@ -66,7 +66,8 @@ public static class SaleScreenButtonCommandKindExtensions
     /// </summary>
     private static readonly HashSet<SaleScreenButtonCommandKind> WhenOnline = new()
     {
-        SaleScreenButtonCommandKind.PayByCardFail, SaleScreenButtonCommandKind.PayByVoucherCreate, SaleScreenButtonCommandKind.PayCoupon,
-        SaleScreenButtonCommandKind.PayByCardHP, SaleScreenButtonCommandKind.TableReprocess,
+        SaleScreenButtonCommandKind.ReserveSale, SaleScreenButtonCommandKind.AddSalesOrderToSale,
+        SaleScreenButtonCommandKind.CreateOrPrintSaleItemExchangeLabels, SaleScreenButtonCommandKind.CreateOrPrintSaleExchangeLabels,
+        SaleScreenButtonCommandKind.LendOutSale, SaleScreenButtonCommandKind.ShowBudgetOverview,
     };
 }

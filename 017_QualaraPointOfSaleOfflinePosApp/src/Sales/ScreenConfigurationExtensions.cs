@@ -1,8 +1,8 @@
 using System.Linq;
-using Qualara.Accounting.Web.ServiceClients;
+using PaymentOptionType = Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using Qualara.PointOfSale.Web.ServiceClients;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Sales;
 
@@ -62,7 +62,7 @@ public static class ScreenConfigurationExtensions
         // cannot make for every single terminal, but the first quick-access cash payment option is a safe
         // proposal that the terminal can (and often must) reconfigure on the button afterwards.
         var quickCash = store.PaymentOptions
-            .Where(it => it.Type is PaymentOptionType.Cash or PaymentOptionType.Token && it.IsQuickAccess)
+            .Where(it => it.Type is PaymentOptionType.Cash && it.IsQuickAccess)
             .OrderBy(it => it.Order)
             .FirstOrDefault();
 
@@ -70,15 +70,15 @@ public static class ScreenConfigurationExtensions
         // payments spanning three columns; "Afslut salg" spans columns 5-9 on row 4.
         List<ScreenButton> buttons =
         [
-            Button(0, 0, 1, Texts.L("Ny ekspedition"), SaleScreenButtonCommandKind.NewExpedition, "sale"),
-            Button(0, 1, 1, Texts.L("Fortryd salg"), SaleScreenButtonCommandKind.CancelSale, "danger"),
-            Button(1, 0, 1, Texts.L("Parkér"), SaleScreenButtonCommandKind.Park, "sale"),
-            Button(1, 1, 1, Texts.L("Hent"), SaleScreenButtonCommandKind.Recall, "sale"),
-            Button(2, 0, 1, Texts.L("Retur"), SaleScreenButtonCommandKind.Return, "sale"),
+            Button(0, 0, 1, Texts.L("Ny ekspedition"), SaleScreenButtonCommandKind.ShowStartSaleScreen, "sale"),
+            Button(0, 1, 1, Texts.L("Fortryd salg"), SaleScreenButtonCommandKind.DiscardSale, "danger"),
+            Button(1, 0, 1, Texts.L("Parkér"), SaleScreenButtonCommandKind.ParkSale, "sale"),
+            Button(1, 1, 1, Texts.L("Hent"), SaleScreenButtonCommandKind.FetchSale, "sale"),
+            Button(2, 0, 1, Texts.L("Retur"), SaleScreenButtonCommandKind.RefundSaleItem, "sale"),
             Button(2, 1, 1, Texts.L("Antal"), SaleScreenButtonCommandKind.Quantity, "sale"),
-            Button(3, 0, 2, Texts.L("Kunde"), SaleScreenButtonCommandKind.Customer, "customer"),
-            Button(4, 0, 1, Texts.L("Kasseskuffe"), SaleScreenButtonCommandKind.CashDrawer, "sale"),
-            Button(4, 1, 1, Texts.L("Udbetaling"), SaleScreenButtonCommandKind.PayOut, "sale"),
+            Button(3, 0, 2, Texts.L("Kunde"), SaleScreenButtonCommandKind.SelectCustomer, "customer"),
+            Button(4, 0, 1, Texts.L("Kasseskuffe"), SaleScreenButtonCommandKind.OpenCashDrawer, "sale"),
+            Button(4, 1, 1, Texts.L("Udbetaling"), SaleScreenButtonCommandKind.OutgoingExpense, "sale"),
 
             Button(0, 5, 1, Texts.L("Linjerabat %"), SaleScreenButtonCommandKind.LineDiscount, "discount")
                 with { LineDiscountType = 2 },
@@ -86,21 +86,21 @@ public static class ScreenConfigurationExtensions
                 with { LineDiscountType = 3 },
             Button(1, 5, 1, Texts.L("Nettopris"), SaleScreenButtonCommandKind.LineDiscount, "discount")
                 with { LineDiscountType = 1 },
-            Button(1, 6, 1, Texts.L("Totalpris"), SaleScreenButtonCommandKind.SaleDiscount, "discount"),
-            Button(2, 5, 1, Texts.L("Totalrabat %"), SaleScreenButtonCommandKind.SaleDiscountRaw, "discount"),
-            Button(2, 6, 1, Texts.L("Totalrabat kr."), SaleScreenButtonCommandKind.SaleDiscountAmount, "discount"),
-            Button(3, 5, 1, Texts.L("X-rapport"), SaleScreenButtonCommandKind.XReport, "sale"),
-            Button(3, 6, 1, Texts.L("Opret kunde"), SaleScreenButtonCommandKind.CustomerEdit, "customer"),
+            Button(1, 6, 1, Texts.L("Totalpris"), SaleScreenButtonCommandKind.TotalPrice, "discount"),
+            Button(2, 5, 1, Texts.L("Totalrabat %"), SaleScreenButtonCommandKind.GlobalDiscountPercent, "discount"),
+            Button(2, 6, 1, Texts.L("Totalrabat kr."), SaleScreenButtonCommandKind.GlobalDiscountFixed, "discount"),
+            Button(3, 5, 1, Texts.L("X-rapport"), SaleScreenButtonCommandKind.GenerateXReport, "sale"),
+            Button(3, 6, 1, Texts.L("Opret kunde"), SaleScreenButtonCommandKind.CreatePersonCustomer, "customer"),
 
-            Button(0, 7, 3, Texts.L("Kort"), SaleScreenButtonCommandKind.Credit, "pay"),
-            Button(1, 7, 3, Texts.L("Kontant"), SaleScreenButtonCommandKind.Cash, "pay")
+            Button(0, 7, 3, Texts.L("Kort"), SaleScreenButtonCommandKind.CardPayment, "pay"),
+            Button(1, 7, 3, Texts.L("Kontant"), SaleScreenButtonCommandKind.CashPayment, "pay")
                 with { PaymentOptionSystemName = "cash" },
             quickCash is not null
-                ? Button(2, 7, 3, quickCash.DisplayName, SaleScreenButtonCommandKind.PaymentOption, "pay")
+                ? Button(2, 7, 3, quickCash.DisplayName, SaleScreenButtonCommandKind.CashPayment, "pay")
                     with { PaymentOptionSystemName = quickCash.SystemName }
-                : Button(2, 7, 3, Texts.L("Overfør til faktura"), SaleScreenButtonCommandKind.Invoice, "pay"),
-            Button(3, 7, 3, Texts.L("Andre betalinger"), SaleScreenButtonCommandKind.PayMenu, "pay-secondary"),
-            Button(4, 5, 5, Texts.L("Afslut salg"), SaleScreenButtonCommandKind.Done, "complete"),
+                : Button(2, 7, 3, Texts.L("Overfør til faktura"), SaleScreenButtonCommandKind.ConvertToInvoice, "pay"),
+            Button(3, 7, 3, Texts.L("Andre betalinger"), SaleScreenButtonCommandKind.Pay, "pay-secondary"),
+            Button(4, 5, 5, Texts.L("Afslut salg"), SaleScreenButtonCommandKind.CompleteSale, "complete"),
         ];
 
         // Replaces the whole button list, so any buttons configured before are discarded rather

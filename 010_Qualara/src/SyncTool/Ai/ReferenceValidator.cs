@@ -41,7 +41,7 @@ public static class ReferenceValidator
             sample,
             false,
             null,
-            AffectedRows: missingAll.Sum(value => dependentCounts[value]),
+            MissingRows: missingAll.Sum(value => dependentCounts[value]),
             MissingSampleRows: sample.Select(value => dependentCounts[value]).ToList());
     }
 

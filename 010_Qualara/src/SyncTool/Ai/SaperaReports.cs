@@ -22,7 +22,7 @@ public static class SaperaReports
       SystemName = systemName
     }).UnwrapValue();
 
-    return result?.Id;
+    return result.GetValueOrDefault()?.Id;
   }
 
   // GenerateReport enqueues the report; its status is then polled until the result

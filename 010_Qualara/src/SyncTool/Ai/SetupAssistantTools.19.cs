@@ -13,8 +13,3 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
     Boolean = 3,
   }
 }
-
-/// <summary>
-/// Pairs a destination field and column with its source column.
-/// </summary>
-public sealed record DocMapping(string DestinationLabel, string DestinationColumn, string SourceColumn, string Notes);

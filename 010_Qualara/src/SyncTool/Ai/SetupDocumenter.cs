@@ -17,6 +17,11 @@ namespace Qualara.SyncTool.Ai
         IReadOnlyList<KeyValuePair<string, string>> Parameters,
         IReadOnlyList<DocMapping> Mappings);
 
+    /// <summary>
+    /// Pairs a destination field and column with its source column.
+    /// </summary>
+    public sealed record DocMapping(string DestinationLabel, string DestinationColumn, string SourceColumn, string Notes);
+
     /// <summary>The full human-readable model for a converted preconfiguration.</summary>
     public sealed record DocModel(
         string Tenant,

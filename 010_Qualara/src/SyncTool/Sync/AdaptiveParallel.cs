@@ -99,7 +99,7 @@ namespace Qualara.SyncTool.Sync
         /// <paramref name="threadsUsed"/> is called with the thread count each round
         /// starts with, for logging.
         /// </summary>
-        public void ForEachInRounds<T>(IReadOnlyList<T> items, int roundSize, Action<T> body, CancellationToken cancellationToken, Action<int> threadsUsed = null)
+        public void ForEachInRounds<T>(IReadOnlyList<T> items, int roundSize, Action<T> body, CancellationToken cancellationToken = default, Action<int> threadsUsed = null)
         {
             // A roundSize of zero or less never advances the offset, so callers must pass a
             // positive size.

@@ -283,7 +283,7 @@ public sealed class DemoSalesInvoiceCreator
             new SetInvoiceCustomerDataModelUpdate { CustomerDescriptor = customer.ToOptionalNullableRefType() },
             new ChangeInvoiceCurrencyModelUpdate
             {
-                Currency = new CurrencyInfo
+                Currency = new Qualara.Financial.Web.ServiceClients.CurrencyInfo
                 {
                     CurrencyId = _currencyId,
                     Rate = CurrencyRate

@@ -387,7 +387,7 @@ namespace Qualara.SyncTool.Ai.StockValue
 
                 var byKind = unposted.GroupBy(e => e.Kind.ToString())
                     .Select(g => new UnpostedStockEntryGroup(
-                        KindName: g.Key,
+                        Kind: g.Key,
                         Count: g.Count(),
                         CostAmount: Math.Round(g.Sum(e => e.CostAmount), 2)))
                     .OrderByDescending(g => Math.Abs(g.CostAmount))
@@ -407,9 +407,9 @@ namespace Qualara.SyncTool.Ai.StockValue
                     })
                     .Select(g => new UnpostedAppendixGroup(
                         AppendixNo: g.Key.No,
-                        SourceKind: g.Key.Src,
+                        SourceType: g.Key.Src,
                         SourceNumber: g.Key.SourceNumber,
-                        EntryDate: g.Min(e => e.StockDate).ToString("yyyy-MM-dd"),
+                        FirstStockDate: g.Min(e => e.StockDate).ToString("yyyy-MM-dd"),
                         Count: g.Count(),
                         CostAmount: Math.Round(g.Sum(e => e.CostAmount), 2)))
                     .OrderByDescending(a => Math.Abs(a.CostAmount))
@@ -425,14 +425,14 @@ namespace Qualara.SyncTool.Ai.StockValue
                 int countedEntries = truncated ? totalInYear : unposted.Count;
 
                 return new UnpostedStockEntriesResult(
-                    Success: true,
+                    Analyzed: true,
                     Year: year,
-                    CountedEntries: countedEntries,
-                    ScannedEntries: unposted.Count,
-                    Truncated: truncated,
-                    CostAmount: totalCost,
+                    TotalCount: countedEntries,
+                    ScannedCount: unposted.Count,
+                    Capped: truncated,
+                    ScannedCostAmount: totalCost,
                     ByKind: byKind,
-                    ByAppendix: byAppendix);
+                    TopAppendices: byAppendix, Error: null);
             }
             catch (Exception ex)
             {

@@ -258,11 +258,11 @@ public sealed partial class StockValueAnalysis
                 // Cost prices are rounded to two decimals before matching, so a credit note at
                 // 99.995 and a purchase at 100.00 both become 100.00 and count as covered.
                 var purchaseCostPrices = effectiveEntries
-                    .Where(e => e.Count > 0 && IsPurchaseInvoiceEntry(e))
+                    .Where(e => e.Count > 0 && IsPurchaseInvoice(e))
                     .Select(e => Math.Round(e.CostPrice, 2))
                     .ToHashSet();
                 var uncoveredCreditNotes = effectiveEntries
-                    .Where(e => e.Count < 0 && IsPurchaseInvoiceEntry(e) && !purchaseCostPrices.Contains(Math.Round(e.CostPrice, 2)))
+                    .Where(e => e.Count < 0 && IsPurchaseInvoice(e) && !purchaseCostPrices.Contains(Math.Round(e.CostPrice, 2)))
                     .ToList();
                 hasUncoveredCreditNote = uncoveredCreditNotes.Count > 0;
                 if (uncoveredCreditNotes.Count > 0)

@@ -234,14 +234,13 @@ public sealed partial class StockValueAnalysis
             // Page entries without an Entry are skipped and do not add to the total.
             var rows = pageEntries.Select(pe => pe.Entry).Where(e => e != null)
                 .Select(e => new AccountingAppendixEntryLine(
-                    string.Join(" | ", e.TransactionAccountIdentifiers ?? new List<string>()),
-                    e.TransactionAccountNames?.FirstOrDefault(),
+                    e.FinancialAccount?.Number.ToString(),
+                    e.FinancialAccount?.DisplayName,
                     e.Amount,
-                    e.CreditAmount,
-                    e.FinancialDate?.ToString(),
-                    e.BatchReference,
-                    e.VoucherType,
-                    e.ExternalReferenceSourceType)).ToList();
+                    e.ExternalReference?.SourceType,
+                    e.Description,
+                    e.FinancialDate.ToString("yyyy-MM-dd"),
+                    e.ProductInstanceSerialNumber)).ToList();
             return new AccountingAppendixResult(appendixNumber, Math.Round(rows.Sum(l => l.Amount), 2), rows, null, null);
         }
         catch (Exception ex)

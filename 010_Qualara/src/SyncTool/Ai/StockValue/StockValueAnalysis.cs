@@ -22,9 +22,9 @@ public sealed partial class StockValueAnalysis
             // Service calls inside this block run under the active session's token, and the scope
             // is closed when the method returns or throws.
             using var tokenScope = TokenContext.BeginScope(_modelController.ActiveSessionInfo.Token);
-            var (failedCount, lastError) = CountRequisitions(StockAdjustmentRequisitionState.Failed, includeLastError: true);
-            var (pendingCount, _) = CountRequisitions(StockAdjustmentRequisitionState.Pending, includeLastError: false);
-            var blockedCount = GetBlockedAdjustmentCount();
+            var (failedCount, lastError) = CountRequisitions(StockAdjustmentRequisitionState.Failed, includeSampleError: true);
+            var (pendingCount, _) = CountRequisitions(StockAdjustmentRequisitionState.Pending, includeSampleError: false);
+            var blockedCount = GetBlockedAdjustmentCount(null);
 
             var hints = new List<string>();
             if (failedCount > 0)
@@ -47,7 +47,7 @@ public sealed partial class StockValueAnalysis
                 hints.Add("Ingen fejlede, ventende eller blokerede reguleringer på systemniveau. Om automatisk kostprisregulering er slået til afhænger af org.enheden — det tjekkes pr. produkt i explain_stock_discrepancy.");
             }
 
-            return new StockAdjustmentDiagnostics(pendingCount, failedCount, lastError, blockedCount, hints);
+            return new StockAdjustmentDiagnostics(pendingCount, failedCount, lastError, blockedCount, hints, null);
         }
         catch (Exception exception)
         {
@@ -104,16 +104,16 @@ public sealed partial class StockValueAnalysis
                 {
                     break;
                 }
-                var entries = locPage.UnwrapValue().Entries?.ToList() ?? new List<ProductLocation>();
-                foreach (var pl in entries)
+                var locEntries = locPage.UnwrapValue().Entries?.ToList() ?? new List<ProductLocation>();
+                foreach (var pl in locEntries)
                 {
                     locNames[pl.Id] = pl.DisplayName ?? pl.Id.ToString();
                 }
-                if (entries.Count < 500)
+                if (locEntries.Count < 500)
                 {
                     break;
                 }
-                locOffset += entries.Count;
+                locOffset += locEntries.Count;
             }
 
             // Validér location-filter navn/id → numerisk id. Fremmed navn → tydelig fejl i stedet for stille nul-resultat.
@@ -336,7 +336,7 @@ public sealed partial class StockValueAnalysis
                                                     .FirstOrDefault(g => string.Equals(g.SystemName, "Inventory", StringComparison.OrdinalIgnoreCase));
             if (inventoryGroup == null)
             {
-                return new BookedStockValueResult(0m, Array.Empty<string>(), WarningMessage: "Ingen 'Inventory'-kontogruppe fundet — lagerkontiene er ikke sat op som account group for dette regnskab.");
+                return new BookedStockValueResult(0m, Array.Empty<string>(), Error: "Ingen 'Inventory'-kontogruppe fundet — lagerkontiene er ikke sat op som account group for dette regnskab.");
             }
 
             var groupResponse = accountGroupClient.GetAccountGroup(new GetAccountGroupRequest
@@ -346,12 +346,12 @@ public sealed partial class StockValueAnalysis
             });
             if (groupResponse.IsFailed)
             {
-                return new BookedStockValueResult(0m, Array.Empty<string>(), WarningMessage: $"Account group accounts lookup failed: {groupResponse.Error?.ToString() ?? "unknown"}");
+                return new BookedStockValueResult(0m, Array.Empty<string>(), Error: $"Account group accounts lookup failed: {groupResponse.Error?.ToString() ?? "unknown"}");
             }
             var accounts = groupResponse.UnwrapValue().GetValueOrDefault()?.Accounts ?? new List<IAccount>();
             if (accounts.Count == 0)
             {
-                return new BookedStockValueResult(0m, Array.Empty<string>(), WarningMessage: "'Inventory'-kontogruppen har ingen tilknyttede konti.");
+                return new BookedStockValueResult(0m, Array.Empty<string>(), Error: "'Inventory'-kontogruppen har ingen tilknyttede konti.");
             }
 
             var financialClient = _modelController.Resolve<IFinancialEntryApiServiceClient>();
@@ -381,14 +381,14 @@ public sealed partial class StockValueAnalysis
             // accounts returned balances, the partial sum is returned with no warning.
             if (firstError != null && storedSum == 0m)
             {
-                return new BookedStockValueResult(0m, accountNumbers, WarningMessage: $"Account balance lookup failed: {firstError}");
+                return new BookedStockValueResult(0m, accountNumbers, Error: $"Account balance lookup failed: {firstError}");
             }
 
             return new BookedStockValueResult(Math.Round(storedSum, 2), accountNumbers, null);
         }
         catch (Exception exception)
         {
-            return new BookedStockValueResult(0m, Array.Empty<string>(), WarningMessage: exception.Message);
+            return new BookedStockValueResult(0m, Array.Empty<string>(), Error: exception.Message);
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Threading;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.Rendering;
 using PdfSharpCore.Fonts;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 using MdTable = MigraDocCore.DocumentObjectModel.Tables.Table;
 
 namespace Qualara.SyncTool.Ai.StockValue;
@@ -133,9 +134,8 @@ public static class StockValueDiagnosisPdf
         // once before the first render.
         if (_fontsConfigured) return;
 
-        // Lets PdfSharp resolve Arial from the Windows font folder; on other platforms this
-        // setting has no effect and fonts must come from elsewhere.
-        GlobalFontSettings.UseWindowsFontsUnderWindows = true;
+        // PdfSharpCore's own font resolver finds Arial in the platform's font folders; images are read with ImageSharp.
+        ImageSource.ImageSourceImpl ??= new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
         _fontsConfigured = true;
     }
 
@@ -260,8 +260,8 @@ public static class StockValueDiagnosisPdf
 
         var header = section.Headers.Primary.AddParagraph();
         header.Format.Alignment = ParagraphAlignment.Right;
-        // MigraDoc accepts images inline as a "base64:" string, so no temporary file is written.
-        var image = header.AddImage("base64:" + Convert.ToBase64String(bytes.ToArray()));
+        // The image is handed over from memory, so no temporary file is written.
+        var image = header.AddImage(ImageSource.FromBinary(resourceName, () => bytes.ToArray()));
         image.Height = Unit.FromCentimeter(0.9);
         // Only the height is set; the width follows from the image's aspect ratio.
         image.LockAspectRatio = true;
