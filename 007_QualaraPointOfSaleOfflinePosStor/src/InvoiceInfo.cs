@@ -1,4 +1,4 @@
-using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
+using InvoiceState = Qualara.Financial.Web.ServiceClients.InvoiceState;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;
 

@@ -26,26 +26,26 @@ namespace Qualara.PointOfSale.OfflinePos.Store
         int Id,
         string SystemName,
         string DisplayName,
-        Snapshot.ProductDashboardSourceKind SourceType,
+        Web.ServiceClients.ProductDashboardSourceKind SourceType,
         int Order,
         bool IsSearchSupported,
         IReadOnlyList<ProductHit> Products,
-        Snapshot.ProductLayoutKind LayoutType = Snapshot.ProductLayoutKind.Tiles)
+        Web.ServiceClients.ProductLayoutKind LayoutType = Web.ServiceClients.ProductLayoutKind.Tiles)
     {
         /// <summary>
         /// Both plain and category tables count as table layout; every other layout is treated as
         /// tiles.
         /// </summary>
         public bool IsTable =>
-            LayoutType is Snapshot.ProductLayoutKind.Grid or Snapshot.ProductLayoutKind.InlineGrid;
+            LayoutType is Web.ServiceClients.ProductLayoutKind.Grid or Web.ServiceClients.ProductLayoutKind.InlineGrid;
 
         /// <summary>
         /// Only these two source kinds carry their own product list; other tab sources are
         /// expected to get products elsewhere.
         /// </summary>
         public bool HasOwnProducts =>
-            SourceType is Snapshot.ProductDashboardSourceKind.Custom
-                or Snapshot.ProductDashboardSourceKind.ProductCategory;
+            SourceType is Web.ServiceClients.ProductDashboardSourceKind.Custom
+                or Web.ServiceClients.ProductDashboardSourceKind.ProductCategory;
     }
     public sealed class ProductTableExtras
     {

@@ -1,4 +1,4 @@
-using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
+using PaymentOptionType = Qualara.Accounting.Web.ServiceClients.PaymentOptionType;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;
 

@@ -1,4 +1,4 @@
-using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
+using ProductAttributeKind = Qualara.Inventory.Web.ServiceClients.ProductAttributeKind;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;
 

@@ -1,5 +1,6 @@
 using System.Text.Json;
-using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind;
+using SalesOrderState = Qualara.Financial.Web.ServiceClients.SalesOrderState;
 
 namespace Qualara.PointOfSale.OfflinePos.Store;
 

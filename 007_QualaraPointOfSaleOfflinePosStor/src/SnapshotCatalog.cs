@@ -1,7 +1,11 @@
 using System.Data.Common;
 using System.Globalization;
 using System.Runtime.CompilerServices;
-using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
+using PaymentOptionType = Qualara.Accounting.Web.ServiceClients.PaymentOptionType;
+using ProductAttributeKind = Qualara.Inventory.Web.ServiceClients.ProductAttributeKind;
+using ProductDashboardSourceKind = Qualara.PointOfSale.Web.ServiceClients.ProductDashboardSourceKind;
+using ProductLayoutKind = Qualara.PointOfSale.Web.ServiceClients.ProductLayoutKind;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind;
 using Qualara.PointOfSale.Kernel.Discounts;
 using Qualara.PointOfSale.Kernel.Pricing;
 using Microsoft.Data.Sqlite;

@@ -1,6 +1,6 @@
 // Stand-in for what the sync server reads a store's catalog from (the Qualara back end, not in this repo): the data
 // file the stand-in is started with, read afresh for every snapshot and change file. Enum values are numbers, as in the
-// snapshot (payment option types and button commands as Store.Snapshot.ServerEnums numbers them).
+// snapshot (payment option types and button commands as the service clients' enums number them).
 using System.Text.Json;
 
 namespace Qualara.Stubs.SyncServer;

@@ -15,6 +15,7 @@ using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.App.SelfService;
 using Qualara.PointOfSale.OfflinePos.Shared.Printing;
 using Qualara.PointOfSale.OfflinePos.Store;
+using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Tests;
 using Qualara.Stubs.SyncServer;
@@ -56,6 +57,10 @@ public sealed class DeviceTests : IAsyncLifetime
         services.AddSingleton<IPdfPrinter>(new FolderPdfPrinter(Path.Combine(_folder, "pdf"), TimeProvider.System));
         _device.Register(services);
         _provider = services.BuildServiceProvider();
+        // Texts.Current is thread-static, so pool threads keep an earlier test's Texts; read (and so cached) at once, its
+        // languages never go back to that test's deleted online.db.
+        var texts = _provider.GetRequiredService<Texts>();
+        _ = (texts.Language, texts.CustomerLanguage);
     }
 
     public async Task DisposeAsync()
@@ -66,10 +71,7 @@ public sealed class DeviceTests : IAsyncLifetime
         await _server.DisposeAsync();
         _gateway.Dispose();
         SqliteConnection.ClearAllPools();
-        // Texts.Current is thread-static: pool threads keep an earlier test's Texts, which reads its device's online.db,
-        // so the folders go when the test run ends.
-        var folder = _folder;
-        AppDomain.CurrentDomain.ProcessExit += (_, _) => Directory.Delete(folder, recursive: true);
+        Directory.Delete(_folder, recursive: true);
     }
 
     /// <summary>One sync round. The stand-in writes price_values without price type ids, which the kernel takes as

@@ -1,5 +1,8 @@
 using Qualara.PointOfSale.Kernel.Discounts;
-using Qualara.PointOfSale.OfflinePos.Store.Snapshot;
+using PaymentOptionType = Qualara.Accounting.Web.ServiceClients.PaymentOptionType;
+using ProductDashboardSourceKind = Qualara.PointOfSale.Web.ServiceClients.ProductDashboardSourceKind;
+using ProductLayoutKind = Qualara.PointOfSale.Web.ServiceClients.ProductLayoutKind;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind;
 
 namespace Qualara.PointOfSale.OfflinePos.Store.Tests;
 

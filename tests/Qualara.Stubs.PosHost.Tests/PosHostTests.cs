@@ -123,7 +123,7 @@ public sealed class PosHostTests : IAsyncLifetime
         var received = await ReceivedAsync(register, returned.Id);
         Assert.Equal(-30m, (decimal)received["total"]!);
         var line = received["lines"]![0]!;
-        Assert.Equal((true, sold.Number), ((bool)line["isReturn"]!, (string?)line["returnOf"]!["saleNumber"]));
+        Assert.Equal((true, sold.Number), ((bool)line["isReturn"]!, (string?)line["returnOf"]!["SaleNumber"]));
     }
 
     /// <summary>Starts the host as its command line does, and waits for the first page it shows.</summary>
@@ -180,7 +180,6 @@ public sealed class PosHostTests : IAsyncLifetime
             received = outbox["sales"]!.AsArray().SingleOrDefault(it => Guid.Parse((string)it!["id"]!) == saleId)?["payload"];
             return received is not null;
         });
-        Console.WriteLine(received!.ToJsonString());
         return received!;
     }
 

@@ -95,16 +95,16 @@ public partial class PaymentPanel : ComponentBase
 	/// <summary>
 	/// Cash is left out of the other options because it has its own note buttons.
 	/// </summary>
-	private string CashName => PaymentOptions.FirstOrDefault(it => it.Type == Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.Cash)?.DisplayName ?? T["Kontant"];
+	private string CashName => PaymentOptions.FirstOrDefault(it => it.Type == Qualara.Accounting.Web.ServiceClients.PaymentOptionType.Cash)?.DisplayName ?? T["Kontant"];
 
 	/// <summary>
 	/// Quick-access options show at first; the rest appear once the cashier asks for more options.
 	/// </summary>
-	private IEnumerable<PaymentOption> OtherOptions => PaymentOptions.Where(it => it.Type != Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.Cash && (it.IsQuickAccess || _allOptions));
+	private IEnumerable<PaymentOption> OtherOptions => PaymentOptions.Where(it => it.Type != Qualara.Accounting.Web.ServiceClients.PaymentOptionType.Cash && (it.IsQuickAccess || _allOptions));
 
-	private IEnumerable<PaymentOption> HiddenOptions => PaymentOptions.Where(it => it.Type != Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.Cash && !it.IsQuickAccess);
+	private IEnumerable<PaymentOption> HiddenOptions => PaymentOptions.Where(it => it.Type != Qualara.Accounting.Web.ServiceClients.PaymentOptionType.Cash && !it.IsQuickAccess);
 
-	private PaymentOption? RefundCouponOption => PaymentOptions.FirstOrDefault(it => it.Type == Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.RefundCoupon);
+	private PaymentOption? RefundCouponOption => PaymentOptions.FirstOrDefault(it => it.Type == Qualara.Accounting.Web.ServiceClients.PaymentOptionType.RefundCoupon);
 
 	/// <summary>
 	/// Rounds the amount due to the nearest half unit, halves away from zero. Example: 123.26 / 0.5
@@ -124,15 +124,15 @@ public partial class PaymentPanel : ComponentBase
 		}
 		if (InitialLoyaltyOption is not null)
 			_loyalty = PaymentOptions.FirstOrDefault(it => it.SystemName == InitialLoyaltyOption)
-				?? PaymentOptions.FirstOrDefault(it => it.Type == Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.LoyaltyPoints);
+				?? PaymentOptions.FirstOrDefault(it => it.Type == Qualara.Accounting.Web.ServiceClients.PaymentOptionType.LoyaltyPoints);
 		if (InitialVoucherCode is not { } code)
 			return;
 		// A code starting with "?R", in any case, opens the refund coupon dialog; every other code
 		// is treated as a gift certificate.
 		var kind = code.StartsWith("?R", StringComparison.OrdinalIgnoreCase) ? VoucherKind.RefundCoupon : VoucherKind.GiftCard;
 		var type = kind == VoucherKind.GiftCard
-			? Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.GiftCard
-			: Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.RefundCoupon;
+			? Qualara.Accounting.Web.ServiceClients.PaymentOptionType.GiftCard
+			: Qualara.Accounting.Web.ServiceClients.PaymentOptionType.RefundCoupon;
 		// If no option of the matching type is configured, the voucher dialog stays closed and the
 		// code is dropped.
 		if (PaymentOptions.FirstOrDefault(it => it.Type == type) is { } option)
@@ -140,19 +140,19 @@ public partial class PaymentPanel : ComponentBase
 	}
 
 	private static bool IsVoucher(PaymentOption option)
-		=> option.Type is Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.GiftCard or Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.RefundCoupon;
+		=> option.Type is Qualara.Accounting.Web.ServiceClients.PaymentOptionType.GiftCard or Qualara.Accounting.Web.ServiceClients.PaymentOptionType.RefundCoupon;
 
 	/// <summary>What using a payment option needs: gavekort/tilgodebeviser and the online
 	/// marketing programs have to be registered in Sapera, which offline they can't. Credit
 	/// invoice needs a customer, and so does a saved card.</summary>
 	private CommandAvailability Availability(PaymentOption option) => option.Type switch
 	{
-		Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.CreditCard => Sale.Customer?.Id is not null && !Sale.HasCharges ? CommandAvailability.Available : CommandAvailability.NeedsCustomer,
-		Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.GiftCard or Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.RefundCoupon
-			or Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.LoyaltyPoints => Sync.IsOnline ? CommandAvailability.Available : CommandAvailability.OnlineOnly,
-		Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.DebtorAccount => Sale.Customer?.Id is not null ? CommandAvailability.Available : CommandAvailability.NeedsCustomer,
-		Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.ForeignCurrency => Access.IsOnline ? CommandAvailability.Available : CommandAvailability.OnlineOnly,
-		Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.VippsEPayment => Sync.IsOnline ? CommandAvailability.Available : CommandAvailability.OnlineOnly,
+		Qualara.Accounting.Web.ServiceClients.PaymentOptionType.CreditCard => Sale.Customer?.Id is not null && !Sale.HasCharges ? CommandAvailability.Available : CommandAvailability.NeedsCustomer,
+		Qualara.Accounting.Web.ServiceClients.PaymentOptionType.GiftCard or Qualara.Accounting.Web.ServiceClients.PaymentOptionType.RefundCoupon
+			or Qualara.Accounting.Web.ServiceClients.PaymentOptionType.LoyaltyPoints => Sync.IsOnline ? CommandAvailability.Available : CommandAvailability.OnlineOnly,
+		Qualara.Accounting.Web.ServiceClients.PaymentOptionType.DebtorAccount => Sale.Customer?.Id is not null ? CommandAvailability.Available : CommandAvailability.NeedsCustomer,
+		Qualara.Accounting.Web.ServiceClients.PaymentOptionType.ForeignCurrency => Access.IsOnline ? CommandAvailability.Available : CommandAvailability.OnlineOnly,
+		Qualara.Accounting.Web.ServiceClients.PaymentOptionType.VippsEPayment => Sync.IsOnline ? CommandAvailability.Available : CommandAvailability.OnlineOnly,
 		_ => option.Type.Availability(),
 	};
 
@@ -164,19 +164,19 @@ public partial class PaymentPanel : ComponentBase
 			return;
 		switch (option.Type)
 		{
-			case Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.GiftCard:
+			case Qualara.Accounting.Web.ServiceClients.PaymentOptionType.GiftCard:
 				_voucher = (VoucherKind.GiftCard, option);
 				break;
-			case Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.RefundCoupon:
+			case Qualara.Accounting.Web.ServiceClients.PaymentOptionType.RefundCoupon:
 				_voucher = (VoucherKind.RefundCoupon, option);
 				break;
-			case Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.LoyaltyPoints:
+			case Qualara.Accounting.Web.ServiceClients.PaymentOptionType.LoyaltyPoints:
 				_loyalty = option;
 				break;
-			case Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.ForeignCurrency:
+			case Qualara.Accounting.Web.ServiceClients.PaymentOptionType.ForeignCurrency:
 				_foreign = option;
 				break;
-			case Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.VippsEPayment:
+			case Qualara.Accounting.Web.ServiceClients.PaymentOptionType.VippsEPayment:
 				// Vipps is refused with an explanation instead of opening its dialog when the sale
 				// cannot be paid with it.
 				if (Sale.CanPayWithVipps)
@@ -190,8 +190,8 @@ public partial class PaymentPanel : ComponentBase
 					{
 						// Saved cards are charged through the terminal; without one this button
 						// takes the payment and the cashier charges the card by hand.
-						Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.CreditCard => PaymentKind.Card,
-						Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType.DebtorAccount => PaymentKind.DebtorAccount,
+						Qualara.Accounting.Web.ServiceClients.PaymentOptionType.CreditCard => PaymentKind.Card,
+						Qualara.Accounting.Web.ServiceClients.PaymentOptionType.DebtorAccount => PaymentKind.DebtorAccount,
 						_ => PaymentKind.NotIntegrated,
 					};
 					// With an integrated terminal the card charge is handed to the parent and no

@@ -35,7 +35,7 @@ public class PayoutDialog : ComponentBase
 	[Inject] private Texts T { get; set; }
 
 	/// <summary>	Kun betalingsformer af typen Cash eller NotIntegrated; findes ingen, bruges kontant. </summary>
-	private IEnumerable<PaymentOption> Options => (PaymentOptions.Where(it => it.Type is Store.Snapshot.PaymentOptionType.Cash or Store.Snapshot.PaymentOptionType.NotIntegrated)).DefaultIfEmpty(new PaymentOption("cash", "Kontant", Store.Snapshot.PaymentOptionType.Cash, 0, true));
+	private IEnumerable<PaymentOption> Options => (PaymentOptions.Where(it => it.Type is Qualara.Accounting.Web.ServiceClients.PaymentOptionType.Cash or Qualara.Accounting.Web.ServiceClients.PaymentOptionType.NotIntegrated)).DefaultIfEmpty(new PaymentOption("cash", "Kontant", Qualara.Accounting.Web.ServiceClients.PaymentOptionType.Cash, 0, true));
 
 	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{

@@ -2,7 +2,7 @@ using Qualara.PointOfSale.Kernel.Totals;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.Web.ServiceClients;
-using SaleScreenButtonCommandKind = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind;
 using SaleGlobalDiscount = Qualara.PointOfSale.Kernel.Totals.SaleGlobalDiscount;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;

@@ -104,7 +104,7 @@ public partial class PosScreen
             // With no menu entry, or an entry that is itself a plain command, a one-cell button is
             // built on the fly so the command runs through the same path as a pressed screen
             // button; the caption falls back to empty when there is no entry.
-            await RunCommandAsync((new ScreenButton { Row = 0, Column = 0, RowSpan = 1, ColumnSpan = 1, Caption = entry?.Caption ?? "", Command = (Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind)command }, null));
+            await RunCommandAsync((new ScreenButton { Row = 0, Column = 0, RowSpan = 1, ColumnSpan = 1, Caption = entry?.Caption ?? "", Command = (Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind)command }, null));
         }
     }
 

@@ -10,7 +10,7 @@ using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.Web.ServiceClients;
 using OperatorInfo = Qualara.PointOfSale.OfflinePos.Store.OperatorInfo;
-using ButtonCommand = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind;
+using ButtonCommand = Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind;
 using QRCoder;
 using ExhaustiveMatching;
 using Microsoft.AspNetCore.Components;

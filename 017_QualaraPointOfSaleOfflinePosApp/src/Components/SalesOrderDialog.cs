@@ -1,5 +1,5 @@
 using Qualara.Financial.Web.ServiceClients;
-using SalesOrderState = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SalesOrderState;
+using SalesOrderState = Qualara.Financial.Web.ServiceClients.SalesOrderState;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;

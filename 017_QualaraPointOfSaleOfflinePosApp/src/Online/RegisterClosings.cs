@@ -11,7 +11,7 @@ using Qualara.PointOfSale.Web.ServiceClients;
 using ICurrencyApiServiceAsyncClient = Qualara.Accounting.Web.ServiceClients.ICurrencyApiServiceAsyncClient;
 using GetCurrenciesRequest = Qualara.Accounting.Web.ServiceClients.GetCurrenciesRequest;
 using CashKind = Qualara.Accounting.Web.ServiceClients.CashKind;
-using PaymentOptionType = Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType;
+using PaymentOptionType = Qualara.Accounting.Web.ServiceClients.PaymentOptionType;
 using ISettingsApiServiceAsyncClient = Qualara.ApplicationBuilder.Web.ServiceClients.ISettingsApiServiceAsyncClient;
 using GetSettingValuesOnlyRequest = Qualara.ApplicationBuilder.Web.ServiceClients.GetSettingValuesOnlyRequest;
 using LevelId = Qualara.ApplicationBuilder.Web.ServiceClients.LevelId;

@@ -1,4 +1,4 @@
-using PaymentOptionType = Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType;
+using PaymentOptionType = Qualara.Accounting.Web.ServiceClients.PaymentOptionType;
 using Qualara.PointOfSale.OfflinePos.Store;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Sales;

@@ -1,4 +1,4 @@
-using SaleScreenButtonCommandKind = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind;
 using System.Collections.Generic;
 using System.Linq;
 

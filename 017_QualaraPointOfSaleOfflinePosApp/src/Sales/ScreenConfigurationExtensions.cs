@@ -1,8 +1,8 @@
 using System.Linq;
-using PaymentOptionType = Qualara.PointOfSale.OfflinePos.Store.Snapshot.PaymentOptionType;
+using PaymentOptionType = Qualara.Accounting.Web.ServiceClients.PaymentOptionType;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
-using SaleScreenButtonCommandKind = Qualara.PointOfSale.OfflinePos.Store.Snapshot.SaleScreenButtonCommandKind;
+using SaleScreenButtonCommandKind = Qualara.PointOfSale.Web.ServiceClients.SaleScreenButtonCommandKind;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Sales;
 

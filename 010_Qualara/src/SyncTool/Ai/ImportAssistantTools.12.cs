@@ -443,7 +443,7 @@ namespace Qualara.SyncTool.Ai
             catch
             {
                 // Surveys are an optional part of setup — never let an inventory lookup break chat setup.
-                return new SurveyEnvironmentInfo(Array.Empty<string>(), Array.Empty<SurveyEnvironmentField>(), Array.Empty<string>(), Unavailable: true);
+                return new SurveyEnvironmentInfo(Array.Empty<string>(), Array.Empty<SurveyEnvironmentField>(), Array.Empty<string>(), LookupFailed: true);
             }
         }
 

@@ -258,7 +258,7 @@ namespace Qualara.SyncTool.Ai
                 checkedAgainstSapera,
                 referenceAction,
                 MissingRows: missing.Sum(v => dependentCounts[v]),
-                MissingSample: missing.Take(25).Select(v => dependentCounts[v]).ToList());
+                MissingSampleRows: missing.Take(25).Select(v => dependentCounts[v]).ToList());
         }
 
         /// <summary>
@@ -293,7 +293,7 @@ namespace Qualara.SyncTool.Ai
             if (workspace == "none")
             {
                 return new JournalListing(action, "none", "", Array.Empty<JournalInfo>(), organizationalUnit,
-                    Unavailable: false);
+                    LookupFailed: false);
             }
 
             var result = MisaviaJournalLookup.List(_modelController, workspace);
@@ -301,21 +301,21 @@ namespace Qualara.SyncTool.Ai
             // A null lookup result becomes an empty list flagged Unavailable, so callers can tell
             // it from a workspace with no journals.
             return new JournalListing(action, workspace, DraftParameterName, result ?? Array.Empty<JournalInfo>(), organizationalUnit,
-                Unavailable: result == null);
+                LookupFailed: result == null);
         }
 
         public AccountGroupListing ListAccountGroups()
         {
             var (result, reason) = SaperaAccountGroupLookup.List(_modelController);
 
-            return new AccountGroupListing(result ?? Array.Empty<AccountGroupInfo>(), Unavailable: result == null, Reason: reason);
+            return new AccountGroupListing(result ?? Array.Empty<AccountGroupInfo>(), LookupFailed: result == null, Error: reason);
         }
 
         public ChartOfAccountsListing GetChartOfAccounts(bool includeGroupMemberships, string nameContains)
         {
             var (result, reason) = SaperaChartOfAccountsLookup.List(_modelController, includeGroupMemberships, nameContains);
 
-            return new ChartOfAccountsListing(result ?? Array.Empty<ChartAccountInfo>(), Unavailable: result == null, Reason: reason);
+            return new ChartOfAccountsListing(result ?? Array.Empty<ChartAccountInfo>(), LookupFailed: result == null, Error: reason);
         }
 
         public AccountGroupValidationResult ValidateAccountGroups()

@@ -150,7 +150,7 @@ namespace Qualara.SyncTool.Ai
         /// <inheritdoc />
         public SourceFileInfo ReadSourceFile(string path, string? characterSet = null)
         {
-            var file = FileSniffer.Sniff(path, sampleRows: 15, characterSet: characterSet);
+            var file = FileSniffer.Sniff(path, maxSampleRows: 15, characterSet: characterSet);
             if (!string.IsNullOrWhiteSpace(path))
             {
                 // Reading a file moves the working directory to that file's folder.
@@ -171,7 +171,7 @@ namespace Qualara.SyncTool.Ai
 
             // Zero sample rows are enough here, since only the delimiter and header layout are
             // needed.
-            var layout = FileSniffer.Sniff(path, sampleRows: 0, characterSet: characterSet);
+            var layout = FileSniffer.Sniff(path, maxSampleRows: 0, characterSet: characterSet);
             var sourceDir = Path.GetDirectoryName(Path.GetFullPath(path)) ?? _workingDirectory ?? "";
             // A requested name is cut down to its file name, so the output always lands next to
             // the source file. With no name given, "data.xlsx" becomes "data_id.csv".
@@ -259,7 +259,7 @@ namespace Qualara.SyncTool.Ai
                 try
                 {
                     var meta = manifest?.Files.FirstOrDefault(it => string.Equals(it.FileName, Path.GetFileName(file), StringComparison.OrdinalIgnoreCase));
-                    var sniffed = FileSniffer.Sniff(file, sampleRows: 3);
+                    var sniffed = FileSniffer.Sniff(file, maxSampleRows: 3);
                     // In an extract folder only files mapped to an import action show sample rows;
                     // helper files keep their columns but no rows. Outside an extract every file
                     // shows its rows.

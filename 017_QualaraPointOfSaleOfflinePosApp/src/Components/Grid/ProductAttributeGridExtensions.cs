@@ -4,7 +4,7 @@ using System.Globalization;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store;
 using ProductAttributeInfo = Qualara.PointOfSale.OfflinePos.Store.ProductAttributeInfo;
-using ProductAttributeKind = Qualara.PointOfSale.OfflinePos.Store.Snapshot.ProductAttributeKind;
+using ProductAttributeKind = Qualara.Inventory.Web.ServiceClients.ProductAttributeKind;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Components.Grid;
 
