@@ -122,7 +122,7 @@ public static class SnapshotBuilder
                 {
                     Row("products", it.Id, it.Name, it.Identifier, it.CategoryId, it.CostPrice, null, 0, null, null, null, null, null, null, 0, null,
                         null, 1, it.IsEnabled, null);
-                    if (it.Price is { } price) Row("price_values", it.Id, price, price, null, null, 1, 0, null, 0, null);
+                    if (it.Price is { } price) Row("price_values", it.Id, price, price, 1, 1, 1, 0, null, 0, null);
                     foreach (var code in it.Barcodes ?? []) Row("barcodes", code, it.Id, null);
                     if (it.Stock is not { } stock) continue;
                     Row("stock", it.Id, null, stock);

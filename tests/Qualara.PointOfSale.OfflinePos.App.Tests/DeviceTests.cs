@@ -74,17 +74,7 @@ public sealed class DeviceTests : IAsyncLifetime
         Directory.Delete(_folder, recursive: true);
     }
 
-    /// <summary>One sync round. The stand-in writes price_values without price type ids, which the kernel takes as
-    /// "no price" (0 kr.), so they are set here until the stand-in writes them.</summary>
-    private async Task SyncAsync()
-    {
-        await _device.Sync.SyncNowAsync();
-        using var snapshot = new SqliteConnection($"Data Source={_device.Options.SnapshotPath}");
-        snapshot.Open();
-        using var command = snapshot.CreateCommand();
-        command.CommandText = "UPDATE price_values SET sales_type_id = 1, ordinal_type_id = 1";
-        command.ExecuteNonQuery();
-    }
+    private Task SyncAsync() => _device.Sync.SyncNowAsync();
 
     /// <summary>Syncs, then pairs the device with the store's register as the pairing dialog does.</summary>
     private async Task PairAsync()
@@ -138,6 +128,8 @@ public sealed class DeviceTests : IAsyncLifetime
         Assert.Equal("1", done.Number);
         Assert.True(done.OpensDrawer);
         Assert.Equal(1L, _device.Sync.Unsent);
+        var chain = _device.Outbox.VerifySignedChain(_device.SigningKey.Signer);
+        Assert.Equal(new ChainVerification(1, null), chain);
         await _device.Sync.SyncNowAsync();
         Assert.Equal(0L, _device.Sync.Unsent);
         var kept = (await _http.GetFromJsonAsync<JsonObject>("api/stores/1/outbox"))!;

@@ -19,8 +19,8 @@ namespace Qualara.SyncTool.App.Tests;
 
 /// <summary>
 /// What the desktop program meets here: the program's own App without a display (Avalonia.Headless), the gateway
-/// stand-in (stubs/Gateway, in-process, with the data of the console's example), a loopback stand-in of the AI chat
-/// API, named in a config file that System.Configuration reads (APP_CONFIG_FILE), the state, credential and UI
+/// stand-in (stubs/Gateway, in-process, with the data of the console's example and an administrator), a loopback
+/// stand-in of the AI chat API (Anthropic Messages, answering in its event stream), named in a config file that System.Configuration reads (APP_CONFIG_FILE), the state, credential and UI
 /// settings stores in a temporary folder, and file pickers that answer with the paths a test queues.
 /// </summary>
 public static class AppHost
@@ -35,7 +35,12 @@ public static class AppHost
     static AppHost()
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Folder);
-        Gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "examples", "gateway-data.json"),
+        // The example's data and an administrator (by name), who gets the AI panel.
+        var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", "gateway-data.json")))!;
+        data["kept"]!["security/user"]!.AsArray().Add(new System.Text.Json.Nodes.JsonObject
+            { ["id"] = 2, ["name"] = "synctool", ["password"] = "synctool", ["organizationalUnitId"] = 1 });
+        File.WriteAllText(Path.Combine(Folder, "gateway-data.json"), data.ToJsonString());
+        Gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(Folder, "gateway-data.json"),
             "--Gateway:RequestLog", Path.Combine(Folder, "gateway.jsonl"), "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
         Gateway.StartAsync().GetAwaiter().GetResult();
         var config = Path.Combine(Folder, "app.config");
@@ -100,6 +105,7 @@ public static class AppHost
         {
             if (DateTime.Now > end) throw new TimeoutException($"{what}; errors: {string.Join(" | ", _model?.Errors ?? [])}");
             await Task.Delay(50);
+            AvaloniaHeadlessPlatform.ForceRenderTimerTick();
             Dispatcher.UIThread.RunJobs();
         }
     }

@@ -30,25 +30,38 @@ public class WindowTests
         return ssd;
     }
 
-    private static async Task<MainWindow> SignedIn()
+    private static async Task<MainWindow> SignedIn(string user = "demo")
     {
         var window = AppHost.NewWindow();
         window.Find<TextBox>("PlatformBox").Text = "local";
         window.Find<TextBox>("TenantBox").Text = "demo";
-        window.Find<TextBox>("UserBox").Text = "demo";
-        window.Find<TextBox>("PasswordBox").Text = "demo";
+        window.Find<TextBox>("UserBox").Text = user;
+        window.Find<TextBox>("PasswordBox").Text = user;
         window.Click("Sign in");
         var actions = window.Find<ComboBox>("ActionsCombo");
         await AppHost.Until(() => actions.ItemCount > 0, "the actions");
         return window;
     }
 
-    private async Task<MainWindow> Opened(string? stepParameters = null)
+    /// <summary>Picks the action in the action combo, as a user does (Import or Advanced first).</summary>
+    private static async Task Choose(MainWindow window, string actionName)
+    {
+        var kinds = window.Find<ComboBox>("ActionTypeCombo");
+        var actions = window.Find<ComboBox>("ActionsCombo");
+        if (window.FilteredActions.All(a => a.ActionName != actionName))
+        {
+            kinds.SelectedIndex = 1 - kinds.SelectedIndex;
+        }
+        actions.IsDropDownOpen = true;
+        actions.SelectedItem = window.FilteredActions.Single(a => a.ActionName == actionName);
+        actions.IsDropDownOpen = false;
+        await AppHost.Until(() => ModelOf(window).SelectedAction?.ActionName == actionName, "the action");
+    }
+
+    private async Task<MainWindow> Opened()
     {
         var window = await SignedIn();
-        var ssd = Example();
-        if (stepParameters != null) File.WriteAllText(ssd, File.ReadAllText(ssd).Replace("<Parameters />\n      <SharePointOptions />", stepParameters + "<SharePointOptions />"));
-        AppHost.PickedPaths.Enqueue(ssd);
+        AppHost.PickedPaths.Enqueue(Example());
         window.Click("Open…");
         await AppHost.Until(() => ModelOf(window).Settings.ActiveStepSettings?.ActionName == "Products", "the definition");
         return window;
@@ -88,11 +101,7 @@ public class WindowTests
         File.WriteAllText(Path.Combine(_folder, "bikes.csv"), "Item no;Name\nB-1;Road bike\n");
 
         window.Click("Add");
-        var actions = window.Find<ComboBox>("ActionsCombo");
-        actions.IsDropDownOpen = true;
-        actions.SelectedItem = actions.Items.Cast<BaseAction>().Single(a => a.ActionName == "Products");
-        actions.IsDropDownOpen = false;
-        await AppHost.Until(() => model.SelectedAction?.ActionName == "Products", "the action");
+        await Choose(window, "Products");
         AppHost.PickedPaths.Enqueue(Path.Combine(_folder, "bikes.csv"));
         window.Click("Load file…");
         await AppHost.Until(() => model.SourceColumnSource.Any(c => c.ColumnName == "Name"), "the source columns");
@@ -195,14 +204,18 @@ public class WindowTests
     [AvaloniaFact]
     public async Task A_regex_replace_parameter_is_edited_in_its_dialog()
     {
-        var window = await Opened("<Parameters><ParameterInfo><ParameterName>RegExReplace</ParameterName><ParameterType>RegExReplaceParameterInfo</ParameterType></ParameterInfo></Parameters>");
+        var window = await SignedIn();
+        await Choose(window, "Digital inbox import");
         window.Find<CheckBox>("AdvancedCheck").IsChecked = true;
         window.Find<TabControl>("StepDetailTabs").SelectedItem = window.Find<TabItem>("StepParametersTab");
-        var parameter = window.ActiveStepAdvancedParameters.Concat(window.ActiveStepBasicParameters).Single(p => p.ParameterName == "RegExReplace");
-        await AppHost.Until(() => window.GetVisualDescendants().OfType<Button>().Any(b => b.Content as string == "Edit…" && b.IsEffectivelyVisible), "the edit button");
+        ParameterInfo? Parameter() => window.ActiveStepAdvancedParameters.Concat(window.ActiveStepBasicParameters).SingleOrDefault(p => p.ParameterName == "RegExReplace");
+        await AppHost.Until(() => Parameter() != null, "the parameter");
+        var parameter = Parameter()!;
+        window.GetVisualDescendants().OfType<DataGrid>().Single(g => g.ItemsSource == window.ActiveStepAdvancedParameters).ScrollIntoView(parameter, null);
+        Button? Edit() => window.GetVisualDescendants().OfType<Button>().FirstOrDefault(b => b.Content as string == "Edit…" && b.DataContext == parameter);
+        await AppHost.Until(() => Edit() != null, "the edit button");
 
-        window.GetVisualDescendants().OfType<Button>().First(b => b.Content as string == "Edit…" && b.IsEffectivelyVisible)
-            .RaiseEvent(new Avalonia.Interactivity.RoutedEventArgs(Button.ClickEvent));
+        Edit()!.RaiseEvent(new Avalonia.Interactivity.RoutedEventArgs(Button.ClickEvent));
         var editor = (RegExReplaceEditorDialog)await DialogOf(window);
         editor.Click("Add rule");
         editor.Rules[0].RegExPattern = "^0+";
@@ -216,11 +229,7 @@ public class WindowTests
     {
         var window = await SignedIn();
         var model = ModelOf(window);
-        var actions = window.Find<ComboBox>("ActionsCombo");
-        actions.IsDropDownOpen = true;
-        actions.SelectedItem = actions.Items.Cast<BaseAction>().Single(a => a.ActionName == "Products");
-        actions.IsDropDownOpen = false;
-        await AppHost.Until(() => model.SelectedAction?.ActionName == "Products", "the action");
+        await Choose(window, "Products");
         var workbook = Path.Combine(_folder, "bikes.xlsx");
         WriteWorkbook(workbook, ("Old", "Item no", "X-1"), ("Bikes", "Item no", "B-7"));
 
@@ -233,6 +242,29 @@ public class WindowTests
         window.Click("Show data");
         await AppHost.Until(() => window.Find<DataGrid>("PreviewGrid").IsVisible, "the preview");
         Assert.Equal("B-7", window.Find<DataGrid>("PreviewGrid").ItemsSource!.Cast<System.Data.DataRowView>().Single()["Item no"]);
+    }
+
+    [AvaloniaFact]
+    public async Task The_ai_panel_asks_the_chat_api_and_shows_its_reply()
+    {
+        AppHost.ChatReply = _ => (200, string.Concat(new object[]
+        {
+            new { type = "message_start", message = new { content = Array.Empty<object>(), usage = new { input_tokens = 10 } } },
+            new { type = "content_block_start", index = 0, content_block = new { type = "text", text = "" } },
+            new { type = "content_block_delta", index = 0, delta = new { type = "text_delta", text = "Choose the products file." } },
+            new { type = "message_delta", delta = new { stop_reason = "end_turn" }, usage = new { output_tokens = 5 } },
+        }.Select(e => "event: x\ndata: " + System.Text.Json.JsonSerializer.Serialize(e) + "\n\n")));
+        var window = await SignedIn("synctool");
+        var panel = window.Find<AiAssistantPanel>("AiPanel");
+        window.Find<TabControl>("MainTabs").SelectedItem = panel.Parent;
+
+        panel.Find<TextBox>("InputBox").Text = "Which file do I import?";
+        panel.Click("Send");
+
+        await AppHost.Until(() => panel.Find<StackPanel>("Transcript").GetLogicalDescendants().OfType<SelectableTextBlock>()
+            .Any(t => t.Text == "Choose the products file."), "the reply");
+        Assert.Contains("Which file do I import?", AppHost.Chat.Requests.Last().Body);
+        Assert.Equal("test-key", AppHost.Chat.Requests.Last().Headers["x-api-key"]);
     }
 
     [AvaloniaFact]

@@ -97,6 +97,7 @@ public sealed class GatewayStandIn
             context.Response.StatusCode = answer == null ? 404 : 200;
             context.Response.ContentType = "application/json";
             var bytes = Encoding.UTF8.GetBytes(answer ?? "");
+            context.Response.ContentLength64 = bytes.Length;
             await context.Response.OutputStream.WriteAsync(bytes);
             context.Response.Close();
         }
