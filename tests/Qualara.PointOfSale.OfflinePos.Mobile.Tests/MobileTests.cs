@@ -97,6 +97,66 @@ public sealed class MobileTests : IDisposable
         Assert.Contains(_gateway.Requests, it => it.Path.EndsWith("/updateTask") && it.Body.Replace(" ", "").Contains("\"taskStateId\":{\"value\":3}"));
     }
 
+    [Fact]
+    public async Task Goods_received_against_a_purchase_order_are_counted_and_sent_as_the_line_quantity()
+    {
+        _gateway.Answer("/api/financial/purchaseDelivery/createPurchaseDeliveryBasedOnPurchaseOrder", """{"code":1,"id":30}""");
+        _gateway.Answer("/api/financial/purchaseDelivery/getPurchaseDelivery", """
+            {"resultCode":0,"value":{"id":30,"identifier":"PD-30","state":1,"purchaseDeliveryItems":[{"id":301,"order":1,"quantity":4,"price":50,
+             "inventoryItemData":{"productId":1,"displayName":"Kaffe"},"purchaseOrderItemReference":{"purchaseOrderId":9,"purchaseOrderIdentifier":"PO-9","purchaseOrderItemId":91}}]}}
+            """);
+        _gateway.Answer("/api/financial/purchaseOrder/getPurchaseOrder",
+            """{"resultCode":0,"value":{"id":9,"identifier":"PO-9","purchaseOrderItems":[{"id":91,"quantity":5,"deliveredQuantity":1}]}}""");
+        _gateway.Answer("/api/financial/purchaseDelivery/updatePurchaseDelivery", """{"code":1}""");
+        using var app = App();
+        var receipts = app.GetRequiredService<GoodsReceiptService>();
+
+        var created = await receipts.CreateFromOrderAsync(new OrderToReceive(9, "PO-9", "Kaffehuset", "Kaffe", null, default));
+        var receipt = Assert.IsType<ReceiptView>(created.Receipt);
+        Assert.Equal(("PO-9", 4m), (receipt.PurchaseOrders, receipt.Lines[0].Expected));
+        var coffee = new MobileProduct(1, null, "Kaffe", "K1", 40m);
+        receipts.Receive(receipt, coffee);
+        receipts.Receive(receipt, coffee, 2m);
+        var entry = receipts.SaveCount(receipt)!;
+        await app.GetRequiredService<JournalRunner>().RunAsync();
+
+        Assert.Equal(JournalState.Sent, app.GetRequiredService<ChangeJournal>().Find(entry.Id)!.State);
+        var update = Assert.Single(_gateway.Requests, it => it.Path.EndsWith("/updatePurchaseDelivery")).Body.Replace(" ", "");
+        Assert.Contains("\"itemId\":301,\"quantity\":{\"value\":3.0}", update);
+    }
+
+    [Fact]
+    public async Task The_order_list_shows_my_open_orders_as_fetched()
+    {
+        _gateway.Answer("/api/financial/salesOrder/getSalesOrdersPage", """{"entries":[{"id":12}]}""");
+        _gateway.Answer("/api/financial/salesOrder/getSalesOrder", """
+            {"resultCode":0,"value":{"id":12,"identifier":"SO-12","state":2,"organizationalUnitId":7,"subject":"Cykel","customer":{"actorId":20,"fullName":"Bo"},
+             "totalAmount":250,"salesOrderItems":[{"id":100,"order":1,"quantity":2,"price":100,"amount":250,"inventoryItemData":{"productId":5,"displayName":"Hammer"}}]}}
+            """);
+        _gateway.Answer("/api/financial/salesOrderType/getSalesOrderTypes", "[]");
+        _gateway.Answer("/api/financial/actionCode/getAllActionCodes", "[]");
+        _gateway.Answer("/api/accounting/paymentTerm/getPaymentTerms", "[]");
+        _gateway.Answer("/api/inventory/productInstance/getProductInstancePage", """{"entries":[]}""");
+        using var app = App();
+
+        var mine = await app.GetRequiredService<SalesOrderService>().MineAsync(refresh: true);
+
+        var order = Assert.Single(mine.Orders);
+        Assert.Equal(("SO-12", "Cykel", "Bo", 250m, "Hammer", 2m),
+            (order.Identifier, order.Subject, order.CustomerName, order.TotalAmount, order.Lines[0].Name, order.Lines[0].Quantity));
+        Assert.Contains("\"assigneeUserId\":{\"value\":4}", Assert.Single(_gateway.Requests, it => it.Path.EndsWith("/getSalesOrdersPage")).Body.Replace(" ", ""));
+    }
+
+    /// <summary>The phone app as AddMobileDevice joins it, logged in at the loopback gateway.</summary>
+    private ServiceProvider App()
+    {
+        var services = new ServiceCollection()
+            .AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
+        services.AddMobileDevice(new MobileOptions(_folder));
+        services.AddSingleton(Gateway.Session(new SaperaLogin(_gateway.Url, "acme", 4, "Anna", "T1", null, null, null, 7), out _));
+        return services.BuildServiceProvider();
+    }
+
     public void Dispose()
     {
         _gateway.Dispose();
