@@ -1,6 +1,6 @@
 // Stand-in for the Qualara server's security module (not in this repo): login, login with a refresh token, login to
 // an organizational unit, logout and the current user, for the users kept under "security/user" (the data file's, or
-// those created through the user service) with their "password".
+// those created through the user service) with their "password"; permission checks allow everything.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -17,7 +17,8 @@ public sealed class Accounts(Store store, string tenant, TimeSpan tokenLifetime)
 
     public static bool Answers(string service, string operation) =>
         service == "authentication" && operation is "login" or "loginWithRefreshToken" or "loginToOrganizationalUnit" or "logout"
-        || service == "user" && operation == "getCurrentUser";
+        || service == "user" && operation == "getCurrentUser"
+        || service == "permission" && operation == "areAllowed";
 
     public JsonNode? Answer(string operation, JsonObject sent, string? authorization) => operation switch
     {
@@ -27,8 +28,22 @@ public sealed class Accounts(Store store, string tenant, TimeSpan tokenLifetime)
             : new JsonObject { ["resultCode"] = RefreshTokenNotFound },
         "loginToOrganizationalUnit" => Issue(SessionOf(authorization) with { OrganizationalUnitId = Number(sent, "organizationalUnitId") }, true),
         "logout" => Logout(authorization),
+        "areAllowed" => AreAllowed(sent),
         _ => CurrentUser(SessionOf(authorization)),
     };
+
+    /// <summary>One result per entity asked about, allowing each permission asked for, in the order sent.</summary>
+    private static JsonArray AreAllowed(JsonObject sent)
+    {
+        var allowed = new JsonArray((Shapes.Unwrap(sent["permissionTypeSystemNames"]) as JsonArray ?? []).Select(_ => (JsonNode?)1 /* PermissionValue.Allow */).ToArray());
+        return new JsonArray((Shapes.Unwrap(sent["entitiesWithUnits"]) as JsonArray ?? []).OfType<JsonObject>().Select(it => (JsonNode?)new JsonObject
+        {
+            ["organizationalUnitId"] = it["organizationalUnitId"]?.DeepClone(),
+            ["entityReference"] = it["entityReference"]?.DeepClone(),
+            ["permissionValues"] = allowed.DeepClone(),
+            ["childrenResults"] = new JsonArray(),
+        }).ToArray());
+    }
 
     private JsonNode? Logout(string? authorization)
     {

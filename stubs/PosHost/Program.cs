@@ -36,6 +36,9 @@ public static class Program
         // 018 runs Velopack's install hooks first; this host is not installed, and updates stay with NoAppUpdater.
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.GetCultureInfo("da-DK");
         CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo("da-DK");
+        // WindowsSetup keeps setup.json in the local application data folder, which Windows always has; a new Linux user
+        // may lack it (~/.local/share), and a missing one would put setup.json in the working folder.
+        Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
 
         // Application.Restart (setting the device up again, changing store) ends the web app and starts from the top.
         do
@@ -118,8 +121,9 @@ public static class Program
         var builder = BlazorHost.Create(args);
         var services = builder.Services;
         services.AddSingleton<ILoggerProvider, CrashLogLoggerProvider>();
-        // The host services 018 gives from Windows: here only the platform-neutral ones. Printing a PDF writes it to a
-        // folder; the printers are network printers, web pages, speech and updates are PosDevice.Register's defaults.
+        // Of the host services 018 gives from Windows, only the platform-neutral ones: a printed PDF goes to a folder.
+        // Printers (NetworkPrinterConnector), web pages (NoWebPages), dictation (NoDictation), card secrets (OutboxSecrets),
+        // soft POS (NoSoftPos) and updates (NoAppUpdater) are PosDevice.Register's own; speech input is the browser's.
         services.AddSingleton<IPdfPrinter>(new FolderPdfPrinter(Path.Combine(directory, "pdf"), TimeProvider.System));
 
         // Only a store chosen through setup gets the setup shell; a POS_OU start has no saved setup to change.

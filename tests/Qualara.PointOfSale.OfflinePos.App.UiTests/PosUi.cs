@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Data.Sqlite;
+using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Printing;
@@ -44,6 +45,8 @@ public abstract class PosUi : BunitContext, IAsyncLifetime
         Services.AddSingleton<IPdfPrinter>(new FolderPdfPrinter(Path.Combine(_folder, "pdf"), TimeProvider.System));
         Device.Register(Services);
         JSInterop.Mode = JSRuntimeMode.Loose;
+        // The screen searches on the thread pool and calls the gateway; a busy test run needs more than bunit's second.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         var texts = Services.GetRequiredService<Texts>();
         _ = (texts.Language, texts.CustomerLanguage);
         await Device.Sync.SyncNowAsync();
@@ -61,6 +64,11 @@ public abstract class PosUi : BunitContext, IAsyncLifetime
         Device.Identity.SignIn(catalog.LoadOperators().Single());
         Device.Identity.Pair(register, await Services.GetRequiredService<DeviceRegistrationClient>().RegisterAsync(Device.Identity.DeviceId, register.Id));
     }
+
+    /// <summary>Clicks the first <paramref name="selector"/> whose text starts with <paramref name="text"/>; the screen
+    /// re-renders on its own (sync state, home tiles), so a click on a just-replaced element is tried again.</summary>
+    protected static void Click<T>(IRenderedComponent<T> screen, string selector, string text = "") where T : IComponent =>
+        screen.WaitForAssertion(() => screen.FindAll(selector).First(it => it.TextContent.Trim().StartsWith(text)).Click());
 
     public new async Task DisposeAsync()
     {

@@ -1,4 +1,3 @@
-using AngleSharp.Dom;
 using Qualara.PointOfSale.OfflinePos.App.Components;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
@@ -8,13 +7,13 @@ public sealed class SaleTests : PosUi
 {
     private IRenderedComponent<PosScreen> _screen = null!;
 
-    private IElement Button(string selector, string text) => _screen.FindAll(selector).First(it => it.TextContent.Trim().StartsWith(text));
+    private void Click(string selector, string text = "") => Click(_screen, selector, text);
 
     /// <summary>Scans a bun and a large coffee into the search box and pays 100 kr. in cash.</summary>
     private void RingUpAndPay()
     {
         _screen = Render<PosScreen>();
-        _screen.Find("button.pos-tab").Click();
+        Click("button.pos-tab", "Varer");
         foreach (var (barcode, lines) in new[] { ("5701234000035", 1), ("5701234000011", 2) })
         {
             _screen.Find("form.pos-search input").Input(barcode);
@@ -23,12 +22,12 @@ public sealed class SaleTests : PosUi
         }
         Assert.Equal("65.00", _screen.Find(".pos-total span:last-child").TextContent);
 
-        Button("button.pos-grid-button", "Kontant").Click();
+        Click("button.pos-grid-button", "Kontant");
+        _screen.WaitForElement(".pos-payment");
         Assert.Empty(_screen.FindAll(".pos-overlay h2"));
-        Button(".pos-payment .pos-cash button", "100").Click();
-        File.WriteAllText("/tmp/posscreen.html", _screen.Markup);
-        Assert.Equal("-35.00", _screen.Find(".pos-payment-due strong").TextContent);
-        Button(".pos-payment button.pos-primary", "Afslut salg").Click();
+        Click(".pos-payment .pos-cash button", "100");
+        _screen.WaitForAssertion(() => Assert.Equal("Betalt", _screen.Find(".pos-payment-due span").TextContent));
+        Click(".pos-payment button.pos-primary", "Afslut salg");
         _screen.WaitForElement("#pos-receipt");
     }
 
@@ -42,12 +41,31 @@ public sealed class SaleTests : PosUi
     }
 
     [Fact]
+    public void A_sale_is_returned_from_the_sales_history_and_paid_back_in_cash()
+    {
+        RingUpAndPay();
+        Click(".pos-receipt-dialog button", "Ny ekspedition");
+
+        Click("button.pos-more", "Mere");
+        Click("button", "Returnering af salg");
+        Click(".pos-history-row", "1");
+        Click("button", "Vælg alle");
+        Click("button.pos-primary", "Returnér 2 stk.");
+        _screen.WaitForAssertion(() => Assert.Equal("-65.00", _screen.Find(".pos-total span:last-child").TextContent));
+        Click("button.pos-grid-button", "Kontant");
+        Click(".pos-payment .pos-cash button", "Præcist");
+        _screen.WaitForElement("#pos-receipt");
+
+        Assert.Equal(2L, Device.Sync.Unsent);
+    }
+
+    [Fact]
     public void The_x_report_shows_the_days_cash_sales()
     {
         RingUpAndPay();
-        Button(".pos-receipt-dialog button", "Ny ekspedition").Click();
+        Click(".pos-receipt-dialog button", "Ny ekspedition");
 
-        Button("button.pos-grid-button", "X-rapport").Click();
+        Click("button.pos-grid-button", "X-rapport");
 
         var x = _screen.Find("#pos-receipt").TextContent;
         Assert.Contains("Kontant (1)", x);

@@ -356,40 +356,40 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         foreach (LocalSale now in _outbox.RecentSales(1000))
         {
             using JsonDocument os = JsonDocument.Parse(now.Payload);
-            if (!os.RootElement.TryGetProperty("Lines", out JsonElement lines))
+            if (!os.RootElement.TryGetProperty("lines", out JsonElement lines))
             {
                 continue;
             }
             foreach (JsonElement line in lines.EnumerateArray())
             {
-                if (line.TryGetProperty("ReturnOf", out JsonElement origin) && origin.ValueKind == JsonValueKind.Object
+                if (line.TryGetProperty("returnOf", out JsonElement origin) && origin.ValueKind == JsonValueKind.Object
                     && origin.GetProperty("SaleNumber").GetString() == sale.Number)
                 {
-                    (int ProductId, int? VariantId) key = (line.GetProperty("ProductId").GetInt32(), VariantOf(line));
-                    returned[key] = returned.GetValueOrDefault(key) + line.GetProperty("Quantity").GetDecimal();
+                    (int ProductId, int? VariantId) key = (line.GetProperty("productId").GetInt32(), VariantOf(line));
+                    returned[key] = returned.GetValueOrDefault(key) + line.GetProperty("quantity").GetDecimal();
                 }
             }
         }
         List<SaleDetailLine> items = new();
-        if (root.TryGetProperty("Lines", out JsonElement saleLines))
+        if (root.TryGetProperty("lines", out JsonElement saleLines))
         {
             foreach (JsonElement line in saleLines.EnumerateArray())
             {
                 // Return lines and gift-card lines are left out, so the detail shows only the
                 // goods that were sold.
-                if (line.GetProperty("IsReturn").GetBoolean())
+                if (line.GetProperty("isReturn").GetBoolean())
                 {
                     continue;
                 }
-                if (line.TryGetProperty("GiftCard", out JsonElement gift) && gift.ValueKind == JsonValueKind.Object)
+                if (line.TryGetProperty("giftCard", out JsonElement gift) && gift.ValueKind == JsonValueKind.Object)
                 {
                     continue;
                 }
-                int productId = line.GetProperty("ProductId").GetInt32();
+                int productId = line.GetProperty("productId").GetInt32();
                 int? variantId = VariantOf(line);
-                decimal quantity = line.GetProperty("Quantity").GetDecimal();
-                decimal amount = line.GetProperty("Amount").GetDecimal()
-                    - (line.TryGetProperty("GlobalDiscountPart", out JsonElement discount) ? discount.GetDecimal() : 0m);
+                decimal quantity = line.GetProperty("quantity").GetDecimal();
+                decimal amount = line.GetProperty("amount").GetDecimal()
+                    - (line.TryGetProperty("globalDiscountPart", out JsonElement discount) ? discount.GetDecimal() : 0m);
                 bool known = IsKnown(productId, variantId);
                 items.Add(new SaleDetailLine(productId, variantId,
                     known ? Name(productId, variantId) : $"Produkt {productId}", quantity,
@@ -397,7 +397,7 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
             }
         }
         List<(string DisplayName, decimal Amount)> payments = new();
-        if (root.TryGetProperty("Payments", out JsonElement pays))
+        if (root.TryGetProperty("payments", out JsonElement pays))
         {
             foreach (JsonElement p in pays.EnumerateArray())
             {
@@ -411,7 +411,7 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
     {
         // A missing or non-numeric VariantId, JSON null included, means no variant. The same key
         // is used for returned quantities and for sale lines, so both lookups match.
-        return line.TryGetProperty("VariantId", out JsonElement element) && element.ValueKind == JsonValueKind.Number
+        return line.TryGetProperty("variantId", out JsonElement element) && element.ValueKind == JsonValueKind.Number
             ? element.GetInt32() : null;
     }
 
@@ -511,14 +511,14 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         using JsonDocument document = JsonDocument.Parse(sale.Payload);
         JsonElement root = document.RootElement;
         List<string> receipt = new();
-        if (root.TryGetProperty("Receipt", out JsonElement lines) && lines.ValueKind == JsonValueKind.Array)
+        if (root.TryGetProperty("receiptLines", out JsonElement lines) && lines.ValueKind == JsonValueKind.Array)
         {
             receipt.AddRange(lines.EnumerateArray().Select(it => it.GetString() ?? ""));
         }
         // A local payload without Number or a total gives "" and 0 instead of throwing. The Sapera
         // id stays null, which sends DetailAsync to the local path.
-        return new SaleSummary(Text("Number") ?? "", sale.CompletedAt,
-            Number("TotalWithReferencedCharges"), Text("OperatorName"), null, null, sale.IsSent, null, receipt);
+        return new SaleSummary(Text("number") ?? "", sale.CompletedAt,
+            Number("total"), Text("userName"), null, null, sale.IsSent, null, receipt);
 
         string? Text(string name)
         {

@@ -30,7 +30,7 @@ public sealed class RecentReceipts
 
         using JsonDocument document = JsonDocument.Parse(payload);
 
-        return document.RootElement.TryGetProperty("Receipt", out JsonElement lines)
+        return document.RootElement.TryGetProperty("receiptLines", out JsonElement lines)
             ? lines.EnumerateArray().Select(it => it.GetString() ?? "").ToList()
             : null;
     }
@@ -47,7 +47,7 @@ public sealed class RecentReceipts
 
             // Sales without a Payments array, such as ones paid without a card terminal payment,
             // are skipped rather than failing.
-            if (!document.RootElement.TryGetProperty("Payments", out JsonElement payments) ||
+            if (!document.RootElement.TryGetProperty("payments", out JsonElement payments) ||
                 payments.ValueKind != JsonValueKind.Array)
             {
                 continue;
