@@ -108,7 +108,7 @@ public static class SnapshotBuilder
                         0, 0, null, null, null, null, null, null, 0);
                 foreach (var (tab, ord) in data.Tabs.Select((it, i) => (it, i)))
                 {
-                    Row("tabs", tab.Id, tab.SystemName, tab.DisplayName, 1, ord, 0, 1);
+                    Row("tabs", tab.Id, tab.SystemName, tab.DisplayName, 4 /* Custom: the tab lists its own products */, ord, 1, 1);
                     foreach (var (product, at) in tab.Products.Select((it, i) => (it, i))) Row("tab_products", tab.Id, product, at, null);
                 }
                 foreach (var it in data.PaymentOptions)

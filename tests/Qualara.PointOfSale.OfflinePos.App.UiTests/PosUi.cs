@@ -50,15 +50,6 @@ public abstract class PosUi : BunitContext, IAsyncLifetime
         var texts = Services.GetRequiredService<Texts>();
         _ = (texts.Language, texts.CustomerLanguage);
         await Device.Sync.SyncNowAsync();
-        using (var snapshot = new SqliteConnection($"Data Source={options.SnapshotPath}"))
-        {
-            // The stand-in writes price_values without price type ids (see the device tests), and its product tab as a
-            // "Global" tab without search, which lists none of the tab's own products.
-            snapshot.Open();
-            using var command = snapshot.CreateCommand();
-            command.CommandText = "UPDATE price_values SET sales_type_id = 1, ordinal_type_id = 1; UPDATE tabs SET source_type = 4, search_supported = 1";
-            command.ExecuteNonQuery();
-        }
         var catalog = Services.GetRequiredService<SnapshotCatalog>();
         var register = catalog.LoadCashRegisters().Single();
         Device.Identity.SignIn(catalog.LoadOperators().Single());

@@ -6,7 +6,7 @@ public partial class MainWindow
     /// The UI strings under the name the window's code uses for them (<c>Resources.X</c>), which the inherited
     /// <c>Window.Resources</c> dictionary would otherwise take.
     /// </summary>
-    private sealed class Resources : global::Qualara.SyncTool.UI.Avalonia.Resources
+    private new sealed class Resources : global::Qualara.SyncTool.UI.Avalonia.Resources
     {
     }
 }

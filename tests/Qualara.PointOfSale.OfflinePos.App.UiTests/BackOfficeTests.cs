@@ -1,0 +1,93 @@
+using Qualara.PointOfSale.OfflinePos.App.Components;
+
+namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
+
+/// <summary>The back-office pages of the till, each listing what Qualara (the gateway) answers.</summary>
+public sealed class BackOfficeTests : PosUi
+{
+    [Fact]
+    public void The_stock_transfer_drafts_of_this_store_are_listed()
+    {
+        Gateway.Answer("/api/inventory/stockTransferDraft/getAllStockTransferDrafts", """
+            [{"draft":{"id":4,"displayName":"Til Lager Nord","sourceOrganizationalUnitId":1},"draftEntriesCount":3},
+             {"draft":{"id":5,"displayName":"Fra en anden butik","sourceOrganizationalUnitId":9},"draftEntriesCount":1}]
+            """);
+
+        var page = Render<StockTransfersPage>();
+
+        page.WaitForAssertion(() => Assert.Contains("Til Lager Nord · 3 linjer", page.Find(".transfers-chips").TextContent));
+        Assert.DoesNotContain("Fra en anden butik", page.Markup);
+    }
+
+    [Fact]
+    public void The_invoices_are_listed()
+    {
+        Gateway.Answer("/api/financial/invoice/getInvoicesPage", """
+            {"entries":[{"id":31,"identifier":"F-1031","customer":{"actorId":7,"fullName":"Jens Hansen"},"totalAmount":500,"remainingAmount":500,"state":2}],"overallEntryCount":1}
+            """);
+
+        var page = Render<InvoicesPage>();
+
+        page.WaitForAssertion(() => Assert.Contains("F-1031", page.Markup));
+        Assert.Contains("Jens Hansen", page.Markup);
+    }
+
+    [Fact]
+    public void The_open_sales_orders_are_listed()
+    {
+        Gateway.Answer("/api/financial/salesOrder/getSalesOrdersPage", """
+            {"entries":[{"id":12,"identifier":"O-512","state":1,"subject":"Cykel til service","customer":{"actorId":7,"fullName":"Jens Hansen"},"totalAmount":800}],"overallEntryCount":1}
+            """);
+
+        var page = Render<SalesOrdersScreen>();
+
+        page.WaitForAssertion(() => Assert.Contains("O-512", page.Markup));
+        Assert.Contains("Cykel til service", page.Markup);
+    }
+
+    [Fact]
+    public void The_purchase_orders_are_listed()
+    {
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");
+        Gateway.Answer("/api/financial/purchaseOrder/getPurchaseOrdersPage", """
+            {"entries":[{"id":3,"identifier":"IK-77","subject":"Dæk til foråret","supplier":{"actorId":8,"fullName":"Cykelgrossisten"},"state":1}],"overallEntryCount":1}
+            """);
+
+        var page = Render<DocumentsPage>(it => it.Add(p => p.Kind, Online.DocumentKind.PurchaseOrders));
+
+        page.WaitForAssertion(() => Assert.Contains("IK-77", page.Markup));
+        Assert.Contains("Cykelgrossisten", page.Markup);
+    }
+
+    [Fact]
+    public void My_open_tasks_are_listed()
+    {
+        Gateway.Answer("/api/scheduling/taskType/getTaskTypes", "[]");
+        Gateway.Answer("/api/scheduling/calendarTask/getTasksPage", """
+            {"entries":[{"id":21,"title":"Ring til Jens","headline":"Cyklen er klar"}],"overallEntryCount":1}
+            """);
+
+        var page = Render<TasksScreen>();
+
+        page.WaitForAssertion(() => Assert.Contains("Ring til Jens", page.Markup));
+        Assert.Contains("\"assigneeUserId\":{\"value\":1}", Gateway.Requests.Single(it => it.Path.EndsWith("getTasksPage")).Body);
+    }
+
+    [Fact]
+    public void Todays_task_is_shown_in_the_calendar()
+    {
+        var at = DateTimeOffset.Now.Date.AddHours(10).ToString("yyyy-MM-ddTHH:mm:sszzz");
+        Gateway.Answer("/api/financial/taskAssigneeOption/getTaskAssigneeOptions", "[]");
+        Gateway.Answer("/api/scheduling/taskType/getTaskTypes", "[]");
+        Gateway.Answer("/api/scheduling/calendarTaskOccurrence/getTasksOccurrencesForDateRange", $$$"""
+            {"calendarTasks":[{"id":21,"title":"Montering hos Jens","schedule":{"fromDate":"{{{at}}}"}}],
+             "calendarTasksOccurrences":[{"taskId":21,"occurrenceDate":"{{{at}}}"}]}
+            """);
+
+        Gateway.Answer("/api/financial/timeTracker/checkPendingTimeTrackingForTasks", """{"taskIdsWithPendingTimeTracking":[]}""");
+
+        var page = Render<CalendarPage>();
+
+        page.WaitForAssertion(() => Assert.Contains("Montering hos Jens", page.Markup));
+    }
+}
