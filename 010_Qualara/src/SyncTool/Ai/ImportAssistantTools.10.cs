@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using Qualara.Accounting.Web.ServiceClients;
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Tokens;
 using Qualara.SyncTool.Ai.SourceDb;
@@ -22,12 +23,12 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
         // The end is the last tick of 'to', so entries timed anywhere on that day fall inside the
         // period; e.g. to = 31-03 gives 31-03 23:59:59.9999999.
         var periodTo = new DateTimeOffset(to.Date.AddDays(1).AddTicks(-1));
-        var periodEntries = UnbookedEntriesInPeriods(entryClient, draft.Id, periodFrom, periodTo);
+        var periodEntries = UnbookedEntriesInPeriods(entryClient, draft, periodFrom, periodTo);
         // Already booked lines of the same vouchers are added before grouping, so a voucher's sum
         // covers all its lines and not only the unbooked ones in the period. Vouchers are ordered
         // by earliest financial date, then by number, which fixes the booking order.
         var toBook = periodEntries
-            .Concat(AlreadyBookedUnbalanced(entryClient, draft.Id, periodEntries))
+            .Concat(AlreadyBookedUnbalanced(entryClient, draft, periodEntries))
             .GroupBy(it => it.Appendix.AppendixNo)
             .Select(it => (Voucher: it.Key, Entered: it.Min(entry => entry.FinancialDate), Sum: it.Sum(entry => entry.Amount), Lines: it.Count()))
             .OrderBy(it => it.Entered)
@@ -104,6 +105,8 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
             var eta = DateTime.Now + (DateTime.Now - startedAt) / monthsDone * (months - monthsDone);
             return text + " (alt færdig ca. " + (eta.Date == DateTime.Today ? eta.ToString("HH.mm") : eta.ToString("dd-MM HH.mm")) + ")";
         }
+        // A draft that already has booked entries is one whose booking phases are under way.
+        bool ContinueLastBookingPhase() => new DraftBooking { draft = draft, entryClient = entryClient }.HasBookedEntries();
 
         var message = $"Booked {booked:N0} of {toBook.Count:N0} vouchers dated {from:dd-MM-yyyy} – {to:dd-MM-yyyy} in {RunTime(started)}."
                       + (failure is null ? "" : $" Stopped: a Sapera call failed: {failure}.")
@@ -122,7 +125,7 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
             while (booked < toBook.Count)
             {
                 Model.CancellationToken.ThrowIfCancellationRequested();
-                Model.ProgressCount = booked + refused.Count;
+                Model.SetStepProgressPct((booked + refused.Count) / (double)toBook.Count, started);
                 var chunk = toBook.Skip(booked).Take(VouchersPerLookup).ToList();
                 if (Qualara.Core.Logging.LogHelper.Log is { IsDebugEnabled: true } log)
                     log.Debug($"Bogfører bilag {booked + 1}-{booked + chunk.Count} af {toBook.Count:N0} (heri {refused.Count:N0} afvist hos Sapera): {string.Join(", ", chunk.Select(it => it.Voucher))}");
@@ -132,18 +135,18 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
                     foreach (var part in chunk.Chunk(20))
                     {
                         var result = BookAppendices(client, draft.Id, part.Select(it => it.Voucher).ToList());
-                        booked += result.NumberOfSuccessfullyBookedEntries;
+                        booked += result.AppendixResults.Count(it => it.IsSuccess);
                         // Validation entries with AppendixNo long.MinValue are not counted as
                         // refusals.
-                        refused.AddRange(result.Validation
-                            .Where(it => it.IsRefused && it.AppendixNo != long.MinValue)
+                        refused.AddRange(result.AppendixResults
+                            .Where(it => !it.IsSuccess && it.AppendixNo != long.MinValue)
                             .Select(DescribeRefusal));
-                        Model.ProgressCount = booked + refused.Count;
-                        Model.LogIt($"Bogført {booked:N0} af {toBook.Count:N0} bilag dateret {from:dd-MM-yyyy} – {to:dd-MM-yyyy}");
-                        var refusals = Lines(result.Validation
-                            .Where(it => it.IsRefused && it.AppendixNo != long.MinValue)
+                        Model.SetStepProgressPct((booked + refused.Count) / (double)toBook.Count, started);
+                        Model.Info($"Bogført {booked:N0} af {toBook.Count:N0} bilag dateret {from:dd-MM-yyyy} – {to:dd-MM-yyyy}");
+                        var refusals = Lines(result.AppendixResults
+                            .Where(it => !it.IsSuccess && it.AppendixNo != long.MinValue)
                             .Select(DescribeRefusal));
-                        if (refusals is not null) Model.LogIt($"Sapera afviste: {refusals}");
+                        if (refusals is not null) Model.Info($"Sapera afviste: {refusals}");
                     }
                 }
                 catch (OperationCanceledException)
@@ -154,7 +157,7 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
                 catch (Exception ex) when (!Model.CancellationToken.IsCancellationRequested)
                 {
                     failure = ex;
-                    Model.LogError($"Bogføring af {draft.DisplayName}", ex);
+                    Model.AddError(ex.Message, $"Bogføring af {draft.DisplayName}");
                     return false;
                 }
                 // Booking stops once 50 vouchers have been refused in total.
@@ -170,6 +173,28 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
 
     private static string DescribeRefusal(ValidateAppendixResult result) =>
         $"{result.AppendixNo}: {string.Join(", ", result.ByDateResults.Where(it => it.ResultCode != ValidateAppendixByDateResultCode.Success).Select(it => it.FinancialAccountNumber is { } account ? $"{it.ResultCode} {account}" : it.ResultCode.ToString()).Distinct())}";
+
+    /// <summary>The draft's unbooked entries with a financial date from 'from' through 'to'.</summary>
+    private static List<DraftEntry> UnbookedEntriesInPeriods(IDraftEntryApiServiceClient entryClient, Draft draft, DateTimeOffset from, DateTimeOffset to)
+    {
+        var booking = new DraftBooking { draft = draft, entryClient = entryClient, periodFrom = from, periodTo = to };
+        return booking.LoadUnbookedEntries(booking.RestrictToPeriod);
+    }
+
+    /// <summary>The booked lines of the vouchers whose unbooked lines don't sum to zero.</summary>
+    private static List<DraftEntry> AlreadyBookedUnbalanced(IDraftEntryApiServiceClient entryClient, Draft draft, List<DraftEntry> entries)
+    {
+        var vouchers = entries.GroupBy(it => it.Appendix.AppendixNo).Where(it => it.Sum(entry => entry.Amount) != 0).Select(it => it.Key).ToList();
+        if (vouchers.Count == 0) return [];
+        return new DraftBooking { draft = draft, entryClient = entryClient }.LoadUnbookedEntries(request =>
+        {
+            request.IsBookedOptions = Optional.New(BoolFilterOptions.Yes);
+            request.AppendixNumbers = Optional.New<IList<int>>(vouchers);
+        });
+    }
+
+    /// <summary>The lines joined on one line; null when there are none.</summary>
+    private static string? Lines(IEnumerable<string> lines) => lines.ToList() is { Count: > 0 } list ? string.Join("; ", list) : null;
 
     /// <summary>The setup's finance check, plus whether Sapera's fiscal years start on the customer's fiscal year start from the extract.</summary>
     public SetupCheckReport FinanceCheck(string folder)
@@ -200,7 +225,7 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
         var items = report.Items.Append(periodsItem).ToList();
         // The counts are recomputed so the added fiscal-year item is included; every status other
         // than "ok" counts as an issue.
-        return report with { Items = items, OkCount = items.Count(it => it.Status == "ok"), IssueCount = items.Count(it => it.Status != "ok") };
+        return report with { Items = items, Ok = items.Count(it => it.Status == "ok"), Problems = items.Count(it => it.Status != "ok") };
     }
 
     /// <summary>FinanceCheck for the conversion report; null when the check fails.</summary>

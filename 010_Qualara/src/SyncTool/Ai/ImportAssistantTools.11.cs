@@ -72,18 +72,17 @@ namespace Qualara.SyncTool.Ai
                 : DecisionsFile(manifest, report.Folder);
             var decisionsText = decisions != null && File.Exists(decisions) ? File.ReadAllText(decisions) : "";
 
-            var categoryValued = report.Files.Count(IsCategoryValued);
-            var files = report.Files.Where(it => it.SaperaAction == null).OrderBy(it => it.SaperaAction == null).ThenBy(it => it.File, StringComparer.Ordinal)
-                .Select(it => new ConversionReportFile(it.File, it.State, it.Steps,
-                    it.SaperaAction, it.Problem, it.ToChange, verifications.TryGetValue(it.File, out var v) ? v : null,
-                    verifyErrors.TryGetValue(it.File, out var ve) ? ve : null)).ToList();
+            // Files the plan only keeps for reference or control are counted, not listed.
+            var referenceFiles = report.Files.Count(it => it.SaperaAction == null);
+            var files = report.Files.Where(it => it.SaperaAction != null).OrderBy(it => it.File, StringComparer.Ordinal)
+                .Select(it => ReportFile(it, verifications.TryGetValue(it.File, out var v) ? v : null,
+                    verifyErrors.TryGetValue(it.File, out var ve) ? ve : null, DecisionOn(decisionsText, it.File))).ToList();
 
             var replaced = ReportReconciliation.ReadReplaced(report.Folder);
+            // The plan's control figures (checks not tied to a file): the customer's figure beside the source database's.
             var figureRows = manifest.Checks
-                .Where(it => it.Name == Qualara.SyncTool.Ai.SourceDb.SourceReader.SaperaSetupCheckName ||
-                    it.Name == Qualara.SyncTool.Ai.SourceDb.SourceReader.FigureCheckName)
-                .Select(it => new ConversionReportFigure(it.Title, it.Table,
-                    it.Sapera, it.Sapera, it.SaperaRows, it.PrepareReason ?? "", true))
+                .Where(it => it.File == null)
+                .Select(it => new ConversionReportFigure(it.Name, it.Expected, it.Actual, null, it.Matches, it.Error ?? ""))
                 .ToList();
 
             // A figure recorded in the reconciliation replaces the database's own check of the same figure.
@@ -99,7 +98,7 @@ namespace Qualara.SyncTool.Ai
             // The decisions file is numbered before it is read, so the open points below can be
             // told apart by number.
             ConversionDecisions.Number(decisions);
-            var (decisionLines, numberedPoints) = ConversionReportPdf.ReadDecisions(decisions);
+            var (decisionLines, numberedPoints) = ConversionDecisions.Read(decisions);
             var openPoints = numberedPoints.Count > 0
                 ? numberedPoints.DistinctBy(it => it.Number is int number ? $"#{number}" : it.Text).ToList()
                 : manifest.Brief.OpenQuestions.Distinct().Select(it => new ConversionOpenPoint(null, null, it)).ToList();
@@ -113,7 +112,7 @@ namespace Qualara.SyncTool.Ai
                 files, decisionLines, openPoints,
                 sections ?? Array.Empty<ConversionReportSection>(), ReportFinanceSetup(report.Folder),
                 ReportReconciliation.Attachments(report.Folder), MisaviaHealthCheck.Recent(_modelController, HealthCheckMaxAge),
-                categoryValued, ReportStandardMapping());
+                referenceFiles, ReportStandardMapping());
             try
             {
                 // The PDF, and a zip beside it with the files the report names. The tenant's label
@@ -139,6 +138,23 @@ namespace Qualara.SyncTool.Ai
                 // failure.
                 return new ConversionReportResult(null, ex.Message, figureRows, verifications.Count, 0, false, null, null);
             }
+        }
+
+        /// <summary>
+        /// A file's line in the report: its import, rows and state, and the verdict of its verification; a difference
+        /// the decisions file gives a decision on counts as accepted.
+        /// </summary>
+        private static ConversionReportFile ReportFile(ConversionFileStatus file, ImportVerification? verification, string? verifyError, string? decision)
+        {
+            var differs = verification?.Totals.Where(it => it.Matches == false)
+                .Select(it => $"{it.Measure}: fil {it.File:N2}, Sapera {it.Sapera:N2}{(it.Expected is { } expected ? $", forventet {expected:N2}" : "")}").ToList() ?? [];
+            var (check, verified) = verifyError != null ? (ImportCheck.None, "Kunne ikke kontrolleres: " + verifyError)
+                : verification == null ? (ImportCheck.None, "Ikke kontrolleret")
+                : verification.Verified ? (ImportCheck.Agrees, $"Stemmer ({verification.FoundInSapera:N0} af {verification.FileRows:N0} fundet i Sapera)")
+                : differs.Count == 0 ? (ImportCheck.Neutral, string.Join(" ", verification.Notes))
+                : decision != null ? (ImportCheck.Roughly, string.Join("; ", differs) + ". Besluttet: " + decision)
+                : (ImportCheck.Differs, string.Join("; ", differs));
+            return new ConversionReportFile(file.File, file.SaperaAction ?? "", verification?.FileRows ?? file.Rows, file.State, verified, check);
         }
 
         private StandardMapping ReportStandardMapping()

@@ -163,11 +163,11 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
             // When an exact (pre-rounding) sum exists, the source figure is compared against it
             // with a fixed 1 kr tolerance, because the imported amounts are rounded per line;
             // otherwise the Sapera total, or the file total when Sapera has none, goes through
-            // AmountsMatch.
+            // WithinVerifyTolerance.
             bool? sourceMatches = expected.HasValue
                 ? exact.HasValue
                     ? Math.Abs(exact.Value - expected.Value) <= RoundingTolerance
-                    : AmountsMatch(inSapera.GetValueOrDefault(file), expected.Value)
+                    : WithinVerifyTolerance(inSapera.GetValueOrDefault(file), expected.Value)
                 : null;
 
             if (exact.HasValue && expected.HasValue)
@@ -182,7 +182,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
             var fileMatches = !inSapera.HasValue
                 || (exact.HasValue
                     ? Math.Abs(inSapera.Value - file) <= RoundingTolerance
-                    : AmountsMatch(inSapera.Value, file));
+                    : WithinVerifyTolerance(inSapera.Value, file));
 
             // This note is written only when the totals differ but still fall within tolerance, so
             // a mismatch is never explained away as rounding.

@@ -213,42 +213,31 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
     {
         var fileName = Path.GetFileName(filePath);
         var checkedAt = DateTime.Now;
-        // The step this file belongs to.
-        var step = OnUi(() => Model.StepSettings.FirstOrDefault(it => FileMatches(it, filePath, stepLabel)));
+        var totals = new TotalsCheck { tools = this, filePath = filePath, stepLabel = stepLabel, fileName = fileName };
+        // The step this file belongs to, made the active one: the rows below are read from the active step.
+        var step = totals.step = OnUi(totals.SelectStep);
         if (step == null) throw new InvalidOperationException($"No step has been set up for '{filePath}'{(stepLabel == null ? "" : " (" + stepLabel + ")")}.");
-        var reader = ImportTotalsReader.For(step.ActionName);
-        var checks = (ExtractManifest.TryRead(Path.GetDirectoryName(Path.GetFullPath(filePath)) ?? "")?.Checks
-                ?? []).Where(it => FileMatches(it, filePath, stepLabel)).ToList();
+        var reader = totals.reader = ImportTotalsReader.For(step.ActionName);
+        var checks = totals.checks = (ExtractManifest.TryRead(Path.GetDirectoryName(Path.GetFullPath(filePath)) ?? "")?.Checks
+                ?? []).Where(totals.IsForFile).ToList();
         // The reader's measures plus the columns the plan's checks name, one per name.
         var measures = (reader?.Measures ?? []).Concat(checks.Where(it => !string.IsNullOrWhiteSpace(it.Column))
             .Select(it => ImportMeasure.Column(it.Column!, null))).GroupBy(it => it.Name, StringComparer.OrdinalIgnoreCase)
             .Select(it => it.First()).ToList();
-        var rows = 0;
+        totals.measures = measures;
         // The file's normalized keys, and the sum of each measured column.
-        var keys = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        var keys = totals.keys = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         // The key normalizer is fetched only when a reader exists, since keys are only collected
         // for Sapera's side.
-        var normalizeKey = reader == null ? null : OnUi(() => _modelController.GetNormalizeKey());
-        var sums = measures.ToDictionary(it => it.Name, _ => 0m, StringComparer.OrdinalIgnoreCase);
-        var exactSums = measures.Where(it => it.BeforeRounding != null).ToDictionary(it => it.Name, _ => 0m, StringComparer.OrdinalIgnoreCase);
+        totals.normalizeKey = reader == null ? null : OnUi(totals.CreateKeyNormalizer);
+        totals.sums = measures.ToDictionary(it => it.Name, _ => 0m, StringComparer.OrdinalIgnoreCase);
+        totals.exactSums = measures.Where(it => it.BeforeRounding != null).ToDictionary(it => it.Name, _ => 0m, StringComparer.OrdinalIgnoreCase);
         // The row reader reaches the model controller through this shared value, so it is set
         // before the rows are read.
         OleDbDataReaderExtensions.ModelController.Value = _modelController;
-        _modelController.ForEachMappedRow(record =>
-        {
-            rows++;
-            if (reader == null) return;
-            // The key is built from the reader's key columns joined by its separator and then
-            // normalized, so it matches the form the Sapera readers are handed.
-            var key = normalizeKey?.Invoke(reader.KeyColumns.Select(c => record[c].ToString()).StringJoin(reader.KeySeparator));
-            if (key != null) keys.Add(key);
-            foreach (var measure in measures)
-            {
-                // A blank cell adds nothing, so a file that leaves a column empty does not abort the scan.
-                try { var value = record[measure.Name].ToString()!.Trim(); if (value.Length > 0) { var daily = decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture); sums[measure.Name] += daily; if (measure.BeforeRounding != null) exactSums[measure.Name] += record[measure.BeforeRounding].ToString()!.Trim() is { Length: > 0 } exact ? decimal.Parse(exact, System.Globalization.CultureInfo.InvariantCulture) : daily; } }
-                catch (FormatException) { /* A cell the file holds no number in is left out, not guessed. */ }
-            }
-        }, Model.CancellationToken);
+        // Each row counts, adds its normalized key (where there is a reader) and its measures to the sums.
+        _modelController.ForEachMappedRow(totals.AddRecord, Model.CancellationToken);
+        var rows = totals.rows;
         SaperaTotals? sapera = null;
         string? reportRefusal = null;
         if (reader != null)
@@ -282,19 +271,19 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
             {
                 using var _scope = TokenContext.BeginScope(SessionToken());
                 sapera = reader.ReadSapera(_modelController, step, keys,
-                    new ImportProgress(total => AddExpectedCount(total), AddTransferred));
+                    new ImportProgress(totals.ReportCheckedKeys, totals.ReportTotal));
             }
             }
             finally { Model.AssistantStepRunning = null; Model.AssistantStepPhase = null; }
         }
-        var notes = new List<string>();
-        // The row count first, then one total per measured column.
+        var notes = totals.notes = new List<string>();
+        totals.sapera = sapera;
+        // The row count first (a check without a column is the plan's row count), then one total per measured column.
         var view = new List<ImportTotal>
         {
-            Total("Rows", rows, sapera?.Found, layer: "Fil")
+            totals.CompareTotal("Rows", rows, sapera?.Found, totals.FindCheck(null))
         };
-        view.AddRange(measures.Select(measure => Total(measure.Name, sums[measure.Name], sapera?.Found,
-            exactSums.TryGetValue(measure.Name, out var magnitude) ? magnitude : null)));
+        view.AddRange(measures.Select(totals.TotalOf));
         if (sapera?.Note is { } sapNote) notes.Add(sapNote);
         if (reportRefusal != null) notes.Add(sapera == null
             ? $"{reportRefusal} Sapera's side of {fileName} is not read: don't call the step verified."
@@ -324,7 +313,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
             .Where(it => it != null && Directory.Exists(it)).Select(it => it!).ToList();
         // The subfolders searched come from the plan's folder when there is one, and otherwise
         // from the extract folder.
-        return SearchUp(sources) ?? SearchUp(sources.Take(1).SelectMany(Directory.GetDirectories));
+        return FindDecisionNote(sources) ?? FindDecisionNote(sources.Take(1).SelectMany(Directory.GetDirectories));
     }
 
     /// <summary>

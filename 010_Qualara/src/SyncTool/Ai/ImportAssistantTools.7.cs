@@ -146,21 +146,21 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
 
 		// Lines sharing product and serial number (case-insensitive) within the draft.
 		var twice = unbooked
-			.Where(it => it.Product is not null && it.Product.SerialNo is not null)
-			.GroupBy(it => (ProductId: it.Product!.Id, Serial: it.Product!.SerialNo!.ToUpperInvariant()))
+			.Where(it => it.Product is not null && FirstSerialNumber(it) is not null)
+			.GroupBy(it => (ProductId: it.Product!.Id, Serial: FirstSerialNumber(it)!.ToUpperInvariant()))
 			.Where(it => it.Count() > 1)
 			.SelectMany(it => it)
 			.Select(it => it.Id).ToHashSet();
 
 		// Machines of the same product whose serial number is one of the lines' serial numbers plus a _<digits> suffix.
-		var suffixed = SuffixedSerials(unbooked.Where(it => it.Product is not null && it.Product.SerialNo is not null).Select(it => (ProductId: it.Product!.Id, Serial: it.Product!.SerialNo!)).ToList());
+		var suffixed = SuffixedSerials(unbooked.Where(it => it.Product is not null && FirstSerialNumber(it) is not null).Select(it => (ProductId: it.Product!.Id, Serial: FirstSerialNumber(it)!)).ToList());
 
 		var lines = unbooked
 			.Where(it => product is null || string.Equals(it.Product?.Identifier, product.Trim(), StringComparison.OrdinalIgnoreCase))
-			.Where(it => serialNumber is null || it.Product?.SerialNo?.Contains(serialNumber.Trim(), StringComparison.OrdinalIgnoreCase) == true)
+			.Where(it => serialNumber is null || FirstSerialNumber(it)?.Contains(serialNumber.Trim(), StringComparison.OrdinalIgnoreCase) == true)
 			.Select(it =>
 			{
-				var serial = it.Product?.SerialNo;
+				var serial = FirstSerialNumber(it);
 				List<string> flags = [];
 				if (twice.Contains(it.Id))
 					flags.Add("the machine's serial number is on another line of the draft too");

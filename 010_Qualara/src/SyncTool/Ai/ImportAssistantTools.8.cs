@@ -185,6 +185,8 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
         // server side has changed.
         ImportVerificationCache.SaperaChanged(CurrentTenant());
 
+        // The draft still shows a booking action in progress ('bogføringshandling i gang').
+        bool ErrorBookingStillInProgress() => new StockDraftState { draft = draft, client = client }.HasPendingBooking();
         var startedAt = Stopwatch.StartNew();
         var sinceProgress = Stopwatch.StartNew();
         var unbooked = entries.Count;

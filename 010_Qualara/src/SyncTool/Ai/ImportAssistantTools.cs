@@ -48,7 +48,7 @@ namespace Qualara.SyncTool.Ai
         private const int VouchersPerLookup = 100;
         private const int MaxBookingFailures = 50;
 
-        private (int, DateTime, DateTime, DateTime)? _bookingApproval;
+        private (int DraftId, DateTime From, DateTime Through, DateTime ApprovedAt)? _bookingApproval;
 
         private const int MaxEntriesToMove = 50;
         public const string DeviationsHeading = "## Afvigelser fra kørslerne";

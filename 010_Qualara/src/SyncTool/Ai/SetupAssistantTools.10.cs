@@ -5,11 +5,13 @@ using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Communication.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Tokens;
 using Qualara.EBikeConnectClient;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Common;
 using NLog;
+using BankPaymentKind = Qualara.Accounting.Web.ServiceClients.BankPaymentKind;
 
 namespace Qualara.SyncTool.Ai
 {
@@ -79,7 +81,7 @@ namespace Qualara.SyncTool.Ai
                 {
                     if (!supplier)
                         refused.Add($"{target}: betalingsmåde findes kun på leverandørkategorier.");
-                    else if (!Enum.TryParse<BankPaymentKind>(change.BankPaymentKind.Trim(), ignoreCase: true, out var parsedKind) || parsedKind == BankPaymentKind.Unknown)
+                    else if (!Enum.TryParse<BankPaymentKind>(change.BankPaymentKind.Trim(), ignoreCase: true, out var parsedKind) || parsedKind == BankPaymentKind.None)
                         refused.Add($"{target}: ukendt betalingsmåde '{change.BankPaymentKind}' (FIK, AccountNumber, Cash, ManualBankPayment eller Iban).");
                     else if (parsedKind == currentPaymentKind)
                         refused.Add($"{target}: har allerede betalingsmåden {parsedKind}.");
@@ -208,7 +210,7 @@ namespace Qualara.SyncTool.Ai
             accountId is > 0 ? accounts.Values.FirstOrDefault(it => it.Id == accountId) is { } a ? $"{a.Number} {a.DisplayName}" : $"konto-id {accountId}"
             : "(ingen)";
 
-        private static bool Matches(string wanted, string? displayName, string? systemName) =>
+        private static bool Matches(string wanted, string? displayName, string? systemName = null) =>
             string.Equals(wanted.Trim(), displayName?.Trim(), StringComparison.OrdinalIgnoreCase)
             || string.Equals(wanted.Trim(), systemName?.Trim(), StringComparison.OrdinalIgnoreCase);
 

@@ -25,7 +25,7 @@ namespace Qualara.SyncTool.Ai
         {
             var changes = new List<SetupChange>();
             int? rootId = null;
-            foreach (var (location, setting) in LoadTemplateSettings(ouId).Where(it => ContainsPlaceholder(it.value.StringValue)))
+            foreach (var (location, setting) in LoadTemplateSettings(ouId).Where(it => ContainsPlaceholder(it.Value.StringValue)))
             {
                 var newText = ApplyReplacements(setting.StringValue, storeName, storePhone);
                 // When the placeholder check matched but neither replacement changes the text, no
@@ -55,7 +55,7 @@ namespace Qualara.SyncTool.Ai
                     {
                         // A setting that cannot be placed is reported in notes instead of being
                         // proposed, and the loop moves on to the next setting.
-                        notes.Add($"{location.description}: rodenheden blev ikke fundet, så indstillingen kan ikke rettes automatisk.");
+                        notes.Add($"{location.Kind}: rodenheden blev ikke fundet, så indstillingen kan ikke rettes automatisk.");
                         continue;
                     }
                     toLevelId = root.Value;
@@ -64,8 +64,8 @@ namespace Qualara.SyncTool.Ai
                 changes.Add(new SetupChange(
                     "setting",
                     toLevelId,
-                    location.description,
-                    $"{location.component}|{location.enumName}",
+                    location.Kind,
+                    $"{location.Category}|{location.System}",
                     setting.StringValue,
                     newText));
             }
@@ -213,6 +213,7 @@ namespace Qualara.SyncTool.Ai
                 wrong.Select(it => "Fejlkonto: " + it).Concat(cashVat).Concat(unset.Select(it => "Mangler: " + it)).Concat(assigned).ToList());
         });
 
+#if false // A repeat of CheckProductCategories: the fuller one (validation, auto-booking, auto cost price) is in SetupAssistantTools.18.cs.
         private SetupCheckItem CheckProductCategories(int ouId, AccountResolver accounts) => Safe("product_categories", "Produktkategorier", () =>
         {
             var categories = _modelController.Resolve<IProductCategoryApiServiceClient>()
@@ -250,6 +251,7 @@ namespace Qualara.SyncTool.Ai
 
             return Ok("product_categories", "Produktkategorier", $"{categories.Count} produktkategorier med tilhørende kontoplan.", detail);
         });
+#endif
 
         /// <summary>
         /// A category without its own account falls back to the default debtor/creditor

@@ -403,7 +403,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
                     $"Alle {rows.Count} aggregerede hovedkonti er genkendt (danske og engelske DK-kontogrupper).");
             }
 
-            var unknown = JoinList(yearless.Select(it => it.GroupName));
+            var unknown = string.Join(", ", yearless.Select(it => it.GroupName));
             return Warning("account_group_mapping", "Kontogruppe-mapping (PowerBI)",
                 yearless.Count == 0
                     ? $"{unmapped.Count} af {rows.Count} aggregerede hovedkonti har sort kontogruppe og ingen bogført saldo — påvirker ingen rapport i dag."

@@ -10,6 +10,8 @@ using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.SyncTool.Common;
+using MembershipOperation = Qualara.Security.Web.ServiceClients.MembershipOperation;
+using MembershipOperationType = Qualara.Security.Web.ServiceClients.MembershipOperationType;
 
 namespace Qualara.SyncTool.Ai;
 
@@ -220,7 +222,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
     /// <summary>
     /// The message and print templates the setup copy is written for, each with a Danish heading.
     /// </summary>
-    private static readonly (string Category, string Key, string Heading)[] TemplateSettings =
+    private static readonly (string Category, string System, string Kind)[] TemplateSettings =
     {
         ("ReportsCategory", "InvoiceReportSubjectTemplate", "Fakturamail, emne"),
         ("ReportsCategory", "InvoiceReportBodyTemplate", "Fakturamail, tekst"),

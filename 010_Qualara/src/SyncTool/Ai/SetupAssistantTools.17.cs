@@ -30,7 +30,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
 			: "ikke sat";
 		// The fee uses two decimals in the current culture, so 25 prints as "25.00" or "25,00".
 		var fee = it?.ReminderFeeAmount?.ToString("0.00") ?? "–";
-		return $"Rykker {index + 1}: {days}, gebyr {fee} (\"{it?.ReminderFeeText}\"), tekst \"{TruncateText(it?.ReminderText)}\".";
+		return $"Rykker {index + 1}: {days}, gebyr {fee} (\"{it?.ReminderFeeText}\"), tekst \"{Clip(it?.ReminderText)}\".";
 	}
 
 	private static bool IsActiveDraft(Draft it)

@@ -1,5 +1,7 @@
 using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.Tokens;
 using Qualara.Inventory.Web.ServiceClients;
 namespace Qualara.SyncTool.Ai
 {
@@ -158,5 +160,85 @@ namespace Qualara.SyncTool.Ai
                     .ToHashSet();
             }
         }
+
+        /// <summary>
+        /// An invalid account is reported unless it is one of the category's own stock accounts
+        /// and nothing is in stock in the category.
+        /// </summary>
+        private static bool IsReportedInvalidAccount(int categoryId, int account, Func<int, IReadOnlySet<int>> stockAccounts, Func<int, bool> hasStock) =>
+            !stockAccounts(categoryId).Contains(account) || hasStock(categoryId);
+
+        /// <summary>The category with its settings for the unit (null when it has none of its own).</summary>
+        private static (ProductCategory, ProductCategoryProps?) WithCategoryProps(ProductCategory category, Dictionary<int, ProductCategoryProps?> propsById) =>
+            (category, propsById.GetValueOrDefault(category.Id));
+
+        /// <summary>Automatic booking of the cost of sales is off on a category that has stock accounts.</summary>
+        private static bool IsAutoBookStockOff((ProductCategory, ProductCategoryProps?) category, Func<int, IReadOnlySet<int>> stockAccounts) =>
+            category.Item2 is { IsAutoBookStockAllowed: false } && stockAccounts(category.Item1.Id).Count > 0;
+
+        /// <summary>'Opdatér kostpris automatisk' is off on a category that holds stock products.</summary>
+        private static bool IsAutoCostPriceOff((ProductCategory, ProductCategoryProps?) category, Func<int, bool> hasStock) =>
+            category.Item2 is { AutoUpdateCostPrice: false } && hasStock(category.Item1.Id);
+
+        /// <summary>
+        /// Slår 'Opdatér kostpris automatisk' til på de produktkategorier med lagervarer, hvor den er slået fra, i de
+        /// angivne afdelinger med eget lager (ingen angivet: dem alle), så varernes kostpris følger indkøbene.
+        /// </summary>
+        public FinanceFixResult SetCategoryAutoCostPrice(IReadOnlyList<string> units, bool dryRun)
+        {
+            using var scope = TokenContext.BeginScope(_modelController.ActiveSessionInfo.Token);
+            List<(int Id, string Name)> stockUnits = LoadStockUnits();
+            var problems = new List<string>();
+            var selected = units.Count == 0 ? stockUnits.ToList() : new List<(int Id, string Name)>();
+            foreach (string name in units)
+            {
+                if (stockUnits.FindIndex(it => it.Name.Equals(name.Trim(), StringComparison.OrdinalIgnoreCase)) is var index and >= 0) selected.Add(stockUnits[index]);
+                else problems.Add($"{name}: ikke en afdeling med eget lager");
+            }
+
+            IProductCategoryApiServiceClient categoryClient = _modelController.Resolve<IProductCategoryApiServiceClient>();
+            List<ProductCategory> categories = categoryClient.GetProductCategories(new GetProductCategoriesRequest()).UnwrapValue()
+                .Where(it => it.IsEnabled && !it.IsAbstract && !it.IsDeleted)
+                .DistinctBy(it => it.Id)
+                .ToList();
+            var plan = new List<PlannedChange>();
+            foreach ((int ouId, string unitName) in selected.DistinctBy(it => it.Id))
+            {
+                // The newest active override of the unit, as the check reads it.
+                Dictionary<int, ProductCategoryProps?> propsById = categories.ToDictionary(it => it.Id, it => (it.OverridableProperties ?? new List<ProductCategoryPropsRecord>())
+                    .Where(record => record.OrganizationalUnitId == ouId && !record.IsArchived && record.Item != null)
+                    .OrderByDescending(record => record.Id)
+                    .FirstOrDefault()?.Item);
+                foreach ((ProductCategory category, _) in categories.Select(it => WithCategoryProps(it, propsById))
+                             .Where(it => IsAutoCostPriceOff(it, categoryId => HasStockProducts(categoryId, ouId))))
+                {
+                    int categoryId = category.Id;
+                    plan.Add(new PlannedChange(
+                        $"{unitName}: kategorien {category.DisplayName} ({category.Identifier}): 'Opdatér kostpris automatisk' fra → til",
+                        () => categoryClient.UpdateProductCategory(new UpdateProductCategoryCommand
+                        {
+                            EntityId = categoryId,
+                            ModelUpdates = new List<IModelUpdateContract<ProductCategory>>
+                            {
+                                new ChangeProductCategoryOverridablePropertiesUpdate { OrganizationalUnitId = ouId, AutoUpdateCostPrice = Optional.New(true) },
+                            },
+                        }).EnsureSuccess()));
+                }
+            }
+
+            return ApplyFinanceFix("Automatisk kostpris på produktkategorier", plan, problems, dryRun);
+        }
+
+        /// <summary>Whether the category holds stock products in the unit.</summary>
+        private bool HasStockProducts(int categoryId, int ouId) =>
+            _modelController.Resolve<IProductApiServiceClient>().GetProductsCount(new GetProductsCountRequest
+            {
+                Filter = new ProductFilterModel
+                {
+                    CategoryIds = Optional.New<IList<int>>(new List<int> { categoryId }),
+                    IncludeKind = Optional.New(new[] { ProductKind.Stock }),
+                },
+                OrganizationalUnitId = Optional.ToOptional(ouId),
+            }).UnwrapValue().GetValueOrDefault() > 0;
     }
 }

@@ -226,8 +226,8 @@ namespace Qualara.SyncTool.Ai {
             var notes = new List<string>();
 
             var identity = GetCurrentStoreIdentity(ou, notes);
-            string? company = identity.CompanyName;
-            string? manager = identity.ManagerName;
+            string? company = identity.Name;
+            string? manager = identity.Phone;
 
             var changes = new List<SetupChange>();
             // Every replacement needs the store's name. Without it no changes are proposed, and

@@ -132,7 +132,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
                                     {
                                         AccountId = account.Id,
                                         Rate = rate,
-                                        DeductionRate = deductionRate.ToOptional(),
+                                        DeductionRate = Optional.New(deductionRate),
                                     }],
                                 }).EnsureSuccess()));
                     }

@@ -104,7 +104,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
             if (change.Text is { } text && text != current?.ReminderText)
             {
                 update.ReminderText = text.ToOptionalNullableRefType();
-                sentence.Add($"rykkertekst → \"{Snip(text)}\"");
+                sentence.Add($"rykkertekst → \"{Clip(text)}\"");
             }
             // A step with nothing to change adds neither a change nor an error.
             if (sentence.Count == 0) continue;
@@ -133,7 +133,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
             changes.Add(new PlannedChange($"E-mailens emne \"{setup?.EmailSubject}\" → \"{emailSubject}\"", () =>
                 client.UpdateReminderSetup(new UpdateReminderSetupCommand { EmailSubject = emailSubject.ToOptionalNullableRefType() }).EnsureSuccess()));
         if (emailBody is not null && emailBody != setup?.EmailBody)
-            changes.Add(new PlannedChange($"E-mailens tekst → \"{Snip(emailBody)}\"", () =>
+            changes.Add(new PlannedChange($"E-mailens tekst → \"{Clip(emailBody)}\"", () =>
                 client.UpdateReminderSetup(new UpdateReminderSetupCommand { EmailBody = emailBody.ToOptionalNullableRefType() }).EnsureSuccess()));
 
         FinanceFixResult result = ApplyFinanceFix("Ret rykkerflow", changes, errors, dryRun);
@@ -144,7 +144,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
         var overview = string.Join(" ", steps3.Select((it, index) =>
             $"Rykker {index + 1}: {it?.ReminderDays?.ToString() ?? "–"} dage, {it?.ReminderFeeAmount?.ToString("0.00") ?? "–"} kr. ({it?.ReminderFeeText ?? "–"})"));
         // The overview uses the values read before any change, not the planned ones.
-        return result with { Message = $"{result.Message} Nu: {overview} E-mail: \"{setup?.EmailSubject}\" / \"{Snip(setup?.EmailBody)}\". %DebtorName% i teksten bliver til debitorens navn." };
+        return result with { Message = $"{result.Message} Nu: {overview} E-mail: \"{setup?.EmailSubject}\" / \"{Clip(setup?.EmailBody)}\". %DebtorName% i teksten bliver til debitorens navn." };
     }
 
     public FinanceFixResult SetReminderDraft(

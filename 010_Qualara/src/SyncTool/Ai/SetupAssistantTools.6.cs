@@ -178,6 +178,14 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
 		using var scope = TokenContext.BeginScope(_modelController.ActiveSessionInfo.Token);
 
 		var refused = new List<string>();
+		// A given value is trimmed and checked; one that breaks its rule is refused and left out.
+		string? Require(string? value, string label, Func<string, bool> isValid, string rule)
+		{
+			if (Trimmed(value) is not { } text) return null;
+			if (isValid(text)) return text;
+			refused.Add($"{label} \"{text}\" {rule}.");
+			return null;
+		}
 		var creditorNumber = Require(change.FiCreditorNumber, "FI-kreditornummer",
 			it => it.Length == 8 && it.All(char.IsDigit), "skal være 8 cifre");
 		var clearingNumber = Require(change.BankClearingNumber, "Reg.nr.",
@@ -268,6 +276,13 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
 					payUpdate.FikCode = Optional.New(71);
 					parts.Add("FIK-kode – → 71");
 				}
+			}
+			// A given bank value that differs from the store's is set and described.
+			void WithBank(string? value, string? current, string label, Action<string> set)
+			{
+				if (value == null || value == Trimmed(current)) return;
+				set(value);
+				parts.Add($"{label} {Trimmed(current) ?? "–"} → {value}");
 			}
 			WithBank(bankName, payment?.BankName, "bank", it => payUpdate.BankName = Optional.New(it));
 			WithBank(clearingNumber, payment?.BankClearingNumber, "reg.nr.", it => payUpdate.BankClearingNumber = Optional.New(it));

@@ -31,15 +31,12 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
                 .Select(it => (DisplayName: it.DisplayName, IsRoot: it.Parent is null,
                     LevelId: new LevelId { Id = it.Id, TypeSystemName = "OrganizationalUnit" })).ToList();
 
-        // Single() throws unless the query returns exactly one setting for the level; a value that
-        // is not an integer reads as null, the same as no value.
+        // Only a value held on the level itself counts; an inherited one reads as null, the same as
+        // no value.
         int? ReadMode(LevelId level) =>
-            int.TryParse(
-                settings.GetSettings(new GetSettingsRequest(Query.Property(ApplicationSettingNames.PaymentIdMode, level)))
-                    .UnwrapValue().Single().Value,
-                NumberStyles.Integer, CultureInfo.InvariantCulture, out int value)
-                ? value
-                : null;
+            settings.GetSettingValues(new GetSettingValuesRequest { CategorySystemName = InvoiceSettings, SettingSystemNames = [PaymentIdMode], LevelId = level })
+                .UnwrapValue()
+                .FirstOrDefault(it => it.SystemName == PaymentIdMode && it.Level?.Id?.Id == level.Id && it.Level.Id.TypeSystemName == level.TypeSystemName)?.IntValue;
 
         // The report covers only non-root units, and a unit with no readable value is grouped
         // under 0, so "unset" and an explicit 0 land in the same group.
@@ -55,19 +52,13 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
         }
 
         // The default level counts as 1 when it holds no readable number, so a wanted value of 1
-        // plans no change there; any other value is written with CreateSetting rather than
-        // UpdateSetting.
+        // plans no change there.
         if (ReadMode(defaultLevel).GetValueOrDefault(1) != wanted.Value)
         {
             planned.Add(new PlannedChange(
                 "Betalings-id på fakturaer (standardværdi for alle afdelinger): → " +
                 DescribePaymentIdMode(wanted.Value),
-                () => settings.CreateSetting(new CreateSettingCommand
-                {
-                    Id = ApplicationSettingNames.PaymentIdMode,
-                    Value = wanted.Value.ToString(CultureInfo.InvariantCulture),
-                    Level = defaultLevel
-                }).EnsureSuccess()));
+                () => settings.SetSettingValue(defaultLevel, InvoiceSettings, PaymentIdMode, wanted.Value)));
         }
 
         foreach ((string displayName, _, LevelId level) in allOrganizations)
@@ -84,12 +75,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
             planned.Add(new PlannedChange(
                 $"{displayName}: betalings-id på fakturaer {DescribePaymentIdMode(legacy)} → " +
                 DescribePaymentIdMode(wanted.Value),
-                () => settings.UpdateSetting(new UpdateSettingCommand
-                {
-                    Id = ApplicationSettingNames.PaymentIdMode,
-                    Value = wanted.Value.ToString(CultureInfo.InvariantCulture),
-                    Level = level
-                }).EnsureSuccess()));
+                () => settings.SetSettingValue(level, InvoiceSettings, PaymentIdMode, wanted.Value)));
         }
 
         return report;

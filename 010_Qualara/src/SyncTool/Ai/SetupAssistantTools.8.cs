@@ -6,9 +6,7 @@ using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
-using FinancialReconciliationController=Qualara.Financial.Web.ServiceClients.FinancialReconciliationController;
 using Qualara.Accounting.Web.ServiceClients;
-using InventoryReconciliationController = Qualara.Inventory.Web.ServiceClients.InventoryReconciliationController;
 
 namespace Qualara.SyncTool.Ai;
 

@@ -1,5 +1,7 @@
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Core.Contract.Tokens;
 using Qualara.Financial.Web.ServiceClients;
@@ -33,17 +35,20 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
       .Distinct()
       .ToList()
       .Split(200)
-      .SelectMany(part => client.GetProducts(new GetProductsRequest { ProductIdentifiers = part }).UnwrapValue())
+      .SelectMany(part => _modelController.Resolve<IProductApiServiceClient>()
+        .GetProductInfosByIdentifiers(new GetProductInfosByIdentifiersRequest { Identifiers = part.ToList() }).UnwrapValue()
+        .Where(it => it.ResultCode == GetResultCode.Success).Select(it => it.UnwrapValue()))
       .GroupBy(it => it.ProductIdentifier, StringComparer.OrdinalIgnoreCase)
       .ToDictionary(it => it.Key, it => it.First(), StringComparer.OrdinalIgnoreCase);
 
     var productNames = products.Values.ToDictionary(it => it.Id, it => $"{it.ProductIdentifier} {it.DisplayName}");
+    string Describe(IEnumerable<int> ids) => string.Join(", ", ids.Select(id => productNames.GetValueOrDefault(id) ?? id.ToString()));
 
     var problems = new List<string>();
     var planned = new List<PlannedChange>();
     foreach (var change in changes)
     {
-      var matches = users.Where(it => UserMatches(it, change.User)).ToList();
+      var matches = users.Where(it => Matches(change.User, it.DisplayName, it.Name)).ToList();
       // Zero or several matches are both reported and the change is skipped rather than guessed.
       if (matches.Count != 1)
       {
@@ -103,19 +108,19 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
       // everything without writing.
       planned.Add(new PlannedChange($"Opgavetildeling {userLabel}: {(option is null ? "(ikke sat op)" : Describe(currentIds))} → {Describe(ids)}", () =>
       {
-        var result = client.UpdateTaskAssigneeOption(update);
-        switch (result.Status)
+        var result = client.UpdateTaskAssigneeOptions(new UpdateTaskAssigneeOptionsCommand { Updates = Optional.New<IList<ITaskAssigneeOptionUpdate>>([update]) });
+        switch (result.Error?.ErrorCode)
         {
-          case ServiceResultCode.Ok:
+          case null:
             return;
-          case ServiceResultCode.Denied:
-            // A denial carrying the permission flag means the session lacks the right to edit
-            // other users' assignments; other denials get a general message.
-            throw new InvalidOperationException(result.HaveFlag(ResultCodeFlag.PermissionDenied)
-              ? "Ingen adgang — log på Sapera med en konto der har tilladelsen til at ændre andres opgavetildeling"
-              : "Du har ikke adgang til at ændre opgavetildelingen");
+          case ErrorCode.AccessDenied:
+            // A missing permission means the session lacks the right to edit other users'
+            // assignments; other denials get a general message.
+            throw new InvalidOperationException("Ingen adgang — log på Sapera med en konto der har tilladelsen til at ændre andres opgavetildeling");
+          case ErrorCode.FeatureAccessDenied or ErrorCode.AppAccessDenied:
+            throw new InvalidOperationException("Du har ikke adgang til at ændre opgavetildelingen");
           default:
-            throw new InvalidOperationException(result.MutateFlag(ResultCodeFlag.PermissionDenied, ResultCodeFlag.InternalError).ToString());
+            throw new InvalidOperationException(result.Error.GetDisplayValue());
         }
       }));
     }

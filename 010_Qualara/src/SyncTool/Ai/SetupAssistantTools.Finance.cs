@@ -278,7 +278,7 @@ namespace Qualara.SyncTool.Ai
             {
                 planned.Add(new PlannedChange(
                     $"Opret feltet '{displayName}' ({systemName}, {kind}) med DMR-feltet {spec.Label}",
-                    () => attributeChangeClient(attributeClient, systemName, spec, kind, displayName)));
+                    () => CreateDmrAttribute(attributeClient, systemName, spec, kind, displayName)));
             }
 
             // Null, blank and case-insensitive duplicate names are dropped, so "Bil" and " bil "
@@ -294,7 +294,7 @@ namespace Qualara.SyncTool.Ai
 
             foreach (string templateName in templateNames)
             {
-                List<ProductTemplate> matches = data.Templates.Where(it => NameEquals(it, templateName)).ToList();
+                List<ProductTemplate> matches = data.Templates.Where(it => Matches(templateName, it.DisplayName, it.SystemName)).ToList();
                 // Names must resolve to exactly one template; zero or several matches are refused
                 // rather than guessed.
                 if (matches.Count != 1)
@@ -320,9 +320,38 @@ namespace Qualara.SyncTool.Ai
                 }
                 int templateId = template.Id;
                 planned.Add(new PlannedChange($"Sæt feltet '{displayName}' på skabelonen '{templateLabel}'",
-                    () => attributeclient_attach(attributeClient, attributeId ?? 0, systemName, spec, kind, displayName,
-                        templateId, templateLabel)));
+                    () => AttachDmrAttribute(attributeClient, templateClient, attributeId ?? 0, systemName, templateId, templateLabel)));
             }
+        }
+
+        /// <summary>Creates the product field bound to the DMR field.</summary>
+        private static void CreateDmrAttribute(IProductAttributeApiServiceClient attributeClient, string systemName, DmrFieldSpec spec,
+            ProductAttributeKind kind, string displayName) =>
+            attributeClient.CreateProductAttribute(new CreateProductAttributeCommand
+            {
+                SystemName = systemName,
+                DisplayName = displayName,
+                Kind = kind,
+                IsEnabled = true,
+                IsRequired = false,
+                ModelUpdates = [new ChangeProductAttributeModelUpdate { DmrFieldKind = Optional.New((DmrFieldKind?)spec.Kind) }],
+            }).EnsureSuccess();
+
+        /// <summary>
+        /// Puts the field on the template. A field created in the same run has no id when the change is planned (0):
+        /// it is looked up by its system name when the change runs.
+        /// </summary>
+        private static void AttachDmrAttribute(IProductAttributeApiServiceClient attributeClient, IProductTemplateApiServiceClient templateClient,
+            int attributeId, string systemName, int templateId, string templateLabel)
+        {
+            int id = attributeId != 0 ? attributeId : attributeClient.GetProductAttributes(new GetProductAttributesRequest()).UnwrapValue()
+                .FirstOrDefault(it => string.Equals(it.SystemName, systemName, StringComparison.OrdinalIgnoreCase))?.Id
+                ?? throw new InvalidOperationException($"Feltet '{systemName}' blev ikke oprettet, så det kan ikke sættes på skabelonen '{templateLabel}'.");
+            templateClient.UpdateProductTemplate(new UpdateProductTemplateCommand
+            {
+                EntityId = templateId,
+                ModelUpdates = [new AddProductTemplateAttributeModelUpdate { ProductAttributeId = id }],
+            }).EnsureSuccess();
         }
     }
 }

@@ -223,7 +223,7 @@ namespace Qualara.SyncTool.Ai
 						PropertiesToLoad = properties
 					})
 				.UnwrapValue()
-				.Select(a => (a, a.RepresentativeOfOrganizationalUnitId is int unitId && units.TryGetValue(unitId, out var unit) ? unit : der(a)))
+				.Select(a => (a, a.RepresentativeOfOrganizationalUnitId is int unitId && units.TryGetValue(unitId, out var unit) ? unit : StoreName(a)))
 				.ToList();
 		}
 

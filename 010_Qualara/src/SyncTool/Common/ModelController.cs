@@ -169,6 +169,10 @@ namespace Qualara.SyncTool.Common
             return ((IQualaraAppContainer)SessionContainer).Resolve<T>();
         }
 
+        /// <summary>The service of type T, or null when the session's container has none registered.</summary>
+        public T? TryResolve<T>() where T : class =>
+            SessionContainer.ContainsFromType(typeof(T)) ? Resolve<T>() : null;
+
         public string GetModelInfo()
         {
             // Parameters whose name contains any of these fragments, case-insensitively, are left
@@ -3085,7 +3089,7 @@ namespace Qualara.SyncTool.Common
             query = SetParameters(query,
                 lastExecutionDateTimeOffset,
                 currentExecutionTimeOffset, useLocalWallClock: ReRunActive);
-            query = query.Replace("@currentExecutionDate", "'" + executionDateStr + "'");
+            query = query?.Replace("@currentExecutionDate", "'" + executionDateStr + "'");
             if (outputFileName != null)
             {
                 outputFileName = SetParameters(outputFileName,

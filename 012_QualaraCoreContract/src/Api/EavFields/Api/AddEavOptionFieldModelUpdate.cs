@@ -7,7 +7,7 @@ namespace Qualara.Core.Contract.Api.EavFields.Api;
 /// All three members are required, so a new option always has a system name, display name and
 /// order.
 /// </summary>
-public class AddEavOptionFieldModelUpdate : IAddEavOptionFieldModelUpdate
+public class AddEavOptionFieldModelUpdate : IAddEavOptionFieldModelUpdate, IModelUpdateContract<IDataField>
 {
     public required string SystemName { get; init; }
     public required string DisplayName { get; init; }
