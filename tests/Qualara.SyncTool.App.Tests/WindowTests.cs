@@ -25,8 +25,7 @@ public class WindowTests
         File.Copy(Path.Combine(examples, "products.csv"), Path.Combine(_folder, "products.csv"));
         var ssd = Path.Combine(_folder, "products.ssd");
         File.WriteAllText(ssd, File.ReadAllText(Path.Combine(examples, "products.ssd"))
-            .Replace("<DirectoryName>.</DirectoryName>", $"<DirectoryName>{_folder}</DirectoryName>")
-            .Replace("</ActionName>", "</ActionName><AutoUpdateQuery>true</AutoUpdateQuery>"));
+            .Replace("<DirectoryName>.</DirectoryName>", $"<DirectoryName>{_folder}</DirectoryName>"));
         return ssd;
     }
 
@@ -117,6 +116,10 @@ public class WindowTests
     public async Task Compare_shows_the_new_products_and_update_creates_them()
     {
         var window = await Opened();
+        // Loading the input file, as a user sets up the step, makes the step build its query (the example has none).
+        AppHost.PickedPaths.Enqueue(Path.Combine(_folder, "products.csv"));
+        window.Click("Load file…");
+        await AppHost.Until(() => ModelOf(window).Settings.ActiveStepSettings.AutoUpdateQuery, "the loaded file");
         window.Find<TabControl>("MainTabs").SelectedItem = window.Find<TabItem>("ExecuteTab");
         var results = window.Find<DataGrid>("ResultGrid");
 
