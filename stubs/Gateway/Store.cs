@@ -30,7 +30,7 @@ public sealed class Store
     {
         foreach (var (name, value) in sent)
         {
-            if (name is "id" or "entityId") continue;
+            if (name is "id" or "entityId" or "modelType") continue;
             if (name == "modelUpdates" && value is JsonArray updates)
             {
                 foreach (var update in updates.OfType<JsonObject>())

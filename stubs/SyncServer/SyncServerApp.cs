@@ -4,7 +4,8 @@
 // of its data file, also under the tenant prefix that SyncServerAddress.For puts in front. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
 // SyncServer:Outbox holds it too. Settings (--SyncServer:Name=value): Data (the data file, default sample-store.json),
-// Outbox (default received-outbox.json, empty for none); relative paths are taken from the program's folder.
+// Outbox (default received-outbox.json, empty for none), BlockSize (receipt numbers a block, default 10000; the device
+// asks for the next block when fewer than 1000 are left); relative paths are taken from the program's folder.
 // Access keys and user tokens are taken as they come; sales orders and invoices are none; Vipps pays at once; the
 // calendar feed's calendar is empty.
 using System.Text.Json;
@@ -36,7 +37,7 @@ public static class SyncServerApp
         var served = new HashSet<int>();
         var devices = new Dictionary<Guid, int>();
         var support = new HashSet<string>();
-        long nextNumber = 1, vippsSales = 0;
+        long nextNumber = 1, vippsSales = 0, blockSize = settings.GetValue("BlockSize", 10_000L);
 
         var app = builder.Build();
         app.Logger.LogInformation("Sync server stand-in: store from {Data}; received documents go to {Outbox}", dataPath, outboxPath ?? "memory only");
@@ -144,7 +145,7 @@ public static class SyncServerApp
         object Block()
         {
             var start = nextNumber;
-            nextNumber += 1000;
+            nextNumber += blockSize;
             return new { Start = start, End = nextNumber - 1 };
         }
         store.MapPost("devices", (Registration registration) =>

@@ -36,7 +36,7 @@ public sealed class DeviceTests : IAsyncLifetime
     public async Task InitializeAsync()
     {
         File.Copy(Path.Combine(AppContext.BaseDirectory, "sample-store.json"), Path.Combine(_folder, "store.json"));
-        _server = SyncServerApp.Build(["--urls", "http://127.0.0.1:0", "--SyncServer:Data", Path.Combine(_folder, "store.json"), "--SyncServer:Outbox", ""]);
+        _server = SyncServerApp.Build(["--urls", "http://127.0.0.1:0", "--SyncServer:Data", Path.Combine(_folder, "store.json"), "--SyncServer:Outbox", "", "--SyncServer:BlockSize", "1000"]);
         await _server.StartAsync();
         var options = new PosDeviceOptions(Path.Combine(_folder, "snapshot_1.db"), Path.Combine(_folder, "outbox.db"), 1,
             SyncServerAddress.For(_server.Urls.Single(), "demo", "Lokal")!.ToString(), "Butik")

@@ -11,6 +11,9 @@ using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Tests;
 using Qualara.Stubs.SyncServer;
 
+// Each test starts a sync server and a device; run in parallel on a busy machine they outlast bunit's waits.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 
 /// <summary>A bunit context with the device's services as 018's Main registers them (PosDevice.Register), synced with

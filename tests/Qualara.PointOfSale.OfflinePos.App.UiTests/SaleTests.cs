@@ -1,4 +1,8 @@
+using System.Net;
+using System.Net.Sockets;
+using Microsoft.Extensions.DependencyInjection;
 using Qualara.PointOfSale.OfflinePos.App.Components;
+using Qualara.PointOfSale.OfflinePos.App.Payments;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 
@@ -70,5 +74,43 @@ public sealed class SaleTests : PosUi
         var x = _screen.Find("#pos-receipt").TextContent;
         Assert.Contains("Kontant (1)", x);
         Assert.Contains("65,00", x);
+    }
+
+    [Fact]
+    public async Task A_card_payment_asks_the_terminal_under_the_sales_own_operation_id()
+    {
+        // A Worldline terminal (API v2) on loopback that approves at once and keeps the operation ids it is sent.
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        var port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        using var listener = new HttpListener { Prefixes = { $"http://127.0.0.1:{port}/" } };
+        listener.Start();
+        var operations = new List<string>();
+        _ = Task.Run(async () =>
+        {
+            while (listener.IsListening)
+            {
+                var context = await listener.GetContextAsync();
+                var path = context.Request.Url!.AbsolutePath;
+                if (context.Request.HttpMethod == "POST") lock (operations) operations.Add(context.Request.QueryString["operationId"]!);
+                var json = path.EndsWith("/status") ? """{"transactionOutcome":"Approved","transactionId":"T-1","cardProductName":"Visa"}""" : null;
+                context.Response.StatusCode = json is null ? (path.Contains("/Dialogs/") ? 404 : 201) : 200;
+                if (json is not null) await context.Response.OutputStream.WriteAsync(System.Text.Encoding.UTF8.GetBytes(json));
+                context.Response.Close();
+            }
+        });
+        await Services.GetRequiredService<CardTerminal>().ConfigureForTestAsync($"127.0.0.1:{port}", "integration-key", "secret", apiVersion2: true);
+        _screen = Render<PosScreen>();
+        Click("button.pos-tab", "Varer");
+        _screen.Find("form.pos-search input").Input("5701234000035");
+        _screen.Find("form.pos-search").Submit();
+        _screen.WaitForAssertion(() => Assert.Single(_screen.FindAll(".pos-line")));
+
+        Click("button.pos-grid-button", "Kort");
+        _screen.WaitForElement("#pos-receipt");
+
+        var operation = Assert.Single(operations);
+        Assert.True(Guid.TryParseExact(operation, "N", out _), operation);
     }
 }

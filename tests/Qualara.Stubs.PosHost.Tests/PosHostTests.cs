@@ -64,6 +64,8 @@ public sealed class PosHostTests : IAsyncLifetime
         browser.JSInterop.Mode = JSRuntimeMode.Loose;
         browser.Services.AddFallbackServiceProvider(setup.Services);
         var page = browser.Render<HostRoot>();
+        // The host says it runs on a computer (Texts.OnComputer), also to a page rendered on another thread.
+        page.WaitForAssertion(() => Assert.Equal("Opsæt computeren", page.Find("h2").TextContent), Wait);
         page.WaitForAssertion(() => page.FindAll("button").Single(it => it.TextContent == "Find butikker").Click(), Wait);
         page.WaitForAssertion(() => page.Find(".setup-stores button").Click(), Wait);
         page.WaitForAssertion(() => page.Find("input[type=password]").Input("demo"), Wait);

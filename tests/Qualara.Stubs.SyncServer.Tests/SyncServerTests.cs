@@ -106,8 +106,8 @@ public sealed class SyncServerTests : IAsyncLifetime
         var devices = new DeviceRegistrationClient(_http, 1);
         var device = Guid.NewGuid();
 
-        Assert.Equal(new NumberBlock(1, 1000), await devices.RegisterAsync(device, 1));
-        Assert.Equal(new NumberBlock(1001, 2000), await devices.NextBlockAsync(device));
+        Assert.Equal(new NumberBlock(1, 10000), await devices.RegisterAsync(device, 1));
+        Assert.Equal(new NumberBlock(10001, 20000), await devices.NextBlockAsync(device));
         await Assert.ThrowsAsync<HttpRequestException>(() => devices.RegisterAsync(Guid.NewGuid(), 99));
         await Assert.ThrowsAsync<HttpRequestException>(() => devices.NextBlockAsync(Guid.NewGuid()));
     }

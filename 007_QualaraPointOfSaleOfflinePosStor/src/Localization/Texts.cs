@@ -126,7 +126,6 @@ public sealed class Texts(Func<string> load, Action<string> save, Func<string?>?
     /// Om layoutet er til computer frem for tablet — vælger mellem to tekster
     /// i Device og DeviceFormat.
     /// </summary>
-    [field: ThreadStatic]
     public static bool OnComputer { get; set; }
 
     /// <summary>
