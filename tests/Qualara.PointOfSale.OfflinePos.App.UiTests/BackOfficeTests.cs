@@ -90,4 +90,17 @@ public sealed class BackOfficeTests : PosUi
 
         page.WaitForAssertion(() => Assert.Contains("Montering hos Jens", page.Markup));
     }
+
+    [Fact]
+    public void The_start_page_shows_todays_budget_index_as_a_percent_among_its_seven_tiles()
+    {
+        Gateway.Answer("/api/pos/revenueBudget/getRevenueBudgetSummary", """
+            {"resultCode":0,"value":{"currentDaySummaryItem":{"actualAmount":3980,"budgetAmount":5000,"previousIntervalActualAmount":0}}}
+            """);
+
+        var page = Render<StartPage>();
+
+        page.WaitForAssertion(() => Assert.Equal("80 %", page.Find(".home-tile-revenuebudget .home-tile-count").TextContent));
+        Assert.Equal(7, page.FindAll(".home-tile").Count);
+    }
 }

@@ -379,13 +379,13 @@ public class StartPage : ComponentBase, IDisposable {
 		_ => "tag"
 	};
 
-	/// <summary>Antallet uden decimaler; for ordrestatus som procent.</summary>
-	private static string CountText(HomeTile tile) => (tile.Kind == HomeTileKind.OrderStatus
+	/// <summary>Antallet uden decimaler; for budgettet (indekset) som procent.</summary>
+	private static string CountText(HomeTile tile) => (tile.Kind == HomeTileKind.RevenueBudget
 		? tile.Count is { } percent ? $"{percent} %" : null
 		: tile.Count?.ToString("N0", Danish)) ?? "–";
 
 	/// <summary>Penge er hele kroner — et øre i beløbsmærket giver kun støj på tallinjen.</summary>
-	private string AmountText(HomeTile tile) => tile.Amount is { } amount && (amount != 0 || tile.Kind == HomeTileKind.OrderStatus)
+	private string AmountText(HomeTile tile) => tile.Amount is { } amount && (amount != 0 || tile.Kind == HomeTileKind.RevenueBudget)
 		? T.Format("{0} kr.", amount.ToString("N0", Danish))
 		: "";
 

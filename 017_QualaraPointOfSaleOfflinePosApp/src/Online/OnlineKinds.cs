@@ -92,7 +92,6 @@ public enum ScreenSettingKind
 public enum HomeTileKind
 {
     OpenQuotes,
-    OrderStatus,
     OrdersAtRisk,
     PurchaseInvoicesToPay,
     RevenueBudget,
