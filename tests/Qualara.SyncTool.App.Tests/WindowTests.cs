@@ -119,7 +119,7 @@ public class WindowTests
         // Loading the input file, as a user sets up the step, makes the step build its query (the example has none).
         AppHost.PickedPaths.Enqueue(Path.Combine(_folder, "products.csv"));
         window.Click("Load file…");
-        await AppHost.Until(() => ModelOf(window).Settings.ActiveStepSettings.AutoUpdateQuery, "the loaded file");
+        await AppHost.Until(() => ModelOf(window).Settings.ActiveStepSettings.AutoUpdateQuery && !window.Find<Control>("BusyBar").IsVisible, "the loaded file");
         window.Find<TabControl>("MainTabs").SelectedItem = window.Find<TabItem>("ExecuteTab");
         var results = window.Find<DataGrid>("ResultGrid");
 
