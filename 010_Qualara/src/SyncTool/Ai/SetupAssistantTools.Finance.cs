@@ -278,7 +278,7 @@ namespace Qualara.SyncTool.Ai
             {
                 planned.Add(new PlannedChange(
                     $"Opret feltet '{displayName}' ({systemName}, {kind}) med DMR-feltet {spec.Label}",
-                    () => CreateDmrAttribute(attributeClient, systemName, spec, kind, displayName)));
+                    () => attributeId = CreateDmrAttribute(attributeClient, systemName, spec, kind, displayName)));
             }
 
             // Null, blank and case-insensitive duplicate names are dropped, so "Bil" and " bil "
@@ -320,12 +320,12 @@ namespace Qualara.SyncTool.Ai
                 }
                 int templateId = template.Id;
                 planned.Add(new PlannedChange($"Sæt feltet '{displayName}' på skabelonen '{templateLabel}'",
-                    () => AttachDmrAttribute(attributeClient, templateClient, attributeId ?? 0, systemName, templateId, templateLabel)));
+                    () => AttachDmrAttribute(templateClient, attributeId ?? 0, systemName, templateId, templateLabel)));
             }
         }
 
-        /// <summary>Creates the product field bound to the DMR field.</summary>
-        private static void CreateDmrAttribute(IProductAttributeApiServiceClient attributeClient, string systemName, DmrFieldSpec spec,
+        /// <summary>Creates the product field bound to the DMR field; returns its id.</summary>
+        private static int CreateDmrAttribute(IProductAttributeApiServiceClient attributeClient, string systemName, DmrFieldSpec spec,
             ProductAttributeKind kind, string displayName) =>
             attributeClient.CreateProductAttribute(new CreateProductAttributeCommand
             {
@@ -335,22 +335,21 @@ namespace Qualara.SyncTool.Ai
                 IsEnabled = true,
                 IsRequired = false,
                 ModelUpdates = [new ChangeProductAttributeModelUpdate { DmrFieldKind = Optional.New((DmrFieldKind?)spec.Kind) }],
-            }).EnsureSuccess();
+            }).UnwrapValue();
 
         /// <summary>
-        /// Puts the field on the template. A field created in the same run has no id when the change is planned (0):
-        /// it is looked up by its system name when the change runs.
+        /// Puts the field on the template. A new field's id (0 when planned) is set by its create change, which runs
+        /// before the attachments.
         /// </summary>
-        private static void AttachDmrAttribute(IProductAttributeApiServiceClient attributeClient, IProductTemplateApiServiceClient templateClient,
-            int attributeId, string systemName, int templateId, string templateLabel)
+        private static void AttachDmrAttribute(IProductTemplateApiServiceClient templateClient, int attributeId, string systemName,
+            int templateId, string templateLabel)
         {
-            int id = attributeId != 0 ? attributeId : attributeClient.GetProductAttributes(new GetProductAttributesRequest()).UnwrapValue()
-                .FirstOrDefault(it => string.Equals(it.SystemName, systemName, StringComparison.OrdinalIgnoreCase))?.Id
-                ?? throw new InvalidOperationException($"Feltet '{systemName}' blev ikke oprettet, så det kan ikke sættes på skabelonen '{templateLabel}'.");
+            if (attributeId == 0)
+                throw new InvalidOperationException($"Feltet '{systemName}' blev ikke oprettet, så det kan ikke sættes på skabelonen '{templateLabel}'.");
             templateClient.UpdateProductTemplate(new UpdateProductTemplateCommand
             {
                 EntityId = templateId,
-                ModelUpdates = [new AddProductTemplateAttributeModelUpdate { ProductAttributeId = id }],
+                ModelUpdates = [new AddProductTemplateAttributeModelUpdate { ProductAttributeId = attributeId }],
             }).EnsureSuccess();
         }
     }
