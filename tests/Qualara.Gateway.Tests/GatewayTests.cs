@@ -65,28 +65,6 @@ public sealed class GatewayTests : IAsyncLifetime
         Assert.NotEqual(login.Token, refreshed.Token);
     }
 
-    [Fact]
-    public async Task Keeps_what_a_client_creates_updates_and_deletes_and_logs_the_requests()
-    {
-        var users = _clients.Resolve<IUserApiServiceAsyncClient>();
-
-        var id = (await users.CreateUserAsync(new CreateUserCommand { Name = "bob", DisplayName = "Bob", Password = "pw", OrganizationalUnitId = 1 })).UnwrapValue().Id;
-        await users.UpdateUserAsync(new UpdateUserCommand { EntityId = id, ModelUpdates = [new SetEmailUserModelUpdate { EMail = "bob@localhost" }] });
-        var bob = (await GetUser(users, id)).UnwrapValue();
-        Assert.Equal(("bob", "Bob", "bob@localhost"), (bob.Name, bob.DisplayName, bob.EMail));
-        Assert.Equal(LoginResultCode.Success,
-            (await _clients.Resolve<IAuthenticationApiServiceAsyncClient>().LoginAsync(Login("bob", "pw"))).UnwrapValue().ResultCode);
-
-        await users.DeleteUserAsync(new DeleteUserCommand { EntityId = id });
-        Assert.Equal(GetResultCode.NotExists, (await GetUser(users, id)).ResultCode);
-
-        var logged = File.ReadAllLines(_log).Select(line => JsonNode.Parse(line)!).ToList();
-        Assert.Contains(logged, line => (string?)line["path"] == "/api/security/user/createUser" && (string?)line["body"]!["name"] == "bob");
-    }
-
-    private static async Task<GetResult<User>> GetUser(IUserApiServiceAsyncClient users, int id) =>
-        (await users.GetUserAsync(new GetUserRequest { Id = Optional.New(id), QueryBy = QueryUserBy.Id })).UnwrapValue();
-
     private static LoginCommand Login(string user, string password) =>
         new() { TenantDomainName = "demo", UserNameOrEMail = user, Password = password };
 

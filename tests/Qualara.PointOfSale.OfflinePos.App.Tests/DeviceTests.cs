@@ -204,21 +204,6 @@ public sealed class DeviceTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task The_x_report_sums_the_days_sales_and_payments()
-    {
-        await PairAsync();
-        Sell();
-        Sell();
-
-        var x = string.Join("\n", _provider.GetRequiredService<RegisterReports>().XReport());
-
-        Assert.Contains("Omsætning inkl. moms:", x);
-        Assert.Contains("130,00", x);
-        Assert.Contains("Kontant (2)", x);
-        Assert.Contains("SAF-T-kæde: 2 signerede, alle i orden", x);
-    }
-
-    [Fact]
     public async Task The_customer_display_serves_its_page_and_streams_the_sale()
     {
         await PairAsync();

@@ -36,15 +36,6 @@ public sealed class SaleTests : PosUi
     }
 
     [Fact]
-    public void A_sale_is_rung_up_and_paid_in_cash_into_the_outbox()
-    {
-        RingUpAndPay();
-
-        Assert.Equal(1L, Device.Sync.Unsent);
-        Assert.Contains("Byttepenge kr.:              -35,00", _screen.Find("#pos-receipt").TextContent);
-    }
-
-    [Fact]
     public void A_sale_is_returned_from_the_sales_history_and_paid_back_in_cash()
     {
         RingUpAndPay();
@@ -112,5 +103,7 @@ public sealed class SaleTests : PosUi
 
         var operation = Assert.Single(operations);
         Assert.True(Guid.TryParseExact(operation, "N", out _), operation);
+        Assert.Equal(1L, Device.Sync.Unsent);
+        Assert.Contains("Kort (Visa) kr.               30,00", _screen.Find("#pos-receipt").TextContent);
     }
 }

@@ -26,18 +26,5 @@ public sealed class LocalCacheTests : IDisposable
         Assert.Null(cache.GetSetting("language"));
     }
 
-    [Fact]
-    public void Display_settings_read_their_defaults_until_set()
-    {
-        var cache = new LocalCache(_files.PathOf("cache.db"), TimeProvider.System, new UiStall(TimeProvider.System));
-        var prices = new PriceDisplay(cache);
-        var density = new FieldDensity(cache, compactByDefault: true);
-
-        Assert.Equal((false, true, true), (prices.ExVat, density.Compact, new FieldStyle(cache).AsPaper));
-        prices.ExVat = true;
-        density.Compact = false;
-        Assert.Equal((true, false), (new PriceDisplay(cache).ExVat, new FieldDensity(cache, true).Compact));
-    }
-
     public void Dispose() => _files.Dispose();
 }

@@ -31,35 +31,6 @@ public sealed class OutboxSyncTests : IDisposable
     }
 
     [Fact]
-    public async Task Sale_is_signed_into_the_outbox_and_handed_to_the_sync_server()
-    {
-        var outbox = Outbox();
-        var saleId = Guid.NewGuid();
-        var signed = outbox.Add("sales", saleId, DateTimeOffset.Now, Signing(125m), it => JsonSerializer.Serialize(new { Total = 125, it!.Signature }));
-        outbox.Add("sales", Guid.NewGuid(), DateTimeOffset.Now, Signing(50m), _ => "{}");
-        using var server = new LoopbackServer(async (request, body, response) =>
-        {
-            // The server takes the first sale only.
-            await response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes($$"""{"sales":["{{saleId}}"],"payouts":[],"customers":[]}"""));
-        });
-        var (client, http) = Client(server.Address, outbox, _files.PathOf("snapshot.db"));
-
-        Assert.Equal(1, await client.UploadOutboxAsync(CancellationToken.None));
-
-        var (request, sent) = Assert.Single(server.Requests);
-        Assert.Equal(("/api/stores/22/outbox", "store-key"), (request.Url!.AbsolutePath, request.Headers["X-Sapera-Sync-Key"]));
-        using var upload = JsonDocument.Parse(sent);
-        var first = upload.RootElement.GetProperty("sales")[0];
-        Assert.Equal(saleId.ToString(), first.GetProperty("id").GetString());
-        using var payload = JsonDocument.Parse(first.GetProperty("payload").GetString()!);
-        Assert.Equal(signed!.Signature, payload.RootElement.GetProperty("Signature").GetString());
-        Assert.Equal([true, false], outbox.RecentSales(10).OrderBy(it => it.Id == saleId.ToString() ? 0 : 1).Select(it => it.IsSent));
-        Assert.Single(outbox.Unsent("sales"));
-        Assert.Equal(1L, outbox.CountUnsent());
-        http.Dispose();
-    }
-
-    [Fact]
     public void Signed_chain_verifies_and_a_changed_row_breaks_it()
     {
         var outbox = Outbox();

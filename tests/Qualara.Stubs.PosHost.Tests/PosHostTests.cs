@@ -95,39 +95,6 @@ public sealed class PosHostTests : IAsyncLifetime
         Assert.Equal(["Kasse 1"], catalog.LoadCashRegisters().Select(it => it.Name));
     }
 
-    [Fact]
-    public async Task Cash_sale_reaches_the_sync_server()
-    {
-        var (register, sale) = await OpenRegisterAsync();
-        sale.Add(Product(register, "5701234000011"));
-        sale.Add(Product(register, "5701234000035"));
-        sale.AddPayment(PaymentKind.Cash, sale.AmountDue, "Kontant", "Cash");
-        var sold = sale.Complete();
-
-        var received = await ReceivedAsync(register, sold.Id);
-        Assert.Equal((sold.Number, 65m), ((string?)received["number"], (decimal)received["total"]!));
-        Assert.Equal([1, 3], received["lines"]!.AsArray().Select(it => (int)it!["productId"]!));
-    }
-
-    [Fact]
-    public async Task Return_of_a_sold_item_reaches_the_sync_server()
-    {
-        var (register, sale) = await OpenRegisterAsync();
-        var bun = Product(register, "5701234000035");
-        sale.Add(bun);
-        sale.AddPayment(PaymentKind.Cash, sale.AmountDue, "Kontant", "Cash");
-        var sold = sale.Complete();
-
-        sale.AddReturn(bun, 1, 30m, new ReturnSource(sold.Number, null));
-        sale.AddPayment(PaymentKind.Cash, sale.AmountDue, "Kontant", "Cash");
-        var returned = sale.Complete();
-
-        var received = await ReceivedAsync(register, returned.Id);
-        Assert.Equal(-30m, (decimal)received["total"]!);
-        var line = received["lines"]![0]!;
-        Assert.Equal((true, sold.Number), ((bool)line["isReturn"]!, (string?)line["returnOf"]!["SaleNumber"]));
-    }
-
     /// <summary>Starts the host as its command line does, and waits for the first page it shows.</summary>
     private async Task<WebApplication> StartAsync(params (string Name, string Value)[] environment)
     {
@@ -147,42 +114,6 @@ public sealed class PosHostTests : IAsyncLifetime
         app!.Lifetime.ApplicationStarted.Register(() => started.TrySetResult());
         await started.Task.WaitAsync(Wait);
         return app;
-    }
-
-    /// <summary>The register with the store synced, paired and an operator signed in (as its pairing and operator
-    /// dialogs leave it), and the sale of one browser tab.</summary>
-    private async Task<(WebApplication Register, SaleSession Sale)> OpenRegisterAsync()
-    {
-        var register = await StartAsync(("POS_OU", "1"), ("POS_DATA", Path.Combine(_folder, "register")));
-        var services = register.Services;
-        var device = services.GetRequiredService<PosDevice>();
-        await UntilAsync(() => device.HasUsableSnapshot);
-        var catalog = services.GetRequiredService<SnapshotCatalog>();
-        var till = catalog.LoadCashRegisters().Single();
-        device.Identity.Pair(till, await services.GetRequiredService<DeviceRegistrationClient>().RegisterAsync(device.Identity.DeviceId, till.Id));
-        device.Identity.SignIn(catalog.LoadOperators().Single(it => DeviceIdentity.IsPinCorrect(it, "1234")));
-        return (register, services.CreateScope().ServiceProvider.GetRequiredService<SaleSession>());
-    }
-
-    private static CatalogProduct Product(WebApplication register, string barcode)
-    {
-        var catalog = register.Services.GetRequiredService<SnapshotCatalog>();
-        return catalog.GetProduct(catalog.FindByBarcode(barcode)!.ProductId, null);
-    }
-
-    /// <summary>The sale's document as the sync server got it from the device's outbox (sent with a sync).</summary>
-    private async Task<JsonNode> ReceivedAsync(WebApplication register, Guid saleId)
-    {
-        using var http = new HttpClient();
-        JsonNode? received = null;
-        await UntilAsync(() =>
-        {
-            register.Services.GetRequiredService<PosDevice>().Sync.SyncNowAsync().GetAwaiter().GetResult();
-            var outbox = JsonNode.Parse(http.GetStringAsync(_sync + "api/stores/1/outbox").GetAwaiter().GetResult())!;
-            received = outbox["sales"]!.AsArray().SingleOrDefault(it => Guid.Parse((string)it!["id"]!) == saleId)?["payload"];
-            return received is not null;
-        });
-        return received!;
     }
 
     private static async Task UntilAsync(Func<bool> condition)

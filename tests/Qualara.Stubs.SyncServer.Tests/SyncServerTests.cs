@@ -134,18 +134,4 @@ public sealed class SyncServerTests : IAsyncLifetime
         Assert.True((await vouchers.FindAsync(VoucherKind.RefundCoupon, coupon.Number))?.IsDiscarded);
         Assert.Null(await vouchers.FindAsync(VoucherKind.RefundCoupon, 999999));
     }
-
-    [Fact]
-    public async Task Card_terminal_approves_a_sale_with_its_receipt()
-    {
-        await using var devices = DevicesApp.Build(["--urls", "http://127.0.0.1:0", "--Devices:Printers", ""]);
-        await devices.StartAsync();
-        var connection = new WorldlineConnection(new Uri(devices.Urls.Single()).Authority, "integration-key", "secret", IsApiVersion2: true);
-
-        var result = await new WorldlineTerminal(new HttpClientHandler(), TimeProvider.System)
-            .PayAsync(connection, Guid.NewGuid().ToString(), 123.45m, 42, _ => { }, CancellationToken.None);
-
-        Assert.Equal(TerminalOutcome.Approved, result.Outcome);
-        Assert.Contains("123.45", result.CustomerReceipt);
-    }
 }

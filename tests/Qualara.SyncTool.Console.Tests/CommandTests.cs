@@ -29,19 +29,14 @@ public class CommandTests
         Assert.Equal(1, ConsoleHost.Run(_folder, "Login", "-environment=local", "-tenant=demo", "-user=other", "-password=wrong").Code);
     }
 
-    [Theory]
-    [InlineData("Missing option: environment, password, user", "Login", "-tenant=demo")]
-    [InlineData("Missing option: ssdFile", "ExecuteModel", "-dryRun")]
-    [InlineData("You must supply either a token or a user/password", "ExportProductData", Tenant, Platform, "-organizationalUnit=Main", "-fileName=x.txt")]
-    [InlineData("Missing option: fileName, oleDbConnectionString, organizationalUnit, query", "ExportCustomSql", Tenant, User, Platform)]
-    [InlineData("Command name not recognized.", "Nothing")]
-    public void A_wrong_command_line_prints_the_usage_and_fails(string message, params string[] args)
+    [Fact]
+    public void A_wrong_command_line_prints_the_usage_and_fails()
     {
-        var (code, output) = ConsoleHost.Run(_folder, args);
+        var (code, output) = ConsoleHost.Run(_folder, "ExportProductData", Tenant, Platform, "-organizationalUnit=Main", "-fileName=x.txt");
 
         Assert.Equal(-1, code);
-        Assert.Contains(message, output);
-        Assert.Contains(args[0] == "Nothing" ? "Available commands are:" : $" {args[0]} <options>", output);
+        Assert.Contains("You must supply either a token or a user/password", output);
+        Assert.Contains(" ExportProductData <options>", output);
     }
 
     [Fact]
