@@ -144,7 +144,6 @@ public sealed class Texts(Func<string> load, Action<string> save, Func<string?>?
     /// <summary>
     /// Appens aktive oversætter, sat med Use.
     /// </summary>
-    [field: ThreadStatic]
     public static Texts? Current { get; private set; }
 
     /// <summary>
@@ -152,8 +151,8 @@ public sealed class Texts(Func<string> load, Action<string> save, Func<string?>?
     /// </summary>
     public Texts Use()
     {
-        // Current is thread-static, so Use must be called on each thread that translates; other
-        // threads see null and get the Danish text.
+        // The app calls Use once, when it registers its Texts; every thread then translates with it
+        // (the customer display's server and the company words read it off the render thread).
         Current = this;
         return this;
     }

@@ -1,0 +1,20 @@
+using Microsoft.Extensions.DependencyInjection;
+using Qualara.PointOfSale.OfflinePos.App.Components;
+using Qualara.PointOfSale.OfflinePos.Store.Localization;
+
+namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
+
+/// <summary>Indstillinger → English: the texts come from the English resource that Texts loads.</summary>
+public sealed class LanguageTests : PosUi
+{
+    [Fact]
+    public void With_English_chosen_the_register_and_the_setup_page_read_in_English()
+    {
+        Services.GetRequiredService<Texts>().Language = Texts.English;
+
+        var screen = Render<PosScreen>();
+        Assert.Equal("Scan barcode or search product", screen.Find("form.pos-search input").GetAttribute("placeholder"));
+        screen.WaitForAssertion(() => Assert.Contains(screen.FindAll("button.pos-more"), it => it.TextContent.Contains("More")));
+        Assert.Equal("Set up the tablet", Render<DeviceSetup>().Find("h2").TextContent);
+    }
+}
