@@ -88,6 +88,8 @@ public static class GatewayApp
                 return file is null ? Fail(NotExists, $"{key} keeps no such file") : Results.File(file.Content, file.MediaType, file.Name);
             }
         });
+        Settlements.Use(app, store, gate);
+        Reports.Use(app, store, gate);
         return app;
     }
 

@@ -3,11 +3,15 @@
 // SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the one store
 // of its data file, also under the tenant prefix that SyncServerAddress.For puts in front. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
-// SyncServer:Outbox holds it too. Settings (--SyncServer:Name=value): Data (the data file, default sample-store.json),
+// SyncServer:Outbox holds it too; new sales, payouts and customers (the latter as actors, with the ids given here) go on
+// to the Qualara server that the data file's platform names (POST {gatewayUrl}kept/{module}/{service}). The guest page
+// of a self-service offer (GET/POST /selfservice/{token}) hands what the guest sends to the device. Settings (--SyncServer:Name=value): Data (the data file, default sample-store.json),
 // Outbox (default received-outbox.json, empty for none), BlockSize (receipt numbers a block, default 10000; the device
 // asks for the next block when fewer than 1000 are left); relative paths are taken from the program's folder.
 // Access keys and user tokens are taken as they come; sales orders and invoices are none; Vipps pays at once; the
 // calendar feed's calendar is empty.
+using System.Net;
+using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -37,6 +41,8 @@ public static class SyncServerApp
         var served = new HashSet<int>();
         var devices = new Dictionary<Guid, int>();
         var support = new HashSet<string>();
+        var guests = new Dictionary<string, GuestPage>();
+        var platform = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         long nextNumber = 1, vippsSales = 0, blockSize = settings.GetValue("BlockSize", 10_000L);
 
         var app = builder.Build();
@@ -100,15 +106,19 @@ public static class SyncServerApp
         store.MapGet("snapshot", () => Results.File(Catalog(changes: false), "application/octet-stream"));
         store.MapGet("changes", (string? since) => Results.File(Catalog(changes: true), "application/octet-stream"));
 
-        store.MapPost("outbox", (Upload upload) =>
+        store.MapPost("outbox", async (Upload upload) =>
         {
+            var receipt = new Dictionary<string, List<string>>();
+            var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [] };
             lock (gate)
             {
-                var receipt = new Dictionary<string, List<string>>();
                 foreach (var (kind, documents) in new[] { ("sales", upload.Sales), ("payouts", upload.Payouts), ("customers", upload.Customers) })
                 {
                     foreach (var document in documents ?? [])
                     {
+                        // What is new goes on to the Qualara server, as the platform stores what its devices send.
+                        if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
+                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(Parsed(document.Payload));
                         outbox[kind][document.Id] = Parsed(document.Payload);
                         // A customer created on the device gets its id here, and is in the catalog from now on.
                         if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)
@@ -117,6 +127,7 @@ public static class SyncServerApp
                             var id = Data().Customers.Concat(received).Select(it => it.Id ?? 0).DefaultIfEmpty(0).Max() + 1;
                             received.Add(customer with { Id = id });
                             links[localId] = id;
+                            forward["actors/actor"].Add(Actor(customer with { Id = id }));
                         }
                     }
                     receipt[kind] = (documents ?? []).Select(it => it.Id).ToList();
@@ -124,8 +135,15 @@ public static class SyncServerApp
                 Save();
                 app.Logger.LogInformation("Outbox: {Sales} sales, {Payouts} payouts, {Customers} customers received",
                     receipt["sales"].Count, receipt["payouts"].Count, receipt["customers"].Count);
-                return receipt;
             }
+            if (Data().Platform?.GatewayUrl is { } gateway)
+                foreach (var (key, entities) in forward.Where(it => it.Value.Count > 0))
+                    try { (await platform.PostAsJsonAsync(new Uri(new Uri(gateway), "kept/" + key), entities)).EnsureSuccessStatusCode(); }
+                    catch (Exception e) when (e is HttpRequestException or TaskCanceledException)
+                    {
+                        app.Logger.LogWarning("The Qualara server at {Gateway} did not take {Count} of {Key}: {Error}", gateway, entities.Count, key, e.Message);
+                    }
+            return receipt;
         });
         store.MapGet("outbox", () =>
         {
@@ -232,14 +250,47 @@ public static class SyncServerApp
             return Results.Ok();
         });
 
-        store.MapPost("selfservice", (HttpRequest request) =>
+        // The guest page of an offer: what the guest sends waits for the device, which answers it.
+        store.MapPost("selfservice", (HttpRequest request, Offer offer) =>
         {
             var token = Guid.NewGuid().ToString("N");
+            lock (gate) guests[token] = new GuestPage(offer.StoreName, [], []);
             return new { Token = token, Url = $"{request.Scheme}://{request.Host}/selfservice/{token}" };
         });
-        store.MapGet("selfservice/{token}/requests", (string token) => Array.Empty<object>());
-        store.MapPost("selfservice/{token}/requests/{id}", (string token, string id) => Results.Ok());
-        store.MapDelete("selfservice/{token}", (string token) => Results.Ok());
+        store.MapGet("selfservice/{token}/requests", (string token) =>
+        {
+            lock (gate) return guests.TryGetValue(token, out var page) ? page.Pending.ToList() : [];
+        });
+        store.MapPost("selfservice/{token}/requests/{id}", (string token, string id, GuestAnswer answer) =>
+        {
+            lock (gate)
+            {
+                if (!guests.TryGetValue(token, out var page) || page.Pending.RemoveAll(it => it.Id == id) == 0) return Results.NotFound();
+                page.Answers.Add(answer);
+                return Results.Ok();
+            }
+        });
+        store.MapDelete("selfservice/{token}", (string token) =>
+        {
+            lock (gate) guests.Remove(token);
+            return Results.Ok();
+        });
+        app.MapGet("selfservice/{token}", (string token) =>
+        {
+            lock (gate) return guests.TryGetValue(token, out var page) ? Results.Content(GuestHtml(page), "text/html; charset=utf-8") : Results.NotFound();
+        });
+        app.MapPost("selfservice/{token}", async (string token, HttpRequest request) =>
+        {
+            var form = await request.ReadFormAsync();
+            lock (gate)
+            {
+                if (!guests.TryGetValue(token, out var page)) return Results.NotFound();
+                string? Field(string name) => form[name].FirstOrDefault() is { Length: > 0 } value ? value : null;
+                page.Pending.Add(new GuestRequest(Guid.NewGuid().ToString("N"), Field("name") is null ? "lookup" : "signup", Field("phone"),
+                    Field("name"), Field("email"), form.ContainsKey("joinsClub"), form.ContainsKey("consent")));
+                return Results.Redirect($"/selfservice/{token}");
+            }
+        });
         return app;
 
         void Save()
@@ -248,12 +299,39 @@ public static class SyncServerApp
         }
     }
 
+    /// <summary>A customer as the Qualara server keeps it (an actor, as CustomerCards reads it).</summary>
+    private static JsonNode Actor(Customer customer) => JsonSerializer.SerializeToNode(new
+    {
+        customer.Id, ActorText = customer.Name,
+        PersonFieldset = customer.Kind == 1 ? new { FirstName = customer.Name.Split(' ', 2)[0], LastName = customer.Name.Split(' ', 2).ElementAtOrDefault(1) ?? "" } : null,
+        OrganizationFieldset = customer.Kind == 1 ? null : new { OrganizationName = customer.Name },
+        Phones = customer.Phone is null ? [] : new[] { new { Phone = new { Number = customer.Phone } } },
+        Emails = customer.Email is null ? [] : new[] { new { Email = new { Address = customer.Email } } },
+        Addresses = customer.Address is null ? [] : new[] { new { AddressLine1 = customer.Address, customer.PostalCode, PostalDistrict = customer.City } },
+    }, Json)!;
+
     private static JsonNode? Parsed(string payload)
     {
         try { return JsonNode.Parse(payload); }
         catch (JsonException) { return JsonValue.Create(payload); }
     }
 
+    private static string GuestHtml(GuestPage page) =>
+        $"""
+        <!DOCTYPE html><html><head><meta charset="utf-8"><meta name="viewport" content="width=device-width"><title>{WebUtility.HtmlEncode(page.Store)}</title></head>
+        <body><h1>{WebUtility.HtmlEncode(page.Store)}</h1>
+        <form method="post"><p><input name="phone" type="tel" placeholder="Telefon"></p><p><input name="name" placeholder="Navn"></p>
+        <p><input name="email" type="email" placeholder="E-mail"></p><p><label><input name="joinsClub" type="checkbox"> Kundeklub</label>
+        <label><input name="consent" type="checkbox"> Samtykke</label></p><p><button>Send</button></p></form>
+        {(page.Pending.Count > 0 ? "<meta http-equiv=\"refresh\" content=\"2\"><p>Sendt til kassen …</p>" : "")}
+        {string.Concat(page.Answers.Select(it => $"<p>{WebUtility.HtmlEncode(it.Outcome)} {WebUtility.HtmlEncode(it.FirstName)}</p>"))}
+        </body></html>
+        """;
+
+    private sealed record Offer(string StoreName, bool HasClub);
+    private sealed record GuestRequest(string Id, string Kind, string? Phone, string? Name, string? Email, bool JoinsClub, bool IsConsentReceived);
+    private sealed record GuestAnswer(string Outcome, string? FirstName);
+    private sealed record GuestPage(string Store, List<GuestRequest> Pending, List<GuestAnswer> Answers);
     private sealed record Document(string Id, string Payload);
     private sealed record Upload(List<Document>? Sales, List<Document>? Payouts, List<Document>? Customers);
     private sealed record Registration(Guid DeviceId, int CashRegisterId);

@@ -1,0 +1,159 @@
+// Stand-in for the Qualara server (not in this repo): a register's settlements (cash count and Z report), worked out
+// from the sales and payouts that the sync server hands on. POST kept/{module}/{service} keeps what the sync-server
+// stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest. The pos/settlement
+// calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
+// cash is the sales' cash payments less the change given and the payouts (its expenses), the other payment options are
+// summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
+// until performed (then booked) or discarded. The other settlement calls go on to the gateway's own routes.
+using System.Text.Json.Nodes;
+
+namespace Qualara.Stubs.Gateway;
+
+public static class Settlements
+{
+    private const string Key = "pos/settlement";
+    private const int Cash = 1; // the device's PaymentKind.Cash
+    private const int Draft = 1, Booked = 5, Discarded = 10; // SettlementState
+    private const int Success = 1, NotADraft = 2, PerformNotADraft = 3; // the result codes
+
+    public static void Use(WebApplication app, Store store, object gate)
+    {
+        app.MapPost("kept/{module}/{service}", (string module, string service, JsonArray entities) =>
+        {
+            lock (gate)
+                foreach (var entity in entities.OfType<JsonObject>())
+                    store.Keep($"{module}/{service}", entity, Store.IdOf(entity));
+            return Results.Ok();
+        });
+        app.Use(async (http, next) =>
+        {
+            var route = http.Request.Path.Value!.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            if (!HttpMethods.IsPost(http.Request.Method) || route.Length < 3 || $"{route[^3]}/{route[^2]}" != Key)
+            {
+                await next(http);
+                return;
+            }
+            http.Request.EnableBuffering();
+            var sent = await JsonNode.ParseAsync(http.Request.Body) as JsonObject ?? [];
+            http.Request.Body.Position = 0;
+            (bool Answers, JsonNode? Value) answer;
+            lock (gate) answer = Answer(store, route[^1], sent);
+            if (!answer.Answers) await next(http);
+            else await Results.Text(new JsonObject { ["errorOrValue"] = new JsonObject { ["value"] = answer.Value } }.ToJsonString(), "application/json").ExecuteAsync(http);
+        });
+    }
+
+    private static (bool, JsonNode?) Answer(Store store, string operation, JsonObject sent)
+    {
+        var settlement = store.Find(Key, Int(sent, "settlementId") ?? Int(sent, "id") ?? 0);
+        var now = DateTimeOffset.Now;
+        switch (operation)
+        {
+            case "getIsUnsettledItemsExists":
+                var period = Period(store, Int(sent, "cashRegisterId"));
+                return (true, period.Sales.Count + period.Payouts.Count > 0);
+            case "getSettlementPrecondition":
+                var register = Int(sent, "cashRegisterId");
+                var (from, sales, payouts, opening) = Period(store, register);
+                var payments = sales.SelectMany(sale => Get(sale, "payments") as JsonArray ?? []).OfType<JsonObject>().ToList();
+                return (true, Found(new JsonObject
+                {
+                    ["cashRegister"] = new JsonObject { ["id"] = register }, ["fromDate"] = from, ["toDate"] = now,
+                    ["unsettledCashAmount"] = CashOf(sales) - payouts.Sum(it => Number(it, "amount")),
+                    ["totalOutgoingExpensesAmount"] = payouts.Sum(it => Number(it, "amount")),
+                    ["settlementConditionInRegisterAtOpening"] = new JsonObject { ["amountInRegisterAtOpening"] = opening },
+                    ["unhandledSettlementDraftsCount"] = Of(store, register).Count(it => Int(it, "state") == Draft),
+                    ["simplePaymentOptionInfos"] = new JsonArray(payments.Where(it => Int(it, "kind") != Cash)
+                        .GroupBy(it => Text(it, "paymentOptionSystemName"))
+                        .Select(option => (JsonNode)new JsonObject
+                        {
+                            ["paymentOptionSystemName"] = option.Key, ["paymentOptionDisplayName"] = Text(option.First(), "displayName"),
+                            ["expectedAmount"] = option.Sum(it => Number(it, "amount")), ["isEnabled"] = true,
+                        }).ToArray()),
+                }));
+            case "createSettlement":
+                var created = store.Keep(Key, sent);
+                created["state"] = Draft;
+                created["settlementDate"] = now;
+                created["identifier"] = created["id"]!.ToString();
+                return (true, created["id"]!.DeepClone());
+            case "updateSettlement":
+                if (settlement is null || Int(settlement, "state") != Draft) return (true, new JsonObject { ["resultCode"] = NotADraft });
+                settlement["userData"] = sent["userData"]?.DeepClone();
+                if (Get(sent, "description") is { } description) settlement["description"] = description.DeepClone();
+                if (Get(sent, "updateSettlementDate")?.GetValue<bool>() == true) settlement["settlementDate"] = now;
+                return (true, new JsonObject { ["resultCode"] = Success });
+            case "performSettlement":
+                if (settlement is null || Int(settlement, "state") != Draft) return (true, new JsonObject { ["resultCode"] = PerformNotADraft });
+                var closed = Period(store, Int(settlement, "cashRegisterId"));
+                var data = settlement["userData"] as JsonObject ?? [];
+                var counted = Get(data, "manualTotalCashAmount") is { } manual ? manual.GetValue<decimal>()
+                    : (Get(data, "cashPaymentSummaryModels") as JsonArray ?? []).OfType<JsonObject>()
+                    .SelectMany(it => Get(it, "summaryItems") as JsonArray ?? []).OfType<JsonObject>().Sum(it => Number(it, "quantity") * Number(it, "value"));
+                var expenses = closed.Payouts.Sum(it => Number(it, "amount"));
+                var expected = Number(data, "cashAmountAtOpening") + CashOf(closed.Sales) - expenses;
+                settlement["state"] = Booked;
+                settlement["settlementDate"] = now;
+                settlement["cashAmountAtOpening"] = Number(data, "cashAmountAtOpening");
+                settlement["transferToBankCashAmount"] = Number(data, "transferToBankCashAmount");
+                settlement["totalOutgoingExpensesAmount"] = expenses;
+                settlement["expectedCashAmount"] = expected;
+                settlement["totalCashAmount"] = counted;
+                settlement["differenceCashAmount"] = counted - expected;
+                return (true, new JsonObject { ["resultCode"] = Success });
+            case "discardSettlement":
+                if (settlement is null || Int(settlement, "state") != Draft) return (true, NotADraft);
+                settlement["state"] = Discarded;
+                return (true, Success);
+            case "getSettlement":
+                return (true, settlement is null ? new JsonObject { ["resultCode"] = 1 } : Found(settlement.DeepClone()));
+            case "getSettlementsPage":
+                var registers = Ints(sent, "cashRegisterIds");
+                var excluded = Ints(sent, "excludeStates");
+                var page = store.All(Key).Where(it => registers.Count == 0 || registers.Contains(Int(it, "cashRegisterId") ?? 0))
+                    .Where(it => !excluded.Contains(Int(it, "state") ?? 0)).OrderByDescending(it => Date(it, "settlementDate")).ToList();
+                return (true, new JsonObject
+                {
+                    ["entries"] = new JsonArray(page.Skip(Int(sent, "offset") ?? 0).Take(Int(sent, "count") ?? page.Count)
+                        .Select(it => (JsonNode)new JsonObject { ["settlement"] = it.DeepClone() }).ToArray()),
+                    ["overallEntryCount"] = page.Count,
+                });
+            default:
+                return (false, null);
+        }
+    }
+
+    /// <summary>The register's sales and payouts since its last booked settlement, and what that left in the drawer.</summary>
+    private static (DateTimeOffset? From, List<JsonObject> Sales, List<JsonObject> Payouts, decimal Opening) Period(Store store, int? register)
+    {
+        var last = Of(store, register).Where(it => Int(it, "state") == Booked).MaxBy(it => Date(it, "settlementDate"));
+        var from = last is null ? (DateTimeOffset?)null : Date(last, "settlementDate");
+        List<JsonObject> Since(string key, string date) =>
+            store.All(key).Where(it => Int(it, "cashRegisterId") == register && (from is null || Date(it, date) > from)).ToList();
+        return (from, Since("pos/sale", "transactionDate"), Since("pos/payout", "date"),
+            last is null ? 0 : Number(last, "totalCashAmount") - Number(last, "transferToBankCashAmount"));
+    }
+
+    private static IEnumerable<JsonObject> Of(Store store, int? register) => store.All(Key).Where(it => Int(it, "cashRegisterId") == register);
+
+    /// <summary>The cash the sales left in the drawer: their cash payments less the change given.</summary>
+    private static decimal CashOf(List<JsonObject> sales) =>
+        sales.Sum(sale => (Get(sale, "payments") as JsonArray ?? []).OfType<JsonObject>().Where(it => Int(it, "kind") == Cash).Sum(it => Number(it, "amount"))
+                          + Number(sale, "cashBack"));
+
+    private static JsonObject Found(JsonNode value) => new() { ["resultCode"] = 0, ["value"] = value };
+
+    private static JsonNode? Get(JsonObject entity, string name) => Shapes.Unwrap(Shapes.Get(entity, name));
+
+    private static int? Int(JsonObject entity, string name) => Get(entity, name) is JsonValue v && v.TryGetValue<int>(out var n) ? n : null;
+
+    private static decimal Number(JsonObject entity, string name) => Get(entity, name) is JsonValue v && v.TryGetValue<decimal>(out var n) ? n : 0;
+
+    private static string? Text(JsonObject entity, string name) => Get(entity, name) is JsonValue v && v.TryGetValue<string>(out var s) ? s : null;
+
+    private static DateTimeOffset Date(JsonObject entity, string name) =>
+        Get(entity, name) is JsonValue v && v.TryGetValue<DateTimeOffset>(out var at) ? at : DateTimeOffset.MinValue;
+
+    private static HashSet<int> Ints(JsonObject entity, string name) =>
+        (Get(entity, name) as JsonArray ?? []).OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : 0).ToHashSet();
+}

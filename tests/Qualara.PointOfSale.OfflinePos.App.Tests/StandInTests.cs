@@ -1,0 +1,112 @@
+using System.Net.Http.Json;
+using System.Text;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Data.Sqlite;
+using Microsoft.Extensions.DependencyInjection;
+using Qualara.PointOfSale.OfflinePos.App.Online;
+using Qualara.PointOfSale.OfflinePos.App.Printing;
+using Qualara.PointOfSale.OfflinePos.App.Receipts;
+using Qualara.PointOfSale.OfflinePos.App.Sales;
+using Qualara.PointOfSale.OfflinePos.App.SelfService;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.Shared.Printing;
+using Qualara.PointOfSale.OfflinePos.Store;
+using Qualara.PointOfSale.OfflinePos.Store.Localization;
+using Qualara.Stubs.Gateway;
+using Qualara.Stubs.SyncServer;
+using SettlementState = Qualara.PointOfSale.Web.ServiceClients.SettlementState;
+
+namespace Qualara.PointOfSale.OfflinePos.App.Tests;
+
+/// <summary>The device core as 018's Main builds it, against both stand-ins on loopback: the sync server with its sample
+/// store, naming the gateway stand-in (with its data file) as its platform, where the device is logged in.</summary>
+public sealed class StandInTests : IAsyncLifetime
+{
+    private readonly string _folder = Directory.CreateTempSubdirectory("pos-stand-in-tests").FullName;
+    private WebApplication _gateway = null!, _server = null!;
+    private HttpClient _http = null!;
+    private PosDevice _device = null!;
+    private ServiceProvider _provider = null!;
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", ""]);
+        await _gateway.StartAsync();
+        var gatewayUrl = _gateway.Urls.Single() + "/";
+        var store = Path.Combine(_folder, "store.json");
+        File.WriteAllText(store, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "sample-store.json")).Replace("http://127.0.0.1:5080/", gatewayUrl));
+        _server = SyncServerApp.Build(["--urls", "http://127.0.0.1:0", "--SyncServer:Data", store, "--SyncServer:Outbox", ""]);
+        await _server.StartAsync();
+        var options = new PosDeviceOptions(Path.Combine(_folder, "snapshot_1.db"), Path.Combine(_folder, "outbox.db"), 1,
+            SyncServerAddress.For(_server.Urls.Single(), "demo", "Lokal")!.ToString(), "Butik") { Installation = InstallationPlatform.Windows };
+        new CacheSessionStorage(new LocalCache(Path.Combine(_folder, "online.db"), TimeProvider.System, new UiStall(TimeProvider.System)))
+            .Set(SaperaSession.LoginKey, System.Text.Json.JsonSerializer.Serialize(new SaperaLogin(gatewayUrl, "demo", 1, "demo", "T1", null, null, null, 1)));
+        var endpoint = new SyncEndpoint(new Uri(options.SyncServer!), "store-key");
+        _http = new HttpClient(new SyncEndpointHandler(endpoint) { InnerHandler = new HttpClientHandler() }) { BaseAddress = SyncEndpoint.Placeholder };
+        _device = new PosDevice(options, _http, TimeProvider.System, new UiStall(TimeProvider.System));
+        endpoint.UserToken = _device.UserTokenAsync;
+        var services = new ServiceCollection();
+        services.AddLogging();
+        services.AddSingleton<IPdfPrinter>(new FolderPdfPrinter(Path.Combine(_folder, "pdf"), TimeProvider.System));
+        _device.Register(services);
+        _provider = services.BuildServiceProvider();
+        var texts = _provider.GetRequiredService<Texts>();
+        _ = (texts.Language, texts.CustomerLanguage);
+        await _device.Sync.SyncNowAsync();
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var register = catalog.LoadCashRegisters().Single();
+        _device.Identity.SignIn(catalog.LoadOperators().Single());
+        _device.Identity.Pair(register, await _provider.GetRequiredService<DeviceRegistrationClient>().RegisterAsync(_device.Identity.DeviceId, register.Id));
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _provider.DisposeAsync();
+        _device.Dispose();
+        _http.Dispose();
+        await _server.DisposeAsync();
+        await _gateway.DisposeAsync();
+        SqliteConnection.ClearAllPools();
+        Directory.Delete(_folder, recursive: true);
+    }
+
+    private SaleSession NewSale()
+    {
+        var sale = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var hit = catalog.FindByBarcode("5701234000035")!;
+        sale.Add(catalog.GetProduct(hit.ProductId, hit.VariantId));
+        return sale;
+    }
+
+    [Fact]
+    public async Task The_sales_reach_qualara_through_the_sync_server_and_the_day_closes_with_their_totals()
+    {
+        var cash = NewSale();
+        cash.AddPayment(PaymentKind.Cash, 50m, "Kontant", "Cash");
+        cash.Complete();
+        var card = NewSale();
+        card.AddPayment(PaymentKind.Card, 30m, "Kort", "Card");
+        card.Complete();
+        _provider.GetRequiredService<RegisterReports>().RegisterPayout(5m, "Mælk", "Cash", "Kontant");
+        await _device.Sync.SyncNowAsync();
+        var closings = _provider.GetRequiredService<RegisterClosings>();
+
+        var start = await closings.StartAsync();
+        start.Model.ManualTotal = 24m;
+        start.Model.TransferToBank = 20m;
+        var id = await closings.SaveAsync(null, start.Model, "Dagens afslutning");
+        Assert.Null(await closings.PerformAsync(id));
+        var booked = await closings.WaitBookedAsync(id);
+        var z = string.Join("\n", _provider.GetRequiredService<RegisterReports>().ZReport(booked.Identifier, start.From, booked.SettlementDate, start.Model, "Dagens afslutning"));
+        var next = await closings.StartAsync();
+
+        Assert.True(start.HasUnsettled);
+        Assert.Equal((25m, 5m), (start.Model.ExpectedCash, start.Model.Payouts));
+        Assert.Equal(("Card", 30m), (start.Model.PaymentLines.Single().SystemName, start.Model.PaymentLines.Single().Expected));
+        Assert.Equal((SettlementState.AppendixesAccepted, 24m, -1m), (booked.State, booked.TotalCashAmount, booked.DifferenceCashAmount));
+        Assert.Contains("Forventet:", z);
+        Assert.Contains("25,00", z);
+        Assert.Equal((false, booked.SettlementDate, 4m), (next.HasUnsettled, next.From, next.Model.OpeningCash));
+    }
+}
