@@ -109,4 +109,38 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Contains("25,00", z);
         Assert.Equal((false, booked.SettlementDate, 4m), (next.HasUnsettled, next.From, next.Model.OpeningCash));
     }
+
+    [Fact]
+    public async Task A_report_of_the_print_menu_is_printed_to_the_pdf_folder()
+    {
+        var reports = _provider.GetRequiredService<ReportPrints>();
+        var report = (await reports.PrintMenuAsync()).SelectMany(it => it.Reports).First(it => it.Name == "Dagens salg");
+
+        var document = await reports.RenderAsync(report.Id, report.Name, [new ReportArgument("date", Qualara.Reports.Web.ServiceClients.ReportParameterKind.DateTime, new DateTime(2026, 12, 13))]);
+
+        Assert.Null(await _provider.GetRequiredService<LogicalPrinters>().PrintAsync(document));
+        var pdf = Encoding.Latin1.GetString(File.ReadAllBytes(Directory.GetFiles(Path.Combine(_folder, "pdf")).Single()));
+        Assert.StartsWith("%PDF", pdf);
+        Assert.Contains("(Dagens salg)", pdf);
+        Assert.Contains("2026-12-13", pdf);
+    }
+
+    [Fact]
+    public async Task A_guest_signs_up_on_the_phone_page_and_is_put_on_the_sale()
+    {
+        var self = _provider.GetRequiredService<CustomerSelfService>();
+        var sale = NewSale();
+        self.CustomerIdentified += sale.SetCustomer;
+        self.Configure(SelfServiceMode.Phone, null);
+        self.Update(saleOpen: true, hasCustomer: false, "Main");
+        using var phone = new HttpClient();
+        while (self.View?.Url is null) await Task.Delay(50);
+
+        Assert.Contains("<form", await phone.GetStringAsync(self.View.Url));
+        await phone.PostAsync(self.View.Url, new FormUrlEncodedContent(new Dictionary<string, string>
+            { ["phone"] = "40506070", ["name"] = "Karen Blixen", ["email"] = "karen@example.dk" }));
+        for (var wait = 0; sale.Customer is null && wait < 100; wait++) await Task.Delay(50);
+
+        Assert.Equal(("Karen Blixen", "karen@example.dk"), (sale.Customer?.Name, sale.Customer?.Email));
+    }
 }
