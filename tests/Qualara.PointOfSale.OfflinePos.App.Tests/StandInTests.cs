@@ -111,6 +111,20 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_customer_created_on_the_register_opens_from_qualara_once_synced()
+    {
+        var customers = _provider.GetRequiredService<CustomerDirectory>();
+        customers.Create("Ny Kunde", CustomerKinds.Person, "11223344", "ny@example.dk");
+        await _device.Sync.SyncNowAsync();
+
+        var synced = customers.FindByPhone("11223344")!;
+        var card = await _provider.GetRequiredService<CustomerCards>().LoadAsync(synced.Id!.Value);
+
+        Assert.Null(synced.LocalId);
+        Assert.Equal(("Ny", "Kunde", "11223344", "ny@example.dk"), (card.FirstName, card.LastName, card.Phone, card.Email));
+    }
+
+    [Fact]
     public async Task A_report_of_the_print_menu_is_printed_to_the_pdf_folder()
     {
         var reports = _provider.GetRequiredService<ReportPrints>();
