@@ -254,7 +254,7 @@ public static class SyncServerApp
         store.MapPost("selfservice", (HttpRequest request, Offer offer) =>
         {
             var token = Guid.NewGuid().ToString("N");
-            lock (gate) guests[token] = new GuestPage(offer.StoreName, [], []);
+            lock (gate) guests[token] = new GuestPage(offer.StoreName, offer.HasClub, [], []);
             return new { Token = token, Url = $"{request.Scheme}://{request.Host}/selfservice/{token}" };
         });
         store.MapGet("selfservice/{token}/requests", (string token) =>
@@ -321,7 +321,7 @@ public static class SyncServerApp
         <!DOCTYPE html><html><head><meta charset="utf-8"><meta name="viewport" content="width=device-width"><title>{WebUtility.HtmlEncode(page.Store)}</title></head>
         <body><h1>{WebUtility.HtmlEncode(page.Store)}</h1>
         <form method="post"><p><input name="phone" type="tel" placeholder="Telefon"></p><p><input name="name" placeholder="Navn"></p>
-        <p><input name="email" type="email" placeholder="E-mail"></p><p><label><input name="joinsClub" type="checkbox"> Kundeklub</label>
+        <p><input name="email" type="email" placeholder="E-mail"></p><p>{(page.HasClub ? "<label><input name=\"joinsClub\" type=\"checkbox\"> Kundeklub</label>" : "")}
         <label><input name="consent" type="checkbox"> Samtykke</label></p><p><button>Send</button></p></form>
         {(page.Pending.Count > 0 ? "<meta http-equiv=\"refresh\" content=\"2\"><p>Sendt til kassen …</p>" : "")}
         {string.Concat(page.Answers.Select(it => $"<p>{WebUtility.HtmlEncode(it.Outcome)} {WebUtility.HtmlEncode(it.FirstName)}</p>"))}
@@ -331,7 +331,7 @@ public static class SyncServerApp
     private sealed record Offer(string StoreName, bool HasClub);
     private sealed record GuestRequest(string Id, string Kind, string? Phone, string? Name, string? Email, bool JoinsClub, bool IsConsentReceived);
     private sealed record GuestAnswer(string Outcome, string? FirstName);
-    private sealed record GuestPage(string Store, List<GuestRequest> Pending, List<GuestAnswer> Answers);
+    private sealed record GuestPage(string Store, bool HasClub, List<GuestRequest> Pending, List<GuestAnswer> Answers);
     private sealed record Document(string Id, string Payload);
     private sealed record Upload(List<Document>? Sales, List<Document>? Payouts, List<Document>? Customers);
     private sealed record Registration(Guid DeviceId, int CashRegisterId);
