@@ -5,9 +5,10 @@
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
 // SyncServer:Outbox holds it too; new sales, payouts and customers (the latter as actors, with the ids given here) go on
 // to the Qualara server that the data file's platform names (POST {gatewayUrl}kept/{module}/{service}). The guest page
-// of a self-service offer (GET/POST /selfservice/{token}) hands what the guest sends to the device. Settings (--SyncServer:Name=value): Data (the data file, default sample-store.json),
-// Outbox (default received-outbox.json, empty for none), BlockSize (receipt numbers a block, default 10000; the device
-// asks for the next block when fewer than 1000 are left); relative paths are taken from the program's folder.
+// of a self-service offer (GET/POST /selfservice/{token}) hands what the guest sends to the device. Settings
+// (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
+// empty for none), BlockSize (receipt numbers a block, default 10000; the device asks for the next block when fewer
+// than 1000 are left); relative paths are taken from the program's folder.
 // Access keys and user tokens are taken as they come; sales orders and invoices are none; Vipps pays at once; the
 // calendar feed's calendar is empty.
 using System.Net;
