@@ -346,10 +346,15 @@ namespace Qualara.SyncTool
             return info.Compare(fieldName, sourceValue, destValue, tolerance, trivialityLimit as bool? ?? true, overwriteIsModified, forceChange == true);
         }
 
-        /// <summary>The form whose fourth argument is named <c>isValuesCreateInstead</c>; it only describes the call.</summary>
+        /// <summary>The form whose fourth argument is named <c>isValuesCreateInstead</c>: for a new row a mapped source value
+        /// is recorded as a new value (what the create sends), not compared as an update (which AllowUpdate may block).</summary>
         public static bool AddModificationInfo(this BaseModificationInfo info, string fieldName, object sourceValue, object destinationValue,
             bool? isValuesCreateInstead, bool? overwriteIsModified = null, bool? evaluateEvenIfFieldIsNotMapped = false)
         {
+            if (isValuesCreateInstead == true && info.IsNew && info.GetSupportedDataSourceMapping(fieldName) != null && !Equals(sourceValue, destinationValue))
+            {
+                return info.AddNewInfo(fieldName, sourceValue).NewValues.ContainsKey(fieldName);
+            }
             return info.AddModificationInfo(fieldName, sourceValue, destinationValue, true, overwriteIsModified, evaluateEvenIfFieldIsNotMapped);
         }
 
