@@ -117,9 +117,12 @@ public class DiscountsImport : BaseEntityImportV2<ExternalDiscount, Discount, Di
     private static void CheckFieldModifications(DiscountModificationInfo modificationModel, ExternalDiscount source,
         PercentOrFixed? percentOrFixed, List<IModelUpdateContract<Discount>> modelUpdates)
     {
-        // Manual flag, quantity condition and amount travel in one update, so any one of them
-        // changing resends all three. The ones not modified are sent as null.
-        if (modificationModel.IsFieldModified(DiscountsImportAction.IsManual) ||
+        // Display name, period, manual flag, quantity condition and amount travel in one update, so
+        // any one of them changing resends them all. The ones not modified are sent as null.
+        if (modificationModel.IsFieldModified(DiscountsImportAction.DisplayName) ||
+            modificationModel.IsFieldModified(DiscountsImportAction.FromDate) ||
+            modificationModel.IsFieldModified(DiscountsImportAction.ToDate) ||
+            modificationModel.IsFieldModified(DiscountsImportAction.IsManual) ||
             modificationModel.IsFieldModified(DiscountsImportAction.QuantityCondition) ||
             modificationModel.IsFieldModified(DiscountsImportAction.Percent) ||
             modificationModel.IsFieldModified(DiscountsImportAction.Amount))
@@ -218,6 +221,9 @@ public class DiscountsImport : BaseEntityImportV2<ExternalDiscount, Discount, Di
     {
         return new UpdateDiscountModelUpdate
         {
+            DisplayName = modificationModel.IsFieldModified(DiscountsImportAction.DisplayName) ? source.DisplayName.ToOptional() : null,
+            FromDate = modificationModel.IsFieldModified(DiscountsImportAction.FromDate) ? new Optional<DateTimeOffset?> { Value = source.FromDate } : null,
+            ToDate = modificationModel.IsFieldModified(DiscountsImportAction.ToDate) ? new Optional<DateTimeOffset?> { Value = source.ToDate } : null,
             IsManual = modificationModel.IsFieldModified(DiscountsImportAction.IsManual) ? source.IsManual.ToOptional() : null,
             QuantityCondition = modificationModel.IsFieldModified(DiscountsImportAction.QuantityCondition) ? source?.QuantityCondition?.ToOptionalNullable() : null,
             Amount = percentOrFixed?.ToOptional()
@@ -273,7 +279,7 @@ public class DiscountsImport : BaseEntityImportV2<ExternalDiscount, Discount, Di
             // "SummerSale10". A row whose name is blank after this is skipped by the check at the
             // end of the lambda.
             discount.SystemName = Regex.Replace(systemName ?? "", @"[^._a-zA-Z0-9]", "");
-            discount.DisplayName = reader.GetStringOrNull(DiscountsImportAction.SystemName);
+            discount.DisplayName = reader.GetStringOrNull(DiscountsImportAction.DisplayName);
             discount.Kind = reader.GetStringOrNull(DiscountsImportAction.Kind);
             discount.Amount = reader.GetDecimalOrDefault(DiscountsImportAction.Amount);
             discount.Percent = reader.GetDecimalOrDefault(DiscountsImportAction.Percent);
@@ -640,14 +646,14 @@ public class DiscountsImport : BaseEntityImportV2<ExternalDiscount, Discount, Di
 
         baseModificationInfo.AddModificationInfo(
             valueName: DiscountsImportAction.FromDate,
-            oldValue: source.FromDate,
+            oldValue: (DateTimeOffset?)source.FromDate,
             newValue: destination.FromDate,
             showModification: true,
             isMoney: false);
 
         baseModificationInfo.AddModificationInfo(
             valueName: DiscountsImportAction.ToDate,
-            oldValue: source.ToDate,
+            oldValue: (DateTimeOffset?)source.ToDate,
             newValue: destination.ToDate,
             showModification: true,
             isMoney: false);

@@ -1,0 +1,88 @@
+using Qualara.Accounting.Web.ServiceClients;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.Json;
+using Qualara.Financial.Web.ServiceClients;
+using Qualara.Inventory.Web.ServiceClients;
+using Qualara.Security.Web.ServiceClients;
+using Qualara.SyncTool.Actions.DiscountsImportAction;
+using Xunit;
+
+namespace Qualara.SyncTool.Tests;
+
+/// <summary>
+/// The discounts import, run as a step: a new discount is created under the display name its row maps, and the
+/// changed period of a kept discount reaches its update.
+/// </summary>
+public class DiscountImportTests
+{
+    [Fact]
+    public void NewDiscountIsCreatedWithItsDisplayName()
+    {
+        var (calls, json) = Run("SPRING10;Spring sale;10;PercentOrFixedAmount;;\n", []);
+
+        var create = calls.Where(it => it.Path.EndsWith("/createDiscount")).Select(it => json.Deserialize<CreateDiscountCommand>(it.Body))
+            .Single(it => it.SystemName == "SPRING10");
+        Assert.Equal("Spring sale", create.DisplayName);
+    }
+
+    [Fact]
+    public void ChangedPeriodReachesTheUpdate()
+    {
+        var kept = new Discount
+        {
+            Id = 71, SystemName = "SUMMER5", DisplayName = "Summer", Kind = DiscountKind.PercentOrFixedAmount,
+            Amount = new PercentOrFixed { Kind = AmountKind.Percent, Value = 5 },
+            FromDate = new DateTimeOffset(2026, 6, 1, 0, 0, 0, TimeSpan.Zero), ToDate = new DateTimeOffset(2026, 6, 30, 0, 0, 0, TimeSpan.Zero),
+        };
+        var (calls, json) = Run("SUMMER5;Summer;5;PercentOrFixedAmount;2026-07-01T00:00:00Z;2026-07-31T00:00:00Z\n", [kept]);
+
+        var update = calls.Where(it => it.Path.EndsWith("/updateDiscount")).Select(it => json.Deserialize<UpdateDiscountCommand>(it.Body))
+            .Single(it => it.EntityId == 71).ModelUpdates.OfType<UpdateDiscountModelUpdate>().Single();
+        Assert.Equal(new DateTimeOffset(2026, 7, 1, 0, 0, 0, TimeSpan.Zero), update.FromDate.Value);
+        Assert.Equal(new DateTimeOffset(2026, 7, 31, 0, 0, 0, TimeSpan.Zero), update.ToDate.Value);
+        Assert.Null(update.DisplayName); // unchanged
+    }
+
+    /// <summary>Imports <paramref name="rows"/> (after a header) against a gateway keeping <paramref name="kept"/>.</summary>
+    private static (List<(string Path, string Body)> Calls, IJsonService Json) Run(string rows, List<Discount> kept)
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-discounts").FullName, "discounts.csv");
+        File.WriteAllText(file, "Code;Name;Pct;Kind;From;To\n" + rows);
+        var controller = SyncToolHost.ControllerFor(file,
+            (DiscountsImportAction.SystemName, "Code"), (DiscountsImportAction.DisplayName, "Name"), (DiscountsImportAction.Percent, "Pct"),
+            (DiscountsImportAction.Kind, "Kind"), (DiscountsImportAction.FromDate, "From"), (DiscountsImportAction.ToDate, "To"));
+        var step = controller.Model.Settings.ActiveStepSettings;
+        step.Delimiter = ";";
+        controller.Model.ActiveSessionInfo.Token = "test-token";
+        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
+        var json = controller.Resolve<IJsonService>();
+
+        var gateway = SyncToolHost.Gateway;
+        gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
+        gateway.Reply("getStockSetup", _ => json.Serialize(Response<StockSetup>.Create(new StockSetup { StockOuSettings = [] })));
+        gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+        gateway.Reply("getSearchTagPage", _ => json.Serialize(Response<SearchTagPageResult>.Create(new SearchTagPageResult { Entries = [] })));
+        gateway.Reply("getDebtorCategoriesByOrganizationalUnit", _ => json.Serialize(Response<IReadOnlyList<DebtorCategory>>.Create(new List<DebtorCategory>())));
+        gateway.Reply("getProductCategories", _ => json.Serialize(Response<IList<ProductCategory>>.Create([])));
+        gateway.Reply("getDiscountsPage", body => json.Serialize(Response<DiscountPagedResult>.Create(new DiscountPagedResult
+        {
+            Entries = json.Deserialize<GetDiscountsPageRequest>(body).Offset == 0 ? kept : [],
+        })));
+        gateway.Reply("createDiscount", _ => json.Serialize(Response<int>.Create(70)));
+        gateway.Reply("updateDiscount", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+
+        controller.Initialize();
+        var action = controller.Model.Actions["Discounts"];
+        controller.Model.SelectedAction = action;
+        foreach (var parameter in action.GetParameters())
+        {
+            step.Parameters.Add(parameter);
+        }
+        controller.Model.OnlyCompare = false;
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        return (gateway.Calls.ToList(), json);
+    }
+}
