@@ -191,7 +191,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             // Location becomes mandatory when the row names a location that is not among the
             // existing ones.
             productModifications.AddModificationInfo(nameof(ExternalProduct.Location), source.Location, string.Join(",", locations), isMandatory: true, additionalMandatoryMappingDependencyCondition: !string.IsNullOrEmpty(source.Location) && locations.FirstOrDefault(lin => lin == source.Location) == null);
-            productModifications.AddModificationInfo(nameof(ExternalProduct.NewIdentifier), source.NewIdentifier);
+            productModifications.AddModificationInfo(nameof(ExternalProduct.NewIdentifier), source.NewIdentifier, product.Identifier);
             productModifications.AvgCostPriceNull = destination.OverridableProperties.Value.CostPrice == null;
             var useCostPrices = destinationSourceMappingByDestinationColumn.TryGetValue(nameof(source.CostPrice), out var costPrice) && costPrice.IsMappedToSource() ? costPrice : null;
             // A 0.02 tolerance applies. Cost price is mandatory when mapped and either automatic
