@@ -1,8 +1,10 @@
 using System.Diagnostics;
 using System.Net;
+using System.Net.Http.Headers;
 using System.Net.Sockets;
 using Microsoft.AspNetCore.Builder;
 using Qualara.Stubs.Gateway;
+using Qualara.Stubs.WebApis;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync;
 using Qualara.Tests.Loopback;
@@ -11,8 +13,8 @@ namespace Qualara.SyncTool.Console.Tests;
 
 /// <summary>
 /// What the console program meets here: the gateway stand-in (stubs/Gateway, in-process, with the data file of the
-/// console's examples) and
-/// an EBikeConnect listener, both named in the KeyValues section of a config file that System.Configuration reads
+/// console's examples), the EBikeConnect and e-conomic stand-ins (stubs/WebApis, in-process, with their data files;
+/// EBikeConnect behind a listener that records what it is sent), all named in the KeyValues section of a config file that System.Configuration reads
 /// (APP_CONFIG_FILE), and the state and credential stores in a temporary folder.
 /// </summary>
 public static class ConsoleHost
@@ -20,12 +22,17 @@ public static class ConsoleHost
     public static readonly string Folder = Directory.CreateTempSubdirectory("synctool-console").FullName;
     public static readonly WebApplication Gateway;
     public static readonly LoopbackServer EBikeConnect = new(EBikeConnectReply);
+    public static readonly WebApplication EBikeConnectStandIn = EBikeConnectApp.Build(["--EBikeConnect:Url", "http://127.0.0.1:0", "--Logging:LogLevel:Default", "Warning"]);
+    public static readonly WebApplication Economic = EconomicApp.Build(["--Economic:Url", "http://127.0.0.1:0", "--Logging:LogLevel:Default", "Warning"]);
+    private static readonly HttpClient Relay = new();
 
     static ConsoleHost()
     {
         Gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "examples", "gateway-data.json"),
             "--Gateway:RequestLog", Path.Combine(Folder, "gateway.jsonl"), "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
         Gateway.StartAsync().GetAwaiter().GetResult();
+        EBikeConnectStandIn.StartAsync().GetAwaiter().GetResult();
+        Economic.StartAsync().GetAwaiter().GetResult();
         var config = Path.Combine(Folder, "console.config");
         File.WriteAllText(config, $"""
             <configuration>
@@ -38,9 +45,11 @@ public static class ConsoleHost
                 <add key="EBikeConnectOauth2Endpoint" value="{EBikeConnect.BaseUrl}oauth" />
                 <add key="EBikeConnectApiEndpoint" value="{EBikeConnect.BaseUrl}api" />
                 <add key="EBikeConnectApiVersion" value="v1" />
-                <add key="EBikeConnectClientId" value="client" />
-                <add key="EBikeConnectClientSecret" value="secret" />
-                <add key="EBikeConnectRefreshToken" value="refresh" />
+                <add key="EBikeConnectClientId" value="synctool" />
+                <add key="EBikeConnectClientSecret" value="demo-secret" />
+                <add key="EBikeConnectRefreshToken" value="demo-refresh-token" />
+                <add key="EconomicRestApiBaseUrl" value="{Economic.Urls.Single()}/" />
+                <add key="EconomicRestApiAppSecretToken" value="demo-app-secret" />
               </KeyValues>
             </configuration>
             """);
@@ -112,16 +121,15 @@ public static class ConsoleHost
         }
     }
 
-    /// <summary>The EBikeConnect API: a token, a page of products, their availability, and "done" for the rest.</summary>
-    private static (int, string) EBikeConnectReply(LoopbackServer.Received request) => request.PathAndQuery switch
+    /// <summary>The EBikeConnect API: each request is passed on to the EBikeConnect stand-in, which answers it.</summary>
+    private static (int, string) EBikeConnectReply(LoopbackServer.Received request)
     {
-        var p when p.StartsWith("/oauth/") => (200, """{"access_token":"tok-1","token_type":"Bearer","expires_in":3600}"""),
-        var p when p.Contains("ZAPI_PRODUCT_OVERVIEW") => (200, """
-            {"status":{"success":true},"response":{"paginationOut":{"hasMore":false},"product":[{"generic":{"productNumber":"210108500"}}]}}
-            """),
-        var p when p.Contains("ZAPI_PRODUCT_AVAILABILITY") => (200, """
-            {"status":{"success":true},"response":{"stock":[{"productNumber":"210108500","stock":"true"}]}}
-            """),
-        _ => (200, """{"status":{"success":true}}"""),
-    };
+        using var message = new HttpRequestMessage(new HttpMethod(request.Method), EBikeConnectStandIn.Urls.Single() + request.PathAndQuery)
+        {
+            Content = new StringContent(request.Body) { Headers = { ContentType = MediaTypeHeaderValue.Parse(request.Headers["Content-Type"]!) } },
+        };
+        message.Headers.TryAddWithoutValidation("Authorization", request.Headers.TryGetValue("Authorization", out var authorization) ? authorization : null);
+        using var response = Relay.Send(message);
+        return ((int)response.StatusCode, response.Content.ReadAsStringAsync().GetAwaiter().GetResult());
+    }
 }

@@ -1,0 +1,112 @@
+using System.Text.Json.Nodes;
+using Qualara.EBikeConnectClient.Http.Models;
+using Qualara.SyncTool.Actions.EBike;
+using Qualara.SyncTool.Common;
+using Qualara.SyncTool.Sync.BaseClasses;
+
+// The command runs share the console, the working folder and the configuration: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Qualara.SyncTool.Console.Tests;
+
+/// <summary>
+/// The SyncTool jobs that call EBikeConnect and e-conomic, run against their stand-ins (stubs/WebApis), and a product
+/// update through ExecuteModel; what was sent is read back from the stand-ins.
+/// </summary>
+public class StandInTests
+{
+    private readonly string _folder = ConsoleHost.NewFolder();
+
+    private static JsonArray EBikeConnectReceived(string method) =>
+        JsonNode.Parse(new HttpClient().GetStringAsync($"{ConsoleHost.EBikeConnectStandIn.Urls.Single()}/received/{method}").Result)!.AsArray();
+
+    private void Login() =>
+        Assert.Equal(0, ConsoleHost.Run(_folder, "Login", "-environment=local", "-tenant=demo", "-user=demo", "-password=demo").Code);
+
+    [Fact(Skip = "Waits for the gateway stand-in to answer getProductPage with product page entries (issue 23)")]
+    public void ExecuteModel_updates_the_products_whose_price_changed()
+    {
+        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "examples"))) File.Copy(file, Path.Combine(_folder, Path.GetFileName(file)));
+        Login();
+        Assert.Equal(0, ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=products.ssd").Code);
+        var log = Path.Combine(ConsoleHost.Folder, "gateway.jsonl");
+        var before = File.ReadAllLines(log).Length;
+        File.WriteAllText(Path.Combine(_folder, "products.csv"), "Item no;Name;Price;Category\nA-1;City bike;2099;BIKES\nB-100;Touring bike;8499;BIKES\n");
+
+        var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=products.ssd");
+
+        Assert.True(code == 0, output);
+        var updates = File.ReadAllLines(log).Skip(before).Where(line => line.Contains("/updateProduct")).ToList();
+        Assert.Contains(updates, it => it.Contains("\"entityId\":1,") && it.Contains("\"amount\":2099"));
+        Assert.Contains(updates, it => it.Contains("\"amount\":8499"));
+        // A-1 as the example data has it, for the other commands' tests.
+        File.WriteAllText(Path.Combine(_folder, "products.csv"), "Item no;Name;Price;Category\nA-1;City bike;1999.5;BIKES\n");
+        Assert.Equal(0, ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=products.ssd").Code);
+    }
+
+    [Fact]
+    public void TestEBikeConnectInteraction_reports_a_sell_out_and_the_partner_stock()
+    {
+        var (code, output) = ConsoleHost.Run(_folder, "TestEBikeConnectInteraction");
+        lock (ConsoleHost.EBikeConnect.Requests) ConsoleHost.EBikeConnect.Requests.Clear(); // CommandTests counts the calls of its own run
+
+        Assert.True(code == 0, output);
+        var sellOut = EBikeConnectReceived("ZAPI_SELL_OUT").Last()!;
+        Assert.Equal("515913", (string?)sellOut["kunnr"]);
+        Assert.Equal(["G1800", "G1796"], sellOut["orders"]![0]!["positions"]!.AsArray().Select(it => (string?)it!["productIdentifier"]));
+        var stock = EBikeConnectReceived("ZAPI_PARTNER_STOCK").Last()!["product"]![0]!;
+        Assert.Equal(10m, (decimal)stock["quantity"]!);
+        Assert.Equal("61412042", (string?)stock["framenumber"]![0]!["framenumber"]);
+    }
+
+    [Fact]
+    public void The_EBike_product_export_writes_every_product_page_of_the_dealer()
+    {
+        // The step's connection, as the action reads it (its refresh token comes from the Qualara database, not here).
+        var controller = new ModelController(new Model());
+        var exportPath = Path.Combine(_folder, "ebike-products.csv");
+        foreach (var (name, value) in new[] { ("CompanyCode", "0050"), ("CustomerNumber", "515913"), ("ExportPath", exportPath) })
+            controller.Settings.ActiveStepSettings.Parameters.Add(new ParameterInfo { ParameterName = name, ParameterValue = value });
+        var connection = controller.Resolve<IEBikeConnectionInfo>();
+        var standIn = ConsoleHost.EBikeConnectStandIn.Urls.Single();
+        (connection.Oauth2Endpoint, connection.ApiEndpoint, connection.ApiVersion) = ($"{standIn}/oauth", $"{standIn}/api", "v1");
+        (connection.ClientId, connection.ClientSecret, connection.RefreshToken) = ("synctool", "demo-secret", "demo-refresh-token");
+        var processor = controller.Resolve<EBikeInteractionProcessor>();
+        processor.ModelController = controller;
+
+        processor.MarkRefreshTokenExpiredOnRejection(processor.ExportProducts);
+
+        var csv = File.ReadAllText(exportPath);
+        Assert.All(new[] { "210108500", "210008300", "G1800" }, number => Assert.Contains(number, csv));
+    }
+
+    [Fact]
+    public void ExecuteModel_exports_the_e_conomic_agreement_as_csv_files()
+    {
+        var export = Path.Combine(_folder, "economic");
+        File.WriteAllText(Path.Combine(_folder, "economic.ssd"), $"""
+            <Settings xmlns="http://schemas.datacontract.org/2004/07/Qualara.SyncTool.Sync.BaseClasses">
+              <OrganizationalUnit>Main</OrganizationalUnit><OrganizationalUnitId>1</OrganizationalUnitId><ParameterValueSets /><Parameters />
+              <StepSettings><StepSettings>
+                <ActionName>Export e-conomic</ActionName><DestinationSourceMappings /><Enabled>true</Enabled><ExportCustomSqlOptions />
+                <Parameters>
+                  <ParameterInfo><ParameterName>LocalPath</ParameterName><ParameterValue>{export}</ParameterValue></ParameterInfo>
+                  <ParameterInfo><ParameterName>EConomicSecret</ParameterName><ParameterValue>demo-grant</ParameterValue></ParameterInfo>
+                  <ParameterInfo><ParameterName>ExportChartOfAccounts</ParameterName><ParameterValue>true</ParameterValue></ParameterInfo>
+                  <ParameterInfo><ParameterName>ExportEntries</ParameterName><ParameterValue>true</ParameterValue></ParameterInfo>
+                </Parameters><SharePointOptions />
+                <StepName>e-conomic</StepName>
+              </StepSettings></StepSettings>
+              <TargetPlatform>local</TargetPlatform><Tenant>demo</Tenant><User>demo</User>
+            </Settings>
+            """);
+        Login();
+
+        var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=economic.ssd");
+
+        Assert.True(code == 0, output);
+        Assert.Contains("Skyldig moms", File.ReadAllText(Path.Combine(export, "accounts.csv")));
+        Assert.Contains("Salg faktura 1", File.ReadAllText(Path.Combine(export, "entries-2024.csv")));
+        Assert.False(File.Exists(Path.Combine(export, "customers.csv")));
+    }
+}
