@@ -83,30 +83,14 @@ public class StandInTests
     [Fact]
     public void ExecuteModel_exports_the_e_conomic_agreement_as_csv_files()
     {
-        var export = Path.Combine(_folder, "economic");
-        File.WriteAllText(Path.Combine(_folder, "economic.ssd"), $"""
-            <Settings xmlns="http://schemas.datacontract.org/2004/07/Qualara.SyncTool.Sync.BaseClasses">
-              <OrganizationalUnit>Main</OrganizationalUnit><OrganizationalUnitId>1</OrganizationalUnitId><ParameterValueSets /><Parameters />
-              <StepSettings><StepSettings>
-                <ActionName>Export e-conomic</ActionName><DestinationSourceMappings /><Enabled>true</Enabled><ExportCustomSqlOptions />
-                <Parameters>
-                  <ParameterInfo><ParameterName>LocalPath</ParameterName><ParameterValue>{export}</ParameterValue></ParameterInfo>
-                  <ParameterInfo><ParameterName>EConomicSecret</ParameterName><ParameterValue>demo-grant</ParameterValue></ParameterInfo>
-                  <ParameterInfo><ParameterName>ExportChartOfAccounts</ParameterName><ParameterValue>true</ParameterValue></ParameterInfo>
-                  <ParameterInfo><ParameterName>ExportEntries</ParameterName><ParameterValue>true</ParameterValue></ParameterInfo>
-                </Parameters><SharePointOptions />
-                <StepName>e-conomic</StepName>
-              </StepSettings></StepSettings>
-              <TargetPlatform>local</TargetPlatform><Tenant>demo</Tenant><User>demo</User>
-            </Settings>
-            """);
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "examples", "economic-export.ssd"), Path.Combine(_folder, "economic-export.ssd"));
         Login();
 
-        var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=economic.ssd");
+        var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=economic-export.ssd");
 
         Assert.True(code == 0, output);
-        Assert.Contains("Skyldig moms", File.ReadAllText(Path.Combine(export, "accounts.csv")));
-        Assert.Contains("Salg faktura 1", File.ReadAllText(Path.Combine(export, "entries-2024.csv")));
-        Assert.False(File.Exists(Path.Combine(export, "customers.csv")));
+        Assert.Contains("Skyldig moms", File.ReadAllText(Path.Combine(_folder, "economic", "accounts.csv")));
+        Assert.Contains("Salg faktura 1", File.ReadAllText(Path.Combine(_folder, "economic", "entries-2024.csv")));
+        Assert.False(File.Exists(Path.Combine(_folder, "economic", "customers.csv")));
     }
 }
