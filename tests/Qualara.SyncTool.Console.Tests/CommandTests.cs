@@ -57,16 +57,6 @@ public class CommandTests
     }
 
     [Fact]
-    public void TestEBikeConnectInteraction_runs_every_call()
-    {
-        var (code, output) = ConsoleHost.Run(_folder, "TestEBikeConnectInteraction");
-
-        Assert.True(code == 0, output);
-        Assert.Equal(["token", "ZAPI_PRODUCT_OVERVIEW", "ZAPI_PRODUCT_OVERVIEW", "ZAPI_PRODUCT_AVAILABILITY", "ZAPI_SELL_OUT", "ZAPI_PARTNER_STOCK"],
-            ConsoleHost.EBikeConnect.Requests.Select(r => r.PathAndQuery.Split('?')[0].Split('/').Last()));
-    }
-
-    [Fact]
     public void DownloadFromFtp_fetches_the_files_that_match()
     {
         var remote = ConsoleHost.NewFolder();

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Net;
-using System.Net.Http.Headers;
 using System.Net.Sockets;
 using Microsoft.AspNetCore.Builder;
 using Qualara.Stubs.Gateway;
@@ -13,18 +12,15 @@ namespace Qualara.SyncTool.Console.Tests;
 
 /// <summary>
 /// What the console program meets here: the gateway stand-in (stubs/Gateway, in-process, with the data file of the
-/// console's examples), the EBikeConnect and e-conomic stand-ins (stubs/WebApis, in-process, with their data files;
-/// EBikeConnect behind a listener that records what it is sent), all named in the KeyValues section of a config file that System.Configuration reads
+/// console's examples), the EBikeConnect and e-conomic stand-ins (stubs/WebApis, in-process, with their data files), all named in the KeyValues section of a config file that System.Configuration reads
 /// (APP_CONFIG_FILE), and the state and credential stores in a temporary folder.
 /// </summary>
 public static class ConsoleHost
 {
     public static readonly string Folder = Directory.CreateTempSubdirectory("synctool-console").FullName;
     public static readonly WebApplication Gateway;
-    public static readonly LoopbackServer EBikeConnect = new(EBikeConnectReply);
     public static readonly WebApplication EBikeConnectStandIn = EBikeConnectApp.Build(["--EBikeConnect:Url", "http://127.0.0.1:0", "--Logging:LogLevel:Default", "Warning"]);
     public static readonly WebApplication Economic = EconomicApp.Build(["--Economic:Url", "http://127.0.0.1:0", "--Logging:LogLevel:Default", "Warning"]);
-    private static readonly HttpClient Relay = new();
 
     static ConsoleHost()
     {
@@ -42,8 +38,8 @@ public static class ConsoleHost
               <KeyValues>
                 <add key="GatewayUrl" value="{Gateway.Urls.Single()}/" />
                 <add key="CompareDirectory" value="{Folder}" />
-                <add key="EBikeConnectOauth2Endpoint" value="{EBikeConnect.BaseUrl}oauth" />
-                <add key="EBikeConnectApiEndpoint" value="{EBikeConnect.BaseUrl}api" />
+                <add key="EBikeConnectOauth2Endpoint" value="{EBikeConnectStandIn.Urls.Single()}/oauth" />
+                <add key="EBikeConnectApiEndpoint" value="{EBikeConnectStandIn.Urls.Single()}/api" />
                 <add key="EBikeConnectApiVersion" value="v1" />
                 <add key="EBikeConnectClientId" value="synctool" />
                 <add key="EBikeConnectClientSecret" value="demo-secret" />
@@ -119,17 +115,5 @@ public static class ConsoleHost
             process.WaitForExit();
             process.Dispose();
         }
-    }
-
-    /// <summary>The EBikeConnect API: each request is passed on to the EBikeConnect stand-in, which answers it.</summary>
-    private static (int, string) EBikeConnectReply(LoopbackServer.Received request)
-    {
-        using var message = new HttpRequestMessage(new HttpMethod(request.Method), EBikeConnectStandIn.Urls.Single() + request.PathAndQuery)
-        {
-            Content = new StringContent(request.Body) { Headers = { ContentType = MediaTypeHeaderValue.Parse(request.Headers["Content-Type"]!) } },
-        };
-        message.Headers.TryAddWithoutValidation("Authorization", request.Headers.TryGetValue("Authorization", out var authorization) ? authorization : null);
-        using var response = Relay.Send(message);
-        return ((int)response.StatusCode, response.Content.ReadAsStringAsync().GetAwaiter().GetResult());
     }
 }

@@ -48,7 +48,6 @@ public class StandInTests
     public void TestEBikeConnectInteraction_reports_a_sell_out_and_the_partner_stock()
     {
         var (code, output) = ConsoleHost.Run(_folder, "TestEBikeConnectInteraction");
-        lock (ConsoleHost.EBikeConnect.Requests) ConsoleHost.EBikeConnect.Requests.Clear(); // CommandTests counts the calls of its own run
 
         Assert.True(code == 0, output);
         var sellOut = EBikeConnectReceived("ZAPI_SELL_OUT").Last()!;
