@@ -123,7 +123,7 @@ namespace Qualara.SyncTool.Actions.FabricCapacityAction
 
             // A token is fetched once per run and reused by every call, including the polling in
             // Resume.
-            string token = new ClientSecretCredential(tenantId, clientId, clientSecret)
+            string token = PowerBiServiceClient.Credential(tenantId, clientId, clientSecret)
                 .GetToken(new TokenRequestContext(_scopes), cancellationToken)
                 .Token;
 

@@ -313,7 +313,7 @@ public class MailAttachmentDownloadAction : BaseAction
             // This is base64url without padding: '=' is removed, '/' becomes '_' and '+' becomes
             // '-'. The whole original link is encoded.
             string encoded = Convert.ToBase64String(Encoding.UTF8.GetBytes(link)).TrimEnd('=').Replace('/', '_').Replace('+', '-');
-            return $"https://api.onedrive.com/v1.0/shares/u!{encoded}/root/content";
+            return $"{OneDriveApiUrl}v1.0/shares/u!{encoded}/root/content";
         }
         // An existing download=1 is kept as is, so the parameter is never added twice.
         if (Regex.IsMatch(uri.Query, "[?&]download=1(&|$)", RegexOptions.IgnoreCase))
@@ -321,6 +321,9 @@ public class MailAttachmentDownloadAction : BaseAction
         // "…/a?e=1" becomes "…/a?e=1&download=1", and "…/a" becomes "…/a?download=1".
         return link + (string.IsNullOrEmpty(uri.Query) ? "?" : "&") + "download=1";
     }
+
+    /// <summary>The OneDrive API; the "OneDriveApiUrl" setting (key-value configuration) points it elsewhere.</summary>
+    private static string OneDriveApiUrl => Qualara.Core.Config.KeyValueConfiguration.Instance.Dictionary.GetValueOrDefault("OneDriveApiUrl") ?? "https://api.onedrive.com/";
 
     private static HttpClient CreateHttpClient()
     {

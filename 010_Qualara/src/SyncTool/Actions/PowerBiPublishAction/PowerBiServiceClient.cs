@@ -26,6 +26,9 @@ namespace Qualara.SyncTool.Actions.PowerBiPublishAction
         /// <summary>The Power BI REST root; the "PowerBiApiUrl" setting (key-value configuration) points it elsewhere.</summary>
         private static string ApiRoot => Qualara.Core.Config.KeyValueConfiguration.Instance.Dictionary.GetValueOrDefault("PowerBiApiUrl") ?? "https://api.powerbi.com/";
 
+        /// <summary>Azure AD, which issues the tokens; the "AzureAuthorityUrl" setting (key-value configuration) points it elsewhere.</summary>
+        private static string AuthorityHost => Qualara.Core.Config.KeyValueConfiguration.Instance.Dictionary.GetValueOrDefault("AzureAuthorityUrl") ?? AzureAuthorityHosts.AzurePublicCloud.ToString();
+
         private readonly Func<AccessToken> _fetchToken;
         private AccessToken _token;
 
@@ -40,10 +43,14 @@ namespace Qualara.SyncTool.Actions.PowerBiPublishAction
         /// <summary>A client for the app <paramref name="clientId"/> of <paramref name="tenantId"/>; the token is fetched when first needed and renewed shortly before it expires.</summary>
         public static PowerBiServiceClient Create(string tenantId, string clientId, string clientSecret, CancellationToken cancellationToken)
         {
-            var credential = new ClientSecretCredential(tenantId, clientId, clientSecret);
+            var credential = Credential(tenantId, clientId, clientSecret);
             var root = ApiRoot.EndsWith('/') ? ApiRoot : ApiRoot + "/";
             return new PowerBiServiceClient(new Uri(root), () => credential.GetToken(new TokenRequestContext(Scopes), cancellationToken));
         }
+
+        /// <summary>The app's credential at the authority (the Fabric action signs in with it too).</summary>
+        internal static ClientSecretCredential Credential(string tenantId, string clientId, string clientSecret) =>
+            new(tenantId, clientId, clientSecret, new ClientSecretCredentialOptions { AuthorityHost = new Uri(AuthorityHost) });
 
         /// <summary>The workspace named <paramref name="workspaceName"/> (case-insensitive), or null.</summary>
         public Group FindWorkspace(string workspaceName)
