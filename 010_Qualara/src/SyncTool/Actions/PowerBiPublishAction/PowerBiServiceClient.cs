@@ -27,7 +27,7 @@ namespace Qualara.SyncTool.Actions.PowerBiPublishAction
         private static string ApiRoot => Qualara.Core.Config.KeyValueConfiguration.Instance.Dictionary.GetValueOrDefault("PowerBiApiUrl") ?? "https://api.powerbi.com/";
 
         /// <summary>Azure AD, which issues the tokens; the "AzureAuthorityUrl" setting (key-value configuration) points it elsewhere.</summary>
-        private static string AuthorityHost => Qualara.Core.Config.KeyValueConfiguration.Instance.Dictionary.GetValueOrDefault("AzureAuthorityUrl") ?? AzureAuthorityHosts.AzurePublicCloud.ToString();
+        private static string AuthorityHost => Qualara.Core.Config.KeyValueConfiguration.Instance.Dictionary.GetValueOrDefault("AzureAuthorityUrl");
 
         private readonly Func<AccessToken> _fetchToken;
         private AccessToken _token;
@@ -48,9 +48,9 @@ namespace Qualara.SyncTool.Actions.PowerBiPublishAction
             return new PowerBiServiceClient(new Uri(root), () => credential.GetToken(new TokenRequestContext(Scopes), cancellationToken));
         }
 
-        /// <summary>The app's credential at the authority (the Fabric action signs in with it too).</summary>
+        /// <summary>The app's credential at the authority (the Fabric action signs in with it too); another authority is trusted as it is.</summary>
         internal static ClientSecretCredential Credential(string tenantId, string clientId, string clientSecret) =>
-            new(tenantId, clientId, clientSecret, new ClientSecretCredentialOptions { AuthorityHost = new Uri(AuthorityHost) });
+            new(tenantId, clientId, clientSecret, new ClientSecretCredentialOptions { AuthorityHost = new Uri(AuthorityHost ?? AzureAuthorityHosts.AzurePublicCloud.ToString()), DisableInstanceDiscovery = AuthorityHost != null });
 
         /// <summary>The workspace named <paramref name="workspaceName"/> (case-insensitive), or null.</summary>
         public Group FindWorkspace(string workspaceName)

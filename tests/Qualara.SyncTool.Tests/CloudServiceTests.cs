@@ -1,0 +1,166 @@
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.Core.Config;
+using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Response.Result;
+using Qualara.Core.Contract.Json;
+using Qualara.Security.Web.ServiceClients;
+using Qualara.Stubs.CloudServices;
+using Qualara.SyncTool.Actions.BaseClasses;
+using Qualara.SyncTool.Actions.EmailExportAction;
+using Qualara.SyncTool.Actions.FabricCapacityAction;
+using Qualara.SyncTool.Actions.PowerBiPublishAction;
+using Qualara.SyncTool.Actions.SharePointExportAction;
+using Qualara.SyncTool.Common;
+using Xunit;
+
+namespace Qualara.SyncTool.Tests;
+
+/// <summary>
+/// The actions that call cloud services, run through their own code against the stand-in stubs/CloudServices (started
+/// here on loopback; Azure AD over https with the ASP.NET Core development certificate, which must be trusted:
+/// `dotnet dev-certs https --trust`) and, for e-mail, a loopback SMTP sink.
+/// </summary>
+public class CloudServiceTests
+{
+    private static readonly string Files = Directory.CreateTempSubdirectory("cloud-files").FullName;
+    private static readonly string Http;
+
+    static CloudServiceTests()
+    {
+        _ = SyncToolHost.Gateway;
+        var app = CloudServicesApp.Build(["--urls", "http://127.0.0.1:0;https://127.0.0.1:0", "--CloudServices:Files", Files]);
+        app.StartAsync().GetAwaiter().GetResult();
+        Http = app.Urls.First(it => it.StartsWith("http:")) + "/";
+        var https = app.Urls.First(it => it.StartsWith("https:")).Replace("127.0.0.1", "localhost") + "/";
+        // The test process's settings, as the shipped app.config names them.
+        var settings = (IDictionary<string, string>)KeyValueConfiguration.Instance.Dictionary;
+        settings["AzureAuthorityUrl"] = https;
+        settings["AzureArmUrl"] = Http + "arm";
+        settings["PowerBiApiUrl"] = Http + "powerbi/";
+    }
+
+    private static (ModelController Controller, T Action) Step<T>(params (string Name, string Value)[] values) where T : BaseAction
+    {
+        var controller = SyncToolHost.ControllerFor(Path.Combine(Files, "unused.csv"));
+        controller.Model.ActiveSessionInfo.Token = "test-token";
+        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
+        var json = controller.Resolve<IJsonService>();
+        SyncToolHost.Gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
+        SyncToolHost.Gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+        controller.Initialize();
+        var action = controller.Model.Actions.Values.OfType<T>().Single();
+        controller.Model.SelectedAction = action;
+        foreach (var parameter in action.GetParameters())
+        {
+            parameter.ParameterValue = values.FirstOrDefault(it => it.Name == parameter.ParameterName).Value ?? parameter.ParameterValue;
+            controller.Model.Settings.ActiveStepSettings.Parameters.Add(parameter);
+        }
+        return (controller, action);
+    }
+
+    private static JsonNode Get(string path) => JsonNode.Parse(new HttpClient().GetStringAsync(Http + path).GetAwaiter().GetResult())!;
+
+    [Fact]
+    public void TheFabricCapacityIsSuspendedThroughAzureResourceManager()
+    {
+        var (controller, action) = Step<FabricCapacityAction>(("AzureTenantId", "t1"), ("AzureClientId", "demo-client"), ("AzureClientSecret", "demo-secret"),
+            ("SubscriptionId", "s1"), ("ResourceGroup", "bi"), ("Operation", "Suspend"), ("CapacityName", "qualara-f2"));
+
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        Assert.Equal("Paused", Get("arm/subscriptions/s1/resourceGroups/bi/providers/Microsoft.Fabric/capacities/qualara-f2")["properties"]!["state"]!.ToString());
+    }
+
+    [Fact]
+    public void APbixIsPublishedToANewWorkspaceWithItsParametersAndARefresh()
+    {
+        var pbix = Path.Combine(Files, "Sales.pbix");
+        using (var zip = ZipFile.Open(pbix, ZipArchiveMode.Create))
+        using (var page = new StreamWriter(zip.CreateEntry("Report/definition/pages/p1/page.json").Open()))
+            page.Write("""{"name":"p1","displayName":"Omsætning"}""");
+        var (controller, action) = Step<PowerBiPublishAction>(("PowerBiTenantId", "t1"), ("PowerBiClientId", "demo-client"), ("PowerBiClientSecret", "demo-secret"),
+            ("PowerBiWorkspaceName", "Shop BI"), ("PowerBiDatasetName", "Sales"), ("PowerBiReportName", "Sales"), ("PbixPath", pbix), ("ForcePublish", "true"), ("VerifyRowLevelSecurity", "false"),
+            ("AzureSqlConnectionString", "Server=tcp:bi.example.net;Database=shop;User ID=bi;Password=pw"), ("RefreshAfterPublish", "true"));
+
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        var workspace = Get("powerbi/v1.0/myorg/groups?$filter=name eq 'Shop BI'")["value"]![0]!["id"];
+        var dataset = Get($"powerbi/v1.0/myorg/groups/{workspace}/datasets")["value"]!.AsArray().Single()!;
+        Assert.Equal("Sales", dataset["name"]!.ToString());
+        Assert.Equal("demo-client", dataset["configuredBy"]!.ToString());
+        Assert.Contains(dataset["parameters"]!.AsArray(), it => it!["newValue"]!.ToString() == "tcp:bi.example.net");
+        Assert.Single(Get($"powerbi/v1.0/myorg/groups/{workspace}/datasets/{dataset["id"]}/refreshes")["value"]!.AsArray());
+        Assert.Equal("Omsætning", Get($"powerbi/v1.0/myorg/groups/{workspace}/reports")["value"]![0]!["pages"]![0]!["displayName"]!.ToString());
+    }
+
+    [Fact]
+    public void LocalFilesAreUploadedToTheSharePointFolder()
+    {
+        var local = Directory.CreateTempSubdirectory("sharepoint-local").FullName;
+        File.WriteAllText(Path.Combine(local, "stock.csv"), "Item;Qty\n1001;4\n");
+        var (controller, action) = Step<SharePointExportAction>();
+        var options = controller.Model.Settings.ActiveStepSettings.SharePointOptions;
+        (options.Url, options.RemotePath, options.LocalFilePath, options.LocalFileMask) = (Http + "sharepoint/sites/demo", "Shared Documents/Stock", local, "*.csv");
+
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        Assert.Equal("Item;Qty\n1001;4\n", File.ReadAllText(Path.Combine(Files, "sites/demo/Shared Documents/Stock/stock.csv")));
+    }
+
+    [Fact]
+    public void AnEmailWithItsAttachmentGoesToTheSmtpServer()
+    {
+        var smtp = new TcpListener(IPAddress.Loopback, 0);
+        smtp.Start();
+        var received = Task.Run(() => Receive(smtp));
+        var local = Directory.CreateTempSubdirectory("mail-local").FullName;
+        File.WriteAllText(Path.Combine(local, "report.csv"), "a;b\n");
+        var (controller, action) = Step<SendEmailAction>();
+        var mail = controller.Model.Settings.GetSelectedStepSettings().ExportCustomSqlOptions;
+        (mail.SmtpServer, mail.Port, mail.FromEmailAddress, mail.ToEmailAddress, mail.Subject, mail.LocalFilePath, mail.LocalFileMask) =
+            ("127.0.0.1", ((IPEndPoint)smtp.LocalEndpoint).Port.ToString(), "synctool@example.com", "a@example.com; b@example.com", "Daily report", local, "*.csv");
+
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        var message = received.Result;
+        Assert.Contains("RCPT TO:<a@example.com>", message);
+        Assert.Contains("RCPT TO:<b@example.com>", message);
+        Assert.Contains("Subject: Daily report", message);
+        Assert.Contains("filename=report.csv", message);
+    }
+
+    /// <summary>A plain SMTP server for one message: it accepts every command and returns the conversation.</summary>
+    private static string Receive(TcpListener listener)
+    {
+        using var client = listener.AcceptTcpClient();
+        using var stream = client.GetStream();
+        var reader = new StreamReader(stream);
+        var writer = new StreamWriter(stream) { AutoFlush = true, NewLine = "\r\n" };
+        var conversation = new StringBuilder();
+        writer.WriteLine("220 sink ready");
+        for (var line = reader.ReadLine(); line != null; line = reader.ReadLine())
+        {
+            conversation.AppendLine(line);
+            if (line.StartsWith("DATA"))
+            {
+                writer.WriteLine("354 go on");
+                for (line = reader.ReadLine(); line != "."; line = reader.ReadLine())
+                    conversation.AppendLine(line);
+            }
+            writer.WriteLine(line.StartsWith("QUIT") ? "221 bye" : line.StartsWith("EHLO") ? "250 sink" : "250 ok");
+            if (line.StartsWith("QUIT"))
+                break;
+        }
+        listener.Stop();
+        return conversation.ToString();
+    }
+}
