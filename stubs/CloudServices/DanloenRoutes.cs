@@ -20,21 +20,23 @@ internal static class DanloenRoutes
             codes[code] = client_id;
             return Results.Redirect($"{redirect_uri}?code={code}&state={Uri.EscapeDataString(state)}");
         });
+        // A refresh token stays valid; each code grant issues another.
+        var refreshTokens = danloen["clients"]!.AsObject().ToDictionary(it => it.Value!["refreshToken"]!.ToString(), it => it.Key);
         app.MapPost("/danloen/token", (HttpRequest request) =>
         {
             var form = request.Form;
             string clientId = form["client_id"].ToString();
-            if (danloen["clients"]?[clientId] is not { } client || client["secret"]?.ToString() != form["client_secret"])
+            if (danloen["clients"]?[clientId]?["secret"]?.ToString() != form["client_secret"])
                 return CloudServicesApp.Error(401, "invalid_client", "Invalid client credentials");
+            var refreshToken = form["grant_type"] == "refresh_token" ? form["refresh_token"].ToString() : Guid.NewGuid().ToString("N");
             var granted = form["grant_type"] == "authorization_code"
-                ? codes.Remove(form["code"].ToString(), out var codeClient) && codeClient == clientId
-                : form["grant_type"] == "refresh_token" && client["refreshToken"]?.ToString() == form["refresh_token"];
+                ? codes.Remove(form["code"].ToString(), out var codeClient) && codeClient == clientId && refreshTokens.TryAdd(refreshToken, clientId)
+                : refreshTokens.GetValueOrDefault(refreshToken) == clientId;
             if (!granted)
                 return Results.Json(new { error = "invalid_grant", error_description = "Token is not active" }, statusCode: 400);
             var token = Guid.NewGuid().ToString("N");
             accessTokens.Add(token);
-            client["refreshToken"] = Guid.NewGuid().ToString("N");
-            return Results.Json(new { access_token = token, token_type = "Bearer", expires_in = 300, refresh_token = client["refreshToken"]!.ToString() });
+            return Results.Json(new { access_token = token, token_type = "Bearer", expires_in = 300, refresh_token = refreshToken });
         });
         app.MapPost("/danloen/graphql", (HttpRequest request, JsonObject body) =>
         {
