@@ -8,9 +8,12 @@ using Qualara.Core.Config;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Json;
+using Qualara.ApplicationBuilder.Web.ServiceClients;
+using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.Stubs.CloudServices;
 using Qualara.SyncTool.Actions.BaseClasses;
+using Qualara.SyncTool.Actions.DanloenPayPartsAction;
 using Qualara.SyncTool.Actions.EmailExportAction;
 using Qualara.SyncTool.Actions.FabricCapacityAction;
 using Qualara.SyncTool.Actions.PowerBiPublishAction;
@@ -42,6 +45,7 @@ public class CloudServiceTests
         settings["AzureAuthorityUrl"] = https;
         settings["AzureArmUrl"] = Http + "arm";
         settings["PowerBiApiUrl"] = Http + "powerbi/";
+        settings["DanloenUrl"] = Http + "danloen";
     }
 
     private static (ModelController Controller, T Action) Step<T>(params (string Name, string Value)[] values) where T : BaseAction
@@ -98,6 +102,34 @@ public class CloudServiceTests
         Assert.Contains(dataset["parameters"]!.AsArray(), it => it!["newValue"]!.ToString() == "tcp:bi.example.net");
         Assert.Single(Get($"powerbi/v1.0/myorg/groups/{workspace}/datasets/{dataset["id"]}/refreshes")["value"]!.AsArray());
         Assert.Equal("Omsætning", Get($"powerbi/v1.0/myorg/groups/{workspace}/reports")["value"]![0]!["pages"]![0]!["displayName"]!.ToString());
+    }
+
+    [Fact]
+    public void AWorklogIsSentToDanloenAsAPayPartOfTheEmployeeWithTheUsersEmail()
+    {
+        var (controller, action) = Step<DanloenPayPartsAction>(("DanloenClientId", "demo-client"), ("DanloenClientSecret", "demo-secret"),
+            ("DanloenPeriodFrom", "2026-12-01"), ("DanloenPeriodTo", "2026-12-13"), ("DanloenDefaultPayPartCode", "T1"), ("DanloenSearchTagType", ""), ("DanloenOnlyApproved", "false"), ("DanloenDryRun", "false"));
+        controller.Model.Settings.DefinitionIdentifier = "danloen-test";
+        // The refresh token of an earlier sign-in, as the action keeps it.
+        CredentialManager.Save($"SyncTool.Danloen.Demo.{controller.Model.ActiveSessionInfo.Tenant}.danloen-test", "demo-refresh");
+        var json = controller.Resolve<IJsonService>();
+        SyncToolHost.Gateway.Reply("getAllUsers", _ => json.Serialize(Response<IList<User>>.Create([new User { Id = 7, DisplayName = "Anna", EMail = "Anna@example.com" }])));
+        SyncToolHost.Gateway.Reply("getEventLogRecordPage", _ => json.Serialize(Response<EventLogRecordPageResult>.Create(new EventLogRecordPageResult { Entries = [], OverallEntryCount = 0 })));
+        SyncToolHost.Gateway.Reply("getTaskWorklogsPage", _ => json.Serialize(Response<TaskWorklogPagedResult>.Create(new TaskWorklogPagedResult
+        {
+            Entries = [new TaskWorklog { Id = 1, UserId = 7, TimeSpentMinutes = 450, WorklogDate = new DateTimeOffset(2026, 12, 10, 8, 0, 0, TimeSpan.FromHours(1)) }], OverallEntryCount = 1
+        })));
+
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        using var http = new HttpClient();
+        var token = JsonNode.Parse(http.PostAsync(Http + "danloen/token", new FormUrlEncodedContent(new Dictionary<string, string>
+            { ["grant_type"] = "refresh_token", ["refresh_token"] = "demo-refresh", ["client_id"] = "demo-client", ["client_secret"] = "demo-secret" })).Result.Content.ReadAsStringAsync().Result)!["access_token"];
+        http.DefaultRequestHeaders.Authorization = new("Bearer", token!.ToString());
+        var payParts = JsonNode.Parse(http.PostAsync(Http + "danloen/graphql", new StringContent("""{"query":"query { payParts }"}""", Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result)!;
+        var payPart = payParts["data"]!["payParts"]!["payParts"]!.AsArray().Single()!;
+        Assert.Equal(("E1", "T1", 750), (payPart["employee"]!["id"]!.ToString(), payPart["code"]!.ToString(), payPart["units"]!.GetValue<int>()));
     }
 
     [Fact]
