@@ -40,6 +40,8 @@ internal static class Program
         // loops started below.
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.GetCultureInfo("da-DK");
         CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo("da-DK");
+        // Static switch that affects every Texts, not only this provider's.
+        Texts.OnComputer = true;
         ApplicationConfiguration.Initialize();
 
         var kiosk =
@@ -180,8 +182,6 @@ internal static class Program
         services.AddSingleton<UiErrors>();
         // A bare Texts with no store behind it, just enough for the setup screen.
         services.AddSingleton<Texts>(new Texts(() => null, _ => { }, null, null).Use());
-        // Static switch that affects every Texts, not only this provider's.
-        Texts.OnComputer = true;
         services.AddSingleton<IAppUpdater, VelopackAppUpdater>();
 
         using var provider = services.BuildServiceProvider();

@@ -36,6 +36,7 @@ public static class Program
         // 018 runs Velopack's install hooks first; this host is not installed, and updates stay with NoAppUpdater.
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.GetCultureInfo("da-DK");
         CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo("da-DK");
+        Texts.OnComputer = true;
         // WindowsSetup keeps setup.json in the local application data folder, which Windows always has; a new Linux user
         // may lack it (~/.local/share), and a missing one would put setup.json in the working folder.
         Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
@@ -163,7 +164,6 @@ public static class Program
         services.AddSingleton(stall);
         services.AddSingleton<UiErrors>();
         services.AddSingleton<Texts>(new Texts(() => null, _ => { }, null, null).Use());
-        Texts.OnComputer = true;
         // 018 adds its Velopack updater here; without an updater the setup page skips its update-first step.
 
         DeviceSetupResult? chosen = null;

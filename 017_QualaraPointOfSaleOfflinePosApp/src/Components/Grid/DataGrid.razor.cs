@@ -161,7 +161,7 @@ partial class DataGrid<TRow>
 
 		// The build hash in the query means a new build loads the script again instead of using a
 		// cached copy.
-		_module = await Js.InvokeAsync<IJSObjectReference>("import", "./Components/Grid/DataGrid.razor.js?" + BuildHash.Value);
+		_module = await Js.InvokeAsync<IJSObjectReference>("import", "./_content/Qualara.PointOfSale.OfflinePos.App/Components/Grid/DataGrid.js?" + BuildHash.Value);
 		_resizer = await _module.InvokeAsync<IJSObjectReference>("attach", _self = DotNetObjectReference.Create(this), _table, Name);
 	}
 

@@ -145,6 +145,8 @@ public sealed class SaperaSession : IDisposable
         }
 
         Save();
+        // MarkOnline raises Changed only when coming online; logging in again while online is a change as well.
+        if (IsOnline) Changed?.Invoke();
         MarkOnline();
         return null;
     }

@@ -1,0 +1,29 @@
+using Qualara.PointOfSale.OfflinePos.App.Components;
+
+namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
+
+/// <summary>The register's search box and its pay menu.</summary>
+public sealed class RegisterMenuTests : PosUi
+{
+    [Fact]
+    public void Three_typed_letters_list_the_products_found_without_Enter()
+    {
+        var screen = Render<PosScreen>();
+        Click(screen, "button.pos-tab", "Varer");
+
+        screen.Find("form.pos-search input").Input("kan");
+
+        screen.WaitForAssertion(() => Assert.Equal(["Kanelsnegl"], screen.FindAll(".pos-hit-name").Select(it => it.TextContent)));
+    }
+
+    [Fact]
+    public void Betal_opens_only_the_payment_menu()
+    {
+        var screen = Render<PosScreen>();
+
+        Click(screen, "button.pos-pay", "Betal");
+
+        screen.WaitForElement(".pos-pay-menu");
+        Assert.Single(screen.FindAll(".pos-more-menu"));
+    }
+}
