@@ -17,8 +17,9 @@ public static class GatewayApp
 
     private static readonly (string Kind, string[] Prefixes)[] Kinds =
     [
-        ("create", ["create", "add", "register"]),
-        ("get", ["get", "find", "lookup", "search", "list"]),
+        ("create", ["create", "add"]),
+        ("get", ["get", "find", "lookup", "search", "list", "count", "check", "exists", "is"]),
+        ("step", ["register", "mark", "process", "approve", "book"]),
         ("update", ["update", "change", "set"]),
         ("delete", ["delete", "remove"]),
     ];
@@ -35,7 +36,7 @@ public static class GatewayApp
         foreach (var entity in (entities as JsonArray ?? []).OfType<JsonObject>())
             store.Keep(key, entity, Store.IdOf(entity));
         var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
-        var shapes = new Shapes(PathOf("Clients"));
+        var shapes = new Shapes(PathOf("Clients")) { Referenced = store.Referenced };
         var log = new RequestLog(PathOf("RequestLog"));
         var gate = new object();
 
@@ -100,12 +101,22 @@ public static class GatewayApp
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
         List<JsonObject>? many = null;
-        switch (Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind)
+        var kind = Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind;
+        if (kind == "step" && one is null && operation.StartsWith("register")) kind = "create";
+        switch (kind)
         {
-            case "create":
-                one = store.Keep(key, sent);
+            // "add … to <service>" names the entity: what it sent becomes a line of it.
+            case "create" when one is not null && shapes.ItemsOf(service) is { } items:
+                store.AddLine(one, items, sent);
                 break;
-            case "get" when id is null:
+            case "create":
+                one = store.Keep(key, sent, items: shapes.ItemsOf(service));
+                if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
+                break;
+            case "get" when id is null || !Shapes.NamesOne(type):
+                // A uniqueness check asks whether any other entity holds the value.
+                if (operation.Contains("Unique"))
+                    return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
                 // A page request names its window: "offset" and "count".
                 if (Shapes.Unwrap(Shapes.Get(sent, "count")) is JsonValue size && size.TryGetValue<int>(out var count) && count > 0)
@@ -116,17 +127,28 @@ public static class GatewayApp
             case "update":
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
-                if (one is not null) Store.Merge(one, sent);
+                if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
+                break;
+            case "step" when one is not null:
+                store.Merge(one, sent, shapes.ItemsOf(service));
+                if (shapes.StateOf(service, operation) is { } state) one[state.Name] = state.Value;
                 break;
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];
                 store.Remove(key, one is not null ? [one] : store.All(key).Where(e => ids.Contains(Store.IdOf(e))));
                 break;
+            default:
+                // An operation that keeps nothing answers from what it was sent.
+                one ??= sent;
+                break;
         }
         if (file is not null && one is not null && Store.IdOf(one) is { } fileId)
             store.KeepFile(key, fileId, file);
-        return Shapes.Answer(type, one, many);
+        return shapes.Answer(type, one, many);
     }
+
+    private static JsonObject Without(JsonObject sent, params string[] names) =>
+        new(sent.Where(p => !names.Contains(p.Key)).Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone())));
 
     private static async Task<(JsonObject Sent, Store.KeptFile? File)> ReadAsync(HttpRequest request)
     {

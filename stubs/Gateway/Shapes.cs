@@ -33,6 +33,9 @@ public sealed class Shapes
 
     public int Count => _types.Count;
 
+    /// <summary>The kept entity of a type's name ("ProductCategory") and id: what a "…Id" reference reads as.</summary>
+    public Func<string, int, JsonObject?> Referenced { get; set; } = (_, _) => null;
+
     public Type? Of(string service, string operation) => _types.GetValueOrDefault($"{service}/{operation}");
 
     /// <summary>The client assemblies already loaded or beside this program, then the newest of each found under
@@ -77,15 +80,15 @@ public sealed class Shapes
     /// The answer of type <paramref name="type"/> (unknown: the plain JSON) about <paramref name="one"/> (the entity
     /// the request names, or made) or <paramref name="many"/> (those a list request finds).
     /// </summary>
-    public static JsonNode? Answer(Type? type, JsonObject? one, List<JsonObject>? many)
+    public JsonNode? Answer(Type? type, JsonObject? one, List<JsonObject>? many)
     {
         if (type is null) return one?.DeepClone() ?? (many is null ? null : new JsonArray(many.Select(e => e.DeepClone()).ToArray()));
         type = Nullable.GetUnderlyingType(type) ?? type;
         var generic = type.IsGenericType ? type.GetGenericTypeDefinition().Name : "";
         var first = one ?? many?.FirstOrDefault();
         if (type.Name == "Unit" || type == typeof(string)) return null;
-        if (type == typeof(bool)) return true;
-        if (IsNumber(type)) return one?["id"]?.DeepClone() ?? (JsonNode)(many?.Count ?? 0);
+        if (type == typeof(bool)) return many is not null ? many.Count > 0 : one is not null;
+        if (IsNumber(type)) return many is not null ? many.Count : one?["id"]?.DeepClone() ?? 0;
         if (type.IsEnum) return Good(type);
         if (generic is "GetResult`1" or "KeyedResult`2")
         {
@@ -109,6 +112,38 @@ public sealed class Shapes
         return Conform(first ?? new JsonObject(), type);
     }
 
+    /// <summary>The read model of <paramref name="service"/>: what its get&lt;Service&gt; answers.</summary>
+    public Type? ReadModel(string service)
+    {
+        var type = Of(service, "get" + char.ToUpperInvariant(service[0]) + service[1..]);
+        while (type is { IsGenericType: true } && type.GetGenericTypeDefinition().Name is "GetResult`1" or "Optional`1" or "Nullable`1")
+            type = type.GetGenericArguments()[^1];
+        return type;
+    }
+
+    /// <summary>The read model's list of lines: its list property named "…Items".</summary>
+    public string? ItemsOf(string service) =>
+        ReadModel(service)?.GetProperties().FirstOrDefault(p => p.Name.EndsWith("Items") && Element(p.PropertyType) is { } e && !IsScalar(e)) is { } items ? Camel(items.Name) : null;
+
+    /// <summary>The state that an operation names ("approve…", "mark…Done", "register…InStock"): the read model's state
+    /// property and the member of its enum that the operation's words, the service's name aside, hold (the longest);
+    /// for "", the first member (a new entity's state).</summary>
+    public (string Name, long Value)? StateOf(string service, string operation)
+    {
+        var words = operation.Replace(service, "", StringComparison.OrdinalIgnoreCase).ToLowerInvariant();
+        var states = ReadModel(service)?.GetProperties().Where(p => p.Name.EndsWith("State") && (Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).IsEnum)
+            .OrderBy(p => p.Name != "State").ToList();
+        foreach (var state in states ?? [])
+        {
+            var type = Nullable.GetUnderlyingType(state.PropertyType) ?? state.PropertyType;
+            var named = Enum.GetNames(type).Where(n => n.Length > 2 && (words.Contains(n.ToLowerInvariant()) || n.EndsWith("ed") && words.Contains(n[..^2].ToLowerInvariant())))
+                .MaxBy(n => n.Length);
+            if (named is not null) return (Camel(state.Name), Convert.ToInt64(Enum.Parse(type, named)));
+        }
+        return states?.FirstOrDefault(p => p.Name == "State" && operation == "") is { } first
+            ? ("state", Convert.ToInt64(Enum.GetValues(first.PropertyType).GetValue(0))) : null;
+    }
+
     /// <summary>True for the answers that name one entity (a GetResult, a single object), not a list or a value.</summary>
     public static bool NamesOne(Type? type)
     {
@@ -118,31 +153,75 @@ public sealed class Shapes
                && !(type.IsGenericType && type.GetGenericTypeDefinition().Name is "GetResult`1" or "KeyedResult`2" or "GetListResult`1");
     }
 
-    private static JsonArray List(Type element, List<JsonObject> entries) =>
+    private JsonArray List(Type element, List<JsonObject> entries) =>
         new(entries.Select(e => Answer(element, e, null)).ToArray());
 
     /// <summary>What of <paramref name="node"/> fits <paramref name="type"/>: the properties it has, Optional&lt;T&gt; as
     /// {"value":…}, polymorphic models as sent (with their "modelType"); the rest is left out, so the client's
     /// deserializer keeps its defaults.</summary>
-    private static JsonNode? Conform(JsonNode? node, Type type)
+    private JsonNode? Conform(JsonNode? node, Type type, int depth = 0)
     {
         type = Nullable.GetUnderlyingType(type) ?? type;
         if (type.IsGenericType && type.GetGenericTypeDefinition().Name == "Optional`1")
-            return Conform(Unwrap(node), type.GetGenericArguments()[0]) is { } inner ? new JsonObject { ["value"] = inner } : null;
+            return Conform(Unwrap(node), type.GetGenericArguments()[0], depth) is { } inner ? new JsonObject { ["value"] = inner } : null;
         node = Unwrap(node);
         if (node is null) return null;
         if (type == typeof(object)) return node.DeepClone();
         if (node is JsonValue value) return Fits(value.GetValueKind(), type) ? value.DeepClone() : null;
         if (Element(type) is { } element)
-            return node is JsonArray array ? new JsonArray(array.Select(i => Conform(i, element)).OfType<JsonNode>().ToArray()) : null;
+            return node is JsonArray array ? new JsonArray(array.Select(i => Conform(i, element, depth)).OfType<JsonNode>().ToArray()) : null;
         if (node is not JsonObject source || IsScalar(type)) return null;
         if (source.ContainsKey("modelType")) return source.DeepClone();
         if (type.IsAbstract || type.IsInterface) return null;
         var conformed = new JsonObject();
         foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
-            if (property.GetIndexParameters().Length == 0 && Conform(Get(source, property.Name), property.PropertyType) is { } fit)
+            if (property.GetIndexParameters().Length == 0
+                && (Conform(Get(source, property.Name) ?? Form(source, property), property.PropertyType, depth) ?? Missing(source, property, type, depth)) is { } fit)
                 conformed[Camel(property.Name)] = fit;
         return conformed;
+    }
+
+    /// <summary>What <paramref name="source"/> keeps of <paramref name="property"/> under a name that differs only in
+    /// form: "xSource" for "x", "x": {id} for "xId" and back ("productCategoryId" for "category", the kept category), a name that ends with the
+    /// other's ("name" for "displayName", "calculationLines" for "lines"), an object named in its type's name
+    /// ("actor" for a SalesOrderActorDescriptor).</summary>
+    private JsonNode? Form(JsonObject source, PropertyInfo property)
+    {
+        var name = property.Name;
+        var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+        if (Get(source, name + "Source") is { } text) return text;
+        if (name.EndsWith("Id") && Unwrap(Get(source, name[..^2])) is JsonObject inner) return Get(inner, "id");
+        foreach (var (key, value) in source)
+        {
+            if (value is null || key.Length < 4 || name.Length < 4) continue;
+            if (!IsScalar(type) && type.GetProperty("Id") is not null && key.EndsWith(name + "Id", StringComparison.OrdinalIgnoreCase))
+                return Unwrap(value) is JsonValue id && id.TryGetValue<int>(out var n) && Referenced(type.Name, n) is { } kept ? kept : new JsonObject { ["id"] = Unwrap(value)?.DeepClone() };
+            if (Boundary(key, name) || Boundary(name, key)) return value;
+            if (Unwrap(value) is JsonObject && !IsScalar(type) && type.Name.Contains(char.ToUpperInvariant(key[0]) + key[1..])) return value;
+        }
+        return null;
+    }
+
+    /// <summary>True when <paramref name="longer"/> ends with <paramref name="end"/> as a word ("displayName", "name").</summary>
+    private static bool Boundary(string longer, string end) =>
+        longer.Length > end.Length && longer.EndsWith(end, StringComparison.OrdinalIgnoreCase) && char.IsUpper(longer[^end.Length]);
+
+    /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its
+    /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity.</summary>
+    private JsonNode? Missing(JsonObject source, PropertyInfo property, Type owner, int depth)
+    {
+        var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+        var optional = type.IsGenericType && type.GetGenericTypeDefinition().Name == "Optional`1";
+        if (optional) type = Nullable.GetUnderlyingType(type.GetGenericArguments()[0]) ?? type.GetGenericArguments()[0];
+        else if (type != property.PropertyType || new NullabilityInfoContext().Create(property).ReadState == NullabilityState.Nullable) return null;
+        JsonNode? made = null;
+        if (type.IsEnum)
+            made = owner.Name.EndsWith("Result") && property.Name.EndsWith("Code") ? Good(type)
+                : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null : Convert.ToInt64(Enum.GetValues(type).GetValue(0));
+        else if (Element(type) is not null) made = new JsonArray();
+        else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2)
+            made = Conform(source, type, depth + 1);
+        return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }
 
     private static bool Fits(JsonValueKind kind, Type type) => kind switch

@@ -16,34 +16,60 @@ public sealed class Store
 
     /// <summary>Keeps the values of <paramref name="sent"/> (and of its model updates) under <paramref name="id"/>,
     /// else a new id.</summary>
-    public JsonObject Keep(string key, JsonObject sent, int? id = null)
+    public JsonObject Keep(string key, JsonObject sent, int? id = null, string? items = null)
     {
-        var next = Math.Max(id ?? _lastIds.GetValueOrDefault(key) + 1, _lastIds.GetValueOrDefault(key));
-        _lastIds[key] = next;
-        var entity = new JsonObject { ["id"] = id ?? next };
-        Merge(entity, sent);
+        var entity = new JsonObject { ["id"] = id ?? NextId(key) };
+        _lastIds[key] = Math.Max(IdOf(entity)!.Value, _lastIds.GetValueOrDefault(key));
+        Merge(entity, sent, items);
+        entity["identifier"] ??= IdOf(entity).ToString();
         All(key).Add(entity);
         return entity;
     }
 
-    public static void Merge(JsonObject entity, JsonObject sent)
+    private int NextId(string key) => _lastIds[key] = _lastIds.GetValueOrDefault(key) + 1;
+
+    /// <summary>Takes the values of <paramref name="sent"/> into <paramref name="entity"/>; a model update that names a
+    /// line ("itemId") changes that line of the entity's lists, "idsToDelete" removes lines, a "Create…Item"/"Add…Item"
+    /// update adds a line to <paramref name="items"/>.</summary>
+    public void Merge(JsonObject entity, JsonObject sent, string? items = null)
     {
         foreach (var (name, value) in sent)
         {
             if (name is "id" or "entityId" or "modelType") continue;
             if (name == "modelUpdates" && value is JsonArray updates)
-            {
                 foreach (var update in updates.OfType<JsonObject>())
-                foreach (var (field, fieldValue) in update)
-                    if (field is not ("modelType" or "id"))
-                        entity[field] = Shapes.Unwrap(fieldValue)?.DeepClone();
-            }
+                {
+                    var kind = (string?)update["modelType"] ?? "";
+                    var lines = entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).ToList();
+                    if (update.FirstOrDefault(p => p.Key.EndsWith("temId")).Value is JsonValue line && lines.FirstOrDefault(l => IdOf(l) == (int)line) is { } target)
+                        Merge(target, update);
+                    else if (Shapes.Unwrap(update["idsToDelete"]) is JsonArray gone)
+                        foreach (var array in entity.Select(p => p.Value).OfType<JsonArray>())
+                            foreach (var old in array.OfType<JsonObject>().Where(l => gone.Any(g => (int?)g == IdOf(l))).ToList()) array.Remove(old);
+                    else if (items is not null && (kind.StartsWith("Create") || kind.StartsWith("Add")) && kind.Contains("Item"))
+                        AddLine(entity, items, update);
+                    else
+                        Merge(entity, update);
+                }
             else
                 entity[name] = Shapes.Unwrap(value)?.DeepClone();
         }
     }
 
+    /// <summary>Adds a line made of <paramref name="sent"/> (a new id) to the entity's list <paramref name="items"/>.</summary>
+    public void AddLine(JsonObject entity, string items, JsonObject sent)
+    {
+        var line = new JsonObject { ["id"] = NextId("line") };
+        Merge(line, sent);
+        if (entity[items] is not JsonArray list) entity[items] = list = [];
+        list.Add(line);
+    }
+
     public JsonObject? Find(string key, int id) => All(key).FirstOrDefault(e => IdOf(e) == id);
+
+    /// <summary>The entity <paramref name="id"/> of a service named <paramref name="type"/> ("ProductCategory"), any module.</summary>
+    public JsonObject? Referenced(string type, int id) =>
+        _kept.Keys.Where(k => k.EndsWith("/" + type, StringComparison.OrdinalIgnoreCase)).Select(k => Find(k, id)).FirstOrDefault(e => e is not null);
 
     /// <summary>The id a request names: "id", "entityId" or "&lt;service&gt;Id".</summary>
     public static int? RequestedId(JsonObject sent, string service) =>
@@ -54,8 +80,10 @@ public sealed class Store
     public static int? IdOf(JsonObject entity) => entity["id"] is JsonValue v && v.TryGetValue<int>(out var id) ? id : null;
 
     /// <summary>
-    /// What a list request finds: the kept entities whose value of each value the request sends (or of its singular:
-    /// "ids" → "id") is among those sent. What no kept entity has (paging, options) does not filter.
+    /// What a list request finds: the kept entities that hold, under the name of each value the request sends (or its
+    /// singular or plural, at any depth), one of the values sent; an entity without that field is matched on its
+    /// identifier ("barCodes" finds a product by its number). A "searchPattern" is looked for in every text. What no
+    /// kept entity holds (paging, options) does not filter.
     /// </summary>
     public List<JsonObject> Filter(string key, JsonObject sent)
     {
@@ -69,12 +97,38 @@ public sealed class Store
                 _ => null,
             };
             if (wanted is not { Count: > 0 }) continue;
-            var field = new[] { name, name.EndsWith('s') ? name[..^1] : name }.FirstOrDefault(f => found.Any(e => e.ContainsKey(f)));
-            if (field is not null)
-                found = found.Where(e => Shapes.Unwrap(e[field]) is JsonValue value && wanted.Contains(Text(value))).ToList();
+            if (name == "searchPattern")
+            {
+                found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();
+                continue;
+            }
+            if (name is "count" or "offset" || !found.Any(e => Field(e, name) is not null)) continue;
+            found = found.Where(e => Values(Field(e, name) ?? Field(e, "identifier")).Any(wanted.Contains)).ToList();
         }
         return found;
     }
+
+    /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name
+    /// (or its singular or plural) at the top or deeper, or for a list the longest top-level name that it ends with
+    /// ("purchaseOrderDeliveryStates" names "deliveryState").</summary>
+    private static JsonNode? Field(JsonObject entity, string name)
+    {
+        string[] names = [name, name.TrimEnd('s'), name + "s"];
+        if (entity.FirstOrDefault(p => names.Contains(p.Key, StringComparer.OrdinalIgnoreCase)).Value is { } top) return top;
+        if (name.EndsWith('s') && entity.Where(p => name.TrimEnd('s').EndsWith(p.Key, StringComparison.OrdinalIgnoreCase) && char.IsUpper(name[name.TrimEnd('s').Length - p.Key.Length]))
+                .OrderByDescending(p => p.Key.Length).FirstOrDefault().Value is { } end) return end;
+        return entity.Select(p => p.Value).SelectMany(v => v is JsonArray a ? a.OfType<JsonObject>() : v is JsonObject o ? [o] : [])
+            .Select(inner => Field(inner, name)).FirstOrDefault(f => f is not null);
+    }
+
+    /// <summary>Every scalar value in <paramref name="node"/>, at any depth, as text.</summary>
+    private static IEnumerable<string> Values(JsonNode? node) => node switch
+    {
+        JsonObject o => o.SelectMany(p => Values(p.Value)),
+        JsonArray a => a.SelectMany(Values),
+        JsonValue v => [Text(v)],
+        _ => [],
+    };
 
     private static string Text(JsonValue value) => value.ToJsonString().Trim('"');
 
