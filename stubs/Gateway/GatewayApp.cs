@@ -118,6 +118,9 @@ public static class GatewayApp
                 if (operation.Contains("Unique"))
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
+                // Keyed results of what the store keeps none of (a calculation) answer each key sent.
+                if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
+                    many = keys.OfType<JsonObject>().ToList();
                 // A page request names its window: "offset" and "count".
                 if (Shapes.Unwrap(Shapes.Get(sent, "count")) is JsonValue size && size.TryGetValue<int>(out var count) && count > 0)
                     many = many.Skip(Shapes.Unwrap(Shapes.Get(sent, "offset")) is JsonValue from && from.TryGetValue<int>(out var offset) ? offset : 0).Take(count).ToList();

@@ -93,7 +93,7 @@ public sealed class Shapes
         if (generic is "GetResult`1" or "KeyedResult`2")
         {
             var result = new JsonObject { ["resultCode"] = first is null ? 1 : 0, ["value"] = Conform(first, type.GetGenericArguments()[^1]) };
-            if (generic == "KeyedResult`2") result["key"] = Conform(first?["id"], type.GetGenericArguments()[0]);
+            if (generic == "KeyedResult`2") result["key"] = Conform(IsScalar(type.GetGenericArguments()[0]) ? first?["id"] : first, type.GetGenericArguments()[0]);
             return result;
         }
         var entries = many ?? (one is null ? [] : [one]);
@@ -141,8 +141,10 @@ public sealed class Shapes
             if (named is not null) return (Camel(state.Name), Convert.ToInt64(Enum.Parse(type, named)));
         }
         return states?.FirstOrDefault(p => p.Name == "State" && operation == "") is { } first
-            ? ("state", Convert.ToInt64(Enum.GetValues(first.PropertyType).GetValue(0))) : null;
+            ? ("state", Convert.ToInt64(Enum.GetValues(Nullable.GetUnderlyingType(first.PropertyType) ?? first.PropertyType).GetValue(0))) : null;
     }
+
+    public static bool IsKeyedList(Type? type) => type is not null && Element(type) is { IsGenericType: true } e && e.GetGenericTypeDefinition().Name == "KeyedResult`2";
 
     /// <summary>True for the answers that name one entity (a GetResult, a single object), not a list or a value.</summary>
     public static bool NamesOne(Type? type)
@@ -175,9 +177,12 @@ public sealed class Shapes
         if (type.IsAbstract || type.IsInterface) return null;
         var conformed = new JsonObject();
         foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
-            if (property.GetIndexParameters().Length == 0
-                && (Conform(Get(source, property.Name) ?? Form(source, property), property.PropertyType, depth) ?? Missing(source, property, type, depth)) is { } fit)
+        {
+            if (property.GetIndexParameters().Length > 0) continue;
+            var (kept, deeper) = Get(source, property.Name) is { } sent ? (sent, 0) : Form(source, property, depth);
+            if ((Conform(kept, property.PropertyType, depth + deeper) ?? Missing(source, property, type, depth)) is { } fit)
                 conformed[Camel(property.Name)] = fit;
+        }
         return conformed;
     }
 
@@ -185,21 +190,22 @@ public sealed class Shapes
     /// form: "xSource" for "x", "x": {id} for "xId" and back ("productCategoryId" for "category", the kept category), a name that ends with the
     /// other's ("name" for "displayName", "calculationLines" for "lines"), an object named in its type's name
     /// ("actor" for a SalesOrderActorDescriptor).</summary>
-    private JsonNode? Form(JsonObject source, PropertyInfo property)
+    private (JsonNode? Kept, int Deeper) Form(JsonObject source, PropertyInfo property, int depth)
     {
         var name = property.Name;
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
-        if (Get(source, name + "Source") is { } text) return text;
-        if (name.EndsWith("Id") && Unwrap(Get(source, name[..^2])) is JsonObject inner) return Get(inner, "id");
+        if (Get(source, name + "Source") is { } text) return (text, 0);
+        if (name.EndsWith("Id") && Unwrap(Get(source, name[..^2])) is JsonObject inner) return (Get(inner, "id"), 0);
         foreach (var (key, value) in source)
         {
             if (value is null || key.Length < 4 || name.Length < 4) continue;
             if (!IsScalar(type) && type.GetProperty("Id") is not null && key.EndsWith(name + "Id", StringComparison.OrdinalIgnoreCase))
-                return Unwrap(value) is JsonValue id && id.TryGetValue<int>(out var n) && Referenced(type.Name, n) is { } kept ? kept : new JsonObject { ["id"] = Unwrap(value)?.DeepClone() };
-            if (Boundary(key, name) || Boundary(name, key)) return value;
-            if (Unwrap(value) is JsonObject && !IsScalar(type) && type.Name.Contains(char.ToUpperInvariant(key[0]) + key[1..])) return value;
+                return Unwrap(value) is JsonValue id && id.TryGetValue<int>(out var n) && depth < 2 && Referenced(type.Name, n) is { } kept
+                    ? (kept, 1) : (new JsonObject { ["id"] = Unwrap(value)?.DeepClone() }, 0);
+            if (Boundary(key, name) || Boundary(name, key)) return (value, 0);
+            if (Unwrap(value) is JsonObject && !IsScalar(type) && type.Name.Contains(char.ToUpperInvariant(key[0]) + key[1..])) return (value, 0);
         }
-        return null;
+        return (null, 0);
     }
 
     /// <summary>True when <paramref name="longer"/> ends with <paramref name="end"/> as a word ("displayName", "name").</summary>

@@ -1,0 +1,55 @@
+using Microsoft.AspNetCore.Builder;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.JalbeZa.Tests;
+using Qualara.PointOfSale.OfflinePos.Store;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.PointOfSale.OfflinePos.Orders.Tests;
+
+/// <summary>Orders and quotes made through OrderEditing against the gateway stand-in (stubs/Gateway) and its data file.</summary>
+public sealed class SalesOrderStandInTests : IAsyncLifetime
+{
+    private readonly string _folder = Directory.CreateTempSubdirectory("orders").FullName;
+    private WebApplication _gateway = null!;
+    private OrderEditing _editing = null!;
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "gateway-data.json"),
+            "--Gateway:RequestLog", "", "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
+        await _gateway.StartAsync();
+        var session = Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _);
+        _editing = new OrderEditing(session, new LocalOrderCache(new LocalCache(Path.Combine(_folder, "cache.db"), TimeProvider.System, new UiStall(TimeProvider.System))));
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public async Task An_order_or_quote_with_lines_is_created_and_found_again_with_its_lines_and_customer(bool quote)
+    {
+        var order = new OrderEdit { IsQuote = quote, TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel",
+            Lines = [new OrderLineEdit { ProductId = 1, Name = "Kaffe, stor", Quantity = 2 }, new OrderLineEdit { ProductId = 3, Name = "Kanelsnegl", Quantity = 1 }] };
+        var codes = new OrderEditing.ActionCodeLookup([]);
+
+        int id;
+        if (quote)
+        {
+            await _editing.CreateQuoteAsync(order, 1, codes);
+            id = order.Id!.Value;
+        }
+        else
+            id = (await _editing.CreateAsync(order, 1, codes)).Id;
+
+        var found = quote ? await _editing.FetchQuoteAsync(id) : await _editing.FetchAsync(id);
+        Assert.NotNull(found);
+        Assert.Equal((1001, "Jens Hansen", "Cykel", 1), (found.CustomerId, found.CustomerName, found.Subject, found.TypeId));
+        Assert.Equal([(1, 2m), (3, 1m)], found.Lines.Select(it => (it.ProductId, it.Quantity)));
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _gateway.DisposeAsync();
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        Directory.Delete(_folder, true);
+    }
+}

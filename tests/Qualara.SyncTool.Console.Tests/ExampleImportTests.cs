@@ -1,0 +1,56 @@
+// The console's runs share the console, the working folder and the configuration: no two test classes run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Qualara.SyncTool.Console.Tests;
+
+/// <summary>The imports of the console's examples run again on what the gateway stand-in kept from the first run.</summary>
+public class ExampleImportTests
+{
+    private readonly string _folder = ConsoleHost.NewFolder();
+
+    public ExampleImportTests()
+    {
+        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "examples")))
+            File.Copy(file, Path.Combine(_folder, Path.GetFileName(file)));
+    }
+
+    [Fact]
+    public void The_products_example_imported_twice_updates_what_the_first_run_created()
+    {
+        // Updating allowed for every mapped column; the second run renames B-100.
+        var ssd = Path.Combine(_folder, "products.ssd");
+        File.WriteAllText(ssd, File.ReadAllText(ssd).Replace("<DestinationSourceMapping><DestinationColumn>", "<DestinationSourceMapping><AllowUpdate>true</AllowUpdate><DestinationColumn>"));
+        Run("products.ssd");
+        var csv = Path.Combine(_folder, "products.csv");
+        File.WriteAllText(csv, File.ReadAllText(csv).Replace("Touring bike", "Touring bike XL"));
+        var created = Requests("/createProduct").Count;
+
+        Run("products.ssd");
+
+        Assert.Equal(created, Requests("/createProduct").Count);
+        Assert.Contains(Requests("/updateProduct"), line => line.Contains("\"displayName\":{\"value\":\"Touring bike XL\"}"));
+    }
+
+    [Fact]
+    public void The_product_categories_import_runs_on_the_example_data()
+    {
+        // The products example's definition, as the categories step, reading categories.csv.
+        File.WriteAllText(Path.Combine(_folder, "categories.csv"), "Item no;Name;Price;Category\nHELM;Helmets;0;\n");
+        File.WriteAllText(Path.Combine(_folder, "categories.ssd"), File.ReadAllText(Path.Combine(_folder, "products.ssd"))
+            .Replace("<ActionName>Products</ActionName>", "<ActionName>Product categories</ActionName>").Replace("products.csv", "categories.csv"));
+
+        Run("categories.ssd");
+
+        Assert.Contains(Requests("/createProductCategory"), line => line.Contains("\"identifier\":\"HELM\"") && line.Contains("\"salesAccountNumber\":1010"));
+    }
+
+    private void Run(string ssd)
+    {
+        Assert.Equal(0, ConsoleHost.Run(_folder, "Login", "-environment=local", "-tenant=demo", "-user=demo", "-password=demo").Code);
+        var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", $"-ssdFile={ssd}");
+        Assert.True(code == 0 && !output.Contains("ERROR"), output);
+    }
+
+    private static List<string> Requests(string operation) =>
+        File.ReadAllLines(Path.Combine(ConsoleHost.Folder, "gateway.jsonl")).Where(line => line.Contains(operation)).ToList();
+}
