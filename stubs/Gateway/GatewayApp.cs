@@ -112,6 +112,10 @@ public static class GatewayApp
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
+                // "…BasedOn<Other>" takes the lines of the other entity it names.
+                if (operation.Split("BasedOn") is [_, var other] && shapes.ItemsOf(service) is { } lines && shapes.ItemsOf(Shapes.Camel(other)) is { } otherLines
+                    && Store.RequestedId(sent, Shapes.Camel(other)) is { } otherId && store.Referenced(other, otherId)?[otherLines] is JsonArray copied)
+                    foreach (var line in copied.OfType<JsonObject>()) store.AddLine(one, lines, line);
                 break;
             case "get" when id is null || !Shapes.NamesOne(type):
                 // A uniqueness check asks whether any other entity holds the value.

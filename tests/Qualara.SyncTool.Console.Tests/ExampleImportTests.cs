@@ -1,7 +1,17 @@
-// The console's runs share the console, the working folder and the configuration: no two test classes run at once.
+using Xunit.Abstractions;
+
+// The console's runs share the console, the working folder, the configuration and the gateway stand-in: no two test
+// classes run at once, and this one, which leaves products and categories behind, runs last.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("Qualara.SyncTool.Console.Tests.ExampleImportsLast", "Qualara.SyncTool.Console.Tests")]
 
 namespace Qualara.SyncTool.Console.Tests;
+
+public sealed class ExampleImportsLast : ITestCollectionOrderer
+{
+    public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) =>
+        collections.OrderBy(it => it.DisplayName.Contains(nameof(ExampleImportTests)));
+}
 
 /// <summary>The imports of the console's examples run again on what the gateway stand-in kept from the first run.</summary>
 public class ExampleImportTests
