@@ -135,6 +135,10 @@ public static class GatewayApp
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
                 if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
+                // Counted lines (a line's quantity saved) take a new entity (Draft) to the next state (Processed).
+                if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value
+                    && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("itemId") && u.ContainsKey("quantity")))
+                    one["state"] = shapes.After(service, (long)draft);
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));

@@ -1,0 +1,53 @@
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Qualara.Financial.Web.ServiceClients;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
+using Qualara.PointOfSale.OfflinePos.JalbeZa.Tests;
+using Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.PointOfSale.OfflinePos.Mobile.Tests;
+
+/// <summary>Goods receiving in mobile mode against the gateway stand-in (stubs/Gateway) and its data file.</summary>
+public sealed class ReceivingStandInTests : IAsyncLifetime
+{
+    private readonly string _folder = Directory.CreateTempSubdirectory("mobile").FullName;
+    private WebApplication _gateway = null!;
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "gateway-data.json"),
+            "--Gateway:RequestLog", "", "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
+        await _gateway.StartAsync();
+    }
+
+    [Fact]
+    public async Task A_receipt_against_a_purchase_order_is_created_counted_saved_and_put_in_stock()
+    {
+        var services = new ServiceCollection()
+            .AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
+        services.AddMobileDevice(new MobileOptions(_folder));
+        services.AddSingleton(Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _));
+        using var app = services.BuildServiceProvider();
+        var receipts = app.GetRequiredService<GoodsReceiptService>();
+
+        var order = Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders);
+        var receipt = Assert.IsType<ReceiptView>((await receipts.CreateFromOrderAsync(order)).Receipt);
+        receipts.Receive(receipt, new MobileProduct(1, null, "Kaffe, stor", "KAF-1", 35m), 3m);
+        receipts.SaveCount(receipt);
+        await app.GetRequiredService<JournalRunner>().RunAsync();
+        receipts.PutInStock((await receipts.FetchAsync(receipt.Id))!);
+        await app.GetRequiredService<JournalRunner>().RunAsync();
+
+        var stocked = await receipts.FetchAsync(receipt.Id);
+        Assert.Equal((PurchaseDeliveryState.InStock, 3m), (stocked!.State, stocked.Lines.Single().Quantity));
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _gateway.DisposeAsync();
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        Directory.Delete(_folder, true);
+    }
+}
