@@ -150,7 +150,7 @@ public static class GatewayApp
                 break;
             default:
                 // An operation that keeps nothing answers from what it was sent.
-                one ??= sent;
+                one ??= Without(sent, "modelType");
                 break;
         }
         if (file is not null && one is not null && Store.IdOf(one) is { } fileId)

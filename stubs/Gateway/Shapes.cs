@@ -90,6 +90,8 @@ public sealed class Shapes
         if (type == typeof(bool)) return many is not null ? many.Count > 0 : one is not null;
         if (IsNumber(type)) return many is not null ? many.Count : one?["id"]?.DeepClone() ?? 0;
         if (type.IsEnum) return Good(type);
+        if (generic is "GetResult`1" && IsNumber(type.GetGenericArguments()[0]) && many is not null)
+            return new JsonObject { ["resultCode"] = 0, ["value"] = many.Count };
         if (generic is "GetResult`1" or "KeyedResult`2")
         {
             var result = new JsonObject { ["resultCode"] = first is null ? 1 : 0, ["value"] = Conform(first, type.GetGenericArguments()[^1]) };
@@ -192,8 +194,8 @@ public sealed class Shapes
     }
 
     /// <summary>What <paramref name="source"/> keeps of <paramref name="property"/> under a name that differs only in
-    /// form: "xSource" for "x", "x": {id} for "xId" and back ("productCategoryId" for "category", the kept category), a name that ends with the
-    /// other's ("name" for "displayName", "calculationLines" for "lines"), an object named in its type's name
+    /// form: "xSource" for "x", "x": {id} for "xId" and back ("productCategoryId" for "category", the kept category), a name
+    /// that ends with the read one ("calculationLines" for "lines"), an object named in its type's name
     /// ("actor" for a SalesOrderActorDescriptor).</summary>
     private (JsonNode? Kept, int Deeper) Form(JsonObject source, PropertyInfo property, int depth)
     {
@@ -207,10 +209,17 @@ public sealed class Shapes
             if (!IsScalar(type) && type.GetProperty("Id") is not null && key.EndsWith(name + "Id", StringComparison.OrdinalIgnoreCase))
                 return Unwrap(value) is JsonValue id && id.TryGetValue<int>(out var n) && depth < 2 && Referenced(type.Name, n) is { } kept
                     ? (kept, 1) : (new JsonObject { ["id"] = Unwrap(value)?.DeepClone() }, 0);
-            if (Boundary(key, name) || Boundary(name, key)) return (value, 0);
+            if (Boundary(key, name)) return (value, 0);
             if (Unwrap(value) is JsonObject && !IsScalar(type) && type.Name.Contains(char.ToUpperInvariant(key[0]) + key[1..])) return (value, 0);
         }
         return (null, 0);
+    }
+
+    /// <summary>Declared nullable ("T?"); unknown where its attributes don't load (a package beside the clients only).</summary>
+    private static bool IsNullable(PropertyInfo property)
+    {
+        try { return new NullabilityInfoContext().Create(property).ReadState == NullabilityState.Nullable; }
+        catch (FileNotFoundException) { return false; }
     }
 
     /// <summary>True when <paramref name="longer"/> ends with <paramref name="end"/> as a word ("displayName", "name").</summary>
@@ -225,7 +234,7 @@ public sealed class Shapes
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
         var optional = type.IsGenericType && type.GetGenericTypeDefinition().Name == "Optional`1";
         if (optional) type = Nullable.GetUnderlyingType(type.GetGenericArguments()[0]) ?? type.GetGenericArguments()[0];
-        else if (type != property.PropertyType || new NullabilityInfoContext().Create(property).ReadState == NullabilityState.Nullable) return null;
+        else if (type != property.PropertyType || IsNullable(property)) return null;
         JsonNode? made = null;
         if (type.IsEnum)
             made = owner.Name.EndsWith("Result") && property.Name.EndsWith("Code") ? Good(type)
