@@ -27,18 +27,17 @@ public class ExampleImportTests
     [Fact]
     public void The_products_example_imported_twice_updates_what_the_first_run_created()
     {
-        // Updating allowed for every mapped column; the second run renames B-100.
-        var ssd = Path.Combine(_folder, "products.ssd");
-        File.WriteAllText(ssd, File.ReadAllText(ssd).Replace("<DestinationSourceMapping><DestinationColumn>", "<DestinationSourceMapping><AllowUpdate>true</AllowUpdate><DestinationColumn>"));
+        // The second run renames B-100 and changes its price.
         Run("products.ssd");
         var csv = Path.Combine(_folder, "products.csv");
-        File.WriteAllText(csv, File.ReadAllText(csv).Replace("Touring bike", "Touring bike XL"));
+        File.WriteAllText(csv, File.ReadAllText(csv).Replace("Touring bike;7999", "Touring bike XL;8499"));
         var created = Requests("/createProduct").Count;
 
         Run("products.ssd");
 
         Assert.Equal(created, Requests("/createProduct").Count);
         Assert.Contains(Requests("/updateProduct"), line => line.Contains("\"displayName\":{\"value\":\"Touring bike XL\"}"));
+        Assert.Contains(Requests("/updateProduct"), line => line.Contains("\"amount\":8499"));
     }
 
     [Fact]

@@ -4,14 +4,10 @@ using Qualara.SyncTool.Actions.EBike;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 
-// The command runs share the console, the working folder and the configuration: one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Qualara.SyncTool.Console.Tests;
 
 /// <summary>
-/// The SyncTool jobs that call EBikeConnect and e-conomic, run against their stand-ins (stubs/WebApis), and a product
-/// update through ExecuteModel; what was sent is read back from the stand-ins.
+/// The SyncTool jobs that call EBikeConnect and e-conomic, run against their stand-ins (stubs/WebApis); what was sent is read back from the stand-ins.
 /// </summary>
 public class StandInTests
 {
@@ -22,27 +18,6 @@ public class StandInTests
 
     private void Login() =>
         Assert.Equal(0, ConsoleHost.Run(_folder, "Login", "-environment=local", "-tenant=demo", "-user=demo", "-password=demo").Code);
-
-    [Fact(Skip = "Waits for the gateway stand-in to answer getProductPage with product page entries (issue 23)")]
-    public void ExecuteModel_updates_the_products_whose_price_changed()
-    {
-        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "examples"))) File.Copy(file, Path.Combine(_folder, Path.GetFileName(file)));
-        Login();
-        Assert.Equal(0, ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=products.ssd").Code);
-        var log = Path.Combine(ConsoleHost.Folder, "gateway.jsonl");
-        var before = File.ReadAllLines(log).Length;
-        File.WriteAllText(Path.Combine(_folder, "products.csv"), "Item no;Name;Price;Category\nA-1;City bike;2099;BIKES\nB-100;Touring bike;8499;BIKES\n");
-
-        var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=products.ssd");
-
-        Assert.True(code == 0, output);
-        var updates = File.ReadAllLines(log).Skip(before).Where(line => line.Contains("/updateProduct")).ToList();
-        Assert.Contains(updates, it => it.Contains("\"entityId\":1,") && it.Contains("\"amount\":2099"));
-        Assert.Contains(updates, it => it.Contains("\"amount\":8499"));
-        // A-1 as the example data has it, for the other commands' tests.
-        File.WriteAllText(Path.Combine(_folder, "products.csv"), "Item no;Name;Price;Category\nA-1;City bike;1999.5;BIKES\n");
-        Assert.Equal(0, ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=products.ssd").Code);
-    }
 
     [Fact]
     public void TestEBikeConnectInteraction_reports_a_sell_out_and_the_partner_stock()
