@@ -228,7 +228,7 @@ public sealed class Shapes
 
     /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its
     /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
-    /// (no Id) always, an entity when the source holds any of its fields.</summary>
+    /// (no Id) or a result's part always, an entity when the source holds any of its fields.</summary>
     private JsonNode? Missing(JsonObject source, PropertyInfo property, Type owner, int depth)
     {
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
@@ -241,7 +241,7 @@ public sealed class Shapes
                 : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null : Convert.ToInt64(Enum.GetValues(type).GetValue(0));
         else if (Element(type) is not null) made = new JsonArray();
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
-                 && (type.GetProperty("Id") is null || type.GetProperties().Any(p => p.Name != "Id" && Get(source, p.Name) is not null)))
+                 && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result") || type.GetProperties().Any(p => p.Name != "Id" && Get(source, p.Name) is not null)))
             made = Conform(source, type, depth + 1);
         return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }
