@@ -22,6 +22,8 @@ public sealed class LookupTests : PosUi
     {
         Gateway.Answer("/api/actors/actor/getActorsPage",
             """{"entries":[{"id":7,"personFieldset":{"firstName":"Jens","lastName":"Hansen"},"phones":[{"phone":{"number":"20304050"}}]}],"overallEntryCount":1}""");
+        // Once the register has been online, the customer list also asks for the debtor categories.
+        Gateway.Answer("/api/accounting/debtorCategory/getDebtorCategoriesByOrganizationalUnit", "[]");
         var screen = Render<PosScreen>();
 
         Click(screen, "button.pos-add-customer");
