@@ -66,6 +66,7 @@ public static class GatewayApp
                     return Envelope(route[^3] == "security" && Accounts.Answers(route[^2], route[^1])
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
+                        : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }
                 catch (RefusedException e)

@@ -1,0 +1,52 @@
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
+using Qualara.PointOfSale.OfflinePos.JalbeZa.Tests;
+using Qualara.PointOfSale.OfflinePos.Mobile.MyDay;
+using Qualara.PointOfSale.OfflinePos.Mobile.Tasks;
+using Qualara.Scheduling.Web.ServiceClients;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.PointOfSale.OfflinePos.Mobile.Tests;
+
+/// <summary>"Min dag" in mobile mode against the gateway stand-in (stubs/Gateway) and its data file.</summary>
+public sealed class MyDayStandInTests : IAsyncLifetime
+{
+    private readonly string _folder = Directory.CreateTempSubdirectory("mobile").FullName;
+    private WebApplication _gateway = null!;
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "gateway-data.json"),
+            "--Gateway:RequestLog", "", "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
+        await _gateway.StartAsync();
+    }
+
+    [Fact]
+    public async Task Time_logged_on_a_task_shows_in_my_day()
+    {
+        var services = new ServiceCollection()
+            .AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
+        services.AddMobileDevice(new MobileOptions(_folder));
+        var session = Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _);
+        services.AddSingleton(session);
+        using var app = services.BuildServiceProvider();
+        await session.CallAsync(async clients => (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>()
+            .CreateTaskAsync(new CreateTaskCommand { TaskTypeId = 1, Title = "Skift kæde" })).UnwrapValue());
+        var tasks = app.GetRequiredService<TaskService>();
+
+        tasks.RegisterTime(Assert.Single((await tasks.MineAsync(refresh: true)).Tasks), DateTime.Today, 480, 570, 90, "Kæde skiftet");
+        await app.GetRequiredService<JournalRunner>().RunAsync();
+
+        var entry = Assert.Single((await app.GetRequiredService<MyDayService>().DayAsync(DateTime.Today, refresh: true)).Day!.Entries);
+        Assert.Equal(("Skift kæde", 90, "Kæde skiftet"), (entry.Title, entry.Minutes, entry.Worklogs.Single().Description));
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _gateway.DisposeAsync();
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        Directory.Delete(_folder, true);
+    }
+}
