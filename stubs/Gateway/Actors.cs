@@ -3,7 +3,8 @@
 // - actors/actor/getActorsByIdentifiers: for each identifier asked, the kept actor (of the role asked, where it names
 //   its roles) whose identifier field ("CustomerIdentifier", "SupplierIdentifier", …: a string field, as a create's
 //   SetStringEavValueModelUpdate or an "eavFields" entry keeps it) holds it, as an Actor: its id, that field, its
-//   roles, names, addresses, e-mails and phones; else NotExists. Keyed by the identifier asked.
+//   roles, names, addresses, e-mails and phones; else NotExists. Keyed by the identifier asked. actors/actor/getActors
+//   reads a kept actor's address the same way.
 // - inventory/inventoryBarCode/getInventoryBarCodeOwners: for each code asked, the owner of the kept bar code
 //   ("inventory/inventoryBarCode", as ProductBarCode: code, productId, productVariantId, productInstanceId), else the
 //   kept product whose identifier, GTIN or bar code it is (a Product owner); else NotExists. Keyed by the code asked.
@@ -63,8 +64,7 @@ public static class Actors
                 : Pick(kept, "organizationName", "organizationalIdentifier");
             actor["actorText"] = Text(kept["actorText"]) ?? Text(actor["organizationFieldset"]?["organizationName"])
                 ?? string.Join(" ", new[] { "firstName", "lastName" }.Select(n => Text(actor["personFieldset"]?[n])).OfType<string>());
-            actor["addresses"] = kept["addresses"] is JsonArray addresses ? addresses.DeepClone()
-                : Pick(kept, "addressLine1", "addressLine2", "postalCode", "postalDistrict", "country", "addressTypeId") is { } address && address.ContainsKey("addressLine1") ? new JsonArray(address) : new JsonArray();
+            actor["addresses"] = Read(kept)["addresses"]?.DeepClone() ?? new JsonArray();
             actor["emails"] = kept["emails"] is JsonArray emails ? emails.DeepClone()
                 : Text(Shapes.Unwrap(kept["address"])) is { } email
                     ? new JsonArray(new JsonObject { ["email"] = new JsonObject { ["address"] = email }, ["kind"] = Shapes.Unwrap(kept["isInvoice"]) is JsonValue invoice && invoice.TryGetValue<bool>(out var isInvoice) && isInvoice ? InvoiceEmail : SecondaryEmail })
@@ -77,6 +77,12 @@ public static class Actors
         }
         return null;
     }
+
+    /// <summary>A kept actor as the Actor holds it: the address its creating or updating changes left (flat) as its
+    /// "addresses".</summary>
+    public static JsonObject Read(JsonObject kept) =>
+        kept["addresses"] is JsonArray || Pick(kept, "addressLine1", "addressLine2", "postalCode", "postalDistrict", "country", "addressTypeId") is not { } address || !address.ContainsKey("addressLine1")
+            ? kept : new JsonObject(kept.Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone()))) { ["addresses"] = new JsonArray(address) };
 
     /// <summary>The string fields an actor holds: (system name, value) of each SetStringEavValueModelUpdate-like
     /// object ("fieldSystemName", "value") and each field value ("field": {"systemName"}, "stringValue") in it.</summary>

@@ -34,7 +34,11 @@ public static class GatewayApp
         var store = new Store();
         foreach (var (key, entities) in data?["kept"] as JsonObject ?? [])
         foreach (var entity in (entities as JsonArray ?? []).OfType<JsonObject>())
-            store.Keep(key, entity, Store.IdOf(entity));
+        {
+            var kept = store.Keep(key, entity, Store.IdOf(entity));
+            // A polymorphic model (an IDataField) keeps the "modelType" that names its type to the client.
+            if (entity["modelType"] is { } modelType) kept["modelType"] = modelType.DeepClone();
+        }
         var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
         var shapes = new Shapes(PathOf("Clients")) { Referenced = store.Referenced };
         var log = new RequestLog(PathOf("RequestLog"));
@@ -126,6 +130,7 @@ public static class GatewayApp
                 if (operation.Contains("Unique"))
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
+                if (key == "actors/actor") many = many.Select(Actors.Read).ToList();
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();

@@ -83,7 +83,7 @@ public sealed class Store
     /// What a list request finds: the kept entities that hold, under the name of each value the request sends (or its
     /// singular or plural, at any depth), one of the values sent; an entity without that field is matched on its
     /// identifier ("barCodes" finds a product by its number). A "searchPattern" is looked for in every text. What no
-    /// kept entity holds (paging, options) does not filter.
+    /// kept entity holds (paging, options) and the request's own "modelType" do not filter.
     /// </summary>
     public List<JsonObject> Filter(string key, JsonObject sent)
     {
@@ -102,7 +102,7 @@ public sealed class Store
                 found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();
                 continue;
             }
-            if (name is "count" or "offset" || !found.Any(e => Field(e, name) is not null)) continue;
+            if (name is "count" or "offset" or "modelType" || !found.Any(e => Field(e, name) is not null)) continue;
             found = found.Where(e => Values(Field(e, name) ?? Field(e, "identifier")).Any(wanted.Contains)).ToList();
         }
         return found;

@@ -41,6 +41,20 @@ public class ExampleImportTests
     }
 
     [Fact]
+    public void The_customers_example_imported_twice_creates_its_customers_once()
+    {
+        Run("customers.ssd");
+        var created = Requests("/createActor\"").Count;
+        var updated = Requests("/updateActor\"").Count;
+
+        Run("customers.ssd");
+
+        Assert.NotEqual(0, created);
+        Assert.Equal(created, Requests("/createActor\"").Count);
+        Assert.Equal(updated, Requests("/updateActor\"").Count);
+    }
+
+    [Fact]
     public void The_product_categories_import_runs_on_the_example_data()
     {
         // The products example's definition, as the categories step, reading categories.csv.
