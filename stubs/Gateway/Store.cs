@@ -1,6 +1,7 @@
 // Stand-in for the Qualara server (not in this repo): keeps what the service clients send, per module and service
 // ("module/service"), in memory, with the files they upload.
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 namespace Qualara.Stubs.Gateway;
 
@@ -30,7 +31,7 @@ public sealed class Store
 
     /// <summary>Takes the values of <paramref name="sent"/> into <paramref name="entity"/>; a model update that names a
     /// line ("itemId") changes that line of the entity's lists, "idsToDelete" removes lines, a "Create…Item"/"Add…Item"
-    /// update adds a line to <paramref name="items"/>.</summary>
+    /// update adds a line to <paramref name="items"/>, a "Set…<Part>ModelUpdate" keeps its object as the part.</summary>
     public void Merge(JsonObject entity, JsonObject sent, string? items = null)
     {
         foreach (var (name, value) in sent)
@@ -49,7 +50,13 @@ public sealed class Store
                     else if (items is not null && (kind.StartsWith("Create") || kind.StartsWith("Add")) && kind.Contains("Item"))
                         AddLine(entity, items, update);
                     else
+                    {
                         Merge(entity, update);
+                        // "Set…<Part>ModelUpdate" sets the part: its object ("actor" of a …SupplierModelUpdate) is the "supplier".
+                        if (kind.StartsWith("Set") && Regex.Match(kind, "([A-Z][a-z]+)(Model)?Update$").Groups[1].Value is { Length: > 0 } part && Shapes.Get(update, part) is null
+                            && update.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonObject>().FirstOrDefault() is { } whole)
+                            entity[Shapes.Camel(part)] = whole.DeepClone();
+                    }
                 }
             else
                 entity[name] = Shapes.Unwrap(value)?.DeepClone();
