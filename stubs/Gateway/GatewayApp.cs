@@ -2,7 +2,8 @@
 // It answers POST {base}/api/{module}/{service}/{operation} (JSON, or multipart/form-data for uploads) as HTTP 200 with
 // the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
 // downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
-// every other route works on what the Store keeps, by the operation's prefix. Every request goes to a JSON-lines file.
+// every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so). Every
+// request goes to a JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
@@ -71,6 +72,7 @@ public static class GatewayApp
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }
                 catch (RefusedException e)
@@ -166,6 +168,30 @@ public static class GatewayApp
             store.KeepFile(key, fileId, file);
         return shapes.Answer(type, one, many);
     }
+
+    /// <summary>A batch runs the command of each sequence sent as its operation (a CreateStockDraftEntryCommand is
+    /// stockDraftEntry/createStockDraftEntry of the batch's module) and answers each with that command's Response.</summary>
+    private static JsonArray Batch(Store store, Shapes shapes, string module, JsonObject sent) =>
+        new((Shapes.Get(sent, "commandSequences") as JsonArray ?? []).OfType<JsonObject>().Select(sequence =>
+        {
+            var command = sequence.Select(p => p.Value).OfType<JsonObject>().First(c => ((string?)c["modelType"])?.EndsWith("Command") == true);
+            var operation = Shapes.Camel(((string)command["modelType"]!)[..^"Command".Length]);
+            var service = Shapes.Camel(operation.TrimStart("abcdefghijklmnopqrstuvwxyz".ToCharArray()));
+            var value = Respond(store, shapes, module, service, operation, command, null);
+            return (JsonNode)new JsonObject
+            {
+                ["primaryCommandResponse"] = new JsonObject
+                {
+                    ["modelType"] = $"Response<{ModelType(shapes.Of(service, operation))}>",
+                    ["errorOrValue"] = value is null ? new JsonObject() : new JsonObject { ["value"] = value },
+                },
+                ["dependentCommandsRunStatus"] = 0,
+            };
+        }).ToArray());
+
+    /// <summary>The name the client's JSON gives a type ("KeyedResult&lt;Int32, Actor&gt;").</summary>
+    private static string ModelType(Type? type) => type is null ? "Unit"
+        : type.IsGenericType ? $"{type.Name[..type.Name.IndexOf('`')]}<{string.Join(", ", type.GetGenericArguments().Select(ModelType))}>" : type.Name;
 
     private static JsonObject Without(JsonObject sent, params string[] names) =>
         new(sent.Where(p => !names.Contains(p.Key)).Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone())));
