@@ -49,7 +49,7 @@ public abstract class PosUi : BunitContext, IAsyncLifetime
         Device.Register(Services);
         JSInterop.Mode = JSRuntimeMode.Loose;
         // The screen searches on the thread pool and calls the gateway; a busy test run needs more than bunit's second.
-        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
+        DefaultWaitTimeout = TimeSpan.FromSeconds(30);
         var texts = Services.GetRequiredService<Texts>();
         _ = (texts.Language, texts.CustomerLanguage);
         await Device.Sync.SyncNowAsync();

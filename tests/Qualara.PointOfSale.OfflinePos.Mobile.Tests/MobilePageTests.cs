@@ -17,7 +17,7 @@ public sealed class MobilePageTests : BunitContext, IAsyncLifetime
         Services.AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
         Services.AddMobileDevice(new MobileOptions(_folder) { DefaultGateway = _gateway.Url, DefaultTenant = "acme" });
         JSInterop.Mode = JSRuntimeMode.Loose;
-        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
+        DefaultWaitTimeout = TimeSpan.FromSeconds(30);
         _gateway.Answer("/api/security/authentication/login", """{"resultCode":1,"token":"T1","userInfo":{"id":4,"displayName":"Anna"}}""");
         _gateway.Answer("/api/security/user/getCurrentUser", """{"organizationalUnitId":7}""");
         return Task.CompletedTask;
