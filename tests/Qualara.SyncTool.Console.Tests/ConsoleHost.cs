@@ -6,7 +6,6 @@ using Qualara.Stubs.Gateway;
 using Qualara.Stubs.WebApis;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync;
-using Qualara.Tests.Loopback;
 
 namespace Qualara.SyncTool.Console.Tests;
 
