@@ -33,16 +33,20 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
-    public void The_open_sales_orders_are_listed()
+    public void The_open_sales_orders_are_listed_and_one_opens_without_a_dialog()
     {
-        Gateway.Answer("/api/financial/salesOrder/getSalesOrdersPage", """
-            {"entries":[{"id":12,"identifier":"O-512","state":1,"subject":"Cykel til service","customer":{"actorId":7,"fullName":"Jens Hansen"},"totalAmount":800}],"overallEntryCount":1}
-            """);
+        const string order = """{"id":12,"identifier":"O-512","state":1,"subject":"Cykel til service","customer":{"actorId":7,"fullName":"Jens Hansen"},"totalAmount":800}""";
+        Gateway.Answer("/api/financial/salesOrder/getSalesOrdersPage", $$"""{"entries":[{{order}}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/salesOrder/getSalesOrder", $$"""{"resultCode":0,"value":{{order}}}""");
 
         var page = Render<SalesOrdersScreen>();
 
         page.WaitForAssertion(() => Assert.Contains("O-512", page.Markup));
         Assert.Contains("Cykel til service", page.Markup);
+        Click(page, ".grid-row");
+        page.WaitForAssertion(() => Assert.Contains(Gateway.Requests, it => it.Path.EndsWith("/getSalesOrder")));
+        page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll(".pos-order-actions")));
+        Assert.Empty(page.FindAll(".pos-dialog, .order-serials"));
     }
 
     [Fact]

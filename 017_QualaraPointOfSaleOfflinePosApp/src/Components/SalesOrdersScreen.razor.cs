@@ -23,17 +23,16 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
     private bool _confirmCollect;
     private IReadOnlyList<InvoiceListItem>? _transferInvoices;
     /// <summary>
-    /// This starts empty rather than null, so lookups work before any serial is recorded.
+    /// Null while the serial chooser is closed; StartSerials opens it empty.
     /// </summary>
-    private Dictionary<int, (int Pick, string Number)> _serials = new();
-    private string _paymentLinkAmount = "";
+    private Dictionary<int, (int Pick, string Number)>? _serials;
+    private string? _paymentLinkAmount;
     private bool _collectTypes;
     private bool _toCollectHere;
     /// <summary>
-    /// This starts as an empty array rather than null, so it can be read before any stores are
-    /// loaded.
+    /// Null while the "Afhentes i" dialog is closed; it opens with the stores once they are loaded.
     /// </summary>
-    private IReadOnlyList<(int Id, string Name)> _collectStores = Array.Empty<(int Id, string Name)>();
+    private IReadOnlyList<(int Id, string Name)>? _collectStores;
     private bool _shipmondo;
     private ShipmentForm? _shipment;
     private string _search = "";
