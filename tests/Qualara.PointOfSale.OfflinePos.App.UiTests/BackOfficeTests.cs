@@ -64,6 +64,35 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void One_purchase_order_line_is_edited_by_its_id()
+    {
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");
+        Gateway.Answer("/api/financial/purchaseOrder/getPurchaseOrdersPage", """{"entries":[{"id":3,"identifier":"IK-77","state":1}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/purchaseOrder/getPurchaseOrder", """
+            {"resultCode":0,"value":{"id":3,"identifier":"IK-77","state":1,"purchaseOrderItems":[
+             {"id":41,"order":1,"quantity":2,"price":10,"amount":20,"inventoryItemData":{"productId":5,"displayName":"Dæk"}},
+             {"id":42,"order":2,"quantity":1,"price":30,"amount":30,"inventoryItemData":{"productId":6,"displayName":"Slange"}}]}}
+            """);
+        Gateway.Answer("/api/financial/purchaseOrder/getProductsOrderedPurchaseSummary", """{"summary":[]}""");
+        Gateway.Answer("/api/inventory/stockSummary/getStockItemsReservedSummary", """{"summary":[]}""");
+        Gateway.Answer("/api/financial/purchaseDelivery/getPurchaseDeliveriesByPurchaseOrder", "[]");
+        Gateway.Answer("/api/financial/purchaseInvoice/getPurchaseInvoicesByPurchaseOrder", "[]");
+        Gateway.Answer("/api/financial/purchaseOrder/updatePurchaseOrder", "{}");
+        var page = Render<DocumentsPage>(it => it.Add(p => p.Kind, Online.DocumentKind.PurchaseOrders));
+
+        Click(page, ".documents-row", "IK-77");
+        page.WaitForAssertion(() => page.FindAll(".documents-line-edit")[1].Click());
+        page.WaitForAssertion(() => Assert.Single(page.FindAll(".documents-line-editing")));
+        page.Find(".documents-line-quantity").Change("3");
+        page.Find(".documents-line-save").Click();
+
+        page.WaitForAssertion(() => Assert.Contains(Gateway.Requests, it => it.Path.EndsWith("updatePurchaseOrder")));
+        var body = Gateway.Requests.Single(it => it.Path.EndsWith("updatePurchaseOrder")).Body;
+        Assert.Contains("\"itemId\":42", body);
+        Assert.Contains("\"quantity\":{\"value\":3", body);
+    }
+
+    [Fact]
     public void My_open_tasks_are_listed()
     {
         Gateway.Answer("/api/scheduling/taskType/getTaskTypes", "[]");

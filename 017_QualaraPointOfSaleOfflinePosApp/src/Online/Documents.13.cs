@@ -114,7 +114,7 @@ public sealed partial class Documents
                     reserved = new Dictionary<(int, int?), decimal>();
                 }
 
-                var purchaseLines = orderedLines.Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount)).ToList();
+                var purchaseLines = orderedLines.Select(it => Documents.ToDocumentLine(it, ordered, reserved)).ToList();
 
                 var deliveryResponse = await clients.Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveriesByPurchaseOrderAsync(new GetPurchaseDeliveriesByPurchaseOrderRequest
                 {
@@ -204,7 +204,7 @@ public sealed partial class Documents
 
             var invoiceLines = (purchaseInvoice.PurchaseInvoiceItems ?? new List<PurchaseInvoiceItem>())
                 .OrderBy(it => it.Order)
-                .Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount))
+                .Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount) { Id = it.Id })
                 .ToList();
 
             var pendingApproval = await Documents.PendingInvoiceApprovalAsync(clients, purchaseInvoice.Id);
