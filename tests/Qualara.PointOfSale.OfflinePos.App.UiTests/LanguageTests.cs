@@ -8,13 +8,17 @@ namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 public sealed class LanguageTests : PosUi
 {
     [Fact]
-    public void With_English_chosen_the_register_and_the_setup_page_read_in_English()
+    public void With_English_chosen_the_register_its_keys_page_and_the_setup_page_read_in_English()
     {
         Services.GetRequiredService<Texts>().Language = Texts.English;
 
         var screen = Render<PosScreen>();
         Assert.Equal("Scan barcode or search product", screen.Find("form.pos-search input").GetAttribute("placeholder"));
         screen.WaitForAssertion(() => Assert.Contains(screen.FindAll("button.pos-more"), it => it.TextContent.Contains("More")));
+        Click(screen, "button.pos-menu-handle");
+        Click(screen, "button", "Settings");
+        Click(screen, "button.pos-settings-tile", "Keys");
+        Assert.Contains(screen.FindAll("select[data-fkey=F1] option"), it => it.TextContent == "Park");
         Assert.Equal("Set up the tablet", Render<DeviceSetup>().Find("h2").TextContent);
     }
 }

@@ -470,7 +470,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
             .Select(it => new FunctionKeyAction(it.Item is SaleMenuItem.Command
                     ? $"cmd:{(int?)it.Command}"
                     : $"menu:{it.Item}", it.Caption))
-            .Concat(_configuration.PaymentOptions.Select(it => new FunctionKeyAction($"pay:{it.SystemName}", $"Betal: {it.DisplayName}")))
+            .Concat(_configuration.PaymentOptions.Select(it => new FunctionKeyAction($"pay:{it.SystemName}", T.Format("Betal: {0}", it.DisplayName))))
             .DistinctBy(it => it.Key),
     ];
 
