@@ -99,7 +99,7 @@ public sealed class DeviceTests : IAsyncLifetime
         sale.Add(Product("5701234000035"));
         sale.Add(Product("5701234000011"));
         Assert.Equal(65m, sale.AmountDue);
-        sale.AddPayment(PaymentKind.Cash, cash, "Kontant", "Cash");
+        sale.AddPayment(PaymentKind.Cash, cash, "Kontant", "cash");
         return sale.Complete();
     }
 

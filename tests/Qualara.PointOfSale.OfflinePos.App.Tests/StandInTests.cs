@@ -83,12 +83,12 @@ public sealed class StandInTests : IAsyncLifetime
     public async Task The_sales_reach_qualara_through_the_sync_server_and_the_day_closes_with_their_totals()
     {
         var cash = NewSale();
-        cash.AddPayment(PaymentKind.Cash, 50m, "Kontant", "Cash");
+        cash.AddPayment(PaymentKind.Cash, 50m, "Kontant", "cash");
         cash.Complete();
         var card = NewSale();
         card.AddPayment(PaymentKind.Card, 30m, "Kort", "Card");
         card.Complete();
-        _provider.GetRequiredService<RegisterReports>().RegisterPayout(5m, "Mælk", "Cash", "Kontant");
+        _provider.GetRequiredService<RegisterReports>().RegisterPayout(5m, "Mælk", "cash", "Kontant");
         await _device.Sync.SyncNowAsync();
         var closings = _provider.GetRequiredService<RegisterClosings>();
 

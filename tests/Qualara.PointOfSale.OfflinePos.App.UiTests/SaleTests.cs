@@ -55,9 +55,15 @@ public sealed class SaleTests : PosUi
     }
 
     [Fact]
-    public void The_x_report_shows_the_days_cash_sales()
+    public void The_x_report_shows_the_days_cash_sales_and_the_drawer_less_a_cash_payout()
     {
         RingUpAndPay();
+        Click(".pos-receipt-dialog button", "Ny ekspedition");
+        Click("button.pos-more", "Mere");
+        Click("button", "Udbetaling fra kassen");
+        _screen.Find(".pos-dialog input.amount-input").Change("20");
+        _screen.Find(".pos-dialog input[data-scan]").Input("Mælk");
+        Click(".pos-dialog button.pos-primary", "Registrér udbetaling");
         Click(".pos-receipt-dialog button", "Ny ekspedition");
 
         Click("button.pos-grid-button", "X-rapport");
@@ -65,6 +71,7 @@ public sealed class SaleTests : PosUi
         var x = _screen.Find("#pos-receipt").TextContent;
         Assert.Contains("Kontant (1)", x);
         Assert.Contains("65,00", x);
+        Assert.Matches(@"Kontant i skuffen \(bevægelse\): *45,00", x);
     }
 
     [Fact]

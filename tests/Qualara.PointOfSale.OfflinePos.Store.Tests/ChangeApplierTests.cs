@@ -13,7 +13,7 @@ public sealed class ChangeApplierTests : IDisposable
         INSERT INTO products (id, name, identifier, is_enabled) VALUES (1, 'Kaffe', 'K1', 1), (2, 'Te', 'T1', 1), (3, 'Kakao', 'C1', 1);
         INSERT INTO barcodes VALUES ('111', 1, NULL), ('222', 2, NULL);
         INSERT INTO stock VALUES (1, NULL, 5), (3, NULL, 9);
-        INSERT INTO payment_options VALUES ('Cash', 'Kontant', 2, 1, 1, NULL, 0, NULL);
+        INSERT INTO payment_options VALUES ('cash', 'Kontant', 2, 1, 1, NULL, 0, NULL);
         """);
 
     [Fact]

@@ -38,12 +38,12 @@ public sealed class SnapshotCatalogTests : IDisposable
     {
         var catalog = new SnapshotCatalog(_files.Snapshot("snapshot.db", "2026-01-01T00:00:00.0000000+00:00", Products + """
             INSERT INTO screen_layout VALUES (1);
-            INSERT INTO screen_buttons (row, col, row_span, col_span, caption, command, payment_option) VALUES (0, 1, 1, 2, 'Kontant', 9, 'Cash');
+            INSERT INTO screen_buttons (row, col, row_span, col_span, caption, command, payment_option) VALUES (0, 1, 1, 2, 'Kontant', 9, 'cash');
             INSERT INTO toolbar_buttons (toolbar, ord, caption, tooltip, width_percent, command) VALUES (2, 1, 'Park', 'Parkér', 12.5, 5);
             INSERT INTO tabs VALUES (4, 'fav', 'Favoritter', 4, 1, 1, 2), (5, 'cat', NULL, 2, 2, 0, NULL);
             INSERT INTO tab_products VALUES (4, 2, 1, 'F1');
             INSERT INTO tab_categories VALUES (5, 5);
-            INSERT INTO payment_options VALUES ('Cash', 'Kontant', 2, 1, 1, ' :cp1 ', 0, NULL);
+            INSERT INTO payment_options VALUES ('cash', 'Kontant', 2, 1, 1, ' :cp1 ', 0, NULL);
             INSERT INTO discounts VALUES ('{"Id":8,"Order":1,"Kind":3,"CalculationKind":2,"Amount_Kind":2,"Amount_Value":0,"QuantityCondition":3,"PaymentQuantity":2,"IsManual":false,"IsAlwaysApplicable":false,"IsApplicableForIntervalPrice":true,"Products":[{"ProductId":1}]}');
             """), new UiStall(TimeProvider.System));
 
