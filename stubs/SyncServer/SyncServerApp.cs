@@ -240,7 +240,7 @@ public static class SyncServerApp
         {
             var id = Guid.NewGuid().ToString("N");
             lock (gate) support.Add(id);
-            return new { Id = id, Code = Random.Shared.Next(100000, 1000000).ToString() };
+            return new { Id = id, Code = Random.Shared.Next(10000000, 100000000).ToString() };
         });
         store.MapGet("support/{id}", Support);
         foreach (var step in new[] { "answer", "styles", "frame" })
