@@ -1,6 +1,6 @@
 // Stand-in for a Worldline card terminal's REST API (v1 and v2 paths, as 003's WorldlineTerminal calls them): every
-// sale is approved at once with a customer and a merchant receipt; an aborted one ends "Aborted". Keys and the
-// Samport-Keyed-Hash signature are not checked.
+// sale is approved at once with a customer and a merchant receipt; an aborted one ends "Aborted"; a settlement counts
+// the sales since the last one. Keys and the Samport-Keyed-Hash signature are not checked.
 using System.Collections.Concurrent;
 using System.Globalization;
 
@@ -13,6 +13,7 @@ public static class Terminal
     public static void Map(WebApplication app)
     {
         var operations = new ConcurrentDictionary<string, (Sale Sale, bool Aborted)>();
+        var settled = new ConcurrentDictionary<string, bool>();
         var api = app.MapGroup("api/{version}");
         api.MapPost("Sales", (string operationId, Sale sale) =>
         {
@@ -42,7 +43,7 @@ public static class Terminal
         api.MapPost("Captures", () => Results.Ok(new
         {
             TransactionOutcome = "Approved", TerminalResponse = new { Description = "Afstemt" },
-            Receipt = new { Merchant = new { ShouldPrint = true, Plain = $"Worldline (stand-in)\nAfstemning: {operations.Count} handler\n" } },
+            Receipt = new { Merchant = new { ShouldPrint = true, Plain = $"Worldline (stand-in)\nAfstemning: {operations.Where(it => !it.Value.Aborted).Count(it => settled.TryAdd(it.Key, true))} handler\n" } },
         }));
     }
 }
