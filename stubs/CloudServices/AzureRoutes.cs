@@ -10,12 +10,12 @@ internal static class AzureRoutes
 {
     public static void Map(WebApplication app, JsonObject data)
     {
-        // The app's client id and secret must be one of the data file's; the token names the app and the scope asked for.
+        // The app's client id and secret must be one of the data file's (else OAuth's error answer); the token names the app and the scope asked for.
         app.MapPost("/{tenant}/oauth2/v2.0/token", (string tenant, HttpRequest request) =>
         {
             var form = request.Form;
             if (data["azureAd"]?["clients"]?[form["client_id"].ToString()]?.GetValue<string>() != form["client_secret"])
-                return CloudServicesApp.Error(401, "invalid_client", $"AADSTS7000215: Invalid client secret provided for app '{form["client_id"]}'.");
+                return Results.Json(new { error = "invalid_client", error_description = $"AADSTS7000215: Invalid client secret provided for app '{form["client_id"]}'." }, statusCode: 401);
             var token = Convert.ToBase64String(Encoding.UTF8.GetBytes($"{tenant}|{form["client_id"]}|{form["scope"]}"));
             return Results.Json(new { token_type = "Bearer", expires_in = 3600, ext_expires_in = 3600, access_token = token });
         });

@@ -27,5 +27,5 @@ public static class CloudServicesApp
 
     /// <summary>An error answer in the JSON shape these services use.</summary>
     internal static IResult Error(int status, string code, string message) =>
-        Results.Json(new { error = new { code, message }, error_description = message }, statusCode: status);
+        Results.Json(new { error = new { code, message } }, statusCode: status);
 }

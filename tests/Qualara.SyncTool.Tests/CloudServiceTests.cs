@@ -16,6 +16,7 @@ using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Actions.DanloenPayPartsAction;
 using Qualara.SyncTool.Actions.EmailExportAction;
 using Qualara.SyncTool.Actions.FabricCapacityAction;
+using Qualara.SyncTool.Actions.PowerBiExportAction;
 using Qualara.SyncTool.Actions.PowerBiPublishAction;
 using Qualara.SyncTool.Actions.SharePointExportAction;
 using Qualara.SyncTool.Common;
@@ -79,6 +80,39 @@ public class CloudServiceTests
 
         Assert.Empty(controller.Model.Errors);
         Assert.Equal("Paused", Get("arm/subscriptions/s1/resourceGroups/bi/providers/Microsoft.Fabric/capacities/qualara-f2")["properties"]!["state"]!.ToString());
+    }
+
+    [Fact]
+    public void AWrongAzureSecretReadsAsAzureAdsRefusal()
+    {
+        var (_, action) = Step<FabricCapacityAction>(("AzureTenantId", "t1"), ("AzureClientId", "demo-client"), ("AzureClientSecret", "wrong"),
+            ("SubscriptionId", "s1"), ("ResourceGroup", "bi"), ("Operation", "Resume"), ("CapacityName", "qualara-f2"));
+
+        var refused = Assert.ThrowsAny<Exception>(() => action.Process(CancellationToken.None));
+
+        Assert.Contains("AADSTS7000215: Invalid client secret provided for app 'demo-client'.", refused.Message);
+    }
+
+    [Fact]
+    public void AReportPageIsExportedToExcelWithItsVisualsHeaders()
+    {
+        var pbix = Path.Combine(Files, "QualaraBI.pbix");
+        using (var zip = ZipFile.Open(pbix, ZipArchiveMode.Create))
+            foreach (var (entry, json) in new[] { ("page.json", """{"name":"ReportSection1","displayName":"Salg"}"""),
+                ("visuals/t/visual.json", """{"name":"t","visual":{"visualType":"tableEx","query":{"queryState":{"Values":{"projections":[{"field":{"Column":{"Expression":{"SourceRef":{"Entity":"Salg"}},"Property":"Region"}},"displayName":"Region"},{"field":{"Measure":{"Expression":{"SourceRef":{"Entity":"Salg"}},"Property":"Beløb"}},"displayName":"Beløb"}]}}}}}""") })
+                using (var writer = new StreamWriter(zip.CreateEntry("Report/definition/pages/ReportSection1/" + entry).Open()))
+                    writer.Write(json);
+        var output = Directory.CreateTempSubdirectory("pbi-export").FullName;
+        var (controller, action) = Step<PowerBiExportAction>(("PowerBiTenantId", "t1"), ("PowerBiClientId", "demo-client"), ("PowerBiClientSecret", "demo-secret"),
+            ("PowerBiWorkspaceName", "Qualara BI"), ("PowerBiDatasetName", "QualaraBI"), ("PowerBiReportName", "QualaraBI"), ("PbixPath", pbix),
+            ("ReportPages", "Salg"), ("ExportFormats", "Excel"), ("FileName", "Salg"), ("OutputFolder", output), ("SendMail", "false"));
+
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        using var workbook = new ClosedXML.Excel.XLWorkbook(Path.Combine(output, "Salg.xlsx"));
+        var sheet = workbook.Worksheets.Single();
+        Assert.Equal(("Salg", "Tabel 1", "Region", "Beløb"), (sheet.Name, sheet.Cell(4, 1).GetString(), sheet.Cell(5, 1).GetString(), sheet.Cell(5, 2).GetString()));
     }
 
     [Fact]
