@@ -130,6 +130,18 @@ public class CloudServiceTests
         var payParts = JsonNode.Parse(http.PostAsync(Http + "danloen/graphql", new StringContent("""{"query":"query { payParts }"}""", Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result)!;
         var payPart = payParts["data"]!["payParts"]!["payParts"]!.AsArray().Single()!;
         Assert.Equal(("E1", "T1", 750), (payPart["employee"]!["id"]!.ToString(), payPart["code"]!.ToString(), payPart["units"]!.GetValue<int>()));
+        Assert.Contains("\n1 pay parts sent to Danløn.\n", action.JobResult);
+    }
+
+    [Fact]
+    public void AReversedDanloenPeriodIsReportedAsAnInvalidPeriodEnd()
+    {
+        var (_, action) = Step<DanloenPayPartsAction>(("DanloenClientId", "demo-client"), ("DanloenClientSecret", "demo-secret"),
+            ("DanloenPeriodFrom", "2026-12-13"), ("DanloenPeriodTo", "2026-12-01"));
+
+        var error = Assert.ThrowsAny<Exception>(() => action.Process(CancellationToken.None));
+
+        Assert.Contains("] The parameter DanloenPeriodTo has an invalid value: 2026-12-01", error.Message);
     }
 
     [Fact]
