@@ -16,6 +16,7 @@ using Qualara.SyncTool.Actions.BaseClasses;
 using Qualara.SyncTool.Actions.DanloenPayPartsAction;
 using Qualara.SyncTool.Actions.EmailExportAction;
 using Qualara.SyncTool.Actions.FabricCapacityAction;
+using Qualara.SyncTool.Actions.MailAttachmentDownloadAction;
 using Qualara.SyncTool.Actions.PowerBiPublishAction;
 using Qualara.SyncTool.Actions.SharePointExportAction;
 using Qualara.SyncTool.Common;
@@ -26,7 +27,7 @@ namespace Qualara.SyncTool.Tests;
 /// <summary>
 /// The actions that call cloud services, run through their own code against the stand-in stubs/CloudServices (started
 /// here on loopback; Azure AD over https with the ASP.NET Core development certificate, which must be trusted:
-/// `dotnet dev-certs https --trust`) and, for e-mail, a loopback SMTP sink.
+/// `dotnet dev-certs https --trust`) and, for e-mail, a loopback SMTP sink and IMAP mailbox.
 /// </summary>
 public class CloudServiceTests
 {
@@ -180,6 +181,52 @@ public class CloudServiceTests
         Assert.Contains("RCPT TO:<b@example.com>", message);
         Assert.Contains("Subject: Daily report", message);
         Assert.Contains("filename=report.csv", message);
+    }
+
+    [Fact]
+    public void AMailsAttachmentIsSavedOnceOverTwoRuns()
+    {
+        var imap = new TcpListener(IPAddress.Loopback, 0);
+        imap.Start();
+        _ = Task.Run(() => { Mailbox(imap.AcceptTcpClient()); Mailbox(imap.AcceptTcpClient()); });
+        var local = Directory.CreateTempSubdirectory("mail-attachments").FullName;
+        var (controller, action) = Step<MailAttachmentDownloadAction>(("Host", "127.0.0.1"), ("Port", ((IPEndPoint)imap.LocalEndpoint).Port.ToString()),
+            ("UseSsl", "false"), ("UserName", "shop"), ("Password", "shop-pw"), ("AttachmentPath", local));
+        controller.Model.Settings.DefinitionIdentifier = "mail-test";
+        controller.Model.Settings.StepSettings.Clear(); // the step run is the active one, which holds the parameters
+
+        action.Process(CancellationToken.None);
+        action.Process(CancellationToken.None);
+        imap.Stop();
+
+        Assert.EndsWith("_invoice-4711.csv", Assert.Single(Directory.GetFiles(local)));
+    }
+
+    /// <summary>
+    /// An IMAP mailbox for one connection, holding one mail (UID 1) with invoice-4711.csv attached. As IMAP servers do,
+    /// it answers a search for "UID n:*" with the newest mail whatever n, so every search finds UID 1.
+    /// </summary>
+    private static void Mailbox(TcpClient client)
+    {
+        using var _ = client;
+        var stream = client.GetStream();
+        var reader = new StreamReader(stream);
+        var writer = new StreamWriter(stream) { AutoFlush = true, NewLine = "\r\n" };
+        const string header = "Content-Type: text/csv; name=invoice-4711.csv\r\nContent-Disposition: attachment; filename=invoice-4711.csv\r\n\r\n";
+        writer.WriteLine("* OK [CAPABILITY IMAP4rev1] ready");
+        for (var line = reader.ReadLine(); line != null && !line.Contains("LOGOUT"); line = reader.ReadLine())
+        {
+            var (tag, command) = (line[..line.IndexOf(' ')], line[(line.IndexOf(' ') + 1)..]);
+            if (command.StartsWith("CAPABILITY")) writer.WriteLine("* CAPABILITY IMAP4rev1");
+            else if (command.StartsWith("LIST")) writer.WriteLine(command.Contains("INBOX") ? "* LIST () \"/\" INBOX" : "* LIST (\\Noselect) \"/\" \"\"");
+            else if (command.StartsWith("EXAMINE")) writer.WriteLine("* 1 EXISTS\r\n* OK [UIDVALIDITY 7] ok");
+            else if (command.StartsWith("UID SEARCH")) writer.WriteLine("* SEARCH 1");
+            else if (command.Contains("BODYSTRUCTURE"))
+                writer.WriteLine("* 1 FETCH (UID 1 INTERNALDATE \"13-Dec-2026 10:00:00 +0000\" ENVELOPE (NIL \"Invoice\" NIL NIL NIL NIL NIL NIL NIL NIL) BODYSTRUCTURE ((\"TEXT\" \"PLAIN\" NIL NIL NIL \"7BIT\" 2 1)(\"TEXT\" \"CSV\" (\"NAME\" \"invoice-4711.csv\") NIL NIL \"7BIT\" 4 1 NIL (\"ATTACHMENT\" (\"FILENAME\" \"invoice-4711.csv\")) NIL NIL) \"MIXED\"))");
+            else if (command.StartsWith("UID FETCH")) writer.WriteLine($"* 1 FETCH (UID 1 BODY[2.MIME] {{{header.Length}}}\r\n{header} BODY[2] {{4}}\r\na;b\n)");
+            writer.WriteLine(tag + (command.StartsWith("EXAMINE") ? " OK [READ-ONLY] done" : " OK done"));
+        }
+        writer.WriteLine("* BYE");
     }
 
     /// <summary>A plain SMTP server for one message: it accepts every command and returns the conversation.</summary>

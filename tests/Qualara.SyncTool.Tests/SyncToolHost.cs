@@ -3,14 +3,15 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using Qualara.SyncTool.Common;
+using Qualara.SyncTool.Sync;
 using Qualara.SyncTool.Sync.BaseClasses;
 
 namespace Qualara.SyncTool.Tests;
 
 /// <summary>
 /// The test process's SyncTool configuration: a loopback stand-in of the Qualara gateway, named as
-/// GatewayUrl in a config file that System.Configuration reads (APP_CONFIG_FILE), and a
-/// credential store in a temporary folder.
+/// GatewayUrl in a config file that System.Configuration reads (APP_CONFIG_FILE), and the
+/// credential and state stores in a temporary folder.
 /// </summary>
 public static class SyncToolHost
 {
@@ -38,6 +39,7 @@ public static class SyncToolHost
             """);
         AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", config);
         CredentialManager.Store = new FileCredentialStore(Path.Combine(folder, "credentials.json"));
+        Registry.Backend = new FileExecutionStateStore(Path.Combine(folder, "state.json"));
     }
 
     /// <summary>A model and controller whose active step reads <paramref name="file"/> with the given mappings.</summary>

@@ -128,12 +128,14 @@ public class MailAttachmentDownloadAction : BaseAction
             // When processed mails are moved, re-downloads are prevented by the move itself.
             // Other (non-matching) mails stay untouched and are retried on every run. Without the move option the state logic is used.
             folder.Open(moveProcessed ? FolderAccess.ReadWrite : FolderAccess.ReadOnly, cancellationToken);
+            uint lastUid = 0;
             var query = moveProcessed
                 ? ApplyFilters(SearchQuery.All, fromFilter, subjectFilter)
-                : BuildSearchQuery(stepKey, mailboxKey, folder.UidValidity, firstSyncDays, fromFilter, subjectFilter);
+                : BuildSearchQuery(stepKey, mailboxKey, folder.UidValidity, firstSyncDays, fromFilter, subjectFilter, out lastUid);
             // Processing in ascending UID order keeps highestUid and the saved state tied to the
-            // newest mail actually fetched.
-            var uids = folder.Search(query, cancellationToken).OrderBy(u => u.Id).ToList();
+            // newest mail actually fetched. IMAP answers "UID n:*" with the newest mail even when
+            // its UID is below n, so only the UIDs above the saved one are kept.
+            var uids = folder.Search(query, cancellationToken).Where(u => u.Id > lastUid).OrderBy(u => u.Id).ToList();
             Model.Logger.Info($"[MailAttachmentDownload] {uids.Count} new message(s) in '{folder.FullName}' on {host} for {userName}.");
 
             // This counts every fetched mail, including ones with no matching attachment. Such
@@ -456,9 +458,9 @@ public class MailAttachmentDownloadAction : BaseAction
         Registry.SetString(Settings.DefinitionIdentifier, ActiveSessionInfo.Tenant, ActiveSessionInfo.OrganizationalUnit, key, value);
     }
 
-    private SearchQuery BuildSearchQuery(string stateKey, string legacyStateKey, uint uidValidity, int firstSyncDays, string? fromFilter, string? subjectFilter)
+    private SearchQuery BuildSearchQuery(string stateKey, string legacyStateKey, uint uidValidity, int firstSyncDays, string? fromFilter, string? subjectFilter, out uint lastUid)
     {
-        return ApplyFilters(BuildNewMessagesQuery(stateKey, legacyStateKey, uidValidity, firstSyncDays), fromFilter, subjectFilter);
+        return ApplyFilters(BuildNewMessagesQuery(stateKey, legacyStateKey, uidValidity, firstSyncDays, out lastUid), fromFilter, subjectFilter);
     }
 
     private static SearchQuery ApplyFilters(SearchQuery query, string? fromFilter, string? subjectFilter)
@@ -478,16 +480,17 @@ public class MailAttachmentDownloadAction : BaseAction
             : filter.Split(['*', '?'], StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).Where(p => p.Length > 0);
     }
 
-    private SearchQuery BuildNewMessagesQuery(string stateKey, string legacyStateKey, uint uidValidity, int firstSyncDays)
+    private SearchQuery BuildNewMessagesQuery(string stateKey, string legacyStateKey, uint uidValidity, int firstSyncDays, out uint lastUid)
     {
+        lastUid = 0;
         string? state = GetState(stateKey) ?? GetState(legacyStateKey);
         if (!string.IsNullOrWhiteSpace(state))
         {
             var parts = state.Split(':');
             // Stored progress only applies while UidValidity is unchanged. After a change, old
             // UIDs are meaningless and the date window is used again.
-            if (parts.Length == 2 && uint.TryParse(parts[0], out uint savedUidValidity) && uint.TryParse(parts[1], out uint lastUid) && savedUidValidity == uidValidity)
-                return SearchQuery.Uids(new UniqueIdRange(new UniqueId(lastUid + 1), UniqueId.MaxValue));
+            if (parts.Length == 2 && uint.TryParse(parts[0], out uint savedUidValidity) && uint.TryParse(parts[1], out uint savedUid) && savedUidValidity == uidValidity)
+                return SearchQuery.Uids(new UniqueIdRange(new UniqueId((lastUid = savedUid) + 1), UniqueId.MaxValue));
         }
 
         // No previous UID for this mailbox/folder/step yet - only take messages received within configured window.
