@@ -166,6 +166,10 @@ public class WindowTests
         window.Click("Add job");
         var grid = window.Find<DataGrid>("ScheduledJobsGrid");
         await AppHost.Until(() => model.ScheduledJobs.Any(j => j.JobId == "example-products_nightly"), "the job");
+        // The program started again (a new window, signed in, with its scheduler over the same data folder) lists the job.
+        var restarted = await SignedIn();
+        await AppHost.Until(() => ModelOf(restarted).ScheduledJobs.Any(j => j.JobId == "example-products_nightly"), "the job after a restart");
+        restarted.Close();
 
         grid.SelectedItem = model.ScheduledJobs.Single(j => j.JobId == "example-products_nightly");
         window.Click("Delete job");

@@ -1,11 +1,13 @@
 using Hangfire;
+using Hangfire.Storage.SQLite;
 using Qualara.SyncTool.Common.Session;
 
 namespace Qualara.SyncTool.Common
 {
     /// <summary>
-    /// The desktop's scheduler: Hangfire with in-memory storage and a server in this process, so
-    /// recurring jobs run while the program is open. <see cref="ScheduleClient"/> does the storage work.
+    /// The desktop's scheduler: Hangfire with its storage in the program's data folder (schedule.db), so the
+    /// schedule outlasts a restart, and a server in this process, so recurring jobs run while the program is open.
+    /// <see cref="ScheduleClient"/> does the storage work.
     /// </summary>
     public class HangfireSchedulerController
     {
@@ -25,7 +27,9 @@ namespace Qualara.SyncTool.Common
         {
             try
             {
-                GlobalConfiguration.Configuration.UseInMemoryStorage();
+                var folder = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QualaraSyncTool"));
+                // The queue is polled each second (the storage's default is 15 s), so "Run now" starts at once as before.
+                GlobalConfiguration.Configuration.UseSQLiteStorage(Path.Combine(folder.FullName, "schedule.db"), new SQLiteStorageOptions { QueuePollInterval = TimeSpan.FromSeconds(1) });
                 GlobalJobFilters.Filters.Add(new AmbientJobIdFilter());
                 _server = new BackgroundJobServer();
                 _client = new ScheduleClient(JobStorage.Current);
