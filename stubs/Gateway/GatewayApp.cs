@@ -72,6 +72,7 @@ public static class GatewayApp
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }
@@ -118,6 +119,15 @@ public static class GatewayApp
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
+                // An added product's line takes the kept product's name, number and cost, and its current price.
+                if (Shapes.Unwrap(Shapes.Get(sent, "product")) is JsonObject described && Store.RequestedId(described, "product") is { } productId
+                    && store.Referenced("product", productId) is { } product && one[items] is JsonArray { Count: > 0 } added)
+                {
+                    var fields = product["product"] as JsonObject ?? product;
+                    added[^1]!["inventoryItemData"] = new JsonObject { ["productId"] = productId, ["displayName"] = fields["displayName"]?.DeepClone(),
+                        ["productIdentifier"] = fields["identifier"]?.DeepClone(), ["costPrice"] = fields["costPrice"]?.DeepClone() };
+                    added[^1]!["price"] = Products.Price(store, product)?.DeepClone();
+                }
                 break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
@@ -146,10 +156,10 @@ public static class GatewayApp
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
                 if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
-                // Counted lines (a line's quantity saved) take a new entity (Draft) to the next state (Processed).
-                if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value
+                // Counted lines (a line's quantity saved) process a new entity (Draft) whose states know Processed (a receipt).
+                if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value && shapes.StateOf(service, "process") is { } processed
                     && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("itemId") && u.ContainsKey("quantity")))
-                    one["state"] = shapes.After(service, (long)draft);
+                    one[processed.Name] = processed.Value;
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));

@@ -148,11 +148,6 @@ public sealed class Shapes
 
     public static bool IsKeyedList(Type? type) => type is not null && Element(type) is { IsGenericType: true } e && e.GetGenericTypeDefinition().Name == "KeyedResult`2";
 
-    /// <summary>The read model's state that follows <paramref name="state"/> (Draft → Processed), if any.</summary>
-    public long? After(string service, long state) =>
-        ReadModel(service)?.GetProperty("State")?.PropertyType is { } type && (Nullable.GetUnderlyingType(type) ?? type) is { IsEnum: true } e
-            ? Enum.GetValues(e).Cast<object>().Select(Convert.ToInt64).Where(v => v > state).Order().Cast<long?>().FirstOrDefault() : null;
-
     /// <summary>True for the answers that name one entity (a GetResult, a single object), not a list or a value.</summary>
     public static bool NamesOne(Type? type)
     {

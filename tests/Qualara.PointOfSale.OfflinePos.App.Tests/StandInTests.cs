@@ -125,6 +125,16 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price()
+    {
+        var cards = _provider.GetRequiredService<ProductCards>();
+
+        Assert.Equal(35m, (await cards.LoadAsync(1)).Prices.Single(it => it.IsCurrent).Amount);
+        Assert.True(await cards.SetCurrentPriceAsync(1, 37m));
+        Assert.Equal(37m, (await cards.LoadAsync(1)).Prices.Single(it => it.IsCurrent).Amount);
+    }
+
+    [Fact]
     public async Task A_report_of_the_print_menu_is_printed_to_the_pdf_folder()
     {
         var reports = _provider.GetRequiredService<ReportPrints>();

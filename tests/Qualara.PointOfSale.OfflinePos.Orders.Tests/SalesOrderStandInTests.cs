@@ -43,7 +43,9 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
         var found = quote ? await _editing.FetchQuoteAsync(id) : await _editing.FetchAsync(id);
         Assert.NotNull(found);
         Assert.Equal((1001, "Jens Hansen", "Cykel", 1), (found.CustomerId, found.CustomerName, found.Subject, found.TypeId));
-        Assert.Equal([(1, 2m), (3, 1m)], found.Lines.Select(it => (it.ProductId, it.Quantity)));
+        Assert.Equal([(1, "Kaffe, stor", 2m), (3, "Kanelsnegl", 1m)], found.Lines.Select(it => (it.ProductId, it.Name, it.Quantity)));
+        // An order's added lines take their product's current price; a quote's lines come with the price the register sends.
+        if (!quote) Assert.Equal([35m, 30m], found.Lines.Select(it => it.Price));
     }
 
     public async Task DisposeAsync()

@@ -1,0 +1,62 @@
+// Stand-in for the Qualara server (not in this repo): a product's prices and availability, which the product card reads
+// and writes, answered from the kept product ("inventory/product") that the request names ("productId"):
+// - inventory/salesPrice/getProductSalesPricesModel: a price row for each kept sales price type
+//   ("inventory/salesPriceType") with the amount that the product keeps for it ("salesPrices": salesPriceTypeId and
+//   salesPrice.amount, as a product page entry holds them), the product's current type ("currentSalesPrice.preferences")
+//   else the first current, at the unit asked;
+// - inventory/salesPrice/setProductSalesPrices: keeps each amount sent as the product's price of that type;
+// - inventory/stockSummary/getProductAvailabilityOverview: the product's available count per unit, where it keeps one
+//   ("organizationalUnitProperties": organizationalUnitId, availability.availableCount).
+// A product added to a sales order costs its current price (Price).
+using System.Text.Json.Nodes;
+
+namespace Qualara.Stubs.Gateway;
+
+public static class Products
+{
+    public static bool Answers(string service, string operation) =>
+        (service, operation) is ("salesPrice", "getProductSalesPricesModel" or "setProductSalesPrices") or ("stockSummary", "getProductAvailabilityOverview");
+
+    public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
+    {
+        var id = Number(Shapes.Get(sent, "productId"));
+        var product = id is { } named ? store.Referenced("product", named) : null;
+        if (operation == "setProductSalesPrices")
+        {
+            if (product is null) throw new RefusedException(5, $"inventory/product keeps no {id}"); // ErrorCode.NotExists
+            foreach (var price in (Shapes.Unwrap(Shapes.Get(sent, "setSalesPriceModels")) as JsonArray ?? []).OfType<JsonObject>())
+            {
+                var prices = product["salesPrices"] as JsonArray ?? (JsonArray)(product["salesPrices"] = new JsonArray());
+                prices.Remove(prices.OfType<JsonObject>().FirstOrDefault(p => Number(p["salesPriceTypeId"]) == Number(price["salesPriceTypeId"])));
+                prices.Add(new JsonObject { ["salesPriceTypeId"] = price["salesPriceTypeId"]?.DeepClone(), ["salesPrice"] = new JsonObject
+                    { ["salesPriceTypeId"] = price["salesPriceTypeId"]?.DeepClone(), ["amount"] = Shapes.Unwrap(price["amount"])?.DeepClone() } });
+            }
+            return null;
+        }
+        var model = product is null ? null : operation == "getProductSalesPricesModel"
+            ? new JsonObject
+            {
+                ["ordinalSalesPriceModels"] = new JsonArray(store.All("inventory/salesPriceType").Select(type => (JsonNode)new JsonObject
+                    { ["salesPriceType"] = type.DeepClone(), ["amount"] = Amount(product, Number(type["id"]))?.DeepClone() }).ToArray()),
+                ["preferencesModel"] = new JsonObject { ["currentSalesPriceTypeId"] = CurrentType(store, product) },
+                ["priceOuId"] = Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitId"))?.DeepClone(),
+            }
+            : new JsonObject
+            {
+                ["availabilityOverviewItems"] = new JsonArray((product["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().Select(unit => (JsonNode)new JsonObject
+                    { ["productId"] = id, ["organizationalUnitId"] = unit["organizationalUnitId"]?.DeepClone(), ["available"] = unit["availability"]?["availableCount"]?.DeepClone() }).ToArray()),
+            };
+        return shapes.Answer(shapes.Of(service, operation), model, null);
+    }
+
+    /// <summary>The product's amount of its current sales price type, if it keeps one.</summary>
+    public static JsonNode? Price(Store store, JsonObject product) => Amount(product, CurrentType(store, product));
+
+    private static int? CurrentType(Store store, JsonObject product) =>
+        Number(product["currentSalesPrice"]?["preferences"]?["currentSalesPriceTypeId"]) ?? store.All("inventory/salesPriceType").Select(t => Number(t["id"])).FirstOrDefault();
+
+    private static JsonNode? Amount(JsonObject product, int? type) =>
+        (product["salesPrices"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(p => Number(p["salesPriceTypeId"]) == type)?["salesPrice"]?["amount"];
+
+    private static int? Number(JsonNode? node) => Shapes.Unwrap(node) is JsonValue v && v.TryGetValue<int>(out var n) ? n : null;
+}
