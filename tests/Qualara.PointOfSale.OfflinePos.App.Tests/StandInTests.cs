@@ -135,6 +135,19 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_task_created_with_a_time_shows_in_the_calendar_of_its_day()
+    {
+        var calendar = _provider.GetRequiredService<TaskCalendar>();
+        var day = DateOnly.FromDateTime(DateTime.Today);
+        var at = new DateTimeOffset(day.ToDateTime(new TimeOnly(10, 0)));
+        await calendar.CreateAsync((await calendar.TaskTypesAsync()).Single(), new NewCalendarTask(1, "Montering", "", at, 60, false, 0));
+
+        var item = (await calendar.PeriodAsync(day, day.AddDays(1), [])).Items.Single();
+
+        Assert.Equal(("Montering", at), (item.Title, item.From));
+    }
+
+    [Fact]
     public async Task A_report_of_the_print_menu_is_printed_to_the_pdf_folder()
     {
         var reports = _provider.GetRequiredService<ReportPrints>();
