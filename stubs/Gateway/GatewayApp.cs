@@ -7,6 +7,7 @@
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
+using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -20,7 +21,7 @@ public static class GatewayApp
     [
         ("create", ["create", "add"]),
         ("get", ["get", "find", "lookup", "search", "list", "count", "check", "exists", "is"]),
-        ("step", ["register", "mark", "process", "approve", "book"]),
+        ("step", ["register", "mark", "process", "approve", "book", "move"]),
         ("update", ["update", "change", "set"]),
         ("delete", ["delete", "remove"]),
     ];
@@ -133,10 +134,22 @@ public static class GatewayApp
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
-                // "…BasedOn<Other>" takes the lines of the other entity it names.
+                // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
+                // supplier and unit) and its lines, each referring to the other's line; lines to be counted (where
+                // counting processes the entity: a receipt's) come without a quantity.
                 if (operation.Split("BasedOn") is [_, var other] && shapes.ItemsOf(service) is { } lines && shapes.ItemsOf(Shapes.Camel(other)) is { } otherLines
-                    && Store.RequestedId(sent, Shapes.Camel(other)) is { } otherId && store.Referenced(other, otherId)?[otherLines] is JsonArray copied)
-                    foreach (var line in copied.OfType<JsonObject>()) store.AddLine(one, lines, line);
+                    && Store.RequestedId(sent, Shapes.Camel(other)) is { } otherId && store.Referenced(other, otherId) is { } source && source[otherLines] is JsonArray copied)
+                {
+                    foreach (var (name, value) in source.Where(p => shapes.ReadModel(service)?.GetProperty(p.Key, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) is not null))
+                        one[name] ??= value?.DeepClone();
+                    foreach (var line in copied.OfType<JsonObject>().Select(l => (JsonObject)l.DeepClone()))
+                    {
+                        if (shapes.StateOf(service, "process") is not null) line.Remove("quantity");
+                        line[Shapes.Camel(other) + "ItemReference"] = new JsonObject
+                            { [Shapes.Camel(other) + "Id"] = otherId, [Shapes.Camel(other) + "Identifier"] = source["identifier"]?.DeepClone(), [Shapes.Camel(other) + "ItemId"] = line["id"]?.DeepClone() };
+                        store.AddLine(one, lines, line);
+                    }
+                }
                 break;
             case "get" when id is null || !Shapes.NamesOne(type):
                 // A uniqueness check asks whether any other entity holds the value.

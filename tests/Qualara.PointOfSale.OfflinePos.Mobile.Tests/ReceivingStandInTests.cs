@@ -22,14 +22,19 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
         await _gateway.StartAsync();
     }
 
-    [Fact]
-    public async Task A_receipt_against_a_purchase_order_is_created_counted_saved_and_put_in_stock()
+    private ServiceProvider Device()
     {
         var services = new ServiceCollection()
             .AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
         services.AddMobileDevice(new MobileOptions(_folder));
         services.AddSingleton(Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _));
-        using var app = services.BuildServiceProvider();
+        return services.BuildServiceProvider();
+    }
+
+    [Fact]
+    public async Task A_receipt_against_a_purchase_order_is_created_counted_saved_and_put_in_stock()
+    {
+        using var app = Device();
         var receipts = app.GetRequiredService<GoodsReceiptService>();
 
         var order = Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders);
@@ -42,6 +47,22 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
 
         var stocked = await receipts.FetchAsync(receipt.Id);
         Assert.Equal((PurchaseDeliveryState.InStock, 3m), (stocked!.State, stocked.Lines.Single().Quantity));
+    }
+
+    [Fact]
+    public async Task A_receipt_from_a_purchase_order_expects_its_lines_from_its_supplier_and_once_saved_goes_back_to_draft()
+    {
+        using var app = Device();
+        var receipts = app.GetRequiredService<GoodsReceiptService>();
+        var receipt = Assert.IsType<ReceiptView>((await receipts.CreateFromOrderAsync((await receipts.OverviewAsync(refresh: true)).Orders.Single())).Receipt);
+        receipts.Receive(receipt, new MobileProduct(1, null, "Kaffe, stor", "KAF-1", 35m), 5m);
+        receipts.SaveCount(receipt);
+        await app.GetRequiredService<JournalRunner>().RunAsync();
+
+        var draft = await receipts.MoveToDraftAsync(receipt.Id);
+
+        Assert.Equal(("Grossisten A/S", "PO-1", 5m, null), (receipt.Supplier, receipt.PurchaseOrders, receipt.Lines.Single().Expected, receipt.Lines.Single().Quantity));
+        Assert.Equal((PurchaseDeliveryState.Draft, 5m), (draft!.State, draft.Lines.Single().Quantity));
     }
 
     public async Task DisposeAsync()
