@@ -102,6 +102,7 @@ public static class GatewayApp
         });
         Settlements.Use(app, store, gate);
         Reports.Use(app, store, gate);
+        SyncTool.Use(app);
         return app;
     }
 
