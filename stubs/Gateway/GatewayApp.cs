@@ -7,6 +7,7 @@
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
+using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -20,7 +21,7 @@ public static class GatewayApp
     [
         ("create", ["create", "add"]),
         ("get", ["get", "find", "lookup", "search", "list", "count", "check", "exists", "is"]),
-        ("step", ["register", "mark", "process", "approve", "book"]),
+        ("step", ["register", "mark", "process", "approve", "book", "move"]),
         ("update", ["update", "change", "set"]),
         ("delete", ["delete", "remove"]),
     ];
@@ -72,6 +73,8 @@ public static class GatewayApp
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
+                        : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }
@@ -99,6 +102,7 @@ public static class GatewayApp
         });
         Settlements.Use(app, store, gate);
         Reports.Use(app, store, gate);
+        SyncTool.Use(app);
         return app;
     }
 
@@ -118,14 +122,35 @@ public static class GatewayApp
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
+                // An added product's line takes the kept product's name, number and cost, and its current price.
+                if (Shapes.Unwrap(Shapes.Get(sent, "product")) is JsonObject described && Store.RequestedId(described, "product") is { } productId
+                    && store.Referenced("product", productId) is { } product && one[items] is JsonArray { Count: > 0 } added)
+                {
+                    var fields = product["product"] as JsonObject ?? product;
+                    added[^1]!["inventoryItemData"] = new JsonObject { ["productId"] = productId, ["displayName"] = fields["displayName"]?.DeepClone(),
+                        ["productIdentifier"] = fields["identifier"]?.DeepClone(), ["costPrice"] = fields["costPrice"]?.DeepClone() };
+                    added[^1]!["price"] = Products.Price(store, product)?.DeepClone();
+                }
                 break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
-                // "…BasedOn<Other>" takes the lines of the other entity it names.
+                // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
+                // supplier and unit) and its lines, each referring to the other's line; lines to be counted (where
+                // counting processes the entity: a receipt's) come without a quantity.
                 if (operation.Split("BasedOn") is [_, var other] && shapes.ItemsOf(service) is { } lines && shapes.ItemsOf(Shapes.Camel(other)) is { } otherLines
-                    && Store.RequestedId(sent, Shapes.Camel(other)) is { } otherId && store.Referenced(other, otherId)?[otherLines] is JsonArray copied)
-                    foreach (var line in copied.OfType<JsonObject>()) store.AddLine(one, lines, line);
+                    && Store.RequestedId(sent, Shapes.Camel(other)) is { } otherId && store.Referenced(other, otherId) is { } source && source[otherLines] is JsonArray copied)
+                {
+                    foreach (var (name, value) in source.Where(p => shapes.ReadModel(service)?.GetProperty(p.Key, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) is not null))
+                        one[name] ??= value?.DeepClone();
+                    foreach (var line in copied.OfType<JsonObject>().Select(l => (JsonObject)l.DeepClone()))
+                    {
+                        if (shapes.StateOf(service, "process") is not null) line.Remove("quantity");
+                        line[Shapes.Camel(other) + "ItemReference"] = new JsonObject
+                            { [Shapes.Camel(other) + "Id"] = otherId, [Shapes.Camel(other) + "Identifier"] = source["identifier"]?.DeepClone(), [Shapes.Camel(other) + "ItemId"] = line["id"]?.DeepClone() };
+                        store.AddLine(one, lines, line);
+                    }
+                }
                 break;
             case "get" when id is null || !Shapes.NamesOne(type):
                 // A uniqueness check asks whether any other entity holds the value.
@@ -146,10 +171,10 @@ public static class GatewayApp
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
                 if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
-                // Counted lines (a line's quantity saved) take a new entity (Draft) to the next state (Processed).
-                if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value
+                // Counted lines (a line's quantity saved) process a new entity (Draft) whose states know Processed (a receipt).
+                if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value && shapes.StateOf(service, "process") is { } processed
                     && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("itemId") && u.ContainsKey("quantity")))
-                    one["state"] = shapes.After(service, (long)draft);
+                    one[processed.Name] = processed.Value;
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));

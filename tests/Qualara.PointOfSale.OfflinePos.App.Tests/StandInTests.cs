@@ -125,6 +125,29 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price()
+    {
+        var cards = _provider.GetRequiredService<ProductCards>();
+
+        Assert.Equal(35m, (await cards.LoadAsync(1)).Prices.Single(it => it.IsCurrent).Amount);
+        Assert.True(await cards.SetCurrentPriceAsync(1, 37m));
+        Assert.Equal(37m, (await cards.LoadAsync(1)).Prices.Single(it => it.IsCurrent).Amount);
+    }
+
+    [Fact]
+    public async Task A_task_created_with_a_time_shows_in_the_calendar_of_its_day()
+    {
+        var calendar = _provider.GetRequiredService<TaskCalendar>();
+        var day = DateOnly.FromDateTime(DateTime.Today);
+        var at = new DateTimeOffset(day.ToDateTime(new TimeOnly(10, 0)));
+        await calendar.CreateAsync((await calendar.TaskTypesAsync()).Single(), new NewCalendarTask(1, "Montering", "", at, 60, false, 0));
+
+        var item = (await calendar.PeriodAsync(day, day.AddDays(1), [])).Items.Single();
+
+        Assert.Equal(("Montering", at), (item.Title, item.From));
+    }
+
+    [Fact]
     public async Task A_report_of_the_print_menu_is_printed_to_the_pdf_folder()
     {
         var reports = _provider.GetRequiredService<ReportPrints>();
