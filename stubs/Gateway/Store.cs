@@ -88,13 +88,15 @@ public sealed class Store
 
     /// <summary>
     /// What a list request finds: the kept entities that hold, under the name of each value the request sends (or its
-    /// singular or plural, at any depth), one of the values sent; an entity without that field is matched on its
-    /// identifier ("barCodes" finds a product by its number). A "searchPattern" is looked for in every text. What no
-    /// kept entity holds (paging, options) and the request's own "modelType" do not filter.
+    /// singular or plural, at any depth, or a shorter form of it: see <see cref="Named"/>), one of the values sent; an
+    /// entity without that field is matched on its identifier ("barCodes" finds a product by its number, as it does a
+    /// product with bar codes of its own). A "searchPattern" is looked for in every text. What no kept entity holds
+    /// (paging, options) and the request's own "modelType" do not filter.
     /// </summary>
     public List<JsonObject> Filter(string key, JsonObject sent)
     {
         var found = All(key).ToList();
+        var service = key[(key.LastIndexOf('/') + 1)..];
         foreach (var (name, raw) in sent)
         {
             var wanted = Shapes.Unwrap(raw) switch
@@ -109,10 +111,25 @@ public sealed class Store
                 found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();
                 continue;
             }
-            if (name is "count" or "offset" or "modelType" || !found.Any(e => Field(e, name) is not null)) continue;
-            found = found.Where(e => Values(Field(e, name) ?? Field(e, "identifier")).Any(wanted.Contains)).ToList();
+            if (name is "count" or "offset" or "modelType" || !found.Any(e => Named(e, name, service) is not null)) continue;
+            // A product page entry keeps the product (its number) under "product".
+            found = found.Where(e => Values(Named(e, name, service) ?? Field(e, "identifier"))
+                .Concat(name == "barCodes" ? Values((e["product"] as JsonObject ?? e)["identifier"]) : []).Any(wanted.Contains)).ToList();
         }
         return found;
+    }
+
+    /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names, else the one that a
+    /// shorter form of the name names: less a run of its words but the last ("customerActorId" the "actorId" of the
+    /// order's actor, "roleSystemName" the "roleNames" an actor was created with; "eventLogRecordId" of the eventLog
+    /// service, "eventLogId", is its own id), or its first word, a plural ("statesToInclude" the "state").</summary>
+    private static JsonNode? Named(JsonObject entity, string name, string service)
+    {
+        var words = Regex.Split(name, "(?=[A-Z])");
+        var forms = Enumerable.Range(1, Math.Max(0, words.Length - 2))
+            .SelectMany(left => Enumerable.Range(0, words.Length - left).Reverse().Select(start => string.Concat(words[..start].Concat(words[(start + left)..]))))
+            .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Where(form => form.Length > 0).Select(Shapes.Camel);
+        return forms.Select(form => Field(entity, form) ?? (form == service + "Id" ? entity["id"] : null)).FirstOrDefault(field => field is not null);
     }
 
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name

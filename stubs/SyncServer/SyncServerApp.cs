@@ -119,7 +119,7 @@ public static class SyncServerApp
                     {
                         // What is new goes on to the Qualara server, as the platform stores what its devices send.
                         if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
-                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(Parsed(document.Payload));
+                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload)) : Parsed(document.Payload));
                         outbox[kind][document.Id] = Parsed(document.Payload);
                         // A customer created on the device gets its id here, and is in the catalog from now on.
                         if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)
@@ -300,16 +300,25 @@ public static class SyncServerApp
         }
     }
 
-    /// <summary>A customer as the Qualara server keeps it (an actor, as CustomerCards reads it).</summary>
+    /// <summary>A customer as the Qualara server keeps it (an actor, as CustomerCards reads it, with the role that the
+    /// back office's customers are created with).</summary>
     private static JsonNode Actor(Customer customer) => JsonSerializer.SerializeToNode(new
     {
-        customer.Id, ActorText = customer.Name,
+        customer.Id, ActorText = customer.Name, RoleNames = new[] { "Customer" },
         PersonFieldset = customer.Kind == 1 ? new { FirstName = customer.Name.Split(' ', 2)[0], LastName = customer.Name.Split(' ', 2).ElementAtOrDefault(1) ?? "" } : null,
         OrganizationFieldset = customer.Kind == 1 ? null : new { OrganizationName = customer.Name },
         Phones = customer.Phone is null ? [] : new[] { new { Phone = new { Number = customer.Phone } } },
         Emails = customer.Email is null ? [] : new[] { new { Email = new { Address = customer.Email } } },
         Addresses = customer.Address is null ? [] : new[] { new { AddressLine1 = customer.Address, customer.PostalCode, PostalDistrict = customer.City } },
     }, Json)!;
+
+    /// <summary>A sale as the Qualara server keeps it: the device's document with its state (SaleState: Reserved or
+    /// OnLoan where it converts to one, else Completed).</summary>
+    private static JsonNode? Sale(JsonNode? sale)
+    {
+        if (sale is JsonObject document) document["state"] = (string?)document["convertTo"] switch { "reserve" => 10, "lendout" => 11, _ => 3 };
+        return sale;
+    }
 
     private static JsonNode? Parsed(string payload)
     {

@@ -9,6 +9,7 @@ using Qualara.PointOfSale.OfflinePos.App.Receipts;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.App.SelfService;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Shared.Printing;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
@@ -108,6 +109,8 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Contains("Forventet:", z);
         Assert.Contains("25,00", z);
         Assert.Equal((false, booked.SettlementDate, 4m), (next.HasUnsettled, next.From, next.Model.OpeningCash));
+        // "Genoptag" lists no completed sale as reserved.
+        Assert.Empty(await _provider.GetRequiredService<SalesHistory>().ReservedAsync());
     }
 
     [Fact]
@@ -122,6 +125,18 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Null(synced.LocalId);
         Assert.Equal(("Ny", "Kunde", "11223344", "ny@example.dk"), (card.FirstName, card.LastName, card.Phone, card.Email));
+        Assert.Contains(await _provider.GetRequiredService<Customers>().ListAsync(""), it => it.Id == synced.Id && it.Phone == "11223344");
+    }
+
+    [Fact]
+    public async Task A_customers_sales_orders_are_their_own()
+    {
+        var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" };
+        await _device.OrderEditing.CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]));
+        var orders = _provider.GetRequiredService<SalesOrders>();
+
+        Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 }));
+        Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 2001 }));
     }
 
     [Fact]

@@ -1,3 +1,7 @@
+using Qualara.ApplicationBuilder.Web.ServiceClients;
+using Qualara.Core.Contract.Api;
+using Qualara.SyncTool.Actions.DanloenPayPartsAction;
+using Qualara.SyncTool.Common;
 using Xunit.Abstractions;
 
 // The console's runs share the console, the working folder, the configuration and the gateway stand-in: no two test
@@ -27,15 +31,17 @@ public class ExampleImportTests
     [Fact]
     public void The_products_example_imported_twice_updates_what_the_first_run_created()
     {
-        // The second run renames B-100 and changes its price.
-        Run("products.ssd");
+        // The second run renames B-100 and changes its price; A-1, which the data keeps with a bar code of its own, is found.
         var csv = Path.Combine(_folder, "products.csv");
+        File.AppendAllText(csv, "A-1;City bike;1999.5;BIKES\n");
+        Run("products.ssd");
         File.WriteAllText(csv, File.ReadAllText(csv).Replace("Touring bike;7999", "Touring bike XL;8499"));
         var created = Requests("/createProduct").Count;
 
         Run("products.ssd");
 
         Assert.Equal(created, Requests("/createProduct").Count);
+        Assert.DoesNotContain(Requests("/createProduct"), line => line.Contains("\"A-1\""));
         Assert.Contains(Requests("/updateProduct"), line => line.Contains("\"displayName\":{\"value\":\"Touring bike XL\"}"));
         Assert.Contains(Requests("/updateProduct"), line => line.Contains("\"amount\":8499"));
     }
@@ -65,6 +71,19 @@ public class ExampleImportTests
         Run("categories.ssd");
 
         Assert.Contains(Requests("/createProductCategory"), line => line.Contains("\"identifier\":\"HELM\"") && line.Contains("\"salesAccountNumber\":1010"));
+    }
+
+    [Fact]
+    public void The_Danloen_ledger_reads_its_batch_back_from_among_the_job_logs()
+    {
+        var eventLog = new ModelController(new Model()).Resolve<IEventLogApiServiceClient>();
+        eventLog.CreateEventLogRecord(new CreateEventLogRecordCommand { Type = "ProductsImportAction", Subject = "Products started", Content = "Steps: 1".ToOptional() }).UnwrapValue();
+        var ledger = new DanloenLedger(eventLog);
+        var batch = new DanloenLedgerBatch("b1", "1001", new DateTime(2026, 12, 1), new DateTime(2026, 12, 13), ["p1"], []);
+
+        ledger.WriteBatch(1, batch, "1 pay part");
+
+        Assert.Equal(["b1"], ledger.LoadBatches("1001").Select(it => it.BatchId));
     }
 
     private void Run(string ssd)
