@@ -3,8 +3,8 @@
 // - actors/actor/getActorsByIdentifiers: for each identifier asked, the kept actor (of the role asked, where it names
 //   its roles) whose identifier field ("CustomerIdentifier", "SupplierIdentifier", …: a string field, as a create's
 //   SetStringEavValueModelUpdate or an "eavFields" entry keeps it) holds it, as an Actor: its id, that field, its
-//   roles, names, addresses, e-mails and phones; else NotExists. Keyed by the identifier asked. actors/actor/getActors
-//   reads a kept actor's address the same way.
+//   roles, names, addresses, e-mails and phones (as Read gives them); else NotExists. Keyed by the identifier asked.
+//   actors/actor/getActors reads a kept actor through Read too.
 // - inventory/inventoryBarCode/getInventoryBarCodeOwners: for each code asked, the owner of the kept bar code
 //   ("inventory/inventoryBarCode", as ProductBarCode: code, productId, productVariantId, productInstanceId), else the
 //   kept product whose identifier, GTIN or bar code it is (a Product owner); else NotExists. Keyed by the code asked.
@@ -57,32 +57,35 @@ public static class Actors
                     ["role"] = new JsonObject { ["id"] = store.All("actors/role").FirstOrDefault(r => Text(r["systemName"]) == name)?["id"]?.DeepClone(), ["systemName"] = name },
                 }).ToArray()),
             };
-            // What the actor keeps under the Actor's own names, else what its creating and updating changes left.
-            actor["personFieldset"] = kept["personFieldset"] is JsonObject person ? person.DeepClone()
-                : Pick(kept, "firstName", "lastName", "ssn");
-            actor["organizationFieldset"] = kept["organizationFieldset"] is JsonObject organization ? organization.DeepClone()
-                : Pick(kept, "organizationName", "organizationalIdentifier");
-            actor["actorText"] = Text(kept["actorText"]) ?? Text(actor["organizationFieldset"]?["organizationName"])
-                ?? string.Join(" ", new[] { "firstName", "lastName" }.Select(n => Text(actor["personFieldset"]?[n])).OfType<string>());
-            actor["addresses"] = Read(kept)["addresses"]?.DeepClone() ?? new JsonArray();
-            actor["emails"] = kept["emails"] is JsonArray emails ? emails.DeepClone()
-                : Text(Shapes.Unwrap(kept["address"])) is { } email
-                    ? new JsonArray(new JsonObject { ["email"] = new JsonObject { ["address"] = email }, ["kind"] = Shapes.Unwrap(kept["isInvoice"]) is JsonValue invoice && invoice.TryGetValue<bool>(out var isInvoice) && isInvoice ? InvoiceEmail : SecondaryEmail })
-                    : new JsonArray();
-            actor["phones"] = kept["phones"] is JsonArray phones ? phones.DeepClone()
-                : Text(Shapes.Unwrap(kept["phoneNumber"])) is { } number
-                    ? new JsonArray(new JsonObject { ["phone"] = new JsonObject { ["number"] = number }, ["kind"] = Shapes.Unwrap(kept["phoneKind"])?.DeepClone() })
-                    : new JsonArray();
+            var read = Read(kept);
+            foreach (var name in new[] { "personFieldset", "organizationFieldset", "actorText", "addresses", "emails", "phones" })
+                actor[name] = read[name]?.DeepClone() ?? (name.EndsWith('s') ? new JsonArray() : null);
+            actor["actorText"] ??= string.Join(" ", new[] { "firstName", "lastName" }.Select(n => Text(actor["personFieldset"]?[n])).OfType<string>());
             return actor;
         }
         return null;
     }
 
-    /// <summary>A kept actor as the Actor holds it: the address its creating or updating changes left (flat) as its
-    /// "addresses".</summary>
-    public static JsonObject Read(JsonObject kept) =>
-        kept["addresses"] is JsonArray || Pick(kept, "addressLine1", "addressLine2", "postalCode", "postalDistrict", "country", "addressTypeId") is not { } address || !address.ContainsKey("addressLine1")
-            ? kept : new JsonObject(kept.Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone()))) { ["addresses"] = new JsonArray(address) };
+    /// <summary>A kept actor as the Actor holds it: the person's and the organization's fields that its creating and
+    /// updating changes left flat as its fieldsets (the organization's name its text), the phones and e-mails that they
+    /// added or changed (an entry's "phoneNumber", "address") as its phones' "phone" and its e-mails' "email".</summary>
+    public static JsonObject Read(JsonObject kept)
+    {
+        var actor = (JsonObject)kept.DeepClone();
+        foreach (var (name, fields) in new[] { ("personFieldset", new[] { "firstName", "lastName", "ssn" }), ("organizationFieldset", ["organizationName", "organizationalIdentifier"]) })
+            if (Pick(kept, fields) is { } flat)
+                foreach (var (field, value) in flat.ToList())
+                    (actor[name] ??= new JsonObject())![field] = value?.DeepClone();
+        actor["actorText"] ??= Text(actor["organizationFieldset"]?["organizationName"]);
+        foreach (var phone in (actor["phones"] as JsonArray ?? []).OfType<JsonObject>().Where(p => p.ContainsKey("phoneNumber")))
+            (phone["phone"], phone["kind"]) = (new JsonObject { ["number"] = Shapes.Unwrap(phone["phoneNumber"])?.DeepClone() }, Shapes.Unwrap(phone["phoneKind"] ?? phone["kind"])?.DeepClone());
+        foreach (var email in (actor["emails"] as JsonArray ?? []).OfType<JsonObject>().Where(e => e.ContainsKey("address")))
+            (email["email"], email["kind"]) = (new JsonObject { ["address"] = Shapes.Unwrap(email["address"])?.DeepClone() },
+                Flag(email, "isInvoice") ? InvoiceEmail : email["kind"]?.DeepClone() ?? SecondaryEmail);
+        return actor;
+    }
+
+    private static bool Flag(JsonObject node, string name) => Shapes.Unwrap(node[name]) is JsonValue value && value.TryGetValue<bool>(out var flag) && flag;
 
     /// <summary>The string fields an actor holds: (system name, value) of each SetStringEavValueModelUpdate-like
     /// object ("fieldSystemName", "value") and each field value ("field": {"systemName"}, "stringValue") in it.</summary>

@@ -132,7 +132,7 @@ public static class GatewayApp
                 if (operation.Contains("Unique"))
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
-                if (key == "actors/actor") many = many.Select(Actors.Read).ToList();
+                if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();

@@ -195,8 +195,7 @@ public sealed class Shapes
 
     /// <summary>What <paramref name="source"/> keeps of <paramref name="property"/> under a name that differs only in
     /// form: "xSource" for "x", "x": {id} for "xId" and back ("productCategoryId" for "category", the kept category), a name
-    /// that ends with the read one ("calculationLines" for "lines"), an object named in its type's name
-    /// ("actor" for a SalesOrderActorDescriptor).</summary>
+    /// that ends with the read one ("calculationLines" for "lines").</summary>
     private (JsonNode? Kept, int Deeper) Form(JsonObject source, PropertyInfo property, int depth)
     {
         var name = property.Name;
@@ -210,7 +209,6 @@ public sealed class Shapes
                 return Unwrap(value) is JsonValue id && id.TryGetValue<int>(out var n) && depth < 2 && Referenced(type.Name, n) is { } kept
                     ? (kept, 1) : (new JsonObject { ["id"] = Unwrap(value)?.DeepClone() }, 0);
             if (Boundary(key, name)) return (value, 0);
-            if (Unwrap(value) is JsonObject && !IsScalar(type) && type.Name.Contains(char.ToUpperInvariant(key[0]) + key[1..])) return (value, 0);
         }
         return (null, 0);
     }
@@ -228,7 +226,8 @@ public sealed class Shapes
 
     /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its
     /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
-    /// (no Id) or a result's part always, an entity when the source holds any of its fields.</summary>
+    /// (no Id), a result's or a page entry's part (the product of a product page entry); another inner entity holds only
+    /// what was kept for it (a product's maker is not the product).</summary>
     private JsonNode? Missing(JsonObject source, PropertyInfo property, Type owner, int depth)
     {
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
@@ -241,7 +240,7 @@ public sealed class Shapes
                 : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null : Convert.ToInt64(Enum.GetValues(type).GetValue(0));
         else if (Element(type) is not null) made = new JsonArray();
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
-                 && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result") || type.GetProperties().Any(p => p.Name != "Id" && Get(source, p.Name) is not null)))
+                 && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result") || owner.Name.EndsWith("PageEntry")))
             made = Conform(source, type, depth + 1);
         return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }

@@ -23,6 +23,9 @@ public sealed class Store
         _lastIds[key] = Math.Max(IdOf(entity)!.Value, _lastIds.GetValueOrDefault(key));
         Merge(entity, sent, items);
         entity["identifier"] ??= IdOf(entity).ToString();
+        // A kept line without an id gets one, so that an update can name it (a phone of an actor handed on).
+        foreach (var line in entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).Where(l => IdOf(l) is null))
+            line["id"] = NextId("line");
         All(key).Add(entity);
         return entity;
     }
@@ -30,8 +33,10 @@ public sealed class Store
     private int NextId(string key) => _lastIds[key] = _lastIds.GetValueOrDefault(key) + 1;
 
     /// <summary>Takes the values of <paramref name="sent"/> into <paramref name="entity"/>; a model update that names a
-    /// line ("itemId") changes that line of the entity's lists, "idsToDelete" removes lines, a "Create…Item"/"Add…Item"
-    /// update adds a line to <paramref name="items"/>, a "Set…<Part>ModelUpdate" keeps its object as the part.</summary>
+    /// line ("itemId", "actorPhoneId" of a …PhoneModelUpdate) changes that line of the entity's lists (a "Remove…" one
+    /// removes it), "idsToDelete" removes lines, a "Create…Item"/"Add…Item" update adds a line to <paramref name="items"/>,
+    /// another "Add<Part>…Update" an entry to the list of its part ("phones"), a "Set…<Part>[Data]ModelUpdate" keeps its
+    /// actor as the part.</summary>
     public void Merge(JsonObject entity, JsonObject sent, string? items = null)
     {
         foreach (var (name, value) in sent)
@@ -41,21 +46,27 @@ public sealed class Store
                 foreach (var update in updates.OfType<JsonObject>())
                 {
                     var kind = (string?)update["modelType"] ?? "";
+                    var part = Regex.Match(kind, @"^[A-Z][a-z]+(\w+?)(Model)?Update$").Groups[1].Value;
                     var lines = entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).ToList();
-                    if (update.FirstOrDefault(p => p.Key.EndsWith("temId")).Value is JsonValue line && lines.FirstOrDefault(l => IdOf(l) == (int)line) is { } target)
-                        Merge(target, update);
+                    if (update.FirstOrDefault(p => p.Key.EndsWith("temId") || part.Length > 0 && p.Key.EndsWith(part + "Id", StringComparison.OrdinalIgnoreCase)).Value is JsonValue line
+                        && lines.FirstOrDefault(l => IdOf(l) == (int)line) is { } target)
+                        if (kind.StartsWith("Remove")) (target.Parent as JsonArray)?.Remove(target);
+                        else Merge(target, update);
                     else if (Shapes.Unwrap(update["idsToDelete"]) is JsonArray gone)
                         foreach (var array in entity.Select(p => p.Value).OfType<JsonArray>())
                             foreach (var old in array.OfType<JsonObject>().Where(l => gone.Any(g => (int?)g == IdOf(l))).ToList()) array.Remove(old);
                     else if (items is not null && (kind.StartsWith("Create") || kind.StartsWith("Add")) && kind.Contains("Item"))
                         AddLine(entity, items, update);
+                    else if (kind.StartsWith("Add") && part.Length > 0)
+                        AddLine(entity, Shapes.Camel(part) + (part.EndsWith('s') ? "es" : "s"), update);
                     else
                     {
                         Merge(entity, update);
-                        // "Set…<Part>ModelUpdate" sets the part: its object ("actor" of a …SupplierModelUpdate) is the "supplier".
-                        if (kind.StartsWith("Set") && Regex.Match(kind, "([A-Z][a-z]+)(Model)?Update$").Groups[1].Value is { Length: > 0 } part && Shapes.Get(update, part) is null
-                            && update.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonObject>().FirstOrDefault() is { } whole)
-                            entity[Shapes.Camel(part)] = whole.DeepClone();
+                        // "Set…<Part>[Data]ModelUpdate" sets the part: its "actor" (or "<part>Descriptor") is the "supplier" of a
+                        // …SupplierModelUpdate, the "customer" of a …CustomerDataModelUpdate.
+                        if (kind.StartsWith("Set") && Regex.Match(kind, "([A-Z][a-z]+)(Data)?(Model)?Update$").Groups[1].Value is { Length: > 0 } set && Shapes.Get(update, set) is null
+                            && Shapes.Unwrap(Shapes.Get(update, "actor") ?? Shapes.Get(update, set + "Descriptor")) is JsonObject whole)
+                            entity[Shapes.Camel(set)] = whole.DeepClone();
                     }
                 }
             else

@@ -129,6 +129,22 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_customer_created_in_the_back_office_is_listed_edited_and_read_back_with_its_phone_and_email()
+    {
+        var customers = _provider.GetRequiredService<Customers>();
+        var cards = _provider.GetRequiredService<CustomerCards>();
+        var id = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", "ny@example.dk", null, null))).Id!.Value;
+        var card = await cards.LoadAsync(id);
+
+        await cards.SaveAsync(card, card with { Phone = "55667788", Email = "ny2@example.dk" });
+
+        var listed = (await customers.ListAsync("")).Single(it => it.Id == id);
+        var read = await cards.LoadAsync(id);
+        Assert.Equal(("55667788", "ny2@example.dk"), (listed.Phone, listed.Email));
+        Assert.Equal(("Ny", "Kunde", "55667788", "ny2@example.dk"), (read.FirstName, read.LastName, read.Phone, read.Email));
+    }
+
+    [Fact]
     public async Task A_customers_sales_orders_are_their_own()
     {
         var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" };
