@@ -23,6 +23,7 @@ public static class GatewayApp
         ("step", ["register", "mark", "process", "approve", "book"]),
         ("update", ["update", "change", "set"]),
         ("delete", ["delete", "remove"]),
+        ("clear", ["clear"]),
     ];
 
     public static WebApplication Build(string[] args)
@@ -42,6 +43,7 @@ public static class GatewayApp
         }
         var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
         var shapes = new Shapes(PathOf("Clients")) { Referenced = store.Referenced };
+        store.UnitsOf = shapes.UnitsOf;
         var log = new RequestLog(PathOf("RequestLog"));
         var gate = new object();
 
@@ -158,6 +160,10 @@ public static class GatewayApp
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];
                 store.Remove(key, one is not null ? [one] : store.All(key).Where(e => ids.Contains(Store.IdOf(e))));
+                break;
+            case "clear" when one is not null:
+                // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
+                store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
                 break;
             default:
                 // An operation that keeps nothing answers from what it was sent.

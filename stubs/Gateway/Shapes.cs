@@ -15,9 +15,22 @@ public sealed class Shapes
     /// YAsync to ".../x/y" (module aside: no service name is used by two modules).</summary>
     private readonly Dictionary<string, Type> _types = new(StringComparer.OrdinalIgnoreCase);
 
+    /// <summary>Per model update (IModelUpdateContract&lt;T&gt;): T's list of per-unit records, those of an
+    /// OrganizationalUnitId and its Item ("overridableProperties" of a ProductCategory).</summary>
+    private readonly Dictionary<string, string> _units = new();
+
     public Shapes(string? clientsRoot)
     {
-        foreach (var assembly in ClientAssemblies(clientsRoot))
+        var assemblies = ClientAssemblies(clientsRoot);
+        foreach (var update in assemblies.SelectMany(TypesOf).Where(t => t.IsClass && t.Name.EndsWith("Update")))
+            try
+            {
+                if (update.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.Name == "IModelUpdateContract`1")?.GetGenericArguments()[0].GetProperties()
+                        .FirstOrDefault(p => Element(p.PropertyType) is { } e && e.GetProperty("OrganizationalUnitId") is not null && e.GetProperty("Item") is not null) is { } units)
+                    _units[update.Name] = Camel(units.Name);
+            }
+            catch (Exception e) when (e is TypeLoadException or FileNotFoundException) { }
+        foreach (var assembly in assemblies)
         foreach (var type in TypesOf(assembly).Where(t => t.IsClass && t.Name.EndsWith("ApiServiceClient")))
         {
             var service = Camel(type.Name[..^"ApiServiceClient".Length]);
@@ -37,6 +50,8 @@ public sealed class Shapes
     public Func<string, int, JsonObject?> Referenced { get; set; } = (_, _) => null;
 
     public Type? Of(string service, string operation) => _types.GetValueOrDefault($"{service}/{operation}");
+
+    public string? UnitsOf(string update) => _units.GetValueOrDefault(update);
 
     /// <summary>The client assemblies already loaded or beside this program, then the newest of each found under
     /// <paramref name="root"/> (their bin folders).</summary>

@@ -32,11 +32,15 @@ public sealed class Store
 
     private int NextId(string key) => _lastIds[key] = _lastIds.GetValueOrDefault(key) + 1;
 
+    /// <summary>The list of per-unit records (an organizational unit and its "item") of the entity that a model update of
+    /// the kind given changes ("overridableProperties" for a ChangeProductCategoryAccountsUpdate), else null.</summary>
+    public Func<string, string?> UnitsOf { get; set; } = _ => null;
+
     /// <summary>Takes the values of <paramref name="sent"/> into <paramref name="entity"/>; a model update that names a
     /// line ("itemId", "actorPhoneId" of a …PhoneModelUpdate) changes that line of the entity's lists (a "Remove…" one
     /// removes it), "idsToDelete" removes lines, a "Create…Item"/"Add…Item" update adds a line to <paramref name="items"/>,
-    /// another "Add<Part>…Update" an entry to the list of its part ("phones"), a "Set…<Part>[Data]ModelUpdate" keeps its
-    /// actor as the part.</summary>
+    /// another "Add<Part>…Update" an entry to the list of its part ("phones"), an update for one organizational unit
+    /// changes that unit's record of the entity's per-unit list, a "Set…<Part>[Data]ModelUpdate" keeps its actor as the part.</summary>
     public void Merge(JsonObject entity, JsonObject sent, string? items = null)
     {
         foreach (var (name, value) in sent)
@@ -59,6 +63,14 @@ public sealed class Store
                         AddLine(entity, items, update);
                     else if (kind.StartsWith("Add") && part.Length > 0)
                         AddLine(entity, Shapes.Camel(part) + (part.EndsWith('s') ? "es" : "s"), update);
+                    else if (UnitsOf(kind) is { } units && Shapes.Unwrap(update["organizationalUnitId"]) is JsonValue unit)
+                    {
+                        if (entity[units] is not JsonArray records) entity[units] = records = [];
+                        if (records.OfType<JsonObject>().FirstOrDefault(r => r["organizationalUnitId"]?.ToJsonString() == unit.ToJsonString()) is not { } record)
+                            records.Add(record = new JsonObject { ["id"] = NextId("line"), ["organizationalUnitId"] = unit.DeepClone() });
+                        if (record["item"] is not JsonObject item) record["item"] = item = [];
+                        Merge(item, update);
+                    }
                     else
                     {
                         Merge(entity, update);
@@ -174,6 +186,14 @@ public sealed class Store
             All(key).Remove(entity);
             if (IdOf(entity) is { } id) _files.Remove((key, id));
         }
+    }
+
+    /// <summary>Removes the entities of <paramref name="module"/> that name entity <paramref name="id"/> of
+    /// <paramref name="service"/> by their "&lt;service&gt;Id".</summary>
+    public void RemoveNaming(string module, string service, int id)
+    {
+        foreach (var key in _kept.Keys.Where(k => k.StartsWith(module + "/", StringComparison.OrdinalIgnoreCase)).ToList())
+            Remove(key, All(key).Where(e => Shapes.Unwrap(e[service + "Id"]) is JsonValue named && named.ToJsonString() == id.ToString()));
     }
 
     public void KeepFile(string key, int id, KeptFile file) => _files[(key, id)] = file;

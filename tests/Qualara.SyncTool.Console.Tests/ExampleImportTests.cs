@@ -61,16 +61,21 @@ public class ExampleImportTests
     }
 
     [Fact]
-    public void The_product_categories_import_runs_on_the_example_data()
+    public void The_product_categories_import_runs_on_the_example_data_and_again_without_an_update()
     {
-        // The products example's definition, as the categories step, reading categories.csv.
-        File.WriteAllText(Path.Combine(_folder, "categories.csv"), "Item no;Name;Price;Category\nHELM;Helmets;0;\n");
+        // The products example's definition, as the categories step, reading categories.csv, with the store's sales account.
+        File.WriteAllText(Path.Combine(_folder, "categories.csv"), "Item no;Name;Price;Category;Account\nHELM;Helmets;0;;1012\n");
         File.WriteAllText(Path.Combine(_folder, "categories.ssd"), File.ReadAllText(Path.Combine(_folder, "products.ssd"))
-            .Replace("<ActionName>Products</ActionName>", "<ActionName>Product categories</ActionName>").Replace("products.csv", "categories.csv"));
+            .Replace("<ActionName>Products</ActionName>", "<ActionName>Product categories</ActionName>").Replace("products.csv", "categories.csv")
+            .Replace("</DestinationSourceMappings>", "<DestinationSourceMapping><AllowUpdate>true</AllowUpdate><DestinationColumn>SalesAccountNumber</DestinationColumn>"
+                + "<SourceColumn>Account</SourceColumn></DestinationSourceMapping></DestinationSourceMappings>"));
 
+        Run("categories.ssd");
+        var updated = Requests("/updateProductCategory").Count;
         Run("categories.ssd");
 
         Assert.Contains(Requests("/createProductCategory"), line => line.Contains("\"identifier\":\"HELM\"") && line.Contains("\"salesAccountNumber\":1010"));
+        Assert.Equal(updated, Requests("/updateProductCategory").Count);
     }
 
     [Fact]
