@@ -145,24 +145,25 @@ public sealed class Store
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names, else the one that a
     /// shorter form of the name names: less a run of its words but the last ("customerActorId" the "actorId" of the
     /// order's actor, "roleSystemName" the "roleNames" an actor was created with; "eventLogRecordId" of the eventLog
-    /// service, "eventLogId", is its own id), or its first word, a plural ("statesToInclude" the "state").</summary>
+    /// service, "eventLogId", is its own id, as "productIds" of the product service), or its first word, a plural
+    /// ("statesToInclude" the "state").</summary>
     private static JsonNode? Named(JsonObject entity, string name, string service)
     {
         var words = Regex.Split(name, "(?=[A-Z])");
         var forms = Enumerable.Range(1, Math.Max(0, words.Length - 2))
             .SelectMany(left => Enumerable.Range(0, words.Length - left).Reverse().Select(start => string.Concat(words[..start].Concat(words[(start + left)..]))))
             .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Where(form => form.Length > 0).Select(Shapes.Camel);
-        return forms.Select(form => Field(entity, form) ?? (form == service + "Id" ? entity["id"] : null)).FirstOrDefault(field => field is not null);
+        return forms.Select(form => Field(entity, form) ?? (form.TrimEnd('s') == service + "Id" ? entity["id"] : null)).FirstOrDefault(field => field is not null);
     }
 
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name
     /// (or its singular or plural) at the top or deeper, or for a list the longest top-level name that it ends with
-    /// ("purchaseOrderDeliveryStates" names "deliveryState").</summary>
+    /// ("purchaseOrderDeliveryStates" names "deliveryState", "organizationalUnitIds" no entity's own "id").</summary>
     private static JsonNode? Field(JsonObject entity, string name)
     {
         string[] names = [name, name.TrimEnd('s'), name + "s"];
         if (entity.FirstOrDefault(p => names.Contains(p.Key, StringComparer.OrdinalIgnoreCase)).Value is { } top) return top;
-        if (name.EndsWith('s') && entity.Where(p => name.TrimEnd('s').EndsWith(p.Key, StringComparison.OrdinalIgnoreCase) && char.IsUpper(name[name.TrimEnd('s').Length - p.Key.Length]))
+        if (name.EndsWith('s') && entity.Where(p => p.Key != "id" && name.TrimEnd('s').EndsWith(p.Key, StringComparison.OrdinalIgnoreCase) && char.IsUpper(name[name.TrimEnd('s').Length - p.Key.Length]))
                 .OrderByDescending(p => p.Key.Length).FirstOrDefault().Value is { } end) return end;
         return entity.Select(p => p.Value).SelectMany(v => v is JsonArray a ? a.OfType<JsonObject>() : v is JsonObject o ? [o] : [])
             .Select(inner => Field(inner, name)).FirstOrDefault(f => f is not null);

@@ -109,8 +109,20 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Contains("Forventet:", z);
         Assert.Contains("25,00", z);
         Assert.Equal((false, booked.SettlementDate, 4m), (next.HasUnsettled, next.From, next.Model.OpeningCash));
-        // "Genoptag" lists no completed sale as reserved.
-        Assert.Empty(await _provider.GetRequiredService<SalesHistory>().ReservedAsync());
+    }
+
+    [Fact]
+    public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one()
+    {
+        var completed = NewSale();
+        completed.AddPayment(PaymentKind.Cash, 50m, "Kontant", "Cash");
+        completed.Complete();
+        NewSale().CompleteAsReservation();
+        await _device.Sync.SyncNowAsync();
+
+        var reserved = await _provider.GetRequiredService<SalesHistory>().ReservedAsync();
+
+        Assert.Equal(2, Assert.Single(reserved).SaperaId);
     }
 
     [Fact]
