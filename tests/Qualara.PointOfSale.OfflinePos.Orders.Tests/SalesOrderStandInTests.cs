@@ -42,8 +42,8 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
 
         var found = quote ? await _editing.FetchQuoteAsync(id) : await _editing.FetchAsync(id);
         Assert.NotNull(found);
-        Assert.Equal((1001, "Jens Hansen", "Cykel", 1), (found.CustomerId, found.CustomerName, found.Subject, found.TypeId));
         Assert.Null(found.OtherPayerId);
+        Assert.Equal((1001, "Jens Hansen", "Cykel", 1), (found.CustomerId, found.CustomerName, found.Subject, found.TypeId));
         Assert.Equal([(1, 2m), (3, 1m)], found.Lines.Select(it => (it.ProductId, it.Quantity)));
     }
 
