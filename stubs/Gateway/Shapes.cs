@@ -241,8 +241,8 @@ public sealed class Shapes
 
     /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its
     /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
-    /// (no Id), a result's or a page entry's part (the product of a product page entry); another inner entity holds only
-    /// what was kept for it (a product's maker is not the product).</summary>
+    /// (no Id) or a result's part always, an entity when the source holds any of its own fields: not only the id,
+    /// identifier or display name that every entity has (a product is not its maker, a task not its sales order).</summary>
     private JsonNode? Missing(JsonObject source, PropertyInfo property, Type owner, int depth)
     {
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
@@ -255,7 +255,8 @@ public sealed class Shapes
                 : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null : Convert.ToInt64(Enum.GetValues(type).GetValue(0));
         else if (Element(type) is not null) made = new JsonArray();
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
-                 && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result") || owner.Name.EndsWith("PageEntry")))
+                 && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
+                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && Get(source, p.Name) is not null)))
             made = Conform(source, type, depth + 1);
         return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }
