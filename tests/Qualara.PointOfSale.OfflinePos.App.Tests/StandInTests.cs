@@ -13,6 +13,8 @@ using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Shared.Printing;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
+using Qualara.PointOfSale.OfflinePos.App.Tasks;
+using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
 using SettlementState = Qualara.PointOfSale.Web.ServiceClients.SettlementState;
@@ -154,6 +156,17 @@ public sealed class StandInTests : IAsyncLifetime
         var read = await cards.LoadAsync(id);
         Assert.Equal(("55667788", "ny2@example.dk"), (listed.Phone, listed.Email));
         Assert.Equal(("Ny", "Kunde", "55667788", "ny2@example.dk"), (read.FirstName, read.LastName, read.Phone, read.Email));
+    }
+
+    [Fact]
+    public async Task A_task_made_without_a_sales_order_links_to_none()
+    {
+        var id = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>()
+            .CreateTaskAsync(new CreateTaskCommand { TaskTypeId = 1, Title = "Ring til Jens" })).UnwrapValue().Id, "test");
+
+        var task = await _provider.GetRequiredService<TaskBoard>().GetAsync(id);
+
+        Assert.Equal(("Ring til Jens", null), (task!.Title, task.SalesOrderId));
     }
 
     [Fact]
