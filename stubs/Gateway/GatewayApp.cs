@@ -24,6 +24,7 @@ public static class GatewayApp
         ("step", ["register", "mark", "process", "approve", "book", "move"]),
         ("update", ["update", "change", "set"]),
         ("delete", ["delete", "remove"]),
+        ("clear", ["clear"]),
     ];
 
     public static WebApplication Build(string[] args)
@@ -43,6 +44,7 @@ public static class GatewayApp
         }
         var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
         var shapes = new Shapes(PathOf("Clients")) { Referenced = store.Referenced };
+        store.UnitsOf = shapes.UnitsOf;
         var log = new RequestLog(PathOf("RequestLog"));
         var gate = new object();
 
@@ -157,7 +159,7 @@ public static class GatewayApp
                 if (operation.Contains("Unique"))
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
-                if (key == "actors/actor") many = many.Select(Actors.Read).ToList();
+                if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();
@@ -183,6 +185,10 @@ public static class GatewayApp
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];
                 store.Remove(key, one is not null ? [one] : store.All(key).Where(e => ids.Contains(Store.IdOf(e))));
+                break;
+            case "clear" when one is not null:
+                // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
+                store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
                 break;
             default:
                 // An operation that keeps nothing answers from what it was sent.

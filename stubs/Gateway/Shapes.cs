@@ -15,9 +15,22 @@ public sealed class Shapes
     /// YAsync to ".../x/y" (module aside: no service name is used by two modules).</summary>
     private readonly Dictionary<string, Type> _types = new(StringComparer.OrdinalIgnoreCase);
 
+    /// <summary>Per model update (IModelUpdateContract&lt;T&gt;): T's list of per-unit records, those of an
+    /// OrganizationalUnitId and its Item ("overridableProperties" of a ProductCategory).</summary>
+    private readonly Dictionary<string, string> _units = new();
+
     public Shapes(string? clientsRoot)
     {
-        foreach (var assembly in ClientAssemblies(clientsRoot))
+        var assemblies = ClientAssemblies(clientsRoot);
+        foreach (var update in assemblies.SelectMany(TypesOf).Where(t => t.IsClass && t.Name.EndsWith("Update")))
+            try
+            {
+                if (update.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.Name == "IModelUpdateContract`1")?.GetGenericArguments()[0].GetProperties()
+                        .FirstOrDefault(p => Element(p.PropertyType) is { } e && e.GetProperty("OrganizationalUnitId") is not null && e.GetProperty("Item") is not null) is { } units)
+                    _units[update.Name] = Camel(units.Name);
+            }
+            catch (Exception e) when (e is TypeLoadException or FileNotFoundException) { }
+        foreach (var assembly in assemblies)
         foreach (var type in TypesOf(assembly).Where(t => t.IsClass && t.Name.EndsWith("ApiServiceClient")))
         {
             var service = Camel(type.Name[..^"ApiServiceClient".Length]);
@@ -37,6 +50,8 @@ public sealed class Shapes
     public Func<string, int, JsonObject?> Referenced { get; set; } = (_, _) => null;
 
     public Type? Of(string service, string operation) => _types.GetValueOrDefault($"{service}/{operation}");
+
+    public string? UnitsOf(string update) => _units.GetValueOrDefault(update);
 
     /// <summary>The client assemblies already loaded or beside this program, then the newest of each found under
     /// <paramref name="root"/> (their bin folders).</summary>
@@ -190,8 +205,7 @@ public sealed class Shapes
 
     /// <summary>What <paramref name="source"/> keeps of <paramref name="property"/> under a name that differs only in
     /// form: "xSource" for "x", "x": {id} for "xId" and back ("productCategoryId" for "category", the kept category), a name
-    /// that ends with the read one ("calculationLines" for "lines"), an object named in its type's name
-    /// ("actor" for a SalesOrderActorDescriptor).</summary>
+    /// that ends with the read one ("calculationLines" for "lines").</summary>
     private (JsonNode? Kept, int Deeper) Form(JsonObject source, PropertyInfo property, int depth)
     {
         var name = property.Name;
@@ -205,7 +219,6 @@ public sealed class Shapes
                 return Unwrap(value) is JsonValue id && id.TryGetValue<int>(out var n) && depth < 2 && Referenced(type.Name, n) is { } kept
                     ? (kept, 1) : (new JsonObject { ["id"] = Unwrap(value)?.DeepClone() }, 0);
             if (Boundary(key, name)) return (value, 0);
-            if (Unwrap(value) is JsonObject && !IsScalar(type) && type.Name.Contains(char.ToUpperInvariant(key[0]) + key[1..])) return (value, 0);
         }
         return (null, 0);
     }
@@ -223,7 +236,8 @@ public sealed class Shapes
 
     /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its
     /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
-    /// (no Id) or a result's part always, an entity when the source holds any of its fields.</summary>
+    /// (no Id) or a result's part always, an entity when the source holds any of its own fields: not only the id,
+    /// identifier or display name that every entity has (a product is not its maker, a task not its sales order).</summary>
     private JsonNode? Missing(JsonObject source, PropertyInfo property, Type owner, int depth)
     {
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
@@ -236,7 +250,8 @@ public sealed class Shapes
                 : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null : Convert.ToInt64(Enum.GetValues(type).GetValue(0));
         else if (Element(type) is not null) made = new JsonArray();
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
-                 && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result") || type.GetProperties().Any(p => p.Name != "Id" && Get(source, p.Name) is not null)))
+                 && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
+                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && Get(source, p.Name) is not null)))
             made = Conform(source, type, depth + 1);
         return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }

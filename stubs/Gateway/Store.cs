@@ -23,15 +23,24 @@ public sealed class Store
         _lastIds[key] = Math.Max(IdOf(entity)!.Value, _lastIds.GetValueOrDefault(key));
         Merge(entity, sent, items);
         entity["identifier"] ??= IdOf(entity).ToString();
+        // A kept line without an id gets one, so that an update can name it (a phone of an actor handed on).
+        foreach (var line in entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).Where(l => IdOf(l) is null))
+            line["id"] = NextId("line");
         All(key).Add(entity);
         return entity;
     }
 
     private int NextId(string key) => _lastIds[key] = _lastIds.GetValueOrDefault(key) + 1;
 
+    /// <summary>The list of per-unit records (an organizational unit and its "item") of the entity that a model update of
+    /// the kind given changes ("overridableProperties" for a ChangeProductCategoryAccountsUpdate), else null.</summary>
+    public Func<string, string?> UnitsOf { get; set; } = _ => null;
+
     /// <summary>Takes the values of <paramref name="sent"/> into <paramref name="entity"/>; a model update that names a
-    /// line ("itemId") changes that line of the entity's lists, "idsToDelete" removes lines, a "Create…Item"/"Add…Item"
-    /// update adds a line to <paramref name="items"/>, a "Set…<Part>ModelUpdate" keeps its object as the part.</summary>
+    /// line ("itemId", "actorPhoneId" of a …PhoneModelUpdate) changes that line of the entity's lists (a "Remove…" one
+    /// removes it), "idsToDelete" removes lines, a "Create…Item"/"Add…Item" update adds a line to <paramref name="items"/>,
+    /// another "Add<Part>…Update" an entry to the list of its part ("phones"), an update for one organizational unit
+    /// changes that unit's record of the entity's per-unit list, a "Set…<Part>[Data]ModelUpdate" keeps its actor as the part.</summary>
     public void Merge(JsonObject entity, JsonObject sent, string? items = null)
     {
         foreach (var (name, value) in sent)
@@ -41,21 +50,35 @@ public sealed class Store
                 foreach (var update in updates.OfType<JsonObject>())
                 {
                     var kind = (string?)update["modelType"] ?? "";
+                    var part = Regex.Match(kind, @"^[A-Z][a-z]+(\w+?)(Model)?Update$").Groups[1].Value;
                     var lines = entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).ToList();
-                    if (update.FirstOrDefault(p => p.Key.EndsWith("temId")).Value is JsonValue line && lines.FirstOrDefault(l => IdOf(l) == (int)line) is { } target)
-                        Merge(target, update);
+                    if (update.FirstOrDefault(p => p.Key.EndsWith("temId") || part.Length > 0 && p.Key.EndsWith(part + "Id", StringComparison.OrdinalIgnoreCase)).Value is JsonValue line
+                        && lines.FirstOrDefault(l => IdOf(l) == (int)line) is { } target)
+                        if (kind.StartsWith("Remove")) (target.Parent as JsonArray)?.Remove(target);
+                        else Merge(target, update);
                     else if (Shapes.Unwrap(update["idsToDelete"]) is JsonArray gone)
                         foreach (var array in entity.Select(p => p.Value).OfType<JsonArray>())
                             foreach (var old in array.OfType<JsonObject>().Where(l => gone.Any(g => (int?)g == IdOf(l))).ToList()) array.Remove(old);
                     else if (items is not null && (kind.StartsWith("Create") || kind.StartsWith("Add")) && kind.Contains("Item"))
                         AddLine(entity, items, update);
+                    else if (kind.StartsWith("Add") && part.Length > 0)
+                        AddLine(entity, Shapes.Camel(part) + (part.EndsWith('s') ? "es" : "s"), update);
+                    else if (UnitsOf(kind) is { } units && Shapes.Unwrap(update["organizationalUnitId"]) is JsonValue unit)
+                    {
+                        if (entity[units] is not JsonArray records) entity[units] = records = [];
+                        if (records.OfType<JsonObject>().FirstOrDefault(r => r["organizationalUnitId"]?.ToJsonString() == unit.ToJsonString()) is not { } record)
+                            records.Add(record = new JsonObject { ["id"] = NextId("line"), ["organizationalUnitId"] = unit.DeepClone() });
+                        if (record["item"] is not JsonObject item) record["item"] = item = [];
+                        Merge(item, update);
+                    }
                     else
                     {
                         Merge(entity, update);
-                        // "Set…<Part>ModelUpdate" sets the part: its object ("actor" of a …SupplierModelUpdate) is the "supplier".
-                        if (kind.StartsWith("Set") && Regex.Match(kind, "([A-Z][a-z]+)(Model)?Update$").Groups[1].Value is { Length: > 0 } part && Shapes.Get(update, part) is null
-                            && update.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonObject>().FirstOrDefault() is { } whole)
-                            entity[Shapes.Camel(part)] = whole.DeepClone();
+                        // "Set…<Part>[Data]ModelUpdate" sets the part: its "actor" (or "<part>Descriptor") is the "supplier" of a
+                        // …SupplierModelUpdate, the "customer" of a …CustomerDataModelUpdate.
+                        if (kind.StartsWith("Set") && Regex.Match(kind, "([A-Z][a-z]+)(Data)?(Model)?Update$").Groups[1].Value is { Length: > 0 } set && Shapes.Get(update, set) is null
+                            && Shapes.Unwrap(Shapes.Get(update, "actor") ?? Shapes.Get(update, set + "Descriptor")) is JsonObject whole)
+                            entity[Shapes.Camel(set)] = whole.DeepClone();
                     }
                 }
             else
@@ -88,13 +111,15 @@ public sealed class Store
 
     /// <summary>
     /// What a list request finds: the kept entities that hold, under the name of each value the request sends (or its
-    /// singular or plural, at any depth), one of the values sent; an entity without that field is matched on its
-    /// identifier ("barCodes" finds a product by its number). A "searchPattern" is looked for in every text. What no
-    /// kept entity holds (paging, options) and the request's own "modelType" do not filter.
+    /// singular or plural, at any depth, or a shorter form of it: see <see cref="Named"/>), one of the values sent; an
+    /// entity without that field is matched on its identifier ("barCodes" finds a product by its number, as it does a
+    /// product with bar codes of its own). A "searchPattern" is looked for in every text. What no kept entity holds
+    /// (paging, options) and the request's own "modelType" do not filter.
     /// </summary>
     public List<JsonObject> Filter(string key, JsonObject sent)
     {
         var found = All(key).ToList();
+        var service = key[(key.LastIndexOf('/') + 1)..];
         foreach (var (name, raw) in sent)
         {
             var wanted = Shapes.Unwrap(raw) switch
@@ -109,20 +134,36 @@ public sealed class Store
                 found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();
                 continue;
             }
-            if (name is "count" or "offset" or "modelType" || !found.Any(e => Field(e, name) is not null)) continue;
-            found = found.Where(e => Values(Field(e, name) ?? Field(e, "identifier")).Any(wanted.Contains)).ToList();
+            if (name is "count" or "offset" or "modelType" || !found.Any(e => Named(e, name, service) is not null)) continue;
+            // A product page entry keeps the product (its number) under "product".
+            found = found.Where(e => Values(Named(e, name, service) ?? Field(e, "identifier"))
+                .Concat(name == "barCodes" ? Values((e["product"] as JsonObject ?? e)["identifier"]) : []).Any(wanted.Contains)).ToList();
         }
         return found;
     }
 
+    /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names, else the one that a
+    /// shorter form of the name names: less a run of its words but the last ("customerActorId" the "actorId" of the
+    /// order's actor, "roleSystemName" the "roleNames" an actor was created with; "eventLogRecordId" of the eventLog
+    /// service, "eventLogId", is its own id, as "productIds" of the product service), or its first word, a plural
+    /// ("statesToInclude" the "state").</summary>
+    private static JsonNode? Named(JsonObject entity, string name, string service)
+    {
+        var words = Regex.Split(name, "(?=[A-Z])");
+        var forms = Enumerable.Range(1, Math.Max(0, words.Length - 2))
+            .SelectMany(left => Enumerable.Range(0, words.Length - left).Reverse().Select(start => string.Concat(words[..start].Concat(words[(start + left)..]))))
+            .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Where(form => form.Length > 0).Select(Shapes.Camel);
+        return forms.Select(form => Field(entity, form) ?? (form.TrimEnd('s') == service + "Id" ? entity["id"] : null)).FirstOrDefault(field => field is not null);
+    }
+
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name
     /// (or its singular or plural) at the top or deeper, or for a list the longest top-level name that it ends with
-    /// ("purchaseOrderDeliveryStates" names "deliveryState").</summary>
+    /// ("purchaseOrderDeliveryStates" names "deliveryState", "organizationalUnitIds" no entity's own "id").</summary>
     private static JsonNode? Field(JsonObject entity, string name)
     {
         string[] names = [name, name.TrimEnd('s'), name + "s"];
         if (entity.FirstOrDefault(p => names.Contains(p.Key, StringComparer.OrdinalIgnoreCase)).Value is { } top) return top;
-        if (name.EndsWith('s') && entity.Where(p => name.TrimEnd('s').EndsWith(p.Key, StringComparison.OrdinalIgnoreCase) && char.IsUpper(name[name.TrimEnd('s').Length - p.Key.Length]))
+        if (name.EndsWith('s') && entity.Where(p => p.Key != "id" && name.TrimEnd('s').EndsWith(p.Key, StringComparison.OrdinalIgnoreCase) && char.IsUpper(name[name.TrimEnd('s').Length - p.Key.Length]))
                 .OrderByDescending(p => p.Key.Length).FirstOrDefault().Value is { } end) return end;
         return entity.Select(p => p.Value).SelectMany(v => v is JsonArray a ? a.OfType<JsonObject>() : v is JsonObject o ? [o] : [])
             .Select(inner => Field(inner, name)).FirstOrDefault(f => f is not null);
@@ -146,6 +187,14 @@ public sealed class Store
             All(key).Remove(entity);
             if (IdOf(entity) is { } id) _files.Remove((key, id));
         }
+    }
+
+    /// <summary>Removes the entities of <paramref name="module"/> that name entity <paramref name="id"/> of
+    /// <paramref name="service"/> by their "&lt;service&gt;Id".</summary>
+    public void RemoveNaming(string module, string service, int id)
+    {
+        foreach (var key in _kept.Keys.Where(k => k.StartsWith(module + "/", StringComparison.OrdinalIgnoreCase)).ToList())
+            Remove(key, All(key).Where(e => Shapes.Unwrap(e[service + "Id"]) is JsonValue named && named.ToJsonString() == id.ToString()));
     }
 
     public void KeepFile(string key, int id, KeptFile file) => _files[(key, id)] = file;

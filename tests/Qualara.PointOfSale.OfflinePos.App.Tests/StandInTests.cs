@@ -9,9 +9,12 @@ using Qualara.PointOfSale.OfflinePos.App.Receipts;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.App.SelfService;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Shared.Printing;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
+using Qualara.PointOfSale.OfflinePos.App.Tasks;
+using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
 using SettlementState = Qualara.PointOfSale.Web.ServiceClients.SettlementState;
@@ -111,6 +114,20 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one()
+    {
+        var completed = NewSale();
+        completed.AddPayment(PaymentKind.Cash, 50m, "Kontant", "Cash");
+        completed.Complete();
+        NewSale().CompleteAsReservation();
+        await _device.Sync.SyncNowAsync();
+
+        var reserved = await _provider.GetRequiredService<SalesHistory>().ReservedAsync();
+
+        Assert.Equal(2, Assert.Single(reserved).SaperaId);
+    }
+
+    [Fact]
     public async Task A_customer_created_on_the_register_opens_from_qualara_once_synced()
     {
         var customers = _provider.GetRequiredService<CustomerDirectory>();
@@ -122,6 +139,45 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Null(synced.LocalId);
         Assert.Equal(("Ny", "Kunde", "11223344", "ny@example.dk"), (card.FirstName, card.LastName, card.Phone, card.Email));
+        Assert.Contains(await _provider.GetRequiredService<Customers>().ListAsync(""), it => it.Id == synced.Id && it.Phone == "11223344");
+    }
+
+    [Fact]
+    public async Task A_customer_created_in_the_back_office_is_listed_edited_and_read_back_with_its_phone_and_email()
+    {
+        var customers = _provider.GetRequiredService<Customers>();
+        var cards = _provider.GetRequiredService<CustomerCards>();
+        var id = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", "ny@example.dk", null, null))).Id!.Value;
+        var card = await cards.LoadAsync(id);
+
+        await cards.SaveAsync(card, card with { Phone = "55667788", Email = "ny2@example.dk" });
+
+        var listed = (await customers.ListAsync("")).Single(it => it.Id == id);
+        var read = await cards.LoadAsync(id);
+        Assert.Equal(("55667788", "ny2@example.dk"), (listed.Phone, listed.Email));
+        Assert.Equal(("Ny", "Kunde", "55667788", "ny2@example.dk"), (read.FirstName, read.LastName, read.Phone, read.Email));
+    }
+
+    [Fact]
+    public async Task A_task_made_without_a_sales_order_links_to_none()
+    {
+        var id = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>()
+            .CreateTaskAsync(new CreateTaskCommand { TaskTypeId = 1, Title = "Ring til Jens" })).UnwrapValue().Id, "test");
+
+        var task = await _provider.GetRequiredService<TaskBoard>().GetAsync(id);
+
+        Assert.Equal(("Ring til Jens", null), (task!.Title, task.SalesOrderId));
+    }
+
+    [Fact]
+    public async Task A_customers_sales_orders_are_their_own()
+    {
+        var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" };
+        await _device.OrderEditing.CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]));
+        var orders = _provider.GetRequiredService<SalesOrders>();
+
+        Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 }));
+        Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 2001 }));
     }
 
     [Fact]

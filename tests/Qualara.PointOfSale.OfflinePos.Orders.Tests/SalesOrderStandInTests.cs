@@ -42,6 +42,7 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
 
         var found = quote ? await _editing.FetchQuoteAsync(id) : await _editing.FetchAsync(id);
         Assert.NotNull(found);
+        Assert.Null(found.OtherPayerId);
         Assert.Equal((1001, "Jens Hansen", "Cykel", 1), (found.CustomerId, found.CustomerName, found.Subject, found.TypeId));
         Assert.Equal([(1, "Kaffe, stor", 2m), (3, "Kanelsnegl", 1m)], found.Lines.Select(it => (it.ProductId, it.Name, it.Quantity)));
         // An order's added lines take their product's current price; a quote's lines come with the price the register sends.
