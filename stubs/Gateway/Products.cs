@@ -4,7 +4,8 @@
 //   ("inventory/salesPriceType") with the amount that the product keeps for it ("salesPrices": salesPriceTypeId and
 //   salesPrice.amount, as a product page entry holds them), the product's current type ("currentSalesPrice.preferences")
 //   else the first current, at the unit asked;
-// - inventory/salesPrice/setProductSalesPrices: keeps each amount sent as the product's price of that type;
+// - inventory/salesPrice/setProductSalesPrices and a product's ChangeProductSalesPricesUpdate: keep each amount sent as
+//   the product's price of that type, and its current type's amount as its current sales price;
 // - inventory/stockSummary/getProductAvailabilityOverview: the product's available count per unit, where it keeps one
 //   ("organizationalUnitProperties": organizationalUnitId, availability.availableCount).
 // A product added to a sales order costs its current price (Price).
@@ -24,13 +25,7 @@ public static class Products
         if (operation == "setProductSalesPrices")
         {
             if (product is null) throw new RefusedException(5, $"inventory/product keeps no {id}"); // ErrorCode.NotExists
-            foreach (var price in (Shapes.Unwrap(Shapes.Get(sent, "setSalesPriceModels")) as JsonArray ?? []).OfType<JsonObject>())
-            {
-                var prices = product["salesPrices"] as JsonArray ?? (JsonArray)(product["salesPrices"] = new JsonArray());
-                prices.Remove(prices.OfType<JsonObject>().FirstOrDefault(p => Number(p["salesPriceTypeId"]) == Number(price["salesPriceTypeId"])));
-                prices.Add(new JsonObject { ["salesPriceTypeId"] = price["salesPriceTypeId"]?.DeepClone(), ["salesPrice"] = new JsonObject
-                    { ["salesPriceTypeId"] = price["salesPriceTypeId"]?.DeepClone(), ["amount"] = Shapes.Unwrap(price["amount"])?.DeepClone() } });
-            }
+            Keep(store, product, sent);
             return null;
         }
         var model = product is null ? null : operation == "getProductSalesPricesModel"
@@ -47,6 +42,22 @@ public static class Products
                     { ["productId"] = id, ["organizationalUnitId"] = unit["organizationalUnitId"]?.DeepClone(), ["available"] = unit["availability"]?["availableCount"]?.DeepClone() }).ToArray()),
             };
         return shapes.Answer(shapes.Of(service, operation), model, null);
+    }
+
+    /// <summary>Keeps each amount of <paramref name="sent"/>'s "setSalesPriceModels" as the product's price of that type, and
+    /// the amount of its current type (the one sent, else the one it had) as its current sales price.</summary>
+    public static void Keep(Store store, JsonObject product, JsonObject sent)
+    {
+        foreach (var price in (Shapes.Unwrap(Shapes.Get(sent, "setSalesPriceModels")) as JsonArray ?? []).OfType<JsonObject>())
+        {
+            var prices = product["salesPrices"] as JsonArray ?? (JsonArray)(product["salesPrices"] = new JsonArray());
+            prices.Remove(prices.OfType<JsonObject>().FirstOrDefault(p => Number(p["salesPriceTypeId"]) == Number(price["salesPriceTypeId"])));
+            prices.Add(new JsonObject { ["salesPriceTypeId"] = price["salesPriceTypeId"]?.DeepClone(), ["salesPrice"] = new JsonObject
+                { ["salesPriceTypeId"] = price["salesPriceTypeId"]?.DeepClone(), ["amount"] = Shapes.Unwrap(price["amount"])?.DeepClone() } });
+        }
+        var type = Number(Shapes.Get(sent, "currentSalesPriceTypeId")) ?? CurrentType(store, product);
+        product["currentSalesPrice"] = new JsonObject { ["code"] = 1, ["isSuccess"] = true, ["salesPrice"] = Amount(product, type)?.DeepClone(), // Success
+            ["preferences"] = new JsonObject { ["currentSalesPriceTypeId"] = type, ["currentOrdinalSalesPriceTypeId"] = type } };
     }
 
     /// <summary>The product's amount of its current sales price type, if it keeps one.</summary>

@@ -71,6 +71,8 @@ public sealed class Store
                         if (record["item"] is not JsonObject item) record["item"] = item = [];
                         Merge(item, update);
                     }
+                    else if (kind == "ChangeProductSalesPricesUpdate" && update["changeSet"] is JsonObject prices)
+                        Products.Keep(this, entity, prices);
                     else
                     {
                         Merge(entity, update);

@@ -31,7 +31,7 @@ public class ExampleImportTests
     [Fact]
     public void The_products_example_imported_twice_updates_what_the_first_run_created()
     {
-        // The second run renames B-100 and changes its price; A-1, which the data keeps with a bar code of its own, is found.
+        // The second run renames B-100 and changes its price, leaves B-200's as it kept it; A-1, which the data keeps with a bar code of its own, is found.
         var csv = Path.Combine(_folder, "products.csv");
         File.AppendAllText(csv, "A-1;City bike;1999.5;BIKES\n");
         Run("products.ssd");
@@ -44,6 +44,7 @@ public class ExampleImportTests
         Assert.DoesNotContain(Requests("/createProduct"), line => line.Contains("\"A-1\""));
         Assert.Contains(Requests("/updateProduct"), line => line.Contains("\"displayName\":{\"value\":\"Touring bike XL\"}"));
         Assert.Contains(Requests("/updateProduct"), line => line.Contains("\"amount\":8499"));
+        Assert.DoesNotContain(Requests("/updateProduct"), line => line.Contains("\"amount\":2499.5")); // B-200 unchanged
     }
 
     [Fact]
