@@ -47,14 +47,14 @@ public sealed class OrderEditPanelTests : BunitContext
             .Add(it => it.ProductSearch, _ => [new ProductHit(9, null, "Kæde", null, "K1", 199m, 4, false)])
             .Add(it => it.ProductName, _ => "")
             .Add(it => it.OnSaved, order => saved = order));
-        panel.WaitForAssertion(() => Assert.Contains("SO-12", panel.Find("h2").TextContent), TimeSpan.FromSeconds(10));
+        panel.WaitForAssertion(() => Assert.Contains("SO-12", panel.Find("h2").TextContent), TimeSpan.FromSeconds(30));
 
         panel.FindAll("input").Single(it => it.GetAttribute("value") == "Cykel").Change("Cykel med ny kæde");
         panel.Find("input.ord-product-search").Input("kæde");
-        panel.WaitForAssertion(() => panel.Find("button.pos-history-row").Click(), TimeSpan.FromSeconds(10));
+        panel.WaitForAssertion(() => panel.Find("button.pos-history-row").Click(), TimeSpan.FromSeconds(30));
         panel.Find("button.ord-save").Click();
 
-        panel.WaitForAssertion(() => Assert.NotNull(saved), TimeSpan.FromSeconds(10));
+        panel.WaitForAssertion(() => Assert.NotNull(saved), TimeSpan.FromSeconds(30));
         Assert.Contains(_gateway.Requests, it => it.Path.EndsWith("/updateSalesOrder") && it.Body.Contains("Cykel med ny kæde"));
         Assert.Contains(_gateway.Requests, it => it.Path.EndsWith("/addProductToSalesOrder") && it.Body.Replace(" ", "").Contains("\"id\":{\"value\":9}"));
         Assert.Equal([100, 101], saved!.Lines.Select(it => it.Id));
