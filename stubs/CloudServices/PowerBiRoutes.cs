@@ -105,7 +105,7 @@ internal static class PowerBiRoutes
                             return NotFound($"Export {exportId}");
                         var pages = asked["powerBIReportConfiguration"]?["pages"]?.AsArray().Select(it => it!["pageName"]!.ToString()) ?? [];
                         if (asked["format"]!.ToString() == "PDF")
-                            return Results.File(Pdf([report["name"]!.ToString(), "", $"Pages: {string.Join(", ", pages)}"]), "application/pdf");
+                            return Results.File(Pdf.Page([report["name"]!.ToString(), "", $"Pages: {string.Join(", ", pages)}"]), "application/pdf");
                         return Results.Text($"{report["name"]} ({asked["format"]}): pages {string.Join(", ", pages)}\n", "application/octet-stream");
                 }
             }
@@ -130,20 +130,5 @@ internal static class PowerBiRoutes
             List(group, "imports").Add(import);
             return import;
         }
-    }
-
-    /// <summary>One A4 page of Helvetica text lines, made as stubs/Gateway/Reports.cs makes its PDFs.</summary>
-    private static byte[] Pdf(IEnumerable<string> lines)
-    {
-        var text = string.Concat(lines.Select((line, i) => $"BT /F1 {(i == 0 ? 16 : 10)} Tf 50 {790 - 18 * i} Td ({line.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")}) Tj ET\n"));
-        string[] objects = ["<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-            "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
-            "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>", $"<< /Length {text.Length} >>\nstream\n{text}endstream"];
-        var pdf = new StringBuilder("%PDF-1.4\n");
-        var offsets = objects.Select((body, i) => { var at = pdf.Length; pdf.Append($"{i + 1} 0 obj\n{body}\nendobj\n"); return at; }).ToList();
-        var xref = pdf.Length;
-        pdf.Append($"xref\n0 {objects.Length + 1}\n0000000000 65535 f \n{string.Concat(offsets.Select(it => $"{it:D10} 00000 n \n"))}");
-        pdf.Append($"trailer\n<< /Size {objects.Length + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
-        return Encoding.Latin1.GetBytes(pdf.ToString()); // one byte a character, so the offsets count bytes
     }
 }
