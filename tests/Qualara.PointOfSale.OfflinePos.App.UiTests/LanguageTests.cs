@@ -8,7 +8,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 public sealed class LanguageTests : PosUi
 {
     [Fact]
-    public void With_English_chosen_the_register_its_keys_page_and_the_setup_page_read_in_English()
+    public void With_English_chosen_the_register_its_keys_page_the_setup_page_and_the_message_dialog_read_in_English()
     {
         Services.GetRequiredService<Texts>().Language = Texts.English;
 
@@ -20,5 +20,6 @@ public sealed class LanguageTests : PosUi
         Click(screen, "button.pos-settings-tile", "Keys");
         Assert.Contains(screen.FindAll("select[data-fkey=F1] option"), it => it.TextContent == "Park");
         Assert.Equal("Set up the tablet", Render<DeviceSetup>().Find("h2").TextContent);
+        Assert.Equal("Email subject", Render<MessageDialog>(it => it.Add(dialog => dialog.Name, "Jens")).Find("label.pos-label").TextContent);
     }
 }
