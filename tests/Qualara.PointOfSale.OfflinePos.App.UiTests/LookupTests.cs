@@ -1,8 +1,9 @@
 using Qualara.PointOfSale.OfflinePos.App.Components;
+using Qualara.PointOfSale.OfflinePos.Store;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 
-/// <summary>Looking up a product at the register and a customer for the sale.</summary>
+/// <summary>Looking up a product at the register, a customer for the sale and a gift card to pay with.</summary>
 public sealed class LookupTests : PosUi
 {
     [Fact]
@@ -29,5 +30,19 @@ public sealed class LookupTests : PosUi
         Click(screen, "button.pos-add-customer");
 
         screen.WaitForAssertion(() => Assert.Contains("Jens Hansen", screen.Find(".pos-customer-row").TextContent));
+    }
+
+    [Fact]
+    public void A_gift_card_typed_in_is_looked_up_by_one_press_on_Find()
+    {
+        var dialog = Render<VoucherDialog>(it => it.Add(p => p.Kind, VoucherKind.GiftCard)
+            .Add(p => p.Option, new PaymentOption("GiftCard", "Gavekort", Accounting.Web.ServiceClients.PaymentOptionType.GiftCard, 3, false))
+            .Add(p => p.StoreOu, 1));
+
+        dialog.Find("form input").Input("1001");
+        Assert.False(dialog.Find("form button[type=submit]").HasAttribute("disabled"));
+        dialog.Find("form").Submit();
+
+        dialog.WaitForAssertion(() => Assert.Contains("500", dialog.Find(".pos-voucher .pos-total").TextContent));
     }
 }

@@ -50,7 +50,7 @@ public class VoucherDialog : ComponentBase
 		builder.AddAttribute(18, "autocomplete", "off");
 		builder.AddAttribute(19, "autofocus");
 		builder.AddAttribute(20, "value", BindConverter.FormatValue(_input));
-		builder.AddAttribute(21, "onchange", EventCallback.Factory.CreateBinder(this, value => _input = value, _input));
+		builder.AddAttribute(21, "oninput", EventCallback.Factory.CreateBinder(this, value => _input = value, _input));
 		builder.SetUpdatesAttributeName("value");
 		builder.CloseElement();
 		builder.CloseElement();
