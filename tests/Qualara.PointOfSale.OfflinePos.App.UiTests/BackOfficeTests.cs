@@ -93,6 +93,25 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_supplier_saved_in_its_edit_card_shows_the_new_name_on_its_card()
+    {
+        var name = "Cykelgrossisten";
+        Gateway.Answer("/api/actors/actor/getActorsPage", () => $$$"""{"entries":[{"id":8,"organizationFieldset":{"organizationName":"{{{name}}}"}}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/actors/actor/getActor", () => $$$"""{"resultCode":0,"value":{"id":8,"organizationFieldset":{"organizationName":"{{{name}}}"} } }""");
+        Gateway.Answer("/api/actors/actor/updateActor", () => { name = "Cykelgrossisten Nord"; return "{}"; });
+        Gateway.Answer("/api/financial/purchaseInvoice/getPurchaseInvoicesPage", """{"entries":[],"overallEntryCount":0}""");
+        var page = Render<SuppliersPage>();
+
+        Click(page, ".pos-supplier-row");
+        Click(page, "button.supplier-edit");
+        page.WaitForAssertion(() => page.Find("input.supplier-name").Input("Cykelgrossisten Nord"));
+        Click(page, "button.supplier-save");
+
+        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".supplier-page")));
+        Assert.Equal("Cykelgrossisten Nord", page.Find(".pos-product-card .pos-order-customer").TextContent);
+    }
+
+    [Fact]
     public void My_open_tasks_are_listed()
     {
         Gateway.Answer("/api/scheduling/taskType/getTaskTypes", "[]");

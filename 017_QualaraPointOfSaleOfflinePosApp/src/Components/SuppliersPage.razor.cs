@@ -244,13 +244,17 @@ public class SuppliersPage : ComponentBase
             )
           );
           // After a save in the edit card the list is reloaded so changed names or balances show
-          // up.
+          // up, and the open card shows the reloaded row, as after a settlement.
           __builder.AddComponentParameter(
             6,
             "OnSaved",
             EventCallback.Factory.Create(
               this,
-              LoadAsync
+              async () =>
+              {
+                await LoadAsync();
+                _open = _grid?.Listed?.FirstOrDefault(it => it.Id == _open?.Id) ?? _open;
+              }
             )
           );
           __builder.AddComponentParameter(
