@@ -64,12 +64,7 @@ public class ExampleImportTests
     [Fact]
     public void The_product_categories_import_runs_on_the_example_data_and_again_without_an_update()
     {
-        // The products example's definition, as the categories step, reading categories.csv, with the store's sales account.
-        File.WriteAllText(Path.Combine(_folder, "categories.csv"), "Item no;Name;Price;Category;Account\nHELM;Helmets;0;;1012\n");
-        File.WriteAllText(Path.Combine(_folder, "categories.ssd"), File.ReadAllText(Path.Combine(_folder, "products.ssd"))
-            .Replace("<ActionName>Products</ActionName>", "<ActionName>Product categories</ActionName>").Replace("products.csv", "categories.csv")
-            .Replace("</DestinationSourceMappings>", "<DestinationSourceMapping><AllowUpdate>true</AllowUpdate><DestinationColumn>SalesAccountNumber</DestinationColumn>"
-                + "<SourceColumn>Account</SourceColumn></DestinationSourceMapping></DestinationSourceMappings>"));
+        Categories("HELM;Helmets;0;;1012\n");
 
         Run("categories.ssd");
         var updated = Requests("/updateProductCategory").Count;
@@ -77,6 +72,27 @@ public class ExampleImportTests
 
         Assert.Contains(Requests("/createProductCategory"), line => line.Contains("\"identifier\":\"HELM\"") && line.Contains("\"salesAccountNumber\":1010"));
         Assert.Equal(updated, Requests("/updateProductCategory").Count);
+    }
+
+    [Fact]
+    public void A_category_row_with_an_empty_code_is_skipped_and_the_other_rows_are_imported()
+    {
+        Categories("GLOV;Gloves;0;;1012\n;No code;0;;1012\nLOCK;Locks;0;;1012\n");
+
+        Run("categories.ssd");
+
+        Assert.Contains(Requests("/createProductCategory"), line => line.Contains("\"identifier\":\"GLOV\""));
+        Assert.Contains(Requests("/createProductCategory"), line => line.Contains("\"identifier\":\"LOCK\""));
+    }
+
+    /// <summary>The products example's definition, as the categories step, reading these rows as categories.csv, with the store's sales account.</summary>
+    private void Categories(string rows)
+    {
+        File.WriteAllText(Path.Combine(_folder, "categories.csv"), "Item no;Name;Price;Category;Account\n" + rows);
+        File.WriteAllText(Path.Combine(_folder, "categories.ssd"), File.ReadAllText(Path.Combine(_folder, "products.ssd"))
+            .Replace("<ActionName>Products</ActionName>", "<ActionName>Product categories</ActionName>").Replace("products.csv", "categories.csv")
+            .Replace("</DestinationSourceMappings>", "<DestinationSourceMapping><AllowUpdate>true</AllowUpdate><DestinationColumn>SalesAccountNumber</DestinationColumn>"
+                + "<SourceColumn>Account</SourceColumn></DestinationSourceMapping></DestinationSourceMappings>"));
     }
 
     [Fact]

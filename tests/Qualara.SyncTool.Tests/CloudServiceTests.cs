@@ -236,6 +236,14 @@ public class CloudServiceTests
         Assert.EndsWith("_invoice-4711.csv", Assert.Single(Directory.GetFiles(local)));
     }
 
+    [Fact]
+    public void TheMailDownloadIsListedUnderItsEnglishName()
+    {
+        var (_, action) = Step<MailAttachmentDownloadAction>();
+
+        Assert.Equal("Mail attachment download", action.LocalizedActionName);
+    }
+
     /// <summary>
     /// An IMAP mailbox for one connection, holding one mail (UID 1) with invoice-4711.csv attached. As IMAP servers do,
     /// it answers a search for "UID n:*" with the newest mail whatever n, so every search finds UID 1.

@@ -6,13 +6,16 @@ using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.SyncTool.Actions.DiscountsImportAction;
+using Qualara.SyncTool.Ai;
+using Qualara.SyncTool.Common;
 using Xunit;
 
 namespace Qualara.SyncTool.Tests;
 
 /// <summary>
 /// The discounts import, run as a step: a new discount is created under the display name its row maps, and the
-/// changed period of a kept discount reaches its update.
+/// changed period of a kept discount reaches its update; the import assistant's dry run of it counts the kept
+/// discounts it would change.
 /// </summary>
 public class DiscountImportTests
 {
@@ -44,8 +47,31 @@ public class DiscountImportTests
         Assert.Null(update.DisplayName); // unchanged
     }
 
+    [Fact]
+    public void TheAssistantsDryRunCountsTheKeptDiscountsItWouldChange()
+    {
+        Discount Kept(int id, string name) => new() { Id = id, SystemName = name.ToUpper() + "5", DisplayName = name, Kind = DiscountKind.PercentOrFixedAmount,
+            Amount = new PercentOrFixed { Kind = AmountKind.Percent, Value = 5 } };
+        var (controller, _) = Step("SUMMER5;Summer sale;5;PercentOrFixedAmount;;\nWINTER5;Winter sale;5;PercentOrFixedAmount;;\n", [Kept(71, "Summer"), Kept(72, "Winter")]);
+
+        var result = new ImportAssistantTools(controller).DryRun(full: true);
+
+        Assert.Equal(2, result.Existing!.OursChanged + result.Existing.SaperaOwnChanged);
+    }
+
     /// <summary>Imports <paramref name="rows"/> (after a header) against a gateway keeping <paramref name="kept"/>.</summary>
     private static (List<(string Path, string Body)> Calls, IJsonService Json) Run(string rows, List<Discount> kept)
+    {
+        var (controller, json) = Step(rows, kept);
+        controller.Model.OnlyCompare = false;
+        controller.Model.SelectedAction.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        return (SyncToolHost.Gateway.Calls.ToList(), json);
+    }
+
+    /// <summary>The discounts step over <paramref name="rows"/> (after a header), against a gateway keeping <paramref name="kept"/>.</summary>
+    private static (ModelController Controller, IJsonService Json) Step(string rows, List<Discount> kept)
     {
         var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-discounts").FullName, "discounts.csv");
         File.WriteAllText(file, "Code;Name;Pct;Kind;From;To\n" + rows);
@@ -79,10 +105,6 @@ public class DiscountImportTests
         {
             step.Parameters.Add(parameter);
         }
-        controller.Model.OnlyCompare = false;
-        action.Process(CancellationToken.None);
-
-        Assert.Empty(controller.Model.Errors);
-        return (gateway.Calls.ToList(), json);
+        return (controller, json);
     }
 }

@@ -82,7 +82,7 @@ public static class ComparisonFileReader
     {
         var rows = Rows(compareFile).ToList();
         var ours = CreatedEarlier(processFiles, ActionOf(Path.GetFileName(compareFile)) ?? "", int.MaxValue).ToHashSet(StringComparer.OrdinalIgnoreCase);
-        var changed = rows.Where(it => it.GetValueOrDefault("Status") == "Modified").ToList();
+        var changed = rows.Where(it => string.Equals(it.GetValueOrDefault("Status"), "Modified", StringComparison.OrdinalIgnoreCase)).ToList();
         var saperaOwn = changed.Where(it => !ours.Contains(it["Identifier"])).ToList();
         var emptyName = rows.Where(it => (it.ContainsKey("DisplayName") || it.ContainsKey("Name"))
             && string.IsNullOrWhiteSpace(it.GetValueOrDefault("DisplayName")) && string.IsNullOrWhiteSpace(it.GetValueOrDefault("Name"))).ToList();

@@ -221,7 +221,7 @@ namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
 
         protected override string GetSourceIdentifier(ExternalCategory src)
         {
-            return src.Identifier.ToUpper();
+            return src.Identifier?.ToUpper();
         }
 
         /// <summary>
