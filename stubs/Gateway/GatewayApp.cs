@@ -134,6 +134,17 @@ public static class GatewayApp
                     added[^1]!["price"] = Products.Price(store, product)?.DeepClone();
                 }
                 break;
+            // "<service>Sources" (an appendix's stock draft entries) are kept each as an entity of the service, with the
+            // ids its other source names (the appendix's stockDraftId); the answer refers to each.
+            case "create" when Shapes.Get(sent, service + "Sources") is JsonArray sources:
+                var head = sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonObject>().FirstOrDefault() ?? [];
+                one = new JsonObject { ["references"] = new JsonArray(sources.OfType<JsonObject>().Select(source =>
+                {
+                    var entry = store.Keep(key, source);
+                    foreach (var (name, value) in head.Where(p => p.Key.EndsWith("Id"))) entry[name] ??= Shapes.Unwrap(value)?.DeepClone();
+                    return (JsonNode)new JsonObject { ["id"] = Store.IdOf(entry) };
+                }).ToArray()) };
+                break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;

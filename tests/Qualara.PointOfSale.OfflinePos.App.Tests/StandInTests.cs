@@ -191,6 +191,28 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Goods_laid_in_a_stock_draft_are_its_lines_with_their_products()
+    {
+        var drafts = _provider.GetRequiredService<StockDrafts>();
+        await drafts.AddAsync(1, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
+
+        var lines = await drafts.LinesAsync(1);
+
+        Assert.Equal([("Kaffe, stor", 2m), ("Te", 5m)], lines.Select(it => (it.Name, it.Count)).OrderBy(it => it.Name));
+    }
+
+    [Fact]
+    public async Task A_created_stock_transfer_draft_is_listed()
+    {
+        var transfers = _provider.GetRequiredService<StockTransfers>();
+
+        var id = await transfers.CreateDraftAsync("Til Lager Nord");
+
+        var listed = Assert.Single(await transfers.DraftsAsync());
+        Assert.Equal((id, "Til Lager Nord"), (listed.Id, listed.Name));
+    }
+
+    [Fact]
     public async Task A_task_created_with_a_time_shows_in_the_calendar_of_its_day()
     {
         var calendar = _provider.GetRequiredService<TaskCalendar>();
