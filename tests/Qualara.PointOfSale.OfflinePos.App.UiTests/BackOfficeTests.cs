@@ -6,8 +6,9 @@ namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 public sealed class BackOfficeTests : PosUi
 {
     [Fact]
-    public void The_stock_transfer_drafts_of_this_store_are_listed()
+    public void The_stock_transfer_drafts_of_this_store_are_listed_and_one_opens_at_the_sales_price()
     {
+        Gateway.Answer("/api/inventory/stockTransferApi/getStockTransferEntryPage", """{"entries":[]}""");
         Gateway.Answer("/api/inventory/stockTransferDraft/getAllStockTransferDrafts", """
             [{"draft":{"id":4,"displayName":"Til Lager Nord","sourceOrganizationalUnitId":1},"draftEntriesCount":3},
              {"draft":{"id":5,"displayName":"Fra en anden butik","sourceOrganizationalUnitId":9},"draftEntriesCount":1}]
@@ -17,6 +18,8 @@ public sealed class BackOfficeTests : PosUi
 
         page.WaitForAssertion(() => Assert.Contains("Til Lager Nord · 3 linjer", page.Find(".transfers-chips").TextContent));
         Assert.DoesNotContain("Fra en anden butik", page.Markup);
+        page.Find(".transfers-draft").Click();
+        page.WaitForAssertion(() => Assert.Contains("Pris: Salgspris (fra min store)", page.Markup));
     }
 
     [Fact]

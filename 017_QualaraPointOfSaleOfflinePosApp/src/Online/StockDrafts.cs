@@ -35,7 +35,7 @@ public sealed class StockDrafts
     /// <summary>What each kind of stock draft is called.</summary>
     private static readonly Dictionary<StockDraftKind, string> KindNames = new()
     {
-        [StockDraftKind.Delivery]              = Texts.K("Optælling"),
+        [StockDraftKind.Settlement]              = Texts.K("Optælling"),
         [StockDraftKind.Delivery]              = Texts.K("Tilgang"),
         [StockDraftKind.InternalTransfer]   = Texts.K("Intern overførsel"),
         [StockDraftKind.Fraud]               = Texts.K("Svind"),

@@ -15,7 +15,7 @@ public sealed class StockTransfers(RegisterAccess access)
 
     public static IReadOnlyList<(StockTransferEntrySalesPriceKind Kind, string Name)> PriceKinds => new[]
     {
-        (StockTransferEntrySalesPriceKind.DefaultCostPrice, Texts.L("Salgspris (fra min store)")),
+        (StockTransferEntrySalesPriceKind.SalesPrice, Texts.L("Salgspris (fra min store)")),
         (StockTransferEntrySalesPriceKind.SalesPriceMinus25Percents, Texts.L("Salgspris −25 %")),
         (StockTransferEntrySalesPriceKind.DefaultCostPrice, Texts.L("Standardkostpris")),
         (StockTransferEntrySalesPriceKind.CostPrice, Texts.L("Kostpris")),
