@@ -410,6 +410,7 @@ public class SupplierCardPage : ComponentBase
 		builder.AddAttribute(4, "class", inputClass);
 		builder.AddAttribute(5, "value", value);
 		builder.AddAttribute(6, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => Change(it => set(it, Text(e)))));
+		builder.SetUpdatesAttributeName("value");
 		if (inputMode is not null)
 		{
 			builder.AddAttribute(7, "inputmode", inputMode);
