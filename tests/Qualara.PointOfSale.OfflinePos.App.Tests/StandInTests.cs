@@ -181,6 +181,16 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_order_whose_lines_exceed_its_maximum_total_warns_of_it()
+    {
+        var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", MaxTotal = 100m,
+            Lines = [new OrderLineEdit { ProductId = 1, Name = "Kaffe, stor", Quantity = 1 }, new OrderLineEdit { ProductId = 3, Name = "Kanelsnegl", Quantity = 3 }] };
+        var id = (await _device.OrderEditing.CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]))).Id;
+
+        Assert.Contains(await _provider.GetRequiredService<SalesOrders>().WarningsAsync(id), it => it.StartsWith("Ordrens maksbeløb"));
+    }
+
+    [Fact]
     public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price()
     {
         var cards = _provider.GetRequiredService<ProductCards>();
