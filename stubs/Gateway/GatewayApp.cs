@@ -21,7 +21,7 @@ public static class GatewayApp
     [
         ("create", ["create", "add"]),
         ("get", ["get", "find", "lookup", "search", "list", "count", "check", "exists", "is"]),
-        ("step", ["register", "mark", "process", "approve", "book", "move"]),
+        ("step", ["register", "mark", "process", "approve", "book", "move", "discard"]),
         ("update", ["update", "change", "set"]),
         ("delete", ["delete", "remove"]),
         ("clear", ["clear"]),
@@ -119,6 +119,8 @@ public static class GatewayApp
         List<JsonObject>? many = null;
         var kind = Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind;
         if (kind == "step" && one is null && operation.StartsWith("register")) kind = "create";
+        // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress).
+        if (kind == "update" && operation.EndsWith("Ready")) kind = "step";
         switch (kind)
         {
             // "add … to <service>" names the entity: what it sent becomes a line of it.

@@ -144,7 +144,8 @@ public sealed class Shapes
 
     /// <summary>The state that an operation names ("approve…", "mark…Done", "register…InStock"): the read model's state
     /// property and the member of its enum that the operation's words, the service's name aside, hold (the longest);
-    /// for "", the first member (a new entity's state).</summary>
+    /// for words ending "ready" ("setSalesOrderReady"), the member after the first (made ready, an entity leaves its new
+    /// state: a sales order's Draft for InProgress); for "", the first member (a new entity's state).</summary>
     public (string Name, long Value)? StateOf(string service, string operation)
     {
         var words = operation.Replace(service, "", StringComparison.OrdinalIgnoreCase).ToLowerInvariant();
@@ -156,6 +157,7 @@ public sealed class Shapes
             var named = Enum.GetNames(type).Where(n => n.Length > 2 && (words.Contains(n.ToLowerInvariant()) || n.EndsWith("ed") && words.Contains(n[..^2].ToLowerInvariant())))
                 .MaxBy(n => n.Length);
             if (named is not null) return (Camel(state.Name), Convert.ToInt64(Enum.Parse(type, named)));
+            if (words.EndsWith("ready") && state.Name == "State") return ("state", Convert.ToInt64(Enum.GetValues(type).GetValue(1)));
         }
         return states?.FirstOrDefault(p => p.Name == "State" && operation == "") is { } first
             ? ("state", Convert.ToInt64(Enum.GetValues(Nullable.GetUnderlyingType(first.PropertyType) ?? first.PropertyType).GetValue(0))) : null;

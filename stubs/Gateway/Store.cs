@@ -37,7 +37,8 @@ public sealed class Store
     public Func<string, string?> UnitsOf { get; set; } = _ => null;
 
     /// <summary>Takes the values of <paramref name="sent"/> into <paramref name="entity"/>; a model update that names a
-    /// line ("itemId", "actorPhoneId" of a …PhoneModelUpdate) changes that line of the entity's lists (a "Remove…" one
+    /// line ("itemId", "actorPhoneId" of a …PhoneModelUpdate; a "Change<Part>…Update" its type: the address of its
+    /// "addressTypeId") changes that line of the entity's lists (a "Remove…" one
     /// removes it), "idsToDelete" removes lines, a "Create…Item"/"Add…Item" update adds a line to <paramref name="items"/>,
     /// another "Add<Part>…Update" an entry to the list of its part ("phones"), an update for one organizational unit
     /// changes that unit's record of the entity's per-unit list, a "Set…<Part>[Data]ModelUpdate" keeps its actor as the part.</summary>
@@ -52,8 +53,9 @@ public sealed class Store
                     var kind = (string?)update["modelType"] ?? "";
                     var part = Regex.Match(kind, @"^[A-Z][a-z]+(\w+?)(Model)?Update$").Groups[1].Value;
                     var lines = entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).ToList();
-                    if (update.FirstOrDefault(p => p.Key.EndsWith("temId") || part.Length > 0 && p.Key.EndsWith(part + "Id", StringComparison.OrdinalIgnoreCase)).Value is JsonValue line
-                        && lines.FirstOrDefault(l => IdOf(l) == (int)line) is { } target)
+                    if ((update.FirstOrDefault(p => p.Key.EndsWith("temId") || part.Length > 0 && p.Key.EndsWith(part + "Id", StringComparison.OrdinalIgnoreCase)).Value is JsonValue line
+                            ? lines.FirstOrDefault(l => IdOf(l) == (int)line)
+                            : kind.StartsWith("Change") && Shapes.Get(update, part + "TypeId") is JsonValue type ? lines.FirstOrDefault(l => Shapes.Get(l, part + "TypeId")?.ToJsonString() == type.ToJsonString()) : null) is { } target)
                         if (kind.StartsWith("Remove")) (target.Parent as JsonArray)?.Remove(target);
                         else Merge(target, update);
                     else if (Shapes.Unwrap(update["idsToDelete"]) is JsonArray gone)

@@ -159,6 +159,29 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_customer_created_in_the_back_office_with_an_address_is_read_back_with_it()
+    {
+        var id = (await _provider.GetRequiredService<Customers>().CreateInSaperaAsync(
+            new CustomerDraft(false, "Ny Kunde", null, null, null, null, "Vestergade 1", "8000", "Aarhus C"))).Id!.Value;
+
+        var card = await _provider.GetRequiredService<CustomerCards>().LoadAsync(id);
+
+        Assert.Equal(("Vestergade 1", "8000", "Aarhus C"), (card.Address, card.PostalCode, card.City));
+    }
+
+    [Fact]
+    public async Task A_customers_address_changed_in_the_card_is_read_back_with_it()
+    {
+        var cards = _provider.GetRequiredService<CustomerCards>();
+        var card = await cards.LoadAsync(1001);
+
+        await cards.SaveAsync(card, card with { Address = "Vestergade 1", PostalCode = "8000", City = "Aarhus C" });
+
+        var read = await cards.LoadAsync(1001);
+        Assert.Equal(("Vestergade 1", "8000", "Aarhus C"), (read.Address, read.PostalCode, read.City));
+    }
+
+    [Fact]
     public async Task A_task_made_without_a_sales_order_links_to_none()
     {
         var id = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>()
@@ -178,6 +201,31 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 }));
         Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 2001 }));
+    }
+
+    [Fact]
+    public async Task An_order_set_ready_is_in_progress()
+    {
+        var id = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
+            1, new OrderEditing.ActionCodeLookup([]))).Id;
+        var orders = _provider.GetRequiredService<SalesOrders>();
+
+        Assert.Null(await orders.SetReadyAsync(id));
+        Assert.Equal(Qualara.Financial.Web.ServiceClients.SalesOrderState.InProgress, (await orders.GetAsync(id))!.Summary.State);
+    }
+
+    [Fact]
+    public async Task An_order_of_a_click_and_collect_type_is_collected_at_the_store_chosen()
+    {
+        var type = (await _device.OrderEditing.TypesAsync()).First(it => it.SupportsCollect);
+        var id = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = type.Id, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
+            1, new OrderEditing.ActionCodeLookup([]))).Id;
+        var orders = _provider.GetRequiredService<SalesOrders>();
+
+        await orders.SetCollectAtAsync(id, 1);
+
+        var detail = (await orders.GetAsync(id))!;
+        Assert.Equal((true, 1), (detail.SupportsCollect, detail.CollectAtUnitId));
     }
 
     [Fact]

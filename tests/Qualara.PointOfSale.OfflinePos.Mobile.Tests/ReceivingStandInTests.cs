@@ -65,6 +65,18 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
         Assert.Equal((PurchaseDeliveryState.Draft, 5m), (draft!.State, draft.Lines.Single().Quantity));
     }
 
+    [Fact]
+    public async Task A_discarded_receipt_is_discarded()
+    {
+        using var app = Device();
+        var receipts = app.GetRequiredService<GoodsReceiptService>();
+        var receipt = Assert.IsType<ReceiptView>((await receipts.CreateFromOrderAsync((await receipts.OverviewAsync(refresh: true)).Orders.Single())).Receipt);
+
+        await receipts.DiscardAsync(receipt.Id);
+
+        Assert.Equal(PurchaseDeliveryState.Discarded, (await receipts.FetchAsync(receipt.Id))!.State);
+    }
+
     public async Task DisposeAsync()
     {
         await _gateway.DisposeAsync();
