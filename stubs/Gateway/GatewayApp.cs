@@ -119,6 +119,7 @@ public static class GatewayApp
         List<JsonObject>? many = null;
         var kind = Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind;
         if (kind == "step" && one is null && operation.StartsWith("register")) kind = "create";
+        var made = one is null;
         switch (kind)
         {
             // "add … to <service>" names the entity: what it sent becomes a line of it.
@@ -160,6 +161,7 @@ public static class GatewayApp
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
+                if (key == "inventory/product") many = many.Select(product => Products.Read(product, sent)).ToList();
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();
@@ -195,6 +197,9 @@ public static class GatewayApp
                 one ??= Without(sent, "modelType");
                 break;
         }
+        // What a create made, or an update or step changed, keeps when.
+        if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
+            Store.Stamp(one, made);
         if (file is not null && one is not null && Store.IdOf(one) is { } fileId)
             store.KeepFile(key, fileId, file);
         return shapes.Answer(type, one, many);

@@ -7,7 +7,10 @@
 // - inventory/salesPrice/setProductSalesPrices and a product's ChangeProductSalesPricesUpdate: keep each amount sent as
 //   the product's price of that type, and its current type's amount as its current sales price;
 // - inventory/stockSummary/getProductAvailabilityOverview: the product's available count per unit, where it keeps one
-//   ("organizationalUnitProperties": organizationalUnitId, availability.availableCount).
+//   ("organizationalUnitProperties": organizationalUnitId, availability.availableCount);
+// - a product page entry (Read) holds one record of "organizationalUnitProperties" per unit asked
+//   ("organizationalUnitPropertiesRequest.organizationalUnitIds"): the one it keeps, else one of that unit alone; and
+//   its "modificationInfo" of the time it was last changed here ("updatedInfo"), else the one it keeps.
 // A product added to a sales order costs its current price (Price).
 using System.Text.Json.Nodes;
 
@@ -26,6 +29,7 @@ public static class Products
         {
             if (product is null) throw new RefusedException(5, $"inventory/product keeps no {id}"); // ErrorCode.NotExists
             Keep(store, product, sent);
+            Store.Stamp(product, false);
             return null;
         }
         var model = product is null ? null : operation == "getProductSalesPricesModel"
@@ -42,6 +46,21 @@ public static class Products
                     { ["productId"] = id, ["organizationalUnitId"] = unit["organizationalUnitId"]?.DeepClone(), ["available"] = unit["availability"]?["availableCount"]?.DeepClone() }).ToArray()),
             };
         return shapes.Answer(shapes.Of(service, operation), model, null);
+    }
+
+    /// <summary>The product as a page entry: a record per unit asked, its last change as its modification info.</summary>
+    public static JsonObject Read(JsonObject product, JsonObject sent)
+    {
+        var entry = (JsonObject)product.DeepClone();
+        if (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitPropertiesRequest")) is JsonObject asked && Shapes.Unwrap(asked["organizationalUnitIds"]) is JsonArray units)
+        {
+            var kept = (entry["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().ToList();
+            entry["organizationalUnitProperties"] = new JsonArray(units.Select(unit => kept.FirstOrDefault(r => Number(r["organizationalUnitId"]) == Number(unit))?.DeepClone()
+                ?? new JsonObject { ["organizationalUnitId"] = unit?.DeepClone() }).ToArray());
+        }
+        if (entry["updatedInfo"]?["modifiedAt"] is { } changed)
+            entry["modificationInfo"] = new JsonObject { ["entityModifiedAt"] = changed.DeepClone(), ["latestModifiedAt"] = changed.DeepClone() };
+        return entry;
     }
 
     /// <summary>Keeps each amount of <paramref name="sent"/>'s "setSalesPriceModels" as the product's price of that type, and

@@ -1,5 +1,6 @@
 // Stand-in for the Qualara server (not in this repo): keeps what the service clients send, per module and service
 // ("module/service"), in memory, with the files they upload.
+using System.Globalization;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -116,7 +117,9 @@ public sealed class Store
     /// singular or plural, at any depth, or a shorter form of it: see <see cref="Named"/>), one of the values sent; an
     /// entity without that field is matched on its identifier ("barCodes" finds a product by its number, as it does a
     /// product with bar codes of its own). A "searchPattern" is looked for in every text. What no kept entity holds
-    /// (paging, options) and the request's own "modelType" do not filter.
+    /// (paging, options) and the request's own "modelType" do not filter. A "&lt;x&gt;After" time keeps what was &lt;x&gt; after
+    /// it: an entity holding a later "…&lt;x&gt;At" time, at any depth ("modifiedAfter" a product's "updatedInfo" or data's
+    /// "latestModifiedAt").
     /// </summary>
     public List<JsonObject> Filter(string key, JsonObject sent)
     {
@@ -134,6 +137,11 @@ public sealed class Store
             if (name == "searchPattern")
             {
                 found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();
+                continue;
+            }
+            if (name.EndsWith("After") && Time(raw) is { } after)
+            {
+                found = found.Where(e => Times(e, name[..^"After".Length] + "At").Any(at => at > after)).ToList();
                 continue;
             }
             if (name is "count" or "offset" or "modelType" || !found.Any(e => Named(e, name, service) is not null)) continue;
@@ -181,6 +189,27 @@ public sealed class Store
     };
 
     private static string Text(JsonValue value) => value.ToJsonString().Trim('"');
+
+    /// <summary>The times in <paramref name="node"/>, at any depth, under a name that ends with <paramref name="end"/>.</summary>
+    private static IEnumerable<DateTimeOffset> Times(JsonNode? node, string end) => node switch
+    {
+        JsonObject o => o.SelectMany(p => p.Key.EndsWith(end, StringComparison.OrdinalIgnoreCase) && Time(p.Value) is { } at ? [at] : Times(p.Value, end)),
+        JsonArray a => a.SelectMany(i => Times(i, end)),
+        _ => [],
+    };
+
+    private static DateTimeOffset? Time(JsonNode? node) => Shapes.Unwrap(node) is JsonValue v && (v.TryGetValue<DateTimeOffset>(out var at)
+        || v.TryGetValue<string>(out var text) && DateTimeOffset.TryParse(text, CultureInfo.InvariantCulture, out at)) ? at : null;
+
+    /// <summary>Keeps when <paramref name="entity"/> was made (<paramref name="made"/>) and changed, as read models name
+    /// it: "createdInfo" (a ModificationInfo's "modifiedAt") and "createdAt" once, "updatedInfo" at each change; to the
+    /// millisecond, as the clients send times (a "modifiedAfter" the time last read finds no later change).</summary>
+    public static void Stamp(JsonObject entity, bool made)
+    {
+        var now = DateTimeOffset.FromUnixTimeMilliseconds(DateTimeOffset.Now.ToUnixTimeMilliseconds()).ToLocalTime();
+        if (made && entity["createdInfo"] is null) (entity["createdInfo"], entity["createdAt"]) = (new JsonObject { ["modifiedAt"] = now }, now);
+        entity["updatedInfo"] = new JsonObject { ["modifiedAt"] = now };
+    }
 
     public void Remove(string key, IEnumerable<JsonObject> entities)
     {

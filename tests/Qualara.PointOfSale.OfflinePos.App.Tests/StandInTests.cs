@@ -14,6 +14,7 @@ using Qualara.PointOfSale.OfflinePos.Shared.Printing;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.App.Tasks;
+using Qualara.Core.Contract.Api.Commands;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
@@ -170,13 +171,32 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_customers_tasks_and_mine_are_theirs_and_mine_only_and_dated_when_created()
+    {
+        var board = _provider.GetRequiredService<TaskBoard>();
+        Task<int> Create(string title, params IModelUpdateContract<CalendarTaskEntity>[] updates) => _device.Online.Session.CallAsync(async clients =>
+            (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>().CreateTaskAsync(new CreateTaskCommand { TaskTypeId = 1, Title = title, ModelUpdates = [.. updates] })).UnwrapValue().Id, "test");
+        await Create("Bestil dele");
+        Assert.Empty(await board.CustomerTasksAsync(1001));
+        Assert.Empty((await board.ListAsync("mine", false, null)).Tasks);
+
+        var id = await Create("Ring til Jens", new ChangeTaskRelatedActorFieldsetUpdate { ActorId = 1001, FullName = "Jens Hansen" });
+        await TaskEditHandler.AssignAsync(_device.Online.Session, id, new TaskChange { AddAssignees = [new CalendarAssignee(1, 1)] }, null);
+
+        var tasks = await board.CustomerTasksAsync(1001);
+        Assert.Equal([id], tasks.Select(it => it.Id));
+        Assert.Equal([id], (await board.ListAsync("mine", false, null)).Tasks.Select(it => it.Id));
+        Assert.Equal(DateTime.Today, tasks.Single().CreatedAt?.LocalDateTime.Date);
+    }
+
+    [Fact]
     public async Task A_customers_sales_orders_are_their_own()
     {
         var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" };
         await _device.OrderEditing.CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]));
         var orders = _provider.GetRequiredService<SalesOrders>();
 
-        Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 }));
+        Assert.Equal(DateTime.Today, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 })).CreatedAt.LocalDateTime.Date);
         Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 2001 }));
     }
 

@@ -32,8 +32,13 @@ public sealed class MyDayStandInTests : IAsyncLifetime
         var session = Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _);
         services.AddSingleton(session);
         using var app = services.BuildServiceProvider();
-        await session.CallAsync(async clients => (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>()
-            .CreateTaskAsync(new CreateTaskCommand { TaskTypeId = 1, Title = "Skift kæde" })).UnwrapValue());
+        await session.CallAsync(async clients =>
+        {
+            var calendar = clients.Resolve<ICalendarTaskApiServiceAsyncClient>();
+            var id = (await calendar.CreateTaskAsync(new CreateTaskCommand { TaskTypeId = 1, Title = "Skift kæde" })).UnwrapValue().Id;
+            return (await calendar.ChangeAssigneesOfTasksAsync(new ChangeAssigneesOfTasksCommand { TasksWithAssigneeChanges =
+                [new TaskWithAssigneeChanges { TaskId = id, AddAssignees = [new TaskAssigneeReference { UserId = 1, AssigneeTypeId = 1 }], RemoveAssignees = [] }] })).UnwrapValue();
+        });
         var tasks = app.GetRequiredService<TaskService>();
 
         tasks.RegisterTime(Assert.Single((await tasks.MineAsync(refresh: true)).Tasks), DateTime.Today, 480, 570, 90, "Kæde skiftet");

@@ -48,6 +48,30 @@ public class ExampleImportTests
     }
 
     [Fact]
+    public void After_the_products_example_the_price_tags_hold_a_line_per_product_with_a_bar_code_and_from_a_later_date_what_changed()
+    {
+        // The products example's definition with an EAN column; B-100 and B-200 of products.csv, if kept, have none.
+        var remote = ConsoleHost.NewFolder();
+        using var sftp = ConsoleHost.StartPython("ready", Path.Combine(AppContext.BaseDirectory, "sftp-server.py"), remote, "calvelio", "secret", "22");
+        var csv = Path.Combine(_folder, "eans.csv");
+        File.WriteAllText(csv, "Item no;Name;Price;Category;EAN\nB-300;Road bike;9999;BIKES;5709876543210\nB-400;Gravel bike;8999;BIKES;5709876543227\n");
+        File.WriteAllText(Path.Combine(_folder, "eans.ssd"), File.ReadAllText(Path.Combine(_folder, "products.ssd")).Replace("products.csv", "eans.csv")
+            .Replace("</DestinationSourceMappings>", "<DestinationSourceMapping><AllowUpdate>true</AllowUpdate><DestinationColumn>Ean</DestinationColumn>"
+                + "<SourceColumn>EAN</SourceColumn></DestinationSourceMapping></DestinationSourceMappings>"));
+        Run("eans.ssd");
+
+        var tagged = PriceTags(remote, "2024-01-01");
+        var from = DateTimeOffset.Now;
+        File.WriteAllText(csv, File.ReadAllText(csv).Replace("Gravel bike;8999", "Gravel bike;8499"));
+        Run("eans.ssd");
+
+        Assert.Contains("B-300", tagged);
+        Assert.Contains("B-400", tagged);
+        Assert.DoesNotContain("B-100", tagged);
+        Assert.Equal(["B-400"], PriceTags(remote, from.ToString("o")));
+    }
+
+    [Fact]
     public void The_customers_example_imported_twice_creates_its_customers_once()
     {
         Run("customers.ssd");
@@ -97,6 +121,16 @@ public class ExampleImportTests
         Assert.Equal(0, ConsoleHost.Run(_folder, "Login", "-environment=local", "-tenant=demo", "-user=demo", "-password=demo").Code);
         var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", $"-ssdFile={ssd}");
         Assert.True(code == 0 && !output.Contains("ERROR"), output);
+    }
+
+    /// <summary>The numbers of the products whose price tags PriceTagsToCalvelioSystems uploads, modified after <paramref name="from"/>.</summary>
+    private string[] PriceTags(string remote, string from)
+    {
+        var (code, output) = ConsoleHost.Run(_folder, "PriceTagsToCalvelioSystems", "-misaviaTenantDomain=demo", "-misaviaUser=demo", "-misaviaPassword=demo",
+            "-targetPlatform=local", "-fileName=pricetags.csv", $"-syncFromDate={from}", "-sftpHostName=127.0.0.1", "-sftpUserName=calvelio",
+            "-sftpPassword=secret", "-organizationalUnits=Main");
+        Assert.True(code == 0, output);
+        return File.ReadAllLines(Path.Combine(remote, "pricetags.csv")).Skip(1).Select(line => line.Split('|')[0].Trim('"')).ToArray();
     }
 
     private static List<string> Requests(string operation) =>
