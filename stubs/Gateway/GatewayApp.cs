@@ -121,6 +121,7 @@ public static class GatewayApp
         if (kind == "step" && one is null && operation.StartsWith("register")) kind = "create";
         // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress).
         if (kind == "update" && operation.EndsWith("Ready")) kind = "step";
+        var made = one is null;
         switch (kind)
         {
             // "add … to <service>" names the entity: what it sent becomes a line of it.
@@ -173,6 +174,7 @@ public static class GatewayApp
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
+                if (key == "inventory/product") many = many.Select(product => Products.Read(product, sent)).ToList();
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();
@@ -208,6 +210,9 @@ public static class GatewayApp
                 one ??= Without(sent, "modelType");
                 break;
         }
+        // What a create made, or an update or step changed, keeps when.
+        if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
+            Store.Stamp(one, made);
         if (file is not null && one is not null && Store.IdOf(one) is { } fileId)
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
