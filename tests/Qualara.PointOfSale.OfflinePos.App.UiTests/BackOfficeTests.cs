@@ -1,3 +1,5 @@
+using Microsoft.Extensions.DependencyInjection;
+using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Components;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
@@ -20,6 +22,19 @@ public sealed class BackOfficeTests : PosUi
         Assert.DoesNotContain("Fra en anden butik", page.Markup);
         page.Find(".transfers-draft").Click();
         page.WaitForAssertion(() => Assert.Contains("Pris: Salgspris (fra min store)", page.Markup));
+    }
+
+    [Fact]
+    public async Task A_quote_opens_with_its_revision_listed_by_date()
+    {
+        Gateway.Answer("/api/financial/salesOrderQuote/getSalesOrderQuote", """{"value":{"id":7,"identifier":"7","state":1,"totalAmount":125}}""");
+        Gateway.Answer("/api/financial/salesOrderQuote/getSalesOrderQuoteRevisions", """
+            {"entities":[{"id":7,"state":1},{"id":6,"state":4,"createdInfo":{"modifiedAt":"2026-12-01T10:00:00.000+01:00"}}]}
+            """);
+
+        var quote = await Services.GetRequiredService<Documents>().GetAsync(DocumentKind.Quotes, 7);
+
+        Assert.StartsWith("Version ", Assert.Single(quote.Related!).Text);
     }
 
     [Fact]
