@@ -34,7 +34,7 @@ public sealed class BackOfficeTests : PosUi
 
         var quote = await Services.GetRequiredService<Documents>().GetAsync(DocumentKind.Quotes, 7);
 
-        Assert.StartsWith("Version ", Assert.Single(quote.Related!).Text);
+        Assert.StartsWith("Version 01-12-2026 · ", Assert.Single(quote.Related!).Text);
     }
 
     [Fact]
