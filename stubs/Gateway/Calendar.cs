@@ -9,7 +9,6 @@
 //   ChangeTaskRelatedActorFieldsetUpdate) and of the assignee asked ("assigneeUserId": among its "assignees");
 // - scheduling/calendarTask/changeAssigneesOfTasks: keeps each task's added assignees (userId, assigneeTypeId) as its
 //   "assignees", less the removed ones.
-using System.Globalization;
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -27,11 +26,11 @@ public static class Calendar
         {
             var changed = new List<JsonObject>();
             foreach (var change in (Shapes.Unwrap(Shapes.Get(sent, "tasksWithAssigneeChanges")) as JsonArray ?? []).OfType<JsonObject>())
-                if (store.Find(Tasks, Number(change["taskId"]) ?? 0) is { } task)
+                if (store.Find(Tasks, Shapes.Number(change["taskId"]) ?? 0) is { } task)
                 {
                     var assignees = task["assignees"] as JsonArray ?? (JsonArray)(task["assignees"] = new JsonArray());
                     foreach (var gone in (change["removeAssignees"] as JsonArray ?? []).OfType<JsonObject>())
-                        assignees.Remove(assignees.OfType<JsonObject>().FirstOrDefault(a => Number(a["userId"]) == Number(gone["userId"])));
+                        assignees.Remove(assignees.OfType<JsonObject>().FirstOrDefault(a => Shapes.Number(a["userId"]) == Shapes.Number(gone["userId"])));
                     foreach (var added in (change["addAssignees"] as JsonArray ?? []).OfType<JsonObject>())
                         store.AddLine(task, "assignees", added);
                     Store.Stamp(task, false);
@@ -41,16 +40,15 @@ public static class Calendar
         }
         if (operation == "getTasksPage")
         {
-            var (actors, assignee) = (Shapes.Unwrap(Shapes.Get(sent, "relatedActorIds")) as JsonArray, Number(Shapes.Get(sent, "assigneeUserId")));
-            var listed = store.Filter(Tasks, new JsonObject(sent.Where(p => p.Key is not ("relatedActorIds" or "assigneeUserId")).Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone()))))
-                .Where(t => (actors is null || actors.Any(a => Number(a) == Number(t["actorId"])))
-                    && (assignee is null || (t["assignees"] as JsonArray ?? []).OfType<JsonObject>().Any(a => Number(a["userId"]) == assignee)));
-            var count = Number(Shapes.Get(sent, "count")) is > 0 and var size ? size : int.MaxValue;
-            return shapes.Answer(shapes.Of("calendarTask", operation), null, listed.Skip(Number(Shapes.Get(sent, "offset")) ?? 0).Take(count).ToList());
+            var (actors, assignee) = (Shapes.Unwrap(Shapes.Get(sent, "relatedActorIds")) as JsonArray, Shapes.Number(Shapes.Get(sent, "assigneeUserId")));
+            var listed = store.Filter(Tasks, GatewayApp.Without(sent, "relatedActorIds", "assigneeUserId"))
+                .Where(t => (actors is null || actors.Any(a => Shapes.Number(a) == Shapes.Number(t["actorId"])))
+                    && (assignee is null || (t["assignees"] as JsonArray ?? []).OfType<JsonObject>().Any(a => Shapes.Number(a["userId"]) == assignee)));
+            return shapes.Answer(shapes.Of("calendarTask", operation), null, GatewayApp.Page(listed.ToList(), sent));
         }
-        var (from, to) = (Time(Shapes.Get(sent, "fromDate")), Time(Shapes.Get(sent, "toDate")));
+        var (from, to) = (Shapes.Time(Shapes.Get(sent, "fromDate")), Shapes.Time(Shapes.Get(sent, "toDate")));
         var tasks = store.All(Tasks)
-            .Where(t => Time(t["fromDate"]) is { } date ? operation == InRange && date < to && (Time(t["toDate"]) ?? date) >= from : operation != InRange).ToList();
+            .Where(t => Shapes.Time(t["fromDate"]) is { } date ? operation == InRange && date < to && (Shapes.Time(t["toDate"]) ?? date) >= from : operation != InRange).ToList();
         var occurrences = new JsonArray(tasks.Select(t => (JsonNode)new JsonObject
             { ["taskId"] = t["id"]?.DeepClone(), ["occurrenceDate"] = t["fromDate"]?.DeepClone(), ["organizationalUnitId"] = t["organizationalUnitId"]?.DeepClone() }).ToArray());
         var found = new JsonArray(tasks.Select(t => (JsonNode)t.DeepClone()).ToArray());
@@ -60,8 +58,4 @@ public static class Calendar
         return shapes.Answer(shapes.Of("calendarTaskOccurrence", operation), result, null);
     }
 
-    private static int? Number(JsonNode? node) => Shapes.Unwrap(node) is JsonValue v && v.TryGetValue<int>(out var n) ? n : null;
-
-    private static DateTimeOffset? Time(JsonNode? node) =>
-        Shapes.Unwrap(node) is JsonValue v && v.TryGetValue<string>(out var s) && DateTimeOffset.TryParse(s, CultureInfo.InvariantCulture, out var t) ? t : null;
 }

@@ -178,9 +178,7 @@ public static class GatewayApp
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();
-                // A page request names its window: "offset" and "count".
-                if (Shapes.Unwrap(Shapes.Get(sent, "count")) is JsonValue size && size.TryGetValue<int>(out var count) && count > 0)
-                    many = many.Skip(Shapes.Unwrap(Shapes.Get(sent, "offset")) is JsonValue from && from.TryGetValue<int>(out var offset) ? offset : 0).Take(count).ToList();
+                many = Page(many, sent);
                 break;
             case "get" when one is null && Shapes.NamesOne(type):
                 throw new RefusedException(NotExists, $"{key} keeps no {id}");
@@ -243,7 +241,11 @@ public static class GatewayApp
     private static string ModelType(Type? type) => type is null ? "Unit"
         : type.IsGenericType ? $"{type.Name[..type.Name.IndexOf('`')]}<{string.Join(", ", type.GetGenericArguments().Select(ModelType))}>" : type.Name;
 
-    private static JsonObject Without(JsonObject sent, params string[] names) =>
+    /// <summary>The window of <paramref name="found"/> that a page request names: "offset" and "count".</summary>
+    public static List<JsonObject> Page(List<JsonObject> found, JsonObject sent) =>
+        Shapes.Number(Shapes.Get(sent, "count")) is > 0 and var count ? found.Skip(Shapes.Number(Shapes.Get(sent, "offset")) ?? 0).Take(count).ToList() : found;
+
+    public static JsonObject Without(JsonObject sent, params string[] names) =>
         new(sent.Where(p => !names.Contains(p.Key)).Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone())));
 
     private static async Task<(JsonObject Sent, Store.KeptFile? File)> ReadAsync(HttpRequest request)

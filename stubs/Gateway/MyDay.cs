@@ -3,7 +3,6 @@
 // dated within the period asked ("period": from … to), grouped by their task (the kept calendarTask, else its id):
 // a task related to a sales order ("relatedEntity" of type SalesOrder, or a "salesOrderId") is an entry with that
 // order (the kept salesOrder, else its id), a task without one a general task; in MyDaySummary's shape.
-using System.Globalization;
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -15,16 +14,16 @@ public static class MyDay
     public static JsonNode? Answer(Store store, Shapes shapes, JsonObject sent)
     {
         var period = Shapes.Unwrap(Shapes.Get(sent, "period")) as JsonObject;
-        var (user, from, to) = (Number(Shapes.Get(sent, "userId")), Time(period?["from"]), Time(period?["to"]));
+        var (user, from, to) = (Shapes.Number(Shapes.Get(sent, "userId")), Shapes.Time(period?["from"]), Shapes.Time(period?["to"]));
         JsonArray entries = [], general = [];
         foreach (var byTask in store.All("scheduling/taskWorklog")
-                     .Where(w => Number(w["userId"]) == user && Time(w["worklogDate"]) is { } date && date >= from && date <= to)
-                     .GroupBy(w => Number(w["taskId"])))
+                     .Where(w => Shapes.Number(w["userId"]) == user && Shapes.Time(w["worklogDate"]) is { } date && date >= from && date <= to)
+                     .GroupBy(w => Shapes.Number(w["taskId"])))
         {
             var task = byTask.Key is { } taskId && store.Referenced("calendarTask", taskId) is { } kept ? kept : new JsonObject { ["id"] = byTask.Key };
             var entry = new JsonObject { ["task"] = task.DeepClone(), ["workLogs"] = new JsonArray(byTask.Select(w => (JsonNode)w.DeepClone()).ToArray()) };
             var related = Shapes.Unwrap(task["relatedEntity"]) as JsonObject;
-            var orderId = (string?)Shapes.Unwrap(related?["entityType"]) == "SalesOrder" ? Number(related?["entityId"]) : Number(task["salesOrderId"]);
+            var orderId = (string?)Shapes.Unwrap(related?["entityType"]) == "SalesOrder" ? Shapes.Number(related?["entityId"]) : Shapes.Number(task["salesOrderId"]);
             if (orderId is not { } order)
             {
                 general.Add(entry);
@@ -37,8 +36,4 @@ public static class MyDay
         return shapes.Answer(shapes.Of("myDay", "getMyDaySummary"), summary, null);
     }
 
-    private static int? Number(JsonNode? node) => Shapes.Unwrap(node) is JsonValue v && v.TryGetValue<int>(out var n) ? n : null;
-
-    private static DateTimeOffset? Time(JsonNode? node) =>
-        Shapes.Unwrap(node) is JsonValue v && v.TryGetValue<string>(out var s) && DateTimeOffset.TryParse(s, CultureInfo.InvariantCulture, out var t) ? t : null;
 }

@@ -23,7 +23,7 @@ public static class Products
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
-        var id = Number(Shapes.Get(sent, "productId"));
+        var id = Shapes.Number(Shapes.Get(sent, "productId"));
         var product = id is { } named ? store.Referenced("product", named) : null;
         if (operation == "setProductSalesPrices")
         {
@@ -36,7 +36,7 @@ public static class Products
             ? new JsonObject
             {
                 ["ordinalSalesPriceModels"] = new JsonArray(store.All("inventory/salesPriceType").Select(type => (JsonNode)new JsonObject
-                    { ["salesPriceType"] = type.DeepClone(), ["amount"] = Amount(product, Number(type["id"]))?.DeepClone() }).ToArray()),
+                    { ["salesPriceType"] = type.DeepClone(), ["amount"] = Amount(product, Shapes.Number(type["id"]))?.DeepClone() }).ToArray()),
                 ["preferencesModel"] = new JsonObject { ["currentSalesPriceTypeId"] = CurrentType(store, product) },
                 ["priceOuId"] = Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitId"))?.DeepClone(),
             }
@@ -55,7 +55,7 @@ public static class Products
         if (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitPropertiesRequest")) is JsonObject asked && Shapes.Unwrap(asked["organizationalUnitIds"]) is JsonArray units)
         {
             var kept = (entry["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().ToList();
-            entry["organizationalUnitProperties"] = new JsonArray(units.Select(unit => kept.FirstOrDefault(r => Number(r["organizationalUnitId"]) == Number(unit))?.DeepClone()
+            entry["organizationalUnitProperties"] = new JsonArray(units.Select(unit => kept.FirstOrDefault(r => Shapes.Number(r["organizationalUnitId"]) == Shapes.Number(unit))?.DeepClone()
                 ?? new JsonObject { ["organizationalUnitId"] = unit?.DeepClone() }).ToArray());
         }
         if (entry["updatedInfo"]?["modifiedAt"] is { } changed)
@@ -70,11 +70,11 @@ public static class Products
         foreach (var price in (Shapes.Unwrap(Shapes.Get(sent, "setSalesPriceModels")) as JsonArray ?? []).OfType<JsonObject>())
         {
             var prices = product["salesPrices"] as JsonArray ?? (JsonArray)(product["salesPrices"] = new JsonArray());
-            prices.Remove(prices.OfType<JsonObject>().FirstOrDefault(p => Number(p["salesPriceTypeId"]) == Number(price["salesPriceTypeId"])));
+            prices.Remove(prices.OfType<JsonObject>().FirstOrDefault(p => Shapes.Number(p["salesPriceTypeId"]) == Shapes.Number(price["salesPriceTypeId"])));
             prices.Add(new JsonObject { ["salesPriceTypeId"] = price["salesPriceTypeId"]?.DeepClone(), ["salesPrice"] = new JsonObject
                 { ["salesPriceTypeId"] = price["salesPriceTypeId"]?.DeepClone(), ["amount"] = Shapes.Unwrap(price["amount"])?.DeepClone() } });
         }
-        var type = Number(Shapes.Get(sent, "currentSalesPriceTypeId")) ?? CurrentType(store, product);
+        var type = Shapes.Number(Shapes.Get(sent, "currentSalesPriceTypeId")) ?? CurrentType(store, product);
         product["currentSalesPrice"] = new JsonObject { ["code"] = 1, ["isSuccess"] = true, ["salesPrice"] = Amount(product, type)?.DeepClone(), // Success
             ["preferences"] = new JsonObject { ["currentSalesPriceTypeId"] = type, ["currentOrdinalSalesPriceTypeId"] = type } };
     }
@@ -83,10 +83,9 @@ public static class Products
     public static JsonNode? Price(Store store, JsonObject product) => Amount(product, CurrentType(store, product));
 
     private static int? CurrentType(Store store, JsonObject product) =>
-        Number(product["currentSalesPrice"]?["preferences"]?["currentSalesPriceTypeId"]) ?? store.All("inventory/salesPriceType").Select(t => Number(t["id"])).FirstOrDefault();
+        Shapes.Number(product["currentSalesPrice"]?["preferences"]?["currentSalesPriceTypeId"]) ?? store.All("inventory/salesPriceType").Select(t => Shapes.Number(t["id"])).FirstOrDefault();
 
     private static JsonNode? Amount(JsonObject product, int? type) =>
-        (product["salesPrices"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(p => Number(p["salesPriceTypeId"]) == type)?["salesPrice"]?["amount"];
+        (product["salesPrices"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(p => Shapes.Number(p["salesPriceTypeId"]) == type)?["salesPrice"]?["amount"];
 
-    private static int? Number(JsonNode? node) => Shapes.Unwrap(node) is JsonValue v && v.TryGetValue<int>(out var n) ? n : null;
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Qualara server (not in this repo): gives its answers the shape of the value type T of the
 // Response<T> that each service client expects, read from the Qualara.<Module>.Web.ServiceClients assemblies.
+using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -272,6 +273,13 @@ public sealed class Shapes
     /// <summary>An Optional's {"value":…} gives its value.</summary>
     public static JsonNode? Unwrap(JsonNode? node) =>
         node is JsonObject { Count: 1 } o && o.TryGetPropertyValue("value", out var inner) ? inner : node;
+
+    /// <summary>A kept whole number (an id), else null.</summary>
+    public static int? Number(JsonNode? node) => Unwrap(node) is JsonValue v && v.TryGetValue<int>(out var n) ? n : null;
+
+    /// <summary>A kept time, as sent (text) or as kept by the stand-in itself (Store.Stamp), else null.</summary>
+    public static DateTimeOffset? Time(JsonNode? node) => Unwrap(node) is JsonValue v && (v.TryGetValue<DateTimeOffset>(out var at)
+        || v.TryGetValue<string>(out var text) && DateTimeOffset.TryParse(text, CultureInfo.InvariantCulture, out at)) ? at : null;
 
     public static JsonNode? Get(JsonObject source, string name) =>
         source.FirstOrDefault(p => string.Equals(p.Key, name, StringComparison.OrdinalIgnoreCase)).Value;

@@ -1,6 +1,5 @@
 // Stand-in for the Qualara server (not in this repo): keeps what the service clients send, per module and service
 // ("module/service"), in memory, with the files they upload.
-using System.Globalization;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -141,7 +140,7 @@ public sealed class Store
                 found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();
                 continue;
             }
-            if (name.EndsWith("After") && Time(raw) is { } after)
+            if (name.EndsWith("After") && Shapes.Time(raw) is { } after)
             {
                 found = found.Where(e => Times(e, name[..^"After".Length] + "At").Any(at => at > after)).ToList();
                 continue;
@@ -195,13 +194,10 @@ public sealed class Store
     /// <summary>The times in <paramref name="node"/>, at any depth, under a name that ends with <paramref name="end"/>.</summary>
     private static IEnumerable<DateTimeOffset> Times(JsonNode? node, string end) => node switch
     {
-        JsonObject o => o.SelectMany(p => p.Key.EndsWith(end, StringComparison.OrdinalIgnoreCase) && Time(p.Value) is { } at ? [at] : Times(p.Value, end)),
+        JsonObject o => o.SelectMany(p => p.Key.EndsWith(end, StringComparison.OrdinalIgnoreCase) && Shapes.Time(p.Value) is { } at ? [at] : Times(p.Value, end)),
         JsonArray a => a.SelectMany(i => Times(i, end)),
         _ => [],
     };
-
-    private static DateTimeOffset? Time(JsonNode? node) => Shapes.Unwrap(node) is JsonValue v && (v.TryGetValue<DateTimeOffset>(out var at)
-        || v.TryGetValue<string>(out var text) && DateTimeOffset.TryParse(text, CultureInfo.InvariantCulture, out at)) ? at : null;
 
     /// <summary>Keeps when <paramref name="entity"/> was made (<paramref name="made"/>) and changed, as read models name
     /// it: "createdInfo" (a ModificationInfo's "modifiedAt") and "createdAt" once, "updatedInfo" at each change; to the
