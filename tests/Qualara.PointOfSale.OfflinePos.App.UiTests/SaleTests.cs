@@ -35,6 +35,45 @@ public sealed class SaleTests : PosUi
         _screen.WaitForElement("#pos-receipt");
     }
 
+    /// <summary>Scans a bun (30,00) into the search box.</summary>
+    private void ScanBun()
+    {
+        _screen.Find("form.pos-search input").Input("5701234000035");
+        _screen.Find("form.pos-search").Submit();
+        _screen.WaitForAssertion(() => Assert.Single(_screen.FindAll(".pos-line")));
+    }
+
+    [Fact]
+    public void Kort_from_the_pay_menu_does_not_pay_the_next_sale()
+    {
+        _screen = Render<PosScreen>();
+        ScanBun();
+        Click("button.pos-pay", "Betal");
+        Click(".pos-pay-menu button", "Kort");
+        Click(".pos-payment button.pos-primary", "Afslut salg");
+        Click(".pos-receipt-dialog button", "Ny ekspedition");
+        ScanBun();
+
+        Click("button.pos-grid-button", "Kontant");
+
+        _screen.WaitForElement(".pos-payment");
+        Assert.Equal("Mangler", _screen.Find(".pos-payment-due span").TextContent);
+    }
+
+    [Fact]
+    public void Kontant_from_the_pay_menu_counts_in_the_x_reports_drawer()
+    {
+        _screen = Render<PosScreen>();
+        ScanBun();
+        Click("button.pos-pay", "Betal");
+        Click(".pos-pay-menu button", "Kontant");
+        Click(".pos-receipt-dialog button", "Ny ekspedition");
+
+        Click("button.pos-grid-button", "X-rapport");
+
+        Assert.Matches(@"Kontant i skuffen \(bevægelse\): *30,00", _screen.Find("#pos-receipt").TextContent);
+    }
+
     [Fact]
     public void A_sale_is_returned_from_the_sales_history_and_paid_back_in_cash()
     {

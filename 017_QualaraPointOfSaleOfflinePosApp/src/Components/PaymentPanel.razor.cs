@@ -192,6 +192,7 @@ public partial class PaymentPanel : ComponentBase
 						// takes the payment and the cashier charges the card by hand.
 						Qualara.Accounting.Web.ServiceClients.PaymentOptionType.CreditCard => PaymentKind.Card,
 						Qualara.Accounting.Web.ServiceClients.PaymentOptionType.DebtorAccount => PaymentKind.DebtorAccount,
+						Qualara.Accounting.Web.ServiceClients.PaymentOptionType.Cash => PaymentKind.Cash,
 						_ => PaymentKind.NotIntegrated,
 					};
 					// With an integrated terminal the card charge is handed to the parent and no

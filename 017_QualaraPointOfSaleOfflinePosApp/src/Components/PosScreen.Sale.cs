@@ -487,8 +487,7 @@ public partial class PosScreen
     {
         Display.ShowCompleted(Settings.StoreName);
 
-        _paying = false;
-        _voucherCode = null;
+        ClosePayment();
         _unsent = Outbox.CountUnsent();
         _receipt = sale.Receipt;
         _completedNumber = sale.Number;
