@@ -68,6 +68,37 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_new_sales_order_saved_after_viewing_one_over_its_maximum_shows_only_its_own_warnings()
+    {
+        var order = """{"id":12,"identifier":"O-512","state":2,"maxTotal":150,"totalAmount":200}""";
+        Gateway.Answer("/api/financial/salesOrder/getSalesOrdersPage", () => $$"""{"entries":[{{order}}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/salesOrder/getSalesOrder", () => $$"""{"resultCode":0,"value":{{order}}}""");
+        Gateway.Answer("/api/financial/invoice/getInvoicesBySalesOrder", "[]");
+        Gateway.Answer("/api/appBuilder/settings/getSettingValuesOnly", "[]");
+        Gateway.Answer("/api/financial/salesOrderType/getSalesOrderTypes", """[{"key":3,"resultCode":0,"value":{"id":3,"displayName":"Værksted","fields":[]}}]""");
+        Gateway.Answer("/api/financial/actionCode/getAllActionCodes", "[]");
+        Gateway.Answer("/api/scheduling/taskType/getTaskTypes", "[]");
+        Gateway.Answer("/api/financial/salesOrderType/getSalesOrderEditLayout", """{"resultCode":0,"value":null}""");
+        Gateway.Answer("/api/financial/salesOrderProductRule/getMatchingSalesOrderProductRules", "[]");
+        Gateway.Answer("/api/security/organizationalUnit/getAccessibleOrganizationalUnits", """[{"id":1,"displayName":"Butik"}]""");
+        Gateway.Answer("/api/financial/salesOrder/updateSalesOrder", """{"code":1}""");
+        Gateway.Answer("/api/financial/salesOrder/createSalesOrder", () =>
+        {
+            order = """{"id":13,"identifier":"O-513","state":2,"totalAmount":110}""";
+            return """{"code":1,"salesOrder":{"id":13,"identifier":"O-513"}}""";
+        });
+        var page = Render<SalesOrdersScreen>();
+        Click(page, ".grid-row");
+        page.WaitForAssertion(() => Assert.Contains("maksbeløb", page.Find(".order-warning").TextContent));
+
+        Click(page, "button.pos-create");
+        Click(page, "button.ord-save");
+
+        page.WaitForAssertion(() => Assert.Contains("O-513 er gemt", page.Markup));
+        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".order-warning")));
+    }
+
+    [Fact]
     public void The_purchase_orders_are_listed()
     {
         Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");

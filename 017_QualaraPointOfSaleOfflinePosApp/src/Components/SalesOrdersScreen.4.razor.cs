@@ -83,7 +83,12 @@ public partial class SalesOrdersScreen
         var id = order.Id ?? (_editLocalId is { } localId ? Journal.CreatedOrderId(localId) : null);
         await ReloadAsync();
         if (id != null)
-            _detail = await Orders.GetAsync(id.Value);
+        {
+            _warnings = Array.Empty<string>();
+            _invoicing = OrderInvoicing.None;
+            _payableInvoice = null;
+            await ShowChangedAsync(id.Value);
+        }
 
         // "Klar til afhentning" på en nyoprettet ordre sættes først nu, den fandtes ikke endnu da
         // editoren gemte den. Fejler det, står ordren stadig til godkendelse, og det kan siges.
@@ -95,7 +100,7 @@ public partial class SalesOrdersScreen
             _madeReady = true;
             if (await Orders.SetReadyAsync(summary.Id) is { } readyError)
                 _error = readyError;
-            _detail = await Orders.GetAsync(summary.Id);
+            await ShowChangedAsync(summary.Id);
             await ReloadAsync();
         }
 
