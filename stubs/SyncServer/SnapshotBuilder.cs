@@ -98,7 +98,7 @@ public static class SnapshotBuilder
                 Row("meta", "store_name", data.Store.Name);
                 Row("meta", "company_identifier", data.Store.CompanyIdentifier);
                 Row("meta", "stock_ou", data.Store.Id.ToString(CultureInfo.InvariantCulture));
-                Row("org_units", data.Store.Id, data.Store.Name);
+                foreach (var it in data.OtherStores.Prepend(data.Store)) Row("org_units", it.Id, it.Name);
                 foreach (var it in data.CashRegisters) Row("cash_registers", it.Id, it.Name, it.IsEnabled, it.SignedTransactions);
                 foreach (var it in data.Operators) Row("operators", it.UserId, it.Name, it.Pin is null ? null : PinHash(it.UserId, it.Pin));
                 foreach (var it in data.Settings) Row("settings", it.Category, it.Name, it.String, it.Int, it.Bool, it.Decimal);

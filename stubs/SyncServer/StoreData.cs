@@ -10,6 +10,7 @@ public sealed class StoreData
     private static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web) { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
 
     public required StoreInfo Store { get; init; }
+    public List<StoreInfo> OtherStores { get; init; } = [];
     public PlatformInfo? Platform { get; init; }
     public List<CashRegister> CashRegisters { get; init; } = [];
     public List<Operator> Operators { get; init; } = [];

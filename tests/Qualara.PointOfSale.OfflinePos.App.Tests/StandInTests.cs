@@ -291,6 +291,18 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_line_is_added_to_a_transfer_draft_for_the_other_store()
+    {
+        var transfers = _provider.GetRequiredService<StockTransfers>();
+        var to = _provider.GetRequiredService<SnapshotCatalog>().OrganizationalUnits().Single(it => it.Id != 1).Id;
+        var id = await transfers.CreateDraftAsync("Til Lager Nord");
+
+        await transfers.AddAsync((await transfers.DraftsAsync()).Single(), 1, null, null, to, 1, 25);
+
+        Assert.Equal(to, Assert.Single(await transfers.LinesAsync(id)).ToOrganizationalUnitId);
+    }
+
+    [Fact]
     public async Task A_task_created_with_a_time_shows_in_the_calendar_of_its_day()
     {
         var calendar = _provider.GetRequiredService<TaskCalendar>();
