@@ -21,7 +21,7 @@ public static class GatewayApp
     [
         ("create", ["create", "add"]),
         ("get", ["get", "find", "lookup", "search", "list", "count", "check", "exists", "is"]),
-        ("step", ["register", "mark", "process", "approve", "book", "move", "discard"]),
+        ("step", ["register", "mark", "process", "approve", "book", "move", "discard", "order"]),
         ("update", ["update", "change", "set"]),
         ("delete", ["delete", "remove"]),
         ("clear", ["clear"]),
@@ -151,6 +151,7 @@ public static class GatewayApp
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
+                foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
                 // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
                 // supplier and unit) and its lines, each referring to the other's line; lines to be counted (where
                 // counting processes the entity: a receipt's) come without a quantity.

@@ -164,6 +164,12 @@ public sealed class Shapes
             ? ("state", Convert.ToInt64(Enum.GetValues(Nullable.GetUnderlyingType(first.PropertyType) ?? first.PropertyType).GetValue(0))) : null;
     }
 
+    /// <summary>The read model's other states that read as their first member where none is kept (not nullable, without a
+    /// member 0: a purchase order's DeliveryState None), each with that member: where a new entity starts.</summary>
+    public IEnumerable<(string Name, long Value)> OtherStatesOf(string service) =>
+        (ReadModel(service)?.GetProperties() ?? []).Where(p => p.Name != "State" && p.Name.EndsWith("State") && p.PropertyType.IsEnum && !Enum.IsDefined(p.PropertyType, Enum.ToObject(p.PropertyType, 0)))
+            .Select(p => (Camel(p.Name), Convert.ToInt64(Enum.GetValues(p.PropertyType).GetValue(0))));
+
     public static bool IsKeyedList(Type? type) => type is not null && Element(type) is { IsGenericType: true } e && e.GetGenericTypeDefinition().Name == "KeyedResult`2";
 
     /// <summary>True for the answers that name one entity (a GetResult, a single object), not a list or a value.</summary>

@@ -15,6 +15,7 @@ using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.App.Tasks;
 using Qualara.Core.Contract.Api.Commands;
+using Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
@@ -300,6 +301,18 @@ public sealed class StandInTests : IAsyncLifetime
         await transfers.AddAsync((await transfers.DraftsAsync()).Single(), 1, null, null, to, 1, 25);
 
         Assert.Equal(to, Assert.Single(await transfers.LinesAsync(id)).ToOrganizationalUnitId);
+    }
+
+    [Fact]
+    public async Task A_purchase_order_ordered_is_offered_for_receiving()
+    {
+        var documents = _provider.GetRequiredService<Documents>();
+        var id = await documents.CreatePurchaseOrderAsync(2001, "Grossisten A/S");
+        await documents.AddPurchaseOrderLineAsync(id, 1, null, "Kaffe, stor", 5m);
+
+        Assert.Null(await documents.OrderPurchaseOrderAsync(id));
+
+        Assert.Contains((await _provider.GetRequiredService<GoodsReceiptService>().OverviewAsync(refresh: true)).Orders, it => it.Id == id);
     }
 
     [Fact]
