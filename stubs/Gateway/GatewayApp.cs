@@ -25,6 +25,7 @@ public static class GatewayApp
         ("update", ["update", "change", "set"]),
         ("delete", ["delete", "remove"]),
         ("clear", ["clear"]),
+        ("copy", ["copy"]),
     ];
 
     public static WebApplication Build(string[] args)
@@ -169,6 +170,11 @@ public static class GatewayApp
                     }
                 }
                 break;
+            // A quote's revisions are the quotes that name it their original (a copy "asRevision"), and the quote itself.
+            case "get" when operation == "getSalesOrderQuoteRevisions":
+                var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
+                many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
+                break;
             case "get" when id is null || !Shapes.NamesOne(type):
                 // A uniqueness check asks whether any other entity holds the value.
                 if (operation.Contains("Unique"))
@@ -183,6 +189,15 @@ public static class GatewayApp
                 break;
             case "get" when one is null && Shapes.NamesOne(type):
                 throw new RefusedException(NotExists, $"{key} keeps no {id}");
+            // "copy…" keeps a copy of the quote sent ("quoteId") with its lines, each a new line, as a new quote; a copy
+            // "asRevision" is a revision that names the quote as its original. It answers the copy's id.
+            case "copy" when store.Find(key, Shapes.Number(Shapes.Get(sent, "quoteId")) ?? 0) is { } quote && shapes.ItemsOf(service) is { } quoteItems:
+                one = store.Keep(key, Without(quote, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "originalQuoteId", quoteItems));
+                foreach (var line in (quote[quoteItems] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(one, quoteItems, line);
+                if (shapes.StateOf(service, "") is { } start) one[start.Name] = start.Value;
+                if (Shapes.Unwrap(Shapes.Get(sent, "asRevision")) is JsonValue asRevision && (bool)asRevision) one["originalQuoteId"] = Store.IdOf(quote);
+                Store.Stamp(one, true);
+                return shapes.Answer(type, new JsonObject { ["quoteId"] = Store.IdOf(one) }, null);
             case "update":
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());

@@ -304,6 +304,22 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_quote_copied_as_a_revision_is_listed_as_its_revision_and_copied_as_a_new_quote_keeps_its_lines()
+    {
+        var quote = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", IsQuote = true,
+            Lines = [new OrderLineEdit { ProductId = 1, Name = "Kaffe, stor", Quantity = 2 }] };
+        await _device.OrderEditing.CreateQuoteAsync(quote, 1, new OrderEditing.ActionCodeLookup([]));
+        var documents = _provider.GetRequiredService<Documents>();
+
+        var revision = await documents.CopyQuoteAsync(quote.Id!.Value, true);
+        var copy = await documents.GetAsync(DocumentKind.Quotes, await documents.CopyQuoteAsync(quote.Id.Value, false));
+
+        Assert.Equal([revision], (await documents.GetAsync(DocumentKind.Quotes, quote.Id.Value)).Related!.Select(it => it.Id));
+        Assert.Empty(copy.Related!);
+        Assert.Equal(("Kaffe, stor", 2m), (copy.Lines.Single().Name, copy.Lines.Single().Quantity));
+    }
+
+    [Fact]
     public async Task A_purchase_order_ordered_is_offered_for_receiving()
     {
         var documents = _provider.GetRequiredService<Documents>();
