@@ -15,6 +15,7 @@ using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.App.Tasks;
 using Qualara.Core.Contract.Api.Commands;
+using Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
@@ -288,6 +289,46 @@ public sealed class StandInTests : IAsyncLifetime
 
         var listed = Assert.Single(await transfers.DraftsAsync());
         Assert.Equal((id, "Til Lager Nord"), (listed.Id, listed.Name));
+    }
+
+    [Fact]
+    public async Task A_line_is_added_to_a_transfer_draft_for_the_other_store()
+    {
+        var transfers = _provider.GetRequiredService<StockTransfers>();
+        var to = _provider.GetRequiredService<SnapshotCatalog>().OrganizationalUnits().Single(it => it.Id != 1).Id;
+        var id = await transfers.CreateDraftAsync("Til Lager Nord");
+
+        await transfers.AddAsync((await transfers.DraftsAsync()).Single(), 1, null, null, to, 1, 25);
+
+        Assert.Equal(to, Assert.Single(await transfers.LinesAsync(id)).ToOrganizationalUnitId);
+    }
+
+    [Fact]
+    public async Task A_quote_copied_as_a_revision_is_listed_as_its_revision_and_copied_as_a_new_quote_keeps_its_lines()
+    {
+        var quote = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", IsQuote = true,
+            Lines = [new OrderLineEdit { ProductId = 1, Name = "Kaffe, stor", Quantity = 2 }] };
+        await _device.OrderEditing.CreateQuoteAsync(quote, 1, new OrderEditing.ActionCodeLookup([]));
+        var documents = _provider.GetRequiredService<Documents>();
+
+        var revision = await documents.CopyQuoteAsync(quote.Id!.Value, true);
+        var copy = await documents.GetAsync(DocumentKind.Quotes, await documents.CopyQuoteAsync(quote.Id.Value, false));
+
+        Assert.Equal([revision], (await documents.GetAsync(DocumentKind.Quotes, quote.Id.Value)).Related!.Select(it => it.Id));
+        Assert.Empty(copy.Related!);
+        Assert.Equal(("Kaffe, stor", 2m), (copy.Lines.Single().Name, copy.Lines.Single().Quantity));
+    }
+
+    [Fact]
+    public async Task A_purchase_order_ordered_is_offered_for_receiving()
+    {
+        var documents = _provider.GetRequiredService<Documents>();
+        var id = await documents.CreatePurchaseOrderAsync(2001, "Grossisten A/S");
+        await documents.AddPurchaseOrderLineAsync(id, 1, null, "Kaffe, stor", 5m);
+
+        Assert.Null(await documents.OrderPurchaseOrderAsync(id));
+
+        Assert.Contains((await _provider.GetRequiredService<GoodsReceiptService>().OverviewAsync(refresh: true)).Orders, it => it.Id == id);
     }
 
     [Fact]
