@@ -41,7 +41,8 @@ public sealed class Store
     /// "addressTypeId") changes that line of the entity's lists (a "Remove…" one
     /// removes it), "idsToDelete" removes lines, a "Create…Item"/"Add…Item" update adds a line to <paramref name="items"/>,
     /// another "Add<Part>…Update" an entry to the list of its part ("phones"), an update for one organizational unit
-    /// changes that unit's record of the entity's per-unit list, a "Set…<Part>[Data]ModelUpdate" keeps its actor as the part.</summary>
+    /// changes that unit's record of the entity's per-unit list, a "Set…<Part>[Data]ModelUpdate" keeps its actor as the part,
+    /// a ChangeSalesOrderTaskModelUpdate changes the order's "salesOrderTask".</summary>
     public void Merge(JsonObject entity, JsonObject sent, string? items = null)
     {
         foreach (var (name, value) in sent)
@@ -75,6 +76,8 @@ public sealed class Store
                     }
                     else if (kind == "ChangeProductSalesPricesUpdate" && update["changeSet"] is JsonObject prices)
                         Products.Keep(this, entity, prices);
+                    else if (kind == "ChangeSalesOrderTaskModelUpdate")
+                        Merge(entity["salesOrderTask"] as JsonObject ?? (JsonObject)(entity["salesOrderTask"] = new JsonObject()), update);
                     else
                     {
                         Merge(entity, update);
