@@ -60,14 +60,13 @@ public static class Actors
             var read = Read(kept);
             foreach (var name in new[] { "personFieldset", "organizationFieldset", "actorText", "addresses", "emails", "phones" })
                 actor[name] = read[name]?.DeepClone() ?? (name.EndsWith('s') ? new JsonArray() : null);
-            actor["actorText"] ??= string.Join(" ", new[] { "firstName", "lastName" }.Select(n => Text(actor["personFieldset"]?[n])).OfType<string>());
             return actor;
         }
         return null;
     }
 
     /// <summary>A kept actor as the Actor holds it: the person's and the organization's fields that its creating and
-    /// updating changes left flat as its fieldsets (the organization's name its text), the phones and e-mails that they
+    /// updating changes left flat as its fieldsets (its text the organization's name, else the person's), the phones and e-mails that they
     /// added or changed (an entry's "phoneNumber", "address") as its phones' "phone" and its e-mails' "email".</summary>
     public static JsonObject Read(JsonObject kept)
     {
@@ -76,7 +75,8 @@ public static class Actors
             if (Pick(kept, fields) is { } flat)
                 foreach (var (field, value) in flat.ToList())
                     (actor[name] ??= new JsonObject())![field] = value?.DeepClone();
-        actor["actorText"] ??= Text(actor["organizationFieldset"]?["organizationName"]);
+        actor["actorText"] = Text(actor["organizationFieldset"]?["organizationName"]) is { Length: > 0 } organization ? organization
+            : string.Join(" ", new[] { "firstName", "lastName" }.Select(n => Text(actor["personFieldset"]?[n])).Where(n => n is { Length: > 0 }));
         foreach (var phone in (actor["phones"] as JsonArray ?? []).OfType<JsonObject>().Where(p => p.ContainsKey("phoneNumber")))
             (phone["phone"], phone["kind"]) = (new JsonObject { ["number"] = Shapes.Unwrap(phone["phoneNumber"])?.DeepClone() }, Shapes.Unwrap(phone["phoneKind"] ?? phone["kind"])?.DeepClone());
         foreach (var email in (actor["emails"] as JsonArray ?? []).OfType<JsonObject>().Where(e => e.ContainsKey("address")))

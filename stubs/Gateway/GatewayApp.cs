@@ -208,6 +208,8 @@ public static class GatewayApp
                 one ??= Without(sent, "modelType");
                 break;
         }
+        // A created or updated actor keeps its text as it reads (Actors.Read), for a search to find it by.
+        if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
         // What a create made, or an update or step changed, keeps when.
         if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
             Store.Stamp(one, made);

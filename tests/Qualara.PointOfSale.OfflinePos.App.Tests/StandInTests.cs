@@ -160,6 +160,19 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_person_created_and_renamed_in_the_back_office_is_found_by_name_in_the_order_editor()
+    {
+        var id = (await _provider.GetRequiredService<Customers>().CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", null, null, null, null))).Id!.Value;
+        Assert.Equal("Ny Kunde", Assert.Single(await _device.OrderEditing.CustomersAsync("Ny Kunde")).Name);
+        var cards = _provider.GetRequiredService<CustomerCards>();
+        var card = await cards.LoadAsync(id);
+
+        await cards.SaveAsync(card, card with { FirstName = "Nyere" });
+
+        Assert.Equal("Nyere Kunde", Assert.Single(await _device.OrderEditing.CustomersAsync("Nyere Kunde")).Name);
+    }
+
+    [Fact]
     public async Task A_customer_created_in_the_back_office_with_an_address_is_read_back_with_it()
     {
         var id = (await _provider.GetRequiredService<Customers>().CreateInSaperaAsync(
