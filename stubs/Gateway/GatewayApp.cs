@@ -203,6 +203,13 @@ public static class GatewayApp
                 // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
                 store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
                 break;
+            // A message to actors is kept with a session of its own, sent to each kept actor its filter finds: what
+            // checkSendMessageToActorRequisitions reads back by the session.
+            case null when operation == "sendMessageToActors":
+                var sentTo = store.Filter("actors/actor", Shapes.Unwrap(Shapes.Get(sent, "actorsFilter")) as JsonObject ?? []).Count;
+                one = store.Keep(key, new JsonObject { ["message"] = Without(sent, "modelType") });
+                (one["sessionId"], one["actorsCount"], one["sentCount"], one["totalCount"]) = (Guid.NewGuid().ToString(), sentTo, sentTo, sentTo);
+                break;
             default:
                 // An operation that keeps nothing answers from what it was sent.
                 one ??= Without(sent, "modelType");

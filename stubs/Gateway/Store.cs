@@ -86,6 +86,8 @@ public sealed class Store
                         if (kind.StartsWith("Set") && Regex.Match(kind, "([A-Z][a-z]+)(Data)?(Model)?Update$").Groups[1].Value is { Length: > 0 } set && Shapes.Get(update, set) is null
                             && Shapes.Unwrap(Shapes.Get(update, "actor") ?? Shapes.Get(update, set + "Descriptor")) is JsonObject whole)
                             entity[Shapes.Camel(set)] = whole.DeepClone();
+                        // A …CustomerDataModelUpdate's phone is the entity's "phoneNumber" (an order's, a quote's).
+                        if (kind.EndsWith("CustomerDataModelUpdate") && update["phone"] is JsonObject phone) entity["phoneNumber"] = Shapes.Unwrap(phone)?.DeepClone();
                     }
                 }
             else

@@ -173,6 +173,15 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_message_to_two_customers_is_queued_and_reported_sent()
+    {
+        var customers = _provider.GetRequiredService<Customers>();
+        var id = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", null, null, null))).Id!.Value;
+
+        Assert.Equal((2, 0, null), await customers.SendMessageAsync([1001, id], false, "", "Hej"));
+    }
+
+    [Fact]
     public async Task A_customer_created_in_the_back_office_with_an_address_is_read_back_with_it()
     {
         var id = (await _provider.GetRequiredService<Customers>().CreateInSaperaAsync(

@@ -25,9 +25,9 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public async Task An_order_or_quote_with_lines_is_created_and_found_again_with_its_lines_and_customer(bool quote)
+    public async Task An_order_or_quote_with_lines_is_created_and_found_again_with_its_lines_customer_and_phone(bool quote)
     {
-        var order = new OrderEdit { IsQuote = quote, TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel",
+        var order = new OrderEdit { IsQuote = quote, TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", Phone = "20304050",
             Lines = [new OrderLineEdit { ProductId = 1, Name = "Kaffe, stor", Quantity = 2 }, new OrderLineEdit { ProductId = 3, Name = "Kanelsnegl", Quantity = 1 }] };
         var codes = new OrderEditing.ActionCodeLookup([]);
 
@@ -43,7 +43,7 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
         var found = quote ? await _editing.FetchQuoteAsync(id) : await _editing.FetchAsync(id);
         Assert.NotNull(found);
         Assert.Null(found.OtherPayerId);
-        Assert.Equal((1001, "Jens Hansen", "Cykel", 1), (found.CustomerId, found.CustomerName, found.Subject, found.TypeId));
+        Assert.Equal((1001, "Jens Hansen", "Cykel", 1, "20304050"), (found.CustomerId, found.CustomerName, found.Subject, found.TypeId, found.Phone));
         Assert.Equal([(1, "Kaffe, stor", 2m), (3, "Kanelsnegl", 1m)], found.Lines.Select(it => (it.ProductId, it.Name, it.Quantity)));
         // An order's added lines take their product's current price; a quote's lines come with the price the register sends.
         if (!quote) Assert.Equal([35m, 30m], found.Lines.Select(it => it.Price));
