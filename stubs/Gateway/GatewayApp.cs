@@ -3,7 +3,7 @@
 // the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
 // downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
 // every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so). Every
-// request goes to a JSON-lines file.
+// request but those that Settlements and Reports answer goes to a JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
