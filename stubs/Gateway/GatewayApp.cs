@@ -3,7 +3,7 @@
 // the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
 // downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
 // every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so). Every
-// request goes to a JSON-lines file.
+// request but those that Settlements and Reports answer goes to a JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
@@ -219,11 +219,20 @@ public static class GatewayApp
                 // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
                 store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
                 break;
+            // A message to actors is kept with a session of its own, sent to each kept actor its filter finds: what
+            // checkSendMessageToActorRequisitions reads back by the session.
+            case null when operation == "sendMessageToActors":
+                var sentTo = store.Filter("actors/actor", Shapes.Unwrap(Shapes.Get(sent, "actorsFilter")) as JsonObject ?? []).Count;
+                one = store.Keep(key, new JsonObject { ["message"] = Without(sent, "modelType") });
+                (one["sessionId"], one["actorsCount"], one["sentCount"], one["totalCount"]) = (Guid.NewGuid().ToString(), sentTo, sentTo, sentTo);
+                break;
             default:
                 // An operation that keeps nothing answers from what it was sent.
                 one ??= Without(sent, "modelType");
                 break;
         }
+        // A created or updated actor keeps its text as it reads (Actors.Read), for a search to find it by.
+        if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
         // What a create made, or an update or step changed, keeps when.
         if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
             Store.Stamp(one, made);
