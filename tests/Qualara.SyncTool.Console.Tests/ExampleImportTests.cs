@@ -86,6 +86,19 @@ public class ExampleImportTests
     }
 
     [Fact]
+    public void Two_runs_of_the_customers_example_each_leave_a_summary_with_its_total()
+    {
+        var before = Summaries();
+        Run("customers.ssd");
+        Thread.Sleep(1000); // the record files are named to the second
+        Run("customers.ssd");
+
+        var summaries = Summaries().Except(before).Select(File.ReadAllText).ToList();
+        Assert.Equal(2, summaries.Count);
+        Assert.All(summaries, it => Assert.Contains("Total: 2 ", it));
+    }
+
+    [Fact]
     public void The_product_categories_import_runs_on_the_example_data_and_again_without_an_update()
     {
         Categories("HELM;Helmets;0;;1012\n");
@@ -148,6 +161,8 @@ public class ExampleImportTests
         Assert.True(code == 0, output);
         return File.ReadAllLines(Path.Combine(remote, "pricetags.csv")).Skip(1).Select(line => line.Split('|')[0].Trim('"')).ToArray();
     }
+
+    private static string[] Summaries() => Directory.GetFiles(ConsoleHost.Folder, "Summary_*.txt", SearchOption.AllDirectories);
 
     private static List<string> Requests(string operation) =>
         File.ReadAllLines(Path.Combine(ConsoleHost.Folder, "gateway.jsonl")).Where(line => line.Contains(operation)).ToList();

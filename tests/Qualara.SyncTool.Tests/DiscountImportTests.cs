@@ -59,6 +59,27 @@ public class DiscountImportTests
         Assert.Equal(2, result.Existing!.OursChanged + result.Existing.SaperaOwnChanged);
     }
 
+    [Fact]
+    public void TheAssistantsDryRunAfterTwoRunsCountsTheDiscountItsFirstRunCreatedAsOurs()
+    {
+        var kept = new List<Discount>();
+        var (controller, _) = Step("AUTUMN10;Autumn sale;10;PercentOrFixedAmount;;\n", kept);
+        var step = controller.Model.Settings.ActiveStepSettings;
+        controller.Model.Settings.StepSettings.Add(step); // as the assistant's propose_step keeps it
+        var file = step.FullPath;
+        var tools = new ImportAssistantTools(controller) { ConfirmNonShadowRun = () => Task.FromResult(true) };
+        tools.RunStep(file);
+        kept.Add(new Discount { Id = 70, SystemName = "AUTUMN10", DisplayName = "Autumn sale", Kind = DiscountKind.PercentOrFixedAmount,
+            Amount = new PercentOrFixed { Kind = AmountKind.Percent, Value = 10 } });
+        Thread.Sleep(1000); // the record files are named to the second
+        tools.RunStep(file);
+        File.WriteAllText(file, File.ReadAllText(file).Replace("Autumn sale", "Autumn offer"));
+
+        var result = tools.DryRun(full: true);
+
+        Assert.Equal((1, 0), (result.Existing!.OursChanged, result.Existing.SaperaOwnChanged));
+    }
+
     /// <summary>Imports <paramref name="rows"/> (after a header) against a gateway keeping <paramref name="kept"/>.</summary>
     private static (List<(string Path, string Body)> Calls, IJsonService Json) Run(string rows, List<Discount> kept)
     {

@@ -24,6 +24,7 @@ public static class SyncToolHost
     {
         var folder = Directory.CreateTempSubdirectory("synctool-tests").FullName;
         var config = Path.Combine(folder, "tests.config");
+        Directory.CreateDirectory(Path.Combine(folder, "compare")); // the program writes its run records here only when it exists
         File.WriteAllText(config, $"""
             <configuration>
               <configSections>

@@ -42,12 +42,14 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
     }
 
     /// <summary>
-    /// Primes the progress window for a step run: resets the counts, and sets the total to the
-    /// source's row count when that is known, so a run that failed in the middle leaves no counts behind.
+    /// Primes the progress window for a step run: gives it its own start time, which names its record files, resets
+    /// the counts, and sets the total to the source's row count when that is known, so a run that failed in the middle
+    /// leaves no counts behind.
     /// </summary>
     private void StartProgress() => OnUi(() =>
     {
         // This runs on the UI thread, because the model's counts are bound to the window.
+        Model.StartUpTime = DateTime.Now;
         Model.ResetRunCounts();
         try
         {

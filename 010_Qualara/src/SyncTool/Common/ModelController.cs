@@ -402,6 +402,8 @@ namespace Qualara.SyncTool.Common
                 // actually executing.
                 lockProcessingInfo.IsRunning = true;
                 lockProcessingInfo.StartProcessingTime = DateTime.Now;
+                // Each run names its folder and record files by its own start.
+                Model.StartUpTime = DateTime.Now;
                 sw.Stop();
                 Logger.Debug($"Job started: {lockProcessingInfo}");
                 LogRunningJobs("Job started: " + lockProcessingInfo.File);

@@ -268,6 +268,12 @@ public abstract class BaseEntityImportV2<TSource, TDestination, TBaseModificatio
         // this order and then archives old logs.
         try
         {
+            // A run without the UI's data table (scheduled, console) counts its total here, as the UI does before a run.
+            if (!Model.SelectedAction.SupportUiDataTable)
+            {
+                Model.ResetTotalCount();
+                Model.AddTotalCount(ModelController.GetSourceCount());
+            }
             ModelController.OpenCompareFile();
             ModelController.WriteHeaderToCompareFile(_importOptions.SupportedColumns);
             var onlyCompare = Model.OnlyCompare;
