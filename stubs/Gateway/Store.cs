@@ -115,12 +115,12 @@ public sealed class Store
 
     /// <summary>
     /// What a list request finds: the kept entities that hold, under the name of each value the request sends (or its
-    /// singular or plural, at any depth, or a shorter form of it: see <see cref="Named"/>), one of the values sent; an
-    /// entity without that field is matched on its identifier ("barCodes" finds a product by its number, as it does a
-    /// product with bar codes of its own). A "searchPattern" is looked for in every text. What no kept entity holds
-    /// (paging, options) and the request's own "modelType" do not filter. A "&lt;x&gt;After" time keeps what was &lt;x&gt; after
-    /// it: an entity holding a later "…&lt;x&gt;At" time, at any depth ("modifiedAfter" a product's "updatedInfo" or data's
-    /// "latestModifiedAt").
+    /// singular or plural, at any depth, or a shorter form of it: see <see cref="Named"/>), one of the values sent (an
+    /// "exclude…" filter: none of them); an entity without that field is matched on its identifier ("barCodes" finds a
+    /// product by its number, as it does a product with bar codes of its own), but not by an id filter ("…Id", "…Ids").
+    /// A "searchPattern" is looked for in every text. What no kept entity holds (paging, options) and the request's own
+    /// "modelType" do not filter. A "&lt;x&gt;After" time keeps what was &lt;x&gt; after it: an entity holding a later
+    /// "…&lt;x&gt;At" time, at any depth ("modifiedAfter" a product's "updatedInfo" or data's "latestModifiedAt").
     /// </summary>
     public List<JsonObject> Filter(string key, JsonObject sent)
     {
@@ -147,8 +147,8 @@ public sealed class Store
             }
             if (name is "count" or "offset" or "modelType" || !found.Any(e => Named(e, name, service) is not null)) continue;
             // A product page entry keeps the product (its number) under "product".
-            found = found.Where(e => Values(Named(e, name, service) ?? Field(e, "identifier"))
-                .Concat(name == "barCodes" ? Values((e["product"] as JsonObject ?? e)["identifier"]) : []).Any(wanted.Contains)).ToList();
+            found = found.Where(e => Values(Named(e, name, service) ?? (Regex.IsMatch(name, "Ids?$") ? null : Field(e, "identifier")))
+                .Concat(name == "barCodes" ? Values((e["product"] as JsonObject ?? e)["identifier"]) : []).Any(wanted.Contains) != name.StartsWith("exclude")).ToList();
         }
         return found;
     }
@@ -156,7 +156,8 @@ public sealed class Store
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names, else the one that a
     /// shorter form of the name names: less a run of its words but the last ("customerActorId" the "actorId" of the
     /// order's actor, "roleSystemName" the "roleNames" an actor was created with; "eventLogRecordId" of the eventLog
-    /// service, "eventLogId", is its own id, as "productIds" of the product service), or its first word, a plural
+    /// service, "eventLogId", is its own id, as "productIds" of the product service; for an id, only a part's: the
+    /// order's own "organizationalUnitId" is not its "collectAtOrganizationalUnitId"), or its first word, a plural
     /// ("statesToInclude" the "state").</summary>
     private static JsonNode? Named(JsonObject entity, string name, string service)
     {
@@ -164,7 +165,8 @@ public sealed class Store
         var forms = Enumerable.Range(1, Math.Max(0, words.Length - 2))
             .SelectMany(left => Enumerable.Range(0, words.Length - left).Reverse().Select(start => string.Concat(words[..start].Concat(words[(start + left)..]))))
             .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Where(form => form.Length > 0).Select(Shapes.Camel);
-        return forms.Select(form => Field(entity, form) ?? (form.TrimEnd('s') == service + "Id" ? entity["id"] : null)).FirstOrDefault(field => field is not null);
+        return forms.Select(form => Field(entity, form) is { } field && (form == name || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
+            : form.TrimEnd('s') == service + "Id" ? entity["id"] : null).FirstOrDefault(field => field is not null);
     }
 
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name

@@ -253,9 +253,11 @@ public sealed class StandInTests : IAsyncLifetime
         var orders = _provider.GetRequiredService<SalesOrders>();
 
         await orders.SetCollectAtAsync(id, 1);
+        await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" }, 1, new OrderEditing.ActionCodeLookup([]));
 
         var detail = (await orders.GetAsync(id))!;
         Assert.Equal((true, 1), (detail.SupportsCollect, detail.CollectAtUnitId));
+        Assert.Equal([id], (await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true })).Select(it => it.Id));
     }
 
     [Fact]

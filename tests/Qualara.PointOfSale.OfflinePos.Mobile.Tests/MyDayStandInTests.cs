@@ -3,14 +3,16 @@ using Microsoft.Extensions.DependencyInjection;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Tests;
+using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Mobile.MyDay;
+using Qualara.PointOfSale.OfflinePos.Mobile.Orders;
 using Qualara.PointOfSale.OfflinePos.Mobile.Tasks;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 
 namespace Qualara.PointOfSale.OfflinePos.Mobile.Tests;
 
-/// <summary>"Min dag" in mobile mode against the gateway stand-in (stubs/Gateway) and its data file.</summary>
+/// <summary>"Min dag" and the order list in mobile mode against the gateway stand-in (stubs/Gateway) and its data file.</summary>
 public sealed class MyDayStandInTests : IAsyncLifetime
 {
     private readonly string _folder = Directory.CreateTempSubdirectory("mobile").FullName;
@@ -46,6 +48,21 @@ public sealed class MyDayStandInTests : IAsyncLifetime
 
         var entry = Assert.Single((await app.GetRequiredService<MyDayService>().DayAsync(DateTime.Today, refresh: true)).Day!.Entries);
         Assert.Equal(("Skift kæde", 90, "Kæde skiftet"), (entry.Title, entry.Minutes, entry.Worklogs.Single().Description));
+    }
+
+    [Fact]
+    public async Task An_open_order_assigned_to_me_is_in_my_order_list()
+    {
+        var services = new ServiceCollection()
+            .AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
+        services.AddMobileDevice(new MobileOptions(_folder));
+        services.AddSingleton(Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _));
+        using var app = services.BuildServiceProvider();
+        var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", AssigneeUserId = 1 };
+
+        var id = (await app.GetRequiredService<OrderEditing>().CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]))).Id;
+
+        Assert.Equal([id], (await app.GetRequiredService<SalesOrderService>().MineAsync(refresh: true)).Orders.Select(it => it.Id));
     }
 
     public async Task DisposeAsync()
