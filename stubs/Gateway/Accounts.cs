@@ -95,6 +95,9 @@ public sealed class Accounts(Store store, string tenant, TimeSpan tokenLifetime)
         };
     }
 
+    /// <summary>The id of the user signed in with the token, else null.</summary>
+    public int? UserOf(string? authorization) => _tokens.GetValueOrDefault(TokenOf(authorization))?.User is { } user ? Store.IdOf(user) : null;
+
     private Session SessionOf(string? authorization) =>
         _tokens.GetValueOrDefault(TokenOf(authorization)) ?? throw new RefusedException(AuthenticationRequired, "Token is revoked or invalid");
 

@@ -6,22 +6,37 @@
 // - scheduling/calendarTaskOccurrence/getNotScheduledTasksOccurrencesPage: the tasks without a date, each with its occurrence;
 // - scheduling/calendarTask/getTasksPage: a page (offset, count) of the tasks that the list's other filters find (Store.Filter),
 //   only those of the related actor asked ("relatedActorIds": the "actorId" that a task keeps of its
-//   ChangeTaskRelatedActorFieldsetUpdate) and of the assignee asked ("assigneeUserId": among its "assignees");
+//   ChangeTaskRelatedActorFieldsetUpdate), of the assignee asked ("assigneeUserId": among its "assignees"; an "assignee"
+//   of kind Unassigned: none), of the related entity asked ("relatedEntityType", "relatedEntityId": its "relatedEntity")
+//   and made by the user asked ("createdBy": the signed-in user that created it, Store.Stamp);
 // - scheduling/calendarTask/changeAssigneesOfTasks: keeps each task's added assignees (userId, assigneeTypeId) as its
-//   "assignees", less the removed ones.
+//   "assignees", less the removed ones;
+// - financial/salesOrderTasks/attachTaskToSalesOrder, financial/salesOrderQuoteTasks/attachTaskToSalesOrderQuote: keep
+//   the order or quote as the task's "relatedEntity" (entityType "SalesOrder"/"SalesOrderQuote", entityId, entityIdentifier).
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
 
 public static class Calendar
 {
-    private const string InRange = "getTasksOccurrencesForDateRange", Tasks = "scheduling/calendarTask";
+    private const string InRange = "getTasksOccurrencesForDateRange", Tasks = "scheduling/calendarTask", Attach = "attachTaskTo";
+    private const int Unassigned = 1; // AssigneeKind
 
     public static bool Answers(string service, string operation) =>
-        (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks");
+        (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks")
+            or ("salesOrderTasks", Attach + "SalesOrder") or ("salesOrderQuoteTasks", Attach + "SalesOrderQuote");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string operation, JsonObject sent)
     {
+        if (operation.StartsWith(Attach))
+        {
+            var (type, task) = (operation[Attach.Length..], Shapes.Get(sent, "task") as JsonObject ?? sent);
+            var entityId = Shapes.Number(Shapes.Get(sent, type + "Id"));
+            if (store.Find(Tasks, Shapes.Number(task["taskId"]) ?? 0) is { } attached)
+                attached["relatedEntity"] = new JsonObject
+                    { ["entityType"] = type, ["entityId"] = entityId, ["entityIdentifier"] = store.Referenced(type, entityId ?? 0)?["identifier"]?.DeepClone() };
+            return null;
+        }
         if (operation == "changeAssigneesOfTasks")
         {
             var changed = new List<JsonObject>();
@@ -41,9 +56,16 @@ public static class Calendar
         if (operation == "getTasksPage")
         {
             var (actors, assignee) = (Shapes.Unwrap(Shapes.Get(sent, "relatedActorIds")) as JsonArray, Shapes.Number(Shapes.Get(sent, "assigneeUserId")));
-            var listed = store.Filter(Tasks, GatewayApp.Without(sent, "relatedActorIds", "assigneeUserId"))
+            var (entityType, entityId, creator) = ((string?)Shapes.Unwrap(Shapes.Get(sent, "relatedEntityType")), Shapes.Number(Shapes.Get(sent, "relatedEntityId")),
+                Shapes.Number(Shapes.Get(sent, "createdBy")));
+            var unassigned = Shapes.Number((Shapes.Unwrap(Shapes.Get(sent, "assignee")) as JsonObject)?["kind"]) == Unassigned;
+            var listed = store.Filter(Tasks, GatewayApp.Without(sent, "relatedActorIds", "assigneeUserId", "relatedEntityType", "relatedEntityId", "createdBy", "assignee"))
                 .Where(t => (actors is null || actors.Any(a => Shapes.Number(a) == Shapes.Number(t["actorId"])))
-                    && (assignee is null || (t["assignees"] as JsonArray ?? []).OfType<JsonObject>().Any(a => Shapes.Number(a["userId"]) == assignee)));
+                    && (assignee is null || (t["assignees"] as JsonArray ?? []).OfType<JsonObject>().Any(a => Shapes.Number(a["userId"]) == assignee))
+                    && (!unassigned || (t["assignees"] as JsonArray ?? []).Count == 0)
+                    && (entityType is null || (string?)t["relatedEntity"]?["entityType"] == entityType)
+                    && (entityId is null || Shapes.Number(t["relatedEntity"]?["entityId"]) == entityId)
+                    && (creator is null || Shapes.Number(t["createdBy"]) == creator));
             return shapes.Answer(shapes.Of("calendarTask", operation), null, GatewayApp.Page(listed.ToList(), sent));
         }
         var (from, to) = (Shapes.Time(Shapes.Get(sent, "fromDate")), Shapes.Time(Shapes.Get(sent, "toDate")));

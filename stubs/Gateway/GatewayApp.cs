@@ -71,6 +71,7 @@ public static class GatewayApp
             {
                 try
                 {
+                    store.SignedIn = accounts.UserOf(http.Request.Headers.Authorization);
                     return Envelope(route[^3] == "security" && Accounts.Answers(route[^2], route[^1])
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
@@ -175,6 +176,8 @@ public static class GatewayApp
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
                 if (key == "inventory/product") many = many.Select(product => Products.Read(product, sent)).ToList();
+                // A user's look-up (an EntityDescriptor) names the user.
+                if (operation == "lookupUsers") many = many.Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();
@@ -210,7 +213,7 @@ public static class GatewayApp
         }
         // What a create made, or an update or step changed, keeps when.
         if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
-            Store.Stamp(one, made);
+            Store.Stamp(one, made, store.SignedIn);
         if (file is not null && one is not null && Store.IdOf(one) is { } fileId)
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);

@@ -13,6 +13,9 @@ public sealed class Store
 
     public record KeptFile(byte[] Content, string Name, string MediaType);
 
+    /// <summary>The signed-in user of the request being answered (Accounts), else null.</summary>
+    public int? SignedIn { get; set; }
+
     public List<JsonObject> All(string key) => _kept.TryGetValue(key, out var list) ? list : _kept[key] = [];
 
     /// <summary>Keeps the values of <paramref name="sent"/> (and of its model updates) under <paramref name="id"/>,
@@ -202,12 +205,14 @@ public sealed class Store
     };
 
     /// <summary>Keeps when <paramref name="entity"/> was made (<paramref name="made"/>) and changed, as read models name
-    /// it: "createdInfo" (a ModificationInfo's "modifiedAt") and "createdAt" once, "updatedInfo" at each change; to the
-    /// millisecond, as the clients send times (a "modifiedAfter" the time last read finds no later change).</summary>
-    public static void Stamp(JsonObject entity, bool made)
+    /// it: "createdInfo" (a ModificationInfo's "modifiedAt", and "modifiedBy" the signed-in user <paramref name="by"/>),
+    /// "createdAt" and "createdBy" once, "updatedInfo" at each change; to the millisecond, as the clients send times (a
+    /// "modifiedAfter" the time last read finds no later change).</summary>
+    public static void Stamp(JsonObject entity, bool made, int? by = null)
     {
         var now = DateTimeOffset.FromUnixTimeMilliseconds(DateTimeOffset.Now.ToUnixTimeMilliseconds()).ToLocalTime();
-        if (made && entity["createdInfo"] is null) (entity["createdInfo"], entity["createdAt"]) = (new JsonObject { ["modifiedAt"] = now }, now);
+        if (made && entity["createdInfo"] is null)
+            (entity["createdInfo"], entity["createdAt"], entity["createdBy"]) = (new JsonObject { ["modifiedAt"] = now, ["modifiedBy"] = by }, now, by);
         entity["updatedInfo"] = new JsonObject { ["modifiedAt"] = now };
     }
 

@@ -83,6 +83,9 @@ public sealed class StandInTests : IAsyncLifetime
         return sale;
     }
 
+    private Task<int> CreateTaskAsync(string title) => _device.Online.Session.CallAsync(async clients =>
+        (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>().CreateTaskAsync(new CreateTaskCommand { TaskTypeId = 1, Title = title })).UnwrapValue().Id, "test");
+
     [Fact]
     public async Task The_sales_reach_qualara_through_the_sync_server_and_the_day_closes_with_their_totals()
     {
@@ -209,7 +212,44 @@ public sealed class StandInTests : IAsyncLifetime
         var tasks = await board.CustomerTasksAsync(1001);
         Assert.Equal([id], tasks.Select(it => it.Id));
         Assert.Equal([id], (await board.ListAsync("mine", false, null)).Tasks.Select(it => it.Id));
+        Assert.DoesNotContain(id, (await board.ListAsync("unassigned", false, null)).Tasks.Select(it => it.Id));
         Assert.Equal(DateTime.Today, tasks.Single().CreatedAt?.LocalDateTime.Date);
+    }
+
+    [Fact]
+    public async Task Created_by_me_lists_the_tasks_the_signed_in_user_made_and_no_others()
+    {
+        await CreateTaskAsync("Bestil dele");
+        Assert.Null(await _device.Online.LogInAsync("demo", "demo"));
+
+        var id = await CreateTaskAsync("Ring til Jens");
+
+        var created = Assert.Single((await _provider.GetRequiredService<TaskBoard>().ListAsync("created", false, null)).Tasks);
+        Assert.Equal((id, 1), (created.Id, created.CreatedBy));
+    }
+
+    [Fact]
+    public async Task A_quotes_tasks_are_those_attached_to_it()
+    {
+        var id = await CreateTaskAsync("Opmåling");
+        await CreateTaskAsync("Bestil dele");
+        await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<Qualara.Financial.Web.ServiceClients.ISalesOrderQuoteTasksApiServiceAsyncClient>()
+            .AttachTaskToSalesOrderQuoteAsync(new Qualara.Financial.Web.ServiceClients.AttachTaskToSalesOrderQuoteCommand { SalesOrderQuoteId = 7, TaskId = id })).UnwrapValue(), "test");
+        var board = _provider.GetRequiredService<TaskBoard>();
+
+        Assert.Equal([id], (await board.QuoteTasksAsync(7)).Select(it => it.Id));
+        Assert.Empty(await board.QuoteTasksAsync(8));
+    }
+
+    [Fact]
+    public async Task A_task_made_in_the_calendar_for_a_person_is_theirs()
+    {
+        var calendar = _provider.GetRequiredService<TaskCalendar>();
+        var person = Assert.Single(await calendar.PeopleAsync());
+
+        var id = await calendar.CreateAsync((await calendar.TaskTypesAsync()).Single(), new NewCalendarTask(1, "Montering", "", null, 60, false, person.UserId));
+
+        Assert.Equal([id], (await _provider.GetRequiredService<TaskBoard>().ListAsync("mine", false, null)).Tasks.Select(it => it.Id));
     }
 
     [Fact]

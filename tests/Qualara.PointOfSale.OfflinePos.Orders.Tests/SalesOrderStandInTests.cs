@@ -49,6 +49,12 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
         if (!quote) Assert.Equal([35m, 30m], found.Lines.Select(it => it.Price));
     }
 
+    [Fact]
+    public async Task An_assignee_is_found_by_name()
+    {
+        Assert.Equal((1, "Demo user"), (await _editing.UsersAsync("Demo")).Select(it => (it.Id, it.Name)).Single());
+    }
+
     public async Task DisposeAsync()
     {
         await _gateway.DisposeAsync();
