@@ -199,7 +199,7 @@ public static class GatewayApp
                 foreach (var line in (quote[quoteItems] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(one, quoteItems, line);
                 if (shapes.StateOf(service, "") is { } start) one[start.Name] = start.Value;
                 if (Shapes.Unwrap(Shapes.Get(sent, "asRevision")) is JsonValue asRevision && (bool)asRevision) one["originalQuoteId"] = Store.IdOf(quote);
-                Store.Stamp(one, true);
+                Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["quoteId"] = Store.IdOf(one) }, null);
             case "update":
                 // Without an id it is the service's one settings entity.
