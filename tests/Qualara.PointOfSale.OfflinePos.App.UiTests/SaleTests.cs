@@ -140,9 +140,7 @@ public sealed class SaleTests : PosUi
         await Services.GetRequiredService<CardTerminal>().ConfigureForTestAsync($"127.0.0.1:{port}", "integration-key", "secret", apiVersion2: true);
         _screen = Render<PosScreen>();
         Click("button.pos-tab", "Varer");
-        _screen.Find("form.pos-search input").Input("5701234000035");
-        _screen.Find("form.pos-search").Submit();
-        _screen.WaitForAssertion(() => Assert.Single(_screen.FindAll(".pos-line")));
+        ScanBun();
 
         Click("button.pos-grid-button", "Kort");
         _screen.WaitForElement("#pos-receipt");

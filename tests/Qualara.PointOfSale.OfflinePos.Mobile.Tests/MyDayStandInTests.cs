@@ -25,16 +25,20 @@ public sealed class MyDayStandInTests : IAsyncLifetime
         await _gateway.StartAsync();
     }
 
-    [Fact]
-    public async Task Time_logged_on_a_task_shows_in_my_day()
+    private ServiceProvider Device()
     {
         var services = new ServiceCollection()
             .AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
         services.AddMobileDevice(new MobileOptions(_folder));
-        var session = Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _);
-        services.AddSingleton(session);
-        using var app = services.BuildServiceProvider();
-        await session.CallAsync(async clients =>
+        services.AddSingleton(Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _));
+        return services.BuildServiceProvider();
+    }
+
+    [Fact]
+    public async Task Time_logged_on_a_task_shows_in_my_day()
+    {
+        using var app = Device();
+        await app.GetRequiredService<SaperaSession>().CallAsync(async clients =>
         {
             var calendar = clients.Resolve<ICalendarTaskApiServiceAsyncClient>();
             var id = (await calendar.CreateTaskAsync(new CreateTaskCommand { TaskTypeId = 1, Title = "Skift kæde" })).UnwrapValue().Id;
@@ -53,16 +57,23 @@ public sealed class MyDayStandInTests : IAsyncLifetime
     [Fact]
     public async Task An_open_order_assigned_to_me_is_in_my_order_list()
     {
-        var services = new ServiceCollection()
-            .AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
-        services.AddMobileDevice(new MobileOptions(_folder));
-        services.AddSingleton(Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _));
-        using var app = services.BuildServiceProvider();
+        using var app = Device();
         var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", AssigneeUserId = 1 };
 
         var id = (await app.GetRequiredService<OrderEditing>().CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]))).Id;
 
         Assert.Equal([id], (await app.GetRequiredService<SalesOrderService>().MineAsync(refresh: true)).Orders.Select(it => it.Id));
+    }
+
+    [Fact]
+    public async Task An_order_made_on_the_phone_and_assigned_to_me_is_kept_as_mine()
+    {
+        using var app = Device();
+
+        app.GetRequiredService<OrderJournal>().SaveCreate(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", AssigneeUserId = 1 }, 1, null);
+        await app.GetRequiredService<JournalRunner>().RunAsync();
+
+        Assert.Equal("Cykel", Assert.Single((await app.GetRequiredService<SalesOrderService>().MineAsync(refresh: false)).Orders).Subject);
     }
 
     public async Task DisposeAsync()
