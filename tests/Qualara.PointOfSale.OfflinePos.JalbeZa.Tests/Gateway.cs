@@ -26,14 +26,19 @@ public sealed class Gateway : IDisposable
             while (_listener.IsListening)
             {
                 var context = await _listener.GetContextAsync();
-                var body = await new StreamReader(context.Request.InputStream).ReadToEndAsync();
-                var path = context.Request.Url!.AbsolutePath;
-                Requests.Enqueue((path, context.Request.Headers["Authorization"], body));
-                var (status, answer) = Routes.TryGetValue(path, out var route) ? (200, route()) : (404, "");
-                context.Response.StatusCode = status;
-                context.Response.ContentType = "application/json";
-                await context.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes(answer));
-                context.Response.Close();
+                // A caller that gave up (a timed-out online check) leaves its answer unwritable; the next are still answered.
+                try
+                {
+                    var body = await new StreamReader(context.Request.InputStream).ReadToEndAsync();
+                    var path = context.Request.Url!.AbsolutePath;
+                    Requests.Enqueue((path, context.Request.Headers["Authorization"], body));
+                    var (status, answer) = Routes.TryGetValue(path, out var route) ? (200, route()) : (404, "");
+                    context.Response.StatusCode = status;
+                    context.Response.ContentType = "application/json";
+                    await context.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes(answer));
+                    context.Response.Close();
+                }
+                catch (Exception e) when (e is HttpListenerException or IOException) { }
             }
         });
     }
