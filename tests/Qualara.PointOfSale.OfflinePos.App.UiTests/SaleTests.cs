@@ -133,7 +133,10 @@ public sealed class SaleTests : PosUi
                 if (context.Request.HttpMethod == "POST") lock (operations) operations.Add(context.Request.QueryString["operationId"]!);
                 var json = path.EndsWith("/status") ? """{"transactionOutcome":"Approved","transactionId":"T-1","cardProductName":"Visa"}""" : null;
                 context.Response.StatusCode = json is null ? (path.Contains("/Dialogs/") ? 404 : 201) : 200;
-                if (json is not null) await context.Response.OutputStream.WriteAsync(System.Text.Encoding.UTF8.GetBytes(json));
+                // With a length, as the tests' gateway answers (an empty chunked answer can break the kept-alive connection).
+                var bytes = System.Text.Encoding.UTF8.GetBytes(json ?? "");
+                context.Response.ContentLength64 = bytes.Length;
+                await context.Response.OutputStream.WriteAsync(bytes);
                 context.Response.Close();
             }
         });

@@ -35,7 +35,11 @@ public sealed class Gateway : IDisposable
                     var (status, answer) = Routes.TryGetValue(path, out var route) ? (200, route()) : (404, "");
                     context.Response.StatusCode = status;
                     context.Response.ContentType = "application/json";
-                    await context.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes(answer));
+                    // With a length, not chunked: an empty chunked answer (the 404s) at times left its end marker on the
+                    // kept-alive connection, where the next call read it as its status line ("invalid status line: '0'").
+                    var bytes = Encoding.UTF8.GetBytes(answer);
+                    context.Response.ContentLength64 = bytes.Length;
+                    await context.Response.OutputStream.WriteAsync(bytes);
                     context.Response.Close();
                 }
                 catch (Exception e) when (e is HttpListenerException or IOException) { }

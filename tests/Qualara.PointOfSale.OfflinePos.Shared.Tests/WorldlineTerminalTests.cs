@@ -131,6 +131,8 @@ public sealed class WorldlineTerminalTests : IDisposable
             lock (_requests) _requests.Add((context.Request.HttpMethod, url, body, context.Request.Headers["Authorization"]));
             var (status, json) = _answer(context.Request.HttpMethod, url);
             context.Response.StatusCode = status;
+            // With a length, as the tests' gateway answers (an empty chunked answer can break the kept-alive connection).
+            context.Response.ContentLength64 = json is null ? 0 : Encoding.UTF8.GetByteCount(json);
             if (json is not null)
             {
                 var bytes = Encoding.UTF8.GetBytes(json);
