@@ -132,10 +132,10 @@ public sealed class WorldlineTerminalTests : IDisposable
             var (status, json) = _answer(context.Request.HttpMethod, url);
             context.Response.StatusCode = status;
             // With a length, as the tests' gateway answers (an empty chunked answer can break the kept-alive connection).
-            context.Response.ContentLength64 = json is null ? 0 : Encoding.UTF8.GetByteCount(json);
+            var bytes = Encoding.UTF8.GetBytes(json ?? "");
+            context.Response.ContentLength64 = bytes.Length;
             if (json is not null)
             {
-                var bytes = Encoding.UTF8.GetBytes(json);
                 context.Response.ContentType = "application/json";
                 await context.Response.OutputStream.WriteAsync(bytes);
             }
