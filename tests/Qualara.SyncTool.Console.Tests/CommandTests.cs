@@ -101,7 +101,7 @@ public class CommandTests
     {
         // The command connects to port 22 (SSH.NET's default): the test runs as root, as CI does.
         var remote = ConsoleHost.NewFolder();
-        using var sftp = ConsoleHost.StartPython("ready", Path.Combine(AppContext.BaseDirectory, "sftp-server.py"), remote, "calvelio", "secret", "22");
+        using var sftp = ConsoleHost.StartPython("listening", Path.Combine(AppContext.BaseDirectory, "sftp-server.py"), remote, "calvelio", "secret", "22");
 
         var (code, output) = ConsoleHost.Run(_folder, "PriceTagsToCalvelioSystems", Tenant, User, Password, Platform, "-fileName=pricetags.csv",
             "-syncFromDate=2024-01-01", "-sftpHostName=127.0.0.1", "-sftpUserName=calvelio", "-sftpPassword=secret", "-organizationalUnits=Main");

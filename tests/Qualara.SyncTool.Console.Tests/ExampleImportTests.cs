@@ -52,7 +52,7 @@ public class ExampleImportTests
     {
         // The products example's definition with an EAN column; B-100 and B-200 of products.csv, if kept, have none.
         var remote = ConsoleHost.NewFolder();
-        using var sftp = ConsoleHost.StartPython("ready", Path.Combine(AppContext.BaseDirectory, "sftp-server.py"), remote, "calvelio", "secret", "22");
+        using var sftp = ConsoleHost.StartPython("listening", Path.Combine(AppContext.BaseDirectory, "sftp-server.py"), remote, "calvelio", "secret", "22");
         var csv = Path.Combine(_folder, "eans.csv");
         File.WriteAllText(csv, "Item no;Name;Price;Category;EAN\nB-300;Road bike;9999;BIKES;5709876543210\nB-400;Gravel bike;8999;BIKES;5709876543227\n");
         File.WriteAllText(Path.Combine(_folder, "eans.ssd"), File.ReadAllText(Path.Combine(_folder, "products.ssd")).Replace("products.csv", "eans.csv")

@@ -1,5 +1,6 @@
 # SFTP server for the SyncTool console tests, on top of Debian's python3-asyncssh: on 127.0.0.1:PORT, one user with
-# a password, the files under ROOT. Prints "ready" when it listens.
+# a password, the files under ROOT. Prints "listening" when it listens (a port a killed server left in TIME_WAIT is
+# taken again).
 # Usage: python3 sftp-server.py ROOT USER PASSWORD PORT
 import asyncio, sys
 import asyncssh
@@ -17,9 +18,9 @@ class Server(asyncssh.SSHServer):
         return (username, pw) == (user, password)
 
 async def main():
-    await asyncssh.listen('127.0.0.1', int(port), server_host_keys=[asyncssh.generate_private_key('ssh-ed25519')],
+    await asyncssh.listen('127.0.0.1', int(port), reuse_address=True, server_host_keys=[asyncssh.generate_private_key('ssh-ed25519')],
                           server_factory=Server, sftp_factory=lambda chan: asyncssh.SFTPServer(chan, chroot=root))
-    print('ready', flush=True)
+    print('listening', flush=True)
     await asyncio.Future()
 
 asyncio.run(main())
