@@ -64,14 +64,19 @@ public sealed class SaleTests : PosUi
     public void Kontant_from_the_pay_menu_counts_in_the_x_reports_drawer()
     {
         _screen = Render<PosScreen>();
-        ScanBun();
+        _screen.Find("form.pos-search input").Input("5701234000011");
+        _screen.Find("form.pos-search").Submit();
+        Click(".pos-line");
+        Click(".pos-dialog .pos-cash button", "5 %");
+        Click(".pos-dialog button.pos-primary");
+        Assert.Equal("33.25", _screen.Find(".pos-total span:last-child").TextContent);
         Click("button.pos-pay", "Betal");
         Click(".pos-pay-menu button", "Kontant");
         Click(".pos-receipt-dialog button", "Ny ekspedition");
 
         Click("button.pos-grid-button", "X-rapport");
 
-        Assert.Matches(@"Kontant i skuffen \(bevægelse\): *30,00", _screen.Find("#pos-receipt").TextContent);
+        Assert.Matches(@"Kontant i skuffen \(bevægelse\): *33,50", _screen.Find("#pos-receipt").TextContent);
     }
 
     [Fact]

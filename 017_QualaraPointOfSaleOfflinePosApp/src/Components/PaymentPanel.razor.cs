@@ -202,8 +202,8 @@ public partial class PaymentPanel : ComponentBase
 						OnCardPayment.InvokeAsync((Sale.AmountDue, option));
 						return;
 					}
-					// The option pays the whole amount still due.
-					Sale.AddPayment(kind, Sale.AmountDue, option.DisplayName, option.SystemName);
+					// The option pays the whole amount still due; cash pays it rounded, as "Præcist" does.
+					Sale.AddPayment(kind, kind == PaymentKind.Cash ? ExactCash : Sale.AmountDue, option.DisplayName, option.SystemName);
 					_ = CompleteIfDoneAsync();
 					break;
 				}
