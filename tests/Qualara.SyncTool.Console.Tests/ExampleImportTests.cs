@@ -99,6 +99,24 @@ public class ExampleImportTests
     }
 
     [Fact]
+    public void The_second_step_of_a_model_summarizes_only_its_own_rows()
+    {
+        // The customers example's step twice: the second finds both customers as the first left them.
+        var ssd = File.ReadAllText(Path.Combine(_folder, "customers.ssd"));
+        var step = ssd[ssd.IndexOf("<StepSettings>\n      <ActionName>")..(ssd.IndexOf("</StepSettings>") + "</StepSettings>".Length)];
+        File.WriteAllText(Path.Combine(_folder, "two-steps.ssd"), ssd.Replace(step, step + step));
+        var before = Summaries();
+        Thread.Sleep(1000); // the record files are named to the second
+
+        Run("two-steps.ssd");
+
+        var summary = Summaries().Except(before).Single();
+        Assert.EndsWith("New: 0 Modified: 0 Errors: 0 Warnings: 0 => Unchanged: 2 ", File.ReadAllLines(summary)[1]);
+        var detail = Directory.GetFiles(Path.GetDirectoryName(summary)!, "Detail_*.txt").Single();
+        Assert.Equal(2, File.ReadAllLines(detail).Count(line => line.StartsWith("C-1001:"))); // one warning line per step
+    }
+
+    [Fact]
     public void The_product_categories_import_runs_on_the_example_data_and_again_without_an_update()
     {
         Categories("HELM;Helmets;0;;1012\n");

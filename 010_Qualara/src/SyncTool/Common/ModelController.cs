@@ -462,6 +462,8 @@ namespace Qualara.SyncTool.Common
                     action.JobResult = string.Empty;
                     Model.OnlyCompare = Model.ForceCompareOnly;
                     action.SupportUiDataTable = false;
+                    // Each step starts without the messages of the step or value set before it, as a window run does.
+                    Model.ClearErrorsAndWarnings();
 
                     // --- Acquire folder lock before any I/O for this step
                     string stepFolder = null;

@@ -268,10 +268,11 @@ public abstract class BaseEntityImportV2<TSource, TDestination, TBaseModificatio
         // this order and then archives old logs.
         try
         {
-            // A run without the UI's data table (scheduled, console) counts its total here, as the UI does before a run.
+            // A run without the UI's data table (scheduled, console) starts its counts and counts its total here, as the UI
+            // does before a run.
             if (!Model.SelectedAction.SupportUiDataTable)
             {
-                Model.ResetTotalCount();
+                Model.ResetRunCounts();
                 Model.AddTotalCount(ModelController.GetSourceCount());
             }
             ModelController.OpenCompareFile();
