@@ -275,6 +275,27 @@ public class WindowTests
     }
 
     [AvaloniaFact]
+    public async Task The_ai_panel_asks_before_a_real_run_into_the_signed_in_platform()
+    {
+        var window = await Opened();
+        var csv = Path.Combine(_folder, "products.csv");
+        // The model asks for a real run of the step, then answers the tool's result.
+        AppHost.ChatReply = r => (200, "event: x\ndata: " + System.Text.Json.JsonSerializer.Serialize(r.Body.Contains("\"tool_result\"")
+            ? new { type = "content_block_start", index = 0, content_block = (object)new { type = "text", text = "Not run." } }
+            : new { type = "content_block_start", index = 0, content_block = (object)new { type = "tool_use", id = "t1", name = "run_step", input = new { filePath = csv } } }) + "\n\n");
+        var panel = window.Find<AiAssistantPanel>("AiPanel");
+        window.Find<TabControl>("MainTabs").SelectedItem = panel.Parent;
+
+        panel.Find<TextBox>("InputBox").Text = "Import the products.";
+        panel.Click("Send");
+
+        var dialog = await AppHost.Answer(window, "No");
+        Assert.Contains("import into 'local'", dialog.GetLogicalDescendants().OfType<TextBlock>().First().Text);
+        await AppHost.Until(() => panel.Find<StackPanel>("Transcript").GetLogicalDescendants().OfType<SelectableTextBlock>()
+            .Any(t => t.Text == "Not run."), "the reply");
+    }
+
+    [AvaloniaFact]
     public async Task Danish_relabels_the_window_and_is_kept()
     {
         var window = AppHost.NewWindow();

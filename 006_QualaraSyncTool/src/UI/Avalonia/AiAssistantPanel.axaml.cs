@@ -198,7 +198,7 @@ namespace Qualara.SyncTool.UI.Avalonia
             {
                 try
                 {
-                    var platform = _modelController?.Settings.TargetPlatform ?? "?";
+                    var platform = _modelController?.ActiveSessionInfo.TargetPlatform ?? "?";
                     bool ok = TopLevel.GetTopLevel(this) is Window owner
                         && await Dialogs.ShowYesNoAsync(owner,
                             string.Format(Localizer.Instance["AiAssistantNonShadowPromptFormat"], platform),
@@ -223,7 +223,7 @@ namespace Qualara.SyncTool.UI.Avalonia
             {
                 try
                 {
-                    var platform = _modelController?.Settings.TargetPlatform ?? "?";
+                    var platform = _modelController?.ActiveSessionInfo.TargetPlatform ?? "?";
                     string question = summary + "\n\nVil du skrive disse ændringer til '" + platform + "'?";
                     bool ok = TopLevel.GetTopLevel(this) is Window owner
                         && await Dialogs.ShowYesNoAsync(owner, question, "Bekræft ændringer");
