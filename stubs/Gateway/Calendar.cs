@@ -13,6 +13,11 @@
 //   "assignees", less the removed ones;
 // - financial/salesOrderTasks/attachTaskToSalesOrder, financial/salesOrderQuoteTasks/attachTaskToSalesOrderQuote: keep
 //   the order or quote as the task's "relatedEntity" (entityType "SalesOrder"/"SalesOrderQuote", entityId, entityIdentifier).
+// - financial/salesOrderTasks/getSalesOrderTasksPage: a page of the tasks related to the order asked ("salesOrderId"), each
+//   with its id, title, dates, type, state, first assignee and completion;
+// - financial/salesOrderTasks/completeSalesOrderTasks: moves each task sent to the done state of its type's "taskStates".
+// A created or changed task in a done state (its "taskStateId" a kept scheduling/taskState of kind Done) keeps when it came
+// to it ("completedAt"; Completed), one in another state none.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -20,14 +25,44 @@ namespace Qualara.Stubs.Gateway;
 public static class Calendar
 {
     private const string InRange = "getTasksOccurrencesForDateRange", Tasks = "scheduling/calendarTask", Attach = "attachTaskTo";
-    private const int Unassigned = 1; // AssigneeKind
+    private const int Unassigned = 1, Done = 3; // AssigneeKind, TaskStateKind
 
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks")
-            or ("salesOrderTasks", Attach + "SalesOrder") or ("salesOrderQuoteTasks", Attach + "SalesOrderQuote");
+            or ("salesOrderTasks", Attach + "SalesOrder" or "getSalesOrderTasksPage" or "completeSalesOrderTasks") or ("salesOrderQuoteTasks", Attach + "SalesOrderQuote");
+
+    /// <summary>A task in a done state (its "taskStateId" a kept taskState of kind Done) keeps when it came to it.</summary>
+    public static void Completed(Store store, JsonObject task)
+    {
+        if (Shapes.Number(store.Referenced("taskState", Shapes.Number(task["taskStateId"]) ?? 0)?["taskStateKind"]) == Done)
+            task["completedAt"] ??= DateTimeOffset.Now;
+        else task.Remove("completedAt");
+    }
 
     public static JsonNode? Answer(Store store, Shapes shapes, string operation, JsonObject sent)
     {
+        if (operation == "getSalesOrderTasksPage")
+        {
+            var order = Shapes.Number(Shapes.Get(sent, "salesOrderId"));
+            var entries = store.All(Tasks).Where(t => (string?)t["relatedEntity"]?["entityType"] == "SalesOrder" && Shapes.Number(t["relatedEntity"]?["entityId"]) == order)
+                .Select(t => new JsonObject { ["taskId"] = Store.IdOf(t), ["title"] = t["title"]?.DeepClone(), ["startDate"] = t["fromDate"]?.DeepClone(),
+                    ["endDate"] = t["toDate"]?.DeepClone(), ["isFloating"] = t["isFloating"]?.DeepClone(), ["taskTypeId"] = t["taskTypeId"]?.DeepClone(),
+                    ["taskStateId"] = t["taskStateId"]?.DeepClone(), ["assigneeUserId"] = (t["assignees"] as JsonArray)?.FirstOrDefault()?["userId"]?.DeepClone(),
+                    ["completedAt"] = t["completedAt"]?.DeepClone() }).ToList();
+            return shapes.Answer(shapes.Of("salesOrderTasks", operation), null, GatewayApp.Page(entries, sent));
+        }
+        if (operation == "completeSalesOrderTasks")
+        {
+            foreach (var task in (Shapes.Get(sent, "taskIds") as JsonArray ?? []).Select(id => store.Find(Tasks, Shapes.Number(id) ?? 0)).OfType<JsonObject>())
+            {
+                var states = store.Find("scheduling/taskType", Shapes.Number(task["taskTypeId"]) ?? 0)?["taskStates"] as JsonArray ?? [];
+                task["taskStateId"] = states.OfType<JsonObject>().FirstOrDefault(s => Shapes.Number(s["taskStateKind"]) == Done)?["id"]?.DeepClone()
+                    ?? task["taskStateId"]?.DeepClone();
+                Completed(store, task);
+                Store.Stamp(task, false);
+            }
+            return null;
+        }
         if (operation.StartsWith(Attach))
         {
             var (type, task) = (operation[Attach.Length..], Shapes.Get(sent, "task") as JsonObject ?? sent);

@@ -183,8 +183,9 @@ public static class GatewayApp
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
                 if (key == "inventory/product") many = many.Select(product => Products.Read(product, sent)).ToList();
-                // A user's look-up (an EntityDescriptor) names the user.
-                if (operation == "lookupUsers") many = many.Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
+                // A user's look-up (an EntityDescriptor) names the user: those whose name holds the pattern.
+                if (operation == "lookupUsers") many = many.Where(user => ((string?)user["displayName"])?.Contains((string?)Shapes.Get(sent, "pattern") ?? "", StringComparison.OrdinalIgnoreCase) == true)
+                    .Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();
@@ -236,6 +237,8 @@ public static class GatewayApp
         }
         // A created or updated actor keeps its text as it reads (Actors.Read), for a search to find it by.
         if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
+        // A created or changed task keeps when it came to a done state (Calendar.Completed).
+        if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
         // What a create made, or an update or step changed, keeps when.
         if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
             Store.Stamp(one, made, store.SignedIn);

@@ -9,6 +9,7 @@ using Qualara.PointOfSale.OfflinePos.App.Receipts;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.App.SelfService;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
+using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
 using Qualara.PointOfSale.OfflinePos.Orders;
 using Qualara.PointOfSale.OfflinePos.Shared.Printing;
 using Qualara.PointOfSale.OfflinePos.Store;
@@ -262,6 +263,32 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Equal([id], (await board.QuoteTasksAsync(7)).Select(it => it.Id));
         Assert.Empty(await board.QuoteTasksAsync(8));
+    }
+
+    [Fact]
+    public async Task An_orders_tasks_are_those_attached_to_it_and_one_completed_there_is_done()
+    {
+        var tasks = _provider.GetRequiredService<SalesOrderTasks>();
+        await tasks.AddAsync(1, (await tasks.TypesAsync()).Single(), new NewCalendarTask(1, "Montering", "", DateTimeOffset.Now, 60, false, 0));
+
+        var listed = Assert.Single(await tasks.ListAsync(1));
+        Assert.Empty(await tasks.ListAsync(2));
+        await tasks.CompleteAsync(listed.TaskId);
+        var done = Assert.Single(await tasks.ListAsync(1));
+        Assert.Equal(("Montering", "Udført", true), (done.Title, done.StateName, done.IsDone));
+    }
+
+    [Fact]
+    public async Task A_task_done_on_the_task_board_is_listed_done()
+    {
+        var board = _provider.GetRequiredService<TaskBoard>();
+        var task = await board.GetAsync(await CreateTaskAsync("Montering"));
+
+        Assert.NotNull(board.ToggleDone(task!, (await board.TypesAsync()).Single()));
+        await _provider.GetRequiredService<JournalRunner>().RunAsync();
+
+        var done = Assert.Single((await board.ListAsync("all", true, null)).Tasks);
+        Assert.Equal(("Montering", "Udført", true), (done.Title, done.StateName, done.IsDone));
     }
 
     [Fact]

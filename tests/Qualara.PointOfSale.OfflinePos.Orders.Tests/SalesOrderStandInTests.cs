@@ -55,6 +55,12 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
         Assert.Equal((1, "Demo user"), (await _editing.UsersAsync("Demo")).Select(it => (it.Id, it.Name)).Single());
     }
 
+    [Fact]
+    public async Task A_name_no_user_has_finds_no_assignee()
+    {
+        Assert.Empty(await _editing.UsersAsync("zzz"));
+    }
+
     public async Task DisposeAsync()
     {
         await _gateway.DisposeAsync();
