@@ -32,6 +32,6 @@ public static class Amounts
     }
 
     /// <summary>A kept number, as sent (JSON) or as kept by the stand-in itself (an int product id).</summary>
-    private static decimal Number(JsonNode? node) =>
+    public static decimal Number(JsonNode? node) =>
         Shapes.Unwrap(node) is JsonValue v && decimal.TryParse(v.ToJsonString(), NumberStyles.Float, CultureInfo.InvariantCulture, out var n) ? n : 0;
 }

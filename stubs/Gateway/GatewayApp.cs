@@ -2,7 +2,8 @@
 // It answers POST {base}/api/{module}/{service}/{operation} (JSON, or multipart/form-data for uploads) as HTTP 200 with
 // the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
 // downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
-// every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so). Every
+// every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so); a receipt
+// put in stock delivers to its purchase order's lines. Every
 // request but those that Settlements and Reports answer goes to a JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
@@ -212,6 +213,9 @@ public static class GatewayApp
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
+                // Put in stock (once), a receipt delivers its lines' quantities to the purchase order lines they name.
+                if (operation.EndsWith("InStock") && shapes.StateOf(service, operation) is { } stocked && Amounts.Number(one[stocked.Name]) != stocked.Value)
+                    Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []);
                 if (shapes.StateOf(service, operation) is { } state) one[state.Name] = state.Value;
                 break;
             case "delete":
@@ -243,6 +247,21 @@ public static class GatewayApp
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
         return shapes.Answer(type, one, many);
+    }
+
+    /// <summary>Adds each line's quantity to the delivered quantity of the purchase order line that it names
+    /// ("purchaseOrderItemReference"), and sets that order's delivery state from its lines: fully delivered when each has
+    /// its quantity, partly when any has some, else none.</summary>
+    private static void Deliver(Store store, JsonArray lines)
+    {
+        foreach (var line in lines.OfType<JsonObject>())
+            if (line["purchaseOrderItemReference"] is JsonObject reference && store.Referenced("purchaseOrder", Shapes.Number(reference["purchaseOrderId"]) ?? 0) is { } order
+                && order["purchaseOrderItems"] is JsonArray items && items.OfType<JsonObject>().FirstOrDefault(i => Store.IdOf(i) == Shapes.Number(reference["purchaseOrderItemId"])) is { } item)
+            {
+                item["deliveredQuantity"] = Amounts.Number(item["deliveredQuantity"]) + Amounts.Number(line["quantity"]);
+                order["deliveryState"] = items.OfType<JsonObject>().All(i => Amounts.Number(i["deliveredQuantity"]) >= Amounts.Number(i["quantity"])) ? 3 // FullyDelivered
+                    : items.OfType<JsonObject>().Any(i => Amounts.Number(i["deliveredQuantity"]) > 0) ? 2 : 1; // PartlyDelivered, None
+            }
     }
 
     /// <summary>A batch runs the command of each sequence sent as its operation (a CreateStockDraftEntryCommand is

@@ -32,7 +32,7 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_receipt_against_a_purchase_order_is_created_counted_saved_and_put_in_stock()
+    public async Task A_receipt_against_a_purchase_order_is_created_counted_saved_and_put_in_stock_partly_delivering_the_order()
     {
         using var app = Device();
         var receipts = app.GetRequiredService<GoodsReceiptService>();
@@ -47,6 +47,7 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
 
         var stocked = await receipts.FetchAsync(receipt.Id);
         Assert.Equal((PurchaseDeliveryState.InStock, 3m), (stocked!.State, stocked.Lines.Single().Quantity));
+        Assert.Equal(PurchaseOrderDeliveryState.PartlyDelivered, Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders).DeliveryState);
     }
 
     [Fact]
