@@ -3,8 +3,8 @@
 // the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
 // downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
 // every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so); a receipt
-// put in stock delivers to its purchase order's lines. Every
-// request but those that Settlements and Reports answer goes to a JSON-lines file.
+// put in stock delivers to its purchase order's lines, and a stock transfer takes the entries it names from their
+// draft. Every request but those that Settlements and Reports answer goes to a JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
@@ -115,7 +115,8 @@ public static class GatewayApp
     /// answers in the shape the client expects.</summary>
     private static JsonNode? Respond(Store store, Shapes shapes, string module, string service, string operation, JsonObject sent, Store.KeptFile? file)
     {
-        var key = $"{module}/{service}";
+        // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries.
+        var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
@@ -151,8 +152,18 @@ public static class GatewayApp
                     return (JsonNode)new JsonObject { ["id"] = Store.IdOf(entry) };
                 }).ToArray()) };
                 break;
+            // A transfer keeps its draft and the draft's entries that it names, which leave the draft for it.
+            case "create" when operation == "createStockTransfer" && Shapes.Unwrap(Shapes.Get(sent, "criteria")) is JsonObject criteria:
+                var entryIds = (Shapes.Unwrap(criteria["entryIds"]) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                var moved = store.All($"{module}/{service}").Where(e => entryIds.Contains(Store.IdOf(e)) && Shapes.Number(e["stockTransferDraftId"]) == Shapes.Number(criteria["stockTransferDraftId"])).ToList();
+                store.Remove($"{module}/{service}", moved);
+                one = store.Keep(key, new JsonObject { ["stockTransferDraftId"] = criteria["stockTransferDraftId"]?.DeepClone(),
+                    ["isClickAndCollect"] = Shapes.Unwrap(Shapes.Get(sent, "isClickAndCollect"))?.DeepClone(), ["entries"] = new JsonArray(moved.ToArray<JsonNode>()) });
+                break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
+                // A stock item sent (a transfer entry's) names the entity's product, variant and instance ("productId": the kept product).
+                if (one["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) one[name] ??= value?.DeepClone();
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
                 // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
@@ -184,6 +195,9 @@ public static class GatewayApp
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
                 if (key == "inventory/product") many = many.Select(product => Products.Read(product, sent)).ToList();
+                // A transfer draft's info counts the entries that name it (a transfer takes those it names).
+                if (operation == "getAllStockTransferDrafts") many = many.Select(draft => new JsonObject { ["draft"] = draft.DeepClone(),
+                    ["draftEntriesCount"] = store.All("inventory/stockTransfer").Count(e => Shapes.Number(e["stockTransferDraftId"]) == Store.IdOf(draft)) }).ToList();
                 // A user's look-up (an EntityDescriptor) names the user.
                 if (operation == "lookupUsers") many = many.Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.

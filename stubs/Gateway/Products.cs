@@ -8,6 +8,8 @@
 //   the product's price of that type, and its current type's amount as its current sales price;
 // - inventory/stockSummary/getProductAvailabilityOverview: the product's available count per unit, where it keeps one
 //   ("organizationalUnitProperties": organizationalUnitId, availability.availableCount);
+// - inventory/inventoryItem/getInventoryItemStockPrices: the stock item's product's kept cost price ("costPrice") and
+//   current sales price (Price), which a stock transfer entry is priced by;
 // - a product page entry (Read) holds one record of "organizationalUnitProperties" per unit asked
 //   ("organizationalUnitPropertiesRequest.organizationalUnitIds"): the one it keeps, else one of that unit alone; and
 //   its "modificationInfo" of the time it was last changed here ("updatedInfo"), else the one it keeps.
@@ -19,11 +21,12 @@ namespace Qualara.Stubs.Gateway;
 public static class Products
 {
     public static bool Answers(string service, string operation) =>
-        (service, operation) is ("salesPrice", "getProductSalesPricesModel" or "setProductSalesPrices") or ("stockSummary", "getProductAvailabilityOverview");
+        (service, operation) is ("salesPrice", "getProductSalesPricesModel" or "setProductSalesPrices") or ("stockSummary", "getProductAvailabilityOverview")
+        or ("inventoryItem", "getInventoryItemStockPrices");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
-        var id = Shapes.Number(Shapes.Get(sent, "productId"));
+        var id = Shapes.Number(Shapes.Get(sent, "productId") ?? (Shapes.Unwrap(Shapes.Get(sent, "stockItem")) as JsonObject)?["productId"]);
         var product = id is { } named ? store.Referenced("product", named) : null;
         if (operation == "setProductSalesPrices")
         {
@@ -40,6 +43,8 @@ public static class Products
                 ["preferencesModel"] = new JsonObject { ["currentSalesPriceTypeId"] = CurrentType(store, product) },
                 ["priceOuId"] = Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitId"))?.DeepClone(),
             }
+            : operation == "getInventoryItemStockPrices"
+            ? new JsonObject { ["costPrice"] = product["costPrice"]?.DeepClone(), ["salesPrice"] = Price(store, product)?.DeepClone(), ["stockItem"] = Shapes.Get(sent, "stockItem")?.DeepClone() }
             : new JsonObject
             {
                 ["availabilityOverviewItems"] = new JsonArray((product["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().Select(unit => (JsonNode)new JsonObject

@@ -356,7 +356,7 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_line_is_added_to_a_transfer_draft_for_the_other_store()
+    public async Task A_line_added_to_a_transfer_draft_for_the_other_store_reads_its_product_and_price_and_counts_in_the_draft()
     {
         var transfers = _provider.GetRequiredService<StockTransfers>();
         var to = _provider.GetRequiredService<SnapshotCatalog>().OrganizationalUnits().Single(it => it.Id != 1).Id;
@@ -364,7 +364,22 @@ public sealed class StandInTests : IAsyncLifetime
 
         await transfers.AddAsync((await transfers.DraftsAsync()).Single(), 1, null, null, to, 1, 25);
 
-        Assert.Equal(to, Assert.Single(await transfers.LinesAsync(id)).ToOrganizationalUnitId);
+        var line = Assert.Single(await transfers.LinesAsync(id));
+        Assert.Equal((to, "Kaffe, stor", 10m, 1), (line.ToOrganizationalUnitId, line.Name, line.SalesPrice, (await transfers.DraftsAsync()).Single().LineCount));
+    }
+
+    [Fact]
+    public async Task The_transferred_lines_of_a_draft_leave_it_for_a_sent_transfer()
+    {
+        var transfers = _provider.GetRequiredService<StockTransfers>();
+        var id = await transfers.CreateDraftAsync("Til Lager Nord");
+        foreach (var product in new[] { 1, 2 }) await transfers.AddAsync((await transfers.DraftsAsync()).Single(), product, null, null, 2, 1, 25);
+
+        Assert.Null(await transfers.TransferAsync(id, (await transfers.LinesAsync(id)).Select(it => it.Id).ToList()));
+
+        Assert.Empty(await transfers.LinesAsync(id));
+        var sent = Assert.Single(await transfers.SentAsync());
+        Assert.Equal(("Til Lager Nord", 2), (sent.Draft, sent.Lines));
     }
 
     [Fact]
