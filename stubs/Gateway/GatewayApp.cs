@@ -2,8 +2,9 @@
 // It answers POST {base}/api/{module}/{service}/{operation} (JSON, or multipart/form-data for uploads) as HTTP 200 with
 // the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
 // downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
-// every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so). Every
-// request but those that Settlements and Reports answer goes to a JSON-lines file.
+// every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so); a receipt
+// put in stock delivers to its purchase order's lines, and a stock transfer takes the entries it names from their
+// draft. Every request but those that Settlements and Reports answer goes to a JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
@@ -114,7 +115,8 @@ public static class GatewayApp
     /// answers in the shape the client expects.</summary>
     private static JsonNode? Respond(Store store, Shapes shapes, string module, string service, string operation, JsonObject sent, Store.KeptFile? file)
     {
-        var key = $"{module}/{service}";
+        // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries.
+        var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
@@ -150,8 +152,18 @@ public static class GatewayApp
                     return (JsonNode)new JsonObject { ["id"] = Store.IdOf(entry) };
                 }).ToArray()) };
                 break;
+            // A transfer keeps its draft and the draft's entries that it names, which leave the draft for it.
+            case "create" when operation == "createStockTransfer" && Shapes.Unwrap(Shapes.Get(sent, "criteria")) is JsonObject criteria:
+                var entryIds = (Shapes.Unwrap(criteria["entryIds"]) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                var moved = store.All($"{module}/{service}").Where(e => entryIds.Contains(Store.IdOf(e)) && Shapes.Number(e["stockTransferDraftId"]) == Shapes.Number(criteria["stockTransferDraftId"])).ToList();
+                store.Remove($"{module}/{service}", moved);
+                one = store.Keep(key, new JsonObject { ["stockTransferDraftId"] = criteria["stockTransferDraftId"]?.DeepClone(),
+                    ["isClickAndCollect"] = Shapes.Unwrap(Shapes.Get(sent, "isClickAndCollect"))?.DeepClone(), ["entries"] = new JsonArray(moved.ToArray<JsonNode>()) });
+                break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
+                // A stock item sent (a transfer entry's) names the entity's product, variant and instance ("productId": the kept product).
+                if (one["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) one[name] ??= value?.DeepClone();
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
                 // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
@@ -183,6 +195,9 @@ public static class GatewayApp
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
                 if (key == "inventory/product") many = many.Select(product => Products.Read(product, sent)).ToList();
+                // A transfer draft's info counts the entries that name it (a transfer takes those it names).
+                if (operation == "getAllStockTransferDrafts") many = many.Select(draft => new JsonObject { ["draft"] = draft.DeepClone(),
+                    ["draftEntriesCount"] = store.All("inventory/stockTransfer").Count(e => Shapes.Number(e["stockTransferDraftId"]) == Store.IdOf(draft)) }).ToList();
                 // A user's look-up (an EntityDescriptor) names the user: those whose name holds the pattern.
                 if (operation == "lookupUsers") many = many.Where(user => ((string?)user["displayName"])?.Contains((string?)Shapes.Get(sent, "pattern") ?? "", StringComparison.OrdinalIgnoreCase) == true)
                     .Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
@@ -213,6 +228,9 @@ public static class GatewayApp
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
+                // Put in stock (once), a receipt delivers its lines' quantities to the purchase order lines they name.
+                if (operation.EndsWith("InStock") && shapes.StateOf(service, operation) is { } stocked && Amounts.Number(one[stocked.Name]) != stocked.Value)
+                    Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []);
                 if (shapes.StateOf(service, operation) is { } state) one[state.Name] = state.Value;
                 break;
             case "delete":
@@ -246,6 +264,21 @@ public static class GatewayApp
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
         return shapes.Answer(type, one, many);
+    }
+
+    /// <summary>Adds each line's quantity to the delivered quantity of the purchase order line that it names
+    /// ("purchaseOrderItemReference"), and sets that order's delivery state from its lines: fully delivered when each has
+    /// its quantity, partly when any has some, else none.</summary>
+    private static void Deliver(Store store, JsonArray lines)
+    {
+        foreach (var line in lines.OfType<JsonObject>())
+            if (line["purchaseOrderItemReference"] is JsonObject reference && store.Referenced("purchaseOrder", Shapes.Number(reference["purchaseOrderId"]) ?? 0) is { } order
+                && order["purchaseOrderItems"] is JsonArray items && items.OfType<JsonObject>().FirstOrDefault(i => Store.IdOf(i) == Shapes.Number(reference["purchaseOrderItemId"])) is { } item)
+            {
+                item["deliveredQuantity"] = Amounts.Number(item["deliveredQuantity"]) + Amounts.Number(line["quantity"]);
+                order["deliveryState"] = items.OfType<JsonObject>().All(i => Amounts.Number(i["deliveredQuantity"]) >= Amounts.Number(i["quantity"])) ? 3 // FullyDelivered
+                    : items.OfType<JsonObject>().Any(i => Amounts.Number(i["deliveredQuantity"]) > 0) ? 2 : 1; // PartlyDelivered, None
+            }
     }
 
     /// <summary>A batch runs the command of each sequence sent as its operation (a CreateStockDraftEntryCommand is
