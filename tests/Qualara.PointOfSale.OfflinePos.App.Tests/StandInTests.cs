@@ -392,7 +392,7 @@ public sealed class StandInTests : IAsyncLifetime
         await transfers.AddAsync((await transfers.DraftsAsync()).Single(), 1, null, null, to, 1, 25);
 
         var line = Assert.Single(await transfers.LinesAsync(id));
-        Assert.Equal((to, "Kaffe, stor", 10m, 1), (line.ToOrganizationalUnitId, line.Name, line.SalesPrice, (await transfers.DraftsAsync()).Single().LineCount));
+        Assert.Equal((to, "Kaffe, stor", 35m, 1), (line.ToOrganizationalUnitId, line.Name, line.SalesPrice, (await transfers.DraftsAsync()).Single().LineCount));
     }
 
     [Fact]

@@ -93,7 +93,7 @@ public sealed class StockTransfers(RegisterAccess access)
                                decimal count, decimal vatRate) => await access.Session.CallAsync(async clients =>
     {
         var from = access.OrganizationalUnitId;
-        var kind = draft.PriceKind ?? StockTransferEntrySalesPriceKind.DefaultCostPrice;
+        var kind = draft.PriceKind ?? StockTransferEntrySalesPriceKind.SalesPrice;
         var stockItem = new StockItem { ProductId = productId, VariantId = variantId, InstanceId = instanceId };
         var prices = await PricesAsync(clients, stockItem, from, toOrganizationalUnitId, count);
 
