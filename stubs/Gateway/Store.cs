@@ -127,8 +127,10 @@ public sealed class Store
     /// "exclude…" filter: none of them); an entity without that field is matched on its identifier ("barCodes" finds a
     /// product by its number, as it does a product with bar codes of its own), but not by an id filter ("…Id", "…Ids").
     /// A "searchPattern" is looked for in every text. What no kept entity holds (paging, options) and the request's own
-    /// "modelType" do not filter. A "&lt;x&gt;After" time keeps what was &lt;x&gt; after it: an entity holding a later
-    /// "…&lt;x&gt;At" time, at any depth ("modifiedAfter" a product's "updatedInfo" or data's "latestModifiedAt").
+    /// "modelType" do not filter, nor does the unit an info is read at ("organizationUnitId"); but an id that none holds
+    /// finds nothing (no order to collect here), an "exclude…" one everything. A "&lt;x&gt;After" time keeps what was
+    /// &lt;x&gt; after it: an entity holding a later "…&lt;x&gt;At" time, at any depth ("modifiedAfter" a product's
+    /// "updatedInfo" or data's "latestModifiedAt").
     /// </summary>
     public List<JsonObject> Filter(string key, JsonObject sent)
     {
@@ -153,7 +155,7 @@ public sealed class Store
                 found = found.Where(e => Times(e, name[..^"After".Length] + "At").Any(at => at > after)).ToList();
                 continue;
             }
-            if (name is "count" or "offset" or "modelType" || !found.Any(e => Named(e, name, service) is not null)) continue;
+            if (name is "count" or "offset" or "modelType" or "organizationUnitId" || !Regex.IsMatch(name, "Ids?$") && !found.Any(e => Named(e, name, service) is not null)) continue;
             // A product page entry keeps the product (its number) under "product".
             found = found.Where(e => Values(Named(e, name, service) ?? (Regex.IsMatch(name, "Ids?$") ? null : Field(e, "identifier")))
                 .Concat(name == "barCodes" ? Values((e["product"] as JsonObject ?? e)["identifier"]) : []).Any(wanted.Contains) != name.StartsWith("exclude")).ToList();
@@ -166,14 +168,16 @@ public sealed class Store
     /// order's actor, "roleSystemName" the "roleNames" an actor was created with; "eventLogRecordId" of the eventLog
     /// service, "eventLogId", is its own id, as "productIds" of the product service; for an id, only a part's: the
     /// order's own "organizationalUnitId" is not its "collectAtOrganizationalUnitId"), or its first word, a plural
-    /// ("statesToInclude" the "state").</summary>
+    /// ("statesToInclude" the "state"), or the service's own one ("draftIds" of the stockTransfer service its
+    /// "stockTransferDraftId").</summary>
     private static JsonNode? Named(JsonObject entity, string name, string service)
     {
         var words = Regex.Split(name, "(?=[A-Z])");
         var forms = Enumerable.Range(1, Math.Max(0, words.Length - 2))
             .SelectMany(left => Enumerable.Range(0, words.Length - left).Reverse().Select(start => string.Concat(words[..start].Concat(words[(start + left)..]))))
-            .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Where(form => form.Length > 0).Select(Shapes.Camel);
-        return forms.Select(form => Field(entity, form) is { } field && (form == name || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
+            .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Append(service + char.ToUpperInvariant(name[0]) + name[1..])
+            .Where(form => form.Length > 0).Select(Shapes.Camel);
+        return forms.Select(form => Field(entity, form) is { } field && (form.EndsWith(name, StringComparison.OrdinalIgnoreCase) || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
             : form.TrimEnd('s') == service + "Id" ? entity["id"] : null).FirstOrDefault(field => field is not null);
     }
 

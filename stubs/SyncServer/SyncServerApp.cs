@@ -3,9 +3,10 @@
 // SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the one store
 // of its data file, also under the tenant prefix that SyncServerAddress.For puts in front. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
-// SyncServer:Outbox holds it too; new sales, payouts and customers (the latter as actors, with the ids given here) go on
-// to the Qualara server that the data file's platform names (POST {gatewayUrl}kept/{module}/{service}). The guest page
-// of a self-service offer (GET/POST /selfservice/{token}) hands what the guest sends to the device. Settings
+// SyncServer:Outbox holds it too; new sales (with their store's unit), payouts and customers (the latter as actors,
+// with the ids given here) go on to the Qualara server that the data file's platform names
+// (POST {gatewayUrl}kept/{module}/{service}). The guest page of a self-service offer (GET/POST /selfservice/{token})
+// hands what the guest sends to the device. Settings
 // (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
 // empty for none), BlockSize (receipt numbers a block, default 10000; the device asks for the next block when fewer
 // than 1000 are left); relative paths are taken from the program's folder.
@@ -119,7 +120,7 @@ public static class SyncServerApp
                     {
                         // What is new goes on to the Qualara server, as the platform stores what its devices send.
                         if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
-                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload)) : Parsed(document.Payload));
+                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), Data().Store.Id) : Parsed(document.Payload));
                         outbox[kind][document.Id] = Parsed(document.Payload);
                         // A customer created on the device gets its id here, and is in the catalog from now on.
                         if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)
@@ -313,10 +314,11 @@ public static class SyncServerApp
     }, Json)!;
 
     /// <summary>A sale as the Qualara server keeps it: the device's document with its state (SaleState: Reserved or
-    /// OnLoan where it converts to one, else Completed).</summary>
-    private static JsonNode? Sale(JsonNode? sale)
+    /// OnLoan where it converts to one, else Completed) and its store's organizational unit.</summary>
+    private static JsonNode? Sale(JsonNode? sale, int unit)
     {
-        if (sale is JsonObject document) document["state"] = (string?)document["convertTo"] switch { "reserve" => 10, "lendout" => 11, _ => 3 };
+        if (sale is JsonObject document)
+            (document["state"], document["organizationalUnitId"]) = ((string?)document["convertTo"] switch { "reserve" => 10, "lendout" => 11, _ => 3 }, unit);
         return sale;
     }
 

@@ -314,6 +314,7 @@ public sealed class StandInTests : IAsyncLifetime
         var id = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = type.Id, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
             1, new OrderEditing.ActionCodeLookup([]))).Id;
         var orders = _provider.GetRequiredService<SalesOrders>();
+        Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true }));
 
         await orders.SetCollectAtAsync(id, 1);
         await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" }, 1, new OrderEditing.ActionCodeLookup([]));
