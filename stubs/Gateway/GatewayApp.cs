@@ -182,7 +182,7 @@ public static class GatewayApp
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
-                if (key == "inventory/product") many = many.Select(product => Products.Read(product, sent)).ToList();
+                if (key == "inventory/product") (one, many) = (one is null ? null : Products.Read(store, one, sent), many.Select(product => Products.Read(store, product, sent)).ToList());
                 // A user's look-up (an EntityDescriptor) names the user.
                 if (operation == "lookupUsers") many = many.Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.

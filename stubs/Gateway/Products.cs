@@ -10,7 +10,8 @@
 //   ("organizationalUnitProperties": organizationalUnitId, availability.availableCount);
 // - a product page entry (Read) holds one record of "organizationalUnitProperties" per unit asked
 //   ("organizationalUnitPropertiesRequest.organizationalUnitIds"): the one it keeps, else one of that unit alone; and
-//   its "modificationInfo" of the time it was last changed here ("updatedInfo"), else the one it keeps.
+//   its "modificationInfo" of the time it was last changed here ("updatedInfo"), else the one it keeps; it and a product
+//   info (getProductInfo, …) hold its current price as "salesPrice".
 // A product added to a sales order costs its current price (Price).
 using System.Text.Json.Nodes;
 
@@ -48,10 +49,12 @@ public static class Products
         return shapes.Answer(shapes.Of(service, operation), model, null);
     }
 
-    /// <summary>The product as a page entry: a record per unit asked, its last change as its modification info.</summary>
-    public static JsonObject Read(JsonObject product, JsonObject sent)
+    /// <summary>The product as a page entry or info: a record per unit asked, its last change as its modification info,
+    /// its current price as its sales price.</summary>
+    public static JsonObject Read(Store store, JsonObject product, JsonObject sent)
     {
         var entry = (JsonObject)product.DeepClone();
+        if (Price(store, product) is { } price) entry["salesPrice"] = price.DeepClone();
         if (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitPropertiesRequest")) is JsonObject asked && Shapes.Unwrap(asked["organizationalUnitIds"]) is JsonArray units)
         {
             var kept = (entry["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().ToList();

@@ -76,6 +76,20 @@ public sealed class MyDayStandInTests : IAsyncLifetime
         Assert.Equal("Cykel", Assert.Single((await app.GetRequiredService<SalesOrderService>().MineAsync(refresh: false)).Orders).Subject);
     }
 
+    [Fact]
+    public async Task A_part_added_on_the_phone_costs_the_products_price()
+    {
+        using var app = Device();
+        var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", AssigneeUserId = 1 };
+        var id = (await app.GetRequiredService<OrderEditing>().CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]))).Id;
+        var orders = app.GetRequiredService<SalesOrderService>();
+
+        orders.AddItem((await orders.FetchAsync(id))!, new MobileProduct(1, null, "Kaffe, stor", "KAF-1", null), 1);
+        await app.GetRequiredService<JournalRunner>().RunAsync();
+
+        Assert.Equal(35m, Assert.Single((await orders.FetchAsync(id))!.Lines).Price);
+    }
+
     public async Task DisposeAsync()
     {
         await _gateway.DisposeAsync();
