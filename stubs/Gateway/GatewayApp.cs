@@ -154,6 +154,15 @@ public static class GatewayApp
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
+                // An order made from a quote ("salesOrderQuoteId") accepts it, and the quote's other revisions read so.
+                if (Shapes.Number(Shapes.Get(sent, "salesOrderQuoteId")) is { } acceptedId && store.Find(module + "/salesOrderQuote", acceptedId) is { } accepted
+                    && shapes.StateOf("salesOrderQuote", "accept") is { } acceptedState && shapes.StateOf("salesOrderQuote", "otherRevisionAccepted") is { } otherAccepted)
+                {
+                    var original = Shapes.Number(accepted["originalQuoteId"]) ?? acceptedId;
+                    foreach (var revision in store.All(module + "/salesOrderQuote").Where(q => Store.IdOf(q) == original || Shapes.Number(q["originalQuoteId"]) == original))
+                        revision[otherAccepted.Name] = otherAccepted.Value;
+                    accepted[acceptedState.Name] = acceptedState.Value;
+                }
                 // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
                 // supplier and unit) and its lines, each referring to the other's line; lines to be counted (where
                 // counting processes the entity: a receipt's) come without a quantity.

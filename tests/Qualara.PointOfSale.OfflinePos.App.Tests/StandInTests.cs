@@ -385,6 +385,21 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_quote_accepted_as_a_sales_order_is_accepted_and_its_other_revision_reads_so()
+    {
+        var quote = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", IsQuote = true };
+        await _device.OrderEditing.CreateQuoteAsync(quote, 1, new OrderEditing.ActionCodeLookup([]));
+        var documents = _provider.GetRequiredService<Documents>();
+        var revision = await documents.CopyQuoteAsync(quote.Id!.Value, true);
+
+        await documents.AcceptQuoteAsync(quote.Id.Value);
+
+        var accepted = await documents.GetAsync(DocumentKind.Quotes, quote.Id.Value);
+        Assert.Equal(("Accepteret", false), (accepted.StateName, accepted.CanDiscard));
+        Assert.Equal("Anden revision accepteret", (await documents.GetAsync(DocumentKind.Quotes, revision)).StateName);
+    }
+
+    [Fact]
     public async Task A_purchase_order_ordered_is_offered_for_receiving()
     {
         var documents = _provider.GetRequiredService<Documents>();
