@@ -166,6 +166,15 @@ public static class GatewayApp
                 if (one["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) one[name] ??= value?.DeepClone();
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
+                // An order made from a quote ("salesOrderQuoteId") accepts it, and the quote's other revisions read so.
+                if (Shapes.Number(Shapes.Get(sent, "salesOrderQuoteId")) is { } acceptedId && store.Find(module + "/salesOrderQuote", acceptedId) is { } accepted
+                    && shapes.StateOf("salesOrderQuote", "accept") is { } acceptedState && shapes.StateOf("salesOrderQuote", "otherRevisionAccepted") is { } otherAccepted)
+                {
+                    var original = Shapes.Number(accepted["originalQuoteId"]) ?? acceptedId;
+                    foreach (var revision in store.All(module + "/salesOrderQuote").Where(q => Store.IdOf(q) == original || Shapes.Number(q["originalQuoteId"]) == original))
+                        revision[otherAccepted.Name] = otherAccepted.Value;
+                    accepted[acceptedState.Name] = acceptedState.Value;
+                }
                 // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
                 // supplier and unit) and its lines, each referring to the other's line; lines to be counted (where
                 // counting processes the entity: a receipt's) come without a quantity.
@@ -194,7 +203,7 @@ public static class GatewayApp
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
-                if (key == "inventory/product") many = many.Select(product => Products.Read(product, sent)).ToList();
+                if (key == "inventory/product") (one, many) = (one is null ? null : Products.Read(store, one, sent), many.Select(product => Products.Read(store, product, sent)).ToList());
                 // A transfer draft's info counts the entries that name it (a transfer takes those it names).
                 if (operation == "getAllStockTransferDrafts") many = many.Select(draft => new JsonObject { ["draft"] = draft.DeepClone(),
                     ["draftEntriesCount"] = store.All("inventory/stockTransfer").Count(e => Shapes.Number(e["stockTransferDraftId"]) == Store.IdOf(draft)) }).ToList();

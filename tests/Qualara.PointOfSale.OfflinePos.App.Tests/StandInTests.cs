@@ -341,6 +341,7 @@ public sealed class StandInTests : IAsyncLifetime
         var id = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = type.Id, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
             1, new OrderEditing.ActionCodeLookup([]))).Id;
         var orders = _provider.GetRequiredService<SalesOrders>();
+        Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true }));
 
         await orders.SetCollectAtAsync(id, 1);
         await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" }, 1, new OrderEditing.ActionCodeLookup([]));
@@ -423,6 +424,21 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal([revision], (await documents.GetAsync(DocumentKind.Quotes, quote.Id.Value)).Related!.Select(it => it.Id));
         Assert.Empty(copy.Related!);
         Assert.Equal(("Kaffe, stor", 2m), (copy.Lines.Single().Name, copy.Lines.Single().Quantity));
+    }
+
+    [Fact]
+    public async Task A_quote_accepted_as_a_sales_order_is_accepted_and_its_other_revision_reads_so()
+    {
+        var quote = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel", IsQuote = true };
+        await _device.OrderEditing.CreateQuoteAsync(quote, 1, new OrderEditing.ActionCodeLookup([]));
+        var documents = _provider.GetRequiredService<Documents>();
+        var revision = await documents.CopyQuoteAsync(quote.Id!.Value, true);
+
+        await documents.AcceptQuoteAsync(quote.Id.Value);
+
+        var accepted = await documents.GetAsync(DocumentKind.Quotes, quote.Id.Value);
+        Assert.Equal(("Accepteret", false), (accepted.StateName, accepted.CanDiscard));
+        Assert.Equal("Anden revision accepteret", (await documents.GetAsync(DocumentKind.Quotes, revision)).StateName);
     }
 
     [Fact]
