@@ -237,10 +237,13 @@ public static class GatewayApp
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
-                // Put in stock (once), a receipt delivers its lines' quantities to the purchase order lines they name.
-                if (operation.EndsWith("InStock") && shapes.StateOf(service, operation) is { } stocked && Amounts.Number(one[stocked.Name]) != stocked.Value)
-                    Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []);
-                if (shapes.StateOf(service, operation) is { } state) one[state.Name] = state.Value;
+                if (shapes.StateOf(service, operation) is { } state)
+                {
+                    // Put in stock (once), a receipt delivers its lines' quantities to the purchase order lines they name.
+                    if (operation.EndsWith("InStock") && Amounts.Number(one[state.Name]) != state.Value)
+                        Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []);
+                    one[state.Name] = state.Value;
+                }
                 break;
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];
