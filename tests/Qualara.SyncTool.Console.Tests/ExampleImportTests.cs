@@ -111,7 +111,8 @@ public class ExampleImportTests
         Run("two-steps.ssd");
 
         var summary = Summaries().Except(before).Single();
-        Assert.EndsWith("New: 0 Modified: 0 Errors: 0 Warnings: 0 => Unchanged: 2 ", File.ReadAllLines(summary)[1]);
+        // Each customer's ten unmapped fields, as the detail lists them for this step.
+        Assert.EndsWith("New: 0 Modified: 0 Errors: 0 Warnings: 20 => Unchanged: 2 ", File.ReadAllLines(summary)[1]);
         var detail = Directory.GetFiles(Path.GetDirectoryName(summary)!, "Detail_*.txt").Single();
         Assert.Equal(2, File.ReadAllLines(detail).Count(line => line.StartsWith("C-1001:"))); // one warning line per step
     }
