@@ -2346,7 +2346,7 @@ namespace Qualara.SyncTool.Common
             // Without a row in the input table (e.g. beyond the preview) only the counters and
             // compare file are updated.
             int rowIndex = GetRowIndex(baseModificationInfo.Identifier);
-            if (rowIndex < 0) { Model.AddWarningCount(baseModificationInfo.Warnings.TryGetValue(baseModificationInfo.Identifier, out var warnings) ? warnings.Count : 0); return; }
+            if (rowIndex < 0) { UpdateWarningEntityStatus(baseModificationInfo); return; }
 
             UpdateSourceAndRemoteValues(baseModificationInfo.ModifiedValues, rowIndex);
             FillEmptySourceAndRemoteValues(baseModificationInfo.UnchangedColumns, rowIndex);
@@ -2496,7 +2496,7 @@ namespace Qualara.SyncTool.Common
             }
 
             int rowIndex = GetRowIndex(baseModificationInfo.Identifier);
-            if (rowIndex < 0) { Model.AddWarningCount(baseModificationInfo.Warnings.TryGetValue(baseModificationInfo.Identifier, out var warnings) ? warnings.Count : 0); return; }
+            if (rowIndex < 0) { UpdateWarningEntityStatus(baseModificationInfo); return; }
 
             FillEmptyNewValues(baseModificationInfo.NewValues, rowIndex);
             int columnNameToIndex = Model.ColumnNameToIndexDictionary[StatusField];
@@ -2566,7 +2566,7 @@ namespace Qualara.SyncTool.Common
             WriteRowToCompareFile(baseModificationInfo, "Unchanged", "", "");
 
             int rowIndex = GetRowIndex(baseModificationInfo.Identifier);
-            if (rowIndex < 0) { Model.AddWarningCount(baseModificationInfo.Warnings.TryGetValue(baseModificationInfo.Identifier, out var warnings) ? warnings.Count : 0); return; }
+            if (rowIndex < 0) { UpdateWarningEntityStatus(baseModificationInfo); return; }
 
             FillEmptySourceAndRemoteValues(baseModificationInfo.UnchangedColumns, rowIndex);
             int columnIndex = Model.ColumnNameToIndexDictionary[StatusField];
