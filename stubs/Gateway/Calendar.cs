@@ -7,8 +7,9 @@
 // - scheduling/calendarTask/getTasksPage: a page (offset, count) of the tasks that the list's other filters find (Store.Filter),
 //   only those of the related actor asked ("relatedActorIds": the "actorId" that a task keeps of its
 //   ChangeTaskRelatedActorFieldsetUpdate), of the assignee asked ("assigneeUserId": among its "assignees"; an "assignee"
-//   of kind Unassigned: none), of the related entity asked ("relatedEntityType", "relatedEntityId": its "relatedEntity")
-//   and made by the user asked ("createdBy": the signed-in user that created it, Store.Stamp);
+//   of kind Unassigned: none), of the related entity asked ("relatedEntityType", "relatedEntityId": its "relatedEntity"),
+//   made by the user asked ("createdBy": the signed-in user that created it, Store.Stamp) and in a state of the kinds asked
+//   ("taskStateKinds": its kept taskState's; a task without a state is to do, as the board and the phone read it);
 // - scheduling/calendarTask/changeAssigneesOfTasks: keeps each task's added assignees (userId, assigneeTypeId) as its
 //   "assignees", less the removed ones;
 // - financial/salesOrderTasks/attachTaskToSalesOrder, financial/salesOrderQuoteTasks/attachTaskToSalesOrderQuote: keep
@@ -25,7 +26,7 @@ namespace Qualara.Stubs.Gateway;
 public static class Calendar
 {
     private const string InRange = "getTasksOccurrencesForDateRange", Tasks = "scheduling/calendarTask", Attach = "attachTaskTo";
-    private const int Unassigned = 1, Done = 3; // AssigneeKind, TaskStateKind
+    private const int Unassigned = 1, ToDo = 1, Done = 3; // AssigneeKind, TaskStateKind
 
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks")
@@ -34,10 +35,14 @@ public static class Calendar
     /// <summary>A task in a done state (its "taskStateId" a kept taskState of kind Done) keeps when it came to it.</summary>
     public static void Completed(Store store, JsonObject task)
     {
-        if (Shapes.Number(store.Referenced("taskState", Shapes.Number(task["taskStateId"]) ?? 0)?["taskStateKind"]) == Done)
+        if (Kind(store, task) == Done)
             task["completedAt"] ??= DateTimeOffset.Now;
         else task.Remove("completedAt");
     }
+
+    /// <summary>The kind of the task's state (its "taskStateId" a kept taskState); without one, to do.</summary>
+    private static int Kind(Store store, JsonObject task) =>
+        Shapes.Number(store.Referenced("taskState", Shapes.Number(task["taskStateId"]) ?? 0)?["taskStateKind"]) ?? ToDo;
 
     public static JsonNode? Answer(Store store, Shapes shapes, string operation, JsonObject sent)
     {
@@ -90,17 +95,19 @@ public static class Calendar
         }
         if (operation == "getTasksPage")
         {
-            var (actors, assignee) = (Shapes.Unwrap(Shapes.Get(sent, "relatedActorIds")) as JsonArray, Shapes.Number(Shapes.Get(sent, "assigneeUserId")));
+            var (actors, assignee, kinds) = (Shapes.Unwrap(Shapes.Get(sent, "relatedActorIds")) as JsonArray, Shapes.Number(Shapes.Get(sent, "assigneeUserId")),
+                Shapes.Unwrap(Shapes.Get(sent, "taskStateKinds")) as JsonArray);
             var (entityType, entityId, creator) = ((string?)Shapes.Unwrap(Shapes.Get(sent, "relatedEntityType")), Shapes.Number(Shapes.Get(sent, "relatedEntityId")),
                 Shapes.Number(Shapes.Get(sent, "createdBy")));
             var unassigned = Shapes.Number((Shapes.Unwrap(Shapes.Get(sent, "assignee")) as JsonObject)?["kind"]) == Unassigned;
-            var listed = store.Filter(Tasks, GatewayApp.Without(sent, "relatedActorIds", "assigneeUserId", "relatedEntityType", "relatedEntityId", "createdBy", "assignee"))
+            var listed = store.Filter(Tasks, GatewayApp.Without(sent, "relatedActorIds", "assigneeUserId", "relatedEntityType", "relatedEntityId", "createdBy", "assignee", "taskStateKinds"))
                 .Where(t => (actors is null || actors.Any(a => Shapes.Number(a) == Shapes.Number(t["actorId"])))
                     && (assignee is null || (t["assignees"] as JsonArray ?? []).OfType<JsonObject>().Any(a => Shapes.Number(a["userId"]) == assignee))
                     && (!unassigned || (t["assignees"] as JsonArray ?? []).Count == 0)
                     && (entityType is null || (string?)t["relatedEntity"]?["entityType"] == entityType)
                     && (entityId is null || Shapes.Number(t["relatedEntity"]?["entityId"]) == entityId)
-                    && (creator is null || Shapes.Number(t["createdBy"]) == creator));
+                    && (creator is null || Shapes.Number(t["createdBy"]) == creator)
+                    && (kinds is null || kinds.Any(k => Shapes.Number(k) == Kind(store, t))));
             return shapes.Answer(shapes.Of("calendarTask", operation), null, GatewayApp.Page(listed.ToList(), sent));
         }
         var (from, to) = (Shapes.Time(Shapes.Get(sent, "fromDate")), Shapes.Time(Shapes.Get(sent, "toDate")));

@@ -279,16 +279,18 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_task_done_on_the_task_board_is_listed_done()
+    public async Task A_task_done_on_the_task_board_is_listed_done_and_left_out_without_the_done_ones()
     {
         var board = _provider.GetRequiredService<TaskBoard>();
         var task = await board.GetAsync(await CreateTaskAsync("Montering"));
+        var open = await CreateTaskAsync("Bestil dele");
 
         Assert.NotNull(board.ToggleDone(task!, (await board.TypesAsync()).Single()));
         await _provider.GetRequiredService<JournalRunner>().RunAsync();
 
-        var done = Assert.Single((await board.ListAsync("all", true, null)).Tasks);
+        var done = Assert.Single((await board.ListAsync("all", true, null)).Tasks, it => it.IsDone);
         Assert.Equal(("Montering", "Udført", true), (done.Title, done.StateName, done.IsDone));
+        Assert.Equal([open], (await board.ListAsync("all", false, null)).Tasks.Select(it => it.Id));
     }
 
     [Fact]
