@@ -16,6 +16,9 @@
 //   the order or quote as the task's "relatedEntity" (entityType "SalesOrder"/"SalesOrderQuote", entityId, entityIdentifier).
 // - financial/salesOrderTasks/getSalesOrderTasksPage: a page of the tasks related to the order asked ("salesOrderId"), each
 //   with its id, title, dates, type, state, first assignee and completion;
+// - financial/salesOrderTasks/updateSalesOrderTask: changes the task of the order asked ("salesOrderId", "taskId") as sent
+//   (title, startDate and endDate as its fromDate and toDate, isFloating, taskStateId; assigneeUserId, another than its
+//   first assignee, as its assignees: that user, of its type's assignee type, or none); deleteSalesOrderTask removes it;
 // - financial/salesOrderTasks/completeSalesOrderTasks: moves each task sent to the done state of its type's "taskStates".
 // A created or changed task in a done state (its "taskStateId" a kept scheduling/taskState of kind Done) keeps when it came
 // to it ("completedAt"; Completed), one in another state none.
@@ -30,7 +33,8 @@ public static class Calendar
 
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks")
-            or ("salesOrderTasks", Attach + "SalesOrder" or "getSalesOrderTasksPage" or "completeSalesOrderTasks") or ("salesOrderQuoteTasks", Attach + "SalesOrderQuote");
+            or ("salesOrderTasks", Attach + "SalesOrder" or "getSalesOrderTasksPage" or "completeSalesOrderTasks" or "updateSalesOrderTask" or "deleteSalesOrderTask")
+            or ("salesOrderQuoteTasks", Attach + "SalesOrderQuote");
 
     /// <summary>A task in a done state (its "taskStateId" a kept taskState of kind Done) keeps when it came to it.</summary>
     public static void Completed(Store store, JsonObject task)
@@ -44,17 +48,40 @@ public static class Calendar
     private static int Kind(Store store, JsonObject task) =>
         Shapes.Number(store.Referenced("taskState", Shapes.Number(task["taskStateId"]) ?? 0)?["taskStateKind"]) ?? ToDo;
 
+    /// <summary>The kept tasks attached to sales order <paramref name="order"/> (their "relatedEntity").</summary>
+    private static IEnumerable<JsonObject> OfOrder(Store store, int? order) =>
+        store.All(Tasks).Where(t => (string?)t["relatedEntity"]?["entityType"] == "SalesOrder" && Shapes.Number(t["relatedEntity"]?["entityId"]) == order);
+
     public static JsonNode? Answer(Store store, Shapes shapes, string operation, JsonObject sent)
     {
         if (operation == "getSalesOrderTasksPage")
         {
-            var order = Shapes.Number(Shapes.Get(sent, "salesOrderId"));
-            var entries = store.All(Tasks).Where(t => (string?)t["relatedEntity"]?["entityType"] == "SalesOrder" && Shapes.Number(t["relatedEntity"]?["entityId"]) == order)
+            var entries = OfOrder(store, Shapes.Number(Shapes.Get(sent, "salesOrderId")))
                 .Select(t => new JsonObject { ["taskId"] = Store.IdOf(t), ["title"] = t["title"]?.DeepClone(), ["startDate"] = t["fromDate"]?.DeepClone(),
                     ["endDate"] = t["toDate"]?.DeepClone(), ["isFloating"] = t["isFloating"]?.DeepClone(), ["taskTypeId"] = t["taskTypeId"]?.DeepClone(),
                     ["taskStateId"] = t["taskStateId"]?.DeepClone(), ["assigneeUserId"] = (t["assignees"] as JsonArray)?.FirstOrDefault()?["userId"]?.DeepClone(),
                     ["completedAt"] = t["completedAt"]?.DeepClone() }).ToList();
             return shapes.Answer(shapes.Of("salesOrderTasks", operation), null, GatewayApp.Page(entries, sent));
+        }
+        if (operation is "updateSalesOrderTask" or "deleteSalesOrderTask")
+        {
+            var task = OfOrder(store, Shapes.Number(Shapes.Get(sent, "salesOrderId"))).FirstOrDefault(t => Store.IdOf(t) == Shapes.Number(Shapes.Get(sent, "taskId")));
+            if (task is not null && operation.StartsWith("delete")) store.Remove(Tasks, [task]);
+            else if (task is not null)
+            {
+                // An Optional sent ({"value":…}; a null one clears) changes the field the task keeps it as.
+                foreach (var (name, kept) in new[] { ("title", "title"), ("startDate", "fromDate"), ("endDate", "toDate"), ("isFloating", "isFloating"), ("taskStateId", "taskStateId") })
+                    if (Shapes.Get(sent, name) is JsonObject set) task[kept] = Shapes.Unwrap(set)?.DeepClone();
+                if (Shapes.Get(sent, "assigneeUserId") is JsonObject assignee && Shapes.Number(assignee) != Shapes.Number((task["assignees"] as JsonArray)?.FirstOrDefault()?["userId"]))
+                {
+                    task["assignees"] = new JsonArray();
+                    if (Shapes.Number(assignee) is { } user) store.AddLine(task, "assignees", new JsonObject { ["userId"] = user, ["assigneeTypeId"] =
+                        (store.Find("scheduling/taskType", Shapes.Number(task["taskTypeId"]) ?? 0)?["assigneeSettings"] as JsonArray)?.FirstOrDefault()?["assigneeTypeId"]?.DeepClone() });
+                }
+                Completed(store, task);
+                Store.Stamp(task, false);
+            }
+            return shapes.Answer(shapes.Of("salesOrderTasks", operation), null, null);
         }
         if (operation == "completeSalesOrderTasks")
         {

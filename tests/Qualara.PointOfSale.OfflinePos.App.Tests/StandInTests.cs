@@ -279,6 +279,23 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_task_edited_on_an_orders_tab_reads_back_so_and_one_deleted_there_is_gone()
+    {
+        var tasks = _provider.GetRequiredService<SalesOrderTasks>();
+        var type = (await tasks.TypesAsync()).Single();
+        await tasks.AddAsync(1, type, new NewCalendarTask(1, "Montering", "", DateTimeOffset.Now, 60, false, 0));
+        await tasks.AddAsync(1, type, new NewCalendarTask(1, "Bestil dele", "", null, 60, false, 0));
+        var listed = await tasks.ListAsync(1);
+
+        var start = new DateTimeOffset(2030, 5, 6, 9, 0, 0, TimeSpan.FromHours(2));
+        await tasks.UpdateAsync(1, listed[0], "Montering af lygter", start, start.AddHours(2), type.States.Single(it => it.Kind == TaskStateKind.InProgress).Id, 1);
+        Assert.Null(await tasks.DeleteAsync(1, listed[1].TaskId));
+
+        var edited = Assert.Single(await tasks.ListAsync(1));
+        Assert.Equal(("Montering af lygter", start, start.AddHours(2), "I gang", "Demo user"), (edited.Title, edited.Start, edited.End, edited.StateName, edited.Assignee));
+    }
+
+    [Fact]
     public async Task A_task_done_on_the_task_board_is_listed_done_and_left_out_without_the_done_ones()
     {
         var board = _provider.GetRequiredService<TaskBoard>();
