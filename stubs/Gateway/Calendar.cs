@@ -15,7 +15,9 @@
 // - financial/salesOrderTasks/attachTaskToSalesOrder, financial/salesOrderQuoteTasks/attachTaskToSalesOrderQuote: keep
 //   the order or quote as the task's "relatedEntity" (entityType "SalesOrder"/"SalesOrderQuote", entityId, entityIdentifier).
 // - financial/salesOrderTasks/getSalesOrderTasksPage: a page of the tasks related to the order asked ("salesOrderId"), each
-//   with its id, title, dates, type, state, first assignee and completion;
+//   with its id, title, dates, type, state and its kind, first assignee and completion; a sales order reads them as its
+//   "tasks" (Read), with the state kind they stand in ("tasksStateKind"): completed when each is done, partly when some
+//   are, else in progress when any is, else not started;
 // - financial/salesOrderTasks/updateSalesOrderTask: changes the task of the order asked ("salesOrderId", "taskId") as sent
 //   (title, startDate and endDate as its fromDate and toDate, isFloating, taskStateId; assigneeUserId, another than its
 //   first assignee, as its assignees: that user, of its type's assignee type, or none); deleteSalesOrderTask removes it;
@@ -29,7 +31,7 @@ namespace Qualara.Stubs.Gateway;
 public static class Calendar
 {
     private const string InRange = "getTasksOccurrencesForDateRange", Tasks = "scheduling/calendarTask", Attach = "attachTaskTo";
-    private const int Unassigned = 1, ToDo = 1, Done = 3; // AssigneeKind, TaskStateKind
+    private const int Unassigned = 1, ToDo = 1, InProgress = 2, Done = 3; // AssigneeKind, TaskStateKind
 
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks")
@@ -52,15 +54,28 @@ public static class Calendar
     private static IEnumerable<JsonObject> OfOrder(Store store, int? order) =>
         store.All(Tasks).Where(t => (string?)t["relatedEntity"]?["entityType"] == "SalesOrder" && Shapes.Number(t["relatedEntity"]?["entityId"]) == order);
 
+    /// <summary>The task as its order reads it (a SalesOrderTaskReference).</summary>
+    private static JsonObject Reference(Store store, JsonObject t) =>
+        new() { ["taskId"] = Store.IdOf(t), ["title"] = t["title"]?.DeepClone(), ["startDate"] = t["fromDate"]?.DeepClone(),
+            ["endDate"] = t["toDate"]?.DeepClone(), ["isFloating"] = t["isFloating"]?.DeepClone(), ["taskTypeId"] = t["taskTypeId"]?.DeepClone(),
+            ["taskStateId"] = t["taskStateId"]?.DeepClone(), ["taskStateKind"] = Kind(store, t),
+            ["assigneeUserId"] = (t["assignees"] as JsonArray)?.FirstOrDefault()?["userId"]?.DeepClone(), ["completedAt"] = t["completedAt"]?.DeepClone() };
+
+    /// <summary>The sales order as read: with the tasks attached to it and the state kind they stand in.</summary>
+    public static JsonObject Read(Store store, JsonObject order)
+    {
+        var (read, tasks) = ((JsonObject)order.DeepClone(), OfOrder(store, Store.IdOf(order)).Select(t => Reference(store, t)).ToList());
+        var (done, started) = (tasks.Count(t => Shapes.Number(t["taskStateKind"]) == Done), tasks.Any(t => Shapes.Number(t["taskStateKind"]) == InProgress));
+        read["tasks"] = new JsonArray(tasks.ToArray<JsonNode>());
+        read["tasksStateKind"] = done > 0 ? (done < tasks.Count ? 3 : 4) : started ? 2 : 1; // SalesOrderTasksStateKind: PartlyCompleted, Completed, InProgress, NotStarted
+        return read;
+    }
+
     public static JsonNode? Answer(Store store, Shapes shapes, string operation, JsonObject sent)
     {
         if (operation == "getSalesOrderTasksPage")
         {
-            var entries = OfOrder(store, Shapes.Number(Shapes.Get(sent, "salesOrderId")))
-                .Select(t => new JsonObject { ["taskId"] = Store.IdOf(t), ["title"] = t["title"]?.DeepClone(), ["startDate"] = t["fromDate"]?.DeepClone(),
-                    ["endDate"] = t["toDate"]?.DeepClone(), ["isFloating"] = t["isFloating"]?.DeepClone(), ["taskTypeId"] = t["taskTypeId"]?.DeepClone(),
-                    ["taskStateId"] = t["taskStateId"]?.DeepClone(), ["assigneeUserId"] = (t["assignees"] as JsonArray)?.FirstOrDefault()?["userId"]?.DeepClone(),
-                    ["completedAt"] = t["completedAt"]?.DeepClone() }).ToList();
+            var entries = OfOrder(store, Shapes.Number(Shapes.Get(sent, "salesOrderId"))).Select(t => Reference(store, t)).ToList();
             return shapes.Answer(shapes.Of("salesOrderTasks", operation), null, GatewayApp.Page(entries, sent));
         }
         if (operation is "updateSalesOrderTask" or "deleteSalesOrderTask")

@@ -204,6 +204,7 @@ public static class GatewayApp
                 many = store.Filter(key, sent);
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
                 if (key == "inventory/product") (one, many) = (one is null ? null : Products.Read(store, one, sent), many.Select(product => Products.Read(store, product, sent)).ToList());
+                if (key == "financial/salesOrder") (one, many) = (one is null ? null : Calendar.Read(store, one), many.Select(order => Calendar.Read(store, order)).ToList());
                 // A transfer draft's info counts the entries that name it (a transfer takes those it names).
                 if (operation == "getAllStockTransferDrafts") many = many.Select(draft => new JsonObject { ["draft"] = draft.DeepClone(),
                     ["draftEntriesCount"] = store.All("inventory/stockTransfer").Count(e => Shapes.Number(e["stockTransferDraftId"]) == Store.IdOf(draft)) }).ToList();

@@ -20,6 +20,7 @@ using Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
+using SalesOrderTasksStateKind = Qualara.Financial.Web.ServiceClients.SalesOrderTasksStateKind;
 using SettlementState = Qualara.PointOfSale.Web.ServiceClients.SettlementState;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Tests;
@@ -330,6 +331,21 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Equal(DateTime.Today, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 })).CreatedAt.LocalDateTime.Date);
         Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 2001 }));
+    }
+
+    [Fact]
+    public async Task An_orders_task_state_in_the_order_list_is_that_of_its_tasks()
+    {
+        var id = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
+            1, new OrderEditing.ActionCodeLookup([]))).Id;
+        var (tasks, orders) = (_provider.GetRequiredService<SalesOrderTasks>(), _provider.GetRequiredService<SalesOrders>());
+        var type = (await tasks.TypesAsync()).Single();
+        await tasks.AddAsync(id, type, new NewCalendarTask(1, "Montering", "", null, 60, false, 0));
+        await tasks.AddAsync(id, type, new NewCalendarTask(1, "Bestil dele", "", null, 60, false, 0));
+        Assert.Equal(SalesOrderTasksStateKind.NotStarted, Assert.Single(await orders.ListAsync(null, [])).TasksStateKind);
+        await tasks.CompleteAsync((await tasks.ListAsync(id))[0].TaskId);
+
+        Assert.Equal(SalesOrderTasksStateKind.PartlyCompleted, Assert.Single(await orders.ListAsync(null, [])).TasksStateKind);
     }
 
     [Fact]
