@@ -20,6 +20,7 @@ using Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
+using SalesOrderTasksStateKind = Qualara.Financial.Web.ServiceClients.SalesOrderTasksStateKind;
 using SettlementState = Qualara.PointOfSale.Web.ServiceClients.SettlementState;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Tests;
@@ -279,16 +280,35 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_task_done_on_the_task_board_is_listed_done()
+    public async Task A_task_edited_on_an_orders_tab_reads_back_so_and_one_deleted_there_is_gone()
+    {
+        var tasks = _provider.GetRequiredService<SalesOrderTasks>();
+        var type = (await tasks.TypesAsync()).Single();
+        await tasks.AddAsync(1, type, new NewCalendarTask(1, "Montering", "", DateTimeOffset.Now, 60, false, 0));
+        await tasks.AddAsync(1, type, new NewCalendarTask(1, "Bestil dele", "", null, 60, false, 0));
+        var listed = await tasks.ListAsync(1);
+
+        var start = new DateTimeOffset(2030, 5, 6, 9, 0, 0, TimeSpan.FromHours(2));
+        await tasks.UpdateAsync(1, listed[0], "Montering af lygter", start, start.AddHours(2), type.States.Single(it => it.Kind == TaskStateKind.InProgress).Id, 1);
+        Assert.Null(await tasks.DeleteAsync(1, listed[1].TaskId));
+
+        var edited = Assert.Single(await tasks.ListAsync(1));
+        Assert.Equal(("Montering af lygter", start, start.AddHours(2), "I gang", "Demo user"), (edited.Title, edited.Start, edited.End, edited.StateName, edited.Assignee));
+    }
+
+    [Fact]
+    public async Task A_task_done_on_the_task_board_is_listed_done_and_left_out_without_the_done_ones()
     {
         var board = _provider.GetRequiredService<TaskBoard>();
         var task = await board.GetAsync(await CreateTaskAsync("Montering"));
+        var open = await CreateTaskAsync("Bestil dele");
 
         Assert.NotNull(board.ToggleDone(task!, (await board.TypesAsync()).Single()));
         await _provider.GetRequiredService<JournalRunner>().RunAsync();
 
-        var done = Assert.Single((await board.ListAsync("all", true, null)).Tasks);
+        var done = Assert.Single((await board.ListAsync("all", true, null)).Tasks, it => it.IsDone);
         Assert.Equal(("Montering", "Udført", true), (done.Title, done.StateName, done.IsDone));
+        Assert.Equal([open], (await board.ListAsync("all", false, null)).Tasks.Select(it => it.Id));
     }
 
     [Fact]
@@ -311,6 +331,21 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Equal(DateTime.Today, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 })).CreatedAt.LocalDateTime.Date);
         Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 2001 }));
+    }
+
+    [Fact]
+    public async Task An_orders_task_state_in_the_order_list_is_that_of_its_tasks()
+    {
+        var id = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
+            1, new OrderEditing.ActionCodeLookup([]))).Id;
+        var (tasks, orders) = (_provider.GetRequiredService<SalesOrderTasks>(), _provider.GetRequiredService<SalesOrders>());
+        var type = (await tasks.TypesAsync()).Single();
+        await tasks.AddAsync(id, type, new NewCalendarTask(1, "Montering", "", null, 60, false, 0));
+        await tasks.AddAsync(id, type, new NewCalendarTask(1, "Bestil dele", "", null, 60, false, 0));
+        Assert.Equal(SalesOrderTasksStateKind.NotStarted, Assert.Single(await orders.ListAsync(null, [])).TasksStateKind);
+        await tasks.CompleteAsync((await tasks.ListAsync(id))[0].TaskId);
+
+        Assert.Equal(SalesOrderTasksStateKind.PartlyCompleted, Assert.Single(await orders.ListAsync(null, [])).TasksStateKind);
     }
 
     [Fact]
