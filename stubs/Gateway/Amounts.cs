@@ -1,8 +1,8 @@
-// Stand-in for the Qualara server (not in this repo): the amounts of a sales order, a quote and a purchase order,
-// computed from their lines as they are kept. A line's "amount" is its price × quantity less its discount
-// ("manualDiscountAmount"); a sales line's "amountWithoutVat" and "vatAmount" part it by the VAT rate that its product
-// keeps ("salesPriceVatRate", as a product page entry holds it; none where the line is exempt or the product keeps none:
-// a purchase price holds no VAT). The head's "totalAmount" and "totalAmountWithoutVat" are the sums of its lines.
+// Stand-in for the Qualara server (not in this repo): the amounts of a sales order, a quote, a purchase order and a
+// receipt (purchase delivery), computed from their lines as they are kept. A line's "amount" is its price × quantity
+// less its discount ("manualDiscountAmount"); a sales line's "amountWithoutVat" and "vatAmount" part it by the VAT rate
+// that its product keeps ("salesPriceVatRate", as a product page entry holds it; none where the line is exempt or the
+// product keeps none: a purchase price holds no VAT). The head's "totalAmount" and "totalAmountWithoutVat" are the sums of its lines.
 using System.Globalization;
 using System.Text.Json.Nodes;
 
@@ -11,7 +11,7 @@ namespace Qualara.Stubs.Gateway;
 public static class Amounts
 {
     /// <summary>The services whose lines are priced, each with whether its prices hold VAT.</summary>
-    private static readonly Dictionary<string, bool> Priced = new() { ["salesOrder"] = true, ["salesOrderQuote"] = true, ["purchaseOrder"] = false };
+    private static readonly Dictionary<string, bool> Priced = new() { ["salesOrder"] = true, ["salesOrderQuote"] = true, ["purchaseOrder"] = false, ["purchaseDelivery"] = false };
 
     /// <summary>Keeps the amounts of <paramref name="entity"/>'s lines (<paramref name="items"/>) and its totals, where
     /// <paramref name="service"/> is priced.</summary>

@@ -177,7 +177,8 @@ public static class GatewayApp
                 }
                 // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
                 // supplier and unit) and its lines, each referring to the other's line; lines to be counted (where
-                // counting processes the entity: a receipt's) come without a quantity.
+                // counting processes the entity: a receipt's) come without any of the other's quantities (ordered,
+                // delivered, invoiced): nothing received yet.
                 if (operation.Split("BasedOn") is [_, var other] && shapes.ItemsOf(service) is { } lines && shapes.ItemsOf(Shapes.Camel(other)) is { } otherLines
                     && Store.RequestedId(sent, Shapes.Camel(other)) is { } otherId && store.Referenced(other, otherId) is { } source && source[otherLines] is JsonArray copied)
                 {
@@ -185,7 +186,8 @@ public static class GatewayApp
                         one[name] ??= value?.DeepClone();
                     foreach (var line in copied.OfType<JsonObject>().Select(l => (JsonObject)l.DeepClone()))
                     {
-                        if (shapes.StateOf(service, "process") is not null) line.Remove("quantity");
+                        if (shapes.StateOf(service, "process") is not null)
+                            foreach (var quantity in line.Select(p => p.Key).Where(k => k.EndsWith("quantity", StringComparison.OrdinalIgnoreCase)).ToList()) line.Remove(quantity);
                         line[Shapes.Camel(other) + "ItemReference"] = new JsonObject
                             { [Shapes.Camel(other) + "Id"] = otherId, [Shapes.Camel(other) + "Identifier"] = source["identifier"]?.DeepClone(), [Shapes.Camel(other) + "ItemId"] = line["id"]?.DeepClone() };
                         store.AddLine(one, lines, line);

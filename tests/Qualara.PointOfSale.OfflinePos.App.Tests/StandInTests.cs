@@ -454,6 +454,27 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_second_receipt_of_a_partly_delivered_order_starts_at_nothing_received_with_its_own_amount()
+    {
+        var (documents, receipts, journal) = (_provider.GetRequiredService<Documents>(), _provider.GetRequiredService<GoodsReceiptService>(), _provider.GetRequiredService<JournalRunner>());
+        var id = await documents.CreatePurchaseOrderAsync(2001, "Grossisten A/S");
+        await documents.AddPurchaseOrderLineAsync(id, 1, null, "Kaffe, stor", 5m, 11m);
+        await documents.OrderPurchaseOrderAsync(id);
+        var order = (await receipts.OverviewAsync(refresh: true)).Orders.Single(it => it.Id == id);
+        var first = (await receipts.CreateFromOrderAsync(order)).Receipt!;
+        receipts.Receive(first, new Mobile.MobileProduct(1, null, "Kaffe, stor", "KAF-1", 11m), 4m);
+        receipts.SaveCount(first);
+        await journal.RunAsync();
+        receipts.PutInStock((await receipts.FetchAsync(first.Id))!);
+        await journal.RunAsync();
+
+        var second = (await receipts.CreateFromOrderAsync(order)).Receipt!;
+
+        Assert.Equal((null, 1m), (second.Lines.Single().Quantity, second.Lines.Single().Expected));
+        Assert.Equal([44m, 0m], (await receipts.ArchiveAsync()).Where(it => it.Id == first.Id || it.Id == second.Id).OrderBy(it => it.Id).Select(it => it.TotalAmount));
+    }
+
+    [Fact]
     public async Task A_task_created_with_a_time_shows_in_the_calendar_of_its_day()
     {
         var calendar = _provider.GetRequiredService<TaskCalendar>();
