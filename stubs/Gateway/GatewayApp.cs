@@ -3,8 +3,9 @@
 // the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
 // downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
 // every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so); a receipt
-// put in stock delivers to its purchase order's lines, and a stock transfer takes the entries it names from their
-// draft. Every request but those that Settlements and Reports answer goes to a JSON-lines file.
+// put in stock delivers to its purchase order's lines (taken out of stock, it takes that back), and a stock transfer
+// takes the entries it names from their draft. Every request but those that Settlements and Reports answer goes to a
+// JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
@@ -123,8 +124,9 @@ public static class GatewayApp
         List<JsonObject>? many = null;
         var kind = Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind;
         if (kind == "step" && one is null && operation.StartsWith("register")) kind = "create";
-        // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress).
-        if (kind == "update" && operation.EndsWith("Ready")) kind = "step";
+        // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress), and so does
+        // "remove…FromStock" where the states know InStock (a receipt taken out of stock, not deleted).
+        if (kind == "update" && operation.EndsWith("Ready") || operation.EndsWith("FromStock") && shapes.StateOf(service, "inStock") is not null) kind = "step";
         var made = one is null;
         switch (kind)
         {
@@ -239,11 +241,14 @@ public static class GatewayApp
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
-                if (shapes.StateOf(service, operation) is { } state)
+                // Taken out of stock, an entity goes back to the state it is put in stock from (a receipt's Processed).
+                var fromStock = operation.EndsWith("FromStock");
+                if (shapes.StateOf(service, fromStock ? "process" : operation) is { } state)
                 {
-                    // Put in stock (once), a receipt delivers its lines' quantities to the purchase order lines they name.
-                    if (operation.EndsWith("InStock") && Amounts.Number(one[state.Name]) != state.Value)
-                        Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []);
+                    // Put in stock, a receipt not in stock delivers its lines' quantities to the purchase order lines they
+                    // name; taken out of stock, a receipt in stock takes them back.
+                    if (operation.EndsWith("Stock") && shapes.StateOf(service, "inStock") is { } inStock && (Amounts.Number(one[inStock.Name]) == inStock.Value) == fromStock)
+                        Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? [], fromStock ? -1 : 1);
                     one[state.Name] = state.Value;
                 }
                 break;
@@ -280,16 +285,16 @@ public static class GatewayApp
         return shapes.Answer(type, one, many);
     }
 
-    /// <summary>Adds each line's quantity to the delivered quantity of the purchase order line that it names
-    /// ("purchaseOrderItemReference"), and sets that order's delivery state from its lines: fully delivered when each has
-    /// its quantity, partly when any has some, else none.</summary>
-    private static void Deliver(Store store, JsonArray lines)
+    /// <summary>Adds each line's quantity (taken <paramref name="times"/>: -1 takes it back) to the delivered quantity of the
+    /// purchase order line that it names ("purchaseOrderItemReference"), and sets that order's delivery state from its
+    /// lines: fully delivered when each has its quantity, partly when any has some, else none.</summary>
+    private static void Deliver(Store store, JsonArray lines, int times)
     {
         foreach (var line in lines.OfType<JsonObject>())
             if (line["purchaseOrderItemReference"] is JsonObject reference && store.Referenced("purchaseOrder", Shapes.Number(reference["purchaseOrderId"]) ?? 0) is { } order
                 && order["purchaseOrderItems"] is JsonArray items && items.OfType<JsonObject>().FirstOrDefault(i => Store.IdOf(i) == Shapes.Number(reference["purchaseOrderItemId"])) is { } item)
             {
-                item["deliveredQuantity"] = Amounts.Number(item["deliveredQuantity"]) + Amounts.Number(line["quantity"]);
+                item["deliveredQuantity"] = Amounts.Number(item["deliveredQuantity"]) + times * Amounts.Number(line["quantity"]);
                 order["deliveryState"] = items.OfType<JsonObject>().All(i => Amounts.Number(i["deliveredQuantity"]) >= Amounts.Number(i["quantity"])) ? 3 // FullyDelivered
                     : items.OfType<JsonObject>().Any(i => Amounts.Number(i["deliveredQuantity"]) > 0) ? 2 : 1; // PartlyDelivered, None
             }

@@ -31,22 +31,43 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
         return services.BuildServiceProvider();
     }
 
-    [Fact]
-    public async Task A_receipt_against_a_purchase_order_is_created_counted_saved_and_put_in_stock_partly_delivering_the_order()
+    /// <summary>A receipt made from the shipped order, counted at <paramref name="quantity"/>, saved and put in stock, as read back.</summary>
+    private static async Task<ReceiptView> InStockAsync(ServiceProvider app, decimal quantity)
     {
-        using var app = Device();
         var receipts = app.GetRequiredService<GoodsReceiptService>();
-
-        var order = Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders);
-        var receipt = Assert.IsType<ReceiptView>((await receipts.CreateFromOrderAsync(order)).Receipt);
-        receipts.Receive(receipt, new MobileProduct(1, null, "Kaffe, stor", "KAF-1", 35m), 3m);
+        var receipt = Assert.IsType<ReceiptView>((await receipts.CreateFromOrderAsync(Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders))).Receipt);
+        receipts.Receive(receipt, new MobileProduct(1, null, "Kaffe, stor", "KAF-1", 35m), quantity);
         receipts.SaveCount(receipt);
         await app.GetRequiredService<JournalRunner>().RunAsync();
         receipts.PutInStock((await receipts.FetchAsync(receipt.Id))!);
         await app.GetRequiredService<JournalRunner>().RunAsync();
+        return (await receipts.FetchAsync(receipt.Id))!;
+    }
 
-        var stocked = await receipts.FetchAsync(receipt.Id);
-        Assert.Equal((PurchaseDeliveryState.InStock, 3m), (stocked!.State, stocked.Lines.Single().Quantity));
+    [Fact]
+    public async Task A_receipt_against_a_purchase_order_is_created_counted_saved_and_put_in_stock_partly_delivering_the_order()
+    {
+        using var app = Device();
+
+        var stocked = await InStockAsync(app, 3m);
+
+        Assert.Equal((PurchaseDeliveryState.InStock, 3m), (stocked.State, stocked.Lines.Single().Quantity));
+        Assert.Equal(PurchaseOrderDeliveryState.PartlyDelivered, Assert.Single((await app.GetRequiredService<GoodsReceiptService>().OverviewAsync(refresh: true)).Orders).DeliveryState);
+    }
+
+    [Fact]
+    public async Task A_receipt_taken_out_of_stock_is_processed_again_and_takes_back_its_delivery_until_put_in_stock_again()
+    {
+        using var app = Device();
+        var receipts = app.GetRequiredService<GoodsReceiptService>();
+        var stocked = await InStockAsync(app, 3m);
+
+        var removed = (await receipts.RemoveFromStockAsync(stocked.Id))!;
+        var undelivered = Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders).DeliveryState;
+        receipts.PutInStock(removed);
+        await app.GetRequiredService<JournalRunner>().RunAsync();
+
+        Assert.Equal((PurchaseDeliveryState.Processed, 3m, PurchaseOrderDeliveryState.None), (removed.State, removed.Lines.Single().Quantity, undelivered));
         Assert.Equal(PurchaseOrderDeliveryState.PartlyDelivered, Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders).DeliveryState);
     }
 
