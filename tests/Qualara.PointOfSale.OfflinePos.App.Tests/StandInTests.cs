@@ -454,7 +454,7 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_second_receipt_of_a_partly_delivered_order_starts_at_nothing_received_with_its_own_amount()
+    public async Task A_second_receipt_of_a_partly_delivered_order_starts_at_nothing_received_with_its_own_amount_and_creation_time()
     {
         var (documents, receipts, journal) = (_provider.GetRequiredService<Documents>(), _provider.GetRequiredService<GoodsReceiptService>(), _provider.GetRequiredService<JournalRunner>());
         var id = await documents.CreatePurchaseOrderAsync(2001, "Grossisten A/S");
@@ -471,7 +471,9 @@ public sealed class StandInTests : IAsyncLifetime
         var second = (await receipts.CreateFromOrderAsync(order)).Receipt!;
 
         Assert.Equal((null, 1m), (second.Lines.Single().Quantity, second.Lines.Single().Expected));
-        Assert.Equal([44m, 0m], (await receipts.ArchiveAsync()).Where(it => it.Id == first.Id || it.Id == second.Id).OrderBy(it => it.Id).Select(it => it.TotalAmount));
+        var rows = (await receipts.ArchiveAsync()).Where(it => it.Id == first.Id || it.Id == second.Id).OrderBy(it => it.Id).ToList();
+        Assert.Equal([44m, 0m], rows.Select(it => it.TotalAmount));
+        Assert.True(rows[1].CreatedAt > rows[0].CreatedAt);
     }
 
     [Fact]
