@@ -178,9 +178,9 @@ public static class GatewayApp
                     accepted[acceptedState.Name] = acceptedState.Value;
                 }
                 // "…BasedOn<Other>" takes what the other entity it names holds of its read model (a receipt the order's
-                // supplier and unit), but not when it was made ("createdInfo": its own, Store.Stamp), and its lines, each referring to the other's line; lines to be counted (where
-                // counting processes the entity: a receipt's) come without any of the other's quantities (ordered,
-                // delivered, invoiced): nothing received yet.
+                // supplier and unit), but not when it was made ("createdInfo": its own, Store.Stamp), and its lines, each
+                // referring to the other's line; lines to be counted (where counting processes the entity: a receipt's)
+                // come without any of the other's quantities (ordered, delivered, invoiced): nothing received yet.
                 if (operation.Split("BasedOn") is [_, var other] && shapes.ItemsOf(service) is { } lines && shapes.ItemsOf(Shapes.Camel(other)) is { } otherLines
                     && Store.RequestedId(sent, Shapes.Camel(other)) is { } otherId && store.Referenced(other, otherId) is { } source && source[otherLines] is JsonArray copied)
                 {
