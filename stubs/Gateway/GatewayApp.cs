@@ -47,6 +47,7 @@ public static class GatewayApp
         var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
         var shapes = new Shapes(PathOf("Clients")) { Referenced = store.Referenced };
         store.UnitsOf = shapes.UnitsOf;
+        store.Reads = (service, name) => shapes.ReadModel(service)?.GetProperty(name, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) is not null;
         var log = new RequestLog(PathOf("RequestLog"));
         var gate = new object();
 

@@ -39,6 +39,10 @@ public sealed class Store
     /// the kind given changes ("overridableProperties" for a ChangeProductCategoryAccountsUpdate), else null.</summary>
     public Func<string, string?> UnitsOf { get; set; } = _ => null;
 
+    /// <summary>Whether the read model of a service has a field of the name ("collectAtOrganizationalUnitId" of a sales
+    /// order).</summary>
+    public Func<string, string, bool> Reads { get; set; } = (_, _) => false;
+
     /// <summary>Takes the values of <paramref name="sent"/> into <paramref name="entity"/>; a model update that names a
     /// line ("itemId", "actorPhoneId" of a …PhoneModelUpdate; a "Change<Part>…Update" its type: the address of its
     /// "addressTypeId") changes that line of the entity's lists (a "Remove…" one
@@ -113,11 +117,23 @@ public sealed class Store
     public JsonObject? Referenced(string type, int id) =>
         _kept.Keys.Where(k => k.EndsWith("/" + type, StringComparison.OrdinalIgnoreCase)).Select(k => Find(k, id)).FirstOrDefault(e => e is not null);
 
-    /// <summary>The id a request names: "id", "entityId" or "&lt;service&gt;Id".</summary>
-    public static int? RequestedId(JsonObject sent, string service) =>
-        new[] { "id", "entityId", service + "Id" }.Select(name => Shapes.Unwrap(Shapes.Get(sent, name)))
+    /// <summary>The id a request names: "id", "entityId", else one whose name ends the id of the service's entity
+    /// ("&lt;service&gt;Id", "integrationId" of the worldlineIntegration service) or of the one that the request's type
+    /// names in it, by the word after the service's name ("entryId" of a DeleteStockTransferEntryCommand, of the
+    /// stockTransfer service).</summary>
+    public static int? RequestedId(JsonObject sent, string service)
+    {
+        string[] ids = [service + "Id", service + Regex.Match((string?)sent["modelType"] ?? "", $"(?i:{service})([A-Z][a-z]+)").Groups[1].Value + "Id"];
+        return new[] { "id", "entityId" }.Concat(sent.Select(p => p.Key).Where(name => ids.Any(id => Ends(id, name))))
+            .Select(name => Shapes.Unwrap(Shapes.Get(sent, name)))
             .Select(value => value is JsonValue v && v.TryGetValue<int>(out var id) ? id : (int?)null)
             .FirstOrDefault(id => id is not null);
+    }
+
+    /// <summary>True when <paramref name="end"/> is <paramref name="name"/> or its last words ("integrationId" of
+    /// "worldlineIntegrationId").</summary>
+    private static bool Ends(string name, string end) => name.Equals(end, StringComparison.OrdinalIgnoreCase)
+        || name.Length > end.Length && name.EndsWith(end, StringComparison.OrdinalIgnoreCase) && char.IsUpper(name[^end.Length]);
 
     public static int? IdOf(JsonObject entity) => entity["id"] is JsonValue v && v.TryGetValue<int>(out var id) ? id : null;
 
@@ -155,9 +171,10 @@ public sealed class Store
                 found = found.Where(e => Times(e, name[..^"After".Length] + "At").Any(at => at > after)).ToList();
                 continue;
             }
-            if (name is "count" or "offset" or "modelType" or "organizationUnitId" || !Regex.IsMatch(name, "Ids?$") && !found.Any(e => Named(e, name, service) is not null)) continue;
+            var own = !Reads(service, name);
+            if (name is "count" or "offset" or "modelType" or "organizationUnitId" || !Regex.IsMatch(name, "Ids?$") && !found.Any(e => Named(e, name, service, own) is not null)) continue;
             // A product page entry keeps the product (its number) under "product".
-            found = found.Where(e => Values(Named(e, name, service) ?? (Regex.IsMatch(name, "Ids?$") ? null : Field(e, "identifier")))
+            found = found.Where(e => Values(Named(e, name, service, own) ?? (Regex.IsMatch(name, "Ids?$") ? null : Field(e, "identifier")))
                 .Concat(name == "barCodes" ? Values((e["product"] as JsonObject ?? e)["identifier"]) : []).Any(wanted.Contains) != name.StartsWith("exclude")).ToList();
         }
         return found;
@@ -166,19 +183,20 @@ public sealed class Store
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names, else the one that a
     /// shorter form of the name names: less a run of its words but the last ("customerActorId" the "actorId" of the
     /// order's actor, "roleSystemName" the "roleNames" an actor was created with; "eventLogRecordId" of the eventLog
-    /// service, "eventLogId", is its own id, as "productIds" of the product service; for an id, only a part's: the
-    /// order's own "organizationalUnitId" is not its "collectAtOrganizationalUnitId"), or its first word, a plural
-    /// ("statesToInclude" the "state"), or the service's own one ("draftIds" of the stockTransfer service its
-    /// "stockTransferDraftId").</summary>
-    private static JsonNode? Named(JsonObject entity, string name, string service)
+    /// service, "eventLogId", is its own id, as "productIds" of the product service and "integrationId", the end of
+    /// "worldlineIntegrationId", of the worldlineIntegration service; for an id that the read model has, only a part's
+    /// (<paramref name="own"/> false: the order's own "organizationalUnitId" is not its "collectAtOrganizationalUnitId",
+    /// but a stock draft's is its "belongsToOrganizationalUnitId"), or its first word, a plural ("statesToInclude" the
+    /// "state"), or the service's own one ("draftIds" of the stockTransfer service its "stockTransferDraftId").</summary>
+    private static JsonNode? Named(JsonObject entity, string name, string service, bool own)
     {
         var words = Regex.Split(name, "(?=[A-Z])");
         var forms = Enumerable.Range(1, Math.Max(0, words.Length - 2))
             .SelectMany(left => Enumerable.Range(0, words.Length - left).Reverse().Select(start => string.Concat(words[..start].Concat(words[(start + left)..]))))
             .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Append(service + char.ToUpperInvariant(name[0]) + name[1..])
             .Where(form => form.Length > 0).Select(Shapes.Camel);
-        return forms.Select(form => Field(entity, form) is { } field && (form.EndsWith(name, StringComparison.OrdinalIgnoreCase) || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
-            : form.TrimEnd('s') == service + "Id" ? entity["id"] : null).FirstOrDefault(field => field is not null);
+        return forms.Select(form => Field(entity, form) is { } field && (own || form.EndsWith(name, StringComparison.OrdinalIgnoreCase) || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
+            : Ends(service + "Id", form.TrimEnd('s')) ? entity["id"] : null).FirstOrDefault(field => field is not null);
     }
 
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name

@@ -3,7 +3,9 @@ using System.Text;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
+using Qualara.PointOfSale.OfflinePos.App.Bookkeeping;
 using Qualara.PointOfSale.OfflinePos.App.Online;
+using Qualara.PointOfSale.OfflinePos.App.Payments;
 using Qualara.PointOfSale.OfflinePos.App.Printing;
 using Qualara.PointOfSale.OfflinePos.App.Receipts;
 using Qualara.PointOfSale.OfflinePos.App.Sales;
@@ -362,13 +364,15 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Goods_laid_in_a_stock_draft_are_its_lines_with_their_products()
+    public async Task Goods_laid_in_the_stores_stock_draft_are_its_lines_with_their_products()
     {
         var drafts = _provider.GetRequiredService<StockDrafts>();
-        await drafts.AddAsync(1, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
+        var draft = Assert.Single(await drafts.ListAsync());
+        await drafts.AddAsync(draft.Id, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
 
-        var lines = await drafts.LinesAsync(1);
+        var lines = await drafts.LinesAsync(draft.Id);
 
+        Assert.Equal("Optælling", draft.Name);
         Assert.Equal([("Kaffe, stor", 2m), ("Te", 5m)], lines.Select(it => (it.Name, it.Count)).OrderBy(it => it.Name));
     }
 
@@ -408,6 +412,18 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Empty(await transfers.LinesAsync(id));
         var sent = Assert.Single(await transfers.SentAsync());
         Assert.Equal(("Til Lager Nord", 2), (sent.Draft, sent.Lines));
+    }
+
+    [Fact]
+    public async Task A_line_deleted_from_a_transfer_draft_leaves_it()
+    {
+        var transfers = _provider.GetRequiredService<StockTransfers>();
+        var id = await transfers.CreateDraftAsync("Til Lager Nord");
+        foreach (var product in new[] { 1, 2 }) await transfers.AddAsync((await transfers.DraftsAsync()).Single(), product, null, null, 2, 1, 25);
+
+        await transfers.DeleteAsync((await transfers.LinesAsync(id)).Single(it => it.ProductId == 1).Id);
+
+        Assert.Equal("Te", Assert.Single(await transfers.LinesAsync(id)).Name);
     }
 
     [Fact]
@@ -464,6 +480,32 @@ public sealed class StandInTests : IAsyncLifetime
         var item = (await calendar.PeriodAsync(day, day.AddDays(1), [])).Items.Single();
 
         Assert.Equal(("Montering", at), (item.Title, item.From));
+    }
+
+    [Fact]
+    public async Task A_new_journal_takes_the_stores_number_series_and_is_listed()
+    {
+        var books = _provider.GetRequiredService<PostingDrafts>();
+        var (series, types) = await books.DraftChoicesAsync();
+
+        var id = await books.CreateDraftAsync(new DraftForm { Name = "Kasse", Identifier = "K", NumberSeriesId = Assert.Single(series).Id, DraftTypeId = types[0].Id });
+
+        var made = Assert.Single(await books.DraftsAsync());
+        Assert.Equal((id, "Kasse", series[0].Id), (made.Id, made.Name, made.NumberSeriesId));
+    }
+
+    [Fact]
+    public async Task A_card_terminal_set_up_with_a_worldline_integration_takes_its_keys()
+    {
+        var terminal = _provider.GetRequiredService<CardTerminal>();
+        await terminal.CreateIntegrationAsync("Anden butik", "other-key", "other-secret");
+        var integration = await terminal.CreateIntegrationAsync("Worldline", "integration-key", "secret");
+
+        await terminal.ConfigureAsync("127.0.0.1", integration, apiVersion2: true);
+
+        var secrets = _provider.GetRequiredService<IDeviceSecrets>();
+        Assert.Equal((true, "Worldline", "integration-key", "secret"), (terminal.IsConfigured, terminal.IntegrationName,
+            await secrets.GetAsync("worldline_integration_key"), await secrets.GetAsync("worldline_secret_key")));
     }
 
     [Fact]
