@@ -233,13 +233,17 @@ public sealed class Store
 
     /// <summary>Keeps when <paramref name="entity"/> was made (<paramref name="made"/>) and changed, as read models name
     /// it: "createdInfo" (a ModificationInfo's "modifiedAt", and "modifiedBy" the signed-in user <paramref name="by"/>),
-    /// "createdAt" and "createdBy" once, "updatedInfo" at each change; to the millisecond, as the clients send times (a
+    /// "createdAt" and "createdBy" once (and <paramref name="by"/> as its operator, "operatorUserId", where it names none:
+    /// an order's "Oprettet af"), "updatedInfo" at each change; to the millisecond, as the clients send times (a
     /// "modifiedAfter" the time last read finds no later change).</summary>
     public static void Stamp(JsonObject entity, bool made, int? by = null)
     {
         var now = DateTimeOffset.FromUnixTimeMilliseconds(DateTimeOffset.Now.ToUnixTimeMilliseconds()).ToLocalTime();
         if (made && entity["createdInfo"] is null)
+        {
             (entity["createdInfo"], entity["createdAt"], entity["createdBy"]) = (new JsonObject { ["modifiedAt"] = now, ["modifiedBy"] = by }, now, by);
+            if (by is not null && entity["operator"] is null) entity["operatorUserId"] ??= by;
+        }
         entity["updatedInfo"] = new JsonObject { ["modifiedAt"] = now };
     }
 

@@ -305,14 +305,16 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_customers_sales_orders_are_their_own()
+    public async Task A_customers_sales_orders_are_their_own_and_made_by_the_signed_in_user()
     {
+        Assert.Null(await _device.Online.LogInAsync("demo", "demo"));
         var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" };
         await _device.OrderEditing.CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]));
         var orders = _provider.GetRequiredService<SalesOrders>();
 
         Assert.Equal(DateTime.Today, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 })).CreatedAt.LocalDateTime.Date);
         Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 2001 }));
+        Assert.Equal(1, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { OperatorUserId = 1 })).OperatorUserId);
     }
 
     [Fact]
