@@ -185,7 +185,7 @@ public static class GatewayApp
                 if (operation.Split("BasedOn") is [_, var other] && shapes.ItemsOf(service) is { } lines && shapes.ItemsOf(Shapes.Camel(other)) is { } otherLines
                     && Store.RequestedId(sent, Shapes.Camel(other)) is { } otherId && store.Referenced(other, otherId) is { } source && source[otherLines] is JsonArray copied)
                 {
-                    foreach (var (name, value) in source.Where(p => p.Key != "createdInfo" && shapes.ReadModel(service)?.GetProperty(p.Key, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) is not null))
+                    foreach (var (name, value) in source.Where(p => p.Key != "createdInfo" && store.Reads(service, p.Key)))
                         one[name] ??= value?.DeepClone();
                     foreach (var line in copied.OfType<JsonObject>().Select(l => (JsonObject)l.DeepClone()))
                     {
