@@ -3,9 +3,9 @@
 // the Response<T> envelope {"errorOrValue":{"value":…}} or {"errorOrValue":{"error":{"errorCode":N,…}}}, and the
 // downloads GET {base}/api/{module}/{service}/{operation}/?{query}. Login and the current user come from Accounts;
 // every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so); a receipt
-// put in stock delivers to its purchase order's lines (taken out of stock, it takes that back), and a stock transfer
-// takes the entries it names from their draft. Every request but those that Settlements and Reports answer goes to a
-// JSON-lines file.
+// put in stock delivers to its purchase order's lines (taken out of stock, it takes that back and is a draft again),
+// and a stock transfer takes the entries it names from their draft. Every request but those that Settlements and
+// Reports answer goes to a JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
 // the program's folder.
@@ -126,7 +126,7 @@ public static class GatewayApp
         var kind = Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind;
         if (kind == "step" && one is null && operation.StartsWith("register")) kind = "create";
         // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress), and so does
-        // "remove…FromStock" where the states know InStock (a receipt taken out of stock, not deleted).
+        // "remove…FromStock" where the states know InStock (a receipt taken out of stock, not deleted: a draft again).
         if (kind == "update" && operation.EndsWith("Ready") || operation.EndsWith("FromStock") && shapes.StateOf(service, "inStock") is not null) kind = "step";
         var made = one is null;
         switch (kind)
@@ -243,9 +243,9 @@ public static class GatewayApp
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
-                // Taken out of stock, an entity goes back to the state it is put in stock from (a receipt's Processed).
+                // Taken out of stock, an entity goes back to its first state (a receipt a Draft, to be counted again).
                 var fromStock = operation.EndsWith("FromStock");
-                if (shapes.StateOf(service, fromStock ? "process" : operation) is { } state)
+                if (shapes.StateOf(service, fromStock ? "" : operation) is { } state)
                 {
                     // Put in stock, a receipt not in stock delivers its lines' quantities to the purchase order lines they
                     // name; taken out of stock, a receipt in stock takes them back.

@@ -31,11 +31,11 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
         return services.BuildServiceProvider();
     }
 
-    /// <summary>A receipt made from the shipped order, counted at <paramref name="quantity"/>, saved and put in stock, as read back.</summary>
-    private static async Task<ReceiptView> InStockAsync(ServiceProvider app, decimal quantity)
+    /// <summary>A receipt (or one made from the shipped order), counted at <paramref name="quantity"/>, saved and put in stock, as read back.</summary>
+    private static async Task<ReceiptView> InStockAsync(ServiceProvider app, decimal quantity, ReceiptView? given = null)
     {
         var receipts = app.GetRequiredService<GoodsReceiptService>();
-        var receipt = Assert.IsType<ReceiptView>((await receipts.CreateFromOrderAsync(Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders))).Receipt);
+        var receipt = given ?? Assert.IsType<ReceiptView>((await receipts.CreateFromOrderAsync(Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders))).Receipt);
         receipts.Receive(receipt, new MobileProduct(1, null, "Kaffe, stor", "KAF-1", 35m), quantity);
         receipts.SaveCount(receipt);
         await app.GetRequiredService<JournalRunner>().RunAsync();
@@ -56,7 +56,7 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_receipt_taken_out_of_stock_is_processed_again_and_takes_back_its_delivery_until_put_in_stock_again()
+    public async Task A_receipt_taken_out_of_stock_is_a_draft_again_and_takes_back_its_delivery_until_counted_and_put_in_stock_again()
     {
         using var app = Device();
         var receipts = app.GetRequiredService<GoodsReceiptService>();
@@ -64,11 +64,10 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
 
         var removed = (await receipts.RemoveFromStockAsync(stocked.Id))!;
         var undelivered = Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders).DeliveryState;
-        receipts.PutInStock(removed);
-        await app.GetRequiredService<JournalRunner>().RunAsync();
+        var restocked = await InStockAsync(app, 4m, removed);
 
-        Assert.Equal((PurchaseDeliveryState.Processed, 3m, PurchaseOrderDeliveryState.None), (removed.State, removed.Lines.Single().Quantity, undelivered));
-        Assert.Equal(PurchaseOrderDeliveryState.PartlyDelivered, Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders).DeliveryState);
+        Assert.Equal((PurchaseDeliveryState.Draft, 3m, PurchaseOrderDeliveryState.None), (removed.State, removed.Lines.Single().Quantity, undelivered));
+        Assert.Equal((PurchaseDeliveryState.InStock, 4m, PurchaseOrderDeliveryState.PartlyDelivered), (restocked.State, restocked.Lines.Single().Quantity, Assert.Single((await receipts.OverviewAsync(refresh: true)).Orders).DeliveryState));
     }
 
     [Fact]
