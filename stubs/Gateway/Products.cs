@@ -1,5 +1,6 @@
-// Stand-in for the Qualara server (not in this repo): a product's prices and availability, which the product card reads
-// and writes, answered from the kept product ("inventory/product") that the request names ("productId"):
+// Stand-in for the Qualara server (not in this repo): a product's prices, cost prices and availability, which the product
+// card and the SyncTool's products import read and write, answered from the kept product ("inventory/product") that the
+// request names ("productId", "productIds"):
 // - inventory/salesPrice/getProductSalesPricesModel: a price row for each kept sales price type
 //   ("inventory/salesPriceType") with the amount that the product keeps for it ("salesPrices": salesPriceTypeId and
 //   salesPrice.amount, as a product page entry holds them), the product's current type ("currentSalesPrice.preferences")
@@ -10,8 +11,12 @@
 //   ("organizationalUnitProperties": organizationalUnitId, availability.availableCount);
 // - inventory/inventoryItem/getInventoryItemStockPrices: the stock item's product's kept cost price ("costPrice") and
 //   current sales price (Price), which a stock transfer entry is priced by;
+// - inventory/product/updateProductsOverridableProperties (the SyncTool's new cost prices): keeps what is sent
+//   (costPrice, defaultCostPrice) as each product's overridable properties at the unit sent, in its record of that unit
+//   ("organizationalUnitProperties": organizationalUnitId, overridableProperties);
 // - a product page entry (Read) holds one record of "organizationalUnitProperties" per unit asked
-//   ("organizationalUnitPropertiesRequest.organizationalUnitIds"): the one it keeps, else one of that unit alone; and
+//   ("organizationalUnitPropertiesRequest.organizationalUnitIds"): the one it keeps, else one of that unit alone; the
+//   "overridableProperties" it keeps at the unit it is read at ("organizationalUnitId"), where it keeps them; and
 //   its "modificationInfo" of the time it was last changed here ("updatedInfo"), else the one it keeps; it and a product
 //   info (getProductInfo, …) hold its current price as "salesPrice".
 // A product added to a sales order costs its current price (Price).
@@ -23,10 +28,24 @@ public static class Products
 {
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("salesPrice", "getProductSalesPricesModel" or "setProductSalesPrices") or ("stockSummary", "getProductAvailabilityOverview")
-        or ("inventoryItem", "getInventoryItemStockPrices");
+        or ("inventoryItem", "getInventoryItemStockPrices") or ("product", "updateProductsOverridableProperties");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
+        var unitSent = Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitId"));
+        // Each product named keeps what was sent as its overridable properties at the unit sent (in its record of that unit).
+        if (operation == "updateProductsOverridableProperties")
+        {
+            foreach (var kept in (Shapes.Get(sent, "productIds") as JsonArray ?? []).Select(p => store.Referenced("product", Shapes.Number(p) ?? 0)).OfType<JsonObject>())
+            {
+                var units = kept["organizationalUnitProperties"] as JsonArray ?? (JsonArray)(kept["organizationalUnitProperties"] = new JsonArray());
+                if (units.OfType<JsonObject>().FirstOrDefault(r => Shapes.Number(r["organizationalUnitId"]) == Shapes.Number(unitSent)) is not { } record)
+                    units.Add(record = new JsonObject { ["organizationalUnitId"] = unitSent?.DeepClone() });
+                store.Merge(record["overridableProperties"] as JsonObject ?? (JsonObject)(record["overridableProperties"] = new JsonObject()), GatewayApp.Without(sent, "productIds"));
+                Store.Stamp(kept, false);
+            }
+            return null;
+        }
         var id = Shapes.Number(Shapes.Get(sent, "productId") ?? (Shapes.Unwrap(Shapes.Get(sent, "stockItem")) as JsonObject)?["productId"]);
         var product = id is { } named ? store.Referenced("product", named) : null;
         if (operation == "setProductSalesPrices")
@@ -48,18 +67,21 @@ public static class Products
             ? new JsonObject { ["costPrice"] = product["costPrice"]?.DeepClone(), ["salesPrice"] = Price(store, product)?.DeepClone(), ["stockItem"] = Shapes.Get(sent, "stockItem")?.DeepClone() }
             : new JsonObject
             {
-                ["availabilityOverviewItems"] = new JsonArray((product["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().Select(unit => (JsonNode)new JsonObject
+                ["availabilityOverviewItems"] = new JsonArray((product["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().Where(unit => unit["availability"] is not null).Select(unit => (JsonNode)new JsonObject
                     { ["productId"] = id, ["organizationalUnitId"] = unit["organizationalUnitId"]?.DeepClone(), ["available"] = unit["availability"]?["availableCount"]?.DeepClone() }).ToArray()),
             };
         return shapes.Answer(shapes.Of(service, operation), model, null);
     }
 
-    /// <summary>The product as a page entry or info: a record per unit asked, its last change as its modification info,
-    /// its current price as its sales price.</summary>
+    /// <summary>The product as a page entry or info: a record per unit asked, its overridable properties those it keeps at the
+    /// unit it is read at ("organizationalUnitId"), its last change as its modification info, its current price as its sales price.</summary>
     public static JsonObject Read(Store store, JsonObject product, JsonObject sent)
     {
         var entry = (JsonObject)product.DeepClone();
         if (Price(store, product) is { } price) entry["salesPrice"] = price.DeepClone();
+        if ((entry["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(r => r["overridableProperties"] is not null
+                && Shapes.Number(r["organizationalUnitId"]) == Shapes.Number(Shapes.Get(sent, "organizationalUnitId"))) is { } atUnit)
+            entry["overridableProperties"] = atUnit["overridableProperties"]!.DeepClone();
         if (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitPropertiesRequest")) is JsonObject asked && Shapes.Unwrap(asked["organizationalUnitIds"]) is JsonArray units)
         {
             var kept = (entry["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().ToList();

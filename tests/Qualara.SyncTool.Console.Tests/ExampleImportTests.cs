@@ -48,6 +48,26 @@ public class ExampleImportTests
     }
 
     [Fact]
+    public void A_cost_price_imported_for_a_product_is_kept_and_the_second_run_sends_it_no_more()
+    {
+        // The products example with a cost column: B-500 is made without a cost price, then the file gives it one.
+        var csv = Path.Combine(_folder, "costs.csv");
+        File.WriteAllText(csv, "Item no;Name;Price;Category;Cost\nB-500;Cargo bike;15999;BIKES;\n");
+        File.WriteAllText(Path.Combine(_folder, "costs.ssd"), File.ReadAllText(Path.Combine(_folder, "products.ssd")).Replace("products.csv", "costs.csv")
+            .Replace("</DestinationSourceMappings>", "<DestinationSourceMapping><AllowUpdate>true</AllowUpdate><DestinationColumn>CostPrice</DestinationColumn>"
+                + "<SourceColumn>Cost</SourceColumn></DestinationSourceMapping></DestinationSourceMappings>"));
+        Run("costs.ssd");
+        File.WriteAllText(csv, File.ReadAllText(csv).Replace("BIKES;\n", "BIKES;12000\n"));
+        Run("costs.ssd");
+        var sent = Requests("/updateProductsOverridableProperties").Count;
+
+        Run("costs.ssd");
+
+        Assert.Contains(Requests("/updateProductsOverridableProperties"), line => line.Contains("\"costPrice\":{\"value\":12000"));
+        Assert.Equal(sent, Requests("/updateProductsOverridableProperties").Count);
+    }
+
+    [Fact]
     public void After_the_products_example_the_price_tags_hold_a_line_per_product_with_a_bar_code_and_from_a_later_date_what_changed()
     {
         // The products example's definition with an EAN column; B-100 and B-200 of products.csv, if kept, have none.
