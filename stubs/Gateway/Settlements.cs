@@ -1,6 +1,7 @@
 // Stand-in for the Qualara server (not in this repo): a register's settlements (cash count and Z report), worked out
 // from the sales and payouts that the sync server hands on. POST kept/{module}/{service} keeps what the sync-server
-// stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest. The pos/settlement
+// stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest, and each returned
+// line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"). The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the sales' cash payments less the change given and the payouts (its expenses), the other payment options are
 // summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
@@ -22,7 +23,16 @@ public static class Settlements
         {
             lock (gate)
                 foreach (var entity in entities.OfType<JsonObject>())
-                    store.Keep($"{module}/{service}", entity, Store.IdOf(entity));
+                {
+                    var kept = store.Keep($"{module}/{service}", entity, Store.IdOf(entity));
+                    // A sale's returned line is also kept as what was returned of the sale whose line it names (as
+                    // getSaleReturnItemsPage reads it): that line, the returned one, and both sales.
+                    foreach (var line in (kept["returnItems"] as JsonArray ?? []).OfType<JsonObject>())
+                        if (store.All(module + "/sale").SelectMany(sale => (sale["items"] as JsonArray ?? []).OfType<JsonObject>().Select(item => (Sale: sale, Item: item)))
+                                .FirstOrDefault(it => Store.IdOf(it.Item) == Shapes.Number(line["originalSaleItem"]?["id"])) is { Item: not null } original)
+                            store.Keep(module + "/saleReturnItem", new JsonObject { ["saleId"] = Store.IdOf(kept), ["saleState"] = kept["state"]?.DeepClone(),
+                                ["originalSaleId"] = Store.IdOf(original.Sale), ["originalSaleItem"] = original.Item.DeepClone(), ["saleReturnItem"] = line.DeepClone() });
+                }
             return Results.Ok();
         });
         app.Use(async (http, next) =>

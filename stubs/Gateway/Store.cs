@@ -187,29 +187,33 @@ public sealed class Store
     /// "worldlineIntegrationId", of the worldlineIntegration service; for an id that the read model has, only a part's
     /// (<paramref name="own"/> false: the order's own "organizationalUnitId" is not its "collectAtOrganizationalUnitId",
     /// but a stock draft's is its "belongsToOrganizationalUnitId"), or its first word, a plural ("statesToInclude" the
-    /// "state"), or the service's own one ("draftIds" of the stockTransfer service its "stockTransferDraftId").</summary>
+    /// "state"), or the service's own one ("draftIds" of the stockTransfer service its "stockTransferDraftId"), or its two
+    /// words the other way round ("numericIdentifier" a sale's "identifierNumeric").</summary>
     private static JsonNode? Named(JsonObject entity, string name, string service, bool own)
     {
         var words = Regex.Split(name, "(?=[A-Z])");
         var forms = Enumerable.Range(1, Math.Max(0, words.Length - 2))
             .SelectMany(left => Enumerable.Range(0, words.Length - left).Reverse().Select(start => string.Concat(words[..start].Concat(words[(start + left)..]))))
             .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Append(service + char.ToUpperInvariant(name[0]) + name[1..])
+            .Append(words.Length == 2 ? words[1] + words[0] : "")
             .Where(form => form.Length > 0).Select(Shapes.Camel);
         return forms.Select(form => Field(entity, form) is { } field && (own || form.EndsWith(name, StringComparison.OrdinalIgnoreCase) || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
             : Ends(service + "Id", form.TrimEnd('s')) ? entity["id"] : null).FirstOrDefault(field => field is not null);
     }
 
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name
-    /// (or its singular or plural) at the top or deeper, or for a list the longest top-level name that it ends with
-    /// ("purchaseOrderDeliveryStates" names "deliveryState", "organizationalUnitIds" no entity's own "id").</summary>
+    /// (or its singular or plural) at the top or deeper (that of each line that has it: "productIds" any of a sale's
+    /// lines), or for a list the longest top-level name that it ends with ("purchaseOrderDeliveryStates" names
+    /// "deliveryState", "organizationalUnitIds" no entity's own "id").</summary>
     private static JsonNode? Field(JsonObject entity, string name)
     {
         string[] names = [name, name.TrimEnd('s'), name + "s"];
         if (entity.FirstOrDefault(p => names.Contains(p.Key, StringComparer.OrdinalIgnoreCase)).Value is { } top) return top;
         if (name.EndsWith('s') && entity.Where(p => p.Key != "id" && name.TrimEnd('s').EndsWith(p.Key, StringComparison.OrdinalIgnoreCase) && char.IsUpper(name[name.TrimEnd('s').Length - p.Key.Length]))
                 .OrderByDescending(p => p.Key.Length).FirstOrDefault().Value is { } end) return end;
-        return entity.Select(p => p.Value).SelectMany(v => v is JsonArray a ? a.OfType<JsonObject>() : v is JsonObject o ? [o] : [])
-            .Select(inner => Field(inner, name)).FirstOrDefault(f => f is not null);
+        var deeper = entity.Select(p => p.Value).SelectMany(v => v is JsonArray a ? a.OfType<JsonObject>() : v is JsonObject o ? [o] : [])
+            .Select(inner => Field(inner, name)).OfType<JsonNode>().ToList();
+        return deeper.Count > 1 ? new JsonArray(deeper.Select(f => f.DeepClone()).ToArray()) : deeper.FirstOrDefault();
     }
 
     /// <summary>Every scalar value in <paramref name="node"/>, at any depth, as text.</summary>

@@ -3,8 +3,9 @@
 // SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the one store
 // of its data file, also under the tenant prefix that SyncServerAddress.For puts in front. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
-// SyncServer:Outbox holds it too; new sales (with their store's unit), payouts and customers (the latter as actors,
-// with the ids given here) go on to the Qualara server that the data file's platform names
+// SyncServer:Outbox holds it too; new sales (with their store's unit and what the register reads of the server's sale,
+// worked out from the document: see Sale), payouts and customers (the latter as actors, with the ids given here) go on
+// to the Qualara server that the data file's platform names
 // (POST {gatewayUrl}kept/{module}/{service}). The guest page of a self-service offer (GET/POST /selfservice/{token})
 // hands what the guest sends to the device. Settings
 // (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
@@ -114,13 +115,14 @@ public static class SyncServerApp
             var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [] };
             lock (gate)
             {
-                foreach (var (kind, documents) in new[] { ("sales", upload.Sales), ("payouts", upload.Payouts), ("customers", upload.Customers) })
+                // Customers first, so that a sale sent with the customer it names finds the id the customer gets here.
+                foreach (var (kind, documents) in new[] { ("customers", upload.Customers), ("sales", upload.Sales), ("payouts", upload.Payouts) })
                 {
                     foreach (var document in documents ?? [])
                     {
                         // What is new goes on to the Qualara server, as the platform stores what its devices send.
                         if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
-                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), Data().Store.Id) : Parsed(document.Payload));
+                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), Data(), received, links) : Parsed(document.Payload));
                         outbox[kind][document.Id] = Parsed(document.Payload);
                         // A customer created on the device gets its id here, and is in the catalog from now on.
                         if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)
@@ -313,13 +315,45 @@ public static class SyncServerApp
         Addresses = customer.Address is null ? [] : new[] { new { AddressLine1 = customer.Address, customer.PostalCode, PostalDistrict = customer.City } },
     }, Json)!;
 
-    /// <summary>A sale as the Qualara server keeps it: the device's document with its state (SaleState: Reserved or
-    /// OnLoan where it converts to one, else Completed) and its store's organizational unit.</summary>
-    private static JsonNode? Sale(JsonNode? sale, int unit)
+    /// <summary>A sale as the Qualara server keeps it: the device's document (its payments, change, totals, time and
+    /// register, as the settlements read them) with its state (SaleState: Reserved or OnLoan where it converts to one,
+    /// else Completed) and its store's organizational unit, and what the register reads of the server's sale (Sale)
+    /// worked out from it: its number as the register printed it (identifier, offline and numeric), its time (as made,
+    /// and as completed once completed), total, operator, register and customer (their names as the data file, or the
+    /// device for a customer it created, has them), its sold lines ("items") and returned ones ("returnItems", each naming the sale
+    /// line it returns as the register read it from the server) with the catalog product's name, and its payments
+    /// ("regularPayments", completed).</summary>
+    private static JsonNode? Sale(JsonNode? sale, StoreData data, List<Customer> received, Dictionary<Guid, int> links)
     {
-        if (sale is JsonObject document)
-            (document["state"], document["organizationalUnitId"]) = ((string?)document["convertTo"] switch { "reserve" => 10, "lendout" => 11, _ => 3 }, unit);
-        return sale;
+        if (sale is not JsonObject document) return sale;
+        var state = (string?)document["convertTo"] switch { "reserve" => 10, "lendout" => 11, _ => 3 };
+        var (number, register, customer) = ((string?)document["number"], (int?)document["cashRegisterId"], document["customer"]);
+        var customerId = (int?)customer?["id"] ?? (Guid.TryParse((string?)customer?["localId"], out var local) && links.TryGetValue(local, out var linked) ? linked : null);
+        JsonArray Lines(bool returned) => new((document["lines"] as JsonArray ?? []).OfType<JsonObject>().Where(line => ((bool?)line["isReturn"] ?? false) == returned)
+            .Select(line => (JsonNode)new JsonObject
+            {
+                ["inventoryData"] = new JsonObject { ["productId"] = line["productId"]?.DeepClone(), ["variantId"] = line["variantId"]?.DeepClone(),
+                    ["displayName"] = data.Products.FirstOrDefault(it => it.Id == (int?)line["productId"])?.Name },
+                ["quantity"] = line["quantity"]?.DeepClone(), ["amount"] = line["amount"]?.DeepClone(), ["globalDiscountPartAmount"] = line["globalDiscountPart"]?.DeepClone(),
+                ["originalSaleItem"] = returned ? new JsonObject { ["id"] = line["returnOf"]?["SaperaSaleItemId"]?.DeepClone() } : null,
+            }).ToArray());
+        foreach (var (name, value) in new JsonObject
+        {
+            ["state"] = state, ["organizationalUnitId"] = data.Store.Id,
+            ["identifier"] = number, ["offlineIdentifier"] = number, ["identifierNumeric"] = int.TryParse(number, out var numeric) ? numeric : 0,
+            ["completedAt"] = state == 3 ? document["transactionDate"]?.DeepClone() : null,
+            ["createdInfo"] = new JsonObject { ["modifiedAt"] = document["transactionDate"]?.DeepClone(), ["modifiedBy"] = document["userId"]?.DeepClone() },
+            ["totalWithReferencedCharges"] = document["total"]?.DeepClone(),
+            ["operatorId"] = document["userId"]?.DeepClone(), ["operatorName"] = document["userName"]?.DeepClone(),
+            ["cashRegister"] = new JsonObject { ["id"] = register, ["displayName"] = data.CashRegisters.FirstOrDefault(it => it.Id == register)?.Name },
+            ["customer"] = customerId is null ? null
+                : new JsonObject { ["customerId"] = customerId, ["displayName"] = data.Customers.Concat(received).FirstOrDefault(it => it.Id == customerId)?.Name },
+            ["items"] = Lines(false), ["returnItems"] = Lines(true),
+            ["regularPayments"] = new JsonArray((document["payments"] as JsonArray ?? []).OfType<JsonObject>().Select(payment => (JsonNode)new JsonObject
+                { ["displayName"] = payment["DisplayName"]?.DeepClone(), ["amount"] = payment["Amount"]?.DeepClone(), ["state"] = 2 }).ToArray()),
+        })
+            document[name] = value?.DeepClone();
+        return document;
     }
 
     private static JsonNode? Parsed(string payload)

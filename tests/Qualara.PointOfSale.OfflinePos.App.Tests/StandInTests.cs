@@ -137,6 +137,34 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_synced_sale_reads_back_in_the_history_with_its_number_lines_and_payments_and_a_line_returned_from_it()
+    {
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var sale = NewSale();
+        sale.Add(catalog.GetProduct(1, null));
+        sale.SetCustomer(catalog.FindCustomer(1001));
+        sale.AddPayment(PaymentKind.Card, 40m, "Kort", "Card");
+        sale.AddPayment(PaymentKind.Cash, 25m, "Kontant", "cash");
+        var number = sale.Complete().Number;
+        await _device.Sync.SyncNowAsync();
+        var history = _provider.GetRequiredService<SalesHistory>();
+        var listed = Assert.Single(await history.ForCustomerAsync(1001));
+        var coffee = (await history.DetailAsync(listed)).Lines.Single(it => it.Name == "Kaffe, stor");
+        var back = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+        back.AddReturn(catalog.GetProduct(1, null), 1m, coffee.UnitPricePaid, new ReturnSource(listed.Number, coffee.SaperaSaleItemId));
+        back.AddPayment(PaymentKind.Cash, -35m, "Kontant", "cash");
+        back.Complete();
+        await _device.Sync.SyncNowAsync();
+
+        var detail = await history.DetailAsync(listed);
+
+        Assert.Equal((number, 65m, "demo", "Jens Hansen", "Kasse 1"), (listed.Number, listed.Total, listed.OperatorName, listed.CustomerName, listed.CashRegisterName));
+        Assert.Equal([("Kanelsnegl", 1m, 0m), ("Kaffe, stor", 1m, 1m)], detail.Lines.Select(it => (it.Name, it.Quantity, it.Returned)));
+        Assert.Equal([("Kort", 40m), ("Kontant", 25m)], detail.Payments);
+        Assert.Equal(listed.SaperaId, (await history.FindByReceiptBarcodeAsync("?S" + number))?.SaperaId);
+    }
+
+    [Fact]
     public async Task A_customer_created_on_the_register_opens_from_qualara_once_synced()
     {
         var customers = _provider.GetRequiredService<CustomerDirectory>();
