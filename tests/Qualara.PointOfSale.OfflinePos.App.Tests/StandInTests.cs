@@ -161,7 +161,7 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal((number, 65m, "demo", "Jens Hansen", "Kasse 1"), (listed.Number, listed.Total, listed.OperatorName, listed.CustomerName, listed.CashRegisterName));
         Assert.Equal([("Kanelsnegl", 1m, 0m), ("Kaffe, stor", 1m, 1m)], detail.Lines.Select(it => (it.Name, it.Quantity, it.Returned)));
         Assert.Equal([("Kort", 40m), ("Kontant", 25m)], detail.Payments);
-        Assert.Equal(listed.SaperaId, (await history.FindByReceiptBarcodeAsync("?S" + number))?.SaperaId);
+        Assert.Equal((listed.SaperaId, listed.SaperaId), ((await history.FindByReceiptBarcodeAsync("?S" + number))?.SaperaId, await history.SaperaIdAsync(number)));
     }
 
     [Fact]
