@@ -1,9 +1,10 @@
 // Stand-in for the Qualara server (not in this repo): a register's settlements (cash count and Z report), worked out
 // from the sales and payouts that the sync server hands on. POST kept/{module}/{service} keeps what the sync-server
 // stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest, and each returned
-// line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"). The pos/settlement
+// line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"); a sale that
+// pays a resumed reservation ("replacesReservationId") discards that reservation. The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
-// cash is the sales' cash payments less the change given and the payouts (its expenses), the other payment options are
+// cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
 // summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
 // until performed (then booked) or discarded. The other settlement calls go on to the gateway's own routes.
 using System.Text.Json.Nodes;
@@ -16,6 +17,7 @@ public static class Settlements
     private const int Cash = 1; // the device's PaymentKind.Cash
     private const int Draft = 1, Booked = 5, Discarded = 10; // SettlementState
     private const int Success = 1, NotADraft = 2, PerformNotADraft = 3; // the result codes
+    private const int Completed = 3, SaleDiscarded = 4; // SaleState
 
     public static void Use(WebApplication app, Store store, object gate)
     {
@@ -25,6 +27,9 @@ public static class Settlements
                 foreach (var entity in entities.OfType<JsonObject>())
                 {
                     var kept = store.Keep($"{module}/{service}", entity, Store.IdOf(entity));
+                    // A sale that pays a resumed reservation ("replacesReservationId") replaces it: the reservation is discarded.
+                    if (Int(kept, "replacesReservationId") is { } reservation && store.Find(module + "/sale", reservation) is { } reserved)
+                        reserved["state"] = SaleDiscarded;
                     // A sale's returned line is also kept as what was returned of the sale whose line it names (as
                     // getSaleReturnItemsPage reads it): that line, the returned one, and both sales.
                     foreach (var line in (kept["returnItems"] as JsonArray ?? []).OfType<JsonObject>())
@@ -140,7 +145,8 @@ public static class Settlements
         var from = last is null ? (DateTimeOffset?)null : Date(last, "settlementDate");
         List<JsonObject> Since(string key, string date) =>
             store.All(key).Where(it => Int(it, "cashRegisterId") == register && (from is null || Date(it, date) > from)).ToList();
-        return (from, Since("pos/sale", "transactionDate"), Since("pos/payout", "date"),
+        // Only completed sales were paid: a reservation or a loan took no money.
+        return (from, Since("pos/sale", "transactionDate").Where(it => Int(it, "state") == Completed).ToList(), Since("pos/payout", "date"),
             last is null ? 0 : Number(last, "totalCashAmount") - Number(last, "transferToBankCashAmount"));
     }
 

@@ -123,17 +123,26 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one()
+    public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one_nor_once_paid_and_the_cash_counts_only_the_paid()
     {
         var completed = NewSale();
         completed.AddPayment(PaymentKind.Cash, 50m, "Kontant", "Cash");
         completed.Complete();
         NewSale().CompleteAsReservation();
         await _device.Sync.SyncNowAsync();
+        var history = _provider.GetRequiredService<SalesHistory>();
 
-        var reserved = await _provider.GetRequiredService<SalesHistory>().ReservedAsync();
+        var reserved = await history.ReservedAsync();
+        var reservation = (await history.ReservationAsync(Assert.Single(reserved).SaperaId!.Value))!;
+        var paid = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+        Assert.True(paid.ResumeReservation(reservation.SaleId, reservation.Customer, reservation.Lines));
+        paid.AddPayment(PaymentKind.Cash, 50m, "Kontant", "Cash");
+        paid.Complete();
+        await _device.Sync.SyncNowAsync();
 
         Assert.Equal(2, Assert.Single(reserved).SaperaId);
+        Assert.Empty(await history.ReservedAsync());
+        Assert.Equal(2 * 30m, (await _provider.GetRequiredService<RegisterClosings>().StartAsync()).Model.ExpectedCash);
     }
 
     [Fact]
@@ -161,6 +170,7 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal((number, 65m, "demo", "Jens Hansen", "Kasse 1"), (listed.Number, listed.Total, listed.OperatorName, listed.CustomerName, listed.CashRegisterName));
         Assert.Equal([("Kanelsnegl", 1m, 0m), ("Kaffe, stor", 1m, 1m)], detail.Lines.Select(it => (it.Name, it.Quantity, it.Returned)));
         Assert.Equal([("Kort", 40m), ("Kontant", 25m)], detail.Payments);
+        Assert.Contains(await history.ReceiptAsync(listed), line => line.Contains("Kanelsnegl"));
         Assert.Equal((listed.SaperaId, listed.SaperaId), ((await history.FindByReceiptBarcodeAsync("?S" + number))?.SaperaId, await history.SaperaIdAsync(number)));
     }
 

@@ -5,7 +5,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Online;
 /// </summary>
 public sealed record SaleSummary(string Number, DateTimeOffset CompletedAt, decimal Total,
     string OperatorName, string? CustomerName, string? CashRegisterName, bool? IsSent, int? SaperaId,
-    IReadOnlyList<string> Receipt)
+    IReadOnlyList<string>? Receipt = null)
 {
     /// <summary>
     /// Whether this sale is on loan ("lån").

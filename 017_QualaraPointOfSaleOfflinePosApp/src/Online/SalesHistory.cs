@@ -261,7 +261,7 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
             (await clients.Resolve<ISaleApiServiceAsyncClient>().GetSalesPageAsync(request)).UnwrapValue(), nameof(PageAsync));
         // When a sale has no completion time, the last modification time is shown instead.
         return page.Entries.Select(it => new SaleSummary(it.Identifier, it.CompletedAt ?? it.CreatedInfo.ModifiedAt,
-            it.TotalWithReferencedCharges, it.OperatorName, it.Customer?.DisplayName, it.CashRegister?.DisplayName, null, it.Id, [])
+            it.TotalWithReferencedCharges, it.OperatorName, it.Customer?.DisplayName, it.CashRegister?.DisplayName, null, it.Id)
         { IsOnLoan = it.State == SaleState.OnLoan }).ToList();
     }
 
@@ -309,7 +309,7 @@ public sealed class SalesHistory(Outbox outbox, RegisterAccess access, DeviceIde
         }
         var found = gotten.UnwrapValue();
         return new SaleSummary(found.Identifier, found.CompletedAt ?? found.CreatedInfo.ModifiedAt,
-            found.TotalWithReferencedCharges, found.OperatorName, found.Customer?.DisplayName, found.CashRegister?.DisplayName, null, found.Id, []);
+            found.TotalWithReferencedCharges, found.OperatorName, found.Customer?.DisplayName, found.CashRegister?.DisplayName, null, found.Id);
     }
 
     public async Task<SaleDetail> DetailAsync(SaleSummary sale)
