@@ -19,6 +19,20 @@ public sealed class LookupTests : PosUi
     }
 
     [Fact]
+    public void A_receipt_code_in_the_search_box_opens_the_sale()
+    {
+        Gateway.Answer("/api/pos/sale/getSaleByNumericIdentifier", """{"resultCode":0,"value":{"id":6,"identifier":"6","completedAt":"2026-01-02T10:00:00.000+01:00"}}""");
+        Gateway.Answer("/api/pos/sale/getSale", """{"resultCode":0,"value":{"id":6,"identifier":"6","items":[],"regularPayments":[]}}""");
+        Gateway.Answer("/api/pos/sale/getSaleReturnItemsPage", """{"entries":[]}""");
+        var screen = Render<PosScreen>();
+
+        screen.Find("form.pos-search input").Input("?S6");
+        screen.Find("form.pos-search").Submit();
+
+        screen.WaitForAssertion(() => Assert.Equal("Salg 6", screen.Find(".pos-sale-detail h2").TextContent));
+    }
+
+    [Fact]
     public void A_customer_is_looked_up_for_the_sale()
     {
         Gateway.Answer("/api/actors/actor/getActorsPage",

@@ -80,6 +80,34 @@ public sealed class SaleTests : PosUi
     }
 
     [Fact]
+    public void The_receipt_of_a_completed_sale_mails_it()
+    {
+        Gateway.Answer("/api/pos/sale/getSalesPage", """{"entries":[{"id":41,"identifier":"1","offlineIdentifier":"1"}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/pos/sale/sendSaleReceiptEmail", """{"resultCode":1}""");
+        RingUpAndPay();
+
+        Click(".pos-receipt-dialog button", "Send pr. mail");
+        _screen.Find("[data-test=receipt-mail-email]").Change("kunde@example.com");
+        Click("[data-test=receipt-mail-send]");
+
+        _screen.WaitForAssertion(() => Assert.Equal("Kvitteringen er sendt.", _screen.Find("[data-test=receipt-mail-message]").TextContent));
+        Assert.Contains(Gateway.Requests, it => it.Path.EndsWith("/sendSaleReceiptEmail") && it.Body.Contains("41") && it.Body.Contains("kunde@example.com"));
+    }
+
+    [Fact]
+    public void Denne_kasse_asks_for_this_registers_sales_and_Hele_butikken_for_the_stores()
+    {
+        Gateway.Answer("/api/pos/sale/getSalesPage", """{"entries":[],"overallEntryCount":0}""");
+        var page = Render<SalesHistoryPage>(it => it.Add(p => p.OnOpenSale, _ => { }));
+        Click(page, "button.pos-tab", "Sapera");
+        page.WaitForAssertion(() => Assert.Contains("cashRegisterIds", Gateway.Requests.Last(it => it.Path.EndsWith("/getSalesPage")).Body));
+
+        Click(page, "button.pos-tab", "Hele butikken");
+
+        page.WaitForAssertion(() => Assert.DoesNotContain("cashRegisterIds", Gateway.Requests.Last(it => it.Path.EndsWith("/getSalesPage")).Body));
+    }
+
+    [Fact]
     public void A_sale_is_returned_from_the_sales_history_and_paid_back_in_cash()
     {
         RingUpAndPay();

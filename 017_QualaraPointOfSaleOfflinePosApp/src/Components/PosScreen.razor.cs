@@ -255,6 +255,18 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             if (query.Length == 0)
                 return;
 
+            // A receipt code opens its sale as a scan outside a field does; while paying it stays a search.
+            if (SalesHistory.IsReceiptBarcode(query) && !_paying)
+            {
+                _search?.Cancel();
+                _query = "";
+                _hits = Array.Empty<ProductHit>();
+                _message = null;
+                await OpenScannedReceiptAsync(query);
+
+                return;
+            }
+
             // A code starting with ?G or ?R is handled as a gift card or credit note for payment,
             // never as a product. It is accepted only after products are on the sale and while
             // online.

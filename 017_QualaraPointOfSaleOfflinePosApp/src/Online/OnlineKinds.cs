@@ -132,11 +132,11 @@ public enum CostPriceReset
     LatestPurchase,
 }
 
-/// <summary>Whose sales the sales history shows: this device's, this register's or the whole store's.</summary>
+/// <summary>Whose sales the sales history shows: this register's (the device is its register) or the whole store's.</summary>
 public enum SalesScope
 {
     ThisDevice,
-    ThisRegister,
+    ThisRegister = ThisDevice,
     Store,
 }
 
