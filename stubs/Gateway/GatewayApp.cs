@@ -328,9 +328,9 @@ public static class GatewayApp
     private static string ModelType(Type? type) => type is null ? "Unit"
         : type.IsGenericType ? $"{type.Name[..type.Name.IndexOf('`')]}<{string.Join(", ", type.GetGenericArguments().Select(ModelType))}>" : type.Name;
 
-    /// <summary>The window of <paramref name="found"/> that a page request names: "offset" and "count".</summary>
+    /// <summary>The window of <paramref name="found"/>, in the order it asks (Store.Sorted), that a page request names: "offset" and "count".</summary>
     public static List<JsonObject> Page(List<JsonObject> found, JsonObject sent) =>
-        Shapes.Number(Shapes.Get(sent, "count")) is > 0 and var count ? found.Skip(Shapes.Number(Shapes.Get(sent, "offset")) ?? 0).Take(count).ToList() : found;
+        Shapes.Number(Shapes.Get(sent, "count")) is > 0 and var count ? Store.Sorted(found, sent).Skip(Shapes.Number(Shapes.Get(sent, "offset")) ?? 0).Take(count).ToList() : Store.Sorted(found, sent);
 
     public static JsonObject Without(JsonObject sent, params string[] names) =>
         new(sent.Where(p => !names.Contains(p.Key)).Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone())));

@@ -1,5 +1,8 @@
 // Stand-in for the Qualara server (not in this repo): keeps what the service clients send, per module and service
 // ("module/service"), in memory, with the files they upload.
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -160,6 +163,13 @@ public sealed class Store
                 JsonValue value => new HashSet<string>([Text(value)], StringComparer.OrdinalIgnoreCase),
                 _ => null,
             };
+            var own = !Reads(service, name);
+            // A range filter ({"filterKind":1,"range":{"from":…,"to":…}}, an end left null open) keeps what holds a value from
+            // "from" to "to" (each inclusive) under its name ("completedAt" a sale's time), where any kept entity holds one.
+            if (Shapes.Unwrap(raw) is JsonObject filter && Shapes.Number(filter["filterKind"]) == 1 && Shapes.Unwrap(filter["range"]) is JsonObject range
+                && found.Any(e => Named(e, name, service, own) is not null))
+                found = found.Where(e => Named(e, name, service, own) is { } field && (range["from"] is not { } from || Compare(field, from) >= 0)
+                    && (range["to"] is not { } to || Compare(field, to) <= 0)).ToList();
             if (wanted is not { Count: > 0 }) continue;
             if (name == "searchPattern")
             {
@@ -171,7 +181,6 @@ public sealed class Store
                 found = found.Where(e => Times(e, name[..^"After".Length] + "At").Any(at => at > after)).ToList();
                 continue;
             }
-            var own = !Reads(service, name);
             if (name is "count" or "offset" or "modelType" or "organizationUnitId" || !Regex.IsMatch(name, "Ids?$") && !found.Any(e => Named(e, name, service, own) is not null)) continue;
             // A product page entry keeps the product (its number) under "product".
             found = found.Where(e => Values(Named(e, name, service, own) ?? (Regex.IsMatch(name, "Ids?$") ? null : Field(e, "identifier")))
@@ -179,6 +188,51 @@ public sealed class Store
         }
         return found;
     }
+
+    /// <summary>
+    /// <paramref name="found"/> in the order a page request asks ("sortInfo", the first entry first: its property, the number
+    /// of a member of the "…SortProperty" enum of the request's sort info, and its "sortDirection", 1 ascending, 2 descending):
+    /// by the field that the member's name names (see <see cref="Named"/>; "createdAt", where none is kept, the time of the
+    /// "createdInfo"), its time, number or text; what holds none comes first ascending.
+    /// </summary>
+    public static List<JsonObject> Sorted(List<JsonObject> found, JsonObject sent)
+    {
+        var property = SortInfos.GetOrAdd((string?)sent["modelType"] ?? "", SortProperty);
+        IOrderedEnumerable<JsonObject>? sorted = null;
+        foreach (var info in property is null ? [] : (Shapes.Unwrap(Shapes.Get(sent, "sortInfo")) as JsonArray ?? []).OfType<JsonObject>())
+        {
+            if (Enum.GetName(property.PropertyType, Enum.ToObject(property.PropertyType, Shapes.Number(Shapes.Get(info, property.Name)) ?? 0)) is not { } member) continue;
+            var name = Shapes.Camel(member);
+            Func<JsonObject, (DateTimeOffset?, decimal?, string?)> key = e => Key(Named(e, name, "", true) ?? (name.EndsWith("At") ? Named(e, name[..^2] + "Info", "", true) : null));
+            var descending = Shapes.Number(Shapes.Get(info, "sortDirection")) == 2;
+            sorted = sorted is null ? descending ? found.OrderByDescending(key) : found.OrderBy(key) : descending ? sorted.ThenByDescending(key) : sorted.ThenBy(key);
+        }
+        return sorted?.ToList() ?? found;
+    }
+
+    private static readonly ConcurrentDictionary<string, PropertyInfo?> SortInfos = new();
+
+    /// <summary>The enum property of the sort info that the request (its "modelType") sends ("property" of a GetSalesPageRequest's
+    /// SaleSortInfo, a SaleSortProperty), as the service-client assemblies loaded define it.</summary>
+    private static PropertyInfo? SortProperty(string request)
+    {
+        var type = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name?.EndsWith(".Web.ServiceClients") == true)
+            .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.OfType<Type>(); } })
+            .FirstOrDefault(t => t.Name == request && t.GetProperty("SortInfo") is not null)?.GetProperty("SortInfo")!.PropertyType;
+        while (type is { IsGenericType: true }) type = type.GetGenericArguments()[^1];
+        return type?.GetProperties().FirstOrDefault(p => p.PropertyType.IsEnum && p.PropertyType.Name != "SortDirection");
+    }
+
+    /// <summary>What a kept value sorts and compares by: its time, else its number and text; an object (a ModificationInfo) its time.</summary>
+    private static (DateTimeOffset?, decimal?, string?) Key(JsonNode? node) => Shapes.Unwrap(node) switch
+    {
+        JsonValue v when Shapes.Time(v) is { } at => (at, null, null),
+        JsonValue v => (null, decimal.TryParse(Text(v), NumberStyles.Float, CultureInfo.InvariantCulture, out var n) ? n : null, Text(v)),
+        JsonObject o => (Times(o, "At").Cast<DateTimeOffset?>().FirstOrDefault(), null, null),
+        _ => (null, null, null),
+    };
+
+    private static int Compare(JsonNode a, JsonNode b) => Comparer<(DateTimeOffset?, decimal?, string?)>.Default.Compare(Key(a), Key(b));
 
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names, else the one that a
     /// shorter form of the name names: less a run of its words but the last ("customerActorId" the "actorId" of the

@@ -175,6 +175,26 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task The_sapera_history_lists_the_newest_of_55_sales_first_and_none_from_tomorrow()
+    {
+        string number = "";
+        for (var i = 0; i < 55; i++)
+        {
+            var sale = NewSale();
+            sale.AddPayment(PaymentKind.Cash, 30m, "Kontant", "cash");
+            number = sale.Complete().Number;
+        }
+        await _device.Sync.SyncNowAsync();
+        var history = _provider.GetRequiredService<SalesHistory>();
+
+        var listed = await history.OnlineAsync(SalesScope.Store, 1, null);
+
+        Assert.Equal((50, number), (listed.Count, listed[0].Number));
+        Assert.Equal(listed[0].SaperaId, await history.SaperaIdAsync(number));
+        Assert.Empty(await history.OnlineAsync(SalesScope.Store, 0, null));
+    }
+
+    [Fact]
     public async Task A_customer_created_on_the_register_opens_from_qualara_once_synced()
     {
         var customers = _provider.GetRequiredService<CustomerDirectory>();
