@@ -7,8 +7,8 @@
 // and a stock transfer takes the entries it names from their draft. Every request but those that Settlements and
 // Reports answer goes to a JSON-lines file.
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
-// RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes; paths are relative to
-// the program's folder.
+// RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes, SmtpHost and SmtpPort (where
+// Mails sends); paths are relative to the program's folder.
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -50,6 +50,7 @@ public static class GatewayApp
         store.UnitsOf = shapes.UnitsOf;
         store.Reads = (service, name) => shapes.ReadModel(service)?.GetProperty(name, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) is not null;
         var log = new RequestLog(PathOf("RequestLog"));
+        var mails = new Mails(settings["SmtpHost"], settings.GetValue("SmtpPort", 25));
         var gate = new object();
 
         var app = builder.Build();
@@ -82,6 +83,7 @@ public static class GatewayApp
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
+                        : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }

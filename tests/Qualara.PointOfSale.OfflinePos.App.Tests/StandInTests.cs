@@ -1,4 +1,6 @@
+using System.Net;
 using System.Net.Http.Json;
+using System.Net.Sockets;
 using System.Text;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Data.Sqlite;
@@ -36,10 +38,12 @@ public sealed class StandInTests : IAsyncLifetime
     private HttpClient _http = null!;
     private PosDevice _device = null!;
     private ServiceProvider _provider = null!;
+    private readonly TcpListener _smtp = new(IPAddress.Loopback, 0);
 
     public async Task InitializeAsync()
     {
-        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", ""]);
+        _smtp.Start();
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", "", "--Gateway:SmtpPort", ((IPEndPoint)_smtp.LocalEndpoint).Port.ToString()]);
         await _gateway.StartAsync();
         var gatewayUrl = _gateway.Urls.Single() + "/";
         var store = Path.Combine(_folder, "store.json");
@@ -75,6 +79,7 @@ public sealed class StandInTests : IAsyncLifetime
         _http.Dispose();
         await _server.DisposeAsync();
         await _gateway.DisposeAsync();
+        _smtp.Stop();
         SqliteConnection.ClearAllPools();
         Directory.Delete(_folder, recursive: true);
     }
@@ -172,6 +177,44 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal([("Kort", 40m), ("Kontant", 25m)], detail.Payments);
         Assert.Contains(await history.ReceiptAsync(listed), line => line.Contains("Kanelsnegl"));
         Assert.Equal((listed.SaperaId, listed.SaperaId), ((await history.FindByReceiptBarcodeAsync("?S" + number))?.SaperaId, await history.SaperaIdAsync(number)));
+    }
+
+    [Fact]
+    public async Task A_receipt_mailed_through_qualara_reaches_the_customers_address_with_its_lines_and_an_unknown_sale_has_none()
+    {
+        var sale = NewSale();
+        sale.SetCustomer(_provider.GetRequiredService<SnapshotCatalog>().FindCustomer(1001));
+        sale.AddPayment(PaymentKind.Cash, 30m, "Kontant", "cash");
+        var number = sale.Complete().Number;
+        await _device.Sync.SyncNowAsync();
+        var history = _provider.GetRequiredService<SalesHistory>();
+        var received = ReceiveMailAsync();
+
+        Assert.Null(await history.SendReceiptAsync((await history.SaperaIdAsync(number))!.Value, null));
+        var mail = await received;
+        Assert.Contains("To: jens@example.dk", mail);
+        Assert.Contains("1 x Kanelsnegl  30,00", mail);
+        Assert.Equal("Sapera har ingen kvittering for salget.", await history.SendReceiptAsync(999, null));
+    }
+
+    /// <summary>One mail taken as an SMTP server takes it: its DATA.</summary>
+    private async Task<string> ReceiveMailAsync()
+    {
+        using var client = await _smtp.AcceptTcpClientAsync();
+        using var reader = new StreamReader(client.GetStream());
+        await using var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+        var data = new StringBuilder();
+        await writer.WriteLineAsync("220 test");
+        for (string? line; (line = await reader.ReadLineAsync()) is not null && !line.StartsWith("QUIT");)
+        {
+            if (line.StartsWith("DATA"))
+            {
+                await writer.WriteLineAsync("354 go on");
+                for (string? text; (text = await reader.ReadLineAsync()) is not (null or ".");) data.AppendLine(text);
+            }
+            await writer.WriteLineAsync("250 ok");
+        }
+        return data.ToString();
     }
 
     [Fact]
