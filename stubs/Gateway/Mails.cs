@@ -57,7 +57,7 @@ public sealed class Mails(string? host, int port)
                     .. (sale["returnItems"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"Retur {Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
                     "", $"Total  {Amount(sale["totalWithReferencedCharges"])}",
                 ];
-                var receipt = Send(store, from, to, $"Kvittering for salg {sale["identifier"]}", string.Join("\n", lines), false, [], ("Sale", saleId), customer);
+                var receipt = Send(store, from, to, $"Kvittering for salg {sale["identifier"]}", string.Join("\r\n", lines), false, [], ("Sale", saleId), customer);
                 return receipt["errorMessage"] is { } failed ? throw new RefusedException(0, (string)failed!) : new JsonObject { ["resultCode"] = ReceiptSent };
             case "sendSettlementReportEmail":
                 if (store.Find("pos/settlement", Shapes.Number(sent["settlementId"]) ?? 0) is not { } settlement) return new JsonObject { ["resultCode"] = ReportNotFound };
