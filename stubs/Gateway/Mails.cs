@@ -104,9 +104,11 @@ public sealed class Mails(string? host, int port)
         if (store.Find(key, entityId) is not { } entity) return Result(null, $"Sapera har ingen {name.ToLowerInvariant()} {entityId}.");
         var items = entity.Where(p => p.Key.EndsWith("Items") && p.Value is JsonArray).Select(p => (JsonArray)p.Value!).FirstOrDefault() ?? [];
         var heading = $"{name} {entity["identifier"]}";
+        // A line's amount is its price × quantity where it keeps none (an invoice's: Amounts prices no invoice), and so the total the lines' sum.
+        var priced = items.OfType<JsonObject>().Select(it => (Line: it, Amount: it["amount"] is { } amount ? Amounts.Number(amount) : Amounts.Number(it["price"]) * Amounts.Number(it["quantity"]))).ToList();
         var pdf = Pdf.Page([heading, (string?)entity["customer"]?["fullName"] ?? (string?)entity["customer"]?["displayName"] ?? "", "",
-            .. items.OfType<JsonObject>().Select(it => $"{Amounts.Number(it["quantity"]):0.##} x {it["inventoryItemData"]?["displayName"] ?? it["text"]}  {Amount(it["amount"] ?? Amounts.Number(it["price"]) * Amounts.Number(it["quantity"]))}"),
-            "", $"Total  {Amount(entity["totalAmount"])}"]);
+            .. priced.Select(it => $"{Amounts.Number(it.Line["quantity"]):0.##} x {it.Line["inventoryItemData"]?["displayName"] ?? it.Line["text"]}  {Amount(it.Amount)}"),
+            "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]);
         var customerId = Shapes.Number(entity["customer"]?["actorId"]) ?? Shapes.Number(entity["customerActorId"]);
         return Result(Send(store, Address(Shapes.Unwrap(sent["from"])) ?? from, To(store, Addresses(sent["to"]), customerId), (string?)sent["subject"] ?? heading, (string?)sent["body"] ?? "", false,
             [(pdf, heading + ".pdf")], (kind, entityId), customerId), null);
