@@ -180,44 +180,6 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_receipt_mailed_through_qualara_reaches_the_customers_address_with_its_lines_and_an_unknown_sale_has_none()
-    {
-        var sale = NewSale();
-        sale.SetCustomer(_provider.GetRequiredService<SnapshotCatalog>().FindCustomer(1001));
-        sale.AddPayment(PaymentKind.Cash, 30m, "Kontant", "cash");
-        var number = sale.Complete().Number;
-        await _device.Sync.SyncNowAsync();
-        var history = _provider.GetRequiredService<SalesHistory>();
-        var received = ReceiveMailAsync();
-
-        Assert.Null(await history.SendReceiptAsync((await history.SaperaIdAsync(number))!.Value, null));
-        var mail = await received;
-        Assert.Contains("To: jens@example.dk", mail);
-        Assert.Contains("1 x Kanelsnegl  30,00", mail);
-        Assert.Equal("Sapera har ingen kvittering for salget.", await history.SendReceiptAsync(999, null));
-    }
-
-    /// <summary>One mail taken as an SMTP server takes it: its DATA.</summary>
-    private async Task<string> ReceiveMailAsync()
-    {
-        using var client = await _smtp.AcceptTcpClientAsync();
-        using var reader = new StreamReader(client.GetStream());
-        await using var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
-        var data = new StringBuilder();
-        await writer.WriteLineAsync("220 test");
-        for (string? line; (line = await reader.ReadLineAsync()) is not null && !line.StartsWith("QUIT");)
-        {
-            if (line.StartsWith("DATA"))
-            {
-                await writer.WriteLineAsync("354 go on");
-                for (string? text; (text = await reader.ReadLineAsync()) is not (null or ".");) data.AppendLine(text);
-            }
-            await writer.WriteLineAsync("250 ok");
-        }
-        return data.ToString();
-    }
-
-    [Fact]
     public async Task A_customer_created_on_the_register_opens_from_qualara_once_synced()
     {
         var customers = _provider.GetRequiredService<CustomerDirectory>();
@@ -259,6 +221,45 @@ public sealed class StandInTests : IAsyncLifetime
         await cards.SaveAsync(card, card with { FirstName = "Nyere" });
 
         Assert.Equal("Nyere Kunde", Assert.Single(await _device.OrderEditing.CustomersAsync("Nyere Kunde")).Name);
+    }
+
+    [Fact]
+    public async Task A_receipt_mailed_through_qualara_reaches_the_customers_address_with_its_lines_and_an_unknown_sale_has_none()
+    {
+        var sale = NewSale();
+        sale.SetCustomer(_provider.GetRequiredService<SnapshotCatalog>().FindCustomer(1001));
+        sale.AddPayment(PaymentKind.Cash, 30m, "Kontant", "cash");
+        var number = sale.Complete().Number;
+        await _device.Sync.SyncNowAsync();
+        var history = _provider.GetRequiredService<SalesHistory>();
+        var received = ReceiveMailAsync();
+
+        Assert.Null(await history.SendReceiptAsync((await history.SaperaIdAsync(number))!.Value, null));
+        var mail = await received;
+        Assert.Contains("To: jens@example.dk", mail);
+        Assert.Contains("1 x Kanelsnegl  30,00", mail);
+        Assert.Equal("Sapera har ingen kvittering for salget.", await history.SendReceiptAsync(999, null));
+    }
+
+    /// <summary>One mail taken as an SMTP server takes it: its DATA, soft line breaks undone.</summary>
+    private async Task<string> ReceiveMailAsync()
+    {
+        using var client = await _smtp.AcceptTcpClientAsync();
+        using var reader = new StreamReader(client.GetStream());
+        await using var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+        var data = new StringBuilder();
+        await writer.WriteLineAsync("220 test");
+        for (string? line; (line = await reader.ReadLineAsync()) is not null && !line.StartsWith("QUIT");)
+        {
+            if (line.StartsWith("DATA"))
+            {
+                await writer.WriteLineAsync("354 go on");
+                // A quoted-printable line ending "=" goes on in the next.
+                for (string? text; (text = await reader.ReadLineAsync()) is not (null or ".");) data.Append(text.EndsWith('=') ? text[..^1] : text + "\n");
+            }
+            await writer.WriteLineAsync("250 ok");
+        }
+        return data.ToString();
     }
 
     [Fact]
