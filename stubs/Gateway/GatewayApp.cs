@@ -50,7 +50,7 @@ public static class GatewayApp
         store.UnitsOf = shapes.UnitsOf;
         store.Reads = (service, name) => shapes.ReadModel(service)?.GetProperty(name, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) is not null;
         var log = new RequestLog(PathOf("RequestLog"));
-        var mails = new Mails(settings["SmtpHost"], settings.GetValue("SmtpPort", 25));
+        var mails = new Mails(settings["SmtpHost"], settings.GetValue("SmtpPort", 25), shapes);
         var gate = new object();
 
         var app = builder.Build();

@@ -12,7 +12,7 @@ using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
 
-public sealed class Mails(string? host, int port)
+public sealed class Mails(string? host, int port, Shapes shapes)
 {
     private const string Kept = "communication/email";
     private const int Sent = 1, Failed = 2; // SendEmailKind
@@ -92,10 +92,10 @@ public sealed class Mails(string? host, int port)
                 var actor = Shapes.Number(sent["recipientActorId"]);
                 var found = store.All(Kept).Where(it => (wanted is null || (string?)it["externalSource"]?["sourceType"] == (string?)wanted["sourceType"] && Shapes.Number(it["externalSource"]?["sourceId"]) == Shapes.Number(wanted["sourceId"]))
                     && (actor is null || (it["recipients"] as JsonArray ?? []).Any(r => Shapes.Number(r?["emailAndName"]?["actorId"]) == actor))).ToList();
-                return Page(found, sent);
+                return Page("email", operation, found, sent);
             case "getSmsLogPage":
                 var relation = (JsonObject)Shapes.Unwrap(sent["entityRelation"])!;
-                return Page(store.All("communication/sms").Where(it => Shapes.Number(it["entityRelation"]?["kind"]) == Shapes.Number(relation["kind"])
+                return Page("sms", operation, store.All("communication/sms").Where(it => Shapes.Number(it["entityRelation"]?["kind"]) == Shapes.Number(relation["kind"])
                     && Shapes.Number(it["entityRelation"]?["entityId"]) == Shapes.Number(relation["entityId"])).ToList(), sent);
         }
         // A report of an invoice, a sales order or a quote, as a PDF of its lines and total.
@@ -162,6 +162,8 @@ public sealed class Mails(string? host, int port)
 
     private static string Amount(JsonNode? node) => Amounts.Number(node).ToString("N2", Danish);
 
-    private static JsonObject Page(List<JsonObject> found, JsonObject sent) =>
-        new() { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(it => (JsonNode)it.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count };
+    /// <summary>The page of what was found, in the shape of the client's page (a kept field that its type cannot hold left out).</summary>
+    private JsonNode? Page(string service, string operation, List<JsonObject> found, JsonObject sent) => shapes.Of(service, operation) is { } type
+        ? shapes.Answer(type, null, GatewayApp.Page(found, sent))
+        : new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(it => (JsonNode)it.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count };
 }
