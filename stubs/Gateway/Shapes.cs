@@ -220,6 +220,8 @@ public sealed class Shapes
         var name = property.Name;
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
         if (Get(source, name + "Source") is { } text) return (text, 0);
+        // A reference to the entity itself ("invoice": an InvoiceReference's invoiceId) is its id.
+        if (name == property.DeclaringType!.Name.Replace("Reference", "Id")) return (source["id"], 0);
         if (name.EndsWith("Id") && Unwrap(Get(source, name[..^2])) is JsonObject inner) return (Get(inner, "id"), 0);
         foreach (var (key, value) in source)
         {

@@ -83,6 +83,14 @@ public sealed class Store
                     }
                     else if (kind == "ChangeProductSalesPricesUpdate" && update["changeSet"] is JsonObject prices)
                         Products.Keep(this, entity, prices);
+                    // A fixed price on the lines it names (by "uuid") puts them in a new fixed-price group (amounts unchanged).
+                    else if (Shapes.Get(update, "itemUniqueIds") is JsonArray uniqueIds)
+                    {
+                        var group = new JsonObject { ["number"] = lines.Select(l => Shapes.Number(l["fixedPriceGroup"]?["number"]) ?? 0).DefaultIfEmpty().Max() + 1,
+                            ["asOneLine"] = update["asOneLine"]?.DeepClone(), ["groupLineText"] = Shapes.Unwrap(update["groupLineText"])?.DeepClone() };
+                        foreach (var named in lines.Where(l => uniqueIds.Any(u => u?.ToJsonString() == l["uuid"]?.ToJsonString())))
+                            named["fixedPriceGroup"] = group.DeepClone();
+                    }
                     else if (kind == "ChangeSalesOrderTaskModelUpdate")
                         Merge(entity["salesOrderTask"] as JsonObject ?? (JsonObject)(entity["salesOrderTask"] = new JsonObject()), update);
                     else
@@ -105,7 +113,7 @@ public sealed class Store
     /// <summary>Adds a line made of <paramref name="sent"/> (a new id) to the entity's list <paramref name="items"/>.</summary>
     public void AddLine(JsonObject entity, string items, JsonObject sent)
     {
-        var line = new JsonObject { ["id"] = NextId("line") };
+        var line = new JsonObject { ["id"] = NextId("line"), ["uuid"] = Guid.NewGuid().ToString() };
         Merge(line, sent);
         if (entity[items] is not JsonArray list) entity[items] = list = [];
         list.Add(line);
