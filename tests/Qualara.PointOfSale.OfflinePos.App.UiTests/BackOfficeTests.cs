@@ -51,6 +51,37 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_fixed_price_is_set_on_two_lines_of_a_draft_invoice_and_removed_again()
+    {
+        var group = "null";
+        Gateway.Answer("/api/financial/invoice/getInvoicesPage", """{"entries":[{"id":31,"identifier":"F-1031","state":1,"totalAmount":60}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/invoice/getInvoice", () => $$$"""
+            {"resultCode":0,"value":{"id":31,"identifier":"F-1031","state":1,"invoiceItems":[
+             {"id":41,"order":1,"quantity":1,"amount":35,"uuid":"00000000-0000-0000-0000-000000000041","fixedPriceGroup":{{{group}}},"inventoryItemData":{"displayName":"Kaffe"}},
+             {"id":42,"order":2,"quantity":1,"amount":25,"uuid":"00000000-0000-0000-0000-000000000042","fixedPriceGroup":{{{group}}},"inventoryItemData":{"displayName":"Te"}}]}}
+            """);
+        Gateway.Answer("/api/financial/invoice/updateInvoice", () => { group = group == "null" ? """{"number":1}""" : "null"; return """{"code":1}"""; });
+        var page = Render<InvoicesPage>();
+        Click(page, ".grid-row", "");
+        Click(page, "button.invoice-fixed-start");
+        page.Find("button.invoice-fixed-apply").Click();
+        page.WaitForAssertion(() => Assert.Contains("Den faste pris skal være et tal.", page.Find(".pos-error").TextContent));
+
+        for (var i = 0; i < 2; i++) page.FindAll(".invoice-fixed-line input")[i].Change(true);
+        page.Find(".invoice-fixed-total").Change("50");
+        page.Find("button.invoice-fixed-apply").Click();
+        page.WaitForAssertion(() => Assert.Equal(2, page.FindAll(".invoice-fixed-badge").Count));
+        Click(page, "button.invoice-line-edit");
+        Click(page, "button.invoice-fixed-remove");
+
+        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".invoice-fixed-badge")));
+        var sent = Gateway.Requests.Where(it => it.Path.EndsWith("updateInvoice")).Select(it => it.Body).ToList();
+        Assert.Contains("\"fixedAmount\":50", sent[0]);
+        Assert.Contains("00000000-0000-0000-0000-000000000042", sent[0]);
+        Assert.Contains("\"itemId\":42", sent[1]);
+    }
+
+    [Fact]
     public void The_open_sales_orders_are_listed_and_one_opens_without_a_dialog()
     {
         const string order = """{"id":12,"identifier":"O-512","state":1,"subject":"Cykel til service","customer":{"actorId":7,"fullName":"Jens Hansen"},"totalAmount":800}""";
