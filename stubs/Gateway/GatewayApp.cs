@@ -133,6 +133,12 @@ public static class GatewayApp
         var made = one is null;
         switch (kind)
         {
+            // An invoice made from a sales order is an invoice based on the order (its customer and lines), which the order
+            // then names ("invoiceId": its related invoice).
+            case "create" when operation == "createInvoiceBasedOnSalesOrder" && one is not null:
+                var invoice = Respond(store, shapes, module, "invoice", operation, sent, null) as JsonObject;
+                one["invoiceId"] = invoice?["id"]?.DeepClone();
+                return invoice;
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
@@ -204,6 +210,10 @@ public static class GatewayApp
                 var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
                 many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
                 break;
+            // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
+            case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
+                many = [];
+                break;
             case "get" when id is null || !Shapes.NamesOne(type):
                 // A uniqueness check asks whether any other entity holds the value.
                 if (operation.Contains("Unique"))
@@ -270,6 +280,12 @@ public static class GatewayApp
                 var sentTo = store.Filter("actors/actor", Shapes.Unwrap(Shapes.Get(sent, "actorsFilter")) as JsonObject ?? []).Count;
                 one = store.Keep(key, new JsonObject { ["message"] = Without(sent, "modelType") });
                 (one["sessionId"], one["actorsCount"], one["sentCount"], one["totalCount"]) = (Guid.NewGuid().ToString(), sentTo, sentTo, sentTo);
+                break;
+            // A payment link generated for an invoice is kept as the invoice's active link for what remains of it.
+            case null when operation == "generateInvoicePaymentLink" && store.Find(module + "/invoice", Shapes.Number(Shapes.Get(sent, "invoiceId")) ?? 0) is { } linked:
+                one = store.Keep(key, new JsonObject { ["relatedEntityId"] = Store.IdOf(linked), ["relatedEntityTypeSystemName"] = "Financial.Invoice",
+                    ["relatedEntityIdentifier"] = linked["identifier"]?.DeepClone(), ["paymentAmount"] = linked["remainingAmount"]?.DeepClone(), ["linkState"] = 1, ["url"] = $"/pay/{Guid.NewGuid()}" });
+                Store.Stamp(one, true, store.SignedIn);
                 break;
             default:
                 // An operation that keeps nothing answers from what it was sent.
