@@ -48,9 +48,9 @@ public class ExampleImportTests
     }
 
     [Fact]
-    public void A_cost_price_imported_for_a_product_is_kept_and_the_second_run_sends_it_no_more()
+    public void A_cost_price_imported_for_a_product_is_kept_and_the_second_run_sends_it_no_more_but_a_changed_one()
     {
-        // The products example with a cost column: B-500 is made without a cost price, then the file gives it one.
+        // The products example with a cost column: B-500 is made without a cost price, then the file gives it one, then another.
         var csv = Path.Combine(_folder, "costs.csv");
         File.WriteAllText(csv, "Item no;Name;Price;Category;Cost\nB-500;Cargo bike;15999;BIKES;\n");
         File.WriteAllText(Path.Combine(_folder, "costs.ssd"), File.ReadAllText(Path.Combine(_folder, "products.ssd")).Replace("products.csv", "costs.csv")
@@ -65,6 +65,9 @@ public class ExampleImportTests
 
         Assert.Contains(Requests("/updateProductsOverridableProperties"), line => line.Contains("\"costPrice\":{\"value\":12000"));
         Assert.Equal(sent, Requests("/updateProductsOverridableProperties").Count);
+        File.WriteAllText(csv, File.ReadAllText(csv).Replace("12000", "12500"));
+        Run("costs.ssd");
+        Assert.Contains(Requests("/updateProductsOverridableProperties"), line => line.Contains("\"costPrice\":{\"value\":12500"));
     }
 
     [Fact]
