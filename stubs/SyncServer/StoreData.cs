@@ -1,5 +1,6 @@
 // Stand-in for what the sync server reads a store's catalog from (the Qualara back end, not in this repo): the data
-// file the stand-in is started with, read afresh for every snapshot and change file. Enum values are numbers, as in the
+// file the stand-in is started with, read afresh for every snapshot and change file (its products as the platform's
+// gateway keeps them: SyncServerApp). Enum values are numbers, as in the
 // snapshot (payment option types and button commands as the service clients' enums number them).
 using System.Text.Json;
 

@@ -1,7 +1,8 @@
 // Stand-in for the sync server the point of sale talks to (POS_SYNC_SERVER; not in this repo and not rebuilt). It answers
 // the routes of the Store's SyncClient, DeviceRegistrationClient, VoucherClient, VippsClient, DocumentClient,
 // SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the one store
-// of its data file, also under the tenant prefix that SyncServerAddress.For puts in front. What devices send (outbox,
+// of its data file, also under the tenant prefix that SyncServerAddress.For puts in front; a catalog's products are
+// those that the data file's platform (the Qualara server) keeps (see Current), else the file's. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
 // SyncServer:Outbox holds it too; new sales (with their store's unit and what the register reads of the server's sale,
 // worked out from the document: see Sale), payouts and customers (the latter as actors, with the ids given here) go on
@@ -94,9 +95,37 @@ public static class SyncServerApp
                 ? await next(context)
                 : Results.Text($"Butik {context.HttpContext.Request.RouteValues["s"]} findes ikke på sync-serveren.", statusCode: StatusCodes.Status409Conflict));
 
-        byte[] Catalog(bool changes)
+        // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there) in
+        // place of the data file's of the same id; without an answer from it, the data file's.
+        async Task<StoreData> Current()
         {
             var data = Data();
+            if (data.Platform is not { } at) return data;
+            try
+            {
+                var page = await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), "api/inventory/product/getProductPage"), new JsonObject
+                    { ["organizationalUnitPropertiesRequest"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(data.Store.Id) } })).Content.ReadFromJsonAsync<JsonObject>();
+                foreach (var entry in (page?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>())
+                {
+                    // An entry without its product (the server keeps no more of it than its name and number) leaves the data file's.
+                    if (entry["product"] is not JsonObject kept) continue;
+                    var id = (int)kept["id"]!;
+                    var own = data.Products.Find(it => it.Id == id);
+                    data.Products.RemoveAll(it => it.Id == id);
+                    data.Products.Add(new Product(id, (string)kept["displayName"]!, (string?)kept["identifier"], own?.CategoryId ?? (int?)kept["categoryId"] ?? 0,
+                        (decimal?)entry["currentSalesPrice"]?["value"]?["salesPrice"], (decimal?)(entry["organizationalUnitProperties"]?["value"]?[0]?["overridableProperties"]?["value"]?["costPrice"]
+                            ?? entry["overridableProperties"]?["value"]?["costPrice"]), (kept["barCodes"] as JsonArray ?? []).Select(it => (string)it!["code"]!).ToList(), own?.Stock, own?.IsEnabled ?? true));
+                }
+            }
+            catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException)
+            {
+                app.Logger.LogWarning("The Qualara server at {Gateway} gave no products: {Error}", at.GatewayUrl, e.Message);
+            }
+            return data;
+        }
+        async Task<byte[]> Catalog(bool changes)
+        {
+            var data = await Current();
             lock (gate)
             {
                 // A change file carries the whole store again, with the products it no longer has.
@@ -106,13 +135,14 @@ public static class SyncServerApp
                 return SnapshotBuilder.Build(data, received.ToList(), deleted);
             }
         }
-        store.MapGet("snapshot", () => Results.File(Catalog(changes: false), "application/octet-stream"));
-        store.MapGet("changes", (string? since) => Results.File(Catalog(changes: true), "application/octet-stream"));
+        store.MapGet("snapshot", async () => Results.File(await Catalog(changes: false), "application/octet-stream"));
+        store.MapGet("changes", async (string? since) => Results.File(await Catalog(changes: true), "application/octet-stream"));
 
         store.MapPost("outbox", async (Upload upload) =>
         {
             var receipt = new Dictionary<string, List<string>>();
             var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [] };
+            var catalog = await Current();
             lock (gate)
             {
                 // Customers first, so that a sale sent with the customer it names finds the id the customer gets here.
@@ -122,7 +152,7 @@ public static class SyncServerApp
                     {
                         // What is new goes on to the Qualara server, as the platform stores what its devices send.
                         if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
-                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), Data(), received, links) : Parsed(document.Payload));
+                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), catalog, received, links) : Parsed(document.Payload));
                         outbox[kind][document.Id] = Parsed(document.Payload);
                         // A customer created on the device gets its id here, and is in the catalog from now on.
                         if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)

@@ -429,13 +429,15 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price()
+    public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price_which_the_next_sync_brings_to_the_register()
     {
         var cards = _provider.GetRequiredService<ProductCards>();
 
         Assert.Equal(35m, (await cards.LoadAsync(1)).Prices.Single(it => it.IsCurrent).Amount);
         Assert.True(await cards.SetCurrentPriceAsync(1, 37m));
         Assert.Equal(37m, (await cards.LoadAsync(1)).Prices.Single(it => it.IsCurrent).Amount);
+        await _device.Sync.SyncNowAsync();
+        Assert.Equal(37m, _provider.GetRequiredService<SnapshotCatalog>().FindByBarcode("5701234000011")!.Price);
     }
 
     [Fact]
