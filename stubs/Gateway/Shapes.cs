@@ -244,7 +244,7 @@ public sealed class Shapes
         longer.Length > end.Length && longer.EndsWith(end, StringComparison.OrdinalIgnoreCase) && char.IsUpper(longer[^end.Length]);
 
     /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its
-    /// first member (an override mode Inherit: nothing set on the entity itself), a list empty, an inner object (Optional or declared not null) made of the same entity: a value
+    /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
     /// (no Id), a result's part or an info's entity (a StockTransferDraftInfo's draft) always, an entity when the
     /// source holds any of its own fields: not only the id, identifier or display name that every entity has (a product
     /// is not its maker, a task not its sales order).</summary>
@@ -258,7 +258,7 @@ public sealed class Shapes
         if (type.IsEnum)
             made = owner.Name.EndsWith("Result") && property.Name.EndsWith("Code") ? Good(type)
                 : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null
-                : Convert.ToInt64(Enum.IsDefined(type, "Inherit") ? Enum.Parse(type, "Inherit") : Enum.GetValues(type).GetValue(0));
+                : Convert.ToInt64(Enum.IsDefined(type, "Inherit") ? Enum.Parse(type, "Inherit") : Enum.GetValues(type).GetValue(0)); // an override mode: Inherit
         else if (Element(type) is not null) made = new JsonArray();
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
                  && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
