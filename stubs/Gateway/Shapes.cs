@@ -259,7 +259,8 @@ public sealed class Shapes
         JsonNode? made = null;
         if (type.IsEnum)
             made = owner.Name.EndsWith("Result") && property.Name.EndsWith("Code") ? Good(type)
-                : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null : Convert.ToInt64(Enum.GetValues(type).GetValue(0));
+                : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null
+                : Convert.ToInt64(Enum.IsDefined(type, "Inherit") ? Enum.Parse(type, "Inherit") : Enum.GetValues(type).GetValue(0)); // an override mode: Inherit
         else if (Element(type) is not null) made = new JsonArray();
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
                  && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
