@@ -127,6 +127,7 @@ public static class GatewayApp
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
         List<JsonObject>? many = null;
+        int? found = null;
         var kind = Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind;
         if (kind == "step" && one is null && operation.StartsWith("register")) kind = "create";
         // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress), and so does
@@ -233,7 +234,7 @@ public static class GatewayApp
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();
-                many = Page(many, sent);
+                (found, many) = (many.Count, Page(many, sent));
                 break;
             case "get" when one is null && Shapes.NamesOne(type):
                 throw new RefusedException(NotExists, $"{key} keeps no {id}");
@@ -304,7 +305,7 @@ public static class GatewayApp
         if (file is not null && one is not null && Store.IdOf(one) is { } fileId)
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
-        return shapes.Answer(type, one, many);
+        return shapes.Answer(type, one, many, found);
     }
 
     /// <summary>Adds each line's quantity (taken <paramref name="times"/>: -1 takes it back) to the delivered quantity of the

@@ -96,7 +96,7 @@ public sealed class Shapes
     /// The answer of type <paramref name="type"/> (unknown: the plain JSON) about <paramref name="one"/> (the entity
     /// the request names, or made) or <paramref name="many"/> (those a list request finds).
     /// </summary>
-    public JsonNode? Answer(Type? type, JsonObject? one, List<JsonObject>? many)
+    public JsonNode? Answer(Type? type, JsonObject? one, List<JsonObject>? many, int? found = null)
     {
         if (type is null) return one?.DeepClone() ?? (many is null ? null : new JsonArray(many.Select(e => e.DeepClone()).ToArray()));
         type = Nullable.GetUnderlyingType(type) ?? type;
@@ -121,10 +121,10 @@ public sealed class Shapes
         var properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
         if (many is not null && properties.FirstOrDefault(p => p.CanWrite && Element(p.PropertyType) is { } e && !IsScalar(e)) is { } list)
         {
-            // A page: its list holds what was found, its counts count them.
+            // A page: its list holds the window asked of what was found (found, where a window was taken), its counts count all found.
             var page = new JsonObject { [Camel(list.Name)] = List(Element(list.PropertyType)!, many) };
             foreach (var count in properties.Where(p => p.Name.EndsWith("Count") && IsNumber(Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType)))
-                page[Camel(count.Name)] = many.Count;
+                page[Camel(count.Name)] = found ?? many.Count;
             return page;
         }
         return Conform(first ?? new JsonObject(), type);
