@@ -137,10 +137,10 @@ public static class GatewayApp
         switch (kind)
         {
             // An invoice made from a sales order is an invoice based on the order (its customer and lines), which the order
-            // then names ("invoiceId": its related invoice).
+            // then names ("invoiceId": its related invoice) and is invoiced by (all of it).
             case "create" when operation == "createInvoiceBasedOnSalesOrder" && one is not null:
                 var invoice = Respond(store, shapes, module, "invoice", operation, sent, null) as JsonObject;
-                one["invoiceId"] = invoice?["id"]?.DeepClone();
+                (one["invoiceId"], one["invoiceState"]) = (invoice?["id"]?.DeepClone(), 3); // SalesOrderInvoiceState.FullyInvoiced
                 return invoice;
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
@@ -180,6 +180,8 @@ public static class GatewayApp
                 if (one["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) one[name] ??= value?.DeepClone();
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
+                // An invoice made of another ("originalInvoiceId") is its credit note.
+                if (Shapes.Number(Shapes.Get(sent, "originalInvoiceId")) is not null) one["isCreditNote"] = true;
                 // An order made from a quote ("salesOrderQuoteId") accepts it, and the quote's other revisions read so.
                 if (Shapes.Number(Shapes.Get(sent, "salesOrderQuoteId")) is { } acceptedId && store.Find(module + "/salesOrderQuote", acceptedId) is { } accepted
                     && shapes.StateOf("salesOrderQuote", "accept") is { } acceptedState && shapes.StateOf("salesOrderQuote", "otherRevisionAccepted") is { } otherAccepted)

@@ -3,9 +3,10 @@
 // SMTP to the host and port of the settings (SmtpHost, SmtpPort: the README's aiosmtpd), from the store's address (the
 // data file's ReportsCategory setting GeneralSenderEmail; a settlement's the Settlement settings') to the addresses sent,
 // else the customer's own e-mail: a receipt its lines and total as its text, a report a PDF of the entity's lines and
-// total (Pdf.Page). An unknown entity or no address found answers the result code the clients handle. Each mail is
-// kept (communication/email, with its source: "Sale", "Invoice", "SalesOrder", …) as getEmailsPage lists it by source
-// or recipient, and each SMS (sendSmsInAccounting) only kept (communication/sms), as getSmsLogPage lists it.
+// total (Pdf.Page); a report's mail form holds the customer's own e-mail and the report's name. An unknown entity or
+// no address found answers the result code the clients handle. Each mail is kept (communication/email, with its
+// source: "Sale", "Invoice", "SalesOrder", …) as getEmailsPage lists it by source or recipient, and each SMS
+// (sendSmsInAccounting) only kept (communication/sms), as getSmsLogPage lists it.
 using System.Globalization;
 using System.Net.Mail;
 using System.Text.Json.Nodes;
@@ -28,7 +29,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         ["sendSalesOrderQuoteReportByEmail"] = ("financial/salesOrderQuote", "SalesOrderQuote", "Tilbud"),
     };
 
-    public static bool Answers(string operation, JsonObject sent) => Reports.ContainsKey(operation)
+    public static bool Answers(string operation, JsonObject sent) => Reports.ContainsKey(operation) || Reports.ContainsKey(FormOf(operation))
         || operation is "sendSaleReceiptEmail" or "sendSettlementReportEmail" or "sendEmailWithAttachments" or "sendSmsInAccounting"
         || operation == "getEmailsPage" && (Shapes.Unwrap(sent["externalEmailSource"]) is JsonObject || Shapes.Number(sent["recipientActorId"]) is not null)
         || operation == "getSmsLogPage" && Shapes.Unwrap(sent["entityRelation"]) is JsonObject;
@@ -93,6 +94,12 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                 var found = store.All(Kept).Where(it => (wanted is null || (string?)it["externalSource"]?["sourceType"] == (string?)wanted["sourceType"] && Shapes.Number(it["externalSource"]?["sourceId"]) == Shapes.Number(wanted["sourceId"]))
                     && (actor is null || (it["recipients"] as JsonArray ?? []).Any(r => Shapes.Number(r?["emailAndName"]?["actorId"]) == actor))).ToList();
                 return Page("email", operation, found, sent);
+            // A report's mail form: to the customer's own e-mail, its subject the report's name.
+            case var form when Reports.TryGetValue(FormOf(form), out var named):
+                if (store.Find(named.Key, Shapes.Number(sent["sourceEntityId"]) ?? 0) is not { } reported) throw new RefusedException(5, $"Sapera har ingen {named.Title.ToLowerInvariant()} {sent["sourceEntityId"]}."); // ErrorCode.NotExists
+                var owner = Shapes.Number(reported["customer"]?["actorId"]) ?? Shapes.Number(reported["customerActorId"]);
+                return new JsonObject { ["to"] = new JsonArray(To(store, [], owner).Select(it => (JsonNode)new JsonObject { ["email"] = it.Address, ["name"] = it.DisplayName }).ToArray()),
+                    ["subject"] = $"{named.Title} {reported["identifier"]}", ["body"] = "" };
             case "getSmsLogPage":
                 var relation = (JsonObject)Shapes.Unwrap(sent["entityRelation"])!;
                 return Page("sms", operation, store.All("communication/sms").Where(it => Shapes.Number(it["entityRelation"]?["kind"]) == Shapes.Number(relation["kind"])
@@ -113,6 +120,9 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         return Result(Send(store, Address(Shapes.Unwrap(sent["from"])) ?? from, To(store, Addresses(sent["to"]), customerId), (string?)sent["subject"] ?? heading, (string?)sent["body"] ?? "", false,
             [(pdf, heading + ".pdf")], (kind, entityId), customerId), null);
     }
+
+    /// <summary>The send operation of a report's mail form ("getInvoiceReportEmailForm": "sendInvoiceReportByEmail").</summary>
+    private static string FormOf(string operation) => operation.StartsWith("get") && operation.EndsWith("ReportEmailForm") ? $"send{operation[3..^"EmailForm".Length]}ByEmail" : "";
 
     /// <summary>Sends the mail by SMTP and keeps it, sent or failed (its error); null without a sender or a recipient.</summary>
     private JsonObject? Send(Store store, MailAddress? from, List<MailAddress> to, string subject, string body, bool html, List<(byte[] Content, string Name)> attachments,
@@ -164,6 +174,6 @@ public sealed class Mails(string? host, int port, Shapes shapes)
 
     /// <summary>The page of what was found, in the shape of the client's page (a kept field that its type cannot hold left out).</summary>
     private JsonNode? Page(string service, string operation, List<JsonObject> found, JsonObject sent) => shapes.Of(service, operation) is { } type
-        ? shapes.Answer(type, null, GatewayApp.Page(found, sent))
+        ? shapes.Answer(type, null, GatewayApp.Page(found, sent), found.Count)
         : new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(it => (JsonNode)it.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count };
 }
