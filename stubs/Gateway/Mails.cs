@@ -99,7 +99,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                 if (store.Find(named.Key, Shapes.Number(sent["sourceEntityId"]) ?? 0) is not { } reported) throw new RefusedException(5, $"Sapera har ingen {named.Title.ToLowerInvariant()} {sent["sourceEntityId"]}."); // ErrorCode.NotExists
                 var owner = Shapes.Number(reported["customer"]?["actorId"]) ?? Shapes.Number(reported["customerActorId"]);
                 return new JsonObject { ["to"] = new JsonArray(To(store, [], owner).Select(it => (JsonNode)new JsonObject { ["email"] = it.Address, ["name"] = it.DisplayName }).ToArray()),
-                    ["subject"] = $"{named.Title} {reported["identifier"]}", ["body"] = "" };
+                    ["subject"] = $"{Title(reported, named.Title)} {reported["identifier"]}", ["body"] = "" };
             case "getSmsLogPage":
                 var relation = (JsonObject)Shapes.Unwrap(sent["entityRelation"])!;
                 return Page("sms", operation, store.All("communication/sms").Where(it => Shapes.Number(it["entityRelation"]?["kind"]) == Shapes.Number(relation["kind"])
@@ -110,7 +110,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         var entityId = Shapes.Number(sent["entityId"]) ?? 0;
         if (store.Find(key, entityId) is not { } entity) return Result(null, $"Sapera har ingen {name.ToLowerInvariant()} {entityId}.");
         var items = entity.Where(p => p.Key.EndsWith("Items") && p.Value is JsonArray).Select(p => (JsonArray)p.Value!).FirstOrDefault() ?? [];
-        var heading = $"{name} {entity["identifier"]}";
+        var heading = $"{Title(entity, name)} {entity["identifier"]}";
         // A line's amount is its price × quantity where it keeps none (an invoice's: Amounts prices no invoice), and so the total the lines' sum.
         var priced = items.OfType<JsonObject>().Select(it => (Line: it, Amount: it["amount"] is { } amount ? Amounts.Number(amount) : Amounts.Number(it["price"]) * Amounts.Number(it["quantity"]))).ToList();
         var pdf = Pdf.Page([heading, (string?)entity["customer"]?["fullName"] ?? (string?)entity["customer"]?["displayName"] ?? "", "",
@@ -120,6 +120,9 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         return Result(Send(store, Address(Shapes.Unwrap(sent["from"])) ?? from, To(store, Addresses(sent["to"]), customerId), (string?)sent["subject"] ?? heading, (string?)sent["body"] ?? "", false,
             [(pdf, heading + ".pdf")], (kind, entityId), customerId), null);
     }
+
+    /// <summary>The report's name: a credit note's, where the invoice is one.</summary>
+    private static string Title(JsonObject entity, string name) => (bool?)entity["isCreditNote"] == true ? "Kreditnota" : name;
 
     /// <summary>The send operation of a report's mail form ("getInvoiceReportEmailForm": "sendInvoiceReportByEmail").</summary>
     private static string FormOf(string operation) => operation.StartsWith("get") && operation.EndsWith("ReportEmailForm") ? $"send{operation[3..^"EmailForm".Length]}ByEmail" : "";
