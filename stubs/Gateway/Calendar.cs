@@ -76,7 +76,7 @@ public static class Calendar
         if (operation == "getSalesOrderTasksPage")
         {
             var entries = OfOrder(store, Shapes.Number(Shapes.Get(sent, "salesOrderId"))).Select(t => Reference(store, t)).ToList();
-            return shapes.Answer(shapes.Of("salesOrderTasks", operation), null, GatewayApp.Page(entries, sent));
+            return shapes.Answer(shapes.Of("salesOrderTasks", operation), null, GatewayApp.Page(entries, sent), entries.Count);
         }
         if (operation is "updateSalesOrderTask" or "deleteSalesOrderTask")
         {
@@ -149,8 +149,8 @@ public static class Calendar
                     && (entityType is null || (string?)t["relatedEntity"]?["entityType"] == entityType)
                     && (entityId is null || Shapes.Number(t["relatedEntity"]?["entityId"]) == entityId)
                     && (creator is null || Shapes.Number(t["createdBy"]) == creator)
-                    && (kinds is null || kinds.Any(k => Shapes.Number(k) == Kind(store, t))));
-            return shapes.Answer(shapes.Of("calendarTask", operation), null, GatewayApp.Page(listed.ToList(), sent));
+                    && (kinds is null || kinds.Any(k => Shapes.Number(k) == Kind(store, t)))).ToList();
+            return shapes.Answer(shapes.Of("calendarTask", operation), null, GatewayApp.Page(listed, sent), listed.Count);
         }
         var (from, to) = (Shapes.Time(Shapes.Get(sent, "fromDate")), Shapes.Time(Shapes.Get(sent, "toDate")));
         var tasks = store.All(Tasks)

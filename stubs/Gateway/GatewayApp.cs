@@ -350,8 +350,11 @@ public static class GatewayApp
         : type.IsGenericType ? $"{type.Name[..type.Name.IndexOf('`')]}<{string.Join(", ", type.GetGenericArguments().Select(ModelType))}>" : type.Name;
 
     /// <summary>The window of <paramref name="found"/>, in the order it asks (Store.Sorted), that a page request names: "offset" and "count".</summary>
-    public static List<JsonObject> Page(List<JsonObject> found, JsonObject sent) =>
-        Shapes.Number(Shapes.Get(sent, "count")) is > 0 and var count ? Store.Sorted(found, sent).Skip(Shapes.Number(Shapes.Get(sent, "offset")) ?? 0).Take(count).ToList() : Store.Sorted(found, sent);
+    public static List<JsonObject> Page(List<JsonObject> found, JsonObject sent)
+    {
+        var sorted = Store.Sorted(found, sent);
+        return Shapes.Number(Shapes.Get(sent, "count")) is > 0 and var count ? sorted.Skip(Shapes.Number(Shapes.Get(sent, "offset")) ?? 0).Take(count).ToList() : sorted;
+    }
 
     public static JsonObject Without(JsonObject sent, params string[] names) =>
         new(sent.Where(p => !names.Contains(p.Key)).Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone())));

@@ -97,7 +97,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
             // A report's mail form: to the customer's own e-mail, its subject the report's name.
             case var form when Reports.TryGetValue(FormOf(form), out var named):
                 if (store.Find(named.Key, Shapes.Number(sent["sourceEntityId"]) ?? 0) is not { } reported) throw new RefusedException(5, $"Sapera har ingen {named.Title.ToLowerInvariant()} {sent["sourceEntityId"]}."); // ErrorCode.NotExists
-                var owner = Shapes.Number(reported["customer"]?["actorId"]) ?? Shapes.Number(reported["customerActorId"]);
+                var owner = CustomerOf(reported);
                 return new JsonObject { ["to"] = new JsonArray(To(store, [], owner).Select(it => (JsonNode)new JsonObject { ["email"] = it.Address, ["name"] = it.DisplayName }).ToArray()),
                     ["subject"] = $"{Title(reported, named.Title)} {reported["identifier"]}", ["body"] = "" };
             case "getSmsLogPage":
@@ -116,10 +116,13 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         var pdf = Pdf.Page([heading, (string?)entity["customer"]?["fullName"] ?? (string?)entity["customer"]?["displayName"] ?? "", "",
             .. priced.Select(it => $"{Amounts.Number(it.Line["quantity"]):0.##} x {it.Line["inventoryItemData"]?["displayName"] ?? it.Line["text"]}  {Amount(it.Amount)}"),
             "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]);
-        var customerId = Shapes.Number(entity["customer"]?["actorId"]) ?? Shapes.Number(entity["customerActorId"]);
+        var customerId = CustomerOf(entity);
         return Result(Send(store, Address(Shapes.Unwrap(sent["from"])) ?? from, To(store, Addresses(sent["to"]), customerId), (string?)sent["subject"] ?? heading, (string?)sent["body"] ?? "", false,
             [(pdf, heading + ".pdf")], (kind, entityId), customerId), null);
     }
+
+    /// <summary>The customer (actor id) of an invoice, a sales order or a quote.</summary>
+    private static int? CustomerOf(JsonObject entity) => Shapes.Number(entity["customer"]?["actorId"]) ?? Shapes.Number(entity["customerActorId"]);
 
     /// <summary>The report's name: a credit note's, where the invoice is one.</summary>
     private static string Title(JsonObject entity, string name) => (bool?)entity["isCreditNote"] == true ? "Kreditnota" : name;

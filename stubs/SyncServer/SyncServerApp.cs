@@ -142,7 +142,8 @@ public static class SyncServerApp
         {
             var receipt = new Dictionary<string, List<string>>();
             var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [] };
-            var catalog = await Current();
+            // The products' names of the sales sent (only sales ask the Qualara server for them).
+            var catalog = upload.Sales is { Count: > 0 } ? await Current() : Data();
             lock (gate)
             {
                 // Customers first, so that a sale sent with the customer it names finds the id the customer gets here.
