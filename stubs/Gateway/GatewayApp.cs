@@ -81,6 +81,7 @@ public static class GatewayApp
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : Stock.Answers(route[^2], route[^1]) ? Stock.Answer(store, shapes, route[^2], route[^1], sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
@@ -165,6 +166,7 @@ public static class GatewayApp
                     foreach (var (name, value) in head.Where(p => p.Key.EndsWith("Id"))) entry[name] ??= Shapes.Unwrap(value)?.DeepClone();
                     return (JsonNode)new JsonObject { ["id"] = Store.IdOf(entry) };
                 }).ToArray()) };
+                if (key == Stock.Drafts) Stock.Number(store, one);
                 break;
             // A transfer keeps its draft and the draft's entries that it names, which leave the draft for it.
             case "create" when operation == "createStockTransfer" && Shapes.Unwrap(Shapes.Get(sent, "criteria")) is JsonObject criteria:
@@ -173,6 +175,7 @@ public static class GatewayApp
                 store.Remove($"{module}/{service}", moved);
                 one = store.Keep(key, new JsonObject { ["stockTransferDraftId"] = criteria["stockTransferDraftId"]?.DeepClone(),
                     ["isClickAndCollect"] = Shapes.Unwrap(Shapes.Get(sent, "isClickAndCollect"))?.DeepClone(), ["entries"] = new JsonArray(moved.ToArray<JsonNode>()) });
+                Stock.Send(store, one);
                 break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
@@ -267,7 +270,13 @@ public static class GatewayApp
                     // Put in stock, a receipt not in stock delivers its lines' quantities to the purchase order lines they
                     // name; taken out of stock, a receipt in stock takes them back.
                     if (operation.EndsWith("Stock") && shapes.StateOf(service, "inStock") is { } inStock && (Amounts.Number(one[inStock.Name]) == inStock.Value) == fromStock)
+                    {
                         Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? [], fromStock ? -1 : 1);
+                        // and its lines' quantities enter the stock of its unit (taken out: leave it).
+                        foreach (var line in (one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []).OfType<JsonObject>())
+                            Stock.Enter(store, Shapes.Number(line["inventoryItemData"]?["productId"]) ?? 0, Shapes.Number(one["organizationalUnitId"]) ?? 0, (fromStock ? -1 : 1) * Amounts.Number(line["quantity"]),
+                                line["price"] is null ? null : Amounts.Number(line["price"]), "PurchaseDelivery", (string?)one["identifier"]);
+                    }
                     one[state.Name] = state.Value;
                 }
                 break;

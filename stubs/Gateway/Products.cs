@@ -7,8 +7,6 @@
 //   else the first current, at the unit asked;
 // - inventory/salesPrice/setProductSalesPrices and a product's ChangeProductSalesPricesUpdate: keep each amount sent as
 //   the product's price of that type, and its current type's amount as its current sales price;
-// - inventory/stockSummary/getProductAvailabilityOverview: the product's available count per unit, where it keeps one
-//   ("organizationalUnitProperties": organizationalUnitId, availability.availableCount);
 // - inventory/inventoryItem/getInventoryItemStockPrices: the stock item's product's kept cost price ("costPrice") and
 //   current sales price (Price), which a stock transfer entry is priced by;
 // - inventory/product/updateProductsOverridableProperties (the SyncTool's new cost prices): keeps what is sent
@@ -16,6 +14,7 @@
 //   ("organizationalUnitProperties": organizationalUnitId, overridableProperties);
 // - a product page entry (Read) holds one record of "organizationalUnitProperties" per unit asked
 //   ("organizationalUnitPropertiesRequest.organizationalUnitIds"): the one it keeps, else one of that unit alone; the
+//   with its availability there (Stock: "availability.availableCount", as the sync server's catalog reads it); the
 //   "overridableProperties" it keeps at the unit it is read at ("organizationalUnitId"), where it keeps them; and
 //   its "modificationInfo" of the time it was last changed here ("updatedInfo"), else the one it keeps; it and a product
 //   info (getProductInfo, …) hold its current price as "salesPrice".
@@ -27,7 +26,7 @@ namespace Qualara.Stubs.Gateway;
 public static class Products
 {
     public static bool Answers(string service, string operation) =>
-        (service, operation) is ("salesPrice", "getProductSalesPricesModel" or "setProductSalesPrices") or ("stockSummary", "getProductAvailabilityOverview")
+        (service, operation) is ("salesPrice", "getProductSalesPricesModel" or "setProductSalesPrices")
         or ("inventoryItem", "getInventoryItemStockPrices") or ("product", "updateProductsOverridableProperties");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
@@ -63,17 +62,11 @@ public static class Products
                 ["preferencesModel"] = new JsonObject { ["currentSalesPriceTypeId"] = CurrentType(store, product) },
                 ["priceOuId"] = Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitId"))?.DeepClone(),
             }
-            : operation == "getInventoryItemStockPrices"
-            ? new JsonObject { ["costPrice"] = product["costPrice"]?.DeepClone(), ["salesPrice"] = Price(store, product)?.DeepClone(), ["stockItem"] = Shapes.Get(sent, "stockItem")?.DeepClone() }
-            : new JsonObject
-            {
-                ["availabilityOverviewItems"] = new JsonArray((product["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().Where(unit => unit["availability"] is not null).Select(unit => (JsonNode)new JsonObject
-                    { ["productId"] = id, ["organizationalUnitId"] = unit["organizationalUnitId"]?.DeepClone(), ["available"] = unit["availability"]?["availableCount"]?.DeepClone() }).ToArray()),
-            };
+            : new JsonObject { ["costPrice"] = product["costPrice"]?.DeepClone(), ["salesPrice"] = Price(store, product)?.DeepClone(), ["stockItem"] = Shapes.Get(sent, "stockItem")?.DeepClone() };
         return shapes.Answer(shapes.Of(service, operation), model, null);
     }
 
-    /// <summary>The product as a page entry or info: a record per unit asked, its overridable properties those it keeps at the
+    /// <summary>The product as a page entry or info: a record per unit asked (with its stock there), its overridable properties those it keeps at the
     /// unit it is read at ("organizationalUnitId"), its last change as its modification info, its current price as its sales price.</summary>
     public static JsonObject Read(Store store, JsonObject product, JsonObject sent)
     {
@@ -85,8 +78,12 @@ public static class Products
         if (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitPropertiesRequest")) is JsonObject asked && Shapes.Unwrap(asked["organizationalUnitIds"]) is JsonArray units)
         {
             var kept = (entry["organizationalUnitProperties"] as JsonArray ?? []).OfType<JsonObject>().ToList();
-            entry["organizationalUnitProperties"] = new JsonArray(units.Select(unit => kept.FirstOrDefault(r => Shapes.Number(r["organizationalUnitId"]) == Shapes.Number(unit))?.DeepClone()
-                ?? new JsonObject { ["organizationalUnitId"] = unit?.DeepClone() }).ToArray());
+            entry["organizationalUnitProperties"] = new JsonArray(units.Select(unit =>
+            {
+                var record = kept.FirstOrDefault(r => Shapes.Number(r["organizationalUnitId"]) == Shapes.Number(unit))?.DeepClone() as JsonObject ?? new JsonObject { ["organizationalUnitId"] = unit?.DeepClone() };
+                record["availability"] = new JsonObject { ["availableCount"] = Stock.Count(store, Store.IdOf(product) ?? 0, Shapes.Number(unit) ?? 0), ["resultCode"] = 1 }; // Success
+                return (JsonNode)record;
+            }).ToArray());
         }
         if (entry["updatedInfo"]?["modifiedAt"] is { } changed)
             entry["modificationInfo"] = new JsonObject { ["entityModifiedAt"] = changed.DeepClone(), ["latestModifiedAt"] = changed.DeepClone() };

@@ -2,7 +2,8 @@
 // from the sales and payouts that the sync server hands on. POST kept/{module}/{service} keeps what the sync-server
 // stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest, and each returned
 // line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"); a sale that
-// pays a resumed reservation ("replacesReservationId") discards that reservation. The pos/settlement
+// pays a resumed reservation ("replacesReservationId") discards that reservation; a completed sale's lines leave its
+// store's stock (Stock), its returned lines come back. The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
 // summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
@@ -30,6 +31,10 @@ public static class Settlements
                     // A sale that pays a resumed reservation ("replacesReservationId") replaces it: the reservation is discarded.
                     if (Int(kept, "replacesReservationId") is { } reservation && store.Find(module + "/sale", reservation) is { } reserved)
                         reserved["state"] = SaleDiscarded;
+                    // A completed sale takes its sold lines out of its store's stock, and puts its returned lines back.
+                    if (service == "sale" && Int(kept, "state") == Completed)
+                        foreach (var (line, sign) in new[] { ("items", -1), ("returnItems", 1) }.SelectMany(it => (kept[it.Item1] as JsonArray ?? []).OfType<JsonObject>().Select(line => (line, it.Item2))))
+                            Stock.Enter(store, Shapes.Number(line["inventoryData"]?["productId"]) ?? 0, Int(kept, "organizationalUnitId") ?? 0, sign * Math.Abs(Amounts.Number(line["quantity"])), null, "PosSale", (string?)kept["identifier"]);
                     // A sale's returned line is also kept as what was returned of the sale whose line it names (as
                     // getSaleReturnItemsPage reads it): that line, the returned one, and both sales.
                     foreach (var line in (kept["returnItems"] as JsonArray ?? []).OfType<JsonObject>())

@@ -10,7 +10,7 @@ public sealed class StoreData
 {
     private static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web) { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
 
-    public required StoreInfo Store { get; init; }
+    public required StoreInfo Store { get; set; }
     public List<StoreInfo> OtherStores { get; init; } = [];
     public PlatformInfo? Platform { get; init; }
     public List<CashRegister> CashRegisters { get; init; } = [];
@@ -26,6 +26,15 @@ public sealed class StoreData
     public List<Voucher> Vouchers { get; init; } = [];
 
     public static StoreData Load(string path) => JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), Json)!;
+
+    /// <summary>The data as store <paramref name="id"/> reads it: one of its other stores is its store, the rest (the file's
+    /// store among them) its other stores.</summary>
+    public StoreData For(int? id)
+    {
+        if (OtherStores.Find(it => it.Id == id) is not { } other) return this;
+        (OtherStores[OtherStores.IndexOf(other)], Store) = (Store, other);
+        return this;
+    }
 
     /// <summary>A customer the device created offline, from its outbox document (the Store's CustomerInfo).</summary>
     public static Customer? CustomerOf(string payload) => JsonSerializer.Deserialize<Customer>(payload, Json);

@@ -1,7 +1,7 @@
 // Stand-in for the sync server the point of sale talks to (POS_SYNC_SERVER; not in this repo and not rebuilt). It answers
 // the routes of the Store's SyncClient, DeviceRegistrationClient, VoucherClient, VippsClient, DocumentClient,
-// SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the one store
-// of its data file, also under the tenant prefix that SyncServerAddress.For puts in front; a catalog's products are
+// SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the stores
+// of its data file (its store and its other stores, each with the same registers and catalog), also under the tenant prefix that SyncServerAddress.For puts in front; a catalog's products are
 // those that the data file's platform (the Qualara server) keeps (see Current), else the file's. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
 // SyncServer:Outbox holds it too; new sales (with their store's unit and what the register reads of the server's sale,
@@ -35,7 +35,9 @@ public static class SyncServerApp
         var settings = builder.Configuration.GetSection("SyncServer");
         var dataPath = Path.GetFullPath(settings["Data"] ?? "sample-store.json", AppContext.BaseDirectory);
         var outboxPath = (settings["Outbox"] ?? "received-outbox.json") is { Length: > 0 } file ? Path.GetFullPath(file, AppContext.BaseDirectory) : null;
-        StoreData Data() => StoreData.Load(dataPath);
+        // The store a request is for (api/stores/{s}): the data file's, or one of its other stores.
+        var asked = new AsyncLocal<int?>();
+        StoreData Data() => StoreData.Load(dataPath).For(asked.Value);
 
         var gate = new object();
         var vouchers = new Vouchers(Data().Vouchers, Data().Store.Id);
@@ -74,7 +76,7 @@ public static class SyncServerApp
         app.MapGet("api/stores", () =>
         {
             var data = Data();
-            return new[] { new { OrganizationalUnitId = data.Store.Id, data.Store.Name, CashRegisters = data.CashRegisters.Count(it => it.IsEnabled) } };
+            return data.OtherStores.Prepend(data.Store).Select(it => new { OrganizationalUnitId = it.Id, it.Name, CashRegisters = data.CashRegisters.Count(register => register.IsEnabled) });
         });
 
         // One calendar feed, whoever asks; its calendar has no events.
@@ -89,10 +91,11 @@ public static class SyncServerApp
         });
         app.MapGet("calendar/{name}.ics", (string name) => Results.Text("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//Qualara//Sync stand-in//DA\r\nEND:VCALENDAR\r\n", "text/calendar"));
 
-        // Every other route is for one store; another store is not on this server.
+        // Every other route is for one of the data file's stores (its other stores read the same catalog, with their own
+        // stock); another store is not on this server.
         var store = app.MapGroup("api/stores/{s:int}").AddEndpointFilter(async (context, next) =>
-            context.HttpContext.Request.RouteValues["s"] is string s && s == Data().Store.Id.ToString()
-                ? await next(context)
+            int.TryParse(context.HttpContext.Request.RouteValues["s"] as string, out var s) && Data().OtherStores.Prepend(Data().Store).Any(it => it.Id == s)
+                ? await ((Func<Task<object?>>)(async () => { asked.Value = s; return await next(context); }))()
                 : Results.Text($"Butik {context.HttpContext.Request.RouteValues["s"]} findes ikke på sync-serveren.", statusCode: StatusCodes.Status409Conflict));
 
         // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there) in
@@ -114,7 +117,8 @@ public static class SyncServerApp
                     data.Products.RemoveAll(it => it.Id == id);
                     data.Products.Add(new Product(id, (string)kept["displayName"]!, (string?)kept["identifier"], own?.CategoryId ?? (int?)kept["categoryId"] ?? 0,
                         (decimal?)entry["currentSalesPrice"]?["value"]?["salesPrice"], (decimal?)(entry["organizationalUnitProperties"]?["value"]?[0]?["overridableProperties"]?["value"]?["costPrice"]
-                            ?? entry["overridableProperties"]?["value"]?["costPrice"]), (kept["barCodes"] as JsonArray ?? []).Select(it => (string)it!["code"]!).ToList(), own?.Stock, own?.IsEnabled ?? true));
+                            ?? entry["overridableProperties"]?["value"]?["costPrice"]), (kept["barCodes"] as JsonArray ?? []).Select(it => (string)it!["code"]!).ToList(),
+                        (decimal?)entry["organizationalUnitProperties"]?["value"]?[0]?["availability"]?["value"]?["availableCount"] ?? own?.Stock, own?.IsEnabled ?? true));
                 }
             }
             catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException)

@@ -1,0 +1,184 @@
+// Stand-in for the Qualara server (not in this repo): the stock it keeps per store, as stock entries ("inventory/stockEntry",
+// each a product's count at a unit and location, its cost price, stock date and source). Entries are made by:
+// - a stock draft booked (inventory/stockDraft/bookStockDraftEntries): each unbooked entry of the draft, its count (a count
+//   draft's, kind Settlement: the counted less the stock kept at its unit), priced from the product's cost where the line
+//   has none; the entries read booked, and the booking is a requisition done at once (getStockBookingOperationState);
+// - a receipt put in stock (its lines' quantities, taken back out of stock: less), a completed sale that the sync server
+//   passes on (its sold lines less, its returned lines more), a stock transfer sent (less at the sender; its entries are
+//   the receiver's lines in its internal-transfer draft, kind InternalTransfer, booked there as received).
+// What is read from them: a product's availability per unit (getProductAvailabilityOverview, getProductsAvailabilityOverview,
+// a product page entry's record of a unit), a stock item's at its location and date (getStockItemsInLocationAvailability),
+// its entries (the card's stock history, getInventoryEntryInfoPage, and FIFO list, getProductAvailabilityPage, with
+// getProductsAvailabilitySummary's totals) and per location (getProductStockSummaryPage).
+// The draft tools work on the draft's entries ("inventory/stockDraftEntry" of its stockDraftId): an appendix of entries made
+// together gets the draft's next number; removeStockDraftEntries removes those named, mergeStockDraft merges a product's
+// unbooked lines of one location into one, markStockDraftEntriesCount(Un)Confirmed and changeStockDraftEntriesStockDate
+// change those the request names (all, else its ids), resetStockCostPricesTo… sets their cost price (Default the product's,
+// Average and AverageAvailability the average of its stock entries', LatestPurchase its last receipt's) as a requisition
+// done at once (getResetCostPriceRequisition).
+using System.Text.Json.Nodes;
+
+namespace Qualara.Stubs.Gateway;
+
+public static class Stock
+{
+    public const string Key = "inventory/stockEntry", Drafts = "inventory/stockDraftEntry";
+    private const int Settlement = 1, InternalTransfer = 3; // StockDraftKind
+    private const int Started = 1, Success = 2, Ok = 1, Completed = 2; // BookStockDraftEntriesResultCode, StockBookingRequisitionStateKind, …ResultCode, BackgroundWorkerRequisitionState
+
+    public static bool Answers(string service, string operation) => (service, operation) is
+        ("stockDraft", "bookStockDraftEntries" or "getStockBookingOperationState" or "mergeStockDraft" or "getResetCostPriceRequisition")
+        or ("stockDraft", "resetStockCostPricesToDefault" or "resetStockCostPricesToAverage" or "resetStockCostPricesToAverageAvailability" or "resetStockCostPricesToLatestPurchase")
+        or ("stockDraftEntry", "removeStockDraftEntries")
+        or ("notBookedStockDraftEntries", "markStockDraftEntriesCountConfirmed" or "markStockDraftEntriesCountUnconfirmed" or "changeStockDraftEntriesStockDate")
+        or ("stockSummary", "getProductAvailabilityOverview" or "getProductsAvailabilityOverview" or "getProductStockSummaryPage")
+        or ("stockEntry", "getStockItemsInLocationAvailability" or "getProductAvailabilityPage" or "getProductsAvailabilitySummary")
+        or ("inventoryEntry", "getInventoryEntryInfoPage") or ("stockTransfer", "getStockTransferOperationIdsByStockDraftEntries");
+
+    public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
+    {
+        var type = shapes.Of(service, operation);
+        var draftId = Shapes.Number(Shapes.Get(sent, "stockDraftId"));
+        var product = Shapes.Number(Shapes.Get(sent, "productId"));
+        var entries = store.All(Key).Where(e => product is null || Shapes.Number(e["productId"]) == product).ToList();
+        switch (operation)
+        {
+            case "bookStockDraftEntries":
+                var draft = store.Referenced("stockDraft", draftId ?? 0);
+                foreach (var line in Named(store, draftId, sent))
+                {
+                    var unit = Shapes.Number(line["organizationalUnitId"]) ?? Shapes.Number(draft?["organizationalUnitId"]) ?? 1;
+                    var count = Amounts.Number(line["count"]) - (Shapes.Number(draft?["stockDraft"]?["kind"]) == Settlement ? Count(store, Shapes.Number(line["productId"]) ?? 0, unit) : 0);
+                    Enter(store, Shapes.Number(line["productId"]) ?? 0, unit, count, line["costPrice"] is null ? null : Amounts.Number(line["costPrice"]), "StockDraft",
+                        (string?)draft?["stockDraft"]?["displayName"], Shapes.Number(line["appendix"]?["appendixNo"]), Shapes.Number(line["productLocationId"]), Shapes.Time(line["stockDate"]));
+                    (line["isBooked"], line["bookedAt"]) = (true, DateTimeOffset.Now);
+                }
+                var booking = store.Keep("inventory/stockBookingOperation", new JsonObject { ["stockDraftId"] = draftId, ["state"] = Success, ["resultCode"] = Ok });
+                return shapes.Answer(type, new JsonObject { ["code"] = Started, ["requisitionId"] = Store.IdOf(booking), ["state"] = booking.DeepClone() }, null);
+            case "getStockBookingOperationState":
+                return shapes.Answer(type, store.Find("inventory/stockBookingOperation", Shapes.Number(Shapes.Get(sent, "id")) ?? 0), null);
+            case "removeStockDraftEntries":
+                var ids = (Shapes.Unwrap(Shapes.Get(sent, "stockDraftEntryIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                store.Remove(Drafts, store.All(Drafts).Where(e => ids.Contains(Store.IdOf(e))));
+                return null;
+            case "mergeStockDraft":
+                foreach (var same in Named(store, draftId, sent).GroupBy(e => (Shapes.Number(e["productId"]), Shapes.Number(e["variantId"]), Shapes.Number(e["productLocationId"]))).Where(g => g.Count() > 1))
+                {
+                    same.First()["count"] = same.Sum(e => Amounts.Number(e["count"]));
+                    store.Remove(Drafts, same.Skip(1));
+                }
+                return null;
+            case "markStockDraftEntriesCountConfirmed" or "markStockDraftEntriesCountUnconfirmed":
+                foreach (var line in Named(store, draftId, sent)) line["countWasNotConfirmed"] = operation.EndsWith("Unconfirmed");
+                return null;
+            case "changeStockDraftEntriesStockDate":
+                foreach (var line in Named(store, draftId, sent)) line["stockDate"] = Shapes.Unwrap(Shapes.Get(sent, "stockDate"))?.DeepClone();
+                return null;
+            case var reset when reset.StartsWith("resetStockCostPricesTo"):
+                foreach (var line in Named(store, draftId, sent))
+                {
+                    var kept = store.All(Key).Where(e => Shapes.Number(e["productId"]) == Shapes.Number(line["productId"]) && e["costPrice"] is not null).ToList();
+                    var purchased = kept.LastOrDefault(e => (string?)e["appendixSourceType"] == "PurchaseDelivery");
+                    line["costPrice"] = reset.EndsWith("Default") || kept.Count == 0 || reset.EndsWith("LatestPurchase") && purchased is null
+                        ? store.Referenced("product", Shapes.Number(line["productId"]) ?? 0)?["costPrice"]?.DeepClone()
+                        : reset.EndsWith("LatestPurchase") ? purchased!["costPrice"]?.DeepClone()
+                        : kept.Sum(e => Amounts.Number(e["count"])) is not 0 and var all ? Math.Round(kept.Sum(e => Amounts.Number(e["count"]) * Amounts.Number(e["costPrice"])) / all, 2) : kept.Average(e => Amounts.Number(e["costPrice"]));
+                }
+                var requisition = store.Keep("inventory/resetCostPriceRequisition", new JsonObject { ["stockDraftId"] = draftId, ["state"] = Completed, ["createdAt"] = DateTimeOffset.Now });
+                return shapes.Answer(type, new JsonObject { ["requisitionId"] = Store.IdOf(requisition) }, null);
+            case "getResetCostPriceRequisition":
+                return shapes.Answer(type, store.Find("inventory/resetCostPriceRequisition", Shapes.Number(Shapes.Get(sent, "requisitionId")) ?? 0), null);
+            case "getProductAvailabilityOverview":
+                return shapes.Answer(type, new JsonObject { ["availabilityOverviewItems"] = new JsonArray(entries.GroupBy(e => Shapes.Number(e["organizationalUnitId"]))
+                    .Select(unit => (JsonNode)new JsonObject { ["productId"] = product, ["organizationalUnitId"] = unit.Key, ["available"] = unit.Sum(e => Amounts.Number(e["count"])) }).ToArray()) }, null);
+            case "getProductsAvailabilityOverview":
+                var products = (Shapes.Unwrap(Shapes.Get(sent, "productIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                return shapes.Answer(type, null, store.All(Key).Where(e => products.Count == 0 || products.Contains(Shapes.Number(e["productId"])))
+                    .GroupBy(e => (Product: Shapes.Number(e["productId"]), Unit: Shapes.Number(e["organizationalUnitId"]), Location: Shapes.Number(e["productLocationId"])))
+                    .Select(g => new JsonObject { ["productId"] = g.Key.Product, ["organizationalUnitId"] = g.Key.Unit, ["productLocationId"] = g.Key.Location, ["available"] = g.Sum(e => Amounts.Number(e["count"])) }).ToList());
+            case "getProductStockSummaryPage":
+                var rows = entries.GroupBy(e => (Unit: Shapes.Number(e["organizationalUnitId"]), Location: Shapes.Number(e["productLocationId"]))).Select(g => new JsonObject
+                {
+                    ["organizationalUnitId"] = g.Key.Unit, ["productLocation"] = store.Referenced("productLocation", g.Key.Location ?? 0)?.DeepClone(),
+                    ["count"] = g.Sum(e => Amounts.Number(e["count"])), ["availableCount"] = g.Sum(e => Amounts.Number(e["count"])),
+                    ["addedCount"] = g.Sum(e => Math.Max(0, Amounts.Number(e["count"]))), ["subtractedCount"] = g.Sum(e => Math.Max(0, -Amounts.Number(e["count"]))),
+                }).ToList();
+                return shapes.Answer(type, null, GatewayApp.Page(rows, sent), rows.Count);
+            case "getStockItemsInLocationAvailability":
+                return shapes.Answer(type, null, (Shapes.Unwrap(Shapes.Get(sent, "stockItems")) as JsonArray ?? []).OfType<JsonObject>().Select(item =>
+                {
+                    var stock = Count(store, Shapes.Number(item["productId"]) ?? 0, Shapes.Number(item["organizationalUnitId"]) ?? 0, Shapes.Time(item["stockDate"]));
+                    var answer = (JsonObject)item.DeepClone(); // a KeyedResult: the stock item is its key, its counts its value
+                    (answer["stockCount"], answer["availableCount"]) = (stock, stock);
+                    return answer;
+                }).ToList());
+            case "getStockTransferOperationIdsByStockDraftEntries":
+                return shapes.Answer(type, null, (Shapes.Unwrap(Shapes.Get(sent, "stockDraftEntryIds")) as JsonArray ?? []).Select(id => new JsonObject
+                    { ["stockDraftEntryId"] = Shapes.Number(id), ["transferOperationId"] = store.Find(Drafts, Shapes.Number(id) ?? 0)?["stockTransferOperationId"]?.DeepClone() }).ToList());
+            case "getProductsAvailabilitySummary":
+                var value = entries.Sum(e => Amounts.Number(e["count"]) * Amounts.Number(e["costPrice"]));
+                var average = entries.Sum(e => Amounts.Number(e["count"])) is not 0 and var total ? Math.Round(value / total, 2) : 0;
+                return shapes.Answer(type, new JsonObject { ["stockValue"] = value, ["fifoStockValue"] = value, ["avgCostPrice"] = average, ["avgFifoCostPrice"] = average }, null);
+            default: // getProductAvailabilityPage, getInventoryEntryInfoPage: the entries the request's filters find, newest first
+                var found = store.Filter(Key, sent).OrderByDescending(e => Shapes.Time(e["stockDate"])).ToList();
+                return shapes.Answer(type, null, GatewayApp.Page(found, sent), found.Count);
+        }
+    }
+
+    /// <summary>The unbooked entries of the draft that the request names: its "draftEntryIds" (included ids), else all.</summary>
+    private static List<JsonObject> Named(Store store, int? draftId, JsonObject sent)
+    {
+        var include = (Shapes.Unwrap((Shapes.Unwrap(Shapes.Get(sent, "draftEntryIds")) as JsonObject)?["includeEntryIds"]) as JsonArray)?.Select(Shapes.Number).ToHashSet();
+        return store.All(Drafts).Where(e => Shapes.Number(e["stockDraftId"]) == draftId && e["isBooked"] is null && (include is null || include.Contains(Store.IdOf(e)))).ToList();
+    }
+
+    /// <summary>The stock of a product kept at a unit (up to a stock date).</summary>
+    public static decimal Count(Store store, int product, int unit, DateTimeOffset? until = null) =>
+        store.All(Key).Where(e => Shapes.Number(e["productId"]) == product && Shapes.Number(e["organizationalUnitId"]) == unit && (until is null || Shapes.Time(e["stockDate"]) <= until))
+            .Sum(e => Amounts.Number(e["count"]));
+
+    /// <summary>Keeps a stock entry: <paramref name="count"/> of a product at a unit (its default location where none is
+    /// named), at its cost price (the product's where none is sent), from a source (its type and identifier).</summary>
+    public static void Enter(Store store, int product, int unit, decimal count, decimal? cost, string source, string? identifier, int? appendixNo = null, int? location = null, DateTimeOffset? at = null)
+    {
+        if (count == 0) return;
+        var kept = store.Referenced("product", product);
+        var price = cost ?? (kept?["costPrice"] is null ? 0 : Amounts.Number(kept["costPrice"]));
+        var date = at ?? DateTimeOffset.Now;
+        var entry = store.Keep(Key, new JsonObject
+        {
+            ["productId"] = product, ["product"] = new JsonObject { ["id"] = product, ["displayName"] = kept?["displayName"]?.DeepClone(), ["identifier"] = kept?["identifier"]?.DeepClone() },
+            ["organizationalUnitId"] = unit, ["productLocationId"] = location ?? Shapes.Number(store.All("inventory/productLocation").FirstOrDefault(l => Shapes.Number(l["organizationalUnitId"]) == unit)?["id"]),
+            ["count"] = count, ["availableCount"] = count, ["costPrice"] = price, ["costAmount"] = price * count, ["stockValue"] = price * count,
+            ["stockDate"] = date, ["originalStockDate"] = date, ["bookDate"] = DateTimeOffset.Now, ["inventoryEntryKind"] = 1, // InventoryEntryKind.StockEntry
+            ["appendixSourceType"] = source, ["appendixSourceIdentifier"] = identifier, ["stockAppendix"] = new JsonObject { ["appendixNo"] = appendixNo },
+        });
+        (entry["stockEntryId"], entry["fifoStockCount"], entry["fifoStockValue"]) = (Store.IdOf(entry), count, price * count);
+    }
+
+    /// <summary>A transfer sent: each of its entries leaves the stock of the sender and is a line of the receiver's
+    /// internal-transfer draft (its "stockTransferOperationId" the transfer), which that store books as received.</summary>
+    public static void Send(Store store, JsonObject transfer)
+    {
+        foreach (var entry in (transfer["entries"] as JsonArray ?? []).OfType<JsonObject>())
+        {
+            var (product, count, cost) = (Shapes.Number(entry["productId"]) ?? 0, Amounts.Number(entry["count"]), entry["costPrice"] is null ? (decimal?)null : Amounts.Number(entry["costPrice"]));
+            Enter(store, product, Shapes.Number(entry["sourceOrganizationalUnitId"]) ?? 0, -count, cost, "StockTransfer", transfer["identifier"]?.ToString(), location: Shapes.Number(entry["sourceLocationId"]));
+            var to = Shapes.Number(entry["destinationOrganizationalUnitId"]);
+            if (store.All("inventory/stockDraft").FirstOrDefault(d => Shapes.Number(d["organizationalUnitId"]) == to && Shapes.Number(d["stockDraft"]?["kind"]) == InternalTransfer) is { } draft)
+                store.Keep(Drafts, new JsonObject { ["stockDraftId"] = Store.IdOf(draft), ["productId"] = product, ["count"] = count, ["costPrice"] = cost, ["salesPrice"] = entry["salesPrice"]?.DeepClone(),
+                    ["organizationalUnitId"] = to, ["productLocationId"] = entry["destinationLocationId"]?.DeepClone(), ["stockDate"] = DateTimeOffset.Now, ["stockTransferOperationId"] = Store.IdOf(transfer) });
+        }
+    }
+
+    /// <summary>Numbers the appendix of the draft entries just made (the "references" of a createStockAppendixWithDraftEntries):
+    /// the draft's next appendix number, which each entry keeps and the answer gives.</summary>
+    public static void Number(Store store, JsonObject made)
+    {
+        var ids = (made["references"] as JsonArray ?? []).OfType<JsonObject>().Select(Store.IdOf).ToHashSet();
+        var lines = store.All(Drafts).Where(e => ids.Contains(Store.IdOf(e))).ToList();
+        var next = store.All(Drafts).Select(e => Shapes.Number(e["appendix"]?["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
+        foreach (var line in lines) line["appendix"] = new JsonObject { ["appendixNo"] = next };
+        made["stockAppendixCreateResult"] = new JsonObject { ["appendixNo"] = next };
+    }
+}

@@ -1,0 +1,68 @@
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.Gateway.Tests;
+
+/// <summary>The gateway stand-in's stock rules (Stock.cs), with the data file it ships with: Kanelsnegl (3), Kaffe (1);
+/// drafts Optælling (1, a regulation at Main), Status (2, a count at Main), Intern overførsel (3, Lager Nord's).</summary>
+public sealed class StockTests : IAsyncLifetime
+{
+    private WebApplication _gateway = null!;
+    private readonly HttpClient _http = new();
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", ""]);
+        await _gateway.StartAsync();
+        _http.BaseAddress = new Uri(_gateway.Urls.Single());
+    }
+
+    public async Task DisposeAsync() => await _gateway.DisposeAsync();
+
+    private async Task<JsonNode?> Post(string route, object body) =>
+        (await (await _http.PostAsJsonAsync("api/inventory/" + route, body)).Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"];
+
+    private Task<JsonNode?> Lines(int draft, params object[] lines) => Post("stockDraftEntry/createStockAppendixWithDraftEntries",
+        new { stockAppendixSource = new { stockDraftId = draft }, stockDraftEntrySources = lines });
+
+    private async Task<decimal> Available(int product, int unit) =>
+        (decimal?)(await Post("stockSummary/getProductAvailabilityOverview", new { productId = product }))?["availabilityOverviewItems"]?.AsArray()
+            .FirstOrDefault(it => (int?)it?["organizationalUnitId"] == unit)?["available"] ?? 0;
+
+    [Fact]
+    public async Task A_count_draft_books_the_counted_less_the_stock_kept()
+    {
+        await Lines(1, new { productId = 3, count = 5, organizationalUnitId = 1 });
+        Assert.Equal(1, (int?)(await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 1 }))?["code"]); // Started
+        await Lines(2, new { productId = 3, count = 37, organizationalUnitId = 1 });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
+
+        Assert.Equal(37, await Available(3, 1));
+        var history = (await Post("inventoryEntry/getInventoryEntryInfoPage", new { productId = 3 }))!.AsArray(); // no client shapes here: the entries
+        Assert.Equal([32m, 5m], history.Select(it => (decimal)it!["count"]!));
+    }
+
+    [Fact]
+    public async Task A_transfer_leaves_the_sender_and_arrives_where_its_line_is_booked()
+    {
+        var line = (int)(await Post("stockTransfer/createStockTransferEntry", new { stockTransferDraftId = 9, count = 2, sourceOrganizationalUnitId = 1,
+            destinationOrganizationalUnitId = 2, stockItem = new { productId = 1 } }))!["id"]!;
+        await Post("stockTransfer/createStockTransfer", new { criteria = new { stockTransferDraftId = 9, entryIds = new[] { line } } });
+        Assert.Equal(-2, await Available(1, 1));
+
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 3 });
+        Assert.Equal(2, await Available(1, 2));
+    }
+
+    [Fact]
+    public async Task Merging_a_draft_sums_the_lines_of_one_product()
+    {
+        await Lines(1, new { productId = 3, count = 2, productLocationId = 1 }, new { productId = 3, count = 4, productLocationId = 1 }, new { productId = 1, count = 1, productLocationId = 1 });
+        await Post("stockDraft/mergeStockDraft", new { stockDraftId = 1 });
+
+        var lines = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 1 }))!.AsArray();
+        Assert.Equal([6m, 1m], lines.Select(it => (decimal)it!["count"]!));
+    }
+}
