@@ -3,7 +3,7 @@
 // SMTP to the host and port of the settings (SmtpHost, SmtpPort: the README's aiosmtpd), from the store's address (the
 // data file's ReportsCategory setting GeneralSenderEmail; a settlement's the Settlement settings') to the addresses sent,
 // else the customer's own e-mail: a receipt its lines and total as its text, a report a PDF of the entity's lines and
-// total (Pdf.Page); a report's mail form holds the customer's own e-mail and the report's name. An unknown entity or
+// total (Pdf.Page; a report attachment of one entity, as a purchase order's, too); a report's mail form holds the customer's own e-mail and the report's name. An unknown entity or
 // no address found answers the result code the clients handle. Each mail is kept (communication/email, with its
 // source: "Sale", "Invoice", "SalesOrder", …) as getEmailsPage lists it by source or recipient, and each SMS
 // (sendSmsInAccounting) only kept (communication/sms), as getSmsLogPage lists it.
@@ -78,7 +78,12 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                 {
                     if (store.Find("reports/report", Shapes.Number(source["reportId"]) ?? 0) is not { } kept) return Result(null, $"Sapera har ingen rapport {source["reportId"]}.");
                     var parameters = (source["parameters"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"{it["name"]}: {Shapes.Unwrap(it["value"]?["intValue"]) ?? Shapes.Unwrap(it["value"]?["stringValue"])}");
-                    attachments.Add((Pdf.Page([(string?)kept["displayName"] ?? "", "", .. parameters]), (string?)Shapes.Unwrap(source["fileName"]) ?? "Rapport.pdf"));
+                    // A report of one entity (its context tag "Module.Entity" and "selectedEntityId": a purchase order's) holds its lines and total.
+                    var selected = (source["parameters"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(it => (string?)it["name"] == "selectedEntityId") is { } parameter
+                        && ((string?)Shapes.Unwrap(source["contextTagSystemName"]))?.Split('.') is [var module, var entityName]
+                        ? store.Find($"{module.ToLowerInvariant()}/{Shapes.Camel(entityName)}", Shapes.Number(parameter["value"]?["intValue"]) ?? 0) : null;
+                    attachments.Add((selected is not null ? EntityPdf(selected, $"{kept["displayName"]} {selected["identifier"]}").Pdf : Pdf.Page([(string?)kept["displayName"] ?? "", "", .. parameters]),
+                        (string?)Shapes.Unwrap(source["fileName"]) ?? "Rapport.pdf"));
                 }
                 var origin = Shapes.Unwrap(message["externalEmailSource"]) as JsonObject;
                 return Result(Send(store, Address(message["from"]) ?? from, To(store, Addresses(message["to"]), null), (string?)message["subject"] ?? "", (string?)message["htmlBody"] ?? "", true,
@@ -109,16 +114,22 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         var (key, kind, name) = Reports[operation];
         var entityId = Shapes.Number(sent["entityId"]) ?? 0;
         if (store.Find(key, entityId) is not { } entity) return Result(null, $"Sapera har ingen {name.ToLowerInvariant()} {entityId}.");
-        var items = entity.Where(p => p.Key.EndsWith("Items") && p.Value is JsonArray).Select(p => (JsonArray)p.Value!).FirstOrDefault() ?? [];
-        var heading = $"{Title(entity, name)} {entity["identifier"]}";
-        // A line's amount is its price × quantity where it keeps none (an invoice's: Amounts prices no invoice), and so the total the lines' sum.
-        var priced = items.OfType<JsonObject>().Select(it => (Line: it, Amount: it["amount"] is { } amount ? Amounts.Number(amount) : Amounts.Number(it["price"]) * Amounts.Number(it["quantity"]))).ToList();
-        var pdf = Pdf.Page([heading, (string?)entity["customer"]?["fullName"] ?? (string?)entity["customer"]?["displayName"] ?? "", "",
-            .. priced.Select(it => $"{Amounts.Number(it.Line["quantity"]):0.##} x {it.Line["inventoryItemData"]?["displayName"] ?? it.Line["text"]}  {Amount(it.Amount)}"),
-            "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]);
+        var (heading, pdf) = EntityPdf(entity, $"{Title(entity, name)} {entity["identifier"]}");
         var customerId = CustomerOf(entity);
         return Result(Send(store, Address(Shapes.Unwrap(sent["from"])) ?? from, To(store, Addresses(sent["to"]), customerId), (string?)sent["subject"] ?? heading, (string?)sent["body"] ?? "", false,
             [(pdf, heading + ".pdf")], (kind, entityId), customerId), null);
+    }
+
+    /// <summary>A report of an invoice, order, quote or purchase order: a PDF of its heading, customer (or supplier), lines and total.</summary>
+    private static (string Heading, byte[] Pdf) EntityPdf(JsonObject entity, string heading)
+    {
+        var items = entity.Where(p => p.Key.EndsWith("Items") && p.Value is JsonArray).Select(p => (JsonArray)p.Value!).FirstOrDefault() ?? [];
+        // A line's amount is its price × quantity where it keeps none (an invoice's: Amounts prices no invoice), and so the total the lines' sum.
+        var priced = items.OfType<JsonObject>().Select(it => (Line: it, Amount: it["amount"] is { } amount ? Amounts.Number(amount) : Amounts.Number(it["price"]) * Amounts.Number(it["quantity"]))).ToList();
+        var party = entity["customer"] ?? entity["supplier"];
+        return (heading, Pdf.Page([heading, (string?)party?["fullName"] ?? (string?)party?["displayName"] ?? "", "",
+            .. priced.Select(it => $"{Amounts.Number(it.Line["quantity"]):0.##} x {it.Line["inventoryItemData"]?["displayName"] ?? it.Line["text"]}  {Amount(it.Amount)}"),
+            "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]));
     }
 
     /// <summary>The customer (actor id) of an invoice, a sales order or a quote.</summary>
