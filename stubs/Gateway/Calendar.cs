@@ -21,6 +21,8 @@
 // - financial/salesOrderTasks/updateSalesOrderTask: changes the task of the order asked ("salesOrderId", "taskId") as sent
 //   (title, startDate and endDate as its fromDate and toDate, isFloating, taskStateId; assigneeUserId, another than its
 //   first assignee, as its assignees: that user, of its type's assignee type, or none); deleteSalesOrderTask removes it;
+// - financial/salesOrderTasks/createSalesOrderTaskForLoggingWork (Min dag): keeps a task of the type sent (its name, its first
+//   state) related to the order, and answers its id ("taskId");
 // - financial/salesOrderTasks/completeSalesOrderTasks: moves each task sent to the done state of its type's "taskStates".
 // A created or changed task in a done state (its "taskStateId" a kept scheduling/taskState of kind Done) keeps when it came
 // to it ("completedAt"; Completed), one in another state none.
@@ -35,7 +37,8 @@ public static class Calendar
 
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks")
-            or ("salesOrderTasks", Attach + "SalesOrder" or "getSalesOrderTasksPage" or "completeSalesOrderTasks" or "updateSalesOrderTask" or "deleteSalesOrderTask")
+            or ("salesOrderTasks", Attach + "SalesOrder" or "getSalesOrderTasksPage" or "completeSalesOrderTasks" or "updateSalesOrderTask" or "deleteSalesOrderTask"
+                or "createSalesOrderTaskForLoggingWork")
             or ("salesOrderQuoteTasks", Attach + "SalesOrderQuote");
 
     /// <summary>A task in a done state (its "taskStateId" a kept taskState of kind Done) keeps when it came to it.</summary>
@@ -109,6 +112,16 @@ public static class Calendar
                 Store.Stamp(task, false);
             }
             return null;
+        }
+        // A task to log work on (Min dag): a new task of the type sent, named and in the first state of it, on the order; its id answers.
+        if (operation == "createSalesOrderTaskForLoggingWork")
+        {
+            var (orderId, type) = (Shapes.Number(Shapes.Get(sent, "salesOrderId")), store.Find("scheduling/taskType", Shapes.Number(Shapes.Get(sent, "taskTypeId")) ?? 0));
+            var task = store.Keep(Tasks, new JsonObject { ["taskTypeId"] = Shapes.Number(Shapes.Get(sent, "taskTypeId")), ["title"] = type?["displayName"]?.DeepClone(),
+                ["taskStateId"] = (type?["taskStates"] as JsonArray)?.FirstOrDefault()?["id"]?.DeepClone(),
+                ["relatedEntity"] = new JsonObject { ["entityType"] = "SalesOrder", ["entityId"] = orderId, ["entityIdentifier"] = store.Referenced("salesOrder", orderId ?? 0)?["identifier"]?.DeepClone() } });
+            Store.Stamp(task, true, store.SignedIn);
+            return new JsonObject { ["taskId"] = Store.IdOf(task) };
         }
         if (operation.StartsWith(Attach))
         {

@@ -5,7 +5,7 @@ using Qualara.Stubs.Gateway;
 
 namespace Qualara.Gateway.Tests;
 
-/// <summary>The gateway stand-in's stock rules (Stock.cs), with the data file it ships with: Kanelsnegl (3), Kaffe (1);
+/// <summary>The gateway stand-in's stock rules (Stock.cs) and Min dag's task for logging work, with the data file it ships with: Kanelsnegl (3), Kaffe (1);
 /// drafts Optælling (1, a regulation at Main), Status (2, a count at Main), Intern overførsel (3, Lager Nord's).</summary>
 public sealed class StockTests : IAsyncLifetime
 {
@@ -22,7 +22,7 @@ public sealed class StockTests : IAsyncLifetime
     public async Task DisposeAsync() => await _gateway.DisposeAsync();
 
     private async Task<JsonNode?> Post(string route, object body) =>
-        (await (await _http.PostAsJsonAsync("api/inventory/" + route, body)).Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"];
+        (await (await _http.PostAsJsonAsync(route.Contains("Tasks/") ? "api/financial/" + route : "api/inventory/" + route, body)).Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"];
 
     private Task<JsonNode?> Lines(int draft, params object[] lines) => Post("stockDraftEntry/createStockAppendixWithDraftEntries",
         new { stockAppendixSource = new { stockDraftId = draft }, stockDraftEntrySources = lines });
@@ -64,5 +64,14 @@ public sealed class StockTests : IAsyncLifetime
 
         var lines = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 1 }))!.AsArray();
         Assert.Equal([6m, 1m], lines.Select(it => (decimal)it!["count"]!));
+    }
+
+    [Fact]
+    public async Task A_task_for_logging_work_answers_its_id_and_is_the_orders()
+    {
+        var task = (int?)(await Post("salesOrderTasks/createSalesOrderTaskForLoggingWork", new { salesOrderId = 7, taskTypeId = 1 }))?["taskId"];
+
+        var listed = (await Post("salesOrderTasks/getSalesOrderTasksPage", new { salesOrderId = 7 }))!.AsArray();
+        Assert.Equal([task], listed.Select(it => (int?)it!["taskId"] ?? (int?)it!["id"]));
     }
 }
