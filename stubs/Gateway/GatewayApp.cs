@@ -12,6 +12,7 @@
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 namespace Qualara.Stubs.Gateway;
 
@@ -249,6 +250,22 @@ public static class GatewayApp
                 if (Shapes.Unwrap(Shapes.Get(sent, "asRevision")) is JsonValue asRevision && (bool)asRevision) one["originalQuoteId"] = Store.IdOf(quote);
                 Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["quoteId"] = Store.IdOf(one) }, null);
+            // A setting value is kept by its category, name and level ("levelId"; one kept without a level is the tenant's,
+            // set on any), a Set<Kind>SettingValueModelUpdate's value as its "<kind>Value"; a reset removes a level's own.
+            case "update" or null when operation is "setSettingValue" or "resetSettingValue":
+                var (settingCategory, settingName, settingLevel) = (Shapes.Unwrap(Shapes.Get(sent, "categorySystemName")), Shapes.Unwrap(Shapes.Get(sent, "settingSystemName")), Shapes.Unwrap(Shapes.Get(sent, "levelId")));
+                one = store.All(key).FirstOrDefault(s => (string?)s["categorySystemName"] == (string?)settingCategory && (string?)s["systemName"] == (string?)settingName
+                    && (s["levelId"] is null || s["levelId"]!.ToJsonString() == settingLevel?.ToJsonString()));
+                if (operation == "resetSettingValue")
+                {
+                    if (one?["levelId"] is not null) store.Remove(key, [one]);
+                    return shapes.Answer(type, null, null);
+                }
+                one ??= store.Keep(key, new JsonObject { ["categorySystemName"] = settingCategory?.DeepClone(), ["systemName"] = settingName?.DeepClone(), ["levelId"] = settingLevel?.DeepClone() });
+                foreach (var update in (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>())
+                    if (Regex.Match((string?)update["modelType"] ?? "", @"^Set(\w+)SettingValueModelUpdate$") is { Success: true } valueKind)
+                        one[Shapes.Camel(valueKind.Groups[1].Value) + "Value"] = Shapes.Unwrap(update["value"])?.DeepClone();
+                break;
             case "update":
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());

@@ -10,6 +10,7 @@ using Qualara.PointOfSale.OfflinePos.App;
 using Qualara.PointOfSale.OfflinePos.App.Components;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Printing;
+using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.App.Updates;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
@@ -121,6 +122,7 @@ public static class Program
 
         var builder = BlazorHost.Create(args);
         var services = builder.Services;
+        services.AddSingleton<IShellSettings>(new ShellSettings(endpoint));
         services.AddSingleton<ILoggerProvider, CrashLogLoggerProvider>();
         // Of the host services 018 gives from Windows, only the platform-neutral ones: a printed PDF goes to a folder.
         // Printers (NetworkPrinterConnector), web pages (NoWebPages), dictation (NoDictation), card secrets (OutboxSecrets),

@@ -20,6 +20,7 @@ using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.App.Tasks;
 using Qualara.Core.Contract.Api.Commands;
+using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
@@ -704,5 +705,20 @@ public sealed class StandInTests : IAsyncLifetime
         for (var wait = 0; sale.Customer is null && wait < 100; wait++) await Task.Delay(50);
 
         Assert.Equal(("Karen Blixen", "karen@example.dk"), (sale.Customer?.Name, sale.Customer?.Email));
+    }
+
+    [Fact]
+    public async Task Screen_settings_saved_for_the_store_read_back_each_and_leave_the_day_closes_setting_as_it_was()
+    {
+        var screens = _provider.GetRequiredService<ScreenSettings>();
+        var (startDialog, timeout) = (ScreenSettingSets.Register[0], ScreenSettingSets.Register[1]);
+        await screens.SaveAsync(new ScreenSettingValue(startDialog, true, null), 1);
+        await screens.SaveAsync(new ScreenSettingValue(timeout, false, 30), 1);
+
+        var read = await screens.LoadAsync([startDialog, timeout], 1);
+        Assert.Equal((true, 30), (read[0].Bool, read[1].Int));
+        var closing = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
+            { CategorySystemName = "Settlement", SettingSystemNames = ["TotalCashCalculationKind"], LevelId = new LevelId { Id = 1, TypeSystemName = "OrganizationalUnit" } })).UnwrapValue(), "test");
+        Assert.Equal(3, closing.Single().IntValue);
     }
 }
