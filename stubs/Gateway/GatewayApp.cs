@@ -216,6 +216,8 @@ public static class GatewayApp
                 var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
                 many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
                 break;
+            case "get" when operation == "getRevenueBudgetSummary":
+                return shapes.Answer(type, Revenue(store, sent), null);
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -325,6 +327,26 @@ public static class GatewayApp
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
         return shapes.Answer(type, one, many, found);
+    }
+
+    /// <summary>A day's revenue summary ("date"): the completed sales that the sync server passed on of the units asked
+    /// ("stockOuIds") on that day, and in its month and year up to it, each against the budget kept for the units
+    /// ("pos/revenueBudget": a "dailyAmount" each day) and the same days a year before.</summary>
+    private static JsonObject Revenue(Store store, JsonObject sent)
+    {
+        var date = Shapes.Time(Shapes.Get(sent, "date")) ?? DateTimeOffset.Now;
+        var units = (Shapes.Unwrap(Shapes.Get(sent, "stockOuIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+        var sales = store.All("pos/sale").Where(sale => Shapes.Number(sale["state"]) == 3 && units.Contains(Shapes.Number(sale["organizationalUnitId"])))
+            .Select(sale => (Day: Shapes.Time(sale["transactionDate"])?.ToOffset(date.Offset).Date, Amount: Amounts.Number(sale["total"]))).ToList();
+        var budget = store.All("pos/revenueBudget").Where(it => units.Contains(Shapes.Number(it["organizationalUnitId"]))).Sum(it => Amounts.Number(it["dailyAmount"]));
+        JsonObject Item(DateTime from) => new()
+        {
+            ["actualAmount"] = sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Amount),
+            ["budgetAmount"] = budget * ((date.Date - from).Days + 1),
+            ["previousIntervalActualAmount"] = sales.Where(sale => sale.Day >= from.AddYears(-1) && sale.Day <= date.Date.AddYears(-1)).Sum(sale => sale.Amount),
+        };
+        return new JsonObject { ["date"] = date, ["previousYearDate"] = date.AddYears(-1), ["currentDaySummaryItem"] = Item(date.Date),
+            ["monthToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, date.Month, 1)), ["yearToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, 1, 1)) };
     }
 
     /// <summary>Adds each line's quantity (taken <paramref name="times"/>: -1 takes it back) to the delivered quantity of the

@@ -721,4 +721,19 @@ public sealed class StandInTests : IAsyncLifetime
             { CategorySystemName = "Settlement", SettingSystemNames = ["TotalCashCalculationKind"], LevelId = new LevelId { Id = 1, TypeSystemName = "OrganizationalUnit" } })).UnwrapValue(), "test");
         Assert.Equal(3, closing.Single().IntValue);
     }
+
+    [Fact]
+    public async Task The_budget_of_today_reads_the_completed_sales_passed_on_against_the_stores_daily_budget()
+    {
+        foreach (var amount in new[] { 50m, 30m })
+        {
+            var sale = NewSale();
+            sale.AddPayment(PaymentKind.Cash, amount, "Kontant", "cash");
+            sale.Complete();
+        }
+        await _device.Sync.SyncNowAsync();
+
+        var today = (await _provider.GetRequiredService<RevenueBudget>().FetchAsync(false, DateOnly.FromDateTime(DateTime.Now)))!.Rows[0];
+        Assert.Equal((60m, 2500m), (today.Actual, today.Budget)); // two sales of 30,00
+    }
 }
