@@ -1,6 +1,7 @@
 // Stand-in for the Qualara server's security module (not in this repo): login, login with a refresh token, login to
-// an organizational unit, logout and the current user, for the users kept under "security/user" (the data file's, or
-// those created through the user service) with their "password"; permission checks allow everything.
+// an organizational unit, logout, the current user and the users selling on its behalf, for the users kept under
+// "security/user" (the data file's, or those created through the user service) with their "password"; permission
+// checks allow everything.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -17,7 +18,7 @@ public sealed class Accounts(Store store, string tenant, TimeSpan tokenLifetime)
 
     public static bool Answers(string service, string operation) =>
         service == "authentication" && operation is "login" or "loginWithRefreshToken" or "loginToOrganizationalUnit" or "logout"
-        || service == "user" && operation == "getCurrentUser"
+        || service == "user" && operation is "getCurrentUser" or "getUserOnBehalfReferenceInfos"
         || service == "permission" && operation == "areAllowed";
 
     public JsonNode? Answer(string operation, JsonObject sent, string? authorization) => operation switch
@@ -29,6 +30,7 @@ public sealed class Accounts(Store store, string tenant, TimeSpan tokenLifetime)
         "loginToOrganizationalUnit" => Issue(SessionOf(authorization) with { OrganizationalUnitId = Number(sent, "organizationalUnitId") }, true),
         "logout" => Logout(authorization),
         "areAllowed" => AreAllowed(sent),
+        "getUserOnBehalfReferenceInfos" => OnBehalfOf(Number(sent, "ownerUserId")),
         _ => CurrentUser(SessionOf(authorization)),
     };
 
@@ -44,6 +46,15 @@ public sealed class Accounts(Store store, string tenant, TimeSpan tokenLifetime)
             ["childrenResults"] = new JsonArray(),
         }).ToArray());
     }
+
+    /// <summary>The users who sell on behalf of the owner: those kept that name it among their "onBehalfOfUserIds", with
+    /// their PIN ("securityCode") and whether they are enabled (not "isDisabled").</summary>
+    private JsonArray OnBehalfOf(int owner) =>
+        new(store.All("security/user").Where(u => (u["onBehalfOfUserIds"] as JsonArray ?? []).Any(id => Shapes.Number(id) == owner)).Select(u => (JsonNode?)new JsonObject
+        {
+            ["userOnBehalfId"] = Store.IdOf(u), ["userName"] = Text(u, "displayName"), ["securityCode"] = Text(u, "securityCode"),
+            ["isUserEnabled"] = Shapes.Unwrap(u["isDisabled"]) is not JsonValue disabled || !disabled.GetValue<bool>(),
+        }).ToArray());
 
     private JsonNode? Logout(string? authorization)
     {

@@ -736,4 +736,14 @@ public sealed class StandInTests : IAsyncLifetime
         var today = (await _provider.GetRequiredService<RevenueBudget>().FetchAsync(false, DateOnly.FromDateTime(DateTime.Now)))!.Rows[0];
         Assert.Equal((60m, 2500m), (today.Actual, today.Budget)); // two sales of 30,00
     }
+
+    [Fact]
+    public async Task The_register_offers_the_users_selling_on_the_signed_in_ones_behalf_and_karin_signs_in_with_her_pin_only()
+    {
+        await _device.Online.RefreshPermissionsAsync();
+
+        Assert.Equal(["Demo user", "Karin"], _device.Online.Operators.Select(it => it.Name));
+        var karin = _device.Online.Operators[1];
+        Assert.Equal((true, false), (DeviceIdentity.IsPinCorrect(karin, "1234"), DeviceIdentity.IsPinCorrect(karin, "0000")));
+    }
 }
