@@ -82,6 +82,7 @@ public static class GatewayApp
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : Assistant.Answers(route[^2], route[^1]) ? Assistant.Answer(store, shapes, route[^2], route[^1], sent)
                         : Stock.Answers(route[^2], route[^1]) ? Stock.Answer(store, shapes, route[^2], route[^1], sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
@@ -219,6 +220,20 @@ public static class GatewayApp
                 var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
                 many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
                 break;
+            // A lent-out sale's (SaleState OnLoan) sheet is its receipt under the heading "Udlånsseddel"; another sale has none.
+            case "get" when operation == "getGeneratedSaleLendOutSheet":
+                var lent = store.Find("pos/sale", Shapes.Number(Shapes.Get(sent, "saleId")) ?? 0) is { } loan && Shapes.Number(loan["state"]) == 11 ? loan : null;
+                return shapes.Answer(type, new JsonObject { ["receipt"] = lent is null ? null : string.Join("\n", ["<c><b>Udlånsseddel</b>", .. Mails.ReceiptLines(lent)]) }, null);
+            // The incomplete notification actions of the units asked, by their type: how many, and when the last came;
+            // marking types completed completes theirs.
+            case "get" when operation == "getIncompleteNotificationsSummary":
+                return shapes.Answer(type, new JsonObject { ["notificationActionGroups"] = new JsonArray(Incomplete(store, sent).GroupBy(it => (string?)it["notificationActionType"]?["systemName"])
+                    .Select(group => (JsonNode)new JsonObject { ["notificationActionType"] = group.First()["notificationActionType"]?.DeepClone(), ["totalIncompleteNotificationsCount"] = group.Count(),
+                        ["lastNotifiedAt"] = group.Max(it => Shapes.Time(it["notificationActiveSinceDate"])) }).ToArray()) }, null);
+            case "step" when operation == "markNotificationActionsCompleted":
+                var completedTypes = (Shapes.Unwrap(Shapes.Get(sent, "notificationActionTypeSystemNames")) as JsonArray ?? []).Select(it => (string?)it).ToHashSet();
+                foreach (var action in Incomplete(store, sent).Where(it => completedTypes.Contains((string?)it["notificationActionType"]?["systemName"]))) action["isCompleted"] = true;
+                return shapes.Answer(type, null, null);
             case "get" when operation == "getRevenueBudgetSummary":
                 return shapes.Answer(type, Revenue(store, sent), null);
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
@@ -336,6 +351,13 @@ public static class GatewayApp
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
         return shapes.Answer(type, one, many, found);
+    }
+
+    /// <summary>The kept notification actions not completed of the units sent ("organizationalUnitIds").</summary>
+    private static List<JsonObject> Incomplete(Store store, JsonObject sent)
+    {
+        var units = (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+        return store.All("appBuilder/notificationAction").Where(it => (bool?)it["isCompleted"] != true && units.Contains(Shapes.Number(it["organizationalUnitId"]))).ToList();
     }
 
     /// <summary>A day's revenue summary ("date"): the completed sales that the sync server passed on of the units asked

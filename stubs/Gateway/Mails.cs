@@ -51,14 +51,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                 var customer = Shapes.Number(sale["customer"]?["customerId"]);
                 var to = To(store, Shapes.Unwrap(sent["recipientEmail"]) is JsonValue typed ? [new MailAddress((string)typed!)] : [], customer);
                 if (to.Count == 0 || from is null) return new JsonObject { ["resultCode"] = from is null ? SenderEmailNotDefined : RecipientEmailNotDefined };
-                string[] lines =
-                [
-                    $"Salg {sale["identifier"]}", "",
-                    .. (sale["items"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"{Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
-                    .. (sale["returnItems"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"Retur {Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
-                    "", $"Total  {Amount(sale["totalWithReferencedCharges"])}",
-                ];
-                var receipt = Send(store, from, to, $"Kvittering for salg {sale["identifier"]}", string.Join("\r\n", lines), false, [], ("Sale", saleId), customer);
+                var receipt = Send(store, from, to, $"Kvittering for salg {sale["identifier"]}", string.Join("\r\n", ReceiptLines(sale)), false, [], ("Sale", saleId), customer);
                 return receipt["errorMessage"] is { } failed ? throw new RefusedException(0, (string)failed!) : new JsonObject { ["resultCode"] = ReceiptSent };
             case "sendSettlementReportEmail":
                 if (store.Find("pos/settlement", Shapes.Number(sent["settlementId"]) ?? 0) is not { } settlement) return new JsonObject { ["resultCode"] = ReportNotFound };
@@ -133,6 +126,15 @@ public sealed class Mails(string? host, int port, Shapes shapes)
     }
 
     /// <summary>The customer (actor id) of an invoice, a sales order or a quote.</summary>
+    /// <summary>A kept sale's receipt: its number, lines (returned ones too) and total.</summary>
+    public static string[] ReceiptLines(JsonObject sale) =>
+    [
+        $"Salg {sale["identifier"]}", "",
+        .. (sale["items"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"{Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
+        .. (sale["returnItems"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"Retur {Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
+        "", $"Total  {Amount(sale["totalWithReferencedCharges"])}",
+    ];
+
     private static int? CustomerOf(JsonObject entity) => Shapes.Number(entity["customer"]?["actorId"]) ?? Shapes.Number(entity["customerActorId"]);
 
     /// <summary>The report's name: a credit note's, where the invoice is one.</summary>

@@ -27,6 +27,7 @@ using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
 using SalesOrderTasksStateKind = Qualara.Financial.Web.ServiceClients.SalesOrderTasksStateKind;
 using SettlementState = Qualara.PointOfSale.Web.ServiceClients.SettlementState;
+using Assistant = Qualara.PointOfSale.OfflinePos.App.Online.Assistant;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Tests;
 
@@ -745,5 +746,45 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal(["Demo user", "Karin"], _device.Online.Operators.Select(it => it.Name));
         var karin = _device.Online.Operators[1];
         Assert.Equal((true, false), (DeviceIdentity.IsPinCorrect(karin, "1234"), DeviceIdentity.IsPinCorrect(karin, "0000")));
+    }
+
+    [Fact]
+    public async Task The_assistant_answers_a_question_in_its_chat_and_improves_a_text()
+    {
+        var assistant = _provider.GetRequiredService<Assistant>();
+
+        var answer = await assistant.SendAsync(await assistant.CreateChatAsync(), " Hvad sælger bedst? ", CancellationToken.None);
+
+        Assert.Equal(("Du skrev: Hvad sælger bedst?", null), (answer.Text, answer.Error));
+        Assert.Equal("Kaffen er god. Den er varm.", await assistant.ImprovePlainTextAsync("kaffen  er god. den er varm"));
+    }
+
+    [Fact]
+    public async Task A_lent_out_sale_has_its_lend_out_sheet_with_its_lines_and_a_completed_sale_none()
+    {
+        var completed = NewSale();
+        completed.AddPayment(PaymentKind.Cash, 30m, "Kontant", "Cash");
+        completed.Complete();
+        var loan = NewSale();
+        loan.SetCustomer(_provider.GetRequiredService<SnapshotCatalog>().FindCustomer(1001));
+        loan.CompleteAsLendOut();
+        await _device.Sync.SyncNowAsync();
+        var history = _provider.GetRequiredService<SalesHistory>();
+
+        var sheet = await history.LendOutSheetAsync(2);
+        Assert.Contains("Udlånsseddel", sheet[0]);
+        Assert.Contains(sheet, line => line.StartsWith("1 x ") && line.EndsWith("30,00"));
+        Assert.Empty(await history.LendOutSheetAsync(1));
+    }
+
+    [Fact]
+    public async Task A_notification_of_the_store_is_listed_by_its_type_until_completed()
+    {
+        var notifications = _provider.GetRequiredService<Notifications>();
+
+        await notifications.RefreshAsync();
+        Assert.Equal(("Ny webshopordre", 1), (Assert.Single(notifications.Groups).Name, notifications.Count));
+        await notifications.CompleteAsync(notifications.Groups[0]);
+        Assert.Empty(notifications.Groups);
     }
 }
