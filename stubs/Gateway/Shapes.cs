@@ -242,7 +242,7 @@ public sealed class Shapes
     }
 
     /// <summary>True when <paramref name="longer"/> ends with <paramref name="end"/> as a word ("displayName", "name").</summary>
-    private static bool Boundary(string longer, string end) =>
+    public static bool Boundary(string longer, string end) =>
         longer.Length > end.Length && longer.EndsWith(end, StringComparison.OrdinalIgnoreCase) && char.IsUpper(longer[^end.Length]);
 
     /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its

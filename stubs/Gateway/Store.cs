@@ -64,7 +64,9 @@ public sealed class Store
                     var kind = (string?)update["modelType"] ?? "";
                     var part = Regex.Match(kind, @"^[A-Z][a-z]+(\w+?)(Model)?Update$").Groups[1].Value;
                     var lines = entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).ToList();
-                    if ((update.FirstOrDefault(p => p.Key.EndsWith("temId") || part.Length > 0 && p.Key.EndsWith(part + "Id", StringComparison.OrdinalIgnoreCase)).Value is JsonValue line
+                    // (a media item is no line: an image's "mediaItemId"; a part's id may be its last words: a ProductBarCode's "barCodeId")
+                    if ((update.FirstOrDefault(p => p.Key.EndsWith("temId") && p.Key != "mediaItemId"
+                            || part.Length > 0 && (p.Key.EndsWith(part + "Id", StringComparison.OrdinalIgnoreCase) || Shapes.Boundary(part + "Id", p.Key))).Value is JsonValue line
                             ? lines.FirstOrDefault(l => IdOf(l) == (int)line)
                             : kind.StartsWith("Change") && Shapes.Get(update, part + "TypeId") is JsonValue type ? lines.FirstOrDefault(l => Shapes.Get(l, part + "TypeId")?.ToJsonString() == type.ToJsonString()) : null) is { } target)
                         if (kind.StartsWith("Remove")) (target.Parent as JsonArray)?.Remove(target);
@@ -75,7 +77,11 @@ public sealed class Store
                     else if (items is not null && (kind.StartsWith("Create") || kind.StartsWith("Add")) && kind.Contains("Item"))
                         AddLine(entity, items, update);
                     else if (kind.StartsWith("Add") && part.Length > 0)
-                        AddLine(entity, Shapes.Camel(part) + (part.EndsWith('s') ? "es" : "s"), update);
+                    {
+                        // (the entity's list whose name ends its part's: a product's "barCodes" for its ProductBarCodes)
+                        var plural = Shapes.Camel(part) + (part.EndsWith('s') ? "es" : "s");
+                        AddLine(entity, entity.Where(p => p.Value is JsonArray).Select(p => p.Key).FirstOrDefault(list => Shapes.Boundary(plural, list)) ?? plural, update);
+                    }
                     else if (UnitsOf(kind) is { } units && Shapes.Unwrap(update["organizationalUnitId"]) is JsonValue unit)
                     {
                         if (entity[units] is not JsonArray records) entity[units] = records = [];

@@ -787,4 +787,19 @@ public sealed class StandInTests : IAsyncLifetime
         await notifications.CompleteAsync(notifications.Groups[0]);
         Assert.Empty(notifications.Groups);
     }
+
+    [Fact]
+    public async Task A_picture_and_two_bar_codes_added_to_kaffe_are_on_its_card_apart_and_a_bar_code_removed_is_gone()
+    {
+        var cards = _provider.GetRequiredService<ProductCards>();
+        await _provider.GetRequiredService<ProductPictures>().AddAsync(1, "kaffe.png", "image/png", [1, 2, 3]);
+        await cards.AddBarcodeAsync(1, "5790000000011");
+        await cards.AddBarcodeAsync(1, "5790000000028");
+        var card = await cards.LoadAsync(1);
+        await cards.RemoveBarcodeAsync(1, card.Barcodes.Single(it => it.Code == "5790000000011").Id);
+
+        Assert.Single(card.ImageIds);
+        Assert.Equal(["5701234000011", "5790000000011", "5790000000028"], card.Barcodes.Select(it => it.Code));
+        Assert.Equal(["5701234000011", "5790000000028"], (await cards.LoadAsync(1)).Barcodes.Select(it => it.Code));
+    }
 }
