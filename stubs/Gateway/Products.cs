@@ -106,6 +106,25 @@ public static class Products
             ["preferences"] = new JsonObject { ["currentSalesPriceTypeId"] = type, ["currentOrdinalSalesPriceTypeId"] = type } };
     }
 
+    /// <summary>A product's supplier lines changed with it ("productSuppliersChangeSet"), kept as the product supplier
+    /// service's ("inventory/productSupplier", which getProductSuppliers lists by "productId"): each create model a line of
+    /// the product (its supplier, identifier, cost price, main when marked so), each change model the fields it sends of
+    /// the line it names ("productSupplierId"), "idsToDelete" removed.</summary>
+    public static void Suppliers(Store store, JsonObject product, JsonObject changeSet)
+    {
+        const string key = "inventory/productSupplier";
+        foreach (var create in (Shapes.Unwrap(changeSet["createModels"]) as JsonArray ?? []).OfType<JsonObject>())
+            store.Keep(key, new JsonObject { ["productId"] = Store.IdOf(product), ["supplierActorId"] = Shapes.Unwrap(create["supplierActorId"])?.DeepClone(),
+                ["supplierIdentifier"] = Shapes.Unwrap(create["supplierIdentifier"])?.DeepClone(), ["costPrice"] = Shapes.Unwrap(create["costPrice"])?.DeepClone(),
+                ["isMain"] = Shapes.Unwrap(create["markAsMain"])?.DeepClone() ?? false });
+        foreach (var change in (Shapes.Unwrap(changeSet["changeModels"]) as JsonArray ?? []).OfType<JsonObject>())
+            if (store.Find(key, Shapes.Number(change["productSupplierId"]) ?? 0) is { } line)
+                foreach (var (name, value) in change.Where(p => p.Key != "productSupplierId" && Shapes.Unwrap(p.Value) is not null))
+                    line[name] = Shapes.Unwrap(value)!.DeepClone();
+        var deleted = (Shapes.Unwrap(changeSet["idsToDelete"]) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+        store.Remove(key, store.All(key).Where(line => deleted.Contains(Store.IdOf(line))));
+    }
+
     /// <summary>The product's amount of its current sales price type, if it keeps one.</summary>
     public static JsonNode? Price(Store store, JsonObject product) => Amount(product, CurrentType(store, product));
 

@@ -58,6 +58,11 @@ public sealed class Store
         foreach (var (name, value) in sent)
         {
             if (name is "id" or "entityId" or "modelType") continue;
+            if (name == "productSuppliersChangeSet")
+            {
+                Products.Suppliers(this, entity, Shapes.Unwrap(value) as JsonObject ?? []);
+                continue;
+            }
             if (name == "modelUpdates" && value is JsonArray updates)
                 foreach (var update in updates.OfType<JsonObject>())
                 {

@@ -802,4 +802,18 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal(["5701234000011", "5790000000011", "5790000000028"], card.Barcodes.Select(it => it.Code));
         Assert.Equal(["5701234000011", "5790000000028"], (await cards.LoadAsync(1)).Barcodes.Select(it => it.Code));
     }
+
+    [Fact]
+    public async Task A_supplier_added_to_kaffe_with_its_number_and_price_is_listed_again_on_reopening_and_a_price_change_kept()
+    {
+        var editor = _provider.GetRequiredService<ProductEditor>();
+        var before = await editor.LoadAsync(1);
+        await editor.SaveAsync(before, before with { Suppliers = [new SupplierRow(0, 2001, "Grossisten A/S", "GR-KAF-500", 8m, true)] }, null, null);
+        var added = await editor.LoadAsync(1);
+        await editor.SaveAsync(added, added with { Suppliers = [added.Suppliers[0] with { CostPrice = 7.5m }] }, null, null);
+
+        var supplier = Assert.Single(added.Suppliers);
+        Assert.Equal(("Grossisten A/S", "GR-KAF-500", 8m, true), (supplier.Supplier, supplier.Identifier, supplier.CostPrice, supplier.IsMain));
+        Assert.Equal(7.5m, Assert.Single((await editor.LoadAsync(1)).Suppliers).CostPrice);
+    }
 }
