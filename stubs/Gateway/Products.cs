@@ -85,6 +85,10 @@ public static class Products
                 return (JsonNode)record;
             }).ToArray());
         }
+        // A composed part names its product by id (as an AddComposedProductItemModelUpdate sent it): it reads as that product.
+        foreach (var part in (entry["composedProductItems"] as JsonArray ?? []).OfType<JsonObject>())
+            if (part["product"] is null && store.Referenced("product", Shapes.Number(part["productId"]) ?? 0) is { } component)
+                part["product"] = new JsonObject { ["id"] = Store.IdOf(component), ["identifier"] = component["identifier"]?.DeepClone(), ["displayName"] = component["displayName"]?.DeepClone() };
         if (entry["updatedInfo"]?["modifiedAt"] is { } changed)
             entry["modificationInfo"] = new JsonObject { ["entityModifiedAt"] = changed.DeepClone(), ["latestModifiedAt"] = changed.DeepClone() };
         return entry;

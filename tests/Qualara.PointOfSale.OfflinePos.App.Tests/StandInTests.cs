@@ -816,4 +816,13 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal(("Grossisten A/S", "GR-KAF-500", 8m, true), (supplier.Supplier, supplier.Identifier, supplier.CostPrice, supplier.IsMain));
         Assert.Equal(7.5m, Assert.Single((await editor.LoadAsync(1)).Suppliers).CostPrice);
     }
+
+    [Fact]
+    public async Task A_part_added_to_a_composed_product_is_listed_by_its_products_name()
+    {
+        var composed = _provider.GetRequiredService<ComposedProducts>();
+        await composed.AddAsync(1, 2, null, 1);
+
+        Assert.Equal("Te", Assert.Single(await composed.ListAsync(1)).Name);
+    }
 }
