@@ -123,9 +123,10 @@ public static class GatewayApp
     private static JsonNode? Respond(Store store, Shapes shapes, string module, string service, string operation, JsonObject sent, Store.KeptFile? file)
     {
         // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries,
-        // and the sale service's returned lines (Settlements) from its sales.
+        // the sale service's returned lines (Settlements) from its sales, and the product service's merges from its products.
         var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation"
-            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : $"{module}/{service}";
+            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem"
+            : operation == "getProductMergeOperationPage" ? $"{module}/productMergeOperation" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;

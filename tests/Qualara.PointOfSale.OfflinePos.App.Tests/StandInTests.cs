@@ -804,7 +804,7 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_supplier_added_to_kaffe_with_its_number_and_price_is_listed_again_on_reopening_and_a_price_change_kept()
+    public async Task A_supplier_added_to_kaffe_with_its_number_and_price_is_listed_again_on_reopening_a_price_change_kept_and_no_merge_listed()
     {
         var editor = _provider.GetRequiredService<ProductEditor>();
         var before = await editor.LoadAsync(1);
@@ -815,6 +815,7 @@ public sealed class StandInTests : IAsyncLifetime
         var supplier = Assert.Single(added.Suppliers);
         Assert.Equal(("Grossisten A/S", "GR-KAF-500", 8m, true), (supplier.Supplier, supplier.Identifier, supplier.CostPrice, supplier.IsMain));
         Assert.Equal(7.5m, Assert.Single((await editor.LoadAsync(1)).Suppliers).CostPrice);
+        Assert.Empty(await editor.MergesAsync(1));
     }
 
     [Fact]
