@@ -85,6 +85,10 @@ public static class Products
                 return (JsonNode)record;
             }).ToArray());
         }
+        // A composed part names its product by id (as an AddComposedProductItemModelUpdate sent it): it reads as that product.
+        foreach (var part in (entry["composedProductItems"] as JsonArray ?? []).OfType<JsonObject>())
+            if (part["product"] is null && store.Referenced("product", Shapes.Number(part["productId"]) ?? 0) is { } component)
+                part["product"] = new JsonObject { ["id"] = Store.IdOf(component), ["identifier"] = component["identifier"]?.DeepClone(), ["displayName"] = component["displayName"]?.DeepClone() };
         if (entry["updatedInfo"]?["modifiedAt"] is { } changed)
             entry["modificationInfo"] = new JsonObject { ["entityModifiedAt"] = changed.DeepClone(), ["latestModifiedAt"] = changed.DeepClone() };
         return entry;
@@ -104,6 +108,25 @@ public static class Products
         var type = Shapes.Number(Shapes.Get(sent, "currentSalesPriceTypeId")) ?? CurrentType(store, product);
         product["currentSalesPrice"] = new JsonObject { ["code"] = 1, ["isSuccess"] = true, ["salesPrice"] = Amount(product, type)?.DeepClone(), // Success
             ["preferences"] = new JsonObject { ["currentSalesPriceTypeId"] = type, ["currentOrdinalSalesPriceTypeId"] = type } };
+    }
+
+    /// <summary>A product's supplier lines changed with it ("productSuppliersChangeSet"), kept as the product supplier
+    /// service's ("inventory/productSupplier", which getProductSuppliers lists by "productId"): each create model a line of
+    /// the product (its supplier, identifier, cost price, main when marked so), each change model the fields it sends of
+    /// the line it names ("productSupplierId"), "idsToDelete" removed.</summary>
+    public static void Suppliers(Store store, JsonObject product, JsonObject changeSet)
+    {
+        const string key = "inventory/productSupplier";
+        foreach (var create in (Shapes.Unwrap(changeSet["createModels"]) as JsonArray ?? []).OfType<JsonObject>())
+            store.Keep(key, new JsonObject { ["productId"] = Store.IdOf(product), ["supplierActorId"] = Shapes.Unwrap(create["supplierActorId"])?.DeepClone(),
+                ["supplierIdentifier"] = Shapes.Unwrap(create["supplierIdentifier"])?.DeepClone(), ["costPrice"] = Shapes.Unwrap(create["costPrice"])?.DeepClone(),
+                ["isMain"] = Shapes.Unwrap(create["markAsMain"])?.DeepClone() ?? false });
+        foreach (var change in (Shapes.Unwrap(changeSet["changeModels"]) as JsonArray ?? []).OfType<JsonObject>())
+            if (store.Find(key, Shapes.Number(change["productSupplierId"]) ?? 0) is { } line)
+                foreach (var (name, value) in change.Where(p => p.Key != "productSupplierId" && Shapes.Unwrap(p.Value) is not null))
+                    line[name] = Shapes.Unwrap(value)!.DeepClone();
+        var deleted = (Shapes.Unwrap(changeSet["idsToDelete"]) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+        store.Remove(key, store.All(key).Where(line => deleted.Contains(Store.IdOf(line))));
     }
 
     /// <summary>The product's amount of its current sales price type, if it keeps one.</summary>

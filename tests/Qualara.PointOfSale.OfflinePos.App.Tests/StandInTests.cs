@@ -787,4 +787,43 @@ public sealed class StandInTests : IAsyncLifetime
         await notifications.CompleteAsync(notifications.Groups[0]);
         Assert.Empty(notifications.Groups);
     }
+
+    [Fact]
+    public async Task A_picture_and_two_bar_codes_added_to_kaffe_are_on_its_card_apart_and_a_bar_code_removed_is_gone()
+    {
+        var cards = _provider.GetRequiredService<ProductCards>();
+        await _provider.GetRequiredService<ProductPictures>().AddAsync(1, "kaffe.png", "image/png", [1, 2, 3]);
+        await cards.AddBarcodeAsync(1, "5790000000011");
+        await cards.AddBarcodeAsync(1, "5790000000028");
+        var card = await cards.LoadAsync(1);
+        await cards.RemoveBarcodeAsync(1, card.Barcodes.Single(it => it.Code == "5790000000011").Id);
+
+        Assert.Single(card.ImageIds);
+        Assert.Equal(["5701234000011", "5790000000011", "5790000000028"], card.Barcodes.Select(it => it.Code));
+        Assert.Equal(["5701234000011", "5790000000028"], (await cards.LoadAsync(1)).Barcodes.Select(it => it.Code));
+    }
+
+    [Fact]
+    public async Task A_supplier_added_to_kaffe_with_its_number_and_price_is_listed_again_on_reopening_a_price_change_kept_and_no_merge_listed()
+    {
+        var editor = _provider.GetRequiredService<ProductEditor>();
+        var before = await editor.LoadAsync(1);
+        await editor.SaveAsync(before, before with { Suppliers = [new SupplierRow(0, 2001, "Grossisten A/S", "GR-KAF-500", 8m, true)] }, null, null);
+        var added = await editor.LoadAsync(1);
+        await editor.SaveAsync(added, added with { Suppliers = [added.Suppliers[0] with { CostPrice = 7.5m }] }, null, null);
+
+        var supplier = Assert.Single(added.Suppliers);
+        Assert.Equal(("Grossisten A/S", "GR-KAF-500", 8m, true), (supplier.Supplier, supplier.Identifier, supplier.CostPrice, supplier.IsMain));
+        Assert.Equal(7.5m, Assert.Single((await editor.LoadAsync(1)).Suppliers).CostPrice);
+        Assert.Empty(await editor.MergesAsync(1));
+    }
+
+    [Fact]
+    public async Task A_part_added_to_a_composed_product_is_listed_by_its_products_name()
+    {
+        var composed = _provider.GetRequiredService<ComposedProducts>();
+        await composed.AddAsync(1, 2, null, 1);
+
+        Assert.Equal("Te", Assert.Single(await composed.ListAsync(1)).Name);
+    }
 }
