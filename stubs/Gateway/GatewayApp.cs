@@ -221,6 +221,20 @@ public static class GatewayApp
                 break;
             case "get" when operation == "getRevenueBudgetSummary":
                 return shapes.Answer(type, Revenue(store, sent), null);
+            // A money amount converted by the newest rate kept for the currency (DKK for 100 of it), else none found.
+            case "get" when operation is "getMoneyAmountConvertedToDefaultCurrency" or "getMoneyAmountConvertedToForeignCurrency":
+                var rate = Amounts.Number(store.All("accounting/exchangeRate").Where(r => Shapes.Number(r["currency"]?["id"]) == Shapes.Number(Shapes.Get(sent, "foreignCurrencyId")))
+                    .MaxBy(r => Shapes.Time(r["fromDate"]))?["rate"]);
+                var money = Amounts.Number(Shapes.Get(sent, "amount"));
+                return shapes.Answer(type, rate == 0 ? new JsonObject { ["resultCode"] = 2 } : new JsonObject { ["resultCode"] = 1, ["exchangeRate"] = rate, // ConvertMoneyAmountResultCode
+                    ["convertedAmount"] = Math.Round(operation.EndsWith("DefaultCurrency") ? money * rate / 100 : money * 100 / rate, 2) }, null);
+            // A customer's loyalty points and booked balance are what its actor keeps (as the customer list reads them), which
+            // the sales passed on change (Settlements).
+            case "get" when operation == "getLoyaltyPoints":
+                return Amounts.Number(store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "customerActorId")) ?? 0)?["financialDataRecord"]?["loyaltyPointsCount"]);
+            case "get" when operation == "getActorAmount":
+                var booked = Amounts.Number(store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "actorId")) ?? 0)?["accountingDataRecord"]?["accountingTotalBookedAmount"]);
+                return shapes.Answer(type, new JsonObject { ["bookedAmount"] = booked, ["totalAmount"] = booked }, null);
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];

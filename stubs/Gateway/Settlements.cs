@@ -3,11 +3,13 @@
 // stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest, and each returned
 // line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"); a sale that
 // pays a resumed reservation ("replacesReservationId") discards that reservation; a completed sale's lines leave its
-// store's stock (Stock), its returned lines come back. The pos/settlement
+// store's stock (Stock), its returned lines come back, the points it paid with leave its customer's actor and what it put
+// on the account adds to the actor's booked balance. The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
 // summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
 // until performed (then booked) or discarded. The other settlement calls go on to the gateway's own routes.
+using System.Globalization;
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -15,7 +17,7 @@ namespace Qualara.Stubs.Gateway;
 public static class Settlements
 {
     private const string Key = "pos/settlement";
-    private const int Cash = 1; // the device's PaymentKind.Cash
+    private const int Cash = 1, DebtorAccount = 5, LoyaltyPoints = 9; // the device's PaymentKind
     private const int Draft = 1, Booked = 5, Discarded = 10; // SettlementState
     private const int Success = 1, NotADraft = 2, PerformNotADraft = 3; // the result codes
     private const int Completed = 3, SaleDiscarded = 4; // SaleState
@@ -35,6 +37,18 @@ public static class Settlements
                     if (service == "sale" && Int(kept, "state") == Completed)
                         foreach (var (line, sign) in new[] { ("items", -1), ("returnItems", 1) }.SelectMany(it => (kept[it.Item1] as JsonArray ?? []).OfType<JsonObject>().Select(line => (line, it.Item2))))
                             Stock.Enter(store, Shapes.Number(line["inventoryData"]?["productId"]) ?? 0, Int(kept, "organizationalUnitId") ?? 0, sign * Math.Abs(Amounts.Number(line["quantity"])), null, "PosSale", (string?)kept["identifier"]);
+                    // Its customer spent the points it paid with (each payment's reference) and owes what it put on the account.
+                    if (service == "sale" && Int(kept, "state") == Completed && store.Find("actors/actor", Shapes.Number(kept["customer"]?["customerId"]) ?? 0) is { } customer)
+                        foreach (var payment in (kept["payments"] as JsonArray ?? []).OfType<JsonObject>())
+                        {
+                            var (record, field, change) = Int(payment, "kind") switch
+                            {
+                                LoyaltyPoints => ("financialDataRecord", "loyaltyPointsCount", -decimal.Parse(Text(payment, "reference") ?? "0", CultureInfo.InvariantCulture)),
+                                DebtorAccount => ("accountingDataRecord", "accountingTotalBookedAmount", Number(payment, "amount")),
+                                _ => ("", "", 0m),
+                            };
+                            if (change != 0) (customer[record] ??= new JsonObject())[field] = Amounts.Number(customer[record]![field]) + change;
+                        }
                     // A sale's returned line is also kept as what was returned of the sale whose line it names (as
                     // getSaleReturnItemsPage reads it): that line, the returned one, and both sales.
                     foreach (var line in (kept["returnItems"] as JsonArray ?? []).OfType<JsonObject>())

@@ -112,7 +112,7 @@ public static class SnapshotBuilder
                     foreach (var (product, at) in tab.Products.Select((it, i) => (it, i))) Row("tab_products", tab.Id, product, at, null);
                 }
                 foreach (var it in data.PaymentOptions)
-                    Row("payment_options", it.SystemName, it.DisplayName, it.Type, it.Order, it.QuickAccess, it.Shortcut, 0, null);
+                    Row("payment_options", it.SystemName, it.DisplayName, it.Type, it.Order, it.QuickAccess, it.Shortcut, 0, it.ForeignCurrencyId);
                 foreach (var it in data.Categories)
                 {
                     Row("product_categories", it.Id, it.DisplayName, 0, 0, 0, 0, 0, null, 1);
@@ -129,7 +129,7 @@ public static class SnapshotBuilder
                     Row("stock_products", it.Id);
                 }
                 foreach (var it in data.Customers.Concat(received))
-                    Row("customers", it.Id, it.Name, it.Kind, it.Phone, it.Email, it.Address, it.PostalCode, it.City, null, 0, null, null, null, 1);
+                    Row("customers", it.Id, it.Name, it.Kind, it.Phone, it.Email, it.Address, it.PostalCode, it.City, null, 0, it.Balance, null, it.LoyaltyPoints, 1);
                 foreach (var it in data.GiftCardTypes) Row("gift_card_types", it.TypeId, it.DisplayName, it.Amount, it.MultipleWithdraws, it.ProductId);
                 foreach (var id in deleted) Row("deleted_products", id);
                 Exec("INSERT INTO product_search (product_search) VALUES ('rebuild'); INSERT INTO customer_search (customer_search) VALUES ('rebuild');");

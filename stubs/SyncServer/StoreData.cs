@@ -48,8 +48,9 @@ public sealed record Category(int Id, string DisplayName, string? SalesAccount =
 public sealed record Product(int Id, string Name, string? Identifier, int CategoryId, decimal? Price = null, decimal? CostPrice = null,
     List<string>? Barcodes = null, decimal? Stock = null, bool IsEnabled = true);
 public sealed record Customer(int? Id, string Name, int Kind = 1, string? Phone = null, string? Email = null, string? Address = null,
-    string? PostalCode = null, string? City = null);
-public sealed record PaymentOption(string SystemName, string DisplayName, int Type, int Order = 0, bool QuickAccess = true, string? Shortcut = null);
+    string? PostalCode = null, string? City = null, decimal? Balance = null, int? LoyaltyPoints = null);
+public sealed record PaymentOption(string SystemName, string DisplayName, int Type, int Order = 0, bool QuickAccess = true, string? Shortcut = null,
+    int? ForeignCurrencyId = null);
 public sealed record ScreenButton(int Row, int Col, string Caption, int Command, string? PaymentOption = null, int RowSpan = 1, int ColSpan = 1,
     int? Background = null);
 public sealed record Tab(int Id, string SystemName, string DisplayName, List<int> Products);

@@ -99,16 +99,17 @@ public static class SyncServerApp
                 : Results.Text($"Butik {context.HttpContext.Request.RouteValues["s"]} findes ikke på sync-serveren.", statusCode: StatusCodes.Status409Conflict));
 
         // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there) in
-        // place of the data file's of the same id; without an answer from it, the data file's.
+        // place of the data file's of the same id, and its customers' balance and points; without an answer from it, the data file's.
         async Task<StoreData> Current()
         {
             var data = Data();
             if (data.Platform is not { } at) return data;
             try
             {
-                var page = await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), "api/inventory/product/getProductPage"), new JsonObject
-                    { ["organizationalUnitPropertiesRequest"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(data.Store.Id) } })).Content.ReadFromJsonAsync<JsonObject>();
-                foreach (var entry in (page?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>())
+                async Task<IEnumerable<JsonObject>> Entries(string route, JsonObject sent) => ((await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), route), sent))
+                    .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>();
+                foreach (var entry in await Entries("api/inventory/product/getProductPage", new JsonObject
+                    { ["organizationalUnitPropertiesRequest"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(data.Store.Id) } }))
                 {
                     // An entry without its product (the server keeps no more of it than its name and number) leaves the data file's.
                     if (entry["product"] is not JsonObject kept) continue;
@@ -120,6 +121,11 @@ public static class SyncServerApp
                             ?? entry["overridableProperties"]?["value"]?["costPrice"]), (kept["barCodes"] as JsonArray ?? []).Select(it => (string)it!["code"]!).ToList(),
                         (decimal?)entry["organizationalUnitProperties"]?["value"]?[0]?["availability"]?["value"]?["availableCount"] ?? own?.Stock, own?.IsEnabled ?? true));
                 }
+                // The data file's customers with the balance and loyalty points it keeps of them.
+                foreach (var actor in await Entries("api/actors/actor/getActorsPage", []))
+                    if (data.Customers.FindIndex(it => it.Id == (int?)actor["id"]) is >= 0 and var customer)
+                        data.Customers[customer] = data.Customers[customer] with { Balance = (decimal?)actor["accountingDataRecord"]?["accountingTotalBookedAmount"],
+                            LoyaltyPoints = (int?)actor["financialDataRecord"]?["loyaltyPointsCount"] };
             }
             catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException)
             {

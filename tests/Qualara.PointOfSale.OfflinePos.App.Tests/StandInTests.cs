@@ -129,6 +129,34 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_sale_paid_with_jens_points_and_on_his_account_leaves_him_no_points_and_owing_the_rest()
+    {
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var sale = NewSale();
+        sale.SetCustomer(catalog.FindCustomer(1001));
+        Assert.Equal(100, sale.Customer!.LoyaltyPoints);
+        sale.AddPayment(PaymentKind.LoyaltyPoints, 10m, "Point", "LoyaltyPoints", "100");
+        sale.AddPayment(PaymentKind.DebtorAccount, 20m, "Kundekonto", "Account");
+        sale.Complete();
+
+        await _device.Sync.SyncNowAsync();
+
+        Assert.Equal((0, 20m), (catalog.FindCustomer(1001)!.LoyaltyPoints, catalog.FindCustomer(1001)!.Balance));
+        Assert.Equal(20m, await _provider.GetRequiredService<Customers>().BookedBalanceAsync(1001));
+    }
+
+    [Fact]
+    public async Task The_euro_option_converts_by_the_rate_qualara_keeps_for_its_currency()
+    {
+        var euro = _provider.GetRequiredService<SnapshotCatalog>().LoadScreenConfiguration().PaymentOptions.Single(it => it.SystemName == "EUR");
+
+        var converted = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<Qualara.Accounting.Web.ServiceClients.ICurrencyConvertApiServiceAsyncClient>()
+            .GetMoneyAmountConvertedToDefaultCurrencyAsync(new() { ForeignCurrencyId = euro.ForeignCurrencyId!.Value, Amount = 10m })).UnwrapValue(), "test");
+
+        Assert.Equal((74.6m, 746m), (converted.ConvertedAmount, converted.ExchangeRate));
+    }
+
+    [Fact]
     public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one_nor_once_paid_and_the_cash_counts_only_the_paid()
     {
         var completed = NewSale();

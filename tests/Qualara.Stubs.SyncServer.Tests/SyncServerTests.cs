@@ -60,7 +60,7 @@ public sealed class SyncServerTests : IAsyncLifetime
         Assert.Equal("Jens Hansen", catalog.FindCustomerByPhone("20304050")?.Name);
         Assert.Equal(("Main", "Kasse 1"), (catalog.StoreName(1), catalog.LoadCashRegisters().Single().Name));
         var screen = catalog.LoadScreenConfiguration();
-        Assert.Equal((7, 5, 4), (screen.Buttons.Count, screen.PaymentOptions.Count, screen.Tabs.Single().Products.Count));
+        Assert.Equal((7, 8, 4), (screen.Buttons.Count, screen.PaymentOptions.Count, screen.Tabs.Single().Products.Count));
     }
 
     [Fact]
