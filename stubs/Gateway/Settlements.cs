@@ -3,8 +3,8 @@
 // stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest, and each returned
 // line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"); a sale that
 // pays a resumed reservation ("replacesReservationId") discards that reservation; a completed sale's lines leave its
-// store's stock (Stock), its returned lines come back, the points it paid with leave its customer's actor and what it put
-// on the account adds to the actor's booked balance. The pos/settlement
+// store's stock (Stock), its returned lines come back, the points it paid with leave its customer's actor, what it put
+// on the account adds to the actor's booked balance, and the invoices it pays have that much less remaining (paid at none). The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
 // summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
@@ -21,6 +21,7 @@ public static class Settlements
     private const int Draft = 1, Booked = 5, Discarded = 10; // SettlementState
     private const int Success = 1, NotADraft = 2, PerformNotADraft = 3; // the result codes
     private const int Completed = 3, SaleDiscarded = 4; // SaleState
+    private const int InvoicePaid = 6; // InvoiceState
 
     public static void Use(WebApplication app, Store store, object gate)
     {
@@ -48,6 +49,13 @@ public static class Settlements
                                 _ => ("", "", 0m),
                             };
                             if (change != 0) (customer[record] ??= new JsonObject())[field] = Amounts.Number(customer[record]![field]) + change;
+                        }
+                    // It pays what it names of its invoices ("amountToPay"): one with nothing remaining is paid.
+                    foreach (var paid in service == "sale" && Int(kept, "state") == Completed ? (kept["invoices"] as JsonArray ?? []).OfType<JsonObject>() : [])
+                        if (store.Find("financial/invoice", Int(paid, "invoiceId") ?? 0) is { } invoice)
+                        {
+                            invoice["remainingAmount"] = Amounts.Number(invoice["remainingAmount"]) - Number(paid, "amountToPay");
+                            if (Amounts.Number(invoice["remainingAmount"]) <= 0) invoice["state"] = InvoicePaid;
                         }
                     // A sale's returned line is also kept as what was returned of the sale whose line it names (as
                     // getSaleReturnItemsPage reads it): that line, the returned one, and both sales.

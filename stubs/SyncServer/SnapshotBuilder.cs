@@ -5,6 +5,8 @@ using System.Globalization;
 using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 using Microsoft.Data.Sqlite;
 
 namespace Qualara.Stubs.SyncServer;
@@ -12,6 +14,7 @@ namespace Qualara.Stubs.SyncServer;
 public static class SnapshotBuilder
 {
     public const string SchemaVersion = "20";
+    private static readonly JsonSerializerOptions Definition = new() { DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull };
 
     private const string Schema = """
         CREATE TABLE meta(key TEXT PRIMARY KEY, value TEXT);
@@ -121,7 +124,8 @@ public static class SnapshotBuilder
                 foreach (var it in data.Products)
                 {
                     Row("products", it.Id, it.Name, it.Identifier, it.CategoryId, it.CostPrice, null, 0, null, null, null, null, null, null, 0, null,
-                        null, 1, it.IsEnabled, null);
+                        null, 1, it.IsEnabled, it.UseSupplementsMode);
+                    foreach (var (set, ord) in (it.SupplementSetIds ?? []).Select((set, i) => (set, i))) Row("supplement_links", 1 /* product */, it.Id, set, ord);
                     if (it.Price is { } price) Row("price_values", it.Id, price, price, 1, 1, 1, 0, null, 0, null);
                     foreach (var code in it.Barcodes ?? []) Row("barcodes", code, it.Id, null);
                     if (it.Stock is not { } stock) continue;
@@ -130,6 +134,17 @@ public static class SnapshotBuilder
                 }
                 foreach (var it in data.Customers.Concat(received))
                     Row("customers", it.Id, it.Name, it.Kind, it.Phone, it.Email, it.Address, it.PostalCode, it.City, null, 0, it.Balance, null, it.LoyaltyPoints, 1);
+                foreach (var set in data.SupplementSets)
+                {
+                    Row("supplement_sets", set.Id, set.DisplayName);
+                    foreach (var it in set.Supplements)
+                        Row("supplements", it.Id, set.Id, it.ProductId, it.VariantId, it.MinQuantity, it.MaxQuantity, it.DefaultQuantity, it.Order, it.CustomSalesPrice);
+                }
+                // A discount as the register reads its definition.
+                foreach (var it in data.Discounts)
+                    Row("discounts", JsonSerializer.Serialize(new { it.Id, it.SystemName, it.DisplayName, it.Order, it.Kind, it.CalculationKind, Amount_Kind = it.Amount.Kind,
+                        Amount_Value = it.Amount.Value, it.QuantityCondition, it.PaymentQuantity, it.FromDate, it.ToDate, it.IsManual, it.IsAlwaysApplicable,
+                        it.IsApplicableForIntervalPrice, it.Products, Categories = it.ProductCategories }, Definition));
                 foreach (var it in data.GiftCardTypes) Row("gift_card_types", it.TypeId, it.DisplayName, it.Amount, it.MultipleWithdraws, it.ProductId);
                 foreach (var id in deleted) Row("deleted_products", id);
                 Exec("INSERT INTO product_search (product_search) VALUES ('rebuild'); INSERT INTO customer_search (customer_search) VALUES ('rebuild');");

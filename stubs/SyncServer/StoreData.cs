@@ -24,6 +24,8 @@ public sealed class StoreData
     public List<Setting> Settings { get; init; } = [];
     public List<GiftCardType> GiftCardTypes { get; init; } = [];
     public List<Voucher> Vouchers { get; init; } = [];
+    public List<SupplementSet> SupplementSets { get; init; } = [];
+    public List<Discount> Discounts { get; init; } = [];
 
     public static StoreData Load(string path) => JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), Json)!;
 
@@ -46,7 +48,7 @@ public sealed record CashRegister(int Id, string Name, bool IsEnabled = true, bo
 public sealed record Operator(int UserId, string Name, string? Pin = null);
 public sealed record Category(int Id, string DisplayName, string? SalesAccount = null, decimal? VatRate = null, string? VatAccount = null);
 public sealed record Product(int Id, string Name, string? Identifier, int CategoryId, decimal? Price = null, decimal? CostPrice = null,
-    List<string>? Barcodes = null, decimal? Stock = null, bool IsEnabled = true);
+    List<string>? Barcodes = null, decimal? Stock = null, bool IsEnabled = true, int? UseSupplementsMode = null, List<int>? SupplementSetIds = null);
 public sealed record Customer(int? Id, string Name, int Kind = 1, string? Phone = null, string? Email = null, string? Address = null,
     string? PostalCode = null, string? City = null, decimal? Balance = null, int? LoyaltyPoints = null);
 public sealed record PaymentOption(string SystemName, string DisplayName, int Type, int Order = 0, bool QuickAccess = true, string? Shortcut = null,
@@ -60,3 +62,15 @@ public sealed record GiftCardType(int TypeId, string DisplayName, decimal? Amoun
 /// <summary>A gift card ("giftcard") or refund coupon ("refundcoupon"), as VoucherClient reads it.</summary>
 public sealed record Voucher(string Kind, long Number, decimal Amount, decimal Remaining, int? IssuedInOu = null, bool IsSold = true,
     bool IsDiscarded = false, bool IsMultipleWithdrawsAllowed = true, bool HasWithdraws = false, string Description = "");
+
+/// <summary>A supplement set as the Qualara server keeps it (ProductSupplementSet): each supplement a product, or its variant, with its quantities.</summary>
+public sealed record SupplementSet(int Id, string? DisplayName, List<Supplement> Supplements);
+public sealed record Supplement(int Id, int ProductId, int? VariantId, int MinQuantity, int MaxQuantity, int? DefaultQuantity, int Order, decimal? CustomSalesPrice);
+
+/// <summary>A discount as the Qualara server keeps it (Discount): its kind and amount, when it runs, the products and categories it is for.</summary>
+public sealed record Discount(int Id, string? SystemName, string? DisplayName, int Order, int Kind, int CalculationKind, DiscountAmount Amount, bool IsManual,
+    bool IsAlwaysApplicable, bool IsApplicableForIntervalPrice, int? QuantityCondition, int? PaymentQuantity, DateTimeOffset? FromDate, DateTimeOffset? ToDate,
+    List<DiscountProduct>? Products, List<DiscountCategory>? ProductCategories);
+public sealed record DiscountAmount(int Kind, decimal Value);
+public sealed record DiscountProduct(int ProductId, int? VariantId);
+public sealed record DiscountCategory(int ProductCategoryId);

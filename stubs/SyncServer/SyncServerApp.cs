@@ -12,7 +12,8 @@
 // (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
 // empty for none), BlockSize (receipt numbers a block, default 10000; the device asks for the next block when fewer
 // than 1000 are left); relative paths are taken from the program's folder.
-// Access keys and user tokens are taken as they come; sales orders and invoices are none; Vipps pays at once; the
+// Access keys and user tokens are taken as they come; sales orders are none, invoices the Qualara server's booked ones with
+// something remaining; Vipps pays at once; the
 // calendar feed's calendar is empty.
 using System.Net;
 using System.Net.Http.Json;
@@ -25,6 +26,7 @@ namespace Qualara.Stubs.SyncServer;
 public static class SyncServerApp
 {
     private static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web) { WriteIndented = true };
+    private const int BookedInvoice = 3; // InvoiceState.Booked
     private static readonly Regex TenantPrefix = new("^(/platforms/[^/]+)?/tenants/([^/]+)(?=/)");
 
     public static WebApplication Build(string[] args)
@@ -98,17 +100,19 @@ public static class SyncServerApp
                 ? await ((Func<Task<object?>>)(async () => { asked.Value = s; return await next(context); }))()
                 : Results.Text($"Butik {context.HttpContext.Request.RouteValues["s"]} findes ikke på sync-serveren.", statusCode: StatusCodes.Status409Conflict));
 
+        // The entries of a page that the Qualara server at the platform answers.
+        async Task<IEnumerable<JsonObject>> Entries(PlatformInfo at, string route, JsonObject sent) => ((await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), route), sent))
+            .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>();
         // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there) in
-        // place of the data file's of the same id, and its customers' balance and points; without an answer from it, the data file's.
+        // place of the data file's of the same id, its customers' balance and points, its discounts and supplement sets; without an
+        // answer from it, the data file's.
         async Task<StoreData> Current()
         {
             var data = Data();
             if (data.Platform is not { } at) return data;
             try
             {
-                async Task<IEnumerable<JsonObject>> Entries(string route, JsonObject sent) => ((await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), route), sent))
-                    .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>();
-                foreach (var entry in await Entries("api/inventory/product/getProductPage", new JsonObject
+                foreach (var entry in await Entries(at, "api/inventory/product/getProductPage", new JsonObject
                     { ["organizationalUnitPropertiesRequest"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(data.Store.Id) } }))
                 {
                     // An entry without its product (the server keeps no more of it than its name and number) leaves the data file's.
@@ -119,13 +123,17 @@ public static class SyncServerApp
                     data.Products.Add(new Product(id, (string)kept["displayName"]!, (string?)kept["identifier"], own?.CategoryId ?? (int?)kept["categoryId"] ?? 0,
                         (decimal?)entry["currentSalesPrice"]?["value"]?["salesPrice"], (decimal?)(entry["organizationalUnitProperties"]?["value"]?[0]?["overridableProperties"]?["value"]?["costPrice"]
                             ?? entry["overridableProperties"]?["value"]?["costPrice"]), (kept["barCodes"] as JsonArray ?? []).Select(it => (string)it!["code"]!).ToList(),
-                        (decimal?)entry["organizationalUnitProperties"]?["value"]?[0]?["availability"]?["value"]?["availableCount"] ?? own?.Stock, own?.IsEnabled ?? true));
+                        (decimal?)entry["organizationalUnitProperties"]?["value"]?[0]?["availability"]?["value"]?["availableCount"] ?? own?.Stock, own?.IsEnabled ?? true,
+                        (int?)kept["useSupplementsMode"], (kept["supplementSets"] as JsonArray ?? []).Select(it => (int)it!["supplementSetId"]!).ToList()));
                 }
                 // The data file's customers with the balance and loyalty points it keeps of them.
-                foreach (var actor in await Entries("api/actors/actor/getActorsPage", []))
+                foreach (var actor in await Entries(at, "api/actors/actor/getActorsPage", []))
                     if (data.Customers.FindIndex(it => it.Id == (int?)actor["id"]) is >= 0 and var customer)
                         data.Customers[customer] = data.Customers[customer] with { Balance = (decimal?)actor["accountingDataRecord"]?["accountingTotalBookedAmount"],
                             LoyaltyPoints = (int?)actor["financialDataRecord"]?["loyaltyPointsCount"] };
+                // Its discounts and supplement sets.
+                data.Discounts.AddRange((await Entries(at, "api/financial/discount/getDiscountsPage", [])).Select(it => it.Deserialize<Discount>(Json)!));
+                data.SupplementSets.AddRange((await Entries(at, "api/inventory/productSupplementSet/getProductSupplementSetPage", [])).Select(it => it.Deserialize<SupplementSet>(Json)!));
             }
             catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException)
             {
@@ -263,7 +271,16 @@ public static class SyncServerApp
 
         store.MapGet("salesorders", () => Array.Empty<object>());
         store.MapGet("salesorders/{id:int}", (int id) => Results.NotFound());
-        store.MapGet("invoices", () => Array.Empty<object>());
+        // The Qualara server's booked invoices with something remaining (a customer's; whose number or customer holds the search).
+        store.MapGet("invoices", async (int? customerId, string? search) => Data().Platform is not { } at ? [] : (await Entries(at, "api/financial/invoice/getInvoicesPage", []))
+            .Where(it => (int?)it["state"] == BookedInvoice && (decimal?)it["remainingAmount"] > 0 && (customerId is null || (int?)it["customer"]?["actorId"] == customerId)
+                && (search is null || $"{it["identifier"]} {it["customer"]?["fullName"]}".Contains(search, StringComparison.CurrentCultureIgnoreCase)))
+            .Select(it => new
+            {
+                Id = (int)it["id"]!, Number = (long?)it["numericIdentifier"] ?? 0, CustomerId = (int?)it["customer"]?["actorId"], CustomerName = (string?)it["customer"]?["fullName"] ?? "",
+                TotalAmount = (decimal?)it["totalAmount"] ?? 0, RemainingAmount = (decimal)it["remainingAmount"]!, PaymentInProgressAmount = (decimal?)it["paymentInProgressAmount"] ?? 0,
+                State = BookedInvoice, InvoiceDate = (DateTimeOffset?)it["invoiceDate"],
+            }));
         store.MapPost("salesorders/{id:int}/lock", (int id) => Results.NotFound());
         store.MapDelete("salesorders/{id:int}/lock", (int id) => Results.NotFound());
         store.MapPost("conversions", (Conversion conversion) =>

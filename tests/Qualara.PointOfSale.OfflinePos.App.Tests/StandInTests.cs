@@ -157,6 +157,36 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Jens_booked_invoice_is_offered_until_a_sale_pays_it()
+    {
+        var documents = _provider.GetRequiredService<DocumentClient>();
+        var invoice = Assert.Single(await documents.ListInvoicesAsync(1001, null));
+        var sale = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+        sale.AddInvoice(new InvoiceCharge(invoice.Id, invoice.Number, invoice.TotalAmount, invoice.RemainingAmount, invoice.RemainingAmount), null);
+        sale.AddPayment(PaymentKind.Cash, 65m, "Kontant", "cash");
+        sale.Complete();
+
+        await _device.Sync.SyncNowAsync();
+
+        Assert.Equal((1, 65m, "Jens Hansen"), (invoice.Id, invoice.RemainingAmount, invoice.CustomerName));
+        Assert.Empty(await documents.ListInvoicesAsync(null, null));
+    }
+
+    [Fact]
+    public void The_discount_qualara_keeps_for_baked_goods_is_offered_on_a_bun()
+    {
+        Assert.Equal(["Bagværk 10 %"], NewSale().DiscountChoices().Select(it => it.Name));
+    }
+
+    [Fact]
+    public void Cocoa_offers_the_supplement_set_qualara_keeps_for_it()
+    {
+        var set = Assert.Single(_provider.GetRequiredService<SnapshotCatalog>().SupplementSets(6, null));
+
+        Assert.Equal(("Tilbehør", "Flødeskum"), (set.Name, Assert.Single(set.Options).Name));
+    }
+
+    [Fact]
     public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one_nor_once_paid_and_the_cash_counts_only_the_paid()
     {
         var completed = NewSale();
