@@ -128,6 +128,12 @@ public static class SnapshotBuilder
                     foreach (var (set, ord) in (it.SupplementSetIds ?? []).Select((set, i) => (set, i))) Row("supplement_links", 1 /* product */, it.Id, set, ord);
                     if (it.Price is { } price) Row("price_values", it.Id, price, price, 1, 1, 1, 0, null, 0, null);
                     foreach (var code in it.Barcodes ?? []) Row("barcodes", code, it.Id, null);
+                    foreach (var variant in it.Variants ?? [])
+                    {
+                        Row("variants", variant.Id, it.Id, variant.Name, variant.Identifier, null, null);
+                        foreach (var code in variant.Barcodes ?? []) Row("barcodes", code, it.Id, variant.Id);
+                    }
+                    foreach (var part in it.Parts ?? []) Row("grouped_parts", it.Id, part.ProductId, part.VariantId, part.Quantity, part.PrintNeeded);
                     if (it.Stock is not { } stock) continue;
                     Row("stock", it.Id, null, stock);
                     Row("stock_products", it.Id);

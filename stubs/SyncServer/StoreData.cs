@@ -48,7 +48,11 @@ public sealed record CashRegister(int Id, string Name, bool IsEnabled = true, bo
 public sealed record Operator(int UserId, string Name, string? Pin = null);
 public sealed record Category(int Id, string DisplayName, string? SalesAccount = null, decimal? VatRate = null, string? VatAccount = null);
 public sealed record Product(int Id, string Name, string? Identifier, int CategoryId, decimal? Price = null, decimal? CostPrice = null,
-    List<string>? Barcodes = null, decimal? Stock = null, bool IsEnabled = true, int? UseSupplementsMode = null, List<int>? SupplementSetIds = null);
+    List<string>? Barcodes = null, decimal? Stock = null, bool IsEnabled = true, int? UseSupplementsMode = null, List<int>? SupplementSetIds = null,
+    List<Variant>? Variants = null, List<Part>? Parts = null);
+/// <summary>A product's variant (ProductVariant) and a composed product's part (ComposedProductItem), as the Qualara server keeps them.</summary>
+public sealed record Variant(int Id, string? Name, string? Identifier, List<string>? Barcodes = null);
+public sealed record Part(int ProductId, int? VariantId, decimal Quantity, bool PrintNeeded = false);
 public sealed record Customer(int? Id, string Name, int Kind = 1, string? Phone = null, string? Email = null, string? Address = null,
     string? PostalCode = null, string? City = null, decimal? Balance = null, int? LoyaltyPoints = null);
 public sealed record PaymentOption(string SystemName, string DisplayName, int Type, int Order = 0, bool QuickAccess = true, string? Shortcut = null,

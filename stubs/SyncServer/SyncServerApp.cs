@@ -103,7 +103,8 @@ public static class SyncServerApp
         // The entries of a page that the Qualara server at the platform answers.
         async Task<IEnumerable<JsonObject>> Entries(PlatformInfo at, string route, JsonObject sent) => ((await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), route), sent))
             .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>();
-        // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there) in
+        // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there; with their
+        // variants and composed parts) in
         // place of the data file's of the same id, its customers' balance and points, its discounts and supplement sets; without an
         // answer from it, the data file's.
         async Task<StoreData> Current()
@@ -124,7 +125,11 @@ public static class SyncServerApp
                         (decimal?)entry["currentSalesPrice"]?["value"]?["salesPrice"], (decimal?)(entry["organizationalUnitProperties"]?["value"]?[0]?["overridableProperties"]?["value"]?["costPrice"]
                             ?? entry["overridableProperties"]?["value"]?["costPrice"]), (kept["barCodes"] as JsonArray ?? []).Select(it => (string)it!["code"]!).ToList(),
                         (decimal?)entry["organizationalUnitProperties"]?["value"]?[0]?["availability"]?["value"]?["availableCount"] ?? own?.Stock, own?.IsEnabled ?? true,
-                        (int?)kept["useSupplementsMode"], (kept["supplementSets"] as JsonArray ?? []).Select(it => (int)it!["supplementSetId"]!).ToList()));
+                        (int?)kept["useSupplementsMode"], (kept["supplementSets"] as JsonArray ?? []).Select(it => (int)it!["supplementSetId"]!).ToList(),
+                        (kept["variants"] as JsonArray ?? []).Select(it => new Variant((int)it!["id"]!, (string?)it["displayName"], (string?)it["identifier"],
+                            (it["barCodes"] as JsonArray ?? []).Select(code => (string)code!["code"]!).ToList())).ToList(),
+                        (kept["composedProductItems"] as JsonArray ?? []).Select(it => new Part((int)it!["product"]!["id"]!, (int?)it["productVariant"]?["id"],
+                            (decimal?)it["quantity"] ?? 1, (bool?)it["isPrintOnReceiptOrInvoiceNeeded"] ?? false)).ToList()));
                 }
                 // The data file's customers with the balance and loyalty points it keeps of them.
                 foreach (var actor in await Entries(at, "api/actors/actor/getActorsPage", []))

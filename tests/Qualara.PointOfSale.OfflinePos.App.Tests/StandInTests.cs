@@ -187,6 +187,20 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public void Sodavand_of_two_variants_is_sold_as_the_cola_whose_bar_code_is_scanned()
+    {
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var cola = catalog.FindByBarcode("5701234000042")!;
+        var sale = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+
+        sale.Add(catalog.GetProduct(cola.ProductId, cola.VariantId));
+
+        Assert.Equal(["Appelsin", "Cola"], catalog.GetVariants(5).Select(it => it.Name));
+        var line = Assert.Single(sale.Lines);
+        Assert.Equal((5, 51, "Cola", 20m), (line.Product.ProductId, line.Product.VariantId, line.Product.VariantName, line.Amount));
+    }
+
+    [Fact]
     public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one_nor_once_paid_and_the_cash_counts_only_the_paid()
     {
         var completed = NewSale();
