@@ -130,6 +130,78 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_sale_paid_with_jens_points_and_on_his_account_leaves_him_no_points_and_owing_the_rest()
+    {
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var sale = NewSale();
+        sale.SetCustomer(catalog.FindCustomer(1001));
+        Assert.Equal(100, sale.Customer!.LoyaltyPoints);
+        sale.AddPayment(PaymentKind.LoyaltyPoints, 10m, "Point", "LoyaltyPoints", "100");
+        sale.AddPayment(PaymentKind.DebtorAccount, 20m, "Kundekonto", "Account");
+        sale.Complete();
+
+        await _device.Sync.SyncNowAsync();
+
+        Assert.Equal((0, 20m), (catalog.FindCustomer(1001)!.LoyaltyPoints, catalog.FindCustomer(1001)!.Balance));
+        Assert.Equal(20m, await _provider.GetRequiredService<Customers>().BookedBalanceAsync(1001));
+    }
+
+    [Fact]
+    public async Task The_euro_option_converts_by_the_rate_qualara_keeps_for_its_currency()
+    {
+        var euro = _provider.GetRequiredService<SnapshotCatalog>().LoadScreenConfiguration().PaymentOptions.Single(it => it.SystemName == "EUR");
+
+        var converted = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<Qualara.Accounting.Web.ServiceClients.ICurrencyConvertApiServiceAsyncClient>()
+            .GetMoneyAmountConvertedToDefaultCurrencyAsync(new() { ForeignCurrencyId = euro.ForeignCurrencyId!.Value, Amount = 10m })).UnwrapValue(), "test");
+
+        Assert.Equal((74.6m, 746m), (converted.ConvertedAmount, converted.ExchangeRate));
+    }
+
+    [Fact]
+    public async Task Jens_booked_invoice_is_offered_until_a_sale_pays_it()
+    {
+        var documents = _provider.GetRequiredService<DocumentClient>();
+        var invoice = Assert.Single(await documents.ListInvoicesAsync(1001, null));
+        var sale = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+        sale.AddInvoice(new InvoiceCharge(invoice.Id, invoice.Number, invoice.TotalAmount, invoice.RemainingAmount, invoice.RemainingAmount), null);
+        sale.AddPayment(PaymentKind.Cash, 65m, "Kontant", "cash");
+        sale.Complete();
+
+        await _device.Sync.SyncNowAsync();
+
+        Assert.Equal((1, 65m, "Jens Hansen"), (invoice.Id, invoice.RemainingAmount, invoice.CustomerName));
+        Assert.Empty(await documents.ListInvoicesAsync(null, null));
+    }
+
+    [Fact]
+    public void The_discount_qualara_keeps_for_baked_goods_is_offered_on_a_bun()
+    {
+        Assert.Equal(["Bagværk 10 %"], NewSale().DiscountChoices().Select(it => it.Name));
+    }
+
+    [Fact]
+    public void Cocoa_offers_the_supplement_set_qualara_keeps_for_it()
+    {
+        var set = Assert.Single(_provider.GetRequiredService<SnapshotCatalog>().SupplementSets(6, null));
+
+        Assert.Equal(("Tilbehør", "Flødeskum"), (set.Name, Assert.Single(set.Options).Name));
+    }
+
+    [Fact]
+    public void Sodavand_of_two_variants_is_sold_as_the_cola_whose_bar_code_is_scanned()
+    {
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var cola = catalog.FindByBarcode("5701234000042")!;
+        var sale = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+
+        sale.Add(catalog.GetProduct(cola.ProductId, cola.VariantId));
+
+        Assert.Equal(["Appelsin", "Cola"], catalog.GetVariants(5).Select(it => it.Name));
+        var line = Assert.Single(sale.Lines);
+        Assert.Equal((5, 51, "Cola", 20m), (line.Product.ProductId, line.Product.VariantId, line.Product.VariantName, line.Amount));
+    }
+
+    [Fact]
     public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one_nor_once_paid_and_the_cash_counts_only_the_paid()
     {
         var completed = NewSale();
