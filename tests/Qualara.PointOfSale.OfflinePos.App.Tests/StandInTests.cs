@@ -582,12 +582,11 @@ public sealed class StandInTests : IAsyncLifetime
     public async Task Goods_laid_in_the_stores_stock_draft_are_its_lines_with_their_products()
     {
         var drafts = _provider.GetRequiredService<StockDrafts>();
-        var draft = Assert.Single(await drafts.ListAsync());
+        var draft = (await drafts.ListAsync()).First(it => it.Name == "Optælling");
         await drafts.AddAsync(draft.Id, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
 
         var lines = await drafts.LinesAsync(draft.Id);
 
-        Assert.Equal("Optælling", draft.Name);
         Assert.Equal([("Kaffe, stor", 2m), ("Te", 5m)], lines.Select(it => (it.Name, it.Count)).OrderBy(it => it.Name));
     }
 

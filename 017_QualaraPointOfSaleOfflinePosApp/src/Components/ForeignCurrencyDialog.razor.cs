@@ -166,9 +166,9 @@ public class ForeignCurrencyDialog : ComponentBase
 				// currency list has no match.
 				return (currency?.IsoCode ?? currency?.DisplayName ?? $"#{currencyId}", converted.ConvertedAmount);
 			});
-			// Prefills the field with the full amount due. Invariant culture is used because the
-			// parse below tries that format when the Danish one fails.
-			await ConvertAsync(_due.ToString(CultureInfo.InvariantCulture));
+			// Prefills the field with the full amount due, written the Danish way that the parse
+			// below tries first (an invariant "7.37" would read as 737 there).
+			await ConvertAsync(_due.ToString(Danish));
 		}
 		catch (OfflineException)
 		{
