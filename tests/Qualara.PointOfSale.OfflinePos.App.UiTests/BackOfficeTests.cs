@@ -235,4 +235,13 @@ public sealed class BackOfficeTests : PosUi
         page.WaitForAssertion(() => Assert.Equal("80 %", page.Find(".home-tile-revenuebudget .home-tile-count").TextContent));
         Assert.Equal(7, page.FindAll(".home-tile").Count);
     }
+
+    [Fact]
+    public void A_customers_entries_are_listed()
+    {
+        var grid = Render<CustomerEntriesGrid>(it => it.Add(g => g.Entries, [new CustomerEntry(DateTimeOffset.Now, 5, "F-1031", "Faktura 1031", 65m, 65m, null, false)]));
+
+        grid.WaitForAssertion(() => Assert.Contains("Faktura 1031", grid.Markup));
+    }
+
 }

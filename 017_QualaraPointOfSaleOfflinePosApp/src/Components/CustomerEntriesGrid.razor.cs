@@ -42,7 +42,7 @@ public class CustomerEntriesGrid : ComponentBase
         builder.AddComponentParameter(2, "Columns", _columns);
         builder.AddComponentParameter(3, "Rows", Entries);
         builder.AddComponentParameter(4, "SharedQuickFilters", _shared);
-        builder.AddComponentParameter(5, "SavesToMisavia", true);
+        builder.AddComponentParameter(5, "SavesToSapera", true);
         // Draft entries, which are not yet booked, are dimmed but still listed.
         builder.AddComponentParameter(6, "RowClass", new Func<CustomerEntry, string>(it => it.IsDraft ? "pos-muted customer-entry-row" : "customer-entry-row"));
         builder.CloseComponent();
