@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Components;
+using Qualara.PointOfSale.OfflinePos.App.Bookkeeping;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 
@@ -244,4 +245,14 @@ public sealed class BackOfficeTests : PosUi
         grid.WaitForAssertion(() => Assert.Contains("Faktura 1031", grid.Markup));
     }
 
+    [Fact]
+    public void The_journal_editors_more_menu_opens_and_closes()
+    {
+        var editor = Render<DraftEntriesEditor>(it => it.Add(e => e.Draft, new DraftSummary(3, "Kassekladde", "K", 0, default, default, false, false)));
+
+        Click(editor, "button.ledger-more");
+        editor.WaitForAssertion(() => editor.Find(".pos-more-backdrop").Click());
+
+        Assert.Empty(editor.FindAll(".pos-more-menu"));
+    }
 }
