@@ -20,7 +20,7 @@ public sealed record InboxMail(
     IReadOnlyList<MailPdf> Pdfs, MailExtract Extract,
     IncomingEmailMessageEntityReferenceKind? LinkedTo)
 {
-    public bool CanApprove    => State == IncomingEmailMessageState.ExtractionFinished;
+    public bool CanApprove    => State == IncomingEmailMessageState.WaitingForApproval;
     /// <summary>
     /// Extraction needs at least one PDF and is offered again after a finished or failed run, not
     /// only after creation finishes.
@@ -31,12 +31,11 @@ public sealed record InboxMail(
                                    or IncomingEmailMessageDataExtractionState.Failed;
     public bool CanProcess    => State == IncomingEmailMessageState.Created;
     /// <summary>
-    /// Discarding is allowed from every listed state, including Failed and NotRelevant, so a mail
+    /// Discarding is allowed from every listed state, including NotProcessed (failed or not relevant), so a mail
     /// can leave the inbox without approval.
     /// </summary>
-    public bool CanDiscard    => State is IncomingEmailMessageState.Created or IncomingEmailMessageState.ExtractionFinished
-                                   or IncomingEmailMessageState.DocumentsCreationFinished or IncomingEmailMessageState.Failed
-                                   or IncomingEmailMessageState.NotRelevant;
+    public bool CanDiscard    => State is IncomingEmailMessageState.Created or IncomingEmailMessageState.WaitingForApproval
+                                   or IncomingEmailMessageState.NotProcessed;
 }
 
 public sealed record MailVoucher(int DraftId, int AppendixNo, DraftLine Line);

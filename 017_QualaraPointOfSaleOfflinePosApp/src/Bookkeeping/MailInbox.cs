@@ -44,7 +44,7 @@ public sealed class MailInbox
                         {
                             MailFolder.Open => new List<IncomingEmailMessageState>
                             {
-                                IncomingEmailMessageState.NotStarted,
+                                IncomingEmailMessageState.Created,
                                 IncomingEmailMessageState.WaitingForApproval,
                                 IncomingEmailMessageState.NotProcessed,
                             },

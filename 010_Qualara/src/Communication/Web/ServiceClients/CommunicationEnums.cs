@@ -43,20 +43,23 @@ public enum IncomingEmailMessageDataExtractionState
     NotApplicable = 8,
 }
 
+// The first commit names some states twice: the inbox's "Åbne" folder asks for NotStarted, WaitingForApproval and
+// NotProcessed, its actions need Created, ExtractionFinished and (discarding "from every listed state") also
+// DocumentsCreationFinished, Failed and NotRelevant; so each second name is an alias of the state it names.
 public enum IncomingEmailMessageState
 {
     Created = 1,
-    NotStarted = 2,
-    ExtractionFinished = 3,
+    NotStarted = Created,
     WaitingForApproval = 4,
+    ExtractionFinished = WaitingForApproval,
+    DocumentsCreationFinished = WaitingForApproval,
     PendingAutomaticProcessing = 5,
-    DocumentsCreationFinished = 6,
     NotProcessed = 7,
+    Failed = NotProcessed,
+    NotRelevant = NotProcessed,
     Completed = 8,
     Rejected = 9,
     Discarded = 10,
-    Failed = 11,
-    NotRelevant = 12,
 }
 
 public enum IncomingEmailMessageSourceKind
