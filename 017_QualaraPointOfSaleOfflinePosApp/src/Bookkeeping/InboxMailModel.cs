@@ -23,12 +23,12 @@ public sealed record InboxMail(
     public bool CanApprove    => State == IncomingEmailMessageState.WaitingForApproval;
     /// <summary>
     /// Extraction needs at least one PDF and is offered again after a finished or failed run, not
-    /// only after creation finishes.
+    /// only before the first.
     /// </summary>
     public bool CanExtract    => Pdfs.Count > 0 && Extraction is
-                                   IncomingEmailMessageDataExtractionState.CreationFinished
-                                   or IncomingEmailMessageDataExtractionState.Finished
-                                   or IncomingEmailMessageDataExtractionState.Failed;
+                                   IncomingEmailMessageDataExtractionState.NotStarted
+                                   or IncomingEmailMessageDataExtractionState.Interpreted
+                                   or IncomingEmailMessageDataExtractionState.ExtractionFailed;
     public bool CanProcess    => State == IncomingEmailMessageState.Created;
     /// <summary>
     /// Discarding is allowed from every listed state, including NotProcessed (failed or not relevant), so a mail

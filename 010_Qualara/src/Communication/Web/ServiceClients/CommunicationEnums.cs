@@ -31,15 +31,17 @@ public enum MarkIncomingEmailMessageAutomaticProcessingFailedResultCode
     NotPendingAutomaticProcessing = 2,
 }
 
+// Named twice too: the inbox offers a reading (CanExtract) after CreationFinished, Finished or Failed, and tags
+// NotStarted, Interpreted and ExtractionFailed: the same three states.
 public enum IncomingEmailMessageDataExtractionState
 {
     NotStarted = 1,
+    CreationFinished = NotStarted,
     ExtractionInProgress = 2,
     ExtractionFailed = 3,
+    Failed = ExtractionFailed,
     Interpreted = 4,
-    CreationFinished = 5,
-    Finished = 6,
-    Failed = 7,
+    Finished = Interpreted,
     NotApplicable = 8,
 }
 
