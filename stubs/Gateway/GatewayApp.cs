@@ -44,6 +44,8 @@ public static class GatewayApp
             var kept = store.Keep(key, entity, Store.IdOf(entity));
             // A polymorphic model (an IDataField) keeps the "modelType" that names its type to the client.
             if (entity["modelType"] is { } modelType) kept["modelType"] = modelType.DeepClone();
+            // A received file (an inbox mail's PDF) is kept as its text lines ("pdfLines"), read as a one-page PDF of them.
+            if (entity["pdfLines"] is JsonArray lines) store.KeepFile(key, Store.IdOf(kept)!.Value, new Store.KeptFile(Pdf.Page(lines.Select(l => (string?)l ?? "")), (string?)entity["fileName"] ?? "", "application/pdf"));
         }
         var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
         var shapes = new Shapes(PathOf("Clients")) { Referenced = store.Referenced };

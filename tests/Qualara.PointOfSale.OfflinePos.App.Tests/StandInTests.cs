@@ -215,6 +215,15 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task The_inboxs_received_mails_are_listed_open_with_their_actions()
+    {
+        var mails = await _provider.GetRequiredService<MailInbox>().ListAsync(MailFolder.Open);
+
+        Assert.Equal(["Tilbud på kontorartikler", "Faktura 4711"], mails.Select(it => it.Subject));
+        Assert.All(mails, it => Assert.True(it.CanProcess && it.CanExtract && it.CanDiscard));
+    }
+
+    [Fact]
     public async Task A_customer_created_in_the_back_office_is_listed_edited_and_read_back_with_its_phone_and_email()
     {
         var customers = _provider.GetRequiredService<Customers>();
