@@ -57,6 +57,66 @@ public sealed class InboxTests : IAsyncLifetime
         Assert.StartsWith("%PDF", System.Text.Encoding.Latin1.GetString(file));
     }
 
+    [Fact]
+    public async Task A_mail_with_two_pdfs_is_split_into_two_mails_of_one_each()
+    {
+        var id = await KeepAsync(new { subject = "To fakturaer", state = 1, pdfAttachments = new[] { new { mediaItemId = 1, fileName = "a.pdf" }, new { mediaItemId = 2, fileName = "b.pdf" } } });
+
+        var split = (await Mails.SplitIncomingEmailMessageByPdfAttachmentsAsync(new SplitIncomingEmailMessageByPdfAttachmentsCommand { SourceMessageId = id })).UnwrapValue();
+
+        Assert.Equal("a.pdf", Assert.Single((await MailAsync(id)).PdfAttachments).FileName);
+        var copy = await MailAsync(Assert.Single(split.CopyMessageResults).CopyMessageId);
+        Assert.Equal(("To fakturaer", "b.pdf"), (copy.Subject, Assert.Single(copy.PdfAttachments).FileName));
+    }
+
+    [Fact]
+    public async Task A_mails_data_extraction_started_is_in_progress()
+    {
+        var started = (await Mails.StartIncomingEmailMessageDataExtractionAsync(new StartIncomingEmailMessageDataExtractionCommand { IncomingEmailMessageId = 1 })).UnwrapValue();
+
+        Assert.Equal(StartIncomingEmailMessageDataExtractionResultCode.Success, started.ResultCode);
+        Assert.Equal(IncomingEmailMessageDataExtractionState.ExtractionInProgress, (await MailAsync(1)).DataExtractionState);
+    }
+
+    [Fact]
+    public async Task A_mail_waiting_for_approval_is_rejected_and_a_new_one_is_not()
+    {
+        var waiting = await KeepAsync(new { subject = "Aflæst", state = (int)IncomingEmailMessageState.WaitingForApproval });
+
+        var rejected = (await Mails.RejectIncomingEmailMessageAsync(new RejectIncomingEmailMessageCommand { IncomingEmailMessageId = waiting })).UnwrapValue();
+        var refused = (await Mails.RejectIncomingEmailMessageAsync(new RejectIncomingEmailMessageCommand { IncomingEmailMessageId = 2 })).UnwrapValue();
+
+        Assert.Equal((IncomingEmailMessageApprovalResultCode.Success, IncomingEmailMessageState.Rejected), (rejected.ResultCode, (await MailAsync(waiting)).State));
+        Assert.Equal((IncomingEmailMessageApprovalResultCode.NotWaitingForApproval, IncomingEmailMessageState.Created), (refused.ResultCode, (await MailAsync(2)).State));
+    }
+
+    [Fact]
+    public async Task A_mail_completed_is_listed_completed()
+    {
+        await Mails.CompleteIncomingEmailMessageAsync(new CompleteIncomingEmailMessageCommand { MessageId = 2 });
+
+        var completed = (await Mails.GetIncomingEmailMessagePageAsync(new GetIncomingEmailMessagePageRequest
+            { Offset = 0, Count = 10, States = Optional.ToOptional<IList<IncomingEmailMessageState>>([IncomingEmailMessageState.Completed]) })).UnwrapValue();
+        Assert.Equal(2, Assert.Single(completed.Entries).Id);
+    }
+
+    [Fact]
+    public async Task A_mail_linked_to_a_purchase_invoice_is_completed_with_the_link_and_its_pdf_on_the_invoice_once()
+    {
+        var link = new LinkIncomingEmailToPurchaseInvoiceCommand { PurchaseInvoiceId = 7, IncomingEmailMessageId = 1 };
+        var invoices = _clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>();
+
+        Assert.Equal(LinkIncomingEmailToEntityResultCode.Success, (await invoices.LinkIncomingEmailToPurchaseInvoiceAsync(link)).UnwrapValue().ResultCode);
+        Assert.Equal(LinkIncomingEmailToEntityResultCode.MailAlreadyCompleted, (await invoices.LinkIncomingEmailToPurchaseInvoiceAsync(link)).UnwrapValue().ResultCode);
+
+        var mail = await MailAsync(1);
+        Assert.Equal((IncomingEmailMessageState.Completed, 7, IncomingEmailMessageEntityReferenceKind.PurchaseInvoice),
+            (mail.State, mail.ExternalEntityReference.EntityId, mail.ExternalEntityReference.EntityKind));
+        var attachments = (await _clients.Resolve<IPurchaseInvoiceAttachmentApiServiceAsyncClient>().GetPurchaseInvoiceAttachmentsAsync(
+            new GetPurchaseInvoiceAttachmentsRequest { PurchaseInvoiceId = 7 })).UnwrapValue();
+        Assert.Equal("Faktura-4711.pdf", Assert.Single(attachments.Entities).FileName);
+    }
+
     private sealed class NoKeys : IKeyValueConfiguration
     {
         public IReadOnlyDictionary<string, string> Dictionary { get; } = new Dictionary<string, string>();

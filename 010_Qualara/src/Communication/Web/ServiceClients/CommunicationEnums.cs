@@ -73,6 +73,7 @@ public enum IncomingEmailMessageSourceKind
 public enum IncomingEmailMessageEntityReferenceKind
 {
     PurchaseInvoice = 1,
+    Appendix = 2, // the inbox tags a mail linked to another kind than a purchase invoice "Knyttet til bilag"
 }
 
 public enum IncomingEmailMessageSortProperty
