@@ -69,8 +69,8 @@ public static class Inbox
                 {
                     Complete(mail!, new JsonObject { ["entityId"] = ownerId, ["entityKind"] = kind });
                     foreach (var pdf in pdfs.OfType<JsonObject>())
-                        store.Keep(attachments, new JsonObject { [owner + "Id"] = ownerId, ["ownerId"] = ownerId, ["mediaItemId"] = pdf["mediaItemId"]?.DeepClone(),
-                            ["fileName"] = pdf["fileName"]?.DeepClone(), ["title"] = pdf["fileName"]?.DeepClone(), ["mimeType"] = pdf["mimeType"]?.DeepClone() });
+                        Store.Stamp(store.Keep(attachments, new JsonObject { [owner + "Id"] = ownerId, ["ownerId"] = ownerId, ["mediaItemId"] = pdf["mediaItemId"]?.DeepClone(),
+                            ["fileName"] = pdf["fileName"]?.DeepClone(), ["title"] = pdf["fileName"]?.DeepClone(), ["mimeType"] = pdf["mimeType"]?.DeepClone() }), true, store.SignedIn);
                 }
                 result = new JsonObject { ["resultCode"] = code, ["notCopiedAttachmentFileNames"] = new JsonArray() };
                 break;
