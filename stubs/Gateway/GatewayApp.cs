@@ -81,11 +81,11 @@ public static class GatewayApp
                     store.SignedIn = accounts.UserOf(http.Request.Headers.Authorization);
                     return Envelope(route[^3] == "security" && Accounts.Answers(route[^2], route[^1])
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
+                        : Inbox.Answers(route[^2], route[^1]) ? Inbox.Answer(store, shapes, route[^2], route[^1], sent)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
-                        : Inbox.Answers(route[^2], route[^1]) ? Inbox.Answer(store, shapes, route[^2], route[^1], sent)
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
