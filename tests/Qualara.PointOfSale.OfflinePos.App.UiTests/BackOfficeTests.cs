@@ -52,6 +52,25 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_customers_entries_are_listed()
+    {
+        var grid = Render<CustomerEntriesGrid>(it => it.Add(g => g.Entries, [new CustomerEntry(DateTimeOffset.Now, 5, "F-1031", "Faktura 1031", 65m, 65m, null, false)]));
+
+        grid.WaitForAssertion(() => Assert.Contains("Faktura 1031", grid.Markup));
+    }
+
+    [Fact]
+    public void The_journal_editors_more_menu_opens_and_closes()
+    {
+        var editor = Render<DraftEntriesEditor>(it => it.Add(e => e.Draft, new DraftSummary(3, "Kassekladde", "K", 0, default, default, false, false)));
+
+        Click(editor, "button.ledger-more");
+        editor.WaitForAssertion(() => editor.Find(".pos-more-backdrop").Click());
+
+        Assert.Empty(editor.FindAll(".pos-more-menu"));
+    }
+
+    [Fact]
     public void A_fixed_price_is_set_on_two_lines_of_a_draft_invoice_and_removed_again()
     {
         var group = "null";
@@ -235,24 +254,5 @@ public sealed class BackOfficeTests : PosUi
 
         page.WaitForAssertion(() => Assert.Equal("80 %", page.Find(".home-tile-revenuebudget .home-tile-count").TextContent));
         Assert.Equal(7, page.FindAll(".home-tile").Count);
-    }
-
-    [Fact]
-    public void A_customers_entries_are_listed()
-    {
-        var grid = Render<CustomerEntriesGrid>(it => it.Add(g => g.Entries, [new CustomerEntry(DateTimeOffset.Now, 5, "F-1031", "Faktura 1031", 65m, 65m, null, false)]));
-
-        grid.WaitForAssertion(() => Assert.Contains("Faktura 1031", grid.Markup));
-    }
-
-    [Fact]
-    public void The_journal_editors_more_menu_opens_and_closes()
-    {
-        var editor = Render<DraftEntriesEditor>(it => it.Add(e => e.Draft, new DraftSummary(3, "Kassekladde", "K", 0, default, default, false, false)));
-
-        Click(editor, "button.ledger-more");
-        editor.WaitForAssertion(() => editor.Find(".pos-more-backdrop").Click());
-
-        Assert.Empty(editor.FindAll(".pos-more-menu"));
     }
 }
