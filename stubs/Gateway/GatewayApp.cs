@@ -45,6 +45,8 @@ public static class GatewayApp
             var kept = store.Keep(key, entity, Store.IdOf(entity));
             // A polymorphic model (an IDataField) keeps the "modelType" that names its type to the client.
             if (entity["modelType"] is { } modelType) kept["modelType"] = modelType.DeepClone();
+            // A received file (an inbox mail's PDF) is kept as its text lines ("pdfLines"), read as a one-page PDF of them.
+            if (entity["pdfLines"] is JsonArray lines) store.KeepFile(key, Store.IdOf(kept)!.Value, new Store.KeptFile(Pdf.Page(lines.Select(l => (string?)l ?? "")), (string?)entity["fileName"] ?? "", "application/pdf"));
         }
         var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
         var shapes = new Shapes(PathOf("Clients")) { Referenced = store.Referenced };
@@ -80,6 +82,7 @@ public static class GatewayApp
                     store.SignedIn = accounts.UserOf(http.Request.Headers.Authorization);
                     return Envelope(route[^3] == "security" && Accounts.Answers(route[^2], route[^1])
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
+                        : Inbox.Answers(route[^2], route[^1]) ? Inbox.Answer(store, shapes, route[^2], route[^1], sent)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
                         : Assistant.Answers(route[^2], route[^1]) ? Assistant.Answer(store, shapes, route[^2], route[^1], sent)
