@@ -133,6 +133,9 @@ public static class GatewayApp
         // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress), and so does
         // "remove…FromStock" where the states know InStock (a receipt taken out of stock, not deleted: a draft again).
         if (kind == "update" && operation.EndsWith("Ready") || operation.EndsWith("FromStock") && shapes.StateOf(service, "inStock") is not null) kind = "step";
+        // "un…" ("undo…Discarding") takes back a step on the entity it names.
+        var undo = kind is null && operation.StartsWith("un") && one is not null;
+        if (undo) kind = "step";
         var made = one is null;
         switch (kind)
         {
@@ -142,6 +145,18 @@ public static class GatewayApp
                 var invoice = Respond(store, shapes, module, "invoice", operation, sent, null) as JsonObject;
                 (one["invoiceId"], one["invoiceState"]) = (invoice?["id"]?.DeepClone(), 3); // SalesOrderInvoiceState.FullyInvoiced
                 return invoice;
+            // A withdraw (create…Withdraw) from the gift card or refund coupon it names is a line of its "withdraws", and a
+            // discard…Withdraw discards the one it names; the card's amounts are what its withdraws not discarded leave.
+            case "create" or "step" when operation.EndsWith("Withdraw") && one is not null:
+                if (one["withdraws"] is not JsonArray withdraws) one["withdraws"] = withdraws = [];
+                var withdraw = Without(sent, "modelType", service + "Id");
+                (withdraw["state"], withdraw["registeredAt"]) = (1, withdraw["registeredAt"]?.DeepClone() ?? DateTimeOffset.Now);
+                if (kind == "create") store.AddLine(one, "withdraws", withdraw);
+                else if (withdraws.OfType<JsonObject>().FirstOrDefault(w => Store.IdOf(w) == Shapes.Number(Shapes.Get(sent, service + "WithdrawId"))) is { } discarded) discarded["state"] = 2;
+                var taken = withdraws.OfType<JsonObject>().Where(w => Shapes.Number(w["state"]) == 1).ToList();
+                (one["withdrawnAmount"], one["remainingAmount"], one["hasWithdraws"]) = (taken.Sum(w => Amounts.Number(w["amount"])), Amounts.Number(one["amount"]) - taken.Sum(w => Amounts.Number(w["amount"])), taken.Count > 0);
+                Store.Stamp(one, false, store.SignedIn);
+                return shapes.Answer(type, new JsonObject { ["withdrawData"] = new JsonObject { [service + "Id"] = id, [service + "Identifier"] = one["identifier"]?.DeepClone(), ["withdrawId"] = Store.IdOf((JsonObject)withdraws[^1]!) } }, null);
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
@@ -260,6 +275,10 @@ public static class GatewayApp
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
+                // It sets the flags its name names ("mark…Sold" the "soldAt" time, "discard…" "isDiscarded" and "discardedAt"), or clears them (undo).
+                foreach (var flag in shapes.FlagsOf(service, operation))
+                    one[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !undo : undo ? null : DateTimeOffset.Now;
+                if (undo) break;
                 // Taken out of stock, an entity goes back to its first state (a receipt a Draft, to be counted again).
                 var fromStock = operation.EndsWith("FromStock");
                 if (shapes.StateOf(service, fromStock ? "" : operation) is { } state)

@@ -164,6 +164,17 @@ public sealed class Shapes
             ? ("state", Convert.ToInt64(Enum.GetValues(Nullable.GetUnderlyingType(first.PropertyType) ?? first.PropertyType).GetValue(0))) : null;
     }
 
+    /// <summary>The read model's flags that an operation names: "Is&lt;Word&gt;" (bool) and "&lt;Word&gt;At" (a time), where the
+    /// operation's words, the service's name aside, hold the word or its stem ("discard" of "Discarded").</summary>
+    public IEnumerable<PropertyInfo> FlagsOf(string service, string operation)
+    {
+        var words = operation.Replace(service, "", StringComparison.OrdinalIgnoreCase).ToLowerInvariant();
+        return (ReadModel(service)?.GetProperties() ?? []).Where(p => System.Text.RegularExpressions.Regex.Match(p.Name,
+                (Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType) == typeof(bool) ? "^Is([A-Z][a-z]{3,})$" : "^([A-Z][a-z]{3,})At$") is { Success: true } m
+            && (Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType) is var t && (t == typeof(bool) || t == typeof(DateTimeOffset))
+            && (words.Contains(m.Groups[1].Value.ToLowerInvariant()) || m.Groups[1].Value.EndsWith("ed") && words.Contains(m.Groups[1].Value[..^2].ToLowerInvariant())));
+    }
+
     /// <summary>The read model's other states that read as their first member where none is kept (not nullable, without a
     /// member 0: a purchase order's DeliveryState None), each with that member: where a new entity starts.</summary>
     public IEnumerable<(string Name, long Value)> OtherStatesOf(string service) =>

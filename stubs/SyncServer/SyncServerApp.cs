@@ -7,7 +7,8 @@
 // SyncServer:Outbox holds it too; new sales (with their store's unit and what the register reads of the server's sale,
 // worked out from the document: see Sale), payouts and customers (the latter as actors, with the ids given here) go on
 // to the Qualara server that the data file's platform names
-// (POST {gatewayUrl}kept/{module}/{service}). The guest page of a self-service offer (GET/POST /selfservice/{token})
+// (POST {gatewayUrl}kept/{module}/{service}), and so do the gift cards and refund coupons sold or issued, and their uses
+// (through its gift card and refund coupon services, which it reads a voucher back from before the register does). The guest page of a self-service offer (GET/POST /selfservice/{token})
 // hands what the guest sends to the device. Settings
 // (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
 // empty for none), BlockSize (receipt numbers a block, default 10000; the device asks for the next block when fewer
@@ -217,31 +218,79 @@ public static class SyncServerApp
 
         IResult Answer((Voucher? Voucher, string? Error) result) =>
             result.Error is null ? Results.Ok(result.Voucher) : Results.UnprocessableEntity(new { result.Error, result.Voucher });
-        store.MapGet("vouchers/{kind}/{number:long}", (string kind, long number) =>
+        // The vouchers go on to the Qualara server as its gift cards and refund coupons (a voucher's number is its id there):
+        // sold or issued, used and a use undone, a card's sale undone (discarded); what the server changed of one (a
+        // withdraw or block made in the back office) is taken before the register reads or uses it.
+        var withdrawn = new Dictionary<Guid, int>();
+        async Task<JsonNode?> Pass(string path, JsonNode body)
         {
+            if (Data().Platform?.GatewayUrl is not { } gateway) return null;
+            try
+            {
+                var text = await (await platform.PostAsJsonAsync(new Uri(new Uri(gateway), path), body)).EnsureSuccessStatusCode().Content.ReadAsStringAsync();
+                return text.Length > 0 ? JsonNode.Parse(text)?["errorOrValue"]?["value"] : null;
+            }
+            catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException)
+            {
+                app.Logger.LogWarning("The Qualara server at {Gateway} did not answer {Path}: {Error}", gateway, path, e.Message);
+                return null;
+            }
+        }
+        async Task Refresh(string kind, long number)
+        {
+            if (await Pass($"api/financial/{Camel(kind)}/get{Pascal(kind)}", new JsonObject { ["id"] = number }) is { } found && found["value"] is JsonObject kept)
+                lock (gate) vouchers.Mirror(kind, number, (decimal)kept["amount"]! - ((decimal?)kept["withdrawnAmount"] ?? 0), (bool?)kept["isDiscarded"] ?? false,
+                    kind == "refundcoupon" || kept["soldAt"] is not null, (bool?)kept["hasWithdraws"] ?? false);
+        }
+        store.MapGet("vouchers/{kind}/{number:long}", async (string kind, long number) =>
+        {
+            await Refresh(kind, number);
             lock (gate) return vouchers.Find(kind, number) is { } voucher ? Results.Ok(voucher) : Results.NotFound();
         });
-        store.MapPost("vouchers/{kind}/{number:long}/withdraws", (string kind, long number, Withdrawal withdrawal) =>
+        store.MapPost("vouchers/{kind}/{number:long}/withdraws", async (string kind, long number, Withdrawal withdrawal) =>
         {
-            lock (gate) return Answer(vouchers.Withdraw(kind, number, withdrawal.WithdrawId, withdrawal.Amount));
+            await Refresh(kind, number);
+            (Voucher? Voucher, string? Error) result;
+            lock (gate) result = vouchers.Withdraw(kind, number, withdrawal.WithdrawId, withdrawal.Amount);
+            if (result.Error is null && await Pass($"api/financial/{Camel(kind)}/create{Pascal(kind)}Withdraw", new JsonObject { [Camel(kind) + "Id"] = number,
+                    ["amount"] = withdrawal.Amount, ["kind"] = 1, ["registeredAt"] = DateTimeOffset.Now }) is { } made) // PosSale
+                lock (gate) withdrawn[withdrawal.WithdrawId] = (int)made["withdrawData"]!["withdrawId"]!;
+            return Answer(result);
         });
-        store.MapDelete("withdraws/{id:guid}", (Guid id) =>
+        store.MapDelete("withdraws/{id:guid}", async (Guid id) =>
         {
-            lock (gate) return vouchers.DiscardWithdraw(id) ? Results.Ok() : Results.NotFound();
+            (Voucher? Voucher, int? Passed) back;
+            lock (gate) back = (vouchers.DiscardWithdraw(id), withdrawn.Remove(id, out var passed) ? passed : null);
+            if (back is ({ } voucher, { } passedId))
+                await Pass($"api/financial/{Camel(voucher.Kind)}/discard{Pascal(voucher.Kind)}Withdraw", new JsonObject
+                    { [Camel(voucher.Kind) + "Id"] = voucher.Number, [Camel(voucher.Kind) + "WithdrawId"] = passedId });
+            return back.Voucher is null ? Results.NotFound() : Results.Ok();
         });
-        store.MapPost("refundcoupons", (Coupon coupon) =>
+        async Task<IResult> Issued((Voucher Voucher, string? Error) result, int? typeId)
         {
-            lock (gate) return Results.Ok(vouchers.Issue("refundcoupon", coupon.CouponId, null, coupon.Amount, false, coupon.Description ?? "").Voucher);
+            if (result.Error is null) await Pass("kept/financial/" + Camel(result.Voucher.Kind), new JsonArray(Kept(result.Voucher, typeId)));
+            return Answer(result);
+        }
+        store.MapPost("refundcoupons", async (Coupon coupon) =>
+        {
+            (Voucher, string?) result;
+            lock (gate) result = vouchers.Issue("refundcoupon", coupon.CouponId, null, coupon.Amount, false, coupon.Description ?? "");
+            return await Issued(result, null);
         });
-        store.MapPost("giftcards", (GiftCardSale sale) =>
+        store.MapPost("giftcards", async (GiftCardSale sale) =>
         {
             var name = Data().GiftCardTypes.FirstOrDefault(it => it.TypeId == sale.TypeId)?.DisplayName ?? "Gavekort";
-            lock (gate) return Answer(vouchers.Issue("giftcard", sale.CardId, sale.Number, sale.Amount, sale.IsRecurrent, name));
+            (Voucher, string?) result;
+            lock (gate) result = vouchers.Issue("giftcard", sale.CardId, sale.Number, sale.Amount, sale.IsRecurrent, name);
+            return await Issued(result, sale.TypeId);
         });
         foreach (var kind in new[] { "giftcard", "refundcoupon" })
-            store.MapDelete(kind + "s/{id:guid}", (Guid id) =>
+            store.MapDelete(kind + "s/{id:guid}", async (Guid id) =>
             {
-                lock (gate) return vouchers.Discard(kind, id) ? Results.Ok() : Results.NotFound();
+                Voucher? voucher;
+                lock (gate) voucher = vouchers.Discard(kind, id);
+                if (voucher is { Kind: "giftcard" }) await Pass("api/financial/giftCard/discardGiftCard", new JsonObject { ["giftCardId"] = voucher.Number });
+                return voucher is null ? Results.NotFound() : Results.Ok();
             });
 
         store.MapPost("vipps", () =>
@@ -385,6 +434,25 @@ public static class SyncServerApp
         })
             document[name] = value?.DeepClone();
         return document;
+    }
+
+    private static string Camel(string kind) => kind == "giftcard" ? "giftCard" : "refundCoupon";
+
+    private static string Pascal(string kind) => kind == "giftcard" ? "GiftCard" : "RefundCoupon";
+
+    /// <summary>A voucher as the Qualara server keeps it, sold or issued now: its number as id, its amounts, a gift card's
+    /// type and sale, a refund coupon's kind (PosSaleRefund) and what it was issued for.</summary>
+    private static JsonNode Kept(Voucher voucher, int? typeId)
+    {
+        var kept = new JsonObject
+        {
+            ["id"] = voucher.Number, ["identifier"] = voucher.Number.ToString(), ["numericIdentifier"] = voucher.Number, ["amount"] = voucher.Amount,
+            ["remainingAmount"] = voucher.Remaining, ["withdrawnAmount"] = voucher.Amount - voucher.Remaining, ["organizationalUnitId"] = voucher.IssuedInOu,
+            ["financialDate"] = DateTimeOffset.Now, ["withdraws"] = new JsonArray(),
+        };
+        if (typeId is null) (kept["kind"], kept["relatedEntityDescription"]) = (2, voucher.Description);
+        else (kept["typeId"], kept["soldAt"], kept["soldInOuId"]) = (typeId, DateTimeOffset.Now, voucher.IssuedInOu);
+        return kept;
     }
 
     private static JsonNode? Parsed(string payload)

@@ -30,15 +30,23 @@ public sealed class Vouchers
         return (_byNumber[(kind, number)] = voucher with { Remaining = voucher.Remaining - amount, HasWithdraws = true }, null);
     }
 
-    public bool DiscardWithdraw(Guid withdrawId)
+    /// <summary>Takes back a withdraw; the voucher it gave back to, else null.</summary>
+    public Voucher? DiscardWithdraw(Guid withdrawId)
     {
-        if (!_withdraws.Remove(withdrawId, out var withdraw)) return false;
+        if (!_withdraws.Remove(withdrawId, out var withdraw)) return null;
         var voucher = _byNumber[withdraw.Key];
-        _byNumber[withdraw.Key] = voucher with
+        return _byNumber[withdraw.Key] = voucher with
         {
             Remaining = voucher.Remaining + withdraw.Amount, HasWithdraws = _withdraws.Values.Any(it => it.Key == withdraw.Key)
         };
-        return true;
+    }
+
+    /// <summary>Takes what the Qualara server keeps of a voucher of this store: its remaining amount, whether it is
+    /// discarded (blocked), sold and used.</summary>
+    public void Mirror(string kind, long number, decimal remaining, bool discarded, bool sold, bool used)
+    {
+        if (_byNumber.TryGetValue((kind, number), out var voucher))
+            _byNumber[(kind, number)] = voucher with { Remaining = remaining, IsDiscarded = discarded, IsSold = sold, HasWithdraws = used };
     }
 
     /// <summary>Sells a gift card or issues a refund coupon; a card with a number is one of the store's unsold cards or a new one.</summary>
@@ -50,10 +58,10 @@ public sealed class Vouchers
         return (_byNumber[(kind, voucher.Number)] = voucher, null);
     }
 
-    public bool Discard(string kind, Guid id)
+    /// <summary>Discards a voucher sold or issued here; the voucher, else null.</summary>
+    public Voucher? Discard(string kind, Guid id)
     {
-        if (!_byId.TryGetValue(id, out var key) || key.Kind != kind) return false;
-        _byNumber[key] = _byNumber[key] with { IsDiscarded = true };
-        return true;
+        if (!_byId.TryGetValue(id, out var key) || key.Kind != kind) return null;
+        return _byNumber[key] = _byNumber[key] with { IsDiscarded = true };
     }
 }

@@ -292,6 +292,21 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_gift_card_sold_and_used_at_the_register_reads_so_on_the_page_whose_withdraw_and_block_the_register_keeps()
+    {
+        var register = _provider.GetRequiredService<VoucherClient>();
+        var page = _provider.GetRequiredService<OnlineVouchers>();
+        var card = (await register.SellGiftCardAsync(Guid.NewGuid(), new Store.GiftCardType(1, "Gavekort", null, true, 4), 350m, Guid.NewGuid(), 1002)).Voucher!;
+        await register.WithdrawAsync(VoucherKind.GiftCard, card.Number, Guid.NewGuid(), 60m, Guid.NewGuid());
+        Assert.Equal(290m, (await page.GetAsync(VoucherList.GiftCards, 1002))?.Remaining);
+
+        await page.WithdrawAsync(VoucherList.GiftCards, 1002, 40m, null);
+        Assert.Equal(250m, (await register.FindAsync(VoucherKind.GiftCard, 1002))?.Remaining);
+        await page.DiscardAsync(1002);
+        Assert.NotNull((await register.WithdrawAsync(VoucherKind.GiftCard, 1002, Guid.NewGuid(), 10m, Guid.NewGuid())).Error);
+    }
+
+    [Fact]
     public async Task A_customer_created_in_the_back_office_with_an_address_is_read_back_with_it()
     {
         var id = (await _provider.GetRequiredService<Customers>().CreateInSaperaAsync(
