@@ -448,7 +448,7 @@ public static class SyncServerApp
         {
             ["id"] = voucher.Number, ["identifier"] = voucher.Number.ToString(), ["numericIdentifier"] = voucher.Number, ["amount"] = voucher.Amount,
             ["remainingAmount"] = voucher.Remaining, ["withdrawnAmount"] = voucher.Amount - voucher.Remaining, ["organizationalUnitId"] = voucher.IssuedInOu,
-            ["financialDate"] = DateTimeOffset.Now, ["withdraws"] = new JsonArray(),
+            ["financialDate"] = DateTimeOffset.Now, ["createdInfo"] = new JsonObject { ["modifiedAt"] = DateTimeOffset.Now }, ["withdraws"] = new JsonArray(),
         };
         if (typeId is null) (kept["kind"], kept["relatedEntityDescription"]) = (2, voucher.Description);
         else (kept["typeId"], kept["soldAt"], kept["soldInOuId"]) = (typeId, DateTimeOffset.Now, voucher.IssuedInOu);
