@@ -157,6 +157,13 @@ public static class GatewayApp
                 (one["withdrawnAmount"], one["remainingAmount"], one["hasWithdraws"]) = (taken.Sum(w => Amounts.Number(w["amount"])), Amounts.Number(one["amount"]) - taken.Sum(w => Amounts.Number(w["amount"])), taken.Count > 0);
                 Store.Stamp(one, false, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["withdrawData"] = new JsonObject { [service + "Id"] = id, [service + "Identifier"] = one["identifier"]?.DeepClone(), ["withdrawId"] = Store.IdOf((JsonObject)withdraws[^1]!) } }, null);
+            // Relations made from an actor ("currentActorId": a customer's contact person) are its "relations", the other on
+            // the right side; the answer lists their ids.
+            case "create" when operation == "createActorRelations" && store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "currentActorId")) ?? 0) is { } current:
+                foreach (var relation in (Shapes.Unwrap(Shapes.Get(sent, "relations")) as JsonArray ?? []).OfType<JsonObject>())
+                    store.AddLine(current, "relations", new JsonObject { ["leftActorId"] = Store.IdOf(current), ["rightActorId"] = relation["relatedActorId"]?.DeepClone(),
+                        ["relationTypeId"] = relation["relationTypeId"]?.DeepClone(), ["relationRoleId"] = relation["relationRoleId"]?.DeepClone() });
+                return new JsonArray((current["relations"] as JsonArray ?? []).TakeLast((Shapes.Unwrap(Shapes.Get(sent, "relations")) as JsonArray)?.Count ?? 0).Select(r => (JsonNode?)Store.IdOf((JsonObject)r!)).ToArray());
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
@@ -297,13 +304,6 @@ public static class GatewayApp
             case "clear" when one is not null:
                 // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
                 store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
-                break;
-            // A message to actors is kept with a session of its own, sent to each kept actor its filter finds: what
-            // checkSendMessageToActorRequisitions reads back by the session.
-            case null when operation == "sendMessageToActors":
-                var sentTo = store.Filter("actors/actor", Shapes.Unwrap(Shapes.Get(sent, "actorsFilter")) as JsonObject ?? []).Count;
-                one = store.Keep(key, new JsonObject { ["message"] = Without(sent, "modelType") });
-                (one["sessionId"], one["actorsCount"], one["sentCount"], one["totalCount"]) = (Guid.NewGuid().ToString(), sentTo, sentTo, sentTo);
                 break;
             // A payment link generated for an invoice is kept as the invoice's active link for what remains of it.
             case null when operation == "generateInvoicePaymentLink" && store.Find(module + "/invoice", Shapes.Number(Shapes.Get(sent, "invoiceId")) ?? 0) is { } linked:

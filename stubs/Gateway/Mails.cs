@@ -6,7 +6,8 @@
 // total (Pdf.Page); a report's mail form holds the customer's own e-mail and the report's name. An unknown entity or
 // no address found answers the result code the clients handle. Each mail is kept (communication/email, with its
 // source: "Sale", "Invoice", "SalesOrder", …) as getEmailsPage lists it by source or recipient, and each SMS
-// (sendSmsInAccounting) only kept (communication/sms), as getSmsLogPage lists it.
+// (sendSmsInAccounting) only kept (communication/sms), as getSmsLogPage lists it. A message to actors
+// (sendMessageToActors) is a mail to each one's e-mail, or an SMS kept for each one's phone (with the actor).
 using System.Globalization;
 using System.Net.Mail;
 using System.Text.Json.Nodes;
@@ -30,7 +31,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
     };
 
     public static bool Answers(string operation, JsonObject sent) => Reports.ContainsKey(operation) || Reports.ContainsKey(FormOf(operation))
-        || operation is "sendSaleReceiptEmail" or "sendSettlementReportEmail" or "sendEmailWithAttachments" or "sendSmsInAccounting"
+        || operation is "sendSaleReceiptEmail" or "sendSettlementReportEmail" or "sendEmailWithAttachments" or "sendSmsInAccounting" or "sendMessageToActors"
         || operation == "getEmailsPage" && (Shapes.Unwrap(sent["externalEmailSource"]) is JsonObject || Shapes.Number(sent["recipientActorId"]) is not null)
         || operation == "getSmsLogPage" && Shapes.Unwrap(sent["entityRelation"]) is JsonObject;
 
@@ -83,6 +84,25 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                 var origin = Shapes.Unwrap(message["externalEmailSource"]) as JsonObject;
                 return Result(Send(store, Address(message["from"]) ?? from, To(store, Addresses(message["to"]), null), (string?)message["subject"] ?? "", (string?)message["htmlBody"] ?? "", true,
                     attachments, origin is null ? null : ((string)origin["sourceType"]!, Shapes.Number(origin["sourceId"]) ?? 0), null), null);
+            // A message to actors goes to each kept actor its filter finds: by e-mail (as HTML) to the actor's own address,
+            // kept as the actor's sent mail, or as an SMS kept for the actor's phone; one without either fails. It is kept
+            // with a session of its own, which checkSendMessageToActorRequisitions reads back (sent, failed, total).
+            case "sendMessageToActors":
+                var actors = store.Filter("actors/actor", Shapes.Unwrap(sent["actorsFilter"]) as JsonObject ?? []);
+                var sentCount = 0;
+                foreach (var recipient in actors)
+                    if (Shapes.Number(sent["messageKind"]) == 1) // SendMessageToActorsKind.Email
+                        sentCount += Send(store, from, To(store, [], Store.IdOf(recipient)), (string?)Shapes.Unwrap(sent["emailSubject"]) ?? "", (string?)sent["message"] ?? "", true, [], null,
+                            Store.IdOf(recipient)) is { } mailed && mailed["errorMessage"] is null ? 1 : 0;
+                    else if ((Actors.Read(recipient)["phones"] as JsonArray)?.FirstOrDefault()?["phone"]?["number"] is JsonValue phone)
+                    {
+                        Store.Stamp(store.Keep("communication/sms", new JsonObject { ["actorId"] = Store.IdOf(recipient), ["fullPhoneNumber"] = phone.DeepClone(),
+                            ["text"] = sent["message"]?.DeepClone(), ["smsStatus"] = 1 }), true, store.SignedIn); // SmsStatusKind.Sent
+                        sentCount++;
+                    }
+                var session = store.Keep("communication/actorCommunication", new JsonObject { ["message"] = GatewayApp.Without(sent, "modelType"), ["sessionId"] = Guid.NewGuid().ToString(),
+                    ["actorsCount"] = actors.Count, ["sentCount"] = sentCount, ["failedCount"] = actors.Count - sentCount, ["totalCount"] = actors.Count });
+                return shapes.Answer(shapes.Of("actorCommunication", operation), session, null);
             case "sendSmsInAccounting":
                 var sms = store.Keep("communication/sms", new JsonObject { ["fullPhoneNumber"] = Shapes.Unwrap(sent["phoneNumber"])?.DeepClone(), ["text"] = Shapes.Unwrap(sent["message"])?.DeepClone(),
                     ["organizationalUnitId"] = Shapes.Unwrap(sent["organizationalUnitId"])?.DeepClone(), ["smsStatus"] = 1 }); // SmsStatusKind.Sent

@@ -250,7 +250,8 @@ public sealed class Store
     /// (<paramref name="own"/> false: the order's own "organizationalUnitId" is not its "collectAtOrganizationalUnitId",
     /// but a stock draft's is its "belongsToOrganizationalUnitId"), or its first word, a plural ("statesToInclude" the
     /// "state"), or the service's own one ("draftIds" of the stockTransfer service its "stockTransferDraftId"), or its two
-    /// words the other way round ("numericIdentifier" a sale's "identifierNumeric").</summary>
+    /// words the other way round ("numericIdentifier" a sale's "identifierNumeric"), or the actor its part names ("customerId"
+    /// the "actorId" of an invoice's "customer").</summary>
     private static JsonNode? Named(JsonObject entity, string name, string service, bool own)
     {
         var words = Regex.Split(name, "(?=[A-Z])");
@@ -260,7 +261,9 @@ public sealed class Store
             .Append(words.Length == 2 ? words[1] + words[0] : "")
             .Where(form => form.Length > 0).Select(Shapes.Camel);
         return forms.Select(form => Field(entity, form) is { } field && (own || form.EndsWith(name, StringComparison.OrdinalIgnoreCase) || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
-            : Ends(service + "Id", form.TrimEnd('s')) ? entity["id"] : null).FirstOrDefault(field => field is not null);
+            : Ends(service + "Id", form.TrimEnd('s')) ? entity["id"] : null).FirstOrDefault(field => field is not null)
+            // "customerId" the "actorId" of the entity's "customer" (an invoice's).
+            ?? (name.EndsWith("Id") && entity[name[..^2]] is JsonObject part ? part["actorId"] : null);
     }
 
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name

@@ -292,6 +292,30 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_message_by_sms_to_a_customer_is_listed_on_their_card()
+    {
+        Assert.Equal((1, 0, null), await _provider.GetRequiredService<Customers>().SendMessageAsync([1001], false, "", "Husk din aftale"));
+
+        var sms = Assert.Single(await _provider.GetRequiredService<OnlineLists>().CustomerSmsAsync(1001));
+        Assert.Equal(("+45 20 30 40 50", "Husk din aftale"), (sms.Phone, sms.Text));
+    }
+
+    [Fact]
+    public async Task A_customers_card_lists_their_invoices_only_and_a_contact_person_added_there()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var customers = _provider.GetRequiredService<Customers>();
+        var other = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", null, null, null))).Id!.Value;
+        var own = await invoices.CreateDraftAsync(1001);
+        await invoices.CreateDraftAsync(other);
+        Assert.Equal([own], (await invoices.ListAsync("", customerId: 1001)).Select(it => it.Id));
+
+        var contacts = _provider.GetRequiredService<CustomerContacts>();
+        await contacts.CreateAsync(1001, (await contacts.LoadAsync(1001))!.Value.Field, "Ole Hansen", "22334455", "");
+        Assert.Equal(["Mette Hansen", "Ole Hansen"], (await contacts.LoadAsync(1001))!.Value.Contacts.Select(it => it.Name));
+    }
+
+    [Fact]
     public async Task A_gift_card_sold_and_used_at_the_register_reads_so_on_the_page_whose_withdraw_and_block_the_register_keeps()
     {
         var register = _provider.GetRequiredService<VoucherClient>();
