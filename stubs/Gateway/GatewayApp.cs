@@ -237,6 +237,9 @@ public static class GatewayApp
                 var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
                 many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
                 break;
+            // An action code's contra account settings for a line name the code (no accounts are kept), so a line takes it.
+            case "get" when operation == "getContraAccountSettings":
+                return shapes.Answer(type, new JsonObject { ["isSuccess"] = true, ["contraAccountSettings"] = new JsonObject { ["actionCodeId"] = Shapes.Get(sent, "actionCodeId")?.DeepClone() } }, null);
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -318,6 +321,8 @@ public static class GatewayApp
         }
         // A created or updated actor keeps its text as it reads (Actors.Read), for a search to find it by.
         if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
+        // A sales order's lines with the claim action code are its claims.
+        if (key == "financial/salesOrder" && kind is "create" or "update" && one is not null) Claims(store, one);
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
         // What a create made, or an update or step changed, keeps when.
@@ -342,6 +347,20 @@ public static class GatewayApp
                 order["deliveryState"] = items.OfType<JsonObject>().All(i => Amounts.Number(i["deliveredQuantity"]) >= Amounts.Number(i["quantity"])) ? 3 // FullyDelivered
                     : items.OfType<JsonObject>().Any(i => Amounts.Number(i["deliveredQuantity"]) > 0) ? 2 : 1; // PartlyDelivered, None
             }
+    }
+
+    /// <summary>Keeps a claim of <paramref name="order"/> (open) for each of its lines whose action code is a claim's (account
+    /// mode Claim), once, and drops those of lines without it.</summary>
+    private static void Claims(Store store, JsonObject order)
+    {
+        const int Claim = 7, Open = 1; // ActionCodeAccountMode.Claim, SalesOrderClaimState.Open
+        var claimed = (order["salesOrderItems"] as JsonArray ?? []).OfType<JsonObject>().Where(line => store.Find("financial/actionCode",
+            Shapes.Number(line["contraAccountSettings"]?["actionCodeId"]) ?? 0) is { } code && Shapes.Number(code["accountMode"]) == Claim).ToList();
+        var claims = store.All("financial/salesOrderClaim").Where(c => Shapes.Number(c["salesOrderId"]) == Store.IdOf(order)).ToList();
+        store.Remove("financial/salesOrderClaim", claims.Where(c => claimed.All(line => Store.IdOf(line) != Shapes.Number(c["salesOrderItemId"]))));
+        foreach (var line in claimed.Where(line => claims.All(c => Shapes.Number(c["salesOrderItemId"]) != Store.IdOf(line))))
+            Store.Stamp(store.Keep("financial/salesOrderClaim", new JsonObject { ["salesOrderId"] = Store.IdOf(order), ["salesOrderItemId"] = Store.IdOf(line), ["state"] = Open,
+                ["itemDisplayName"] = line["inventoryItemData"]?["displayName"]?.DeepClone() ?? line["text"]?.DeepClone(), ["quantity"] = line["quantity"]?.DeepClone() }), true, store.SignedIn);
     }
 
     /// <summary>A batch runs the command of each sequence sent as its operation (a CreateStockDraftEntryCommand is

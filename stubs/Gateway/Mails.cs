@@ -6,7 +6,7 @@
 // total (Pdf.Page); a report's mail form holds the customer's own e-mail and the report's name. An unknown entity or
 // no address found answers the result code the clients handle. Each mail is kept (communication/email, with its
 // source: "Sale", "Invoice", "SalesOrder", …) as getEmailsPage lists it by source or recipient, and each SMS
-// (sendSmsInAccounting) only kept (communication/sms), as getSmsLogPage lists it. A message to actors
+// (sendSmsInAccounting) only kept (communication/sms, with the actor whose phone it is), as getSmsLogPage lists it. A message to actors
 // (sendMessageToActors) is a mail to each one's e-mail, or an SMS kept for each one's phone (with the actor).
 using System.Globalization;
 using System.Net.Mail;
@@ -104,7 +104,11 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                     ["actorsCount"] = actors.Count, ["sentCount"] = sentCount, ["failedCount"] = actors.Count - sentCount, ["totalCount"] = actors.Count });
                 return shapes.Answer(shapes.Of("actorCommunication", operation), session, null);
             case "sendSmsInAccounting":
-                var sms = store.Keep("communication/sms", new JsonObject { ["fullPhoneNumber"] = Shapes.Unwrap(sent["phoneNumber"])?.DeepClone(), ["text"] = Shapes.Unwrap(sent["message"])?.DeepClone(),
+                // The SMS keeps the actor sent, else the kept actor whose phone it is (its last eight digits), so the customer's card lists it.
+                var number = Digits(Shapes.Unwrap(sent["phoneNumber"]));
+                var smsActor = Shapes.Number(sent["actorId"]) ?? store.All("actors/actor").Where(it => number.Length >= 8 && (Actors.Read(it)["phones"] as JsonArray ?? [])
+                    .Any(phone => Digits(phone?["phone"]?["number"]).EndsWith(number[^8..]))).Select(Store.IdOf).FirstOrDefault();
+                var sms = store.Keep("communication/sms", new JsonObject { ["actorId"] = smsActor, ["fullPhoneNumber"] = Shapes.Unwrap(sent["phoneNumber"])?.DeepClone(), ["text"] = Shapes.Unwrap(sent["message"])?.DeepClone(),
                     ["organizationalUnitId"] = Shapes.Unwrap(sent["organizationalUnitId"])?.DeepClone(), ["smsStatus"] = 1 }); // SmsStatusKind.Sent
                 Store.Stamp(sms, true, store.SignedIn);
                 return new JsonObject { ["resultKind"] = 1, ["smsSendingOperationId"] = Store.IdOf(sms) }; // SendSmsInAccountingResultKind.Success
@@ -195,6 +199,8 @@ public sealed class Mails(string? host, int port, Shapes shapes)
 
     private static string? Setting(Store store, string name) =>
         store.All("appBuilder/settings").FirstOrDefault(it => (string?)it["systemName"] == name) is { } setting && (string?)setting["stringValue"] is { Length: > 0 } value ? value : null;
+
+    private static string Digits(JsonNode? node) => string.Concat(((string?)node ?? "").Where(char.IsDigit));
 
     private static string Amount(JsonNode? node) => Amounts.Number(node).ToString("N2", Danish);
 

@@ -153,7 +153,7 @@ public sealed class Store
     /// singular or plural, at any depth, or a shorter form of it: see <see cref="Named"/>), one of the values sent (an
     /// "exclude…" filter: none of them); an entity without that field is matched on its identifier ("barCodes" finds a
     /// product by its number, as it does a product with bar codes of its own), but not by an id filter ("…Id", "…Ids").
-    /// A "searchPattern" is looked for in every text. What no kept entity holds (paging, options) and the request's own
+    /// A "searchPattern" is looked for in every text, another text filter in its field (see below). What no kept entity holds (paging, options) and the request's own
     /// "modelType" do not filter, nor does the unit an info is read at ("organizationUnitId"); but an id that none holds
     /// finds nothing (no order to collect here), an "exclude…" one everything. A "&lt;x&gt;After" time keeps what was
     /// &lt;x&gt; after it: an entity holding a later "…&lt;x&gt;At" time, at any depth ("modifiedAfter" a product's
@@ -182,6 +182,15 @@ public sealed class Store
             if (name == "searchPattern")
             {
                 found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();
+                continue;
+            }
+            // A text filter ("…Pattern": an SMS's "smsTextPattern", "phoneNumberPattern"; "…Text": a claim's "reasonText") keeps
+            // what holds the text in a field whose name ends with the filter's last word ("text", "fullPhoneNumber", "reasonText").
+            if (Regex.Match(name, "([A-Z][a-z]+)Pattern$|([A-Z][a-z]+|^[a-z]+)Text$") is { Success: true } text && wanted.Count == 1)
+            {
+                var end = text.Groups[1].Success ? text.Groups[1].Value : "Text";
+                found = found.Where(e => e.Where(p => p.Key.EndsWith(end, StringComparison.OrdinalIgnoreCase)).SelectMany(p => Values(p.Value))
+                    .Any(v => v.Contains(wanted.First(), StringComparison.OrdinalIgnoreCase))).ToList();
                 continue;
             }
             if (name.EndsWith("After") && Shapes.Time(raw) is { } after)

@@ -142,7 +142,7 @@ public static class SyncServerApp
         store.MapPost("outbox", async (Upload upload) =>
         {
             var receipt = new Dictionary<string, List<string>>();
-            var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [] };
+            var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [], ["inventory/inventoryClaim"] = [] };
             // The products' names of the sales sent (only sales ask the Qualara server for them).
             var catalog = upload.Sales is { Count: > 0 } ? await Current() : Data();
             lock (gate)
@@ -155,6 +155,9 @@ public static class SyncServerApp
                         // What is new goes on to the Qualara server, as the platform stores what its devices send.
                         if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
                             forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), catalog, received, links) : Parsed(document.Payload));
+                        // A sale's claimed lines (returned with a reason) are the store's inventory claims.
+                        if (kind == "sales" && forward["pos/sale"].LastOrDefault() is JsonObject claimed && !outbox[kind].ContainsKey(document.Id))
+                            foreach (var claim in Claims(claimed)) forward["inventory/inventoryClaim"].Add(claim);
                         outbox[kind][document.Id] = Parsed(document.Payload);
                         // A customer created on the device gets its id here, and is in the catalog from now on.
                         if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)
@@ -454,6 +457,18 @@ public static class SyncServerApp
         else (kept["typeId"], kept["soldAt"], kept["soldInOuId"]) = (typeId, DateTimeOffset.Now, voucher.IssuedInOu);
         return kept;
     }
+
+    /// <summary>The inventory claims of a sale as the Qualara server keeps them: each line returned with a claim reason, its
+    /// product, quantity, price and reason, the sale as its source (PosSale) and its customer as owner.</summary>
+    private static IEnumerable<JsonNode> Claims(JsonObject sale) =>
+        (sale["lines"] as JsonArray ?? []).OfType<JsonObject>().Where(line => (string?)line["claimReason"] is { Length: > 0 }).Select(line => (JsonNode)new JsonObject
+        {
+            ["productId"] = line["productId"]?.DeepClone(), ["productVariantId"] = line["variantId"]?.DeepClone(), ["quantity"] = Math.Abs((decimal?)line["quantity"] ?? 0),
+            ["salesPrice"] = Math.Abs((decimal?)line["amount"] ?? 0), ["reasonText"] = line["claimReason"]?.DeepClone(), ["organizationalUnitId"] = sale["organizationalUnitId"]?.DeepClone(),
+            ["sourceReference"] = new JsonObject { ["sourceType"] = "PosSale", ["sourceIdentifier"] = sale["identifier"]?.DeepClone() },
+            ["ownerReference"] = sale["customer"] is JsonObject customer ? new JsonObject { ["ownerId"] = customer["customerId"]?.DeepClone(), ["displayName"] = customer["displayName"]?.DeepClone() } : null,
+            ["createdInfo"] = sale["createdInfo"]?.DeepClone(),
+        });
 
     private static JsonNode? Parsed(string payload)
     {

@@ -316,6 +316,31 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_line_claimed_at_the_register_is_an_inventory_claim_found_by_its_reason()
+    {
+        var sale = NewSale();
+        sale.MarkClaim(sale.Lines.Single(), "Kagen var muggen");
+        sale.AddPayment(PaymentKind.Cash, -30m, "Kontant", "cash");
+        sale.Complete();
+        await _device.Sync.SyncNowAsync();
+
+        var claims = _provider.GetRequiredService<InventoryClaims>();
+        Assert.Equal(("Kanelsnegl", "Kagen var muggen"), (await claims.ListAsync("muggen")).Select(it => (it.ProductName, it.Reason)).Single());
+        Assert.Empty(await claims.ListAsync("rusten"));
+    }
+
+    [Fact]
+    public async Task An_sms_sent_to_a_customers_phone_is_listed_on_their_card_and_found_by_its_text()
+    {
+        var lists = _provider.GetRequiredService<OnlineLists>();
+        Assert.Null(await lists.SendSmsAsync("20304050", "Din cykel er klar"));
+        await lists.SendSmsAsync("11223344", "Velkommen");
+
+        Assert.Equal("Din cykel er klar", Assert.Single(await lists.CustomerSmsAsync(1001)).Text);
+        Assert.Equal("Din cykel er klar", Assert.Single(await lists.SmsAsync("cykel")).Text);
+    }
+
+    [Fact]
     public async Task A_gift_card_sold_and_used_at_the_register_reads_so_on_the_page_whose_withdraw_and_block_the_register_keeps()
     {
         var register = _provider.GetRequiredService<VoucherClient>();

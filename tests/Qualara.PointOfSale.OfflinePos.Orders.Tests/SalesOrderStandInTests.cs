@@ -12,13 +12,14 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
     private readonly string _folder = Directory.CreateTempSubdirectory("orders").FullName;
     private WebApplication _gateway = null!;
     private OrderEditing _editing = null!;
+    private SaperaSession _session = null!;
 
     public async Task InitializeAsync()
     {
         _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "gateway-data.json"),
             "--Gateway:RequestLog", "", "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
         await _gateway.StartAsync();
-        var session = Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _);
+        var session = _session = Gateway.Session(new SaperaLogin(_gateway.Urls.Single(), "demo", 1, "demo", "token", null, null, null, 1), out _);
         _editing = new OrderEditing(session, new LocalOrderCache(new LocalCache(Path.Combine(_folder, "cache.db"), TimeProvider.System, new UiStall(TimeProvider.System))));
     }
 
@@ -47,6 +48,18 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
         Assert.Equal([(1, "Kaffe, stor", 2m), (3, "Kanelsnegl", 1m)], found.Lines.Select(it => (it.ProductId, it.Name, it.Quantity)));
         // An order's added lines take their product's current price; a quote's lines come with the price the register sends.
         if (!quote) Assert.Equal([35m, 30m], found.Lines.Select(it => it.Price));
+    }
+
+    [Fact]
+    public async Task A_line_with_the_claim_action_code_is_a_claim_of_its_order()
+    {
+        var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen",
+            Lines = [new OrderLineEdit { ProductId = 3, Name = "Kanelsnegl", Quantity = 1, ActionCodeId = 1 }, new OrderLineEdit { ProductId = 1, Name = "Kaffe, stor", Quantity = 1 }] };
+        var id = (await _editing.CreateAsync(order, 1, new OrderEditing.ActionCodeLookup(await _editing.ActionCodesAsync()))).Id;
+
+        var claims = await _session.CallAsync(async clients => (await clients.Resolve<Financial.Web.ServiceClients.ISalesOrderClaimApiServiceAsyncClient>()
+            .GetSalesOrderClaimsAsync(new Financial.Web.ServiceClients.GetSalesOrderClaimsRequest { SalesOrderId = id })).UnwrapValue(), "test");
+        Assert.Equal("Kanelsnegl", Assert.Single(claims).ItemDisplayName);
     }
 
     [Fact]
