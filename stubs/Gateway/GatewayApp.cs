@@ -5,7 +5,7 @@
 // every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so); a receipt
 // put in stock delivers to its purchase order's lines (taken out of stock, it takes that back and is a draft again),
 // and a stock transfer takes the entries it names from their draft. Every request but those that Settlements and
-// Reports answer goes to a JSON-lines file.
+// Reports answer goes to a JSON-lines file. A register connects to its agent hub at /signalr (AgentHub).
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes, SmtpHost and SmtpPort (where
 // Mails sends); paths are relative to the program's folder.
@@ -52,8 +52,12 @@ public static class GatewayApp
         var log = new RequestLog(PathOf("RequestLog"));
         var mails = new Mails(settings["SmtpHost"], settings.GetValue("SmtpPort", 25), shapes);
         var gate = new object();
+        builder.Services.AddSignalR();
 
         var app = builder.Build();
+        // The agent hub the register connects to (its AgentHub: pushes only, none sent here).
+        app.UseWebSockets();
+        app.MapHub<AgentHub>("/signalr");
         app.Logger.LogInformation("Qualara gateway stand-in: {Count} client operations known; requests go to {Log}", shapes.Count, log.Path);
 
         app.MapPost("/{**path}", async (HttpContext http, string path) =>
@@ -240,6 +244,26 @@ public static class GatewayApp
             // An action code's contra account settings for a line name the code (no accounts are kept), so a line takes it.
             case "get" when operation == "getContraAccountSettings":
                 return shapes.Answer(type, new JsonObject { ["isSuccess"] = true, ["contraAccountSettings"] = new JsonObject { ["actionCodeId"] = Shapes.Get(sent, "actionCodeId")?.DeepClone() } }, null);
+            // An agent initialized (initAgent: a register) is kept as a profile of its own, which the answer names with its
+            // workstation and instance.
+            case null when operation == "initAgent":
+                one = store.Keep(key, Without(sent, "modelType"));
+                (one["profileId"], one["workstationId"], one["instanceId"]) = (Store.IdOf(one), Store.IdOf(one), Guid.NewGuid().ToString("N"));
+                break;
+            // Exchange labels generated are kept, as many as each model asks, each numbered from 100001 by its id (its kind and
+            // creation as the page entry's "exchangeLabel", no sale yet), and answered per model.
+            case null when operation == "generateExchangeLabels":
+                var generated = (Shapes.Get(sent, "models") as JsonArray ?? []).OfType<JsonObject>().Select(model => new JsonArray(Enumerable.Range(0, Shapes.Number(model["quantity"]) ?? 0).Select(_ =>
+                {
+                    var label = store.Keep(key, []);
+                    (label["numericIdentifier"], label["identifier"]) = (100000 + Store.IdOf(label), (100000 + Store.IdOf(label)).ToString());
+                    label["exchangeLabel"] = new JsonObject { ["id"] = Store.IdOf(label), ["identifier"] = label["identifier"]!.DeepClone(), ["numericIdentifier"] = label["numericIdentifier"]!.DeepClone(),
+                        ["kind"] = model["kind"]?.DeepClone(), ["quantity"] = 1, ["agentProfileId"] = Shapes.Get(sent, "agentProfileId")?.DeepClone() };
+                    Store.Stamp((JsonObject)label["exchangeLabel"]!, true, store.SignedIn);
+                    return (JsonNode?)label.DeepClone();
+                }).ToArray())).ToList();
+                return shapes.Answer(type, new JsonObject { ["generatedCount"] = generated.Sum(labels => labels.Count),
+                    ["items"] = new JsonArray(generated.Select(labels => (JsonNode?)new JsonObject { ["exchangeLabels"] = labels }).ToArray()) }, null);
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -382,6 +406,9 @@ public static class GatewayApp
                 ["dependentCommandsRunStatus"] = 0,
             };
         }).ToArray());
+
+    /// <summary>The agent hub (`/signalr`) that a register connects to as an agent; the server's pushes to it are not rebuilt.</summary>
+    public sealed class AgentHub : Microsoft.AspNetCore.SignalR.Hub;
 
     /// <summary>The name the client's JSON gives a type ("KeyedResult&lt;Int32, Actor&gt;").</summary>
     private static string ModelType(Type? type) => type is null ? "Unit"

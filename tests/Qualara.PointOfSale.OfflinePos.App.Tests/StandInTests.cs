@@ -341,6 +341,16 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Exchange_labels_are_generated_for_the_register_as_agent_and_one_is_found_by_its_number()
+    {
+        Assert.Null(await _device.Online.LogInAsync("demo", "demo"));
+        var numbers = await _provider.GetRequiredService<SaperaAgent>().GenerateExchangeLabelsAsync(2);
+
+        Assert.Equal(2, numbers.Select(it => it.Identifier).Distinct().Count());
+        Assert.Equal(numbers[1].Id, Assert.Single(await _provider.GetRequiredService<OnlineLists>().ExchangeLabelsAsync(numbers[1].Identifier)).Id);
+    }
+
+    [Fact]
     public async Task A_gift_card_sold_and_used_at_the_register_reads_so_on_the_page_whose_withdraw_and_block_the_register_keeps()
     {
         var register = _provider.GetRequiredService<VoucherClient>();
