@@ -244,6 +244,29 @@ public static class GatewayApp
             // An action code's contra account settings for a line name the code (no accounts are kept), so a line takes it.
             case "get" when operation == "getContraAccountSettings":
                 return shapes.Answer(type, new JsonObject { ["isSuccess"] = true, ["contraAccountSettings"] = new JsonObject { ["actionCodeId"] = Shapes.Get(sent, "actionCodeId")?.DeepClone() } }, null);
+            // A step on several entities ("ids": archiveActors, unarchiveActors) sets or clears (un…) the flags its name names on each.
+            case null when Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray several && shapes.FlagsOf(service, operation).ToList() is { Count: > 0 } flags:
+                foreach (var entity in store.All(key).Where(e => several.Any(n => Shapes.Number(n) == Store.IdOf(e))))
+                    foreach (var flag in flags)
+                        entity[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !operation.StartsWith("un") : operation.StartsWith("un") ? null : DateTimeOffset.Now;
+                break;
+            // An actor disabled or enabled reads so (its enabledState), a deletion reverted reads not deleted, and one merged into
+            // another ("fromId" into "toId") reads deleted.
+            case null when operation is "disableActor" or "enableActor" && one is not null:
+                one["enabledState"] = operation == "enableActor" ? 1 : 2; // ActorEnabledState Enabled, Disabled
+                break;
+            case null when operation == "revertActorDeletion" && one is not null:
+                one["isDeleted"] = false;
+                break;
+            case null when operation == "mergeActor" && store.Find(key, Shapes.Number(Shapes.Get(sent, "fromId")) ?? 0) is { } merged:
+                (merged["isDeleted"], merged["mergedIntoActorId"]) = (true, Shapes.Get(sent, "toId")?.DeepClone());
+                break;
+            // An SMS resent (by its provider id, "externalId") is kept again as a resend of it.
+            case null when operation == "resendSmsMessage" && store.All(key).FirstOrDefault(m => Shapes.Number(m["externalId"]) == Shapes.Number(Shapes.Get(sent, "externalId"))) is { } original:
+                var resent = store.Keep(key, Without(original, "id", "identifier", "createdInfo", "createdAt", "createdBy", "updatedInfo", "externalId"));
+                (resent["originalSmsMessageLogId"], resent["externalId"]) = (Store.IdOf(original), Store.IdOf(resent));
+                Store.Stamp(resent, true, store.SignedIn);
+                break;
             // An agent initialized (initAgent: a register) is kept as a profile of its own, which the answer names with its
             // workstation and instance.
             case null when operation == "initAgent":

@@ -110,6 +110,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                     .Any(phone => Digits(phone?["phone"]?["number"]).EndsWith(number[^8..]))).Select(Store.IdOf).FirstOrDefault();
                 var sms = store.Keep("communication/sms", new JsonObject { ["actorId"] = smsActor, ["fullPhoneNumber"] = Shapes.Unwrap(sent["phoneNumber"])?.DeepClone(), ["text"] = Shapes.Unwrap(sent["message"])?.DeepClone(),
                     ["organizationalUnitId"] = Shapes.Unwrap(sent["organizationalUnitId"])?.DeepClone(), ["smsStatus"] = 1 }); // SmsStatusKind.Sent
+                sms["externalId"] = Store.IdOf(sms); // its provider id: the stand-in's own
                 Store.Stamp(sms, true, store.SignedIn);
                 return new JsonObject { ["resultKind"] = 1, ["smsSendingOperationId"] = Store.IdOf(sms) }; // SendSmsInAccountingResultKind.Success
             case "getEmailsPage":

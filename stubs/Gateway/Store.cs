@@ -193,6 +193,18 @@ public sealed class Store
                     .Any(v => v.Contains(wanted.First(), StringComparison.OrdinalIgnoreCase))).ToList();
                 continue;
             }
+            // A yes/no filter ("isArchivedOptions": BoolFilterOptions, 1 yes, 2 no, 3 both, 0 either) keeps what holds the flag
+            // it names ("isArchived"; none: no) as it allows; an actor's enabled states, what keeps none as Enabled.
+            if (Regex.Match(name, "^(is[A-Z]\\w*)Options$") is { Success: true } flag && Shapes.Number(raw) is { } options)
+            {
+                found = found.Where(e => options == 0 || ((e[flag.Groups[1].Value] is JsonValue set && set.TryGetValue<bool>(out var yes) && yes ? 1 : 2) & options) != 0).ToList();
+                continue;
+            }
+            if (name == "enabledStates")
+            {
+                found = found.Where(e => wanted.Contains(Text(e["enabledState"] as JsonValue ?? JsonValue.Create(1)))).ToList();
+                continue;
+            }
             if (name.EndsWith("After") && Shapes.Time(raw) is { } after)
             {
                 found = found.Where(e => Times(e, name[..^"After".Length] + "At").Any(at => at > after)).ToList();

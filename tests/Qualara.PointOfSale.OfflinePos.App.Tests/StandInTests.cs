@@ -351,6 +351,22 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_customer_archived_or_disabled_leaves_the_customer_list_and_comes_back_unarchived_and_enabled()
+    {
+        var customers = _provider.GetRequiredService<Customers>();
+        async Task<IEnumerable<int>> Listed() => (await customers.ListAsync("", [Qualara.Actors.Web.ServiceClients.ActorEnabledState.Enabled])).Select(it => it.Id);
+
+        await customers.ArchiveAsync([1001], true);
+        Assert.DoesNotContain(1001, await Listed());
+        Assert.Contains(1001, (await customers.ListAsync("", [Qualara.Actors.Web.ServiceClients.ActorEnabledState.Enabled], [CustomerState.Archived])).Select(it => it.Id));
+        await customers.ArchiveAsync([1001], false);
+        Assert.Null(await customers.SetEnabledAsync(1001, false));
+        Assert.DoesNotContain(1001, await Listed());
+        Assert.Null(await customers.SetEnabledAsync(1001, true));
+        Assert.Contains(1001, await Listed());
+    }
+
+    [Fact]
     public async Task A_gift_card_sold_and_used_at_the_register_reads_so_on_the_page_whose_withdraw_and_block_the_register_keeps()
     {
         var register = _provider.GetRequiredService<VoucherClient>();
