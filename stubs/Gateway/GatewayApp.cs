@@ -347,6 +347,10 @@ public static class GatewayApp
                     one[state.Name] = state.Value;
                 }
                 break;
+            // An actor deleted is marked so (revertActorDeletion takes it back), as the client reads its deletion.
+            case "delete" when key == "actors/actor" && one is not null:
+                one["isDeleted"] = true;
+                break;
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];
                 store.Remove(key, one is not null ? [one] : store.All(key).Where(e => ids.Contains(Store.IdOf(e))));

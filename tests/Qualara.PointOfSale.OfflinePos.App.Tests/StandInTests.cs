@@ -351,7 +351,7 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_customer_archived_or_disabled_leaves_the_customer_list_and_comes_back_unarchived_and_enabled()
+    public async Task A_customer_archived_disabled_or_deleted_leaves_the_customer_list_and_comes_back_unarchived_enabled_or_restored()
     {
         var customers = _provider.GetRequiredService<Customers>();
         async Task<IEnumerable<int>> Listed() => (await customers.ListAsync("", [Qualara.Actors.Web.ServiceClients.ActorEnabledState.Enabled])).Select(it => it.Id);
@@ -363,6 +363,9 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Null(await customers.SetEnabledAsync(1001, false));
         Assert.DoesNotContain(1001, await Listed());
         Assert.Null(await customers.SetEnabledAsync(1001, true));
+        Assert.Null(await customers.DeleteAsync(1001));
+        Assert.DoesNotContain(1001, await Listed());
+        await customers.MoveAsync(1001, CustomerState.Deleted, CustomerState.Active);
         Assert.Contains(1001, await Listed());
     }
 
