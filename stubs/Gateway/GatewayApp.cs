@@ -5,7 +5,7 @@
 // every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so); a receipt
 // put in stock delivers to its purchase order's lines (taken out of stock, it takes that back and is a draft again),
 // and a stock transfer takes the entries it names from their draft. Every request but those that Settlements and
-// Reports answer goes to a JSON-lines file.
+// Reports answer goes to a JSON-lines file. A register connects to its agent hub at /signalr (AgentHub).
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes, SmtpHost and SmtpPort (where
 // Mails sends); paths are relative to the program's folder.
@@ -55,8 +55,12 @@ public static class GatewayApp
         var log = new RequestLog(PathOf("RequestLog"));
         var mails = new Mails(settings["SmtpHost"], settings.GetValue("SmtpPort", 25), shapes);
         var gate = new object();
+        builder.Services.AddSignalR();
 
         var app = builder.Build();
+        // The agent hub the register connects to (its AgentHub: pushes only, none sent here).
+        app.UseWebSockets();
+        app.MapHub<AgentHub>("/signalr");
         app.Logger.LogInformation("Qualara gateway stand-in: {Count} client operations known; requests go to {Log}", shapes.Count, log.Path);
 
         app.MapPost("/{**path}", async (HttpContext http, string path) =>
@@ -140,6 +144,9 @@ public static class GatewayApp
         // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress), and so does
         // "remove…FromStock" where the states know InStock (a receipt taken out of stock, not deleted: a draft again).
         if (kind == "update" && operation.EndsWith("Ready") || operation.EndsWith("FromStock") && shapes.StateOf(service, "inStock") is not null) kind = "step";
+        // "un…" ("undo…Discarding") takes back a step on the entity it names.
+        var undo = kind is null && operation.StartsWith("un") && one is not null;
+        if (undo) kind = "step";
         var made = one is null;
         switch (kind)
         {
@@ -149,6 +156,25 @@ public static class GatewayApp
                 var invoice = Respond(store, shapes, module, "invoice", operation, sent, null) as JsonObject;
                 (one["invoiceId"], one["invoiceState"]) = (invoice?["id"]?.DeepClone(), 3); // SalesOrderInvoiceState.FullyInvoiced
                 return invoice;
+            // A withdraw (create…Withdraw) from the gift card or refund coupon it names is a line of its "withdraws", and a
+            // discard…Withdraw discards the one it names; the card's amounts are what its withdraws not discarded leave.
+            case "create" or "step" when operation.EndsWith("Withdraw") && one is not null:
+                if (one["withdraws"] is not JsonArray withdraws) one["withdraws"] = withdraws = [];
+                var withdraw = Without(sent, "modelType", service + "Id");
+                (withdraw["state"], withdraw["registeredAt"]) = (1, withdraw["registeredAt"]?.DeepClone() ?? DateTimeOffset.Now);
+                if (kind == "create") store.AddLine(one, "withdraws", withdraw);
+                else if (withdraws.OfType<JsonObject>().FirstOrDefault(w => Store.IdOf(w) == Shapes.Number(Shapes.Get(sent, service + "WithdrawId"))) is { } discarded) discarded["state"] = 2;
+                var taken = withdraws.OfType<JsonObject>().Where(w => Shapes.Number(w["state"]) == 1).ToList();
+                (one["withdrawnAmount"], one["remainingAmount"], one["hasWithdraws"]) = (taken.Sum(w => Amounts.Number(w["amount"])), Amounts.Number(one["amount"]) - taken.Sum(w => Amounts.Number(w["amount"])), taken.Count > 0);
+                Store.Stamp(one, false, store.SignedIn);
+                return shapes.Answer(type, new JsonObject { ["withdrawData"] = new JsonObject { [service + "Id"] = id, [service + "Identifier"] = one["identifier"]?.DeepClone(), ["withdrawId"] = Store.IdOf((JsonObject)withdraws[^1]!) } }, null);
+            // Relations made from an actor ("currentActorId": a customer's contact person) are its "relations", the other on
+            // the right side; the answer lists their ids.
+            case "create" when operation == "createActorRelations" && store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "currentActorId")) ?? 0) is { } current:
+                foreach (var relation in (Shapes.Unwrap(Shapes.Get(sent, "relations")) as JsonArray ?? []).OfType<JsonObject>())
+                    store.AddLine(current, "relations", new JsonObject { ["leftActorId"] = Store.IdOf(current), ["rightActorId"] = relation["relatedActorId"]?.DeepClone(),
+                        ["relationTypeId"] = relation["relationTypeId"]?.DeepClone(), ["relationRoleId"] = relation["relationRoleId"]?.DeepClone() });
+                return new JsonArray((current["relations"] as JsonArray ?? []).TakeLast((Shapes.Unwrap(Shapes.Get(sent, "relations")) as JsonArray)?.Count ?? 0).Select(r => (JsonNode?)Store.IdOf((JsonObject)r!)).ToArray());
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
@@ -254,6 +280,52 @@ public static class GatewayApp
             case "get" when operation == "getActorAmount":
                 var booked = Amounts.Number(store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "actorId")) ?? 0)?["accountingDataRecord"]?["accountingTotalBookedAmount"]);
                 return shapes.Answer(type, new JsonObject { ["bookedAmount"] = booked, ["totalAmount"] = booked }, null);
+            // An action code's contra account settings for a line name the code (no accounts are kept), so a line takes it.
+            case "get" when operation == "getContraAccountSettings":
+                return shapes.Answer(type, new JsonObject { ["isSuccess"] = true, ["contraAccountSettings"] = new JsonObject { ["actionCodeId"] = Shapes.Get(sent, "actionCodeId")?.DeepClone() } }, null);
+            // A step on several entities ("ids": archiveActors, unarchiveActors) sets or clears (un…) the flags its name names on each.
+            case null when Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray several && shapes.FlagsOf(service, operation).ToList() is { Count: > 0 } flags:
+                foreach (var entity in store.All(key).Where(e => several.Any(n => Shapes.Number(n) == Store.IdOf(e))))
+                    foreach (var flag in flags)
+                        entity[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !operation.StartsWith("un") : operation.StartsWith("un") ? null : DateTimeOffset.Now;
+                break;
+            // An actor disabled or enabled reads so (its enabledState), a deletion reverted reads not deleted, and one merged into
+            // another ("fromId" into "toId") reads deleted.
+            case null when operation is "disableActor" or "enableActor" && one is not null:
+                one["enabledState"] = operation == "enableActor" ? 1 : 2; // ActorEnabledState Enabled, Disabled
+                break;
+            case null when operation == "revertActorDeletion" && one is not null:
+                one["isDeleted"] = false;
+                break;
+            case null when operation == "mergeActor" && store.Find(key, Shapes.Number(Shapes.Get(sent, "fromId")) ?? 0) is { } merged:
+                (merged["isDeleted"], merged["mergedIntoActorId"]) = (true, Shapes.Get(sent, "toId")?.DeepClone());
+                break;
+            // An SMS resent (by its provider id, "externalId") is kept again as a resend of it.
+            case null when operation == "resendSmsMessage" && store.All(key).FirstOrDefault(m => Shapes.Number(m["externalId"]) == Shapes.Number(Shapes.Get(sent, "externalId"))) is { } original:
+                var resent = store.Keep(key, Without(original, "id", "identifier", "createdInfo", "createdAt", "createdBy", "updatedInfo", "externalId"));
+                (resent["originalSmsMessageLogId"], resent["externalId"]) = (Store.IdOf(original), Store.IdOf(resent));
+                Store.Stamp(resent, true, store.SignedIn);
+                break;
+            // An agent initialized (initAgent: a register) is kept as a profile of its own, which the answer names with its
+            // workstation and instance.
+            case null when operation == "initAgent":
+                one = store.Keep(key, Without(sent, "modelType"));
+                (one["profileId"], one["workstationId"], one["instanceId"]) = (Store.IdOf(one), Store.IdOf(one), Guid.NewGuid().ToString("N"));
+                break;
+            // Exchange labels generated are kept, as many as each model asks, each numbered from 100001 by its id (its kind and
+            // creation as the page entry's "exchangeLabel", no sale yet), and answered per model.
+            case null when operation == "generateExchangeLabels":
+                var generated = (Shapes.Get(sent, "models") as JsonArray ?? []).OfType<JsonObject>().Select(model => new JsonArray(Enumerable.Range(0, Shapes.Number(model["quantity"]) ?? 0).Select(_ =>
+                {
+                    var label = store.Keep(key, []);
+                    (label["numericIdentifier"], label["identifier"]) = (100000 + Store.IdOf(label), (100000 + Store.IdOf(label)).ToString());
+                    label["exchangeLabel"] = new JsonObject { ["id"] = Store.IdOf(label), ["identifier"] = label["identifier"]!.DeepClone(), ["numericIdentifier"] = label["numericIdentifier"]!.DeepClone(),
+                        ["kind"] = model["kind"]?.DeepClone(), ["quantity"] = 1, ["agentProfileId"] = Shapes.Get(sent, "agentProfileId")?.DeepClone() };
+                    Store.Stamp((JsonObject)label["exchangeLabel"]!, true, store.SignedIn);
+                    return (JsonNode?)label.DeepClone();
+                }).ToArray())).ToList();
+                return shapes.Answer(type, new JsonObject { ["generatedCount"] = generated.Sum(labels => labels.Count),
+                    ["items"] = new JsonArray(generated.Select(labels => (JsonNode?)new JsonObject { ["exchangeLabels"] = labels }).ToArray()) }, null);
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -315,6 +387,10 @@ public static class GatewayApp
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
+                // It sets the flags its name names ("mark…Sold" the "soldAt" time, "discard…" "isDiscarded" and "discardedAt"), or clears them (undo).
+                foreach (var flag in shapes.FlagsOf(service, operation))
+                    one[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !undo : undo ? null : DateTimeOffset.Now;
+                if (undo) break;
                 // Taken out of stock, an entity goes back to its first state (a receipt a Draft, to be counted again).
                 var fromStock = operation.EndsWith("FromStock");
                 if (shapes.StateOf(service, fromStock ? "" : operation) is { } state)
@@ -332,6 +408,10 @@ public static class GatewayApp
                     one[state.Name] = state.Value;
                 }
                 break;
+            // An actor deleted is marked so (revertActorDeletion takes it back), as the client reads its deletion.
+            case "delete" when key == "actors/actor" && one is not null:
+                one["isDeleted"] = true;
+                break;
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];
                 store.Remove(key, one is not null ? [one] : store.All(key).Where(e => ids.Contains(Store.IdOf(e))));
@@ -339,13 +419,6 @@ public static class GatewayApp
             case "clear" when one is not null:
                 // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
                 store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
-                break;
-            // A message to actors is kept with a session of its own, sent to each kept actor its filter finds: what
-            // checkSendMessageToActorRequisitions reads back by the session.
-            case null when operation == "sendMessageToActors":
-                var sentTo = store.Filter("actors/actor", Shapes.Unwrap(Shapes.Get(sent, "actorsFilter")) as JsonObject ?? []).Count;
-                one = store.Keep(key, new JsonObject { ["message"] = Without(sent, "modelType") });
-                (one["sessionId"], one["actorsCount"], one["sentCount"], one["totalCount"]) = (Guid.NewGuid().ToString(), sentTo, sentTo, sentTo);
                 break;
             // A payment link generated for an invoice is kept as the invoice's active link for what remains of it.
             case null when operation == "generateInvoicePaymentLink" && store.Find(module + "/invoice", Shapes.Number(Shapes.Get(sent, "invoiceId")) ?? 0) is { } linked:
@@ -360,6 +433,8 @@ public static class GatewayApp
         }
         // A created or updated actor keeps its text as it reads (Actors.Read), for a search to find it by.
         if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
+        // A sales order's lines with the claim action code are its claims.
+        if (key == "financial/salesOrder" && kind is "create" or "update" && one is not null) Claims(store, one);
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
         // What a create made, or an update or step changed, keeps when.
@@ -413,6 +488,20 @@ public static class GatewayApp
             }
     }
 
+    /// <summary>Keeps a claim of <paramref name="order"/> (open) for each of its lines whose action code is a claim's (account
+    /// mode Claim), once, and drops those of lines without it.</summary>
+    private static void Claims(Store store, JsonObject order)
+    {
+        const int Claim = 7, Open = 1; // ActionCodeAccountMode.Claim, SalesOrderClaimState.Open
+        var claimed = (order["salesOrderItems"] as JsonArray ?? []).OfType<JsonObject>().Where(line => store.Find("financial/actionCode",
+            Shapes.Number(line["contraAccountSettings"]?["actionCodeId"]) ?? 0) is { } code && Shapes.Number(code["accountMode"]) == Claim).ToList();
+        var claims = store.All("financial/salesOrderClaim").Where(c => Shapes.Number(c["salesOrderId"]) == Store.IdOf(order)).ToList();
+        store.Remove("financial/salesOrderClaim", claims.Where(c => claimed.All(line => Store.IdOf(line) != Shapes.Number(c["salesOrderItemId"]))));
+        foreach (var line in claimed.Where(line => claims.All(c => Shapes.Number(c["salesOrderItemId"]) != Store.IdOf(line))))
+            Store.Stamp(store.Keep("financial/salesOrderClaim", new JsonObject { ["salesOrderId"] = Store.IdOf(order), ["salesOrderItemId"] = Store.IdOf(line), ["state"] = Open,
+                ["itemDisplayName"] = line["inventoryItemData"]?["displayName"]?.DeepClone() ?? line["text"]?.DeepClone(), ["quantity"] = line["quantity"]?.DeepClone() }), true, store.SignedIn);
+    }
+
     /// <summary>A batch runs the command of each sequence sent as its operation (a CreateStockDraftEntryCommand is
     /// stockDraftEntry/createStockDraftEntry of the batch's module) and answers each with that command's Response.</summary>
     private static JsonArray Batch(Store store, Shapes shapes, string module, JsonObject sent) =>
@@ -432,6 +521,9 @@ public static class GatewayApp
                 ["dependentCommandsRunStatus"] = 0,
             };
         }).ToArray());
+
+    /// <summary>The agent hub (`/signalr`) that a register connects to as an agent; the server's pushes to it are not rebuilt.</summary>
+    public sealed class AgentHub : Microsoft.AspNetCore.SignalR.Hub;
 
     /// <summary>The name the client's JSON gives a type ("KeyedResult&lt;Int32, Actor&gt;").</summary>
     private static string ModelType(Type? type) => type is null ? "Unit"

@@ -375,6 +375,99 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_message_by_sms_to_a_customer_is_listed_on_their_card()
+    {
+        Assert.Equal((1, 0, null), await _provider.GetRequiredService<Customers>().SendMessageAsync([1001], false, "", "Husk din aftale"));
+
+        var sms = Assert.Single(await _provider.GetRequiredService<OnlineLists>().CustomerSmsAsync(1001));
+        Assert.Equal(("+45 20 30 40 50", "Husk din aftale"), (sms.Phone, sms.Text));
+    }
+
+    [Fact]
+    public async Task A_customers_card_lists_their_invoices_only_and_a_contact_person_added_there()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var customers = _provider.GetRequiredService<Customers>();
+        var other = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", null, null, null))).Id!.Value;
+        var own = await invoices.CreateDraftAsync(1001);
+        await invoices.CreateDraftAsync(other);
+        Assert.Equal([own], (await invoices.ListAsync("", customerId: 1001)).Select(it => it.Id));
+
+        var contacts = _provider.GetRequiredService<CustomerContacts>();
+        await contacts.CreateAsync(1001, (await contacts.LoadAsync(1001))!.Value.Field, "Ole Hansen", "22334455", "");
+        Assert.Equal(["Mette Hansen", "Ole Hansen"], (await contacts.LoadAsync(1001))!.Value.Contacts.Select(it => it.Name));
+    }
+
+    [Fact]
+    public async Task A_line_claimed_at_the_register_is_an_inventory_claim_found_by_its_reason()
+    {
+        var sale = NewSale();
+        sale.MarkClaim(sale.Lines.Single(), "Kagen var muggen");
+        sale.AddPayment(PaymentKind.Cash, -30m, "Kontant", "cash");
+        sale.Complete();
+        await _device.Sync.SyncNowAsync();
+
+        var claims = _provider.GetRequiredService<InventoryClaims>();
+        Assert.Equal(("Kanelsnegl", "Kagen var muggen"), (await claims.ListAsync("muggen")).Select(it => (it.ProductName, it.Reason)).Single());
+        Assert.Empty(await claims.ListAsync("rusten"));
+    }
+
+    [Fact]
+    public async Task An_sms_sent_to_a_customers_phone_is_listed_on_their_card_and_found_by_its_text()
+    {
+        var lists = _provider.GetRequiredService<OnlineLists>();
+        Assert.Null(await lists.SendSmsAsync("20304050", "Din cykel er klar"));
+        await lists.SendSmsAsync("11223344", "Velkommen");
+
+        Assert.Equal("Din cykel er klar", Assert.Single(await lists.CustomerSmsAsync(1001)).Text);
+        Assert.Equal("Din cykel er klar", Assert.Single(await lists.SmsAsync("cykel")).Text);
+    }
+
+    [Fact]
+    public async Task Exchange_labels_are_generated_for_the_register_as_agent_and_one_is_found_by_its_number()
+    {
+        Assert.Null(await _device.Online.LogInAsync("demo", "demo"));
+        var numbers = await _provider.GetRequiredService<SaperaAgent>().GenerateExchangeLabelsAsync(2);
+
+        Assert.Equal(2, numbers.Select(it => it.Identifier).Distinct().Count());
+        Assert.Equal(numbers[1].Id, Assert.Single(await _provider.GetRequiredService<OnlineLists>().ExchangeLabelsAsync(numbers[1].Identifier)).Id);
+    }
+
+    [Fact]
+    public async Task A_customer_archived_disabled_or_deleted_leaves_the_customer_list_and_comes_back_unarchived_enabled_or_restored()
+    {
+        var customers = _provider.GetRequiredService<Customers>();
+        async Task<IEnumerable<int>> Listed() => (await customers.ListAsync("", [Qualara.Actors.Web.ServiceClients.ActorEnabledState.Enabled])).Select(it => it.Id);
+
+        await customers.ArchiveAsync([1001], true);
+        Assert.DoesNotContain(1001, await Listed());
+        Assert.Contains(1001, (await customers.ListAsync("", [Qualara.Actors.Web.ServiceClients.ActorEnabledState.Enabled], [CustomerState.Archived])).Select(it => it.Id));
+        await customers.ArchiveAsync([1001], false);
+        Assert.Null(await customers.SetEnabledAsync(1001, false));
+        Assert.DoesNotContain(1001, await Listed());
+        Assert.Null(await customers.SetEnabledAsync(1001, true));
+        Assert.Null(await customers.DeleteAsync(1001));
+        Assert.DoesNotContain(1001, await Listed());
+        await customers.MoveAsync(1001, CustomerState.Deleted, CustomerState.Active);
+        Assert.Contains(1001, await Listed());
+    }
+
+    [Fact]
+    public async Task A_gift_card_sold_and_used_at_the_register_reads_so_on_the_page_whose_withdraw_and_block_the_register_keeps()
+    {
+        var register = _provider.GetRequiredService<VoucherClient>();
+        var page = _provider.GetRequiredService<OnlineVouchers>();
+        var card = (await register.SellGiftCardAsync(Guid.NewGuid(), new Store.GiftCardType(1, "Gavekort", null, true, 4), 350m, Guid.NewGuid(), 1002)).Voucher!;
+        await register.WithdrawAsync(VoucherKind.GiftCard, card.Number, Guid.NewGuid(), 60m, Guid.NewGuid());
+        Assert.Equal(290m, (await page.GetAsync(VoucherList.GiftCards, 1002))?.Remaining);
+
+        await page.WithdrawAsync(VoucherList.GiftCards, 1002, 40m, null);
+        Assert.Equal(250m, (await register.FindAsync(VoucherKind.GiftCard, 1002))?.Remaining);
+        await page.DiscardAsync(1002);
+        Assert.NotNull((await register.WithdrawAsync(VoucherKind.GiftCard, 1002, Guid.NewGuid(), 10m, Guid.NewGuid())).Error);
+    }
+
+    [Fact]
     public async Task A_customer_created_in_the_back_office_with_an_address_is_read_back_with_it()
     {
         var id = (await _provider.GetRequiredService<Customers>().CreateInSaperaAsync(
