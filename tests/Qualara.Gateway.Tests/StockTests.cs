@@ -28,7 +28,7 @@ public sealed class StockTests : IAsyncLifetime
         new { stockAppendixSource = new { stockDraftId = draft }, stockDraftEntrySources = lines });
 
     private async Task<decimal> Available(int product, int unit) =>
-        (decimal?)(await Post("stockSummary/getProductAvailabilityOverview", new { productId = product }))?["availabilityOverviewItems"]?.AsArray()
+        (decimal?)(await Post("stockSummary/getProductAvailabilityOverview", new { productId = product }))?["value"]?["availabilityOverviewItems"]?.AsArray()
             .FirstOrDefault(it => (int?)it?["organizationalUnitId"] == unit)?["available"] ?? 0;
 
     [Fact]
@@ -40,7 +40,7 @@ public sealed class StockTests : IAsyncLifetime
         await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
 
         Assert.Equal(37, await Available(3, 1));
-        var history = (await Post("inventoryEntry/getInventoryEntryInfoPage", new { productId = 3 }))!.AsArray(); // no client shapes here: the entries
+        var history = (await Post("inventoryEntry/getInventoryEntryInfoPage", new { productId = 3 }))!["entries"]!.AsArray();
         Assert.Equal([32m, 5m], history.Select(it => (decimal)it!["count"]!));
     }
 
@@ -71,7 +71,7 @@ public sealed class StockTests : IAsyncLifetime
     {
         var task = (int?)(await Post("salesOrderTasks/createSalesOrderTaskForLoggingWork", new { salesOrderId = 7, taskTypeId = 1 }))?["taskId"];
 
-        var listed = (await Post("salesOrderTasks/getSalesOrderTasksPage", new { salesOrderId = 7 }))!.AsArray();
+        var listed = (await Post("salesOrderTasks/getSalesOrderTasksPage", new { salesOrderId = 7 }))!["entries"]!.AsArray();
         Assert.Equal([task], listed.Select(it => (int?)it!["taskId"] ?? (int?)it!["id"]));
     }
 }
