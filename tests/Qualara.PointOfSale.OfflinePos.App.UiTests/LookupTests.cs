@@ -59,4 +59,19 @@ public sealed class LookupTests : PosUi
 
         dialog.WaitForAssertion(() => Assert.Contains("500", dialog.Find(".pos-voucher .pos-total").TextContent));
     }
+
+    [Fact]
+    public async Task A_barcode_scanned_on_the_products_page_opens_its_card()
+    {
+        var screen = Render<PosScreen>();
+        Click(screen, "button.pos-tab", "Varer");
+        screen.Find("form.pos-search input").Input("kaffe");
+        screen.Find("form.pos-search").Submit();
+        screen.WaitForAssertion(() => screen.Find(".pos-hit").ContextMenu());
+        screen.WaitForAssertion(() => Assert.Equal("Kaffe, stor", screen.Find(".pos-product-hero-text h3").TextContent));
+
+        await screen.InvokeAsync(() => screen.Instance.OnScanned("5701234000028"));
+
+        screen.WaitForAssertion(() => Assert.Equal("Te", screen.Find(".pos-product-hero-text h3").TextContent));
+    }
 }

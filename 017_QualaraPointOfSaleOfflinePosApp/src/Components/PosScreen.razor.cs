@@ -125,10 +125,6 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
         private const int MaxWorkTabs = 8;
         private WorkTab? _activeTab;
         private WorkTab? _drawing;
-        private ProductsPage? _products;
-        private LabelDraftsPage? _labelDrafts;
-        private StockDraftsPage? _stockDrafts;
-        private StockTransfersPage? _stockTransfers;
         private DateTimeOffset? _newTabUntil;
 
         /// <summary>
