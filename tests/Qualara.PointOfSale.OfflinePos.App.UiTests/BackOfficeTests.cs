@@ -235,4 +235,22 @@ public sealed class BackOfficeTests : PosUi
         page.WaitForAssertion(() => Assert.Equal("80 %", page.Find(".home-tile-revenuebudget .home-tile-count").TextContent));
         Assert.Equal(7, page.FindAll(".home-tile").Count);
     }
+
+    [Fact]
+    public void An_amount_range_in_the_goods_receipt_archive_lists_the_receipts_between()
+    {
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");
+        Gateway.Answer("/api/financial/purchaseDelivery/getPurchaseDeliveriesPage", """
+            {"entries":[{"id":1,"identifier":"M-1","totalAmount":5},{"id":2,"identifier":"M-2","totalAmount":15},{"id":3,"identifier":"M-3","totalAmount":25}],"overallEntryCount":3}
+            """);
+        var page = Render<ReceiptArchivePage>();
+        page.WaitForAssertion(() => Assert.Equal(3, page.FindAll(".grid-row").Count));
+
+        Click(page, "th.grid-th", "Beløb");
+        page.FindAll(".grid-filter-dialog .grid-range input")[0].Change("10");
+        page.FindAll(".grid-filter-dialog .grid-range input")[1].Change("20");
+        Click(page, ".grid-filter-dialog button.pos-primary");
+
+        page.WaitForAssertion(() => Assert.Equal("M-2", Assert.Single(page.FindAll(".grid-row")).QuerySelector("td")!.TextContent.Trim()));
+    }
 }

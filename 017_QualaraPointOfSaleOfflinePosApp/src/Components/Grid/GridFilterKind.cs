@@ -14,9 +14,11 @@ public enum GridFilterKind
 /// <summary>A column filter's choice about empty cells, or a range.</summary>
 public enum GridEmptyFilter
 {
-    None,
-    Any,
+    /// <summary>No emptiness choice: the range applies. A new filter starts here.</summary>
+    Range,
     IsEmpty,
     IsNotEmpty,
-    Range,
+    /// <summary>The same value as <see cref="Range"/>, under the first commit's other names for it.</summary>
+    None = Range,
+    Any = Range,
 }

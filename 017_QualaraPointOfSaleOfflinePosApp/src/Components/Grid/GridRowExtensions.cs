@@ -25,7 +25,7 @@ public static class GridRowExtensions
             {
                 if (filter.ExcludeZero)
                     rows = rows.Where(row => column.Number?.Invoke(row) is { } amount && amount != 0).ToList();
-                if (filter.Empty != GridEmptyFilter.Any)
+                if (filter.Empty != GridEmptyFilter.Range)
                     rows = rows.Where(row => HasValue(column, row) == (filter.Empty == GridEmptyFilter.IsNotEmpty)).ToList();
                 continue;
             }
@@ -52,7 +52,7 @@ public static class GridRowExtensions
     {
         // For a number or date column a set empty choice replaces the range test, so from, to and
         // zero are then ignored.
-        if (filter.Empty != GridEmptyFilter.Any && column.Filter is GridFilterKind.NumberRange or GridFilterKind.DateRange)
+        if (filter.Empty != GridEmptyFilter.Range && column.Filter is GridFilterKind.NumberRange or GridFilterKind.DateRange)
             return HasValue(column, row) == (filter.Empty == GridEmptyFilter.IsNotEmpty);
 
         return column.Filter switch

@@ -41,8 +41,8 @@ public sealed class GridFilter {
 	/// <summary>Gælder filteret for kolonnens type — byttes typen, bortfalder det gamle.</summary>
 	public bool IsSet(GridFilterKind kind) => kind switch {
 		GridFilterKind.Text => !string.IsNullOrWhiteSpace(Text),
-		GridFilterKind.NumberRange => From != null || To != null || ExcludeZero || Empty != GridEmptyFilter.None,
-		GridFilterKind.DateRange => Preset != null || DateFrom != null || DateTo != null || Empty != GridEmptyFilter.None,
+		GridFilterKind.NumberRange => From != null || To != null || ExcludeZero || Empty != GridEmptyFilter.Range,
+		GridFilterKind.DateRange => Preset != null || DateFrom != null || DateTo != null || Empty != GridEmptyFilter.Range,
 		GridFilterKind.Options => Options != null,
 		GridFilterKind.YesNo => Yes != null,
 		GridFilterKind.None => false,
