@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Sockets;
 using Microsoft.Extensions.DependencyInjection;
 using Qualara.PointOfSale.OfflinePos.App.Components;
+using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Payments;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
@@ -185,5 +186,24 @@ public sealed class SaleTests : PosUi
         Assert.True(Guid.TryParseExact(operation, "N", out _), operation);
         Assert.Equal(1L, Device.Sync.Unsent);
         Assert.Contains("Kort (Visa) kr.               30,00", _screen.Find("#pos-receipt").TextContent);
+    }
+
+    [Fact]
+    public async Task Genoptag_puts_a_reservations_lines_in_the_basket()
+    {
+        Gateway.Answer("/api/security/user/getCurrentUser", """{"id":1}""");
+        Gateway.Answer("/api/pos/sale/getSalesPage", """{"entries":[{"id":9,"identifier":"9","state":10,"completedAt":"2026-01-02T10:00:00.000+01:00"}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/pos/sale/getSale", """
+            {"resultCode":0,"value":{"id":9,"identifier":"9","state":10,"items":[{"quantity":1,"amount":35,"inventoryData":{"productId":1,"displayName":"Kaffe, stor"}}]}}
+            """);
+        _screen = Render<PosScreen>();
+        await Services.GetRequiredService<RegisterAccess>().Session.CheckAsync();
+        Click(".pos-sale-tools button", "Genoptag");
+
+        Click(".resume-reservation");
+
+        _screen.WaitForAssertion(() => Assert.Empty(_screen.FindAll(".resume-reservation")));
+        Assert.Equal("Kaffe, stor", _screen.Find(".pos-line .pos-line-name").TextContent);
+        Assert.Empty(_screen.FindAll(".pos-sale-detail"));
     }
 }
