@@ -68,6 +68,7 @@ public sealed class LookupTests : PosUi
         screen.Find("form.pos-search input").Input("kaffe");
         screen.Find("form.pos-search").Submit();
         screen.WaitForAssertion(() => screen.Find(".pos-hit").ContextMenu());
+        Click(screen, ".pos-context-menu button", "Åben produkt");
         screen.WaitForAssertion(() => Assert.Equal("Kaffe, stor", screen.Find(".pos-product-hero-text h3").TextContent));
 
         await screen.InvokeAsync(() => screen.Instance.OnScanned("5701234000028"));

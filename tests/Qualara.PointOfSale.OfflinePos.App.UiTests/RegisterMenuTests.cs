@@ -26,4 +26,18 @@ public sealed class RegisterMenuTests : PosUi
         screen.WaitForElement(".pos-pay-menu");
         Assert.Single(screen.FindAll(".pos-more-menu"));
     }
+
+    [Fact]
+    public void A_long_press_on_a_product_tile_opens_its_menu()
+    {
+        var screen = Render<PosScreen>();
+        Click(screen, "button.pos-tab", "Varer");
+        screen.Find("form.pos-search input").Input("kaffe");
+        screen.Find("form.pos-search").Submit();
+
+        screen.WaitForAssertion(() => screen.Find(".pos-hit").ContextMenu());
+
+        screen.WaitForAssertion(() => Assert.Equal("Kaffe, stor", screen.Find(".pos-context-menu h2").TextContent));
+        Assert.Empty(screen.FindAll(".pos-products"));
+    }
 }

@@ -363,6 +363,9 @@ public partial class PosScreen
         _openProduct = hit;
     }
 
+    /// <summary>Åbner produktmenuen for et søgeresultat (langt tryk på en flise eller en række).</summary>
+    private void OpenHit(ProductHit hit) => _hitMenu = hit;
+
     /// <summary>Produktet bag en linje i kurven som et søgeresultat, med linjens variant.</summary>
     private static ProductHit HitOf(BasketLine line) => new(line.Product.ProductId, line.Product.VariantId, line.Product.Name, line.Product.VariantName, line.Product.Identifier, null, null, line.Product.VariantId != null);
 
