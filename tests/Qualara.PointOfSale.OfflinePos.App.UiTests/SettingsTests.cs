@@ -20,4 +20,25 @@ public sealed class SettingsTests : PosUi
         screen.WaitForAssertion(() => Assert.DoesNotContain("pos-compact", screen.Find("div.pos").ClassName));
         Assert.DoesNotContain("pos-compact", Render<PosScreen>().Find("div.pos").ClassName);
     }
+
+    [Fact]
+    public async Task F7_mapped_to_Parker_parks_the_sale_on_the_sale_screen()
+    {
+        var screen = Render<PosScreen>();
+        Click(screen, "button.pos-menu-handle");
+        Click(screen, "button", "Indstillinger");
+        Click(screen, "button.pos-settings-tile", "Taster");
+        var f7 = screen.Find("select[data-fkey=F7]");
+        f7.Change(f7.QuerySelectorAll("option").First(it => it.TextContent == "Parker").GetAttribute("value"));
+        Click(screen, ".pos-settings button.pos-primary", "Luk");
+        Click(screen, "button.pos-menu-handle");
+        screen.WaitForAssertion(() => screen.FindAll("button.pos-menu-item").First(it => it.TextContent.Trim() == "Kasse").Click());
+        screen.Find("form.pos-search input").Input("5701234000035");
+        screen.Find("form.pos-search").Submit();
+        screen.WaitForAssertion(() => Assert.Single(screen.FindAll(".pos-line")));
+
+        await screen.Instance.OnFunctionKey("F7");
+
+        screen.WaitForAssertion(() => Assert.Empty(screen.FindAll(".pos-line")));
+    }
 }

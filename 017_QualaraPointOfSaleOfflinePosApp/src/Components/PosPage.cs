@@ -4,7 +4,8 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
 public enum PosPage
 {
     Sale,
-    StartSale,
+    /// <summary>The same page as <see cref="Sale"/>, under the first commit's other name for it.</summary>
+    StartSale = Sale,
     Home,
     HomeList,
     Dashboard,

@@ -482,7 +482,7 @@ public partial class PosScreen : ComponentBase, IAsyncDisposable
     public Task OnFunctionKey(string key) => InvokeAsync(async () =>
     {
         FunctionKeyAction action = FunctionKeys.Get(key);
-        if (action is null || _page != PosPage.StartSale)
+        if (action is null || _page != PosPage.Sale)
         {
             return; // låst - samme regel som skærmens knapper
         }
