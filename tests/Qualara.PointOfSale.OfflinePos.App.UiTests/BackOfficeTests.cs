@@ -253,4 +253,22 @@ public sealed class BackOfficeTests : PosUi
 
         page.WaitForAssertion(() => Assert.Equal("M-2", Assert.Single(page.FindAll(".grid-row")).QuerySelector("td")!.TextContent.Trim()));
     }
+
+    [Fact]
+    public void A_line_deleted_from_a_draft_invoice_shows_the_new_total_on_its_card()
+    {
+        var total = 60;
+        Gateway.Answer("/api/financial/invoice/getInvoicesPage", () => $$"""{"entries":[{"id":31,"identifier":"F-1031","state":1,"totalAmount":{{total}}}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/invoice/getInvoice", """
+            {"resultCode":0,"value":{"id":31,"identifier":"F-1031","state":1,"invoiceItems":[{"id":41,"order":1,"quantity":1,"amount":35,"inventoryItemData":{"displayName":"Kaffe"}}]}}
+            """);
+        Gateway.Answer("/api/financial/invoice/updateInvoice", () => { total = 25; return """{"code":1}"""; });
+        var page = Render<InvoicesPage>();
+        Click(page, ".grid-row");
+        Click(page, "button.invoice-line-edit");
+
+        Click(page, "button.pos-danger", "Slet");
+
+        page.WaitForAssertion(() => Assert.Contains("I alt 25,00", page.Find(".pos-order-meta").TextContent));
+    }
 }

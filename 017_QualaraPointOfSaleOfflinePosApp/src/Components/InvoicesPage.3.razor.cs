@@ -209,6 +209,8 @@ public partial class InvoicesPage
                 hit.Name + (hit.VariantName is null ? "" : " · " + hit.VariantName));
             _detail = await InvoiceList.DetailAsync(invoice.Id);
             await LoadAsync();
+            // As after a rebook, the open invoice is swapped for its fresh copy, so the card's amounts are current.
+            _open = _list?.Listed?.FirstOrDefault(x => x.Id == invoice.Id) ?? _open;
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
@@ -230,6 +232,8 @@ public partial class InvoicesPage
             _editLine = null;
             _detail = await InvoiceList.DetailAsync(invoice.Id);
             await LoadAsync();
+            // As after a rebook, the open invoice is swapped for its fresh copy, so the card's amounts are current.
+            _open = _list?.Listed?.FirstOrDefault(x => x.Id == invoice.Id) ?? _open;
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {

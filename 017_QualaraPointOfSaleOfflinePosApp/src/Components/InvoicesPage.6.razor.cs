@@ -157,9 +157,9 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             {
                 int creditNoteId = await InvoiceList.CreateCreditNoteAsync(invoice.Id, _creditOriginalAppendix, _creditDate);
                 await LoadAsync();
-                // The new credit note replaces the original invoice as the open one; if it is not
-                // listed yet, the original stays open.
-                _open = _list?.Listed?.FirstOrDefault(s => s.Id == creditNoteId) ?? _open;
+                // The new credit note replaces the original invoice as the open one, opened with its own
+                // detail; if it is not listed yet, the original stays open.
+                if (_list?.Listed?.FirstOrDefault(s => s.Id == creditNoteId) is { } creditNote) { await Open(creditNote); }
                 _message = T.Format("Kreditnota for faktura {0} er oprettet som kladde. Se den igennem, og bogfør den.", invoice.Identifier);
             }
             catch (Exception e) when (e is not OutOfMemoryException)
