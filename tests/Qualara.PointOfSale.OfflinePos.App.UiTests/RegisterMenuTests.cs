@@ -39,5 +39,7 @@ public sealed class RegisterMenuTests : PosUi
 
         screen.WaitForAssertion(() => Assert.Equal("Kaffe, stor", screen.Find(".pos-context-menu h2").TextContent));
         Assert.Empty(screen.FindAll(".pos-products"));
+        Click(screen, ".pos-context-menu button", "Tilgængelig");
+        screen.WaitForAssertion(() => Assert.Equal("Kaffe, stor", screen.Find(".pos-availability-dialog .pos-muted").TextContent));
     }
 }
