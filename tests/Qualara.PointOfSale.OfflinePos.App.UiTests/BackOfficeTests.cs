@@ -271,4 +271,25 @@ public sealed class BackOfficeTests : PosUi
 
         page.WaitForAssertion(() => Assert.Contains("I alt 25,00", page.Find(".pos-order-meta").TextContent));
     }
+
+    [Fact]
+    public void Kreditér_opens_the_new_credit_note_with_its_own_lines()
+    {
+        var created = false;
+        Gateway.Answer("/api/financial/invoice/getInvoicesPage", () => $$"""
+            {"entries":[{"id":31,"identifier":"F-1031","state":3,"totalAmount":35}{{(created ? """,{"id":32,"identifier":"F-1032","state":1,"totalAmount":-35}""" : "")}}]}
+            """);
+        Gateway.Answer("/api/financial/invoice/getInvoice", () => Gateway.Requests.Last(it => it.Path.EndsWith("/getInvoice")).Body.Contains("\"id\":32")
+            ? """{"resultCode":0,"value":{"id":32,"state":1,"invoiceItems":[{"id":42,"order":1,"quantity":-1,"amount":-35,"inventoryItemData":{"displayName":"Kaffe"}}]}}"""
+            : """{"resultCode":0,"value":{"id":31,"state":3,"invoiceItems":[{"id":41,"order":1,"quantity":1,"amount":35,"inventoryItemData":{"displayName":"Kaffe"}}]}}""");
+        Gateway.Answer("/api/appBuilder/settings/getSettingValuesOnly", "[]");
+        Gateway.Answer("/api/financial/invoice/createInvoiceAndReserve", () => { created = true; return """{"code":1,"invoice":{"invoiceId":32}}"""; });
+        var page = Render<InvoicesPage>();
+        Click(page, ".grid-row");
+        Click(page, "button.invoice-credit");
+
+        Click(page, ".pos-dialog button.pos-primary", "Kreditér");
+
+        page.WaitForAssertion(() => Assert.StartsWith("-1 ×", page.Find(".invoice-lines .documents-line").TextContent.Trim()));
+    }
 }
