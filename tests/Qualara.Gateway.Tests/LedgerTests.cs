@@ -1,0 +1,54 @@
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.Gateway.Tests;
+
+/// <summary>The gateway stand-in's bookkeeping rules, posted to as the service clients post (its data file, user "demo").</summary>
+public sealed class LedgerTests : IAsyncLifetime
+{
+    private WebApplication _gateway = null!;
+    private HttpClient _http = null!;
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", "../../../../.."]);
+        await _gateway.StartAsync();
+        _http = new HttpClient { BaseAddress = new Uri(_gateway.Urls.Single()) };
+        var login = await Post("security/authentication/login", new JsonObject { ["tenantDomainName"] = "demo", ["userNameOrEMail"] = "demo", ["password"] = "demo" });
+        _http.DefaultRequestHeaders.Add("Authorization", (string)login!["token"]!);
+    }
+
+    public async Task DisposeAsync()
+    {
+        _http.Dispose();
+        await _gateway.DisposeAsync();
+    }
+
+    private async Task<JsonNode?> Post(string route, JsonObject body)
+    {
+        var answer = await (await _http.PostAsJsonAsync("api/" + route, body)).Content.ReadFromJsonAsync<JsonObject>();
+        return answer!["errorOrValue"]!["value"];
+    }
+
+    [Fact]
+    public async Task A_balanced_appendix_is_booked_with_its_vat_line_and_an_unbalanced_one_stays_in_the_draft()
+    {
+        JsonObject Line(int appendix, int account, decimal amount, int? vat = null) => new()
+        {
+            ["draftId"] = 1, ["appendixNo"] = appendix, ["accountId"] = account, ["amount"] = amount, ["description"] = "x", ["entryTypeKind"] = 1,
+            ["financialDate"] = "2026-12-14T00:00:00.000+01:00", ["organizationalUnitId"] = 1, ["vatTypeId"] = vat is null ? null : new JsonObject { ["value"] = vat },
+        };
+        foreach (var line in new[] { Line(1, 1000, -1000, 1), Line(1, 5600, 1000), Line(2, 2800, 8500) })
+            await Post("accounting/draftEntry/createDraftEntry", line);
+
+        var started = await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+        var booking = await Post("accounting/draft/getDraftEntriesBookingRequisition", new JsonObject { ["requisitionId"] = started!["startedRequisitionId"]!.DeepClone() });
+        var entries = (await Post("accounting/bookingOperation/getBookingOperationEntriesPage", new JsonObject { ["bookingOperationId"] = booking!["value"]!["bookingResult"]!["bookingOperationId"]!.DeepClone() }))!["entries"]!.AsArray();
+
+        Assert.Equal(5, (int)booking["value"]!["bookingResult"]!["resultCode"]!); // PartlyBooked: appendix 2 does not balance
+        Assert.Equal(["1000 -800", "6900 -200", "5600 1000"], entries.Select(e => $"{e!["financialAccount"]!["number"]} {e["amount"]}"));
+        Assert.Single((await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray());
+    }
+}
