@@ -121,9 +121,10 @@ public static class GatewayApp
     private static JsonNode? Respond(Store store, Shapes shapes, string module, string service, string operation, JsonObject sent, Store.KeptFile? file)
     {
         // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries,
-        // and the sale service's returned lines (Settlements) from its sales.
+        // and the sale service's returned lines (Settlements) from its sales; the outgoing expenses are the payouts the sync
+        // server passed on (Settlements).
         var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation"
-            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : $"{module}/{service}";
+            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : service == "outgoingExpense" ? "pos/payout" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;

@@ -5,7 +5,7 @@
 // those that the data file's platform (the Qualara server) keeps (see Current), else the file's. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
 // SyncServer:Outbox holds it too; new sales (with their store's unit and what the register reads of the server's sale,
-// worked out from the document: see Sale), payouts and customers (the latter as actors, with the ids given here) go on
+// worked out from the document: see Sale), payouts (likewise: see Payout) and customers (the latter as actors, with the ids given here) go on
 // to the Qualara server that the data file's platform names
 // (POST {gatewayUrl}kept/{module}/{service}). The guest page of a self-service offer (GET/POST /selfservice/{token})
 // hands what the guest sends to the device. Settings
@@ -153,7 +153,7 @@ public static class SyncServerApp
                     {
                         // What is new goes on to the Qualara server, as the platform stores what its devices send.
                         if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
-                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), catalog, received, links) : Parsed(document.Payload));
+                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), catalog, received, links) : Payout(Parsed(document.Payload), catalog));
                         outbox[kind][document.Id] = Parsed(document.Payload);
                         // A customer created on the device gets its id here, and is in the catalog from now on.
                         if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)
@@ -345,6 +345,24 @@ public static class SyncServerApp
         Emails = customer.Email is null ? [] : new[] { new { Email = new { Address = customer.Email } } },
         Addresses = customer.Address is null ? [] : new[] { new { AddressLine1 = customer.Address, customer.PostalCode, PostalDistrict = customer.City } },
     }, Json)!;
+
+    /// <summary>A payout as the Qualara server keeps it: the device's document (its amount and time, as the settlements
+    /// read them) with its store's unit and what the server's outgoing expense reads of it: when it was made, its register
+    /// and operator.</summary>
+    private static JsonNode? Payout(JsonNode? payout, StoreData data)
+    {
+        if (payout is not JsonObject document) return payout;
+        var register = (int?)document["CashRegisterId"];
+        foreach (var (name, value) in new JsonObject
+        {
+            ["organizationalUnitId"] = data.Store.Id, ["createdAtUtc"] = document["Date"]?.DeepClone(),
+            ["createdInfo"] = new JsonObject { ["modifiedAt"] = document["Date"]?.DeepClone(), ["modifiedBy"] = document["UserId"]?.DeepClone() },
+            ["operatorId"] = document["UserId"]?.DeepClone(), ["operatorName"] = document["ByName"]?.DeepClone(),
+            ["cashRegister"] = new JsonObject { ["id"] = register, ["displayName"] = data.CashRegisters.FirstOrDefault(it => it.Id == register)?.Name },
+        })
+            document[name] = value?.DeepClone();
+        return document;
+    }
 
     /// <summary>A sale as the Qualara server keeps it: the device's document (its payments, change, totals, time and
     /// register, as the settlements read them) with its state (SaleState: Reserved or OnLoan where it converts to one,

@@ -51,4 +51,15 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal(["1000 -800", "6900 -200", "5600 1000"], entries.Select(e => $"{e!["financialAccount"]!["number"]} {e["amount"]}"));
         Assert.Single((await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray());
     }
+
+    [Fact]
+    public async Task The_payouts_the_sync_server_passes_on_are_the_outgoing_expenses_listed()
+    {
+        await _http.PostAsJsonAsync("kept/pos/payout", new JsonArray(new JsonObject { ["Amount"] = 87.5, ["Description"] = "Kaffe", ["organizationalUnitId"] = 1,
+            ["cashRegister"] = new JsonObject { ["id"] = 1, ["displayName"] = "Kasse 1" }, ["operatorName"] = "Demo user" }));
+
+        var listed = await Post("pointOfSale/outgoingExpense/getOutgoingExpensePage", new JsonObject { ["organizationalUnitIds"] = new JsonArray(1) });
+
+        Assert.Equal("Kaffe Kasse 1 Demo user 87.5", string.Join(",", listed!["entries"]!.AsArray().Select(e => $"{e!["description"]} {e["cashRegister"]!["displayName"]} {e["operatorName"]} {e["amount"]}")));
+    }
 }
