@@ -5,7 +5,10 @@
 // appendices: each line is a booked entry ("accounting/financialEntry") on its account, less the VAT of its VAT type,
 // which is an entry of its own on the VAT type's account, and the amount the other way on its contra account; the
 // entries name their booking operation ("accounting/bookingOperation") and appendix ("accounting/appendix"), and the
-// lines leave the draft. The booking operation's entries are those entries.
+// lines leave the draft. The booking operation's entries are those entries. A recurring template's occurrence dates
+// fall every period (1, 2, 3, 6 or 12 months) on its day (a fixed one, at most the month's last, the first or the last)
+// from its start to its expiry; running it makes the occurrence asked (else the next one not yet run or skipped) as an
+// appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -17,12 +20,17 @@ public static class Ledger
     private const int Done = 2; // Draft…RequisitionStateKind.Success
     private const int Success = 1, Fail = 2, NothingToBook = 3, PartlyBooked = 5; // BookDraftEntriesResultCode
     private const int AmountDifference = 3; // ValidateAppendixByDateResultCode
+    private const string Templates = "accounting/recurringAppendix", Occurrences = "accounting/recurringAppendixOccurrence";
+    private const int Generated = 1, Skipped = 2; // RecurringAppendixOccurrenceState, and Skipped a SkipRecurringAppendixOccurrenceResultCode's 1
+    private const int Queued = 2, NoNextOccurrence = 3, AlreadyGenerated = 5; // RunRecurringAppendixResultCode
 
     public static bool Answers(string service, string operation) =>
         service == "financialAccount" && operation == "getFinancialAccountsSetup"
         || service == "draft" && operation is "validateDraftForBooking" or "getDraftValidationResultByRequisition" or "startDraftBooking" or "getDraftEntriesBookingRequisition"
         || service == "appendix" && operation is "bookDraftEntriesForAppendixes" or "getAppendixSumAmount"
-        || service == "bookingOperation" && operation == "getBookingOperationEntriesPage";
+        || service == "bookingOperation" && operation == "getBookingOperationEntriesPage"
+        || service == "recurringAppendix" && operation is "getRecurringAppendixOccurrenceDates" or "runRecurringAppendix" or "skipRecurringAppendixOccurrence"
+            or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage";
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -47,6 +55,19 @@ public static class Ledger
                 return shapes.Answer(type, Book(store, draftId, (Shapes.Unwrap(Shapes.Get(sent, "appendixNumbers")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet()), null);
             case "getAppendixSumAmount":
                 return shapes.Answer(type, new JsonObject { ["amount"] = Sum(Of(store, draftId, [Shapes.Number(Shapes.Get(sent, "appendixNo"))])) }, null);
+            case "getRecurringAppendixOccurrenceDates":
+                return new JsonArray(Dates(sent).Take(12).Select(date => (JsonNode)date.ToString("yyyy-MM-ddT00:00:00")).ToArray());
+            case "runRecurringAppendix":
+                return shapes.Answer(type, Run(store, sent), null);
+            case "skipRecurringAppendixOccurrence":
+                var skipped = Next(store, sent) is { } next ? Occurrence(store, sent, next, Skipped) : null;
+                return shapes.Answer(type, new JsonObject { ["resultCode"] = skipped is null ? 2 : 1 }, null); // NoNextOccurrence, Skipped
+            case "getRecurringAppendixOccurrence":
+                return shapes.Answer(type, store.All(Occurrences).FirstOrDefault(o => Shapes.Number(o["templateId"]) == Template(sent)
+                    && Shapes.Time(o["occurrenceDate"])?.Date == Shapes.Time(Shapes.Get(sent, "occurrenceDate"))?.Date), null);
+            case "getRecurringAppendixOccurrencePage":
+                var occurrences = store.Filter(Occurrences, sent);
+                return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(occurrences, sent).Select(o => o.DeepClone()).ToArray()), ["overallEntryCount"] = occurrences.Count }, null);
             default:
                 var found = store.Filter(Entries, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count }, null);
@@ -112,6 +133,67 @@ public static class Ledger
         (operation["count"], operation["amount"]) = (booked.Count, booked.Where(e => Amounts.Number(e["amount"]) > 0).Sum(e => Amounts.Number(e["amount"])));
         store.Remove(Lines, lines);
         return new JsonObject { ["resultCode"] = valid.Count == results.Count ? Success : PartlyBooked, ["bookingOperationId"] = Store.IdOf(operation), ["appendixResults"] = results };
+    }
+
+    private static int? Template(JsonObject sent) => Shapes.Number(Shapes.Get(sent, "recurringAppendixTemplateId"));
+
+    /// <summary>The occurrence dates of a template (or of the dates a request sends): every period from the start, on the
+    /// day of the month its kind says, until the expiry.</summary>
+    private static IEnumerable<DateTime> Dates(JsonObject template)
+    {
+        var start = Shapes.Time(Shapes.Get(template, "startDate"))?.Date ?? DateTime.Today;
+        var expiry = Shapes.Time(Shapes.Get(template, "expiryDate"))?.Date;
+        var months = (Shapes.Number(Shapes.Get(template, "periodKind")) ?? 1) switch { 2 => 2, 3 => 3, 4 => 6, 5 => 12, _ => 1 };
+        for (var month = new DateTime(start.Year, start.Month, 1); expiry is null || month <= expiry; month = month.AddMonths(months))
+        {
+            var last = DateTime.DaysInMonth(month.Year, month.Month);
+            var date = month.AddDays((Shapes.Number(Shapes.Get(template, "dayOfMonthKind")) switch
+                { 2 => 1, 3 => last, _ => Math.Min(Shapes.Number(Shapes.Get(template, "dayOfMonth")) ?? start.Day, last) }) - 1);
+            if (expiry is not null && date > expiry) yield break;
+            if (date >= start) yield return date;
+        }
+    }
+
+    /// <summary>The template's next date that no occurrence was run or skipped for, else null.</summary>
+    private static DateTime? Next(Store store, JsonObject sent)
+    {
+        if (store.Find(Templates, Template(sent) ?? 0) is not { } template) return null;
+        var done = store.All(Occurrences).Where(o => Shapes.Number(o["templateId"]) == Template(sent)).Select(o => Shapes.Time(o["occurrenceDate"])?.Date).ToList();
+        return Dates(template).Take(1200).Cast<DateTime?>().FirstOrDefault(date => !done.Contains(date));
+    }
+
+    /// <summary>Keeps an occurrence of the template on the date, in the state given.</summary>
+    private static JsonObject Occurrence(Store store, JsonObject sent, DateTime date, int state, int? appendixNo = null, DateTime? financialDate = null)
+    {
+        var template = store.Find(Templates, Template(sent) ?? 0)!;
+        var occurrence = store.Keep(Occurrences, new JsonObject { ["templateId"] = Template(sent), ["templateDisplayName"] = template["displayName"]?.DeepClone(),
+            ["occurrenceDate"] = date.ToString("yyyy-MM-ddT00:00:00"), ["financialDate"] = (financialDate ?? date).ToString("yyyy-MM-ddT00:00:00"), ["state"] = state, ["appendixNo"] = appendixNo,
+            ["organizationalUnitId"] = (template["recurringAppendixTemplateLines"] as JsonArray)?.FirstOrDefault()?["organizationalUnitId"]?.DeepClone() });
+        (template["lastOccurrenceDate"], template["nextOccurrenceDate"]) = (occurrence["occurrenceDate"]?.DeepClone(), Next(store, sent)?.ToString("yyyy-MM-ddT00:00:00"));
+        return occurrence;
+    }
+
+    /// <summary>Runs the occurrence asked (else the next): its template's lines as an appendix of the next number in its
+    /// draft; one already run only when confirmed again. A RunRecurringAppendixResult.</summary>
+    private static JsonObject Run(Store store, JsonObject sent)
+    {
+        var date = Shapes.Time(Shapes.Get(sent, "occurrenceDate"))?.Date ?? Next(store, sent);
+        var financialDate = Shapes.Time(Shapes.Get(sent, "financialDate"))?.Date ?? date;
+        JsonObject Result(int code) => new() { ["resultCode"] = code, ["occurrenceDate"] = date?.ToString("yyyy-MM-ddT00:00:00"), ["financialDate"] = financialDate?.ToString("yyyy-MM-ddT00:00:00") };
+        if (date is null || store.Find(Templates, Template(sent) ?? 0) is not { } template) return Result(NoNextOccurrence);
+        if (store.All(Occurrences).Any(o => Shapes.Number(o["templateId"]) == Template(sent) && Shapes.Time(o["occurrenceDate"])?.Date == date && Shapes.Number(o["state"]) == Generated)
+            && Shapes.Unwrap(Shapes.Get(sent, "isRunAgainConfirmed"))?.GetValue<bool>() != true) return Result(AlreadyGenerated);
+        var appendixNo = store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
+        foreach (var line in (template["recurringAppendixTemplateLines"] as JsonArray ?? []).OfType<JsonObject>())
+            Store.Stamp(store.Keep(Lines, new JsonObject
+            {
+                ["draftId"] = template["draftId"]?.DeepClone(), ["appendixNo"] = appendixNo, ["accountId"] = line["accountId"]?.DeepClone(), ["contraAccountId"] = line["contraAccountId"]?.DeepClone(),
+                ["vatTypeId"] = line["vatTypeId"]?.DeepClone(), ["actorId"] = line["actorId"]?.DeepClone(), ["amount"] = line["amount"]?.DeepClone(), ["description"] = line["description"]?.DeepClone(),
+                ["entryTypeKind"] = line["entryKind"]?.DeepClone(), ["organizationalUnitId"] = line["organizationalUnitId"]?.DeepClone(), ["financialDate"] = financialDate.Value.ToString("yyyy-MM-ddT00:00:00"),
+                ["dueDate"] = Shapes.Number(line["dueDateOffsetDays"]) is { } days ? financialDate.Value.AddDays(days).ToString("yyyy-MM-ddT00:00:00") : null,
+            }), true, store.SignedIn);
+        Occurrence(store, sent, date.Value, Generated, appendixNo, financialDate);
+        return Result(Queued);
     }
 
     /// <summary>A FinancialAccountsSetup: the kept accounts by their metadata record, and each unit asked about with the

@@ -62,4 +62,20 @@ public sealed class LedgerTests : IAsyncLifetime
 
         Assert.Equal("Kaffe Kasse 1 Demo user 87.5", string.Join(",", listed!["entries"]!.AsArray().Select(e => $"{e!["description"]} {e["cashRegister"]!["displayName"]} {e["operatorName"]} {e["amount"]}")));
     }
+
+    [Fact]
+    public async Task A_monthly_template_on_day_1_falls_on_the_firsts_and_a_run_makes_its_appendix_of_the_next_date()
+    {
+        JsonObject Line(int account, decimal amount) => new() { ["modelType"] = "AddRecurringAppendixTemplateLineModelUpdate", ["accountId"] = account, ["amount"] = amount, ["entryKind"] = 1 };
+        var id = await Post("accounting/recurringAppendix/createRecurringAppendixTemplate", new JsonObject { ["displayName"] = "Husleje", ["draftId"] = 1, ["periodKind"] = 1,
+            ["dayOfMonthKind"] = 1, ["dayOfMonth"] = 1, ["startDate"] = "2026-12-14T00:00:00.000+01:00", ["modelUpdates"] = new JsonArray(Line(2800, 8500), Line(5610, -8500)) });
+
+        var dates = await Post("accounting/recurringAppendix/getRecurringAppendixOccurrenceDates", new JsonObject { ["periodKind"] = 1, ["dayOfMonthKind"] = 1, ["dayOfMonth"] = 1, ["startDate"] = "2026-12-14T00:00:00.000+01:00" });
+        var run = await Post("accounting/recurringAppendix/runRecurringAppendix", new JsonObject { ["recurringAppendixTemplateId"] = id!["id"]!.DeepClone() });
+        var lines = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray();
+
+        Assert.Equal(["2027-01-01", "2027-02-01"], dates!.AsArray().Take(2).Select(d => ((string)d!)[..10]));
+        Assert.Equal(("2027-01-01", 2), (((string)run!["occurrenceDate"]!)[..10], (int)run["resultCode"]!)); // Queued
+        Assert.Equal(["2800 8500 2027-01-01", "5610 -8500 2027-01-01"], lines.Select(l => $"{l!["account"]!["number"]} {l["amount"]} {((string)l["financialDate"]!)[..10]}"));
+    }
 }
