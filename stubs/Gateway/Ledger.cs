@@ -8,7 +8,10 @@
 // lines leave the draft. The booking operation's entries are those entries. A recurring template's occurrence dates
 // fall every period (1, 2, 3, 6 or 12 months) on its day (a fixed one, at most the month's last, the first or the last)
 // from its start to its expiry; running it makes the occurrence asked (else the next one not yet run or skipped) as an
-// appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one.
+// appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one. A booked
+// customer's or supplier's entry (a debtor or creditor line) remains open for all of its amount until settled: settling
+// pairs an entry against one of the other sign of the same actor and kind, keeps the relation and takes the amount off
+// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -22,6 +25,8 @@ public static class Ledger
     private const int AmountDifference = 3; // ValidateAppendixByDateResultCode
     private const string Templates = "accounting/recurringAppendix", Occurrences = "accounting/recurringAppendixOccurrence";
     private const int Generated = 1, Skipped = 2; // RecurringAppendixOccurrenceState, and Skipped a SkipRecurringAppendixOccurrenceResultCode's 1
+    private const string Settled = "accounting/entrySettlement";
+    private const int SameSign = 2, DifferentActor = 3, DifferentEntryKind = 4; // PerformEntriesSettlementResultCode
     private const int Queued = 2, NoNextOccurrence = 3, AlreadyGenerated = 5; // RunRecurringAppendixResultCode
 
     public static bool Answers(string service, string operation) =>
@@ -30,7 +35,10 @@ public static class Ledger
         || service == "appendix" && operation is "bookDraftEntriesForAppendixes" or "getAppendixSumAmount"
         || service == "bookingOperation" && operation == "getBookingOperationEntriesPage"
         || service == "recurringAppendix" && operation is "getRecurringAppendixOccurrenceDates" or "runRecurringAppendix" or "skipRecurringAppendixOccurrence"
-            or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage";
+            or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage"
+        || service == "actorFinancialSummary" && operation == "getActorUnsettledInfosPage"
+        || service == "financialEntry" && operation == "getUnsettledFinancialEntriesPage"
+        || service == "entrySettlement" && operation is "getEntrySettlementRelationsForActor" or "performEntriesSettlement" or "performAutomaticSettlement";
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -68,6 +76,34 @@ public static class Ledger
             case "getRecurringAppendixOccurrencePage":
                 var occurrences = store.Filter(Occurrences, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(occurrences, sent).Select(o => o.DeepClone()).ToArray()), ["overallEntryCount"] = occurrences.Count }, null);
+            case "getActorUnsettledInfosPage":
+                var actors = Open(store, sent).GroupBy(e => Shapes.Number(e["actorId"])).Select(actor => new JsonObject
+                    { ["actorId"] = actor.Key, ["organizationalUnitId"] = actor.First()["organizationalUnitId"]?.DeepClone(), ["unsettledAmount"] = actor.Sum(e => Amounts.Number(e["remainingAmount"])) }).ToList();
+                return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(actors, sent).ToArray<JsonNode>()), ["overallEntryCount"] = actors.Count }, null);
+            case "getUnsettledFinancialEntriesPage":
+                var open = Open(store, sent);
+                return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(open, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = open.Count }, null);
+            case "getEntrySettlementRelationsForActor":
+                return new JsonObject { ["resultCode"] = 0, ["value"] = new JsonArray(store.Filter(Settled, sent).Select(r => r.DeepClone()).ToArray()) };
+            case "performEntriesSettlement":
+                var pairs = (Shapes.Unwrap(Shapes.Get(sent, "newSettlements")) as JsonArray ?? []).OfType<JsonObject>()
+                    .Select(p => (One: store.Find(Entries, Shapes.Number(p["entry1Id"]) ?? 0), Other: store.Find(Entries, Shapes.Number(p["entry2Id"]) ?? 0), Amount: Amounts.Number(p["amount"]))).ToList();
+                var code = pairs.Any(p => p.One is null || p.Other is null || Math.Sign(Amounts.Number(p.One["amount"])) == Math.Sign(Amounts.Number(p.Other["amount"]))) ? SameSign
+                    : pairs.Any(p => Shapes.Number(p.One!["actorId"]) != Shapes.Number(p.Other!["actorId"])) ? DifferentActor
+                    : pairs.Any(p => Shapes.Number(p.One!["entryKind"]) != Shapes.Number(p.Other!["entryKind"])) ? DifferentEntryKind : 1; // Success
+                if (code == 1) foreach (var (one, other, amount) in pairs) Settle(store, one!, other!, amount);
+                return shapes.Answer(type, new JsonObject { ["code"] = code, ["entryIds"] = new JsonArray(pairs.SelectMany(p => new[] { p.One?["id"]?.DeepClone(), p.Other?["id"]?.DeepClone() }).ToArray()) }, null);
+            case "performAutomaticSettlement":
+                var named = (Shapes.Unwrap(Shapes.Get(sent, "actorIds")) as JsonArray ?? []).Select(Shapes.Number).ToList();
+                foreach (var group in store.All(Entries).Where(e => Amounts.Number(e["remainingAmount"]) != 0 && (named.Count == 0 || named.Contains(Shapes.Number(e["actorId"]))))
+                             .GroupBy(e => (Shapes.Number(e["actorId"]), Shapes.Number(e["entryKind"]))))
+                {
+                    var debits = group.Where(e => Amounts.Number(e["remainingAmount"]) > 0).ToList();
+                    foreach (var credit in group.Where(e => Amounts.Number(e["remainingAmount"]) < 0))
+                    foreach (var debit in debits.Where(e => Amounts.Number(e["remainingAmount"]) > 0 && Amounts.Number(credit["remainingAmount"]) < 0))
+                        Settle(store, debit, credit, Math.Min(Amounts.Number(debit["remainingAmount"]), -Amounts.Number(credit["remainingAmount"])) * (group.Key.Item2 == 3 ? -1 : 1));
+                }
+                return shapes.Answer(type, new JsonObject { ["actorResults"] = new JsonArray(named.Select(actor => (JsonNode)new JsonObject { ["actorId"] = actor, ["isSuccess"] = true }).ToArray()) }, null);
             default:
                 var found = store.Filter(Entries, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count }, null);
@@ -115,7 +151,7 @@ public static class Ledger
                 ?? store.Keep("accounting/appendix", new JsonObject { ["appendixNo"] = Shapes.Number(line["appendixNo"]), ["draftId"] = draftId, ["organizationalUnitId"] = line["organizationalUnitId"]?.DeepClone() });
             JsonObject Entry(int? account, decimal amount, int? vatTypeId, int? kind) => store.Keep(Entries, new JsonObject
             {
-                ["financialAccountId"] = account, ["amount"] = amount, ["vatTypeId"] = vatTypeId, ["entryType"] = new JsonObject { ["kind"] = kind ?? 1 },
+                ["financialAccountId"] = account, ["amount"] = amount, ["vatTypeId"] = vatTypeId, ["entryType"] = new JsonObject { ["kind"] = kind ?? 1 }, ["entryKind"] = kind ?? 1,
                 ["actorId"] = kind is null or 1 ? null : Shapes.Number(line["actorId"]), ["remainingAmount"] = kind is null or 1 ? null : amount,
                 ["appendixNo"] = Shapes.Number(line["appendixNo"]), ["appendixId"] = Store.IdOf(appendix), ["bookingOperationId"] = Store.IdOf(operation), ["draftId"] = draftId,
                 ["bookedAt"] = operation["bookedAt"]?.DeepClone(), ["financialDate"] = Shapes.Unwrap(line["financialDate"])?.DeepClone(),
@@ -133,6 +169,20 @@ public static class Ledger
         (operation["count"], operation["amount"]) = (booked.Count, booked.Where(e => Amounts.Number(e["amount"]) > 0).Sum(e => Amounts.Number(e["amount"])));
         store.Remove(Lines, lines);
         return new JsonObject { ["resultCode"] = valid.Count == results.Count ? Success : PartlyBooked, ["bookingOperationId"] = Store.IdOf(operation), ["appendixResults"] = results };
+    }
+
+    /// <summary>The booked entries of the kind asked ("entryKind") with something remaining, of the units asked.</summary>
+    private static List<JsonObject> Open(Store store, JsonObject sent) =>
+        store.Filter(Entries, sent).Where(e => Amounts.Number(e["remainingAmount"]) != 0).ToList();
+
+    /// <summary>Keeps the settlement of <paramref name="amount"/> (signed by the kind: a creditor's negative) between two
+    /// entries and takes it off what remains of each.</summary>
+    private static void Settle(Store store, JsonObject one, JsonObject other, decimal amount)
+    {
+        store.Keep(Settled, new JsonObject { ["actorId"] = one["actorId"]?.DeepClone(), ["entryKind"] = one["entryKind"]?.DeepClone(),
+            ["entry1Id"] = Store.IdOf(one), ["entry2Id"] = Store.IdOf(other), ["settledAmount"] = amount });
+        foreach (var entry in new[] { one, other })
+            entry["remainingAmount"] = Amounts.Number(entry["remainingAmount"]) - Math.Sign(Amounts.Number(entry["remainingAmount"])) * Math.Abs(amount);
     }
 
     private static int? Template(JsonObject sent) => Shapes.Number(Shapes.Get(sent, "recurringAppendixTemplateId"));

@@ -78,4 +78,23 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal(("2027-01-01", 2), (((string)run!["occurrenceDate"]!)[..10], (int)run["resultCode"]!)); // Queued
         Assert.Equal(["2800 8500 2027-01-01", "5610 -8500 2027-01-01"], lines.Select(l => $"{l!["account"]!["number"]} {l["amount"]} {((string)l["financialDate"]!)[..10]}"));
     }
+
+    [Fact]
+    public async Task A_customers_booked_invoice_and_payment_are_open_until_settled_against_each_other()
+    {
+        JsonObject Line(int appendix, int account, decimal amount, int kind) => new() { ["draftId"] = 1, ["appendixNo"] = appendix, ["accountId"] = account,
+            ["amount"] = amount, ["entryTypeKind"] = kind, ["actorId"] = new JsonObject { ["value"] = 1001 }, ["organizationalUnitId"] = 1 };
+        foreach (var line in new[] { Line(1, 5800, 1000, 2), Line(1, 1000, -1000, 1), Line(2, 5800, -1000, 2), Line(2, 5610, 1000, 1) })
+            await Post("accounting/draftEntry/createDraftEntry", line);
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1, 2) });
+        JsonObject Unsettled() => new() { ["entryKind"] = 2, ["organizationalUnitIds"] = new JsonArray(1) };
+
+        var open = (await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", Unsettled()))!["entries"]!.AsArray();
+        var settled = await Post("accounting/entrySettlement/performEntriesSettlement", new JsonObject { ["newSettlements"] = new JsonArray(
+            new JsonObject { ["entry1Id"] = open[0]!["id"]!.DeepClone(), ["entry2Id"] = open[1]!["id"]!.DeepClone(), ["amount"] = 1000 }) });
+
+        Assert.Equal(["1000", "-1000"], open.Select(e => (string)e!["amount"]!.ToString()));
+        Assert.Equal(1, (int)settled!["code"]!); // Success
+        Assert.Empty((await Post("accounting/actorFinancialSummary/getActorUnsettledInfosPage", Unsettled()))!["entries"]!.AsArray());
+    }
 }
