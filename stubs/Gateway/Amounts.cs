@@ -1,5 +1,5 @@
 // Stand-in for the Qualara server (not in this repo): the amounts of a sales order, a quote, a purchase order, a
-// receipt (purchase delivery) and an invoice (all of it remaining), computed from their lines as they are kept. A line's "amount" is its price × quantity
+// receipt (purchase delivery), an invoice and a purchase invoice (all of it remaining), computed from their lines as they are kept. A line's "amount" is its price × quantity
 // less its discount ("manualDiscountAmount"); a sales line's "amountWithoutVat" and "vatAmount" part it by the VAT rate
 // that its product keeps ("salesPriceVatRate", as a product page entry holds it; none where the line is exempt or the
 // product keeps none: a purchase price holds no VAT). The head's "totalAmount" and "totalAmountWithoutVat" are the sums of its lines.
@@ -11,7 +11,7 @@ namespace Qualara.Stubs.Gateway;
 public static class Amounts
 {
     /// <summary>The services whose lines are priced, each with whether its prices hold VAT.</summary>
-    private static readonly Dictionary<string, bool> Priced = new() { ["salesOrder"] = true, ["salesOrderQuote"] = true, ["purchaseOrder"] = false, ["purchaseDelivery"] = false, ["invoice"] = true };
+    private static readonly Dictionary<string, bool> Priced = new() { ["salesOrder"] = true, ["salesOrderQuote"] = true, ["purchaseOrder"] = false, ["purchaseDelivery"] = false, ["invoice"] = true, ["purchaseInvoice"] = false };
 
     /// <summary>Keeps the amounts of <paramref name="entity"/>'s lines (<paramref name="items"/>) and its totals, where
     /// <paramref name="service"/> is priced.</summary>
@@ -30,7 +30,7 @@ public static class Amounts
         }
         (entity["totalAmount"], entity["totalAmountWithoutVat"]) = (total, withoutVat);
         // Nothing pays an invoice here: all of it remains.
-        if (service == "invoice") entity["remainingAmount"] = total;
+        if (service is "invoice" or "purchaseInvoice") entity["remainingAmount"] = total;
     }
 
     /// <summary>A kept number, as sent (JSON) or as kept by the stand-in itself (an int product id).</summary>

@@ -135,6 +135,17 @@ public static class GatewayApp
         // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress), and so does
         // "remove…FromStock" where the states know InStock (a receipt taken out of stock, not deleted: a draft again).
         if (kind == "update" && operation.EndsWith("Ready") || operation.EndsWith("FromStock") && shapes.StateOf(service, "inStock") is not null) kind = "step";
+        // An update or step naming a list of the service's entities ("purchaseInvoiceIds") changes each of them.
+        if (id is null && kind is "update" or "step" && Shapes.Unwrap(Shapes.Get(sent, service + "Ids")) is JsonArray listed)
+        {
+            foreach (var each in listed.Select(Shapes.Number).OfType<int>().ToList())
+            {
+                var single = Without(sent, service + "Ids");
+                single["id"] = each;
+                Respond(store, shapes, module, service, operation, single, null);
+            }
+            return shapes.Answer(type, null, null);
+        }
         var made = one is null;
         switch (kind)
         {
@@ -144,6 +155,18 @@ public static class GatewayApp
                 var invoice = Respond(store, shapes, module, "invoice", operation, sent, null) as JsonObject;
                 (one["invoiceId"], one["invoiceState"]) = (invoice?["id"]?.DeepClone(), 3); // SalesOrderInvoiceState.FullyInvoiced
                 return invoice;
+            // A credit note ("…CreditNote") of the entity named is a new one of its kind, its first state, with its lines
+            // (each a new line) taken back, that names the entity it credits ("originalInvoiceId") and is a credit note.
+            case "create" when operation.EndsWith("CreditNote") && one is not null && shapes.ItemsOf(service) is { } credited:
+                var note = store.Keep(key, Without(one, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "state", "accountingAppendixNumber", service + "Id", credited));
+                foreach (var line in (one[credited] as JsonArray ?? []).OfType<JsonObject>())
+                    store.AddLine(note, credited, Without(line, "uuid", "quantity", "deliveredQuantity"));
+                foreach (var (line, creditedLine) in (note[credited] as JsonArray ?? []).OfType<JsonObject>().Zip((one[credited] as JsonArray ?? []).OfType<JsonObject>()))
+                    (line["quantity"], line["originalInvoiceItemId"]) = (-Amounts.Number(creditedLine["quantity"]), Store.IdOf(creditedLine));
+                (note["originalInvoiceId"], note["isCreditNote"]) = (Store.IdOf(one), true);
+                if (shapes.StateOf(service, "") is { } noteState) note[noteState.Name] = noteState.Value;
+                (one, made) = (note, true);
+                break;
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
@@ -182,6 +205,8 @@ public static class GatewayApp
                 if (one["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) one[name] ??= value?.DeepClone();
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
+                // An attachment kept by its "ownerId" is asked for by its owner's id ("purchaseInvoiceId").
+                if (service.EndsWith("Attachment") && one["ownerId"] is { } owner) one[service[..^"Attachment".Length] + "Id"] ??= owner.DeepClone();
                 // An invoice made of another ("originalInvoiceId") is its credit note.
                 if (Shapes.Number(Shapes.Get(sent, "originalInvoiceId")) is not null) one["isCreditNote"] = true;
                 // An order made from a quote ("salesOrderQuoteId") accepts it, and the quote's other revisions read so.
@@ -251,12 +276,22 @@ public static class GatewayApp
                 if (Shapes.Unwrap(Shapes.Get(sent, "asRevision")) is JsonValue asRevision && (bool)asRevision) one["originalQuoteId"] = Store.IdOf(quote);
                 Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["quoteId"] = Store.IdOf(one) }, null);
+            // "copy…" of another entity keeps a copy of the one it names, its lines each a new line, in its first state,
+            // and answers the copy.
+            case "copy" when one is not null && shapes.ItemsOf(service) is { } copiedLines:
+                var copy = store.Keep(key, Without(one, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "state", "accountingAppendixNumber", service + "Id", copiedLines));
+                foreach (var line in (one[copiedLines] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(copy, copiedLines, Without(line, "uuid"));
+                if (shapes.StateOf(service, "") is { } copyState) copy[copyState.Name] = copyState.Value;
+                (one, made) = (copy, true);
+                break;
             case "update":
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
                 if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
-                // Counted lines (a line's quantity saved) process a new entity (Draft) whose states know Processed (a receipt).
+                // Counted lines (a line's quantity saved) process a new entity (Draft) whose states know Processed and InStock (a
+                // receipt; not a purchase invoice).
                 if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value && shapes.StateOf(service, "process") is { } processed
+                    && shapes.StateOf(service, "inStock") is not null
                     && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("itemId") && u.ContainsKey("quantity")))
                     one[processed.Name] = processed.Value;
                 break;
@@ -303,6 +338,8 @@ public static class GatewayApp
         if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
+        // A purchase invoice booked is booked in the books (Ledger.BookPurchaseInvoice).
+        if (key == "financial/purchaseInvoice" && kind == "step" && operation.StartsWith("book") && one is not null) Ledger.BookPurchaseInvoice(store, one);
         // What a create made, or an update or step changed, keeps when.
         if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
             Store.Stamp(one, made, store.SignedIn);

@@ -11,7 +11,9 @@
 // appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one. A booked
 // customer's or supplier's entry (a debtor or creditor line) remains open for all of its amount until settled: settling
 // pairs an entry against one of the other sign of the same actor and kind, keeps the relation and takes the amount off
-// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first.
+// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first. A purchase invoice
+// booked is booked in the books under an appendix of its own: each line on its stock account, its VAT on its VAT type's
+// account, and the whole on the supplier's creditor entry (the financial setup's supplier account), open until settled.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -169,6 +171,35 @@ public static class Ledger
         (operation["count"], operation["amount"]) = (booked.Count, booked.Where(e => Amounts.Number(e["amount"]) > 0).Sum(e => Amounts.Number(e["amount"])));
         store.Remove(Lines, lines);
         return new JsonObject { ["resultCode"] = valid.Count == results.Count ? Success : PartlyBooked, ["bookingOperationId"] = Store.IdOf(operation), ["appendixResults"] = results };
+    }
+
+    /// <summary>Books a purchase invoice (once) under the next appendix number, which it then names
+    /// ("accountingAppendixNumber"): its lines on their stock accounts, their VAT on the VAT type's account, and the
+    /// whole on the supplier's creditor entry.</summary>
+    public static void BookPurchaseInvoice(Store store, JsonObject invoice)
+    {
+        if (invoice["accountingAppendixNumber"] is not null) return;
+        var appendixNo = store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
+        var unit = Shapes.Number(invoice["organizationalUnitId"]);
+        JsonObject Entry(int? account, decimal amount, int kind = 1) => store.Keep(Entries, new JsonObject
+        {
+            ["financialAccountId"] = account, ["amount"] = amount, ["entryType"] = new JsonObject { ["kind"] = kind }, ["entryKind"] = kind,
+            ["actorId"] = kind == 1 ? null : Shapes.Number(invoice["supplier"]?["actorId"]), ["remainingAmount"] = kind == 1 ? null : amount,
+            ["appendixNo"] = appendixNo, ["bookedAt"] = DateTimeOffset.Now, ["financialDate"] = Shapes.Unwrap(invoice["invoiceDate"])?.DeepClone(), ["organizationalUnitId"] = unit,
+            ["description"] = $"Købsfaktura {invoice["identifier"]}", ["invoiceIdentifier"] = Shapes.Unwrap(invoice["supplierReference"])?.DeepClone(),
+        });
+        int? Account(int? number) => store.All(Accounts).FirstOrDefault(a => Shapes.Number(a["number"]) == number) is { } account ? Store.IdOf(account) : number;
+        decimal total = 0;
+        foreach (var line in (invoice["purchaseInvoiceItems"] as JsonArray ?? []).OfType<JsonObject>())
+        {
+            var (amount, data) = (Amounts.Number(line["amount"]), line["financialData"] as JsonObject ?? []);
+            var vat = Math.Round(amount * Amounts.Number(data["vatRate"]) / 100, 2, MidpointRounding.AwayFromZero);
+            Entry(Account(Shapes.Number(data["stockAccountNumber"]) ?? Shapes.Number(data["additionStockAccountNumber"])), amount);
+            if (vat != 0) Entry(Shapes.Number(store.Find("accounting/vatType", Shapes.Number(data["vatTypeId"]) ?? 0)?["accountId"]), vat);
+            total += amount + vat;
+        }
+        Entry(Shapes.Number(store.All("accounting/financialSetup").FirstOrDefault(s => Shapes.Number(s["organizationalUnitId"]) == unit)?["defaultSupplierAccountId"]), -total, 3); // Creditor
+        invoice["accountingAppendixNumber"] = appendixNo;
     }
 
     /// <summary>The booked entries of the kind asked ("entryKind") with something remaining, of the units asked.</summary>

@@ -220,8 +220,9 @@ public sealed class Shapes
         var name = property.Name;
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
         if (Get(source, name + "Source") is { } text) return (text, 0);
-        // A reference to the entity itself ("invoice": an InvoiceReference's invoiceId) is its id.
-        if (name == property.DeclaringType!.Name.Replace("Reference", "Id")) return (source["id"], 0);
+        // A reference to the entity itself ("invoice": an InvoiceReference's invoiceId, a CopyPurchaseInvoiceResult's
+        // purchaseInvoiceId) is its id.
+        if (name == property.DeclaringType!.Name.Replace("Reference", "Id") || name.EndsWith("Id") && property.DeclaringType.Name.EndsWith(name[..^2] + "Result")) return (source["id"], 0);
         if (name.EndsWith("Id") && Unwrap(Get(source, name[..^2])) is JsonObject inner) return (Get(inner, "id"), 0);
         foreach (var (key, value) in source)
         {
@@ -245,7 +246,7 @@ public sealed class Shapes
     private static bool Boundary(string longer, string end) =>
         longer.Length > end.Length && longer.EndsWith(end, StringComparison.OrdinalIgnoreCase) && char.IsUpper(longer[^end.Length]);
 
-    /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its
+    /// <summary>What the read type holds where nothing was kept: a result's code (and IsSuccess) its success, an enum without 0 its
     /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
     /// (no Id), a result's part or an info's entity (a StockTransferDraftInfo's draft) always, an entity when the
     /// source holds any of its own fields: not only the id, identifier or display name that every entity has (a product
@@ -257,7 +258,8 @@ public sealed class Shapes
         if (optional) type = Nullable.GetUnderlyingType(type.GetGenericArguments()[0]) ?? type.GetGenericArguments()[0];
         else if (type != property.PropertyType || IsNullable(property)) return null;
         JsonNode? made = null;
-        if (type.IsEnum)
+        if (type == typeof(bool) && owner.Name.EndsWith("Result") && property.Name == "IsSuccess") made = true;
+        else if (type.IsEnum)
             made = owner.Name.EndsWith("Result") && property.Name.EndsWith("Code") ? Good(type)
                 : Enum.IsDefined(type, Enum.ToObject(type, 0)) || Enum.GetValues(type).Length == 0 ? null
                 : Convert.ToInt64(Enum.IsDefined(type, "Inherit") ? Enum.Parse(type, "Inherit") : Enum.GetValues(type).GetValue(0)); // an override mode: Inherit

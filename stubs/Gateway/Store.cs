@@ -179,6 +179,12 @@ public sealed class Store
                 found = found.Where(e => Named(e, name, service, own) is { } field && (range["from"] is not { } from || Compare(field, from) >= 0)
                     && (range["to"] is not { } to || Compare(field, to) <= 0)).ToList();
             if (wanted is not { Count: > 0 }) continue;
+            // "idsToExclude" leaves out the entities of those ids (a duplicate check the entity checked).
+            if (name == "idsToExclude")
+            {
+                found = found.Where(e => !wanted.Contains(IdOf(e).ToString()!)).ToList();
+                continue;
+            }
             if (name == "searchPattern")
             {
                 found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();

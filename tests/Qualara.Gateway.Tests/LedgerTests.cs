@@ -97,4 +97,78 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal(1, (int)settled!["code"]!); // Success
         Assert.Empty((await Post("accounting/actorFinancialSummary/getActorUnsettledInfosPage", Unsettled()))!["entries"]!.AsArray());
     }
+
+    private async Task<int> PurchaseInvoice(string reference = "F-1")
+    {
+        var id = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new JsonObject { ["supplierReference"] = reference,
+            ["supplier"] = new JsonObject { ["actorId"] = 2001 }, ["organizationalUnitId"] = 1 }))!["purchaseInvoiceId"]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new JsonObject { ["entityId"] = id, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "CreatePurchaseInvoiceItemModelUpdate", ["quantity"] = 6, ["price"] = 8.5, ["financialData"] = new JsonObject { ["stockAccountNumber"] = 5700, ["vatRate"] = 25, ["vatTypeId"] = 2 } },
+            new JsonObject { ["modelType"] = "CreatePurchaseInvoiceItemModelUpdate", ["quantity"] = 5, ["price"] = 8 }) });
+        return id;
+    }
+
+    private async Task<JsonNode> Read(int invoiceId) => (await Post("financial/purchaseInvoice/getPurchaseInvoice", new JsonObject { ["id"] = invoiceId }))!["value"]!;
+
+    [Fact]
+    public async Task A_purchase_invoice_made_answers_its_id_and_reads_its_lines_sum_as_a_draft_after_a_line_is_saved()
+    {
+        var id = await PurchaseInvoice();
+        var line = (int)(await Read(id))["purchaseInvoiceItems"]![0]!["id"]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new JsonObject { ["entityId"] = id, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangePurchaseInvoiceItemModelUpdate", ["itemId"] = line, ["quantity"] = new JsonObject { ["value"] = 6 } }) });
+
+        var invoice = await Read(id);
+        Assert.Equal((1, 91m, 91m, 1), (id, (decimal)invoice["totalAmount"]!, (decimal)invoice["remainingAmount"]!, (int)invoice["state"]!)); // Draft
+    }
+
+    [Fact]
+    public async Task A_purchase_invoice_booked_succeeds_with_its_appendix_and_its_supplier_owes_the_whole_with_vat()
+    {
+        var id = await PurchaseInvoice();
+
+        var booked = await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+        var owed = (await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", new JsonObject { ["entryKind"] = 3 }))!["entries"]![0]!;
+
+        Assert.Equal((true, 4, 1), ((bool)booked!["isSuccess"]!, (int)(await Read(id))["state"]!, (int)(await Read(id))["accountingAppendixNumber"]!)); // Booked
+        Assert.Equal((2001, -103.75m), ((int)owed["actorId"]!, (decimal)owed["amount"]!));
+    }
+
+    [Fact]
+    public async Task Purchase_invoices_named_by_a_list_are_each_booked_and_banned()
+    {
+        var (one, other) = (await PurchaseInvoice(), await PurchaseInvoice());
+
+        await Post("financial/purchaseInvoice/bookPurchaseInvoices", new JsonObject { ["purchaseInvoiceIds"] = new JsonArray(one, other) });
+        await Post("financial/purchaseInvoice/updatePurchaseInvoicesBanState", new JsonObject { ["purchaseInvoiceIds"] = new JsonArray(other), ["isBannedFromOutgoingPayments"] = true });
+
+        Assert.Equal([(4, false), (4, true)], new[] { await Read(one), await Read(other) }.Select(i => ((int)i["state"]!, (bool?)i["isBannedFromOutgoingPayments"] ?? false)));
+    }
+
+    [Fact]
+    public async Task A_purchase_invoice_copied_or_credited_is_a_new_draft_the_credit_note_taking_the_lines_back()
+    {
+        var id = await PurchaseInvoice();
+        await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        var copy = (int)(await Post("financial/purchaseInvoice/copyPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id }))!["purchaseInvoiceId"]!;
+        var note = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoiceCreditNote", new JsonObject { ["purchaseInvoiceId"] = id }))!["purchaseInvoiceCreditNoteId"]!;
+
+        Assert.Equal([(2, 1, 91m), (3, 1, -91m)], new[] { copy, note }.Select(async i => await Read(i)).Select(t => t.Result).Select(i => ((int)i["id"]!, (int)i["state"]!, (decimal)i["totalAmount"]!)));
+        Assert.Equal(2, (await Read(id))["purchaseInvoiceItems"]!.AsArray().Count);
+    }
+
+    [Fact]
+    public async Task A_purchase_invoices_duplicate_check_leaves_itself_out_and_its_attachments_are_asked_for_by_it()
+    {
+        var (id, other) = (await PurchaseInvoice("F-7"), await PurchaseInvoice("F-8"));
+        await Post("financial/purchaseInvoiceAttachment/createPurchaseInvoiceAttachment", new JsonObject { ["ownerId"] = id, ["fileName"] = "faktura.pdf" });
+
+        var duplicates = await Post("financial/purchaseInvoice/getPurchaseInvoicesBySupplierReference", new JsonObject { ["supplierActorId"] = 2001, ["supplierReference"] = "F-7", ["idsToExclude"] = new JsonArray(id) });
+        var attachments = await Post("financial/purchaseInvoiceAttachment/getPurchaseInvoiceAttachments", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        Assert.Empty(duplicates!.AsArray());
+        Assert.Equal("faktura.pdf", (string)attachments!["entities"]!.AsArray().Single()!["fileName"]!);
+        Assert.NotEqual(id, other);
+    }
 }
