@@ -85,6 +85,7 @@ public static class GatewayApp
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
                         : Ledger.Answers(route[^2], route[^1]) ? Ledger.Answer(store, shapes, route[^2], route[^1], sent)
+                        : Approvals.Answers(route[^2], route[^1]) ? Approvals.Answer(store, shapes, route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }

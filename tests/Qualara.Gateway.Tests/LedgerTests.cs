@@ -171,4 +171,18 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal("faktura.pdf", (string)attachments!["entities"]!.AsArray().Single()!["fileName"]!);
         Assert.NotEqual(id, other);
     }
+
+    [Fact]
+    public async Task An_approval_asked_of_a_user_is_pending_for_them_until_approved()
+    {
+        var id = await PurchaseInvoice();
+        JsonObject Mine() => new() { ["approverUserIds"] = new JsonArray(1), ["states"] = new JsonArray(1) };
+
+        await Post("financial/purchaseInvoiceApproval/requestPurchaseInvoiceApproval", new JsonObject { ["purchaseInvoiceId"] = id, ["approverUserId"] = 1, ["comment"] = "Pris?" });
+        var pending = (await Post("financial/purchaseInvoiceApproval/getPurchaseInvoiceApprovalRequestsPage", Mine()))!["entries"]!.AsArray();
+        await Post("financial/purchaseInvoiceApproval/approvePurchaseInvoice", new JsonObject { ["approvalRequestId"] = pending.Single()!["id"]!.DeepClone() });
+
+        Assert.Equal(("Pris?", id), ((string)pending[0]!["requestComment"]!, (int)pending[0]!["purchaseInvoice"]!["id"]!));
+        Assert.Empty((await Post("financial/purchaseInvoiceApproval/getPurchaseInvoiceApprovalRequestsPage", Mine()))!["entries"]!.AsArray());
+    }
 }
