@@ -339,8 +339,8 @@ public static class GatewayApp
         if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
-        // A purchase invoice booked is booked in the books (Ledger.BookPurchaseInvoice).
-        if (key == "financial/purchaseInvoice" && kind == "step" && operation.StartsWith("book") && one is not null) Ledger.BookPurchaseInvoice(store, one);
+        // An invoice or purchase invoice booked is booked in the books (Ledger.Book).
+        if (key is "financial/invoice" or "financial/purchaseInvoice" && kind == "step" && operation.StartsWith("book") && one is not null) Ledger.Book(store, one, service == "purchaseInvoice");
         // What a create made, or an update or step changed, keeps when.
         if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
             Store.Stamp(one, made, store.SignedIn);

@@ -11,9 +11,10 @@
 // appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one. A booked
 // customer's or supplier's entry (a debtor or creditor line) remains open for all of its amount until settled: settling
 // pairs an entry against one of the other sign of the same actor and kind, keeps the relation and takes the amount off
-// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first. A purchase invoice
-// booked is booked in the books under an appendix of its own: each line on its stock account, its VAT on its VAT type's
-// account, and the whole on the supplier's creditor entry (the financial setup's supplier account), open until settled.
+// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first. A purchase invoice or
+// an invoice booked is booked in the books under an appendix of its own (see Book), the whole on the supplier's creditor
+// or the customer's debtor entry, open until settled. A debtor entry past its due date with something remaining is due
+// for a reminder; a reminder run keeps one reminder per debtor of the entries chosen, each entry at its next reminder.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -27,7 +28,7 @@ public static class Ledger
     private const int AmountDifference = 3; // ValidateAppendixByDateResultCode
     private const string Templates = "accounting/recurringAppendix", Occurrences = "accounting/recurringAppendixOccurrence";
     private const int Generated = 1, Skipped = 2; // RecurringAppendixOccurrenceState, and Skipped a SkipRecurringAppendixOccurrenceResultCode's 1
-    private const string Settled = "accounting/entrySettlement";
+    private const string Settled = "accounting/entrySettlement", Reminders = "accounting/debtorReminderOperation";
     private const int SameSign = 2, DifferentActor = 3, DifferentEntryKind = 4; // PerformEntriesSettlementResultCode
     private const int Queued = 2, NoNextOccurrence = 3, AlreadyGenerated = 5; // RunRecurringAppendixResultCode
 
@@ -40,7 +41,8 @@ public static class Ledger
             or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage"
         || service == "actorFinancialSummary" && operation == "getActorUnsettledInfosPage"
         || service == "financialEntry" && operation == "getUnsettledFinancialEntriesPage"
-        || service == "entrySettlement" && operation is "getEntrySettlementRelationsForActor" or "performEntriesSettlement" or "performAutomaticSettlement";
+        || service == "entrySettlement" && operation is "getEntrySettlementRelationsForActor" or "performEntriesSettlement" or "performAutomaticSettlement"
+        || service == "reminderOperation" && operation is "getDueDebtorEntriesPage" or "performReminder" or "getDebtorReminderOperationsPage" or "performDueEntriesAutomaticSettlement";
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -96,16 +98,37 @@ public static class Ledger
                 if (code == 1) foreach (var (one, other, amount) in pairs) Settle(store, one!, other!, amount);
                 return shapes.Answer(type, new JsonObject { ["code"] = code, ["entryIds"] = new JsonArray(pairs.SelectMany(p => new[] { p.One?["id"]?.DeepClone(), p.Other?["id"]?.DeepClone() }).ToArray()) }, null);
             case "performAutomaticSettlement":
-                var named = (Shapes.Unwrap(Shapes.Get(sent, "actorIds")) as JsonArray ?? []).Select(Shapes.Number).ToList();
-                foreach (var group in store.All(Entries).Where(e => Amounts.Number(e["remainingAmount"]) != 0 && (named.Count == 0 || named.Contains(Shapes.Number(e["actorId"]))))
-                             .GroupBy(e => (Shapes.Number(e["actorId"]), Shapes.Number(e["entryKind"]))))
+                return shapes.Answer(type, new JsonObject { ["actorResults"] = Settle(store, (Shapes.Unwrap(Shapes.Get(sent, "actorIds")) as JsonArray ?? []).Select(Shapes.Number).ToList(), null) }, null);
+            case "performDueEntriesAutomaticSettlement":
+                return shapes.Answer(type, new JsonObject { ["automaticSettlementActorResults"] = Settle(store, [], 2) }, null); // Debtor
+            case "getDueDebtorEntriesPage":
+                var due = Due(store, sent).Select(e => new JsonObject
                 {
-                    var debits = group.Where(e => Amounts.Number(e["remainingAmount"]) > 0).ToList();
-                    foreach (var credit in group.Where(e => Amounts.Number(e["remainingAmount"]) < 0))
-                    foreach (var debit in debits.Where(e => Amounts.Number(e["remainingAmount"]) > 0 && Amounts.Number(credit["remainingAmount"]) < 0))
-                        Settle(store, debit, credit, Math.Min(Amounts.Number(debit["remainingAmount"]), -Amounts.Number(credit["remainingAmount"])) * (group.Key.Item2 == 3 ? -1 : 1));
-                }
-                return shapes.Answer(type, new JsonObject { ["actorResults"] = new JsonArray(named.Select(actor => (JsonNode)new JsonObject { ["actorId"] = actor, ["isSuccess"] = true }).ToArray()) }, null);
+                    ["maxEntryId"] = Store.IdOf(e), ["actorId"] = e["actorId"]?.DeepClone(), ["appendixNumber"] = e["appendixNo"]?.DeepClone(), ["invoiceIdentifier"] = e["invoiceIdentifier"]?.DeepClone(),
+                    ["financialDate"] = e["financialDate"]?.DeepClone(), ["initialDueDate"] = e["dueDate"]?.DeepClone(), ["currentDueDate"] = e["dueDate"]?.DeepClone(),
+                    ["nextReminderDate"] = e["dueDate"]?.DeepClone(), ["amount"] = e["amount"]?.DeepClone(), ["remainingAmount"] = e["remainingAmount"]?.DeepClone(),
+                    ["financialAccountId"] = e["financialAccountId"]?.DeepClone(), ["organizationalUnitId"] = e["organizationalUnitId"]?.DeepClone(),
+                    ["lastReminderKind"] = e["lastReminderKind"]?.DeepClone(), ["currentReminderKind"] = (Shapes.Number(e["lastReminderKind"]) ?? 0) * 2 + 1, // NoReminder, Reminder1, …
+                }).ToList();
+                return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(due, sent).ToArray<JsonNode>()), ["overallEntryCount"] = due.Count }, null);
+            case "performReminder":
+                var chosen = (Shapes.Unwrap(Shapes.Get(sent, "idsToInclude")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                var performed = Due(store, []).Where(e => chosen.Contains(Store.IdOf(e))).GroupBy(e => Shapes.Number(e["actorId"])).Select(debtor =>
+                {
+                    var operation = store.Keep(Reminders, new JsonObject { ["actorId"] = debtor.Key, ["executedAt"] = DateTimeOffset.Now, ["organizationalUnitId"] = debtor.First()["organizationalUnitId"]?.DeepClone() });
+                    operation["entries"] = new JsonArray(debtor.Select(e =>
+                    {
+                        e["lastReminderKind"] = Math.Min(3, (Shapes.Number(e["lastReminderKind"]) ?? 0) + 1); // DebtorReminderKind: Reminder1 … Reminder3
+                        return (JsonNode)new JsonObject { ["id"] = Store.IdOf(e), ["operationId"] = Store.IdOf(operation), ["remainingAmount"] = e["remainingAmount"]?.DeepClone(),
+                            ["reminderKind"] = e["lastReminderKind"]?.DeepClone(), ["entries"] = new JsonArray(e.DeepClone()),
+                            ["reminderAppendix"] = new JsonObject { ["appendixNo"] = e["appendixNo"]?.DeepClone() } }; // no fee is booked: the entry's own
+                    }).ToArray());
+                    return (JsonNode)operation.DeepClone();
+                }).ToArray();
+                return shapes.Answer(type, new JsonObject { ["kind"] = performed.Length == 0 ? 3 : 1, ["performedReminders"] = new JsonArray(performed) }, null); // NothingToProcess, Success
+            case "getDebtorReminderOperationsPage":
+                var operations = store.Filter(Reminders, sent);
+                return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(operations, sent).Select(o => o.DeepClone()).ToArray()), ["overallEntryCount"] = operations.Count }, null);
             default:
                 var found = store.Filter(Entries, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count }, null);
@@ -173,38 +196,70 @@ public static class Ledger
         return new JsonObject { ["resultCode"] = valid.Count == results.Count ? Success : PartlyBooked, ["bookingOperationId"] = Store.IdOf(operation), ["appendixResults"] = results };
     }
 
-    /// <summary>Books a purchase invoice (once) under the next appendix number, which it then names
-    /// ("accountingAppendixNumber"): its lines on their stock accounts, their VAT on the VAT type's account, and the
-    /// whole on the supplier's creditor entry.</summary>
-    public static void BookPurchaseInvoice(Store store, JsonObject invoice)
+    /// <summary>Books an invoice or a purchase invoice (once) under the next appendix number, which it then names
+    /// ("accountingAppendixNumber"): a purchase invoice's lines on their stock accounts and their VAT on the VAT type's
+    /// account, the whole on the supplier's creditor entry; an invoice's lines the other way on the sales account (the
+    /// account for sales, "purposeKind" Sale) and their VAT on its VAT type's account, the whole on the customer's debtor
+    /// entry, due on the invoice's due date.</summary>
+    public static void Book(Store store, JsonObject invoice, bool purchase)
     {
         if (invoice["accountingAppendixNumber"] is not null) return;
         var appendixNo = store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
-        var unit = Shapes.Number(invoice["organizationalUnitId"]);
-        JsonObject Entry(int? account, decimal amount, int kind = 1) => store.Keep(Entries, new JsonObject
+        var (unit, sign, kind) = (Shapes.Number(invoice["organizationalUnitId"]), purchase ? 1 : -1, purchase ? 3 : 2); // Creditor, Debtor
+        var actor = Shapes.Number((purchase ? invoice["supplier"] : invoice["customer"])?["actorId"]) ?? Shapes.Number(invoice["customerActorId"]);
+        JsonObject Entry(int? account, decimal amount, bool owed = false) => store.Keep(Entries, new JsonObject
         {
-            ["financialAccountId"] = account, ["amount"] = amount, ["entryType"] = new JsonObject { ["kind"] = kind }, ["entryKind"] = kind,
-            ["actorId"] = kind == 1 ? null : Shapes.Number(invoice["supplier"]?["actorId"]), ["remainingAmount"] = kind == 1 ? null : amount,
-            ["appendixNo"] = appendixNo, ["bookedAt"] = DateTimeOffset.Now, ["financialDate"] = Shapes.Unwrap(invoice["invoiceDate"])?.DeepClone(), ["organizationalUnitId"] = unit,
-            ["description"] = $"Købsfaktura {invoice["identifier"]}", ["invoiceIdentifier"] = Shapes.Unwrap(invoice["supplierReference"])?.DeepClone(),
+            ["financialAccountId"] = account, ["amount"] = amount, ["entryType"] = new JsonObject { ["kind"] = owed ? kind : 1 }, ["entryKind"] = owed ? kind : 1,
+            ["actorId"] = owed ? actor : null, ["remainingAmount"] = owed ? amount : null, ["dueDate"] = owed ? Shapes.Unwrap(invoice[purchase ? "paymentDate" : "paymentDueDate"])?.DeepClone() : null,
+            ["appendixNo"] = appendixNo, ["bookedAt"] = DateTimeOffset.Now, ["financialDate"] = Shapes.Unwrap(invoice["invoiceDate"])?.DeepClone() ?? DateTimeOffset.Now.Date.ToString("yyyy-MM-ddT00:00:00"),
+            ["organizationalUnitId"] = unit, ["description"] = $"{(purchase ? "Købsfaktura" : "Faktura")} {invoice["identifier"]}",
+            ["invoiceIdentifier"] = Shapes.Unwrap(purchase ? invoice["supplierReference"] : invoice["identifier"])?.DeepClone(),
         });
-        int? Account(int? number) => store.All(Accounts).FirstOrDefault(a => Shapes.Number(a["number"]) == number) is { } account ? Store.IdOf(account) : number;
+        var sales = store.All(Accounts).FirstOrDefault(a => Shapes.Number(a["purposeKind"]) == 5); // FinancialAccountPurposeKind.Sale
         decimal total = 0;
-        foreach (var line in (invoice["purchaseInvoiceItems"] as JsonArray ?? []).OfType<JsonObject>())
+        foreach (var line in (invoice[purchase ? "purchaseInvoiceItems" : "invoiceItems"] as JsonArray ?? []).OfType<JsonObject>())
         {
-            var (amount, data) = (Amounts.Number(line["amount"]), line["financialData"] as JsonObject ?? []);
-            var vat = Math.Round(amount * Amounts.Number(data["vatRate"]) / 100, 2, MidpointRounding.AwayFromZero);
-            Entry(Account(Shapes.Number(data["stockAccountNumber"]) ?? Shapes.Number(data["additionStockAccountNumber"])), amount);
-            if (vat != 0) Entry(Shapes.Number(store.Find("accounting/vatType", Shapes.Number(data["vatTypeId"]) ?? 0)?["accountId"]), vat);
-            total += amount + vat;
+            var data = line["financialData"] as JsonObject ?? [];
+            var net = Amounts.Number(line[purchase ? "amount" : "amountWithoutVat"]);
+            var vat = purchase ? Math.Round(net * Amounts.Number(data["vatRate"]) / 100, 2, MidpointRounding.AwayFromZero) : Amounts.Number(line["vatAmount"]);
+            var number = Shapes.Number(data["stockAccountNumber"]) ?? Shapes.Number(data["additionStockAccountNumber"]);
+            Entry(purchase ? Store.IdOf(store.All(Accounts).FirstOrDefault(a => Shapes.Number(a["number"]) == number) ?? []) ?? number : Store.IdOf(sales ?? []), sign * net);
+            if (vat != 0) Entry(Shapes.Number(store.Find("accounting/vatType", Shapes.Number(purchase ? data["vatTypeId"] : sales?["vatTypeId"]) ?? 0)?["accountId"]), sign * vat);
+            total += net + vat;
         }
-        Entry(Shapes.Number(store.All("accounting/financialSetup").FirstOrDefault(s => Shapes.Number(s["organizationalUnitId"]) == unit)?["defaultSupplierAccountId"]), -total, 3); // Creditor
+        var setup = store.All("accounting/financialSetup").FirstOrDefault(s => Shapes.Number(s["organizationalUnitId"]) == unit);
+        Entry(Shapes.Number(setup?[purchase ? "defaultSupplierAccountId" : "defaultCustomerAccountId"]), -sign * total, true);
         invoice["accountingAppendixNumber"] = appendixNo;
     }
 
     /// <summary>The booked entries of the kind asked ("entryKind") with something remaining, of the units asked.</summary>
     private static List<JsonObject> Open(Store store, JsonObject sent) =>
         store.Filter(Entries, sent).Where(e => Amounts.Number(e["remainingAmount"]) != 0).ToList();
+
+    /// <summary>Settles the open entries of the actors named (all where none are; of the kind given, else any) against each
+    /// other: each debit against the credits of the same actor and kind, oldest first. A PerformAutomaticSettlementActorResult
+    /// per actor.</summary>
+    private static JsonArray Settle(Store store, List<int?> actors, int? kind)
+    {
+        var groups = store.All(Entries).Where(e => Amounts.Number(e["remainingAmount"]) != 0 && (actors.Count == 0 || actors.Contains(Shapes.Number(e["actorId"])))
+            && (kind is null || Shapes.Number(e["entryKind"]) == kind)).GroupBy(e => (Actor: Shapes.Number(e["actorId"]), Kind: Shapes.Number(e["entryKind"]))).ToList();
+        foreach (var group in groups)
+        {
+            var debits = group.Where(e => Amounts.Number(e["remainingAmount"]) > 0).ToList();
+            foreach (var credit in group.Where(e => Amounts.Number(e["remainingAmount"]) < 0))
+            foreach (var debit in debits.Where(e => Amounts.Number(e["remainingAmount"]) > 0 && Amounts.Number(credit["remainingAmount"]) < 0))
+                Settle(store, debit, credit, Math.Min(Amounts.Number(debit["remainingAmount"]), -Amounts.Number(credit["remainingAmount"])) * (group.Key.Kind == 3 ? -1 : 1));
+        }
+        return new JsonArray((actors.Count > 0 ? actors : groups.Select(g => g.Key.Actor).Distinct()).Select(actor => (JsonNode)new JsonObject { ["actorId"] = actor, ["isSuccess"] = true }).ToArray());
+    }
+
+    /// <summary>The debtor entries past their due date with something remaining, of the units the filter sent names.</summary>
+    private static List<JsonObject> Due(Store store, JsonObject sent)
+    {
+        var units = (Shapes.Unwrap(Shapes.Get(Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [], "organizationalUnitIds")) as JsonArray ?? []).Select(Shapes.Number).ToList();
+        return store.All(Entries).Where(e => Shapes.Number(e["entryKind"]) == 2 && Amounts.Number(e["remainingAmount"]) > 0 && Shapes.Time(e["dueDate"]) < DateTimeOffset.Now.Date
+            && (units.Count == 0 || units.Contains(Shapes.Number(e["organizationalUnitId"])))).ToList();
+    }
 
     /// <summary>Keeps the settlement of <paramref name="amount"/> (signed by the kind: a creditor's negative) between two
     /// entries and takes it off what remains of each.</summary>

@@ -185,4 +185,20 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal(("Pris?", id), ((string)pending[0]!["requestComment"]!, (int)pending[0]!["purchaseInvoice"]!["id"]!));
         Assert.Empty((await Post("financial/purchaseInvoiceApproval/getPurchaseInvoiceApprovalRequestsPage", Mine()))!["entries"]!.AsArray());
     }
+
+    [Fact]
+    public async Task An_invoice_booked_past_its_due_date_is_due_and_a_run_keeps_one_reminder_for_its_debtor()
+    {
+        var id = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001 }, ["organizationalUnitId"] = 1,
+            ["paymentDueDate"] = "2026-01-15T00:00:00.000+01:00", ["invoiceItems"] = new JsonArray(new JsonObject { ["quantity"] = 1, ["price"] = 35 }) }))!;
+        await Post("financial/invoice/bookInvoice", new JsonObject { ["invoiceId"] = id });
+        JsonObject Unit() => new() { ["filter"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(1) }, ["organizationalUnitIds"] = new JsonArray(1) };
+
+        var due = (await Post("accounting/reminderOperation/getDueDebtorEntriesPage", Unit()))!["entries"]!.AsArray();
+        var run = await Post("accounting/reminderOperation/performReminder", new JsonObject { ["idsToInclude"] = new JsonArray(due.Select(e => e!["maxEntryId"]!.DeepClone()).ToArray()) });
+        var history = (await Post("accounting/reminderOperation/getDebtorReminderOperationsPage", Unit()))!["entries"]!.AsArray();
+
+        Assert.Equal((1001, 35m), ((int)due.Single()!["actorId"]!, (decimal)due[0]!["remainingAmount"]!));
+        Assert.Equal((1, 1001), ((int)run!["kind"]!, (int)history.Single()!["actorId"]!)); // Success
+    }
 }
