@@ -86,6 +86,7 @@ public static class GatewayApp
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
                         : Ledger.Answers(route[^2], route[^1]) ? Ledger.Answer(store, shapes, route[^2], route[^1], sent)
                         : Approvals.Answers(route[^2], route[^1]) ? Approvals.Answer(store, shapes, route[^1], sent)
+                        : ImportAccounting.Answers(route[^2], route[^1]) ? ImportAccounting.Answer(store, shapes, route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }
@@ -123,9 +124,10 @@ public static class GatewayApp
     {
         // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries,
         // and the sale service's returned lines (Settlements) from its sales; the outgoing expenses are the payouts the sync
-        // server passed on (Settlements).
+        // server passed on (Settlements); the bank reconciliations are kept apart from their lines (ImportAccounting).
         var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation"
-            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : service == "outgoingExpense" ? "pos/payout" : $"{module}/{service}";
+            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : service == "outgoingExpense" ? "pos/payout"
+            : service == "importAccounting" ? $"{module}/importAccountingDraft" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;

@@ -220,6 +220,8 @@ public sealed class Shapes
         var name = property.Name;
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
         if (Get(source, name + "Source") is { } text) return (text, 0);
+        // An info's entity (an ImportAccountingDraftInfo's draft) is the entity itself (Missing), not one a "…<Name>Id" names.
+        if (property.DeclaringType!.Name == type.Name + "Info") return (null, 0);
         // A reference to the entity itself ("invoice": an InvoiceReference's invoiceId, a CopyPurchaseInvoiceResult's
         // purchaseInvoiceId) is its id.
         if (name == property.DeclaringType!.Name.Replace("Reference", "Id") || name.EndsWith("Id") && property.DeclaringType.Name.EndsWith(name[..^2] + "Result")) return (source["id"], 0);

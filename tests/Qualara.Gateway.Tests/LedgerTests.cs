@@ -201,4 +201,37 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal((1001, 35m), ((int)due.Single()!["actorId"]!, (decimal)due[0]!["remainingAmount"]!));
         Assert.Equal((1, 1001), ((int)run!["kind"]!, (int)history.Single()!["actorId"]!)); // Success
     }
+
+    [Fact]
+    public async Task A_bank_file_is_read_into_its_lines_and_a_line_matched_to_a_booked_entry_of_the_account_leaves_the_unmatched()
+    {
+        foreach (var (account, amount) in new[] { (5610, -8500), (2800, 8500) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount, ["organizationalUnitId"] = 1 });
+        await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+        var csv = Convert.ToBase64String("Dato;Tekst;Beløb\n02-12-2026;Husleje;-8.500,00\n05-12-2026;Indbetaling;1.000,00\n"u8.ToArray());
+
+        var parsed = await Post("accounting/importAccounting/parseImportAccountingFile", new JsonObject { ["fileContentBase64"] = csv, ["includesHeader"] = true });
+        await Post("accounting/importAccounting/importAccountingToDraft", new JsonObject { ["draftId"] = 1, ["accountNumber"] = 5610, ["entries"] = parsed!["entries"]!.DeepClone(),
+            ["columns"] = new JsonArray(new JsonObject { ["columnIndex"] = 0, ["kind"] = 3 }, new JsonObject { ["columnIndex"] = 1, ["kind"] = 2 }, new JsonObject { ["columnIndex"] = 2, ["kind"] = 1 }) });
+        var lines = (await Post("accounting/importAccounting/getImportAccountingDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray();
+        var candidate = (await Post("accounting/importAccounting/getImportAccountingMatchCandidatesPage", new JsonObject { ["filter"] = new JsonObject { ["draftId"] = 1, ["accountNumber"] = 5610 } }))!["entries"]![0]!;
+        await Post("accounting/importAccounting/createImportAccountingDraftEntriesMatch", new JsonObject { ["importDraftEntryIds"] = new JsonArray(lines[0]!["id"]!.DeepClone()),
+            ["matchedFinancialEntryIds"] = new JsonArray(candidate["key"]!["financialEntryId"]!.DeepClone()) });
+
+        Assert.Equal(["Dato", "Tekst", "Beløb"], parsed["columns"]!.AsArray().Select(c => (string)c!["columnName"]!));
+        Assert.Equal(["Husleje -8500", "Indbetaling 1000"], lines.Select(l => $"{l!["description"]} {(decimal)l["amount"]!:0}"));
+        Assert.Equal(-8500m, (decimal)candidate["amount"]!);
+        Assert.Equal(1000m, (decimal)(await Post("accounting/importAccounting/getImportAccountingDraftNotMatchedAmount", new JsonObject { ["draftId"] = 1 }))!["value"]!["notMatchedAmount"]!);
+    }
+
+    [Fact]
+    public async Task A_bank_reconciliations_saved_settings_read_back_as_its_own_draft_not_the_posting_draft_it_names()
+    {
+        var id = (int)(await Post("accounting/importAccounting/createImportAccountingDraft", new JsonObject { ["displayName"] = "Danske Bank", ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangeImportAccountingDraftModelUpdate", ["accountNumber"] = 5610, ["defaultAccountingDraftId"] = 1 }) }))!["id"]!;
+
+        var info = (await Post("accounting/importAccounting/getAllImportAccountingDraftInfos", new JsonObject()))!.AsArray().Single()!;
+
+        Assert.Equal((id, "Danske Bank", 5610, 1), ((int)info["id"]!, (string)info["draft"]!["displayName"]!, (int)info["draft"]!["accountNumber"]!, (int)info["draft"]!["defaultAccountingDraftId"]!));
+    }
 }
