@@ -15,6 +15,9 @@
 // an invoice booked is booked in the books under an appendix of its own (see Book), the whole on the supplier's creditor
 // or the customer's debtor entry, open until settled. A debtor entry past its due date with something remaining is due
 // for a reminder; a reminder run keeps one reminder per debtor of the entries chosen, each entry at its next reminder.
+// Reversing an appendix puts its booked entries, each the other way, as a new appendix in the draft named (once);
+// retrying or redoing an invoice's booking books it anew; an outgoing payment of booked purchase invoices (named by
+// supplier reference or number, not banned) is kept and sets them paying; validating names those it refuses.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -42,6 +45,9 @@ public static class Ledger
         || service == "actorFinancialSummary" && operation == "getActorUnsettledInfosPage"
         || service == "financialEntry" && operation == "getUnsettledFinancialEntriesPage"
         || service == "entrySettlement" && operation is "getEntrySettlementRelationsForActor" or "performEntriesSettlement" or "performAutomaticSettlement"
+        || service == "draftEntry" && operation == "reverseAppendixEntries"
+        || service == "invoice" && operation is "retryInvoiceAccountingBooking" or "rebookInvoiceAccounting" || service == "bulkInvoice" && operation == "rebookInvoices"
+        || service == "outgoingPayment" && operation is "validateInvoicesForOutgoingPayment" or "generateOutgoingPaymentFromEntries"
         || service == "reminderOperation" && operation is "getDueDebtorEntriesPage" or "performReminder" or "getDebtorReminderOperationsPage" or "performDueEntriesAutomaticSettlement";
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
@@ -129,6 +135,46 @@ public static class Ledger
             case "getDebtorReminderOperationsPage":
                 var operations = store.Filter(Reminders, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(operations, sent).Select(o => o.DeepClone()).ToArray()), ["overallEntryCount"] = operations.Count }, null);
+            case "reverseAppendixEntries":
+                var reversed = store.All(Entries).Where(e => Shapes.Number(e["appendixNo"]) == Shapes.Number(Shapes.Get(sent, "appendixNumber"))).ToList();
+                if (reversed.Count == 0 || reversed.Any(e => e["isReversed"] is not null)) return shapes.Answer(type, new JsonObject { ["code"] = reversed.Count == 0 ? 3 : 2 }, null); // NothingToReverse, AlreadyReversed
+                var reversal = store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
+                foreach (var entry in reversed)
+                {
+                    Store.Stamp(store.Keep(Lines, new JsonObject { ["draftId"] = draftId, ["appendixNo"] = reversal, ["accountId"] = entry["financialAccountId"]?.DeepClone(),
+                        ["amount"] = -Amounts.Number(entry["amount"]), ["description"] = entry["description"]?.DeepClone(), ["entryTypeKind"] = entry["entryKind"]?.DeepClone(),
+                        ["actorId"] = entry["actorId"]?.DeepClone(), ["financialDate"] = entry["financialDate"]?.DeepClone(), ["organizationalUnitId"] = entry["organizationalUnitId"]?.DeepClone() }), true, store.SignedIn);
+                    entry["isReversed"] = true;
+                }
+                return shapes.Answer(type, new JsonObject { ["code"] = 1 }, null); // Success
+            case "retryInvoiceAccountingBooking" or "rebookInvoiceAccounting":
+                var invoice = store.Find("financial/invoice", Shapes.Number(Shapes.Get(sent, "invoiceId")) ?? 0);
+                // A retry answers its code itself, a rebooking a result with it.
+                JsonNode? Code(int code) => operation.StartsWith("retry") ? code : shapes.Answer(type, new JsonObject { ["code"] = code }, null);
+                if ((int)Amounts.Number(invoice?["state"]) is not (>= 3 and not 5)) return Code(2); // IncorrectState: not booked
+                if (operation.StartsWith("retry") && invoice!["accountingAppendixNumber"] is not null) return Code(4); // AlreadyHaveAppendixNo
+                Rebook(store, invoice!);
+                return Code(1); // Success
+            case "rebookInvoices":
+                var included = (Shapes.Unwrap((Shapes.Unwrap(Shapes.Get(sent, "selectedIds")) as JsonObject)?["includeIds"]) as JsonArray ?? []).Select(Shapes.Number).ToList();
+                var selected = store.All("financial/invoice").Where(i => included.Contains(Store.IdOf(i)) && i["accountingAppendixNumber"] is not null).ToList();
+                foreach (var each in selected) Rebook(store, each);
+                return shapes.Answer(type, new JsonObject { ["kind"] = selected.Count == 0 ? 2 : 1, ["bulkGuid"] = selected.Count == 0 ? null : Guid.NewGuid().ToString() }, null); // NothingToRebook, Success
+            case "validateInvoicesForOutgoingPayment" or "generateOutgoingPaymentFromEntries":
+                var identifiers = operation.StartsWith("validate") ? (Shapes.Unwrap(Shapes.Get(sent, "invoiceIdentifiers")) as JsonArray ?? []).Select(i => (string?)i).ToList()
+                    : (Shapes.Get(sent, "paymentEntriesDetails") as JsonArray ?? []).OfType<JsonObject>().Select(d => (string?)Shapes.Unwrap(d["invoiceIdentifier"])).Where(i => i is not null).ToList();
+                var payable = identifiers.Select(i => (Identifier: i, Invoice: store.All("financial/purchaseInvoice").FirstOrDefault(pi => (string?)Shapes.Unwrap(pi["supplierReference"]) == i || (string?)pi["identifier"] == i))).ToList();
+                var refused = payable.Where(p => p.Invoice is null || Amounts.Number(p.Invoice["state"]) != 4 || p.Invoice["isBannedFromOutgoingPayments"]?.GetValue<bool>() == true).ToList(); // Booked
+                var errors = refused.Count == 0 ? new JsonArray() : new JsonArray(new JsonObject { ["kind"] = refused.Any(r => r.Invoice is null) ? 9 : 7, // InvoicesNotFound, InvoiceHasInvalidState
+                    ["invoiceIds"] = new JsonArray(refused.Where(r => r.Invoice is not null).Select(r => (JsonNode?)Store.IdOf(r.Invoice!)).ToArray()),
+                    ["notFoundInvoiceIdentifiers"] = new JsonArray(refused.Where(r => r.Invoice is null).Select(r => (JsonNode?)r.Identifier).ToArray()) });
+                if (operation.StartsWith("validate")) return shapes.Answer(type, new JsonObject { ["isSuccess"] = refused.Count == 0, ["errorResults"] = errors }, null);
+                if (refused.Count > 0) return shapes.Answer(type, (JsonObject)errors[0]!.DeepClone(), null);
+                var payment = store.Keep("financial/outgoingPayment", new JsonObject { ["invoiceIds"] = new JsonArray(payable.Select(p => (JsonNode?)Store.IdOf(p.Invoice!)).ToArray()),
+                    ["agentProfileId"] = Shapes.Get(sent, "agentProfileId")?.DeepClone() });
+                Store.Stamp(payment, true, store.SignedIn);
+                foreach (var (_, paid) in payable) paid!["state"] = 6; // PaymentInProgress
+                return shapes.Answer(type, new JsonObject { ["kind"] = 1, ["outgoingPaymentIds"] = new JsonArray(Store.IdOf(payment)), ["invoiceIds"] = payment["invoiceIds"]!.DeepClone() }, null);
             default:
                 var found = store.Filter(Entries, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count }, null);
@@ -174,6 +220,7 @@ public static class Ledger
         {
             var appendix = store.All("accounting/appendix").FirstOrDefault(a => Shapes.Number(a["appendixNo"]) == Shapes.Number(line["appendixNo"]) && Shapes.Number(a["draftId"]) == draftId)
                 ?? store.Keep("accounting/appendix", new JsonObject { ["appendixNo"] = Shapes.Number(line["appendixNo"]), ["draftId"] = draftId, ["organizationalUnitId"] = line["organizationalUnitId"]?.DeepClone() });
+            if (appendix["createdInfo"] is null) Store.Stamp(appendix, true, store.SignedIn);
             JsonObject Entry(int? account, decimal amount, int? vatTypeId, int? kind) => store.Keep(Entries, new JsonObject
             {
                 ["financialAccountId"] = account, ["amount"] = amount, ["vatTypeId"] = vatTypeId, ["entryType"] = new JsonObject { ["kind"] = kind ?? 1 }, ["entryKind"] = kind ?? 1,
@@ -230,6 +277,15 @@ public static class Ledger
         var setup = store.All("accounting/financialSetup").FirstOrDefault(s => Shapes.Number(s["organizationalUnitId"]) == unit);
         Entry(Shapes.Number(setup?[purchase ? "defaultSupplierAccountId" : "defaultCustomerAccountId"]), -sign * total, true);
         invoice["accountingAppendixNumber"] = appendixNo;
+    }
+
+    /// <summary>Books an invoice again: the entries of its appendix leave the books and it is booked anew.</summary>
+    private static void Rebook(Store store, JsonObject invoice)
+    {
+        store.Remove(Entries, store.All(Entries).Where(e => e["appendixNo"] is not null && Shapes.Number(e["appendixNo"]) == Shapes.Number(invoice["accountingAppendixNumber"])));
+        invoice.Remove("accountingAppendixNumber");
+        Book(store, invoice, false);
+        invoice["reBookedAt"] = DateTimeOffset.Now;
     }
 
     /// <summary>The booked entries of the kind asked ("entryKind") with something remaining, of the units asked.</summary>

@@ -234,4 +234,49 @@ public sealed class LedgerTests : IAsyncLifetime
 
         Assert.Equal((id, "Danske Bank", 5610, 1), ((int)info["id"]!, (string)info["draft"]!["displayName"]!, (int)info["draft"]!["accountNumber"]!, (int)info["draft"]!["defaultAccountingDraftId"]!));
     }
+
+    [Fact]
+    public async Task A_booked_appendix_reversed_is_its_entries_the_other_way_in_the_draft_once()
+    {
+        foreach (var (account, amount) in new[] { (2800, 8500), (5610, -8500) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount, ["organizationalUnitId"] = 1 });
+        await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+        JsonObject Reverse() => new() { ["appendixNumber"] = 1, ["draftId"] = 1 };
+
+        var first = await Post("accounting/draftEntry/reverseAppendixEntries", Reverse());
+        var again = await Post("accounting/draftEntry/reverseAppendixEntries", Reverse());
+        var lines = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray();
+
+        Assert.Equal((1, 2), ((int)first!["code"]!, (int)again!["code"]!)); // Success, AlreadyReversed
+        Assert.Equal(["2 2800 -8500", "2 5610 8500"], lines.Select(l => $"{l!["appendix"]!["appendixNo"]} {l["account"]!["number"]} {(decimal)l["amount"]!:0}"));
+    }
+
+    [Fact]
+    public async Task A_booked_invoice_rebooked_is_booked_anew_and_one_not_booked_is_refused()
+    {
+        var id = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001 }, ["organizationalUnitId"] = 1,
+            ["invoiceItems"] = new JsonArray(new JsonObject { ["quantity"] = 1, ["price"] = 35 }) }))!;
+        var refused = await Post("financial/invoice/rebookInvoiceAccounting", new JsonObject { ["invoiceId"] = id });
+        await Post("financial/invoice/bookInvoice", new JsonObject { ["invoiceId"] = id });
+
+        var rebooked = await Post("financial/invoice/rebookInvoiceAccounting", new JsonObject { ["invoiceId"] = id });
+        var owed = (await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", new JsonObject { ["entryKind"] = 2 }))!["entries"]!.AsArray();
+
+        Assert.Equal((2, 1), ((int)refused!["code"]!, (int)rebooked!["code"]!)); // IncorrectState, Success
+        Assert.Equal(35m, (decimal)owed.Single()!["amount"]!);
+    }
+
+    [Fact]
+    public async Task An_outgoing_payment_of_a_booked_purchase_invoice_sets_it_paying_and_an_unknown_one_is_refused()
+    {
+        var id = await PurchaseInvoice("F-2001");
+        await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        var refused = await Post("financial/outgoingPayment/validateInvoicesForOutgoingPayment", new JsonObject { ["invoiceIdentifiers"] = new JsonArray("F-2001", "F-9999") });
+        var paid = await Post("financial/outgoingPayment/generateOutgoingPaymentFromEntries", new JsonObject { ["agentProfileId"] = 1,
+            ["paymentEntriesDetails"] = new JsonArray(new JsonObject { ["invoiceIdentifier"] = "F-2001", ["kind"] = 1 }) });
+
+        Assert.Equal((false, "F-9999"), ((bool)refused!["isSuccess"]!, (string)refused["errorResults"]![0]!["notFoundInvoiceIdentifiers"]![0]!));
+        Assert.Equal((1, 6), ((int)paid!["kind"]!, (int)(await Read(id))["state"]!)); // Success, PaymentInProgress
+    }
 }
