@@ -30,7 +30,7 @@ public static class Ledger
     private const int Success = 1, Fail = 2, NothingToBook = 3, PartlyBooked = 5; // BookDraftEntriesResultCode
     private const int AmountDifference = 3; // ValidateAppendixByDateResultCode
     private const string Templates = "accounting/recurringAppendix", Occurrences = "accounting/recurringAppendixOccurrence";
-    private const int Generated = 1, Skipped = 2; // RecurringAppendixOccurrenceState, and Skipped a SkipRecurringAppendixOccurrenceResultCode's 1
+    private const int Generated = 1, Skipped = 2; // RecurringAppendixOccurrenceState
     private const string Settled = "accounting/entrySettlement", Reminders = "accounting/debtorReminderOperation";
     private const int SameSign = 2, DifferentActor = 3, DifferentEntryKind = 4; // PerformEntriesSettlementResultCode
     private const int Queued = 2, NoNextOccurrence = 3, AlreadyGenerated = 5; // RunRecurringAppendixResultCode
