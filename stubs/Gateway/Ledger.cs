@@ -16,7 +16,8 @@
 // or the customer's debtor entry, open until settled. A debtor entry past its due date with something remaining is due
 // for a reminder; a reminder run keeps one reminder per debtor of the entries chosen, each entry at its next reminder.
 // Reversing an appendix puts its booked entries, each the other way, as a new appendix in the draft named (once);
-// retrying or redoing an invoice's booking books it anew; an outgoing payment of booked purchase invoices (named by
+// retrying or redoing an invoice's booking books it anew; repairing it takes its customer's and other payer's
+// organization identifier and EAN afresh from the actors kept; an outgoing payment of booked purchase invoices (named by
 // supplier reference or number, not banned) is kept and sets them paying; validating names those it refuses.
 using System.Text.Json.Nodes;
 
@@ -46,7 +47,7 @@ public static class Ledger
         || service == "financialEntry" && operation == "getUnsettledFinancialEntriesPage"
         || service == "entrySettlement" && operation is "getEntrySettlementRelationsForActor" or "performEntriesSettlement" or "performAutomaticSettlement"
         || service == "draftEntry" && operation == "reverseAppendixEntries"
-        || service == "invoice" && operation is "retryInvoiceAccountingBooking" or "rebookInvoiceAccounting" || service == "bulkInvoice" && operation == "rebookInvoices"
+        || service == "invoice" && operation is "retryInvoiceAccountingBooking" or "rebookInvoiceAccounting" or "repairInvoice" || service == "bulkInvoice" && operation == "rebookInvoices"
         || service == "outgoingPayment" && operation is "validateInvoicesForOutgoingPayment" or "generateOutgoingPaymentFromEntries"
         || service == "reminderOperation" && operation is "getDueDebtorEntriesPage" or "performReminder" or "getDebtorReminderOperationsPage" or "performDueEntriesAutomaticSettlement";
 
@@ -155,6 +156,16 @@ public static class Ledger
                 if (operation.StartsWith("retry") && invoice!["accountingAppendixNumber"] is not null) return Code(4); // AlreadyHaveAppendixNo
                 Rebook(store, invoice!);
                 return Code(1); // Success
+            case "repairInvoice":
+                var parts = Shapes.Number(Shapes.Get(sent, "partsToRepair")) ?? 0; // InvoicePartsToRepair: 1 organization identifier, 2 EAN
+                var repaired = store.Find("financial/invoice", Shapes.Number(Shapes.Get(sent, "invoiceId")) ?? 0);
+                foreach (var party in new[] { repaired?["customer"], repaired?["otherPayer"] }.OfType<JsonObject>())
+                    if (store.Find("actors/actor", Shapes.Number(party["actorId"]) ?? 0) is { } kept)
+                    {
+                        if ((parts & 1) != 0) party["organizationIdentifier"] = kept["organizationFieldset"]?["organizationalIdentifier"]?.DeepClone();
+                        if ((parts & 2) != 0) party["ean"] = kept["ean"]?.DeepClone();
+                    }
+                return null;
             case "rebookInvoices":
                 var included = (Shapes.Unwrap((Shapes.Unwrap(Shapes.Get(sent, "selectedIds")) as JsonObject)?["includeIds"]) as JsonArray ?? []).Select(Shapes.Number).ToList();
                 var selected = store.All("financial/invoice").Where(i => included.Contains(Store.IdOf(i)) && i["accountingAppendixNumber"] is not null).ToList();

@@ -279,4 +279,16 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal((false, "F-9999"), ((bool)refused!["isSuccess"]!, (string)refused["errorResults"]![0]!["notFoundInvoiceIdentifiers"]![0]!));
         Assert.Equal((1, 6), ((int)paid!["kind"]!, (int)(await Read(id))["state"]!)); // Success, PaymentInProgress
     }
+
+    [Fact]
+    public async Task An_invoice_repaired_reads_its_customers_organization_identifier_and_ean_as_kept()
+    {
+        var actor = (int)(await Post("actors/actor/createActor", new JsonObject { ["organizationFieldset"] = new JsonObject { ["organizationName"] = "Firma", ["organizationalIdentifier"] = "12345678" }, ["ean"] = "5790000000000" }))!;
+        var id = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = actor } }))!;
+
+        await Post("financial/invoice/repairInvoice", new JsonObject { ["invoiceId"] = id, ["partsToRepair"] = 3 });
+        var customer = (await Post("financial/invoice/getInvoice", new JsonObject { ["id"] = id }))!["value"]!["customer"]!;
+
+        Assert.Equal(("12345678", "5790000000000"), ((string)customer["organizationIdentifier"]!, (string)customer["ean"]!));
+    }
 }
