@@ -11,7 +11,8 @@
 // appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one. A booked
 // customer's or supplier's entry (a debtor or creditor line) remains open for all of its amount until settled: settling
 // pairs an entry against one of the other sign of the same actor and kind, keeps the relation and takes the amount off
-// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first. A purchase invoice or
+// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first. An actor's booked
+// entries are listed oldest first, each with the balance after it. A purchase invoice or
 // an invoice booked is booked in the books under an appendix of its own (see Book), the whole on the supplier's creditor
 // or the customer's debtor entry, open until settled. A debtor entry past its due date with something remaining is due
 // for a reminder; a reminder run keeps one reminder per debtor of the entries chosen, each entry at its next reminder.
@@ -43,7 +44,7 @@ public static class Ledger
         || service == "bookingOperation" && operation == "getBookingOperationEntriesPage"
         || service == "recurringAppendix" && operation is "getRecurringAppendixOccurrenceDates" or "runRecurringAppendix" or "skipRecurringAppendixOccurrence"
             or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage"
-        || service == "actorFinancialSummary" && operation == "getActorUnsettledInfosPage"
+        || service == "actorFinancialSummary" && operation is "getActorUnsettledInfosPage" or "getActorFinancialSummaryPage"
         || service == "financialEntry" && operation == "getUnsettledFinancialEntriesPage"
         || service == "entrySettlement" && operation is "getEntrySettlementRelationsForActor" or "performEntriesSettlement" or "performAutomaticSettlement"
         || service == "draftEntry" && operation == "reverseAppendixEntries"
@@ -186,6 +187,12 @@ public static class Ledger
                 Store.Stamp(payment, true, store.SignedIn);
                 foreach (var (_, paid) in payable) paid!["state"] = 6; // PaymentInProgress
                 return shapes.Answer(type, new JsonObject { ["kind"] = 1, ["outgoingPaymentIds"] = new JsonArray(Store.IdOf(payment)), ["invoiceIds"] = payment["invoiceIds"]!.DeepClone() }, null);
+            case "getActorFinancialSummaryPage":
+                // The actor's entries, oldest first, each with the balance after it.
+                decimal balance = 0;
+                var summary = store.Filter(Entries, sent).OrderBy(e => Shapes.Time(e["financialDate"])).ThenBy(Store.IdOf)
+                    .Select(e => { var entry = e.DeepClone().AsObject(); entry["balance"] = balance += Amounts.Number(e["amount"]); return entry; }).ToList();
+                return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(summary, sent).ToArray<JsonNode>()), ["overallEntryCount"] = summary.Count }, null);
             default:
                 var found = store.Filter(Entries, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count }, null);

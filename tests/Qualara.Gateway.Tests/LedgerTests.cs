@@ -203,6 +203,21 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_customers_entries_from_booked_invoices_are_listed_on_the_card_with_the_balance_after_each()
+    {
+        foreach (var price in new[] { 35, 30 })
+        {
+            var id = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001 }, ["organizationalUnitId"] = 1,
+                ["invoiceItems"] = new JsonArray(new JsonObject { ["quantity"] = 1, ["price"] = price }) }))!;
+            await Post("financial/invoice/bookInvoice", new JsonObject { ["invoiceId"] = id });
+        }
+
+        var entries = (await Post("accounting/actorFinancialSummary/getActorFinancialSummaryPage", new JsonObject { ["actorId"] = 1001, ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray();
+
+        Assert.Equal(["35 35", "30 65"], entries.Select(e => $"{(decimal)e!["amount"]!:0} {(decimal)e["balance"]!:0}"));
+    }
+
+    [Fact]
     public async Task A_bank_file_is_read_into_its_lines_and_a_line_matched_to_a_booked_entry_of_the_account_leaves_the_unmatched()
     {
         foreach (var (account, amount) in new[] { (5610, -8500), (2800, 8500) })
