@@ -280,7 +280,7 @@ public sealed class Shapes
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
                  && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
                      || owner.Name == type.Name + "Info"
-                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && Get(source, p.Name) is not null)))
+                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && !p.Name.EndsWith("Id") && Get(source, p.Name) is not null)))
             made = Conform(source, type, depth + 1);
         return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }

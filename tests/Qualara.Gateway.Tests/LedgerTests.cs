@@ -203,6 +203,16 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_journal_line_kept_reads_back_editable_and_deletable_with_no_vat_type_of_its_own_id()
+    {
+        await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = 2800, ["amount"] = 8500, ["organizationalUnitId"] = 1 });
+
+        var line = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]![0]!;
+
+        Assert.Equal((true, true, null), ((bool)line["canBeEdited"]!, (bool)line["canBeDeleted"]!, line["vatType"]));
+    }
+
+    [Fact]
     public async Task A_customers_entries_from_booked_invoices_are_listed_on_the_card_with_the_balance_after_each()
     {
         foreach (var price in new[] { 35, 30 })
