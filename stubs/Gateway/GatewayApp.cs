@@ -478,8 +478,6 @@ public static class GatewayApp
         if (key == "financial/salesOrder" && kind is "create" or "update" && one is not null) Claims(store, one);
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
-        // A posting draft's line kept can be changed and deleted (until booked, when it leaves the draft).
-        if (key == "accounting/draftEntry" && kind == "create" && one is not null) (one["canBeEdited"], one["canBeDeleted"]) = (true, true);
         // An invoice or purchase invoice booked is booked in the books (Ledger.Book).
         if (key is "financial/invoice" or "financial/purchaseInvoice" && kind == "step" && operation.StartsWith("book") && one is not null) Ledger.Book(store, one, service == "purchaseInvoice");
         // What a create made, or an update or step changed, keeps when.

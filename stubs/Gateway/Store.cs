@@ -32,6 +32,8 @@ public sealed class Store
         // A kept line without an id gets one, so that an update can name it (a phone of an actor handed on).
         foreach (var line in entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).Where(l => IdOf(l) is null))
             line["id"] = NextId("line");
+        // A posting draft's line (made, reversed, run or imported) can be changed and deleted until booked, when it leaves the draft.
+        if (key == "accounting/draftEntry") (entity["canBeEdited"], entity["canBeDeleted"]) = (true, true);
         All(key).Add(entity);
         return entity;
     }
