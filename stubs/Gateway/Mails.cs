@@ -61,16 +61,16 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                 var receipt = Send(store, from, to, $"Kvittering for salg {sale["identifier"]}", string.Join("\r\n", lines), false, [], ("Sale", saleId), customer);
                 return receipt["errorMessage"] is { } failed ? throw new RefusedException(0, (string)failed!) : new JsonObject { ["resultCode"] = ReceiptSent };
             case "sendSettlementReportEmail":
-                if (store.Find("pos/settlement", Shapes.Number(sent["settlementId"]) ?? 0) is not { } settlement) return new JsonObject { ["resultCode"] = ReportNotFound };
+                if (store.Find("pos/settlement", Shapes.Number(sent["settlementId"]) ?? 0) is not { } settlement) return new JsonObject { ["code"] = ReportNotFound };
                 var sender = Setting(store, "SettlementReportEmailSender") is { } own ? new MailAddress(own) : from;
                 var recipients = (Setting(store, "SettlementReportEmail") ?? "").Split([',', ';'], StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(it => new MailAddress(it)).ToList();
-                if (sender is null || recipients.Count == 0) return new JsonObject { ["resultCode"] = SettingError };
+                if (sender is null || recipients.Count == 0) return new JsonObject { ["code"] = SettingError };
                 var title = $"Kasseopgørelse {settlement["identifier"]}";
                 var report = Pdf.Page([title, "", $"Dato: {Shapes.Time(settlement["settlementDate"]):dd-MM-yyyy HH:mm}", $"Forventet kontant: {Amount(settlement["expectedCashAmount"])}",
                     $"Optalt kontant: {Amount(settlement["totalCashAmount"])}", $"Difference: {Amount(settlement["differenceCashAmount"])}", $"Til bank: {Amount(settlement["transferToBankCashAmount"])}"]);
                 var mail = Send(store, sender, recipients, Setting(store, "SettlementReportEmailSubject") ?? title, Setting(store, "SettlementReportEmailBody") ?? "", false,
                     [(report, title + ".pdf")], ("Settlement", Store.IdOf(settlement)!.Value), null);
-                return mail["errorMessage"] is { } error ? new JsonObject { ["resultCode"] = EmailSendError, ["errorMessage"] = error.DeepClone() } : new JsonObject { ["resultCode"] = SettlementSent };
+                return mail["errorMessage"] is { } error ? new JsonObject { ["code"] = EmailSendError, ["errorMessage"] = error.DeepClone() } : new JsonObject { ["code"] = SettlementSent };
             case "sendEmailWithAttachments":
                 var message = Shapes.Unwrap(sent["message"]) as JsonObject ?? [];
                 var attachments = new List<(byte[], string)>();

@@ -261,6 +261,21 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal("Sapera har ingen kvittering for salget.", await history.SendReceiptAsync(999, null));
     }
 
+    [Fact]
+    public async Task A_booked_day_close_mailed_again_goes_to_the_stores_settlement_address_with_its_report()
+    {
+        var closings = _provider.GetRequiredService<RegisterClosings>();
+        var start = await closings.StartAsync();
+        var id = await closings.SaveAsync(null, start.Model, "");
+        await closings.PerformAsync(id);
+        var received = ReceiveMailAsync();
+
+        Assert.Null(await closings.ResendEmailAsync(id));
+        var mail = await received;
+        Assert.Contains("To: regnskab@localhost", mail);
+        Assert.Contains("Content-Type: application/pdf", mail);
+    }
+
     /// <summary>One mail taken as an SMTP server takes it: its DATA, soft line breaks undone.</summary>
     private async Task<string> ReceiveMailAsync()
     {
