@@ -230,6 +230,9 @@ public static class GatewayApp
                 // A transfer draft's info counts the entries that name it (a transfer takes those it names).
                 if (operation == "getAllStockTransferDrafts") many = many.Select(draft => new JsonObject { ["draft"] = draft.DeepClone(),
                     ["draftEntriesCount"] = store.All("inventory/stockTransfer").Count(e => Shapes.Number(e["stockTransferDraftId"]) == Store.IdOf(draft)) }).ToList();
+                // A stock draft's info counts the entries that name it (a sent count's lines).
+                if (operation == "getAllStockDraftsInfo") many = many.Select(draft => { var info = Without(draft);
+                    info["stockDraftEntriesCount"] = store.All("inventory/stockDraftEntry").Count(e => Shapes.Number(e["stockDraftId"]) == Store.IdOf(draft)); return info; }).ToList();
                 // A user's look-up (an EntityDescriptor) names the user: those whose name holds the pattern.
                 if (operation == "lookupUsers") many = many.Where(user => ((string?)user["displayName"])?.Contains((string?)Shapes.Get(sent, "pattern") ?? "", StringComparison.OrdinalIgnoreCase) == true)
                     .Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();

@@ -533,6 +533,17 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_stock_draft_is_listed_with_the_lines_sent_to_it()
+    {
+        var drafts = _provider.GetRequiredService<StockDrafts>();
+        var id = Assert.Single(await drafts.ListAsync()).Id;
+
+        await drafts.AddAsync(id, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
+
+        Assert.Equal(2, Assert.Single(await drafts.ListAsync()).EntriesCount);
+    }
+
+    [Fact]
     public async Task A_created_stock_transfer_draft_is_listed()
     {
         var transfers = _provider.GetRequiredService<StockTransfers>();
