@@ -256,9 +256,11 @@ public static class GatewayApp
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
                 if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
-                // Counted lines (a line's quantity saved) process a new entity (Draft) whose states know Processed (a receipt).
+                // Counted lines (a line's quantity saved, or a line added with one) process a new entity (Draft) whose states know
+                // Processed (a receipt).
                 if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value && shapes.StateOf(service, "process") is { } processed
-                    && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("itemId") && u.ContainsKey("quantity")))
+                    && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("quantity")
+                        && (u.ContainsKey("itemId") || (string?)u["modelType"] is { } added && (added.StartsWith("Create") || added.StartsWith("Add")) && added.Contains("Item"))))
                     one[processed.Name] = processed.Value;
                 break;
             case "step" when one is not null:

@@ -56,6 +56,17 @@ public sealed class ReceivingStandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_receipt_without_a_purchase_order_counted_and_saved_is_put_in_stock()
+    {
+        using var app = Device();
+        var receipt = Assert.IsType<ReceiptView>((await app.GetRequiredService<GoodsReceiptService>().CreateBlankAsync(2001, "Grossisten A/S")).Receipt);
+
+        var stocked = await InStockAsync(app, 2m, receipt);
+
+        Assert.Equal((PurchaseDeliveryState.InStock, 2m), (stocked.State, stocked.Lines.Single().Quantity));
+    }
+
+    [Fact]
     public async Task A_receipt_taken_out_of_stock_is_a_draft_again_and_takes_back_its_delivery_until_counted_and_put_in_stock_again()
     {
         using var app = Device();
