@@ -291,10 +291,13 @@ public static class GatewayApp
                 one = store.Keep(key, new JsonObject { ["message"] = Without(sent, "modelType") });
                 (one["sessionId"], one["actorsCount"], one["sentCount"], one["totalCount"]) = (Guid.NewGuid().ToString(), sentTo, sentTo, sentTo);
                 break;
-            // A payment link generated for an invoice is kept as the invoice's active link for what remains of it.
-            case null when operation == "generateInvoicePaymentLink" && store.Find(module + "/invoice", Shapes.Number(Shapes.Get(sent, "invoiceId")) ?? 0) is { } linked:
-                one = store.Keep(key, new JsonObject { ["relatedEntityId"] = Store.IdOf(linked), ["relatedEntityTypeSystemName"] = "Financial.Invoice",
-                    ["relatedEntityIdentifier"] = linked["identifier"]?.DeepClone(), ["paymentAmount"] = linked["remainingAmount"]?.DeepClone(), ["linkState"] = 1, ["url"] = $"/pay/{Guid.NewGuid()}" });
+            // A payment link generated for an invoice (for what remains of it) or a sales order (for the amount sent) is kept as
+            // its active link.
+            case null when operation is "generateInvoicePaymentLink" or "generateSalesOrderPaymentLink" && operation[8..^"PaymentLink".Length] is var linkedType
+                && store.Find($"{module}/{Shapes.Camel(linkedType)}", Shapes.Number(Shapes.Get(sent, Shapes.Camel(linkedType) + "Id")) ?? 0) is { } linked:
+                one = store.Keep(key, new JsonObject { ["relatedEntityId"] = Store.IdOf(linked), ["relatedEntityTypeSystemName"] = "Financial." + linkedType,
+                    ["relatedEntityIdentifier"] = linked["identifier"]?.DeepClone(), ["paymentAmount"] = (Shapes.Unwrap(Shapes.Get(sent, "paymentAmount")) ?? linked["remainingAmount"])?.DeepClone(),
+                    ["linkState"] = 1, ["url"] = $"/pay/{Guid.NewGuid()}" });
                 Store.Stamp(one, true, store.SignedIn);
                 break;
             default:

@@ -163,7 +163,9 @@ public sealed class Store
     {
         var found = All(key).ToList();
         var service = key[(key.LastIndexOf('/') + 1)..];
-        foreach (var (name, raw) in sent)
+        // A nested filter object ("relatedEntitiesFilter", a count's "filter"), not a range filter, filters by its own fields.
+        foreach (var (name, raw) in sent.SelectMany(p => p.Key.EndsWith("filter", StringComparison.OrdinalIgnoreCase) && Shapes.Unwrap(p.Value) is JsonObject nested
+                     && nested["filterKind"] is null ? nested.ToList() : [p]))
         {
             var wanted = Shapes.Unwrap(raw) switch
             {

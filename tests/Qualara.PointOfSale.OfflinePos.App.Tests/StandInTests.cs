@@ -508,6 +508,34 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_orders_and_an_invoices_payment_links_are_each_their_own()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var invoice = await invoices.CreateDraftAsync(1001);
+        var order = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
+            1, new OrderEditing.ActionCodeLookup([]))).Id;
+        var lists = _provider.GetRequiredService<OnlineLists>();
+
+        Assert.Null(await invoices.SendPaymentLinkAsync(invoice));
+        Assert.Null(await _provider.GetRequiredService<SalesOrders>().SendPaymentLinkAsync(order, 100m));
+
+        Assert.Equal(100m, Assert.Single(await lists.OrderPaymentLinksAsync(order)).Amount);
+        Assert.Single(await lists.InvoicePaymentLinksAsync(invoice));
+    }
+
+    [Fact]
+    public async Task The_unbooked_invoices_tile_leaves_out_a_booked_one()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var booked = await invoices.CreateDraftAsync(1001);
+        await invoices.CreateDraftAsync(1001);
+
+        Assert.Null(await invoices.BookAsync(booked));
+
+        Assert.Equal(1, (await _provider.GetRequiredService<HomeTiles>().FetchAsync(HomeTileKind.UnbookedInvoices))!.Count);
+    }
+
+    [Fact]
     public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price_which_the_next_sync_brings_to_the_register()
     {
         var cards = _provider.GetRequiredService<ProductCards>();
