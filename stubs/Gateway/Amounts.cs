@@ -1,6 +1,6 @@
 // Stand-in for the Qualara server (not in this repo): the amounts of a sales order, a quote, a purchase order, a
 // receipt (purchase delivery) and an invoice (all of it remaining), computed from their lines as they are kept. A line's "amount" is its price × quantity
-// less its discount ("manualDiscountAmount"); a sales line's "amountWithoutVat" and "vatAmount" part it by the VAT rate
+// ("amountBeforeDiscount") less its discount ("manualDiscountAmount"); a sales line's "amountWithoutVat" and "vatAmount" part it by the VAT rate
 // that its product keeps ("salesPriceVatRate", as a product page entry holds it; none where the line is exempt or the
 // product keeps none: a purchase price holds no VAT). The head's "totalAmount" and "totalAmountWithoutVat" are the sums of its lines.
 using System.Globalization;
@@ -21,6 +21,7 @@ public static class Amounts
         decimal total = 0, withoutVat = 0;
         foreach (var line in (entity[items] as JsonArray ?? []).OfType<JsonObject>())
         {
+            line["amountBeforeDiscount"] = Math.Round(Number(line["price"]) * Number(line["quantity"]), 2);
             var amount = Math.Round(Number(line["price"]) * Number(line["quantity"]) - Number(line["manualDiscountAmount"]), 2);
             var rate = !withVat || line["isExemptVat"] is JsonValue exempt && exempt.TryGetValue<bool>(out var isExempt) && isExempt ? 0
                 : store.Referenced("product", (int)Number(line["inventoryItemData"]?["productId"])) is { } product ? Number(product["salesPriceVatRate"]) : 0;

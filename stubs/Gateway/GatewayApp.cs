@@ -275,6 +275,14 @@ public static class GatewayApp
                         Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? [], fromStock ? -1 : 1);
                     one[state.Name] = state.Value;
                 }
+                // Booked, an invoice is dated (today, where it has no date) and falls due by the days of its payment term (the one
+                // it keeps, else the store's), which it then names.
+                if (service == "invoice" && operation.StartsWith("book") && (one["paymentTerm"] as JsonObject ?? store.All("accounting/paymentTerm").FirstOrDefault()) is { } term)
+                {
+                    one["invoiceDate"] ??= DateTimeOffset.Now;
+                    one["paymentDueDate"] ??= Shapes.Time(one["invoiceDate"])?.AddDays((double)Amounts.Number(term["paymentDueDays"]));
+                    one["paymentTerm"] ??= new JsonObject { ["identifier"] = term["identifier"]?.DeepClone(), ["paymentDueDays"] = term["paymentDueDays"]?.DeepClone(), ["isRunningMonth"] = term["isRunningMonth"]?.DeepClone() };
+                }
                 break;
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];

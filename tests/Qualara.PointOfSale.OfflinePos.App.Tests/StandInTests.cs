@@ -536,6 +536,30 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_booked_invoice_is_dated_today_and_due_by_the_days_of_a_payment_term_the_store_lists()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var id = await invoices.CreateDraftAsync(1001);
+
+        Assert.Null(await invoices.BookAsync(id));
+
+        var header = (await invoices.DetailAsync(id)).Header;
+        var term = Assert.Single(await invoices.PaymentTermsAsync(), it => it.Identifier == header.PaymentTerm);
+        Assert.Equal((DateTime.Today, DateTime.Today.AddDays(term.Days)), (header.InvoiceDate?.LocalDateTime.Date, header.DueDate?.LocalDateTime.Date));
+    }
+
+    [Fact]
+    public async Task An_invoice_line_without_a_discount_has_none()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var id = await invoices.CreateDraftAsync(1001);
+
+        await invoices.AddLineAsync(id, 1, null, "Kaffe, stor");
+
+        Assert.Equal(0m, Assert.Single((await invoices.DetailAsync(id)).Lines).Discount);
+    }
+
+    [Fact]
     public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price_which_the_next_sync_brings_to_the_register()
     {
         var cards = _provider.GetRequiredService<ProductCards>();
