@@ -120,9 +120,10 @@ public static class GatewayApp
     private static JsonNode? Respond(Store store, Shapes shapes, string module, string service, string operation, JsonObject sent, Store.KeptFile? file)
     {
         // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries,
-        // and the sale service's returned lines (Settlements) from its sales.
+        // the sale service's returned lines (Settlements) from its sales, and a product's bar codes (getProductBarCodes of the
+        // inventoryBarCode service) are the productBarCode entities that a label draft entry names.
         var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation"
-            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : $"{module}/{service}";
+            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : operation == "getProductBarCodes" ? $"{module}/productBarCode" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
@@ -155,14 +156,16 @@ public static class GatewayApp
                     added[^1]!["price"] = Products.Price(store, product)?.DeepClone();
                 }
                 break;
-            // "<service>Sources" (an appendix's stock draft entries) are kept each as an entity of the service, with the
-            // ids its other source names (the appendix's stockDraftId); the answer refers to each.
-            case "create" when Shapes.Get(sent, service + "Sources") is JsonArray sources:
+            // "<service>Sources" (an appendix's stock draft entries), or the "items" an "add…" sends (a label draft's), are kept
+            // each as an entity of the service, with the ids its other source names (the appendix's stockDraftId) and the
+            // product of its stock item, as a create's; the answer refers to each.
+            case "create" when (Shapes.Get(sent, service + "Sources") ?? (operation.StartsWith("add") ? Shapes.Get(sent, "items") : null)) is JsonArray sources:
                 var head = sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonObject>().FirstOrDefault() ?? [];
                 one = new JsonObject { ["references"] = new JsonArray(sources.OfType<JsonObject>().Select(source =>
                 {
                     var entry = store.Keep(key, source);
                     foreach (var (name, value) in head.Where(p => p.Key.EndsWith("Id"))) entry[name] ??= Shapes.Unwrap(value)?.DeepClone();
+                    if (entry["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) entry[name] ??= value?.DeepClone();
                     return (JsonNode)new JsonObject { ["id"] = Store.IdOf(entry) };
                 }).ToArray()) };
                 break;

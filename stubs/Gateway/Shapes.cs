@@ -248,8 +248,9 @@ public sealed class Shapes
     /// <summary>What the read type holds where nothing was kept: a result's code its success, an enum without 0 its
     /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
     /// (no Id), a result's part or an info's entity (a StockTransferDraftInfo's draft) always, an entity when the
-    /// source holds any of its own fields: not only the id, identifier or display name that every entity has (a product
-    /// is not its maker, a task not its sales order).</summary>
+    /// source holds any of its own fields: not only the id, identifier or display name that every entity has, nor the id
+    /// of another part the owner reads (a product is not its maker, a task not its sales order, a label draft entry's
+    /// product id no variant).</summary>
     private JsonNode? Missing(JsonObject source, PropertyInfo property, Type owner, int depth)
     {
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
@@ -265,7 +266,7 @@ public sealed class Shapes
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
                  && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
                      || owner.Name == type.Name + "Info"
-                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && Get(source, p.Name) is not null)))
+                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && !(p.Name.EndsWith("Id") && owner.GetProperty(p.Name[..^2]) is not null) && Get(source, p.Name) is not null)))
             made = Conform(source, type, depth + 1);
         return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }

@@ -596,6 +596,19 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Products_added_to_a_label_draft_are_its_lines_with_their_names_quantities_and_bar_codes()
+    {
+        var labels = _provider.GetRequiredService<LabelDrafts>();
+        var draft = (await labels.CreateAsync("Hylde")).Id;
+
+        await labels.AddAsync(draft, 1, null, 2);
+        await labels.AddAsync(draft, 2, null, 1);
+
+        Assert.Equal([("Kaffe, stor", null, 2, "5701234000011"), ("Te", null, 1, "5701234000028")],
+            (await labels.LinesAsync(draft)).Select(it => (it.Name, it.VariantId, it.Quantity, it.Barcode)).OrderBy(it => it.Name));
+    }
+
+    [Fact]
     public async Task A_created_stock_transfer_draft_is_listed()
     {
         var transfers = _provider.GetRequiredService<StockTransfers>();
