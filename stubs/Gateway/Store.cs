@@ -202,7 +202,7 @@ public sealed class Store
     /// <summary>
     /// <paramref name="found"/> in the order a page request asks ("sortInfo", the first entry first: its property, the number
     /// of a member of the "…SortProperty" enum of the request's sort info, and its "sortDirection", 1 ascending, 2 descending):
-    /// by the field that the member's name names (see <see cref="Named"/>; "createdAt", where none is kept, the time of the
+    /// by the field that the member's name names (see <see cref="Named"/>; in a product page entry's "product" first; "createdAt", where none is kept, the time of the
     /// "createdInfo"), its time, number or text; what holds none comes first ascending.
     /// </summary>
     public static List<JsonObject> Sorted(List<JsonObject> found, JsonObject sent)
@@ -213,7 +213,9 @@ public sealed class Store
         {
             if (Enum.GetName(property.PropertyType, Enum.ToObject(property.PropertyType, Shapes.Number(Shapes.Get(info, property.Name)) ?? 0)) is not { } member) continue;
             var name = Shapes.Camel(member);
-            Func<JsonObject, (DateTimeOffset?, decimal?, string?)> key = e => Key(Named(e, name, "", true) ?? (name.EndsWith("At") ? Named(e, name[..^2] + "Info", "", true) : null));
+            // An entry that keeps the product under "product" (a product page entry) sorts by the product's own field (its number).
+            Func<JsonObject, (DateTimeOffset?, decimal?, string?)> key = e => Key((e["product"] is JsonObject product ? Named(product, name, "", true) : null)
+                ?? Named(e, name, "", true) ?? (name.EndsWith("At") ? Named(e, name[..^2] + "Info", "", true) : null));
             var descending = Shapes.Number(Shapes.Get(info, "sortDirection")) == 2;
             sorted = sorted is null ? descending ? found.OrderByDescending(key) : found.OrderBy(key) : descending ? sorted.ThenByDescending(key) : sorted.ThenBy(key);
         }

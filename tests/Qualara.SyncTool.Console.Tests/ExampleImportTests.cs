@@ -95,6 +95,20 @@ public class ExampleImportTests
     }
 
     [Fact]
+    public void The_product_export_after_the_products_example_lists_the_products_by_number_A_1_first()
+    {
+        Run("products.ssd");
+
+        var (code, output) = ConsoleHost.Run(_folder, "ExportProductData", "-misaviaTenantDomain=demo", "-misaviaUser=demo", "-misaviaPassword=demo",
+            "-targetPlatform=local", "-organizationalUnit=Main", "-fileName=export.txt");
+
+        Assert.True(code == 0, output);
+        var numbers = File.ReadAllLines(Path.Combine(_folder, "export.txt")).Select(line => line.Split(';')[0].Trim('"')).ToList();
+        Assert.Equal("A-1", numbers[0]);
+        Assert.Equal(numbers.Order(StringComparer.Ordinal), numbers);
+    }
+
+    [Fact]
     public void The_customers_example_imported_twice_creates_its_customers_once()
     {
         Run("customers.ssd");
