@@ -5,13 +5,14 @@
 // every other route works on what the Store keeps, by the operation's prefix (a batch's commands each so); a receipt
 // put in stock delivers to its purchase order's lines (taken out of stock, it takes that back and is a draft again),
 // and a stock transfer takes the entries it names from their draft. Every request but those that Settlements and
-// Reports answer goes to a JSON-lines file.
+// Reports answer goes to a JSON-lines file. A register connects to its agent hub at /signalr (AgentHub).
 // Settings (appsettings.json, or --Gateway:Name=value): Data (tenant and kept entities, users among them),
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes, SmtpHost and SmtpPort (where
 // Mails sends); paths are relative to the program's folder.
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 namespace Qualara.Stubs.Gateway;
 
@@ -44,6 +45,8 @@ public static class GatewayApp
             var kept = store.Keep(key, entity, Store.IdOf(entity));
             // A polymorphic model (an IDataField) keeps the "modelType" that names its type to the client.
             if (entity["modelType"] is { } modelType) kept["modelType"] = modelType.DeepClone();
+            // A received file (an inbox mail's PDF) is kept as its text lines ("pdfLines"), read as a one-page PDF of them.
+            if (entity["pdfLines"] is JsonArray lines) store.KeepFile(key, Store.IdOf(kept)!.Value, new Store.KeptFile(Pdf.Page(lines.Select(l => (string?)l ?? "")), (string?)entity["fileName"] ?? "", "application/pdf"));
         }
         var accounts = new Accounts(store, (string?)data?["tenant"] ?? "", TimeSpan.FromMinutes(settings.GetValue("TokenMinutes", 60)));
         var shapes = new Shapes(PathOf("Clients")) { Referenced = store.Referenced };
@@ -52,8 +55,12 @@ public static class GatewayApp
         var log = new RequestLog(PathOf("RequestLog"));
         var mails = new Mails(settings["SmtpHost"], settings.GetValue("SmtpPort", 25), shapes);
         var gate = new object();
+        builder.Services.AddSignalR();
 
         var app = builder.Build();
+        // The agent hub the register connects to (its AgentHub: pushes only, none sent here).
+        app.UseWebSockets();
+        app.MapHub<AgentHub>("/signalr");
         app.Logger.LogInformation("Qualara gateway stand-in: {Count} client operations known; requests go to {Log}", shapes.Count, log.Path);
 
         app.MapPost("/{**path}", async (HttpContext http, string path) =>
@@ -79,11 +86,17 @@ public static class GatewayApp
                     store.SignedIn = accounts.UserOf(http.Request.Headers.Authorization);
                     return Envelope(route[^3] == "security" && Accounts.Answers(route[^2], route[^1])
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
+                        : Inbox.Answers(route[^2], route[^1]) ? Inbox.Answer(store, shapes, route[^2], route[^1], sent)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : Assistant.Answers(route[^2], route[^1]) ? Assistant.Answer(store, shapes, route[^2], route[^1], sent)
+                        : Stock.Answers(route[^2], route[^1]) ? Stock.Answer(store, shapes, route[^2], route[^1], sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
+                        : Ledger.Answers(route[^2], route[^1]) ? Ledger.Answer(store, shapes, route[^2], route[^1], sent)
+                        : Approvals.Answers(route[^2], route[^1]) ? Approvals.Answer(store, shapes, route[^1], sent)
+                        : ImportAccounting.Answers(route[^2], route[^1]) ? ImportAccounting.Answer(store, shapes, route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }
@@ -120,10 +133,14 @@ public static class GatewayApp
     private static JsonNode? Respond(Store store, Shapes shapes, string module, string service, string operation, JsonObject sent, Store.KeptFile? file)
     {
         // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries,
-        // the sale service's returned lines (Settlements) from its sales, and a product's bar codes (getProductBarCodes of the
-        // inventoryBarCode service) are the productBarCode entities that a label draft entry names.
+        // the sale service's returned lines (Settlements) from its sales, and the product service's merges from its products;
+        // the outgoing expenses are the payouts the sync server passed on (Settlements); the bank reconciliations are kept
+        // apart from their lines (ImportAccounting); a product's bar codes (getProductBarCodes of the inventoryBarCode service) are
+        // the productBarCode entities that a label draft entry names.
         var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation"
-            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : operation == "getProductBarCodes" ? $"{module}/productBarCode" : $"{module}/{service}";
+            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem"
+            : operation == "getProductMergeOperationPage" ? $"{module}/productMergeOperation" : service == "outgoingExpense" ? "pos/payout"
+            : service == "importAccounting" ? $"{module}/importAccountingDraft" : operation == "getProductBarCodes" ? $"{module}/productBarCode" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
@@ -134,6 +151,20 @@ public static class GatewayApp
         // "set…Ready" moves the state as a step does (Shapes.StateOf: made ready, a sales order is in progress), and so does
         // "remove…FromStock" where the states know InStock (a receipt taken out of stock, not deleted: a draft again).
         if (kind == "update" && operation.EndsWith("Ready") || operation.EndsWith("FromStock") && shapes.StateOf(service, "inStock") is not null) kind = "step";
+        // "un…" ("undo…Discarding") takes back a step on the entity it names.
+        var undo = kind is null && operation.StartsWith("un") && one is not null;
+        if (undo) kind = "step";
+        // An update or step naming a list of the service's entities ("purchaseInvoiceIds") changes each of them.
+        if (id is null && kind is "update" or "step" && Shapes.Unwrap(Shapes.Get(sent, service + "Ids")) is JsonArray listed)
+        {
+            foreach (var each in listed.Select(Shapes.Number).OfType<int>().ToList())
+            {
+                var single = Without(sent, service + "Ids");
+                single["id"] = each;
+                Respond(store, shapes, module, service, operation, single, null);
+            }
+            return shapes.Answer(type, null, null);
+        }
         var made = one is null;
         switch (kind)
         {
@@ -143,6 +174,37 @@ public static class GatewayApp
                 var invoice = Respond(store, shapes, module, "invoice", operation, sent, null) as JsonObject;
                 (one["invoiceId"], one["invoiceState"]) = (invoice?["id"]?.DeepClone(), 3); // SalesOrderInvoiceState.FullyInvoiced
                 return invoice;
+            // A withdraw (create…Withdraw) from the gift card or refund coupon it names is a line of its "withdraws", and a
+            // discard…Withdraw discards the one it names; the card's amounts are what its withdraws not discarded leave.
+            case "create" or "step" when operation.EndsWith("Withdraw") && one is not null:
+                if (one["withdraws"] is not JsonArray withdraws) one["withdraws"] = withdraws = [];
+                var withdraw = Without(sent, "modelType", service + "Id");
+                (withdraw["state"], withdraw["registeredAt"]) = (1, withdraw["registeredAt"]?.DeepClone() ?? DateTimeOffset.Now);
+                if (kind == "create") store.AddLine(one, "withdraws", withdraw);
+                else if (withdraws.OfType<JsonObject>().FirstOrDefault(w => Store.IdOf(w) == Shapes.Number(Shapes.Get(sent, service + "WithdrawId"))) is { } discarded) discarded["state"] = 2;
+                var taken = withdraws.OfType<JsonObject>().Where(w => Shapes.Number(w["state"]) == 1).ToList();
+                (one["withdrawnAmount"], one["remainingAmount"], one["hasWithdraws"]) = (taken.Sum(w => Amounts.Number(w["amount"])), Amounts.Number(one["amount"]) - taken.Sum(w => Amounts.Number(w["amount"])), taken.Count > 0);
+                Store.Stamp(one, false, store.SignedIn);
+                return shapes.Answer(type, new JsonObject { ["withdrawData"] = new JsonObject { [service + "Id"] = id, [service + "Identifier"] = one["identifier"]?.DeepClone(), ["withdrawId"] = Store.IdOf((JsonObject)withdraws[^1]!) } }, null);
+            // Relations made from an actor ("currentActorId": a customer's contact person) are its "relations", the other on
+            // the right side; the answer lists their ids.
+            case "create" when operation == "createActorRelations" && store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "currentActorId")) ?? 0) is { } current:
+                foreach (var relation in (Shapes.Unwrap(Shapes.Get(sent, "relations")) as JsonArray ?? []).OfType<JsonObject>())
+                    store.AddLine(current, "relations", new JsonObject { ["leftActorId"] = Store.IdOf(current), ["rightActorId"] = relation["relatedActorId"]?.DeepClone(),
+                        ["relationTypeId"] = relation["relationTypeId"]?.DeepClone(), ["relationRoleId"] = relation["relationRoleId"]?.DeepClone() });
+                return new JsonArray((current["relations"] as JsonArray ?? []).TakeLast((Shapes.Unwrap(Shapes.Get(sent, "relations")) as JsonArray)?.Count ?? 0).Select(r => (JsonNode?)Store.IdOf((JsonObject)r!)).ToArray());
+            // A credit note ("…CreditNote") of the entity named is a new one of its kind, its first state, with its lines
+            // (each a new line) taken back, that names the entity it credits ("originalInvoiceId") and is a credit note.
+            case "create" when operation.EndsWith("CreditNote") && one is not null && shapes.ItemsOf(service) is { } credited:
+                var note = store.Keep(key, Without(one, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "state", "accountingAppendixNumber", service + "Id", credited));
+                foreach (var line in (one[credited] as JsonArray ?? []).OfType<JsonObject>())
+                    store.AddLine(note, credited, Without(line, "uuid", "quantity", "deliveredQuantity"));
+                foreach (var (line, creditedLine) in (note[credited] as JsonArray ?? []).OfType<JsonObject>().Zip((one[credited] as JsonArray ?? []).OfType<JsonObject>()))
+                    (line["quantity"], line["originalInvoiceItemId"]) = (-Amounts.Number(creditedLine["quantity"]), Store.IdOf(creditedLine));
+                (note["originalInvoiceId"], note["isCreditNote"]) = (Store.IdOf(one), true);
+                if (shapes.StateOf(service, "") is { } noteState) note[noteState.Name] = noteState.Value;
+                (one, made) = (note, true);
+                break;
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
@@ -168,6 +230,7 @@ public static class GatewayApp
                     if (entry["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) entry[name] ??= value?.DeepClone();
                     return (JsonNode)new JsonObject { ["id"] = Store.IdOf(entry) };
                 }).ToArray()) };
+                if (key == Stock.Drafts) Stock.Number(store, one);
                 break;
             // A transfer keeps its draft and the draft's entries that it names, which leave the draft for it.
             case "create" when operation == "createStockTransfer" && Shapes.Unwrap(Shapes.Get(sent, "criteria")) is JsonObject criteria:
@@ -176,6 +239,7 @@ public static class GatewayApp
                 store.Remove($"{module}/{service}", moved);
                 one = store.Keep(key, new JsonObject { ["stockTransferDraftId"] = criteria["stockTransferDraftId"]?.DeepClone(),
                     ["isClickAndCollect"] = Shapes.Unwrap(Shapes.Get(sent, "isClickAndCollect"))?.DeepClone(), ["entries"] = new JsonArray(moved.ToArray<JsonNode>()) });
+                Stock.Send(store, one);
                 break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
@@ -183,6 +247,8 @@ public static class GatewayApp
                 if (one["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) one[name] ??= value?.DeepClone();
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
+                // An attachment kept by its "ownerId" is asked for by its owner's id ("purchaseInvoiceId").
+                if (service.EndsWith("Attachment") && one["ownerId"] is { } owner) one[service[..^"Attachment".Length] + "Id"] ??= owner.DeepClone();
                 // An invoice made of another ("originalInvoiceId") is its credit note.
                 if (Shapes.Number(Shapes.Get(sent, "originalInvoiceId")) is not null) one["isCreditNote"] = true;
                 // An order made from a quote ("salesOrderQuoteId") accepts it, and the quote's other revisions read so.
@@ -218,6 +284,82 @@ public static class GatewayApp
                 var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
                 many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
                 break;
+            // A lent-out sale's (SaleState OnLoan) sheet is its receipt under the heading "Udlånsseddel"; another sale has none.
+            case "get" when operation == "getGeneratedSaleLendOutSheet":
+                var lent = store.Find("pos/sale", Shapes.Number(Shapes.Get(sent, "saleId")) ?? 0) is { } loan && Shapes.Number(loan["state"]) == 11 ? loan : null;
+                return shapes.Answer(type, new JsonObject { ["receipt"] = lent is null ? null : string.Join("\n", ["<c><b>Udlånsseddel</b>", .. Mails.ReceiptLines(lent)]) }, null);
+            // The incomplete notification actions of the units asked, by their type: how many, and when the last came;
+            // marking types completed completes theirs.
+            case "get" when operation == "getIncompleteNotificationsSummary":
+                return shapes.Answer(type, new JsonObject { ["notificationActionGroups"] = new JsonArray(Incomplete(store, sent).GroupBy(it => (string?)it["notificationActionType"]?["systemName"])
+                    .Select(group => (JsonNode)new JsonObject { ["notificationActionType"] = group.First()["notificationActionType"]?.DeepClone(), ["totalIncompleteNotificationsCount"] = group.Count(),
+                        ["lastNotifiedAt"] = group.Max(it => Shapes.Time(it["notificationActiveSinceDate"])) }).ToArray()) }, null);
+            case "step" when operation == "markNotificationActionsCompleted":
+                var completedTypes = (Shapes.Unwrap(Shapes.Get(sent, "notificationActionTypeSystemNames")) as JsonArray ?? []).Select(it => (string?)it).ToHashSet();
+                foreach (var action in Incomplete(store, sent).Where(it => completedTypes.Contains((string?)it["notificationActionType"]?["systemName"]))) action["isCompleted"] = true;
+                return shapes.Answer(type, null, null);
+            case "get" when operation == "getRevenueBudgetSummary":
+                return shapes.Answer(type, Revenue(store, sent), null);
+            // A money amount converted by the newest rate kept for the currency (DKK for 100 of it), else none found.
+            case "get" when operation is "getMoneyAmountConvertedToDefaultCurrency" or "getMoneyAmountConvertedToForeignCurrency":
+                var rate = Amounts.Number(store.All("accounting/exchangeRate").Where(r => Shapes.Number(r["currency"]?["id"]) == Shapes.Number(Shapes.Get(sent, "foreignCurrencyId")))
+                    .MaxBy(r => Shapes.Time(r["fromDate"]))?["rate"]);
+                var money = Amounts.Number(Shapes.Get(sent, "amount"));
+                return shapes.Answer(type, rate == 0 ? new JsonObject { ["resultCode"] = 2 } : new JsonObject { ["resultCode"] = 1, ["exchangeRate"] = rate, // ConvertMoneyAmountResultCode
+                    ["convertedAmount"] = Math.Round(operation.EndsWith("DefaultCurrency") ? money * rate / 100 : money * 100 / rate, 2) }, null);
+            // A customer's loyalty points and booked balance are what its actor keeps (as the customer list reads them), which
+            // the sales passed on change (Settlements).
+            case "get" when operation == "getLoyaltyPoints":
+                return Amounts.Number(store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "customerActorId")) ?? 0)?["financialDataRecord"]?["loyaltyPointsCount"]);
+            case "get" when operation == "getActorAmount":
+                var booked = Amounts.Number(store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "actorId")) ?? 0)?["accountingDataRecord"]?["accountingTotalBookedAmount"]);
+                return shapes.Answer(type, new JsonObject { ["bookedAmount"] = booked, ["totalAmount"] = booked }, null);
+            // An action code's contra account settings for a line name the code (no accounts are kept), so a line takes it.
+            case "get" when operation == "getContraAccountSettings":
+                return shapes.Answer(type, new JsonObject { ["isSuccess"] = true, ["contraAccountSettings"] = new JsonObject { ["actionCodeId"] = Shapes.Get(sent, "actionCodeId")?.DeepClone() } }, null);
+            // A step on several entities ("ids": archiveActors, unarchiveActors) sets or clears (un…) the flags its name names on each.
+            case null when Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray several && shapes.FlagsOf(service, operation).ToList() is { Count: > 0 } flags:
+                foreach (var entity in store.All(key).Where(e => several.Any(n => Shapes.Number(n) == Store.IdOf(e))))
+                    foreach (var flag in flags)
+                        entity[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !operation.StartsWith("un") : operation.StartsWith("un") ? null : DateTimeOffset.Now;
+                break;
+            // An actor disabled or enabled reads so (its enabledState), a deletion reverted reads not deleted, and one merged into
+            // another ("fromId" into "toId") reads deleted.
+            case null when operation is "disableActor" or "enableActor" && one is not null:
+                one["enabledState"] = operation == "enableActor" ? 1 : 2; // ActorEnabledState Enabled, Disabled
+                break;
+            case null when operation == "revertActorDeletion" && one is not null:
+                one["isDeleted"] = false;
+                break;
+            case null when operation == "mergeActor" && store.Find(key, Shapes.Number(Shapes.Get(sent, "fromId")) ?? 0) is { } merged:
+                (merged["isDeleted"], merged["mergedIntoActorId"]) = (true, Shapes.Get(sent, "toId")?.DeepClone());
+                break;
+            // An SMS resent (by its provider id, "externalId") is kept again as a resend of it.
+            case null when operation == "resendSmsMessage" && store.All(key).FirstOrDefault(m => Shapes.Number(m["externalId"]) == Shapes.Number(Shapes.Get(sent, "externalId"))) is { } original:
+                var resent = store.Keep(key, Without(original, "id", "identifier", "createdInfo", "createdAt", "createdBy", "updatedInfo", "externalId"));
+                (resent["originalSmsMessageLogId"], resent["externalId"]) = (Store.IdOf(original), Store.IdOf(resent));
+                Store.Stamp(resent, true, store.SignedIn);
+                break;
+            // An agent initialized (initAgent: a register) is kept as a profile of its own, which the answer names with its
+            // workstation and instance.
+            case null when operation == "initAgent":
+                one = store.Keep(key, Without(sent, "modelType"));
+                (one["profileId"], one["workstationId"], one["instanceId"]) = (Store.IdOf(one), Store.IdOf(one), Guid.NewGuid().ToString("N"));
+                break;
+            // Exchange labels generated are kept, as many as each model asks, each numbered from 100001 by its id (its kind and
+            // creation as the page entry's "exchangeLabel", no sale yet), and answered per model.
+            case null when operation == "generateExchangeLabels":
+                var generated = (Shapes.Get(sent, "models") as JsonArray ?? []).OfType<JsonObject>().Select(model => new JsonArray(Enumerable.Range(0, Shapes.Number(model["quantity"]) ?? 0).Select(_ =>
+                {
+                    var label = store.Keep(key, []);
+                    (label["numericIdentifier"], label["identifier"]) = (100000 + Store.IdOf(label), (100000 + Store.IdOf(label)).ToString());
+                    label["exchangeLabel"] = new JsonObject { ["id"] = Store.IdOf(label), ["identifier"] = label["identifier"]!.DeepClone(), ["numericIdentifier"] = label["numericIdentifier"]!.DeepClone(),
+                        ["kind"] = model["kind"]?.DeepClone(), ["quantity"] = 1, ["agentProfileId"] = Shapes.Get(sent, "agentProfileId")?.DeepClone() };
+                    Store.Stamp((JsonObject)label["exchangeLabel"]!, true, store.SignedIn);
+                    return (JsonNode?)label.DeepClone();
+                }).ToArray())).ToList();
+                return shapes.Answer(type, new JsonObject { ["generatedCount"] = generated.Sum(labels => labels.Count),
+                    ["items"] = new JsonArray(generated.Select(labels => (JsonNode?)new JsonObject { ["exchangeLabels"] = labels }).ToArray()) }, null);
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -255,19 +397,48 @@ public static class GatewayApp
                 if (Shapes.Unwrap(Shapes.Get(sent, "asRevision")) is JsonValue asRevision && (bool)asRevision) one["originalQuoteId"] = Store.IdOf(quote);
                 Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["quoteId"] = Store.IdOf(one) }, null);
+            // A setting value is kept by its category, name and level ("levelId"; one kept without a level is the tenant's,
+            // set on any), a Set<Kind>SettingValueModelUpdate's value as its "<kind>Value"; a reset removes a level's own.
+            case "update" or null when operation is "setSettingValue" or "resetSettingValue":
+                var (settingCategory, settingName, settingLevel) = (Shapes.Unwrap(Shapes.Get(sent, "categorySystemName")), Shapes.Unwrap(Shapes.Get(sent, "settingSystemName")), Shapes.Unwrap(Shapes.Get(sent, "levelId")));
+                one = store.All(key).FirstOrDefault(s => (string?)s["categorySystemName"] == (string?)settingCategory && (string?)s["systemName"] == (string?)settingName
+                    && (s["levelId"] is null || s["levelId"]!.ToJsonString() == settingLevel?.ToJsonString()));
+                if (operation == "resetSettingValue")
+                {
+                    if (one?["levelId"] is not null) store.Remove(key, [one]);
+                    return shapes.Answer(type, null, null);
+                }
+                one ??= store.Keep(key, new JsonObject { ["categorySystemName"] = settingCategory?.DeepClone(), ["systemName"] = settingName?.DeepClone(), ["levelId"] = settingLevel?.DeepClone() });
+                foreach (var update in (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>())
+                    if (Regex.Match((string?)update["modelType"] ?? "", @"^Set(\w+)SettingValueModelUpdate$") is { Success: true } valueKind)
+                        one[Shapes.Camel(valueKind.Groups[1].Value) + "Value"] = Shapes.Unwrap(update["value"])?.DeepClone();
+                break;
+            // "copy…" of another entity keeps a copy of the one it names, its lines each a new line, in its first state,
+            // and answers the copy.
+            case "copy" when one is not null && shapes.ItemsOf(service) is { } copiedLines:
+                var copy = store.Keep(key, Without(one, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "state", "accountingAppendixNumber", service + "Id", copiedLines));
+                foreach (var line in (one[copiedLines] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(copy, copiedLines, Without(line, "uuid"));
+                if (shapes.StateOf(service, "") is { } copyState) copy[copyState.Name] = copyState.Value;
+                (one, made) = (copy, true);
+                break;
             case "update":
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
                 if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
                 // Counted lines (a line's quantity saved, or a line added with one) process a new entity (Draft) whose states know
-                // Processed (a receipt).
+                // Processed and InStock (a receipt; not a purchase invoice).
                 if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value && shapes.StateOf(service, "process") is { } processed
+                    && shapes.StateOf(service, "inStock") is not null
                     && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("quantity")
                         && (u.ContainsKey("itemId") || (string?)u["modelType"] is { } added && (added.StartsWith("Create") || added.StartsWith("Add")) && added.Contains("Item"))))
                     one[processed.Name] = processed.Value;
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
+                // It sets the flags its name names ("mark…Sold" the "soldAt" time, "discard…" "isDiscarded" and "discardedAt"), or clears them (undo).
+                foreach (var flag in shapes.FlagsOf(service, operation))
+                    one[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !undo : undo ? null : DateTimeOffset.Now;
+                if (undo) break;
                 // Taken out of stock, an entity goes back to its first state (a receipt a Draft, to be counted again).
                 var fromStock = operation.EndsWith("FromStock");
                 if (shapes.StateOf(service, fromStock ? "" : operation) is { } state)
@@ -275,7 +446,13 @@ public static class GatewayApp
                     // Put in stock, a receipt not in stock delivers its lines' quantities to the purchase order lines they
                     // name; taken out of stock, a receipt in stock takes them back.
                     if (operation.EndsWith("Stock") && shapes.StateOf(service, "inStock") is { } inStock && (Amounts.Number(one[inStock.Name]) == inStock.Value) == fromStock)
+                    {
                         Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? [], fromStock ? -1 : 1);
+                        // and its lines' quantities enter the stock of its unit (taken out: leave it).
+                        foreach (var line in (one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []).OfType<JsonObject>())
+                            Stock.Enter(store, Shapes.Number(line["inventoryItemData"]?["productId"]) ?? 0, Shapes.Number(one["organizationalUnitId"]) ?? 0, (fromStock ? -1 : 1) * Amounts.Number(line["quantity"]),
+                                line["price"] is null ? null : Amounts.Number(line["price"]), "PurchaseDelivery", (string?)one["identifier"]);
+                    }
                     one[state.Name] = state.Value;
                 }
                 // Booked, an invoice is dated (today, where it has no date) and falls due by the days of its payment term (the one
@@ -287,6 +464,10 @@ public static class GatewayApp
                     one["paymentTerm"] ??= new JsonObject { ["identifier"] = term["identifier"]?.DeepClone(), ["paymentDueDays"] = term["paymentDueDays"]?.DeepClone(), ["isRunningMonth"] = term["isRunningMonth"]?.DeepClone() };
                 }
                 break;
+            // An actor deleted is marked so (revertActorDeletion takes it back), as the client reads its deletion.
+            case "delete" when key == "actors/actor" && one is not null:
+                one["isDeleted"] = true;
+                break;
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];
                 store.Remove(key, one is not null ? [one] : store.All(key).Where(e => ids.Contains(Store.IdOf(e))));
@@ -294,13 +475,6 @@ public static class GatewayApp
             case "clear" when one is not null:
                 // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
                 store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
-                break;
-            // A message to actors is kept with a session of its own, sent to each kept actor its filter finds: what
-            // checkSendMessageToActorRequisitions reads back by the session.
-            case null when operation == "sendMessageToActors":
-                var sentTo = store.Filter("actors/actor", Shapes.Unwrap(Shapes.Get(sent, "actorsFilter")) as JsonObject ?? []).Count;
-                one = store.Keep(key, new JsonObject { ["message"] = Without(sent, "modelType") });
-                (one["sessionId"], one["actorsCount"], one["sentCount"], one["totalCount"]) = (Guid.NewGuid().ToString(), sentTo, sentTo, sentTo);
                 break;
             // A payment link generated for an invoice (for what remains of it) or a sales order (for the amount sent) is kept as
             // its active link.
@@ -318,8 +492,12 @@ public static class GatewayApp
         }
         // A created or updated actor keeps its text as it reads (Actors.Read), for a search to find it by.
         if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
+        // A sales order's lines with the claim action code are its claims.
+        if (key == "financial/salesOrder" && kind is "create" or "update" && one is not null) Claims(store, one);
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
+        // An invoice or purchase invoice booked is booked in the books (Ledger.Book).
+        if (key is "financial/invoice" or "financial/purchaseInvoice" && kind == "step" && operation.StartsWith("book") && one is not null) Ledger.Book(store, one, service == "purchaseInvoice");
         // What a create made, or an update or step changed, keeps when.
         if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
             Store.Stamp(one, made, store.SignedIn);
@@ -327,6 +505,33 @@ public static class GatewayApp
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
         return shapes.Answer(type, one, many, found);
+    }
+
+    /// <summary>The kept notification actions not completed of the units sent ("organizationalUnitIds").</summary>
+    private static List<JsonObject> Incomplete(Store store, JsonObject sent)
+    {
+        var units = (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+        return store.All("appBuilder/notificationAction").Where(it => (bool?)it["isCompleted"] != true && units.Contains(Shapes.Number(it["organizationalUnitId"]))).ToList();
+    }
+
+    /// <summary>A day's revenue summary ("date"): the completed sales that the sync server passed on of the units asked
+    /// ("stockOuIds") on that day, and in its month and year up to it, each against the budget kept for the units
+    /// ("pos/revenueBudget": a "dailyAmount" each day) and the same days a year before.</summary>
+    private static JsonObject Revenue(Store store, JsonObject sent)
+    {
+        var date = Shapes.Time(Shapes.Get(sent, "date")) ?? DateTimeOffset.Now;
+        var units = (Shapes.Unwrap(Shapes.Get(sent, "stockOuIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+        var sales = store.All("pos/sale").Where(sale => Shapes.Number(sale["state"]) == 3 && units.Contains(Shapes.Number(sale["organizationalUnitId"])))
+            .Select(sale => (Day: Shapes.Time(sale["transactionDate"])?.ToOffset(date.Offset).Date, Amount: Amounts.Number(sale["total"]))).ToList();
+        var budget = store.All("pos/revenueBudget").Where(it => units.Contains(Shapes.Number(it["organizationalUnitId"]))).Sum(it => Amounts.Number(it["dailyAmount"]));
+        JsonObject Item(DateTime from) => new()
+        {
+            ["actualAmount"] = sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Amount),
+            ["budgetAmount"] = budget * ((date.Date - from).Days + 1),
+            ["previousIntervalActualAmount"] = sales.Where(sale => sale.Day >= from.AddYears(-1) && sale.Day <= date.Date.AddYears(-1)).Sum(sale => sale.Amount),
+        };
+        return new JsonObject { ["date"] = date, ["previousYearDate"] = date.AddYears(-1), ["currentDaySummaryItem"] = Item(date.Date),
+            ["monthToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, date.Month, 1)), ["yearToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, 1, 1)) };
     }
 
     /// <summary>Adds each line's quantity (taken <paramref name="times"/>: -1 takes it back) to the delivered quantity of the
@@ -342,6 +547,20 @@ public static class GatewayApp
                 order["deliveryState"] = items.OfType<JsonObject>().All(i => Amounts.Number(i["deliveredQuantity"]) >= Amounts.Number(i["quantity"])) ? 3 // FullyDelivered
                     : items.OfType<JsonObject>().Any(i => Amounts.Number(i["deliveredQuantity"]) > 0) ? 2 : 1; // PartlyDelivered, None
             }
+    }
+
+    /// <summary>Keeps a claim of <paramref name="order"/> (open) for each of its lines whose action code is a claim's (account
+    /// mode Claim), once, and drops those of lines without it.</summary>
+    private static void Claims(Store store, JsonObject order)
+    {
+        const int Claim = 7, Open = 1; // ActionCodeAccountMode.Claim, SalesOrderClaimState.Open
+        var claimed = (order["salesOrderItems"] as JsonArray ?? []).OfType<JsonObject>().Where(line => store.Find("financial/actionCode",
+            Shapes.Number(line["contraAccountSettings"]?["actionCodeId"]) ?? 0) is { } code && Shapes.Number(code["accountMode"]) == Claim).ToList();
+        var claims = store.All("financial/salesOrderClaim").Where(c => Shapes.Number(c["salesOrderId"]) == Store.IdOf(order)).ToList();
+        store.Remove("financial/salesOrderClaim", claims.Where(c => claimed.All(line => Store.IdOf(line) != Shapes.Number(c["salesOrderItemId"]))));
+        foreach (var line in claimed.Where(line => claims.All(c => Shapes.Number(c["salesOrderItemId"]) != Store.IdOf(line))))
+            Store.Stamp(store.Keep("financial/salesOrderClaim", new JsonObject { ["salesOrderId"] = Store.IdOf(order), ["salesOrderItemId"] = Store.IdOf(line), ["state"] = Open,
+                ["itemDisplayName"] = line["inventoryItemData"]?["displayName"]?.DeepClone() ?? line["text"]?.DeepClone(), ["quantity"] = line["quantity"]?.DeepClone() }), true, store.SignedIn);
     }
 
     /// <summary>A batch runs the command of each sequence sent as its operation (a CreateStockDraftEntryCommand is
@@ -363,6 +582,9 @@ public static class GatewayApp
                 ["dependentCommandsRunStatus"] = 0,
             };
         }).ToArray());
+
+    /// <summary>The agent hub (`/signalr`) that a register connects to as an agent; the server's pushes to it are not rebuilt.</summary>
+    public sealed class AgentHub : Microsoft.AspNetCore.SignalR.Hub;
 
     /// <summary>The name the client's JSON gives a type ("KeyedResult&lt;Int32, Actor&gt;").</summary>
     private static string ModelType(Type? type) => type is null ? "Unit"

@@ -3,10 +3,11 @@
 // SMTP to the host and port of the settings (SmtpHost, SmtpPort: the README's aiosmtpd), from the store's address (the
 // data file's ReportsCategory setting GeneralSenderEmail; a settlement's the Settlement settings') to the addresses sent,
 // else the customer's own e-mail: a receipt its lines and total as its text, a report a PDF of the entity's lines and
-// total (Pdf.Page); a report's mail form holds the customer's own e-mail and the report's name. An unknown entity or
+// total (Pdf.Page; a report attachment of one entity, as a purchase order's, too); a report's mail form holds the customer's own e-mail and the report's name. An unknown entity or
 // no address found answers the result code the clients handle. Each mail is kept (communication/email, with its
 // source: "Sale", "Invoice", "SalesOrder", …) as getEmailsPage lists it by source or recipient, and each SMS
-// (sendSmsInAccounting) only kept (communication/sms), as getSmsLogPage lists it.
+// (sendSmsInAccounting) only kept (communication/sms, with the actor whose phone it is), as getSmsLogPage lists it. A message to actors
+// (sendMessageToActors) is a mail to each one's e-mail, or an SMS kept for each one's phone (with the actor).
 using System.Globalization;
 using System.Net.Mail;
 using System.Text.Json.Nodes;
@@ -30,7 +31,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
     };
 
     public static bool Answers(string operation, JsonObject sent) => Reports.ContainsKey(operation) || Reports.ContainsKey(FormOf(operation))
-        || operation is "sendSaleReceiptEmail" or "sendSettlementReportEmail" or "sendEmailWithAttachments" or "sendSmsInAccounting"
+        || operation is "sendSaleReceiptEmail" or "sendSettlementReportEmail" or "sendEmailWithAttachments" or "sendSmsInAccounting" or "sendMessageToActors"
         || operation == "getEmailsPage" && (Shapes.Unwrap(sent["externalEmailSource"]) is JsonObject || Shapes.Number(sent["recipientActorId"]) is not null)
         || operation == "getSmsLogPage" && Shapes.Unwrap(sent["entityRelation"]) is JsonObject;
 
@@ -51,14 +52,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                 var customer = Shapes.Number(sale["customer"]?["customerId"]);
                 var to = To(store, Shapes.Unwrap(sent["recipientEmail"]) is JsonValue typed ? [new MailAddress((string)typed!)] : [], customer);
                 if (to.Count == 0 || from is null) return new JsonObject { ["resultCode"] = from is null ? SenderEmailNotDefined : RecipientEmailNotDefined };
-                string[] lines =
-                [
-                    $"Salg {sale["identifier"]}", "",
-                    .. (sale["items"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"{Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
-                    .. (sale["returnItems"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"Retur {Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
-                    "", $"Total  {Amount(sale["totalWithReferencedCharges"])}",
-                ];
-                var receipt = Send(store, from, to, $"Kvittering for salg {sale["identifier"]}", string.Join("\r\n", lines), false, [], ("Sale", saleId), customer);
+                var receipt = Send(store, from, to, $"Kvittering for salg {sale["identifier"]}", string.Join("\r\n", ReceiptLines(sale)), false, [], ("Sale", saleId), customer);
                 return receipt["errorMessage"] is { } failed ? throw new RefusedException(0, (string)failed!) : new JsonObject { ["resultCode"] = ReceiptSent };
             case "sendSettlementReportEmail":
                 if (store.Find("pos/settlement", Shapes.Number(sent["settlementId"]) ?? 0) is not { } settlement) return new JsonObject { ["code"] = ReportNotFound };
@@ -78,14 +72,43 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                 {
                     if (store.Find("reports/report", Shapes.Number(source["reportId"]) ?? 0) is not { } kept) return Result(null, $"Sapera har ingen rapport {source["reportId"]}.");
                     var parameters = (source["parameters"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"{it["name"]}: {Shapes.Unwrap(it["value"]?["intValue"]) ?? Shapes.Unwrap(it["value"]?["stringValue"])}");
-                    attachments.Add((Pdf.Page([(string?)kept["displayName"] ?? "", "", .. parameters]), (string?)Shapes.Unwrap(source["fileName"]) ?? "Rapport.pdf"));
+                    // A report of one entity (its context tag "Module.Entity" and "selectedEntityId": a purchase order's) holds its lines and total.
+                    var selected = (source["parameters"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(it => (string?)it["name"] == "selectedEntityId") is { } parameter
+                        && ((string?)Shapes.Unwrap(source["contextTagSystemName"]))?.Split('.') is [var module, var entityName]
+                        ? store.Find($"{module.ToLowerInvariant()}/{Shapes.Camel(entityName)}", Shapes.Number(parameter["value"]?["intValue"]) ?? 0) : null;
+                    attachments.Add((selected is not null ? EntityPdf(selected, $"{kept["displayName"]} {selected["identifier"]}").Pdf : Pdf.Page([(string?)kept["displayName"] ?? "", "", .. parameters]),
+                        (string?)Shapes.Unwrap(source["fileName"]) ?? "Rapport.pdf"));
                 }
                 var origin = Shapes.Unwrap(message["externalEmailSource"]) as JsonObject;
                 return Result(Send(store, Address(message["from"]) ?? from, To(store, Addresses(message["to"]), null), (string?)message["subject"] ?? "", (string?)message["htmlBody"] ?? "", true,
                     attachments, origin is null ? null : ((string)origin["sourceType"]!, Shapes.Number(origin["sourceId"]) ?? 0), null), null);
+            // A message to actors goes to each kept actor its filter finds: by e-mail (as HTML) to the actor's own address,
+            // kept as the actor's sent mail, or as an SMS kept for the actor's phone; one without either fails. It is kept
+            // with a session of its own, which checkSendMessageToActorRequisitions reads back (sent, failed, total).
+            case "sendMessageToActors":
+                var actors = store.Filter("actors/actor", Shapes.Unwrap(sent["actorsFilter"]) as JsonObject ?? []);
+                var sentCount = 0;
+                foreach (var recipient in actors)
+                    if (Shapes.Number(sent["messageKind"]) == 1) // SendMessageToActorsKind.Email
+                        sentCount += Send(store, from, To(store, [], Store.IdOf(recipient)), (string?)Shapes.Unwrap(sent["emailSubject"]) ?? "", (string?)sent["message"] ?? "", true, [], null,
+                            Store.IdOf(recipient)) is { } mailed && mailed["errorMessage"] is null ? 1 : 0;
+                    else if ((Actors.Read(recipient)["phones"] as JsonArray)?.FirstOrDefault()?["phone"]?["number"] is JsonValue phone)
+                    {
+                        Store.Stamp(store.Keep("communication/sms", new JsonObject { ["actorId"] = Store.IdOf(recipient), ["fullPhoneNumber"] = phone.DeepClone(),
+                            ["text"] = sent["message"]?.DeepClone(), ["smsStatus"] = 1 }), true, store.SignedIn); // SmsStatusKind.Sent
+                        sentCount++;
+                    }
+                var session = store.Keep("communication/actorCommunication", new JsonObject { ["message"] = GatewayApp.Without(sent, "modelType"), ["sessionId"] = Guid.NewGuid().ToString(),
+                    ["actorsCount"] = actors.Count, ["sentCount"] = sentCount, ["failedCount"] = actors.Count - sentCount, ["totalCount"] = actors.Count });
+                return shapes.Answer(shapes.Of("actorCommunication", operation), session, null);
             case "sendSmsInAccounting":
-                var sms = store.Keep("communication/sms", new JsonObject { ["fullPhoneNumber"] = Shapes.Unwrap(sent["phoneNumber"])?.DeepClone(), ["text"] = Shapes.Unwrap(sent["message"])?.DeepClone(),
+                // The SMS keeps the actor sent, else the kept actor whose phone it is (its last eight digits), so the customer's card lists it.
+                var number = Digits(Shapes.Unwrap(sent["phoneNumber"]));
+                var smsActor = Shapes.Number(sent["actorId"]) ?? store.All("actors/actor").Where(it => number.Length >= 8 && (Actors.Read(it)["phones"] as JsonArray ?? [])
+                    .Any(phone => Digits(phone?["phone"]?["number"]).EndsWith(number[^8..]))).Select(Store.IdOf).FirstOrDefault();
+                var sms = store.Keep("communication/sms", new JsonObject { ["actorId"] = smsActor, ["fullPhoneNumber"] = Shapes.Unwrap(sent["phoneNumber"])?.DeepClone(), ["text"] = Shapes.Unwrap(sent["message"])?.DeepClone(),
                     ["organizationalUnitId"] = Shapes.Unwrap(sent["organizationalUnitId"])?.DeepClone(), ["smsStatus"] = 1 }); // SmsStatusKind.Sent
+                sms["externalId"] = Store.IdOf(sms); // its provider id: the stand-in's own
                 Store.Stamp(sms, true, store.SignedIn);
                 return new JsonObject { ["resultKind"] = 1, ["smsSendingOperationId"] = Store.IdOf(sms) }; // SendSmsInAccountingResultKind.Success
             case "getEmailsPage":
@@ -109,19 +132,34 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         var (key, kind, name) = Reports[operation];
         var entityId = Shapes.Number(sent["entityId"]) ?? 0;
         if (store.Find(key, entityId) is not { } entity) return Result(null, $"Sapera har ingen {name.ToLowerInvariant()} {entityId}.");
-        var items = entity.Where(p => p.Key.EndsWith("Items") && p.Value is JsonArray).Select(p => (JsonArray)p.Value!).FirstOrDefault() ?? [];
-        var heading = $"{Title(entity, name)} {entity["identifier"]}";
-        // A line's amount is its price × quantity where it keeps none (an invoice's: Amounts prices no invoice), and so the total the lines' sum.
-        var priced = items.OfType<JsonObject>().Select(it => (Line: it, Amount: it["amount"] is { } amount ? Amounts.Number(amount) : Amounts.Number(it["price"]) * Amounts.Number(it["quantity"]))).ToList();
-        var pdf = Pdf.Page([heading, (string?)entity["customer"]?["fullName"] ?? (string?)entity["customer"]?["displayName"] ?? "", "",
-            .. priced.Select(it => $"{Amounts.Number(it.Line["quantity"]):0.##} x {it.Line["inventoryItemData"]?["displayName"] ?? it.Line["text"]}  {Amount(it.Amount)}"),
-            "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]);
+        var (heading, pdf) = EntityPdf(entity, $"{Title(entity, name)} {entity["identifier"]}");
         var customerId = CustomerOf(entity);
         return Result(Send(store, Address(Shapes.Unwrap(sent["from"])) ?? from, To(store, Addresses(sent["to"]), customerId), (string?)sent["subject"] ?? heading, (string?)sent["body"] ?? "", false,
             [(pdf, heading + ".pdf")], (kind, entityId), customerId), null);
     }
 
+    /// <summary>A report of an invoice, order, quote or purchase order: a PDF of its heading, customer (or supplier), lines and total.</summary>
+    private static (string Heading, byte[] Pdf) EntityPdf(JsonObject entity, string heading)
+    {
+        var items = entity.Where(p => p.Key.EndsWith("Items") && p.Value is JsonArray).Select(p => (JsonArray)p.Value!).FirstOrDefault() ?? [];
+        // A line's amount is its price × quantity where it keeps none (an invoice's: Amounts prices no invoice), and so the total the lines' sum.
+        var priced = items.OfType<JsonObject>().Select(it => (Line: it, Amount: it["amount"] is { } amount ? Amounts.Number(amount) : Amounts.Number(it["price"]) * Amounts.Number(it["quantity"]))).ToList();
+        var party = entity["customer"] ?? entity["supplier"];
+        return (heading, Pdf.Page([heading, (string?)party?["fullName"] ?? (string?)party?["displayName"] ?? "", "",
+            .. priced.Select(it => $"{Amounts.Number(it.Line["quantity"]):0.##} x {it.Line["inventoryItemData"]?["displayName"] ?? it.Line["text"]}  {Amount(it.Amount)}"),
+            "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]));
+    }
+
     /// <summary>The customer (actor id) of an invoice, a sales order or a quote.</summary>
+    /// <summary>A kept sale's receipt: its number, lines (returned ones too) and total.</summary>
+    public static string[] ReceiptLines(JsonObject sale) =>
+    [
+        $"Salg {sale["identifier"]}", "",
+        .. (sale["items"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"{Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
+        .. (sale["returnItems"] as JsonArray ?? []).OfType<JsonObject>().Select(it => $"Retur {Amounts.Number(it["quantity"]):0.##} x {it["inventoryData"]?["displayName"]}  {Amount(it["amount"])}"),
+        "", $"Total  {Amount(sale["totalWithReferencedCharges"])}",
+    ];
+
     private static int? CustomerOf(JsonObject entity) => Shapes.Number(entity["customer"]?["actorId"]) ?? Shapes.Number(entity["customerActorId"]);
 
     /// <summary>The report's name: a credit note's, where the invoice is one.</summary>
@@ -175,6 +213,8 @@ public sealed class Mails(string? host, int port, Shapes shapes)
 
     private static string? Setting(Store store, string name) =>
         store.All("appBuilder/settings").FirstOrDefault(it => (string?)it["systemName"] == name) is { } setting && (string?)setting["stringValue"] is { Length: > 0 } value ? value : null;
+
+    private static string Digits(JsonNode? node) => string.Concat(((string?)node ?? "").Where(char.IsDigit));
 
     private static string Amount(JsonNode? node) => Amounts.Number(node).ToString("N2", Danish);
 

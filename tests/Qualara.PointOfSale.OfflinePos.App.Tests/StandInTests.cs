@@ -20,12 +20,14 @@ using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.App.Tasks;
 using Qualara.Core.Contract.Api.Commands;
+using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
 using SalesOrderTasksStateKind = Qualara.Financial.Web.ServiceClients.SalesOrderTasksStateKind;
 using SettlementState = Qualara.PointOfSale.Web.ServiceClients.SettlementState;
+using Assistant = Qualara.PointOfSale.OfflinePos.App.Online.Assistant;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Tests;
 
@@ -128,6 +130,78 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_sale_paid_with_jens_points_and_on_his_account_leaves_him_no_points_and_owing_the_rest()
+    {
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var sale = NewSale();
+        sale.SetCustomer(catalog.FindCustomer(1001));
+        Assert.Equal(100, sale.Customer!.LoyaltyPoints);
+        sale.AddPayment(PaymentKind.LoyaltyPoints, 10m, "Point", "LoyaltyPoints", "100");
+        sale.AddPayment(PaymentKind.DebtorAccount, 20m, "Kundekonto", "Account");
+        sale.Complete();
+
+        await _device.Sync.SyncNowAsync();
+
+        Assert.Equal((0, 20m), (catalog.FindCustomer(1001)!.LoyaltyPoints, catalog.FindCustomer(1001)!.Balance));
+        Assert.Equal(20m, await _provider.GetRequiredService<Customers>().BookedBalanceAsync(1001));
+    }
+
+    [Fact]
+    public async Task The_euro_option_converts_by_the_rate_qualara_keeps_for_its_currency()
+    {
+        var euro = _provider.GetRequiredService<SnapshotCatalog>().LoadScreenConfiguration().PaymentOptions.Single(it => it.SystemName == "EUR");
+
+        var converted = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<Qualara.Accounting.Web.ServiceClients.ICurrencyConvertApiServiceAsyncClient>()
+            .GetMoneyAmountConvertedToDefaultCurrencyAsync(new() { ForeignCurrencyId = euro.ForeignCurrencyId!.Value, Amount = 10m })).UnwrapValue(), "test");
+
+        Assert.Equal((74.6m, 746m), (converted.ConvertedAmount, converted.ExchangeRate));
+    }
+
+    [Fact]
+    public async Task Jens_booked_invoice_is_offered_until_a_sale_pays_it()
+    {
+        var documents = _provider.GetRequiredService<DocumentClient>();
+        var invoice = Assert.Single(await documents.ListInvoicesAsync(1001, null));
+        var sale = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+        sale.AddInvoice(new InvoiceCharge(invoice.Id, invoice.Number, invoice.TotalAmount, invoice.RemainingAmount, invoice.RemainingAmount), null);
+        sale.AddPayment(PaymentKind.Cash, 65m, "Kontant", "cash");
+        sale.Complete();
+
+        await _device.Sync.SyncNowAsync();
+
+        Assert.Equal((1, 65m, "Jens Hansen"), (invoice.Id, invoice.RemainingAmount, invoice.CustomerName));
+        Assert.Empty(await documents.ListInvoicesAsync(null, null));
+    }
+
+    [Fact]
+    public void The_discount_qualara_keeps_for_baked_goods_is_offered_on_a_bun()
+    {
+        Assert.Equal(["Bagværk 10 %"], NewSale().DiscountChoices().Select(it => it.Name));
+    }
+
+    [Fact]
+    public void Cocoa_offers_the_supplement_set_qualara_keeps_for_it()
+    {
+        var set = Assert.Single(_provider.GetRequiredService<SnapshotCatalog>().SupplementSets(6, null));
+
+        Assert.Equal(("Tilbehør", "Flødeskum"), (set.Name, Assert.Single(set.Options).Name));
+    }
+
+    [Fact]
+    public void Sodavand_of_two_variants_is_sold_as_the_cola_whose_bar_code_is_scanned()
+    {
+        var catalog = _provider.GetRequiredService<SnapshotCatalog>();
+        var cola = catalog.FindByBarcode("5701234000042")!;
+        var sale = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+
+        sale.Add(catalog.GetProduct(cola.ProductId, cola.VariantId));
+
+        Assert.Equal(["Appelsin", "Cola"], catalog.GetVariants(5).Select(it => it.Name));
+        var line = Assert.Single(sale.Lines);
+        Assert.Equal((5, 51, "Cola", 20m), (line.Product.ProductId, line.Product.VariantId, line.Product.VariantName, line.Amount));
+    }
+
+    [Fact]
     public async Task Genoptag_offers_the_reserved_sale_and_not_the_completed_one_nor_once_paid_and_the_cash_counts_only_the_paid()
     {
         var completed = NewSale();
@@ -212,6 +286,15 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Null(synced.LocalId);
         Assert.Equal(("Ny", "Kunde", "11223344", "ny@example.dk"), (card.FirstName, card.LastName, card.Phone, card.Email));
         Assert.Contains(await _provider.GetRequiredService<Customers>().ListAsync(""), it => it.Id == synced.Id && it.Phone == "11223344");
+    }
+
+    [Fact]
+    public async Task The_inboxs_received_mails_are_listed_open_with_their_actions()
+    {
+        var mails = await _provider.GetRequiredService<MailInbox>().ListAsync(MailFolder.Open);
+
+        Assert.Equal(["Tilbud på kontorartikler", "Faktura 4711"], mails.Select(it => it.Subject));
+        Assert.All(mails, it => Assert.True(it.CanProcess && it.CanExtract && it.CanDiscard));
     }
 
     [Fact]
@@ -304,6 +387,99 @@ public sealed class StandInTests : IAsyncLifetime
         var id = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", null, null, null))).Id!.Value;
 
         Assert.Equal((2, 0, null), await customers.SendMessageAsync([1001, id], false, "", "Hej"));
+    }
+
+    [Fact]
+    public async Task A_message_by_sms_to_a_customer_is_listed_on_their_card()
+    {
+        Assert.Equal((1, 0, null), await _provider.GetRequiredService<Customers>().SendMessageAsync([1001], false, "", "Husk din aftale"));
+
+        var sms = Assert.Single(await _provider.GetRequiredService<OnlineLists>().CustomerSmsAsync(1001));
+        Assert.Equal(("+45 20 30 40 50", "Husk din aftale"), (sms.Phone, sms.Text));
+    }
+
+    [Fact]
+    public async Task A_customers_card_lists_their_invoices_only_and_a_contact_person_added_there()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var customers = _provider.GetRequiredService<Customers>();
+        var other = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", null, null, null))).Id!.Value;
+        var own = await invoices.CreateDraftAsync(1001);
+        await invoices.CreateDraftAsync(other);
+        Assert.Equal([own], (await invoices.ListAsync("", customerId: 1001)).Select(it => it.Id));
+
+        var contacts = _provider.GetRequiredService<CustomerContacts>();
+        await contacts.CreateAsync(1001, (await contacts.LoadAsync(1001))!.Value.Field, "Ole Hansen", "22334455", "");
+        Assert.Equal(["Mette Hansen", "Ole Hansen"], (await contacts.LoadAsync(1001))!.Value.Contacts.Select(it => it.Name));
+    }
+
+    [Fact]
+    public async Task A_line_claimed_at_the_register_is_an_inventory_claim_found_by_its_reason()
+    {
+        var sale = NewSale();
+        sale.MarkClaim(sale.Lines.Single(), "Kagen var muggen");
+        sale.AddPayment(PaymentKind.Cash, -30m, "Kontant", "cash");
+        sale.Complete();
+        await _device.Sync.SyncNowAsync();
+
+        var claims = _provider.GetRequiredService<InventoryClaims>();
+        Assert.Equal(("Kanelsnegl", "Kagen var muggen"), (await claims.ListAsync("muggen")).Select(it => (it.ProductName, it.Reason)).Single());
+        Assert.Empty(await claims.ListAsync("rusten"));
+    }
+
+    [Fact]
+    public async Task An_sms_sent_to_a_customers_phone_is_listed_on_their_card_and_found_by_its_text()
+    {
+        var lists = _provider.GetRequiredService<OnlineLists>();
+        Assert.Null(await lists.SendSmsAsync("20304050", "Din cykel er klar"));
+        await lists.SendSmsAsync("11223344", "Velkommen");
+
+        Assert.Equal("Din cykel er klar", Assert.Single(await lists.CustomerSmsAsync(1001)).Text);
+        Assert.Equal("Din cykel er klar", Assert.Single(await lists.SmsAsync("cykel")).Text);
+    }
+
+    [Fact]
+    public async Task Exchange_labels_are_generated_for_the_register_as_agent_and_one_is_found_by_its_number()
+    {
+        Assert.Null(await _device.Online.LogInAsync("demo", "demo"));
+        var numbers = await _provider.GetRequiredService<SaperaAgent>().GenerateExchangeLabelsAsync(2);
+
+        Assert.Equal(2, numbers.Select(it => it.Identifier).Distinct().Count());
+        Assert.Equal(numbers[1].Id, Assert.Single(await _provider.GetRequiredService<OnlineLists>().ExchangeLabelsAsync(numbers[1].Identifier)).Id);
+    }
+
+    [Fact]
+    public async Task A_customer_archived_disabled_or_deleted_leaves_the_customer_list_and_comes_back_unarchived_enabled_or_restored()
+    {
+        var customers = _provider.GetRequiredService<Customers>();
+        async Task<IEnumerable<int>> Listed() => (await customers.ListAsync("", [Qualara.Actors.Web.ServiceClients.ActorEnabledState.Enabled])).Select(it => it.Id);
+
+        await customers.ArchiveAsync([1001], true);
+        Assert.DoesNotContain(1001, await Listed());
+        Assert.Contains(1001, (await customers.ListAsync("", [Qualara.Actors.Web.ServiceClients.ActorEnabledState.Enabled], [CustomerState.Archived])).Select(it => it.Id));
+        await customers.ArchiveAsync([1001], false);
+        Assert.Null(await customers.SetEnabledAsync(1001, false));
+        Assert.DoesNotContain(1001, await Listed());
+        Assert.Null(await customers.SetEnabledAsync(1001, true));
+        Assert.Null(await customers.DeleteAsync(1001));
+        Assert.DoesNotContain(1001, await Listed());
+        await customers.MoveAsync(1001, CustomerState.Deleted, CustomerState.Active);
+        Assert.Contains(1001, await Listed());
+    }
+
+    [Fact]
+    public async Task A_gift_card_sold_and_used_at_the_register_reads_so_on_the_page_whose_withdraw_and_block_the_register_keeps()
+    {
+        var register = _provider.GetRequiredService<VoucherClient>();
+        var page = _provider.GetRequiredService<OnlineVouchers>();
+        var card = (await register.SellGiftCardAsync(Guid.NewGuid(), new Store.GiftCardType(1, "Gavekort", null, true, 4), 350m, Guid.NewGuid(), 1002)).Voucher!;
+        await register.WithdrawAsync(VoucherKind.GiftCard, card.Number, Guid.NewGuid(), 60m, Guid.NewGuid());
+        Assert.Equal(290m, (await page.GetAsync(VoucherList.GiftCards, 1002))?.Remaining);
+
+        await page.WithdrawAsync(VoucherList.GiftCards, 1002, 40m, null);
+        Assert.Equal(250m, (await register.FindAsync(VoucherKind.GiftCard, 1002))?.Remaining);
+        await page.DiscardAsync(1002);
+        Assert.NotNull((await register.WithdrawAsync(VoucherKind.GiftCard, 1002, Guid.NewGuid(), 10m, Guid.NewGuid())).Error);
     }
 
     [Fact]
@@ -575,12 +751,11 @@ public sealed class StandInTests : IAsyncLifetime
     public async Task Goods_laid_in_the_stores_stock_draft_are_its_lines_with_their_products()
     {
         var drafts = _provider.GetRequiredService<StockDrafts>();
-        var draft = Assert.Single(await drafts.ListAsync());
+        var draft = (await drafts.ListAsync()).First(it => it.Name == "Optælling");
         await drafts.AddAsync(draft.Id, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
 
         var lines = await drafts.LinesAsync(draft.Id);
 
-        Assert.Equal("Optælling", draft.Name);
         Assert.Equal([("Kaffe, stor", 2m), ("Te", 5m)], lines.Select(it => (it.Name, it.Count)).OrderBy(it => it.Name));
     }
 
@@ -588,11 +763,11 @@ public sealed class StandInTests : IAsyncLifetime
     public async Task A_stock_draft_is_listed_with_the_lines_sent_to_it()
     {
         var drafts = _provider.GetRequiredService<StockDrafts>();
-        var id = Assert.Single(await drafts.ListAsync()).Id;
+        var id = (await drafts.ListAsync()).Single(it => it.Name == "Optælling").Id;
 
         await drafts.AddAsync(id, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
 
-        Assert.Equal(2, Assert.Single(await drafts.ListAsync()).EntriesCount);
+        Assert.Equal(2, (await drafts.ListAsync()).Single(it => it.Id == id).EntriesCount);
     }
 
     [Fact]
@@ -795,5 +970,124 @@ public sealed class StandInTests : IAsyncLifetime
         for (var wait = 0; sale.Customer is null && wait < 100; wait++) await Task.Delay(50);
 
         Assert.Equal(("Karen Blixen", "karen@example.dk"), (sale.Customer?.Name, sale.Customer?.Email));
+    }
+
+    [Fact]
+    public async Task Screen_settings_saved_for_the_store_read_back_each_and_leave_the_day_closes_setting_as_it_was()
+    {
+        var screens = _provider.GetRequiredService<ScreenSettings>();
+        var (startDialog, timeout) = (ScreenSettingSets.Register[0], ScreenSettingSets.Register[1]);
+        await screens.SaveAsync(new ScreenSettingValue(startDialog, true, null), 1);
+        await screens.SaveAsync(new ScreenSettingValue(timeout, false, 30), 1);
+
+        var read = await screens.LoadAsync([startDialog, timeout], 1);
+        Assert.Equal((true, 30), (read[0].Bool, read[1].Int));
+        var closing = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
+            { CategorySystemName = "Settlement", SettingSystemNames = ["TotalCashCalculationKind"], LevelId = new LevelId { Id = 1, TypeSystemName = "OrganizationalUnit" } })).UnwrapValue(), "test");
+        Assert.Equal(3, closing.Single().IntValue);
+    }
+
+    [Fact]
+    public async Task The_budget_of_today_reads_the_completed_sales_passed_on_against_the_stores_daily_budget()
+    {
+        foreach (var amount in new[] { 50m, 30m })
+        {
+            var sale = NewSale();
+            sale.AddPayment(PaymentKind.Cash, amount, "Kontant", "cash");
+            sale.Complete();
+        }
+        await _device.Sync.SyncNowAsync();
+
+        var today = (await _provider.GetRequiredService<RevenueBudget>().FetchAsync(false, DateOnly.FromDateTime(DateTime.Now)))!.Rows[0];
+        Assert.Equal((60m, 2500m), (today.Actual, today.Budget)); // two sales of 30,00
+    }
+
+    [Fact]
+    public async Task The_register_offers_the_users_selling_on_the_signed_in_ones_behalf_and_karin_signs_in_with_her_pin_only()
+    {
+        await _device.Online.RefreshPermissionsAsync();
+
+        Assert.Equal(["Demo user", "Karin"], _device.Online.Operators.Select(it => it.Name));
+        var karin = _device.Online.Operators[1];
+        Assert.Equal((true, false), (DeviceIdentity.IsPinCorrect(karin, "1234"), DeviceIdentity.IsPinCorrect(karin, "0000")));
+    }
+
+    [Fact]
+    public async Task The_assistant_answers_a_question_in_its_chat_and_improves_a_text()
+    {
+        var assistant = _provider.GetRequiredService<Assistant>();
+
+        var answer = await assistant.SendAsync(await assistant.CreateChatAsync(), " Hvad sælger bedst? ", CancellationToken.None);
+
+        Assert.Equal(("Du skrev: Hvad sælger bedst?", null), (answer.Text, answer.Error));
+        Assert.Equal("Kaffen er god. Den er varm.", await assistant.ImprovePlainTextAsync("kaffen  er god. den er varm"));
+    }
+
+    [Fact]
+    public async Task A_lent_out_sale_has_its_lend_out_sheet_with_its_lines_and_a_completed_sale_none()
+    {
+        var completed = NewSale();
+        completed.AddPayment(PaymentKind.Cash, 30m, "Kontant", "Cash");
+        completed.Complete();
+        var loan = NewSale();
+        loan.SetCustomer(_provider.GetRequiredService<SnapshotCatalog>().FindCustomer(1001));
+        loan.CompleteAsLendOut();
+        await _device.Sync.SyncNowAsync();
+        var history = _provider.GetRequiredService<SalesHistory>();
+
+        var sheet = await history.LendOutSheetAsync(2);
+        Assert.Contains("Udlånsseddel", sheet[0]);
+        Assert.Contains(sheet, line => line.StartsWith("1 x ") && line.EndsWith("30,00"));
+        Assert.Empty(await history.LendOutSheetAsync(1));
+    }
+
+    [Fact]
+    public async Task A_notification_of_the_store_is_listed_by_its_type_until_completed()
+    {
+        var notifications = _provider.GetRequiredService<Notifications>();
+
+        await notifications.RefreshAsync();
+        Assert.Equal(("Ny webshopordre", 1), (Assert.Single(notifications.Groups).Name, notifications.Count));
+        await notifications.CompleteAsync(notifications.Groups[0]);
+        Assert.Empty(notifications.Groups);
+    }
+
+    [Fact]
+    public async Task A_picture_and_two_bar_codes_added_to_kaffe_are_on_its_card_apart_and_a_bar_code_removed_is_gone()
+    {
+        var cards = _provider.GetRequiredService<ProductCards>();
+        await _provider.GetRequiredService<ProductPictures>().AddAsync(1, "kaffe.png", "image/png", [1, 2, 3]);
+        await cards.AddBarcodeAsync(1, "5790000000011");
+        await cards.AddBarcodeAsync(1, "5790000000028");
+        var card = await cards.LoadAsync(1);
+        await cards.RemoveBarcodeAsync(1, card.Barcodes.Single(it => it.Code == "5790000000011").Id);
+
+        Assert.Single(card.ImageIds);
+        Assert.Equal(["5701234000011", "5790000000011", "5790000000028"], card.Barcodes.Select(it => it.Code));
+        Assert.Equal(["5701234000011", "5790000000028"], (await cards.LoadAsync(1)).Barcodes.Select(it => it.Code));
+    }
+
+    [Fact]
+    public async Task A_supplier_added_to_kaffe_with_its_number_and_price_is_listed_again_on_reopening_a_price_change_kept_and_no_merge_listed()
+    {
+        var editor = _provider.GetRequiredService<ProductEditor>();
+        var before = await editor.LoadAsync(1);
+        await editor.SaveAsync(before, before with { Suppliers = [new SupplierRow(0, 2001, "Grossisten A/S", "GR-KAF-500", 8m, true)] }, null, null);
+        var added = await editor.LoadAsync(1);
+        await editor.SaveAsync(added, added with { Suppliers = [added.Suppliers[0] with { CostPrice = 7.5m }] }, null, null);
+
+        var supplier = Assert.Single(added.Suppliers);
+        Assert.Equal(("Grossisten A/S", "GR-KAF-500", 8m, true), (supplier.Supplier, supplier.Identifier, supplier.CostPrice, supplier.IsMain));
+        Assert.Equal(7.5m, Assert.Single((await editor.LoadAsync(1)).Suppliers).CostPrice);
+        Assert.Empty(await editor.MergesAsync(1));
+    }
+
+    [Fact]
+    public async Task A_part_added_to_a_composed_product_is_listed_by_its_products_name()
+    {
+        var composed = _provider.GetRequiredService<ComposedProducts>();
+        await composed.AddAsync(1, 2, null, 1);
+
+        Assert.Equal("Te", Assert.Single(await composed.ListAsync(1)).Name);
     }
 }
