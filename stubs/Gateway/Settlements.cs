@@ -2,7 +2,8 @@
 // from the sales and payouts that the sync server hands on. POST kept/{module}/{service} keeps what the sync-server
 // stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest, and each returned
 // line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"); a sale that
-// pays a resumed reservation ("replacesReservationId") discards that reservation. The pos/settlement
+// pays a resumed reservation ("replacesReservationId") discards that reservation, and one that took sales orders at the
+// register ("invoiceOrderIds") pays and delivers them (financial/salesOrder). The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
 // summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
@@ -30,6 +31,15 @@ public static class Settlements
                     // A sale that pays a resumed reservation ("replacesReservationId") replaces it: the reservation is discarded.
                     if (Int(kept, "replacesReservationId") is { } reservation && store.Find(module + "/sale", reservation) is { } reserved)
                         reserved["state"] = SaleDiscarded;
+                    // A sale that took sales orders at the register ("invoiceOrderIds") pays and delivers them: each reads
+                    // invoiced (Completed, fully invoiced) and fully dispatched, its lines too, delivered at the sale's time.
+                    foreach (var orderId in (kept["invoiceOrderIds"] as JsonArray ?? []).Select(Shapes.Number))
+                        if (store.Find("financial/salesOrder", orderId ?? 0) is { } order)
+                        {
+                            (order["state"], order["invoiceState"], order["dispatchState"], order["deliveredAt"]) = (Completed, 3, 3, kept["transactionDate"]?.DeepClone());
+                            foreach (var line in (order["salesOrderItems"] as JsonArray ?? []).OfType<JsonObject>())
+                                (line["invoicedQuantity"], line["dispatchedQuantity"]) = (line["quantity"]?.DeepClone(), line["quantity"]?.DeepClone());
+                        }
                     // A sale's returned line is also kept as what was returned of the sale whose line it names (as
                     // getSaleReturnItemsPage reads it): that line, the returned one, and both sales.
                     foreach (var line in (kept["returnItems"] as JsonArray ?? []).OfType<JsonObject>())

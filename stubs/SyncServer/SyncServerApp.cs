@@ -12,8 +12,8 @@
 // (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
 // empty for none), BlockSize (receipt numbers a block, default 10000; the device asks for the next block when fewer
 // than 1000 are left); relative paths are taken from the program's folder.
-// Access keys and user tokens are taken as they come; sales orders and invoices are none; Vipps pays at once; the
-// calendar feed's calendar is empty.
+// Access keys and user tokens are taken as they come; sales orders are the Qualara server's (SalesOrders); invoices are
+// none; Vipps pays at once; the calendar feed's calendar is empty.
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -251,11 +251,8 @@ public static class SyncServerApp
         store.MapGet("vipps/{sale:int}", (int sale) => new { State = "paid", Message = "Betalt" });
         store.MapDelete("vipps/{sale:int}", (int sale) => new { State = "cancelled", Message = "Annulleret" });
 
-        store.MapGet("salesorders", () => Array.Empty<object>());
-        store.MapGet("salesorders/{id:int}", (int id) => Results.NotFound());
+        SalesOrders.Use(store, () => Data().Platform?.GatewayUrl, platform, gate);
         store.MapGet("invoices", () => Array.Empty<object>());
-        store.MapPost("salesorders/{id:int}/lock", (int id) => Results.NotFound());
-        store.MapDelete("salesorders/{id:int}/lock", (int id) => Results.NotFound());
         store.MapPost("conversions", (Conversion conversion) =>
         {
             lock (gate)

@@ -1,0 +1,66 @@
+using System.Net.Http.Json;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.PointOfSale.OfflinePos.Store;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.Stubs.SyncServer.Tests;
+
+/// <summary>The sync server stand-in with the Qualara server stand-in (stubs/Gateway) as its data file's platform, and the
+/// register's DocumentClient pointed at it.</summary>
+public sealed class SalesOrderTests : IAsyncLifetime
+{
+    private readonly string _folder = Directory.CreateTempSubdirectory("sync-orders").FullName;
+    private WebApplication _gateway = null!, _server = null!;
+    private readonly HttpClient _http = new();
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "gateway-data.json"),
+            "--Gateway:RequestLog", "", "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
+        await _gateway.StartAsync();
+        var store = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "sample-store.json")), documentOptions: new() { CommentHandling = JsonCommentHandling.Skip })!;
+        store["platform"]!["gatewayUrl"] = _gateway.Urls.Single() + "/";
+        File.WriteAllText(Path.Combine(_folder, "store.json"), store.ToJsonString());
+        _server = SyncServerApp.Build(["--urls", "http://127.0.0.1:0", "--SyncServer:Data", Path.Combine(_folder, "store.json"), "--SyncServer:Outbox", ""]);
+        await _server.StartAsync();
+        _http.BaseAddress = new Uri(_server.Urls.Single() + "/");
+    }
+
+    public async Task DisposeAsync()
+    {
+        _http.Dispose();
+        await _server.DisposeAsync();
+        await _gateway.DisposeAsync();
+        Directory.Delete(_folder, recursive: true);
+    }
+
+    private async Task<JsonObject> Gateway(string operation, JsonObject sent) =>
+        (JsonObject)(await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/financial/salesOrder/" + operation, sent)).Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!;
+
+    [Fact]
+    public async Task A_ready_order_is_taken_into_one_sale_and_its_sale_pays_and_delivers_it()
+    {
+        var made = await Gateway("createSalesOrder", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001, ["fullName"] = "Jens Hansen" },
+            ["salesOrderItems"] = new JsonArray(new JsonObject { ["quantity"] = 2, ["price"] = 35, ["inventoryItemData"] = new JsonObject { ["productId"] = 1, ["displayName"] = "Kaffe, stor" } }) });
+        var id = (int)made["salesOrder"]!["id"]!;
+        var documents = new DocumentClient(_http, 1);
+        Assert.Empty(await documents.ListSalesOrdersAsync(null, null, includeDrafts: false));
+        await Gateway("setSalesOrderReady", new JsonObject { ["salesOrderId"] = id });
+
+        var listed = Assert.Single(await documents.ListSalesOrdersAsync(1001, null, includeDrafts: false));
+        var details = (await documents.GetSalesOrderAsync(id))!;
+        Assert.Equal((id, "Jens Hansen", 70m), (listed.Id, listed.CustomerName, listed.TotalAmount));
+        Assert.Equal([(1, "Kaffe, stor", 2m, 70m)], details.Lines.Select(it => (it.ProductId, it.DisplayName, it.Quantity, it.Amount)));
+        var saleId = Guid.NewGuid();
+        Assert.True(await documents.LockSalesOrderAsync(id, saleId));
+        Assert.False(await documents.LockSalesOrderAsync(id, Guid.NewGuid()));
+
+        var sale = new JsonObject { ["saleId"] = saleId, ["number"] = "1", ["total"] = 70, ["invoiceOrderIds"] = new JsonArray(id) };
+        (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = saleId.ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
+        var paid = (await Gateway("getSalesOrder", new JsonObject { ["id"] = id }))["value"]!;
+        Assert.Equal((3, 3, 3), ((int)paid["state"]!, (int)paid["invoiceState"]!, (int)paid["dispatchState"]!));
+        Assert.Empty(await documents.ListSalesOrdersAsync(null, null, includeDrafts: true));
+    }
+}
