@@ -215,6 +215,35 @@ public static class GatewayApp
                 var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
                 many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
                 break;
+            // A sales order's sub-orders are those that name it their parent; a look-up (a parent's choices) finds the
+            // customer's ("customerId": the order's "customer.actorId") orders holding the pattern, but those it excludes.
+            case "get" when operation == "getSalesOrdersByParent":
+                many = store.All(key).Where(o => Shapes.Number(o["parent"]?["salesOrderId"]) == id).ToList();
+                break;
+            case "get" when operation == "lookupSalesOrders":
+                var excluded = (Shapes.Unwrap(Shapes.Get(sent, "idsToExclude")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                many = store.Filter(key, new JsonObject { ["customerActorId"] = Shapes.Unwrap(Shapes.Get(sent, "customerId"))?.DeepClone(),
+                        ["searchPattern"] = Shapes.Get(sent, "pattern")?.DeepClone(), ["salesOrderStates"] = Shapes.Get(sent, "states")?.DeepClone() })
+                    .Where(o => !excluded.Contains(Store.IdOf(o))).Take(Shapes.Number(Shapes.Get(sent, "maxOptions")) ?? int.MaxValue).ToList();
+                break;
+            // The bulk invoicing candidates are the orders marked for it (markSalesOrderSupportBulkInvoicing) and not yet
+            // invoiced, one candidate per customer: its first order the main one.
+            case "get" when operation == "getBulkInvoicingCandidates":
+                one = new JsonObject { ["candidates"] = new JsonArray(store.All(module + "/salesOrder")
+                    .Where(o => o["supportBulkInvoicing"] is JsonValue marked && (bool)marked && Shapes.Number(o["invoiceState"]) != 3 && Shapes.Number(o["customer"]?["actorId"]) is not null)
+                    .GroupBy(o => Shapes.Number(o["customer"]!["actorId"])).Select(group => (JsonNode)new JsonObject
+                    {
+                        ["customer"] = new JsonObject { ["id"] = group.Key, ["displayValue"] = group.First()["customer"]!["fullName"]?.DeepClone() },
+                        ["mainOrder"] = group.First().DeepClone(), ["otherOrders"] = new JsonArray(group.Skip(1).Select(o => o.DeepClone()).ToArray()),
+                    }).ToArray()) };
+                break;
+            // The requisitions of a bulk invoicing are done when asked (Completed, 2), each naming its invoice.
+            case "get" when operation.StartsWith("getBulkInvoiceSalesOrdersRequisitions"):
+                var asked = (Shapes.Unwrap(Shapes.Get(sent, "requisitionIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                many = store.All(key).Where(r => asked.Contains(Store.IdOf(r))).ToList();
+                if (operation.EndsWith("States"))
+                    return new JsonArray(many.Select(r => (JsonNode)new JsonObject { ["resultCode"] = 0, ["key"] = Store.IdOf(r), ["value"] = r["state"]?.DeepClone() }).ToArray());
+                break;
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -260,6 +289,9 @@ public static class GatewayApp
                 break;
             case "step" when one is not null:
                 store.Merge(one, sent, shapes.ItemsOf(service));
+                // "mark<Service><Flag>" sets a flag the read model has ("supportBulkInvoicing" of markSalesOrderSupportBulkInvoicing).
+                if (operation.StartsWith("mark") && Shapes.Camel(operation.Replace("mark" + char.ToUpperInvariant(service[0]) + service[1..], "")) is { Length: > 0 } flag && store.Reads(service, flag))
+                    one[flag] = true;
                 // Taken out of stock, an entity goes back to its first state (a receipt a Draft, to be counted again).
                 var fromStock = operation.EndsWith("FromStock");
                 if (shapes.StateOf(service, fromStock ? "" : operation) is { } state)
@@ -278,6 +310,30 @@ public static class GatewayApp
             case "clear" when one is not null:
                 // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
                 store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
+                break;
+            // Bulk invoicing makes one invoice of each group of orders sent, as createInvoiceBasedOnSalesOrder does of its main
+            // order, with the other orders' lines added (each invoiced by it too); each group is a requisition, done at once.
+            case null when operation == "bulkInvoiceSalesOrders":
+                var requisitions = new JsonArray();
+                foreach (var group in (Shapes.Unwrap(Shapes.Get(sent, "salesOrders")) as JsonArray ?? []).OfType<JsonObject>())
+                {
+                    var main = Shapes.Number(group["mainSalesOrderId"]) ?? 0;
+                    var based = Respond(store, shapes, module, "salesOrder", "createInvoiceBasedOnSalesOrder", new JsonObject { ["salesOrderId"] = main }, null);
+                    if (store.Find(module + "/invoice", Shapes.Number(based?["id"]) ?? 0) is not { } bulk || shapes.ItemsOf("invoice") is not { } invoiceItems) continue;
+                    foreach (var also in (Shapes.Unwrap(group["otherSalesOrderIds"]) as JsonArray ?? []).Select(o => store.Find(module + "/salesOrder", Shapes.Number(o) ?? 0)).OfType<JsonObject>())
+                    {
+                        foreach (var line in (also["salesOrderItems"] as JsonArray ?? []).OfType<JsonObject>().Select(l => (JsonObject)l.DeepClone()))
+                        {
+                            line["salesOrderItemReference"] = new JsonObject { ["salesOrderId"] = Store.IdOf(also), ["salesOrderIdentifier"] = also["identifier"]?.DeepClone(), ["salesOrderItemId"] = line["id"]?.DeepClone() };
+                            store.AddLine(bulk, invoiceItems, line);
+                        }
+                        (also["invoiceId"], also["invoiceState"]) = (Store.IdOf(bulk), 3); // SalesOrderInvoiceState.FullyInvoiced
+                    }
+                    Amounts.Total(store, "invoice", invoiceItems, bulk);
+                    requisitions.Add(Store.IdOf(store.Keep(key, new JsonObject { ["mainSalesOrderId"] = main, ["state"] = 2, // BackgroundWorkerRequisitionState.Completed
+                        ["generatedInvoice"] = new JsonObject { ["id"] = Store.IdOf(bulk), ["identifier"] = bulk["identifier"]?.DeepClone() } })));
+                }
+                one = new JsonObject { ["kind"] = 1, ["queuedRequisitionIds"] = requisitions }; // BulkInvoiceResultKind.RequisitionsQueued
                 break;
             // A message to actors is kept with a session of its own, sent to each kept actor its filter finds: what
             // checkSendMessageToActorRequisitions reads back by the session.
@@ -299,6 +355,10 @@ public static class GatewayApp
         }
         // A created or updated actor keeps its text as it reads (Actors.Read), for a search to find it by.
         if (key == "actors/actor" && kind is "create" or "update" && one is not null) one["actorText"] = Actors.Read(one)["actorText"]?.DeepClone();
+        // A sales order keeps the parent order it is given ("parentSalesOrder") as it reads it ("parent"), not as the order
+        // that a created order's result names.
+        if (key == "financial/salesOrder" && one is not null && one.TryGetPropertyValue("parentSalesOrder", out var parent) && one.Remove("parentSalesOrder"))
+            one["parent"] = parent;
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
         // What a create made, or an update or step changed, keeps when.

@@ -1,0 +1,69 @@
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.Gateway.Tests;
+
+/// <summary>The gateway stand-in's rules for sales orders, asked as the Financial clients ask them (their JSON).</summary>
+public sealed class OrderTests : IAsyncLifetime
+{
+    private WebApplication _gateway = null!;
+    private readonly HttpClient _http = new();
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:Data", Path.Combine(AppContext.BaseDirectory, "gateway-data.json"),
+            "--Gateway:RequestLog", "", "--Gateway:Clients", "", "--Logging:LogLevel:Default", "Warning"]);
+        await _gateway.StartAsync();
+    }
+
+    public async Task DisposeAsync()
+    {
+        _http.Dispose();
+        await _gateway.DisposeAsync();
+    }
+
+    private async Task<JsonNode?> Post(string service, string operation, JsonObject sent) =>
+        (await (await _http.PostAsJsonAsync($"{_gateway.Urls.Single()}/api/financial/{service}/{operation}", sent)).Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"];
+
+    /// <summary>A new order of Jens Hansen (1001) with a line of two coffees, its id as the created order's result names it.</summary>
+    private async Task<int> Order(params JsonObject[] updates) => (int)(await Post("salesOrder", "createSalesOrder", new JsonObject
+    {
+        ["customer"] = new JsonObject { ["actorId"] = 1001, ["fullName"] = "Jens Hansen" }, ["modelUpdates"] = new JsonArray(updates),
+        ["salesOrderItems"] = new JsonArray(new JsonObject { ["quantity"] = 2, ["price"] = 35, ["inventoryItemData"] = new JsonObject { ["productId"] = 1 } }),
+    }))!["salesOrder"]!["id"]!;
+
+    private static List<int> Ids(JsonNode? list) => list!.AsArray().Select(o => (int)o!["id"]!).ToList();
+
+    [Fact]
+    public async Task A_sub_order_is_made_as_itself_and_listed_by_its_parent_only()
+    {
+        var parent = await Order();
+        var child = await Order(new JsonObject { ["modelType"] = "ChangeSalesOrderModelUpdate",
+            ["parentSalesOrder"] = new JsonObject { ["value"] = new JsonObject { ["salesOrderId"] = parent, ["identifier"] = parent.ToString() } } });
+
+        Assert.Equal((2, 70m), (child, (decimal)(await Post("salesOrder", "getSalesOrder", new JsonObject { ["id"] = child }))!["value"]!["totalAmount"]!));
+        Assert.Equal([child], Ids(await Post("salesOrder", "getSalesOrdersByParent", new JsonObject { ["salesOrderId"] = parent })));
+        Assert.Empty(Ids(await Post("salesOrder", "getSalesOrdersByParent", new JsonObject { ["salesOrderId"] = child })));
+        Assert.Equal([child], Ids(await Post("salesOrder", "lookupSalesOrders", new JsonObject { ["pattern"] = "", ["maxOptions"] = 12,
+            ["customerId"] = new JsonObject { ["value"] = 1001 }, ["idsToExclude"] = new JsonObject { ["value"] = new JsonArray(parent) } })));
+    }
+
+    [Fact]
+    public async Task Orders_marked_for_bulk_invoicing_are_one_customers_candidate_and_make_one_invoice()
+    {
+        var (main, other) = (await Order(), await Order());
+        foreach (var order in new[] { main, other })
+            await Post("salesOrder", "markSalesOrderSupportBulkInvoicing", new JsonObject { ["salesOrderId"] = order });
+
+        var candidate = (await Post("bulkInvoice", "getBulkInvoicingCandidates", new JsonObject { ["organizationalUnitId"] = 1 }))!["candidates"]!.AsArray().Single()!;
+        Assert.Equal((1001, main, other), ((int)candidate["customer"]!["id"]!, (int)candidate["mainOrder"]!["id"]!, Ids(candidate["otherOrders"]).Single()));
+        var queued = (await Post("bulkInvoice", "bulkInvoiceSalesOrders", new JsonObject { ["salesOrders"] = new JsonArray(new JsonObject
+            { ["mainSalesOrderId"] = main, ["otherSalesOrderIds"] = new JsonObject { ["value"] = new JsonArray(other) } }) }))!["queuedRequisitionIds"]!;
+        var requisition = (await Post("bulkInvoice", "getBulkInvoiceSalesOrdersRequisitions", new JsonObject { ["requisitionIds"] = queued.DeepClone() }))![0]!["value"]!;
+        var invoice = (await Post("invoice", "getInvoice", new JsonObject { ["id"] = requisition["generatedInvoice"]!["id"]!.DeepClone() }))!["value"]!;
+        Assert.Equal((2, 140m), (invoice["invoiceItems"]!.AsArray().Count, (decimal)invoice["totalAmount"]!));
+        Assert.Empty((await Post("bulkInvoice", "getBulkInvoicingCandidates", new JsonObject()))!["candidates"]!.AsArray());
+    }
+}
