@@ -2,9 +2,9 @@
 // ("Hent ind på salget"), read from the Qualara server that the data file's platform names (financial/salesOrder:
 // getSalesOrdersPage, getSalesOrder). GET api/stores/{s}/salesorders?drafts=&customerId=&search= lists the ready ones
 // (in progress or work done), drafts too where asked, of the customer and text sent; salesorders/{id} is one with its
-// lines; POST salesorders/{id}/lock?saleId= gives the order to that sale (another sale's lock: 409 Conflict), DELETE
-// releases it. Without that server there are none. The Qualara server marks an order paid when the sale that took it
-// arrives.
+// lines (their VAT rate the one their amounts hold); POST salesorders/{id}/lock?saleId= gives the order to that sale
+// (another sale's lock: 409 Conflict), DELETE releases it. Without that server there are none. The Qualara server marks
+// an order paid when the sale that took it arrives.
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -43,7 +43,8 @@ public static class SalesOrders
                 {
                     ItemId = (int?)line["id"] ?? 0, ProductId = (int?)line["inventoryItemData"]?["productId"] ?? 0, VariantId = (int?)line["inventoryItemData"]?["variantId"],
                     DisplayName = (string?)line["inventoryItemData"]?["displayName"], Quantity = Number(line["quantity"]), Price = Number(line["price"]), Amount = Number(line["amount"]),
-                    VatRate = (decimal?)line["vatRate"], SalesAccountNumber = (string?)null, VatAccountNumber = (string?)null,
+                    VatRate = Number(line["amountWithoutVat"]) is > 0 and var net ? Math.Round((Number(line["amount"]) - net) / net * 100, 2) : (decimal?)null,
+                    SalesAccountNumber = (string?)null, VatAccountNumber = (string?)null,
                 }).ToList(),
             })
             : Results.NotFound());
