@@ -66,4 +66,27 @@ public sealed class OrderTests : IAsyncLifetime
         Assert.Equal((2, 140m), (invoice["invoiceItems"]!.AsArray().Count, (decimal)invoice["totalAmount"]!));
         Assert.Empty((await Post("bulkInvoice", "getBulkInvoicingCandidates", new JsonObject()))!["candidates"]!.AsArray());
     }
+
+    [Fact]
+    public async Task A_tracker_runs_pauses_and_completes_into_a_worklog_of_its_order()
+    {
+        var order = await Order();
+        var made = await Post("timeTracker", "createTimeTracker", new JsonObject { ["userId"] = 1, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangeTimeTrackerModelUpdate", ["salesOrderId"] = new JsonObject { ["value"] = order } }) });
+        var tracker = new JsonObject { ["timeTrackerId"] = (int)made!["id"]! };
+
+        Assert.Equal(1, (int)(await Post("timeTracker", "startTimeTracker", tracker))!["code"]!);
+        var pending = (await Post("timeTracker", "getPendingTimeTrackersForUser", new JsonObject { ["userId"] = 1 }))!["entities"]![0]!;
+        Assert.Equal((true, order), ((bool)pending["isStarted"]!, (int)pending["salesOrder"]!["id"]!));
+        var other = (int)(await Post("timeTracker", "createTimeTracker", new JsonObject { ["userId"] = 1 }))!["id"]!;
+        Assert.Equal(2, (int)(await Post("timeTracker", "startTimeTracker", new JsonObject { ["timeTrackerId"] = other }))!["code"]!); // another runs
+        await Post("timeTracker", "stopTimeTracker", tracker);
+        await Post("timeTracker", "startTimeTracker", tracker);
+        Assert.Equal(1, (int)(await Post("timeTracker", "completeTimeTracker", tracker))!["code"]!);
+
+        var worklog = (await Post("salesOrderTasks", "getSalesOrderWorklogs", new JsonObject { ["salesOrderId"] = order }))!["entities"]!.AsArray().Single()!;
+        Assert.Equal((1, 0), ((int)worklog["userId"]!, (int)worklog["timeSpentMinutes"]!));
+        var slot = (await Post("timeTracker", "getTimeTrackerPage", new JsonObject { ["salesOrderIds"] = new JsonObject { ["value"] = new JsonArray(order) } }))!["entries"]![0]!;
+        Assert.Equal((true, 2), ((bool)slot["isCompleted"]!, slot["intervals"]!.AsArray().Count));
+    }
 }
