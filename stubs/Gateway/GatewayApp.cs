@@ -183,6 +183,9 @@ public static class GatewayApp
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
                 // An invoice made of another ("originalInvoiceId") is its credit note.
                 if (Shapes.Number(Shapes.Get(sent, "originalInvoiceId")) is not null) one["isCreditNote"] = true;
+                // An attachment's owner ("ownerId") is the entity whose id its read model holds ("salesOrderId" of a sales order attachment).
+                if (Shapes.Number(Shapes.Get(sent, "ownerId")) is { } owner && service.EndsWith("Attachment") && store.Reads(service, service[..^"Attachment".Length] + "Id"))
+                    one[service[..^"Attachment".Length] + "Id"] = owner;
                 // An order made from a quote ("salesOrderQuoteId") accepts it, and the quote's other revisions read so.
                 if (Shapes.Number(Shapes.Get(sent, "salesOrderQuoteId")) is { } acceptedId && store.Find(module + "/salesOrderQuote", acceptedId) is { } accepted
                     && shapes.StateOf("salesOrderQuote", "accept") is { } acceptedState && shapes.StateOf("salesOrderQuote", "otherRevisionAccepted") is { } otherAccepted)

@@ -89,4 +89,13 @@ public sealed class OrderTests : IAsyncLifetime
         var slot = (await Post("timeTracker", "getTimeTrackerPage", new JsonObject { ["salesOrderIds"] = new JsonObject { ["value"] = new JsonArray(order) } }))!["entries"]![0]!;
         Assert.Equal((true, 2), ((bool)slot["isCompleted"]!, slot["intervals"]!.AsArray().Count));
     }
+
+    [Fact]
+    public async Task An_attachment_is_listed_by_the_order_that_owns_it()
+    {
+        await Post("salesOrderAttachment", "createSalesOrderAttachment", new JsonObject { ["ownerId"] = 1, ["mediaItemId"] = 7, ["fileName"] = "a.txt", ["title"] = "a" });
+
+        Assert.Equal(["a.txt"], (await Post("salesOrderAttachment", "getAllSalesOrderAttachments", new JsonObject { ["salesOrderId"] = 1 }))!.AsArray().Select(a => (string)a!["fileName"]!));
+        Assert.Empty((await Post("salesOrderAttachment", "getAllSalesOrderAttachments", new JsonObject { ["salesOrderId"] = 2 }))!.AsArray());
+    }
 }
