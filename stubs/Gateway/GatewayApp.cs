@@ -121,9 +121,11 @@ public static class GatewayApp
     private static JsonNode? Respond(Store store, Shapes shapes, string module, string service, string operation, JsonObject sent, Store.KeptFile? file)
     {
         // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries,
-        // and the sale service's returned lines (Settlements) from its sales.
+        // the sale service's returned lines (Settlements) from its sales, and the shipping service's methods (a shipment's
+        // "shippingMethodId" reads as the kept method) from its shipments.
         var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation"
-            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem" : $"{module}/{service}";
+            : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem"
+            : operation.Contains("ShippingMethod") ? $"{module}/shippingMethod" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;

@@ -98,4 +98,14 @@ public sealed class OrderTests : IAsyncLifetime
         Assert.Equal(["a.txt"], (await Post("salesOrderAttachment", "getAllSalesOrderAttachments", new JsonObject { ["salesOrderId"] = 1 }))!.AsArray().Select(a => (string)a!["fileName"]!));
         Assert.Empty((await Post("salesOrderAttachment", "getAllSalesOrderAttachments", new JsonObject { ["salesOrderId"] = 2 }))!.AsArray());
     }
+
+    [Fact]
+    public async Task A_shipment_reads_its_method_by_name()
+    {
+        var method = (int)(await Post("shipping", "getShippingMethods", new JsonObject()))![0]!["id"]!;
+        await Post("shipping", "createShipment", new JsonObject { ["saleOrderId"] = 1, ["shippingMethodId"] = method, ["shippingTotalWeight"] = new JsonObject { ["value"] = 1.2, ["unit"] = 2 } });
+
+        var shipment = (await Post("shipping", "getShipmentPage", new JsonObject { ["saleOrderId"] = 1, ["count"] = 100 }))!["entries"]!.AsArray().Single()!;
+        Assert.Equal(("GLS Erhverv", 1.2m), ((string)shipment["shippingMethod"]!["displayName"]!, (decimal)shipment["totalWeight"]!["value"]!));
+    }
 }
