@@ -84,6 +84,7 @@ public static class GatewayApp
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : TimeTrackers.Answers(route[^2], route[^1]) ? TimeTrackers.Answer(store, shapes, route[^2], route[^1], sent)
+                        : SalesOrderSteps.Answers(route[^2], route[^1]) ? SalesOrderSteps.Answer(store, shapes, route[^2], route[^1], sent)
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));

@@ -108,4 +108,48 @@ public sealed class OrderTests : IAsyncLifetime
         var shipment = (await Post("shipping", "getShipmentPage", new JsonObject { ["saleOrderId"] = 1, ["count"] = 100 }))!["entries"]!.AsArray().Single()!;
         Assert.Equal(("GLS Erhverv", 1.2m), ((string)shipment["shippingMethod"]!["displayName"]!, (decimal)shipment["totalWeight"]!["value"]!));
     }
+
+    private async Task<JsonNode> Read(int order) => (await Post("salesOrder", "getSalesOrder", new JsonObject { ["id"] = order }))!["value"]!;
+
+    [Fact]
+    public async Task An_order_aborted_reads_so_and_reopened_reads_in_progress()
+    {
+        var order = await Order();
+        Assert.Equal(1, (int)(await Post("salesOrder", "abortSalesOrder", new JsonObject { ["salesOrderId"] = order }))!["code"]!);
+        Assert.Equal(7, (int)(await Read(order))["state"]!);
+        await Post("salesOrder", "reopenSalesOrder", new JsonObject { ["salesOrderId"] = order });
+        Assert.Equal(2, (int)(await Read(order))["state"]!);
+    }
+
+    [Fact]
+    public async Task An_order_is_collected_once_and_its_collection_rejected()
+    {
+        var order = new JsonObject { ["salesOrderId"] = await Order() };
+        Assert.Equal(1, (int)(await Post("collectSalesOrder", "collectSalesOrder", order))!["code"]!);
+        Assert.Equal(2, (int)(await Post("collectSalesOrder", "collectSalesOrder", order))!["code"]!); // AlreadyCollected
+        Assert.Equal(1, (int)(await Post("collectSalesOrder", "rejectSalesOrderCollection", order))!["code"]!);
+        Assert.False((bool)(await Read((int)order["salesOrderId"]!))["isCollected"]!);
+    }
+
+    [Fact]
+    public async Task An_applied_dispatch_dispatches_the_order_lines_it_names()
+    {
+        var order = await Order();
+        var line = (int)(await Read(order))["salesOrderItems"]![0]!["id"]!;
+        var dispatch = (int)(await Post("dispatch", "createDispatch", new JsonObject { ["modelUpdates"] = new JsonArray(new JsonObject { ["modelType"] = "CreateDispatchItemModelUpdate",
+            ["quantity"] = 2, ["salesOrderItemReference"] = new JsonObject { ["salesOrderId"] = order, ["salesOrderItemId"] = line } }) }))!["id"]!;
+
+        Assert.Equal(1, (int)(await Post("dispatch", "applyDispatch", new JsonObject { ["dispatchId"] = dispatch }))!["code"]!);
+        var read = await Read(order);
+        Assert.Equal((3, 2m), ((int)read["dispatchState"]!, (decimal)read["salesOrderItems"]![0]!["dispatchedQuantity"]!));
+    }
+
+    [Fact]
+    public async Task A_shipping_label_is_printed_for_an_order_with_a_shipment_only()
+    {
+        var order = new JsonObject { ["saleOrderId"] = await Order(), ["agentProfileId"] = 1 };
+        Assert.Equal(3, (int)(await Post("shipping", "printSaleOrderShippingLabel", order))!["resultKind"]!); // MissingShipmentId
+        await Post("shipping", "createShipment", new JsonObject { ["saleOrderId"] = order["saleOrderId"]!.DeepClone(), ["shippingMethodId"] = 1 });
+        Assert.Equal(1, (int)(await Post("shipping", "printSaleOrderShippingLabel", order))!["resultKind"]!);
+    }
 }
