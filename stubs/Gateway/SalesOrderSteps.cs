@@ -1,6 +1,6 @@
 // Stand-in for the Qualara server (not in this repo): the steps on a kept sales order ("financial/salesOrder") that its
 // buttons take, each leaving the record as its name says.
-// - salesOrder/abortSalesOrder: the order is Aborted (an invoiced one refuses: AlreadyCompleted); reopenSalesOrder: it
+// - salesOrder/abortSalesOrder: the order is Aborted (what it has of invoicing and dispatch stays); reopenSalesOrder: it
 //   is in progress again.
 // - collectSalesOrder/collectSalesOrder: the order is collected ("isCollected", with a collected record of the signed-in
 //   user's time; again: AlreadyCollected); rejectSalesOrderCollection takes that back (not collected: NotCollected).
@@ -16,7 +16,7 @@ namespace Qualara.Stubs.Gateway;
 public static class SalesOrderSteps
 {
     private const string Orders = "financial/salesOrder";
-    private const int InProgress = 2, Completed = 3, Aborted = 7, Dispatched = 2; // SalesOrderState, DispatchState
+    private const int InProgress = 2, Aborted = 7, Dispatched = 2; // SalesOrderState, DispatchState
 
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("salesOrder", "abortSalesOrder" or "reopenSalesOrder") or ("collectSalesOrder", "collectSalesOrder" or "rejectSalesOrderCollection")
@@ -31,8 +31,7 @@ public static class SalesOrderSteps
         switch (operation)
         {
             case "abortSalesOrder" when order is not null:
-                if (Shapes.Number(order["state"]) == Completed) code = 3; // AlreadyCompleted
-                else order["state"] = Aborted;
+                order["state"] = Aborted;
                 break;
             case "reopenSalesOrder" when order is not null:
                 order["state"] = InProgress;
