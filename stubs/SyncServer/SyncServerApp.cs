@@ -12,7 +12,7 @@
 // (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
 // empty for none), BlockSize (receipt numbers a block, default 10000; the device asks for the next block when fewer
 // than 1000 are left); relative paths are taken from the program's folder.
-// Access keys and user tokens are taken as they come; sales orders are the Qualara server's (SalesOrders); invoices are
+// Access keys and user tokens are taken as they come; sales orders are the Qualara server's (SalesOrderRoutes); invoices are
 // none; Vipps pays at once; the calendar feed's calendar is empty.
 using System.Net;
 using System.Net.Http.Json;
@@ -251,7 +251,7 @@ public static class SyncServerApp
         store.MapGet("vipps/{sale:int}", (int sale) => new { State = "paid", Message = "Betalt" });
         store.MapDelete("vipps/{sale:int}", (int sale) => new { State = "cancelled", Message = "Annulleret" });
 
-        SalesOrders.Use(store, () => Data().Platform?.GatewayUrl, platform, gate);
+        SalesOrderRoutes.Use(store, () => Data().Platform?.GatewayUrl, platform, gate);
         store.MapGet("invoices", () => Array.Empty<object>());
         store.MapPost("conversions", (Conversion conversion) =>
         {

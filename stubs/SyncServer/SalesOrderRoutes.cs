@@ -11,7 +11,7 @@ using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.SyncServer;
 
-public static class SalesOrders
+public static class SalesOrderRoutes
 {
     private const int Draft = 1, InProgress = 2, WorkDone = 8; // SalesOrderState
 
