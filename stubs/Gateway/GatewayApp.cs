@@ -12,6 +12,7 @@
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 namespace Qualara.Stubs.Gateway;
 
@@ -81,6 +82,8 @@ public static class GatewayApp
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : Assistant.Answers(route[^2], route[^1]) ? Assistant.Answer(store, shapes, route[^2], route[^1], sent)
+                        : Stock.Answers(route[^2], route[^1]) ? Stock.Answer(store, shapes, route[^2], route[^1], sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : TimeTrackers.Answers(route[^2], route[^1]) ? TimeTrackers.Answer(store, shapes, route[^2], route[^1], sent)
@@ -169,6 +172,7 @@ public static class GatewayApp
                     foreach (var (name, value) in head.Where(p => p.Key.EndsWith("Id"))) entry[name] ??= Shapes.Unwrap(value)?.DeepClone();
                     return (JsonNode)new JsonObject { ["id"] = Store.IdOf(entry) };
                 }).ToArray()) };
+                if (key == Stock.Drafts) Stock.Number(store, one);
                 break;
             // A transfer keeps its draft and the draft's entries that it names, which leave the draft for it.
             case "create" when operation == "createStockTransfer" && Shapes.Unwrap(Shapes.Get(sent, "criteria")) is JsonObject criteria:
@@ -177,6 +181,7 @@ public static class GatewayApp
                 store.Remove($"{module}/{service}", moved);
                 one = store.Keep(key, new JsonObject { ["stockTransferDraftId"] = criteria["stockTransferDraftId"]?.DeepClone(),
                     ["isClickAndCollect"] = Shapes.Unwrap(Shapes.Get(sent, "isClickAndCollect"))?.DeepClone(), ["entries"] = new JsonArray(moved.ToArray<JsonNode>()) });
+                Stock.Send(store, one);
                 break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
@@ -251,6 +256,22 @@ public static class GatewayApp
                 if (operation.EndsWith("States"))
                     return new JsonArray(many.Select(r => (JsonNode)new JsonObject { ["resultCode"] = 0, ["key"] = Store.IdOf(r), ["value"] = r["state"]?.DeepClone() }).ToArray());
                 break;
+            // A lent-out sale's (SaleState OnLoan) sheet is its receipt under the heading "Udlånsseddel"; another sale has none.
+            case "get" when operation == "getGeneratedSaleLendOutSheet":
+                var lent = store.Find("pos/sale", Shapes.Number(Shapes.Get(sent, "saleId")) ?? 0) is { } loan && Shapes.Number(loan["state"]) == 11 ? loan : null;
+                return shapes.Answer(type, new JsonObject { ["receipt"] = lent is null ? null : string.Join("\n", ["<c><b>Udlånsseddel</b>", .. Mails.ReceiptLines(lent)]) }, null);
+            // The incomplete notification actions of the units asked, by their type: how many, and when the last came;
+            // marking types completed completes theirs.
+            case "get" when operation == "getIncompleteNotificationsSummary":
+                return shapes.Answer(type, new JsonObject { ["notificationActionGroups"] = new JsonArray(Incomplete(store, sent).GroupBy(it => (string?)it["notificationActionType"]?["systemName"])
+                    .Select(group => (JsonNode)new JsonObject { ["notificationActionType"] = group.First()["notificationActionType"]?.DeepClone(), ["totalIncompleteNotificationsCount"] = group.Count(),
+                        ["lastNotifiedAt"] = group.Max(it => Shapes.Time(it["notificationActiveSinceDate"])) }).ToArray()) }, null);
+            case "step" when operation == "markNotificationActionsCompleted":
+                var completedTypes = (Shapes.Unwrap(Shapes.Get(sent, "notificationActionTypeSystemNames")) as JsonArray ?? []).Select(it => (string?)it).ToHashSet();
+                foreach (var action in Incomplete(store, sent).Where(it => completedTypes.Contains((string?)it["notificationActionType"]?["systemName"]))) action["isCompleted"] = true;
+                return shapes.Answer(type, null, null);
+            case "get" when operation == "getRevenueBudgetSummary":
+                return shapes.Answer(type, Revenue(store, sent), null);
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -285,6 +306,22 @@ public static class GatewayApp
                 if (Shapes.Unwrap(Shapes.Get(sent, "asRevision")) is JsonValue asRevision && (bool)asRevision) one["originalQuoteId"] = Store.IdOf(quote);
                 Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["quoteId"] = Store.IdOf(one) }, null);
+            // A setting value is kept by its category, name and level ("levelId"; one kept without a level is the tenant's,
+            // set on any), a Set<Kind>SettingValueModelUpdate's value as its "<kind>Value"; a reset removes a level's own.
+            case "update" or null when operation is "setSettingValue" or "resetSettingValue":
+                var (settingCategory, settingName, settingLevel) = (Shapes.Unwrap(Shapes.Get(sent, "categorySystemName")), Shapes.Unwrap(Shapes.Get(sent, "settingSystemName")), Shapes.Unwrap(Shapes.Get(sent, "levelId")));
+                one = store.All(key).FirstOrDefault(s => (string?)s["categorySystemName"] == (string?)settingCategory && (string?)s["systemName"] == (string?)settingName
+                    && (s["levelId"] is null || s["levelId"]!.ToJsonString() == settingLevel?.ToJsonString()));
+                if (operation == "resetSettingValue")
+                {
+                    if (one?["levelId"] is not null) store.Remove(key, [one]);
+                    return shapes.Answer(type, null, null);
+                }
+                one ??= store.Keep(key, new JsonObject { ["categorySystemName"] = settingCategory?.DeepClone(), ["systemName"] = settingName?.DeepClone(), ["levelId"] = settingLevel?.DeepClone() });
+                foreach (var update in (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>())
+                    if (Regex.Match((string?)update["modelType"] ?? "", @"^Set(\w+)SettingValueModelUpdate$") is { Success: true } valueKind)
+                        one[Shapes.Camel(valueKind.Groups[1].Value) + "Value"] = Shapes.Unwrap(update["value"])?.DeepClone();
+                break;
             case "update":
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
@@ -306,7 +343,13 @@ public static class GatewayApp
                     // Put in stock, a receipt not in stock delivers its lines' quantities to the purchase order lines they
                     // name; taken out of stock, a receipt in stock takes them back.
                     if (operation.EndsWith("Stock") && shapes.StateOf(service, "inStock") is { } inStock && (Amounts.Number(one[inStock.Name]) == inStock.Value) == fromStock)
+                    {
                         Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? [], fromStock ? -1 : 1);
+                        // and its lines' quantities enter the stock of its unit (taken out: leave it).
+                        foreach (var line in (one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []).OfType<JsonObject>())
+                            Stock.Enter(store, Shapes.Number(line["inventoryItemData"]?["productId"]) ?? 0, Shapes.Number(one["organizationalUnitId"]) ?? 0, (fromStock ? -1 : 1) * Amounts.Number(line["quantity"]),
+                                line["price"] is null ? null : Amounts.Number(line["price"]), "PurchaseDelivery", (string?)one["identifier"]);
+                    }
                     one[state.Name] = state.Value;
                 }
                 break;
@@ -375,6 +418,33 @@ public static class GatewayApp
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
         return shapes.Answer(type, one, many, found);
+    }
+
+    /// <summary>The kept notification actions not completed of the units sent ("organizationalUnitIds").</summary>
+    private static List<JsonObject> Incomplete(Store store, JsonObject sent)
+    {
+        var units = (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+        return store.All("appBuilder/notificationAction").Where(it => (bool?)it["isCompleted"] != true && units.Contains(Shapes.Number(it["organizationalUnitId"]))).ToList();
+    }
+
+    /// <summary>A day's revenue summary ("date"): the completed sales that the sync server passed on of the units asked
+    /// ("stockOuIds") on that day, and in its month and year up to it, each against the budget kept for the units
+    /// ("pos/revenueBudget": a "dailyAmount" each day) and the same days a year before.</summary>
+    private static JsonObject Revenue(Store store, JsonObject sent)
+    {
+        var date = Shapes.Time(Shapes.Get(sent, "date")) ?? DateTimeOffset.Now;
+        var units = (Shapes.Unwrap(Shapes.Get(sent, "stockOuIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+        var sales = store.All("pos/sale").Where(sale => Shapes.Number(sale["state"]) == 3 && units.Contains(Shapes.Number(sale["organizationalUnitId"])))
+            .Select(sale => (Day: Shapes.Time(sale["transactionDate"])?.ToOffset(date.Offset).Date, Amount: Amounts.Number(sale["total"]))).ToList();
+        var budget = store.All("pos/revenueBudget").Where(it => units.Contains(Shapes.Number(it["organizationalUnitId"]))).Sum(it => Amounts.Number(it["dailyAmount"]));
+        JsonObject Item(DateTime from) => new()
+        {
+            ["actualAmount"] = sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Amount),
+            ["budgetAmount"] = budget * ((date.Date - from).Days + 1),
+            ["previousIntervalActualAmount"] = sales.Where(sale => sale.Day >= from.AddYears(-1) && sale.Day <= date.Date.AddYears(-1)).Sum(sale => sale.Amount),
+        };
+        return new JsonObject { ["date"] = date, ["previousYearDate"] = date.AddYears(-1), ["currentDaySummaryItem"] = Item(date.Date),
+            ["monthToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, date.Month, 1)), ["yearToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, 1, 1)) };
     }
 
     /// <summary>Adds each line's quantity (taken <paramref name="times"/>: -1 takes it back) to the delivered quantity of the

@@ -20,12 +20,14 @@ using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.App.Tasks;
 using Qualara.Core.Contract.Api.Commands;
+using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Mobile.Receiving;
 using Qualara.Scheduling.Web.ServiceClients;
 using Qualara.Stubs.Gateway;
 using Qualara.Stubs.SyncServer;
 using SalesOrderTasksStateKind = Qualara.Financial.Web.ServiceClients.SalesOrderTasksStateKind;
 using SettlementState = Qualara.PointOfSale.Web.ServiceClients.SettlementState;
+using Assistant = Qualara.PointOfSale.OfflinePos.App.Online.Assistant;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Tests;
 
@@ -704,5 +706,85 @@ public sealed class StandInTests : IAsyncLifetime
         for (var wait = 0; sale.Customer is null && wait < 100; wait++) await Task.Delay(50);
 
         Assert.Equal(("Karen Blixen", "karen@example.dk"), (sale.Customer?.Name, sale.Customer?.Email));
+    }
+
+    [Fact]
+    public async Task Screen_settings_saved_for_the_store_read_back_each_and_leave_the_day_closes_setting_as_it_was()
+    {
+        var screens = _provider.GetRequiredService<ScreenSettings>();
+        var (startDialog, timeout) = (ScreenSettingSets.Register[0], ScreenSettingSets.Register[1]);
+        await screens.SaveAsync(new ScreenSettingValue(startDialog, true, null), 1);
+        await screens.SaveAsync(new ScreenSettingValue(timeout, false, 30), 1);
+
+        var read = await screens.LoadAsync([startDialog, timeout], 1);
+        Assert.Equal((true, 30), (read[0].Bool, read[1].Int));
+        var closing = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
+            { CategorySystemName = "Settlement", SettingSystemNames = ["TotalCashCalculationKind"], LevelId = new LevelId { Id = 1, TypeSystemName = "OrganizationalUnit" } })).UnwrapValue(), "test");
+        Assert.Equal(3, closing.Single().IntValue);
+    }
+
+    [Fact]
+    public async Task The_budget_of_today_reads_the_completed_sales_passed_on_against_the_stores_daily_budget()
+    {
+        foreach (var amount in new[] { 50m, 30m })
+        {
+            var sale = NewSale();
+            sale.AddPayment(PaymentKind.Cash, amount, "Kontant", "cash");
+            sale.Complete();
+        }
+        await _device.Sync.SyncNowAsync();
+
+        var today = (await _provider.GetRequiredService<RevenueBudget>().FetchAsync(false, DateOnly.FromDateTime(DateTime.Now)))!.Rows[0];
+        Assert.Equal((60m, 2500m), (today.Actual, today.Budget)); // two sales of 30,00
+    }
+
+    [Fact]
+    public async Task The_register_offers_the_users_selling_on_the_signed_in_ones_behalf_and_karin_signs_in_with_her_pin_only()
+    {
+        await _device.Online.RefreshPermissionsAsync();
+
+        Assert.Equal(["Demo user", "Karin"], _device.Online.Operators.Select(it => it.Name));
+        var karin = _device.Online.Operators[1];
+        Assert.Equal((true, false), (DeviceIdentity.IsPinCorrect(karin, "1234"), DeviceIdentity.IsPinCorrect(karin, "0000")));
+    }
+
+    [Fact]
+    public async Task The_assistant_answers_a_question_in_its_chat_and_improves_a_text()
+    {
+        var assistant = _provider.GetRequiredService<Assistant>();
+
+        var answer = await assistant.SendAsync(await assistant.CreateChatAsync(), " Hvad sælger bedst? ", CancellationToken.None);
+
+        Assert.Equal(("Du skrev: Hvad sælger bedst?", null), (answer.Text, answer.Error));
+        Assert.Equal("Kaffen er god. Den er varm.", await assistant.ImprovePlainTextAsync("kaffen  er god. den er varm"));
+    }
+
+    [Fact]
+    public async Task A_lent_out_sale_has_its_lend_out_sheet_with_its_lines_and_a_completed_sale_none()
+    {
+        var completed = NewSale();
+        completed.AddPayment(PaymentKind.Cash, 30m, "Kontant", "Cash");
+        completed.Complete();
+        var loan = NewSale();
+        loan.SetCustomer(_provider.GetRequiredService<SnapshotCatalog>().FindCustomer(1001));
+        loan.CompleteAsLendOut();
+        await _device.Sync.SyncNowAsync();
+        var history = _provider.GetRequiredService<SalesHistory>();
+
+        var sheet = await history.LendOutSheetAsync(2);
+        Assert.Contains("Udlånsseddel", sheet[0]);
+        Assert.Contains(sheet, line => line.StartsWith("1 x ") && line.EndsWith("30,00"));
+        Assert.Empty(await history.LendOutSheetAsync(1));
+    }
+
+    [Fact]
+    public async Task A_notification_of_the_store_is_listed_by_its_type_until_completed()
+    {
+        var notifications = _provider.GetRequiredService<Notifications>();
+
+        await notifications.RefreshAsync();
+        Assert.Equal(("Ny webshopordre", 1), (Assert.Single(notifications.Groups).Name, notifications.Count));
+        await notifications.CompleteAsync(notifications.Groups[0]);
+        Assert.Empty(notifications.Groups);
     }
 }

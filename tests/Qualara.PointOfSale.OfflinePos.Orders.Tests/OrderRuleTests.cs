@@ -3,10 +3,10 @@ using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Qualara.Stubs.Gateway;
 
-namespace Qualara.Gateway.Tests;
+namespace Qualara.PointOfSale.OfflinePos.Orders.Tests;
 
 /// <summary>The gateway stand-in's rules for sales orders, asked as the Financial clients ask them (their JSON).</summary>
-public sealed class OrderTests : IAsyncLifetime
+public sealed class OrderRuleTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
     private readonly HttpClient _http = new();
