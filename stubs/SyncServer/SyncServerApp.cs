@@ -7,13 +7,15 @@
 // SyncServer:Outbox holds it too; new sales (with their store's unit and what the register reads of the server's sale,
 // worked out from the document: see Sale), payouts and customers (the latter as actors, with the ids given here) go on
 // to the Qualara server that the data file's platform names
-// (POST {gatewayUrl}kept/{module}/{service}). The guest page of a self-service offer (GET/POST /selfservice/{token})
+// (POST {gatewayUrl}kept/{module}/{service}), and so do the gift cards and refund coupons sold or issued, and their uses
+// (through its gift card and refund coupon services, which it reads a voucher back from before the register does). The guest page of a self-service offer (GET/POST /selfservice/{token})
 // hands what the guest sends to the device. Settings
 // (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
 // empty for none), BlockSize (receipt numbers a block, default 10000; the device asks for the next block when fewer
 // than 1000 are left); relative paths are taken from the program's folder.
-// Access keys and user tokens are taken as they come; sales orders are the Qualara server's (SalesOrderRoutes); invoices are
-// none; Vipps pays at once; the calendar feed's calendar is empty.
+// Access keys and user tokens are taken as they come; sales orders are the Qualara server's (SalesOrderRoutes), invoices
+// its booked ones with something remaining; Vipps pays at once; the
+// calendar feed's calendar is empty.
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -25,6 +27,7 @@ namespace Qualara.Stubs.SyncServer;
 public static class SyncServerApp
 {
     private static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web) { WriteIndented = true };
+    private const int BookedInvoice = 3; // InvoiceState.Booked
     private static readonly Regex TenantPrefix = new("^(/platforms/[^/]+)?/tenants/([^/]+)(?=/)");
 
     public static WebApplication Build(string[] args)
@@ -98,17 +101,21 @@ public static class SyncServerApp
                 ? await ((Func<Task<object?>>)(async () => { asked.Value = s; return await next(context); }))()
                 : Results.Text($"Butik {context.HttpContext.Request.RouteValues["s"]} findes ikke på sync-serveren.", statusCode: StatusCodes.Status409Conflict));
 
-        // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there) in
-        // place of the data file's of the same id; without an answer from it, the data file's.
+        // The entries of a page that the Qualara server at the platform answers.
+        async Task<IEnumerable<JsonObject>> Entries(PlatformInfo at, string route, JsonObject sent) => ((await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), route), sent))
+            .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>();
+        // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there; with their
+        // variants and composed parts) in
+        // place of the data file's of the same id, its customers' balance and points, its discounts and supplement sets; without an
+        // answer from it, the data file's.
         async Task<StoreData> Current()
         {
             var data = Data();
             if (data.Platform is not { } at) return data;
             try
             {
-                var page = await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), "api/inventory/product/getProductPage"), new JsonObject
-                    { ["organizationalUnitPropertiesRequest"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(data.Store.Id) } })).Content.ReadFromJsonAsync<JsonObject>();
-                foreach (var entry in (page?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>())
+                foreach (var entry in await Entries(at, "api/inventory/product/getProductPage", new JsonObject
+                    { ["organizationalUnitPropertiesRequest"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(data.Store.Id) } }))
                 {
                     // An entry without its product (the server keeps no more of it than its name and number) leaves the data file's.
                     if (entry["product"] is not JsonObject kept) continue;
@@ -118,8 +125,21 @@ public static class SyncServerApp
                     data.Products.Add(new Product(id, (string)kept["displayName"]!, (string?)kept["identifier"], own?.CategoryId ?? (int?)kept["categoryId"] ?? 0,
                         (decimal?)entry["currentSalesPrice"]?["value"]?["salesPrice"], (decimal?)(entry["organizationalUnitProperties"]?["value"]?[0]?["overridableProperties"]?["value"]?["costPrice"]
                             ?? entry["overridableProperties"]?["value"]?["costPrice"]), (kept["barCodes"] as JsonArray ?? []).Select(it => (string)it!["code"]!).ToList(),
-                        (decimal?)entry["organizationalUnitProperties"]?["value"]?[0]?["availability"]?["value"]?["availableCount"] ?? own?.Stock, own?.IsEnabled ?? true));
+                        (decimal?)entry["organizationalUnitProperties"]?["value"]?[0]?["availability"]?["value"]?["availableCount"] ?? own?.Stock, own?.IsEnabled ?? true,
+                        (int?)kept["useSupplementsMode"], (kept["supplementSets"] as JsonArray ?? []).Select(it => (int)it!["supplementSetId"]!).ToList(),
+                        (kept["variants"] as JsonArray ?? []).Select(it => new Variant((int)it!["id"]!, (string?)it["displayName"], (string?)it["identifier"],
+                            (it["barCodes"] as JsonArray ?? []).Select(code => (string)code!["code"]!).ToList())).ToList(),
+                        (kept["composedProductItems"] as JsonArray ?? []).Select(it => new Part((int)it!["product"]!["id"]!, (int?)it["productVariant"]?["id"],
+                            (decimal?)it["quantity"] ?? 1, (bool?)it["isPrintOnReceiptOrInvoiceNeeded"] ?? false)).ToList()));
                 }
+                // The data file's customers with the balance and loyalty points it keeps of them.
+                foreach (var actor in await Entries(at, "api/actors/actor/getActorsPage", []))
+                    if (data.Customers.FindIndex(it => it.Id == (int?)actor["id"]) is >= 0 and var customer)
+                        data.Customers[customer] = data.Customers[customer] with { Balance = (decimal?)actor["accountingDataRecord"]?["accountingTotalBookedAmount"],
+                            LoyaltyPoints = (int?)actor["financialDataRecord"]?["loyaltyPointsCount"] };
+                // Its discounts and supplement sets.
+                data.Discounts.AddRange((await Entries(at, "api/financial/discount/getDiscountsPage", [])).Select(it => it.Deserialize<Discount>(Json)!));
+                data.SupplementSets.AddRange((await Entries(at, "api/inventory/productSupplementSet/getProductSupplementSetPage", [])).Select(it => it.Deserialize<SupplementSet>(Json)!));
             }
             catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException)
             {
@@ -145,7 +165,7 @@ public static class SyncServerApp
         store.MapPost("outbox", async (Upload upload) =>
         {
             var receipt = new Dictionary<string, List<string>>();
-            var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [] };
+            var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [], ["inventory/inventoryClaim"] = [] };
             // The products' names of the sales sent (only sales ask the Qualara server for them).
             var catalog = upload.Sales is { Count: > 0 } ? await Current() : Data();
             lock (gate)
@@ -158,6 +178,9 @@ public static class SyncServerApp
                         // What is new goes on to the Qualara server, as the platform stores what its devices send.
                         if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
                             forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), catalog, received, links) : Parsed(document.Payload));
+                        // A sale's claimed lines (returned with a reason) are the store's inventory claims.
+                        if (kind == "sales" && forward["pos/sale"].LastOrDefault() is JsonObject claimed && !outbox[kind].ContainsKey(document.Id))
+                            foreach (var claim in Claims(claimed)) forward["inventory/inventoryClaim"].Add(claim);
                         outbox[kind][document.Id] = Parsed(document.Payload);
                         // A customer created on the device gets its id here, and is in the catalog from now on.
                         if (kind == "customers" && Guid.TryParse(document.Id, out var localId) && !links.ContainsKey(localId)
@@ -221,31 +244,79 @@ public static class SyncServerApp
 
         IResult Answer((Voucher? Voucher, string? Error) result) =>
             result.Error is null ? Results.Ok(result.Voucher) : Results.UnprocessableEntity(new { result.Error, result.Voucher });
-        store.MapGet("vouchers/{kind}/{number:long}", (string kind, long number) =>
+        // The vouchers go on to the Qualara server as its gift cards and refund coupons (a voucher's number is its id there):
+        // sold or issued, used and a use undone, a card's sale undone (discarded); what the server changed of one (a
+        // withdraw or block made in the back office) is taken before the register reads or uses it.
+        var withdrawn = new Dictionary<Guid, int>();
+        async Task<JsonNode?> Pass(string path, JsonNode body)
         {
+            if (Data().Platform?.GatewayUrl is not { } gateway) return null;
+            try
+            {
+                var text = await (await platform.PostAsJsonAsync(new Uri(new Uri(gateway), path), body)).EnsureSuccessStatusCode().Content.ReadAsStringAsync();
+                return text.Length > 0 ? JsonNode.Parse(text)?["errorOrValue"]?["value"] : null;
+            }
+            catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException)
+            {
+                app.Logger.LogWarning("The Qualara server at {Gateway} did not answer {Path}: {Error}", gateway, path, e.Message);
+                return null;
+            }
+        }
+        async Task Refresh(string kind, long number)
+        {
+            if (await Pass($"api/financial/{Camel(kind)}/get{Pascal(kind)}", new JsonObject { ["id"] = number }) is { } found && found["value"] is JsonObject kept)
+                lock (gate) vouchers.Mirror(kind, number, (decimal)kept["amount"]! - ((decimal?)kept["withdrawnAmount"] ?? 0), (bool?)kept["isDiscarded"] ?? false,
+                    kind == "refundcoupon" || kept["soldAt"] is not null, (bool?)kept["hasWithdraws"] ?? false);
+        }
+        store.MapGet("vouchers/{kind}/{number:long}", async (string kind, long number) =>
+        {
+            await Refresh(kind, number);
             lock (gate) return vouchers.Find(kind, number) is { } voucher ? Results.Ok(voucher) : Results.NotFound();
         });
-        store.MapPost("vouchers/{kind}/{number:long}/withdraws", (string kind, long number, Withdrawal withdrawal) =>
+        store.MapPost("vouchers/{kind}/{number:long}/withdraws", async (string kind, long number, Withdrawal withdrawal) =>
         {
-            lock (gate) return Answer(vouchers.Withdraw(kind, number, withdrawal.WithdrawId, withdrawal.Amount));
+            await Refresh(kind, number);
+            (Voucher? Voucher, string? Error) result;
+            lock (gate) result = vouchers.Withdraw(kind, number, withdrawal.WithdrawId, withdrawal.Amount);
+            if (result.Error is null && await Pass($"api/financial/{Camel(kind)}/create{Pascal(kind)}Withdraw", new JsonObject { [Camel(kind) + "Id"] = number,
+                    ["amount"] = withdrawal.Amount, ["kind"] = 1, ["registeredAt"] = DateTimeOffset.Now }) is { } made) // PosSale
+                lock (gate) withdrawn[withdrawal.WithdrawId] = (int)made["withdrawData"]!["withdrawId"]!;
+            return Answer(result);
         });
-        store.MapDelete("withdraws/{id:guid}", (Guid id) =>
+        store.MapDelete("withdraws/{id:guid}", async (Guid id) =>
         {
-            lock (gate) return vouchers.DiscardWithdraw(id) ? Results.Ok() : Results.NotFound();
+            (Voucher? Voucher, int? Passed) back;
+            lock (gate) back = (vouchers.DiscardWithdraw(id), withdrawn.Remove(id, out var passed) ? passed : null);
+            if (back is ({ } voucher, { } passedId))
+                await Pass($"api/financial/{Camel(voucher.Kind)}/discard{Pascal(voucher.Kind)}Withdraw", new JsonObject
+                    { [Camel(voucher.Kind) + "Id"] = voucher.Number, [Camel(voucher.Kind) + "WithdrawId"] = passedId });
+            return back.Voucher is null ? Results.NotFound() : Results.Ok();
         });
-        store.MapPost("refundcoupons", (Coupon coupon) =>
+        async Task<IResult> Issued((Voucher Voucher, string? Error) result, int? typeId)
         {
-            lock (gate) return Results.Ok(vouchers.Issue("refundcoupon", coupon.CouponId, null, coupon.Amount, false, coupon.Description ?? "").Voucher);
+            if (result.Error is null) await Pass("kept/financial/" + Camel(result.Voucher.Kind), new JsonArray(Kept(result.Voucher, typeId)));
+            return Answer(result);
+        }
+        store.MapPost("refundcoupons", async (Coupon coupon) =>
+        {
+            (Voucher, string?) result;
+            lock (gate) result = vouchers.Issue("refundcoupon", coupon.CouponId, null, coupon.Amount, false, coupon.Description ?? "");
+            return await Issued(result, null);
         });
-        store.MapPost("giftcards", (GiftCardSale sale) =>
+        store.MapPost("giftcards", async (GiftCardSale sale) =>
         {
             var name = Data().GiftCardTypes.FirstOrDefault(it => it.TypeId == sale.TypeId)?.DisplayName ?? "Gavekort";
-            lock (gate) return Answer(vouchers.Issue("giftcard", sale.CardId, sale.Number, sale.Amount, sale.IsRecurrent, name));
+            (Voucher, string?) result;
+            lock (gate) result = vouchers.Issue("giftcard", sale.CardId, sale.Number, sale.Amount, sale.IsRecurrent, name);
+            return await Issued(result, sale.TypeId);
         });
         foreach (var kind in new[] { "giftcard", "refundcoupon" })
-            store.MapDelete(kind + "s/{id:guid}", (Guid id) =>
+            store.MapDelete(kind + "s/{id:guid}", async (Guid id) =>
             {
-                lock (gate) return vouchers.Discard(kind, id) ? Results.Ok() : Results.NotFound();
+                Voucher? voucher;
+                lock (gate) voucher = vouchers.Discard(kind, id);
+                if (voucher is { Kind: "giftcard" }) await Pass("api/financial/giftCard/discardGiftCard", new JsonObject { ["giftCardId"] = voucher.Number });
+                return voucher is null ? Results.NotFound() : Results.Ok();
             });
 
         store.MapPost("vipps", () =>
@@ -256,7 +327,16 @@ public static class SyncServerApp
         store.MapDelete("vipps/{sale:int}", (int sale) => new { State = "cancelled", Message = "Annulleret" });
 
         SalesOrderRoutes.Use(store, () => Data().Platform?.GatewayUrl, platform, gate);
-        store.MapGet("invoices", () => Array.Empty<object>());
+        // The Qualara server's booked invoices with something remaining (a customer's; whose number or customer holds the search).
+        store.MapGet("invoices", async (int? customerId, string? search) => Data().Platform is not { } at ? [] : (await Entries(at, "api/financial/invoice/getInvoicesPage", []))
+            .Where(it => (int?)it["state"] == BookedInvoice && (decimal?)it["remainingAmount"] > 0 && (customerId is null || (int?)it["customer"]?["actorId"] == customerId)
+                && (search is null || $"{it["identifier"]} {it["customer"]?["fullName"]}".Contains(search, StringComparison.CurrentCultureIgnoreCase)))
+            .Select(it => new
+            {
+                Id = (int)it["id"]!, Number = (long?)it["numericIdentifier"] ?? 0, CustomerId = (int?)it["customer"]?["actorId"], CustomerName = (string?)it["customer"]?["fullName"] ?? "",
+                TotalAmount = (decimal?)it["totalAmount"] ?? 0, RemainingAmount = (decimal)it["remainingAmount"]!, PaymentInProgressAmount = (decimal?)it["paymentInProgressAmount"] ?? 0,
+                State = BookedInvoice, InvoiceDate = (DateTimeOffset?)it["invoiceDate"],
+            }));
         store.MapPost("conversions", (Conversion conversion) =>
         {
             lock (gate)
@@ -387,6 +467,37 @@ public static class SyncServerApp
             document[name] = value?.DeepClone();
         return document;
     }
+
+    private static string Camel(string kind) => kind == "giftcard" ? "giftCard" : "refundCoupon";
+
+    private static string Pascal(string kind) => kind == "giftcard" ? "GiftCard" : "RefundCoupon";
+
+    /// <summary>A voucher as the Qualara server keeps it, sold or issued now: its number as id, its amounts, a gift card's
+    /// type and sale, a refund coupon's kind (PosSaleRefund) and what it was issued for.</summary>
+    private static JsonNode Kept(Voucher voucher, int? typeId)
+    {
+        var kept = new JsonObject
+        {
+            ["id"] = voucher.Number, ["identifier"] = voucher.Number.ToString(), ["numericIdentifier"] = voucher.Number, ["amount"] = voucher.Amount,
+            ["remainingAmount"] = voucher.Remaining, ["withdrawnAmount"] = voucher.Amount - voucher.Remaining, ["organizationalUnitId"] = voucher.IssuedInOu,
+            ["financialDate"] = DateTimeOffset.Now, ["createdInfo"] = new JsonObject { ["modifiedAt"] = DateTimeOffset.Now }, ["withdraws"] = new JsonArray(),
+        };
+        if (typeId is null) (kept["kind"], kept["relatedEntityDescription"]) = (2, voucher.Description);
+        else (kept["typeId"], kept["soldAt"], kept["soldInOuId"]) = (typeId, DateTimeOffset.Now, voucher.IssuedInOu);
+        return kept;
+    }
+
+    /// <summary>The inventory claims of a sale as the Qualara server keeps them: each line returned with a claim reason, its
+    /// product, quantity, price and reason, the sale as its source (PosSale) and its customer as owner.</summary>
+    private static IEnumerable<JsonNode> Claims(JsonObject sale) =>
+        (sale["lines"] as JsonArray ?? []).OfType<JsonObject>().Where(line => (string?)line["claimReason"] is { Length: > 0 }).Select(line => (JsonNode)new JsonObject
+        {
+            ["productId"] = line["productId"]?.DeepClone(), ["productVariantId"] = line["variantId"]?.DeepClone(), ["quantity"] = Math.Abs((decimal?)line["quantity"] ?? 0),
+            ["salesPrice"] = Math.Abs((decimal?)line["amount"] ?? 0), ["reasonText"] = line["claimReason"]?.DeepClone(), ["organizationalUnitId"] = sale["organizationalUnitId"]?.DeepClone(),
+            ["sourceReference"] = new JsonObject { ["sourceType"] = "PosSale", ["sourceIdentifier"] = sale["identifier"]?.DeepClone() },
+            ["ownerReference"] = sale["customer"] is JsonObject customer ? new JsonObject { ["ownerId"] = customer["customerId"]?.DeepClone(), ["displayName"] = customer["displayName"]?.DeepClone() } : null,
+            ["createdInfo"] = sale["createdInfo"]?.DeepClone(),
+        });
 
     private static JsonNode? Parsed(string payload)
     {

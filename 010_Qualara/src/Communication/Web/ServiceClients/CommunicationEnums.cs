@@ -31,32 +31,37 @@ public enum MarkIncomingEmailMessageAutomaticProcessingFailedResultCode
     NotPendingAutomaticProcessing = 2,
 }
 
+// Named twice too: the inbox offers a reading (CanExtract) after CreationFinished, Finished or Failed, and tags
+// NotStarted, Interpreted and ExtractionFailed: the same three states.
 public enum IncomingEmailMessageDataExtractionState
 {
     NotStarted = 1,
+    CreationFinished = NotStarted,
     ExtractionInProgress = 2,
     ExtractionFailed = 3,
+    Failed = ExtractionFailed,
     Interpreted = 4,
-    CreationFinished = 5,
-    Finished = 6,
-    Failed = 7,
+    Finished = Interpreted,
     NotApplicable = 8,
 }
 
+// The first commit names some states twice: the inbox's "Åbne" folder asks for NotStarted, WaitingForApproval and
+// NotProcessed, its actions need Created, ExtractionFinished and (discarding "from every listed state") also
+// DocumentsCreationFinished, Failed and NotRelevant; so each second name is an alias of the state it names.
 public enum IncomingEmailMessageState
 {
     Created = 1,
-    NotStarted = 2,
-    ExtractionFinished = 3,
+    NotStarted = Created,
     WaitingForApproval = 4,
+    ExtractionFinished = WaitingForApproval,
+    DocumentsCreationFinished = WaitingForApproval,
     PendingAutomaticProcessing = 5,
-    DocumentsCreationFinished = 6,
     NotProcessed = 7,
+    Failed = NotProcessed,
+    NotRelevant = NotProcessed,
     Completed = 8,
     Rejected = 9,
     Discarded = 10,
-    Failed = 11,
-    NotRelevant = 12,
 }
 
 public enum IncomingEmailMessageSourceKind
@@ -68,6 +73,7 @@ public enum IncomingEmailMessageSourceKind
 public enum IncomingEmailMessageEntityReferenceKind
 {
     PurchaseInvoice = 1,
+    Appendix = 2, // the inbox tags a mail linked to another kind than a purchase invoice "Knyttet til bilag"
 }
 
 public enum IncomingEmailMessageSortProperty
