@@ -96,6 +96,9 @@ public static class GatewayApp
                         : TimeTrackers.Answers(route[^2], route[^1]) ? TimeTrackers.Answer(store, shapes, route[^2], route[^1], sent)
                         : SalesOrderSteps.Answers(route[^2], route[^1]) ? SalesOrderSteps.Answer(store, shapes, route[^2], route[^1], sent)
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
+                        : Ledger.Answers(route[^2], route[^1]) ? Ledger.Answer(store, shapes, route[^2], route[^1], sent)
+                        : Approvals.Answers(route[^2], route[^1]) ? Approvals.Answer(store, shapes, route[^1], sent)
+                        : ImportAccounting.Answers(route[^2], route[^1]) ? ImportAccounting.Answer(store, shapes, route[^1], sent)
                         : route[^1] == "executeBatch" ? Batch(store, shapes, route[^3], sent)
                         : Respond(store, shapes, route[^3], route[^2], route[^1], sent, file));
                 }
@@ -133,10 +136,13 @@ public static class GatewayApp
     {
         // The stock transfer service's transfers (a createStockTransfer, read as its operations) are kept apart from its entries,
         // the sale service's returned lines (Settlements) from its sales, the product service's merges from its products, and
-        // the shipping service's methods (a shipment's "shippingMethodId" reads as the kept method) from its shipments.
+        // the shipping service's methods (a shipment's "shippingMethodId" reads as the kept method) from its shipments;
+        // the outgoing expenses are the payouts the sync server passed on (Settlements); the bank reconciliations are kept
+        // apart from their lines (ImportAccounting).
         var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation"
             : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem"
-            : operation == "getProductMergeOperationPage" ? $"{module}/productMergeOperation"
+            : operation == "getProductMergeOperationPage" ? $"{module}/productMergeOperation" : service == "outgoingExpense" ? "pos/payout"
+            : service == "importAccounting" ? $"{module}/importAccountingDraft"
             : operation.Contains("ShippingMethod") ? $"{module}/shippingMethod" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
@@ -151,6 +157,17 @@ public static class GatewayApp
         // "un…" ("undo…Discarding") takes back a step on the entity it names.
         var undo = kind is null && operation.StartsWith("un") && one is not null;
         if (undo) kind = "step";
+        // An update or step naming a list of the service's entities ("purchaseInvoiceIds") changes each of them.
+        if (id is null && kind is "update" or "step" && Shapes.Unwrap(Shapes.Get(sent, service + "Ids")) is JsonArray listed)
+        {
+            foreach (var each in listed.Select(Shapes.Number).OfType<int>().ToList())
+            {
+                var single = Without(sent, service + "Ids");
+                single["id"] = each;
+                Respond(store, shapes, module, service, operation, single, null);
+            }
+            return shapes.Answer(type, null, null);
+        }
         var made = one is null;
         switch (kind)
         {
@@ -179,6 +196,18 @@ public static class GatewayApp
                     store.AddLine(current, "relations", new JsonObject { ["leftActorId"] = Store.IdOf(current), ["rightActorId"] = relation["relatedActorId"]?.DeepClone(),
                         ["relationTypeId"] = relation["relationTypeId"]?.DeepClone(), ["relationRoleId"] = relation["relationRoleId"]?.DeepClone() });
                 return new JsonArray((current["relations"] as JsonArray ?? []).TakeLast((Shapes.Unwrap(Shapes.Get(sent, "relations")) as JsonArray)?.Count ?? 0).Select(r => (JsonNode?)Store.IdOf((JsonObject)r!)).ToArray());
+            // A credit note ("…CreditNote") of the entity named is a new one of its kind, its first state, with its lines
+            // (each a new line) taken back, that names the entity it credits ("originalInvoiceId") and is a credit note.
+            case "create" when operation.EndsWith("CreditNote") && one is not null && shapes.ItemsOf(service) is { } credited:
+                var note = store.Keep(key, Without(one, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "state", "accountingAppendixNumber", service + "Id", credited));
+                foreach (var line in (one[credited] as JsonArray ?? []).OfType<JsonObject>())
+                    store.AddLine(note, credited, Without(line, "uuid", "quantity", "deliveredQuantity"));
+                foreach (var (line, creditedLine) in (note[credited] as JsonArray ?? []).OfType<JsonObject>().Zip((one[credited] as JsonArray ?? []).OfType<JsonObject>()))
+                    (line["quantity"], line["originalInvoiceItemId"]) = (-Amounts.Number(creditedLine["quantity"]), Store.IdOf(creditedLine));
+                (note["originalInvoiceId"], note["isCreditNote"]) = (Store.IdOf(one), true);
+                if (shapes.StateOf(service, "") is { } noteState) note[noteState.Name] = noteState.Value;
+                (one, made) = (note, true);
+                break;
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
@@ -219,11 +248,10 @@ public static class GatewayApp
                 if (one["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) one[name] ??= value?.DeepClone();
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
+                // An attachment kept by its "ownerId" is asked for by its owner's id ("purchaseInvoiceId").
+                if (service.EndsWith("Attachment") && one["ownerId"] is { } owner) one[service[..^"Attachment".Length] + "Id"] ??= owner.DeepClone();
                 // An invoice made of another ("originalInvoiceId") is its credit note.
                 if (Shapes.Number(Shapes.Get(sent, "originalInvoiceId")) is not null) one["isCreditNote"] = true;
-                // An attachment's owner ("ownerId") is the entity whose id its read model holds ("salesOrderId" of a sales order attachment).
-                if (Shapes.Number(Shapes.Get(sent, "ownerId")) is { } owner && service.EndsWith("Attachment") && store.Reads(service, service[..^"Attachment".Length] + "Id"))
-                    one[service[..^"Attachment".Length] + "Id"] = owner;
                 // An order made from a quote ("salesOrderQuoteId") accepts it, and the quote's other revisions read so.
                 if (Shapes.Number(Shapes.Get(sent, "salesOrderQuoteId")) is { } acceptedId && store.Find(module + "/salesOrderQuote", acceptedId) is { } accepted
                     && shapes.StateOf("salesOrderQuote", "accept") is { } acceptedState && shapes.StateOf("salesOrderQuote", "otherRevisionAccepted") is { } otherAccepted)
@@ -412,12 +440,22 @@ public static class GatewayApp
                     if (Regex.Match((string?)update["modelType"] ?? "", @"^Set(\w+)SettingValueModelUpdate$") is { Success: true } valueKind)
                         one[Shapes.Camel(valueKind.Groups[1].Value) + "Value"] = Shapes.Unwrap(update["value"])?.DeepClone();
                 break;
+            // "copy…" of another entity keeps a copy of the one it names, its lines each a new line, in its first state,
+            // and answers the copy.
+            case "copy" when one is not null && shapes.ItemsOf(service) is { } copiedLines:
+                var copy = store.Keep(key, Without(one, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "state", "accountingAppendixNumber", service + "Id", copiedLines));
+                foreach (var line in (one[copiedLines] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(copy, copiedLines, Without(line, "uuid"));
+                if (shapes.StateOf(service, "") is { } copyState) copy[copyState.Name] = copyState.Value;
+                (one, made) = (copy, true);
+                break;
             case "update":
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
                 if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
-                // Counted lines (a line's quantity saved) process a new entity (Draft) whose states know Processed (a receipt).
+                // Counted lines (a line's quantity saved) process a new entity (Draft) whose states know Processed and InStock (a
+                // receipt; not a purchase invoice).
                 if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value && shapes.StateOf(service, "process") is { } processed
+                    && shapes.StateOf(service, "inStock") is not null
                     && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("itemId") && u.ContainsKey("quantity")))
                     one[processed.Name] = processed.Value;
                 break;
@@ -504,6 +542,8 @@ public static class GatewayApp
         if (key == "financial/salesOrder" && kind is "create" or "update" && one is not null) Claims(store, one);
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
+        // An invoice or purchase invoice booked is booked in the books (Ledger.Book).
+        if (key is "financial/invoice" or "financial/purchaseInvoice" && kind == "step" && operation.StartsWith("book") && one is not null) Ledger.Book(store, one, service == "purchaseInvoice");
         // What a create made, or an update or step changed, keeps when.
         if (kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
             Store.Stamp(one, made, store.SignedIn);

@@ -255,4 +255,61 @@ public sealed class BackOfficeTests : PosUi
         page.WaitForAssertion(() => Assert.Equal("80 %", page.Find(".home-tile-revenuebudget .home-tile-count").TextContent));
         Assert.Equal(7, page.FindAll(".home-tile").Count);
     }
+
+    [Fact]
+    public void An_amount_range_in_the_goods_receipt_archive_lists_the_receipts_between()
+    {
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");
+        Gateway.Answer("/api/financial/purchaseDelivery/getPurchaseDeliveriesPage", """
+            {"entries":[{"id":1,"identifier":"M-1","totalAmount":5},{"id":2,"identifier":"M-2","totalAmount":15},{"id":3,"identifier":"M-3","totalAmount":25}],"overallEntryCount":3}
+            """);
+        var page = Render<ReceiptArchivePage>();
+        page.WaitForAssertion(() => Assert.Equal(3, page.FindAll(".grid-row").Count));
+
+        Click(page, "th.grid-th", "Beløb");
+        page.FindAll(".grid-filter-dialog .grid-range input")[0].Change("10");
+        page.FindAll(".grid-filter-dialog .grid-range input")[1].Change("20");
+        Click(page, ".grid-filter-dialog button.pos-primary");
+
+        page.WaitForAssertion(() => Assert.Equal("M-2", Assert.Single(page.FindAll(".grid-row")).QuerySelector("td")!.TextContent.Trim()));
+    }
+
+    [Fact]
+    public void A_line_deleted_from_a_draft_invoice_shows_the_new_total_on_its_card()
+    {
+        var total = 60;
+        Gateway.Answer("/api/financial/invoice/getInvoicesPage", () => $$"""{"entries":[{"id":31,"identifier":"F-1031","state":1,"totalAmount":{{total}}}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/invoice/getInvoice", """
+            {"resultCode":0,"value":{"id":31,"identifier":"F-1031","state":1,"invoiceItems":[{"id":41,"order":1,"quantity":1,"amount":35,"inventoryItemData":{"displayName":"Kaffe"}}]}}
+            """);
+        Gateway.Answer("/api/financial/invoice/updateInvoice", () => { total = 25; return """{"code":1}"""; });
+        var page = Render<InvoicesPage>();
+        Click(page, ".grid-row");
+        Click(page, "button.invoice-line-edit");
+
+        Click(page, "button.pos-danger", "Slet");
+
+        page.WaitForAssertion(() => Assert.Contains("I alt 25,00", page.Find(".pos-order-meta").TextContent));
+    }
+
+    [Fact]
+    public void Kreditér_opens_the_new_credit_note_with_its_own_lines()
+    {
+        var created = false;
+        Gateway.Answer("/api/financial/invoice/getInvoicesPage", () => $$"""
+            {"entries":[{"id":31,"identifier":"F-1031","state":3,"totalAmount":35}{{(created ? """,{"id":32,"identifier":"F-1032","state":1,"totalAmount":-35}""" : "")}}]}
+            """);
+        Gateway.Answer("/api/financial/invoice/getInvoice", () => Gateway.Requests.Last(it => it.Path.EndsWith("/getInvoice")).Body.Contains("\"id\":32")
+            ? """{"resultCode":0,"value":{"id":32,"state":1,"invoiceItems":[{"id":42,"order":1,"quantity":-1,"amount":-35,"inventoryItemData":{"displayName":"Kaffe"}}]}}"""
+            : """{"resultCode":0,"value":{"id":31,"state":3,"invoiceItems":[{"id":41,"order":1,"quantity":1,"amount":35,"inventoryItemData":{"displayName":"Kaffe"}}]}}""");
+        Gateway.Answer("/api/appBuilder/settings/getSettingValuesOnly", "[]");
+        Gateway.Answer("/api/financial/invoice/createInvoiceAndReserve", () => { created = true; return """{"code":1,"invoice":{"invoiceId":32}}"""; });
+        var page = Render<InvoicesPage>();
+        Click(page, ".grid-row");
+        Click(page, "button.invoice-credit");
+
+        Click(page, ".pos-dialog button.pos-primary", "Kreditér");
+
+        page.WaitForAssertion(() => Assert.StartsWith("-1 ×", page.Find(".invoice-lines .documents-line").TextContent.Trim()));
+    }
 }

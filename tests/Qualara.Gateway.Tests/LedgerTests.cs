@@ -1,0 +1,294 @@
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.Gateway.Tests;
+
+/// <summary>The gateway stand-in's bookkeeping rules, posted to as the service clients post (its data file, user "demo").</summary>
+public sealed class LedgerTests : IAsyncLifetime
+{
+    private WebApplication _gateway = null!;
+    private HttpClient _http = null!;
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", "../../../../.."]);
+        await _gateway.StartAsync();
+        _http = new HttpClient { BaseAddress = new Uri(_gateway.Urls.Single()) };
+        var login = await Post("security/authentication/login", new JsonObject { ["tenantDomainName"] = "demo", ["userNameOrEMail"] = "demo", ["password"] = "demo" });
+        _http.DefaultRequestHeaders.Add("Authorization", (string)login!["token"]!);
+    }
+
+    public async Task DisposeAsync()
+    {
+        _http.Dispose();
+        await _gateway.DisposeAsync();
+    }
+
+    private async Task<JsonNode?> Post(string route, JsonObject body)
+    {
+        var answer = await (await _http.PostAsJsonAsync("api/" + route, body)).Content.ReadFromJsonAsync<JsonObject>();
+        return answer!["errorOrValue"]!["value"];
+    }
+
+    [Fact]
+    public async Task A_balanced_appendix_is_booked_with_its_vat_line_and_an_unbalanced_one_stays_in_the_draft()
+    {
+        JsonObject Line(int appendix, int account, decimal amount, int? vat = null) => new()
+        {
+            ["draftId"] = 1, ["appendixNo"] = appendix, ["accountId"] = account, ["amount"] = amount, ["description"] = "x", ["entryTypeKind"] = 1,
+            ["financialDate"] = "2026-12-14T00:00:00.000+01:00", ["organizationalUnitId"] = 1, ["vatTypeId"] = vat is null ? null : new JsonObject { ["value"] = vat },
+        };
+        foreach (var line in new[] { Line(1, 1000, -1000, 1), Line(1, 5600, 1000), Line(2, 2800, 8500) })
+            await Post("accounting/draftEntry/createDraftEntry", line);
+
+        var started = await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+        var booking = await Post("accounting/draft/getDraftEntriesBookingRequisition", new JsonObject { ["requisitionId"] = started!["startedRequisitionId"]!.DeepClone() });
+        var entries = (await Post("accounting/bookingOperation/getBookingOperationEntriesPage", new JsonObject { ["bookingOperationId"] = booking!["value"]!["bookingResult"]!["bookingOperationId"]!.DeepClone() }))!["entries"]!.AsArray();
+
+        Assert.Equal(5, (int)booking["value"]!["bookingResult"]!["resultCode"]!); // PartlyBooked: appendix 2 does not balance
+        Assert.Equal(["1000 -800", "6900 -200", "5600 1000"], entries.Select(e => $"{e!["financialAccount"]!["number"]} {e["amount"]}"));
+        Assert.Single((await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray());
+    }
+
+    [Fact]
+    public async Task The_payouts_the_sync_server_passes_on_are_the_outgoing_expenses_listed()
+    {
+        await _http.PostAsJsonAsync("kept/pos/payout", new JsonArray(new JsonObject { ["Amount"] = 87.5, ["Description"] = "Kaffe", ["organizationalUnitId"] = 1,
+            ["cashRegister"] = new JsonObject { ["id"] = 1, ["displayName"] = "Kasse 1" }, ["operatorName"] = "Demo user" }));
+
+        var listed = await Post("pointOfSale/outgoingExpense/getOutgoingExpensePage", new JsonObject { ["organizationalUnitIds"] = new JsonArray(1) });
+
+        Assert.Equal("Kaffe Kasse 1 Demo user 87.5", string.Join(",", listed!["entries"]!.AsArray().Select(e => $"{e!["description"]} {e["cashRegister"]!["displayName"]} {e["operatorName"]} {e["amount"]}")));
+    }
+
+    [Fact]
+    public async Task A_monthly_template_on_day_1_falls_on_the_firsts_and_a_run_makes_its_appendix_of_the_next_date()
+    {
+        JsonObject Line(int account, decimal amount) => new() { ["modelType"] = "AddRecurringAppendixTemplateLineModelUpdate", ["accountId"] = account, ["amount"] = amount, ["entryKind"] = 1 };
+        var id = await Post("accounting/recurringAppendix/createRecurringAppendixTemplate", new JsonObject { ["displayName"] = "Husleje", ["draftId"] = 1, ["periodKind"] = 1,
+            ["dayOfMonthKind"] = 1, ["dayOfMonth"] = 1, ["startDate"] = "2026-12-14T00:00:00.000+01:00", ["modelUpdates"] = new JsonArray(Line(2800, 8500), Line(5610, -8500)) });
+
+        var dates = await Post("accounting/recurringAppendix/getRecurringAppendixOccurrenceDates", new JsonObject { ["periodKind"] = 1, ["dayOfMonthKind"] = 1, ["dayOfMonth"] = 1, ["startDate"] = "2026-12-14T00:00:00.000+01:00" });
+        var run = await Post("accounting/recurringAppendix/runRecurringAppendix", new JsonObject { ["recurringAppendixTemplateId"] = id!["id"]!.DeepClone() });
+        var lines = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray();
+
+        Assert.Equal(["2027-01-01", "2027-02-01"], dates!.AsArray().Take(2).Select(d => ((string)d!)[..10]));
+        Assert.Equal(("2027-01-01", 2), (((string)run!["occurrenceDate"]!)[..10], (int)run["resultCode"]!)); // Queued
+        Assert.Equal(["2800 8500 2027-01-01", "5610 -8500 2027-01-01"], lines.Select(l => $"{l!["account"]!["number"]} {l["amount"]} {((string)l["financialDate"]!)[..10]}"));
+    }
+
+    [Fact]
+    public async Task A_customers_booked_invoice_and_payment_are_open_until_settled_against_each_other()
+    {
+        JsonObject Line(int appendix, int account, decimal amount, int kind) => new() { ["draftId"] = 1, ["appendixNo"] = appendix, ["accountId"] = account,
+            ["amount"] = amount, ["entryTypeKind"] = kind, ["actorId"] = new JsonObject { ["value"] = 1001 }, ["organizationalUnitId"] = 1 };
+        foreach (var line in new[] { Line(1, 5800, 1000, 2), Line(1, 1000, -1000, 1), Line(2, 5800, -1000, 2), Line(2, 5610, 1000, 1) })
+            await Post("accounting/draftEntry/createDraftEntry", line);
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1, 2) });
+        JsonObject Unsettled() => new() { ["entryKind"] = 2, ["organizationalUnitIds"] = new JsonArray(1) };
+
+        var open = (await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", Unsettled()))!["entries"]!.AsArray();
+        var settled = await Post("accounting/entrySettlement/performEntriesSettlement", new JsonObject { ["newSettlements"] = new JsonArray(
+            new JsonObject { ["entry1Id"] = open[0]!["id"]!.DeepClone(), ["entry2Id"] = open[1]!["id"]!.DeepClone(), ["amount"] = 1000 }) });
+
+        Assert.Equal(["1000", "-1000"], open.Select(e => (string)e!["amount"]!.ToString()));
+        Assert.Equal(1, (int)settled!["code"]!); // Success
+        Assert.Empty((await Post("accounting/actorFinancialSummary/getActorUnsettledInfosPage", Unsettled()))!["entries"]!.AsArray());
+    }
+
+    private async Task<int> PurchaseInvoice(string reference = "F-1")
+    {
+        var id = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new JsonObject { ["supplierReference"] = reference,
+            ["supplier"] = new JsonObject { ["actorId"] = 2001 }, ["organizationalUnitId"] = 1 }))!["purchaseInvoiceId"]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new JsonObject { ["entityId"] = id, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "CreatePurchaseInvoiceItemModelUpdate", ["quantity"] = 6, ["price"] = 8.5, ["financialData"] = new JsonObject { ["stockAccountNumber"] = 5700, ["vatRate"] = 25, ["vatTypeId"] = 2 } },
+            new JsonObject { ["modelType"] = "CreatePurchaseInvoiceItemModelUpdate", ["quantity"] = 5, ["price"] = 8 }) });
+        return id;
+    }
+
+    private async Task<JsonNode> Read(int invoiceId) => (await Post("financial/purchaseInvoice/getPurchaseInvoice", new JsonObject { ["id"] = invoiceId }))!["value"]!;
+
+    [Fact]
+    public async Task A_purchase_invoice_made_answers_its_id_and_reads_its_lines_sum_as_a_draft_after_a_line_is_saved()
+    {
+        var id = await PurchaseInvoice();
+        var line = (int)(await Read(id))["purchaseInvoiceItems"]![0]!["id"]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new JsonObject { ["entityId"] = id, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangePurchaseInvoiceItemModelUpdate", ["itemId"] = line, ["quantity"] = new JsonObject { ["value"] = 6 } }) });
+
+        var invoice = await Read(id);
+        Assert.Equal((1, 91m, 91m, 1), (id, (decimal)invoice["totalAmount"]!, (decimal)invoice["remainingAmount"]!, (int)invoice["state"]!)); // Draft
+    }
+
+    [Fact]
+    public async Task A_purchase_invoice_booked_succeeds_with_its_appendix_and_its_supplier_owes_the_whole_with_vat()
+    {
+        var id = await PurchaseInvoice();
+
+        var booked = await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+        var owed = (await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", new JsonObject { ["entryKind"] = 3 }))!["entries"]![0]!;
+
+        Assert.Equal((true, 4, 1), ((bool)booked!["isSuccess"]!, (int)(await Read(id))["state"]!, (int)(await Read(id))["accountingAppendixNumber"]!)); // Booked
+        Assert.Equal((2001, -103.75m), ((int)owed["actorId"]!, (decimal)owed["amount"]!));
+    }
+
+    [Fact]
+    public async Task Purchase_invoices_named_by_a_list_are_each_booked_and_banned()
+    {
+        var (one, other) = (await PurchaseInvoice(), await PurchaseInvoice());
+
+        await Post("financial/purchaseInvoice/bookPurchaseInvoices", new JsonObject { ["purchaseInvoiceIds"] = new JsonArray(one, other) });
+        await Post("financial/purchaseInvoice/updatePurchaseInvoicesBanState", new JsonObject { ["purchaseInvoiceIds"] = new JsonArray(other), ["isBannedFromOutgoingPayments"] = true });
+
+        Assert.Equal([(4, false), (4, true)], new[] { await Read(one), await Read(other) }.Select(i => ((int)i["state"]!, (bool?)i["isBannedFromOutgoingPayments"] ?? false)));
+    }
+
+    [Fact]
+    public async Task A_purchase_invoice_copied_or_credited_is_a_new_draft_the_credit_note_taking_the_lines_back()
+    {
+        var id = await PurchaseInvoice();
+        await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        var copy = (int)(await Post("financial/purchaseInvoice/copyPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id }))!["purchaseInvoiceId"]!;
+        var note = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoiceCreditNote", new JsonObject { ["purchaseInvoiceId"] = id }))!["purchaseInvoiceCreditNoteId"]!;
+
+        Assert.Equal([(2, 1, 91m), (3, 1, -91m)], new[] { copy, note }.Select(async i => await Read(i)).Select(t => t.Result).Select(i => ((int)i["id"]!, (int)i["state"]!, (decimal)i["totalAmount"]!)));
+        Assert.Equal(2, (await Read(id))["purchaseInvoiceItems"]!.AsArray().Count);
+    }
+
+    [Fact]
+    public async Task A_purchase_invoices_duplicate_check_leaves_itself_out_and_its_attachments_are_asked_for_by_it()
+    {
+        var (id, other) = (await PurchaseInvoice("F-7"), await PurchaseInvoice("F-8"));
+        await Post("financial/purchaseInvoiceAttachment/createPurchaseInvoiceAttachment", new JsonObject { ["ownerId"] = id, ["fileName"] = "faktura.pdf" });
+
+        var duplicates = await Post("financial/purchaseInvoice/getPurchaseInvoicesBySupplierReference", new JsonObject { ["supplierActorId"] = 2001, ["supplierReference"] = "F-7", ["idsToExclude"] = new JsonArray(id) });
+        var attachments = await Post("financial/purchaseInvoiceAttachment/getPurchaseInvoiceAttachments", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        Assert.Empty(duplicates!.AsArray());
+        Assert.Equal("faktura.pdf", (string)attachments!["entities"]!.AsArray().Single()!["fileName"]!);
+        Assert.NotEqual(id, other);
+    }
+
+    [Fact]
+    public async Task An_approval_asked_of_a_user_is_pending_for_them_until_approved()
+    {
+        var id = await PurchaseInvoice();
+        JsonObject Mine() => new() { ["approverUserIds"] = new JsonArray(1), ["states"] = new JsonArray(1) };
+
+        await Post("financial/purchaseInvoiceApproval/requestPurchaseInvoiceApproval", new JsonObject { ["purchaseInvoiceId"] = id, ["approverUserId"] = 1, ["comment"] = "Pris?" });
+        var pending = (await Post("financial/purchaseInvoiceApproval/getPurchaseInvoiceApprovalRequestsPage", Mine()))!["entries"]!.AsArray();
+        await Post("financial/purchaseInvoiceApproval/approvePurchaseInvoice", new JsonObject { ["approvalRequestId"] = pending.Single()!["id"]!.DeepClone() });
+
+        Assert.Equal(("Pris?", id), ((string)pending[0]!["requestComment"]!, (int)pending[0]!["purchaseInvoice"]!["id"]!));
+        Assert.Empty((await Post("financial/purchaseInvoiceApproval/getPurchaseInvoiceApprovalRequestsPage", Mine()))!["entries"]!.AsArray());
+    }
+
+    [Fact]
+    public async Task An_invoice_booked_past_its_due_date_is_due_and_a_run_keeps_one_reminder_for_its_debtor()
+    {
+        var id = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001 }, ["organizationalUnitId"] = 1,
+            ["paymentDueDate"] = "2026-01-15T00:00:00.000+01:00", ["invoiceItems"] = new JsonArray(new JsonObject { ["quantity"] = 1, ["price"] = 35 }) }))!;
+        await Post("financial/invoice/bookInvoice", new JsonObject { ["invoiceId"] = id });
+        JsonObject Unit() => new() { ["filter"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(1) }, ["organizationalUnitIds"] = new JsonArray(1) };
+
+        var due = (await Post("accounting/reminderOperation/getDueDebtorEntriesPage", Unit()))!["entries"]!.AsArray();
+        var run = await Post("accounting/reminderOperation/performReminder", new JsonObject { ["idsToInclude"] = new JsonArray(due.Select(e => e!["maxEntryId"]!.DeepClone()).ToArray()) });
+        var history = (await Post("accounting/reminderOperation/getDebtorReminderOperationsPage", Unit()))!["entries"]!.AsArray();
+
+        Assert.Equal((1001, 35m), ((int)due.Single()!["actorId"]!, (decimal)due[0]!["remainingAmount"]!));
+        Assert.Equal((1, 1001), ((int)run!["kind"]!, (int)history.Single()!["actorId"]!)); // Success
+    }
+
+    [Fact]
+    public async Task A_bank_file_is_read_into_its_lines_and_a_line_matched_to_a_booked_entry_of_the_account_leaves_the_unmatched()
+    {
+        foreach (var (account, amount) in new[] { (5610, -8500), (2800, 8500) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount, ["organizationalUnitId"] = 1 });
+        await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+        var csv = Convert.ToBase64String("Dato;Tekst;Beløb\n02-12-2026;Husleje;-8.500,00\n05-12-2026;Indbetaling;1.000,00\n"u8.ToArray());
+
+        var parsed = await Post("accounting/importAccounting/parseImportAccountingFile", new JsonObject { ["fileContentBase64"] = csv, ["includesHeader"] = true });
+        await Post("accounting/importAccounting/importAccountingToDraft", new JsonObject { ["draftId"] = 1, ["accountNumber"] = 5610, ["entries"] = parsed!["entries"]!.DeepClone(),
+            ["columns"] = new JsonArray(new JsonObject { ["columnIndex"] = 0, ["kind"] = 3 }, new JsonObject { ["columnIndex"] = 1, ["kind"] = 2 }, new JsonObject { ["columnIndex"] = 2, ["kind"] = 1 }) });
+        var lines = (await Post("accounting/importAccounting/getImportAccountingDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray();
+        var candidate = (await Post("accounting/importAccounting/getImportAccountingMatchCandidatesPage", new JsonObject { ["filter"] = new JsonObject { ["draftId"] = 1, ["accountNumber"] = 5610 } }))!["entries"]![0]!;
+        await Post("accounting/importAccounting/createImportAccountingDraftEntriesMatch", new JsonObject { ["importDraftEntryIds"] = new JsonArray(lines[0]!["id"]!.DeepClone()),
+            ["matchedFinancialEntryIds"] = new JsonArray(candidate["key"]!["financialEntryId"]!.DeepClone()) });
+
+        Assert.Equal(["Dato", "Tekst", "Beløb"], parsed["columns"]!.AsArray().Select(c => (string)c!["columnName"]!));
+        Assert.Equal(["Husleje -8500", "Indbetaling 1000"], lines.Select(l => $"{l!["description"]} {(decimal)l["amount"]!:0}"));
+        Assert.Equal(-8500m, (decimal)candidate["amount"]!);
+        Assert.Equal(1000m, (decimal)(await Post("accounting/importAccounting/getImportAccountingDraftNotMatchedAmount", new JsonObject { ["draftId"] = 1 }))!["value"]!["notMatchedAmount"]!);
+    }
+
+    [Fact]
+    public async Task A_bank_reconciliations_saved_settings_read_back_as_its_own_draft_not_the_posting_draft_it_names()
+    {
+        var id = (int)(await Post("accounting/importAccounting/createImportAccountingDraft", new JsonObject { ["displayName"] = "Danske Bank", ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangeImportAccountingDraftModelUpdate", ["accountNumber"] = 5610, ["defaultAccountingDraftId"] = 1 }) }))!["id"]!;
+
+        var info = (await Post("accounting/importAccounting/getAllImportAccountingDraftInfos", new JsonObject()))!.AsArray().Single()!;
+
+        Assert.Equal((id, "Danske Bank", 5610, 1), ((int)info["id"]!, (string)info["draft"]!["displayName"]!, (int)info["draft"]!["accountNumber"]!, (int)info["draft"]!["defaultAccountingDraftId"]!));
+    }
+
+    [Fact]
+    public async Task A_booked_appendix_reversed_is_its_entries_the_other_way_in_the_draft_once()
+    {
+        foreach (var (account, amount) in new[] { (2800, 8500), (5610, -8500) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount, ["organizationalUnitId"] = 1 });
+        await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+        JsonObject Reverse() => new() { ["appendixNumber"] = 1, ["draftId"] = 1 };
+
+        var first = await Post("accounting/draftEntry/reverseAppendixEntries", Reverse());
+        var again = await Post("accounting/draftEntry/reverseAppendixEntries", Reverse());
+        var lines = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray();
+
+        Assert.Equal((1, 2), ((int)first!["code"]!, (int)again!["code"]!)); // Success, AlreadyReversed
+        Assert.Equal(["2 2800 -8500", "2 5610 8500"], lines.Select(l => $"{l!["appendix"]!["appendixNo"]} {l["account"]!["number"]} {(decimal)l["amount"]!:0}"));
+    }
+
+    [Fact]
+    public async Task A_booked_invoice_rebooked_is_booked_anew_and_one_not_booked_is_refused()
+    {
+        var id = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001 }, ["organizationalUnitId"] = 1,
+            ["invoiceItems"] = new JsonArray(new JsonObject { ["quantity"] = 1, ["price"] = 35 }) }))!;
+        var refused = await Post("financial/invoice/rebookInvoiceAccounting", new JsonObject { ["invoiceId"] = id });
+        await Post("financial/invoice/bookInvoice", new JsonObject { ["invoiceId"] = id });
+
+        var rebooked = await Post("financial/invoice/rebookInvoiceAccounting", new JsonObject { ["invoiceId"] = id });
+        var owed = (await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", new JsonObject { ["entryKind"] = 2 }))!["entries"]!.AsArray();
+
+        Assert.Equal((2, 1), ((int)refused!["code"]!, (int)rebooked!["code"]!)); // IncorrectState, Success
+        Assert.Equal(35m, (decimal)owed.Single()!["amount"]!);
+    }
+
+    [Fact]
+    public async Task An_outgoing_payment_of_a_booked_purchase_invoice_sets_it_paying_and_an_unknown_one_is_refused()
+    {
+        var id = await PurchaseInvoice("F-2001");
+        await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        var refused = await Post("financial/outgoingPayment/validateInvoicesForOutgoingPayment", new JsonObject { ["invoiceIdentifiers"] = new JsonArray("F-2001", "F-9999") });
+        var paid = await Post("financial/outgoingPayment/generateOutgoingPaymentFromEntries", new JsonObject { ["agentProfileId"] = 1,
+            ["paymentEntriesDetails"] = new JsonArray(new JsonObject { ["invoiceIdentifier"] = "F-2001", ["kind"] = 1 }) });
+
+        Assert.Equal((false, "F-9999"), ((bool)refused!["isSuccess"]!, (string)refused["errorResults"]![0]!["notFoundInvoiceIdentifiers"]![0]!));
+        Assert.Equal((1, 6), ((int)paid!["kind"]!, (int)(await Read(id))["state"]!)); // Success, PaymentInProgress
+    }
+
+    [Fact]
+    public async Task An_invoice_repaired_reads_its_customers_organization_identifier_and_ean_as_kept()
+    {
+        var actor = (int)(await Post("actors/actor/createActor", new JsonObject { ["organizationFieldset"] = new JsonObject { ["organizationName"] = "Firma", ["organizationalIdentifier"] = "12345678" }, ["ean"] = "5790000000000" }))!;
+        var id = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = actor } }))!;
+
+        await Post("financial/invoice/repairInvoice", new JsonObject { ["invoiceId"] = id, ["partsToRepair"] = 3 });
+        var customer = (await Post("financial/invoice/getInvoice", new JsonObject { ["id"] = id }))!["value"]!["customer"]!;
+
+        Assert.Equal(("12345678", "5790000000000"), ((string)customer["organizationIdentifier"]!, (string)customer["ean"]!));
+    }
+}
