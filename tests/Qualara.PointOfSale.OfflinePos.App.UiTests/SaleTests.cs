@@ -3,6 +3,7 @@ using System.Net.Sockets;
 using Microsoft.Extensions.DependencyInjection;
 using Qualara.PointOfSale.OfflinePos.App.Components;
 using Qualara.PointOfSale.OfflinePos.App.Payments;
+using Qualara.PointOfSale.OfflinePos.Store;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 
@@ -124,6 +125,22 @@ public sealed class SaleTests : PosUi
         _screen.WaitForElement("#pos-receipt");
 
         Assert.Equal(2L, Device.Sync.Unsent);
+    }
+
+    [Fact]
+    public async Task A_used_refund_coupon_prints_no_coupon_slip()
+    {
+        var coupon = await Services.GetRequiredService<VoucherClient>().IssueCouponAsync(Guid.NewGuid(), 25m, Guid.NewGuid(), "Retur");
+        _screen = Render<PosScreen>();
+        ScanBun();
+        await _screen.InvokeAsync(() => _screen.Find("form.pos-search input").Input($"?R{coupon.Number}"));
+        await _screen.InvokeAsync(() => _screen.Find("form.pos-search").Submit());
+        Click(".pos-dialog button.pos-primary", "Brug 25");
+        _screen.WaitForAssertion(() => Assert.Contains("5.00", _screen.Find(".pos-payment-due").TextContent));
+        Click(".pos-payment .pos-cash button", "Præcist");
+
+        _screen.WaitForElement("#pos-receipt");
+        Assert.DoesNotContain("Tilgodeseddelnr.", _screen.Find("#pos-receipt").TextContent);
     }
 
     [Fact]

@@ -248,7 +248,7 @@ public partial class PaymentPanel : ComponentBase
 			// the payment can be tied to the coupon it issued.
 			var couponId = Guid.NewGuid();
 			var voucher = await Vouchers.IssueCouponAsync(couponId, amount, Sale.SaleId, "Kassesalg (offline-kasse)");
-			Sale.AddPayment(PaymentKind.RefundCoupon, -amount, $"{option.DisplayName} {voucher.Number}", option.SystemName, voucher.Number.ToString(CultureInfo.InvariantCulture), couponId);
+			Sale.AddPayment(PaymentKind.RefundCouponIssued, -amount, $"{option.DisplayName} {voucher.Number}", option.SystemName, voucher.Number.ToString(CultureInfo.InvariantCulture), couponId);
 		}
 		catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException)
 		{

@@ -88,7 +88,7 @@ public sealed class OnlinePaymentReleaser(VoucherClient vouchers, DocumentClient
     {
         try
         {
-            if (payment.Kind == PaymentKind.RefundCoupon)
+            if (payment.Kind == PaymentKind.RefundCouponIssued)
             {
                 // ExternalId is assumed set for online payments; a null throws
                 // InvalidOperationException, which is not caught here.

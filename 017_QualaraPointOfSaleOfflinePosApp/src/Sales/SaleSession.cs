@@ -983,7 +983,7 @@ public sealed class SaleSession
     public bool CanPayWithVipps => !IsEmpty && Vipps == null && AmountDue > 0 && !HasCharges
                                    && PaymentBlockedReason == null
                                    && (Customer == null || Customer.Id != null)
-                                   && _payments.All(it => it.Kind != PaymentKind.RefundCoupon
+                                   && _payments.All(it => it.Kind != PaymentKind.RefundCouponIssued
                                                           && it.Kind != PaymentKind.Vipps);
 
     /// <summary>
@@ -1339,7 +1339,7 @@ public sealed class SaleSession
         foreach (var sold in _lines.Where(it => it.GiftCard != null))
             lines.AddRange(new ReceiptComposer(_receiptLayout).ComposeGiftCard(receiptSale, sold.GiftCard!.Number,
                 sold.GiftCard.TypeName, sold.Amount, completedAt));
-        foreach (var coupon in _payments.Where(it => it.Kind == PaymentKind.RefundCoupon))
+        foreach (var coupon in _payments.Where(it => it.Kind == PaymentKind.RefundCouponIssued))
             lines.AddRange(new ReceiptComposer(_receiptLayout).ComposeRefundCoupon(receiptSale, coupon.Reference ?? "",
                 -coupon.Amount, completedAt));
         foreach (var receipt in _payments.Where(it => it.TerminalReceipt != null))
