@@ -81,6 +81,7 @@ public static class GatewayApp
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : Instances.Answers(route[^2], route[^1]) ? Instances.Answer(store, shapes, route[^2], route[^1], sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)

@@ -119,9 +119,9 @@ public sealed class Shapes
             return new JsonObject { ["entities"] = List(type.GetGenericArguments()[0], entries), ["moreAvailable"] = false };
         if (Element(type) is { } element) return List(element, entries);
         var properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
-        if (many is not null && properties.FirstOrDefault(p => p.CanWrite && Element(p.PropertyType) is { } e && !IsScalar(e)) is { } list)
+        if (many is not null && properties.Where(p => p.CanWrite && Element(p.PropertyType) is { } e && !IsScalar(e)).OrderBy(p => p.Name != "Entries").FirstOrDefault() is { } list)
         {
-            // A page: its list holds the window asked of what was found (found, where a window was taken), its counts count all found.
+            // A page: its list ("Entries" where it has more than one) holds the window asked of what was found (found, where a window was taken), its counts count all found.
             var page = new JsonObject { [Camel(list.Name)] = List(Element(list.PropertyType)!, many) };
             foreach (var count in properties.Where(p => p.Name.EndsWith("Count") && IsNumber(Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType)))
                 page[Camel(count.Name)] = found ?? many.Count;

@@ -292,6 +292,36 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_serial_numbered_item_made_is_found_by_its_serial_and_a_second_of_that_serial_refused()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+        var id = await instances.CreateAsync(1, null, "SN-100", "N-100", null);
+
+        Assert.Equal(id, Assert.Single(await instances.ListAsync("SN-100")).Id);
+        await Assert.ThrowsAsync<MisaviaRefusedException>(() => instances.CreateAsync(1, null, "SN-100", null, null));
+    }
+
+    [Fact]
+    public async Task A_serial_numbered_items_number_owner_and_attribute_read_back_as_saved()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+        var item = (await instances.ItemAsync(1))!;
+        await instances.SaveAsync(item, item with { Identifier = "M-10", OwnerId = 1001, Owner = "Jens Hansen" });
+        var attributes = await instances.AttributesAsync(1, 1);
+        await instances.SaveAttributesAsync(1, attributes, [attributes[0] with { Text = "Rød" }]);
+
+        Assert.Equal(("M-10", "Jens Hansen"), ((await instances.ItemAsync(1))!.Identifier, (await instances.ItemAsync(1))!.Owner));
+        Assert.Equal("Rød", Assert.Single(await instances.AttributesAsync(1, 1)).Text);
+    }
+
+    [Fact]
+    public async Task A_message_to_two_serial_numbered_items_goes_to_their_owners()
+    {
+        Assert.Equal((2, 0, null), await _provider.GetRequiredService<ProductInstances>().SendMessageAsync([1, 2], false, null, "Service",
+            Qualara.Inventory.Web.ServiceClients.SendProductInstanceMessageRecipientPreferenceKind.Owner, []));
+    }
+
+    [Fact]
     public async Task A_customer_created_in_the_back_office_with_an_address_is_read_back_with_it()
     {
         var id = (await _provider.GetRequiredService<Customers>().CreateInSaperaAsync(
