@@ -38,6 +38,26 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_serial_numbered_item_is_made_on_its_page_and_opens_with_its_serial_number()
+    {
+        Gateway.Answer("/api/inventory/productInstance/getProductInstancePage", """{"entries":[{"id":9,"serialNumber":"SN-100","productId":1}]}""");
+        Gateway.Answer("/api/inventory/productInstance/isProductInstanceSerialNumberUnique", "true");
+        Gateway.Answer("/api/inventory/productInstance/createProductInstance", """{"productInstanceId":9}""");
+        Gateway.Answer("/api/inventory/productInstance/getProductInstanceHistoricRecords", "[]");
+        Gateway.Answer("/api/inventory/productInstance/getProductInstancesBookedInfo", "[]");
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[]}""");
+        var page = Render<ProductInstancesPage>();
+
+        Click(page, ".instances-new");
+        page.WaitForAssertion(() => page.FindAll(".picker-row").First(it => it.TextContent.Contains("Kaffe")).Click());
+        page.Find(".instance-create-serial").Change("SN-100");
+        Click(page, ".instance-create-save");
+
+        page.WaitForAssertion(() => Assert.Equal("SN-100", page.Find(".pos-order-number").TextContent));
+        Assert.Contains(Gateway.Requests, it => it.Path.EndsWith("/createProductInstance") && it.Body.Contains("\"serialNumber\":\"SN-100\""));
+    }
+
+    [Fact]
     public void The_invoices_are_listed()
     {
         Gateway.Answer("/api/financial/invoice/getInvoicesPage", """
