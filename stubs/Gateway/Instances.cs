@@ -5,7 +5,7 @@
 // "attributeValues" (by its attribute, a Remove… one removed) and a current owner as ProductInstanceOwner. A message to
 // items (sendProductInstancesMessage) is kept as a batch, sent to the owner of each item it names, which
 // checkSendProductInstanceMessageRequisitions counts back; a product's item template is the kept
-// "inventory/productInstanceTemplate" naming it; adjustStockItemsCostPrices sets the cost price of each item
+// "inventory/productInstanceTemplate" naming it, an item's history and costs its own "historicRecords" and "costs"; adjustStockItemsCostPrices sets the cost price of each item
 // with a cost dated since the date asked to its purchase price (or initial cost) and its costs, one requisition each.
 using System.Text.Json.Nodes;
 
@@ -17,7 +17,7 @@ public static class Instances
     private const int Enqueued = 1, Requested = 1, NothingToAdjust = 2; // SendProductInstancesMessageResultKind, AdjustStockItemCostPricesResultCode
 
     public static bool Answers(string service, string operation) => (service, operation) is ("productInstance", "createProductInstance"
-        or "generateProductInstances" or "updateProductInstance" or "isProductInstanceSerialNumberUnique" or "isProductInstanceIdentifierUnique")
+        or "generateProductInstances" or "getProductInstanceHistoricRecords" or "getProductInstanceCostRecords" or "updateProductInstance" or "isProductInstanceSerialNumberUnique" or "isProductInstanceIdentifierUnique")
         or ("product", "getProductInstanceTemplatesByProducts") or ("productInstanceCommunication", _) or ("stockAdjustments", "adjustStockItemsCostPrices");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
@@ -64,6 +64,9 @@ public static class Instances
                 var batch = store.Keep("inventory/productInstanceMessage", new JsonObject { ["message"] = GatewayApp.Without(sent, "modelType"), ["batchId"] = Guid.NewGuid().ToString(),
                     ["processedCount"] = owners.Count(o => o is not null), ["failedCount"] = owners.Count(o => o is null), ["pendingCount"] = 0 });
                 return new JsonObject { ["kind"] = Enqueued, ["batchId"] = batch["batchId"]?.DeepClone() };
+            case "getProductInstanceHistoricRecords" or "getProductInstanceCostRecords":
+                var records = store.Find(Key, Store.RequestedId(sent, service) ?? 0)?[operation.Contains("Cost") ? "costs" : "historicRecords"] as JsonArray ?? [];
+                return shapes.Answer(type, null, records.OfType<JsonObject>().ToList());
             case "getProductInstanceTemplatesByProducts":
                 var asking = (Shapes.Unwrap(Shapes.Get(sent, "productIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
                 return shapes.Answer(type, null, store.All("inventory/productInstanceTemplate").Where(t => asking.Contains(Shapes.Number(t["productId"]))).ToList());

@@ -322,6 +322,24 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Cost_prices_adjusted_since_a_date_take_the_costs_of_the_items_with_one_then()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+
+        Assert.Equal(1, await instances.AdjustCostPricesAsync(new DateTime(2026, 1, 1)));
+        Assert.Equal(25m, (await instances.ItemAsync(1))!.CostPrice);
+    }
+
+    [Fact]
+    public async Task Serial_numbers_generated_for_a_receipt_are_new_items_of_the_product()
+    {
+        var serials = await _provider.GetRequiredService<GoodsReceiptService>().GenerateSerialNumbersAsync(1, 2);
+
+        Assert.Equal(2, serials.Count);
+        Assert.Equal(serials, (await _provider.GetRequiredService<ProductInstances>().ListAsync(null, productId: 1)).Select(it => it.SerialNumber).Where(serials.Contains));
+    }
+
+    [Fact]
     public async Task A_customer_created_in_the_back_office_with_an_address_is_read_back_with_it()
     {
         var id = (await _provider.GetRequiredService<Customers>().CreateInSaperaAsync(
