@@ -58,13 +58,20 @@ public sealed class Store
         foreach (var (name, value) in sent)
         {
             if (name is "id" or "entityId" or "modelType") continue;
+            if (name == "productSuppliersChangeSet")
+            {
+                Products.Suppliers(this, entity, Shapes.Unwrap(value) as JsonObject ?? []);
+                continue;
+            }
             if (name == "modelUpdates" && value is JsonArray updates)
                 foreach (var update in updates.OfType<JsonObject>())
                 {
                     var kind = (string?)update["modelType"] ?? "";
                     var part = Regex.Match(kind, @"^[A-Z][a-z]+(\w+?)(Model)?Update$").Groups[1].Value;
                     var lines = entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).ToList();
-                    if ((update.FirstOrDefault(p => p.Key.EndsWith("temId") || part.Length > 0 && p.Key.EndsWith(part + "Id", StringComparison.OrdinalIgnoreCase)).Value is JsonValue line
+                    // (a media item is no line: an image's "mediaItemId"; a part's id may be its last words: a ProductBarCode's "barCodeId")
+                    if ((update.FirstOrDefault(p => p.Key.EndsWith("temId") && p.Key != "mediaItemId"
+                            || part.Length > 0 && (p.Key.EndsWith(part + "Id", StringComparison.OrdinalIgnoreCase) || Shapes.Boundary(part + "Id", p.Key))).Value is JsonValue line
                             ? lines.FirstOrDefault(l => IdOf(l) == (int)line)
                             : kind.StartsWith("Change") && Shapes.Get(update, part + "TypeId") is JsonValue type ? lines.FirstOrDefault(l => Shapes.Get(l, part + "TypeId")?.ToJsonString() == type.ToJsonString()) : null) is { } target)
                         if (kind.StartsWith("Remove")) (target.Parent as JsonArray)?.Remove(target);
@@ -75,7 +82,11 @@ public sealed class Store
                     else if (items is not null && (kind.StartsWith("Create") || kind.StartsWith("Add")) && kind.Contains("Item"))
                         AddLine(entity, items, update);
                     else if (kind.StartsWith("Add") && part.Length > 0)
-                        AddLine(entity, Shapes.Camel(part) + (part.EndsWith('s') ? "es" : "s"), update);
+                    {
+                        // (the entity's list whose name ends its part's: a product's "barCodes" for its ProductBarCodes)
+                        var plural = Shapes.Camel(part) + (part.EndsWith('s') ? "es" : "s");
+                        AddLine(entity, entity.Where(p => p.Value is JsonArray).Select(p => p.Key).FirstOrDefault(list => Shapes.Boundary(plural, list)) ?? plural, update);
+                    }
                     else if (UnitsOf(kind) is { } units && Shapes.Unwrap(update["organizationalUnitId"]) is JsonValue unit)
                     {
                         if (entity[units] is not JsonArray records) entity[units] = records = [];
@@ -153,7 +164,7 @@ public sealed class Store
     /// singular or plural, at any depth, or a shorter form of it: see <see cref="Named"/>), one of the values sent (an
     /// "exclude…" filter: none of them); an entity without that field is matched on its identifier ("barCodes" finds a
     /// product by its number, as it does a product with bar codes of its own), but not by an id filter ("…Id", "…Ids").
-    /// A "searchPattern" is looked for in every text. What no kept entity holds (paging, options) and the request's own
+    /// A "searchPattern" is looked for in every text, another text filter in its field (see below). What no kept entity holds (paging, options) and the request's own
     /// "modelType" do not filter, nor does the unit an info is read at ("organizationUnitId"); but an id that none holds
     /// finds nothing (no order to collect here), an "exclude…" one everything. A "&lt;x&gt;After" time keeps what was
     /// &lt;x&gt; after it: an entity holding a later "…&lt;x&gt;At" time, at any depth ("modifiedAfter" a product's
@@ -179,9 +190,36 @@ public sealed class Store
                 found = found.Where(e => Named(e, name, service, own) is { } field && (range["from"] is not { } from || Compare(field, from) >= 0)
                     && (range["to"] is not { } to || Compare(field, to) <= 0)).ToList();
             if (wanted is not { Count: > 0 }) continue;
+            // "idsToExclude" leaves out the entities of those ids (a duplicate check the entity checked).
+            if (name == "idsToExclude")
+            {
+                found = found.Where(e => !wanted.Contains(IdOf(e).ToString()!)).ToList();
+                continue;
+            }
             if (name == "searchPattern")
             {
                 found = found.Where(e => Values(e).Any(v => wanted.Any(w => v.Contains(w, StringComparison.OrdinalIgnoreCase)))).ToList();
+                continue;
+            }
+            // A text filter ("…Pattern": an SMS's "smsTextPattern", "phoneNumberPattern"; "…Text": a claim's "reasonText") keeps
+            // what holds the text in a field whose name ends with the filter's last word ("text", "fullPhoneNumber", "reasonText").
+            if (Regex.Match(name, "([A-Z][a-z]+)Pattern$|([A-Z][a-z]+|^[a-z]+)Text$") is { Success: true } text && wanted.Count == 1)
+            {
+                var end = text.Groups[1].Success ? text.Groups[1].Value : "Text";
+                found = found.Where(e => e.Where(p => p.Key.EndsWith(end, StringComparison.OrdinalIgnoreCase)).SelectMany(p => Values(p.Value))
+                    .Any(v => v.Contains(wanted.First(), StringComparison.OrdinalIgnoreCase))).ToList();
+                continue;
+            }
+            // A yes/no filter ("isArchivedOptions": BoolFilterOptions, 1 yes, 2 no, 3 both, 0 either) keeps what holds the flag
+            // it names ("isArchived"; none: no) as it allows; an actor's enabled states, what keeps none as Enabled.
+            if (Regex.Match(name, "^(is[A-Z]\\w*)Options$") is { Success: true } flag && Shapes.Number(raw) is { } options)
+            {
+                found = found.Where(e => options == 0 || ((e[flag.Groups[1].Value] is JsonValue set && set.TryGetValue<bool>(out var yes) && yes ? 1 : 2) & options) != 0).ToList();
+                continue;
+            }
+            if (name == "enabledStates")
+            {
+                found = found.Where(e => wanted.Contains(Text(e["enabledState"] as JsonValue ?? JsonValue.Create(1)))).ToList();
                 continue;
             }
             if (name.EndsWith("After") && Shapes.Time(raw) is { } after)
@@ -250,7 +288,8 @@ public sealed class Store
     /// (<paramref name="own"/> false: the order's own "organizationalUnitId" is not its "collectAtOrganizationalUnitId",
     /// but a stock draft's is its "belongsToOrganizationalUnitId"), or its first word, a plural ("statesToInclude" the
     /// "state"), or the service's own one ("draftIds" of the stockTransfer service its "stockTransferDraftId"), or its two
-    /// words the other way round ("numericIdentifier" a sale's "identifierNumeric").</summary>
+    /// words the other way round ("numericIdentifier" a sale's "identifierNumeric"), or the actor its part names ("customerId"
+    /// the "actorId" of an invoice's "customer").</summary>
     private static JsonNode? Named(JsonObject entity, string name, string service, bool own)
     {
         var words = Regex.Split(name, "(?=[A-Z])");
@@ -260,7 +299,9 @@ public sealed class Store
             .Append(words.Length == 2 ? words[1] + words[0] : "")
             .Where(form => form.Length > 0).Select(Shapes.Camel);
         return forms.Select(form => Field(entity, form) is { } field && (own || form.EndsWith(name, StringComparison.OrdinalIgnoreCase) || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
-            : Ends(service + "Id", form.TrimEnd('s')) ? entity["id"] : null).FirstOrDefault(field => field is not null);
+            : Ends(service + "Id", form.TrimEnd('s')) ? entity["id"] : null).FirstOrDefault(field => field is not null)
+            // "customerId" the "actorId" of the entity's "customer" (an invoice's).
+            ?? (name.EndsWith("Id") && entity[name[..^2]] is JsonObject part ? part["actorId"] : null);
     }
 
     /// <summary>The field of <paramref name="entity"/> that a request's <paramref name="name"/> names: the same name
