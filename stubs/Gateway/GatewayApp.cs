@@ -91,6 +91,7 @@ public static class GatewayApp
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
                         : Assistant.Answers(route[^2], route[^1]) ? Assistant.Answer(store, shapes, route[^2], route[^1], sent)
                         : Stock.Answers(route[^2], route[^1]) ? Stock.Answer(store, shapes, route[^2], route[^1], sent)
+                        : Instances.Answers(route[^2], route[^1]) ? Instances.Answer(store, shapes, route[^2], route[^1], sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : TimeTrackers.Answers(route[^2], route[^1]) ? TimeTrackers.Answer(store, shapes, route[^2], route[^1], sent)

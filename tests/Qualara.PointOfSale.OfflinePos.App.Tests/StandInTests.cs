@@ -375,6 +375,54 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_serial_numbered_item_made_is_found_by_its_serial_and_a_second_of_that_serial_refused()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+        var id = await instances.CreateAsync(1, null, "SN-100", "N-100", null);
+
+        Assert.Equal(id, Assert.Single(await instances.ListAsync("SN-100")).Id);
+        await Assert.ThrowsAsync<MisaviaRefusedException>(() => instances.CreateAsync(1, null, "SN-100", null, null));
+    }
+
+    [Fact]
+    public async Task A_serial_numbered_items_number_owner_and_attribute_read_back_as_saved()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+        var item = (await instances.ItemAsync(1))!;
+        await instances.SaveAsync(item, item with { Identifier = "M-10", OwnerId = 1001, Owner = "Jens Hansen" });
+        var attributes = await instances.AttributesAsync(1, 1);
+        await instances.SaveAttributesAsync(1, attributes, [attributes[0] with { Text = "Rød" }]);
+
+        Assert.Equal(("M-10", "Jens Hansen"), ((await instances.ItemAsync(1))!.Identifier, (await instances.ItemAsync(1))!.Owner));
+        Assert.Equal("Rød", Assert.Single(await instances.AttributesAsync(1, 1)).Text);
+    }
+
+    [Fact]
+    public async Task A_message_to_two_serial_numbered_items_goes_to_their_owners()
+    {
+        Assert.Equal((2, 0, null), await _provider.GetRequiredService<ProductInstances>().SendMessageAsync([1, 2], false, null, "Service",
+            Qualara.Inventory.Web.ServiceClients.SendProductInstanceMessageRecipientPreferenceKind.Owner, []));
+    }
+
+    [Fact]
+    public async Task Cost_prices_adjusted_since_a_date_take_the_costs_of_the_items_with_one_then()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+
+        Assert.Equal(1, await instances.AdjustCostPricesAsync(new DateTime(2026, 1, 1)));
+        Assert.Equal(25m, (await instances.ItemAsync(1))!.CostPrice);
+    }
+
+    [Fact]
+    public async Task Serial_numbers_generated_for_a_receipt_are_new_items_of_the_product()
+    {
+        var serials = await _provider.GetRequiredService<GoodsReceiptService>().GenerateSerialNumbersAsync(1, 2);
+
+        Assert.Equal(2, serials.Count);
+        Assert.Equal(serials, (await _provider.GetRequiredService<ProductInstances>().ListAsync(null, productId: 1)).Select(it => it.SerialNumber).Where(serials.Contains));
+    }
+
+    [Fact]
     public async Task A_message_by_sms_to_a_customer_is_listed_on_their_card()
     {
         Assert.Equal((1, 0, null), await _provider.GetRequiredService<Customers>().SendMessageAsync([1001], false, "", "Husk din aftale"));
