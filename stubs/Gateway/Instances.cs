@@ -6,7 +6,8 @@
 // items (sendProductInstancesMessage) is kept as a batch, sent to the owner of each item it names, which
 // checkSendProductInstanceMessageRequisitions counts back; a product's item template is the kept
 // "inventory/productInstanceTemplate" naming it, an item's history and costs its own "historicRecords" and "costs"; adjustStockItemsCostPrices sets the cost price of each item
-// with a cost dated since the date asked to its purchase price (or initial cost) and its costs, one requisition each.
+// with a cost dated since the date asked to its purchase price (or initial cost) and its costs, one requisition each; a
+// recalculation of the chosen items' service messages is a bulk operation done at once.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -18,7 +19,8 @@ public static class Instances
 
     public static bool Answers(string service, string operation) => (service, operation) is ("productInstance", "createProductInstance"
         or "generateProductInstances" or "getProductInstanceHistoricRecords" or "getProductInstanceCostRecords" or "updateProductInstance" or "isProductInstanceSerialNumberUnique" or "isProductInstanceIdentifierUnique")
-        or ("product", "getProductInstanceTemplatesByProducts") or ("productInstanceCommunication", _) or ("stockAdjustments", "adjustStockItemsCostPrices");
+        or ("product", "getProductInstanceTemplatesByProducts") or ("productInstanceCommunication", _) or ("stockAdjustments", "adjustStockItemsCostPrices")
+        or ("productInstance", "createRecalculateCommunicationWorkflowMessagesOperation" or "getProductInstanceBulkOperationStatus");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -64,6 +66,17 @@ public static class Instances
                 var batch = store.Keep("inventory/productInstanceMessage", new JsonObject { ["message"] = GatewayApp.Without(sent, "modelType"), ["batchId"] = Guid.NewGuid().ToString(),
                     ["processedCount"] = owners.Count(o => o is not null), ["failedCount"] = owners.Count(o => o is null), ["pendingCount"] = 0 });
                 return new JsonObject { ["kind"] = Enqueued, ["batchId"] = batch["batchId"]?.DeepClone() };
+            // A recalculation of the service messages of the items chosen is a bulk operation done at once: the items kept
+            // processed, the others failed.
+            case "createRecalculateCommunicationWorkflowMessagesOperation":
+                var chosen = (Shapes.Unwrap((Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject)?["entityIds"]) as JsonArray ?? []).Select(Shapes.Number).ToList();
+                var processed = chosen.Count(id => store.Find(Key, id ?? 0) is not null);
+                var bulk = store.Keep("inventory/productInstanceBulkOperation", new JsonObject { ["state"] = 2, // BulkOperationState.Completed
+                    ["totalCount"] = chosen.Count, ["processedCount"] = processed, ["failedCount"] = chosen.Count - processed });
+                bulk["operationId"] = Store.IdOf(bulk);
+                return new JsonObject { ["resultCode"] = 0, ["operationId"] = Store.IdOf(bulk), ["entitiesToProcessCount"] = chosen.Count }; // Success
+            case "getProductInstanceBulkOperationStatus":
+                return shapes.Answer(type, store.Find("inventory/productInstanceBulkOperation", Shapes.Number(Shapes.Get(sent, "operationId")) ?? 0), null);
             case "getProductInstanceHistoricRecords" or "getProductInstanceCostRecords":
                 var records = store.Find(Key, Store.RequestedId(sent, service) ?? 0)?[operation.Contains("Cost") ? "costs" : "historicRecords"] as JsonArray ?? [];
                 return shapes.Answer(type, null, records.OfType<JsonObject>().ToList());
