@@ -13,8 +13,8 @@
 // (--SyncServer:Name=value): Data (the data file, default sample-store.json), Outbox (default received-outbox.json,
 // empty for none), BlockSize (receipt numbers a block, default 10000; the device asks for the next block when fewer
 // than 1000 are left); relative paths are taken from the program's folder.
-// Access keys and user tokens are taken as they come; sales orders are none, invoices the Qualara server's booked ones with
-// something remaining; Vipps pays at once; the
+// Access keys and user tokens are taken as they come; sales orders are the Qualara server's (SalesOrderRoutes), invoices
+// its booked ones with something remaining; Vipps pays at once; the
 // calendar feed's calendar is empty.
 using System.Net;
 using System.Net.Http.Json;
@@ -326,8 +326,7 @@ public static class SyncServerApp
         store.MapGet("vipps/{sale:int}", (int sale) => new { State = "paid", Message = "Betalt" });
         store.MapDelete("vipps/{sale:int}", (int sale) => new { State = "cancelled", Message = "Annulleret" });
 
-        store.MapGet("salesorders", () => Array.Empty<object>());
-        store.MapGet("salesorders/{id:int}", (int id) => Results.NotFound());
+        SalesOrderRoutes.Use(store, () => Data().Platform?.GatewayUrl, platform, gate);
         // The Qualara server's booked invoices with something remaining (a customer's; whose number or customer holds the search).
         store.MapGet("invoices", async (int? customerId, string? search) => Data().Platform is not { } at ? [] : (await Entries(at, "api/financial/invoice/getInvoicesPage", []))
             .Where(it => (int?)it["state"] == BookedInvoice && (decimal?)it["remainingAmount"] > 0 && (customerId is null || (int?)it["customer"]?["actorId"] == customerId)
@@ -338,8 +337,6 @@ public static class SyncServerApp
                 TotalAmount = (decimal?)it["totalAmount"] ?? 0, RemainingAmount = (decimal)it["remainingAmount"]!, PaymentInProgressAmount = (decimal?)it["paymentInProgressAmount"] ?? 0,
                 State = BookedInvoice, InvoiceDate = (DateTimeOffset?)it["invoiceDate"],
             }));
-        store.MapPost("salesorders/{id:int}/lock", (int id) => Results.NotFound());
-        store.MapDelete("salesorders/{id:int}/lock", (int id) => Results.NotFound());
         store.MapPost("conversions", (Conversion conversion) =>
         {
             lock (gate)
