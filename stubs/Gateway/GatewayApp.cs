@@ -139,12 +139,14 @@ public static class GatewayApp
         // the sale service's returned lines (Settlements) from its sales, the product service's merges from its products, and
         // the shipping service's methods (a shipment's "shippingMethodId" reads as the kept method) from its shipments;
         // the outgoing expenses are the payouts the sync server passed on (Settlements); the bank reconciliations are kept
-        // apart from their lines (ImportAccounting).
+        // apart from their lines (ImportAccounting); a product's bar codes (getProductBarCodes of the inventoryBarCode service) are
+        // the productBarCode entities that a label draft entry names.
         var key = operation is "createStockTransfer" or "getStockTransferOperationPage" ? $"{module}/stockTransferOperation"
             : operation == "getSaleReturnItemsPage" ? $"{module}/saleReturnItem"
             : operation == "getProductMergeOperationPage" ? $"{module}/productMergeOperation" : service == "outgoingExpense" ? "pos/payout"
             : service == "importAccounting" ? $"{module}/importAccountingDraft"
-            : operation.Contains("ShippingMethod") ? $"{module}/shippingMethod" : $"{module}/{service}";
+            : operation.Contains("ShippingMethod") ? $"{module}/shippingMethod"
+            : operation == "getProductBarCodes" ? $"{module}/productBarCode" : $"{module}/{service}";
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
@@ -222,14 +224,16 @@ public static class GatewayApp
                     added[^1]!["price"] = Products.Price(store, product)?.DeepClone();
                 }
                 break;
-            // "<service>Sources" (an appendix's stock draft entries) are kept each as an entity of the service, with the
-            // ids its other source names (the appendix's stockDraftId); the answer refers to each.
-            case "create" when Shapes.Get(sent, service + "Sources") is JsonArray sources:
+            // "<service>Sources" (an appendix's stock draft entries), or the "items" an "add…" sends (a label draft's), are kept
+            // each as an entity of the service, with the ids its other source names (the appendix's stockDraftId) and the
+            // product of its stock item, as a create's; the answer refers to each.
+            case "create" when (Shapes.Get(sent, service + "Sources") ?? (operation.StartsWith("add") ? Shapes.Get(sent, "items") : null)) is JsonArray sources:
                 var head = sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonObject>().FirstOrDefault() ?? [];
                 one = new JsonObject { ["references"] = new JsonArray(sources.OfType<JsonObject>().Select(source =>
                 {
                     var entry = store.Keep(key, source);
                     foreach (var (name, value) in head.Where(p => p.Key.EndsWith("Id"))) entry[name] ??= Shapes.Unwrap(value)?.DeepClone();
+                    if (entry["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) entry[name] ??= value?.DeepClone();
                     return (JsonNode)new JsonObject { ["id"] = Store.IdOf(entry) };
                 }).ToArray()) };
                 if (key == Stock.Drafts) Stock.Number(store, one);
@@ -406,6 +410,9 @@ public static class GatewayApp
                 // A transfer draft's info counts the entries that name it (a transfer takes those it names).
                 if (operation == "getAllStockTransferDrafts") many = many.Select(draft => new JsonObject { ["draft"] = draft.DeepClone(),
                     ["draftEntriesCount"] = store.All("inventory/stockTransfer").Count(e => Shapes.Number(e["stockTransferDraftId"]) == Store.IdOf(draft)) }).ToList();
+                // A stock draft's info counts the entries that name it (a sent count's lines).
+                if (operation == "getAllStockDraftsInfo") many = many.Select(draft => { var info = Without(draft);
+                    info["stockDraftEntriesCount"] = store.All("inventory/stockDraftEntry").Count(e => Shapes.Number(e["stockDraftId"]) == Store.IdOf(draft)); return info; }).ToList();
                 // A user's look-up (an EntityDescriptor) names the user: those whose name holds the pattern.
                 if (operation == "lookupUsers") many = many.Where(user => ((string?)user["displayName"])?.Contains((string?)Shapes.Get(sent, "pattern") ?? "", StringComparison.OrdinalIgnoreCase) == true)
                     .Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
@@ -453,11 +460,12 @@ public static class GatewayApp
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());
                 if (one is not null) store.Merge(one, sent, shapes.ItemsOf(service));
-                // Counted lines (a line's quantity saved) process a new entity (Draft) whose states know Processed and InStock (a
-                // receipt; not a purchase invoice).
+                // Counted lines (a line's quantity saved, or a line added with one) process a new entity (Draft) whose states know
+                // Processed and InStock (a receipt; not a purchase invoice).
                 if (one?["state"] is JsonValue draft && (long)draft == shapes.StateOf(service, "")?.Value && shapes.StateOf(service, "process") is { } processed
                     && shapes.StateOf(service, "inStock") is not null
-                    && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("itemId") && u.ContainsKey("quantity")))
+                    && (Shapes.Get(sent, "modelUpdates") as JsonArray ?? []).OfType<JsonObject>().Any(u => u.ContainsKey("quantity")
+                        && (u.ContainsKey("itemId") || (string?)u["modelType"] is { } added && (added.StartsWith("Create") || added.StartsWith("Add")) && added.Contains("Item"))))
                     one[processed.Name] = processed.Value;
                 break;
             case "step" when one is not null:
@@ -484,6 +492,14 @@ public static class GatewayApp
                                 line["price"] is null ? null : Amounts.Number(line["price"]), "PurchaseDelivery", (string?)one["identifier"]);
                     }
                     one[state.Name] = state.Value;
+                }
+                // Booked, an invoice is dated (today, where it has no date) and falls due by the days of its payment term (the one
+                // it keeps, else the store's), which it then names.
+                if (service == "invoice" && operation.StartsWith("book") && (one["paymentTerm"] as JsonObject ?? store.All("accounting/paymentTerm").FirstOrDefault()) is { } term)
+                {
+                    one["invoiceDate"] ??= DateTimeOffset.Now;
+                    one["paymentDueDate"] ??= Shapes.Time(one["invoiceDate"])?.AddDays((double)Amounts.Number(term["paymentDueDays"]));
+                    one["paymentTerm"] ??= new JsonObject { ["identifier"] = term["identifier"]?.DeepClone(), ["paymentDueDays"] = term["paymentDueDays"]?.DeepClone(), ["isRunningMonth"] = term["isRunningMonth"]?.DeepClone() };
                 }
                 break;
             // An actor deleted is marked so (revertActorDeletion takes it back), as the client reads its deletion.
@@ -522,10 +538,13 @@ public static class GatewayApp
                 }
                 one = new JsonObject { ["kind"] = 1, ["queuedRequisitionIds"] = requisitions }; // BulkInvoiceResultKind.RequisitionsQueued
                 break;
-            // A payment link generated for an invoice is kept as the invoice's active link for what remains of it.
-            case null when operation == "generateInvoicePaymentLink" && store.Find(module + "/invoice", Shapes.Number(Shapes.Get(sent, "invoiceId")) ?? 0) is { } linked:
-                one = store.Keep(key, new JsonObject { ["relatedEntityId"] = Store.IdOf(linked), ["relatedEntityTypeSystemName"] = "Financial.Invoice",
-                    ["relatedEntityIdentifier"] = linked["identifier"]?.DeepClone(), ["paymentAmount"] = linked["remainingAmount"]?.DeepClone(), ["linkState"] = 1, ["url"] = $"/pay/{Guid.NewGuid()}" });
+            // A payment link generated for an invoice (for what remains of it) or a sales order (for the amount sent) is kept as
+            // its active link.
+            case null when operation is "generateInvoicePaymentLink" or "generateSalesOrderPaymentLink" && operation[8..^"PaymentLink".Length] is var linkedType
+                && store.Find($"{module}/{Shapes.Camel(linkedType)}", Shapes.Number(Shapes.Get(sent, Shapes.Camel(linkedType) + "Id")) ?? 0) is { } linked:
+                one = store.Keep(key, new JsonObject { ["relatedEntityId"] = Store.IdOf(linked), ["relatedEntityTypeSystemName"] = "Financial." + linkedType,
+                    ["relatedEntityIdentifier"] = linked["identifier"]?.DeepClone(), ["paymentAmount"] = (Shapes.Unwrap(Shapes.Get(sent, "paymentAmount")) ?? linked["remainingAmount"])?.DeepClone(),
+                    ["linkState"] = 1, ["url"] = $"/pay/{Guid.NewGuid()}" });
                 Store.Stamp(one, true, store.SignedIn);
                 break;
             default:

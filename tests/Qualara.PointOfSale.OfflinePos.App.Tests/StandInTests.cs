@@ -344,6 +344,21 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal("Sapera har ingen kvittering for salget.", await history.SendReceiptAsync(999, null));
     }
 
+    [Fact]
+    public async Task A_booked_day_close_mailed_again_goes_to_the_stores_settlement_address_with_its_report()
+    {
+        var closings = _provider.GetRequiredService<RegisterClosings>();
+        var start = await closings.StartAsync();
+        var id = await closings.SaveAsync(null, start.Model, "");
+        await closings.PerformAsync(id);
+        var received = ReceiveMailAsync();
+
+        Assert.Null(await closings.ResendEmailAsync(id));
+        var mail = await received;
+        Assert.Contains("To: regnskab@localhost", mail);
+        Assert.Contains("Content-Type: application/pdf", mail);
+    }
+
     /// <summary>One mail taken as an SMTP server takes it: its DATA, soft line breaks undone.</summary>
     private async Task<string> ReceiveMailAsync()
     {
@@ -719,6 +734,58 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_orders_and_an_invoices_payment_links_are_each_their_own()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var invoice = await invoices.CreateDraftAsync(1001);
+        var order = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
+            1, new OrderEditing.ActionCodeLookup([]))).Id;
+        var lists = _provider.GetRequiredService<OnlineLists>();
+
+        Assert.Null(await invoices.SendPaymentLinkAsync(invoice));
+        Assert.Null(await _provider.GetRequiredService<SalesOrders>().SendPaymentLinkAsync(order, 100m));
+
+        Assert.Equal(100m, Assert.Single(await lists.OrderPaymentLinksAsync(order)).Amount);
+        Assert.Single(await lists.InvoicePaymentLinksAsync(invoice));
+    }
+
+    [Fact]
+    public async Task The_unbooked_invoices_tile_leaves_out_a_booked_one()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var booked = await invoices.CreateDraftAsync(1001);
+        await invoices.CreateDraftAsync(1001);
+
+        Assert.Null(await invoices.BookAsync(booked));
+
+        Assert.Equal(1, (await _provider.GetRequiredService<HomeTiles>().FetchAsync(HomeTileKind.UnbookedInvoices))!.Count);
+    }
+
+    [Fact]
+    public async Task A_booked_invoice_is_dated_today_and_due_by_the_days_of_a_payment_term_the_store_lists()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var id = await invoices.CreateDraftAsync(1001);
+
+        Assert.Null(await invoices.BookAsync(id));
+
+        var header = (await invoices.DetailAsync(id)).Header;
+        var term = Assert.Single(await invoices.PaymentTermsAsync(), it => it.Identifier == header.PaymentTerm);
+        Assert.Equal((DateTime.Today, DateTime.Today.AddDays(term.Days)), (header.InvoiceDate?.LocalDateTime.Date, header.DueDate?.LocalDateTime.Date));
+    }
+
+    [Fact]
+    public async Task An_invoice_line_without_a_discount_has_none()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var id = await invoices.CreateDraftAsync(1001);
+
+        await invoices.AddLineAsync(id, 1, null, "Kaffe, stor");
+
+        Assert.Equal(0m, Assert.Single((await invoices.DetailAsync(id)).Lines).Discount);
+    }
+
+    [Fact]
     public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price_which_the_next_sync_brings_to_the_register()
     {
         var cards = _provider.GetRequiredService<ProductCards>();
@@ -740,6 +807,30 @@ public sealed class StandInTests : IAsyncLifetime
         var lines = await drafts.LinesAsync(draft.Id);
 
         Assert.Equal([("Kaffe, stor", 2m), ("Te", 5m)], lines.Select(it => (it.Name, it.Count)).OrderBy(it => it.Name));
+    }
+
+    [Fact]
+    public async Task A_stock_draft_is_listed_with_the_lines_sent_to_it()
+    {
+        var drafts = _provider.GetRequiredService<StockDrafts>();
+        var id = (await drafts.ListAsync()).Single(it => it.Name == "Optælling").Id;
+
+        await drafts.AddAsync(id, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
+
+        Assert.Equal(2, (await drafts.ListAsync()).Single(it => it.Id == id).EntriesCount);
+    }
+
+    [Fact]
+    public async Task Products_added_to_a_label_draft_are_its_lines_with_their_names_quantities_and_bar_codes()
+    {
+        var labels = _provider.GetRequiredService<LabelDrafts>();
+        var draft = (await labels.CreateAsync("Hylde")).Id;
+
+        await labels.AddAsync(draft, 1, null, 2);
+        await labels.AddAsync(draft, 2, null, 1);
+
+        Assert.Equal([("Kaffe, stor", null, 2, "5701234000011"), ("Te", null, 1, "5701234000028")],
+            (await labels.LinesAsync(draft)).Select(it => (it.Name, it.VariantId, it.Quantity, it.Barcode)).OrderBy(it => it.Name));
     }
 
     [Fact]
