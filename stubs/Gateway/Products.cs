@@ -81,7 +81,9 @@ public static class Products
             entry["organizationalUnitProperties"] = new JsonArray(units.Select(unit =>
             {
                 var record = kept.FirstOrDefault(r => Shapes.Number(r["organizationalUnitId"]) == Shapes.Number(unit))?.DeepClone() as JsonObject ?? new JsonObject { ["organizationalUnitId"] = unit?.DeepClone() };
-                record["availability"] = new JsonObject { ["availableCount"] = Stock.Count(store, Store.IdOf(product) ?? 0, Shapes.Number(unit) ?? 0), ["resultCode"] = 1 }; // Success
+                // (an availability the data keeps at the unit is its stock there before the entries kept)
+                record["availability"] = new JsonObject { ["availableCount"] = Amounts.Number(record["availability"]?["availableCount"]) + Stock.Count(store, Store.IdOf(product) ?? 0, Shapes.Number(unit) ?? 0),
+                    ["resultCode"] = 1 }; // Success
                 return (JsonNode)record;
             }).ToArray());
         }
