@@ -191,6 +191,14 @@ public sealed class Store
                 && found.Any(e => Named(e, name, service, own) is not null))
                 found = found.Where(e => Named(e, name, service, own) is { } field && (range["from"] is not { } from || Compare(field, from) >= 0)
                     && (range["to"] is not { } to || Compare(field, to) <= 0)).ToList();
+            // A list of descriptors ("owners": a note's owner id and type) keeps what holds, under its singular ("owner"), one
+            // whose fields all match one of them.
+            if (Shapes.Unwrap(raw) is JsonArray { Count: > 0 } descriptors && descriptors.All(d => d is JsonObject) && name.EndsWith('s'))
+            {
+                found = found.Where(e => Shapes.Unwrap(e[name[..^1]]) is JsonObject part && descriptors.OfType<JsonObject>()
+                    .Any(d => d.All(p => Shapes.Unwrap(p.Value)?.ToJsonString() == Shapes.Unwrap(part[p.Key])?.ToJsonString()))).ToList();
+                continue;
+            }
             if (wanted is not { Count: > 0 }) continue;
             // "idsToExclude" leaves out the entities of those ids (a duplicate check the entity checked).
             if (name == "idsToExclude")

@@ -1140,4 +1140,14 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Equal("Te", Assert.Single(await composed.ListAsync(1)).Name);
     }
+
+    [Fact]
+    public async Task A_note_is_listed_on_the_order_it_was_written_on_only()
+    {
+        var notes = _provider.GetRequiredService<EntityNotes>();
+        await notes.AddAsync(new NoteOwner("Financial.SalesOrder", 1, "1"), "Ring til kunden", "");
+
+        Assert.Equal("Ring til kunden", Assert.Single(await notes.ListAsync(new NoteOwner("Financial.SalesOrder", 1, "1"))).Subject);
+        Assert.Empty(await notes.ListAsync(new NoteOwner("Financial.SalesOrder", 2, "2")));
+    }
 }

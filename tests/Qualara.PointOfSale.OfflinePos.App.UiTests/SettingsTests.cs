@@ -28,8 +28,12 @@ public sealed class SettingsTests : PosUi
         Click(screen, "button.pos-menu-handle");
         Click(screen, "button", "Indstillinger");
         Click(screen, "button.pos-settings-tile", "Taster");
-        var f7 = screen.Find("select[data-fkey=F7]");
-        f7.Change(f7.QuerySelectorAll("option").First(it => it.TextContent == "Parker").GetAttribute("value"));
+        // Found and changed in one dispatch: the page may render again in between (its loads).
+        await screen.InvokeAsync(() =>
+        {
+            var f7 = screen.Find("select[data-fkey=F7]");
+            f7.Change(f7.QuerySelectorAll("option").First(it => it.TextContent == "Parker").GetAttribute("value"));
+        });
         Click(screen, ".pos-settings button.pos-primary", "Luk");
         Click(screen, "button.pos-menu-handle");
         screen.WaitForAssertion(() => screen.FindAll("button.pos-menu-item").First(it => it.TextContent.Trim() == "Kasse").Click());
