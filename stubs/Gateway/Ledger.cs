@@ -11,7 +11,8 @@
 // appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one. A booked
 // customer's or supplier's entry (a debtor or creditor line) remains open for all of its amount until settled: settling
 // pairs an entry against one of the other sign of the same actor and kind, keeps the relation and takes the amount off
-// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first. A purchase invoice or
+// what remains of each; the automatic settlement so pairs an actor's open entries, oldest first. A customer's or supplier's
+// entries (its financial summary) are its booked entries, oldest first, each with the balance up to it. A purchase invoice or
 // an invoice booked is booked in the books under an appendix of its own (see Book), the whole on the supplier's creditor
 // or the customer's debtor entry, open until settled. A debtor entry past its due date with something remaining is due
 // for a reminder; a reminder run keeps one reminder per debtor of the entries chosen, each entry at its next reminder.
@@ -43,7 +44,7 @@ public static class Ledger
         || service == "bookingOperation" && operation == "getBookingOperationEntriesPage"
         || service == "recurringAppendix" && operation is "getRecurringAppendixOccurrenceDates" or "runRecurringAppendix" or "skipRecurringAppendixOccurrence"
             or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage"
-        || service == "actorFinancialSummary" && operation == "getActorUnsettledInfosPage"
+        || service == "actorFinancialSummary" && operation is "getActorUnsettledInfosPage" or "getActorFinancialSummaryPage"
         || service == "financialEntry" && operation == "getUnsettledFinancialEntriesPage"
         || service == "entrySettlement" && operation is "getEntrySettlementRelationsForActor" or "performEntriesSettlement" or "performAutomaticSettlement"
         || service == "draftEntry" && operation == "reverseAppendixEntries"
@@ -91,6 +92,11 @@ public static class Ledger
                 var actors = Open(store, sent).GroupBy(e => Shapes.Number(e["actorId"])).Select(actor => new JsonObject
                     { ["actorId"] = actor.Key, ["organizationalUnitId"] = actor.First()["organizationalUnitId"]?.DeepClone(), ["unsettledAmount"] = actor.Sum(e => Amounts.Number(e["remainingAmount"])) }).ToList();
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(actors, sent).ToArray<JsonNode>()), ["overallEntryCount"] = actors.Count }, null);
+            case "getActorFinancialSummaryPage":
+                var balance = 0m;
+                var actorEntries = store.Filter(Entries, sent).Where(e => Shapes.Number(e["actorId"]) is not null).OrderBy(e => Shapes.Time(e["financialDate"])).ThenBy(Store.IdOf)
+                    .Select(e => { var entry = (JsonObject)e.DeepClone(); entry["balance"] = balance += Amounts.Number(e["amount"]); return entry; }).ToList();
+                return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(actorEntries, sent).ToArray<JsonNode>()), ["overallEntryCount"] = actorEntries.Count }, null);
             case "getUnsettledFinancialEntriesPage":
                 var open = Open(store, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(open, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = open.Count }, null);

@@ -98,6 +98,19 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Empty((await Post("accounting/actorFinancialSummary/getActorUnsettledInfosPage", Unsettled()))!["entries"]!.AsArray());
     }
 
+    [Fact]
+    public async Task A_customers_entries_are_its_booked_entries_with_the_balance_up_to_each()
+    {
+        foreach (var (appendix, account, amount, kind) in new[] { (1, 5800, 1000, 2), (1, 1000, -1000, 1), (2, 5800, -400, 2), (2, 5610, 400, 1) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = appendix, ["accountId"] = account, ["amount"] = amount,
+                ["entryTypeKind"] = kind, ["actorId"] = kind == 2 ? new JsonObject { ["value"] = 1001 } : null, ["organizationalUnitId"] = 1 });
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1, 2) });
+
+        var page = await Post("accounting/actorFinancialSummary/getActorFinancialSummaryPage", new JsonObject { ["actorId"] = 1001, ["count"] = 100, ["filter"] = new JsonObject() });
+
+        Assert.Equal(["1 1000 1000", "2 -400 600"], page!["entries"]!.AsArray().Select(e => $"{e!["appendixNo"]} {e["amount"]} {e["balance"]}"));
+    }
+
     private async Task<int> PurchaseInvoice(string reference = "F-1")
     {
         var id = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new JsonObject { ["supplierReference"] = reference,
