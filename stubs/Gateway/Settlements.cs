@@ -2,7 +2,8 @@
 // from the sales and payouts that the sync server hands on. POST kept/{module}/{service} keeps what the sync-server
 // stand-in sends (a JSON array: "pos/sale", "pos/payout", "actors/actor") in the Store with the rest, and each returned
 // line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"); a sale that
-// pays a resumed reservation ("replacesReservationId") discards that reservation; a completed sale's lines leave its
+// pays a resumed reservation ("replacesReservationId") discards that reservation, and one that took sales orders at the
+// register ("invoiceOrderIds") pays and delivers them (financial/salesOrder); a completed sale's lines leave its
 // store's stock (Stock), its returned lines come back, the points it paid with leave its customer's actor, what it put
 // on the account adds to the actor's booked balance, and the invoices it pays have that much less remaining (paid at none). The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
@@ -34,6 +35,15 @@ public static class Settlements
                     // A sale that pays a resumed reservation ("replacesReservationId") replaces it: the reservation is discarded.
                     if (Int(kept, "replacesReservationId") is { } reservation && store.Find(module + "/sale", reservation) is { } reserved)
                         reserved["state"] = SaleDiscarded;
+                    // A sale that took sales orders at the register ("invoiceOrderIds") pays and delivers them: each reads
+                    // invoiced (Completed, fully invoiced) and fully dispatched, its lines too, delivered at the sale's time.
+                    foreach (var orderId in (kept["invoiceOrderIds"] as JsonArray ?? []).Select(Shapes.Number))
+                        if (store.Find("financial/salesOrder", orderId ?? 0) is { } order)
+                        {
+                            (order["state"], order["invoiceState"], order["dispatchState"], order["deliveredAt"]) = (3, 3, 3, kept["transactionDate"]?.DeepClone()); // Completed, FullyInvoiced, FullyDispatched
+                            foreach (var line in (order["salesOrderItems"] as JsonArray ?? []).OfType<JsonObject>())
+                                (line["invoicedQuantity"], line["dispatchedQuantity"]) = (line["quantity"]?.DeepClone(), line["quantity"]?.DeepClone());
+                        }
                     // A completed sale takes its sold lines out of its store's stock, and puts its returned lines back.
                     if (service == "sale" && Int(kept, "state") == Completed)
                         foreach (var (line, sign) in new[] { ("items", -1), ("returnItems", 1) }.SelectMany(it => (kept[it.Item1] as JsonArray ?? []).OfType<JsonObject>().Select(line => (line, it.Item2))))

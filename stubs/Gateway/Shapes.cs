@@ -119,9 +119,9 @@ public sealed class Shapes
             return new JsonObject { ["entities"] = List(type.GetGenericArguments()[0], entries), ["moreAvailable"] = false };
         if (Element(type) is { } element) return List(element, entries);
         var properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
-        if (many is not null && properties.FirstOrDefault(p => p.CanWrite && Element(p.PropertyType) is { } e && !IsScalar(e)) is { } list)
+        if (many is not null && properties.Where(p => p.CanWrite && Element(p.PropertyType) is { } e && !IsScalar(e)).OrderBy(p => p.Name != "Entries").FirstOrDefault() is { } list)
         {
-            // A page: its list holds the window asked of what was found (found, where a window was taken), its counts count all found.
+            // A page: its list ("Entries" where it has more than one) holds the window asked of what was found (found, where a window was taken), its counts count all found.
             var page = new JsonObject { [Camel(list.Name)] = List(Element(list.PropertyType)!, many) };
             foreach (var count in properties.Where(p => p.Name.EndsWith("Count") && IsNumber(Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType)))
                 page[Camel(count.Name)] = found ?? many.Count;
@@ -262,8 +262,9 @@ public sealed class Shapes
     /// <summary>What the read type holds where nothing was kept: a result's code (and IsSuccess) its success, an enum without 0 its
     /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
     /// (no Id), a result's part or an info's entity (a StockTransferDraftInfo's draft) always, an entity when the
-    /// source holds any of its own fields: not only the id, identifier or display name that every entity has (a product
-    /// is not its maker, a task not its sales order).</summary>
+    /// source holds any of its own fields: not only the id, identifier or display name that every entity has, nor the id
+    /// of another part the owner reads (a product is not its maker, a task not its sales order, a label draft entry's
+    /// product id no variant).</summary>
     private JsonNode? Missing(JsonObject source, PropertyInfo property, Type owner, int depth)
     {
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
@@ -280,7 +281,7 @@ public sealed class Shapes
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
                  && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
                      || owner.Name == type.Name + "Info"
-                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && !p.Name.EndsWith("Id") && Get(source, p.Name) is not null)))
+                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && !(p.Name.EndsWith("Id") && owner.GetProperty(p.Name[..^2]) is not null) && Get(source, p.Name) is not null)))
             made = Conform(source, type, depth + 1);
         return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }

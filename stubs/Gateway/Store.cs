@@ -176,7 +176,9 @@ public sealed class Store
     {
         var found = All(key).ToList();
         var service = key[(key.LastIndexOf('/') + 1)..];
-        foreach (var (name, raw) in sent)
+        // A nested filter object ("relatedEntitiesFilter", a count's "filter"), not a range filter, filters by its own fields.
+        foreach (var (name, raw) in sent.SelectMany(p => p.Key.EndsWith("filter", StringComparison.OrdinalIgnoreCase) && Shapes.Unwrap(p.Value) is JsonObject nested
+                     && nested["filterKind"] is null ? nested.ToList() : [p]))
         {
             var wanted = Shapes.Unwrap(raw) switch
             {
@@ -191,6 +193,14 @@ public sealed class Store
                 && found.Any(e => Named(e, name, service, own) is not null))
                 found = found.Where(e => Named(e, name, service, own) is { } field && (range["from"] is not { } from || Compare(field, from) >= 0)
                     && (range["to"] is not { } to || Compare(field, to) <= 0)).ToList();
+            // A list of descriptors ("owners": a note's owner id and type) keeps what holds, under its singular ("owner"), one
+            // whose fields all match one of them.
+            if (Shapes.Unwrap(raw) is JsonArray { Count: > 0 } descriptors && descriptors.All(d => d is JsonObject) && name.EndsWith('s'))
+            {
+                found = found.Where(e => Shapes.Unwrap(e[name[..^1]]) is JsonObject part && descriptors.OfType<JsonObject>()
+                    .Any(d => d.All(p => Shapes.Unwrap(p.Value)?.ToJsonString() == Shapes.Unwrap(part[p.Key])?.ToJsonString()))).ToList();
+                continue;
+            }
             if (wanted is not { Count: > 0 }) continue;
             // "idsToExclude" leaves out the entities of those ids (a duplicate check the entity checked).
             if (name == "idsToExclude")
@@ -240,7 +250,7 @@ public sealed class Store
     /// <summary>
     /// <paramref name="found"/> in the order a page request asks ("sortInfo", the first entry first: its property, the number
     /// of a member of the "…SortProperty" enum of the request's sort info, and its "sortDirection", 1 ascending, 2 descending):
-    /// by the field that the member's name names (see <see cref="Named"/>; "createdAt", where none is kept, the time of the
+    /// by the field that the member's name names (see <see cref="Named"/>; in a product page entry's "product" first; "createdAt", where none is kept, the time of the
     /// "createdInfo"), its time, number or text; what holds none comes first ascending.
     /// </summary>
     public static List<JsonObject> Sorted(List<JsonObject> found, JsonObject sent)
@@ -251,7 +261,9 @@ public sealed class Store
         {
             if (Enum.GetName(property.PropertyType, Enum.ToObject(property.PropertyType, Shapes.Number(Shapes.Get(info, property.Name)) ?? 0)) is not { } member) continue;
             var name = Shapes.Camel(member);
-            Func<JsonObject, (DateTimeOffset?, decimal?, string?)> key = e => Key(Named(e, name, "", true) ?? (name.EndsWith("At") ? Named(e, name[..^2] + "Info", "", true) : null));
+            // An entry that keeps the product under "product" (a product page entry) sorts by the product's own field (its number).
+            Func<JsonObject, (DateTimeOffset?, decimal?, string?)> key = e => Key((e["product"] is JsonObject product ? Named(product, name, "", true) : null)
+                ?? Named(e, name, "", true) ?? (name.EndsWith("At") ? Named(e, name[..^2] + "Info", "", true) : null));
             var descending = Shapes.Number(Shapes.Get(info, "sortDirection")) == 2;
             sorted = sorted is null ? descending ? found.OrderByDescending(key) : found.OrderBy(key) : descending ? sorted.ThenByDescending(key) : sorted.ThenBy(key);
         }

@@ -344,6 +344,21 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal("Sapera har ingen kvittering for salget.", await history.SendReceiptAsync(999, null));
     }
 
+    [Fact]
+    public async Task A_booked_day_close_mailed_again_goes_to_the_stores_settlement_address_with_its_report()
+    {
+        var closings = _provider.GetRequiredService<RegisterClosings>();
+        var start = await closings.StartAsync();
+        var id = await closings.SaveAsync(null, start.Model, "");
+        await closings.PerformAsync(id);
+        var received = ReceiveMailAsync();
+
+        Assert.Null(await closings.ResendEmailAsync(id));
+        var mail = await received;
+        Assert.Contains("To: regnskab@localhost", mail);
+        Assert.Contains("Content-Type: application/pdf", mail);
+    }
+
     /// <summary>One mail taken as an SMTP server takes it: its DATA, soft line breaks undone.</summary>
     private async Task<string> ReceiveMailAsync()
     {
@@ -375,6 +390,56 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_serial_numbered_item_made_is_found_by_its_serial_and_a_second_of_that_serial_refused()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+        var id = await instances.CreateAsync(1, null, "SN-100", "N-100", null);
+
+        Assert.Equal(id, Assert.Single(await instances.ListAsync("SN-100")).Id);
+        await Assert.ThrowsAsync<MisaviaRefusedException>(() => instances.CreateAsync(1, null, "SN-100", null, null));
+    }
+
+    [Fact]
+    public async Task A_serial_numbered_items_number_owner_and_attribute_read_back_as_saved()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+        var item = (await instances.ItemAsync(1))!;
+        await instances.SaveAsync(item, item with { Identifier = "M-10", OwnerId = 1001, Owner = "Jens Hansen" });
+        var attributes = await instances.AttributesAsync(1, 1);
+        await instances.SaveAttributesAsync(1, attributes, [attributes[0] with { Text = "Rød" }]);
+
+        Assert.Equal(("M-10", "Jens Hansen"), ((await instances.ItemAsync(1))!.Identifier, (await instances.ItemAsync(1))!.Owner));
+        Assert.Equal("Rød", Assert.Single(await instances.AttributesAsync(1, 1)).Text);
+    }
+
+    [Fact]
+    public async Task A_message_to_two_serial_numbered_items_goes_to_their_owners_and_their_service_messages_are_recalculated()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+        Assert.Equal((2, 0, null), await instances.SendMessageAsync([1, 2], false, null, "Service",
+            Qualara.Inventory.Web.ServiceClients.SendProductInstanceMessageRecipientPreferenceKind.Owner, []));
+        Assert.Equal((2, 0, null), await instances.RecalculateMessagesAsync([1, 2]));
+    }
+
+    [Fact]
+    public async Task Cost_prices_adjusted_since_a_date_take_the_costs_of_the_items_with_one_then()
+    {
+        var instances = _provider.GetRequiredService<ProductInstances>();
+
+        Assert.Equal(1, await instances.AdjustCostPricesAsync(new DateTime(2026, 1, 1)));
+        Assert.Equal(25m, (await instances.ItemAsync(1))!.CostPrice);
+    }
+
+    [Fact]
+    public async Task Serial_numbers_generated_for_a_receipt_are_new_items_of_the_product()
+    {
+        var serials = await _provider.GetRequiredService<GoodsReceiptService>().GenerateSerialNumbersAsync(1, 2);
+
+        Assert.Equal(2, serials.Count);
+        Assert.Equal(serials, (await _provider.GetRequiredService<ProductInstances>().ListAsync(null, productId: 1)).Select(it => it.SerialNumber).Where(serials.Contains));
+    }
+
+    [Fact]
     public async Task A_message_by_sms_to_a_customer_is_listed_on_their_card()
     {
         Assert.Equal((1, 0, null), await _provider.GetRequiredService<Customers>().SendMessageAsync([1001], false, "", "Husk din aftale"));
@@ -391,7 +456,7 @@ public sealed class StandInTests : IAsyncLifetime
         var other = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", null, null, null))).Id!.Value;
         var own = await invoices.CreateDraftAsync(1001);
         await invoices.CreateDraftAsync(other);
-        Assert.Equal([own], (await invoices.ListAsync("", customerId: 1001)).Select(it => it.Id));
+        Assert.Equal([1, own], (await invoices.ListAsync("", customerId: 1001)).Select(it => it.Id).Order()); // the data's invoice 1 is his
 
         var contacts = _provider.GetRequiredService<CustomerContacts>();
         await contacts.CreateAsync(1001, (await contacts.LoadAsync(1001))!.Value.Field, "Ole Hansen", "22334455", "");
@@ -669,6 +734,58 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_orders_and_an_invoices_payment_links_are_each_their_own()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var invoice = await invoices.CreateDraftAsync(1001);
+        var order = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
+            1, new OrderEditing.ActionCodeLookup([]))).Id;
+        var lists = _provider.GetRequiredService<OnlineLists>();
+
+        Assert.Null(await invoices.SendPaymentLinkAsync(invoice));
+        Assert.Null(await _provider.GetRequiredService<SalesOrders>().SendPaymentLinkAsync(order, 100m));
+
+        Assert.Equal(100m, Assert.Single(await lists.OrderPaymentLinksAsync(order)).Amount);
+        Assert.Single(await lists.InvoicePaymentLinksAsync(invoice));
+    }
+
+    [Fact]
+    public async Task The_unbooked_invoices_tile_leaves_out_a_booked_one()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var booked = await invoices.CreateDraftAsync(1001);
+        await invoices.CreateDraftAsync(1001);
+
+        Assert.Null(await invoices.BookAsync(booked));
+
+        Assert.Equal(1, (await _provider.GetRequiredService<HomeTiles>().FetchAsync(HomeTileKind.UnbookedInvoices))!.Count);
+    }
+
+    [Fact]
+    public async Task A_booked_invoice_is_dated_today_and_due_by_the_days_of_a_payment_term_the_store_lists()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var id = await invoices.CreateDraftAsync(1001);
+
+        Assert.Null(await invoices.BookAsync(id));
+
+        var header = (await invoices.DetailAsync(id)).Header;
+        var term = Assert.Single(await invoices.PaymentTermsAsync(), it => it.Identifier == header.PaymentTerm);
+        Assert.Equal((DateTime.Today, DateTime.Today.AddDays(term.Days)), (header.InvoiceDate?.LocalDateTime.Date, header.DueDate?.LocalDateTime.Date));
+    }
+
+    [Fact]
+    public async Task An_invoice_line_without_a_discount_has_none()
+    {
+        var invoices = _provider.GetRequiredService<Invoices>();
+        var id = await invoices.CreateDraftAsync(1001);
+
+        await invoices.AddLineAsync(id, 1, null, "Kaffe, stor");
+
+        Assert.Equal(0m, Assert.Single((await invoices.DetailAsync(id)).Lines).Discount);
+    }
+
+    [Fact]
     public async Task A_product_card_opens_from_qualara_and_keeps_a_changed_price_which_the_next_sync_brings_to_the_register()
     {
         var cards = _provider.GetRequiredService<ProductCards>();
@@ -690,6 +807,30 @@ public sealed class StandInTests : IAsyncLifetime
         var lines = await drafts.LinesAsync(draft.Id);
 
         Assert.Equal([("Kaffe, stor", 2m), ("Te", 5m)], lines.Select(it => (it.Name, it.Count)).OrderBy(it => it.Name));
+    }
+
+    [Fact]
+    public async Task A_stock_draft_is_listed_with_the_lines_sent_to_it()
+    {
+        var drafts = _provider.GetRequiredService<StockDrafts>();
+        var id = (await drafts.ListAsync()).Single(it => it.Name == "Optælling").Id;
+
+        await drafts.AddAsync(id, [new StockDraftItem(1, null, 2m), new StockDraftItem(2, null, 5m)]);
+
+        Assert.Equal(2, (await drafts.ListAsync()).Single(it => it.Id == id).EntriesCount);
+    }
+
+    [Fact]
+    public async Task Products_added_to_a_label_draft_are_its_lines_with_their_names_quantities_and_bar_codes()
+    {
+        var labels = _provider.GetRequiredService<LabelDrafts>();
+        var draft = (await labels.CreateAsync("Hylde")).Id;
+
+        await labels.AddAsync(draft, 1, null, 2);
+        await labels.AddAsync(draft, 2, null, 1);
+
+        Assert.Equal([("Kaffe, stor", null, 2, "5701234000011"), ("Te", null, 1, "5701234000028")],
+            (await labels.LinesAsync(draft)).Select(it => (it.Name, it.VariantId, it.Quantity, it.Barcode)).OrderBy(it => it.Name));
     }
 
     [Fact]
@@ -998,5 +1139,15 @@ public sealed class StandInTests : IAsyncLifetime
         await composed.AddAsync(1, 2, null, 1);
 
         Assert.Equal("Te", Assert.Single(await composed.ListAsync(1)).Name);
+    }
+
+    [Fact]
+    public async Task A_note_is_listed_on_the_order_it_was_written_on_only()
+    {
+        var notes = _provider.GetRequiredService<EntityNotes>();
+        await notes.AddAsync(new NoteOwner("Financial.SalesOrder", 1, "1"), "Ring til kunden", "");
+
+        Assert.Equal("Ring til kunden", Assert.Single(await notes.ListAsync(new NoteOwner("Financial.SalesOrder", 1, "1"))).Subject);
+        Assert.Empty(await notes.ListAsync(new NoteOwner("Financial.SalesOrder", 2, "2")));
     }
 }
