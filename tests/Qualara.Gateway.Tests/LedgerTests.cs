@@ -216,6 +216,16 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_journal_line_kept_reads_back_editable_and_deletable_with_no_vat_type_of_its_own_id()
+    {
+        await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = 2800, ["amount"] = 8500, ["organizationalUnitId"] = 1 });
+
+        var line = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]![0]!;
+
+        Assert.Equal((true, true, null), ((bool)line["canBeEdited"]!, (bool)line["canBeDeleted"]!, line["vatType"]));
+    }
+
+    [Fact]
     public async Task A_bank_file_is_read_into_its_lines_and_a_line_matched_to_a_booked_entry_of_the_account_leaves_the_unmatched()
     {
         foreach (var (account, amount) in new[] { (5610, -8500), (2800, 8500) })
