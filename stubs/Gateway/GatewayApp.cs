@@ -244,8 +244,10 @@ public static class GatewayApp
                 if (one["stockItem"] is JsonObject stockItem) foreach (var (name, value) in stockItem) one[name] ??= value?.DeepClone();
                 if (shapes.StateOf(service, "") is { } initial) one[initial.Name] ??= initial.Value;
                 foreach (var (name, value) in shapes.OtherStatesOf(service)) one[name] ??= value;
-                // An attachment kept by its "ownerId" is asked for by its owner's id ("purchaseInvoiceId").
-                if (service.EndsWith("Attachment") && one["ownerId"] is { } owner) one[service[..^"Attachment".Length] + "Id"] ??= owner.DeepClone();
+                // An attachment kept by its "ownerId" is asked for by its owner's id ("purchaseInvoiceId"; an inventory
+                // attachment's by its owner kind's: "productId", "productInstanceId").
+                if (service.EndsWith("Attachment") && one["ownerId"] is { } owner)
+                    one[service != "inventoryAttachment" ? service[..^"Attachment".Length] + "Id" : Shapes.Number(one["ownerKind"]) == 2 ? "productInstanceId" : "productId"] ??= owner.DeepClone();
                 // An invoice made of another ("originalInvoiceId") is its credit note.
                 if (Shapes.Number(Shapes.Get(sent, "originalInvoiceId")) is not null) one["isCreditNote"] = true;
                 // An order made from a quote ("salesOrderQuoteId") accepts it, and the quote's other revisions read so.

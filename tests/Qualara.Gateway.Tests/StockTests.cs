@@ -67,6 +67,15 @@ public sealed class StockTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_products_attachment_is_asked_for_by_the_product()
+    {
+        await Post("inventoryAttachment/createInventoryAttachment", new { ownerId = 1, ownerKind = 1, fileName = "manual.txt", documentTypeId = 1 });
+
+        var listed = (await Post("inventoryAttachment/getInventoryAttachmentsByProduct", new { productId = 1 }))!.AsArray();
+        Assert.Equal(["manual.txt"], listed.Select(it => (string?)it!["fileName"]));
+    }
+
+    [Fact]
     public async Task A_task_for_logging_work_answers_its_id_and_is_the_orders()
     {
         var task = (int?)(await Post("salesOrderTasks/createSalesOrderTaskForLoggingWork", new { salesOrderId = 7, taskTypeId = 1 }))?["taskId"];
