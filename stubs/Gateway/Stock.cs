@@ -13,7 +13,7 @@
 // The draft tools work on the draft's entries ("inventory/stockDraftEntry" of its stockDraftId): an appendix of entries made
 // together gets the draft's next number; removeStockDraftEntries removes those named, mergeStockDraft merges a product's
 // unbooked lines of one location into one, markStockDraftEntriesCount(Un)Confirmed and changeStockDraftEntriesStockDate
-// change those the request names (all, else its ids), resetStockCostPricesTo… sets their cost price (Default the product's,
+// change those the request names (all, else its ids), getResetStockCostPricesEntriesCount counts its unbooked ones, resetStockCostPricesTo… sets their cost price (Default the product's,
 // Average and AverageAvailability the average of its stock entries', LatestPurchase its last receipt's) as a requisition
 // done at once (getResetCostPriceRequisition).
 using System.Text.Json.Nodes;
@@ -28,7 +28,7 @@ public static class Stock
 
     public static bool Answers(string service, string operation) => (service, operation) is
         ("stockDraft", "bookStockDraftEntries" or "getStockBookingOperationState" or "mergeStockDraft" or "getResetCostPriceRequisition")
-        or ("stockDraft", "resetStockCostPricesToDefault" or "resetStockCostPricesToAverage" or "resetStockCostPricesToAverageAvailability" or "resetStockCostPricesToLatestPurchase")
+        or ("stockDraft", "getResetStockCostPricesEntriesCount" or "resetStockCostPricesToDefault" or "resetStockCostPricesToAverage" or "resetStockCostPricesToAverageAvailability" or "resetStockCostPricesToLatestPurchase")
         or ("stockDraftEntry", "removeStockDraftEntries")
         or ("notBookedStockDraftEntries", "markStockDraftEntriesCountConfirmed" or "markStockDraftEntriesCountUnconfirmed" or "changeStockDraftEntriesStockDate")
         or ("stockSummary", "getProductAvailabilityOverview" or "getProductsAvailabilityOverview" or "getProductStockSummaryPage")
@@ -74,6 +74,8 @@ public static class Stock
             case "changeStockDraftEntriesStockDate":
                 foreach (var line in Named(store, draftId, sent)) line["stockDate"] = Shapes.Unwrap(Shapes.Get(sent, "stockDate"))?.DeepClone();
                 return null;
+            case "getResetStockCostPricesEntriesCount":
+                return shapes.Answer(type, null, Named(store, draftId, sent));
             case var reset when reset.StartsWith("resetStockCostPricesTo"):
                 foreach (var line in Named(store, draftId, sent))
                 {

@@ -67,6 +67,14 @@ public sealed class StockTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Editing_the_cost_prices_counts_the_drafts_lines()
+    {
+        await Lines(1, new { productId = 3, count = 2 }, new { productId = 3, count = 4 }, new { productId = 1, count = 1 });
+
+        Assert.Equal(3, (int?)await Post("stockDraft/getResetStockCostPricesEntriesCount", new { stockDraftId = 1 }));
+    }
+
+    [Fact]
     public async Task A_products_attachment_is_asked_for_by_the_product()
     {
         await Post("inventoryAttachment/createInventoryAttachment", new { ownerId = 1, ownerKind = 1, fileName = "manual.txt", documentTypeId = 1 });
