@@ -134,6 +134,7 @@ public static class SnapshotBuilder
                         foreach (var code in variant.Barcodes ?? []) Row("barcodes", code, it.Id, variant.Id);
                     }
                     foreach (var part in it.Parts ?? []) Row("grouped_parts", it.Id, part.ProductId, part.VariantId, part.Quantity, part.PrintNeeded);
+                    if (it.MinStock is not null || it.MaxStock is not null) Row("product_stock_info", it.Id, it.MinStock, it.MaxStock, null);
                     if (it.Stock is not { } stock) continue;
                     Row("stock", it.Id, null, stock);
                     Row("stock_products", it.Id);

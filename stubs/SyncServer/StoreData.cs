@@ -49,7 +49,7 @@ public sealed record Operator(int UserId, string Name, string? Pin = null);
 public sealed record Category(int Id, string DisplayName, string? SalesAccount = null, decimal? VatRate = null, string? VatAccount = null);
 public sealed record Product(int Id, string Name, string? Identifier, int CategoryId, decimal? Price = null, decimal? CostPrice = null,
     List<string>? Barcodes = null, decimal? Stock = null, bool IsEnabled = true, int? UseSupplementsMode = null, List<int>? SupplementSetIds = null,
-    List<Variant>? Variants = null, List<Part>? Parts = null);
+    List<Variant>? Variants = null, List<Part>? Parts = null, decimal? MinStock = null, decimal? MaxStock = null);
 /// <summary>A product's variant (ProductVariant) and a composed product's part (ComposedProductItem), as the Qualara server keeps them.</summary>
 public sealed record Variant(int Id, string? Name, string? Identifier, List<string>? Barcodes = null);
 public sealed record Part(int ProductId, int? VariantId, decimal Quantity, bool PrintNeeded = false);

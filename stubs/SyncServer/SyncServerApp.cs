@@ -130,7 +130,7 @@ public static class SyncServerApp
                         (kept["variants"] as JsonArray ?? []).Select(it => new Variant((int)it!["id"]!, (string?)it["displayName"], (string?)it["identifier"],
                             (it["barCodes"] as JsonArray ?? []).Select(code => (string)code!["code"]!).ToList())).ToList(),
                         (kept["composedProductItems"] as JsonArray ?? []).Select(it => new Part((int)it!["product"]!["id"]!, (int?)it["productVariant"]?["id"],
-                            (decimal?)it["quantity"] ?? 1, (bool?)it["isPrintOnReceiptOrInvoiceNeeded"] ?? false)).ToList()));
+                            (decimal?)it["quantity"] ?? 1, (bool?)it["isPrintOnReceiptOrInvoiceNeeded"] ?? false)).ToList(), own?.MinStock, own?.MaxStock));
                 }
                 // The data file's customers with the balance and loyalty points it keeps of them.
                 foreach (var actor in await Entries(at, "api/actors/actor/getActorsPage", []))

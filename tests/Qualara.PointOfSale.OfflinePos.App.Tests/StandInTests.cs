@@ -999,4 +999,12 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Equal("Te", Assert.Single(await composed.ListAsync(1)).Name);
     }
+
+    [Fact]
+    public async Task The_purchase_assistant_reads_a_products_minimum_stock_from_the_sync_servers_catalog()
+    {
+        var te = (await _provider.GetRequiredService<PurchaseAssistant>().ScopeAsync([])).Single(it => it.ProductId == 2);
+
+        Assert.Equal((10m, 30m), (te.Min, te.Max));
+    }
 }
