@@ -391,7 +391,7 @@ public sealed class StandInTests : IAsyncLifetime
         var other = (await customers.CreateInSaperaAsync(new CustomerDraft(false, "Ny Kunde", "11223344", null, null, null))).Id!.Value;
         var own = await invoices.CreateDraftAsync(1001);
         await invoices.CreateDraftAsync(other);
-        Assert.Equal([own], (await invoices.ListAsync("", customerId: 1001)).Select(it => it.Id));
+        Assert.Equal([1, own], (await invoices.ListAsync("", customerId: 1001)).Select(it => it.Id)); // the data's invoice 1 is Jens's too
 
         var contacts = _provider.GetRequiredService<CustomerContacts>();
         await contacts.CreateAsync(1001, (await contacts.LoadAsync(1001))!.Value.Field, "Ole Hansen", "22334455", "");
