@@ -1150,4 +1150,12 @@ public sealed class StandInTests : IAsyncLifetime
         Assert.Equal("Ring til kunden", Assert.Single(await notes.ListAsync(new NoteOwner("Financial.SalesOrder", 1, "1"))).Subject);
         Assert.Empty(await notes.ListAsync(new NoteOwner("Financial.SalesOrder", 2, "2")));
     }
+
+    [Fact]
+    public async Task The_purchase_assistant_reads_a_products_minimum_stock_from_the_sync_servers_catalog()
+    {
+        var te = (await _provider.GetRequiredService<PurchaseAssistant>().ScopeAsync([])).Single(it => it.ProductId == 2);
+
+        Assert.Equal((10m, 30m), (te.Min, te.Max));
+    }
 }
