@@ -84,7 +84,8 @@ public enum PurchaseVerdict
 public enum ScreenSettingKind
 {
     Bool,
-    YesNo,
+    /// <summary>The same kind as <see cref="Bool"/> (a setting switched on or off), under the other name the code gives it.</summary>
+    YesNo = Bool,
     Choice,
 }
 
