@@ -2,6 +2,8 @@
 // (requestPurchaseInvoiceApproval) is kept with its invoice, approver, comment and state (Pending), and the invoice names
 // it as its last; approving, rejecting or cancelling it sets its state and the answer, by and when. The candidates are
 // the users kept; an invoice's pending approval, an approval's model and the page are read from what is kept.
+// A purchase order's approval (financial/purchaseOrder) moves the order's state: requestApprovalOnPurchaseOrder to
+// PendingApproval, approvePurchaseOrder to Ordered, rejectPurchaseOrder back to Draft.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -10,10 +12,12 @@ public static class Approvals
 {
     private const string Key = "financial/purchaseInvoiceApproval";
     private const int Pending = 1, Approved = 2, Rejected = 3, Cancelled = 4; // PurchaseInvoiceApprovalRequestState
+    private const int Draft = 1, PendingApproval = 2, Ordered = 3; // PurchaseOrderState
 
     public static bool Answers(string service, string operation) => service == "purchaseInvoiceApproval" && operation is "requestPurchaseInvoiceApproval"
         or "approvePurchaseInvoice" or "rejectPurchaseInvoiceApproval" or "cancelPurchaseInvoiceApproval" or "getPendingPurchaseInvoiceApprovalRequest"
-        or "getPurchaseInvoiceApprovalCandidates" or "getPurchaseInvoiceApprovalRequestModel" or "getPurchaseInvoiceApprovalRequestsPage";
+        or "getPurchaseInvoiceApprovalCandidates" or "getPurchaseInvoiceApprovalRequestModel" or "getPurchaseInvoiceApprovalRequestsPage"
+        || service == "purchaseOrder" && operation is "requestApprovalOnPurchaseOrder" or "approvePurchaseOrder" or "rejectPurchaseOrder";
 
     public static JsonNode? Answer(Store store, Shapes shapes, string operation, JsonObject sent)
     {
@@ -23,6 +27,12 @@ public static class Approvals
         JsonObject Trace() => new() { ["by"] = store.SignedIn, ["at"] = DateTimeOffset.Now };
         switch (operation)
         {
+            case "requestApprovalOnPurchaseOrder" or "approvePurchaseOrder" or "rejectPurchaseOrder":
+                var order = store.Find("financial/purchaseOrder", Shapes.Number(Shapes.Get(sent, "purchaseOrderId")) ?? 0)
+                    ?? throw new RefusedException(5, "financial/purchaseOrder keeps no such order"); // NotExists
+                order["state"] = operation.StartsWith("request") ? PendingApproval : operation.StartsWith("approve") ? Ordered : Draft;
+                Store.Stamp(order, false);
+                return null;
             case "requestPurchaseInvoiceApproval":
                 var invoice = store.Find("financial/purchaseInvoice", invoiceId ?? 0);
                 approval = store.Keep(Key, new JsonObject { ["purchaseInvoiceId"] = invoiceId, ["approverUserId"] = Shapes.Number(Shapes.Get(sent, "approverUserId")),

@@ -88,7 +88,7 @@ public static class GatewayApp
                         ? accounts.Answer(route[^1], sent, http.Request.Headers.Authorization)
                         : Inbox.Answers(route[^2], route[^1]) ? Inbox.Answer(store, shapes, route[^2], route[^1], sent)
                         : Actors.Answers(route[^2], route[^1]) ? Actors.Answer(store, route[^1], sent)
-                        : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, sent)
+                        : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, route[^2], route[^1], sent)
                         : Assistant.Answers(route[^2], route[^1]) ? Assistant.Answer(store, shapes, route[^2], route[^1], sent)
                         : Stock.Answers(route[^2], route[^1]) ? Stock.Answer(store, shapes, route[^2], route[^1], sent)
                         : Instances.Answers(route[^2], route[^1]) ? Instances.Answer(store, shapes, route[^2], route[^1], sent)

@@ -2,29 +2,59 @@
 // worklogs the Store keeps ("scheduling/taskWorklog", as createTaskWorklog sent them) of the user asked ("userId")
 // dated within the period asked ("period": from … to), grouped by their task (the kept calendarTask, else its id):
 // a task related to a sales order ("relatedEntity" of type SalesOrder, or a "salesOrderId") is an entry with that
-// order (the kept salesOrder, else its id), a task without one a general task; in MyDaySummary's shape.
+// order (the kept salesOrder, else its id), a task without one a general task; in MyDaySummary's shape, with the
+// user's last approval requests ("lastRequests": the last approved and the last not approved).
+// - requestMyDayApproval keeps an approval request of the user up to the day sent ("financial/myDayApprovalRequest",
+//   requested by and when), unless one of the user's reaches a later day (HasApprovalRequestLater, naming it).
+// - scheduling/taskWorklog/splitTaskWorklog moves the minutes sent off the worklog into a new worklog after it (its
+//   task, user, day and order; the hour product and description sent, else the worklog's; the end of its time range),
+//   which names the worklog it was split from; more than the unbooked minutes is NotEnoughUnbookedTime, all of them (or
+//   all of its time range) TimeRangeTooShort.
+// - fillMissingTaskWorklogsForPeriod keeps, on each weekday of the period, a worklog on the task sent of the minutes
+//   that the user's worklogs that day leave of the user's planned day (the taskAssigneeOption's defaultMinutesPerDay).
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
 
 public static class MyDay
 {
-    public static bool Answers(string service, string operation) => (service, operation) is ("myDay", "getMyDaySummary");
+    private const string Worklogs = "scheduling/taskWorklog", Requests = "financial/myDayApprovalRequest";
+    private const int Created = 1, HasApprovalRequestLater = 2; // CreateMyDayApprovalResultCode (WorklogsCreationResultCode's Created too)
+    private const int Success = 1, NotEnoughUnbookedTime = 2, TimeRangeTooShort = 3; // SplitTaskWorklogResultKind
 
-    public static JsonNode? Answer(Store store, Shapes shapes, JsonObject sent)
+    public static bool Answers(string service, string operation) =>
+        service == "myDay" && operation is "getMyDaySummary" or "requestMyDayApproval" or "fillMissingTaskWorklogsForPeriod"
+        || (service, operation) is ("taskWorklog", "splitTaskWorklog");
+
+    public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
+        var type = shapes.Of(service, operation);
+        var user = Shapes.Number(Shapes.Get(sent, "userId"));
+        switch (operation)
+        {
+            case "requestMyDayApproval":
+                var upTo = Shapes.Time(Shapes.Get(sent, "upTo"));
+                if (store.All(Requests).LastOrDefault(r => Shapes.Number(r["userId"]) == user && Shapes.Time(r["upTo"]) > upTo) is { } later)
+                    return shapes.Answer(type, new JsonObject { ["code"] = HasApprovalRequestLater, ["existedApprovalRequestId"] = Store.IdOf(later) }, null);
+                var request = store.Keep(Requests, new JsonObject { ["userId"] = user, ["upTo"] = Shapes.Get(sent, "upTo")?.DeepClone(),
+                    ["requestedInfo"] = new JsonObject { ["by"] = store.SignedIn, ["at"] = DateTimeOffset.Now } });
+                Store.Stamp(request, true, store.SignedIn);
+                return shapes.Answer(type, new JsonObject { ["code"] = Created, ["createdApprovalRequestId"] = Store.IdOf(request) }, null);
+            case "splitTaskWorklog":
+                return shapes.Answer(type, Split(store, sent), null);
+            case "fillMissingTaskWorklogsForPeriod":
+                return shapes.Answer(type, Fill(store, sent, user), null);
+        }
         var period = Shapes.Unwrap(Shapes.Get(sent, "period")) as JsonObject;
-        var (user, from, to) = (Shapes.Number(Shapes.Get(sent, "userId")), Shapes.Time(period?["from"]), Shapes.Time(period?["to"]));
+        var (from, to) = (Shapes.Time(period?["from"]), Shapes.Time(period?["to"]));
         JsonArray entries = [], general = [];
-        foreach (var byTask in store.All("scheduling/taskWorklog")
+        foreach (var byTask in store.All(Worklogs)
                      .Where(w => Shapes.Number(w["userId"]) == user && Shapes.Time(w["worklogDate"]) is { } date && date >= from && date <= to)
                      .GroupBy(w => Shapes.Number(w["taskId"])))
         {
             var task = byTask.Key is { } taskId && store.Referenced("calendarTask", taskId) is { } kept ? kept : new JsonObject { ["id"] = byTask.Key };
             var entry = new JsonObject { ["task"] = task.DeepClone(), ["workLogs"] = new JsonArray(byTask.Select(w => (JsonNode)w.DeepClone()).ToArray()) };
-            var related = Shapes.Unwrap(task["relatedEntity"]) as JsonObject;
-            var orderId = (string?)Shapes.Unwrap(related?["entityType"]) == "SalesOrder" ? Shapes.Number(related?["entityId"]) : Shapes.Number(task["salesOrderId"]);
-            if (orderId is not { } order)
+            if (OrderOf(task) is not { } order)
             {
                 general.Add(entry);
                 continue;
@@ -32,8 +62,60 @@ public static class MyDay
             entry["salesOrder"] = store.Referenced("salesOrder", order)?.DeepClone() ?? new JsonObject { ["id"] = order };
             entries.Add(entry);
         }
-        var summary = new JsonObject { ["entries"] = new JsonObject { ["entities"] = entries, ["moreAvailable"] = false }, ["generalTasks"] = general };
-        return shapes.Answer(shapes.Of("myDay", "getMyDaySummary"), summary, null);
+        var requests = store.All(Requests).Where(r => Shapes.Number(r["userId"]) == user).ToList();
+        var summary = new JsonObject { ["entries"] = new JsonObject { ["entities"] = entries, ["moreAvailable"] = false }, ["generalTasks"] = general,
+            ["lastRequests"] = new JsonObject { ["lastApprovedRequest"] = requests.LastOrDefault(r => r["approvedInfo"] is not null)?.DeepClone(),
+                ["lastNotApprovedRequest"] = requests.LastOrDefault(r => r["approvedInfo"] is null)?.DeepClone() } };
+        return shapes.Answer(type, summary, null);
     }
 
+    /// <summary>The sales order a task is related to ("relatedEntity" of type SalesOrder, or a "salesOrderId").</summary>
+    private static int? OrderOf(JsonObject? task)
+    {
+        var related = Shapes.Unwrap(task?["relatedEntity"]) as JsonObject;
+        return (string?)Shapes.Unwrap(related?["entityType"]) == "SalesOrder" ? Shapes.Number(related?["entityId"]) : Shapes.Number(task?["salesOrderId"]);
+    }
+
+    /// <summary>Splits the minutes sent off the worklog sent (a SplitTaskWorklogResult).</summary>
+    private static JsonObject Split(Store store, JsonObject sent)
+    {
+        var worklog = store.Find(Worklogs, Shapes.Number(Shapes.Get(sent, "worklogId")) ?? 0) ?? throw new RefusedException(5, $"{Worklogs} keeps no such worklog"); // NotExists
+        var (minutes, spent) = (Shapes.Number(Shapes.Get(sent, "minutes")) ?? 0, Shapes.Number(worklog["timeSpentMinutes"]) ?? 0);
+        var (start, end) = (Shapes.Number(worklog["startTimeInMinutes"]), Shapes.Number(worklog["endTimeInMinutes"]));
+        if (minutes <= 0 || minutes >= spent || end - start is { } span && minutes >= span) return new JsonObject { ["kind"] = TimeRangeTooShort };
+        if (minutes > spent - (Shapes.Number(worklog["bookedMinutes"]) ?? 0)) return new JsonObject { ["kind"] = NotEnoughUnbookedTime };
+        var part = (JsonObject)worklog.DeepClone();
+        foreach (var name in new[] { "id", "identifier", "createdInfo", "createdAt", "createdBy", "bookedMinutes", "isBooked" }) part.Remove(name);
+        (part["timeSpentMinutes"], part["splitFromWorklogId"], worklog["timeSpentMinutes"]) = (minutes, Store.IdOf(worklog), spent - minutes);
+        if (end is not null) (part["startTimeInMinutes"], worklog["endTimeInMinutes"]) = (end - minutes, end - minutes);
+        foreach (var name in new[] { "hourProductId", "description" })
+            if (Shapes.Unwrap(Shapes.Get(sent, name)) is { } value) part[name] = value.DeepClone();
+        part = store.Keep(Worklogs, part);
+        Store.Stamp(part, true, store.SignedIn);
+        Store.Stamp(worklog, false);
+        return new JsonObject { ["kind"] = Success, ["splitWorklogId"] = Store.IdOf(part) };
+    }
+
+    /// <summary>Logs the user's missing minutes on each weekday of the period sent onto its task (a WorklogsCreationResult).</summary>
+    private static JsonObject Fill(Store store, JsonObject sent, int? user)
+    {
+        var period = Shapes.Unwrap(Shapes.Get(sent, "period")) as JsonObject;
+        var (from, to) = (Shapes.Time(period?["from"]) ?? DateTimeOffset.Now, Shapes.Time(period?["to"]) ?? DateTimeOffset.Now);
+        var planned = store.All("financial/taskAssigneeOption").Where(o => Shapes.Number(o["userId"]) == user).Select(o => Shapes.Number(o["defaultMinutesPerDay"])).FirstOrDefault() ?? 0;
+        var taskId = Shapes.Number(Shapes.Get(sent, "taskId"));
+        var (days, minutes) = (0, 0);
+        for (var day = from.Date; day <= to.Date; day = day.AddDays(1))
+        {
+            if (day.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday) continue;
+            var missing = planned - store.All(Worklogs).Where(w => Shapes.Number(w["userId"]) == user && Shapes.Time(w["worklogDate"])?.Date == day).Sum(w => Shapes.Number(w["timeSpentMinutes"]) ?? 0);
+            if (missing <= 0) continue;
+            var worklog = store.Keep(Worklogs, new JsonObject { ["taskId"] = taskId, ["userId"] = user, ["worklogDate"] = new DateTimeOffset(day, from.Offset), ["timeSpentMinutes"] = missing,
+                ["salesOrderId"] = OrderOf(store.Referenced("calendarTask", taskId ?? 0)) });
+            foreach (var name in new[] { "hourProductId", "description", "startTimeInMinutes", "endTimeInMinutes" })
+                if (Shapes.Unwrap(Shapes.Get(sent, name)) is { } value) worklog[name] = value.DeepClone();
+            Store.Stamp(worklog, true, store.SignedIn);
+            (days, minutes) = (days + 1, minutes + missing);
+        }
+        return new JsonObject { ["code"] = Created, ["loggedDays"] = days, ["loggedMinutes"] = minutes };
+    }
 }
