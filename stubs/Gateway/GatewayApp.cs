@@ -96,6 +96,7 @@ public static class GatewayApp
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
                         : TimeTrackers.Answers(route[^2], route[^1]) ? TimeTrackers.Answer(store, shapes, route[^2], route[^1], sent)
                         : SalesOrderSteps.Answers(route[^2], route[^1]) ? SalesOrderSteps.Answer(store, shapes, route[^2], route[^1], sent)
+                        : ClaimMatches.Answers(route[^2], route[^1]) ? ClaimMatches.Answer(store, shapes, route[^1], sent)
                         : Mails.Answers(route[^1], sent) ? mails.Answer(store, route[^1], sent)
                         : Ledger.Answers(route[^2], route[^1]) ? Ledger.Answer(store, shapes, route[^2], route[^1], sent)
                         : Approvals.Answers(route[^2], route[^1]) ? Approvals.Answer(store, shapes, route[^1], sent)

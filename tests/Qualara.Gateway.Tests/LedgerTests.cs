@@ -132,7 +132,7 @@ public sealed class LedgerTests : IAsyncLifetime
             new JsonObject { ["modelType"] = "ChangePurchaseInvoiceItemModelUpdate", ["itemId"] = line, ["quantity"] = new JsonObject { ["value"] = 6 } }) });
 
         var invoice = await Read(id);
-        Assert.Equal((1, 91m, 91m, 1), (id, (decimal)invoice["totalAmount"]!, (decimal)invoice["remainingAmount"]!, (int)invoice["state"]!)); // Draft
+        Assert.Equal((2, 91m, 91m, 1), (id, (decimal)invoice["totalAmount"]!, (decimal)invoice["remainingAmount"]!, (int)invoice["state"]!)); // Draft
     }
 
     [Fact]
@@ -167,7 +167,7 @@ public sealed class LedgerTests : IAsyncLifetime
         var copy = (int)(await Post("financial/purchaseInvoice/copyPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id }))!["purchaseInvoiceId"]!;
         var note = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoiceCreditNote", new JsonObject { ["purchaseInvoiceId"] = id }))!["purchaseInvoiceCreditNoteId"]!;
 
-        Assert.Equal([(2, 1, 91m), (3, 1, -91m)], new[] { copy, note }.Select(async i => await Read(i)).Select(t => t.Result).Select(i => ((int)i["id"]!, (int)i["state"]!, (decimal)i["totalAmount"]!)));
+        Assert.Equal([(3, 1, 91m), (4, 1, -91m)], new[] { copy, note }.Select(async i => await Read(i)).Select(t => t.Result).Select(i => ((int)i["id"]!, (int)i["state"]!, (decimal)i["totalAmount"]!)));
         Assert.Equal(2, (await Read(id))["purchaseInvoiceItems"]!.AsArray().Count);
     }
 
