@@ -12,6 +12,9 @@
 //   all of its time range) TimeRangeTooShort.
 // - fillMissingTaskWorklogsForPeriod keeps, on each weekday of the period, a worklog on the task sent of the minutes
 //   that the user's worklogs that day leave of the user's planned day (the taskAssigneeOption's defaultMinutesPerDay).
+// - financial/taskAssigneeOption/getTaskAssigneeWorkSchedule answers, for each user sent, each weekday of the period
+//   with the user's planned day (as the fill counts it) in the option's defaultWorkShift; weekend days have no entry, so
+//   Min dag expects none for them.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -24,7 +27,7 @@ public static class MyDay
 
     public static bool Answers(string service, string operation) =>
         service == "myDay" && operation is "getMyDaySummary" or "requestMyDayApproval" or "fillMissingTaskWorklogsForPeriod"
-        || (service, operation) is ("taskWorklog", "splitTaskWorklog");
+        || (service, operation) is ("taskWorklog", "splitTaskWorklog") or ("taskAssigneeOption", "getTaskAssigneeWorkSchedule");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -44,6 +47,10 @@ public static class MyDay
                 return shapes.Answer(type, Split(store, sent), null);
             case "fillMissingTaskWorklogsForPeriod":
                 return shapes.Answer(type, Fill(store, sent, user), null);
+            case "getTaskAssigneeWorkSchedule":
+                var (first, last) = Period(sent);
+                return shapes.Answer(type, null, (Shapes.Unwrap(Shapes.Get(sent, "userIds")) as JsonArray ?? []).Select(Shapes.Number).OfType<int>()
+                    .SelectMany(id => Weekdays(first, last).Select(day => Day(Option(store, id), id, day))).ToList());
         }
         var period = Shapes.Unwrap(Shapes.Get(sent, "period")) as JsonObject;
         var (from, to) = (Shapes.Time(period?["from"]), Shapes.Time(period?["to"]));
@@ -99,14 +106,12 @@ public static class MyDay
     /// <summary>Logs the user's missing minutes on each weekday of the period sent onto its task (a WorklogsCreationResult).</summary>
     private static JsonObject Fill(Store store, JsonObject sent, int? user)
     {
-        var period = Shapes.Unwrap(Shapes.Get(sent, "period")) as JsonObject;
-        var (from, to) = (Shapes.Time(period?["from"]) ?? DateTimeOffset.Now, Shapes.Time(period?["to"]) ?? DateTimeOffset.Now);
-        var planned = store.All("financial/taskAssigneeOption").Where(o => Shapes.Number(o["userId"]) == user).Select(o => Shapes.Number(o["defaultMinutesPerDay"])).FirstOrDefault() ?? 0;
+        var (from, to) = Period(sent);
+        var planned = Planned(Option(store, user));
         var taskId = Shapes.Number(Shapes.Get(sent, "taskId"));
         var (days, minutes) = (0, 0);
-        for (var day = from.Date; day <= to.Date; day = day.AddDays(1))
+        foreach (var day in Weekdays(from, to))
         {
-            if (day.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday) continue;
             var missing = planned - store.All(Worklogs).Where(w => Shapes.Number(w["userId"]) == user && Shapes.Time(w["worklogDate"])?.Date == day).Sum(w => Shapes.Number(w["timeSpentMinutes"]) ?? 0);
             if (missing <= 0) continue;
             var worklog = store.Keep(Worklogs, new JsonObject { ["taskId"] = taskId, ["userId"] = user, ["worklogDate"] = new DateTimeOffset(day, from.Offset), ["timeSpentMinutes"] = missing,
@@ -117,5 +122,33 @@ public static class MyDay
             (days, minutes) = (days + 1, minutes + missing);
         }
         return new JsonObject { ["code"] = Created, ["loggedDays"] = days, ["loggedMinutes"] = minutes };
+    }
+
+    /// <summary>The period sent (from … to; missing ends: now).</summary>
+    private static (DateTimeOffset From, DateTimeOffset To) Period(JsonObject sent)
+    {
+        var period = Shapes.Unwrap(Shapes.Get(sent, "period")) as JsonObject;
+        return (Shapes.Time(period?["from"]) ?? DateTimeOffset.Now, Shapes.Time(period?["to"]) ?? DateTimeOffset.Now);
+    }
+
+    /// <summary>The days from … to but Saturdays and Sundays.</summary>
+    private static IEnumerable<DateTime> Weekdays(DateTimeOffset from, DateTimeOffset to)
+    {
+        for (var day = from.Date; day <= to.Date; day = day.AddDays(1))
+            if (day.DayOfWeek is not (DayOfWeek.Saturday or DayOfWeek.Sunday)) yield return day;
+    }
+
+    /// <summary>The user's taskAssigneeOption, if the Store keeps one.</summary>
+    private static JsonObject? Option(Store store, int? user) => store.All("financial/taskAssigneeOption").FirstOrDefault(o => Shapes.Number(o["userId"]) == user);
+
+    /// <summary>The planned day in minutes (the option's defaultMinutesPerDay), else 0.</summary>
+    private static int Planned(JsonObject? option) => Shapes.Number(option?["defaultMinutesPerDay"]) ?? 0;
+
+    /// <summary>The user's planned day (an AssigneeDateWorkSchedule): the option's minutes, in its default work shift's times.</summary>
+    private static JsonObject Day(JsonObject? option, int user, DateTime day)
+    {
+        var shift = Shapes.Unwrap(option?["defaultWorkShift"]) as JsonObject;
+        return new JsonObject { ["userId"] = user, ["date"] = day, ["minutesPerDay"] = Planned(option),
+            ["startTime"] = shift?["startTime"]?.DeepClone(), ["endTime"] = shift?["endTime"]?.DeepClone() };
     }
 }

@@ -10,7 +10,7 @@ using Qualara.Stubs.Gateway;
 
 namespace Qualara.Gateway.Tests;
 
-/// <summary>A purchase order's approval steps (Approvals.cs) and Min dag's approval request, worklog split and fill (MyDay.cs),
+/// <summary>A purchase order's approval steps (Approvals.cs) and Min dag's approval request, worklog split, fill and schedule (MyDay.cs),
 /// through the Financial and Scheduling clients, with the data file the stand-in ships with (user 1's day: 450 minutes).</summary>
 public sealed class ApprovalStepTests : IAsyncLifetime
 {
@@ -95,6 +95,15 @@ public sealed class ApprovalStepTests : IAsyncLifetime
 
         Assert.Equal((2, 300 + 450), (filled.LoggedDays, filled.LoggedMinutes));
         Assert.Equal([150, 300, 450], (await DayAsync(Monday.AddDays(2))).Select(w => w.TimeSpentMinutes));
+    }
+
+    [Fact]
+    public async Task A_weeks_schedule_plans_each_weekday_and_no_weekend_day()
+    {
+        var schedule = (await _clients.Resolve<ITaskAssigneeOptionApiServiceAsyncClient>().GetTaskAssigneeWorkScheduleAsync(new GetTaskAssigneeWorkScheduleRequest
+            { UserIds = [1], Period = new Range<DateTime>(Monday.Date, Monday.Date.AddDays(7).AddTicks(-1)) })).UnwrapValue();
+
+        Assert.Equal(Enumerable.Range(0, 5).Select(day => (Monday.Date.AddDays(day), (int?)450)), schedule.Select(it => (it.Date, it.MinutesPerDay)));
     }
 
     private sealed class NoKeys : IKeyValueConfiguration
