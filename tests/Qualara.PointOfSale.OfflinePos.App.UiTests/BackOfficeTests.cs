@@ -184,6 +184,26 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_new_purchase_invoice_is_listed_under_Alle()
+    {
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[{"id":8,"organizationFieldset":{"organizationName":"Cykelgrossisten"}}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/purchaseDelivery/getPurchaseDeliveriesPage", """{"entries":[],"overallEntryCount":0}""");
+        Gateway.Answer("/api/accounting/creditorCategory/getActorCreditorPreferences", """{"resultCode":0,"value":{}}""");
+        Gateway.Answer("/api/financial/purchaseInvoice/createPurchaseInvoice", """{"code":1,"purchaseInvoiceId":2}""");
+        // Like Qualara: the draft is not among the invoices to pay (states 4 and 6).
+        Gateway.Answer("/api/financial/purchaseInvoice/getPurchaseInvoicesPage", () =>
+            Gateway.Requests.Any(it => it.Path.EndsWith("/createPurchaseInvoice")) && !Gateway.Requests.Last(it => it.Path.EndsWith("/getPurchaseInvoicesPage")).Body.Contains("\"states\"")
+                ? """{"entries":[{"purchaseInvoice":{"id":2,"identifier":"KF-2","state":1}}],"overallEntryCount":1}""" : """{"entries":[],"overallEntryCount":0}""");
+        var page = Render<DocumentsPage>(it => it.Add(p => p.Kind, Online.DocumentKind.PurchaseInvoices));
+
+        Click(page, "button.documents-new-invoice");
+        Click(page, ".picker-row", "Cykelgrossisten");
+
+        page.WaitForAssertion(() => Assert.Contains("KF-2", page.Find(".documents-row").TextContent));
+        Assert.Equal("Alle", page.Find(".grid-shortcut-on").TextContent.Trim());
+    }
+
+    [Fact]
     public void One_purchase_order_line_is_edited_by_its_id()
     {
         Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");

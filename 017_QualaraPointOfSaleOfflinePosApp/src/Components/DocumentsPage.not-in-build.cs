@@ -197,9 +197,8 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                 var id = receipt is not null
                     ? await Docs.CreatePurchaseInvoiceFromReceiptAsync(receipt.Id)
                     : await Docs.CreatePurchaseInvoiceAsync(supplier!.Id, supplier.Name);
-                // The filter moves to open documents so the new invoice is in the reloaded list
-                // before it is opened.
-                _filter = DocumentFilter.Open;
+                // The list reloads as the grid's selected list: "Til betaling" never holds a new
+                // draft, and a filter the grid is not told of would stay under "Alle".
                 await LoadAsync();
                 await OpenAsync(id);
             });
@@ -585,7 +584,6 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                 var id = Kind is DocumentKind.PurchaseInvoices
                     ? await Docs.CreatePurchaseInvoiceAsync(supplier.Id, supplier.Name)
                     : await Docs.CreatePurchaseOrderAsync(supplier.Id, supplier.Name);
-                _filter = DocumentFilter.Open;
                 await LoadAsync();
                 await OpenAsync(id);
             });
