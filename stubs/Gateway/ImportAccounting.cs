@@ -25,7 +25,8 @@ public static class ImportAccounting
     public static JsonNode? Answer(Store store, Shapes shapes, string operation, JsonObject sent)
     {
         var type = shapes.Of("importAccounting", operation);
-        var draftId = Shapes.Number(Shapes.Get(sent, "draftId")) ?? Shapes.Number(Shapes.Get(Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [], "draftId"));
+        var filter = Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [];
+        var draftId = Shapes.Number(Shapes.Get(sent, "draftId")) ?? Shapes.Number(Shapes.Get(filter, "draftId"));
         List<JsonObject> LinesOf(int? draft) => store.All(Lines).Where(l => Shapes.Number(l["draftId"]) == draft).ToList();
         JsonNode? Page(List<JsonObject> found) =>
             shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count }, null);
@@ -62,16 +63,14 @@ public static class ImportAccounting
                 }
                 return shapes.Answer(type, null, null);
             case "getImportAccountingDraftEntriesPage":
-                var filter = Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [];
                 var matched = Shapes.Number(Shapes.Get(filter, "isMatched")); // BoolFilterOptions: 1 Yes, 2 No
                 return Page(LinesOf(draftId).Where(l => Shapes.Number(Shapes.Get(filter, "isRemovedFromBank")) != 1
                     && (matched is not (1 or 2) || (l["matchRelation"] is not null) == (matched == 1))).ToList());
             case "getImportAccountingMatchCandidatesPage":
-                var wanted = Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [];
-                var number = Shapes.Number(Shapes.Get(wanted, "accountNumber"));
-                var account = store.All("accounting/financialAccount").FirstOrDefault(a => Shapes.Number(a["number"]) == number);
+                var number = Shapes.Number(Shapes.Get(filter, "accountNumber"));
+                var account = Ledger.AccountNumbered(store, number);
                 return Page(store.All(Entries).Where(e => account is not null && Shapes.Number(e["financialAccountId"]) == Store.IdOf(account)
-                        && (Shapes.Number(Shapes.Get(wanted, "isMatched")) != 2 || e["importMatchId"] is null))
+                        && (Shapes.Number(Shapes.Get(filter, "isMatched")) != 2 || e["importMatchId"] is null))
                     .Select(e => new JsonObject
                     {
                         ["key"] = new JsonObject { ["kind"] = 1, ["financialEntryId"] = Store.IdOf(e) }, ["financialDate"] = e["financialDate"]?.DeepClone(), // FinancialEntry
@@ -85,7 +84,7 @@ public static class ImportAccounting
             case "matchImportAccountingDraftEntries":
                 var days = Shapes.Number(Shapes.Get(sent, "thresholdInDays")) ?? 5;
                 var own = Shapes.Number(Shapes.Get(sent, "entityId"));
-                var accountId = Store.IdOf(store.All("accounting/financialAccount").FirstOrDefault(a => Shapes.Number(a["number"]) == Shapes.Number(Shapes.Get(sent, "accountNumber"))) ?? []);
+                var accountId = Store.IdOf(Ledger.AccountNumbered(store, Shapes.Number(Shapes.Get(sent, "accountNumber"))) ?? []);
                 foreach (var line in LinesOf(own).Where(l => l["matchRelation"] is null))
                     if (store.All(Entries).FirstOrDefault(e => e["importMatchId"] is null && Shapes.Number(e["financialAccountId"]) == accountId
                             && Amounts.Number(e["amount"]) == Amounts.Number(line["amount"]) && Math.Abs(((Shapes.Time(e["financialDate"]) ?? default) - (Shapes.Time(line["financialDate"]) ?? default)).TotalDays) <= days) is { } entry)
@@ -102,18 +101,18 @@ public static class ImportAccounting
                 }
                 return shapes.Answer(type, null, null);
             case "getImportAccountingDraftNotMatchedAmount":
-                return shapes.Answer(type, new JsonObject { ["notMatchedAmount"] = LinesOf(draftId).Where(l => l["matchRelation"] is null).Sum(l => Amounts.Number(l["amount"])) }, null);
+                return shapes.Answer(type, new JsonObject { ["notMatchedAmount"] = NotMatched(LinesOf(draftId)) }, null);
             case "processImportAccountingDraftEntries":
                 var open = LinesOf(draftId).Where(l => l["matchRelation"] is null && l["isProcessed"] is null).ToList();
                 var target = Shapes.Number(Shapes.Get(sent, "targetAccountingDraftId"));
                 if (store.Find("accounting/draft", target ?? 0) is null) return shapes.Answer(type, new JsonObject { ["resultCode"] = 3 }, null); // TargetDraftNotExist
-                var next = store.All("accounting/draftEntry").Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max();
+                var next = Ledger.NextAppendixNo(store);
                 foreach (var line in open)
                 {
-                    var bank = store.All("accounting/financialAccount").FirstOrDefault(a => Shapes.Number(a["number"]) == Shapes.Number(line["accountNumber"]));
+                    var bank = Ledger.AccountNumbered(store, Shapes.Number(line["accountNumber"]));
                     Store.Stamp(store.Keep("accounting/draftEntry", new JsonObject
                     {
-                        ["draftId"] = target, ["appendixNo"] = ++next, ["accountId"] = Store.IdOf(bank ?? []), ["amount"] = line["amount"]?.DeepClone(), ["entryTypeKind"] = 1,
+                        ["draftId"] = target, ["appendixNo"] = next++, ["accountId"] = Store.IdOf(bank ?? []), ["amount"] = line["amount"]?.DeepClone(), ["entryTypeKind"] = 1,
                         ["description"] = line["description"]?.DeepClone(), ["financialDate"] = line["financialDate"]?.DeepClone(), ["organizationalUnitId"] = bank is null ? null : 1,
                     }), true, store.SignedIn);
                     (line["isProcessed"], line["hasCreatedQualaraEntry"]) = (true, true);
@@ -126,11 +125,17 @@ public static class ImportAccounting
                 store.Remove(Lines, LinesOf(Shapes.Number(Shapes.Get(sent, "entityId"))));
                 return shapes.Answer(type, null, null);
             default: // getAllImportAccountingDraftInfos
-                var infos = store.All(Drafts).Select(d => new JsonObject { ["id"] = Store.IdOf(d), ["draft"] = d.DeepClone(), ["entriesCount"] = LinesOf(Store.IdOf(d)).Count,
-                    ["notMatchedAmount"] = LinesOf(Store.IdOf(d)).Where(l => l["matchRelation"] is null).Sum(l => Amounts.Number(l["amount"])) }).ToList();
+                var infos = store.All(Drafts).Select(d =>
+                {
+                    var lines = LinesOf(Store.IdOf(d));
+                    return new JsonObject { ["id"] = Store.IdOf(d), ["draft"] = d.DeepClone(), ["entriesCount"] = lines.Count, ["notMatchedAmount"] = NotMatched(lines) };
+                }).ToList();
                 return shapes.Answer(type, null, infos);
         }
     }
+
+    /// <summary>What the lines not matched amount to.</summary>
+    private static decimal NotMatched(List<JsonObject> lines) => lines.Where(l => l["matchRelation"] is null).Sum(l => Amounts.Number(l["amount"]));
 
     /// <summary>Ties the lines to the entries under one new match: each line names it ("matchRelation"), each entry too.</summary>
     private static void Match(Store store, List<int?> lines, List<int?> entries)

@@ -145,7 +145,7 @@ public static class Ledger
             case "reverseAppendixEntries":
                 var reversed = store.All(Entries).Where(e => Shapes.Number(e["appendixNo"]) == Shapes.Number(Shapes.Get(sent, "appendixNumber"))).ToList();
                 if (reversed.Count == 0 || reversed.Any(e => e["isReversed"] is not null)) return shapes.Answer(type, new JsonObject { ["code"] = reversed.Count == 0 ? 3 : 2 }, null); // NothingToReverse, AlreadyReversed
-                var reversal = store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
+                var reversal = NextAppendixNo(store);
                 foreach (var entry in reversed)
                 {
                     Store.Stamp(store.Keep(Lines, new JsonObject { ["draftId"] = draftId, ["appendixNo"] = reversal, ["accountId"] = entry["financialAccountId"]?.DeepClone(),
@@ -197,6 +197,12 @@ public static class Ledger
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count }, null);
         }
     }
+
+    /// <summary>The next appendix number: one past the highest of the draft lines and the booked entries.</summary>
+    internal static int NextAppendixNo(Store store) => store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
+
+    /// <summary>The kept financial account of the number, else null.</summary>
+    internal static JsonObject? AccountNumbered(Store store, int? number) => store.All(Accounts).FirstOrDefault(a => Shapes.Number(a["number"]) == number);
 
     private static JsonObject? Requisition(Store store, string key, JsonObject sent) => store.Find(key, Shapes.Number(Shapes.Get(sent, "requisitionId")) ?? 0);
 
@@ -268,7 +274,7 @@ public static class Ledger
     public static void Book(Store store, JsonObject invoice, bool purchase)
     {
         if (invoice["accountingAppendixNumber"] is not null) return;
-        var appendixNo = store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
+        var appendixNo = NextAppendixNo(store);
         var (unit, sign, kind) = (Shapes.Number(invoice["organizationalUnitId"]), purchase ? 1 : -1, purchase ? 3 : 2); // Creditor, Debtor
         var actor = Shapes.Number((purchase ? invoice["supplier"] : invoice["customer"])?["actorId"]) ?? Shapes.Number(invoice["customerActorId"]);
         JsonObject Entry(int? account, decimal amount, bool owed = false) => store.Keep(Entries, new JsonObject
@@ -287,7 +293,7 @@ public static class Ledger
             var net = Amounts.Number(line[purchase ? "amount" : "amountWithoutVat"]);
             var vat = purchase ? Math.Round(net * Amounts.Number(data["vatRate"]) / 100, 2, MidpointRounding.AwayFromZero) : Amounts.Number(line["vatAmount"]);
             var number = Shapes.Number(data["stockAccountNumber"]) ?? Shapes.Number(data["additionStockAccountNumber"]);
-            Entry(purchase ? Store.IdOf(store.All(Accounts).FirstOrDefault(a => Shapes.Number(a["number"]) == number) ?? []) ?? number : Store.IdOf(sales ?? []), sign * net);
+            Entry(purchase ? Store.IdOf(AccountNumbered(store, number) ?? []) ?? number : Store.IdOf(sales ?? []), sign * net);
             if (vat != 0) Entry(Shapes.Number(store.Find("accounting/vatType", Shapes.Number(purchase ? data["vatTypeId"] : sales?["vatTypeId"]) ?? 0)?["accountId"]), sign * vat);
             total += net + vat;
         }
@@ -392,7 +398,7 @@ public static class Ledger
         if (date is null || store.Find(Templates, Template(sent) ?? 0) is not { } template) return Result(NoNextOccurrence);
         if (store.All(Occurrences).Any(o => Shapes.Number(o["templateId"]) == Template(sent) && Shapes.Time(o["occurrenceDate"])?.Date == date && Shapes.Number(o["state"]) == Generated)
             && Shapes.Unwrap(Shapes.Get(sent, "isRunAgainConfirmed"))?.GetValue<bool>() != true) return Result(AlreadyGenerated);
-        var appendixNo = store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
+        var appendixNo = NextAppendixNo(store);
         foreach (var line in (template["recurringAppendixTemplateLines"] as JsonArray ?? []).OfType<JsonObject>())
             Store.Stamp(store.Keep(Lines, new JsonObject
             {

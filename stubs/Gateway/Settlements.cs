@@ -44,29 +44,31 @@ public static class Settlements
                             foreach (var line in (order["salesOrderItems"] as JsonArray ?? []).OfType<JsonObject>())
                                 (line["invoicedQuantity"], line["dispatchedQuantity"]) = (line["quantity"]?.DeepClone(), line["quantity"]?.DeepClone());
                         }
-                    // A completed sale takes its sold lines out of its store's stock, and puts its returned lines back.
                     if (service == "sale" && Int(kept, "state") == Completed)
+                    {
+                        // A completed sale takes its sold lines out of its store's stock, and puts its returned lines back.
                         foreach (var (line, sign) in new[] { ("items", -1), ("returnItems", 1) }.SelectMany(it => (kept[it.Item1] as JsonArray ?? []).OfType<JsonObject>().Select(line => (line, it.Item2))))
                             Stock.Enter(store, Shapes.Number(line["inventoryData"]?["productId"]) ?? 0, Int(kept, "organizationalUnitId") ?? 0, sign * Math.Abs(Amounts.Number(line["quantity"])), null, "PosSale", (string?)kept["identifier"]);
-                    // Its customer spent the points it paid with (each payment's reference) and owes what it put on the account.
-                    if (service == "sale" && Int(kept, "state") == Completed && store.Find("actors/actor", Shapes.Number(kept["customer"]?["customerId"]) ?? 0) is { } customer)
-                        foreach (var payment in (kept["payments"] as JsonArray ?? []).OfType<JsonObject>())
-                        {
-                            var (record, field, change) = Int(payment, "kind") switch
+                        // Its customer spent the points it paid with (each payment's reference) and owes what it put on the account.
+                        if (store.Find("actors/actor", Shapes.Number(kept["customer"]?["customerId"]) ?? 0) is { } customer)
+                            foreach (var payment in (kept["payments"] as JsonArray ?? []).OfType<JsonObject>())
                             {
-                                LoyaltyPoints => ("financialDataRecord", "loyaltyPointsCount", -decimal.Parse(Text(payment, "reference") ?? "0", CultureInfo.InvariantCulture)),
-                                DebtorAccount => ("accountingDataRecord", "accountingTotalBookedAmount", Number(payment, "amount")),
-                                _ => ("", "", 0m),
-                            };
-                            if (change != 0) (customer[record] ??= new JsonObject())[field] = Amounts.Number(customer[record]![field]) + change;
-                        }
-                    // It pays what it names of its invoices ("amountToPay"): one with nothing remaining is paid.
-                    foreach (var paid in service == "sale" && Int(kept, "state") == Completed ? (kept["invoices"] as JsonArray ?? []).OfType<JsonObject>() : [])
-                        if (store.Find("financial/invoice", Int(paid, "invoiceId") ?? 0) is { } invoice)
-                        {
-                            invoice["remainingAmount"] = Amounts.Number(invoice["remainingAmount"]) - Number(paid, "amountToPay");
-                            if (Amounts.Number(invoice["remainingAmount"]) <= 0) invoice["state"] = InvoicePaid;
-                        }
+                                var (record, field, change) = Int(payment, "kind") switch
+                                {
+                                    LoyaltyPoints => ("financialDataRecord", "loyaltyPointsCount", -decimal.Parse(Text(payment, "reference") ?? "0", CultureInfo.InvariantCulture)),
+                                    DebtorAccount => ("accountingDataRecord", "accountingTotalBookedAmount", Number(payment, "amount")),
+                                    _ => ("", "", 0m),
+                                };
+                                if (change != 0) (customer[record] ??= new JsonObject())[field] = Amounts.Number(customer[record]![field]) + change;
+                            }
+                        // It pays what it names of its invoices ("amountToPay"): one with nothing remaining is paid.
+                        foreach (var paid in (kept["invoices"] as JsonArray ?? []).OfType<JsonObject>())
+                            if (store.Find("financial/invoice", Int(paid, "invoiceId") ?? 0) is { } invoice)
+                            {
+                                invoice["remainingAmount"] = Amounts.Number(invoice["remainingAmount"]) - Number(paid, "amountToPay");
+                                if (Amounts.Number(invoice["remainingAmount"]) <= 0) invoice["state"] = InvoicePaid;
+                            }
+                    }
                     // A sale's returned line is also kept as what was returned of the sale whose line it names (as
                     // getSaleReturnItemsPage reads it): that line, the returned one, and both sales.
                     foreach (var line in (kept["returnItems"] as JsonArray ?? []).OfType<JsonObject>())
