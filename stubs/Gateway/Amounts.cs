@@ -21,8 +21,9 @@ public static class Amounts
         decimal total = 0, withoutVat = 0;
         foreach (var line in (entity[items] as JsonArray ?? []).OfType<JsonObject>())
         {
-            line["amountBeforeDiscount"] = Math.Round(Number(line["price"]) * Number(line["quantity"]), 2);
-            var amount = Math.Round(Number(line["price"]) * Number(line["quantity"]) - Number(line["manualDiscountAmount"]), 2);
+            var beforeDiscount = Number(line["price"]) * Number(line["quantity"]);
+            line["amountBeforeDiscount"] = Math.Round(beforeDiscount, 2);
+            var amount = Math.Round(beforeDiscount - Number(line["manualDiscountAmount"]), 2);
             var rate = !withVat || line["isExemptVat"] is JsonValue exempt && exempt.TryGetValue<bool>(out var isExempt) && isExempt ? 0
                 : store.Referenced("product", (int)Number(line["inventoryItemData"]?["productId"])) is { } product ? Number(product["salesPriceVatRate"]) : 0;
             var net = Math.Round(amount * 100 / (100 + rate), 2);

@@ -57,6 +57,10 @@ public static class Calendar
     private static IEnumerable<JsonObject> OfOrder(Store store, int? order) =>
         store.All(Tasks).Where(t => (string?)t["relatedEntity"]?["entityType"] == "SalesOrder" && Shapes.Number(t["relatedEntity"]?["entityId"]) == order);
 
+    /// <summary>A task's "relatedEntity": the entity of the type ("SalesOrder") and id, with its identifier.</summary>
+    private static JsonObject Related(Store store, string type, int? id) =>
+        new() { ["entityType"] = type, ["entityId"] = id, ["entityIdentifier"] = store.Referenced(type, id ?? 0)?["identifier"]?.DeepClone() };
+
     /// <summary>The task as its order reads it (a SalesOrderTaskReference).</summary>
     private static JsonObject Reference(Store store, JsonObject t) =>
         new() { ["taskId"] = Store.IdOf(t), ["title"] = t["title"]?.DeepClone(), ["startDate"] = t["fromDate"]?.DeepClone(),
@@ -116,10 +120,10 @@ public static class Calendar
         // A task to log work on (Min dag): a new task of the type sent, named and in the first state of it, on the order; its id answers.
         if (operation == "createSalesOrderTaskForLoggingWork")
         {
-            var (orderId, type) = (Shapes.Number(Shapes.Get(sent, "salesOrderId")), store.Find("scheduling/taskType", Shapes.Number(Shapes.Get(sent, "taskTypeId")) ?? 0));
-            var task = store.Keep(Tasks, new JsonObject { ["taskTypeId"] = Shapes.Number(Shapes.Get(sent, "taskTypeId")), ["title"] = type?["displayName"]?.DeepClone(),
-                ["taskStateId"] = (type?["taskStates"] as JsonArray)?.FirstOrDefault()?["id"]?.DeepClone(),
-                ["relatedEntity"] = new JsonObject { ["entityType"] = "SalesOrder", ["entityId"] = orderId, ["entityIdentifier"] = store.Referenced("salesOrder", orderId ?? 0)?["identifier"]?.DeepClone() } });
+            var (orderId, typeId) = (Shapes.Number(Shapes.Get(sent, "salesOrderId")), Shapes.Number(Shapes.Get(sent, "taskTypeId")));
+            var type = store.Find("scheduling/taskType", typeId ?? 0);
+            var task = store.Keep(Tasks, new JsonObject { ["taskTypeId"] = typeId, ["title"] = type?["displayName"]?.DeepClone(),
+                ["taskStateId"] = (type?["taskStates"] as JsonArray)?.FirstOrDefault()?["id"]?.DeepClone(), ["relatedEntity"] = Related(store, "SalesOrder", orderId) });
             Store.Stamp(task, true, store.SignedIn);
             return new JsonObject { ["taskId"] = Store.IdOf(task) };
         }
@@ -128,8 +132,7 @@ public static class Calendar
             var (type, task) = (operation[Attach.Length..], Shapes.Get(sent, "task") as JsonObject ?? sent);
             var entityId = Shapes.Number(Shapes.Get(sent, type + "Id"));
             if (store.Find(Tasks, Shapes.Number(task["taskId"]) ?? 0) is { } attached)
-                attached["relatedEntity"] = new JsonObject
-                    { ["entityType"] = type, ["entityId"] = entityId, ["entityIdentifier"] = store.Referenced(type, entityId ?? 0)?["identifier"]?.DeepClone() };
+                attached["relatedEntity"] = Related(store, type, entityId);
             return null;
         }
         if (operation == "changeAssigneesOfTasks")

@@ -203,13 +203,13 @@ public static class GatewayApp
             // A credit note ("…CreditNote") of the entity named is a new one of its kind, its first state, with its lines
             // (each a new line) taken back, that names the entity it credits ("originalInvoiceId") and is a credit note.
             case "create" when operation.EndsWith("CreditNote") && one is not null && shapes.ItemsOf(service) is { } credited:
-                var note = store.Keep(key, Without(one, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "state", "accountingAppendixNumber", service + "Id", credited));
-                foreach (var line in (one[credited] as JsonArray ?? []).OfType<JsonObject>())
-                    store.AddLine(note, credited, Without(line, "uuid", "quantity", "deliveredQuantity"));
-                foreach (var (line, creditedLine) in (note[credited] as JsonArray ?? []).OfType<JsonObject>().Zip((one[credited] as JsonArray ?? []).OfType<JsonObject>()))
+                var note = Copy(store, shapes, key, service, one, credited, creditedLine =>
+                {
+                    var line = Without(creditedLine, "uuid", "quantity", "deliveredQuantity");
                     (line["quantity"], line["originalInvoiceItemId"]) = (-Amounts.Number(creditedLine["quantity"]), Store.IdOf(creditedLine));
+                    return line;
+                }, "state", "accountingAppendixNumber", service + "Id");
                 (note["originalInvoiceId"], note["isCreditNote"]) = (Store.IdOf(one), true);
-                if (shapes.StateOf(service, "") is { } noteState) note[noteState.Name] = noteState.Value;
                 (one, made) = (note, true);
                 break;
             // "add … to <service>" names the entity: what it sent becomes a line of it.
@@ -299,10 +299,10 @@ public static class GatewayApp
                 many = store.All(key).Where(o => Shapes.Number(o["parent"]?["salesOrderId"]) == id).ToList();
                 break;
             case "get" when operation == "lookupSalesOrders":
-                var excluded = (Shapes.Unwrap(Shapes.Get(sent, "idsToExclude")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
                 many = store.Filter(key, new JsonObject { ["customerActorId"] = Shapes.Unwrap(Shapes.Get(sent, "customerId"))?.DeepClone(),
-                        ["searchPattern"] = Shapes.Get(sent, "pattern")?.DeepClone(), ["salesOrderStates"] = Shapes.Get(sent, "states")?.DeepClone() })
-                    .Where(o => !excluded.Contains(Store.IdOf(o))).Take(Shapes.Number(Shapes.Get(sent, "maxOptions")) ?? int.MaxValue).ToList();
+                        ["searchPattern"] = Shapes.Get(sent, "pattern")?.DeepClone(), ["salesOrderStates"] = Shapes.Get(sent, "states")?.DeepClone(),
+                        ["idsToExclude"] = Shapes.Get(sent, "idsToExclude")?.DeepClone() })
+                    .Take(Shapes.Number(Shapes.Get(sent, "maxOptions")) ?? int.MaxValue).ToList();
                 break;
             // The bulk invoicing candidates are the orders marked for it (markSalesOrderSupportBulkInvoicing) and not yet
             // invoiced, one candidate per customer: its first order the main one.
@@ -358,8 +358,7 @@ public static class GatewayApp
             // A step on several entities ("ids": archiveActors, unarchiveActors) sets or clears (un…) the flags its name names on each.
             case null when Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray several && shapes.FlagsOf(service, operation).ToList() is { Count: > 0 } flags:
                 foreach (var entity in store.All(key).Where(e => several.Any(n => Shapes.Number(n) == Store.IdOf(e))))
-                    foreach (var flag in flags)
-                        entity[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !operation.StartsWith("un") : operation.StartsWith("un") ? null : DateTimeOffset.Now;
+                    SetFlags(entity, flags, operation.StartsWith("un"));
                 break;
             // An actor disabled or enabled reads so (its enabledState), a deletion reverted reads not deleted, and one merged into
             // another ("fromId" into "toId") reads deleted.
@@ -429,9 +428,7 @@ public static class GatewayApp
             // "copy…" keeps a copy of the quote sent ("quoteId") with its lines, each a new line, as a new quote; a copy
             // "asRevision" is a revision that names the quote as its original. It answers the copy's id.
             case "copy" when store.Find(key, Shapes.Number(Shapes.Get(sent, "quoteId")) ?? 0) is { } quote && shapes.ItemsOf(service) is { } quoteItems:
-                one = store.Keep(key, Without(quote, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "originalQuoteId", quoteItems));
-                foreach (var line in (quote[quoteItems] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(one, quoteItems, line);
-                if (shapes.StateOf(service, "") is { } start) one[start.Name] = start.Value;
+                one = Copy(store, shapes, key, service, quote, quoteItems, line => line, "originalQuoteId");
                 if (Shapes.Unwrap(Shapes.Get(sent, "asRevision")) is JsonValue asRevision && (bool)asRevision) one["originalQuoteId"] = Store.IdOf(quote);
                 Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["quoteId"] = Store.IdOf(one) }, null);
@@ -454,10 +451,7 @@ public static class GatewayApp
             // "copy…" of another entity keeps a copy of the one it names, its lines each a new line, in its first state,
             // and answers the copy.
             case "copy" when one is not null && shapes.ItemsOf(service) is { } copiedLines:
-                var copy = store.Keep(key, Without(one, "id", "identifier", "createdInfo", "createdAt", "updatedInfo", "state", "accountingAppendixNumber", service + "Id", copiedLines));
-                foreach (var line in (one[copiedLines] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(copy, copiedLines, Without(line, "uuid"));
-                if (shapes.StateOf(service, "") is { } copyState) copy[copyState.Name] = copyState.Value;
-                (one, made) = (copy, true);
+                (one, made) = (Copy(store, shapes, key, service, one, copiedLines, line => Without(line, "uuid"), "state", "accountingAppendixNumber", service + "Id"), true);
                 break;
             case "update":
                 // Without an id it is the service's one settings entity.
@@ -477,8 +471,7 @@ public static class GatewayApp
                 if (operation.StartsWith("mark") && Shapes.Camel(operation.Replace("mark" + char.ToUpperInvariant(service[0]) + service[1..], "")) is { Length: > 0 } marked && store.Reads(service, marked))
                     one[marked] = true;
                 // It sets the flags its name names ("mark…Sold" the "soldAt" time, "discard…" "isDiscarded" and "discardedAt"), or clears them (undo).
-                foreach (var flag in shapes.FlagsOf(service, operation))
-                    one[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !undo : undo ? null : DateTimeOffset.Now;
+                SetFlags(one, shapes.FlagsOf(service, operation), undo);
                 if (undo) break;
                 // Taken out of stock, an entity goes back to its first state (a receipt a Draft, to be counted again).
                 var fromStock = operation.EndsWith("FromStock");
@@ -488,9 +481,10 @@ public static class GatewayApp
                     // name; taken out of stock, a receipt in stock takes them back.
                     if (operation.EndsWith("Stock") && shapes.StateOf(service, "inStock") is { } inStock && (Amounts.Number(one[inStock.Name]) == inStock.Value) == fromStock)
                     {
-                        Deliver(store, one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? [], fromStock ? -1 : 1);
+                        var received = one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? [];
+                        Deliver(store, received, fromStock ? -1 : 1);
                         // and its lines' quantities enter the stock of its unit (taken out: leave it).
-                        foreach (var line in (one[shapes.ItemsOf(service) ?? ""] as JsonArray ?? []).OfType<JsonObject>())
+                        foreach (var line in received.OfType<JsonObject>())
                             Stock.Enter(store, Shapes.Number(line["inventoryItemData"]?["productId"]) ?? 0, Shapes.Number(one["organizationalUnitId"]) ?? 0, (fromStock ? -1 : 1) * Amounts.Number(line["quantity"]),
                                 line["price"] is null ? null : Amounts.Number(line["price"]), "PurchaseDelivery", (string?)one["identifier"]);
                     }
@@ -581,6 +575,24 @@ public static class GatewayApp
     {
         var units = (Shapes.Unwrap(Shapes.Get(sent, "organizationalUnitIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
         return store.All("appBuilder/notificationAction").Where(it => (bool?)it["isCompleted"] != true && units.Contains(Shapes.Number(it["organizationalUnitId"]))).ToList();
+    }
+
+    /// <summary>A copy of <paramref name="source"/> kept under <paramref name="key"/> without its id, identifier, times, the
+    /// fields <paramref name="dropped"/> and its lines (<paramref name="items"/>), which it gets again each as a new line
+    /// (<paramref name="line"/> of the source's), in the service's first state.</summary>
+    private static JsonObject Copy(Store store, Shapes shapes, string key, string service, JsonObject source, string items, Func<JsonObject, JsonObject> line, params string[] dropped)
+    {
+        var copy = store.Keep(key, Without(source, ["id", "identifier", "createdInfo", "createdAt", "updatedInfo", .. dropped, items]));
+        foreach (var each in (source[items] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(copy, items, line(each));
+        if (shapes.StateOf(service, "") is { } first) copy[first.Name] = first.Value;
+        return copy;
+    }
+
+    /// <summary>Sets the <paramref name="flags"/> of <paramref name="entity"/> (a bool true, a time now), or clears them (<paramref name="undo"/>).</summary>
+    private static void SetFlags(JsonObject entity, IEnumerable<PropertyInfo> flags, bool undo)
+    {
+        foreach (var flag in flags)
+            entity[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !undo : undo ? null : DateTimeOffset.Now;
     }
 
     /// <summary>A day's revenue summary ("date"): the completed sales that the sync server passed on of the units asked

@@ -76,7 +76,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
                     var selected = (source["parameters"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(it => (string?)it["name"] == "selectedEntityId") is { } parameter
                         && ((string?)Shapes.Unwrap(source["contextTagSystemName"]))?.Split('.') is [var module, var entityName]
                         ? store.Find($"{module.ToLowerInvariant()}/{Shapes.Camel(entityName)}", Shapes.Number(parameter["value"]?["intValue"]) ?? 0) : null;
-                    attachments.Add((selected is not null ? EntityPdf(selected, $"{kept["displayName"]} {selected["identifier"]}").Pdf : Pdf.Page([(string?)kept["displayName"] ?? "", "", .. parameters]),
+                    attachments.Add((selected is not null ? EntityPdf(selected, $"{kept["displayName"]} {selected["identifier"]}") : Pdf.Page([(string?)kept["displayName"] ?? "", "", .. parameters]),
                         (string?)Shapes.Unwrap(source["fileName"]) ?? "Rapport.pdf"));
                 }
                 var origin = Shapes.Unwrap(message["externalEmailSource"]) as JsonObject;
@@ -132,25 +132,25 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         var (key, kind, name) = Reports[operation];
         var entityId = Shapes.Number(sent["entityId"]) ?? 0;
         if (store.Find(key, entityId) is not { } entity) return Result(null, $"Sapera har ingen {name.ToLowerInvariant()} {entityId}.");
-        var (heading, pdf) = EntityPdf(entity, $"{Title(entity, name)} {entity["identifier"]}");
+        var heading = $"{Title(entity, name)} {entity["identifier"]}";
+        var pdf = EntityPdf(entity, heading);
         var customerId = CustomerOf(entity);
         return Result(Send(store, Address(Shapes.Unwrap(sent["from"])) ?? from, To(store, Addresses(sent["to"]), customerId), (string?)sent["subject"] ?? heading, (string?)sent["body"] ?? "", false,
             [(pdf, heading + ".pdf")], (kind, entityId), customerId), null);
     }
 
     /// <summary>A report of an invoice, order, quote or purchase order: a PDF of its heading, customer (or supplier), lines and total.</summary>
-    private static (string Heading, byte[] Pdf) EntityPdf(JsonObject entity, string heading)
+    private static byte[] EntityPdf(JsonObject entity, string heading)
     {
         var items = entity.Where(p => p.Key.EndsWith("Items") && p.Value is JsonArray).Select(p => (JsonArray)p.Value!).FirstOrDefault() ?? [];
         // A line's amount is its price × quantity where it keeps none (an invoice's: Amounts prices no invoice), and so the total the lines' sum.
         var priced = items.OfType<JsonObject>().Select(it => (Line: it, Amount: it["amount"] is { } amount ? Amounts.Number(amount) : Amounts.Number(it["price"]) * Amounts.Number(it["quantity"]))).ToList();
         var party = entity["customer"] ?? entity["supplier"];
-        return (heading, Pdf.Page([heading, (string?)party?["fullName"] ?? (string?)party?["displayName"] ?? "", "",
+        return Pdf.Page([heading, (string?)party?["fullName"] ?? (string?)party?["displayName"] ?? "", "",
             .. priced.Select(it => $"{Amounts.Number(it.Line["quantity"]):0.##} x {it.Line["inventoryItemData"]?["displayName"] ?? it.Line["text"]}  {Amount(it.Amount)}"),
-            "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]));
+            "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]);
     }
 
-    /// <summary>The customer (actor id) of an invoice, a sales order or a quote.</summary>
     /// <summary>A kept sale's receipt: its number, lines (returned ones too) and total.</summary>
     public static string[] ReceiptLines(JsonObject sale) =>
     [
@@ -160,6 +160,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         "", $"Total  {Amount(sale["totalWithReferencedCharges"])}",
     ];
 
+    /// <summary>The customer (actor id) of an invoice, a sales order or a quote.</summary>
     private static int? CustomerOf(JsonObject entity) => Shapes.Number(entity["customer"]?["actorId"]) ?? Shapes.Number(entity["customerActorId"]);
 
     /// <summary>The report's name: a credit note's, where the invoice is one.</summary>

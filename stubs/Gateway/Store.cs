@@ -156,8 +156,7 @@ public sealed class Store
 
     /// <summary>True when <paramref name="end"/> is <paramref name="name"/> or its last words ("integrationId" of
     /// "worldlineIntegrationId").</summary>
-    private static bool Ends(string name, string end) => name.Equals(end, StringComparison.OrdinalIgnoreCase)
-        || name.Length > end.Length && name.EndsWith(end, StringComparison.OrdinalIgnoreCase) && char.IsUpper(name[^end.Length]);
+    private static bool Ends(string name, string end) => name.Equals(end, StringComparison.OrdinalIgnoreCase) || Shapes.Boundary(name, end);
 
     public static int? IdOf(JsonObject entity) => entity["id"] is JsonValue v && v.TryGetValue<int>(out var id) ? id : null;
 
