@@ -81,11 +81,9 @@ public static class Actors
             (phone["phone"], phone["kind"]) = (new JsonObject { ["number"] = Shapes.Unwrap(phone["phoneNumber"])?.DeepClone() }, Shapes.Unwrap(phone["phoneKind"] ?? phone["kind"])?.DeepClone());
         foreach (var email in (actor["emails"] as JsonArray ?? []).OfType<JsonObject>().Where(e => e.ContainsKey("address")))
             (email["email"], email["kind"]) = (new JsonObject { ["address"] = Shapes.Unwrap(email["address"])?.DeepClone() },
-                Flag(email, "isInvoice") ? InvoiceEmail : email["kind"]?.DeepClone() ?? SecondaryEmail);
+                Shapes.Flag(email["isInvoice"]) ? InvoiceEmail : email["kind"]?.DeepClone() ?? SecondaryEmail);
         return actor;
     }
-
-    private static bool Flag(JsonObject node, string name) => Shapes.Unwrap(node[name]) is JsonValue value && value.TryGetValue<bool>(out var flag) && flag;
 
     /// <summary>The string fields an actor holds: (system name, value) of each SetStringEavValueModelUpdate-like
     /// object ("fieldSystemName", "value") and each field value ("field": {"systemName"}, "stringValue") in it.</summary>

@@ -24,7 +24,6 @@ public static class Approvals
         var type = shapes.Of("purchaseInvoiceApproval", operation);
         var approval = store.Find(Key, Shapes.Number(Shapes.Get(sent, "approvalRequestId")) ?? 0);
         var invoiceId = Shapes.Number(Shapes.Get(sent, "purchaseInvoiceId"));
-        JsonObject Trace() => new() { ["by"] = store.SignedIn, ["at"] = DateTimeOffset.Now };
         switch (operation)
         {
             case "requestApprovalOnPurchaseOrder" or "approvePurchaseOrder" or "rejectPurchaseOrder":
@@ -36,7 +35,7 @@ public static class Approvals
             case "requestPurchaseInvoiceApproval":
                 var invoice = store.Find("financial/purchaseInvoice", invoiceId ?? 0);
                 approval = store.Keep(Key, new JsonObject { ["purchaseInvoiceId"] = invoiceId, ["approverUserId"] = Shapes.Number(Shapes.Get(sent, "approverUserId")),
-                    ["requestComment"] = Shapes.Unwrap(Shapes.Get(sent, "comment"))?.DeepClone(), ["state"] = Pending, ["requestedInfo"] = Trace(),
+                    ["requestComment"] = Shapes.Unwrap(Shapes.Get(sent, "comment"))?.DeepClone(), ["state"] = Pending, ["requestedInfo"] = store.Trace(),
                     ["organizationalUnitId"] = invoice?["organizationalUnitId"]?.DeepClone() });
                 Store.Stamp(approval, true, store.SignedIn);
                 if (invoice is not null) invoice["lastApprovalRequestId"] = Store.IdOf(approval);
@@ -45,7 +44,7 @@ public static class Approvals
                 if (approval is not null)
                 {
                     approval["state"] = operation.StartsWith("approve") ? Approved : operation.StartsWith("reject") ? Rejected : Cancelled;
-                    (approval["responseComment"], approval["responseInfo"]) = (Shapes.Unwrap(Shapes.Get(sent, "comment"))?.DeepClone(), Trace());
+                    (approval["responseComment"], approval["responseInfo"]) = (Shapes.Unwrap(Shapes.Get(sent, "comment"))?.DeepClone(), store.Trace());
                     Store.Stamp(approval, false);
                 }
                 return shapes.Answer(type, approval, null);

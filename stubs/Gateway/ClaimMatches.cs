@@ -31,8 +31,8 @@ public static class ClaimMatches
                 ["purchaseInvoiceItems"] = new JsonArray(lines.Select(it => (JsonNode)new JsonObject { ["canBookingHandleClaim"] = false, ["purchaseInvoiceIdentifier"] = it.Invoice["identifier"]?.DeepClone(),
                     ["purchaseInvoiceItem"] = it.Line.DeepClone(), ["purchaseInvoiceSupplierActorId"] = it.Invoice["supplier"]?["actorId"]?.DeepClone(),
                     ["purchaseInvoiceSupplierName"] = it.Invoice["supplier"]?["fullName"]?.DeepClone() }).ToArray()) }, null);
-        var now = DateTimeOffset.FromUnixTimeMilliseconds(DateTimeOffset.Now.ToUnixTimeMilliseconds()).ToLocalTime();
-        var overwrite = Shapes.Unwrap(Shapes.Get(sent, "canOverwriteClaimSupplier")) is JsonValue yes && (bool)yes;
+        var now = Store.Now;
+        var overwrite = Shapes.Flag(Shapes.Get(sent, "canOverwriteClaimSupplier"));
         JsonArray invoiceLines = [], orderLines = [];
         foreach (var change in (Shapes.Get(sent, "changes") as JsonArray ?? []).OfType<JsonObject>())
         {
@@ -54,7 +54,7 @@ public static class ClaimMatches
             var supplier = Shapes.Number(invoice["supplier"]?["actorId"]);
             if (Shapes.Number(claim["supplierActorId"]) is { } other && other != supplier && !overwrite) return Code(shapes, type, 18); // SupplierMismatch
             (claim["purchaseInvoiceItemId"], claim["purchaseInvoiceId"], claim["purchaseInvoiceItemInvoiceId"], claim["supplierActorId"]) = (Store.IdOf(line), Store.IdOf(invoice), Store.IdOf(invoice), supplier);
-            claim["matchedInfo"] = new JsonObject { ["at"] = now, ["by"] = store.SignedIn };
+            claim["matchedInfo"] = store.Trace(now);
             Store.Stamp(claim, false, store.SignedIn);
             invoiceLines.Add(Store.IdOf(line));
             orderLines.Add(claim["salesOrderItemId"]?.DeepClone());

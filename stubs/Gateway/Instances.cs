@@ -45,9 +45,9 @@ public static class Instances
                 {
                     var kind = (string?)update["modelType"] ?? "";
                     var attribute = Shapes.Number(update["productAttributeId"]);
-                    if (attribute is not null && instance["attributeValues"] is not JsonArray) instance["attributeValues"] = new JsonArray();
-                    if (attribute is not null && instance["attributeValues"] is JsonArray values)
+                    if (attribute is not null)
                     {
+                        if (instance["attributeValues"] is not JsonArray values) instance["attributeValues"] = values = new JsonArray();
                         foreach (var old in values.OfType<JsonObject>().Where(v => Shapes.Number(v["productAttributeId"]) == attribute).ToList()) values.Remove(old);
                         if (kind.StartsWith("Set")) values.Add(GatewayApp.Without(update, "modelType"));
                     }

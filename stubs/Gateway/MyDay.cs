@@ -40,7 +40,7 @@ public static class MyDay
                 if (store.All(Requests).LastOrDefault(r => Shapes.Number(r["userId"]) == user && Shapes.Time(r["upTo"]) > upTo) is { } later)
                     return shapes.Answer(type, new JsonObject { ["code"] = HasApprovalRequestLater, ["existedApprovalRequestId"] = Store.IdOf(later) }, null);
                 var request = store.Keep(Requests, new JsonObject { ["userId"] = user, ["upTo"] = Shapes.Get(sent, "upTo")?.DeepClone(),
-                    ["requestedInfo"] = new JsonObject { ["by"] = store.SignedIn, ["at"] = DateTimeOffset.Now } });
+                    ["requestedInfo"] = store.Trace() });
                 Store.Stamp(request, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["code"] = Created, ["createdApprovalRequestId"] = Store.IdOf(request) }, null);
             case "splitTaskWorklog":
@@ -50,7 +50,7 @@ public static class MyDay
             case "getTaskAssigneeWorkSchedule":
                 var (first, last) = Period(sent);
                 return shapes.Answer(type, null, (Shapes.Unwrap(Shapes.Get(sent, "userIds")) as JsonArray ?? []).Select(Shapes.Number).OfType<int>()
-                    .SelectMany(id => Weekdays(first, last).Select(day => Day(Option(store, id), id, day))).ToList());
+                    .Select(id => (Id: id, Option: Option(store, id))).SelectMany(u => Weekdays(first, last).Select(day => Day(u.Option, u.Id, day))).ToList());
         }
         var period = Shapes.Unwrap(Shapes.Get(sent, "period")) as JsonObject;
         var (from, to) = (Shapes.Time(period?["from"]), Shapes.Time(period?["to"]));
@@ -91,8 +91,7 @@ public static class MyDay
         var (start, end) = (Shapes.Number(worklog["startTimeInMinutes"]), Shapes.Number(worklog["endTimeInMinutes"]));
         if (minutes <= 0 || minutes >= spent || end - start is { } span && minutes >= span) return new JsonObject { ["kind"] = TimeRangeTooShort };
         if (minutes > spent - (Shapes.Number(worklog["bookedMinutes"]) ?? 0)) return new JsonObject { ["kind"] = NotEnoughUnbookedTime };
-        var part = (JsonObject)worklog.DeepClone();
-        foreach (var name in new[] { "id", "identifier", "createdInfo", "createdAt", "createdBy", "bookedMinutes", "isBooked" }) part.Remove(name);
+        var part = GatewayApp.Without(worklog, "id", "identifier", "createdInfo", "createdAt", "createdBy", "bookedMinutes", "isBooked");
         (part["timeSpentMinutes"], part["splitFromWorklogId"], worklog["timeSpentMinutes"]) = (minutes, Store.IdOf(worklog), spent - minutes);
         if (end is not null) (part["startTimeInMinutes"], worklog["endTimeInMinutes"]) = (end - minutes, end - minutes);
         foreach (var name in new[] { "hourProductId", "description" })
@@ -109,13 +108,14 @@ public static class MyDay
         var (from, to) = Period(sent);
         var planned = Planned(Option(store, user));
         var taskId = Shapes.Number(Shapes.Get(sent, "taskId"));
+        var order = OrderOf(store.Referenced("calendarTask", taskId ?? 0));
         var (days, minutes) = (0, 0);
         foreach (var day in Weekdays(from, to))
         {
             var missing = planned - store.All(Worklogs).Where(w => Shapes.Number(w["userId"]) == user && Shapes.Time(w["worklogDate"])?.Date == day).Sum(w => Shapes.Number(w["timeSpentMinutes"]) ?? 0);
             if (missing <= 0) continue;
             var worklog = store.Keep(Worklogs, new JsonObject { ["taskId"] = taskId, ["userId"] = user, ["worklogDate"] = new DateTimeOffset(day, from.Offset), ["timeSpentMinutes"] = missing,
-                ["salesOrderId"] = OrderOf(store.Referenced("calendarTask", taskId ?? 0)) });
+                ["salesOrderId"] = order });
             foreach (var name in new[] { "hourProductId", "description", "startTimeInMinutes", "endTimeInMinutes" })
                 if (Shapes.Unwrap(Shapes.Get(sent, name)) is { } value) worklog[name] = value.DeepClone();
             Store.Stamp(worklog, true, store.SignedIn);

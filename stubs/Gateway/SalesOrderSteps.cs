@@ -26,7 +26,7 @@ public static class SalesOrderSteps
     {
         var type = shapes.Of(service, operation);
         var order = store.Find(Orders, Shapes.Number(Shapes.Get(sent, "salesOrderId") ?? Shapes.Get(sent, "saleOrderId")) ?? 0);
-        var now = DateTimeOffset.FromUnixTimeMilliseconds(DateTimeOffset.Now.ToUnixTimeMilliseconds()).ToLocalTime();
+        var now = Store.Now;
         int? code = null;
         switch (operation)
         {
@@ -37,7 +37,7 @@ public static class SalesOrderSteps
                 order["state"] = InProgress;
                 break;
             case "collectSalesOrder" when order is not null:
-                if (order["isCollected"] is JsonValue collected && (bool)collected) code = 2; // AlreadyCollected
+                if (Shapes.Flag(order["isCollected"])) code = 2; // AlreadyCollected
                 else
                 {
                     order["isCollected"] = true;
@@ -45,7 +45,7 @@ public static class SalesOrderSteps
                 }
                 break;
             case "rejectSalesOrderCollection" when order is not null:
-                if (order["isCollected"] is not JsonValue taken || !(bool)taken) code = 3; // NotCollected
+                if (!Shapes.Flag(order["isCollected"])) code = 3; // NotCollected
                 else order["isCollected"] = false;
                 break;
             case "applyDispatch" when store.Find("financial/dispatch", Shapes.Number(Shapes.Get(sent, "dispatchId")) ?? 0) is { } dispatch:

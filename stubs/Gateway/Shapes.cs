@@ -334,4 +334,7 @@ public sealed class Shapes
         || type == typeof(DateTimeOffset) || type == typeof(Guid) || type == typeof(TimeSpan);
 
     public static string Camel(string name) => name.Length == 0 ? name : char.ToLowerInvariant(name[0]) + name[1..];
+
+    /// <summary>A kept yes/no: true only where it is true.</summary>
+    public static bool Flag(JsonNode? node) => Unwrap(node) is JsonValue value && value.TryGetValue<bool>(out var flag) && flag;
 }

@@ -145,7 +145,7 @@ public static class Stock
     {
         if (count == 0) return;
         var kept = store.Referenced("product", product);
-        var price = cost ?? (kept?["costPrice"] is null ? 0 : Amounts.Number(kept["costPrice"]));
+        var price = cost ?? Amounts.Number(kept?["costPrice"]);
         var date = at ?? DateTimeOffset.Now;
         var entry = store.Keep(Key, new JsonObject
         {

@@ -359,7 +359,7 @@ public sealed class Store
     /// "modifiedAfter" the time last read finds no later change).</summary>
     public static void Stamp(JsonObject entity, bool made, int? by = null)
     {
-        var now = DateTimeOffset.FromUnixTimeMilliseconds(DateTimeOffset.Now.ToUnixTimeMilliseconds()).ToLocalTime();
+        var now = Now;
         if (made && entity["createdInfo"] is null)
         {
             (entity["createdInfo"], entity["createdAt"], entity["createdBy"]) = (new JsonObject { ["modifiedAt"] = now, ["modifiedBy"] = by }, now, by);
@@ -388,4 +388,10 @@ public sealed class Store
     public void KeepFile(string key, int id, KeptFile file) => _files[(key, id)] = file;
 
     public KeptFile? FileOf(string key, int id) => _files.GetValueOrDefault((key, id));
+
+    /// <summary>Now, to the millisecond, as the clients send times (Stamp).</summary>
+    public static DateTimeOffset Now => DateTimeOffset.FromUnixTimeMilliseconds(DateTimeOffset.Now.ToUnixTimeMilliseconds()).ToLocalTime();
+
+    /// <summary>A record of who did something and when: "by" the signed-in user, "at" <paramref name="at"/>, else now.</summary>
+    public JsonObject Trace(DateTimeOffset? at = null) => new() { ["by"] = SignedIn, ["at"] = at ?? DateTimeOffset.Now };
 }

@@ -27,7 +27,7 @@ public static class TimeTrackers
     {
         var type = shapes.Of(service, operation);
         var tracker = store.Find(Key, Shapes.Number(Shapes.Get(sent, "timeTrackerId")) ?? 0);
-        var now = DateTimeOffset.FromUnixTimeMilliseconds(DateTimeOffset.Now.ToUnixTimeMilliseconds()).ToLocalTime();
+        var now = Store.Now;
         var order = Shapes.Number(Shapes.Get(sent, "salesOrderId"));
         switch (operation)
         {
@@ -65,7 +65,7 @@ public static class TimeTrackers
 
     private static JsonObject? Open(JsonObject tracker) => Intervals(tracker).FirstOrDefault(i => i["to"] is null);
 
-    private static bool IsCompleted(JsonObject tracker) => tracker["isCompleted"] is JsonValue done && (bool)done;
+    private static bool IsCompleted(JsonObject tracker) => Shapes.Flag(tracker["isCompleted"]);
 
     /// <summary>Closes the open interval: its seconds are tracked.</summary>
     private static void Stop(JsonObject tracker, DateTimeOffset now)
