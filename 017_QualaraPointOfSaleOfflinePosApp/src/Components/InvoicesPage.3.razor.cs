@@ -208,15 +208,20 @@ public partial class InvoicesPage
             await InvoiceList.AddLineAsync(invoice.Id, hit.ProductId, hit.VariantId,
                 hit.Name + (hit.VariantName is null ? "" : " · " + hit.VariantName));
             _detail = await InvoiceList.DetailAsync(invoice.Id);
-            await LoadAsync();
-            // As after a rebook, the open invoice is swapped for its fresh copy, so the card's amounts are current.
-            _open = _list?.Listed?.FirstOrDefault(x => x.Id == invoice.Id) ?? _open;
+            await ReloadOpenAsync(invoice.Id);
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
             _error = exception is OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(exception, "AddLineAsync");
         }
         finally { _busy = false; }
+    }
+
+    /// <summary>Reloads the list and, as after a rebook, swaps the open invoice for its fresh copy, so the card's amounts are current; one no longer listed stays open.</summary>
+    private async Task ReloadOpenAsync(int id)
+    {
+        await LoadAsync();
+        _open = _list?.Listed?.FirstOrDefault(x => x.Id == id) ?? _open;
     }
 
     private async Task ChangeLinesAsync(Func<InvoiceListItem, InvoiceLine, Task> change)
@@ -231,9 +236,7 @@ public partial class InvoicesPage
             // entered values and the error.
             _editLine = null;
             _detail = await InvoiceList.DetailAsync(invoice.Id);
-            await LoadAsync();
-            // As after a rebook, the open invoice is swapped for its fresh copy, so the card's amounts are current.
-            _open = _list?.Listed?.FirstOrDefault(x => x.Id == invoice.Id) ?? _open;
+            await ReloadOpenAsync(invoice.Id);
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {

@@ -130,8 +130,7 @@ public partial class InvoicesPage
             {
                 _message = T.Format("Faktura {0} bogføres igen i Sapera.", invoice.Identifier);
             }
-            await LoadAsync();
-            _open = _list?.Listed?.FirstOrDefault(x => x.Id == invoice.Id) ?? _open;
+            await ReloadOpenAsync(invoice.Id);
         }
         catch (Exception ex) when (ex is not OutOfMemoryException)
         {
@@ -152,8 +151,7 @@ public partial class InvoicesPage
         // Reload only when the dialog reports a change, sparing a round trip on cancel.
         if (changed && invoice != null)
         {
-            await LoadAsync();
-            _open = _list?.Listed?.FirstOrDefault(x => x.Id == invoice.Id) ?? _open;
+            await ReloadOpenAsync(invoice.Id);
         }
     }
 }
