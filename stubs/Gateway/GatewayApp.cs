@@ -182,8 +182,12 @@ public static class GatewayApp
                 (one["invoiceId"], one["invoiceState"]) = (invoice?["id"]?.DeepClone(), 3); // SalesOrderInvoiceState.FullyInvoiced
                 return invoice;
             // A withdraw (create…Withdraw) from the gift card or refund coupon it names is a line of its "withdraws", and a
-            // discard…Withdraw discards the one it names; the card's amounts are what its withdraws not discarded leave.
+            // discard…Withdraw discards the one it names; the card's amounts are what its withdraws not discarded leave. One from
+            // a blocked (discarded) gift card, an unsold one, or of more than is left, is refused with the client's result code.
             case "create" or "step" when operation.EndsWith("Withdraw") && one is not null:
+                if (kind == "create" && ((bool?)one["isDiscarded"] == true ? 6 : service == "giftCard" && one["soldAt"] is null ? 3 // GiftCardIsDiscarded, GiftCardNotSold
+                        : Amounts.Number(Shapes.Get(sent, "amount")) > Amounts.Number(one["remainingAmount"]) ? service == "giftCard" ? 5 : 4 : (int?)null) is { } refused) // NotEnoughMoney
+                    return shapes.Answer(type, new JsonObject { ["resultCode"] = refused }, null);
                 if (one["withdraws"] is not JsonArray withdraws) one["withdraws"] = withdraws = [];
                 var withdraw = Without(sent, "modelType", service + "Id");
                 (withdraw["state"], withdraw["registeredAt"]) = (1, withdraw["registeredAt"]?.DeepClone() ?? DateTimeOffset.Now);

@@ -213,12 +213,14 @@ public sealed class Store
                 continue;
             }
             // A text filter ("…Pattern": an SMS's "smsTextPattern", "phoneNumberPattern"; "…Text": a claim's "reasonText") keeps
-            // what holds the text in a field whose name ends with the filter's last word ("text", "fullPhoneNumber", "reasonText").
+            // what holds the text in a field whose name ends with the filter's last word ("text", "fullPhoneNumber", "reasonText"),
+            // a phone number's by its digits ("8394" in "+45 61 72 83 94").
             if (Regex.Match(name, "([A-Z][a-z]+)Pattern$|([A-Z][a-z]+|^[a-z]+)Text$") is { Success: true } text && wanted.Count == 1)
             {
                 var end = text.Groups[1].Success ? text.Groups[1].Value : "Text";
+                Func<string, string> plain = name.StartsWith("phone") ? v => string.Concat(v.Where(char.IsDigit)) : v => v;
                 found = found.Where(e => e.Where(p => p.Key.EndsWith(end, StringComparison.OrdinalIgnoreCase)).SelectMany(p => Values(p.Value))
-                    .Any(v => v.Contains(wanted.First(), StringComparison.OrdinalIgnoreCase))).ToList();
+                    .Any(v => plain(v).Contains(plain(wanted.First()), StringComparison.OrdinalIgnoreCase))).ToList();
                 continue;
             }
             // A yes/no filter ("isArchivedOptions": BoolFilterOptions, 1 yes, 2 no, 3 both, 0 either) keeps what holds the flag

@@ -1,10 +1,10 @@
 // Stand-in for the sync server (not in this repo): the sales orders that the register's DocumentClient takes into a sale
 // ("Hent ind på salget"), read from the Qualara server that the data file's platform names (financial/salesOrder:
 // getSalesOrdersPage, getSalesOrder). GET api/stores/{s}/salesorders?drafts=&customerId=&search= lists the ready ones
-// (in progress or work done), drafts too where asked, of the customer and text sent; salesorders/{id} is one with its
-// lines (their VAT rate the one their amounts hold); POST salesorders/{id}/lock?saleId= gives the order to that sale
-// (another sale's lock: 409 Conflict), DELETE releases it. Without that server there are none. The Qualara server marks
-// an order paid when the sale that took it arrives.
+// (in progress or work done), drafts too where asked, of the customer and text sent, none invoiced (even partly);
+// salesorders/{id} is one with its lines (their VAT rate the one their amounts hold); POST salesorders/{id}/lock?saleId=
+// gives the order to that sale (another sale's lock: 409 Conflict), DELETE releases it. Without that server there are
+// none. The Qualara server marks an order paid when the sale that took it arrives.
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -14,6 +14,7 @@ namespace Qualara.Stubs.SyncServer;
 public static class SalesOrderRoutes
 {
     private const int Draft = 1, InProgress = 2, WorkDone = 8; // SalesOrderState
+    private const int PartlyInvoiced = 2, FullyInvoiced = 3; // SalesOrderInvoiceState
 
     public static void Use(RouteGroupBuilder store, Func<string?> gateway, HttpClient platform, object gate)
     {
@@ -33,7 +34,7 @@ public static class SalesOrderRoutes
         {
             var page = await Ask("getSalesOrdersPage", new JsonObject { ["salesOrderStates"] = drafts == true ? new JsonArray(Draft, InProgress, WorkDone) : new JsonArray(InProgress, WorkDone),
                 ["customerActorId"] = customerId, ["searchPattern"] = search });
-            return (page?["entries"] as JsonArray ?? []).OfType<JsonObject>().Select(Summary).ToList();
+            return (page?["entries"] as JsonArray ?? []).OfType<JsonObject>().Where(order => (int?)order["invoiceState"] is not (PartlyInvoiced or FullyInvoiced)).Select(Summary).ToList();
         });
         store.MapGet("salesorders/{id:int}", async (int id) => await Ask("getSalesOrder", new JsonObject { ["id"] = id }) is { } found && found["value"] is JsonObject order
             ? Results.Ok(new

@@ -63,4 +63,14 @@ public sealed class SalesOrderTests : IAsyncLifetime
         Assert.Equal((3, 3, 3), ((int)paid["state"]!, (int)paid["invoiceState"]!, (int)paid["dispatchState"]!));
         Assert.Empty(await documents.ListSalesOrdersAsync(null, null, includeDrafts: true));
     }
+
+    [Fact]
+    public async Task An_invoiced_order_is_not_offered_to_a_sale()
+    {
+        var invoiced = (int)(await Gateway("createSalesOrder", new JsonObject()))["salesOrder"]!["id"]!;
+        var open = (int)(await Gateway("createSalesOrder", new JsonObject()))["salesOrder"]!["id"]!;
+        await Gateway("createInvoiceBasedOnSalesOrder", new JsonObject { ["salesOrderId"] = invoiced });
+
+        Assert.Equal([open], (await new DocumentClient(_http, 1).ListSalesOrdersAsync(null, null, includeDrafts: true)).Select(it => it.Id));
+    }
 }
