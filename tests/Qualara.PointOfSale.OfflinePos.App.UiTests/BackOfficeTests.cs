@@ -122,6 +122,28 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_draft_invoices_payment_term_is_named_in_full_and_another_chosen_is_sent_by_its_identifier()
+    {
+        Gateway.Answer("/api/financial/invoice/getInvoicesPage", """{"entries":[{"id":31,"identifier":"F-1031","state":1,"totalAmount":60}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/invoice/getInvoice", """{"resultCode":0,"value":{"id":31,"identifier":"F-1031","state":1,"paymentTerm":{"identifier":"N8"},"invoiceItems":[]}}""");
+        Gateway.Answer("/api/accounting/paymentTerm/getPaymentTerms", """
+            [{"key":1,"resultCode":0,"value":{"id":1,"identifier":"N8","displayName":"Netto 8 dage","paymentDueDays":8}},
+             {"key":2,"resultCode":0,"value":{"id":2,"identifier":"N14","displayName":"Netto 14 dage","paymentDueDays":14}}]
+            """);
+        Gateway.Answer("/api/financial/invoice/updateInvoice", """{"code":1}""");
+        var page = Render<InvoicesPage>();
+        Click(page, ".grid-row");
+        Click(page, ".grid-row");
+        page.WaitForAssertion(() => Assert.Contains("Betalingsbetingelse Netto 8 dage", page.Markup));
+
+        Click(page, "button.invoice-edit-head");
+        page.WaitForAssertion(() => page.Find(".invoice-head-edit select").Change("N14"));
+        Click(page, "button.invoice-head-save");
+
+        page.WaitForAssertion(() => Assert.Contains("\"identifier\":\"N14\"", Gateway.Requests.Single(it => it.Path.EndsWith("updateInvoice")).Body));
+    }
+
+    [Fact]
     public void The_open_sales_orders_are_listed_and_one_opens_without_a_dialog()
     {
         const string order = """{"id":12,"identifier":"O-512","state":1,"subject":"Cykel til service","customer":{"actorId":7,"fullName":"Jens Hansen"},"totalAmount":800}""";

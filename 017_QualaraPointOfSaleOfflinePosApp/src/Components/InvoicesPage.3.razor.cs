@@ -456,6 +456,8 @@ public partial class InvoicesPage
         if (_open?.Id != invoice.Id)
             await Open(invoice);
         _full = true;
+        try { if (Access.IsOnline && _paymentTerms.Count == 0) _paymentTerms = await InvoiceList.PaymentTermsAsync(); }
+        catch (Exception exception) when (exception is not OutOfMemoryException) { Errors.Log(exception, "OpenFullAsync"); }
     }
 
     [Parameter] public EventCallback OnClosed { get; set; }

@@ -96,11 +96,11 @@ public sealed partial class Invoices
             hasInvoiceUpdate = true;
         }
 
-        // A term that is cleared, or whose name matches none of the known terms, is left
+        // A term that is cleared, or whose identifier matches none of the known terms, is left
         // out without any error, so the server keeps its current term.
         if (after.PaymentTerm != before.PaymentTerm && after.PaymentTerm is not null)
         {
-            var paymentTerm = (await PaymentTermsAsync()).FirstOrDefault(x => string.Equals(x.Name, after.PaymentTerm, StringComparison.OrdinalIgnoreCase));
+            var paymentTerm = (await PaymentTermsAsync()).FirstOrDefault(x => x.Identifier == after.PaymentTerm);
             if (paymentTerm is not null)
             {
                 invoiceUpdate.PaymentTerm = new PaymentTermInfo
