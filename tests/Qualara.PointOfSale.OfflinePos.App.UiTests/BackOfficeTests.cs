@@ -144,6 +144,23 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void An_account_typed_on_a_journal_line_brings_its_VAT_type_and_an_unknown_one_is_reported()
+    {
+        Gateway.Answer("/api/accounting/vatType/getAllVatTypes", """[{"id":1,"code":"S25","displayName":"Salgsmoms","rate":25}]""");
+        Gateway.Answer("/api/accounting/financialAccount/getFinancialAccountsSetup", """
+            {"metadataRecordIdToFinancialAccounts":[{"key":1,"value":[{"id":1000,"number":1000,"displayName":"Salg","isEnabled":true,"vatTypeId":1}]}]}
+            """);
+        Gateway.Answer("/api/accounting/draftEntry/getDraftEntriesPage", """{"entries":[]}""");
+        var editor = Render<DraftEntriesEditor>(it => it.Add(e => e.Draft, new DraftSummary(3, "Kassekladde", "K", 0, default, default, false, false)));
+
+        editor.WaitForAssertion(() => editor.Find("input[data-cell=account]").Change("1000"));
+        editor.WaitForAssertion(() => Assert.Equal("1", editor.Find("select[data-cell=vat]").GetAttribute("value")));
+        editor.Find("input[data-cell=account]").Change("9999");
+
+        editor.WaitForAssertion(() => Assert.Contains("Finanskonto 9999 findes ikke", editor.Markup));
+    }
+
+    [Fact]
     public void The_open_sales_orders_are_listed_and_one_opens_without_a_dialog()
     {
         const string order = """{"id":12,"identifier":"O-512","state":1,"subject":"Cykel til service","customer":{"actorId":7,"fullName":"Jens Hansen"},"totalAmount":800}""";

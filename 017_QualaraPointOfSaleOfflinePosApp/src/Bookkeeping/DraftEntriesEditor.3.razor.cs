@@ -54,6 +54,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
         __builder.AddAttribute(22, "OnPasteBlock", EventCallback.Factory.Create<IReadOnlyList<IReadOnlyList<string>>>(this, rows => ApplyPasteAsync(line, rows)));
         // Focus in a row makes its line the current one, which the header buttons act on.
         __builder.AddAttribute(23, "OnSelect", EventCallback.Factory.Create(this, () => _current = line));
+        __builder.AddAttribute(24, "Editor", this);
         // The key is what keeps a cell's focus and selection with the same row when the rows are
         // re-sorted.
         __builder.SetKey(key);

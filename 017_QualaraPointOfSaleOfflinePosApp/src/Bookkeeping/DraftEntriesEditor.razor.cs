@@ -374,7 +374,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     ///     An account field needs a number that is on the account list. The VAT type follows the
     ///     account, except when the draft is set to not take it from there.
     /// </summary>
-    private void SetAccount(DraftLine line, object? value)
+    internal void SetAccount(DraftLine line, object? value)
     {
         LedgerAccount? account = Account(value);
         line.AccountId = account?.Id;
@@ -494,7 +494,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     ///     What is shown in a receivable or payable field: the actor's caption when its name is
     ///     known, otherwise just its number in brackets.
     /// </summary>
-    private string? ActorCaption(int? id) =>
+    internal string? ActorCaption(int? id) =>
         id is not { } value
             ? null
             : _actorNames.TryGetValue(value, out string? name)
@@ -526,7 +526,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
             _ => throw ExhaustiveMatch.Failed(Draft.DefaultCell)
         };
 
-    private string RowClass(DraftLine line) =>
+    internal string RowClass(DraftLine line) =>
         string.Join(" ", new[]
         {
             "ledger-line",
@@ -545,7 +545,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     ///     Marks a column that may not be left empty on the new line, once that line has been
     ///     started and while it is not complete.
     /// </summary>
-    private string Missing(DraftLine line, string column) =>
+    internal string Missing(DraftLine line, string column) =>
         !ReferenceEquals(line, _new) || line.IsBlank || line.IsComplete
             ? ""
             : (column switch
@@ -594,7 +594,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     ///     The currency of the line: a non-default currency with its rate fetched for the line's
     ///     date, or back to the money of the books.
     /// </summary>
-    private async Task SetCurrencyAsync(DraftLine line, object? value)
+    internal async Task SetCurrencyAsync(DraftLine line, object? value)
     {
         // An unknown id, or the default currency, maps to null, meaning the money of the books.
         int? currencyId = int.TryParse(value?.ToString(), out int chosen) &&
@@ -617,7 +617,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     ///     The amount recalculated in the money of the books when the amount is typed in a
     ///     currency line.
     /// </summary>
-    private void SetCurrencyAmount(DraftLine line, object? value)
+    internal void SetCurrencyAmount(DraftLine line, object? value)
     {
         // Nothing changes without a positive rate or a non-zero amount. This keeps the
         // division-free conversion away from missing rates.
@@ -630,7 +630,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     ///     A new date gives a currency line a new rate: what was in the currency stays and the
     ///     amount in the books follows along.
     /// </summary>
-    private async Task SetDateAsync(DraftLine line, object? value)
+    internal async Task SetDateAsync(DraftLine line, object? value)
     {
         // A date that does not parse keeps the line's current date. The rate is still fetched
         // again for that date.
