@@ -323,6 +323,19 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_click_on_a_timed_slot_of_the_day_view_opens_a_task_at_that_time()
+    {
+        Gateway.Answer("/api/financial/taskAssigneeOption/getTaskAssigneeOptions", "[]");
+        Gateway.Answer("/api/scheduling/taskType/getTaskTypes", """[{"id":1,"displayName":"Reparation"}]""");
+        Gateway.Answer("/api/scheduling/calendarTaskOccurrence/getTasksOccurrencesForDateRange", """{"calendarTasks":[],"calendarTasksOccurrences":[]}""");
+        var page = Render<CalendarPage>();
+
+        page.WaitForAssertion(() => page.FindAll(".cal-slot")[26].Click());
+
+        page.WaitForAssertion(() => Assert.Equal("13:00", page.Find(".cal-create input[type=time]").GetAttribute("value")));
+    }
+
+    [Fact]
     public void The_start_page_shows_todays_budget_index_as_a_percent_among_its_seven_tiles()
     {
         Gateway.Answer("/api/pos/revenueBudget/getRevenueBudgetSummary", """

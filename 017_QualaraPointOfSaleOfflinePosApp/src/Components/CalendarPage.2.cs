@@ -367,10 +367,10 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
                 builder.AddAttribute(705, "class", "cal-slot " + (_moving != null ? "cal-drop" : ""));
                 builder.AddAttribute(706, "style", $"top: {Px(row * DayRowHeight)}; height: {Px(DayRowHeight)}");
                 builder.AddAttribute(707, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this,
-                    () => TapAsync(at, true, person.UserId)));
+                    () => TapAsync(at, false, person.UserId)));
                 builder.AddEventPreventDefaultAttribute(708, "ondragover", true);
                 builder.AddAttribute(709, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this,
-                    () => DragDropAsync(at, true, person.UserId)));
+                    () => DragDropAsync(at, false, person.UserId)));
                 builder.CloseElement();
             }
 
