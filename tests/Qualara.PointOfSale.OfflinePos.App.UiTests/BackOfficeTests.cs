@@ -122,6 +122,45 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_draft_invoices_payment_term_is_named_in_full_and_another_chosen_is_sent_by_its_identifier()
+    {
+        Gateway.Answer("/api/financial/invoice/getInvoicesPage", """{"entries":[{"id":31,"identifier":"F-1031","state":1,"totalAmount":60}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/invoice/getInvoice", """{"resultCode":0,"value":{"id":31,"identifier":"F-1031","state":1,"paymentTerm":{"identifier":"N8"},"invoiceItems":[]}}""");
+        Gateway.Answer("/api/accounting/paymentTerm/getPaymentTerms", """
+            [{"key":1,"resultCode":0,"value":{"id":1,"identifier":"N8","displayName":"Netto 8 dage","paymentDueDays":8}},
+             {"key":2,"resultCode":0,"value":{"id":2,"identifier":"N14","displayName":"Netto 14 dage","paymentDueDays":14}}]
+            """);
+        Gateway.Answer("/api/financial/invoice/updateInvoice", """{"code":1}""");
+        var page = Render<InvoicesPage>();
+        Click(page, ".grid-row");
+        Click(page, ".grid-row");
+        page.WaitForAssertion(() => Assert.Contains("Betalingsbetingelse Netto 8 dage", page.Markup));
+
+        Click(page, "button.invoice-edit-head");
+        page.WaitForAssertion(() => page.Find(".invoice-head-edit select").Change("N14"));
+        Click(page, "button.invoice-head-save");
+
+        page.WaitForAssertion(() => Assert.Contains("\"identifier\":\"N14\"", Gateway.Requests.Single(it => it.Path.EndsWith("updateInvoice")).Body));
+    }
+
+    [Fact]
+    public void An_account_typed_on_a_journal_line_brings_its_VAT_type_and_an_unknown_one_is_reported()
+    {
+        Gateway.Answer("/api/accounting/vatType/getAllVatTypes", """[{"id":1,"code":"S25","displayName":"Salgsmoms","rate":25}]""");
+        Gateway.Answer("/api/accounting/financialAccount/getFinancialAccountsSetup", """
+            {"metadataRecordIdToFinancialAccounts":[{"key":1,"value":[{"id":1000,"number":1000,"displayName":"Salg","isEnabled":true,"vatTypeId":1}]}]}
+            """);
+        Gateway.Answer("/api/accounting/draftEntry/getDraftEntriesPage", """{"entries":[]}""");
+        var editor = Render<DraftEntriesEditor>(it => it.Add(e => e.Draft, new DraftSummary(3, "Kassekladde", "K", 0, default, default, false, false)));
+
+        editor.WaitForAssertion(() => editor.Find("input[data-cell=account]").Change("1000"));
+        editor.WaitForAssertion(() => Assert.Equal("1", editor.Find("select[data-cell=vat]").GetAttribute("value")));
+        editor.Find("input[data-cell=account]").Change("9999");
+
+        editor.WaitForAssertion(() => Assert.Contains("Finanskonto 9999 findes ikke", editor.Markup));
+    }
+
+    [Fact]
     public void The_open_sales_orders_are_listed_and_one_opens_without_a_dialog()
     {
         const string order = """{"id":12,"identifier":"O-512","state":1,"subject":"Cykel til service","customer":{"actorId":7,"fullName":"Jens Hansen"},"totalAmount":800}""";
@@ -281,6 +320,19 @@ public sealed class BackOfficeTests : PosUi
         var page = Render<CalendarPage>();
 
         page.WaitForAssertion(() => Assert.Contains("Montering hos Jens", page.Markup));
+    }
+
+    [Fact]
+    public void A_click_on_a_timed_slot_of_the_day_view_opens_a_task_at_that_time()
+    {
+        Gateway.Answer("/api/financial/taskAssigneeOption/getTaskAssigneeOptions", "[]");
+        Gateway.Answer("/api/scheduling/taskType/getTaskTypes", """[{"id":1,"displayName":"Reparation"}]""");
+        Gateway.Answer("/api/scheduling/calendarTaskOccurrence/getTasksOccurrencesForDateRange", """{"calendarTasks":[],"calendarTasksOccurrences":[]}""");
+        var page = Render<CalendarPage>();
+
+        page.WaitForAssertion(() => page.FindAll(".cal-slot")[26].Click());
+
+        page.WaitForAssertion(() => Assert.Equal("13:00", page.Find(".cal-create input[type=time]").GetAttribute("value")));
     }
 
     [Fact]
