@@ -77,6 +77,9 @@ public static class Actors
                     (actor[name] ??= new JsonObject())![field] = value?.DeepClone();
         actor["actorText"] = Text(actor["organizationFieldset"]?["organizationName"]) is { Length: > 0 } organization ? organization
             : string.Join(" ", new[] { "firstName", "lastName" }.Select(n => Text(actor["personFieldset"]?[n])).Where(n => n is { Length: > 0 }));
+        // The roles it was created with ("roleNames": a customer made at the register) are its roles.
+        if (actor["roles"] is null && RolesOf(kept) is { Count: > 0 } roles)
+            actor["roles"] = new JsonArray(roles.Select(name => (JsonNode)new JsonObject { ["role"] = new JsonObject { ["systemName"] = name } }).ToArray());
         foreach (var phone in (actor["phones"] as JsonArray ?? []).OfType<JsonObject>().Where(p => p.ContainsKey("phoneNumber")))
             (phone["phone"], phone["kind"]) = (new JsonObject { ["number"] = Shapes.Unwrap(phone["phoneNumber"])?.DeepClone() }, Shapes.Unwrap(phone["phoneKind"] ?? phone["kind"])?.DeepClone());
         foreach (var email in (actor["emails"] as JsonArray ?? []).OfType<JsonObject>().Where(e => e.ContainsKey("address")))

@@ -1,4 +1,4 @@
-// Stand-in for the Qualara server (not in this repo): the amounts of a sales order, a quote, a purchase order, a
+// Stand-in for the Qualara server (not in this repo): the amounts of a sales order, a quote, a dispatch, a purchase order, a
 // receipt (purchase delivery), an invoice and a purchase invoice (all of it remaining), computed from their lines as they are kept. A line's "amount" is its price × quantity
 // ("amountBeforeDiscount") less its discount ("manualDiscountAmount"); a sales line's "amountWithoutVat" and "vatAmount" part it by the VAT rate
 // that its product keeps ("salesPriceVatRate", as a product page entry holds it; none where the line is exempt or the
@@ -11,7 +11,7 @@ namespace Qualara.Stubs.Gateway;
 public static class Amounts
 {
     /// <summary>The services whose lines are priced, each with whether its prices hold VAT.</summary>
-    private static readonly Dictionary<string, bool> Priced = new() { ["salesOrder"] = true, ["salesOrderQuote"] = true, ["purchaseOrder"] = false, ["purchaseDelivery"] = false, ["invoice"] = true, ["purchaseInvoice"] = false };
+    private static readonly Dictionary<string, bool> Priced = new() { ["salesOrder"] = true, ["salesOrderQuote"] = true, ["purchaseOrder"] = false, ["purchaseDelivery"] = false, ["invoice"] = true, ["purchaseInvoice"] = false, ["dispatch"] = true };
 
     /// <summary>Keeps the amounts of <paramref name="entity"/>'s lines (<paramref name="items"/>) and its totals, where
     /// <paramref name="service"/> is priced.</summary>

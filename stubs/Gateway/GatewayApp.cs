@@ -397,6 +397,10 @@ public static class GatewayApp
                 }).ToArray())).ToList();
                 return shapes.Answer(type, new JsonObject { ["generatedCount"] = generated.Sum(labels => labels.Count),
                     ["items"] = new JsonArray(generated.Select(labels => (JsonNode?)new JsonObject { ["exchangeLabels"] = labels }).ToArray()) }, null);
+            // A product's variants are those it keeps ("variants": Sodavand's Cola and Appelsin).
+            case "get" when operation == "getProductVariants":
+                many = (store.Referenced("product", Shapes.Number(Shapes.Get(sent, "productId")) ?? 0)?["variants"] as JsonArray ?? []).OfType<JsonObject>().ToList();
+                break;
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -502,6 +506,11 @@ public static class GatewayApp
             // An actor deleted is marked so (revertActorDeletion takes it back), as the client reads its deletion.
             case "delete" when key == "actors/actor" && one is not null:
                 one["isDeleted"] = true;
+                break;
+            // A relation removed leaves the "relations" of the actor that keeps it (a customer's contact person).
+            case "delete" when operation == "removeActorRelation":
+                foreach (var relations in store.All("actors/actor").Select(a => a["relations"]).OfType<JsonArray>())
+                    relations.Remove(relations.OfType<JsonObject>().FirstOrDefault(r => Store.IdOf(r) == id));
                 break;
             case "delete":
                 var ids = Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray list ? list.OfType<JsonValue>().Select(v => v.TryGetValue<int>(out var n) ? n : (int?)null).ToHashSet() : [];

@@ -3,8 +3,10 @@
 // variant as ids (read as the kept product) and the signed-in user's unit as its owner; a serial number or identifier
 // is unique unless another item (of the products asked) holds it; an update keeps an attribute value in the item's
 // "attributeValues" (by its attribute, a Remove… one removed) and a current owner as ProductInstanceOwner. A message to
-// items (sendProductInstancesMessage) is kept as a batch, sent to the owner of each item it names, which
-// checkSendProductInstanceMessageRequisitions counts back; a product's item template is the kept
+// items (sendProductInstancesMessage) is sent by Mails to the owner of each item it names and kept as a batch, which
+// checkSendProductInstanceMessageRequisitions counts back; an item is used (getProductInstanceUsage) where a sales order's
+// or a dispatch's line names it; its economy (getProductInstanceEconomyOverview) and stock value are its purchase and its
+// costs; a product's item template is the kept
 // "inventory/productInstanceTemplate" naming it, an item's history and costs its own "historicRecords" and "costs"; adjustStockItemsCostPrices sets the cost price of each item
 // with a cost dated since the date asked to its purchase price (or initial cost) and its costs, one requisition each; a
 // recalculation of the chosen items' service messages is a bulk operation done at once.
@@ -15,12 +17,14 @@ namespace Qualara.Stubs.Gateway;
 public static class Instances
 {
     private const string Key = "inventory/productInstance";
-    private const int Enqueued = 1, Requested = 1, NothingToAdjust = 2; // SendProductInstancesMessageResultKind, AdjustStockItemCostPricesResultCode
+    private const int Requested = 1, NothingToAdjust = 2; // AdjustStockItemCostPricesResultCode
+    private const int StockEntry = 1, NonStockEntry = 2, AccruedCosts = 5, Purchase = 6; // ProductInstanceUsageKind, ProductInstanceEntryKind
 
     public static bool Answers(string service, string operation) => (service, operation) is ("productInstance", "createProductInstance"
         or "generateProductInstances" or "getProductInstanceHistoricRecords" or "getProductInstanceCostRecords" or "updateProductInstance" or "isProductInstanceSerialNumberUnique" or "isProductInstanceIdentifierUnique")
-        or ("product", "getProductInstanceTemplatesByProducts") or ("productInstanceCommunication", _) or ("stockAdjustments", "adjustStockItemsCostPrices")
-        or ("productInstance", "createRecalculateCommunicationWorkflowMessagesOperation" or "getProductInstanceBulkOperationStatus");
+        or ("product", "getProductInstanceTemplatesByProducts") or ("productInstanceCommunication", "checkSendProductInstanceMessageRequisitions") or ("stockAdjustments", "adjustStockItemsCostPrices")
+        or ("productInstance", "createRecalculateCommunicationWorkflowMessagesOperation" or "getProductInstanceBulkOperationStatus" or "getProductInstanceUsage" or "getProductInstancesStockValue")
+        or ("productInstanceEconomy", "getProductInstanceEconomyOverview");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -59,13 +63,22 @@ public static class Instances
                 store.Merge(instance, new JsonObject { ["modelUpdates"] = rest });
                 Store.Stamp(instance, false, store.SignedIn);
                 return shapes.Answer(type, instance, null);
-            case "sendProductInstancesMessage":
-                var filter = Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [];
-                var ids = (Shapes.Unwrap(Shapes.Get(filter, "productInstanceIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
-                var owners = store.All(Key).Where(i => ids.Contains(Store.IdOf(i))).Select(i => Shapes.Number((i["currentOwner"] as JsonObject)?["ownerActorId"])).ToList();
-                var batch = store.Keep("inventory/productInstanceMessage", new JsonObject { ["message"] = GatewayApp.Without(sent, "modelType"), ["batchId"] = Guid.NewGuid().ToString(),
-                    ["processedCount"] = owners.Count(o => o is not null), ["failedCount"] = owners.Count(o => o is null), ["pendingCount"] = 0 });
-                return new JsonObject { ["kind"] = Enqueued, ["batchId"] = batch["batchId"]?.DeepClone() };
+            // An item is used where a sales order's line (no stock entry yet) or a dispatch's line (a stock entry) names it.
+            case "getProductInstanceUsage":
+                var used = Shapes.Number(Shapes.Get(sent, "productInstanceId"));
+                var kinds = new[] { ("financial/salesOrder", NonStockEntry), ("financial/dispatch", StockEntry) }.Where(k => store.All(k.Item1).Any(e => e.Select(p => p.Value).OfType<JsonArray>()
+                    .SelectMany(a => a.OfType<JsonObject>()).Any(l => Shapes.Number(l["inventoryItemData"]?["instanceId"]) == used))).Select(k => (JsonNode)k.Item2).ToArray();
+                return shapes.Answer(type, new JsonObject { ["entityId"] = used, ["usageKinds"] = new JsonArray(kinds) }, null);
+            // An item's economy: its entries in the period asked ("financialDate") as the flow, those up to its end as the stock.
+            case "getProductInstanceEconomyOverview":
+                var economy = store.Find(Key, Shapes.Number(Shapes.Get(sent, "productInstanceId")) ?? 0);
+                var period = Shapes.Unwrap(Shapes.Get(sent, "financialDate")) as JsonObject;
+                return shapes.Answer(type, new JsonObject { ["flow"] = Section(Entries(economy, Shapes.Time(period?["from"]), Shapes.Time(period?["to"]))),
+                    ["stock"] = Section(Entries(economy, null, Shapes.Time(period?["to"]))) }, null);
+            case "getProductInstancesStockValue":
+                var valued = (Shapes.Unwrap(Shapes.Get(sent, "instanceIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                return shapes.Answer(type, null, store.All(Key).Where(i => valued.Contains(Store.IdOf(i)))
+                    .Select(i => new JsonObject { ["instanceId"] = Store.IdOf(i), ["stockValue"] = Entries(i, null, null).Sum(e => e.Amount) }).ToList());
             // A recalculation of the service messages of the items chosen is a bulk operation done at once: the items kept
             // processed, the others failed.
             case "createRecalculateCommunicationWorkflowMessagesOperation":
@@ -91,12 +104,30 @@ public static class Instances
                 var requisitions = new JsonArray();
                 foreach (var item in store.All(Key).Where(i => (i["costs"] as JsonArray ?? []).OfType<JsonObject>().Any(c => Shapes.Time(c["costDate"]) >= since)))
                 {
-                    item["costPrice"] = Amounts.Number(item["purchasePrice"] ?? item["initialCost"]) + (item["costs"] as JsonArray)!.OfType<JsonObject>().Sum(c => Amounts.Number(c["total"]));
+                    item["costPrice"] = Entries(item, null, null).Sum(e => e.Amount);
                     requisitions.Add(Store.IdOf(store.Keep("inventory/costPriceRequisition", new JsonObject { ["productInstanceId"] = Store.IdOf(item), ["costPrice"] = item["costPrice"]?.DeepClone() })));
                 }
                 return new JsonObject { ["code"] = requisitions.Count > 0 ? Requested : NothingToAdjust, ["requisitionIds"] = requisitions };
         }
         return null;
+    }
+
+    /// <summary>An item's economy entries dated from … to (an open end: any): its purchase (its purchase price, else its initial
+    /// cost, when it was made) and its costs (their dates).</summary>
+    private static List<(int Kind, decimal Amount)> Entries(JsonObject? item, DateTimeOffset? from, DateTimeOffset? to)
+    {
+        bool In(JsonNode? at) => Shapes.Time(at) is not { } time || (from is null || time >= from) && (to is null || time <= to);
+        return [.. (item?["purchasePrice"] ?? item?["initialCost"]) is { } price && In(item!["createdAt"]) ? [(Purchase, Amounts.Number(price))] : new List<(int, decimal)>(),
+            .. (item?["costs"] as JsonArray ?? []).OfType<JsonObject>().Where(c => In(c["costDate"])).Select(c => (AccruedCosts, Amounts.Number(c["total"])))];
+    }
+
+    /// <summary>An economy section of the entries: a line per kind and their summary (amount, count, kinds).</summary>
+    private static JsonObject Section(List<(int Kind, decimal Amount)> entries)
+    {
+        JsonObject Summary(IEnumerable<(int Kind, decimal Amount)> some) => new()
+            { ["amount"] = some.Sum(e => e.Amount), ["entryCount"] = some.Count(), ["kinds"] = new JsonArray(some.Select(e => e.Kind).Distinct().Select(k => (JsonNode)k).ToArray()) };
+        return new JsonObject { ["lines"] = new JsonArray(entries.GroupBy(e => e.Kind).Select(g => (JsonNode)new JsonObject { ["kind"] = g.Key, ["entriesSummary"] = Summary(g) }).ToArray()),
+            ["summary"] = Summary(entries) };
     }
 
     /// <summary>Keeps a new item of what <paramref name="sent"/> names: its product and variant as ids.</summary>

@@ -7,7 +7,8 @@
 // no address found answers the result code the clients handle. Each mail is kept (communication/email, with its
 // source: "Sale", "Invoice", "SalesOrder", …) as getEmailsPage lists it by source or recipient, and each SMS
 // (sendSmsInAccounting) only kept (communication/sms, with the actor whose phone it is), as getSmsLogPage lists it. A message to actors
-// (sendMessageToActors) is a mail to each one's e-mail, or an SMS kept for each one's phone (with the actor).
+// (sendMessageToActors), or to the owners of serial-numbered items (sendProductInstancesMessage), is a mail to each one's
+// e-mail, or an SMS kept for each one's phone (with the actor).
 using System.Globalization;
 using System.Net.Mail;
 using System.Text.Json.Nodes;
@@ -31,7 +32,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
     };
 
     public static bool Answers(string operation, JsonObject sent) => Reports.ContainsKey(operation) || Reports.ContainsKey(FormOf(operation))
-        || operation is "sendSaleReceiptEmail" or "sendSettlementReportEmail" or "sendEmailWithAttachments" or "sendSmsInAccounting" or "sendMessageToActors"
+        || operation is "sendSaleReceiptEmail" or "sendSettlementReportEmail" or "sendEmailWithAttachments" or "sendSmsInAccounting" or "sendMessageToActors" or "sendProductInstancesMessage"
         || operation == "getEmailsPage" && (Shapes.Unwrap(sent["externalEmailSource"]) is JsonObject || Shapes.Number(sent["recipientActorId"]) is not null)
         || operation == "getSmsLogPage" && Shapes.Unwrap(sent["entityRelation"]) is JsonObject;
 
@@ -87,20 +88,19 @@ public sealed class Mails(string? host, int port, Shapes shapes)
             // with a session of its own, which checkSendMessageToActorRequisitions reads back (sent, failed, total).
             case "sendMessageToActors":
                 var actors = store.Filter("actors/actor", Shapes.Unwrap(sent["actorsFilter"]) as JsonObject ?? []);
-                var sentCount = 0;
-                foreach (var recipient in actors)
-                    if (Shapes.Number(sent["messageKind"]) == 1) // SendMessageToActorsKind.Email
-                        sentCount += Send(store, from, To(store, [], Store.IdOf(recipient)), (string?)Shapes.Unwrap(sent["emailSubject"]) ?? "", (string?)sent["message"] ?? "", true, [], null,
-                            Store.IdOf(recipient)) is { } mailed && mailed["errorMessage"] is null ? 1 : 0;
-                    else if ((Actors.Read(recipient)["phones"] as JsonArray)?.FirstOrDefault()?["phone"]?["number"] is JsonValue phone)
-                    {
-                        Store.Stamp(store.Keep("communication/sms", new JsonObject { ["actorId"] = Store.IdOf(recipient), ["fullPhoneNumber"] = phone.DeepClone(),
-                            ["text"] = sent["message"]?.DeepClone(), ["smsStatus"] = 1 }), true, store.SignedIn); // SmsStatusKind.Sent
-                        sentCount++;
-                    }
+                var sentCount = Message(store, from, sent, actors);
                 var session = store.Keep("communication/actorCommunication", new JsonObject { ["message"] = GatewayApp.Without(sent, "modelType"), ["sessionId"] = Guid.NewGuid().ToString(),
                     ["actorsCount"] = actors.Count, ["sentCount"] = sentCount, ["failedCount"] = actors.Count - sentCount, ["totalCount"] = actors.Count });
                 return shapes.Answer(shapes.Of("actorCommunication", operation), session, null);
+            // A message to serial-numbered items goes so to the owner of each item it names (its "currentOwner"; a unit is no
+            // actor: failed), kept as a batch that checkSendProductInstanceMessageRequisitions (Instances) reads back.
+            case "sendProductInstancesMessage":
+                var items = (Shapes.Unwrap((Shapes.Unwrap(sent["filter"]) as JsonObject)?["productInstanceIds"]) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                var owners = store.All("inventory/productInstance").Where(i => items.Contains(Store.IdOf(i))).Select(i => store.Find("actors/actor", Shapes.Number(i["currentOwner"]?["ownerActorId"]) ?? 0)).ToList();
+                var reached = Message(store, from, sent, owners);
+                var batch = store.Keep("inventory/productInstanceMessage", new JsonObject { ["message"] = GatewayApp.Without(sent, "modelType"), ["batchId"] = Guid.NewGuid().ToString(),
+                    ["processedCount"] = reached, ["failedCount"] = owners.Count - reached, ["pendingCount"] = 0 });
+                return new JsonObject { ["kind"] = 1, ["batchId"] = batch["batchId"]?.DeepClone() }; // SendProductInstancesMessageResultKind.Enqueued
             case "sendSmsInAccounting":
                 // The SMS keeps the actor sent, else the kept actor whose phone it is (its last eight digits), so the customer's card lists it.
                 var number = Digits(Shapes.Unwrap(sent["phoneNumber"]));
@@ -149,6 +149,24 @@ public sealed class Mails(string? host, int port, Shapes shapes)
         return Pdf.Page([heading, (string?)party?["fullName"] ?? (string?)party?["displayName"] ?? "", "",
             .. priced.Select(it => $"{Amounts.Number(it.Line["quantity"]):0.##} x {it.Line["inventoryItemData"]?["displayName"] ?? it.Line["text"]}  {Amount(it.Amount)}"),
             "", $"Total  {Amount(entity["totalAmount"] ?? priced.Sum(it => it.Amount))}"]);
+    }
+
+    /// <summary>Sends a message (its kind, subject and text) to each actor: by e-mail (as HTML) to the actor's own address, kept as
+    /// its sent mail, or as an SMS kept for its phone; answers how many it reached (none without either).</summary>
+    private int Message(Store store, MailAddress? from, JsonObject sent, IEnumerable<JsonObject?> actors)
+    {
+        var sentCount = 0;
+        foreach (var recipient in actors.OfType<JsonObject>())
+            if (Shapes.Number(sent["messageKind"]) == 1) // SendMessageToActorsKind.Email, SendProductInstanceMessageKind.Email
+                sentCount += Send(store, from, To(store, [], Store.IdOf(recipient)), (string?)Shapes.Unwrap(sent["emailSubject"]) ?? "", (string?)sent["message"] ?? "", true, [], null,
+                    Store.IdOf(recipient)) is { } mailed && mailed["errorMessage"] is null ? 1 : 0;
+            else if ((Actors.Read(recipient)["phones"] as JsonArray)?.FirstOrDefault()?["phone"]?["number"] is JsonValue phone)
+            {
+                Store.Stamp(store.Keep("communication/sms", new JsonObject { ["actorId"] = Store.IdOf(recipient), ["fullPhoneNumber"] = phone.DeepClone(),
+                    ["text"] = sent["message"]?.DeepClone(), ["smsStatus"] = 1 }), true, store.SignedIn); // SmsStatusKind.Sent
+                sentCount++;
+            }
+        return sentCount;
     }
 
     /// <summary>A kept sale's receipt: its number, lines (returned ones too) and total.</summary>

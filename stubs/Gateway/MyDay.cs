@@ -12,6 +12,7 @@
 //   all of its time range) TimeRangeTooShort.
 // - fillMissingTaskWorklogsForPeriod keeps, on each weekday of the period, a worklog on the task sent of the minutes
 //   that the user's worklogs that day leave of the user's planned day (the taskAssigneeOption's defaultMinutesPerDay).
+// - scheduling/taskWorklog/getUsersWorklogsDailySummary sums the minutes of the worklogs of each user asked, per day of the period.
 // - financial/taskAssigneeOption/getTaskAssigneeWorkSchedule answers, for each user sent, each weekday of the period
 //   with the user's planned day (as the fill counts it) in the option's defaultWorkShift; weekend days have no entry, so
 //   Min dag expects none for them.
@@ -27,7 +28,7 @@ public static class MyDay
 
     public static bool Answers(string service, string operation) =>
         service == "myDay" && operation is "getMyDaySummary" or "requestMyDayApproval" or "fillMissingTaskWorklogsForPeriod"
-        || (service, operation) is ("taskWorklog", "splitTaskWorklog") or ("taskAssigneeOption", "getTaskAssigneeWorkSchedule");
+        || (service, operation) is ("taskWorklog", "splitTaskWorklog" or "getUsersWorklogsDailySummary") or ("taskAssigneeOption", "getTaskAssigneeWorkSchedule");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -47,6 +48,12 @@ public static class MyDay
                 return shapes.Answer(type, Split(store, sent), null);
             case "fillMissingTaskWorklogsForPeriod":
                 return shapes.Answer(type, Fill(store, sent, user), null);
+            case "getUsersWorklogsDailySummary":
+                var (start, end) = Period(sent);
+                var users = (Shapes.Unwrap(Shapes.Get(sent, "userIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                return shapes.Answer(type, null, store.All(Worklogs).Where(w => users.Contains(Shapes.Number(w["userId"])) && Shapes.Time(w["worklogDate"]) is { } date && date >= start && date <= end)
+                    .GroupBy(w => (User: Shapes.Number(w["userId"]), Day: Shapes.Time(w["worklogDate"])!.Value.ToOffset(start.Offset).Date)).Select(day => new JsonObject { ["userId"] = day.Key.User,
+                        ["startOfDate"] = new DateTimeOffset(day.Key.Day, start.Offset), ["totalLoggedMinutes"] = day.Sum(w => Shapes.Number(w["timeSpentMinutes"]) ?? 0) }).ToList());
             case "getTaskAssigneeWorkSchedule":
                 var (first, last) = Period(sent);
                 return shapes.Answer(type, null, (Shapes.Unwrap(Shapes.Get(sent, "userIds")) as JsonArray ?? []).Select(Shapes.Number).OfType<int>()
@@ -77,7 +84,7 @@ public static class MyDay
     }
 
     /// <summary>The sales order a task is related to ("relatedEntity" of type SalesOrder, or a "salesOrderId").</summary>
-    private static int? OrderOf(JsonObject? task)
+    public static int? OrderOf(JsonObject? task)
     {
         var related = Shapes.Unwrap(task?["relatedEntity"]) as JsonObject;
         return (string?)Shapes.Unwrap(related?["entityType"]) == "SalesOrder" ? Shapes.Number(related?["entityId"]) : Shapes.Number(task?["salesOrderId"]);

@@ -33,7 +33,8 @@ public static class Stock
         or ("notBookedStockDraftEntries", "markStockDraftEntriesCountConfirmed" or "markStockDraftEntriesCountUnconfirmed" or "changeStockDraftEntriesStockDate")
         or ("stockSummary", "getProductAvailabilityOverview" or "getProductsAvailabilityOverview" or "getProductStockSummaryPage")
         or ("stockEntry", "getStockItemsInLocationAvailability" or "getProductAvailabilityPage" or "getProductsAvailabilitySummary")
-        or ("inventoryEntry", "getInventoryEntryInfoPage") or ("stockTransfer", "getStockTransferOperationIdsByStockDraftEntries");
+        or ("inventoryEntry", "getInventoryEntryInfoPage") or ("stockTransfer", "getStockTransferOperationIdsByStockDraftEntries")
+        or ("purchaseOrder", "getProductsOrderedPurchaseSummary" or "getRestockProductInfosForPurchasePage");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -121,6 +122,27 @@ public static class Stock
                 var value = entries.Sum(e => Amounts.Number(e["count"]) * Amounts.Number(e["costPrice"]));
                 var average = entries.Sum(e => Amounts.Number(e["count"])) is not 0 and var total ? Math.Round(value / total, 2) : 0;
                 return shapes.Answer(type, new JsonObject { ["stockValue"] = value, ["fifoStockValue"] = value, ["avgCostPrice"] = average, ["avgFifoCostPrice"] = average }, null);
+            // The purchase assistant: what the unit's ordered purchase orders still bring of each product asked, and the products
+            // with a purchase minimum and maximum at the unit ("purchaseQuantitySettings"), each recommended up to its maximum
+            // where its stock and what is on order fall under its minimum, with its suppliers (inventory/productSupplier).
+            case "getProductsOrderedPurchaseSummary":
+                return shapes.Answer(type, new JsonObject { ["summary"] = new JsonArray((Shapes.Unwrap(Shapes.Get(sent, "matchKeys")) as JsonArray ?? []).OfType<JsonObject>().Select(key =>
+                    (JsonNode)new JsonObject { ["matchKey"] = key.DeepClone(), ["details"] = new JsonArray(Ordered(store, Shapes.Number(key["productId"]) ?? 0, Shapes.Number(key["organizationalUnitId"]) ?? 0).ToArray<JsonNode>()) }).ToArray()) }, null);
+            case "getRestockProductInfosForPurchasePage":
+                var at = Shapes.Number(Shapes.Get(sent, "stockOrganizationalUnitId")) ?? 0;
+                var restock = store.All("inventory/product").Select(p => (Product: p, Limits: (p["purchaseQuantitySettings"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(l => Shapes.Number(l["organizationalUnitId"]) == at)))
+                    .Where(p => p.Limits is not null).Select(p =>
+                    {
+                        var id = Store.IdOf(p.Product) ?? 0;
+                        var (stock, ordered) = (Count(store, id, at), Ordered(store, id, at).Sum(l => Amounts.Number(l["orderedQuantity"]) - Amounts.Number(l["deliveredQuantity"])));
+                        var (min, max) = (Amounts.Number(p.Limits!["minQuantity"]), Amounts.Number(p.Limits["maxQuantity"]));
+                        return new JsonObject { ["id"] = id, ["productId"] = id, ["displayName"] = p.Product["displayName"]?.DeepClone(), ["productIdentifier"] = p.Product["identifier"]?.DeepClone(),
+                            ["productCostPrice"] = p.Product["costPrice"]?.DeepClone(), ["stockCount"] = stock, ["orderedQuantity"] = ordered, ["purchaseMinQuantity"] = min, ["purchaseMaxQuantity"] = max,
+                            ["recommendedQuantity"] = stock + ordered < min ? max - stock - ordered : 0,
+                            ["suppliers"] = new JsonArray(store.All("inventory/productSupplier").Where(l => Shapes.Number(l["productId"]) == id).Select(l => (JsonNode)new JsonObject { ["actorId"] = l["supplierActorId"]?.DeepClone(),
+                                ["actorText"] = store.Find("actors/actor", Shapes.Number(l["supplierActorId"]) ?? 0)?["actorText"]?.DeepClone(), ["costPrice"] = l["costPrice"]?.DeepClone(), ["isMain"] = l["isMain"]?.DeepClone() }).ToArray()) };
+                    }).ToList();
+                return shapes.Answer(type, null, GatewayApp.Page(restock, sent), restock.Count);
             default: // getProductAvailabilityPage, getInventoryEntryInfoPage: the entries the request's filters find, newest first
                 var found = store.Filter(Key, sent).OrderByDescending(e => Shapes.Time(e["stockDate"])).ToList();
                 return shapes.Answer(type, null, GatewayApp.Page(found, sent), found.Count);
@@ -133,6 +155,12 @@ public static class Stock
         var include = (Shapes.Unwrap((Shapes.Unwrap(Shapes.Get(sent, "draftEntryIds")) as JsonObject)?["includeEntryIds"]) as JsonArray)?.Select(Shapes.Number).ToHashSet();
         return store.All(Drafts).Where(e => Shapes.Number(e["stockDraftId"]) == draftId && e["isBooked"] is null && (include is null || include.Contains(Store.IdOf(e)))).ToList();
     }
+
+    /// <summary>A product's lines on the unit's ordered purchase orders (PurchaseOrderState.Ordered), as a summary's details.</summary>
+    private static List<JsonObject> Ordered(Store store, int product, int unit) =>
+        store.All("financial/purchaseOrder").Where(o => Amounts.Number(o["state"]) == 3 && Shapes.Number(o["organizationalUnitId"]) == unit)
+            .SelectMany(o => (o["purchaseOrderItems"] as JsonArray ?? []).OfType<JsonObject>().Where(l => Shapes.Number(l["inventoryItemData"]?["productId"]) == product)
+                .Select(l => new JsonObject { ["purchaseOrderIdentifier"] = o["identifier"]?.DeepClone(), ["orderedQuantity"] = Amounts.Number(l["quantity"]), ["deliveredQuantity"] = Amounts.Number(l["deliveredQuantity"]) })).ToList();
 
     /// <summary>The stock of a product kept at a unit (up to a stock date).</summary>
     public static decimal Count(Store store, int product, int unit, DateTimeOffset? until = null) =>

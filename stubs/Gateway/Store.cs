@@ -77,7 +77,13 @@ public sealed class Store
                             ? lines.FirstOrDefault(l => IdOf(l) == (int)line)
                             : kind.StartsWith("Change") && Shapes.Get(update, part + "TypeId") is JsonValue type ? lines.FirstOrDefault(l => Shapes.Get(l, part + "TypeId")?.ToJsonString() == type.ToJsonString()) : null) is { } target)
                         if (kind.StartsWith("Remove")) (target.Parent as JsonArray)?.Remove(target);
-                        else Merge(target, update);
+                        else
+                        {
+                            // A line made primary (a product's picture) is the only primary one of its list.
+                            if (Shapes.Flag(update["isPrimary"]))
+                                foreach (var other in (target.Parent as JsonArray ?? []).OfType<JsonObject>()) other["isPrimary"] = false;
+                            Merge(target, update);
+                        }
                     else if (Shapes.Unwrap(update["idsToDelete"]) is JsonArray gone)
                         foreach (var array in entity.Select(p => p.Value).OfType<JsonArray>())
                             foreach (var old in array.OfType<JsonObject>().Where(l => gone.Any(g => (int?)g == IdOf(l))).ToList()) array.Remove(old);
@@ -87,6 +93,8 @@ public sealed class Store
                     {
                         // (the entity's list whose name ends its part's: a product's "barCodes" for its ProductBarCodes)
                         var plural = Shapes.Camel(part) + (part.EndsWith('s') ? "es" : "s");
+                        // (a bar code added by hand is the user's own: kind UserDefined)
+                        if (part == "ProductBarCode") update["kind"] ??= 2;
                         AddLine(entity, entity.Where(p => p.Value is JsonArray).Select(p => p.Key).FirstOrDefault(list => Shapes.Boundary(plural, list)) ?? plural, update);
                     }
                     else if (UnitsOf(kind) is { } units && Shapes.Unwrap(update["organizationalUnitId"]) is JsonValue unit)

@@ -8,7 +8,8 @@
 //   completePendingTimeTrackersForSalesOrder does so with each pending tracker of the order asked.
 // - getPendingTimeTrackers, getPendingTimeTrackersForUser: the trackers not completed (of the user asked), each with its
 //   open interval, else its last, as "pendingInterval".
-// - financial/salesOrderTasks/getSalesOrderWorklogs: the worklogs of the order asked.
+// - financial/salesOrderTasks/getSalesOrderWorklogs: the worklogs of the order asked (their "salesOrderId", else their task's order:
+//   time logged on the order's task in Min dag).
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -47,7 +48,7 @@ public static class TimeTrackers
             case "completePendingTimeTrackersForSalesOrder":
                 return shapes.Answer(type, null, store.All(Key).Where(t => Shapes.Number(t["salesOrderId"]) == order && !IsCompleted(t)).ToList().Select(t => Complete(store, t, now)).ToList());
             case "getSalesOrderWorklogs":
-                return shapes.Answer(type, null, store.All(Worklogs).Where(w => Shapes.Number(w["salesOrderId"]) == order).ToList());
+                return shapes.Answer(type, null, store.All(Worklogs).Where(w => (Shapes.Number(w["salesOrderId"]) ?? MyDay.OrderOf(store.Referenced("calendarTask", Shapes.Number(w["taskId"]) ?? 0))) == order).ToList());
             case "getPendingTimeTrackers" or "getPendingTimeTrackersForUser":
                 var user = Shapes.Number(Shapes.Get(sent, "userId"));
                 return shapes.Answer(type, null, store.All(Key).Where(t => !IsCompleted(t) && (user is null || Shapes.Number(t["userId"]) == user)).Select(t =>
