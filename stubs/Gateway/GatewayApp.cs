@@ -418,6 +418,9 @@ public static class GatewayApp
                 // A user's look-up (an EntityDescriptor) names the user: those whose name holds the pattern.
                 if (operation == "lookupUsers") many = many.Where(user => ((string?)user["displayName"])?.Contains((string?)Shapes.Get(sent, "pattern") ?? "", StringComparison.OrdinalIgnoreCase) == true)
                     .Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
+                // A posting draft's info counts its lines.
+                if (operation == "getAllDraftsInfo") many = many.Select(draft => new JsonObject { ["draft"] = draft.DeepClone(),
+                    ["draftEntriesCount"] = store.All("accounting/draftEntry").Count(e => Shapes.Number(e["draftId"]) == Store.IdOf(draft)) }).ToList();
                 // Keyed results of what the store keeps none of (a calculation) answer each key sent.
                 if (many.Count == 0 && Shapes.IsKeyedList(type) && sent.Select(p => Shapes.Unwrap(p.Value)).OfType<JsonArray>().FirstOrDefault() is { } keys)
                     many = keys.OfType<JsonObject>().ToList();
@@ -559,6 +562,8 @@ public static class GatewayApp
         if (key == "financial/salesOrder" && kind is "create" or "update" && one is not null) Claims(store, one);
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
+        // A posting draft's line changed names the appendix of its number, as one made does (Store.Keep).
+        if (key == "accounting/draftEntry" && kind == "update" && one is not null) one["appendixId"] = Ledger.Appendix(store, Shapes.Number(one["appendixNo"]), one)?["id"]?.DeepClone();
         // An invoice or purchase invoice booked is booked in the books (Ledger.Book).
         if (key is "financial/invoice" or "financial/purchaseInvoice" && kind == "step" && operation.StartsWith("book") && one is not null) Ledger.Book(store, one, service == "purchaseInvoice");
         // What a create made, or an update or step changed, keeps when.

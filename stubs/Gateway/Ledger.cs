@@ -1,11 +1,14 @@
 // Stand-in for the Qualara server's bookkeeping (not in this repo). The accounts setup is read from the financial
 // accounts kept ("accounting/financialAccount"), grouped by their metadata record, which every organizational unit asked
-// about uses. A draft's appendix balances when its lines sum to 0; validating a draft, or
+// about uses. A draft's appendix balances when its lines sum to 0 (those with a contra account left out); validating a draft, or
 // starting its booking, answers a requisition done at once. Booking a draft (or appendices of it) books its balanced
 // appendices: each line is a booked entry ("accounting/financialEntry") on its account, less the VAT of its VAT type,
 // which is an entry of its own on the VAT type's account, and the amount the other way on its contra account; the
-// entries name their booking operation ("accounting/bookingOperation") and appendix ("accounting/appendix"), and the
-// lines leave the draft. The booking operation's entries are those entries. A recurring template's occurrence dates
+// entries name their booking operation ("accounting/bookingOperation") and appendix ("accounting/appendix"), a line's entry
+// is settled against those its planned settlements name, and the lines leave the draft (kept as the appendix's lines, which
+// a template made from it holds). The booking operation's entries are those entries. An appendix asked for by its number is
+// the one kept (a draft line's, kept from then on), else that of the booked entries of the number; an account's balance is
+// the sum of its booked entries. A recurring template's occurrence dates
 // fall every period (1, 2, 3, 6 or 12 months) on its day (a fixed one, at most the month's last, the first or the last)
 // from its start to its expiry; running it makes the occurrence asked (else the next one not yet run or skipped) as an
 // appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one. A booked
@@ -40,12 +43,12 @@ public static class Ledger
     public static bool Answers(string service, string operation) =>
         service == "financialAccount" && operation == "getFinancialAccountsSetup"
         || service == "draft" && operation is "validateDraftForBooking" or "getDraftValidationResultByRequisition" or "startDraftBooking" or "getDraftEntriesBookingRequisition"
-        || service == "appendix" && operation is "bookDraftEntriesForAppendixes" or "getAppendixSumAmount"
+        || service == "appendix" && operation is "bookDraftEntriesForAppendixes" or "getAppendixSumAmount" or "getAppendixByNumber"
         || service == "bookingOperation" && operation == "getBookingOperationEntriesPage"
         || service == "recurringAppendix" && operation is "getRecurringAppendixOccurrenceDates" or "runRecurringAppendix" or "skipRecurringAppendixOccurrence"
-            or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage"
+            or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage" or "getRecurringAppendixTemplateFromAppendix"
         || service == "actorFinancialSummary" && operation is "getActorUnsettledInfosPage" or "getActorFinancialSummaryPage"
-        || service == "financialEntry" && operation == "getUnsettledFinancialEntriesPage"
+        || service == "financialEntry" && operation is "getUnsettledFinancialEntriesPage" or "getFinancialAccountBalance"
         || service == "entrySettlement" && operation is "getEntrySettlementRelationsForActor" or "performEntriesSettlement" or "performAutomaticSettlement"
         || service == "draftEntry" && operation == "reverseAppendixEntries"
         || service == "invoice" && operation is "retryInvoiceAccountingBooking" or "rebookInvoiceAccounting" or "repairInvoice" || service == "bulkInvoice" && operation == "rebookInvoices"
@@ -75,6 +78,15 @@ public static class Ledger
                 return shapes.Answer(type, Book(store, draftId, (Shapes.Unwrap(Shapes.Get(sent, "appendixNumbers")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet()), null);
             case "getAppendixSumAmount":
                 return shapes.Answer(type, new JsonObject { ["amount"] = Sum(Of(store, draftId, [Shapes.Number(Shapes.Get(sent, "appendixNo"))])) }, null);
+            case "getAppendixByNumber":
+                return shapes.Answer(type, Appendix(store, Shapes.Number(Shapes.Get(sent, "appendixNo")), null), null);
+            case "getRecurringAppendixTemplateFromAppendix":
+                var source = store.Find("accounting/appendix", Shapes.Number(Shapes.Get(sent, "appendixId")) ?? 0) ?? Appendix(store, Shapes.Number(Shapes.Get(sent, "appendixNo")), null);
+                var copied = (source?["entries"] as JsonArray ?? []).OfType<JsonObject>().ToList();
+                return shapes.Answer(type, source is null ? null : new JsonObject { ["draftId"] = source["draftId"]?.DeepClone(), ["financialDate"] = copied.FirstOrDefault()?["financialDate"]?.DeepClone(),
+                    ["lines"] = new JsonArray(copied.Select(line => (JsonNode)new JsonObject { ["accountId"] = line["accountId"]?.DeepClone(), ["contraAccountId"] = line["contraAccountId"]?.DeepClone(),
+                        ["vatTypeId"] = line["vatTypeId"]?.DeepClone(), ["actorId"] = line["actorId"]?.DeepClone(), ["amount"] = line["amount"]?.DeepClone(), ["description"] = line["description"]?.DeepClone(),
+                        ["entryKind"] = line["entryTypeKind"]?.DeepClone() ?? 1, ["organizationalUnitId"] = line["organizationalUnitId"]?.DeepClone() }).ToArray()) }, null);
             case "getRecurringAppendixOccurrenceDates":
                 return new JsonArray(Dates(sent).Take(12).Select(date => (JsonNode)date.ToString("yyyy-MM-ddT00:00:00")).ToArray());
             case "runRecurringAppendix":
@@ -100,6 +112,8 @@ public static class Ledger
             case "getUnsettledFinancialEntriesPage":
                 var open = Open(store, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(open, sent).Select(e => e.DeepClone()).ToArray()), ["overallEntryCount"] = open.Count }, null);
+            case "getFinancialAccountBalance":
+                return shapes.Answer(type, new JsonObject { ["balance"] = store.All(Entries).Where(e => Shapes.Number(e["financialAccountId"]) == Shapes.Number(Shapes.Get(sent, "accountId"))).Sum(e => Amounts.Number(e["amount"])) }, null);
             case "getEntrySettlementRelationsForActor":
                 return new JsonObject { ["resultCode"] = 0, ["value"] = new JsonArray(store.Filter(Settled, sent).Select(r => r.DeepClone()).ToArray()) };
             case "performEntriesSettlement":
@@ -201,6 +215,21 @@ public static class Ledger
     /// <summary>The next appendix number: one past the highest of the draft lines and the booked entries.</summary>
     internal static int NextAppendixNo(Store store) => store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
 
+    /// <summary>The appendix of the number: the one kept (one that a draft line, <paramref name="line"/>, names is kept from then
+    /// on), else one kept now for the booked entries of the number (a purchase invoice's), which then name it; else null.</summary>
+    internal static JsonObject? Appendix(Store store, int? number, JsonObject? line)
+    {
+        var entries = store.All(Entries).Where(e => e["appendixId"] is null && Shapes.Number(e["appendixNo"]) == number).ToList();
+        if (store.All("accounting/appendix").FirstOrDefault(a => Shapes.Number(a["appendixNo"]) == number) is not { } appendix)
+        {
+            if ((line ?? entries.FirstOrDefault()) is not { } first) return null;
+            appendix = store.Keep("accounting/appendix", new JsonObject { ["appendixNo"] = number, ["draftId"] = first["draftId"]?.DeepClone(), ["organizationalUnitId"] = first["organizationalUnitId"]?.DeepClone() });
+            Store.Stamp(appendix, true, store.SignedIn);
+        }
+        foreach (var entry in entries) entry["appendixId"] = Store.IdOf(appendix);
+        return appendix;
+    }
+
     /// <summary>The kept financial account of the number, else null.</summary>
     internal static JsonObject? AccountNumbered(Store store, int? number) => store.All(Accounts).FirstOrDefault(a => Shapes.Number(a["number"]) == number);
 
@@ -210,8 +239,9 @@ public static class Ledger
     private static List<JsonObject> Of(Store store, int draftId, ICollection<int?>? appendices) =>
         store.All(Lines).Where(line => Shapes.Number(line["draftId"]) == draftId && (appendices is null || appendices.Contains(Shapes.Number(line["appendixNo"])))).ToList();
 
-    /// <summary>What an appendix's lines leave unbalanced: their sum (as the draft editor counts it).</summary>
-    private static decimal Sum(IEnumerable<JsonObject> lines) => lines.Sum(line => Amounts.Number(line["amount"]));
+    /// <summary>What an appendix's lines leave unbalanced: their sum (as the draft editor counts it), but a line's with a
+    /// contra account, which books both sides itself.</summary>
+    private static decimal Sum(IEnumerable<JsonObject> lines) => lines.Where(line => Shapes.Number(line["contraAccountId"]) is null).Sum(line => Amounts.Number(line["amount"]));
 
     /// <summary>A ValidateAppendixResult per appendix of the draft's lines (of those named): valid when it balances.</summary>
     private static JsonArray Results(Store store, int draftId, ICollection<int?>? appendices) =>
@@ -241,9 +271,8 @@ public static class Ledger
         var booked = new List<JsonObject>();
         foreach (var line in lines)
         {
-            var appendix = store.All("accounting/appendix").FirstOrDefault(a => Shapes.Number(a["appendixNo"]) == Shapes.Number(line["appendixNo"]) && Shapes.Number(a["draftId"]) == draftId)
-                ?? store.Keep("accounting/appendix", new JsonObject { ["appendixNo"] = Shapes.Number(line["appendixNo"]), ["draftId"] = draftId, ["organizationalUnitId"] = line["organizationalUnitId"]?.DeepClone() });
-            if (appendix["createdInfo"] is null) Store.Stamp(appendix, true, store.SignedIn);
+            var appendix = Appendix(store, Shapes.Number(line["appendixNo"]), line)!;
+            store.AddLine(appendix, "entries", line); // its booked lines, which a template made from it holds
             JsonObject Entry(int? account, decimal amount, int? vatTypeId, int? kind) => store.Keep(Entries, new JsonObject
             {
                 ["financialAccountId"] = account, ["amount"] = amount, ["vatTypeId"] = vatTypeId, ["entryType"] = new JsonObject { ["kind"] = kind ?? 1 }, ["entryKind"] = kind ?? 1,
@@ -258,6 +287,9 @@ public static class Ledger
             var rate = Amounts.Number(vatType?["rate"]);
             var vat = Math.Round(amount * rate / (100 + rate), 2, MidpointRounding.AwayFromZero);
             booked.Add(Entry(Shapes.Number(line["accountId"]), amount - vat, Shapes.Number(vatType?["id"]), Shapes.Number(line["entryTypeKind"])));
+            // The line's entry is settled against the entries its planned settlements name, as a settlement does.
+            foreach (var planned in (line["plannedSettlements"] as JsonArray ?? []).OfType<JsonObject>())
+                if (store.Find(Entries, Shapes.Number(planned["entryId"]) ?? 0) is { } settled) Settle(store, booked[^1], settled, Amounts.Number(planned["amount"]));
             if (vat != 0) booked.Add(Entry(Shapes.Number(vatType?["accountId"]), vat, Shapes.Number(vatType?["id"]), null));
             if (Shapes.Number(line["contraAccountId"]) is { } contra) booked.Add(Entry(contra, -amount, null, Shapes.Number(line["contraEntryTypeKind"])));
         }

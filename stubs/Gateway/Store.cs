@@ -32,8 +32,9 @@ public sealed class Store
         // A kept line without an id gets one, so that an update can name it (a phone of an actor handed on).
         foreach (var line in entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).Where(l => IdOf(l) is null))
             line["id"] = NextId("line");
-        // A posting draft's line (made, reversed, run or imported) can be changed and deleted until booked, when it leaves the draft.
-        if (key == "accounting/draftEntry") (entity["canBeEdited"], entity["canBeDeleted"]) = (true, true);
+        // A posting draft's line (made, reversed, run or imported) can be changed and deleted until booked, when it leaves the draft,
+        // and names the appendix of its number (Ledger.Appendix).
+        if (key == "accounting/draftEntry") (entity["canBeEdited"], entity["canBeDeleted"], entity["appendixId"]) = (true, true, Ledger.Appendix(this, Shapes.Number(entity["appendixNo"]), entity)?["id"]?.DeepClone());
         All(key).Add(entity);
         return entity;
     }

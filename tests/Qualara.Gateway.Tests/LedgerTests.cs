@@ -53,6 +53,35 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_line_with_a_contra_account_balances_its_appendix_which_books_both_sides_and_a_template_made_from_it_holds_the_line()
+    {
+        await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = 1000, ["amount"] = 500,
+            ["contraAccountId"] = new JsonObject { ["value"] = 5800 }, ["entryTypeKind"] = 1, ["organizationalUnitId"] = 1, ["financialDate"] = "2026-12-14T00:00:00.000+01:00" });
+
+        var booked = await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1) });
+        var entries = (await Post("accounting/bookingOperation/getBookingOperationEntriesPage", new JsonObject { ["bookingOperationId"] = booked!["bookingOperationId"]!.DeepClone() }))!["entries"]!.AsArray();
+        var template = await Post("accounting/recurringAppendix/getRecurringAppendixTemplateFromAppendix", new JsonObject { ["appendixNo"] = new JsonObject { ["value"] = 1 } });
+
+        Assert.Equal(1, (int)booked["resultCode"]!); // Success
+        Assert.Equal(["1000 500", "5800 -500"], entries.Select(e => $"{e!["financialAccount"]!["number"]} {e["amount"]}"));
+        Assert.Equal("1000 5800 500", string.Join(",", template!["value"]!["lines"]!.AsArray().Select(l => $"{l!["accountId"]} {l["contraAccountId"]} {l["amount"]}")));
+    }
+
+    [Fact]
+    public async Task An_appendix_is_found_by_its_number_with_its_draft_lines_before_booking_and_a_booked_purchase_invoices_with_its_entries()
+    {
+        await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = await PurchaseInvoice() });
+        await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 2, ["accountId"] = 2800, ["amount"] = 8500, ["organizationalUnitId"] = 1 });
+        async Task<int> Id(int number) => (int)(await Post("accounting/appendix/getAppendixByNumber", new JsonObject { ["appendixNo"] = number }))!["value"]!["id"]!;
+
+        var lines = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["appendixId"] = await Id(2), ["includeBooked"] = new JsonObject { ["value"] = false } }))!["entries"]!.AsArray();
+        var entries = (await Post("accounting/bookingOperation/getBookingOperationEntriesPage", new JsonObject { ["appendixId"] = await Id(1) }))!["entries"]!.AsArray();
+
+        Assert.Equal(8500m, (decimal)lines.Single()!["amount"]!);
+        Assert.Equal(4, entries.Count); // the two lines, their VAT and the supplier's whole
+        Assert.Null((await Post("accounting/appendix/getAppendixByNumber", new JsonObject { ["appendixNo"] = 3 }))!["value"]);
+    }
+    [Fact]
     public async Task The_payouts_the_sync_server_passes_on_are_the_outgoing_expenses_listed()
     {
         await _http.PostAsJsonAsync("kept/pos/payout", new JsonArray(new JsonObject { ["Amount"] = 87.5, ["Description"] = "Kaffe", ["organizationalUnitId"] = 1,
@@ -96,6 +125,48 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal(["1000", "-1000"], open.Select(e => (string)e!["amount"]!.ToString()));
         Assert.Equal(1, (int)settled!["code"]!); // Success
         Assert.Empty((await Post("accounting/actorFinancialSummary/getActorUnsettledInfosPage", Unsettled()))!["entries"]!.AsArray());
+    }
+
+    [Fact]
+    public async Task A_payment_line_settled_against_an_open_invoice_entry_leaves_both_closed_when_booked()
+    {
+        var invoice = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001 }, ["organizationalUnitId"] = 1,
+            ["invoiceItems"] = new JsonArray(new JsonObject { ["quantity"] = 1, ["price"] = 35 }) }))!;
+        await Post("financial/invoice/bookInvoice", new JsonObject { ["invoiceId"] = invoice });
+        JsonObject Unsettled() => new() { ["entryKind"] = 2, ["organizationalUnitIds"] = new JsonArray(1) };
+        var open = (await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", Unsettled()))!["entries"]!.AsArray().Single()!;
+
+        await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 9, ["accountId"] = 5800, ["amount"] = -35, ["entryTypeKind"] = 2,
+            ["actorId"] = new JsonObject { ["value"] = 1001 }, ["contraAccountId"] = new JsonObject { ["value"] = 5610 }, ["organizationalUnitId"] = 1,
+            ["plannedSettlements"] = new JsonObject { ["value"] = new JsonArray(new JsonObject { ["entryId"] = open["id"]!.DeepClone(), ["amount"] = 35 }) } });
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(9) });
+
+        Assert.Empty((await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", Unsettled()))!["entries"]!.AsArray());
+    }
+
+    [Fact]
+    public async Task A_journal_lists_its_lines_count_and_an_accounts_balance_is_what_is_booked_on_it()
+    {
+        var draft = (int)(await Post("accounting/draft/createDraft", new JsonObject { ["displayName"] = "Kassekladde", ["organizationalUnitId"] = 1 }))!;
+        foreach (var (appendix, account, amount) in new[] { (1, 2800, 6500), (2, 1000, -100), (2, 5600, 100) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = draft, ["appendixNo"] = appendix, ["accountId"] = account, ["amount"] = amount,
+                ["contraAccountId"] = account == 2800 ? new JsonObject { ["value"] = 5610 } : null, ["organizationalUnitId"] = 1 });
+
+        var infos = (await Post("accounting/draft/getAllDraftsInfo", new JsonObject { ["organizationalUnitId"] = new JsonObject { ["value"] = 1 } }))!.AsArray();
+        await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = draft });
+        var balance = await Post("accounting/financialEntry/getFinancialAccountBalance", new JsonObject { ["accountId"] = 5610 });
+
+        Assert.Equal(("Kassekladde", 3), ((string)infos.Single()!["draft"]!["displayName"]!, (int)infos[0]!["draftEntriesCount"]!));
+        Assert.Equal(-6500m, (decimal)balance!["balance"]!);
+    }
+
+    [Fact]
+    public async Task An_account_without_a_vat_type_reads_none_and_one_with_its_own()
+    {
+        var setup = await Post("accounting/financialAccount/getFinancialAccountsSetup", new JsonObject { ["organizationalUnitIds"] = new JsonArray(1) });
+        var accounts = setup!["metadataRecordIdToFinancialAccounts"]![0]!["value"]!.AsArray();
+
+        Assert.Equal((null, 2), (accounts.Single(a => (int)a!["id"]! == 2800)!["vatType"], (int?)accounts.Single(a => (int)a!["id"]! == 2000)!["vatType"]?["id"]));
     }
 
     [Fact]
