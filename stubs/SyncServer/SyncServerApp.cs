@@ -101,13 +101,13 @@ public static class SyncServerApp
                 ? await ((Func<Task<object?>>)(async () => { asked.Value = s; return await next(context); }))()
                 : Results.Text($"Butik {context.HttpContext.Request.RouteValues["s"]} findes ikke på sync-serveren.", statusCode: StatusCodes.Status409Conflict));
 
-        // The entries of a page that the Qualara server at the platform answers.
+        // The entries of a page (or list) that the Qualara server at the platform answers.
         async Task<IEnumerable<JsonObject>> Entries(PlatformInfo at, string route, JsonObject sent) => ((await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), route), sent))
-            .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"]?["entries"] as JsonArray ?? []).OfType<JsonObject>();
+            .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"] switch { JsonArray list => list, var value => value?["entries"] as JsonArray ?? [] }).OfType<JsonObject>();
         // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there; with their
         // variants and composed parts) in
-        // place of the data file's of the same id, its customers' balance and points, its discounts and supplement sets; without an
-        // answer from it, the data file's.
+        // place of the data file's of the same id, its customers' balance and points, its discounts, supplement sets and settings;
+        // without an answer from it, the data file's.
         async Task<StoreData> Current()
         {
             var data = Data();
@@ -140,6 +140,10 @@ public static class SyncServerApp
                 // Its discounts and supplement sets.
                 data.Discounts.AddRange((await Entries(at, "api/financial/discount/getDiscountsPage", [])).Select(it => it.Deserialize<Discount>(Json)!));
                 data.SupplementSets.AddRange((await Entries(at, "api/inventory/productSupplementSet/getProductSupplementSetPage", [])).Select(it => it.Deserialize<SupplementSet>(Json)!));
+                // Its settings, the tenant's and those of the store's unit (the screens' settings: "Vis start salg-skærmen"), after the file's.
+                data.Settings.AddRange((await Entries(at, "api/appBuilder/settings/getAllSettingValues", [])).Where(it => it["levelId"] is not JsonObject level
+                        || (string?)level["typeSystemName"] == "OrganizationalUnit" && (int?)level["id"] == data.Store.Id)
+                    .Select(it => it["settingValue"]!).Select(it => new Setting((string)it["categorySystemName"]!, (string)it["systemName"]!, (string?)it["stringValue"], (int?)it["intValue"], (bool?)it["boolValue"], (decimal?)it["decimalValue"])));
             }
             catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException)
             {

@@ -2,6 +2,7 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Data.Sqlite;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.Stubs.Gateway;
 
@@ -33,6 +34,7 @@ public sealed class SalesOrderTests : IAsyncLifetime
         _http.Dispose();
         await _server.DisposeAsync();
         await _gateway.DisposeAsync();
+        SqliteConnection.ClearAllPools();
         Directory.Delete(_folder, recursive: true);
     }
 
@@ -62,5 +64,20 @@ public sealed class SalesOrderTests : IAsyncLifetime
         var paid = (await Gateway("getSalesOrder", new JsonObject { ["id"] = id }))["value"]!;
         Assert.Equal((3, 3, 3), ((int)paid["state"]!, (int)paid["invoiceState"]!, (int)paid["dispatchState"]!));
         Assert.Empty(await documents.ListSalesOrdersAsync(null, null, includeDrafts: true));
+    }
+
+    [Fact]
+    public async Task A_screen_setting_kept_for_the_store_reaches_its_snapshot_and_another_stores_not()
+    {
+        foreach (var (unit, name) in new[] { (1, "ShowStartSaleDialog"), (2, "ShowCashRegisterContextButtons") })
+            await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/appBuilder/settings/setSettingValue", new { categorySystemName = "PosCashRegister", settingSystemName = name,
+                levelId = new { id = unit, typeSystemName = "OrganizationalUnit" }, modelUpdates = new[] { new { modelType = "SetBoolSettingValueModelUpdate", value = true } } });
+        var path = Path.Combine(_folder, "snapshot.db");
+        await new SyncClient(_http, 1, path, new Outbox(Path.Combine(_folder, "outbox.db"), TimeProvider.System, new UiStall(TimeProvider.System)), new ChangeApplier(), TimeProvider.System)
+            .DownloadSnapshotAsync(CancellationToken.None);
+
+        var settings = new SnapshotCatalog(path, new UiStall(TimeProvider.System)).LoadSettings("PosCashRegister");
+        Assert.Equal(["ShowStartSaleDialog"], settings.Keys);
+        Assert.True(settings["ShowStartSaleDialog"].BoolValue);
     }
 }
