@@ -345,6 +345,10 @@ public static class GatewayApp
                 var money = Amounts.Number(Shapes.Get(sent, "amount"));
                 return shapes.Answer(type, rate == 0 ? new JsonObject { ["resultCode"] = 2 } : new JsonObject { ["resultCode"] = 1, ["exchangeRate"] = rate, // ConvertMoneyAmountResultCode
                     ["convertedAmount"] = Math.Round(operation.EndsWith("DefaultCurrency") ? money * rate / 100 : money * 100 / rate, 2) }, null);
+            // The exchange rate of a currency on a date is the newest kept for it from on or before the date, else none found.
+            case "get" when operation == "getExchangeRateForDate":
+                return shapes.Answer(type, store.All("accounting/exchangeRate").Where(r => Shapes.Number(r["currency"]?["id"]) == Shapes.Number(Shapes.Get(sent, "foreignCurrencyId"))
+                    && Shapes.Time(r["fromDate"]) <= Shapes.Time(Shapes.Get(sent, "date"))).MaxBy(r => Shapes.Time(r["fromDate"])), null);
             // A customer's loyalty points and booked balance are what its actor keeps (as the customer list reads them), which
             // the sales passed on change (Settlements).
             case "get" when operation == "getLoyaltyPoints":
@@ -412,9 +416,9 @@ public static class GatewayApp
                 // A transfer draft's info counts the entries that name it (a transfer takes those it names).
                 if (operation == "getAllStockTransferDrafts") many = many.Select(draft => new JsonObject { ["draft"] = draft.DeepClone(),
                     ["draftEntriesCount"] = store.All("inventory/stockTransfer").Count(e => Shapes.Number(e["stockTransferDraftId"]) == Store.IdOf(draft)) }).ToList();
-                // A stock draft's info counts the entries that name it (a sent count's lines).
+                // A stock draft's info counts the unbooked entries that name it (a sent count's lines).
                 if (operation == "getAllStockDraftsInfo") many = many.Select(draft => { var info = Without(draft);
-                    info["stockDraftEntriesCount"] = store.All("inventory/stockDraftEntry").Count(e => Shapes.Number(e["stockDraftId"]) == Store.IdOf(draft)); return info; }).ToList();
+                    info["stockDraftEntriesCount"] = store.All("inventory/stockDraftEntry").Count(e => Shapes.Number(e["stockDraftId"]) == Store.IdOf(draft) && e["isBooked"] is null); return info; }).ToList();
                 // A user's look-up (an EntityDescriptor) names the user: those whose name holds the pattern.
                 if (operation == "lookupUsers") many = many.Where(user => ((string?)user["displayName"])?.Contains((string?)Shapes.Get(sent, "pattern") ?? "", StringComparison.OrdinalIgnoreCase) == true)
                     .Select(user => new JsonObject { ["id"] = user["id"]?.DeepClone(), ["displayValue"] = user["displayName"]?.DeepClone() }).ToList();
@@ -595,21 +599,33 @@ public static class GatewayApp
             entity[Shapes.Camel(flag.Name)] = flag.PropertyType == typeof(bool) ? !undo : undo ? null : DateTimeOffset.Now;
     }
 
-    /// <summary>A day's revenue summary ("date"): the completed sales that the sync server passed on of the units asked
-    /// ("stockOuIds") on that day, and in its month and year up to it, each against the budget kept for the units
-    /// ("pos/revenueBudget": a "dailyAmount" each day) and the same days a year before.</summary>
+    /// <summary>A day's revenue summary ("date"): of the units asked ("stockOuIds"), the completed sales that the sync server
+    /// passed on (their own total, not the invoices they paid) and, where its "revenueSources" has Invoice, the invoices
+    /// booked (by their date), on that day and in its month and year up to it, each against the budget kept for the units
+    /// ("pos/revenueBudget": a "dailyAmount" each day) and the same days a year before, with their DG %: what their lines
+    /// took without VAT less their products' cost prices, of what they took.</summary>
     private static JsonObject Revenue(Store store, JsonObject sent)
     {
         var date = Shapes.Time(Shapes.Get(sent, "date")) ?? DateTimeOffset.Now;
         var units = (Shapes.Unwrap(Shapes.Get(sent, "stockOuIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
-        var sales = store.All("pos/sale").Where(sale => Shapes.Number(sale["state"]) == 3 && units.Contains(Shapes.Number(sale["organizationalUnitId"])))
-            .Select(sale => (Day: Shapes.Time(sale["transactionDate"])?.ToOffset(date.Offset).Date, Amount: Amounts.Number(sale["total"]))).ToList();
+        var sources = Shapes.Number(Shapes.Get(sent, "revenueSources")) ?? 1; // RevenueSources: PosSale 1, Invoice 2
+        int Sign(JsonObject line) => line["isReturn"] is JsonValue returned && (bool)returned ? -1 : 1;
+        decimal Cost(JsonNode? lines) => (lines as JsonArray ?? []).OfType<JsonObject>().Sum(line => Sign(line) * Amounts.Number(line["quantity"])
+            * Amounts.Number(store.Referenced("product", Shapes.Number(line["productId"] ?? line["inventoryItemData"]?["productId"]) ?? 0)?["costPrice"]));
+        var sales = store.All("pos/sale").Where(sale => (sources & 1) != 0 && Shapes.Number(sale["state"]) == 3 && units.Contains(Shapes.Number(sale["organizationalUnitId"])))
+            .Select(sale => (Day: Shapes.Time(sale["transactionDate"])?.ToOffset(date.Offset).Date, Amount: Amounts.Number(sale["totalWithDiscount"]), Cost: Cost(sale["lines"]),
+                Net: (sale["lines"] as JsonArray ?? []).OfType<JsonObject>().Sum(line => Sign(line) * (Amounts.Number(line["amount"]) - Amounts.Number(line["globalDiscountPart"])) * 100 / (100 + Amounts.Number(line["vatRate"])))))
+            .Concat(store.All("financial/invoice").Where(invoice => (sources & 2) != 0 && Shapes.Number(invoice["state"]) is not (1 or 5) && units.Contains(Shapes.Number(invoice["organizationalUnitId"]))) // Draft, Discarded
+                .Select(invoice => (Day: Shapes.Time(invoice["invoiceDate"])?.ToOffset(date.Offset).Date, Amount: Amounts.Number(invoice["totalAmount"]), Cost: Cost(invoice["invoiceItems"]),
+                    Net: Amounts.Number(invoice["totalAmountWithoutVat"])))).ToList();
         var budget = store.All("pos/revenueBudget").Where(it => units.Contains(Shapes.Number(it["organizationalUnitId"]))).Sum(it => Amounts.Number(it["dailyAmount"]));
         JsonObject Item(DateTime from) => new()
         {
             ["actualAmount"] = sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Amount),
             ["budgetAmount"] = budget * ((date.Date - from).Days + 1),
             ["previousIntervalActualAmount"] = sales.Where(sale => sale.Day >= from.AddYears(-1) && sale.Day <= date.Date.AddYears(-1)).Sum(sale => sale.Amount),
+            ["dgInPercent"] = sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Net) is not 0 and var net
+                ? Math.Round((net - sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Cost)) * 100 / net, 2) : 0,
         };
         return new JsonObject { ["date"] = date, ["previousYearDate"] = date.AddYears(-1), ["currentDaySummaryItem"] = Item(date.Date),
             ["monthToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, date.Month, 1)), ["yearToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, 1, 1)) };

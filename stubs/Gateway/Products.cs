@@ -18,6 +18,8 @@
 //   "overridableProperties" it keeps at the unit it is read at ("organizationalUnitId"), where it keeps them; and
 //   its "modificationInfo" of the time it was last changed here ("updatedInfo"), else the one it keeps; it and a product
 //   info (getProductInfo, …) hold its current price as "salesPrice".
+// - inventory/inventoryBarCode/getInventoryBarCodeData (the phone's look-up without a catalog): the product (and variant)
+//   that holds the bar code, with its stock at the unit sent; none for an unknown code.
 // A product added to a sales order costs its current price (Price).
 using System.Text.Json.Nodes;
 
@@ -27,7 +29,7 @@ public static class Products
 {
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("salesPrice", "getProductSalesPricesModel" or "setProductSalesPrices")
-        or ("inventoryItem", "getInventoryItemStockPrices") or ("product", "updateProductsOverridableProperties");
+        or ("inventoryItem", "getInventoryItemStockPrices") or ("product", "updateProductsOverridableProperties") or ("inventoryBarCode", "getInventoryBarCodeData");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -44,6 +46,17 @@ public static class Products
                 Store.Stamp(kept, false);
             }
             return null;
+        }
+        // A bar code's data is the kept product holding it (or a variant of it: that variant), with its number, current price and
+        // stock at the unit sent; none for a code that none holds.
+        if (operation == "getInventoryBarCodeData")
+        {
+            var code = (string?)Shapes.Unwrap(Shapes.Get(sent, "barCode"));
+            bool Holds(JsonNode? item) => (item?["barCodes"] as JsonArray ?? []).Any(b => (string?)b?["code"] == code);
+            if (store.All("inventory/product").FirstOrDefault(p => Holds(p) || (p["variants"] as JsonArray ?? []).Any(Holds)) is not { } holder) return shapes.Answer(shapes.Of(service, operation), null, null);
+            var info = Read(store, holder, sent);
+            (info["productIdentifier"], info["stockAvailableCount"]) = (holder["identifier"]?.DeepClone(), Stock.Count(store, Store.IdOf(holder) ?? 0, Shapes.Number(unitSent) ?? 0));
+            return shapes.Answer(shapes.Of(service, operation), new JsonObject { ["barCode"] = code, ["product"] = info, ["variant"] = (holder["variants"] as JsonArray ?? []).FirstOrDefault(Holds)?.DeepClone() }, null);
         }
         var id = Shapes.Number(Shapes.Get(sent, "productId") ?? (Shapes.Unwrap(Shapes.Get(sent, "stockItem")) as JsonObject)?["productId"]);
         var product = id is { } named ? store.Referenced("product", named) : null;

@@ -264,7 +264,7 @@ public sealed class Shapes
     /// (no Id), a result's part or an info's entity (a StockTransferDraftInfo's draft) always, an entity when the
     /// source holds any of its own fields: not only the id, identifier or display name that every entity has, nor the id
     /// of another part the owner reads (a product is not its maker, a task not its sales order, a label draft entry's
-    /// product id no variant).</summary>
+    /// product id no variant), nor a field the owner reads itself (a stock draft entry's sales price no variant).</summary>
     private JsonNode? Missing(JsonObject source, PropertyInfo property, Type owner, int depth)
     {
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
@@ -281,7 +281,8 @@ public sealed class Shapes
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
                  && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
                      || owner.Name == type.Name + "Info"
-                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && !(p.Name.EndsWith("Id") && owner.GetProperty(p.Name[..^2]) is not null) && Get(source, p.Name) is not null)))
+                     || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && !(p.Name.EndsWith("Id") && owner.GetProperty(p.Name[..^2]) is not null)
+                         && owner.GetProperty(p.Name) is null && Get(source, p.Name) is not null)))
             made = Conform(source, type, depth + 1);
         return optional && made is not null ? new JsonObject { ["value"] = made } : made;
     }

@@ -6,7 +6,7 @@
 // - a receipt put in stock (its lines' quantities, taken back out of stock: less), a completed sale that the sync server
 //   passes on (its sold lines less, its returned lines more), a stock transfer sent (less at the sender; its entries are
 //   the receiver's lines in its internal-transfer draft, kind InternalTransfer, booked there as received).
-// What is read from them: a product's availability per unit (getProductAvailabilityOverview, getProductsAvailabilityOverview,
+// What is read from them: a product's availability per unit and location (getProductAvailabilityOverview, getProductsAvailabilityOverview,
 // a product page entry's record of a unit), a stock item's at its location and date (getStockItemsInLocationAvailability),
 // its entries (the card's stock history, getInventoryEntryInfoPage, and FIFO list, getProductAvailabilityPage, with
 // getProductsAvailabilitySummary's totals) and per location (getProductStockSummaryPage).
@@ -91,8 +91,8 @@ public static class Stock
             case "getResetCostPriceRequisition":
                 return shapes.Answer(type, store.Find("inventory/resetCostPriceRequisition", Shapes.Number(Shapes.Get(sent, "requisitionId")) ?? 0), null);
             case "getProductAvailabilityOverview":
-                return shapes.Answer(type, new JsonObject { ["availabilityOverviewItems"] = new JsonArray(entries.GroupBy(e => Shapes.Number(e["organizationalUnitId"]))
-                    .Select(unit => (JsonNode)new JsonObject { ["productId"] = product, ["organizationalUnitId"] = unit.Key, ["available"] = unit.Sum(e => Amounts.Number(e["count"])) }).ToArray()) }, null);
+                return shapes.Answer(type, new JsonObject { ["availabilityOverviewItems"] = new JsonArray(entries.GroupBy(e => (Unit: Shapes.Number(e["organizationalUnitId"]), Location: Shapes.Number(e["productLocationId"])))
+                    .Select(unit => (JsonNode)new JsonObject { ["productId"] = product, ["organizationalUnitId"] = unit.Key.Unit, ["locationId"] = unit.Key.Location, ["available"] = unit.Sum(e => Amounts.Number(e["count"])) }).ToArray()) }, null);
             case "getProductsAvailabilityOverview":
                 var products = (Shapes.Unwrap(Shapes.Get(sent, "productIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
                 return shapes.Answer(type, null, store.All(Key).Where(e => products.Count == 0 || products.Contains(Shapes.Number(e["productId"])))
@@ -169,18 +169,22 @@ public static class Stock
             var to = Shapes.Number(entry["destinationOrganizationalUnitId"]);
             if (store.All("inventory/stockDraft").FirstOrDefault(d => Shapes.Number(d["organizationalUnitId"]) == to && Shapes.Number(d["stockDraft"]?["kind"]) == InternalTransfer) is { } draft)
                 store.Keep(Drafts, new JsonObject { ["stockDraftId"] = Store.IdOf(draft), ["productId"] = product, ["count"] = count, ["costPrice"] = cost, ["salesPrice"] = entry["salesPrice"]?.DeepClone(),
-                    ["organizationalUnitId"] = to, ["productLocationId"] = entry["destinationLocationId"]?.DeepClone(), ["stockDate"] = DateTimeOffset.Now, ["stockTransferOperationId"] = Store.IdOf(transfer) });
+                    ["salesPriceVatRate"] = store.Referenced("product", product)?["salesPriceVatRate"]?.DeepClone(), ["organizationalUnitId"] = to, ["productLocationId"] = entry["destinationLocationId"]?.DeepClone(), ["stockDate"] = DateTimeOffset.Now, ["stockTransferOperationId"] = Store.IdOf(transfer) });
         }
     }
 
     /// <summary>Numbers the appendix of the draft entries just made (the "references" of a createStockAppendixWithDraftEntries):
-    /// the draft's next appendix number, which each entry keeps and the answer gives.</summary>
+    /// the draft's next appendix number, which each entry keeps (with its product's VAT rate) and the answer gives.</summary>
     public static void Number(Store store, JsonObject made)
     {
         var ids = (made["references"] as JsonArray ?? []).OfType<JsonObject>().Select(Store.IdOf).ToHashSet();
         var lines = store.All(Drafts).Where(e => ids.Contains(Store.IdOf(e))).ToList();
         var next = store.All(Drafts).Select(e => Shapes.Number(e["appendix"]?["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
-        foreach (var line in lines) line["appendix"] = new JsonObject { ["appendixNo"] = next };
+        foreach (var line in lines)
+        {
+            line["appendix"] = new JsonObject { ["appendixNo"] = next };
+            line["salesPriceVatRate"] ??= store.Referenced("product", Shapes.Number(line["productId"]) ?? 0)?["salesPriceVatRate"]?.DeepClone();
+        }
         made["stockAppendixCreateResult"] = new JsonObject { ["appendixNo"] = next };
     }
 }

@@ -154,6 +154,9 @@ public sealed class Store
             .FirstOrDefault(id => id is not null);
     }
 
+    /// <summary>A bare range ({"from":…,"to":…}: a Range sent as such, the sales orders' "total").</summary>
+    private static bool Bare(JsonObject filter) => filter.Count > 0 && filter.All(p => p.Key is "from" or "to");
+
     /// <summary>True when <paramref name="end"/> is <paramref name="name"/> or its last words ("integrationId" of
     /// "worldlineIntegrationId").</summary>
     private static bool Ends(string name, string end) => name.Equals(end, StringComparison.OrdinalIgnoreCase) || Shapes.Boundary(name, end);
@@ -177,7 +180,7 @@ public sealed class Store
         var service = key[(key.LastIndexOf('/') + 1)..];
         // A nested filter object ("relatedEntitiesFilter", a count's "filter"), not a range filter, filters by its own fields.
         foreach (var (name, raw) in sent.SelectMany(p => p.Key.EndsWith("filter", StringComparison.OrdinalIgnoreCase) && Shapes.Unwrap(p.Value) is JsonObject nested
-                     && nested["filterKind"] is null ? nested.ToList() : [p]))
+                     && nested["filterKind"] is null && !Bare(nested) ? nested.ToList() : [p]))
         {
             var wanted = Shapes.Unwrap(raw) switch
             {
@@ -186,11 +189,12 @@ public sealed class Store
                 _ => null,
             };
             var own = !Reads(service, name);
-            // A range filter ({"filterKind":1,"range":{"from":…,"to":…}}, an end left null open) keeps what holds a value from
-            // "from" to "to" (each inclusive) under its name ("completedAt" a sale's time), where any kept entity holds one.
-            if (Shapes.Unwrap(raw) is JsonObject filter && Shapes.Number(filter["filterKind"]) == 1 && Shapes.Unwrap(filter["range"]) is JsonObject range
-                && found.Any(e => Named(e, name, service, own) is not null))
-                found = found.Where(e => Named(e, name, service, own) is { } field && (range["from"] is not { } from || Compare(field, from) >= 0)
+            // A range filter ({"filterKind":1,"range":{"from":…,"to":…}}, or the bare range; an end left null open) keeps what holds a
+            // value from "from" to "to" (each inclusive) under its name ("completedAt" a sale's time) or, without "Filter", its
+            // "…Amount" ("total" a "totalAmount", "remainingFilter" a "remainingAmount"), where any kept entity holds one.
+            if (Shapes.Unwrap(raw) is JsonObject filter && (Shapes.Number(filter["filterKind"]) == 1 ? Shapes.Unwrap(filter["range"]) : Bare(filter) ? filter : null) is JsonObject range
+                && new[] { name, Regex.Replace(name, "Filter$", "") + "Amount" }.FirstOrDefault(held => found.Any(e => Named(e, held, service, own) is not null)) is { } held)
+                found = found.Where(e => Named(e, held, service, own) is { } field && (range["from"] is not { } from || Compare(field, from) >= 0)
                     && (range["to"] is not { } to || Compare(field, to) <= 0)).ToList();
             // A list of descriptors ("owners": a note's owner id and type) keeps what holds, under its singular ("owner"), one
             // whose fields all match one of them.
