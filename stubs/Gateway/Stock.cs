@@ -6,7 +6,7 @@
 // - a receipt put in stock (its lines' quantities, taken back out of stock: less), a completed sale that the sync server
 //   passes on (its sold lines less, its returned lines more), a stock transfer sent (less at the sender; its entries are
 //   the receiver's lines in its internal-transfer draft, kind InternalTransfer, booked there as received).
-// What is read from them: a product's availability per unit and location (getProductAvailabilityOverview, getProductsAvailabilityOverview,
+// What is read from them: a product's availability per unit (and location: getProductAvailabilityOverview, getProductsAvailabilityOverview;
 // a product page entry's record of a unit), a stock item's at its location and date (getStockItemsInLocationAvailability),
 // its entries (the card's stock history, getInventoryEntryInfoPage, and FIFO list, getProductAvailabilityPage, with
 // getProductsAvailabilitySummary's totals) and per location (getProductStockSummaryPage).
