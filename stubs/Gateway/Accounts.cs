@@ -1,7 +1,8 @@
 // Stand-in for the Qualara server's security module (not in this repo): login, login with a refresh token, login to
 // an organizational unit, logout, the current user and the users selling on its behalf, for the users kept under
 // "security/user" (the data file's, or those created through the user service) with their "password"; permission
-// checks allow everything.
+// checks allow a member of the Administrators group (a "security/membership") everything, another user the
+// permissions its "permissions" name.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -29,15 +30,18 @@ public sealed class Accounts(Store store, string tenant, TimeSpan tokenLifetime)
             : new JsonObject { ["resultCode"] = RefreshTokenNotFound },
         "loginToOrganizationalUnit" => Issue(SessionOf(authorization) with { OrganizationalUnitId = Number(sent, "organizationalUnitId") }, true),
         "logout" => Logout(authorization),
-        "areAllowed" => AreAllowed(sent),
+        "areAllowed" => AreAllowed(sent, store.Find("security/user", Number(sent, "trusteeId")) ?? SessionOf(authorization).User),
         "getUserOnBehalfReferenceInfos" => OnBehalfOf(Number(sent, "ownerUserId")),
         _ => CurrentUser(SessionOf(authorization)),
     };
 
-    /// <summary>One result per entity asked about, allowing each permission asked for, in the order sent.</summary>
-    private static JsonArray AreAllowed(JsonObject sent)
+    /// <summary>One result per entity asked about, allowing or denying each permission asked for the trustee (the user
+    /// named, else the one signed in), in the order sent.</summary>
+    private JsonArray AreAllowed(JsonObject sent, JsonObject trustee)
     {
-        var allowed = new JsonArray((Shapes.Unwrap(sent["permissionTypeSystemNames"]) as JsonArray ?? []).Select(_ => (JsonNode?)1 /* PermissionValue.Allow */).ToArray());
+        var all = store.All("security/membership").Any(m => Shapes.Number(m["trusteeId"]) == Store.IdOf(trustee) && (string?)m["groupName"] == "Administrators");
+        var allowed = new JsonArray((Shapes.Unwrap(sent["permissionTypeSystemNames"]) as JsonArray ?? []).Select(name => (JsonNode?)(all
+            || (trustee["permissions"] as JsonArray ?? []).Any(p => (string?)p == (string?)name) ? 1 : 2)).ToArray()); // PermissionValue.Allow, Deny
         return new JsonArray((Shapes.Unwrap(sent["entitiesWithUnits"]) as JsonArray ?? []).OfType<JsonObject>().Select(it => (JsonNode?)new JsonObject
         {
             ["organizationalUnitId"] = it["organizationalUnitId"]?.DeepClone(),

@@ -10,10 +10,10 @@ namespace Qualara.Stubs.Gateway;
 
 public static class Assistant
 {
-    private const int Processed = 2, PlainText = 2; // AssistantChatStepState, TextImproveKind
+    private const int Processed = 2, PlainText = 2, NoPendingProposal = 2; // AssistantChatStepState, TextImproveKind, RejectAssistantProposalResultCode
 
     public static bool Answers(string service, string operation) =>
-        service == "assistant" && operation is "createAssistantChat" or "sendAssistantChatMessage" or "getAssistantChatStep" || service == "improveText";
+        service == "assistant" && operation is "createAssistantChat" or "sendAssistantChatMessage" or "getAssistantChatStep" or "rejectAssistantProposal" || service == "improveText";
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -30,6 +30,10 @@ public static class Assistant
                 break;
             case "getAssistantChatStep":
                 answer = store.Find("insights/assistantChatStep", Shapes.Number(Shapes.Get(sent, "stepId")) ?? 0) is { } kept ? new JsonObject { ["step"] = kept.DeepClone() } : null;
+                break;
+            // No proposal is made, so none is pending to reject.
+            case "rejectAssistantProposal":
+                answer = new JsonObject { ["resultCode"] = NoPendingProposal };
                 break;
             case "improveText":
                 var text = Regex.Replace((string?)Shapes.Unwrap(Shapes.Get(sent, "text")) ?? "", @"[ \t]+", " ").Trim();

@@ -397,6 +397,23 @@ public static class GatewayApp
                 }).ToArray())).ToList();
                 return shapes.Answer(type, new JsonObject { ["generatedCount"] = generated.Sum(labels => labels.Count),
                     ["items"] = new JsonArray(generated.Select(labels => (JsonNode?)new JsonObject { ["exchangeLabels"] = labels }).ToArray()) }, null);
+            // An order or sale completed reads so (its state Completed); an order's flow answers success (no invoice made).
+            case null when operation is "completeSalesOrder" or "completeSale" && one is not null && shapes.StateOf(service, operation) is { } completed:
+                one[completed.Name] = completed.Value;
+                Store.Stamp(one, false, store.SignedIn);
+                return shapes.Answer(type, new JsonObject { ["code"] = 1 }, null); // CompleteSalesOrderFlowResultCode.Success
+            // A preprinted exchange label filled is activated on the date sent.
+            case null when operation == "fillExchangeLabel" && one is { } label && label["exchangeLabel"] is JsonObject filled:
+                filled["activationDate"] = Shapes.Unwrap(Shapes.Get(sent, "activationDate"))?.DeepClone() ?? DateTimeOffset.Now;
+                break;
+            // No discount limit is kept, so no line exceeds one.
+            case null when operation == "areLimitsExceeded":
+                return shapes.Answer(type, new JsonObject { ["lines"] = new JsonArray((Shapes.Unwrap(Shapes.Get(sent, "calculationLines")) as JsonArray ?? []).OfType<JsonObject>()
+                    .Select(line => (JsonNode)new JsonObject { ["productId"] = line["productId"]?.DeepClone(), ["isLimitExceeded"] = false }).ToArray()) }, null);
+            // What only another side does (a bank's, an accounting system's, a payment provider's, a local agent's) is refused.
+            case null when operation is "triggerAiiaAccountUpdate" or "importAiiaAccountingToDraft" or "capturePayment" or "captureSalesOrderPayment"
+                or "transferSalesOrderPaymentToInvoice" or "connectToLocalAgent" || operation.StartsWith("exportBookingOperationEntriesTo"):
+                throw new RefusedException(0, $"Sapera kan ikke udføre {operation} her: tjenesten bag findes ikke."); // ErrorCode.InternalError
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];

@@ -33,7 +33,9 @@ public static class Stock
         or ("notBookedStockDraftEntries", "markStockDraftEntriesCountConfirmed" or "markStockDraftEntriesCountUnconfirmed" or "changeStockDraftEntriesStockDate")
         or ("stockSummary", "getProductAvailabilityOverview" or "getProductsAvailabilityOverview" or "getProductStockSummaryPage")
         or ("stockEntry", "getStockItemsInLocationAvailability" or "getProductAvailabilityPage" or "getProductsAvailabilitySummary")
-        or ("inventoryEntry", "getInventoryEntryInfoPage") or ("stockTransfer", "getStockTransferOperationIdsByStockDraftEntries");
+        or ("inventoryEntry", "getInventoryEntryInfoPage") or ("stockTransfer", "getStockTransferOperationIdsByStockDraftEntries" or "rejectStockTransferEntryForStockDraftEntry")
+        or ("stockDraft", "validateStockDraftEntries" or "applyDeprecateProductsPrice") or ("stockDraftEntry", "getProductsToResetDate" or "getProductsToResetPage" or "resetNotCountedProducts")
+        or ("revertSettlement", "getRevertibleStockEntriesPage" or "revertStockDraftEntries");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -49,7 +51,7 @@ public static class Stock
                 {
                     var unit = Shapes.Number(line["organizationalUnitId"]) ?? Shapes.Number(draft?["organizationalUnitId"]) ?? 1;
                     var count = Amounts.Number(line["count"]) - (Shapes.Number(draft?["stockDraft"]?["kind"]) == Settlement ? Count(store, Shapes.Number(line["productId"]) ?? 0, unit) : 0);
-                    Enter(store, Shapes.Number(line["productId"]) ?? 0, unit, count, line["costPrice"] is null ? null : Amounts.Number(line["costPrice"]), "StockDraft",
+                    line["stockEntryId"] = Enter(store, Shapes.Number(line["productId"]) ?? 0, unit, count, line["costPrice"] is null ? null : Amounts.Number(line["costPrice"]), "StockDraft",
                         (string?)draft?["stockDraft"]?["displayName"], Shapes.Number(line["appendix"]?["appendixNo"]), Shapes.Number(line["productLocationId"]), Shapes.Time(line["stockDate"]));
                     (line["isBooked"], line["bookedAt"]) = (true, DateTimeOffset.Now);
                 }
@@ -74,6 +76,49 @@ public static class Stock
             case "changeStockDraftEntriesStockDate":
                 foreach (var line in Named(store, draftId, sent)) line["stockDate"] = Shapes.Unwrap(Shapes.Get(sent, "stockDate"))?.DeepClone();
                 return null;
+            case "validateStockDraftEntries":
+                return shapes.Answer(type, new JsonObject { ["appendixValidationResults"] = new JsonArray(Named(store, draftId, sent).GroupBy(e => Shapes.Number(e["appendix"]?["appendixNo"]) ?? 0).Select(appendix =>
+                {
+                    var (noCost, noPrice) = (appendix.Any(e => Amounts.Number(e["costPrice"] ?? store.Referenced("product", Shapes.Number(e["productId"]) ?? 0)?["costPrice"]) == 0),
+                        appendix.Any(e => Amounts.Number(e["salesPrice"] ?? Products.Price(store, store.Referenced("product", Shapes.Number(e["productId"]) ?? 0) ?? [])) == 0));
+                    return (JsonNode)new JsonObject { ["appendixNo"] = appendix.Key, ["hasEntriesWithZeroCostPrice"] = noCost, ["hasEntriesWithZeroSalesPrice"] = noPrice, ["hasWarnings"] = noCost || noPrice };
+                }).ToArray()) }, null);
+            case "applyDeprecateProductsPrice":
+                foreach (var line in Named(store, draftId, sent))
+                    line["costPrice"] = Math.Round(Amounts.Number(line["costPrice"] ?? store.Referenced("product", Shapes.Number(line["productId"]) ?? 0)?["costPrice"]) * (1 - Amounts.Number(Shapes.Get(sent, "percent")) / 100), 2);
+                return null;
+            case "getProductsToResetDate":
+                return DateTimeOffset.Now;
+            case "getProductsToResetPage":
+                var notCounted = NotCounted(store, draftId, Shapes.Time(Shapes.Get(sent, "firstSettlementDate"))).Select(p => new JsonObject { ["id"] = p, ["productId"] = p }).ToList();
+                return shapes.Answer(type, null, GatewayApp.Page(notCounted, sent), notCounted.Count);
+            case "resetNotCountedProducts":
+                var counting = store.Referenced("stockDraft", draftId ?? 0);
+                foreach (var reset in NotCounted(store, draftId, Shapes.Time(Shapes.Get(sent, "firstSettlementDate"))))
+                    store.Keep(Drafts, new JsonObject { ["stockDraftId"] = draftId, ["productId"] = reset, ["count"] = 0, ["organizationalUnitId"] = counting?["organizationalUnitId"]?.DeepClone(),
+                        ["stockDate"] = Shapes.Unwrap(Shapes.Get(sent, "resetOnDate"))?.DeepClone() });
+                return shapes.Answer(type, new JsonObject { ["resultKind"] = Ok }, null); // ResetNotCountedResultKind.Success
+            case "getRevertibleStockEntriesPage" or "revertStockDraftEntries":
+                var reverted = Reverted(store, draftId, Shapes.Number(Shapes.Get(sent, "organizationalUnitId")), Shapes.Time(Shapes.Get(sent, "fromDate")));
+                if (operation == "getRevertibleStockEntriesPage")
+                    return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(reverted.Select(line => (JsonNode)new JsonObject { ["id"] = Store.IdOf(line), ["count"] = line["count"]?.DeepClone(), ["stockDate"] = line["stockDate"]?.DeepClone(),
+                        ["displayName"] = store.Referenced("product", Shapes.Number(line["productId"]) ?? 0)?["displayName"]?.DeepClone(), ["identifier"] = store.Referenced("product", Shapes.Number(line["productId"]) ?? 0)?["identifier"]?.DeepClone(),
+                        ["draftDisplayName"] = store.Referenced("stockDraft", Shapes.Number(line["stockDraftId"]) ?? 0)?["stockDraft"]?["displayName"]?.DeepClone() }).ToArray()), ["overallEntryCount"] = reverted.Count }, null);
+                foreach (var line in reverted)
+                {
+                    store.Remove(Key, store.All(Key).Where(e => Store.IdOf(e) == Shapes.Number(line["stockEntryId"])));
+                    foreach (var booked in new[] { "isBooked", "bookedAt", "stockEntryId" }) line.Remove(booked);
+                }
+                return null;
+            case "rejectStockTransferEntryForStockDraftEntry":
+                var moved = store.Find(Drafts, Shapes.Number(Shapes.Get(sent, "stockDraftEntryId")) ?? 0);
+                var sender = (store.Find("inventory/stockTransferOperation", Shapes.Number(moved?["stockTransferOperationId"]) ?? 0)?["entries"] as JsonArray ?? []).OfType<JsonObject>()
+                    .FirstOrDefault(e => Shapes.Number(e["productId"]) == Shapes.Number(moved?["productId"]));
+                if (moved is null || sender is null) return shapes.Answer(type, new JsonObject { ["code"] = 2 }, null); // CannotLocateTransferOperation
+                Enter(store, Shapes.Number(moved["productId"]) ?? 0, Shapes.Number(sender["sourceOrganizationalUnitId"]) ?? 0, Amounts.Number(moved["count"]), moved["costPrice"] is null ? null : Amounts.Number(moved["costPrice"]),
+                    "StockTransfer", store.Find("inventory/stockTransferOperation", Shapes.Number(moved["stockTransferOperationId"]) ?? 0)?["identifier"]?.ToString(), location: Shapes.Number(sender["sourceLocationId"]));
+                store.Remove(Drafts, [moved]);
+                return shapes.Answer(type, new JsonObject { ["code"] = 1, ["stockDraftEntryId"] = Store.IdOf(moved) }, null); // Rejected
             case "getResetStockCostPricesEntriesCount":
                 return shapes.Answer(type, null, Named(store, draftId, sent));
             case var reset when reset.StartsWith("resetStockCostPricesTo"):
@@ -134,6 +179,20 @@ public static class Stock
         return store.All(Drafts).Where(e => Shapes.Number(e["stockDraftId"]) == draftId && e["isBooked"] is null && (include is null || include.Contains(Store.IdOf(e)))).ToList();
     }
 
+    /// <summary>The products with stock at the draft's unit that no entry of the draft counts since <paramref name="from"/>.</summary>
+    private static List<int> NotCounted(Store store, int? draftId, DateTimeOffset? from)
+    {
+        var unit = Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]);
+        var counted = store.All(Drafts).Where(e => Shapes.Number(e["stockDraftId"]) == draftId && !(Shapes.Time(e["stockDate"]) < from)).Select(e => Shapes.Number(e["productId"])).ToHashSet();
+        return store.All(Key).Where(e => Shapes.Number(e["organizationalUnitId"]) == unit).GroupBy(e => Shapes.Number(e["productId"]) ?? 0)
+            .Where(p => p.Sum(e => Amounts.Number(e["count"])) != 0 && !counted.Contains(p.Key)).Select(p => p.Key).ToList();
+    }
+
+    /// <summary>The booked entries of the draft at the unit (any draft's where none is named) with a stock date from <paramref name="from"/>.</summary>
+    private static List<JsonObject> Reverted(Store store, int? draftId, int? unit, DateTimeOffset? from) =>
+        store.All(Drafts).Where(e => (draftId is null || Shapes.Number(e["stockDraftId"]) == draftId) && e["isBooked"] is not null && !(Shapes.Time(e["stockDate"]) < from)
+            && (Shapes.Number(e["organizationalUnitId"]) ?? Shapes.Number(store.Referenced("stockDraft", Shapes.Number(e["stockDraftId"]) ?? 0)?["organizationalUnitId"])) == unit).ToList();
+
     /// <summary>The stock of a product kept at a unit (up to a stock date).</summary>
     public static decimal Count(Store store, int product, int unit, DateTimeOffset? until = null) =>
         store.All(Key).Where(e => Shapes.Number(e["productId"]) == product && Shapes.Number(e["organizationalUnitId"]) == unit && (until is null || Shapes.Time(e["stockDate"]) <= until))
@@ -141,9 +200,9 @@ public static class Stock
 
     /// <summary>Keeps a stock entry: <paramref name="count"/> of a product at a unit (its default location where none is
     /// named), at its cost price (the product's where none is sent), from a source (its type and identifier).</summary>
-    public static void Enter(Store store, int product, int unit, decimal count, decimal? cost, string source, string? identifier, int? appendixNo = null, int? location = null, DateTimeOffset? at = null)
+    public static int? Enter(Store store, int product, int unit, decimal count, decimal? cost, string source, string? identifier, int? appendixNo = null, int? location = null, DateTimeOffset? at = null)
     {
-        if (count == 0) return;
+        if (count == 0) return null;
         var kept = store.Referenced("product", product);
         var price = cost ?? Amounts.Number(kept?["costPrice"]);
         var date = at ?? DateTimeOffset.Now;
@@ -156,6 +215,7 @@ public static class Stock
             ["appendixSourceType"] = source, ["appendixSourceIdentifier"] = identifier, ["stockAppendix"] = new JsonObject { ["appendixNo"] = appendixNo },
         });
         (entry["stockEntryId"], entry["fifoStockCount"], entry["fifoStockValue"]) = (Store.IdOf(entry), count, price * count);
+        return Store.IdOf(entry);
     }
 
     /// <summary>A transfer sent: each of its entries leaves the stock of the sender and is a line of the receiver's

@@ -63,6 +63,17 @@ public sealed class ApprovalStepTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_sales_order_completed_reads_completed_and_capturing_its_payment_is_refused()
+    {
+        var orders = _clients.Resolve<ISalesOrderApiServiceAsyncClient>();
+        var id = (await orders.CreateSalesOrderAsync(new CreateSalesOrderCommand { ModelUpdates = [] })).UnwrapValue().SalesOrder.Id;
+
+        Assert.Equal(CompleteSalesOrderFlowResultCode.Success, (await orders.CompleteSalesOrderAsync(new CompleteSalesOrderCommand { SalesOrderId = id })).UnwrapValue().Code);
+        Assert.Equal(SalesOrderState.Completed, (await orders.GetSalesOrderAsync(new GetSalesOrderRequest { Id = id })).UnwrapValue().GetValueOrDefault()!.State);
+        await Assert.ThrowsAsync<InvalidOperationException>(async () => (await orders.CaptureSalesOrderPaymentAsync(new CaptureSalesOrderPaymentCommand { SalesOrderId = id })).UnwrapValue());
+    }
+
+    [Fact]
     public async Task A_day_asked_for_approval_reads_requested_and_an_earlier_day_is_refused()
     {
         var requested = (await MyDays.RequestMyDayApprovalAsync(new RequestMyDayApprovalCommand { UserId = 1, UpTo = Monday.AddDays(4) })).UnwrapValue();

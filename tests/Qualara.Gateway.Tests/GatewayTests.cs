@@ -65,6 +65,23 @@ public sealed class GatewayTests : IAsyncLifetime
         Assert.NotEqual(login.Token, refreshed.Token);
     }
 
+    [Fact]
+    public async Task Karin_may_not_approve_purchase_orders_and_demo_may()
+    {
+        var login = (await _clients.Resolve<IAuthenticationApiServiceAsyncClient>().LoginAsync(Login("karin", "karin"))).UnwrapValue();
+        async Task<PermissionValue[]> AllowedAsync(int user) => (await _clients.Resolve<IPermissionApiServiceAsyncClient>().AreAllowedAsync(new AreAllowedRequest
+        {
+            EntitiesWithUnits = [new EntityReferenceWithUnit { OrganizationalUnitId = 1, EntityReference = new EntityReference { ExternalId = 1, TypeSystemName = "financial.general" } }],
+            PermissionTypeSystemNames = ["financial.purchase.order.approve", "pos.screen.create.new.sale"], TrusteeId = user.ToOptional(),
+        })).UnwrapValue()[0].PermissionValues.ToArray();
+
+        using (TokenContext.BeginScope(login.Token))
+        {
+            Assert.Equal([PermissionValue.Deny, PermissionValue.Allow], await AllowedAsync(2));
+            Assert.Equal([PermissionValue.Allow, PermissionValue.Allow], await AllowedAsync(1));
+        }
+    }
+
     private static LoginCommand Login(string user, string password) =>
         new() { TenantDomainName = "demo", UserNameOrEMail = user, Password = password };
 

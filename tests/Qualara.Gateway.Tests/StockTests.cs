@@ -91,4 +91,46 @@ public sealed class StockTests : IAsyncLifetime
         var listed = (await Post("salesOrderTasks/getSalesOrderTasksPage", new { salesOrderId = 7 }))!["entries"]!.AsArray();
         Assert.Equal([task], listed.Select(it => (int?)it!["taskId"] ?? (int?)it!["id"]));
     }
+
+    [Fact]
+    public async Task A_reverted_count_leaves_the_stock_and_is_a_draft_line_again()
+    {
+        await Lines(2, new { productId = 3, count = 4, organizationalUnitId = 1, stockDate = DateTimeOffset.Now });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
+        await Post("revertSettlement/revertStockDraftEntries", new { stockDraftId = 2, organizationalUnitId = 1, fromDate = DateTimeOffset.Now.Date });
+
+        Assert.Equal(0, await Available(3, 1));
+        Assert.Null((await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray().Single()!["isBooked"]);
+    }
+
+    [Fact]
+    public async Task Products_not_counted_are_reset_to_0_and_a_rejected_transfer_returns_to_the_sender()
+    {
+        await Lines(1, new { productId = 3, count = 5, organizationalUnitId = 1 }, new { productId = 1, count = 2, organizationalUnitId = 1 });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 1 });
+        await Lines(2, new { productId = 1, count = 2, organizationalUnitId = 1, stockDate = DateTimeOffset.Now });
+        await Post("stockDraftEntry/resetNotCountedProducts", new { stockDraftId = 2, firstSettlementDate = DateTimeOffset.Now.Date, resetOnDate = DateTimeOffset.Now });
+        var lines = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray();
+        Assert.Equal([(1, 2m), (3, 0m)], lines.Select(it => ((int)it!["product"]!["id"]!, (decimal)it["count"]!)).Order());
+
+        var entry = (int)(await Post("stockTransfer/createStockTransferEntry", new { stockTransferDraftId = 9, count = 2, sourceOrganizationalUnitId = 1,
+            destinationOrganizationalUnitId = 2, stockItem = new { productId = 1 } }))!["id"]!;
+        await Post("stockTransfer/createStockTransfer", new { criteria = new { stockTransferDraftId = 9, entryIds = new[] { entry } } });
+        var moved = (int)(await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 3 }))!.AsArray().Single()!["id"]!;
+        Assert.Equal(1, (int?)(await Post("stockTransfer/rejectStockTransferEntryForStockDraftEntry", new { stockDraftEntryId = moved }))?["code"]); // Rejected
+        Assert.Equal(2, await Available(1, 1));
+        Assert.Empty((await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 3 }))!.AsArray());
+    }
+
+    [Fact]
+    public async Task A_deprecated_draft_lowers_its_cost_prices_and_its_validation_warns_of_a_zero_price()
+    {
+        await Lines(1, new { productId = 3, count = 2, costPrice = 10 }, new { productId = 4, count = 1 });
+        await Post("stockDraft/applyDeprecateProductsPrice", new { stockDraftId = 1, percent = 20 });
+
+        var lines = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 1 }))!.AsArray();
+        Assert.Equal(8m, (decimal)lines.First(it => (int)it!["product"]!["id"]! == 3)!["costPrice"]!);
+        var validated = (await Post("stockDraft/validateStockDraftEntries", new { stockDraftId = 1 }))!["appendixValidationResults"]!.AsArray().Single()!;
+        Assert.Equal((true, true), ((bool)validated["hasEntriesWithZeroCostPrice"]!, (bool)validated["hasEntriesWithZeroSalesPrice"]!));
+    }
 }
