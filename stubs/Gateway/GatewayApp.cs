@@ -397,11 +397,13 @@ public static class GatewayApp
                 }).ToArray())).ToList();
                 return shapes.Answer(type, new JsonObject { ["generatedCount"] = generated.Sum(labels => labels.Count),
                     ["items"] = new JsonArray(generated.Select(labels => (JsonNode?)new JsonObject { ["exchangeLabels"] = labels }).ToArray()) }, null);
-            // An order or sale completed reads so (its state Completed); an order's flow answers success (no invoice made).
+            // An order or sale completed reads so (its state Completed); an order not yet invoiced is invoiced first (as
+            // createInvoiceBasedOnSalesOrder), and its flow answers success with its invoice.
             case null when operation is "completeSalesOrder" or "completeSale" && one is not null && shapes.StateOf(service, operation) is { } completed:
+                if (service == "salesOrder" && Shapes.Number(one["invoiceState"]) != 3) Respond(store, shapes, module, service, "createInvoiceBasedOnSalesOrder", sent, null);
                 one[completed.Name] = completed.Value;
                 Store.Stamp(one, false, store.SignedIn);
-                return shapes.Answer(type, new JsonObject { ["code"] = 1 }, null); // CompleteSalesOrderFlowResultCode.Success
+                return shapes.Answer(type, new JsonObject { ["code"] = 1, ["invoiceId"] = one["invoiceId"]?.DeepClone() }, null); // CompleteSalesOrderFlowResultCode.Success
             // A preprinted exchange label filled is activated on the date sent.
             case null when operation == "fillExchangeLabel" && one is { } label && label["exchangeLabel"] is JsonObject filled:
                 filled["activationDate"] = Shapes.Unwrap(Shapes.Get(sent, "activationDate"))?.DeepClone() ?? DateTimeOffset.Now;

@@ -68,7 +68,8 @@ public sealed class ApprovalStepTests : IAsyncLifetime
         var orders = _clients.Resolve<ISalesOrderApiServiceAsyncClient>();
         var id = (await orders.CreateSalesOrderAsync(new CreateSalesOrderCommand { ModelUpdates = [] })).UnwrapValue().SalesOrder.Id;
 
-        Assert.Equal(CompleteSalesOrderFlowResultCode.Success, (await orders.CompleteSalesOrderAsync(new CompleteSalesOrderCommand { SalesOrderId = id })).UnwrapValue().Code);
+        var completed = (await orders.CompleteSalesOrderAsync(new CompleteSalesOrderCommand { SalesOrderId = id })).UnwrapValue();
+        Assert.Equal((CompleteSalesOrderFlowResultCode.Success, true), (completed.Code, completed.InvoiceId is not null));
         Assert.Equal(SalesOrderState.Completed, (await orders.GetSalesOrderAsync(new GetSalesOrderRequest { Id = id })).UnwrapValue().GetValueOrDefault()!.State);
         await Assert.ThrowsAsync<InvalidOperationException>(async () => (await orders.CaptureSalesOrderPaymentAsync(new CaptureSalesOrderPaymentCommand { SalesOrderId = id })).UnwrapValue());
     }
