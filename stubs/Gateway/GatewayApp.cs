@@ -412,9 +412,9 @@ public static class GatewayApp
             case null when operation == "areLimitsExceeded":
                 return shapes.Answer(type, new JsonObject { ["lines"] = new JsonArray((Shapes.Unwrap(Shapes.Get(sent, "calculationLines")) as JsonArray ?? []).OfType<JsonObject>()
                     .Select(line => (JsonNode)new JsonObject { ["productId"] = line["productId"]?.DeepClone(), ["isLimitExceeded"] = false }).ToArray()) }, null);
-            // What only another side does (a bank's, an accounting system's, a payment provider's, a local agent's) is refused.
+            // What only another side does (a bank's, an accounting system's, a payment provider's) is refused.
             case null when operation is "triggerAiiaAccountUpdate" or "importAiiaAccountingToDraft" or "capturePayment" or "captureSalesOrderPayment"
-                or "transferSalesOrderPaymentToInvoice" or "connectToLocalAgent" || operation.StartsWith("exportBookingOperationEntriesTo"):
+                or "transferSalesOrderPaymentToInvoice" || operation.StartsWith("exportBookingOperationEntriesTo"):
                 throw new RefusedException(0, $"Sapera kan ikke udføre {operation} her: tjenesten bag findes ikke."); // ErrorCode.InternalError
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
