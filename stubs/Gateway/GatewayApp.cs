@@ -415,7 +415,7 @@ public static class GatewayApp
             // What only another side does (a bank's, an accounting system's, a payment provider's) is refused.
             case null when operation is "triggerAiiaAccountUpdate" or "importAiiaAccountingToDraft" or "capturePayment" or "captureSalesOrderPayment"
                 or "transferSalesOrderPaymentToInvoice" || operation.StartsWith("exportBookingOperationEntriesTo"):
-                throw new RefusedException(0, $"Sapera kan ikke udføre {operation} her: tjenesten bag findes ikke."); // ErrorCode.InternalError
+                throw new RefusedException(0, $"Sapera kan ikke udføre {operation} her: tjenesten bag findes ikke"); // ErrorCode.InternalError
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
