@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Qualara.Core.Container;
@@ -80,6 +81,18 @@ public sealed class GatewayTests : IAsyncLifetime
             Assert.Equal([PermissionValue.Deny, PermissionValue.Allow], await AllowedAsync(2));
             Assert.Equal([PermissionValue.Allow, PermissionValue.Allow], await AllowedAsync(1));
         }
+    }
+
+    [Fact]
+    public async Task A_preprinted_exchange_label_filled_is_activated_on_the_date_sent()
+    {
+        using var http = new HttpClient { BaseAddress = new Uri(_gateway.Urls.Single() + "/api/pos/exchangeLabel/") };
+        await http.PostAsync("generateExchangeLabels", JsonContent.Create(new { models = new[] { new { quantity = 1, kind = 2 } } }));
+        await http.PostAsync("fillExchangeLabel", JsonContent.Create(new { exchangeLabelId = 1, activationDate = new { value = "2026-12-15T00:00:00+01:00" } }));
+
+        // A GetResult where the PointOfSale clients' shapes are loaded, else the kept label.
+        var model = JsonNode.Parse(await (await http.PostAsync("getExchangeLabelModel", JsonContent.Create(new { id = 1 }))).Content.ReadAsStringAsync());
+        Assert.Equal(new DateTimeOffset(2026, 12, 15, 0, 0, 0, TimeSpan.FromHours(1)), (DateTimeOffset?)(model?["errorOrValue"]?["value"]?["value"] ?? model?["errorOrValue"]?["value"])?["exchangeLabel"]?["activationDate"]);
     }
 
     private static LoginCommand Login(string user, string password) =>
