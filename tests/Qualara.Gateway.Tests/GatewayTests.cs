@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Qualara.Core.Container;
@@ -63,6 +64,35 @@ public sealed class GatewayTests : IAsyncLifetime
         }).UnwrapValue();
         Assert.Equal(RefreshTokenLoginResultCode.Success, refreshed.ResultCode);
         Assert.NotEqual(login.Token, refreshed.Token);
+    }
+
+    [Fact]
+    public async Task Karin_may_not_approve_purchase_orders_and_demo_may()
+    {
+        var login = (await _clients.Resolve<IAuthenticationApiServiceAsyncClient>().LoginAsync(Login("karin", "karin"))).UnwrapValue();
+        async Task<PermissionValue[]> AllowedAsync(int user) => (await _clients.Resolve<IPermissionApiServiceAsyncClient>().AreAllowedAsync(new AreAllowedRequest
+        {
+            EntitiesWithUnits = [new EntityReferenceWithUnit { OrganizationalUnitId = 1, EntityReference = new EntityReference { ExternalId = 1, TypeSystemName = "financial.general" } }],
+            PermissionTypeSystemNames = ["financial.purchase.order.approve", "pos.screen.create.new.sale"], TrusteeId = user.ToOptional(),
+        })).UnwrapValue()[0].PermissionValues.ToArray();
+
+        using (TokenContext.BeginScope(login.Token))
+        {
+            Assert.Equal([PermissionValue.Deny, PermissionValue.Allow], await AllowedAsync(2));
+            Assert.Equal([PermissionValue.Allow, PermissionValue.Allow], await AllowedAsync(1));
+        }
+    }
+
+    [Fact]
+    public async Task A_preprinted_exchange_label_filled_is_activated_on_the_date_sent()
+    {
+        using var http = new HttpClient { BaseAddress = new Uri(_gateway.Urls.Single() + "/api/pos/exchangeLabel/") };
+        await http.PostAsync("generateExchangeLabels", JsonContent.Create(new { models = new[] { new { quantity = 1, kind = 2 } } }));
+        await http.PostAsync("fillExchangeLabel", JsonContent.Create(new { exchangeLabelId = 1, activationDate = new { value = "2026-12-15T00:00:00+01:00" } }));
+
+        // A GetResult where the PointOfSale clients' shapes are loaded, else the kept label.
+        var model = JsonNode.Parse(await (await http.PostAsync("getExchangeLabelModel", JsonContent.Create(new { id = 1 }))).Content.ReadAsStringAsync());
+        Assert.Equal(new DateTimeOffset(2026, 12, 15, 0, 0, 0, TimeSpan.FromHours(1)), (DateTimeOffset?)(model?["errorOrValue"]?["value"]?["value"] ?? model?["errorOrValue"]?["value"])?["exchangeLabel"]?["activationDate"]);
     }
 
     private static LoginCommand Login(string user, string password) =>
