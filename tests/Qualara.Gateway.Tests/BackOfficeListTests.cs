@@ -14,7 +14,7 @@ public sealed class BackOfficeListTests : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", ""]);
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", "../../../../.."]);
         await _gateway.StartAsync();
         _http.BaseAddress = new Uri(_gateway.Urls.Single());
     }
