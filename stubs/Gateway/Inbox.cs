@@ -6,6 +6,8 @@
 // - startIncomingEmailMessageDataExtraction: the mail's extraction is in progress (no PDF: NoPdfAttachment); no reader
 //   runs here, so it stays so;
 // - rejectIncomingEmailMessage: a mail waiting for approval is Rejected (another: NotWaitingForApproval);
+// - approveIncomingEmailMessage: a mail waiting for approval (read) makes a purchase invoice of its read data and is linked
+//   to it, as below (another: NotWaitingForApproval);
 // - completeIncomingEmailMessage: a mail not yet completed, rejected or discarded is Completed, with the entity that it
 //   names, if any, as its link ("externalEntityReference") (another: IncorrectMessageState);
 // - linkIncomingEmailToPurchaseInvoice, linkIncomingEmailToAppendix: the mail is linked to the purchase invoice or
@@ -23,7 +25,7 @@ public static class Inbox
 
     public static bool Answers(string service, string operation) =>
         (service, operation) is ("incomingEmailMessage", "splitIncomingEmailMessageByPdfAttachments" or "startIncomingEmailMessageDataExtraction"
-            or "rejectIncomingEmailMessage" or "completeIncomingEmailMessage") || service is "purchaseInvoice" or "appendix" && operation.StartsWith(Link);
+            or "rejectIncomingEmailMessage" or "approveIncomingEmailMessage" or "completeIncomingEmailMessage") || service is "purchaseInvoice" or "appendix" && operation.StartsWith(Link);
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -56,6 +58,12 @@ public static class Inbox
                 if (state == WaitingForApproval) mail!["state"] = Rejected;
                 result = new JsonObject { ["resultCode"] = state == WaitingForApproval ? Success : 2 }; // NotWaitingForApproval
                 break;
+            // A read mail approved is a purchase invoice of its read data, which it is linked to (as a link does: completed).
+            case "approveIncomingEmailMessage":
+                if (state == WaitingForApproval)
+                    Answer(store, shapes, "purchaseInvoice", Link + "PurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = Store.IdOf(Invoice(store, mail!)), ["incomingEmailMessageId"] = Store.IdOf(mail!) });
+                result = new JsonObject { ["resultCode"] = state == WaitingForApproval ? Success : 2 }; // NotWaitingForApproval
+                break;
             case "completeIncomingEmailMessage":
                 var open = state is not (Completed or Rejected or Discarded);
                 if (open) Complete(mail!, Shapes.Unwrap(Shapes.Get(sent, "externalEntityReference")) as JsonObject);
@@ -77,6 +85,20 @@ public static class Inbox
         }
         if (mail is not null) Store.Stamp(mail, false, store.SignedIn);
         return shapes.Answer(type, result, null);
+    }
+
+    /// <summary>A new purchase invoice (Draft) of the mail's read data ("extractedData") at its unit: the kept actor of the supplier's
+    /// name, the supplier's reference, the dates and the total expected.</summary>
+    private static JsonObject Invoice(Store store, JsonObject mail)
+    {
+        var read = mail["extractedData"] as JsonObject ?? [];
+        var supplier = store.All("actors/actor").FirstOrDefault(a => (string?)a["actorText"] == (string?)read["supplierName"]);
+        var invoice = store.Keep("financial/purchaseInvoice", new JsonObject { ["organizationalUnitId"] = mail["organizationalUnitId"]?.DeepClone(), ["state"] = 1, ["subject"] = mail["subject"]?.DeepClone(),
+            ["supplier"] = supplier is null ? null : new JsonObject { ["actorId"] = Store.IdOf(supplier), ["fullName"] = supplier["actorText"]?.DeepClone() },
+            ["supplierReference"] = read["supplierReference"]?.DeepClone(), ["invoiceDate"] = read["invoiceDate"]?.DeepClone(), ["paymentDate"] = read["dueDate"]?.DeepClone(),
+            ["expectedTotal"] = read["totalAmount"]?.DeepClone() });
+        Store.Stamp(invoice, true, store.SignedIn);
+        return invoice;
     }
 
     /// <summary>Completes the mail, linked to the entity that <paramref name="reference"/> names (its id and kind), if any.</summary>

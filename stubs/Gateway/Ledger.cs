@@ -16,6 +16,7 @@
 // an invoice booked is booked in the books under an appendix of its own (see Book), the whole on the supplier's creditor
 // or the customer's debtor entry, open until settled. A debtor entry past its due date with something remaining is due
 // for a reminder; a reminder run keeps one reminder per debtor of the entries chosen, each entry at its next reminder.
+// An interest run puts an interest line per overdue debtor entry of the customers chosen in the draft named.
 // Reversing an appendix puts its booked entries, each the other way, as a new appendix in the draft named (once);
 // retrying or redoing an invoice's booking books it anew; repairing it takes its customer's and other payer's
 // organization identifier and EAN afresh from the actors kept; an outgoing payment of booked purchase invoices (named by
@@ -34,6 +35,7 @@ public static class Ledger
     private const string Templates = "accounting/recurringAppendix", Occurrences = "accounting/recurringAppendixOccurrence";
     private const int Generated = 1, Skipped = 2; // RecurringAppendixOccurrenceState
     private const string Settled = "accounting/entrySettlement", Reminders = "accounting/debtorReminderOperation";
+    private const string Runs = "accounting/interestCalculation", Interests = "accounting/financialEntryInterestHistoricRecord";
     private const int SameSign = 2, DifferentActor = 3, DifferentEntryKind = 4; // PerformEntriesSettlementResultCode
     private const int Queued = 2, NoNextOccurrence = 3, AlreadyGenerated = 5; // RunRecurringAppendixResultCode
 
@@ -50,7 +52,8 @@ public static class Ledger
         || service == "draftEntry" && operation == "reverseAppendixEntries"
         || service == "invoice" && operation is "retryInvoiceAccountingBooking" or "rebookInvoiceAccounting" or "repairInvoice" || service == "bulkInvoice" && operation == "rebookInvoices"
         || service == "outgoingPayment" && operation is "validateInvoicesForOutgoingPayment" or "generateOutgoingPaymentFromEntries"
-        || service == "reminderOperation" && operation is "getDueDebtorEntriesPage" or "performReminder" or "getDebtorReminderOperationsPage" or "performDueEntriesAutomaticSettlement";
+        || service == "reminderOperation" && operation is "getDueDebtorEntriesPage" or "performReminder" or "getDebtorReminderOperationsPage" or "performDueEntriesAutomaticSettlement"
+        || service == "interestCalculation" && operation is "startInterestCalculation" or "getFinancialEntryInterestHistoricRecordsPage";
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
@@ -142,6 +145,11 @@ public static class Ledger
             case "getDebtorReminderOperationsPage":
                 var operations = store.Filter(Reminders, sent);
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(operations, sent).Select(o => o.DeepClone()).ToArray()), ["overallEntryCount"] = operations.Count }, null);
+            case "startInterestCalculation":
+                return shapes.Answer(type, Interest(store, sent), null);
+            case "getFinancialEntryInterestHistoricRecordsPage":
+                var interests = store.Filter(Interests, sent);
+                return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(interests, sent).Select(i => i.DeepClone()).ToArray()), ["overallEntryCount"] = interests.Count }, null);
             case "reverseAppendixEntries":
                 var reversed = store.All(Entries).Where(e => Shapes.Number(e["appendixNo"]) == Shapes.Number(Shapes.Get(sent, "appendixNumber"))).ToList();
                 if (reversed.Count == 0 || reversed.Any(e => e["isReversed"] is not null)) return shapes.Answer(type, new JsonObject { ["code"] = reversed.Count == 0 ? 3 : 2 }, null); // NothingToReverse, AlreadyReversed
@@ -338,6 +346,39 @@ public static class Ledger
         var units = (Shapes.Unwrap(Shapes.Get(Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [], "organizationalUnitIds")) as JsonArray ?? []).Select(Shapes.Number).ToList();
         return store.All(Entries).Where(e => Shapes.Number(e["entryKind"]) == 2 && Amounts.Number(e["remainingAmount"]) > 0 && Shapes.Time(e["dueDate"]) < DateTimeOffset.Now.Date
             && (units.Count == 0 || units.Contains(Shapes.Number(e["organizationalUnitId"])))).ToList();
+    }
+
+    /// <summary>An interest run, done at once (a StartInterestCalculationResult): each overdue debtor entry of the customers sent (not
+    /// one before the date excluded) gets the rate sent a month for the days it is overdue (at least the minimum), kept as an
+    /// interest record of the run and put, as an appendix of the next number, in the draft sent: on the customer's debtor account
+    /// against the financial setup's interest account. The run ("accounting/interestCalculation") is its own status, each debtor processed.</summary>
+    private static JsonObject Interest(Store store, JsonObject sent)
+    {
+        var (customers, rate, today) = ((Shapes.Unwrap(Shapes.Get(sent, "customerIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet(), Amounts.Number(Shapes.Get(sent, "defaultRate")), DateTimeOffset.Now.Date);
+        var lines = Due(store, []).Where(e => customers.Contains(Shapes.Number(e["actorId"])) && !(Shapes.Time(e["financialDate"]) < Shapes.Time(Shapes.Get(sent, "excludeEntriesEarlierThan"))))
+            .Select(e => (Entry: e, Share: Math.Round((decimal)(today - Shapes.Time(e["dueDate"])!.Value.Date).TotalDays / 30, 4)))
+            .Select(it => (it.Entry, it.Share, Amount: Math.Round(Amounts.Number(it.Entry["remainingAmount"]) * rate / 100 * it.Share, 2, MidpointRounding.AwayFromZero)))
+            .Where(it => it.Amount > 0 && it.Amount >= Amounts.Number(Shapes.Get(sent, "minimumAmount"))).ToList();
+        if (lines.Count == 0) return new JsonObject { ["kind"] = 2 }; // NoDebtors
+        var debtors = lines.Select(it => Shapes.Number(it.Entry["actorId"])).Distinct().Count();
+        var run = store.Keep(Runs, new JsonObject { ["draftId"] = Shapes.Get(sent, "draftId")?.DeepClone(), ["defaultRate"] = rate, ["minimumAmount"] = Shapes.Get(sent, "minimumAmount")?.DeepClone(),
+            ["excludeEntriesEarlierThan"] = Shapes.Unwrap(Shapes.Get(sent, "excludeEntriesEarlierThan"))?.DeepClone(), ["state"] = 2, ["totalCount"] = debtors, ["processedCount"] = debtors, ["failedCount"] = 0, // BulkOperationState.Completed
+            ["userId"] = store.SignedIn, ["userName"] = store.Find("security/user", store.SignedIn ?? 0)?["displayName"]?.DeepClone() });
+        run["operationId"] = Store.IdOf(run);
+        Store.Stamp(run, true, store.SignedIn);
+        var appendixNo = NextAppendixNo(store);
+        foreach (var (entry, share, amount) in lines)
+        {
+            var setup = store.All("accounting/financialSetup").FirstOrDefault(s => Shapes.Number(s["organizationalUnitId"]) == Shapes.Number(entry["organizationalUnitId"]));
+            var line = store.Keep(Lines, new JsonObject { ["draftId"] = run["draftId"]?.DeepClone(), ["appendixNo"] = appendixNo, ["accountId"] = setup?["defaultCustomerAccountId"]?.DeepClone(),
+                ["contraAccountId"] = setup?["interestAccountId"]?.DeepClone(), ["actorId"] = entry["actorId"]?.DeepClone(), ["amount"] = amount, ["entryTypeKind"] = 2, // Debtor
+                ["description"] = $"Renter, {entry["description"]}", ["financialDate"] = today.ToString("yyyy-MM-ddT00:00:00"), ["organizationalUnitId"] = entry["organizationalUnitId"]?.DeepClone() });
+            Store.Stamp(line, true, store.SignedIn);
+            store.Keep(Interests, new JsonObject { ["runId"] = Store.IdOf(run), ["financialEntryId"] = Store.IdOf(entry), ["financialEntry"] = entry.DeepClone(), ["remainingAmount"] = entry["remainingAmount"]?.DeepClone(),
+                ["interestRate"] = rate, ["interestPeriodShare"] = share, ["interestAmount"] = amount, ["interestPeriodEndDate"] = today.ToString("yyyy-MM-ddT00:00:00"),
+                ["interestDraftEntry"] = new JsonObject { ["id"] = Store.IdOf(line), ["appendix"] = new JsonObject { ["appendixNo"] = appendixNo } } });
+        }
+        return new JsonObject { ["kind"] = 1, ["requisitionId"] = Store.IdOf(run) }; // Success
     }
 
     /// <summary>Keeps the settlement of <paramref name="amount"/> (signed by the kind: a creditor's negative) between two

@@ -28,7 +28,8 @@ public sealed class Store
         var entity = new JsonObject { ["id"] = id ?? NextId(key) };
         _lastIds[key] = Math.Max(IdOf(entity)!.Value, _lastIds.GetValueOrDefault(key));
         Merge(entity, sent, items);
-        entity["identifier"] ??= IdOf(entity).ToString();
+        // A new entity is numbered by its id, in the series that its kind's numbers hold ("KF-1": "KF-2").
+        entity["identifier"] ??= (All(key).Select(e => Regex.Match(e["identifier"]?.ToString() ?? "", @"^(\D+)\d+$").Groups[1].Value).Distinct().ToList() is [{ Length: > 0 } series] ? series : "") + IdOf(entity);
         // A kept line without an id gets one, so that an update can name it (a phone of an actor handed on).
         foreach (var line in entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).Where(l => IdOf(l) is null))
             line["id"] = NextId("line");

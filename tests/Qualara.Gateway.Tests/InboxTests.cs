@@ -12,7 +12,7 @@ using Qualara.Stubs.Gateway;
 namespace Qualara.Gateway.Tests;
 
 /// <summary>The inbox's steps (Inbox.cs) on the received mails of the data file the stand-in ships with (1 "Faktura 4711",
-/// 2 "Tilbud på kontorartikler", a PDF each), through the Communication and Financial clients.</summary>
+/// 2 "Tilbud på kontorartikler", 3 "Faktura 4712", read and waiting for approval; a PDF each), through the Communication and Financial clients.</summary>
 public sealed class InboxTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -115,6 +115,19 @@ public sealed class InboxTests : IAsyncLifetime
         var attachments = (await _clients.Resolve<IPurchaseInvoiceAttachmentApiServiceAsyncClient>().GetPurchaseInvoiceAttachmentsAsync(
             new GetPurchaseInvoiceAttachmentsRequest { PurchaseInvoiceId = 7 })).UnwrapValue();
         Assert.Equal("Faktura-4711.pdf", Assert.Single(attachments.Entities).FileName);
+    }
+
+    [Fact]
+    public async Task A_read_mail_approved_is_completed_linked_to_the_purchase_invoice_made_of_its_data_and_an_unknown_one_is_refused()
+    {
+        var approved = (await Mails.ApproveIncomingEmailMessageAsync(new ApproveIncomingEmailMessageCommand { IncomingEmailMessageId = 3 })).UnwrapValue();
+        var unknown = await Mails.ApproveIncomingEmailMessageAsync(new ApproveIncomingEmailMessageCommand { IncomingEmailMessageId = 99 });
+
+        var mail = await MailAsync(3);
+        var invoice = (await _clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().GetPurchaseInvoiceAsync(new GetPurchaseInvoiceRequest { Id = mail.ExternalEntityReference.EntityId!.Value, PropertiesToLoad = default }))
+            .UnwrapValue().GetValueOrDefault()!;
+        Assert.Equal((IncomingEmailMessageApprovalResultCode.Success, IncomingEmailMessageState.Completed, true), (approved.ResultCode, mail.State, unknown.ErrorOrValue.IsFailed));
+        Assert.Equal(("Grossisten A/S", "4712", 138.75m, PurchaseInvoiceState.Draft), (invoice.Supplier.FullName, invoice.SupplierReference, invoice.ExpectedTotal, invoice.State));
     }
 
     private sealed class NoKeys : IKeyValueConfiguration

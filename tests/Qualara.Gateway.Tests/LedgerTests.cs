@@ -111,6 +111,22 @@ public sealed class LedgerTests : IAsyncLifetime
         Assert.Equal(["1 1000 1000", "2 -400 600"], page!["entries"]!.AsArray().Select(e => $"{e!["appendixNo"]} {e["amount"]} {e["balance"]}"));
     }
 
+    [Fact]
+    public async Task An_interest_run_puts_the_interest_of_an_overdue_debtor_entry_in_the_draft_named_and_answers_its_status()
+    {
+        foreach (var (account, amount, kind) in new[] { (5800, 1000, 2), (1000, -1000, 1) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount, ["entryTypeKind"] = kind,
+                ["actorId"] = kind == 2 ? 1001 : null, ["dueDate"] = DateTimeOffset.Now.Date.AddDays(-30).ToString("yyyy-MM-ddT00:00:00"), ["organizationalUnitId"] = 1 });
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1) });
+
+        var run = await Post("accounting/interestCalculation/startInterestCalculation", new JsonObject { ["criteriaKind"] = 1, ["customerIds"] = new JsonArray(1001), ["draftId"] = 2, ["defaultRate"] = 2, ["minimumAmount"] = 0 });
+        var status = await Post("accounting/interestCalculation/getInterestCalculationOperationStatus", new JsonObject { ["id"] = run!["requisitionId"]!.DeepClone() });
+        var line = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 2 }))!["entries"]!.AsArray().Single()!;
+
+        Assert.Equal((2, 1), ((int)status!["value"]!["state"]!, (int)status["value"]!["totalCount"]!)); // Completed
+        Assert.Equal("5800 4000 1001 20", $"{line["account"]!["number"]} {line["contraAccount"]!["number"]} {line["actorId"]} {line["amount"]}"); // 2 % for a month
+    }
+
     private async Task<int> PurchaseInvoice(string reference = "F-1")
     {
         var id = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new JsonObject { ["supplierReference"] = reference,
@@ -124,7 +140,7 @@ public sealed class LedgerTests : IAsyncLifetime
     private async Task<JsonNode> Read(int invoiceId) => (await Post("financial/purchaseInvoice/getPurchaseInvoice", new JsonObject { ["id"] = invoiceId }))!["value"]!;
 
     [Fact]
-    public async Task A_purchase_invoice_made_answers_its_id_and_reads_its_lines_sum_as_a_draft_after_a_line_is_saved()
+    public async Task A_purchase_invoice_made_answers_its_id_is_numbered_in_the_datas_series_and_reads_its_lines_sum_with_vat_as_a_draft_after_a_line_is_saved()
     {
         var id = await PurchaseInvoice();
         var line = (int)(await Read(id))["purchaseInvoiceItems"]![0]!["id"]!;
@@ -132,7 +148,7 @@ public sealed class LedgerTests : IAsyncLifetime
             new JsonObject { ["modelType"] = "ChangePurchaseInvoiceItemModelUpdate", ["itemId"] = line, ["quantity"] = new JsonObject { ["value"] = 6 } }) });
 
         var invoice = await Read(id);
-        Assert.Equal((2, 91m, 91m, 1), (id, (decimal)invoice["totalAmount"]!, (decimal)invoice["remainingAmount"]!, (int)invoice["state"]!)); // Draft
+        Assert.Equal((2, "KF-2", 103.75m, 103.75m, 1), (id, (string)invoice["identifier"]!, (decimal)invoice["totalAmount"]!, (decimal)invoice["remainingAmount"]!, (int)invoice["state"]!)); // Draft
     }
 
     [Fact]
@@ -167,7 +183,7 @@ public sealed class LedgerTests : IAsyncLifetime
         var copy = (int)(await Post("financial/purchaseInvoice/copyPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id }))!["purchaseInvoiceId"]!;
         var note = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoiceCreditNote", new JsonObject { ["purchaseInvoiceId"] = id }))!["purchaseInvoiceCreditNoteId"]!;
 
-        Assert.Equal([(3, 1, 91m), (4, 1, -91m)], new[] { copy, note }.Select(async i => await Read(i)).Select(t => t.Result).Select(i => ((int)i["id"]!, (int)i["state"]!, (decimal)i["totalAmount"]!)));
+        Assert.Equal([(3, 1, 103.75m), (4, 1, -103.75m)], new[] { copy, note }.Select(async i => await Read(i)).Select(t => t.Result).Select(i => ((int)i["id"]!, (int)i["state"]!, (decimal)i["totalAmount"]!)));
         Assert.Equal(2, (await Read(id))["purchaseInvoiceItems"]!.AsArray().Count);
     }
 

@@ -293,8 +293,9 @@ public sealed class StandInTests : IAsyncLifetime
     {
         var mails = await _provider.GetRequiredService<MailInbox>().ListAsync(MailFolder.Open);
 
-        Assert.Equal(["Tilbud på kontorartikler", "Faktura 4711"], mails.Select(it => it.Subject));
-        Assert.All(mails, it => Assert.True(it.CanProcess && it.CanExtract && it.CanDiscard));
+        Assert.Equal(["Faktura 4712", "Tilbud på kontorartikler", "Faktura 4711"], mails.Select(it => it.Subject));
+        Assert.True(mails[0].CanApprove && mails[0].Extract.Total == 138.75m);
+        Assert.All(mails.Skip(1), it => Assert.True(it.CanProcess && it.CanExtract && it.CanDiscard));
     }
 
     [Fact]
