@@ -61,7 +61,7 @@ public static class Inbox
             // A read mail approved is a purchase invoice of its read data, which it is linked to (as a link does: completed).
             case "approveIncomingEmailMessage":
                 if (state == WaitingForApproval)
-                    Answer(store, shapes, "purchaseInvoice", Link + "PurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = Store.IdOf(Invoice(store, mail!)), ["incomingEmailMessageId"] = Store.IdOf(mail!) });
+                    Answer(store, shapes, "purchaseInvoice", Link + "PurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = Store.IdOf(Invoice(store, shapes, mail!)), ["incomingEmailMessageId"] = Store.IdOf(mail!) });
                 result = new JsonObject { ["resultCode"] = state == WaitingForApproval ? Success : 2 }; // NotWaitingForApproval
                 break;
             case "completeIncomingEmailMessage":
@@ -87,13 +87,13 @@ public static class Inbox
         return shapes.Answer(type, result, null);
     }
 
-    /// <summary>A new purchase invoice (Draft) of the mail's read data ("extractedData") at its unit: the kept actor of the supplier's
+    /// <summary>A new purchase invoice (its first state, Draft) of the mail's read data ("extractedData") at its unit: the kept actor of the supplier's
     /// name, the supplier's reference, the dates and the total expected.</summary>
-    private static JsonObject Invoice(Store store, JsonObject mail)
+    private static JsonObject Invoice(Store store, Shapes shapes, JsonObject mail)
     {
         var read = mail["extractedData"] as JsonObject ?? [];
         var supplier = store.All("actors/actor").FirstOrDefault(a => (string?)a["actorText"] == (string?)read["supplierName"]);
-        var invoice = store.Keep("financial/purchaseInvoice", new JsonObject { ["organizationalUnitId"] = mail["organizationalUnitId"]?.DeepClone(), ["state"] = 1, ["subject"] = mail["subject"]?.DeepClone(),
+        var invoice = store.Keep("financial/purchaseInvoice", new JsonObject { ["organizationalUnitId"] = mail["organizationalUnitId"]?.DeepClone(), ["state"] = shapes.StateOf("purchaseInvoice", "")?.Value, ["subject"] = mail["subject"]?.DeepClone(),
             ["supplier"] = supplier is null ? null : new JsonObject { ["actorId"] = Store.IdOf(supplier), ["fullName"] = supplier["actorText"]?.DeepClone() },
             ["supplierReference"] = read["supplierReference"]?.DeepClone(), ["invoiceDate"] = read["invoiceDate"]?.DeepClone(), ["paymentDate"] = read["dueDate"]?.DeepClone(),
             ["expectedTotal"] = read["totalAmount"]?.DeepClone() });
