@@ -47,7 +47,7 @@ public sealed class BackOfficeListTests : IAsyncLifetime
         await _http.PostAsJsonAsync("kept/pos/sale", new[] { new { id = 50, identifier = "50", state = 3, organizationalUnitId = 1,
             lines = new[] { new { productId = 3, quantity = 1, exchangeLabels = new[] { 1 } } }, items = new[] { new { inventoryData = new { productId = 3 }, quantity = 1 } } } });
 
-        var label = (await Post("pos/exchangeLabel/getExchangeLabelPage", new { offset = 0, count = 10 }))![0]!;
+        var label = (await Post("pos/exchangeLabel/getExchangeLabelPage", new { offset = 0, count = 10 }))!["entries"]![0]!;
         Assert.Equal(("100001", "50", 3, true), ((string?)label["identifier"], (string?)label["sale"]!["identifier"], (int?)label["saleItem"]!["inventoryData"]!["productId"],
             (bool?)label["exchangeLabel"]!["isSold"]));
     }
