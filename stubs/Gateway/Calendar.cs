@@ -24,6 +24,8 @@
 // - financial/salesOrderTasks/createSalesOrderTaskForLoggingWork (Min dag): keeps a task of the type sent (its name, its first
 //   state) related to the order, and answers its id ("taskId");
 // - financial/salesOrderTasks/completeSalesOrderTasks: moves each task sent to the done state of its type's "taskStates".
+// - scheduling/calendarTask/addAttachmentToTask: adds the media item sent to the attachments of the task it names
+//   ("taskReference"), as a SchedulingMediaItemAttachment of its reference; the answer is the attachment's id.
 // A created or changed task in a done state (its "taskStateId" a kept scheduling/taskState of kind Done) keeps when it came
 // to it ("completedAt"; Completed), one in another state none.
 using System.Text.Json.Nodes;
@@ -36,7 +38,7 @@ public static class Calendar
     private const int Unassigned = 1, ToDo = 1, InProgress = 2, Done = 3; // AssigneeKind, TaskStateKind
 
     public static bool Answers(string service, string operation) =>
-        (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks")
+        (service, operation) is ("calendarTaskOccurrence", InRange or "getNotScheduledTasksOccurrencesPage") or ("calendarTask", "getTasksPage" or "changeAssigneesOfTasks" or "addAttachmentToTask")
             or ("salesOrderTasks", Attach + "SalesOrder" or "getSalesOrderTasksPage" or "completeSalesOrderTasks" or "updateSalesOrderTask" or "deleteSalesOrderTask"
                 or "createSalesOrderTaskForLoggingWork")
             or ("salesOrderQuoteTasks", Attach + "SalesOrderQuote");
@@ -134,6 +136,19 @@ public static class Calendar
             if (store.Find(Tasks, Shapes.Number(task["taskId"]) ?? 0) is { } attached)
                 attached["relatedEntity"] = Related(store, type, entityId);
             return null;
+        }
+        if (operation == "addAttachmentToTask")
+        {
+            var (owner, mediaId) = (store.Find(Tasks, Shapes.Number((Shapes.Unwrap(Shapes.Get(sent, "taskReference")) as JsonObject)?["id"]) ?? 0), Shapes.Number(Shapes.Get(sent, "mediaItemId")));
+            if (owner is null) return null;
+            var media = store.Find("media/mediaItem", mediaId ?? 0);
+            store.AddLine(owner, "attachments", new JsonObject { ["attachmentKind"] = 1, // CalendarItemAttachmentKind.MediaItem
+                ["mediaItemReference"] = new JsonObject { ["mediaItemId"] = mediaId, ["fileName"] = media?["fileName"]?.DeepClone(), ["mediaItemName"] = media?["mediaItemName"]?.DeepClone(),
+                    ["mimeType"] = (media?["mimeType"] ?? media?["mediaType"])?.DeepClone() } });
+            var attachment = (JsonObject)((JsonArray)owner["attachments"]!)[^1]!;
+            attachment["modelType"] = "SchedulingMediaItemAttachment";
+            Store.Stamp(owner, false, store.SignedIn);
+            return Store.IdOf(attachment);
         }
         if (operation == "changeAssigneesOfTasks")
         {

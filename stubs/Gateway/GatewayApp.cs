@@ -248,6 +248,14 @@ public static class GatewayApp
                     ["isClickAndCollect"] = Shapes.Unwrap(Shapes.Get(sent, "isClickAndCollect"))?.DeepClone(), ["entries"] = new JsonArray(moved.ToArray<JsonNode>()) });
                 Stock.Send(store, one);
                 break;
+            // A bulk operation enabling, disabling or enabling with consent the actors it names ("ids") changes each at once and
+            // is kept done (Completed), found by its "operationId" as its status is asked.
+            case "create" when operation == "createActorBulkOperationForIds" && Shapes.Number(Shapes.Get(sent, "action")) is 2 or 3 or 6 && Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray acted:
+                foreach (var actor in store.All("actors/actor").Where(a => acted.Any(n => Shapes.Number(n) == Store.IdOf(a))))
+                    actor["enabledState"] = Shapes.Number(Shapes.Get(sent, "action")) == 3 ? 2 : 1; // ActorBulkOperationAction.Disable: ActorEnabledState Disabled, else Enabled
+                one = store.Keep(key, sent);
+                (one["operationId"], one["state"]) = (Store.IdOf(one), 2); // BulkOperationState.Completed
+                break;
             case "create":
                 one = store.Keep(key, sent, items: shapes.ItemsOf(service));
                 // A stock item sent (a transfer entry's) names the entity's product, variant and instance ("productId": the kept product).
@@ -397,6 +405,10 @@ public static class GatewayApp
                 }).ToArray())).ToList();
                 return shapes.Answer(type, new JsonObject { ["generatedCount"] = generated.Sum(labels => labels.Count),
                     ["items"] = new JsonArray(generated.Select(labels => (JsonNode?)new JsonObject { ["exchangeLabels"] = labels }).ToArray()) }, null);
+            // The units a user can reach are those its data names ("organizationalUnitIds"; none named: all).
+            case "get" when operation == "getAccessibleOrganizationalUnits" && (store.Find("security/user", store.SignedIn ?? 0)?["organizationalUnitIds"]) is JsonArray reached:
+                many = store.Filter(key, sent).Where(unit => reached.Any(r => Shapes.Number(r) == Store.IdOf(unit))).ToList();
+                break;
             // An invoice's subscriptions and rentals: none is kept (not the invoice itself, which its id finds).
             case "get" when operation is "getInvoiceCustomerSubscriptions" or "getInvoiceInstanceRentals":
                 many = [];
@@ -406,6 +418,9 @@ public static class GatewayApp
                 if (operation.Contains("Unique"))
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
                 many = store.Filter(key, sent);
+                // Sales orders asked by their readiness ("readinessStatuses") are those of it (SalesOrderSteps.Readiness).
+                if (key == "financial/salesOrder" && Shapes.Unwrap(Shapes.Get(sent, "readinessStatuses")) is JsonArray readiness)
+                    many = many.Where(order => readiness.Any(r => Shapes.Number(r) == SalesOrderSteps.Readiness(order))).ToList();
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
                 if (key == "inventory/product") (one, many) = (one is null ? null : Products.Read(store, one, sent), many.Select(product => Products.Read(store, product, sent)).ToList());
                 if (key == "financial/salesOrder") (one, many) = (one is null ? null : Calendar.Read(store, one), many.Select(order => Calendar.Read(store, order)).ToList());
@@ -448,11 +463,12 @@ public static class GatewayApp
                     if (Regex.Match((string?)update["modelType"] ?? "", @"^Set(\w+)SettingValueModelUpdate$") is { Success: true } valueKind)
                         one[Shapes.Camel(valueKind.Groups[1].Value) + "Value"] = Shapes.Unwrap(update["value"])?.DeepClone();
                 break;
-            // "copy…" of another entity keeps a copy of the one it names, its lines each a new line, in its first state,
-            // and answers the copy.
+            // "copy…" of another entity keeps a copy of the one it names, its lines each a new line, in its first state, made
+            // now, and answers the copy's id and reference (a CopySalesOrderResult's "salesOrder").
             case "copy" when one is not null && shapes.ItemsOf(service) is { } copiedLines:
-                (one, made) = (Copy(store, shapes, key, service, one, copiedLines, line => Without(line, "uuid"), "state", "accountingAppendixNumber", service + "Id"), true);
-                break;
+                one = Copy(store, shapes, key, service, one, copiedLines, line => Without(line, "uuid"), "state", "accountingAppendixNumber", service + "Id");
+                Store.Stamp(one, true, store.SignedIn);
+                return shapes.Answer(type, new JsonObject { ["id"] = Store.IdOf(one), [service] = new JsonObject { ["id"] = Store.IdOf(one), ["identifier"] = one["identifier"]?.DeepClone() } }, null);
             case "update":
                 // Without an id it is the service's one settings entity.
                 if (id is null) one = store.All(key).FirstOrDefault() ?? store.Keep(key, new JsonObject());

@@ -9,6 +9,8 @@
 //   when each line is, else partly.
 // - shipping/printSaleOrderShippingLabel: keeps the label printed of the order's last shipment ("financial/shipmentLabel":
 //   a one-page PDF of the order, method and weight); an order without one: MissingShipmentId.
+// - salesOrder/getSalesOrdersReadinessStatistics: counts the orders by their readiness (Readiness), as the page's
+//   "readinessStatuses" filter lists them.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -19,7 +21,7 @@ public static class SalesOrderSteps
     private const int InProgress = 2, Aborted = 7, Dispatched = 2; // SalesOrderState, DispatchState
 
     public static bool Answers(string service, string operation) =>
-        (service, operation) is ("salesOrder", "abortSalesOrder" or "reopenSalesOrder") or ("collectSalesOrder", "collectSalesOrder" or "rejectSalesOrderCollection")
+        (service, operation) is ("salesOrder", "abortSalesOrder" or "reopenSalesOrder" or "getSalesOrdersReadinessStatistics") or ("collectSalesOrder", "collectSalesOrder" or "rejectSalesOrderCollection")
             or ("dispatch", "applyDispatch") or ("shipping", "printSaleOrderShippingLabel");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
@@ -70,10 +72,20 @@ public static class SalesOrderSteps
                     ["data"] = Convert.ToBase64String(Pdf.Page([$"Forsendelse, salgsordre {order["identifier"]}", (string?)method?["displayName"] ?? "", $"{Amounts.Number(shipment["shippingTotalWeight"]?["value"])} kg"])) });
                 Store.Stamp(label, true, store.SignedIn);
                 break;
+            case "getSalesOrdersReadinessStatistics":
+                var statuses = store.Filter(Orders, sent).Select(Readiness).ToList();
+                return shapes.Answer(type, new JsonObject { ["okCount"] = statuses.Count(s => s == 2), ["promisedSoonCount"] = statuses.Count(s => s == 3), ["deadlineMissedCount"] = statuses.Count(s => s == 4) }, null);
             default:
                 throw new RefusedException(5, $"{service} keeps no such order or dispatch"); // NotExists
         }
         if (order is not null && code is null) Store.Stamp(order, false, store.SignedIn);
         return shapes.Answer(type, new JsonObject { ["code"] = code ?? 1 }, null);
     }
+
+    /// <summary>An order's SalesOrderReadinessStatusKind by its promised completion date, while it is open (a draft or in
+    /// progress, not fully dispatched): before today its deadline missed (4), today or tomorrow promised soon (3), later
+    /// ok (2); else not relevant (1).</summary>
+    public static int Readiness(JsonObject order) =>
+        Shapes.Number(order["state"]) is not (1 or InProgress) || Shapes.Number(order["dispatchState"]) == 3 || Shapes.Time(order["promisedCompletionDate"]) is not { } promised ? 1
+            : promised.LocalDateTime.Date < Store.Now.Date ? 4 : promised.LocalDateTime.Date <= Store.Now.Date.AddDays(1) ? 3 : 2;
 }

@@ -222,10 +222,13 @@ public sealed class Store
                 continue;
             }
             // A yes/no filter ("isArchivedOptions": BoolFilterOptions, 1 yes, 2 no, 3 both, 0 either) keeps what holds the flag
-            // it names ("isArchived"; none: no) as it allows; an actor's enabled states, what keeps none as Enabled.
+            // it names ("isArchived"; none: no, but an actor's "isActive": neither archived nor deleted) as it allows; an actor's
+            // enabled states, what keeps none as Enabled.
             if (Regex.Match(name, "^(is[A-Z]\\w*)Options$") is { Success: true } flag && Shapes.Number(raw) is { } options)
             {
-                found = found.Where(e => options == 0 || ((e[flag.Groups[1].Value] is JsonValue set && set.TryGetValue<bool>(out var yes) && yes ? 1 : 2) & options) != 0).ToList();
+                static bool Holds(JsonObject e, string flag, string service) => e[flag] is JsonValue set && set.TryGetValue<bool>(out var yes) ? yes
+                    : flag == "isActive" && service == "actor" && !Holds(e, "isArchived", service) && !Holds(e, "isDeleted", service);
+                found = found.Where(e => options == 0 || ((Holds(e, flag.Groups[1].Value, service) ? 1 : 2) & options) != 0).ToList();
                 continue;
             }
             if (name == "enabledStates")

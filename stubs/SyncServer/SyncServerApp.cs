@@ -168,6 +168,11 @@ public static class SyncServerApp
             var forward = new Dictionary<string, JsonArray> { ["pos/sale"] = [], ["pos/payout"] = [], ["actors/actor"] = [], ["inventory/inventoryClaim"] = [] };
             // The products' names of the sales sent (only sales ask the Qualara server for them).
             var catalog = upload.Sales is { Count: > 0 } ? await Current() : Data();
+            // The Qualara server's sales that returns name by their number alone (made from the register's own sale view).
+            var originals = new Dictionary<string, JsonObject>();
+            foreach (var number in (upload.Sales ?? []).SelectMany(it => (Parsed(it.Payload) as JsonObject)?["lines"] as JsonArray ?? []).Select(line => line?["returnOf"])
+                         .Where(of => of?["SaperaSaleItemId"] is null).Select(of => (string?)of?["SaleNumber"]).OfType<string>().Distinct())
+                if (await Pass("api/pos/sale/getSaleByIdentifier", new JsonObject { ["identifier"] = number }) is { } found && found["value"] is JsonObject sold) originals[number] = sold;
             lock (gate)
             {
                 // Customers first, so that a sale sent with the customer it names finds the id the customer gets here.
@@ -177,7 +182,7 @@ public static class SyncServerApp
                     {
                         // What is new goes on to the Qualara server, as the platform stores what its devices send.
                         if (kind != "customers" && !outbox[kind].ContainsKey(document.Id))
-                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), catalog, received, links) : Payout(Parsed(document.Payload), catalog));
+                            forward[kind == "sales" ? "pos/sale" : "pos/payout"].Add(kind == "sales" ? Sale(Parsed(document.Payload), catalog, received, links, originals) : Payout(Parsed(document.Payload), catalog));
                         // A sale's claimed lines (returned with a reason) are the store's inventory claims.
                         if (kind == "sales" && forward["pos/sale"].LastOrDefault() is JsonObject claimed && !outbox[kind].ContainsKey(document.Id))
                             foreach (var claim in Claims(claimed)) forward["inventory/inventoryClaim"].Add(claim);
@@ -451,9 +456,10 @@ public static class SyncServerApp
     /// worked out from it: its number as the register printed it (identifier, offline and numeric), its time (as made,
     /// and as completed once completed), total, operator, register and customer (their names as the data file, or the
     /// device for a customer it created, has them), its sold lines ("items") and returned ones ("returnItems", each naming the sale
-    /// line it returns as the register read it from the server) with the catalog product's name, and its payments
-    /// ("regularPayments", completed).</summary>
-    private static JsonNode? Sale(JsonNode? sale, StoreData data, List<Customer> received, Dictionary<Guid, int> links)
+    /// line it returns as the register read it from the server, else the line of the same product of the server's sale of
+    /// that number, <paramref name="originals"/>) with the catalog product's name, and its payments ("regularPayments",
+    /// completed).</summary>
+    private static JsonNode? Sale(JsonNode? sale, StoreData data, List<Customer> received, Dictionary<Guid, int> links, Dictionary<string, JsonObject> originals)
     {
         if (sale is not JsonObject document) return sale;
         var state = (string?)document["convertTo"] switch { "reserve" => 10, "lendout" => 11, _ => 3 };
@@ -465,7 +471,8 @@ public static class SyncServerApp
                 ["inventoryData"] = new JsonObject { ["productId"] = line["productId"]?.DeepClone(), ["variantId"] = line["variantId"]?.DeepClone(),
                     ["displayName"] = data.Products.FirstOrDefault(it => it.Id == (int?)line["productId"])?.Name },
                 ["quantity"] = line["quantity"]?.DeepClone(), ["amount"] = line["amount"]?.DeepClone(), ["globalDiscountPartAmount"] = line["globalDiscountPart"]?.DeepClone(),
-                ["originalSaleItem"] = returned ? new JsonObject { ["id"] = line["returnOf"]?["SaperaSaleItemId"]?.DeepClone() } : null,
+                ["originalSaleItem"] = returned ? new JsonObject { ["id"] = (line["returnOf"]?["SaperaSaleItemId"] ?? (originals.GetValueOrDefault((string?)line["returnOf"]?["SaleNumber"] ?? "")?["items"] as JsonArray ?? [])
+                    .FirstOrDefault(item => (int?)item?["inventoryData"]?["productId"] == (int?)line["productId"])?["id"])?.DeepClone() } : null,
             }).ToArray());
         foreach (var (name, value) in new JsonObject
         {

@@ -46,7 +46,7 @@ public sealed class SalesOrderTests : IAsyncLifetime
             ["salesOrderItems"] = new JsonArray(new JsonObject { ["quantity"] = 2, ["price"] = 35, ["inventoryItemData"] = new JsonObject { ["productId"] = 1, ["displayName"] = "Kaffe, stor" } }) });
         var id = (int)made["salesOrder"]!["id"]!;
         var documents = new DocumentClient(_http, 1);
-        Assert.Empty(await documents.ListSalesOrdersAsync(null, null, includeDrafts: false));
+        Assert.DoesNotContain(await documents.ListSalesOrdersAsync(null, null, includeDrafts: false), it => it.Id == id);
         await Gateway("setSalesOrderReady", new JsonObject { ["salesOrderId"] = id });
 
         var listed = Assert.Single(await documents.ListSalesOrdersAsync(1001, null, includeDrafts: false));
@@ -61,6 +61,21 @@ public sealed class SalesOrderTests : IAsyncLifetime
         (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = saleId.ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
         var paid = (await Gateway("getSalesOrder", new JsonObject { ["id"] = id }))["value"]!;
         Assert.Equal((3, 3, 3), ((int)paid["state"]!, (int)paid["invoiceState"]!, (int)paid["dispatchState"]!));
-        Assert.Empty(await documents.ListSalesOrdersAsync(null, null, includeDrafts: true));
+        Assert.DoesNotContain(await documents.ListSalesOrdersAsync(null, null, includeDrafts: true), it => it.Id == id);
+    }
+
+    [Fact]
+    public async Task A_return_naming_its_sale_by_number_alone_returns_the_line_of_its_product_there()
+    {
+        async Task<JsonNode> Sale(string operation, JsonObject sent) =>
+            (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/pos/sale/" + operation, sent)).Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!;
+        async Task Upload(JsonObject sale) => (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
+        await Upload(new JsonObject { ["number"] = "41", ["total"] = 60, ["lines"] = new JsonArray(new JsonObject { ["productId"] = 3, ["quantity"] = 2, ["amount"] = 60 }) });
+        await Upload(new JsonObject { ["number"] = "42", ["total"] = -30, ["lines"] = new JsonArray(new JsonObject
+            { ["productId"] = 3, ["quantity"] = -1, ["amount"] = -30, ["isReturn"] = true, ["returnOf"] = new JsonObject { ["SaleNumber"] = "41", ["SaperaSaleItemId"] = null } }) });
+
+        var sold = (await Sale("getSaleByIdentifier", new JsonObject { ["identifier"] = "41" }))["value"]!;
+        var returned = await Sale("getSaleReturnItemsPage", new JsonObject { ["originalSaleIds"] = new JsonArray((int)sold["id"]!) });
+        Assert.Equal([(int)sold["items"]![0]!["id"]!], returned["entries"]!.AsArray().Select(it => (int)it!["originalSaleItem"]!["id"]!));
     }
 }

@@ -1,0 +1,91 @@
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.Gateway.Tests;
+
+/// <summary>The gateway stand-in's back-office rules, posted to as the service clients post (its data file, user "demo"):
+/// customers' bulk status and filter, a sales order's copy and readiness, the units reached, a task's attachment.</summary>
+public sealed class BackOfficeTests : IAsyncLifetime
+{
+    private WebApplication _gateway = null!;
+    private HttpClient _http = null!;
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", "../../../../.."]);
+        await _gateway.StartAsync();
+        _http = new HttpClient { BaseAddress = new Uri(_gateway.Urls.Single()) };
+        var login = await Post("security/authentication/login", new JsonObject { ["tenantDomainName"] = "demo", ["userNameOrEMail"] = "demo", ["password"] = "demo" });
+        _http.DefaultRequestHeaders.Add("Authorization", (string)login!["token"]!);
+    }
+
+    public async Task DisposeAsync()
+    {
+        _http.Dispose();
+        await _gateway.DisposeAsync();
+    }
+
+    private async Task<JsonNode?> Post(string route, JsonObject body)
+    {
+        var answer = await (await _http.PostAsJsonAsync("api/" + route, body)).Content.ReadFromJsonAsync<JsonObject>();
+        return answer!["errorOrValue"]!["value"];
+    }
+
+    private async Task<int[]> Ids(string route, JsonObject body) =>
+        (await Post(route, body))!["entries"]!.AsArray().Select(it => (int)it!["id"]!).Order().ToArray();
+
+    [Fact]
+    public async Task Customers_disabled_in_bulk_read_so_at_once_and_archived_or_deleted_lists_no_active_one()
+    {
+        var operation = (int)(await Post("actors/actorBulkOperation/createActorBulkOperationForIds", new JsonObject { ["action"] = 3, ["ids"] = new JsonArray(1001) }))!["operationId"]!;
+        await Post("actors/actor/archiveActors", new JsonObject { ["ids"] = new JsonArray(3001) });
+
+        Assert.Equal(2, (int)(await Post("actors/actorBulkOperation/getActorBulkOperationStatus", new JsonObject { ["operationId"] = operation }))!["value"]!["state"]!);
+        Assert.Equal(new[] { 1001 }, await Ids("actors/actor/getActorsPage", new JsonObject { ["enabledStates"] = new JsonArray(2) }));
+        Assert.Equal(new[] { 3001 }, await Ids("actors/actor/getActorsPage", new JsonObject { ["isActiveOptions"] = 2, ["isArchivedOptions"] = 0, ["isDeletedOptions"] = 0 }));
+    }
+
+    [Fact]
+    public async Task A_sales_order_copied_answers_the_copy_made_now_with_its_lines()
+    {
+        var copy = (int)(await Post("financial/salesOrder/copySalesOrder", new JsonObject { ["salesOrderId"] = 1 }))!["salesOrder"]!["id"]!;
+
+        var read = (await Post("financial/salesOrder/getSalesOrder", new JsonObject { ["id"] = copy }))!["value"]!;
+        Assert.Equal((DateTime.Today, "Kaffe, stor"), (((DateTimeOffset)read["createdInfo"]!["modifiedAt"]!).LocalDateTime.Date,
+            (string?)read["salesOrderItems"]!.AsArray().Single()!["inventoryItemData"]!["displayName"]));
+    }
+
+    [Fact]
+    public async Task An_open_order_promised_yesterday_is_counted_and_listed_as_past_its_deadline_and_not_once_aborted()
+    {
+        var statistics = await Post("financial/salesOrder/getSalesOrdersReadinessStatistics", []);
+        Assert.Equal((1, 0), ((int)statistics!["deadlineMissedCount"]!, (int)statistics["promisedSoonCount"]!));
+        Assert.Equal(new[] { 1 }, await Ids("financial/salesOrder/getSalesOrdersPage", new JsonObject { ["readinessStatuses"] = new JsonArray(4, 3) }));
+
+        await Post("financial/salesOrder/abortSalesOrder", new JsonObject { ["salesOrderId"] = 1 });
+        Assert.Empty(await Ids("financial/salesOrder/getSalesOrdersPage", new JsonObject { ["readinessStatuses"] = new JsonArray(4, 3) }));
+    }
+
+    [Fact]
+    public async Task Demo_reaches_the_units_its_data_names_not_the_web_store()
+    {
+        var units = (await Post("security/organizationalUnit/getAccessibleOrganizationalUnits", new JsonObject { ["permissionTypeSystemName"] = "OrganizationalUnit.Access" }))!.AsArray();
+
+        Assert.Equal(["Main", "Lager Nord"], units.Select(it => (string?)it!["displayName"]));
+    }
+
+    [Fact]
+    public async Task A_file_attached_to_a_task_is_listed_on_it_and_makes_no_task()
+    {
+        var task = (int)(await Post("scheduling/calendarTask/createTask", new JsonObject { ["title"] = "Eftersyn" }))!["id"]!;
+        var media = (int)(await Post("media/mediaItem/createMediaItem", new JsonObject { ["fileName"] = "tilbud.pdf", ["mediaItemName"] = "tilbud" }))!;
+
+        await Post("scheduling/calendarTask/addAttachmentToTask", new JsonObject { ["mediaItemId"] = media, ["taskReference"] = new JsonObject { ["id"] = task } });
+
+        var attachment = (await Post("scheduling/calendarTask/getTask", new JsonObject { ["id"] = task }))!["value"]!["attachments"]!.AsArray().Single()!;
+        Assert.Equal(("SchedulingMediaItemAttachment", media, "tilbud.pdf"), ((string?)attachment["modelType"], (int)attachment["mediaItemReference"]!["mediaItemId"]!, (string?)attachment["mediaItemReference"]!["fileName"]));
+        Assert.Equal(new[] { task }, await Ids("scheduling/calendarTask/getTasksPage", []));
+    }
+}
