@@ -660,7 +660,7 @@ public sealed class StandInTests : IAsyncLifetime
     public async Task A_task_made_in_the_calendar_for_a_person_is_theirs()
     {
         var calendar = _provider.GetRequiredService<TaskCalendar>();
-        var person = Assert.Single(await calendar.PeopleAsync());
+        var person = Assert.Single(await calendar.PeopleAsync(), it => it.UserId == 1);
 
         var id = await calendar.CreateAsync((await calendar.TaskTypesAsync()).Single(), new NewCalendarTask(1, "Montering", "", null, 60, false, person.UserId));
 
@@ -689,10 +689,10 @@ public sealed class StandInTests : IAsyncLifetime
         var type = (await tasks.TypesAsync()).Single();
         await tasks.AddAsync(id, type, new NewCalendarTask(1, "Montering", "", null, 60, false, 0));
         await tasks.AddAsync(id, type, new NewCalendarTask(1, "Bestil dele", "", null, 60, false, 0));
-        Assert.Equal(SalesOrderTasksStateKind.NotStarted, Assert.Single(await orders.ListAsync(null, [])).TasksStateKind);
+        Assert.Equal(SalesOrderTasksStateKind.NotStarted, Assert.Single(await orders.ListAsync(null, []), it => it.Id == id).TasksStateKind);
         await tasks.CompleteAsync((await tasks.ListAsync(id))[0].TaskId);
 
-        Assert.Equal(SalesOrderTasksStateKind.PartlyCompleted, Assert.Single(await orders.ListAsync(null, [])).TasksStateKind);
+        Assert.Equal(SalesOrderTasksStateKind.PartlyCompleted, Assert.Single(await orders.ListAsync(null, []), it => it.Id == id).TasksStateKind);
     }
 
     [Fact]
@@ -723,14 +723,14 @@ public sealed class StandInTests : IAsyncLifetime
         var id = (await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = type.Id, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" },
             1, new OrderEditing.ActionCodeLookup([]))).Id;
         var orders = _provider.GetRequiredService<SalesOrders>();
-        Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true }));
+        Assert.DoesNotContain(await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true }), it => it.Id == id);
 
         await orders.SetCollectAtAsync(id, 1);
         await _device.OrderEditing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" }, 1, new OrderEditing.ActionCodeLookup([]));
 
         var detail = (await orders.GetAsync(id))!;
         Assert.Equal((true, 1), (detail.SupportsCollect, detail.CollectAtUnitId));
-        Assert.Equal([id], (await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true })).Select(it => it.Id));
+        Assert.Equal([2, id], (await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true })).Select(it => it.Id)); // the Webshop's order 2 too
     }
 
     [Fact]
