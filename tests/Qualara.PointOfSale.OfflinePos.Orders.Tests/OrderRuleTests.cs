@@ -43,7 +43,7 @@ public sealed class OrderRuleTests : IAsyncLifetime
         var child = await Order(new JsonObject { ["modelType"] = "ChangeSalesOrderModelUpdate",
             ["parentSalesOrder"] = new JsonObject { ["value"] = new JsonObject { ["salesOrderId"] = parent, ["identifier"] = parent.ToString() } } });
 
-        Assert.Equal((2, 70m), (child, (decimal)(await Post("salesOrder", "getSalesOrder", new JsonObject { ["id"] = child }))!["value"]!["totalAmount"]!));
+        Assert.Equal((parent + 1, 70m), (child, (decimal)(await Post("salesOrder", "getSalesOrder", new JsonObject { ["id"] = child }))!["value"]!["totalAmount"]!));
         Assert.Equal([child], Ids(await Post("salesOrder", "getSalesOrdersByParent", new JsonObject { ["salesOrderId"] = parent })));
         Assert.Empty(Ids(await Post("salesOrder", "getSalesOrdersByParent", new JsonObject { ["salesOrderId"] = child })));
         Assert.Equal([child], Ids(await Post("salesOrder", "lookupSalesOrders", new JsonObject { ["pattern"] = "", ["maxOptions"] = 12,
