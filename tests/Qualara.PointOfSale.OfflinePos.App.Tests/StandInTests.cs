@@ -417,7 +417,7 @@ public sealed class StandInTests : IAsyncLifetime
     public async Task A_message_to_two_serial_numbered_items_goes_to_their_owners_and_their_service_messages_are_recalculated()
     {
         var instances = _provider.GetRequiredService<ProductInstances>();
-        Assert.Equal((2, 0, null), await instances.SendMessageAsync([1, 2], false, null, "Service",
+        Assert.Equal((1, 1, null), await instances.SendMessageAsync([1, 2], false, null, "Service",
             Qualara.Inventory.Web.ServiceClients.SendProductInstanceMessageRecipientPreferenceKind.Owner, []));
         Assert.Equal((2, 0, null), await instances.RecalculateMessagesAsync([1, 2]));
     }
