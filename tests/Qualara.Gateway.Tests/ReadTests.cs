@@ -39,8 +39,8 @@ public sealed class ReadTests : IAsyncLifetime
             await Post("financial/salesOrder/createSalesOrder", new { salesOrderItems = new[] { new { quantity = 1, price } } });
         await Post("financial/purchaseInvoice/createPurchaseInvoice", new { purchaseInvoiceItems = new[] { new { quantity = 5, price = 8 } } });
 
-        Assert.Equal(new[] { 3 }, await Ids("financial/salesOrder/getSalesOrdersPage", new { total = new { value = new { from = 100, to = 200 } } }));
-        Assert.Equal(new[] { 1 }, await Ids("financial/salesOrder/getSalesOrdersPage", new { createdAt = new { value = new { from = (string?)null, to = "2026-12-14T12:00:00+01:00" } } }));
+        Assert.Equal(new[] { 5 }, await Ids("financial/salesOrder/getSalesOrdersPage", new { total = new { value = new { from = 100, to = 200 } } }));
+        Assert.Equal(new[] { 1, 2, 3 }, await Ids("financial/salesOrder/getSalesOrdersPage", new { createdAt = new { value = new { from = (string?)null, to = "2026-12-14T12:00:00+01:00" } } }));
         Assert.Equal(new[] { 2 }, await Ids("financial/purchaseInvoice/getPurchaseInvoicesPage", new { remainingFilter = new { value = new { from = 0.01, to = (decimal?)null } } }, "purchaseInvoice"));
     }
 

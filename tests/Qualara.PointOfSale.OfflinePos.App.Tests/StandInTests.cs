@@ -673,12 +673,12 @@ public sealed class StandInTests : IAsyncLifetime
     {
         Assert.Null(await _device.Online.LogInAsync("demo", "demo"));
         var order = new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen", Subject = "Cykel" };
-        await _device.OrderEditing.CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]));
+        var id = (await _device.OrderEditing.CreateAsync(order, 1, new OrderEditing.ActionCodeLookup([]))).Id;
         var orders = _provider.GetRequiredService<SalesOrders>();
 
-        Assert.Equal(DateTime.Today, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 })).CreatedAt.LocalDateTime.Date);
+        Assert.Equal(DateTime.Today, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 1001 }), it => it.Id == id).CreatedAt.LocalDateTime.Date);
         Assert.Empty(await orders.ListAsync(null, [], new SalesOrderListFilter { CustomerId = 2001 }));
-        Assert.Equal(1, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { OperatorUserId = 1 })).OperatorUserId);
+        Assert.Equal(1, Assert.Single(await orders.ListAsync(null, [], new SalesOrderListFilter { OperatorUserId = 1 }), it => it.Id == id).OperatorUserId);
     }
 
     [Fact]
@@ -731,7 +731,7 @@ public sealed class StandInTests : IAsyncLifetime
 
         var detail = (await orders.GetAsync(id))!;
         Assert.Equal((true, 1), (detail.SupportsCollect, detail.CollectAtUnitId));
-        Assert.Equal([2, id], (await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true })).Select(it => it.Id)); // the Webshop's order 2 too
+        Assert.Equal([3, id], (await orders.ListAsync(null, [], new SalesOrderListFilter { ToCollectHere = true })).Select(it => it.Id)); // the Webshop's order 3 too
     }
 
     [Fact]

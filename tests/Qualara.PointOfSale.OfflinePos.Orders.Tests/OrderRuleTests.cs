@@ -47,7 +47,7 @@ public sealed class OrderRuleTests : IAsyncLifetime
         Assert.Equal([child], Ids(await Post("salesOrder", "getSalesOrdersByParent", new JsonObject { ["salesOrderId"] = parent })));
         Assert.Empty(Ids(await Post("salesOrder", "getSalesOrdersByParent", new JsonObject { ["salesOrderId"] = child })));
         Assert.Equal([child], Ids(await Post("salesOrder", "lookupSalesOrders", new JsonObject { ["pattern"] = "", ["maxOptions"] = 12,
-            ["customerId"] = new JsonObject { ["value"] = 1001 }, ["idsToExclude"] = new JsonObject { ["value"] = new JsonArray(parent) } })));
+            ["customerId"] = new JsonObject { ["value"] = 1001 }, ["idsToExclude"] = new JsonObject { ["value"] = new JsonArray(1, parent) } })));
     }
 
     [Fact]

@@ -88,7 +88,7 @@ public sealed class SalesOrderTests : IAsyncLifetime
         var open = (int)(await Gateway("createSalesOrder", new JsonObject()))["salesOrder"]!["id"]!;
         await Gateway("createInvoiceBasedOnSalesOrder", new JsonObject { ["salesOrderId"] = invoiced });
 
-        Assert.Equal([open], (await new DocumentClient(_http, 1).ListSalesOrdersAsync(null, null, includeDrafts: true)).Select(it => it.Id));
+        Assert.Equal([2, 3, open], (await new DocumentClient(_http, 1).ListSalesOrdersAsync(null, null, includeDrafts: true)).Select(it => it.Id)); // the data's orders in progress too
     }
 
     [Fact]
