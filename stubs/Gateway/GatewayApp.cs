@@ -672,14 +672,17 @@ public static class GatewayApp
                 .Select(invoice => (Day: Shapes.Time(invoice["invoiceDate"])?.ToOffset(date.Offset).Date, Amount: Amounts.Number(invoice["totalAmount"]), Cost: Cost(invoice["invoiceItems"]),
                     Net: Amounts.Number(invoice["totalAmountWithoutVat"])))).ToList();
         var budget = store.All("pos/revenueBudget").Where(it => units.Contains(Shapes.Number(it["organizationalUnitId"]))).Sum(it => Amounts.Number(it["dailyAmount"]));
-        JsonObject Item(DateTime from) => new()
+        JsonObject Item(DateTime from)
         {
-            ["actualAmount"] = sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Amount),
-            ["budgetAmount"] = budget * ((date.Date - from).Days + 1),
-            ["previousIntervalActualAmount"] = sales.Where(sale => sale.Day >= from.AddYears(-1) && sale.Day <= date.Date.AddYears(-1)).Sum(sale => sale.Amount),
-            ["dgInPercent"] = sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Net) is not 0 and var net
-                ? Math.Round((net - sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).Sum(sale => sale.Cost)) * 100 / net, 2) : 0,
-        };
+            var period = sales.Where(sale => sale.Day >= from && sale.Day <= date.Date).ToList();
+            return new()
+            {
+                ["actualAmount"] = period.Sum(sale => sale.Amount),
+                ["budgetAmount"] = budget * ((date.Date - from).Days + 1),
+                ["previousIntervalActualAmount"] = sales.Where(sale => sale.Day >= from.AddYears(-1) && sale.Day <= date.Date.AddYears(-1)).Sum(sale => sale.Amount),
+                ["dgInPercent"] = period.Sum(sale => sale.Net) is not 0 and var net ? Math.Round((net - period.Sum(sale => sale.Cost)) * 100 / net, 2) : 0,
+            };
+        }
         return new JsonObject { ["date"] = date, ["previousYearDate"] = date.AddYears(-1), ["currentDaySummaryItem"] = Item(date.Date),
             ["monthToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, date.Month, 1)), ["yearToCurrentDaySummaryItem"] = Item(new DateTime(date.Year, 1, 1)) };
     }

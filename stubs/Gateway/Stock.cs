@@ -113,11 +113,11 @@ public static class Stock
                 return null;
             case "rejectStockTransferEntryForStockDraftEntry":
                 var moved = store.Find(Drafts, Shapes.Number(Shapes.Get(sent, "stockDraftEntryId")) ?? 0);
-                var sender = (store.Find("inventory/stockTransferOperation", Shapes.Number(moved?["stockTransferOperationId"]) ?? 0)?["entries"] as JsonArray ?? []).OfType<JsonObject>()
-                    .FirstOrDefault(e => Shapes.Number(e["productId"]) == Shapes.Number(moved?["productId"]));
+                var transfer = store.Find("inventory/stockTransferOperation", Shapes.Number(moved?["stockTransferOperationId"]) ?? 0);
+                var sender = (transfer?["entries"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(e => Shapes.Number(e["productId"]) == Shapes.Number(moved?["productId"]));
                 if (moved is null || sender is null) return shapes.Answer(type, new JsonObject { ["code"] = 2 }, null); // CannotLocateTransferOperation
                 Enter(store, Shapes.Number(moved["productId"]) ?? 0, Shapes.Number(sender["sourceOrganizationalUnitId"]) ?? 0, Amounts.Number(moved["count"]), moved["costPrice"] is null ? null : Amounts.Number(moved["costPrice"]),
-                    "StockTransfer", store.Find("inventory/stockTransferOperation", Shapes.Number(moved["stockTransferOperationId"]) ?? 0)?["identifier"]?.ToString(), location: Shapes.Number(sender["sourceLocationId"]));
+                    "StockTransfer", transfer?["identifier"]?.ToString(), location: Shapes.Number(sender["sourceLocationId"]));
                 store.Remove(Drafts, [moved]);
                 return shapes.Answer(type, new JsonObject { ["code"] = 1, ["stockDraftEntryId"] = Store.IdOf(moved) }, null); // Rejected
             case "getResetStockCostPricesEntriesCount":
