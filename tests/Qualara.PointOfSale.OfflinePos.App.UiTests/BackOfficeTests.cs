@@ -59,6 +59,26 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_message_typed_to_a_chosen_serial_numbered_items_owner_is_sent_with_one_click()
+    {
+        Gateway.Answer("/api/inventory/productInstance/getProductInstancePage", """{"entries":[{"id":9,"serialNumber":"SN-100","productId":1}]}""");
+        Gateway.Answer("/api/inventory/productInstance/getProductInstanceHistoricRecords", "[]");
+        Gateway.Answer("/api/inventory/productInstance/getProductInstancesBookedInfo", "[]");
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[]}""");
+        Gateway.Answer("/api/inventory/productInstanceCommunication/sendProductInstancesMessage", """{"batchId":"00000000-0000-0000-0000-000000000001"}""");
+        Gateway.Answer("/api/inventory/productInstanceCommunication/checkSendProductInstanceMessageRequisitions", """{"processedCount":1}""");
+        var page = Render<ProductInstancesPage>();
+        Click(page, ".pos-instance-row");
+        Click(page, "button.instance-choose");
+        Click(page, "button.instances-send");
+
+        page.Find(".instance-message-text").Input("Cyklen er klar");
+        page.Find("button.instance-message-send").Click();
+
+        page.WaitForAssertion(() => Assert.Contains("Beskeden er sendt til 1 (0 fejlede).", page.Markup));
+    }
+
+    [Fact]
     public void The_invoices_are_listed()
     {
         Gateway.Answer("/api/financial/invoice/getInvoicesPage", """
@@ -158,6 +178,45 @@ public sealed class BackOfficeTests : PosUi
         editor.Find("input[data-cell=account]").Change("9999");
 
         editor.WaitForAssertion(() => Assert.Contains("Finanskonto 9999 findes ikke", editor.Markup));
+    }
+
+    [Fact]
+    public void A_customer_typed_on_a_Debitor_line_is_offered_and_picked_with_his_account_and_an_unknown_one_is_reported()
+    {
+        Gateway.Answer("/api/accounting/vatType/getAllVatTypes", "[]");
+        Gateway.Answer("/api/accounting/financialAccount/getFinancialAccountsSetup", """
+            {"metadataRecordIdToFinancialAccounts":[{"key":1,"value":[{"id":1100,"number":1100,"displayName":"Debitorer","isEnabled":true}]}]}
+            """);
+        Gateway.Answer("/api/accounting/draftEntry/getDraftEntriesPage", """{"entries":[]}""");
+        Gateway.Answer("/api/actors/actor/getActorsPage", () => Gateway.Requests.Last().Body.Contains("\"Je\"")
+            ? """{"entries":[{"id":1001,"personFieldset":{"firstName":"Jens","lastName":"Hansen"}}]}""" : """{"entries":[]}""");
+        Gateway.Answer("/api/accounting/financialSetup/getFinancialSetupByOrganizationUnit", """{"resultCode":0,"value":{}}""");
+        Gateway.Answer("/api/accounting/debtorCategory/getActorDebtorPreferences", """{"resultCode":0,"value":{"financialAccount":{"id":1100}}}""");
+        var editor = Render<DraftEntriesEditor>(it => it.Add(e => e.Draft, new DraftSummary(3, "Kassekladde", "K", 0, default, default, false, false)));
+        editor.WaitForAssertion(() => editor.Find("select[data-cell=kind]").Change("2"));
+
+        editor.Find("input[data-cell=actor]").Input("Je");
+        editor.WaitForAssertion(() => Assert.Equal("Jens Hansen (1001)", editor.Find("#ledger-actors option").GetAttribute("value")));
+        editor.Find("input[data-cell=actor]").Change("Jens Hansen (1001)");
+        editor.WaitForAssertion(() => Assert.Equal("1100", editor.Find("input[data-cell=account]").GetAttribute("value")));
+        Assert.Equal("Jens Hansen (1001)", editor.Find("input[data-cell=actor]").GetAttribute("value"));
+        editor.Find("input[data-cell=actor]").Input("Xy");
+        editor.WaitForAssertion(() => Assert.Empty(editor.FindAll("#ledger-actors option")));
+        editor.Find("input[data-cell=actor]").Change("Xy");
+
+        editor.WaitForAssertion(() => Assert.Contains("Xy er ikke fundet. Vælg fra listen.", editor.Markup));
+    }
+
+    [Fact]
+    public void The_unbooked_invoices_tile_counts_the_draft_and_failed_invoices_its_list_lists()
+    {
+        // Qualara holds two drafts and one paid invoice.
+        Gateway.Answer("/api/financial/invoice/getInvoicesCount", () =>
+            Gateway.Requests.Last().Body.Contains("[1,9]") ? """{"value":2}""" : """{"value":3}""");
+
+        var page = Render<StartPage>();
+
+        page.WaitForAssertion(() => Assert.Equal("2", page.Find(".home-tile-unbookedinvoices .home-tile-count").TextContent));
     }
 
     [Fact]

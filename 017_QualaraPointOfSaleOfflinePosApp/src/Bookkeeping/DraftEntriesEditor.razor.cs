@@ -415,7 +415,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     ///     enough to search for a customer or a supplier; a value already picked, ending in its
     ///     number in brackets, is not searched again.
     /// </summary>
-    private async Task SearchActorsAsync(DraftLine line, object? value)
+    internal async Task SearchActorsAsync(DraftLine line, object? value)
     {
         string typed = value?.ToString() ?? "";
         // A picked value looks like "Name (123)". Searching on it again would replace the hits the
@@ -438,7 +438,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     ///     or one already known. Picking it fills in the line's defaults for that actor: account,
     ///     contra account, VAT type, text and due date.
     /// </summary>
-    private async Task SetActorAsync(DraftLine line, object? value)
+    internal async Task SetActorAsync(DraftLine line, object? value)
     {
         string name = value?.ToString()?.Trim() ?? "";
         if (name.Length == 0)

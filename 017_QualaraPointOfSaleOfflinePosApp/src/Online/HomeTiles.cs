@@ -169,7 +169,7 @@ public sealed class HomeTiles
                 {
                     Filter = new InvoicesFilter
                     {
-                        StatesToInclude = new List<InvoiceState> { InvoiceState.Draft, InvoiceState.Paid }.ToOptionalIList(),
+                        StatesToInclude = new List<InvoiceState> { InvoiceState.Draft, InvoiceState.BookingFailed }.ToOptionalIList(),
                     },
                 })).UnwrapValue().GetValueOrDefault();
 
