@@ -614,8 +614,12 @@ public static class GatewayApp
         if (key == "financial/salesOrder" && kind is "create" or "update" && one is not null) Claims(store, one);
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
-        // A posting draft's line changed names the appendix of its number, as one made does (Store.Keep).
-        if (key == "accounting/draftEntry" && kind == "update" && one is not null) one["appendixId"] = Ledger.Appendix(store, Shapes.Number(one["appendixNo"]), one)?["id"]?.DeepClone();
+        // A posting draft's line changed names the appendix of its number and reads as the entry type of its kind, as one made does (Store.Keep).
+        if (key == "accounting/draftEntry" && kind == "update" && one is not null)
+            (one["appendixId"], one["entryType"]) = (Ledger.Appendix(store, Shapes.Number(one["appendixNo"]), one)?["id"]?.DeepClone(), new JsonObject { ["kind"] = one["entryTypeKind"]?.DeepClone() ?? 1 });
+        // A recurring template made or changed names its next date (Ledger.Next), as one run or skipped does.
+        if (key == "accounting/recurringAppendix" && kind is "create" or "update" && one is not null)
+            one["nextOccurrenceDate"] = Ledger.Next(store, new JsonObject { ["recurringAppendixTemplateId"] = Store.IdOf(one) })?.ToString("yyyy-MM-ddT00:00:00");
         // An invoice or purchase invoice booked is booked in the books (Ledger.Book).
         if (key is "financial/invoice" or "financial/purchaseInvoice" && kind == "step" && operation.StartsWith("book") && one is not null) Ledger.Book(store, one, service == "purchaseInvoice");
         // What a create made, or an update or step changed, keeps when.

@@ -1,16 +1,16 @@
 // Stand-in for the Qualara server's bookkeeping (not in this repo). The accounts setup is read from the financial
 // accounts kept ("accounting/financialAccount"), grouped by their metadata record, which every organizational unit asked
 // about uses. A draft's appendix balances when its lines sum to 0 (those with a contra account left out); validating a draft, or
-// starting its booking, answers a requisition done at once. Booking a draft (or appendices of it) books its balanced
+// starting its booking, answers a requisition done at once (an appendix that does not balance names each of its lines). Booking a draft (or appendices of it) books its balanced
 // appendices: each line is a booked entry ("accounting/financialEntry") on its account, less the VAT of its VAT type,
 // which is an entry of its own on the VAT type's account, and the amount the other way on its contra account; the
 // entries name their booking operation ("accounting/bookingOperation") and appendix ("accounting/appendix"), a line's entry
 // is settled against those its planned settlements name, and the lines leave the draft (kept as the appendix's lines, which
 // a template made from it holds). The booking operation's entries are those entries. An appendix asked for by its number is
 // the one kept (a draft line's, kept from then on), else that of the booked entries of the number; an account's balance is
-// the sum of its booked entries. A recurring template's occurrence dates
-// fall every period (1, 2, 3, 6 or 12 months) on its day (a fixed one, at most the month's last, the first or the last)
-// from its start to its expiry; running it makes the occurrence asked (else the next one not yet run or skipped) as an
+// the sum of its booked entries. The next appendix number is one past the highest kept; renumbering an appendix renumbers
+// its draft lines. A recurring template's occurrence dates fall every period (1, 2, 3, 6 or 12 months) on its day (a fixed one, at most the month's last, the first or the last)
+// from its start to its expiry (made or changed, it names its next one); running it makes the occurrence asked (else the next one not yet run or skipped) as an
 // appendix of its lines, with the next appendix number, in its draft; skipping passes over the next one. A booked
 // customer's or supplier's entry (a debtor or creditor line) remains open for all of its amount until settled: settling
 // pairs an entry against one of the other sign of the same actor and kind, keeps the relation and takes the amount off
@@ -44,8 +44,8 @@ public static class Ledger
 
     public static bool Answers(string service, string operation) =>
         service == "financialAccount" && operation == "getFinancialAccountsSetup"
-        || service == "draft" && operation is "validateDraftForBooking" or "getDraftValidationResultByRequisition" or "startDraftBooking" or "getDraftEntriesBookingRequisition"
-        || service == "appendix" && operation is "bookDraftEntriesForAppendixes" or "getAppendixSumAmount" or "getAppendixByNumber"
+        || service == "draft" && operation is "validateDraftForBooking" or "getDraftValidationResultByRequisition" or "startDraftBooking" or "getDraftEntriesBookingRequisition" or "getNextAppendixNumber"
+        || service == "appendix" && operation is "bookDraftEntriesForAppendixes" or "getAppendixSumAmount" or "getAppendixByNumber" or "changeAppendixNumber"
         || service == "bookingOperation" && operation == "getBookingOperationEntriesPage"
         || service == "recurringAppendix" && operation is "getRecurringAppendixOccurrenceDates" or "runRecurringAppendix" or "skipRecurringAppendixOccurrence"
             or "getRecurringAppendixOccurrence" or "getRecurringAppendixOccurrencePage" or "getRecurringAppendixTemplateFromAppendix"
@@ -83,6 +83,13 @@ public static class Ledger
                 return shapes.Answer(type, new JsonObject { ["amount"] = Sum(Of(store, draftId, [Shapes.Number(Shapes.Get(sent, "appendixNo"))])) }, null);
             case "getAppendixByNumber":
                 return shapes.Answer(type, Appendix(store, Shapes.Number(Shapes.Get(sent, "appendixNo")), null), null);
+            case "getNextAppendixNumber":
+                return shapes.Answer(type, new JsonObject { ["nextAppendixNumber"] = NextAppendixNo(store) }, null);
+            case "changeAppendixNumber":
+                var renumbered = Shapes.Number(Shapes.Get(sent, "appendixId"));
+                foreach (var kept in store.All("accounting/appendix").Where(a => Store.IdOf(a) == renumbered).Concat(store.All(Lines).Where(l => Shapes.Number(l["appendixId"]) == renumbered)))
+                    kept["appendixNo"] = Shapes.Number(Shapes.Get(sent, "newAppendixNumber"));
+                return shapes.Answer(type, null, null);
             case "getRecurringAppendixTemplateFromAppendix":
                 var source = store.Find("accounting/appendix", Shapes.Number(Shapes.Get(sent, "appendixId")) ?? 0) ?? Appendix(store, Shapes.Number(Shapes.Get(sent, "appendixNo")), null);
                 var copied = (source?["entries"] as JsonArray ?? []).OfType<JsonObject>().ToList();
@@ -251,13 +258,14 @@ public static class Ledger
     /// contra account, which books both sides itself.</summary>
     private static decimal Sum(IEnumerable<JsonObject> lines) => lines.Where(line => Shapes.Number(line["contraAccountId"]) is null).Sum(line => Amounts.Number(line["amount"]));
 
-    /// <summary>A ValidateAppendixResult per appendix of the draft's lines (of those named): valid when it balances.</summary>
+    /// <summary>A ValidateAppendixResult per appendix of the draft's lines (of those named): valid when it balances, else
+    /// naming each of its lines.</summary>
     private static JsonArray Results(Store store, int draftId, ICollection<int?>? appendices) =>
         new(Of(store, draftId, appendices).GroupBy(line => Shapes.Number(line["appendixNo"])).OrderBy(appendix => appendix.Key).Select(appendix => (JsonNode)new JsonObject
         {
             ["appendixNo"] = appendix.Key, ["isSuccess"] = Sum(appendix) == 0,
-            ["byDateResults"] = Sum(appendix) == 0 ? new JsonArray() : new JsonArray(new JsonObject { ["appendixNo"] = appendix.Key, ["resultCode"] = AmountDifference,
-                ["amountDifference"] = Sum(appendix), ["financialDate"] = appendix.First()["financialDate"]?.DeepClone() }),
+            ["byDateResults"] = Sum(appendix) == 0 ? new JsonArray() : new JsonArray(appendix.Select(line => (JsonNode)new JsonObject { ["appendixNo"] = appendix.Key, ["resultCode"] = AmountDifference,
+                ["amountDifference"] = Sum(appendix), ["financialDate"] = line["financialDate"]?.DeepClone(), ["draftEntry"] = new JsonObject { ["draftEntryId"] = Store.IdOf(line) } }).ToArray()),
         }).ToArray());
 
     /// <summary>Books the draft's balanced appendices (of those named) as one booking operation: a BookDraftEntriesResult.</summary>
@@ -443,7 +451,7 @@ public static class Ledger
     }
 
     /// <summary>The template's next date that no occurrence was run or skipped for, else null.</summary>
-    private static DateTime? Next(Store store, JsonObject sent)
+    internal static DateTime? Next(Store store, JsonObject sent)
     {
         if (store.Find(Templates, Template(sent) ?? 0) is not { } template) return null;
         var done = store.All(Occurrences).Where(o => Shapes.Number(o["templateId"]) == Template(sent)).Select(o => Shapes.Time(o["occurrenceDate"])?.Date).ToList();

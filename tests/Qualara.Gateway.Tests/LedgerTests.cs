@@ -313,6 +313,70 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_debtor_line_made_or_changed_to_one_reads_as_a_debtor_line_on_its_customer()
+    {
+        var id = 0;
+        foreach (var kind in new[] { 2, 1 })
+            id = (int)(await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = 5800, ["amount"] = 100, ["entryTypeKind"] = kind,
+                ["actorId"] = kind == 2 ? new JsonObject { ["value"] = 1001 } : null, ["organizationalUnitId"] = 1 }))!;
+        await Post("accounting/draftEntry/updateDraftEntry", new JsonObject { ["entityId"] = id, ["description"] = new JsonObject { ["value"] = "Ny tekst" },
+            ["entryTypeKind"] = new JsonObject { ["value"] = 2 }, ["actorId"] = new JsonObject { ["value"] = 1001 } });
+
+        var lines = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]!.AsArray();
+
+        Assert.Equal(["2 1001", "2 1001"], lines.Select(l => $"{l!["entryType"]?["kind"]} {l["actorId"]}"));
+    }
+
+    [Fact]
+    public async Task The_next_appendix_number_follows_those_booked_in_any_draft()
+    {
+        await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 4, ["accountId"] = 2800, ["amount"] = 100,
+            ["contraAccountId"] = new JsonObject { ["value"] = 5610 }, ["organizationalUnitId"] = 1 });
+        await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+
+        var next = await Post("accounting/draft/getNextAppendixNumber", new JsonObject { ["draftId"] = 2 });
+
+        Assert.Equal(5, (int)next!["nextAppendixNumber"]!);
+    }
+
+    [Fact]
+    public async Task An_appendix_renumbered_holds_its_draft_lines_under_its_new_number()
+    {
+        await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 9, ["accountId"] = 2800, ["amount"] = 100, ["organizationalUnitId"] = 1 });
+        var appendix = (await Post("accounting/appendix/getAppendixByNumber", new JsonObject { ["appendixNo"] = 9 }))!["value"]!["id"]!.DeepClone();
+
+        await Post("accounting/appendix/changeAppendixNumber", new JsonObject { ["appendixId"] = appendix, ["newAppendixNumber"] = 20 });
+        var line = (await Post("accounting/draftEntry/getDraftEntriesPage", new JsonObject { ["draftId"] = 1 }))!["entries"]![0]!;
+        var sum = await Post("accounting/appendix/getAppendixSumAmount", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 20 });
+
+        Assert.Equal((20, 100m), ((int)line["appendix"]!["appendixNo"]!, (decimal)sum!["amount"]!));
+    }
+
+    [Fact]
+    public async Task Validating_a_draft_names_each_line_of_an_appendix_that_does_not_balance()
+    {
+        var ids = new List<int>();
+        foreach (var amount in new[] { 100, 50 })
+            ids.Add((int)(await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = 2800, ["amount"] = amount, ["organizationalUnitId"] = 1 }))!);
+
+        var started = await Post("accounting/draft/validateDraftForBooking", new JsonObject { ["draftId"] = 1 });
+        var result = await Post("accounting/draft/getDraftValidationResultByRequisition", new JsonObject { ["requisitionId"] = started!["requisitionId"]!.DeepClone() });
+
+        Assert.Equal(ids, result!["value"]!["validationResult"]!["appendixResults"]![0]!["byDateResults"]!.AsArray().Select(r => (int)r!["draftEntry"]!["draftEntryId"]!));
+    }
+
+    [Fact]
+    public async Task A_recurring_template_made_names_its_first_date_as_its_next()
+    {
+        var id = await Post("accounting/recurringAppendix/createRecurringAppendixTemplate", new JsonObject { ["displayName"] = "Forsikring", ["draftId"] = 1, ["periodKind"] = 3,
+            ["dayOfMonthKind"] = 1, ["dayOfMonth"] = 10, ["startDate"] = "2027-02-10T00:00:00.000+01:00" });
+
+        var template = await Post("accounting/recurringAppendix/getRecurringAppendixTemplate", new JsonObject { ["id"] = id!["id"]!.DeepClone() });
+
+        Assert.Equal("2027-02-10", ((string)template!["value"]!["nextOccurrenceDate"]!)[..10]);
+    }
+
+    [Fact]
     public async Task A_bank_file_is_read_into_its_lines_and_a_line_matched_to_a_booked_entry_of_the_account_leaves_the_unmatched()
     {
         foreach (var (account, amount) in new[] { (5610, -8500), (2800, 8500) })
