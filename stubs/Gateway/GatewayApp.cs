@@ -183,9 +183,9 @@ public static class GatewayApp
                 return invoice;
             // A withdraw (create…Withdraw) from the gift card or refund coupon it names is a line of its "withdraws", and a
             // discard…Withdraw discards the one it names; the card's amounts are what its withdraws not discarded leave. One from
-            // a blocked (discarded) gift card, an unsold one, or of more than is left, is refused with the client's result code.
-            case "create" or "step" when operation.EndsWith("Withdraw") && one is not null:
-                if (kind == "create" && ((bool?)one["isDiscarded"] == true ? 6 : service == "giftCard" && one["soldAt"] is null ? 3 // GiftCardIsDiscarded, GiftCardNotSold
+            // a card that doesn't exist, a blocked (discarded) gift card, an unsold one, or of more than is left, is refused with the client's result code.
+            case "create" or "step" when operation.EndsWith("Withdraw") && (one is not null || kind == "create"):
+                if (kind == "create" && (one is null ? 2 : (bool?)one["isDiscarded"] == true ? 6 : service == "giftCard" && one["soldAt"] is null ? 3 // …NotExists, GiftCardIsDiscarded, GiftCardNotSold
                         : Amounts.Number(Shapes.Get(sent, "amount")) > Amounts.Number(one["remainingAmount"]) ? service == "giftCard" ? 5 : 4 : (int?)null) is { } refused) // NotEnoughMoney
                     return shapes.Answer(type, new JsonObject { ["resultCode"] = refused }, null);
                 if (one["withdraws"] is not JsonArray withdraws) one["withdraws"] = withdraws = [];
@@ -413,9 +413,13 @@ public static class GatewayApp
                 }).ToArray())).ToList();
                 return shapes.Answer(type, new JsonObject { ["generatedCount"] = generated.Sum(labels => labels.Count),
                     ["items"] = new JsonArray(generated.Select(labels => (JsonNode?)new JsonObject { ["exchangeLabels"] = labels }).ToArray()) }, null);
-            // A product's variants are those it keeps ("variants": Sodavand's Cola and Appelsin).
+            // A product's variants are those it keeps ("variants": Sodavand's Cola and Appelsin), and a variant changed is changed there.
             case "get" when operation == "getProductVariants":
                 many = (store.Referenced("product", Shapes.Number(Shapes.Get(sent, "productId")) ?? 0)?["variants"] as JsonArray ?? []).OfType<JsonObject>().ToList();
+                break;
+            case "update" when operation == "updateProductVariant":
+                one = store.All(module + "/product").SelectMany(p => p["variants"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(v => Store.IdOf(v) == id);
+                if (one is not null) store.Merge(one, sent);
                 break;
             // An order or sale completed reads so (its state Completed); an order not yet invoiced is invoiced first (as
             // createInvoiceBasedOnSalesOrder), and its flow answers success with its invoice.

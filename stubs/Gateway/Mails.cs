@@ -8,7 +8,7 @@
 // source: "Sale", "Invoice", "SalesOrder", …) as getEmailsPage lists it by source or recipient, and each SMS
 // (sendSmsInAccounting) only kept (communication/sms, with the actor whose phone it is), as getSmsLogPage lists it. A message to actors
 // (sendMessageToActors), or to the owners of serial-numbered items (sendProductInstancesMessage), is a mail to each one's
-// e-mail, or an SMS kept for each one's phone (with the actor).
+// e-mail, or an SMS kept for each one's phone (with the actor, at the signed-in user's unit).
 using System.Globalization;
 using System.Net.Mail;
 using System.Text.Json.Nodes;
@@ -152,7 +152,7 @@ public sealed class Mails(string? host, int port, Shapes shapes)
     }
 
     /// <summary>Sends a message (its kind, subject and text) to each actor: by e-mail (as HTML) to the actor's own address, kept as
-    /// its sent mail, or as an SMS kept for its phone; answers how many it reached (none without either).</summary>
+    /// its sent mail, or as an SMS kept for its phone (at the signed-in user's unit); answers how many it reached (none without either).</summary>
     private int Message(Store store, MailAddress? from, JsonObject sent, IEnumerable<JsonObject?> actors)
     {
         var sentCount = 0;
@@ -163,7 +163,8 @@ public sealed class Mails(string? host, int port, Shapes shapes)
             else if ((Actors.Read(recipient)["phones"] as JsonArray)?.FirstOrDefault()?["phone"]?["number"] is JsonValue phone)
             {
                 Store.Stamp(store.Keep("communication/sms", new JsonObject { ["actorId"] = Store.IdOf(recipient), ["fullPhoneNumber"] = phone.DeepClone(),
-                    ["text"] = sent["message"]?.DeepClone(), ["smsStatus"] = 1 }), true, store.SignedIn); // SmsStatusKind.Sent
+                    ["text"] = sent["message"]?.DeepClone(), ["smsStatus"] = 1, // SmsStatusKind.Sent
+                    ["organizationalUnitId"] = store.Find("security/user", store.SignedIn ?? 0)?["organizationalUnitId"]?.DeepClone() }), true, store.SignedIn);
                 sentCount++;
             }
         return sentCount;

@@ -224,13 +224,14 @@ public sealed class Shapes
     }
 
     /// <summary>What <paramref name="source"/> keeps of <paramref name="property"/> under a name that differs only in
-    /// form: "xSource" for "x", "x": {id} for "xId" and back ("productCategoryId" for "category", the kept category), a name
+    /// form: "xSource" for "x", "x" for "xRootValue" (a variant's cost price), "x": {id} for "xId" and back ("productCategoryId" for "category", the kept category), a name
     /// that ends with the read one ("calculationLines" for "lines").</summary>
     private (JsonNode? Kept, int Deeper) Form(JsonObject source, PropertyInfo property, int depth)
     {
         var name = property.Name;
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
         if (Get(source, name + "Source") is { } text) return (text, 0);
+        if (name.EndsWith("RootValue") && Get(source, name[..^"RootValue".Length]) is { } root) return (root, 0);
         // An info's entity (an ImportAccountingDraftInfo's draft) is the entity itself (Missing), not one a "…<Name>Id" names.
         if (property.DeclaringType!.Name == type.Name + "Info") return (null, 0);
         // A reference to the entity itself ("invoice": an InvoiceReference's invoiceId, a CopyPurchaseInvoiceResult's

@@ -29,7 +29,7 @@ public sealed class BackOfficeListTests : IAsyncLifetime
             (decimal)(await Post("financial/giftCard/getGiftCard", new { id = card }))!["value"]!["remainingAmount"]!);
 
     [Fact]
-    public async Task A_gift_card_withdrawal_is_refused_beyond_what_is_left_and_on_a_blocked_or_unsold_card()
+    public async Task A_gift_card_withdrawal_is_refused_beyond_what_is_left_and_on_a_blocked_unsold_or_unknown_card()
     {
         await Withdraw(1001, 200);
         Assert.Equal((5, 300m), await Withdraw(1001, 1000)); // NotEnoughMoney
@@ -38,6 +38,7 @@ public sealed class BackOfficeListTests : IAsyncLifetime
         Assert.Equal((6, 250m), await Withdraw(1001, 10)); // GiftCardIsDiscarded
         await _http.PostAsJsonAsync("kept/financial/giftCard", new[] { new { id = 7, amount = 100, remainingAmount = 100 } });
         Assert.Equal((3, 100m), await Withdraw(7, 10)); // GiftCardNotSold
+        Assert.Equal(2, (int?)(await Post("financial/giftCard/createGiftCardWithdraw", new { giftCardId = 9999, amount = 10, kind = 1 }))!["resultCode"]); // GiftCardNotExists
     }
 
     [Fact]
@@ -53,11 +54,12 @@ public sealed class BackOfficeListTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task An_sms_is_found_by_the_digits_of_its_phone_number()
+    public async Task An_sms_to_a_customer_is_listed_at_the_senders_unit_and_found_by_the_digits_of_its_phone_number()
     {
-        await Post("communication/sms/sendSmsInAccounting", new { phoneNumber = "+45 61 72 83 94", message = "Hej" });
+        _http.DefaultRequestHeaders.Add("Authorization", (string)(await Post("security/authentication/login", new { tenantDomainName = "demo", userNameOrEMail = "demo", password = "demo" }))!["token"]!);
+        await Post("communication/actorCommunication/sendMessageToActors", new { actorsFilter = new { actorIds = new[] { 1001 } }, message = "Hej", messageKind = 2 }); // SMS
 
-        foreach (var digits in new[] { "8394", "61728394" })
-            Assert.Single((await Post("communication/sms/getSmsLogPage", new { offset = 0, count = 10, phoneNumberPattern = digits }))!["entries"]!.AsArray());
+        foreach (var digits in new[] { "4050", "20304050" })
+            Assert.Single((await Post("communication/sms/getSmsLogPage", new { offset = 0, count = 10, phoneNumberPattern = digits, organizationalUnitIds = new[] { 1 } }))!["entries"]!.AsArray());
     }
 }

@@ -36,7 +36,7 @@ public sealed class BackOfficeTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_product_keeps_an_added_bar_code_as_its_own_one_primary_picture_and_its_variants()
+    public async Task A_product_keeps_an_added_bar_code_as_its_own_one_primary_picture_and_its_variants_as_changed()
     {
         await Post("inventory/product/updateProduct", new { entityId = 2, modelUpdates = new object[] { new { modelType = "AddProductBarCodeModelUpdate", code = "TE-EGEN" },
             new { modelType = "AddProductImageModelUpdate", mediaItemId = 5, isPrimary = true }, new { modelType = "AddProductImageModelUpdate", mediaItemId = 6 } } });
@@ -46,7 +46,10 @@ public sealed class BackOfficeTests : IAsyncLifetime
         var product = (await Post("inventory/product/getProduct", new { id = 2 }))!["value"]!;
         Assert.Equal(2, (int?)product["barCodes"]!.AsArray().Single(it => (string?)it!["code"] == "TE-EGEN")!["kind"]); // UserDefined
         Assert.Equal([6], product["productImages"]!.AsArray().Where(it => (bool?)it!["isPrimary"] == true).Select(it => (int?)it!["mediaItemId"]));
-        Assert.Equal(["Cola", "Appelsin"], (await Post("inventory/productVariant/getProductVariants", new { productId = 5 }))!.AsArray().Select(it => (string?)it!["displayName"]));
+        await Post("inventory/productVariant/updateProductVariant", new { entityId = 51, modelUpdates = new[] { new { modelType = "ChangeProductVariantModelUpdate", costPrice = 6.5, globalTradeItemNumber = "5701234000097" } } });
+        var variants = (await Post("inventory/productVariant/getProductVariants", new { productId = 5 }))!.AsArray();
+        Assert.Equal(("Cola", 6.5m, "5701234000097"), ((string?)variants[0]!["displayName"], (decimal?)variants[0]!["costPriceRootValue"], (string?)variants[0]!["globalTradeItemNumber"]));
+        Assert.Equal([true, true], variants.Select(it => (bool?)it!["isEnabledRootValue"]));
     }
 
     [Fact]
