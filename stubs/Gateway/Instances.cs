@@ -4,8 +4,8 @@
 // is unique unless another item (of the products asked) holds it; an update keeps an attribute value in the item's
 // "attributeValues" (by its attribute, a Remove… one removed) and a current owner as ProductInstanceOwner. A message to
 // items (sendProductInstancesMessage) is sent by Mails to the owner of each item it names and kept as a batch, which
-// checkSendProductInstanceMessageRequisitions counts back; an item is used (getProductInstanceUsage) where a sales order's
-// or a dispatch's line names it; its economy (getProductInstanceEconomyOverview) and stock value are its purchase and its
+// checkSendProductInstanceMessageRequisitions counts back; an item is used (getProductInstanceUsage) where a sales order
+// (as its own item, or a line) or a dispatch's line names it; its economy (getProductInstanceEconomyOverview) and stock value are its purchase and its
 // costs; a product's item template is the kept
 // "inventory/productInstanceTemplate" naming it, an item's history and costs its own "historicRecords" and "costs"; adjustStockItemsCostPrices sets the cost price of each item
 // with a cost dated since the date asked to its purchase price (or initial cost) and its costs, one requisition each; a
@@ -63,10 +63,10 @@ public static class Instances
                 store.Merge(instance, new JsonObject { ["modelUpdates"] = rest });
                 Store.Stamp(instance, false, store.SignedIn);
                 return shapes.Answer(type, instance, null);
-            // An item is used where a sales order's line (no stock entry yet) or a dispatch's line (a stock entry) names it.
+            // An item is used where a sales order (its own item, or a line: no stock entry yet) or a dispatch's line (a stock entry) names it.
             case "getProductInstanceUsage":
                 var used = Shapes.Number(Shapes.Get(sent, "productInstanceId"));
-                var kinds = new[] { ("financial/salesOrder", NonStockEntry), ("financial/dispatch", StockEntry) }.Where(k => store.All(k.Item1).Any(e => e.Select(p => p.Value).OfType<JsonArray>()
+                var kinds = new[] { ("financial/salesOrder", NonStockEntry), ("financial/dispatch", StockEntry) }.Where(k => store.All(k.Item1).Any(e => Shapes.Number(e["productInstance"]?["productInstanceId"]) == used || e.Select(p => p.Value).OfType<JsonArray>()
                     .SelectMany(a => a.OfType<JsonObject>()).Any(l => Shapes.Number(l["inventoryItemData"]?["instanceId"]) == used))).Select(k => (JsonNode)k.Item2).ToArray();
                 return shapes.Answer(type, new JsonObject { ["entityId"] = used, ["usageKinds"] = new JsonArray(kinds) }, null);
             // An item's economy: its entries in the period asked ("financialDate") as the flow, those up to its end as the stock.

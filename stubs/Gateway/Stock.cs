@@ -11,7 +11,8 @@
 // its entries (the card's stock history, getInventoryEntryInfoPage, and FIFO list, getProductAvailabilityPage, with
 // getProductsAvailabilitySummary's totals) and per location (getProductStockSummaryPage).
 // The draft tools work on the draft's entries ("inventory/stockDraftEntry" of its stockDraftId): an appendix of entries made
-// together gets the draft's next number; removeStockDraftEntries removes those named, mergeStockDraft merges a product's
+// together gets the draft's next number; addProductsToStockDraft adds an entry per product of its filter's ids (counted at
+// its stock at the draft's unit where useStockCount, else 0); removeStockDraftEntries removes those named, mergeStockDraft merges a product's
 // unbooked lines of one location into one, markStockDraftEntriesCount(Un)Confirmed and changeStockDraftEntriesStockDate
 // change those the request names (all, else its ids), getResetStockCostPricesEntriesCount counts its unbooked ones, resetStockCostPricesTo… sets their cost price (Default the product's,
 // Average and AverageAvailability the average of its stock entries', LatestPurchase its last receipt's) as a requisition
@@ -29,7 +30,7 @@ public static class Stock
     public static bool Answers(string service, string operation) => (service, operation) is
         ("stockDraft", "bookStockDraftEntries" or "getStockBookingOperationState" or "mergeStockDraft" or "getResetCostPriceRequisition")
         or ("stockDraft", "getResetStockCostPricesEntriesCount" or "resetStockCostPricesToDefault" or "resetStockCostPricesToAverage" or "resetStockCostPricesToAverageAvailability" or "resetStockCostPricesToLatestPurchase")
-        or ("stockDraftEntry", "removeStockDraftEntries")
+        or ("stockDraftEntry", "removeStockDraftEntries") or ("stockDraft", "addProductsToStockDraft")
         or ("notBookedStockDraftEntries", "markStockDraftEntriesCountConfirmed" or "markStockDraftEntriesCountUnconfirmed" or "changeStockDraftEntriesStockDate")
         or ("stockSummary", "getProductAvailabilityOverview" or "getProductsAvailabilityOverview" or "getProductStockSummaryPage")
         or ("stockEntry", "getStockItemsInLocationAvailability" or "getProductAvailabilityPage" or "getProductsAvailabilitySummary")
@@ -70,6 +71,12 @@ public static class Stock
                     same.First()["count"] = same.Sum(e => Amounts.Number(e["count"]));
                     store.Remove(Drafts, same.Skip(1));
                 }
+                return null;
+            case "addProductsToStockDraft":
+                var adding = Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]);
+                foreach (var added in (Shapes.Unwrap((Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject)?["ids"]) as JsonArray ?? []).Select(id => Shapes.Number(id) ?? 0))
+                    store.Keep(Drafts, new JsonObject { ["stockDraftId"] = draftId, ["productId"] = added, ["organizationalUnitId"] = adding, ["stockDate"] = DateTimeOffset.Now,
+                        ["count"] = Shapes.Flag(Shapes.Get(sent, "useStockCount")) ? Count(store, added, adding ?? 0) : 0 });
                 return null;
             case "markStockDraftEntriesCountConfirmed" or "markStockDraftEntriesCountUnconfirmed":
                 foreach (var line in Named(store, draftId, sent)) line["countWasNotConfirmed"] = operation.EndsWith("Unconfirmed");

@@ -91,4 +91,12 @@ public sealed class BackOfficeTests : IAsyncLifetime
         var mails = await Post("communication/email/getEmailsPage", new { offset = 0, count = 10, recipientActorId = 1001 });
         Assert.Equal(["jens@example.dk"], mails!["entries"]!.AsArray().Select(it => (string?)it!["recipients"]![0]!["emailAndName"]!["email"]));
     }
+
+    [Fact]
+    public async Task A_serial_numbered_item_is_used_on_the_order_that_names_it_as_its_own()
+    {
+        await Post("financial/salesOrder/updateSalesOrder", new { id = 2, modelUpdates = new[] { new { modelType = "SetSalesOrderProductInstanceModelUpdate", productInstance = new { productInstanceId = 2 } } } });
+
+        Assert.Equal([2], (await Post("inventory/productInstance/getProductInstanceUsage", new { productInstanceId = 2 }))!["value"]!["usageKinds"]!.AsArray().Select(it => (int?)it)); // NonStockEntry
+    }
 }

@@ -5,8 +5,8 @@ using Qualara.Stubs.Gateway;
 
 namespace Qualara.Gateway.Tests;
 
-/// <summary>The gateway stand-in's stock rules (Stock.cs) and Min dag's task for logging work, with the data file it ships with: Kanelsnegl (3), Kaffe (1);
-/// drafts Optælling (1, a regulation at Main), Status (2, a count at Main), Intern overførsel (3, Lager Nord's).</summary>
+/// <summary>The gateway stand-in's stock rules (Stock.cs) and Min dag's task for logging work, with the data file it ships with: Kanelsnegl (3), Kaffe (1), Te (2);
+/// drafts Optælling (1, a regulation at Main), Status (2, a count at Main), Intern overførsel (3, Lager Nord's; 4, Main's).</summary>
 public sealed class StockTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -45,15 +45,26 @@ public sealed class StockTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_transfer_leaves_the_sender_and_arrives_where_its_line_is_booked()
+    public async Task A_transfer_to_Main_leaves_the_sender_and_arrives_where_its_line_is_booked()
     {
-        var line = (int)(await Post("stockTransfer/createStockTransferEntry", new { stockTransferDraftId = 9, count = 2, sourceOrganizationalUnitId = 1,
-            destinationOrganizationalUnitId = 2, stockItem = new { productId = 1 } }))!["id"]!;
+        var line = (int)(await Post("stockTransfer/createStockTransferEntry", new { stockTransferDraftId = 9, count = 2, sourceOrganizationalUnitId = 2,
+            destinationOrganizationalUnitId = 1, stockItem = new { productId = 2 } }))!["id"]!;
         await Post("stockTransfer/createStockTransfer", new { criteria = new { stockTransferDraftId = 9, entryIds = new[] { line } } });
-        Assert.Equal(-2, await Available(1, 1));
+        Assert.Equal(-2, await Available(2, 2));
 
-        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 3 });
-        Assert.Equal(2, await Available(1, 2));
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 4 });
+        Assert.Equal(2, await Available(2, 1));
+    }
+
+    [Fact]
+    public async Task Products_added_with_their_stock_count_are_lines_of_the_draft()
+    {
+        await Lines(1, new { productId = 2, count = 4, organizationalUnitId = 1 });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 1 });
+        await Post("stockDraft/addProductsToStockDraft", new { stockDraftId = 2, filter = new { ids = new[] { 2, 1 } }, useStockCount = true });
+
+        var lines = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray();
+        Assert.Equal([(1, 0m), (2, 4m)], lines.Select(it => ((int)it!["product"]!["id"]!, (decimal)it["count"]!)).Order());
     }
 
     [Fact]
