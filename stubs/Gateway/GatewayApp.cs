@@ -252,11 +252,14 @@ public static class GatewayApp
                     ["isClickAndCollect"] = Shapes.Unwrap(Shapes.Get(sent, "isClickAndCollect"))?.DeepClone(), ["entries"] = new JsonArray(moved.ToArray<JsonNode>()) });
                 Stock.Send(store, one);
                 break;
-            // A bulk operation enabling, disabling or enabling with consent the actors it names ("ids") changes each at once and
-            // is kept done (Completed), found by its "operationId" as its status is asked.
+            // A bulk operation enabling, disabling or enabling with consent (their consent received) the actors it names ("ids")
+            // changes each at once and is kept done (Completed), found by its "operationId" as its status is asked.
             case "create" when operation == "createActorBulkOperationForIds" && Shapes.Number(Shapes.Get(sent, "action")) is 2 or 3 or 6 && Shapes.Unwrap(Shapes.Get(sent, "ids")) is JsonArray acted:
                 foreach (var actor in store.All("actors/actor").Where(a => acted.Any(n => Shapes.Number(n) == Store.IdOf(a))))
+                {
                     actor["enabledState"] = Shapes.Number(Shapes.Get(sent, "action")) == 3 ? 2 : 1; // ActorBulkOperationAction.Disable: ActorEnabledState Disabled, else Enabled
+                    if (Shapes.Number(Shapes.Get(sent, "action")) == 6) actor["communicationPreferences"] = new JsonArray(new JsonObject { ["isConsentReceived"] = true }); // EnableWithConsent
+                }
                 one = store.Keep(key, sent);
                 (one["operationId"], one["state"]) = (Store.IdOf(one), 2); // BulkOperationState.Completed
                 break;
@@ -497,10 +500,10 @@ public static class GatewayApp
                     if (Regex.Match((string?)update["modelType"] ?? "", @"^Set(\w+)SettingValueModelUpdate$") is { Success: true } valueKind)
                         one[Shapes.Camel(valueKind.Groups[1].Value) + "Value"] = Shapes.Unwrap(update["value"])?.DeepClone();
                 break;
-            // "copy…" of another entity keeps a copy of the one it names, its lines each a new line, in its first state, made
-            // now, and answers the copy's id and reference (a CopySalesOrderResult's "salesOrder").
+            // "copy…" of another entity keeps a copy of the one it names, its lines each a new line (nothing of them dispatched or
+            // invoiced), in its first states, neither delivered nor promised, made now, and answers the copy's id and reference (a CopySalesOrderResult's "salesOrder").
             case "copy" when one is not null && shapes.ItemsOf(service) is { } copiedLines:
-                one = Copy(store, shapes, key, service, one, copiedLines, line => Without(line, "uuid"), "state", "accountingAppendixNumber", service + "Id");
+                one = Copy(store, shapes, key, service, one, copiedLines, line => Without(line, "uuid", "dispatchedQuantity", "invoicedQuantity"), "state", "accountingAppendixNumber", service + "Id", "deliveredAt", "promisedCompletionDate");
                 Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["id"] = Store.IdOf(one), [service] = new JsonObject { ["id"] = Store.IdOf(one), ["identifier"] = one["identifier"]?.DeepClone() } }, null);
             case "update":
@@ -636,12 +639,13 @@ public static class GatewayApp
 
     /// <summary>A copy of <paramref name="source"/> kept under <paramref name="key"/> without its id, identifier, times, the
     /// fields <paramref name="dropped"/> and its lines (<paramref name="items"/>), which it gets again each as a new line
-    /// (<paramref name="line"/> of the source's), in the service's first state.</summary>
+    /// (<paramref name="line"/> of the source's), in the service's first states (Shapes.StateOf, Shapes.OtherStatesOf).</summary>
     private static JsonObject Copy(Store store, Shapes shapes, string key, string service, JsonObject source, string items, Func<JsonObject, JsonObject> line, params string[] dropped)
     {
         var copy = store.Keep(key, Without(source, ["id", "identifier", "createdInfo", "createdAt", "updatedInfo", .. dropped, items]));
         foreach (var each in (source[items] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(copy, items, line(each));
         if (shapes.StateOf(service, "") is { } first) copy[first.Name] = first.Value;
+        foreach (var (name, value) in shapes.OtherStatesOf(service)) copy[name] = value;
         return copy;
     }
 
@@ -656,15 +660,16 @@ public static class GatewayApp
     /// passed on (their own total, not the invoices they paid) and, where its "revenueSources" has Invoice, the invoices
     /// booked (by their date), on that day and in its month and year up to it, each against the budget kept for the units
     /// ("pos/revenueBudget": a "dailyAmount" each day) and the same days a year before, with their DG %: what their lines
-    /// took without VAT less their products' cost prices, of what they took.</summary>
+    /// took without VAT less their products' cost prices (and those of a sold line's supplements), of what they took.</summary>
     private static JsonObject Revenue(Store store, JsonObject sent)
     {
         var date = Shapes.Time(Shapes.Get(sent, "date")) ?? DateTimeOffset.Now;
         var units = (Shapes.Unwrap(Shapes.Get(sent, "stockOuIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
         var sources = Shapes.Number(Shapes.Get(sent, "revenueSources")) ?? 1; // RevenueSources: PosSale 1, Invoice 2
         int Sign(JsonObject line) => line["isReturn"] is JsonValue returned && (bool)returned ? -1 : 1;
+        decimal CostPrice(JsonNode? product) => Amounts.Number(store.Referenced("product", Shapes.Number(product) ?? 0)?["costPrice"]);
         decimal Cost(JsonNode? lines) => (lines as JsonArray ?? []).OfType<JsonObject>().Sum(line => Sign(line) * Amounts.Number(line["quantity"])
-            * Amounts.Number(store.Referenced("product", Shapes.Number(line["productId"] ?? line["inventoryItemData"]?["productId"]) ?? 0)?["costPrice"]));
+            * (CostPrice(line["productId"] ?? line["inventoryItemData"]?["productId"]) + (line["supplements"] as JsonArray ?? []).Sum(it => Amounts.Number(it?["Quantity"]) * CostPrice(it?["ProductId"]))));
         var sales = store.All("pos/sale").Where(sale => (sources & 1) != 0 && Shapes.Number(sale["state"]) == 3 && units.Contains(Shapes.Number(sale["organizationalUnitId"])))
             .Select(sale => (Day: Shapes.Time(sale["transactionDate"])?.ToOffset(date.Offset).Date, Amount: Amounts.Number(sale["totalWithDiscount"]), Cost: Cost(sale["lines"]),
                 Net: (sale["lines"] as JsonArray ?? []).OfType<JsonObject>().Sum(line => Sign(line) * (Amounts.Number(line["amount"]) - Amounts.Number(line["globalDiscountPart"])) * 100 / (100 + Amounts.Number(line["vatRate"])))))

@@ -301,8 +301,8 @@ public sealed class Shapes
     public static JsonNode? Unwrap(JsonNode? node) =>
         node is JsonObject { Count: 1 } o && o.TryGetPropertyValue("value", out var inner) ? inner : node;
 
-    /// <summary>A kept whole number (an id), else null.</summary>
-    public static int? Number(JsonNode? node) => Unwrap(node) is JsonValue v && v.TryGetValue<int>(out var n) ? n : null;
+    /// <summary>A kept whole number (an id, or a state the stand-in keeps as a long: Shapes.StateOf), else null.</summary>
+    public static int? Number(JsonNode? node) => Unwrap(node) is JsonValue v ? v.TryGetValue<int>(out var n) ? n : v.TryGetValue<long>(out var l) ? (int)l : null : null;
 
     /// <summary>A kept time, as sent (text) or as kept by the stand-in itself (Store.Stamp), else null.</summary>
     public static DateTimeOffset? Time(JsonNode? node) => Unwrap(node) is JsonValue v && (v.TryGetValue<DateTimeOffset>(out var at)

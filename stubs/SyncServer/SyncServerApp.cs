@@ -105,7 +105,7 @@ public static class SyncServerApp
         async Task<IEnumerable<JsonObject>> Entries(PlatformInfo at, string route, JsonObject sent) => ((await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), route), sent))
             .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"] switch { JsonArray list => list, var value => value?["entries"] as JsonArray ?? [] }).OfType<JsonObject>();
         // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there; with their
-        // variants and composed parts) in
+        // category, variants and composed parts) in
         // place of the data file's of the same id, its customers' balance and points, its discounts, supplement sets and settings;
         // without an answer from it, the data file's.
         async Task<StoreData> Current()
@@ -122,7 +122,7 @@ public static class SyncServerApp
                     var id = (int)kept["id"]!;
                     var own = data.Products.Find(it => it.Id == id);
                     data.Products.RemoveAll(it => it.Id == id);
-                    data.Products.Add(new Product(id, (string)kept["displayName"]!, (string?)kept["identifier"], own?.CategoryId ?? (int?)kept["categoryId"] ?? 0,
+                    data.Products.Add(new Product(id, (string)kept["displayName"]!, (string?)kept["identifier"], (int?)kept["categoryId"] ?? own?.CategoryId ?? 0,
                         (decimal?)entry["currentSalesPrice"]?["value"]?["salesPrice"], (decimal?)(entry["organizationalUnitProperties"]?["value"]?[0]?["overridableProperties"]?["value"]?["costPrice"]
                             ?? entry["overridableProperties"]?["value"]?["costPrice"]), (kept["barCodes"] as JsonArray ?? []).Select(it => (string)it!["code"]!).ToList(),
                         (decimal?)entry["organizationalUnitProperties"]?["value"]?[0]?["availability"]?["value"]?["availableCount"] ?? own?.Stock, own?.IsEnabled ?? true,

@@ -41,7 +41,7 @@ public sealed class BackOfficeListTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task An_exchange_label_on_a_sold_line_is_sold_with_its_sale_and_line()
+    public async Task An_exchange_label_on_a_sold_line_is_sold_with_its_sale_and_line_and_returned_with_the_sale_taking_it_back()
     {
         await Post("pos/exchangeLabel/generateExchangeLabels", new { models = new[] { new { kind = 1, quantity = 1 } } });
         await _http.PostAsJsonAsync("kept/pos/sale", new[] { new { id = 50, identifier = "50", state = 3, organizationalUnitId = 1,
@@ -50,6 +50,10 @@ public sealed class BackOfficeListTests : IAsyncLifetime
         var label = (await Post("pos/exchangeLabel/getExchangeLabelPage", new { offset = 0, count = 10 }))!["entries"]![0]!;
         Assert.Equal(("100001", "50", 3, true), ((string?)label["identifier"], (string?)label["sale"]!["identifier"], (int?)label["saleItem"]!["inventoryData"]!["productId"],
             (bool?)label["exchangeLabel"]!["isSold"]));
+        await _http.PostAsJsonAsync("kept/pos/sale", new[] { new { id = 51, identifier = "51", state = 3, organizationalUnitId = 1,
+            lines = new[] { new { productId = 3, quantity = -1, isReturn = true, returnOf = new { ExchangeLabelId = 1 } } }, returnItems = new[] { new { inventoryData = new { productId = 3 }, quantity = -1 } } } });
+        label = (await Post("pos/exchangeLabel/getExchangeLabelModel", new { id = 1 }))!["value"]!;
+        Assert.Equal(("51", true), ((string?)label["returnSale"]!["identifier"], (bool?)label["exchangeLabel"]!["isReturned"]));
     }
 
     [Fact]

@@ -6,7 +6,7 @@ using Qualara.Stubs.Gateway;
 namespace Qualara.Gateway.Tests;
 
 /// <summary>The gateway stand-in's back-office rules, posted to as the service clients post (its data file, user "demo"):
-/// customers' bulk status and filter, a sales order's copy and readiness, the units reached, a task's attachment.</summary>
+/// customers' bulk status, consent and filter, a sales order's copy and readiness, the units reached, a task's attachment.</summary>
 public sealed class CustomerAndOrderTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -48,24 +48,36 @@ public sealed class CustomerAndOrderTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_sales_order_copied_answers_the_copy_made_now_with_its_lines()
+    public async Task Customers_enabled_in_bulk_with_consent_read_it_received()
     {
-        var copy = (int)(await Post("financial/salesOrder/copySalesOrder", new JsonObject { ["salesOrderId"] = 1 }))!["salesOrder"]!["id"]!;
+        await Post("actors/actorBulkOperation/createActorBulkOperationForIds", new JsonObject { ["action"] = 6, ["ids"] = new JsonArray(1001, 3001) });
+
+        foreach (var id in new[] { 1001, 3001 })
+            Assert.True((bool?)(await Post("actors/actor/getActor", new JsonObject { ["id"] = id }))!["value"]!["communicationPreferences"]![0]!["isConsentReceived"]);
+    }
+
+    [Fact]
+    public async Task A_sales_order_delivered_at_the_register_and_copied_answers_a_new_open_copy_made_now_with_its_lines()
+    {
+        await _http.PostAsJsonAsync("kept/pos/sale", new JsonArray(new JsonObject { ["invoiceOrderIds"] = new JsonArray(2) }));
+        var copy = (int)(await Post("financial/salesOrder/copySalesOrder", new JsonObject { ["salesOrderId"] = 2 }))!["salesOrder"]!["id"]!;
 
         var read = (await Post("financial/salesOrder/getSalesOrder", new JsonObject { ["id"] = copy }))!["value"]!;
         Assert.Equal((DateTime.Today, "Kaffe, stor"), (((DateTimeOffset)read["createdInfo"]!["modifiedAt"]!).LocalDateTime.Date,
             (string?)read["salesOrderItems"]!.AsArray().Single()!["inventoryItemData"]!["displayName"]));
+        Assert.Equal((1, 1, null), ((int)read["state"]!, (int)read["dispatchState"]!, read["promisedCompletionDate"])); // Draft, nothing dispatched
     }
 
     [Fact]
     public async Task An_open_order_promised_yesterday_is_counted_and_listed_as_past_its_deadline_and_not_once_aborted()
     {
+        await Post("financial/salesOrder/createSalesOrder", new JsonObject { ["promisedCompletionDate"] = DateTimeOffset.Now.AddDays(-1) });
         var statistics = await Post("financial/salesOrder/getSalesOrdersReadinessStatistics", []);
-        Assert.Equal((1, 0), ((int)statistics!["deadlineMissedCount"]!, (int)statistics["promisedSoonCount"]!));
-        Assert.Equal(new[] { 2 }, await Ids("financial/salesOrder/getSalesOrdersPage", new JsonObject { ["readinessStatuses"] = new JsonArray(4, 3) }));
+        Assert.Equal((2, 0), ((int)statistics!["deadlineMissedCount"]!, (int)statistics["promisedSoonCount"]!));
+        Assert.Equal(new[] { 2, 4 }, await Ids("financial/salesOrder/getSalesOrdersPage", new JsonObject { ["readinessStatuses"] = new JsonArray(4, 3) }));
 
         await Post("financial/salesOrder/abortSalesOrder", new JsonObject { ["salesOrderId"] = 2 });
-        Assert.Empty(await Ids("financial/salesOrder/getSalesOrdersPage", new JsonObject { ["readinessStatuses"] = new JsonArray(4, 3) }));
+        Assert.Equal(new[] { 4 }, await Ids("financial/salesOrder/getSalesOrdersPage", new JsonObject { ["readinessStatuses"] = new JsonArray(4, 3) }));
     }
 
     [Fact]

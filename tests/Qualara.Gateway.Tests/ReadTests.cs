@@ -75,12 +75,13 @@ public sealed class ReadTests : IAsyncLifetime
     {
         var day = new DateTimeOffset(2026, 12, 15, 12, 0, 0, TimeSpan.FromHours(1));
         await _http.PostAsJsonAsync("kept/pos/sale", new JsonArray(new JsonObject { ["state"] = 3, ["organizationalUnitId"] = 1, ["transactionDate"] = day, ["total"] = 165, ["totalWithDiscount"] = 100,
-            ["lines"] = new JsonArray(new JsonObject { ["productId"] = 1, ["quantity"] = 2, ["amount"] = 100, ["vatRate"] = 25 }),
+            ["lines"] = new JsonArray(new JsonObject { ["productId"] = 1, ["quantity"] = 2, ["amount"] = 100, ["vatRate"] = 25,
+                ["supplements"] = new JsonArray(new JsonObject { ["ProductId"] = 7, ["Quantity"] = 1 }) }), // Flødeskum, cost 1
             ["items"] = new JsonArray(new JsonObject { ["inventoryData"] = new JsonObject { ["productId"] = 1 }, ["quantity"] = 2, ["amount"] = 100 }) }));
         async Task<JsonNode> Month(int sources) => (await Post("pointOfSale/revenueBudget/getRevenueBudgetSummary", new { date = day, stockOuIds = new[] { 1 }, revenueSources = sources }))!["value"]!["monthToCurrentDaySummaryItem"]!["value"]!;
 
         var sales = await Month(1);
-        Assert.Equal((100m, 80m), ((decimal)sales["actualAmount"]!, (decimal)sales["dgInPercent"]!)); // (80 − 2 × 8) of 80
+        Assert.Equal((100m, 77.5m), ((decimal)sales["actualAmount"]!, (decimal)sales["dgInPercent"]!)); // (80 − 2 × (8 + 1)) of 80
         Assert.Equal(165m, (decimal)(await Month(3))["actualAmount"]!);
         var stock = (await Post("inventory/stockSummary/getProductAvailabilityOverview", new { productId = 1 }))!["value"]!["availabilityOverviewItems"]!.AsArray().Single()!;
         Assert.Equal((1, -2m), ((int)stock["locationId"]!, (decimal)stock["available"]!));

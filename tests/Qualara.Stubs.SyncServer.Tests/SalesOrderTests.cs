@@ -92,6 +92,17 @@ public sealed class SalesOrderTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_product_moved_to_another_category_on_the_server_is_there_in_the_snapshot()
+    {
+        await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/inventory/product/updateProduct", new { entityId = 1, modelUpdates = new[] { new { modelType = "ChangeProductModelUpdate", productCategoryId = new { value = 2 } } } });
+        var path = Path.Combine(_folder, "snapshot.db");
+        await new SyncClient(_http, 1, path, new Outbox(Path.Combine(_folder, "outbox.db"), TimeProvider.System, new UiStall(TimeProvider.System)), new ChangeApplier(), TimeProvider.System)
+            .DownloadSnapshotAsync(CancellationToken.None);
+
+        Assert.Equal(2, new SnapshotCatalog(path, new UiStall(TimeProvider.System)).GetProduct(1, null).DiscountFacts.ProductCategoryId); // Bagværk
+    }
+
+    [Fact]
     public async Task A_screen_setting_kept_for_the_store_reaches_its_snapshot_and_another_stores_not()
     {
         foreach (var (unit, name) in new[] { (1, "ShowStartSaleDialog"), (2, "ShowCashRegisterContextButtons") })
