@@ -258,7 +258,8 @@ public static class GatewayApp
                 foreach (var actor in store.All("actors/actor").Where(a => acted.Any(n => Shapes.Number(n) == Store.IdOf(a))))
                 {
                     actor["enabledState"] = Shapes.Number(Shapes.Get(sent, "action")) == 3 ? 2 : 1; // ActorBulkOperationAction.Disable: ActorEnabledState Disabled, else Enabled
-                    if (Shapes.Number(Shapes.Get(sent, "action")) == 6) actor["communicationPreferences"] = new JsonArray(new JsonObject { ["isConsentReceived"] = true }); // EnableWithConsent
+                    if (Shapes.Number(Shapes.Get(sent, "action")) == 6) // EnableWithConsent
+                        store.Merge(actor, new JsonObject { ["modelUpdates"] = new JsonArray(new JsonObject { ["modelType"] = "ChangePreferredCommunicationUpdate", ["isConsentReceived"] = true }) });
                 }
                 one = store.Keep(key, sent);
                 (one["operationId"], one["state"]) = (Store.IdOf(one), 2); // BulkOperationState.Completed

@@ -56,7 +56,8 @@ public sealed class Store
     /// removes it), "idsToDelete" removes lines, a "Create…Item"/"Add…Item" update adds a line to <paramref name="items"/>,
     /// another "Add<Part>…Update" an entry to the list of its part ("phones"), an update for one organizational unit
     /// changes that unit's record of the entity's per-unit list, a "Set…<Part>[Data]ModelUpdate" keeps its actor as the part,
-    /// a ChangeSalesOrderTaskModelUpdate changes the order's "salesOrderTask".</summary>
+    /// a ChangeSalesOrderTaskModelUpdate changes the order's "salesOrderTask", a ChangePreferredCommunicationUpdate an actor's
+    /// (first) "communicationPreferences".</summary>
     public void Merge(JsonObject entity, JsonObject sent, string? items = null)
     {
         foreach (var (name, value) in sent)
@@ -119,6 +120,8 @@ public sealed class Store
                     }
                     else if (kind == "ChangeSalesOrderTaskModelUpdate")
                         Merge(entity["salesOrderTask"] as JsonObject ?? (JsonObject)(entity["salesOrderTask"] = new JsonObject()), update);
+                    else if (kind == "ChangePreferredCommunicationUpdate")
+                        Merge((entity["communicationPreferences"] as JsonArray)?.FirstOrDefault() as JsonObject ?? (JsonObject)(entity["communicationPreferences"] = new JsonArray(new JsonObject()))[0]!, update);
                     else
                     {
                         Merge(entity, update);
