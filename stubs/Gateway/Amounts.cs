@@ -1,5 +1,5 @@
 // Stand-in for the Qualara server (not in this repo): the amounts of a sales order, a quote, a dispatch, a purchase order, a
-// receipt (purchase delivery), an invoice and a purchase invoice (all of it remaining), computed from their lines as they are kept. A line's "amount" is its price × quantity
+// receipt (purchase delivery), an invoice and a purchase invoice (what a sale has not paid of it remaining), computed from their lines as they are kept. A line's "amount" is its price × quantity
 // ("amountBeforeDiscount") less its discount ("manualDiscountAmount"); a sales line's "amountWithoutVat" and "vatAmount" part it by the VAT rate
 // that its product keeps ("salesPriceVatRate", as a product page entry holds it; none where the line is exempt or the
 // product keeps none: a purchase price holds no VAT; a purchase invoice's line adds the VAT of its financial data's "vatRate"). The head's
@@ -34,8 +34,8 @@ public static class Amounts
             (total, withoutVat) = (total + net + vat, withoutVat + net);
         }
         (entity["totalAmount"], entity["totalAmountWithoutVat"]) = (total, withoutVat);
-        // Nothing pays an invoice here: all of it remains.
-        if (service is "invoice" or "purchaseInvoice") entity["remainingAmount"] = total;
+        // What remains of an invoice is what a sale passed on has not paid of it ("paidAmount", Settlements).
+        if (service is "invoice" or "purchaseInvoice") entity["remainingAmount"] = total - Number(entity["paidAmount"]);
     }
 
     /// <summary>A kept number, as sent (JSON) or as kept by the stand-in itself (an int product id).</summary>

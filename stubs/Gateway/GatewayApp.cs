@@ -151,6 +151,7 @@ public static class GatewayApp
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
+        var before = key == "financial/purchaseInvoice" ? one?.DeepClone() as JsonObject : null;
         List<JsonObject>? many = null;
         int? found = null;
         var kind = Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind;
@@ -305,6 +306,10 @@ public static class GatewayApp
                 var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
                 many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
                 break;
+            // A purchase invoice's log is what it kept of each change (below).
+            case "get" when operation == "getPurchaseInvoiceAuditLogs":
+                many = store.All(key + "AuditLog").Where(log => Shapes.Number(log["hostRecordId"]) == Shapes.Number(Shapes.Get(sent, "hostEntityId"))).ToList();
+                break;
             // A sales order's sub-orders are those that name it their parent; a look-up (a parent's choices) finds the
             // customer's ("customerId": the order's "customer.actorId") orders holding the pattern, but those it excludes.
             case "get" when operation == "getSalesOrdersByParent":
@@ -361,13 +366,22 @@ public static class GatewayApp
             case "get" when operation == "getExchangeRateForDate":
                 return shapes.Answer(type, store.All("accounting/exchangeRate").Where(r => Shapes.Number(r["currency"]?["id"]) == Shapes.Number(Shapes.Get(sent, "foreignCurrencyId"))
                     && Shapes.Time(r["fromDate"]) <= Shapes.Time(Shapes.Get(sent, "date"))).MaxBy(r => Shapes.Time(r["fromDate"])), null);
-            // A customer's loyalty points and booked balance are what its actor keeps (as the customer list reads them), which
-            // the sales passed on change (Settlements).
+            // A customer's loyalty points are what its actor keeps (as the customer list reads them), and its booked balance that
+            // (Balance) with its booked entries; the sales passed on change them (Settlements).
             case "get" when operation == "getLoyaltyPoints":
                 return Amounts.Number(store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "customerActorId")) ?? 0)?["financialDataRecord"]?["loyaltyPointsCount"]);
             case "get" when operation == "getActorAmount":
-                var booked = Amounts.Number(store.Find("actors/actor", Shapes.Number(Shapes.Get(sent, "actorId")) ?? 0)?["accountingDataRecord"]?["accountingTotalBookedAmount"]);
+                var booked = Balance(store, Shapes.Number(Shapes.Get(sent, "actorId")) ?? 0);
                 return shapes.Answer(type, new JsonObject { ["bookedAmount"] = booked, ["totalAmount"] = booked }, null);
+            // A draft's movements are those of the accounts that show them in drafts (all, else those its lines name): what is
+            // booked on each (primo), what its lines put on it (an account's amount, a contra account's the other way) and both.
+            case "get" when operation == "getAccountsMovements":
+                var draftLines = store.All("accounting/draftEntry").Where(l => Shapes.Number(l["draftId"]) == Shapes.Number(Shapes.Get(sent, "draftId"))).ToList();
+                decimal On(IEnumerable<JsonObject> kept, string name, int? account) => kept.Where(e => Shapes.Number(e[name]) == account).Sum(e => Amounts.Number(e["amount"]));
+                return shapes.Answer(type, new JsonObject { ["movements"] = new JsonArray(store.All("accounting/financialAccount").Select(a => (Account: a, Id: Store.IdOf(a)))
+                    .Where(a => Shapes.Flag(a.Account["showMovementsInDrafts"]) && (Shapes.Flag(Shapes.Get(sent, "allAccounts")) || draftLines.Any(l => Shapes.Number(l["accountId"]) == a.Id || Shapes.Number(l["contraAccountId"]) == a.Id)))
+                    .Select(a => (Number: a.Account["number"], Primo: On(store.All("accounting/financialEntry"), "financialAccountId", a.Id), Moved: On(draftLines, "accountId", a.Id) - On(draftLines, "contraAccountId", a.Id)))
+                    .Select(a => (JsonNode)new JsonObject { ["accountNumber"] = a.Number?.DeepClone(), ["primoAmount"] = a.Primo, ["movementsAmount"] = a.Moved, ["ultimoAmount"] = a.Primo + a.Moved }).ToArray()) }, null);
             // An action code's contra account settings for a line name the code (no accounts are kept), so a line takes it.
             case "get" when operation == "getContraAccountSettings":
                 return shapes.Answer(type, new JsonObject { ["isSuccess"] = true, ["contraAccountSettings"] = new JsonObject { ["actionCodeId"] = Shapes.Get(sent, "actionCodeId")?.DeepClone() } }, null);
@@ -448,11 +462,13 @@ public static class GatewayApp
                 // A uniqueness check asks whether any other entity holds the value.
                 if (operation.Contains("Unique"))
                     return store.Filter(key, Without(sent, "id", "entityId")).All(e => Store.IdOf(e) == id);
-                many = store.Filter(key, sent);
+                // The financial accounts are every unit's (Ledger.Setup): an account asked for at a unit is found.
+                many = store.Filter(key, key == "accounting/financialAccount" ? Without(sent, "organizationalUnitId") : sent);
                 // Sales orders asked by their readiness ("readinessStatuses") are those of it (SalesOrderSteps.Readiness).
                 if (key == "financial/salesOrder" && Shapes.Unwrap(Shapes.Get(sent, "readinessStatuses")) is JsonArray readiness)
                     many = many.Where(order => readiness.Any(r => Shapes.Number(r) == SalesOrderSteps.Readiness(order))).ToList();
                 if (key == "actors/actor") (one, many) = (one is null ? null : Actors.Read(one), many.Select(Actors.Read).ToList());
+                foreach (var actor in key == "actors/actor" ? many : []) (actor["accountingDataRecord"] ??= new JsonObject())!["accountingTotalBookedAmount"] = Balance(store, Store.IdOf(actor) ?? 0);
                 if (key == "inventory/product") (one, many) = (one is null ? null : Products.Read(store, one, sent), many.Select(product => Products.Read(store, product, sent)).ToList());
                 if (key == "financial/salesOrder") (one, many) = (one is null ? null : Calendar.Read(store, one), many.Select(order => Calendar.Read(store, order)).ToList());
                 // A transfer draft's info counts the entries that name it (a transfer takes those it names).
@@ -624,8 +640,18 @@ public static class GatewayApp
         if (file is not null && one is not null && Store.IdOf(one) is { } fileId)
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
+        // A purchase invoice made or changed keeps a log of it (its Ændringslog): who, when, and each field that it changed.
+        if (key == "financial/purchaseInvoice" && kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
+            store.Keep(key + "AuditLog", new JsonObject { ["hostRecordId"] = Store.IdOf(one), ["typeName"] = "PurchaseInvoice", ["hostTypeName"] = "PurchaseInvoice", ["kind"] = made ? 1 : 2, // AuditLogKind Added, Updated
+                ["by"] = store.SignedIn, ["at"] = Store.Now, ["entries"] = new JsonArray(one.Where(p => !made && p.Key is not ("updatedInfo" or "purchaseInvoiceId") && p.Value?.ToJsonString() != before?[p.Key]?.ToJsonString())
+                    .Select(p => (JsonNode)new JsonObject { ["columnName"] = p.Key, ["originalValue"] = (before?[p.Key] as JsonValue)?.ToString(), ["newValue"] = (p.Value as JsonValue)?.ToString() }).ToArray()) });
         return shapes.Answer(type, one, many, found);
     }
+
+    /// <summary>An actor's booked balance: what its actor keeps (put on its account at the register) and its booked entries.</summary>
+    private static decimal Balance(Store store, int actorId) =>
+        Amounts.Number(store.Find("actors/actor", actorId)?["accountingDataRecord"]?["accountingTotalBookedAmount"])
+        + store.All("accounting/financialEntry").Where(e => Shapes.Number(e["actorId"]) == actorId).Sum(e => Amounts.Number(e["amount"]));
 
     /// <summary>The kept notification actions not completed of the units sent ("organizationalUnitIds").</summary>
     private static List<JsonObject> Incomplete(Store store, JsonObject sent)
@@ -634,12 +660,12 @@ public static class GatewayApp
         return store.All("appBuilder/notificationAction").Where(it => (bool?)it["isCompleted"] != true && units.Contains(Shapes.Number(it["organizationalUnitId"]))).ToList();
     }
 
-    /// <summary>A copy of <paramref name="source"/> kept under <paramref name="key"/> without its id, identifier, times, the
+    /// <summary>A copy of <paramref name="source"/> kept under <paramref name="key"/> without its id, identifier, times, what was paid of it, the
     /// fields <paramref name="dropped"/> and its lines (<paramref name="items"/>), which it gets again each as a new line
     /// (<paramref name="line"/> of the source's), in the service's first state.</summary>
     private static JsonObject Copy(Store store, Shapes shapes, string key, string service, JsonObject source, string items, Func<JsonObject, JsonObject> line, params string[] dropped)
     {
-        var copy = store.Keep(key, Without(source, ["id", "identifier", "createdInfo", "createdAt", "updatedInfo", .. dropped, items]));
+        var copy = store.Keep(key, Without(source, ["id", "identifier", "createdInfo", "createdAt", "updatedInfo", "paidAmount", .. dropped, items]));
         foreach (var each in (source[items] as JsonArray ?? []).OfType<JsonObject>()) store.AddLine(copy, items, line(each));
         if (shapes.StateOf(service, "") is { } first) copy[first.Name] = first.Value;
         return copy;

@@ -65,10 +65,11 @@ public static class Settlements
                                 };
                                 if (change != 0) (customer[record] ??= new JsonObject())[field] = Amounts.Number(customer[record]![field]) + change;
                             }
-                        // It pays what it names of its invoices ("amountToPay"): one with nothing remaining is paid.
+                        // It pays what it names of its invoices ("amountToPay", kept as paid: Amounts): one with nothing remaining is paid.
                         foreach (var paid in (kept["invoices"] as JsonArray ?? []).OfType<JsonObject>())
                             if (store.Find("financial/invoice", Int(paid, "invoiceId") ?? 0) is { } invoice)
                             {
+                                invoice["paidAmount"] = Amounts.Number(invoice["paidAmount"]) + Number(paid, "amountToPay");
                                 invoice["remainingAmount"] = Amounts.Number(invoice["remainingAmount"]) - Number(paid, "amountToPay");
                                 if (Amounts.Number(invoice["remainingAmount"]) <= 0) invoice["state"] = InvoicePaid;
                             }

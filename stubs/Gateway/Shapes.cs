@@ -237,6 +237,8 @@ public sealed class Shapes
         // purchaseInvoiceId) is its id.
         if (name == property.DeclaringType!.Name.Replace("Reference", "Id") || name.EndsWith("Id") && property.DeclaringType.Name.EndsWith(name[..^2] + "Result")) return (source["id"], 0);
         if (name.EndsWith("Id") && Unwrap(Get(source, name[..^2])) is JsonObject inner) return (Get(inner, "id"), 0);
+        // A result's code or kind is its own (Missing: its success), not a field that ends so (a purchase invoice's paymentKind).
+        if (property.DeclaringType.Name.EndsWith("Result") && type.IsEnum && (name.EndsWith("Code") || name.EndsWith("Kind"))) return (null, 0);
         foreach (var (key, value) in source)
         {
             if (value is null || key.Length < 4 || name.Length < 4) continue;

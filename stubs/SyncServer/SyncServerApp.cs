@@ -336,13 +336,13 @@ public static class SyncServerApp
         store.MapDelete("vipps/{sale:int}", (int sale) => new { State = "cancelled", Message = "Annulleret" });
 
         SalesOrderRoutes.Use(store, () => Data().Platform?.GatewayUrl, platform, gate);
-        // The Qualara server's booked invoices with something remaining (a customer's; whose number or customer holds the search).
+        // The Qualara server's booked invoices with something remaining (a customer's; whose number or customer holds the search), numbered by their identifier.
         store.MapGet("invoices", async (int? customerId, string? search) => Data().Platform is not { } at ? [] : (await Entries(at, "api/financial/invoice/getInvoicesPage", []))
             .Where(it => (int?)it["state"] == BookedInvoice && (decimal?)it["remainingAmount"] > 0 && (customerId is null || (int?)it["customer"]?["actorId"] == customerId)
                 && (search is null || $"{it["identifier"]} {it["customer"]?["fullName"]}".Contains(search, StringComparison.CurrentCultureIgnoreCase)))
             .Select(it => new
             {
-                Id = (int)it["id"]!, Number = (long?)it["numericIdentifier"] ?? 0, CustomerId = (int?)it["customer"]?["actorId"], CustomerName = (string?)it["customer"]?["fullName"] ?? "",
+                Id = (int)it["id"]!, Number = long.TryParse((string?)it["identifier"], out var number) ? number : (long?)it["numericIdentifier"] ?? 0, CustomerId = (int?)it["customer"]?["actorId"], CustomerName = (string?)it["customer"]?["fullName"] ?? "",
                 TotalAmount = (decimal?)it["totalAmount"] ?? 0, RemainingAmount = (decimal)it["remainingAmount"]!, PaymentInProgressAmount = (decimal?)it["paymentInProgressAmount"] ?? 0,
                 State = BookedInvoice, InvoiceDate = (DateTimeOffset?)it["invoiceDate"],
             }));

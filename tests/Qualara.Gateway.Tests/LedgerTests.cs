@@ -161,6 +161,22 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_customers_booked_entries_are_its_balance_in_the_list_and_a_draft_shows_the_bank_accounts_movements()
+    {
+        foreach (var (account, amount, kind) in new[] { (5800, 1000, 2), (5610, -1000, 1) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount, ["entryTypeKind"] = kind,
+                ["actorId"] = kind == 2 ? 1001 : null, ["organizationalUnitId"] = 1 });
+        await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+        await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 2, ["accountId"] = 5610, ["amount"] = 200, ["organizationalUnitId"] = 1 });
+
+        var customers = (await Post("actors/actor/getActorsPage", new JsonObject { ["roleSystemName"] = new JsonObject { ["value"] = "Customer" }, ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray();
+        var moved = (await Post("accounting/draft/getAccountsMovements", new JsonObject { ["draftId"] = 1, ["allAccounts"] = false, ["groupByActors"] = false }))!["movements"]!.AsArray().Single()!;
+
+        Assert.Equal(1000m, (decimal)customers.Single(c => (int)c!["id"]! == 1001)!["accountingDataRecord"]!["accountingTotalBookedAmount"]!);
+        Assert.Equal("5610 -1000 200 -800", $"{moved["accountNumber"]} {moved["primoAmount"]} {moved["movementsAmount"]} {moved["ultimoAmount"]}");
+    }
+
+    [Fact]
     public async Task An_account_without_a_vat_type_reads_none_and_one_with_its_own()
     {
         var setup = await Post("accounting/financialAccount/getFinancialAccountsSetup", new JsonObject { ["organizationalUnitIds"] = new JsonArray(1) });
@@ -243,6 +259,33 @@ public sealed class LedgerTests : IAsyncLifetime
         await Post("financial/purchaseInvoice/updatePurchaseInvoicesBanState", new JsonObject { ["purchaseInvoiceIds"] = new JsonArray(other), ["isBannedFromOutgoingPayments"] = true });
 
         Assert.Equal([(4, false), (4, true)], new[] { await Read(one), await Read(other) }.Select(i => ((int)i["state"]!, (bool?)i["isBannedFromOutgoingPayments"] ?? false)));
+    }
+
+    [Fact]
+    public async Task A_processed_purchase_invoice_paid_by_bank_goes_back_to_a_draft_with_success()
+    {
+        var id = await PurchaseInvoice();
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new JsonObject { ["entityId"] = id, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangePurchaseInvoiceModelUpdate", ["paymentKind"] = new JsonObject { ["value"] = 2 } }) }); // AccountNumber
+        await Post("financial/purchaseInvoice/processPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        var moved = await Post("financial/purchaseInvoice/movePurchaseInvoiceToDraft", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        Assert.Equal((1, 1), ((int)moved!["kind"]!, (int)(await Read(id))["state"]!)); // Success, Draft
+    }
+
+    [Fact]
+    public async Task A_stock_account_asked_for_at_a_unit_reads_its_vat_and_a_purchase_invoices_log_lists_its_creation_and_steps()
+    {
+        var account = await Post("accounting/financialAccount/getFinancialAccountByNumber", new JsonObject { ["number"] = 5700, ["organizationalUnitId"] = new JsonObject { ["value"] = 1 } });
+        var id = await PurchaseInvoice();
+        await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        var logs = (await Post("financial/purchaseInvoice/getPurchaseInvoiceAuditLogs", new JsonObject { ["hostEntityId"] = id, ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray();
+
+        Assert.Equal(25m, (decimal)account!["value"]!["vatType"]!["rate"]!);
+        Assert.Equal([1, 2, 2], logs.Select(l => (int)l!["kind"]!)); // Added, Updated (its lines), Updated (booked)
+        Assert.Contains(logs[2]!["entries"]!.AsArray(), e => $"{e!["columnName"]} {e["originalValue"]} {e["newValue"]}" == "state 1 4");
     }
 
     [Fact]

@@ -92,6 +92,22 @@ public sealed class SalesOrderTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_invoice_is_offered_to_the_register_by_its_number_and_paid_there_it_has_nothing_left()
+    {
+        async Task<JsonNode> Invoice(string operation, JsonObject sent) =>
+            (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/financial/invoice/" + operation, sent)).Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!;
+        var id = (int)await Invoice("createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001 }, ["invoiceItems"] = new JsonArray(new JsonObject { ["quantity"] = 1, ["price"] = 155 }) });
+        await Invoice("bookInvoice", new JsonObject { ["invoiceId"] = id });
+
+        var offered = (await _http.GetFromJsonAsync<JsonArray>("api/stores/1/invoices?customerId=1001"))!.Single(it => (int)it!["id"]! == id)!;
+        var sale = new JsonObject { ["number"] = "7", ["total"] = 155, ["invoices"] = new JsonArray(new JsonObject { ["invoiceId"] = id, ["amountToPay"] = 155 }) };
+        (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
+
+        Assert.Equal(id, (long)offered["number"]!);
+        Assert.Equal(0m, (decimal)(await Invoice("getInvoice", new JsonObject { ["id"] = id }))["value"]!["remainingAmount"]!);
+    }
+
+    [Fact]
     public async Task A_screen_setting_kept_for_the_store_reaches_its_snapshot_and_another_stores_not()
     {
         foreach (var (unit, name) in new[] { (1, "ShowStartSaleDialog"), (2, "ShowCashRegisterContextButtons") })
