@@ -37,8 +37,8 @@ public sealed class SettingsTests : PosUi
         Click(screen, ".pos-settings button.pos-primary", "Luk");
         Click(screen, "button.pos-menu-handle");
         screen.WaitForAssertion(() => screen.FindAll("button.pos-menu-item").First(it => it.TextContent.Trim() == "Kasse").Click());
-        screen.Find("form.pos-search input").Input("5701234000035");
-        screen.Find("form.pos-search").Submit();
+        await screen.InvokeAsync(() => screen.Find("form.pos-search input").Input("5701234000035")); // the sale screen may render again in between (its loads)
+        await screen.InvokeAsync(() => screen.Find("form.pos-search").Submit());
         screen.WaitForAssertion(() => Assert.Single(screen.FindAll(".pos-line")));
 
         await screen.Instance.OnFunctionKey("F7");
