@@ -151,7 +151,6 @@ public static class GatewayApp
         var type = shapes.Of(service, operation);
         var id = Store.RequestedId(sent, service);
         var one = id is { } named ? store.Find(key, named) : null;
-        var before = key == "financial/purchaseInvoice" ? one?.DeepClone() as JsonObject : null;
         List<JsonObject>? many = null;
         int? found = null;
         var kind = Kinds.FirstOrDefault(k => k.Prefixes.Any(p => operation.StartsWith(p) && (operation.Length == p.Length || char.IsUpper(operation[p.Length])))).Kind;
@@ -174,6 +173,8 @@ public static class GatewayApp
             return shapes.Answer(type, null, null);
         }
         var made = one is null;
+        // A purchase invoice as it was before an update or step, for its log (below).
+        var before = key == "financial/purchaseInvoice" && kind is "update" or "step" ? one?.DeepClone() as JsonObject : null;
         switch (kind)
         {
             // An invoice made from a sales order is an invoice based on the order (its customer and lines), which the order
@@ -639,8 +640,7 @@ public static class GatewayApp
         // A created or changed task keeps when it came to a done state (Calendar.Completed).
         if (key == "scheduling/calendarTask" && kind is "create" or "update" && one is not null) Calendar.Completed(store, one);
         // A posting draft's line changed names the appendix of its number and reads as the entry type of its kind, as one made does (Store.Keep).
-        if (key == "accounting/draftEntry" && kind == "update" && one is not null)
-            (one["appendixId"], one["entryType"]) = (Ledger.Appendix(store, Shapes.Number(one["appendixNo"]), one)?["id"]?.DeepClone(), new JsonObject { ["kind"] = one["entryTypeKind"]?.DeepClone() ?? 1 });
+        if (key == "accounting/draftEntry" && kind == "update" && one is not null) Ledger.NameLine(store, one);
         // A recurring template made or changed names its next date (Ledger.Next), as one run or skipped does.
         if (key == "accounting/recurringAppendix" && kind is "create" or "update" && one is not null)
             one["nextOccurrenceDate"] = Ledger.Next(store, new JsonObject { ["recurringAppendixTemplateId"] = Store.IdOf(one) })?.ToString("yyyy-MM-ddT00:00:00");

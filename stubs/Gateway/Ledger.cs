@@ -230,6 +230,10 @@ public static class Ledger
     /// <summary>The next appendix number: one past the highest of the draft lines and the booked entries.</summary>
     internal static int NextAppendixNo(Store store) => store.All(Lines).Concat(store.All(Entries)).Select(e => Shapes.Number(e["appendixNo"]) ?? 0).DefaultIfEmpty().Max() + 1;
 
+    /// <summary>A draft line names the appendix of its number (Appendix) and reads as the entry type of its kind ("entryTypeKind").</summary>
+    internal static void NameLine(Store store, JsonObject line) =>
+        (line["appendixId"], line["entryType"]) = (Appendix(store, Shapes.Number(line["appendixNo"]), line)?["id"]?.DeepClone(), new JsonObject { ["kind"] = line["entryTypeKind"]?.DeepClone() ?? 1 });
+
     /// <summary>The appendix of the number: the one kept (one that a draft line, <paramref name="line"/>, names is kept from then
     /// on), else one kept now for the booked entries of the number (a purchase invoice's), which then name it; else null.</summary>
     internal static JsonObject? Appendix(Store store, int? number, JsonObject? line)

@@ -34,9 +34,12 @@ public sealed class Store
         foreach (var line in entity.Select(p => p.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).Where(l => IdOf(l) is null))
             line["id"] = NextId("line");
         // A posting draft's line (made, reversed, run or imported) can be changed and deleted until booked, when it leaves the draft,
-        // names the appendix of its number (Ledger.Appendix) and reads as the entry type of its kind.
-        if (key == "accounting/draftEntry") (entity["canBeEdited"], entity["canBeDeleted"], entity["appendixId"], entity["entryType"]) = (true, true,
-            Ledger.Appendix(this, Shapes.Number(entity["appendixNo"]), entity)?["id"]?.DeepClone(), new JsonObject { ["kind"] = entity["entryTypeKind"]?.DeepClone() ?? 1 });
+        // names the appendix of its number and reads as the entry type of its kind (Ledger.NameLine).
+        if (key == "accounting/draftEntry")
+        {
+            (entity["canBeEdited"], entity["canBeDeleted"]) = (true, true);
+            Ledger.NameLine(this, entity);
+        }
         All(key).Add(entity);
         return entity;
     }
