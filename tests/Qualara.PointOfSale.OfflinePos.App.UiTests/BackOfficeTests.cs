@@ -181,6 +181,25 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_journal_line_against_a_contra_account_balances_its_appendix_and_the_new_row_starts_the_next()
+    {
+        Gateway.Answer("/api/accounting/vatType/getAllVatTypes", "[]");
+        Gateway.Answer("/api/accounting/financialAccount/getFinancialAccountsSetup", """
+            {"metadataRecordIdToFinancialAccounts":[{"key":1,"value":[{"id":2800,"number":2800,"displayName":"Husleje","isEnabled":true},{"id":5610,"number":5610,"displayName":"Bank","isEnabled":true}]}]}
+            """);
+        Gateway.Answer("/api/accounting/draftEntry/getDraftEntriesPage", """
+            {"entries":[{"id":1,"appendix":{"appendixNo":19},"account":{"id":2800},"contraAccount":{"id":5610},"amount":6250,"description":"Husleje"}]}
+            """);
+        Gateway.Answer("/api/accounting/draft/getNextAppendixNumber", """{"nextAppendixNumber":20,"resultCode":1}""");
+
+        var editor = Render<DraftEntriesEditor>(it => it.Add(e => e.Draft, new DraftSummary(3, "Kassekladde", "K", 0, default, default, false, false)));
+
+        editor.WaitForAssertion(() => Assert.Equal("20", editor.FindAll("input[data-cell=appendix]")[1].GetAttribute("value")));
+        Assert.Equal("", editor.FindAll("input[data-cell=credit]")[1].GetAttribute("value"));
+        Assert.Contains("Alle bilag balancerer", editor.Find(".ledger-sum-difference").TextContent);
+    }
+
+    [Fact]
     public void A_customer_typed_on_a_Debitor_line_is_offered_and_picked_with_his_account_and_an_unknown_one_is_reported()
     {
         Gateway.Answer("/api/accounting/vatType/getAllVatTypes", "[]");

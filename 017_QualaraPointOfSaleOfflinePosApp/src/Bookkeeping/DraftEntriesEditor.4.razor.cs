@@ -19,7 +19,7 @@ public partial class DraftEntriesEditor
         if
         (
             appendix is int wrapAppendix
-            && this._lines.Where(it => it.AppendixNo == wrapAppendix).Sum(it => it.Amount) is var net
+            && this._lines.Where(it => it.AppendixNo == wrapAppendix && it.ContraAccountId is null).Sum(it => it.Amount) is var net
             && net != 0m
         )
             return new DraftLine

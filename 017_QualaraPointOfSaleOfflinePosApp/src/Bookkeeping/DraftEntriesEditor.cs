@@ -97,7 +97,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
     /// </summary>
     private IReadOnlyList<(int AppendixNo, decimal Difference)> Unbalanced =>
         Counted
-            .Where(it => it.AppendixNo != null)
+            .Where(it => it.AppendixNo != null && it.ContraAccountId is null)
             .GroupBy(it => it.AppendixNo!.Value)
             .Select(it => (it.Key, Sum: it.Sum(it => it.Amount)))
             .Where(it => it.Sum != 0)
