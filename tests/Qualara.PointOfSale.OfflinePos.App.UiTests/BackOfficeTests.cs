@@ -321,6 +321,24 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_VAT_exempt_purchase_invoice_line_reads_momsfri_when_the_invoice_opens()
+    {
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");
+        Gateway.Answer("/api/financial/purchaseInvoice/getPurchaseInvoicesPage", """{"entries":[{"purchaseInvoice":{"id":2,"identifier":"KF-2","state":4}}],"overallEntryCount":1}""");
+        Gateway.Answer("/api/financial/purchaseInvoice/getPurchaseInvoice", """
+            {"resultCode":0,"value":{"id":2,"identifier":"KF-2","state":4,"purchaseInvoiceItems":[
+             {"id":41,"order":1,"quantity":1,"price":100,"amount":100,"isExemptVat":true,"inventoryItemData":{"displayName":"Dæk"}}]}}
+            """);
+        Gateway.Answer("/api/financial/purchaseInvoiceApproval/getPendingPurchaseInvoiceApprovalRequest", """{"resultCode":0,"value":null}""");
+        Gateway.Answer("/api/financial/purchaseInvoice/checkPurchaseInvoiceHasRelatedOutgoingPayments", """{"paymentsExist":false}""");
+        var page = Render<DocumentsPage>(it => it.Add(p => p.Kind, Online.DocumentKind.PurchaseInvoices));
+
+        Click(page, ".documents-row", "KF-2");
+
+        page.WaitForAssertion(() => Assert.Contains("Dæk · momsfri", page.Find(".documents-line").TextContent));
+    }
+
+    [Fact]
     public void One_purchase_order_line_is_edited_by_its_id()
     {
         Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");

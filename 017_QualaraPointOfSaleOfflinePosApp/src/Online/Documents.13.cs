@@ -204,7 +204,7 @@ public sealed partial class Documents
 
             var invoiceLines = (purchaseInvoice.PurchaseInvoiceItems ?? new List<PurchaseInvoiceItem>())
                 .OrderBy(it => it.Order)
-                .Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount) { Id = it.Id })
+                .Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount) { Id = it.Id, IsExemptVat = it.IsExemptVat, FinancialData = it.FinancialData })
                 .ToList();
 
             var pendingApproval = await Documents.PendingInvoiceApprovalAsync(clients, purchaseInvoice.Id);
