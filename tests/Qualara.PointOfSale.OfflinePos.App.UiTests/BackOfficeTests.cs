@@ -59,6 +59,27 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_serial_numbered_items_economy_names_its_lines_in_Danish()
+    {
+        Gateway.Answer("/api/inventory/productInstance/getProductInstancePage", """{"entries":[{"id":9,"serialNumber":"SN-100","productId":1}]}""");
+        Gateway.Answer("/api/inventory/productInstance/getProductInstanceHistoricRecords", "[]");
+        Gateway.Answer("/api/inventory/productInstance/getProductInstancesBookedInfo", "[]");
+        Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[]}""");
+        Gateway.Answer("/api/accounting/financialPeriod/getFinancialPeriodByDate", """{"resultCode":0,"value":null}""");
+        Gateway.Answer("/api/inventory/productInstance/getProductInstancesStockValue", "[]");
+        Gateway.Answer("/api/accounting/productInstanceEconomy/getProductInstanceEconomyOverview", """
+            {"flow":{"lines":[{"kind":6,"entriesSummary":{"amount":20,"entryCount":1,"kinds":[6]}},{"kind":5,"entriesSummary":{"amount":5,"entryCount":1,"kinds":[5]}}],
+             "summary":{"amount":25,"entryCount":2,"kinds":[6,5]}},"stock":{"lines":[],"summary":{"amount":25,"entryCount":2,"kinds":[]}}}
+            """);
+        var page = Render<ProductInstancesPage>();
+        Click(page, ".pos-instance-row");
+
+        Click(page, "button.pos-edit-tab", "Økonomi");
+
+        page.WaitForAssertion(() => Assert.Equal(["Indkøb", "Periodiserede omkostninger"], page.FindAll(".product-instance-tab .pos-sum-row > span:first-child").Take(2).Select(it => it.TextContent)));
+    }
+
+    [Fact]
     public void A_message_typed_to_a_chosen_serial_numbered_items_owner_is_sent_with_one_click()
     {
         Gateway.Answer("/api/inventory/productInstance/getProductInstancePage", """{"entries":[{"id":9,"serialNumber":"SN-100","productId":1}]}""");
