@@ -327,15 +327,15 @@ public sealed class Store
     /// (<paramref name="own"/> false: the order's own "organizationalUnitId" is not its "collectAtOrganizationalUnitId",
     /// but a stock draft's is its "belongsToOrganizationalUnitId"), or its first word, a plural ("statesToInclude" the
     /// "state"), or the service's own one ("draftIds" of the stockTransfer service its "stockTransferDraftId"), or its two
-    /// words the other way round ("numericIdentifier" a sale's "identifierNumeric"), or the actor its part names ("customerId"
-    /// the "actorId" of an invoice's "customer").</summary>
+    /// words the other way round ("numericIdentifier" a sale's "identifierNumeric"), or the account a booked entry keeps
+    /// ("accountId" its "financialAccountId"), or the actor its part names ("customerId" the "actorId" of an invoice's "customer").</summary>
     private static JsonNode? Named(JsonObject entity, string name, string service, bool own)
     {
         var words = Regex.Split(name, "(?=[A-Z])");
         var forms = Enumerable.Range(1, Math.Max(0, words.Length - 2))
             .SelectMany(left => Enumerable.Range(0, words.Length - left).Reverse().Select(start => string.Concat(words[..start].Concat(words[(start + left)..]))))
             .Prepend(name).Append(words.Length > 1 && words[0].EndsWith('s') ? words[0] : "").Append(service + char.ToUpperInvariant(name[0]) + name[1..])
-            .Append(words.Length == 2 ? words[1] + words[0] : "")
+            .Append(words.Length == 2 ? words[1] + words[0] : "").Append(name == "accountId" ? "financialAccountId" : "")
             .Where(form => form.Length > 0).Select(Shapes.Camel);
         return forms.Select(form => Field(entity, form) is { } field && (own || form.EndsWith(name, StringComparison.OrdinalIgnoreCase) || field.Parent != entity || !Regex.IsMatch(name, "Ids?$")) ? field
             : Ends(service + "Id", form.TrimEnd('s')) ? entity["id"] : null).FirstOrDefault(field => field is not null)

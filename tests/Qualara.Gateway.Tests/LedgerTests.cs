@@ -199,6 +199,19 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_accounts_entries_are_its_booked_entries_and_an_account_without_any_has_none()
+    {
+        foreach (var (account, amount) in new[] { (5610, 1000), (1000, -1000) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount, ["organizationalUnitId"] = 1 });
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1) });
+        async Task<JsonArray> Entries(int account) => (await Post("accounting/financialEntry/getFinancialEntryPage", new JsonObject { ["offset"] = 0, ["count"] = 50,
+            ["accountId"] = new JsonObject { ["value"] = account }, ["organizationalUnitIds"] = new JsonObject { ["value"] = new JsonArray(1) } }))!["entries"]!.AsArray();
+
+        Assert.Equal(["1000"], (await Entries(5610)).Select(e => e!["entry"]!["amount"]!.ToString()));
+        Assert.Empty(await Entries(2800));
+    }
+
+    [Fact]
     public async Task An_interest_run_puts_the_interest_of_an_overdue_debtor_entry_in_the_draft_named_and_answers_its_status()
     {
         foreach (var (account, amount, kind) in new[] { (5800, 1000, 2), (1000, -1000, 1) })
