@@ -18,7 +18,8 @@
 // entries (its financial summary) are its booked entries, oldest first, each with the balance up to it. A purchase invoice or
 // an invoice booked is booked in the books under an appendix of its own (see Book), the whole on the supplier's creditor
 // or the customer's debtor entry, open until settled. A debtor entry past its due date with something remaining is due
-// for a reminder; a reminder run keeps one reminder per debtor of the entries chosen, each entry at its next reminder.
+// for a reminder (with a later unsettled payment where its debtor has a credit entry remaining, dated on or after it); a
+// reminder run keeps one reminder per debtor of the entries chosen, each entry at its next reminder.
 // An interest run puts an interest line per overdue debtor entry of the customers chosen in the draft named.
 // Reversing an appendix puts its booked entries, each the other way, as a new appendix in the draft named (once);
 // retrying or redoing an invoice's booking books it anew; repairing it takes its customer's and other payer's
@@ -146,6 +147,8 @@ public static class Ledger
                     ["nextReminderDate"] = e["dueDate"]?.DeepClone(), ["amount"] = e["amount"]?.DeepClone(), ["remainingAmount"] = e["remainingAmount"]?.DeepClone(),
                     ["financialAccountId"] = e["financialAccountId"]?.DeepClone(), ["organizationalUnitId"] = e["organizationalUnitId"]?.DeepClone(),
                     ["lastReminderKind"] = e["lastReminderKind"]?.DeepClone(), ["currentReminderKind"] = (Shapes.Number(e["lastReminderKind"]) ?? 0) * 2 + 1, // NoReminder, Reminder1, …
+                    ["hasLaterUnsettledPayment"] = store.All(Entries).Any(p => Shapes.Number(p["entryKind"]) == 2 && Shapes.Number(p["actorId"]) == Shapes.Number(e["actorId"])
+                        && Amounts.Number(p["remainingAmount"]) < 0 && Shapes.Time(p["financialDate"]) >= Shapes.Time(e["financialDate"])),
                 }).ToList();
                 return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(due, sent).ToArray<JsonNode>()), ["overallEntryCount"] = due.Count }, null);
             case "performReminder":

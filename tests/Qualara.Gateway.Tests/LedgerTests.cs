@@ -359,6 +359,21 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_due_entry_whose_debtor_has_a_later_unsettled_payment_says_so_and_another_debtors_does_not()
+    {
+        var past = DateTimeOffset.Now.Date.AddDays(-30).ToString("yyyy-MM-ddT00:00:00");
+        foreach (var (appendix, actor, amount, date) in new[] { (1, 1001, 1000, past), (2, 3001, 500, past), (3, 1001, -400, DateTimeOffset.Now.Date.ToString("yyyy-MM-ddT00:00:00")) })
+        foreach (var (account, kind, sign) in new[] { (5800, 2, 1), (5610, 1, -1) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = appendix, ["accountId"] = account, ["amount"] = sign * amount, ["entryTypeKind"] = kind,
+                ["actorId"] = kind == 2 ? actor : null, ["financialDate"] = date, ["dueDate"] = past, ["organizationalUnitId"] = 1 });
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1, 2, 3) });
+
+        var due = (await Post("accounting/reminderOperation/getDueDebtorEntriesPage", new JsonObject { ["filter"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(1) } }))!["entries"]!.AsArray();
+
+        Assert.Equal(["1001 true", "3001 false"], due.Select(e => $"{e!["actorId"]} {e["hasLaterUnsettledPayment"]}"));
+    }
+
+    [Fact]
     public async Task A_journal_line_kept_reads_back_editable_and_deletable_with_no_vat_type_of_its_own_id()
     {
         await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = 2800, ["amount"] = 8500, ["organizationalUnitId"] = 1 });
