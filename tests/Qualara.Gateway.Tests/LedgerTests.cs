@@ -199,6 +199,19 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_accounts_entries_are_its_booked_entries_and_an_account_without_any_has_none()
+    {
+        foreach (var (account, amount) in new[] { (5610, 1000), (1000, -1000) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount, ["organizationalUnitId"] = 1 });
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1) });
+        async Task<JsonArray> Entries(int account) => (await Post("accounting/financialEntry/getFinancialEntryPage", new JsonObject { ["offset"] = 0, ["count"] = 50,
+            ["accountId"] = new JsonObject { ["value"] = account }, ["organizationalUnitIds"] = new JsonObject { ["value"] = new JsonArray(1) } }))!["entries"]!.AsArray();
+
+        Assert.Equal(["1000"], (await Entries(5610)).Select(e => e!["entry"]!["amount"]!.ToString()));
+        Assert.Empty(await Entries(2800));
+    }
+
+    [Fact]
     public async Task An_interest_run_puts_the_interest_of_an_overdue_debtor_entry_in_the_draft_named_and_answers_its_status()
     {
         foreach (var (account, amount, kind) in new[] { (5800, 1000, 2), (1000, -1000, 1) })
@@ -343,6 +356,21 @@ public sealed class LedgerTests : IAsyncLifetime
 
         Assert.Equal((1001, 35m), ((int)due.Single()!["actorId"]!, (decimal)due[0]!["remainingAmount"]!));
         Assert.Equal((1, 1001), ((int)run!["kind"]!, (int)history.Single()!["actorId"]!)); // Success
+    }
+
+    [Fact]
+    public async Task A_due_entry_whose_debtor_has_a_later_unsettled_payment_says_so_and_another_debtors_does_not()
+    {
+        var past = DateTimeOffset.Now.Date.AddDays(-30).ToString("yyyy-MM-ddT00:00:00");
+        foreach (var (appendix, actor, amount, date) in new[] { (1, 1001, 1000, past), (2, 3001, 500, past), (3, 1001, -400, DateTimeOffset.Now.Date.ToString("yyyy-MM-ddT00:00:00")) })
+        foreach (var (account, kind, sign) in new[] { (5800, 2, 1), (5610, 1, -1) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = appendix, ["accountId"] = account, ["amount"] = sign * amount, ["entryTypeKind"] = kind,
+                ["actorId"] = kind == 2 ? actor : null, ["financialDate"] = date, ["dueDate"] = past, ["organizationalUnitId"] = 1 });
+        await Post("accounting/appendix/bookDraftEntriesForAppendixes", new JsonObject { ["draftId"] = 1, ["appendixNumbers"] = new JsonArray(1, 2, 3) });
+
+        var due = (await Post("accounting/reminderOperation/getDueDebtorEntriesPage", new JsonObject { ["filter"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(1) } }))!["entries"]!.AsArray();
+
+        Assert.Equal(["1001 true", "3001 false"], due.Select(e => $"{e!["actorId"]} {e["hasLaterUnsettledPayment"]}"));
     }
 
     [Fact]
