@@ -396,7 +396,8 @@ public static class GatewayApp
                     SetFlags(entity, flags, operation.StartsWith("un"));
                 break;
             // An actor disabled or enabled reads so (its enabledState), a deletion reverted reads not deleted, and one merged into
-            // another ("fromId" into "toId") reads deleted.
+            // another ("fromId" into "toId") reads deleted, what it has on account (its booked entries and their settlements, what it
+            // put on its account at the register) the other's.
             case null when operation is "disableActor" or "enableActor" && one is not null:
                 one["enabledState"] = operation == "enableActor" ? 1 : 2; // ActorEnabledState Enabled, Disabled
                 break;
@@ -405,6 +406,11 @@ public static class GatewayApp
                 break;
             case null when operation == "mergeActor" && store.Find(key, Shapes.Number(Shapes.Get(sent, "fromId")) ?? 0) is { } merged:
                 (merged["isDeleted"], merged["mergedIntoActorId"]) = (true, Shapes.Get(sent, "toId")?.DeepClone());
+                foreach (var entry in new[] { "accounting/financialEntry", "accounting/entrySettlement" }.SelectMany(store.All).Where(e => Shapes.Number(e["actorId"]) == Store.IdOf(merged)))
+                    entry["actorId"] = Shapes.Get(sent, "toId")?.DeepClone();
+                if (store.Find(key, Shapes.Number(Shapes.Get(sent, "toId")) ?? 0) is { } target && merged["accountingDataRecord"] is JsonObject onAccount)
+                    ((target["accountingDataRecord"] ??= new JsonObject())!["accountingTotalBookedAmount"], onAccount["accountingTotalBookedAmount"]) =
+                        (Amounts.Number(target["accountingDataRecord"]!["accountingTotalBookedAmount"]) + Amounts.Number(onAccount["accountingTotalBookedAmount"]), 0);
                 break;
             // An SMS resent (by its provider id, "externalId") is kept again as a resend of it.
             case null when operation == "resendSmsMessage" && store.All(key).FirstOrDefault(m => Shapes.Number(m["externalId"]) == Shapes.Number(Shapes.Get(sent, "externalId"))) is { } original:

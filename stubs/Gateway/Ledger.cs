@@ -427,7 +427,7 @@ public static class Ledger
 
     /// <summary>Keeps the settlement of <paramref name="amount"/> (signed by the kind: a creditor's negative) between two
     /// entries and takes it off what remains of each.</summary>
-    private static void Settle(Store store, JsonObject one, JsonObject other, decimal amount)
+    internal static void Settle(Store store, JsonObject one, JsonObject other, decimal amount)
     {
         store.Keep(Settled, new JsonObject { ["actorId"] = one["actorId"]?.DeepClone(), ["entryKind"] = one["entryKind"]?.DeepClone(),
             ["entry1Id"] = Store.IdOf(one), ["entry2Id"] = Store.IdOf(other), ["settledAmount"] = amount });

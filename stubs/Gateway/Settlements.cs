@@ -5,7 +5,7 @@
 // pays a resumed reservation ("replacesReservationId") discards that reservation, and one that took sales orders at the
 // register ("invoiceOrderIds") pays and delivers them (financial/salesOrder); a completed sale's lines leave its
 // store's stock (Stock), its returned lines come back, the exchange labels on its sold lines are sold with it and the line (those it took back, returned), the points it paid with leave its customer's actor, what it put
-// on the account adds to the actor's booked balance, and the invoices it pays have that much less remaining (paid at none). The pos/settlement
+// on the account adds to the actor's booked balance, and the invoices it pays have that much less remaining (paid at none), their customer's debtor entries too. The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
 // summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
@@ -76,6 +76,12 @@ public static class Settlements
                                 invoice["paidAmount"] = Amounts.Number(invoice["paidAmount"]) + Number(paid, "amountToPay");
                                 invoice["remainingAmount"] = Amounts.Number(invoice["remainingAmount"]) - Number(paid, "amountToPay");
                                 if (Amounts.Number(invoice["remainingAmount"]) <= 0) invoice["state"] = InvoicePaid;
+                                // The payment is booked as its customer's entry on the account of the invoice's open debtor entry (Ledger.Book), which it settles.
+                                if (store.All("accounting/financialEntry").FirstOrDefault(e => Int(e, "entryKind") == 2 && Amounts.Number(e["remainingAmount"]) > 0 && Int(e, "appendixNo") == Int(invoice, "accountingAppendixNumber")) is { } owed)
+                                    Ledger.Settle(store, owed, store.Keep("accounting/financialEntry", new JsonObject { ["financialAccountId"] = owed["financialAccountId"]?.DeepClone(), ["amount"] = -Number(paid, "amountToPay"),
+                                        ["remainingAmount"] = -Number(paid, "amountToPay"), ["entryType"] = new JsonObject { ["kind"] = 2 }, ["entryKind"] = 2, ["actorId"] = owed["actorId"]?.DeepClone(), // Debtor
+                                        ["appendixNo"] = Ledger.NextAppendixNo(store), ["bookedAt"] = DateTimeOffset.Now, ["financialDate"] = kept["transactionDate"]?.DeepClone(), ["organizationalUnitId"] = kept["organizationalUnitId"]?.DeepClone(),
+                                        ["description"] = "Betaling", ["invoiceIdentifier"] = owed["invoiceIdentifier"]?.DeepClone() }), Number(paid, "amountToPay"));
                             }
                     }
                     // A sale's returned line is also kept as what was returned of the sale whose line it names (as

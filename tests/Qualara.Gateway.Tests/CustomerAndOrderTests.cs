@@ -6,7 +6,7 @@ using Qualara.Stubs.Gateway;
 namespace Qualara.Gateway.Tests;
 
 /// <summary>The gateway stand-in's back-office rules, posted to as the service clients post (its data file, user "demo"):
-/// customers' bulk status, consent and filter, a sales order's copy and readiness, the units reached, a task's attachment.</summary>
+/// customers' bulk status, consent, filter and merge, a sales order's copy and readiness, the units reached, a task's attachment.</summary>
 public sealed class CustomerAndOrderTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -54,6 +54,21 @@ public sealed class CustomerAndOrderTests : IAsyncLifetime
 
         foreach (var id in new[] { 1001, 3001 })
             Assert.True((bool?)(await Post("actors/actor/getActor", new JsonObject { ["id"] = id }))!["value"]!["communicationPreferences"]![0]!["isConsentReceived"]);
+    }
+
+    [Fact]
+    public async Task A_customer_merged_into_another_leaves_it_what_it_had_on_account()
+    {
+        await _http.PostAsJsonAsync("kept/actors/actor", new JsonArray(new JsonObject { ["id"] = 4001, ["accountingDataRecord"] = new JsonObject { ["accountingTotalBookedAmount"] = 70 } }));
+        foreach (var (account, amount, actor) in new[] { (5800, 40, (int?)4001), (1000, -40, null) })
+            await Post("accounting/draftEntry/createDraftEntry", new JsonObject { ["draftId"] = 1, ["appendixNo"] = 1, ["accountId"] = account, ["amount"] = amount,
+                ["entryTypeKind"] = actor is null ? 1 : 2, ["actorId"] = actor, ["organizationalUnitId"] = 1 });
+        await Post("accounting/draft/startDraftBooking", new JsonObject { ["draftId"] = 1 });
+
+        await Post("actors/actor/mergeActor", new JsonObject { ["fromId"] = 4001, ["toId"] = 1001 });
+
+        Assert.Equal(110m, (decimal)(await Post("accounting/actorFinancialSummary/getActorAmount", new JsonObject { ["actorId"] = 1001 }))!["bookedAmount"]!);
+        Assert.Single((await Post("accounting/actorFinancialSummary/getActorFinancialSummaryPage", new JsonObject { ["actorId"] = 1001, ["count"] = 100, ["filter"] = new JsonObject() }))!["entries"]!.AsArray());
     }
 
     [Fact]

@@ -145,6 +145,20 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_invoice_paid_at_the_register_settles_its_customers_debtor_entry_and_leaves_his_balance_that_much_lower()
+    {
+        var invoice = (int)(await Post("financial/invoice/createInvoice", new JsonObject { ["customer"] = new JsonObject { ["actorId"] = 1001 }, ["organizationalUnitId"] = 1,
+            ["invoiceItems"] = new JsonArray(new JsonObject { ["quantity"] = 1, ["price"] = 130 }) }))!;
+        await Post("financial/invoice/bookInvoice", new JsonObject { ["invoiceId"] = invoice });
+
+        await _http.PostAsJsonAsync("kept/pos/sale", new JsonArray(new JsonObject { ["state"] = 3, ["organizationalUnitId"] = 1,
+            ["invoices"] = new JsonArray(new JsonObject { ["invoiceId"] = invoice, ["amountToPay"] = 130 }) }));
+
+        Assert.Equal(0m, (decimal)(await Post("accounting/actorFinancialSummary/getActorAmount", new JsonObject { ["actorId"] = 1001 }))!["bookedAmount"]!);
+        Assert.Empty((await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", new JsonObject { ["entryKind"] = 2 }))!["entries"]!.AsArray());
+    }
+
+    [Fact]
     public async Task A_journal_lists_its_lines_count_and_an_accounts_balance_is_what_is_booked_on_it()
     {
         var draft = (int)(await Post("accounting/draft/createDraft", new JsonObject { ["displayName"] = "Kassekladde", ["organizationalUnitId"] = 1 }))!;
