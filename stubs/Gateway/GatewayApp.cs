@@ -10,6 +10,7 @@
 // RequestLog, Clients (a folder searched for the service-client assemblies), TokenMinutes, SmtpHost and SmtpPort (where
 // Mails sends); paths are relative to the program's folder.
 using System.Reflection;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -19,6 +20,12 @@ namespace Qualara.Stubs.Gateway;
 public static class GatewayApp
 {
     private const int NotExists = 5, JsonDeserializationError = 14; // ErrorCode
+
+    /// <summary>The entities that keep a log of their changes, each with the type name it logs.</summary>
+    private static readonly Dictionary<string, string> Logged = new() { ["financial/purchaseInvoice"] = "PurchaseInvoice", ["accounting/recurringAppendix"] = "RecurringAppendixTemplate" };
+
+    /// <summary>A logged value's JSON as written (a date's "+", a name's "æ", not escaped).</summary>
+    private static readonly JsonSerializerOptions AsWritten = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     private static readonly (string Kind, string[] Prefixes)[] Kinds =
     [
@@ -173,8 +180,8 @@ public static class GatewayApp
             return shapes.Answer(type, null, null);
         }
         var made = one is null;
-        // A purchase invoice as it was before an update or step, for its log (below).
-        var before = key == "financial/purchaseInvoice" && kind is "update" or "step" ? one?.DeepClone() as JsonObject : null;
+        // A purchase invoice or recurring template as it was before an update or step, for its log (below).
+        var before = Logged.ContainsKey(key) && kind is "update" or "step" ? one?.DeepClone() as JsonObject : null;
         switch (kind)
         {
             // An invoice made from a sales order is an invoice based on the order (its customer and lines), which the order
@@ -311,8 +318,8 @@ public static class GatewayApp
                 var quoteId = Shapes.Number(Shapes.Get(sent, "quoteId"));
                 many = store.All(key).Where(q => Store.IdOf(q) == quoteId || Shapes.Number(q["originalQuoteId"]) == quoteId).ToList();
                 break;
-            // A purchase invoice's log is what it kept of each change (below).
-            case "get" when operation == "getPurchaseInvoiceAuditLogs":
+            // A purchase invoice's or recurring template's log is what it kept of each change (below).
+            case "get" when operation is "getPurchaseInvoiceAuditLogs" or "getRecurringAppendixTemplateAuditLogsPage":
                 many = store.All(key + "AuditLog").Where(log => Shapes.Number(log["hostRecordId"]) == Shapes.Number(Shapes.Get(sent, "hostEntityId"))).ToList();
                 break;
             // A sales order's sub-orders are those that name it their parent; a look-up (a parent's choices) finds the
@@ -522,10 +529,12 @@ public static class GatewayApp
                     if (Regex.Match((string?)update["modelType"] ?? "", @"^Set(\w+)SettingValueModelUpdate$") is { Success: true } valueKind)
                         one[Shapes.Camel(valueKind.Groups[1].Value) + "Value"] = Shapes.Unwrap(update["value"])?.DeepClone();
                 break;
-            // "copy…" of another entity keeps a copy of the one it names, its lines each a new line (nothing of them dispatched or
-            // invoiced), in its first states, neither delivered nor promised, made now, and answers the copy's id and reference (a CopySalesOrderResult's "salesOrder").
-            case "copy" when one is not null && shapes.ItemsOf(service) is { } copiedLines:
+            // "copy…" of another entity keeps a copy of the one it names, its lines (its "…Items", else the "…Lines" it keeps: a recurring
+            // template's) each a new line (nothing of them dispatched or invoiced), in its first states, neither delivered nor promised, with
+            // the values of its own fields sent (a template's name, "displayName"), made now, and answers the copy's id and reference (a CopySalesOrderResult's "salesOrder").
+            case "copy" when one is not null && (shapes.ItemsOf(service) ?? one.Select(p => p.Key).FirstOrDefault(k => Shapes.Boundary(k, "lines"))) is { } copiedLines:
                 one = Copy(store, shapes, key, service, one, copiedLines, line => Without(line, "uuid", "dispatchedQuantity", "invoicedQuantity"), "state", "accountingAppendixNumber", service + "Id", "deliveredAt", "promisedCompletionDate");
+                foreach (var (name, value) in sent.Where(p => one.ContainsKey(p.Key) && Shapes.Unwrap(p.Value) is JsonValue).ToList()) one[name] = Shapes.Unwrap(value)!.DeepClone();
                 Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["id"] = Store.IdOf(one), [service] = new JsonObject { ["id"] = Store.IdOf(one), ["identifier"] = one["identifier"]?.DeepClone() } }, null);
             case "update":
@@ -652,11 +661,12 @@ public static class GatewayApp
         if (file is not null && one is not null && Store.IdOf(one) is { } fileId)
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
-        // A purchase invoice made or changed keeps a log of it (its Ændringslog): who, when, and each field that it changed.
-        if (key == "financial/purchaseInvoice" && kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
-            store.Keep(key + "AuditLog", new JsonObject { ["hostRecordId"] = Store.IdOf(one), ["typeName"] = "PurchaseInvoice", ["hostTypeName"] = "PurchaseInvoice", ["kind"] = made ? 1 : 2, // AuditLogKind Added, Updated
+        // A purchase invoice or recurring template made or changed keeps a log of it (its Ændringslog): who, when, and each field that it
+        // changed, its values before and after as kept (JSON: a line's change the lines').
+        if (Logged.TryGetValue(key, out var logged) && kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
+            store.Keep(key + "AuditLog", new JsonObject { ["hostRecordId"] = Store.IdOf(one), ["typeName"] = logged, ["hostTypeName"] = logged, ["kind"] = made ? 1 : 2, // AuditLogKind Added, Updated
                 ["by"] = store.SignedIn, ["at"] = Store.Now, ["entries"] = new JsonArray(one.Where(p => !made && p.Key is not ("updatedInfo" or "purchaseInvoiceId") && p.Value?.ToJsonString() != before?[p.Key]?.ToJsonString())
-                    .Select(p => (JsonNode)new JsonObject { ["columnName"] = p.Key, ["originalValue"] = (before?[p.Key] as JsonValue)?.ToString(), ["newValue"] = (p.Value as JsonValue)?.ToString() }).ToArray()) });
+                    .Select(p => (JsonNode)new JsonObject { ["columnName"] = p.Key, ["originalValue"] = before?[p.Key]?.ToJsonString(AsWritten), ["newValue"] = p.Value?.ToJsonString(AsWritten) }).ToArray()) });
         return shapes.Answer(type, one, many, found);
     }
 

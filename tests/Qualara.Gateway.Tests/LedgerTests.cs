@@ -289,6 +289,21 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_purchase_invoices_log_writes_a_due_date_changed_as_kept_and_a_lines_price_changed_before_and_after()
+    {
+        var id = await PurchaseInvoice();
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new JsonObject { ["entityId"] = id, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangePurchaseInvoiceModelUpdate", ["paymentDate"] = new JsonObject { ["value"] = "2026-12-15T00:00:00.000+01:00" } },
+            new JsonObject { ["modelType"] = "ChangePurchaseInvoiceItemModelUpdate", ["itemId"] = (await Read(id))["purchaseInvoiceItems"]![0]!["id"]!.DeepClone(), ["price"] = new JsonObject { ["value"] = 9.5 } }) });
+
+        var changes = (await Post("financial/purchaseInvoice/getPurchaseInvoiceAuditLogs", new JsonObject { ["hostEntityId"] = id, ["offset"] = 0, ["count"] = 100 }))!["entries"]![2]!["entries"]!.AsArray();
+
+        Assert.Contains(changes, e => (string?)e!["columnName"] == "paymentDate" && (string?)e["newValue"] == "\"2026-12-15T00:00:00.000+01:00\"");
+        var lines = changes.Single(e => (string?)e!["columnName"] == "purchaseInvoiceItems")!;
+        Assert.Equal([8.5m, 9.5m], new[] { "originalValue", "newValue" }.Select(v => (decimal)JsonNode.Parse((string)lines[v]!)![0]!["price"]!));
+    }
+
+    [Fact]
     public async Task A_purchase_invoice_copied_or_credited_is_a_new_draft_the_credit_note_taking_the_lines_back()
     {
         var id = await PurchaseInvoice();
@@ -406,6 +421,43 @@ public sealed class LedgerTests : IAsyncLifetime
         var result = await Post("accounting/draft/getDraftValidationResultByRequisition", new JsonObject { ["requisitionId"] = started!["requisitionId"]!.DeepClone() });
 
         Assert.Equal(ids, result!["value"]!["validationResult"]!["appendixResults"]![0]!["byDateResults"]!.AsArray().Select(r => (int)r!["draftEntry"]!["draftEntryId"]!));
+    }
+
+    [Fact]
+    public async Task A_recurring_template_copied_is_a_second_template_under_the_name_sent_and_a_change_to_the_copy_leaves_the_original()
+    {
+        var id = (await Template())["id"]!.DeepClone();
+        var copy = (await Post("accounting/recurringAppendix/copyRecurringAppendixTemplate", new JsonObject { ["modelType"] = "CopyRecurringAppendixTemplateCommand",
+            ["recurringAppendixTemplateId"] = id, ["displayName"] = "Husleje (kopi)" }))!["id"]!.DeepClone();
+        await ChangeAmount(copy, 150);
+
+        var templates = (await Post("accounting/recurringAppendix/getRecurringAppendixTemplatePage", new JsonObject { ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray();
+
+        Assert.Equal(["Husleje 100", "Husleje (kopi) 150"], templates.Select(t => $"{t!["displayName"]} {t["lines"]![0]!["amount"]}"));
+    }
+
+    [Fact]
+    public async Task A_recurring_templates_log_lists_its_making_and_its_amount_changed()
+    {
+        var id = (await Template())["id"]!.DeepClone();
+        await ChangeAmount(id, 150);
+
+        var logs = (await Post("accounting/recurringAppendix/getRecurringAppendixTemplateAuditLogsPage", new JsonObject { ["hostEntityId"] = id.DeepClone(), ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray();
+
+        Assert.Equal(["1 ", "2 recurringAppendixTemplateLines"], logs.Select(l => $"{l!["kind"]} {string.Join(",", l["entries"]!.AsArray().Select(e => e!["columnName"]))}")); // Added, Updated
+    }
+
+    /// <summary>A monthly template "Husleje" of one line of 100 on 2800.</summary>
+    private async Task<JsonNode> Template() => (await Post("accounting/recurringAppendix/createRecurringAppendixTemplate", new JsonObject { ["displayName"] = "Husleje", ["draftId"] = 1, ["periodKind"] = 1,
+        ["dayOfMonthKind"] = 1, ["dayOfMonth"] = 1, ["startDate"] = "2026-12-14T00:00:00.000+01:00",
+        ["modelUpdates"] = new JsonArray(new JsonObject { ["modelType"] = "AddRecurringAppendixTemplateLineModelUpdate", ["accountId"] = 2800, ["amount"] = 100, ["entryKind"] = 1 }) }))!;
+
+    /// <summary>Changes the amount of the template's (first) line, as its editor saves it.</summary>
+    private async Task ChangeAmount(JsonNode id, decimal amount)
+    {
+        var line = (await Post("accounting/recurringAppendix/getRecurringAppendixTemplate", new JsonObject { ["id"] = id.DeepClone(), ["propertiesToLoad"] = 3 }))!["value"]!["lines"]![0]!["id"]!.DeepClone();
+        await Post("accounting/recurringAppendix/updateRecurringAppendixTemplate", new JsonObject { ["entityId"] = id.DeepClone(), ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangeRecurringAppendixTemplateLineModelUpdate", ["lineId"] = line, ["amount"] = new JsonObject { ["value"] = amount } }) });
     }
 
     [Fact]
