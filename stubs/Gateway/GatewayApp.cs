@@ -662,11 +662,22 @@ public static class GatewayApp
             store.KeepFile(key, fileId, file);
         if (one is not null && shapes.ItemsOf(service) is { } priced) Amounts.Total(store, service, priced, one);
         // A purchase invoice or recurring template made or changed keeps a log of it (its Ændringslog): who, when, and each field that it
-        // changed, its values before and after as kept (JSON: a line's change the lines').
+        // changed, its values before and after as kept (JSON); each of its lines made, changed or removed keeps its own (the line's type and id).
         if (Logged.TryGetValue(key, out var logged) && kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
-            store.Keep(key + "AuditLog", new JsonObject { ["hostRecordId"] = Store.IdOf(one), ["typeName"] = logged, ["hostTypeName"] = logged, ["kind"] = made ? 1 : 2, // AuditLogKind Added, Updated
-                ["by"] = store.SignedIn, ["at"] = Store.Now, ["entries"] = new JsonArray(one.Where(p => !made && p.Key is not ("updatedInfo" or "purchaseInvoiceId") && p.Value?.ToJsonString() != before?[p.Key]?.ToJsonString())
-                    .Select(p => (JsonNode)new JsonObject { ["columnName"] = p.Key, ["originalValue"] = before?[p.Key]?.ToJsonString(AsWritten), ["newValue"] = p.Value?.ToJsonString(AsWritten) }).ToArray()) });
+        {
+            void Log(string typeName, int? recordId, JsonObject? was, JsonObject? now) =>
+                store.Keep(key + "AuditLog", new JsonObject { ["hostRecordId"] = Store.IdOf(one), ["typeName"] = typeName, ["hostTypeName"] = logged, ["recordId"] = recordId,
+                    ["kind"] = was is null ? 1 : now is null ? 3 : 2, ["by"] = store.SignedIn, ["at"] = Store.Now, // AuditLogKind Added, Deleted, Updated
+                    ["entries"] = new JsonArray((was is null || now is null ? new JsonObject() : now).Where(p => p.Key is not ("updatedInfo" or "purchaseInvoiceId" or "itemId" or "lineId") && !IsLines(p.Value) && p.Value?.ToJsonString() != was![p.Key]?.ToJsonString())
+                        .Select(p => (JsonNode)new JsonObject { ["columnName"] = p.Key, ["originalValue"] = was![p.Key]?.ToJsonString(AsWritten), ["newValue"] = p.Value?.ToJsonString(AsWritten) }).ToArray()) });
+            static bool IsLines(JsonNode? value) => value is JsonArray lines && lines.All(l => l is JsonObject);
+            JsonObject? Line(JsonNode? lines, int? id) => (lines as JsonArray)?.OfType<JsonObject>().FirstOrDefault(l => Store.IdOf(l) == id);
+            Log(logged, null, made ? null : before, one);
+            foreach (var (name, lines) in one.Where(p => !made && IsLines(p.Value)).ToList())
+                foreach (var lineId in lines!.AsArray().Concat(before?[name] as JsonArray ?? []).Select(l => Store.IdOf((JsonObject)l!)).Distinct())
+                    if (Line(lines, lineId)?.ToJsonString() != Line(before?[name], lineId)?.ToJsonString())
+                        Log(char.ToUpperInvariant(name[0]) + name[1..^1], lineId, Line(before?[name], lineId), Line(lines, lineId));
+        }
         return shapes.Answer(type, one, many, found);
     }
 

@@ -284,8 +284,8 @@ public sealed class LedgerTests : IAsyncLifetime
         var logs = (await Post("financial/purchaseInvoice/getPurchaseInvoiceAuditLogs", new JsonObject { ["hostEntityId"] = id, ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray();
 
         Assert.Equal(25m, (decimal)account!["value"]!["vatType"]!["rate"]!);
-        Assert.Equal([1, 2, 2], logs.Select(l => (int)l!["kind"]!)); // Added, Updated (its lines), Updated (booked)
-        Assert.Contains(logs[2]!["entries"]!.AsArray(), e => $"{e!["columnName"]} {e["originalValue"]} {e["newValue"]}" == "state 1 4");
+        Assert.Equal([1, 2, 1, 1, 2], logs.Select(l => (int)l!["kind"]!)); // Added, Updated (its lines added) and each line Added, Updated (booked)
+        Assert.Contains(logs[^1]!["entries"]!.AsArray(), e => $"{e!["columnName"]} {e["originalValue"]} {e["newValue"]}" == "state 1 4");
     }
 
     [Fact]
@@ -296,11 +296,11 @@ public sealed class LedgerTests : IAsyncLifetime
             new JsonObject { ["modelType"] = "ChangePurchaseInvoiceModelUpdate", ["paymentDate"] = new JsonObject { ["value"] = "2026-12-15T00:00:00.000+01:00" } },
             new JsonObject { ["modelType"] = "ChangePurchaseInvoiceItemModelUpdate", ["itemId"] = (await Read(id))["purchaseInvoiceItems"]![0]!["id"]!.DeepClone(), ["price"] = new JsonObject { ["value"] = 9.5 } }) });
 
-        var changes = (await Post("financial/purchaseInvoice/getPurchaseInvoiceAuditLogs", new JsonObject { ["hostEntityId"] = id, ["offset"] = 0, ["count"] = 100 }))!["entries"]![2]!["entries"]!.AsArray();
+        var changes = (await Post("financial/purchaseInvoice/getPurchaseInvoiceAuditLogs", new JsonObject { ["hostEntityId"] = id, ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray()
+            .SelectMany(log => log!["entries"]!.AsArray().Select(e => $"{log["typeName"]} {e!["columnName"]} {e["originalValue"]} {e["newValue"]}"));
 
-        Assert.Contains(changes, e => (string?)e!["columnName"] == "paymentDate" && (string?)e["newValue"] == "\"2026-12-15T00:00:00.000+01:00\"");
-        var lines = changes.Single(e => (string?)e!["columnName"] == "purchaseInvoiceItems")!;
-        Assert.Equal([8.5m, 9.5m], new[] { "originalValue", "newValue" }.Select(v => (decimal)JsonNode.Parse((string)lines[v]!)![0]!["price"]!));
+        Assert.Contains("PurchaseInvoice paymentDate  \"2026-12-15T00:00:00.000+01:00\"", changes);
+        Assert.Contains("PurchaseInvoiceItem price 8.5 9.5", changes);
     }
 
     [Fact]
@@ -444,7 +444,8 @@ public sealed class LedgerTests : IAsyncLifetime
 
         var logs = (await Post("accounting/recurringAppendix/getRecurringAppendixTemplateAuditLogsPage", new JsonObject { ["hostEntityId"] = id.DeepClone(), ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray();
 
-        Assert.Equal(["1 ", "2 recurringAppendixTemplateLines"], logs.Select(l => $"{l!["kind"]} {string.Join(",", l["entries"]!.AsArray().Select(e => e!["columnName"]))}")); // Added, Updated
+        Assert.Equal(["1 RecurringAppendixTemplate ", "2 RecurringAppendixTemplate ", "2 RecurringAppendixTemplateLine amount 100 150"], // Added, Updated, its line Updated
+            logs.Select(l => $"{l!["kind"]} {l["typeName"]} {string.Join(",", l["entries"]!.AsArray().Select(e => $"{e!["columnName"]} {e["originalValue"]} {e["newValue"]}"))}"));
     }
 
     /// <summary>A monthly template "Husleje" of one line of 100 on 2800.</summary>
