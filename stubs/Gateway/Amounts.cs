@@ -2,7 +2,7 @@
 // receipt (purchase delivery), an invoice and a purchase invoice (what a sale has not paid of it remaining), computed from their lines as they are kept. A line's "amount" is its price × quantity
 // ("amountBeforeDiscount") less its discount ("manualDiscountAmount"); a sales line's "amountWithoutVat" and "vatAmount" part it by the VAT rate
 // that its product keeps ("salesPriceVatRate", as a product page entry holds it; none where the line is exempt or the
-// product keeps none: a purchase price holds no VAT; a purchase invoice's line adds the VAT of its financial data's "vatRate"). The head's
+// product keeps none: a purchase price holds no VAT; a purchase invoice's line adds the VAT of its financial data's "vatRate", unless exempt). The head's
 // "totalAmount" (with that VAT) and "totalAmountWithoutVat" are the sums of its lines.
 using System.Globalization;
 using System.Text.Json.Nodes;
@@ -28,8 +28,8 @@ public static class Amounts
             var rate = !withVat || line["isExemptVat"] is JsonValue exempt && exempt.TryGetValue<bool>(out var isExempt) && isExempt ? 0
                 : store.Referenced("product", (int)Number(line["inventoryItemData"]?["productId"])) is { } product ? Number(product["salesPriceVatRate"]) : 0;
             var net = Math.Round(amount * 100 / (100 + rate), 2);
-            // A purchase invoice's line adds the VAT of its financial data's rate, as its books owe it (Ledger.Book).
-            var vat = service == "purchaseInvoice" ? Math.Round(amount * Number(line["financialData"]?["vatRate"]) / 100, 2, MidpointRounding.AwayFromZero) : amount - net;
+            // A purchase invoice's line adds the VAT of its financial data's rate (none where it is exempt), as its books owe it (Ledger.Book).
+            var vat = service == "purchaseInvoice" ? Shapes.Flag(line["isExemptVat"]) ? 0 : Math.Round(amount * Number(line["financialData"]?["vatRate"]) / 100, 2, MidpointRounding.AwayFromZero) : amount - net;
             (line["amount"], line["amountWithoutVat"], line["vatAmount"]) = (amount, net, vat);
             (total, withoutVat) = (total + net + vat, withoutVat + net);
         }

@@ -343,7 +343,7 @@ public static class Ledger
         {
             var data = line["financialData"] as JsonObject ?? [];
             var net = Amounts.Number(line[purchase ? "amount" : "amountWithoutVat"]);
-            var vat = purchase ? Math.Round(net * Amounts.Number(data["vatRate"]) / 100, 2, MidpointRounding.AwayFromZero) : Amounts.Number(line["vatAmount"]);
+            var vat = purchase ? Shapes.Flag(line["isExemptVat"]) ? 0 : Math.Round(net * Amounts.Number(data["vatRate"]) / 100, 2, MidpointRounding.AwayFromZero) : Amounts.Number(line["vatAmount"]);
             var number = Shapes.Number(data["stockAccountNumber"]) ?? Shapes.Number(data["additionStockAccountNumber"]);
             Entry(purchase ? Store.IdOf(AccountNumbered(store, number) ?? []) ?? number : Store.IdOf(sales ?? []), sign * net);
             if (vat != 0) Entry(Shapes.Number(store.Find("accounting/vatType", Shapes.Number(purchase ? data["vatTypeId"] : sales?["vatTypeId"]) ?? 0)?["accountId"]), sign * vat);

@@ -12,7 +12,7 @@
 // getProductsAvailabilitySummary's totals) and per location (getProductStockSummaryPage).
 // The draft tools work on the draft's entries ("inventory/stockDraftEntry" of its stockDraftId): an appendix of entries made
 // together gets the draft's next number; addProductsToStockDraft adds an entry per product of its filter's ids (counted at
-// its stock at the draft's unit where useStockCount, else 0); removeStockDraftEntries removes those named, mergeStockDraft merges a product's
+// its stock at the draft's unit where useStockCount, else 0) as a line added by hand is (Add); removeStockDraftEntries removes those named, mergeStockDraft merges a product's
 // unbooked lines of one location into one, markStockDraftEntriesCount(Un)Confirmed and changeStockDraftEntriesStockDate
 // change those the request names (all, else its ids), getResetStockCostPricesEntriesCount counts its unbooked ones, resetStockCostPricesTo… sets their cost price (Default the product's,
 // Average and AverageAvailability the average of its stock entries', LatestPurchase its last receipt's) as a requisition
@@ -74,9 +74,9 @@ public static class Stock
                 return null;
             case "addProductsToStockDraft":
                 var adding = Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]);
-                foreach (var added in (Shapes.Unwrap((Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject)?["ids"]) as JsonArray ?? []).Select(id => Shapes.Number(id) ?? 0))
-                    store.Keep(Drafts, new JsonObject { ["stockDraftId"] = draftId, ["productId"] = added, ["organizationalUnitId"] = adding, ["stockDate"] = DateTimeOffset.Now,
-                        ["count"] = Shapes.Flag(Shapes.Get(sent, "useStockCount")) ? Count(store, added, adding ?? 0) : 0 });
+                Add(store, (Shapes.Unwrap((Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject)?["ids"]) as JsonArray ?? []).Select(id => Shapes.Number(id) ?? 0).Select(added =>
+                    new JsonObject { ["stockDraftId"] = draftId, ["productId"] = added, ["organizationalUnitId"] = adding, ["stockDate"] = DateTimeOffset.Now,
+                        ["count"] = Shapes.Flag(Shapes.Get(sent, "useStockCount")) ? Count(store, added, adding ?? 0) : 0 }));
                 return null;
             case "markStockDraftEntriesCountConfirmed" or "markStockDraftEntriesCountUnconfirmed":
                 foreach (var line in Named(store, draftId, sent)) line["countWasNotConfirmed"] = operation.EndsWith("Unconfirmed");
@@ -102,9 +102,9 @@ public static class Stock
                 return shapes.Answer(type, null, GatewayApp.Page(notCounted, sent), notCounted.Count);
             case "resetNotCountedProducts":
                 var counting = store.Referenced("stockDraft", draftId ?? 0);
-                foreach (var reset in NotCounted(store, draftId, Shapes.Time(Shapes.Get(sent, "firstSettlementDate"))))
-                    store.Keep(Drafts, new JsonObject { ["stockDraftId"] = draftId, ["productId"] = reset, ["count"] = 0, ["organizationalUnitId"] = counting?["organizationalUnitId"]?.DeepClone(),
-                        ["stockDate"] = Shapes.Unwrap(Shapes.Get(sent, "resetOnDate"))?.DeepClone() });
+                Add(store, NotCounted(store, draftId, Shapes.Time(Shapes.Get(sent, "firstSettlementDate"))).Select(reset =>
+                    new JsonObject { ["stockDraftId"] = draftId, ["productId"] = reset, ["count"] = 0, ["organizationalUnitId"] = counting?["organizationalUnitId"]?.DeepClone(),
+                        ["stockDate"] = Shapes.Unwrap(Shapes.Get(sent, "resetOnDate"))?.DeepClone() }));
                 return shapes.Answer(type, new JsonObject { ["resultKind"] = Ok }, null); // ResetNotCountedResultKind.Success
             case "getRevertibleStockEntriesPage" or "revertStockDraftEntries":
                 var reverted = Reverted(store, draftId, Shapes.Number(Shapes.Get(sent, "organizationalUnitId")), Shapes.Time(Shapes.Get(sent, "fromDate")));
@@ -228,6 +228,18 @@ public static class Stock
         store.All(Drafts).Where(e => (draftId is null || Shapes.Number(e["stockDraftId"]) == draftId) && e["isBooked"] is not null && !(Shapes.Time(e["stockDate"]) < from)
             && (Shapes.Number(e["organizationalUnitId"]) ?? Shapes.Number(store.Referenced("stockDraft", Shapes.Number(e["stockDraftId"]) ?? 0)?["organizationalUnitId"])) == unit).ToList();
 
+    /// <summary>Keeps the lines a draft tool makes (addProductsToStockDraft, resetNotCountedProducts) as a line added by hand is
+    /// kept: at its unit's default location (Location), at its product's cost and current sales price, in a new appendix (Number).</summary>
+    private static void Add(Store store, IEnumerable<JsonObject> lines) => Number(store, new JsonObject { ["references"] = new JsonArray(lines.Select(line =>
+    {
+        var product = store.Referenced("product", Shapes.Number(line["productId"]) ?? 0);
+        (line["productLocationId"], line["costPrice"], line["salesPrice"]) = (Location(store, Shapes.Number(line["organizationalUnitId"])), product?["costPrice"]?.DeepClone(), product is null ? null : Products.Price(store, product)?.DeepClone());
+        return (JsonNode)new JsonObject { ["id"] = Store.IdOf(store.Keep(Drafts, line)) };
+    }).ToArray()) });
+
+    /// <summary>A unit's default location: its first.</summary>
+    private static int? Location(Store store, int? unit) => Shapes.Number(store.All("inventory/productLocation").FirstOrDefault(l => Shapes.Number(l["organizationalUnitId"]) == unit)?["id"]);
+
     /// <summary>The stock of a product kept at a unit (up to a stock date).</summary>
     public static decimal Count(Store store, int product, int unit, DateTimeOffset? until = null) =>
         store.All(Key).Where(e => Shapes.Number(e["productId"]) == product && Shapes.Number(e["organizationalUnitId"]) == unit && (until is null || Shapes.Time(e["stockDate"]) <= until))
@@ -244,7 +256,7 @@ public static class Stock
         var entry = store.Keep(Key, new JsonObject
         {
             ["productId"] = product, ["product"] = new JsonObject { ["id"] = product, ["displayName"] = kept?["displayName"]?.DeepClone(), ["identifier"] = kept?["identifier"]?.DeepClone() },
-            ["organizationalUnitId"] = unit, ["productLocationId"] = location ?? Shapes.Number(store.All("inventory/productLocation").FirstOrDefault(l => Shapes.Number(l["organizationalUnitId"]) == unit)?["id"]),
+            ["organizationalUnitId"] = unit, ["productLocationId"] = location ?? Location(store, unit),
             ["count"] = count, ["availableCount"] = count, ["costPrice"] = price, ["costAmount"] = price * count, ["stockValue"] = price * count,
             ["stockDate"] = date, ["originalStockDate"] = date, ["bookDate"] = DateTimeOffset.Now, ["inventoryEntryKind"] = 1, // InventoryEntryKind.StockEntry
             ["appendixSourceType"] = source, ["appendixSourceIdentifier"] = identifier, ["stockAppendix"] = new JsonObject { ["appendixNo"] = appendixNo },

@@ -251,6 +251,19 @@ public sealed class LedgerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_purchase_invoices_line_exempt_from_vat_carries_none_in_its_total_or_its_booking()
+    {
+        var id = await PurchaseInvoice();
+        var line = (int)(await Read(id))["purchaseInvoiceItems"]![0]!["id"]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new JsonObject { ["entityId"] = id, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangePurchaseInvoiceItemModelUpdate", ["itemId"] = line, ["isExemptVat"] = new JsonObject { ["value"] = true } }) });
+        await Post("financial/purchaseInvoice/bookPurchaseInvoice", new JsonObject { ["purchaseInvoiceId"] = id });
+
+        var owed = (await Post("accounting/financialEntry/getUnsettledFinancialEntriesPage", new JsonObject { ["entryKind"] = 3 }))!["entries"]![0]!;
+        Assert.Equal((91m, -91m), ((decimal)(await Read(id))["totalAmount"]!, (decimal)owed["amount"]!)); // 6 × 8,50 and 5 × 8, neither with VAT
+    }
+
+    [Fact]
     public async Task Purchase_invoices_named_by_a_list_are_each_booked_and_banned()
     {
         var (one, other) = (await PurchaseInvoice(), await PurchaseInvoice());

@@ -88,6 +88,14 @@ public sealed class ReadTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task The_datas_products_read_the_accounts_they_are_booked_on()
+    {
+        var products = (await Post("inventory/product/getProductInfos", new { ids = new[] { 2, 5, 6, 7 }, organizationUnitId = 1 }))!.AsArray();
+
+        Assert.All(products, it => Assert.Equal("5700 5700 2000", $"{it!["additionStockAccountNumber"]} {it["subtractionStockAccountNumber"]} {it["costOfSalesAccountNumber"]}"));
+    }
+
+    [Fact]
     public async Task A_kept_bar_code_reads_its_product_with_its_stock_and_an_unknown_one_none()
     {
         var found = (await Post("inventory/inventoryBarCode/getInventoryBarCodeData", new { barCode = "5701234000011", organizationalUnitId = new { value = 1 } }))!["value"]!;

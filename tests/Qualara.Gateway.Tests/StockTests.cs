@@ -68,6 +68,15 @@ public sealed class StockTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_product_added_with_its_stock_count_reads_its_location_prices_and_appendix_as_one_added_by_hand()
+    {
+        await Post("stockDraft/addProductsToStockDraft", new { stockDraftId = 2, filter = new { ids = new[] { 2 } }, useStockCount = true });
+
+        var line = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray().Single()!;
+        Assert.Equal((1, 4m, 25m, 1), ((int)line["productLocationId"]!, (decimal)line["costPrice"]!, (decimal)line["salesPrice"]!, (int)line["appendix"]!["appendixNo"]!)); // Lager; Te
+    }
+
+    [Fact]
     public async Task Merging_a_draft_sums_the_lines_of_one_product()
     {
         await Lines(1, new { productId = 3, count = 2, productLocationId = 1 }, new { productId = 3, count = 4, productLocationId = 1 }, new { productId = 1, count = 1, productLocationId = 1 });
