@@ -671,11 +671,14 @@ public static class GatewayApp
         // changed, its values before and after as kept (JSON); each of its lines made, changed or removed keeps its own (the line's type and id).
         if (Logged.TryGetValue(key, out var logged) && kind is "create" or "update" or "step" && one is not null && store.Find(key, Store.IdOf(one) ?? 0) == one)
         {
-            void Log(string typeName, int? recordId, JsonObject? was, JsonObject? now) =>
-                store.Keep(key + "AuditLog", new JsonObject { ["hostRecordId"] = Store.IdOf(one), ["typeName"] = typeName, ["hostTypeName"] = logged, ["recordId"] = recordId,
-                    ["kind"] = was is null ? 1 : now is null ? 3 : 2, ["by"] = store.SignedIn, ["at"] = Store.Now, // AuditLogKind Added, Deleted, Updated
-                    ["entries"] = new JsonArray((was is null || now is null ? new JsonObject() : now).Where(p => p.Key is not ("updatedInfo" or "purchaseInvoiceId" or "itemId" or "lineId") && !IsLines(p.Value) && p.Value?.ToJsonString() != was![p.Key]?.ToJsonString())
-                        .Select(p => (JsonNode)new JsonObject { ["columnName"] = p.Key, ["originalValue"] = was![p.Key]?.ToJsonString(AsWritten), ["newValue"] = p.Value?.ToJsonString(AsWritten) }).ToArray()) });
+            void Log(string typeName, int? recordId, JsonObject? was, JsonObject? now)
+            {
+                var changed = (was is null || now is null ? new JsonObject() : now).Where(p => p.Key is not ("updatedInfo" or "purchaseInvoiceId" or "itemId" or "lineId") && !IsLines(p.Value) && p.Value?.ToJsonString() != was![p.Key]?.ToJsonString())
+                    .Select(p => (JsonNode)new JsonObject { ["columnName"] = p.Key, ["originalValue"] = was![p.Key]?.ToJsonString(AsWritten), ["newValue"] = p.Value?.ToJsonString(AsWritten) }).ToArray();
+                if (was is null || now is null || changed.Length > 0) // (a change of its lines alone is logged as theirs)
+                    store.Keep(key + "AuditLog", new JsonObject { ["hostRecordId"] = Store.IdOf(one), ["typeName"] = typeName, ["hostTypeName"] = logged, ["recordId"] = recordId,
+                        ["kind"] = was is null ? 1 : now is null ? 3 : 2, ["by"] = store.SignedIn, ["at"] = Store.Now, ["entries"] = new JsonArray(changed) }); // AuditLogKind Added, Deleted, Updated
+            }
             static bool IsLines(JsonNode? value) => value is JsonArray lines && lines.All(l => l is JsonObject);
             JsonObject? Line(JsonNode? lines, int? id) => (lines as JsonArray)?.OfType<JsonObject>().FirstOrDefault(l => Store.IdOf(l) == id);
             Log(logged, null, made ? null : before, one);

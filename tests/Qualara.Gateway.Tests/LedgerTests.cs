@@ -499,7 +499,7 @@ public sealed class LedgerTests : IAsyncLifetime
 
         var logs = (await Post("accounting/recurringAppendix/getRecurringAppendixTemplateAuditLogsPage", new JsonObject { ["hostEntityId"] = id.DeepClone(), ["offset"] = 0, ["count"] = 100 }))!["entries"]!.AsArray();
 
-        Assert.Equal(["1 RecurringAppendixTemplate ", "2 RecurringAppendixTemplate ", "2 RecurringAppendixTemplateLine amount 100 150"], // Added, Updated, its line Updated
+        Assert.Equal(["1 RecurringAppendixTemplate ", "2 RecurringAppendixTemplateLine amount 100 150"], // Added, its line Updated
             logs.Select(l => $"{l!["kind"]} {l["typeName"]} {string.Join(",", l["entries"]!.AsArray().Select(e => $"{e!["columnName"]} {e["originalValue"]} {e["newValue"]}"))}"));
     }
 
