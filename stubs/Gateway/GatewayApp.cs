@@ -684,8 +684,8 @@ public static class GatewayApp
             Log(logged, null, made ? null : before, one);
             foreach (var (name, lines) in one.Where(p => !made && IsLines(p.Value)).ToList())
                 foreach (var lineId in lines!.AsArray().Concat(before?[name] as JsonArray ?? []).Select(l => Store.IdOf((JsonObject)l!)).Distinct())
-                    if (Line(lines, lineId)?.ToJsonString() != Line(before?[name], lineId)?.ToJsonString())
-                        Log(char.ToUpperInvariant(name[0]) + name[1..^1], lineId, Line(before?[name], lineId), Line(lines, lineId));
+                    if (Line(before?[name], lineId) is var was && Line(lines, lineId) is var now && now?.ToJsonString() != was?.ToJsonString())
+                        Log(char.ToUpperInvariant(name[0]) + name[1..^1], lineId, was, now);
         }
         return shapes.Answer(type, one, many, found);
     }
