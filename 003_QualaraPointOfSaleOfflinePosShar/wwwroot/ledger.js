@@ -33,6 +33,7 @@ export function attach(table, ref) {
         } else if (e.key === 'ArrowDown' || e.key === 'ArrowUp') {
             if (e.key === 'ArrowDown' && isNew) {
                 e.preventDefault();
+                e.target.dispatchEvent(new Event('change', { bubbles: true }));
                 done();
                 return;
             }

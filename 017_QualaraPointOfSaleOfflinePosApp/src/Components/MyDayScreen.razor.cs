@@ -1678,7 +1678,7 @@ public class MyDayScreen : ComponentBase, IAsyncDisposable
 		builder.CloseElement();
 		builder.OpenElement(452, "strong");
 		// Shown as 0:00 while the end is not after the start; the save refuses such times.
-		builder.AddContent(453, Hours(Math.Max(0, (int)(log.To - log.From).TotalMinutes)));
+		builder.AddContent(453, Hours(Math.Max(0, (int)(log.To.ToTimeSpan() - log.From.ToTimeSpan()).TotalMinutes)));
 		builder.CloseElement();
 		builder.CloseElement();
 
