@@ -269,19 +269,22 @@ public static class Stock
     /// internal-transfer draft (its "stockTransferOperationId" the transfer), which that store books as received.</summary>
     public static void Send(Store store, JsonObject transfer)
     {
+        var received = new JsonArray();
         foreach (var entry in (transfer["entries"] as JsonArray ?? []).OfType<JsonObject>())
         {
             var (product, count, cost) = (Shapes.Number(entry["productId"]) ?? 0, Amounts.Number(entry["count"]), entry["costPrice"] is null ? (decimal?)null : Amounts.Number(entry["costPrice"]));
             Enter(store, product, Shapes.Number(entry["sourceOrganizationalUnitId"]) ?? 0, -count, cost, "StockTransfer", transfer["identifier"]?.ToString(), location: Shapes.Number(entry["sourceLocationId"]));
             var to = Shapes.Number(entry["destinationOrganizationalUnitId"]);
             if (store.All("inventory/stockDraft").FirstOrDefault(d => Shapes.Number(d["organizationalUnitId"]) == to && Shapes.Number(d["stockDraft"]?["kind"]) == InternalTransfer) is { } draft)
-                store.Keep(Drafts, new JsonObject { ["stockDraftId"] = Store.IdOf(draft), ["productId"] = product, ["count"] = count, ["costPrice"] = cost, ["salesPrice"] = entry["salesPrice"]?.DeepClone(),
-                    ["salesPriceVatRate"] = store.Referenced("product", product)?["salesPriceVatRate"]?.DeepClone(), ["organizationalUnitId"] = to, ["productLocationId"] = entry["destinationLocationId"]?.DeepClone(), ["stockDate"] = DateTimeOffset.Now, ["stockTransferOperationId"] = Store.IdOf(transfer) });
+                received.Add(new JsonObject { ["id"] = Store.IdOf(store.Keep(Drafts, new JsonObject { ["stockDraftId"] = Store.IdOf(draft), ["productId"] = product, ["count"] = count, ["costPrice"] = cost, ["salesPrice"] = entry["salesPrice"]?.DeepClone(),
+                    ["salesPriceVatRate"] = store.Referenced("product", product)?["salesPriceVatRate"]?.DeepClone(), ["organizationalUnitId"] = to, ["productLocationId"] = entry["destinationLocationId"]?.DeepClone(), ["stockDate"] = DateTimeOffset.Now, ["stockTransferOperationId"] = Store.IdOf(transfer) })) });
         }
+        Number(store, new JsonObject { ["references"] = received });
     }
 
     /// <summary>Numbers the appendix of the draft entries just made (the "references" of a createStockAppendixWithDraftEntries):
-    /// the draft's next appendix number, which each entry keeps (with its product's VAT rate) and the answer gives.</summary>
+    /// the draft's next appendix number, which each entry keeps (with its product's VAT rate, and its cost and current sales
+    /// price where it has none) and the answer gives.</summary>
     public static void Number(Store store, JsonObject made)
     {
         var ids = (made["references"] as JsonArray ?? []).OfType<JsonObject>().Select(Store.IdOf).ToHashSet();
@@ -290,7 +293,10 @@ public static class Stock
         foreach (var line in lines)
         {
             line["appendix"] = new JsonObject { ["appendixNo"] = next };
-            line["salesPriceVatRate"] ??= store.Referenced("product", Shapes.Number(line["productId"]) ?? 0)?["salesPriceVatRate"]?.DeepClone();
+            var product = store.Referenced("product", Shapes.Number(line["productId"]) ?? 0);
+            line["salesPriceVatRate"] ??= product?["salesPriceVatRate"]?.DeepClone();
+            line["costPrice"] ??= product?["costPrice"]?.DeepClone();
+            line["salesPrice"] ??= product is null ? null : Products.Price(store, product)?.DeepClone();
         }
         made["stockAppendixCreateResult"] = new JsonObject { ["appendixNo"] = next };
     }

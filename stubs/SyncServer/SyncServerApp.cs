@@ -424,11 +424,11 @@ public static class SyncServerApp
         }
     }
 
-    /// <summary>A customer as the Qualara server keeps it (an actor, as CustomerCards reads it, with the role that the
+    /// <summary>A customer as the Qualara server keeps it (an actor, as CustomerCards reads it, with the roles that the
     /// back office's customers are created with).</summary>
     private static JsonNode Actor(Customer customer) => JsonSerializer.SerializeToNode(new
     {
-        customer.Id, ActorText = customer.Name, RoleNames = new[] { "Customer" },
+        customer.Id, ActorText = customer.Name, RoleNames = new[] { "Customer", customer.Kind == 1 ? "CustomerPerson" : "CustomerOrganization" },
         PersonFieldset = customer.Kind == 1 ? new { FirstName = customer.Name.Split(' ', 2)[0], LastName = customer.Name.Split(' ', 2).ElementAtOrDefault(1) ?? "" } : null,
         OrganizationFieldset = customer.Kind == 1 ? null : new { OrganizationName = customer.Name },
         Phones = customer.Phone is null ? [] : new[] { new { Phone = new { Number = customer.Phone } } },
