@@ -25,6 +25,7 @@ public static class Stock
 {
     public const string Key = "inventory/stockEntry", Drafts = "inventory/stockDraftEntry";
     private const int Settlement = 1, InternalTransfer = 3; // StockDraftKind
+    private const int Reserved = 10; // SaleState
     private const int Started = 1, Success = 2, Ok = 1, Completed = 2; // BookStockDraftEntriesResultCode, StockBookingRequisitionStateKind, …ResultCode, BackgroundWorkerRequisitionState
 
     public static bool Answers(string service, string operation) => (service, operation) is
@@ -37,6 +38,7 @@ public static class Stock
         or ("inventoryEntry", "getInventoryEntryInfoPage") or ("stockTransfer", "getStockTransferOperationIdsByStockDraftEntries" or "rejectStockTransferEntryForStockDraftEntry")
         or ("stockDraft", "validateStockDraftEntries" or "applyDeprecateProductsPrice") or ("stockDraftEntry", "getProductsToResetDate" or "getProductsToResetPage" or "resetNotCountedProducts")
         or ("revertSettlement", "getRevertibleStockEntriesPage" or "revertStockDraftEntries")
+        or ("stockDraftEntry", "getReservationsPage" or "addReservationsToStockDraft") or ("notBookedStockDraftEntries", "getStockDraftEntriesWithFutureSettlementsCount")
         or ("purchaseOrder", "getProductsOrderedPurchaseSummary" or "getRestockProductInfosForPurchasePage");
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
@@ -118,6 +120,21 @@ public static class Stock
                     foreach (var booked in new[] { "isBooked", "bookedAt", "stockEntryId" }) line.Remove(booked);
                 }
                 return null;
+            // The reservations of the draft's products (ReservationsFilter's onlyProductsFromStockDraftId): added, each is a line of
+            // the draft at its reserved count, as a line a draft tool makes (Add).
+            case "getReservationsPage":
+                var reservations = Reservations(store, Shapes.Number(Shapes.Get(Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [], "onlyProductsFromStockDraftId")));
+                return shapes.Answer(type, null, GatewayApp.Page(reservations, sent), reservations.Count);
+            case "addReservationsToStockDraft":
+                Add(store, Reservations(store, Shapes.Number(Shapes.Get(Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [], "onlyProductsFromStockDraftId"))).Select(reserved =>
+                    new JsonObject { ["stockDraftId"] = draftId, ["productId"] = reserved["productId"]?.DeepClone(), ["count"] = reserved["count"]?.DeepClone(),
+                        ["organizationalUnitId"] = reserved["organizationalUnitId"]?.DeepClone(), ["stockDate"] = DateTimeOffset.Now }));
+                return null;
+            // The draft's unbooked lines whose product a count at the draft's unit (Reverted) counts at a later stock date.
+            case "getStockDraftEntriesWithFutureSettlementsCount":
+                var countedAt = Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]);
+                return Named(store, draftId, sent).Count(line => Reverted(store, null, countedAt, Shapes.Time(line["stockDate"])).Any(later => Shapes.Number(later["productId"]) == Shapes.Number(line["productId"])
+                    && Shapes.Time(later["stockDate"]) > Shapes.Time(line["stockDate"])));
             case "rejectStockTransferEntryForStockDraftEntry":
                 var moved = store.Find(Drafts, Shapes.Number(Shapes.Get(sent, "stockDraftEntryId")) ?? 0);
                 var transfer = store.Find("inventory/stockTransferOperation", Shapes.Number(moved?["stockTransferOperationId"]) ?? 0);
@@ -223,10 +240,27 @@ public static class Stock
             .Where(p => p.Sum(e => Amounts.Number(e["count"])) != 0 && !counted.Contains(p.Key)).Select(p => p.Key).ToList();
     }
 
-    /// <summary>The booked entries of the draft at the unit (any draft's where none is named) with a stock date from <paramref name="from"/>.</summary>
+    /// <summary>The booked entries of the count draft at the unit (any count draft's, kind Settlement, where none is named) with a stock date from <paramref name="from"/>.</summary>
     private static List<JsonObject> Reverted(Store store, int? draftId, int? unit, DateTimeOffset? from) =>
         store.All(Drafts).Where(e => (draftId is null || Shapes.Number(e["stockDraftId"]) == draftId) && e["isBooked"] is not null && !(Shapes.Time(e["stockDate"]) < from)
+            && Shapes.Number(store.Referenced("stockDraft", Shapes.Number(e["stockDraftId"]) ?? 0)?["stockDraft"]?["kind"]) == Settlement
             && (Shapes.Number(e["organizationalUnitId"]) ?? Shapes.Number(store.Referenced("stockDraft", Shapes.Number(e["stockDraftId"]) ?? 0)?["organizationalUnitId"])) == unit).ToList();
+
+    /// <summary>The open reservations (a sale kept Reserved) at the draft's unit of the products its unbooked lines name: a stock entry
+    /// each of a reserved line, its product and count, described by the sale's customer (else its number).</summary>
+    private static List<JsonObject> Reservations(Store store, int? draftId)
+    {
+        var unit = Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]);
+        var products = Named(store, draftId, []).Select(e => Shapes.Number(e["productId"])).ToHashSet();
+        return store.All("pos/sale").Where(sale => Shapes.Number(sale["state"]) == Reserved && Shapes.Number(sale["organizationalUnitId"]) == unit)
+            .SelectMany(sale => (sale["items"] as JsonArray ?? []).OfType<JsonObject>().Where(line => products.Contains(Shapes.Number(line["inventoryData"]?["productId"]))).Select(line =>
+            {
+                var product = store.Referenced("product", Shapes.Number(line["inventoryData"]?["productId"]) ?? 0);
+                return new JsonObject { ["productId"] = line["inventoryData"]?["productId"]?.DeepClone(), ["product"] = new JsonObject { ["id"] = line["inventoryData"]?["productId"]?.DeepClone(),
+                    ["displayName"] = product?["displayName"]?.DeepClone(), ["identifier"] = product?["identifier"]?.DeepClone() }, ["count"] = Math.Abs(Amounts.Number(line["quantity"])),
+                    ["organizationalUnitId"] = unit, ["description"] = sale["customer"]?["displayName"]?.DeepClone() ?? sale["identifier"]?.DeepClone() };
+            })).ToList();
+    }
 
     /// <summary>Keeps the lines a draft tool makes (addProductsToStockDraft, resetNotCountedProducts) as a line added by hand is
     /// kept: at its unit's default location (Location), at its product's cost and current sales price, in a new appendix (Number).</summary>

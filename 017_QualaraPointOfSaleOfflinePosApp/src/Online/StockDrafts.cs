@@ -86,7 +86,7 @@ public sealed class StockDrafts
         return found.Where(it => !it.StockDraft.IsHidden)
                     .Select(it => new StockDraftSummary(it.StockDraft.Id, DisplayName(it.StockDraft.DisplayName), KindName(it.StockDraft.Kind),
                                                         it.StockDraftEntriesCount, it.StockDraft.IsNegativeCountInEntryAllowed,
-                                                        it.StockDraft.IsZeroCountInEntryAllowed, it.StockDraft.IsAutoBookPossible) { IsCount = it.StockDraft.Kind is StockDraftKind.Delivery or StockDraftKind.StockAdjustment, DraftKind = it.StockDraft.Kind })
+                                                        it.StockDraft.IsZeroCountInEntryAllowed, it.StockDraft.IsAutoBookPossible) { IsCount = it.StockDraft.Kind is StockDraftKind.Settlement or StockDraftKind.StockAdjustment, DraftKind = it.StockDraft.Kind })
                     .OrderBy(it => it.Name, StringComparer.CurrentCultureIgnoreCase)
                     .ToList();
     }
