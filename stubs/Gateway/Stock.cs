@@ -1,7 +1,7 @@
 // Stand-in for the Qualara server (not in this repo): the stock it keeps per store, as stock entries ("inventory/stockEntry",
 // each a product's count at a unit and location, its cost price, stock date and source). Entries are made by:
 // - a stock draft booked (inventory/stockDraft/bookStockDraftEntries): each unbooked entry of the draft, its count (a count
-//   draft's, kind Settlement: the counted less the stock kept at its unit), priced from the product's cost where the line
+//   draft's, kind Settlement: the counted, a product's lines together, less the stock kept at its unit), priced from the product's cost where the line
 //   has none; the entries read booked, and the booking is a requisition done at once (getStockBookingOperationState);
 // - a receipt put in stock (its lines' quantities, taken back out of stock: less), a completed sale that the sync server
 //   passes on (its sold lines less, its returned lines more), a stock transfer sent (less at the sender; its entries are
@@ -51,10 +51,11 @@ public static class Stock
         {
             case "bookStockDraftEntries":
                 var draft = store.Referenced("stockDraft", draftId ?? 0);
+                var counted = new HashSet<(int?, int)>();
                 foreach (var line in Named(store, draftId, sent))
                 {
                     var unit = Shapes.Number(line["organizationalUnitId"]) ?? Shapes.Number(draft?["organizationalUnitId"]) ?? 1;
-                    var count = Amounts.Number(line["count"]) - (Shapes.Number(draft?["stockDraft"]?["kind"]) == Settlement ? Count(store, Shapes.Number(line["productId"]) ?? 0, unit) : 0);
+                    var count = Amounts.Number(line["count"]) - (Shapes.Number(draft?["stockDraft"]?["kind"]) == Settlement && counted.Add((Shapes.Number(line["productId"]), unit)) ? Count(store, Shapes.Number(line["productId"]) ?? 0, unit) : 0);
                     line["stockEntryId"] = Enter(store, Shapes.Number(line["productId"]) ?? 0, unit, count, line["costPrice"] is null ? null : Amounts.Number(line["costPrice"]), "StockDraft",
                         (string?)draft?["stockDraft"]?["displayName"], Shapes.Number(line["appendix"]?["appendixNo"]), Shapes.Number(line["productLocationId"]), Shapes.Time(line["stockDate"]));
                     (line["isBooked"], line["bookedAt"]) = (true, DateTimeOffset.Now);

@@ -59,6 +59,16 @@ public sealed class StockCountTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_product_counted_on_two_lines_is_in_stock_at_their_sum()
+    {
+        await Lines(new { productId = 3, count = 4, organizationalUnitId = 1 }, new { productId = 3, count = 1, organizationalUnitId = 1 });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
+
+        var available = (await Post("stockSummary/getProductAvailabilityOverview", new { productId = 3 }))!["value"]!["availabilityOverviewItems"]!.AsArray();
+        Assert.Equal(5m, (decimal)available.Single(it => (int?)it!["organizationalUnitId"] == 1)!["available"]!);
+    }
+
+    [Fact]
     public async Task A_line_of_a_product_counted_later_is_one_with_a_later_count()
     {
         await Lines(new { productId = 3, count = 4, organizationalUnitId = 1, stockDate = DateTimeOffset.Now.AddDays(1) });
