@@ -98,6 +98,7 @@ public static class GatewayApp
                         : MyDay.Answers(route[^2], route[^1]) ? MyDay.Answer(store, shapes, route[^2], route[^1], sent)
                         : Assistant.Answers(route[^2], route[^1]) ? Assistant.Answer(store, shapes, route[^2], route[^1], sent)
                         : Stock.Answers(route[^2], route[^1]) ? Stock.Answer(store, shapes, route[^2], route[^1], sent)
+                        : PurchaseInvoiceStock.Answers(route[^2], route[^1]) ? PurchaseInvoiceStock.Answer(store, shapes, route[^1], sent)
                         : Instances.Answers(route[^2], route[^1]) ? Instances.Answer(store, shapes, route[^2], route[^1], sent)
                         : Products.Answers(route[^2], route[^1]) ? Products.Answer(store, shapes, route[^2], route[^1], sent)
                         : Calendar.Answers(route[^2], route[^1]) ? Calendar.Answer(store, shapes, route[^1], sent)
@@ -225,6 +226,16 @@ public static class GatewayApp
                 (note["originalInvoiceId"], note["isCreditNote"]) = (Store.IdOf(one), true);
                 (one, made) = (note, true);
                 break;
+            // Products added to a sales order ("products") are each added as one alone is (below); the answer holds their lines.
+            case "create" when operation == "addProductsToSalesOrder" && one is not null:
+                var descriptors = Shapes.Unwrap(Shapes.Get(sent, "products")) as JsonArray ?? [];
+                foreach (var descriptor in descriptors.OfType<JsonObject>())
+                {
+                    var single = Without(descriptor);
+                    single["salesOrderId"] = id;
+                    Respond(store, shapes, module, service, "addProductToSalesOrder", single, null);
+                }
+                return shapes.Answer(type, new JsonObject { ["salesOrderItems"] = new JsonArray((one["salesOrderItems"] as JsonArray ?? []).TakeLast(descriptors.Count).Select(l => l?.DeepClone()).ToArray()) }, null);
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);

@@ -72,6 +72,14 @@ public sealed class Store
                 Products.Suppliers(this, entity, Shapes.Unwrap(value) as JsonObject ?? []);
                 continue;
             }
+            // A line's serial numbers (a purchase invoice's, a receipt's): an Add… update keeps one on its "instanceDrafts", a Remove… takes off that of its "instanceDraftId".
+            if (name == "instanceDraftUpdates")
+            {
+                foreach (var update in (Shapes.Unwrap(value) as JsonArray ?? []).OfType<JsonObject>())
+                    if (((string?)update["modelType"])?.StartsWith("Remove") != true) AddLine(entity, "instanceDrafts", update);
+                    else if (entity["instanceDrafts"] is JsonArray drafts) drafts.Remove(drafts.FirstOrDefault(d => IdOf((JsonObject)d!) == Shapes.Number(update["instanceDraftId"])));
+                continue;
+            }
             if (name == "modelUpdates" && value is JsonArray updates)
                 foreach (var update in updates.OfType<JsonObject>())
                 {

@@ -204,7 +204,14 @@ public sealed partial class Documents
 
             var invoiceLines = (purchaseInvoice.PurchaseInvoiceItems ?? new List<PurchaseInvoiceItem>())
                 .OrderBy(it => it.Order)
-                .Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount) { Id = it.Id, IsExemptVat = it.IsExemptVat, FinancialData = it.FinancialData })
+                .Select(it => new DocumentLine(it.InventoryItemData?.ProductIdentifier, it.InventoryItemData?.DisplayName ?? "", it.Quantity, it.Price, it.Amount) { Id = it.Id, IsExemptVat = it.IsExemptVat, FinancialData = it.FinancialData,
+                    ProductId = it.InventoryItemData?.ProductId, VariantId = it.InventoryItemData?.VariantId, Uuid = it.Uuid,
+                    // What is not yet in stock, as GetNegativeStockAsync reads an undelivered line: with item data, not
+                    // all delivered and not linked to a delivery.
+                    NotInStock = it.Quantity - it.DeliveredQuantity, InStock = it.DeliveredQuantity != 0m,
+                    CanAddToStock = it.InventoryItemData is not null && it.Quantity != it.DeliveredQuantity && it.PurchaseDeliveryItemReference?.PurchaseDeliveryId is null,
+                    NeedsSerials = it.InventoryItemData is { IsProductInstanceRequired: true, InstanceRequirement: Qualara.Inventory.Web.ServiceClients.InstanceRequirementOnPurchaseKind.Drafts },
+                    Serials = (it.InstanceDrafts ?? []).Select(draft => ((int?)draft.Id, draft.SerialNumber)).ToList() })
                 .ToList();
 
             var pendingApproval = await Documents.PendingInvoiceApprovalAsync(clients, purchaseInvoice.Id);

@@ -1,0 +1,108 @@
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Qualara.Stubs.Gateway;
+
+namespace Qualara.Gateway.Tests;
+
+/// <summary>The gateway stand-in's rules for a purchase invoice's lines in stock (PurchaseInvoiceStock.cs), their serial numbers and
+/// lines put on a sales order, with the data file it ships with: Kaffe (1), Te (2), unit Main (1), regulation draft Optælling (1).</summary>
+public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
+{
+    private WebApplication _gateway = null!;
+    private readonly HttpClient _http = new();
+
+    public async Task InitializeAsync()
+    {
+        _gateway = GatewayApp.Build(["--urls", "http://127.0.0.1:0", "--Gateway:RequestLog", "", "--Gateway:Clients", "../../../../.."]);
+        await _gateway.StartAsync();
+        _http.BaseAddress = new Uri(_gateway.Urls.Single());
+    }
+
+    public async Task DisposeAsync() => await _gateway.DisposeAsync();
+
+    private async Task<JsonNode?> Post(string route, object body) =>
+        (await (await _http.PostAsJsonAsync("api/" + route, body)).Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"];
+
+    /// <summary>A draft purchase invoice at Main of Kaffe 5 and Te 3.</summary>
+    private async Task<int> Invoice()
+    {
+        var id = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new { supplier = new { actorId = 2001 }, organizationalUnitId = 1 }))!["purchaseInvoiceId"]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new { entityId = id, modelUpdates = new[] {
+            new { modelType = "CreatePurchaseInvoiceItemModelUpdate", quantity = 5, price = 8, inventoryItemData = new { productId = 1 } },
+            new { modelType = "CreatePurchaseInvoiceItemModelUpdate", quantity = 3, price = 4, inventoryItemData = new { productId = 2 } } } });
+        return id;
+    }
+
+    private async Task<JsonArray> Lines(int invoice) =>
+        (await Post("financial/purchaseInvoice/getPurchaseInvoice", new { id = invoice }))!["value"]!["purchaseInvoiceItems"]!.AsArray();
+
+    private async Task<decimal> Available(int product) =>
+        (decimal?)(await Post("inventory/stockSummary/getProductAvailabilityOverview", new { productId = product }))?["value"]?["availabilityOverviewItems"]?.AsArray()
+            .FirstOrDefault(it => (int?)it?["organizationalUnitId"] == 1)?["available"] ?? 0;
+
+    [Fact]
+    public async Task A_line_put_in_stock_with_a_quantity_enters_it_at_the_invoices_unit_and_is_delivered_by_it()
+    {
+        var invoice = await Invoice();
+
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceItemToStock", new { itemUuid = (string)(await Lines(invoice))[0]!["uuid"]!, quantity = new { value = 2 }, deliveryDate = new { value = "2026-12-10T00:00:00+01:00" } });
+
+        var line = (await Lines(invoice))[0]!;
+        Assert.Equal((2m, 2m, 2m), (await Available(1), (decimal)line["deliveredQuantity"]!, (decimal)line["deliveries"]![0]!["quantity"]!));
+    }
+
+    [Fact]
+    public async Task The_whole_invoice_put_in_stock_enters_what_each_line_has_not_yet()
+    {
+        var invoice = await Invoice();
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceItemToStock", new { itemUuid = (string)(await Lines(invoice))[0]!["uuid"]!, quantity = new { value = 2 } });
+
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceToStock", new { purchaseInvoiceId = invoice });
+
+        Assert.Equal((5m, 3m), (await Available(1), await Available(2)));
+    }
+
+    [Fact]
+    public async Task Lines_taken_out_of_stock_leave_it_but_not_once_their_goods_are_sold_or_moved()
+    {
+        var invoice = await Invoice();
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceToStock", new { purchaseInvoiceId = invoice });
+        var (kaffe, te) = ((int)(await Lines(invoice))[0]!["id"]!, (int)(await Lines(invoice))[1]!["id"]!);
+        await Post("inventory/stockDraftEntry/createStockAppendixWithDraftEntries", new { stockAppendixSource = new { stockDraftId = 1 }, stockDraftEntrySources = new[] { new { productId = 1, count = -1, organizationalUnitId = 1 } } });
+        await Post("inventory/stockDraft/bookStockDraftEntries", new { stockDraftId = 1 });
+
+        var taken = await Post("financial/purchaseInvoice/removePurchaseInvoiceItemsFromStock", new { purchaseInvoiceId = invoice, itemIds = new[] { te } });
+        var refused = await Post("financial/purchaseInvoice/removePurchaseInvoiceItemsFromStock", new { purchaseInvoiceId = invoice, itemIds = new[] { kaffe } });
+
+        Assert.Equal((1, 2), ((int)taken!["kind"]!, (int)refused!["kind"]!)); // Success, StockCannotBeReverted
+        Assert.Equal((4m, 0m, 0m), (await Available(1), await Available(2), (decimal)(await Lines(invoice))[1]!["deliveredQuantity"]!));
+    }
+
+    [Fact]
+    public async Task A_lines_serial_numbers_are_added_and_removed_on_the_line()
+    {
+        var invoice = await Invoice();
+        var line = (int)(await Lines(invoice))[0]!["id"]!;
+        object Change(params object[] updates) => new { entityId = invoice, modelUpdates = new[] { new { modelType = "ChangePurchaseInvoiceItemModelUpdate", itemId = line, instanceDraftUpdates = new { value = updates } } } };
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", Change(new { modelType = "AddPurchaseProductInstanceDraftModelUpdate", serialNumber = new { value = "A1" } },
+            new { modelType = "AddPurchaseProductInstanceDraftModelUpdate", serialNumber = new { value = "A2" } }));
+        var first = (int)(await Lines(invoice))[0]!["instanceDrafts"]![0]!["id"]!;
+
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", Change(new { modelType = "RemovePurchaseProductInstanceDraftModelUpdate", instanceDraftId = first }));
+
+        Assert.Equal(["A2"], (await Lines(invoice))[0]!["instanceDrafts"]!.AsArray().Select(it => (string?)it!["serialNumber"]));
+    }
+
+    [Fact]
+    public async Task Products_added_to_a_sales_order_are_each_a_line_of_it()
+    {
+        var order = (int)(await Post("financial/salesOrder/createSalesOrder", new { salesOrderTypeId = 1 }))!["salesOrder"]!["id"]!;
+
+        await Post("financial/salesOrder/addProductsToSalesOrder", new { salesOrderId = order, products = new[] {
+            new { product = new { kind = 1, id = new { value = 1 } }, quantity = new { value = 5 } }, new { product = new { kind = 1, id = new { value = 2 } }, quantity = new { value = 3 } } } });
+
+        var lines = (await Post("financial/salesOrder/getSalesOrder", new { id = order }))!["value"]!["salesOrderItems"]!.AsArray();
+        Assert.Equal(["Kaffe, stor 5", "Te 3"], lines.Select(it => $"{it!["inventoryItemData"]!["displayName"]} {it["quantity"]}"));
+    }
+}
