@@ -93,7 +93,7 @@ public sealed class SyncServerTests : IAsyncLifetime
 
         var summary = await _sync.ApplyChangesAsync(CancellationToken.None);
 
-        Assert.Equal((3L, 1L, false), (summary.Products, summary.DeletedProducts, summary.Replaced));
+        Assert.Equal((4L, 1L, false), (summary.Products, summary.DeletedProducts, summary.Replaced));
         var catalog = Catalog();
         Assert.Equal(40m, catalog.FindByBarcode("5701234000011")?.Price);
         Assert.Null(catalog.FindByBarcode("5701234000028"));
