@@ -153,4 +153,25 @@ public sealed class StockTests : IAsyncLifetime
         var validated = (await Post("stockDraft/validateStockDraftEntries", new { stockDraftId = 1 }))!["appendixValidationResults"]!.AsArray().Single()!;
         Assert.Equal((true, true), ((bool)validated["hasEntriesWithZeroCostPrice"]!, (bool)validated["hasEntriesWithZeroSalesPrice"]!));
     }
+
+    [Fact]
+    public async Task A_transfer_of_two_lines_arrives_in_the_receivers_draft_as_one_new_appendix()
+    {
+        var lines = new List<int>();
+        foreach (var product in new[] { 3, 2 })
+            lines.Add((int)(await Post("stockTransfer/createStockTransferEntry", new { stockTransferDraftId = 9, count = 1, sourceOrganizationalUnitId = 1,
+                destinationOrganizationalUnitId = 2, stockItem = new { productId = product } }))!["id"]!);
+        await Post("stockTransfer/createStockTransfer", new { criteria = new { stockTransferDraftId = 9, entryIds = lines } });
+
+        Assert.Equal([1, 1], (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 3 }))!.AsArray().Select(it => (int?)it!["appendix"]?["appendixNo"]));
+    }
+
+    [Fact]
+    public async Task A_line_counted_on_the_phone_gets_its_products_cost_and_sales_price()
+    {
+        await Lines(2, new { productId = 3, count = 12, organizationalUnitId = 1 });
+
+        var line = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray().Single()!;
+        Assert.Equal((30m, 9m), ((decimal?)line["salesPrice"], (decimal?)line["costPrice"]));
+    }
 }

@@ -132,4 +132,18 @@ public sealed class SalesOrderTests : IAsyncLifetime
         Assert.Equal(["ShowStartSaleDialog"], settings.Keys);
         Assert.True(settings["ShowStartSaleDialog"].BoolValue);
     }
+
+    [Fact]
+    public async Task A_firm_made_at_the_register_has_the_roles_of_a_firm_on_the_server()
+    {
+        var outbox = new Outbox(Path.Combine(_folder, "outbox.db"), TimeProvider.System, new UiStall(TimeProvider.System));
+        outbox.AddCustomer(new CustomerInfo { LocalId = Guid.NewGuid(), Name = "Berg Cykler ApS", Kind = CustomerKinds.Organization });
+        var sync = new SyncClient(_http, 1, Path.Combine(_folder, "snapshot.db"), outbox, new ChangeApplier(), TimeProvider.System);
+        await sync.UploadOutboxAsync(CancellationToken.None);
+        await sync.LinkCustomersAsync(CancellationToken.None);
+
+        var actor = (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/actors/actor/getActor", new { id = outbox.LoadLocalCustomers().Single().SaperaId }))
+            .Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!["value"]!;
+        Assert.Equal(["Customer", "CustomerOrganization"], actor["roles"]!.AsArray().Select(it => (string?)it!["role"]!["systemName"]));
+    }
 }
