@@ -124,17 +124,17 @@ public static class Stock
             // The reservations of the draft's products (ReservationsFilter's onlyProductsFromStockDraftId): added, each is a line of
             // the draft at its reserved count, as a line a draft tool makes (Add).
             case "getReservationsPage":
-                var reservations = Reservations(store, Shapes.Number(Shapes.Get(Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [], "onlyProductsFromStockDraftId")));
+                var reservations = Reservations(store, sent);
                 return shapes.Answer(type, null, GatewayApp.Page(reservations, sent), reservations.Count);
             case "addReservationsToStockDraft":
-                Add(store, Reservations(store, Shapes.Number(Shapes.Get(Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [], "onlyProductsFromStockDraftId"))).Select(reserved =>
+                Add(store, Reservations(store, sent).Select(reserved =>
                     new JsonObject { ["stockDraftId"] = draftId, ["productId"] = reserved["productId"]?.DeepClone(), ["count"] = reserved["count"]?.DeepClone(),
                         ["organizationalUnitId"] = reserved["organizationalUnitId"]?.DeepClone(), ["stockDate"] = DateTimeOffset.Now }));
                 return null;
             // The draft's unbooked lines whose product a count at the draft's unit (Reverted) counts at a later stock date.
             case "getStockDraftEntriesWithFutureSettlementsCount":
-                var countedAt = Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]);
-                return Named(store, draftId, sent).Count(line => Reverted(store, null, countedAt, Shapes.Time(line["stockDate"])).Any(later => Shapes.Number(later["productId"]) == Shapes.Number(line["productId"])
+                var counts = Reverted(store, null, Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]), null);
+                return Named(store, draftId, sent).Count(line => counts.Any(later => Shapes.Number(later["productId"]) == Shapes.Number(line["productId"])
                     && Shapes.Time(later["stockDate"]) > Shapes.Time(line["stockDate"])));
             case "rejectStockTransferEntryForStockDraftEntry":
                 var moved = store.Find(Drafts, Shapes.Number(Shapes.Get(sent, "stockDraftEntryId")) ?? 0);
@@ -247,10 +247,12 @@ public static class Stock
             && Shapes.Number(store.Referenced("stockDraft", Shapes.Number(e["stockDraftId"]) ?? 0)?["stockDraft"]?["kind"]) == Settlement
             && (Shapes.Number(e["organizationalUnitId"]) ?? Shapes.Number(store.Referenced("stockDraft", Shapes.Number(e["stockDraftId"]) ?? 0)?["organizationalUnitId"])) == unit).ToList();
 
-    /// <summary>The open reservations (a sale kept Reserved) at the draft's unit of the products its unbooked lines name: a stock entry
-    /// each of a reserved line, its product and count, described by the sale's customer (else its number).</summary>
-    private static List<JsonObject> Reservations(Store store, int? draftId)
+    /// <summary>The open reservations (a sale kept Reserved) at the unit of the draft that the filter sent names (its
+    /// onlyProductsFromStockDraftId), of the products its unbooked lines name: a stock entry each of a reserved line, its product
+    /// and count, described by the sale's customer (else its number).</summary>
+    private static List<JsonObject> Reservations(Store store, JsonObject sent)
     {
+        var draftId = Shapes.Number(Shapes.Get(Shapes.Unwrap(Shapes.Get(sent, "filter")) as JsonObject ?? [], "onlyProductsFromStockDraftId"));
         var unit = Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]);
         var products = Named(store, draftId, []).Select(e => Shapes.Number(e["productId"])).ToHashSet();
         return store.All("pos/sale").Where(sale => Shapes.Number(sale["state"]) == Reserved && Shapes.Number(sale["organizationalUnitId"]) == unit)
@@ -264,11 +266,10 @@ public static class Stock
     }
 
     /// <summary>Keeps the lines a draft tool makes (addProductsToStockDraft, resetNotCountedProducts) as a line added by hand is
-    /// kept: at its unit's default location (Location), at its product's cost and current sales price, in a new appendix (Number).</summary>
+    /// kept: at its unit's default location (Location), in a new appendix (Number: at its product's cost and current sales price).</summary>
     private static void Add(Store store, IEnumerable<JsonObject> lines) => Number(store, new JsonObject { ["references"] = new JsonArray(lines.Select(line =>
     {
-        var product = store.Referenced("product", Shapes.Number(line["productId"]) ?? 0);
-        (line["productLocationId"], line["costPrice"], line["salesPrice"]) = (Location(store, Shapes.Number(line["organizationalUnitId"])), product?["costPrice"]?.DeepClone(), product is null ? null : Products.Price(store, product)?.DeepClone());
+        line["productLocationId"] = Location(store, Shapes.Number(line["organizationalUnitId"]));
         return (JsonNode)new JsonObject { ["id"] = Store.IdOf(store.Keep(Drafts, line)) };
     }).ToArray()) });
 
