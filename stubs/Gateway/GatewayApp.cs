@@ -547,10 +547,11 @@ public static class GatewayApp
                         one[Shapes.Camel(valueKind.Groups[1].Value) + "Value"] = Shapes.Unwrap(update["value"])?.DeepClone();
                 break;
             // "copy…" of another entity keeps a copy of the one it names, its lines (its "…Items", else the "…Lines" it keeps: a recurring
-            // template's) each a new line (nothing of them dispatched or invoiced), in its first states, neither delivered nor promised, with
-            // the values of its own fields sent (a template's name, "displayName"), made now, and answers the copy's id and reference (a CopySalesOrderResult's "salesOrder").
+            // template's) each a new line (nothing of them dispatched, invoiced or in stock, without serial numbers), in its first states, neither
+            // delivered nor promised, with the values of its own fields sent (a template's name, "displayName"), made now, and answers the copy's
+            // id and reference (a CopySalesOrderResult's "salesOrder").
             case "copy" when one is not null && (shapes.ItemsOf(service) ?? one.Select(p => p.Key).FirstOrDefault(k => Shapes.Boundary(k, "lines"))) is { } copiedLines:
-                one = Copy(store, shapes, key, service, one, copiedLines, line => Without(line, "uuid", "dispatchedQuantity", "invoicedQuantity"), "state", "accountingAppendixNumber", service + "Id", "deliveredAt", "promisedCompletionDate");
+                one = Copy(store, shapes, key, service, one, copiedLines, line => Without(line, "uuid", "dispatchedQuantity", "invoicedQuantity", "deliveredQuantity", "deliveries", "instanceDrafts"), "state", "accountingAppendixNumber", service + "Id", "deliveredAt", "promisedCompletionDate");
                 foreach (var (name, value) in sent.Where(p => one.ContainsKey(p.Key) && Shapes.Unwrap(p.Value) is JsonValue).ToList()) one[name] = Shapes.Unwrap(value)!.DeepClone();
                 Store.Stamp(one, true, store.SignedIn);
                 return shapes.Answer(type, new JsonObject { ["id"] = Store.IdOf(one), [service] = new JsonObject { ["id"] = Store.IdOf(one), ["identifier"] = one["identifier"]?.DeepClone() } }, null);

@@ -95,6 +95,20 @@ public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_copy_of_an_invoice_in_stock_has_nothing_in_stock_nor_its_serial_numbers()
+    {
+        var invoice = await Invoice();
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new { entityId = invoice, modelUpdates = new[] { new { modelType = "ChangePurchaseInvoiceItemModelUpdate", itemId = (int)(await Lines(invoice))[0]!["id"]!,
+            instanceDraftUpdates = new { value = new[] { new { modelType = "AddPurchaseProductInstanceDraftModelUpdate", serialNumber = new { value = "A1" } } } } } } });
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceToStock", new { purchaseInvoiceId = invoice });
+
+        var copy = (int)(await Post("financial/purchaseInvoice/copyPurchaseInvoice", new { purchaseInvoiceId = invoice }))!["purchaseInvoiceId"]!;
+
+        Assert.All(await Lines(copy), line => Assert.Equal((0m, 0, 0), (Amounts.Number(line!["deliveredQuantity"]), (line["deliveries"] as JsonArray)?.Count ?? 0, (line["instanceDrafts"] as JsonArray)?.Count ?? 0)));
+        Assert.Equal((5m, 1), ((decimal)(await Lines(invoice))[0]!["deliveredQuantity"]!, (await Lines(invoice))[0]!["instanceDrafts"]!.AsArray().Count));
+    }
+
+    [Fact]
     public async Task Products_added_to_a_sales_order_are_each_a_line_of_it()
     {
         var order = (int)(await Post("financial/salesOrder/createSalesOrder", new { salesOrderTypeId = 1 }))!["salesOrder"]!["id"]!;
