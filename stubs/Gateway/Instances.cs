@@ -26,6 +26,10 @@ public static class Instances
         or ("productInstance", "createRecalculateCommunicationWorkflowMessagesOperation" or "getProductInstanceBulkOperationStatus" or "getProductInstanceUsage" or "getProductInstancesStockValue")
         or ("productInstanceEconomy", "getProductInstanceEconomyOverview");
 
+    /// <summary>True when <paramref name="entity"/> (a sales order, a dispatch) names item <paramref name="used"/>: as its own item, or a line's.</summary>
+    public static bool Names(JsonObject entity, int? used) => Shapes.Number(entity["productInstance"]?["productInstanceId"]) == used || entity.Select(p => p.Value).OfType<JsonArray>()
+        .SelectMany(a => a.OfType<JsonObject>()).Any(l => Shapes.Number(l["inventoryItemData"]?["instanceId"]) == used);
+
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
         var type = shapes.Of(service, operation);
@@ -66,8 +70,7 @@ public static class Instances
             // An item is used where a sales order (its own item, or a line: no stock entry yet) or a dispatch's line (a stock entry) names it.
             case "getProductInstanceUsage":
                 var used = Shapes.Number(Shapes.Get(sent, "productInstanceId"));
-                var kinds = new[] { ("financial/salesOrder", NonStockEntry), ("financial/dispatch", StockEntry) }.Where(k => store.All(k.Item1).Any(e => Shapes.Number(e["productInstance"]?["productInstanceId"]) == used || e.Select(p => p.Value).OfType<JsonArray>()
-                    .SelectMany(a => a.OfType<JsonObject>()).Any(l => Shapes.Number(l["inventoryItemData"]?["instanceId"]) == used))).Select(k => (JsonNode)k.Item2).ToArray();
+                var kinds = new[] { ("financial/salesOrder", NonStockEntry), ("financial/dispatch", StockEntry) }.Where(k => store.All(k.Item1).Any(e => Names(e, used))).Select(k => (JsonNode)k.Item2).ToArray();
                 return shapes.Answer(type, new JsonObject { ["entityId"] = used, ["usageKinds"] = new JsonArray(kinds) }, null);
             // An item's economy: its entries in the period asked ("financialDate") as the flow, those up to its end as the stock.
             case "getProductInstanceEconomyOverview":

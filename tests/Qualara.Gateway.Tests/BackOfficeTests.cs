@@ -96,6 +96,16 @@ public sealed class BackOfficeTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_serial_numbered_items_dispatches_are_those_that_name_it_not_those_of_the_product_of_its_id()
+    {
+        await Post("financial/dispatch/createDispatch", new { modelUpdates = new[] { new { modelType = "CreateDispatchItemModelUpdate", price = 35, quantity = 1, inventoryItemData = new { productId = 1 } } } });
+        var named = (int)(await Post("financial/dispatch/createDispatch", new { modelUpdates = new[] { new { modelType = "CreateDispatchItemModelUpdate", price = 35, quantity = 1, inventoryItemData = new { productId = 1, instanceId = 2 } } } }))!["id"]!;
+
+        Assert.Empty((await Post("financial/dispatch/getDispatchesPage", new { offset = 0, count = 100, productInstanceIds = new[] { 1 } }))!["entries"]!.AsArray()); // SN-1: on no dispatch
+        Assert.Equal([named], (await Post("financial/dispatch/getDispatchesPage", new { offset = 0, count = 100, productInstanceIds = new[] { 2 } }))!["entries"]!.AsArray().Select(it => (int?)it!["id"]));
+    }
+
+    [Fact]
     public async Task A_serial_numbered_item_is_used_on_the_order_that_names_it_as_its_own()
     {
         await Post("financial/salesOrder/updateSalesOrder", new { id = 2, modelUpdates = new[] { new { modelType = "SetSalesOrderProductInstanceModelUpdate", productInstance = new { productInstanceId = 2 } } } });
