@@ -2,7 +2,8 @@
 // each a product's count at a unit and location, its cost price, stock date and source). Entries are made by:
 // - a stock draft booked (inventory/stockDraft/bookStockDraftEntries): each unbooked entry of the draft, its count (a count
 //   draft's, kind Settlement: the counted, a product's lines together, less the stock kept at its unit), priced from the product's cost where the line
-//   has none; the entries read booked, and the booking is a requisition done at once (getStockBookingOperationState);
+//   has none; the entries read booked, and the booking is a requisition done at once (getStockBookingOperationState); sent
+//   deleteFutureSettlementEntries, the booked count lines of its products at its unit with a later stock date are reverted first;
 // - a receipt put in stock (its lines' quantities, taken back out of stock: less), a completed sale that the sync server
 //   passes on (its sold lines less, its returned lines more), a stock transfer sent (less at the sender; its entries are
 //   the receiver's lines in its internal-transfer draft, kind InternalTransfer, booked there as received).
@@ -51,8 +52,12 @@ public static class Stock
         {
             case "bookStockDraftEntries":
                 var draft = store.Referenced("stockDraft", draftId ?? 0);
+                var named = Named(store, draftId, sent);
+                if (Shapes.Flag(Shapes.Get(sent, "deleteFutureSettlementEntries")))
+                    Unbook(store, Reverted(store, null, Shapes.Number(draft?["organizationalUnitId"]), null).Where(later => named.Any(line =>
+                        Shapes.Number(later["productId"]) == Shapes.Number(line["productId"]) && Shapes.Time(later["stockDate"]) > Shapes.Time(line["stockDate"]))));
                 var counted = new HashSet<(int?, int)>();
-                foreach (var line in Named(store, draftId, sent))
+                foreach (var line in named)
                 {
                     var unit = Shapes.Number(line["organizationalUnitId"]) ?? Shapes.Number(draft?["organizationalUnitId"]) ?? 1;
                     var count = Amounts.Number(line["count"]) - (Shapes.Number(draft?["stockDraft"]?["kind"]) == Settlement && counted.Add((Shapes.Number(line["productId"]), unit)) ? Count(store, Shapes.Number(line["productId"]) ?? 0, unit) : 0);
@@ -114,12 +119,8 @@ public static class Stock
                 if (operation == "getRevertibleStockEntriesPage")
                     return shapes.Answer(type, new JsonObject { ["entries"] = new JsonArray(reverted.Select(line => (JsonNode)new JsonObject { ["id"] = Store.IdOf(line), ["count"] = line["count"]?.DeepClone(), ["stockDate"] = line["stockDate"]?.DeepClone(),
                         ["displayName"] = store.Referenced("product", Shapes.Number(line["productId"]) ?? 0)?["displayName"]?.DeepClone(), ["identifier"] = store.Referenced("product", Shapes.Number(line["productId"]) ?? 0)?["identifier"]?.DeepClone(),
-                        ["draftDisplayName"] = store.Referenced("stockDraft", Shapes.Number(line["stockDraftId"]) ?? 0)?["stockDraft"]?["displayName"]?.DeepClone() }).ToArray()), ["overallEntryCount"] = reverted.Count }, null);
-                foreach (var line in reverted)
-                {
-                    store.Remove(Key, store.All(Key).Where(e => Store.IdOf(e) == Shapes.Number(line["stockEntryId"])));
-                    foreach (var booked in new[] { "isBooked", "bookedAt", "stockEntryId" }) line.Remove(booked);
-                }
+                        ["variantDisplayName"] = line["productVariant"]?["displayName"]?.DeepClone(), ["draftDisplayName"] = store.Referenced("stockDraft", Shapes.Number(line["stockDraftId"]) ?? 0)?["stockDraft"]?["displayName"]?.DeepClone() }).ToArray()), ["overallEntryCount"] = reverted.Count }, null);
+                Unbook(store, reverted);
                 return null;
             // The reservations of the draft's products (ReservationsFilter's onlyProductsFromStockDraftId): added, each is a line of
             // the draft at its reserved count, as a line a draft tool makes (Add).
@@ -247,6 +248,16 @@ public static class Stock
             && Shapes.Number(store.Referenced("stockDraft", Shapes.Number(e["stockDraftId"]) ?? 0)?["stockDraft"]?["kind"]) == Settlement
             && (Shapes.Number(e["organizationalUnitId"]) ?? Shapes.Number(store.Referenced("stockDraft", Shapes.Number(e["stockDraftId"]) ?? 0)?["organizationalUnitId"])) == unit).ToList();
 
+    /// <summary>Reverts booked lines: their stock entries go, and they read unbooked.</summary>
+    private static void Unbook(Store store, IEnumerable<JsonObject> lines)
+    {
+        foreach (var line in lines)
+        {
+            store.Remove(Key, store.All(Key).Where(e => Store.IdOf(e) == Shapes.Number(line["stockEntryId"])));
+            foreach (var booked in new[] { "isBooked", "bookedAt", "stockEntryId" }) line.Remove(booked);
+        }
+    }
+
     /// <summary>The open reservations (a sale kept Reserved) at the unit of the draft that the filter sent names (its
     /// onlyProductsFromStockDraftId), of the products its unbooked lines name: a stock entry each of a reserved line, its product
     /// and count, described by the sale's customer (else its number).</summary>
@@ -319,8 +330,8 @@ public static class Stock
     }
 
     /// <summary>Numbers the appendix of the draft entries just made (the "references" of a createStockAppendixWithDraftEntries):
-    /// the draft's next appendix number, which each entry keeps (with its product's VAT rate, and its cost and current sales
-    /// price where it has none) and the answer gives.</summary>
+    /// the draft's next appendix number, which each entry keeps (with its product's VAT rate, its variant of the product's,
+    /// and its cost and current sales price where it has none) and the answer gives.</summary>
     public static void Number(Store store, JsonObject made)
     {
         var ids = (made["references"] as JsonArray ?? []).OfType<JsonObject>().Select(Store.IdOf).ToHashSet();
@@ -331,6 +342,8 @@ public static class Stock
             line["appendix"] = new JsonObject { ["appendixNo"] = next };
             var product = store.Referenced("product", Shapes.Number(line["productId"]) ?? 0);
             line["salesPriceVatRate"] ??= product?["salesPriceVatRate"]?.DeepClone();
+            if ((product?["variants"] as JsonArray ?? []).OfType<JsonObject>().FirstOrDefault(v => Store.IdOf(v) == Shapes.Number(line["variantId"])) is { } variant)
+                line["productVariant"] = new JsonObject { ["id"] = Store.IdOf(variant), ["displayName"] = variant["displayName"]?.DeepClone(), ["identifier"] = variant["identifier"]?.DeepClone() };
             line["costPrice"] ??= product?["costPrice"]?.DeepClone();
             line["salesPrice"] ??= product is null ? null : Products.Price(store, product)?.DeepClone();
         }

@@ -6,7 +6,7 @@ using Qualara.Stubs.Gateway;
 namespace Qualara.Gateway.Tests;
 
 /// <summary>The gateway stand-in's rules for a count draft's tools (Stock.cs), with the data file it ships with: Kaffe, stor (1), Te (2),
-/// Kanelsnegl (3); Optælling (1, a regulation at Main, unit 1), Status (2, a count at Main).</summary>
+/// Kanelsnegl (3), Sodavand (5: Cola 51, Appelsin 52); Optælling (1, a regulation at Main, unit 1), Status (2, a count at Main).</summary>
 public sealed class StockCountTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -76,6 +76,31 @@ public sealed class StockCountTests : IAsyncLifetime
         await Lines(new { productId = 3, count = 5, organizationalUnitId = 1, stockDate = DateTimeOffset.Now }, new { productId = 1, count = 1, organizationalUnitId = 1, stockDate = DateTimeOffset.Now });
 
         Assert.Equal(1, (int?)await Post("notBookedStockDraftEntries/getStockDraftEntriesWithFutureSettlementsCount", new { stockDraftId = 2 }));
+    }
+
+    [Fact]
+    public async Task A_line_of_a_variant_reads_as_its_variant_in_the_draft_and_booked()
+    {
+        await Lines(new { productId = 5, variantId = 51, count = 3, organizationalUnitId = 1, stockDate = DateTimeOffset.Now }, new { productId = 5, variantId = 52, count = 2, organizationalUnitId = 1, stockDate = DateTimeOffset.Now });
+
+        var lines = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray();
+        Assert.Equal([("Cola", "SOD-COLA"), ("Appelsin", "SOD-APP")], lines.Select(it => ((string?)it!["productVariant"]?["displayName"], (string?)it!["productVariant"]?["identifier"])));
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
+        var booked = (await Post("revertSettlement/getRevertibleStockEntriesPage", new { offset = 0, count = 100, organizationalUnitId = 1, fromDate = DateTimeOffset.Now.Date }))!["entries"]!.AsArray();
+        Assert.Equal(["Cola", "Appelsin"], booked.Select(it => (string?)it!["variantDisplayName"]));
+    }
+
+    [Fact]
+    public async Task A_count_booked_deleting_later_counts_takes_those_out()
+    {
+        await Lines(new { productId = 1, count = 4, organizationalUnitId = 1, stockDate = DateTimeOffset.Now.AddDays(1) });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
+        await Lines(new { productId = 1, count = 7, organizationalUnitId = 1, stockDate = DateTimeOffset.Now });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2, deleteFutureSettlementEntries = new { value = true } });
+
+        var available = (await Post("stockSummary/getProductAvailabilityOverview", new { productId = 1 }))!["value"]!["availabilityOverviewItems"]!.AsArray();
+        Assert.Equal(7m, (decimal)available.Single(it => (int?)it!["organizationalUnitId"] == 1)!["available"]!);
+        Assert.Equal(1, (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray().Count(it => (bool?)it!["isBooked"] != true));
     }
 
     [Fact]
