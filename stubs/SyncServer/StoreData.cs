@@ -54,7 +54,7 @@ public sealed record Product(int Id, string Name, string? Identifier, int Catego
 public sealed record Variant(int Id, string? Name, string? Identifier, List<string>? Barcodes = null);
 public sealed record Part(int ProductId, int? VariantId, decimal Quantity, bool PrintNeeded = false);
 public sealed record Customer(int? Id, string Name, int Kind = 1, string? Phone = null, string? Email = null, string? Address = null,
-    string? PostalCode = null, string? City = null, decimal? Balance = null, int? LoyaltyPoints = null);
+    string? PostalCode = null, string? City = null, decimal? Balance = null, int? LoyaltyPoints = null, string? Cvr = null);
 public sealed record PaymentOption(string SystemName, string DisplayName, int Type, int Order = 0, bool QuickAccess = true, string? Shortcut = null,
     int? ForeignCurrencyId = null);
 public sealed record ScreenButton(int Row, int Col, string Caption, int Command, string? PaymentOption = null, int RowSpan = 1, int ColSpan = 1,

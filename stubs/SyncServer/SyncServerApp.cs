@@ -430,7 +430,7 @@ public static class SyncServerApp
     {
         customer.Id, ActorText = customer.Name, RoleNames = new[] { "Customer", customer.Kind == 1 ? "CustomerPerson" : "CustomerOrganization" },
         PersonFieldset = customer.Kind == 1 ? new { FirstName = customer.Name.Split(' ', 2)[0], LastName = customer.Name.Split(' ', 2).ElementAtOrDefault(1) ?? "" } : null,
-        OrganizationFieldset = customer.Kind == 1 ? null : new { OrganizationName = customer.Name },
+        OrganizationFieldset = customer.Kind == 1 ? null : new { OrganizationName = customer.Name, OrganizationalIdentifier = customer.Cvr },
         Phones = customer.Phone is null ? [] : new[] { new { Phone = new { Number = customer.Phone } } },
         Emails = customer.Email is null ? [] : new[] { new { Email = new { Address = customer.Email } } },
         Addresses = customer.Address is null ? [] : new[] { new { AddressLine1 = customer.Address, customer.PostalCode, PostalDistrict = customer.City } },

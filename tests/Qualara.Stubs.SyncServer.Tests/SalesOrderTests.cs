@@ -134,10 +134,10 @@ public sealed class SalesOrderTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_firm_made_at_the_register_has_the_roles_of_a_firm_on_the_server()
+    public async Task A_firm_made_at_the_register_has_the_roles_and_cvr_of_a_firm_on_the_server()
     {
         var outbox = new Outbox(Path.Combine(_folder, "outbox.db"), TimeProvider.System, new UiStall(TimeProvider.System));
-        outbox.AddCustomer(new CustomerInfo { LocalId = Guid.NewGuid(), Name = "Berg Cykler ApS", Kind = CustomerKinds.Organization });
+        outbox.AddCustomer(new CustomerInfo { LocalId = Guid.NewGuid(), Name = "Berg Cykler ApS", Kind = CustomerKinds.Organization, Cvr = "12345678" });
         var sync = new SyncClient(_http, 1, Path.Combine(_folder, "snapshot.db"), outbox, new ChangeApplier(), TimeProvider.System);
         await sync.UploadOutboxAsync(CancellationToken.None);
         await sync.LinkCustomersAsync(CancellationToken.None);
@@ -145,5 +145,6 @@ public sealed class SalesOrderTests : IAsyncLifetime
         var actor = (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/actors/actor/getActor", new { id = outbox.LoadLocalCustomers().Single().SaperaId }))
             .Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!["value"]!;
         Assert.Equal(["Customer", "CustomerOrganization"], actor["roles"]!.AsArray().Select(it => (string?)it!["role"]!["systemName"]));
+        Assert.Equal("12345678", (string?)actor["organizationFieldset"]!["organizationalIdentifier"]);
     }
 }
