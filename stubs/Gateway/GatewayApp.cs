@@ -771,7 +771,7 @@ public static class GatewayApp
     /// <summary>Adds each line's quantity (taken <paramref name="times"/>: -1 takes it back) to the delivered quantity of the
     /// purchase order line that it names ("purchaseOrderItemReference"), and sets that order's delivery state from its
     /// lines: fully delivered when each has its quantity, partly when any has some, else none.</summary>
-    private static void Deliver(Store store, JsonArray lines, int times)
+    internal static void Deliver(Store store, JsonArray lines, int times)
     {
         foreach (var line in lines.OfType<JsonObject>())
             if (line["purchaseOrderItemReference"] is JsonObject reference && store.Referenced("purchaseOrder", Shapes.Number(reference["purchaseOrderId"]) ?? 0) is { } order

@@ -2,11 +2,12 @@
 // and taken out again.
 // - addPurchaseInvoiceItemToStock: the line of the "itemUuid" puts what of it is not yet in stock (or the "quantity" sent)
 //   into the stock of its location's unit, else the invoice's, on the "deliveryDate", as a receipt's lines do (Stock.Enter,
-//   at the line's price); its "deliveredQuantity" grows by it and its "deliveries" keep it (with the stock entry made);
+//   at the line's price); its "deliveredQuantity" grows by it and its "deliveries" keep it (with the stock entry made), and so
+//   does that of the purchase order line it names (GatewayApp.Deliver);
 //   addPurchaseInvoiceToStock: so each line of the invoice not yet in stock (a product's, not a receipt's).
 // - removePurchaseInvoiceItemsFromStock: the lines named ("itemIds") take their deliveries out again (their stock entries
-//   go, nothing is delivered); refused (StockCannotBeReverted) where the unit keeps less of a product than they took in:
-//   sold or moved.
+//   go, nothing is delivered, their order lines take it back); refused (StockCannotBeReverted) where the unit keeps less
+//   of a product than they took in: sold or moved.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -44,7 +45,11 @@ public static class PurchaseInvoiceStock
                     .Any(g => Stock.Count(store, g.Key.Product, g.Key.Unit) < g.Sum(e => Amounts.Number(e["count"]))))
                     return shapes.Answer(type, new JsonObject { ["kind"] = StockCannotBeReverted }, null);
                 store.Remove(Stock.Key, entries);
-                foreach (var (_, line) in taken) (line["deliveredQuantity"], line["deliveries"]) = (0, new JsonArray());
+                foreach (var (_, line) in taken)
+                {
+                    Order(store, line, -Amounts.Number(line["deliveredQuantity"]));
+                    (line["deliveredQuantity"], line["deliveries"]) = (0, new JsonArray());
+                }
                 return shapes.Answer(type, new JsonObject { ["kind"] = Success }, null);
         }
     }
@@ -59,5 +64,10 @@ public static class PurchaseInvoiceStock
         if (entry is null) return;
         line["deliveredQuantity"] = Amounts.Number(line["deliveredQuantity"]) + quantity;
         store.AddLine(line, "deliveries", new JsonObject { ["deliveryDate"] = date ?? DateTimeOffset.Now, ["quantity"] = quantity, ["stockEntryId"] = entry });
+        Order(store, line, quantity);
     }
+
+    /// <summary>Delivers <paramref name="quantity"/> (takes it back where less than 0) to the purchase order line that the line names.</summary>
+    private static void Order(Store store, JsonObject line, decimal quantity) =>
+        GatewayApp.Deliver(store, [new JsonObject { ["purchaseOrderItemReference"] = line["purchaseOrderItemReference"]?.DeepClone(), ["quantity"] = quantity }], 1);
 }

@@ -80,6 +80,25 @@ public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_line_of_an_order_put_in_stock_delivers_the_orders_line_and_taken_out_takes_it_back()
+    {
+        var order = (int)(await Post("financial/purchaseOrder/createPurchaseOrder", new { organizationalUnitId = 1, purchaseOrderItems = new[] { new { quantity = 5, inventoryItemData = new { productId = 1 } } } }))!["id"]!;
+        async Task<JsonNode> Order() => (await Post("financial/purchaseOrder/getPurchaseOrder", new { id = order }))!["value"]!;
+        var invoice = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new { supplier = new { actorId = 2001 }, organizationalUnitId = 1 }))!["purchaseInvoiceId"]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new { entityId = invoice, modelUpdates = new[] { new { modelType = "CreatePurchaseInvoiceItemModelUpdate", quantity = 5, inventoryItemData = new { productId = 1 },
+            purchaseOrderItemReference = new { purchaseOrderId = order, purchaseOrderItemId = (int)(await Order())["purchaseOrderItems"]![0]!["id"]! } } } });
+        var line = (await Lines(invoice))[0]!;
+
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceItemToStock", new { itemUuid = (string)line["uuid"]!, quantity = new { value = 2 } });
+        var partly = await Order();
+        await Post("financial/purchaseInvoice/removePurchaseInvoiceItemsFromStock", new { purchaseInvoiceId = invoice, itemIds = new[] { (int)line["id"]! } });
+        var back = await Order();
+
+        Assert.Equal((2m, 2), ((decimal)partly["purchaseOrderItems"]![0]!["deliveredQuantity"]!, (int)partly["deliveryState"]!)); // PartlyDelivered
+        Assert.Equal((0m, 1), ((decimal)back["purchaseOrderItems"]![0]!["deliveredQuantity"]!, (int)back["deliveryState"]!)); // None
+    }
+
+    [Fact]
     public async Task A_lines_serial_numbers_are_added_and_removed_on_the_line()
     {
         var invoice = await Invoice();
