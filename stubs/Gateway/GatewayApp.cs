@@ -215,11 +215,11 @@ public static class GatewayApp
                         ["relationTypeId"] = relation["relationTypeId"]?.DeepClone(), ["relationRoleId"] = relation["relationRoleId"]?.DeepClone() });
                 return new JsonArray((current["relations"] as JsonArray ?? []).TakeLast((Shapes.Unwrap(Shapes.Get(sent, "relations")) as JsonArray)?.Count ?? 0).Select(r => (JsonNode?)Store.IdOf((JsonObject)r!)).ToArray());
             // A credit note ("…CreditNote") of the entity named is a new one of its kind, its first state, with its lines
-            // (each a new line) taken back, that names the entity it credits ("originalInvoiceId") and is a credit note.
+            // (each a new line, none of it in stock) taken back, that names the entity it credits ("originalInvoiceId") and is a credit note.
             case "create" when operation.EndsWith("CreditNote") && one is not null && shapes.ItemsOf(service) is { } credited:
                 var note = Copy(store, shapes, key, service, one, credited, creditedLine =>
                 {
-                    var line = Without(creditedLine, "uuid", "quantity", "deliveredQuantity");
+                    var line = Without(creditedLine, "uuid", "quantity", "deliveredQuantity", "deliveries");
                     (line["quantity"], line["originalInvoiceItemId"]) = (-Amounts.Number(creditedLine["quantity"]), Store.IdOf(creditedLine));
                     return line;
                 }, "state", "accountingAppendixNumber", service + "Id");

@@ -128,6 +128,18 @@ public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_credit_note_of_an_invoice_in_stock_taken_out_of_stock_leaves_the_invoices_stock()
+    {
+        var invoice = await Invoice();
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceToStock", new { purchaseInvoiceId = invoice });
+        var note = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoiceCreditNote", new { purchaseInvoiceId = invoice }))!["purchaseInvoiceCreditNoteId"]!;
+
+        await Post("financial/purchaseInvoice/removePurchaseInvoiceItemsFromStock", new { purchaseInvoiceId = note, itemIds = new[] { (int)(await Lines(note))[0]!["id"]! } });
+
+        Assert.Equal(5m, await Available(1));
+    }
+
+    [Fact]
     public async Task Products_added_to_a_sales_order_are_each_a_line_of_it()
     {
         var order = (int)(await Post("financial/salesOrder/createSalesOrder", new { salesOrderTypeId = 1 }))!["salesOrder"]!["id"]!;
