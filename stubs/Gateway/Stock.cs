@@ -54,8 +54,7 @@ public static class Stock
                 var draft = store.Referenced("stockDraft", draftId ?? 0);
                 var named = Named(store, draftId, sent);
                 if (Shapes.Flag(Shapes.Get(sent, "deleteFutureSettlementEntries")))
-                    Unbook(store, Reverted(store, null, Shapes.Number(draft?["organizationalUnitId"]), null).Where(later => named.Any(line =>
-                        Shapes.Number(later["productId"]) == Shapes.Number(line["productId"]) && Shapes.Time(later["stockDate"]) > Shapes.Time(line["stockDate"]))));
+                    Unbook(store, Reverted(store, null, Shapes.Number(draft?["organizationalUnitId"]), null).Where(later => named.Any(line => CountsLater(later, line))));
                 var counted = new HashSet<(int?, int)>();
                 foreach (var line in named)
                 {
@@ -135,8 +134,7 @@ public static class Stock
             // The draft's unbooked lines whose product a count at the draft's unit (Reverted) counts at a later stock date.
             case "getStockDraftEntriesWithFutureSettlementsCount":
                 var counts = Reverted(store, null, Shapes.Number(store.Referenced("stockDraft", draftId ?? 0)?["organizationalUnitId"]), null);
-                return Named(store, draftId, sent).Count(line => counts.Any(later => Shapes.Number(later["productId"]) == Shapes.Number(line["productId"])
-                    && Shapes.Time(later["stockDate"]) > Shapes.Time(line["stockDate"])));
+                return Named(store, draftId, sent).Count(line => counts.Any(later => CountsLater(later, line)));
             case "rejectStockTransferEntryForStockDraftEntry":
                 var moved = store.Find(Drafts, Shapes.Number(Shapes.Get(sent, "stockDraftEntryId")) ?? 0);
                 var transfer = store.Find("inventory/stockTransferOperation", Shapes.Number(moved?["stockTransferOperationId"]) ?? 0);
@@ -241,6 +239,10 @@ public static class Stock
         return store.All(Key).Where(e => Shapes.Number(e["organizationalUnitId"]) == unit).GroupBy(e => Shapes.Number(e["productId"]) ?? 0)
             .Where(p => p.Sum(e => Amounts.Number(e["count"])) != 0 && !counted.Contains(p.Key)).Select(p => p.Key).ToList();
     }
+
+    /// <summary>Whether <paramref name="later"/>, a booked count line, counts the product of <paramref name="line"/> at a later stock date.</summary>
+    private static bool CountsLater(JsonObject later, JsonObject line) =>
+        Shapes.Number(later["productId"]) == Shapes.Number(line["productId"]) && Shapes.Time(later["stockDate"]) > Shapes.Time(line["stockDate"]);
 
     /// <summary>The booked entries of the count draft at the unit (any count draft's, kind Settlement, where none is named) with a stock date from <paramref name="from"/>.</summary>
     private static List<JsonObject> Reverted(Store store, int? draftId, int? unit, DateTimeOffset? from) =>
