@@ -615,7 +615,7 @@ public static class GatewayApp
                 store.Remove(key, one is not null ? [one] : store.All(key).Where(e => ids.Contains(Store.IdOf(e))));
                 break;
             case "clear" when one is not null:
-                // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId").
+                // Clearing an entity (a stock draft) removes what the module keeps that names it (its entries' "stockDraftId"), its booked lines kept.
                 store.RemoveNaming(module, service, Store.IdOf(one)!.Value);
                 break;
             // Bulk invoicing makes one invoice of each group of orders sent, as createInvoiceBasedOnSalesOrder does of its main

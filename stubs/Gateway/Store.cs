@@ -417,11 +417,11 @@ public sealed class Store
     }
 
     /// <summary>Removes the entities of <paramref name="module"/> that name entity <paramref name="id"/> of
-    /// <paramref name="service"/> by their "&lt;service&gt;Id".</summary>
+    /// <paramref name="service"/> by their "&lt;service&gt;Id", but for those booked (a stock draft's booked lines).</summary>
     public void RemoveNaming(string module, string service, int id)
     {
         foreach (var key in _kept.Keys.Where(k => k.StartsWith(module + "/", StringComparison.OrdinalIgnoreCase)).ToList())
-            Remove(key, All(key).Where(e => Shapes.Unwrap(e[service + "Id"]) is JsonValue named && named.ToJsonString() == id.ToString()));
+            Remove(key, All(key).Where(e => Shapes.Unwrap(e[service + "Id"]) is JsonValue named && named.ToJsonString() == id.ToString() && e["isBooked"] is null));
     }
 
     public void KeepFile(string key, int id, KeptFile file) => _files[(key, id)] = file;

@@ -114,4 +114,16 @@ public sealed class StockCountTests : IAsyncLifetime
         var revertible = (await Post("revertSettlement/getRevertibleStockEntriesPage", new { offset = 0, count = 100, organizationalUnitId = 1, fromDate = DateTimeOffset.Now.Date }))!["entries"]!.AsArray();
         Assert.Equal(["Kanelsnegl"], revertible.Select(it => (string?)it!["displayName"]));
     }
+
+    [Fact]
+    public async Task A_count_cleared_keeps_its_booked_lines()
+    {
+        await Lines(new { productId = 1, count = 4, organizationalUnitId = 1, stockDate = DateTimeOffset.Now });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
+        await Lines(new { productId = 2, count = 5, organizationalUnitId = 1, stockDate = DateTimeOffset.Now }, new { productId = 3, count = 6, organizationalUnitId = 1, stockDate = DateTimeOffset.Now });
+        await Post("stockDraft/clearStockDraft", new { stockDraftId = 2 });
+
+        var lines = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray();
+        Assert.Equal([(1, true)], lines.Select(it => ((int)it!["product"]!["id"]!, (bool?)it["isBooked"] == true)));
+    }
 }
