@@ -3,7 +3,7 @@
 // - a stock draft booked (inventory/stockDraft/bookStockDraftEntries): each unbooked entry of the draft, its count (a count
 //   draft's, kind Settlement: the counted, a product's lines together, less the stock kept at its unit), priced from the product's cost where the line
 //   has none; the entries read booked, and the booking is a requisition done at once (getStockBookingOperationState); sent
-//   deleteFutureSettlementEntries, the booked count lines of its products at its unit with a later stock date are reverted first;
+//   deleteFutureSettlementEntries, the booked count lines of its products at its unit with a later stock date are deleted first (their stock entries go, and they leave their draft);
 // - a receipt put in stock (its lines' quantities, taken back out of stock: less), a completed sale that the sync server
 //   passes on (its sold lines less, its returned lines more), a stock transfer sent (less at the sender; its entries are
 //   the receiver's lines in its internal-transfer draft, kind InternalTransfer, booked there as received).
@@ -53,8 +53,10 @@ public static class Stock
             case "bookStockDraftEntries":
                 var draft = store.Referenced("stockDraft", draftId ?? 0);
                 var named = Named(store, draftId, sent);
-                if (Shapes.Flag(Shapes.Get(sent, "deleteFutureSettlementEntries")))
-                    Unbook(store, Reverted(store, null, Shapes.Number(draft?["organizationalUnitId"]), null).Where(later => named.Any(line => CountsLater(later, line))));
+                var deleted = Shapes.Flag(Shapes.Get(sent, "deleteFutureSettlementEntries"))
+                    ? Reverted(store, null, Shapes.Number(draft?["organizationalUnitId"]), null).Where(later => named.Any(line => CountsLater(later, line))).ToList() : [];
+                Unbook(store, deleted);
+                store.Remove(Drafts, deleted);
                 var counted = new HashSet<(int?, int)>();
                 foreach (var line in named)
                 {

@@ -93,14 +93,16 @@ public sealed class StockCountTests : IAsyncLifetime
     [Fact]
     public async Task A_count_booked_deleting_later_counts_takes_those_out()
     {
-        await Lines(new { productId = 1, count = 4, organizationalUnitId = 1, stockDate = DateTimeOffset.Now.AddDays(1) });
+        await Lines(new { productId = 1, count = 4, organizationalUnitId = 1, stockDate = DateTimeOffset.Now.AddDays(1) }, new { productId = 2, count = 2, organizationalUnitId = 1, stockDate = DateTimeOffset.Now.AddDays(1) });
         await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
         await Lines(new { productId = 1, count = 7, organizationalUnitId = 1, stockDate = DateTimeOffset.Now });
         await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2, deleteFutureSettlementEntries = new { value = true } });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 2 });
 
         var available = (await Post("stockSummary/getProductAvailabilityOverview", new { productId = 1 }))!["value"]!["availabilityOverviewItems"]!.AsArray();
         Assert.Equal(7m, (decimal)available.Single(it => (int?)it!["organizationalUnitId"] == 1)!["available"]!);
-        Assert.Equal(1, (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray().Count(it => (bool?)it!["isBooked"] != true));
+        var lines = (await Post("stockDraftEntry/getStockDraftEntries", new { stockDraftId = 2 }))!.AsArray();
+        Assert.Equal([(1, 7m), (2, 2m)], lines.Select(it => ((int)it!["product"]!["id"]!, (decimal)it["count"]!)).Order());
     }
 
     [Fact]
