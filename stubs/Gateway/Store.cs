@@ -262,8 +262,8 @@ public sealed class Store
                 found = found.Where(e => options == 0 || ((Holds(e, flag.Groups[1].Value, service) ? 1 : 2) & options) != 0).ToList();
                 continue;
             }
-            // A dispatch asked by its items ("productInstanceIds") is kept where it names one of them (as an item's usage does).
-            if (name == "productInstanceIds" && service == "dispatch")
+            // A document asked by its items ("productInstanceIds": an item's invoices, sales, orders) is kept where it names one of them (as an item's usage does).
+            if (name == "productInstanceIds" && service != "productInstance")
             {
                 found = found.Where(e => wanted.Any(w => Instances.Names(e, int.Parse(w)))).ToList();
                 continue;

@@ -106,6 +106,17 @@ public sealed class BackOfficeTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_serial_numbered_items_invoices_and_purchase_orders_are_those_that_name_it_not_those_of_the_product_of_its_id()
+    {
+        var named = (int)(await Post("financial/invoice/createInvoice", new { modelUpdates = new[] { new { modelType = "CreateInvoiceItemModelUpdate", price = 35, quantity = 1, inventoryItemData = new { productId = 1, instanceId = 2 } } } }))!;
+        async Task<IEnumerable<int?>> Page(string route, int item) => (await Post(route, new { offset = 0, count = 100, productInstanceIds = new { value = new[] { item } } }))!["entries"]!.AsArray().Select(it => (int?)(it!["invoice"] ?? it["purchaseOrder"] ?? it)!["id"]);
+
+        Assert.Empty(await Page("financial/invoice/getInvoicesPage", 1)); // SN-1: invoice 1's Kaffe (product 1) names no item
+        Assert.Empty(await Page("financial/purchaseOrder/getPurchaseOrdersPage", 1)); // nor PO-1's
+        Assert.Equal([named], await Page("financial/invoice/getInvoicesPage", 2));
+    }
+
+    [Fact]
     public async Task A_serial_numbered_item_is_used_on_the_order_that_names_it_as_its_own()
     {
         await Post("financial/salesOrder/updateSalesOrder", new { id = 2, modelUpdates = new[] { new { modelType = "SetSalesOrderProductInstanceModelUpdate", productInstance = new { productInstanceId = 2 } } } });
