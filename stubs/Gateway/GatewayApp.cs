@@ -239,13 +239,13 @@ public static class GatewayApp
             // "add … to <service>" names the entity: what it sent becomes a line of it.
             case "create" when one is not null && shapes.ItemsOf(service) is { } items:
                 store.AddLine(one, items, sent);
-                // An added product's line takes the kept product's name, number and cost, and its current price.
+                // An added product's line takes the kept product's name, number, cost and whether it takes an item, and its current price.
                 if (Shapes.Unwrap(Shapes.Get(sent, "product")) is JsonObject described && Store.RequestedId(described, "product") is { } productId
                     && store.Referenced("product", productId) is { } product && one[items] is JsonArray { Count: > 0 } added)
                 {
                     var fields = product["product"] as JsonObject ?? product;
                     added[^1]!["inventoryItemData"] = new JsonObject { ["productId"] = productId, ["displayName"] = fields["displayName"]?.DeepClone(),
-                        ["productIdentifier"] = fields["identifier"]?.DeepClone(), ["costPrice"] = fields["costPrice"]?.DeepClone() };
+                        ["productIdentifier"] = fields["identifier"]?.DeepClone(), ["costPrice"] = fields["costPrice"]?.DeepClone(), ["isProductInstanceRequired"] = Shapes.Flag(fields["isInstanceRequired"]) };
                     added[^1]!["price"] = Products.Price(store, product)?.DeepClone();
                 }
                 break;

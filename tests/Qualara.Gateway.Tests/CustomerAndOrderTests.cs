@@ -6,7 +6,7 @@ using Qualara.Stubs.Gateway;
 namespace Qualara.Gateway.Tests;
 
 /// <summary>The gateway stand-in's back-office rules, posted to as the service clients post (its data file, user "demo"):
-/// customers' bulk status, consent, filter and merge, a sales order's copy and readiness, the units reached, a task's attachment.</summary>
+/// customers' bulk status, consent, filter and merge, a sales order's copy and readiness and its serial-numbered line's item, the units reached, a task's attachment.</summary>
 public sealed class CustomerAndOrderTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -81,6 +81,23 @@ public sealed class CustomerAndOrderTests : IAsyncLifetime
         Assert.Equal((DateTime.Today, "Kaffe, stor"), (((DateTimeOffset)read["createdInfo"]!["modifiedAt"]!).LocalDateTime.Date,
             (string?)read["salesOrderItems"]!.AsArray().Single()!["inventoryItemData"]!["displayName"]));
         Assert.Equal((1, 1, null), ((int)read["state"]!, (int)read["dispatchState"]!, read["promisedCompletionDate"])); // Draft, nothing dispatched
+    }
+
+    [Fact]
+    public async Task A_sales_order_line_of_a_serial_numbered_product_asks_for_its_item_and_keeps_the_one_chosen()
+    {
+        var order = (int)(await Post("financial/salesOrder/createSalesOrder", new JsonObject { ["salesOrderTypeId"] = 1 }))!["salesOrder"]!["id"]!;
+        var item = (int)(await Post("inventory/productInstance/createProductInstance", new JsonObject { ["productId"] = 8, ["serialNumber"] = "E-1" }))!["productInstanceId"]!;
+        var line = (await Post("financial/salesOrder/addProductsToSalesOrder", new JsonObject { ["salesOrderId"] = order, ["products"] = new JsonArray(
+            new JsonObject { ["product"] = new JsonObject { ["kind"] = 1, ["id"] = new JsonObject { ["value"] = 8 } }, ["quantity"] = new JsonObject { ["value"] = 1 } }) }))!["salesOrderItems"]![0]!;
+        var inventory = line["inventoryItemData"]!.DeepClone();
+        inventory["instanceId"] = item;
+
+        await Post("financial/salesOrder/updateSalesOrder", new JsonObject { ["entityId"] = order, ["modelUpdates"] = new JsonArray(
+            new JsonObject { ["modelType"] = "ChangeSalesOrderItemModelUpdate", ["itemId"] = (int)line["id"]!, ["inventoryItemData"] = new JsonObject { ["value"] = inventory } }) });
+
+        var kept = (await Post("financial/salesOrder/getSalesOrder", new JsonObject { ["id"] = order }))!["value"]!["salesOrderItems"]![0]!["inventoryItemData"]!;
+        Assert.Equal((true, item), ((bool)kept["isProductInstanceRequired"]!, (int)kept["instanceId"]!));
     }
 
     [Fact]
