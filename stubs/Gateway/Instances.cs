@@ -16,7 +16,7 @@ namespace Qualara.Stubs.Gateway;
 
 public static class Instances
 {
-    private const string Key = "inventory/productInstance";
+    public const string Key = "inventory/productInstance";
     private const int Requested = 1, NothingToAdjust = 2; // AdjustStockItemCostPricesResultCode
     private const int StockEntry = 1, NonStockEntry = 2, AccruedCosts = 5, Purchase = 6; // ProductInstanceUsageKind, ProductInstanceEntryKind
 
@@ -134,7 +134,7 @@ public static class Instances
     }
 
     /// <summary>Keeps a new item of what <paramref name="sent"/> names: its product and variant as ids.</summary>
-    private static JsonObject Make(Store store, JsonObject sent)
+    public static JsonObject Make(Store store, JsonObject sent)
     {
         var item = store.Keep(Key, GatewayApp.Without(sent, "modelType", "product", "productVariant", "count"));
         (item["productId"], item["variantId"]) = (Shapes.Number(Shapes.Get(sent, "productId") ?? (Shapes.Unwrap(Shapes.Get(sent, "product")) as JsonObject)?["id"]),

@@ -3,11 +3,13 @@
 // - addPurchaseInvoiceItemToStock: the line of the "itemUuid" puts what of it is not yet in stock (or the "quantity" sent)
 //   into the stock of its location's unit, else the invoice's, on the "deliveryDate", as a receipt's lines do (Stock.Enter,
 //   at the line's price); its "deliveredQuantity" grows by it and its "deliveries" keep it (with the stock entry made), and so
-//   does that of the purchase order line it names (GatewayApp.Deliver);
+//   does that of the purchase order line it names (GatewayApp.Deliver); each of its serial numbers ("instanceDrafts") put in
+//   stock (the next not yet made) is made an item of the line's product, as "Ny serienummervare" makes one (Instances.Make),
+//   which the delivery names ("productInstanceIds");
 //   addPurchaseInvoiceToStock: so each line of the invoice not yet in stock (a product's, not a receipt's).
 // - removePurchaseInvoiceItemsFromStock: the lines named ("itemIds") take their deliveries out again (their stock entries
-//   go, nothing is delivered, their order lines take it back); refused (StockCannotBeReverted) where the unit keeps less
-//   of a product than they took in: sold or moved.
+//   and items go, nothing is delivered, their order lines take it back); refused (StockCannotBeReverted) where the unit
+//   keeps less of a product than they took in: sold or moved.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -45,6 +47,8 @@ public static class PurchaseInvoiceStock
                     .Any(g => Stock.Count(store, g.Key.Product, g.Key.Unit) < g.Sum(e => Amounts.Number(e["count"]))))
                     return shapes.Answer(type, new JsonObject { ["kind"] = StockCannotBeReverted }, null);
                 store.Remove(Stock.Key, entries);
+                var made = taken.SelectMany(it => (it.Line["deliveries"] as JsonArray ?? []).OfType<JsonObject>()).SelectMany(delivery => delivery["productInstanceIds"] as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                store.Remove(Instances.Key, store.All(Instances.Key).Where(i => made.Contains(Store.IdOf(i))));
                 foreach (var (_, line) in taken)
                 {
                     Order(store, line, -Amounts.Number(line["deliveredQuantity"]));
@@ -56,14 +60,22 @@ public static class PurchaseInvoiceStock
 
     private static decimal NotInStock(JsonObject line) => Amounts.Number(line["quantity"]) - Amounts.Number(line["deliveredQuantity"]);
 
-    /// <summary>Puts <paramref name="quantity"/> of the line in stock on <paramref name="date"/> (now where none), a delivery of it.</summary>
+    /// <summary>Puts <paramref name="quantity"/> of the line in stock on <paramref name="date"/> (now where none), a delivery of it (naming the items made of its serial numbers).</summary>
     private static void Deliver(Store store, JsonObject invoice, JsonObject line, decimal quantity, DateTimeOffset? date)
     {
         var entry = Stock.Enter(store, Shapes.Number(line["inventoryItemData"]?["productId"]) ?? 0, Shapes.Number(line["location"]?["organizationalUnitId"] ?? invoice["organizationalUnitId"]) ?? 0,
             quantity, line["price"] is null ? null : Amounts.Number(line["price"]), "PurchaseInvoice", (string?)invoice["identifier"], location: Shapes.Number(line["location"]?["locationId"]), at: date);
         if (entry is null) return;
         line["deliveredQuantity"] = Amounts.Number(line["deliveredQuantity"]) + quantity;
-        store.AddLine(line, "deliveries", new JsonObject { ["deliveryDate"] = date ?? DateTimeOffset.Now, ["quantity"] = quantity, ["stockEntryId"] = entry });
+        var made = (line["instanceDrafts"] as JsonArray ?? []).OfType<JsonObject>().Skip((line["deliveries"] as JsonArray ?? []).Sum(delivery => (delivery?["productInstanceIds"] as JsonArray)?.Count ?? 0)).Take((int)quantity)
+            .Select(draft =>
+            {
+                var sent = GatewayApp.Without(draft, "id", "uuid");
+                (sent["productId"], sent["productVariant"]) = (line["inventoryItemData"]?["productId"]?.DeepClone(), new JsonObject { ["id"] = line["inventoryItemData"]?["variantId"]?.DeepClone() });
+                return Instances.Make(store, sent);
+            }).ToList();
+        store.AddLine(line, "deliveries", new JsonObject { ["deliveryDate"] = date ?? DateTimeOffset.Now, ["quantity"] = quantity, ["stockEntryId"] = entry,
+            ["productInstanceIds"] = new JsonArray(made.Select(item => (JsonNode?)Store.IdOf(item)).ToArray()) });
         Order(store, line, quantity);
     }
 

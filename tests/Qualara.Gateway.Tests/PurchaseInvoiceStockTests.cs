@@ -6,7 +6,7 @@ using Qualara.Stubs.Gateway;
 namespace Qualara.Gateway.Tests;
 
 /// <summary>The gateway stand-in's rules for a purchase invoice's lines in stock (PurchaseInvoiceStock.cs), their serial numbers and
-/// lines put on a sales order, with the data file it ships with: Kaffe (1), Te (2), unit Main (1), regulation draft Optælling (1).</summary>
+/// lines put on a sales order, with the data file it ships with: Kaffe (1), Te (2), Espressomaskine (8), unit Main (1), regulation draft Optælling (1).</summary>
 public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -111,6 +111,24 @@ public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
         await Post("financial/purchaseInvoice/updatePurchaseInvoice", Change(new { modelType = "RemovePurchaseProductInstanceDraftModelUpdate", instanceDraftId = first }));
 
         Assert.Equal(["A2"], (await Lines(invoice))[0]!["instanceDrafts"]!.AsArray().Select(it => (string?)it!["serialNumber"]));
+    }
+
+    [Fact]
+    public async Task Serial_numbers_put_in_stock_are_made_items_of_the_lines_product_and_go_again_taken_out()
+    {
+        var invoice = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new { supplier = new { actorId = 2001 }, organizationalUnitId = 1 }))!["purchaseInvoiceId"]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new { entityId = invoice, modelUpdates = new[] { new { modelType = "CreatePurchaseInvoiceItemModelUpdate", quantity = 3, price = 2000, inventoryItemData = new { productId = 8 } } } });
+        var line = (await Lines(invoice))[0]!;
+        await Post("financial/purchaseInvoice/updatePurchaseInvoice", new { entityId = invoice, modelUpdates = new[] { new { modelType = "ChangePurchaseInvoiceItemModelUpdate", itemId = (int)line["id"]!,
+            instanceDraftUpdates = new { value = new[] { "SN-A1", "SN-A2", "SN-A3" }.Select(serial => new { modelType = "AddPurchaseProductInstanceDraftModelUpdate", serialNumber = new { value = serial } }) } } } });
+        async Task<IEnumerable<string?>> Items() => (await Post("inventory/productInstance/getProductInstancePage", new { productIds = new { value = new[] { 8 } }, count = 100 }))!["entries"]!.AsArray().Select(it => (string?)it!["serialNumber"]);
+
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceItemToStock", new { itemUuid = (string)line["uuid"]!, quantity = new { value = 2 } });
+        var made = await Items();
+        await Post("financial/purchaseInvoice/removePurchaseInvoiceItemsFromStock", new { purchaseInvoiceId = invoice, itemIds = new[] { (int)line["id"]! } });
+
+        Assert.Equal(["SN-A1", "SN-A2"], made);
+        Assert.Empty(await Items());
     }
 
     [Fact]
