@@ -264,7 +264,7 @@ public sealed class Shapes
 
     /// <summary>What the read type holds where nothing was kept: a result's code (and IsSuccess) its success, an enum without 0 its
     /// first member, a list empty, an inner object (Optional or declared not null) made of the same entity: a value
-    /// (no Id), a result's part or an info's entity (a StockTransferDraftInfo's draft) always, an entity when the
+    /// (no Id), a result's part or an info's or page entry's entity (a StockTransferDraftInfo's draft, a ProductPageEntry's product) always, an entity when the
     /// source holds any of its own fields: not only the id, identifier or display name that every entity has, nor the id
     /// of another part the owner reads (a product is not its maker, a task not its sales order, a label draft entry's
     /// product id no variant), nor a field the owner reads itself (a stock draft entry's sales price no variant, an account's
@@ -284,7 +284,7 @@ public sealed class Shapes
         else if (Element(type) is not null) made = new JsonArray();
         else if (!IsScalar(type) && type != typeof(object) && !type.IsAbstract && !type.IsInterface && depth < 2
                  && (type.GetProperty("Id") is null || owner.Name.EndsWith("Result")
-                     || owner.Name == type.Name + "Info"
+                     || owner.Name == type.Name + "Info" || owner.Name == type.Name + "PageEntry"
                      || type.GetProperties().Any(p => p.Name is not ("Id" or "Identifier" or "DisplayName") && !(p.Name.EndsWith("Id") && owner.GetProperty(p.Name[..^2]) is not null)
                          && owner.GetProperty(p.Name) is null && Get(source, p.Name) is not null)))
             made = Conform(source, type, depth + 1);

@@ -117,7 +117,7 @@ public static class SyncServerApp
                 foreach (var entry in await Entries(at, "api/inventory/product/getProductPage", new JsonObject
                     { ["organizationalUnitPropertiesRequest"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(data.Store.Id) } }))
                 {
-                    // An entry without its product (the server keeps no more of it than its name and number) leaves the data file's.
+                    // An entry without its product leaves the data file's.
                     if (entry["product"] is not JsonObject kept) continue;
                     var id = (int)kept["id"]!;
                     var own = data.Products.Find(it => it.Id == id);

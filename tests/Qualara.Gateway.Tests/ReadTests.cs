@@ -103,4 +103,16 @@ public sealed class ReadTests : IAsyncLifetime
             (decimal)found["product"]!["stockAvailableCount"]!["value"]!));
         Assert.Equal(1, (int)(await Post("inventory/inventoryBarCode/getInventoryBarCodeData", new { barCode = "1234" }))!["resultCode"]!); // NotFound
     }
+
+    [Fact]
+    public async Task A_product_page_entry_always_reads_its_product_with_its_stock_also_one_whose_data_holds_no_field_of_it()
+    {
+        await Post("inventory/stockDraftEntry/createStockAppendixWithDraftEntries", new { stockAppendixSource = new { stockDraftId = 1 },
+            stockDraftEntrySources = new[] { new { productId = 8, count = 3, organizationalUnitId = 1 } } });
+        await Post("inventory/stockDraft/bookStockDraftEntries", new { stockDraftId = 1 }); // Espressomaskine (ESP-1): 3 put in stock at Main
+
+        var page = (await Post("inventory/product/getProductPage", new { organizationalUnitPropertiesRequest = new { organizationalUnitIds = new[] { 1 } } }))!["entries"]!.AsArray();
+        var entry = page.Single(it => (string?)it!["product"]?["identifier"] == "ESP-1")!;
+        Assert.Equal((8, 3m), ((int)entry["product"]!["id"]!, (decimal)entry["organizationalUnitProperties"]!["value"]![0]!["availability"]!["value"]!["availableCount"]!));
+    }
 }
