@@ -9,7 +9,7 @@
 //   addPurchaseInvoiceToStock: so each line of the invoice not yet in stock (a product's, not a receipt's).
 // - removePurchaseInvoiceItemsFromStock: the lines named ("itemIds") take their deliveries out again (their stock entries
 //   and items go, nothing is delivered, their order lines take it back); refused (StockCannotBeReverted) where the unit
-//   keeps less of a product than they took in: sold or moved.
+//   keeps less of a product than they took in, or a sales order or dispatch names an item made of them: sold or moved.
 using System.Text.Json.Nodes;
 
 namespace Qualara.Stubs.Gateway;
@@ -43,11 +43,12 @@ public static class PurchaseInvoiceStock
                 var taken = lines.Where(it => Store.IdOf(it.Invoice) == Shapes.Number(Shapes.Get(sent, "purchaseInvoiceId")) && named.Contains(Store.IdOf(it.Line))).ToList();
                 var entries = taken.SelectMany(it => (it.Line["deliveries"] as JsonArray ?? []).OfType<JsonObject>())
                     .Select(delivery => store.Find(Stock.Key, Shapes.Number(delivery["stockEntryId"]) ?? 0)).OfType<JsonObject>().ToList();
+                var made = taken.SelectMany(it => (it.Line["deliveries"] as JsonArray ?? []).OfType<JsonObject>()).SelectMany(delivery => delivery["productInstanceIds"] as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
                 if (entries.GroupBy(e => (Product: Shapes.Number(e["productId"]) ?? 0, Unit: Shapes.Number(e["organizationalUnitId"]) ?? 0))
-                    .Any(g => Stock.Count(store, g.Key.Product, g.Key.Unit) < g.Sum(e => Amounts.Number(e["count"]))))
+                    .Any(g => Stock.Count(store, g.Key.Product, g.Key.Unit) < g.Sum(e => Amounts.Number(e["count"])))
+                    || store.All("financial/salesOrder").Concat(store.All("financial/dispatch")).Any(e => made.Any(item => Instances.Names(e, item))))
                     return shapes.Answer(type, new JsonObject { ["kind"] = StockCannotBeReverted }, null);
                 store.Remove(Stock.Key, entries);
-                var made = taken.SelectMany(it => (it.Line["deliveries"] as JsonArray ?? []).OfType<JsonObject>()).SelectMany(delivery => delivery["productInstanceIds"] as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
                 store.Remove(Instances.Key, store.All(Instances.Key).Where(i => made.Contains(Store.IdOf(i))));
                 foreach (var (_, line) in taken)
                 {

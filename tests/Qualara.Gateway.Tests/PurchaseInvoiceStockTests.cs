@@ -114,21 +114,29 @@ public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Serial_numbers_put_in_stock_are_made_items_of_the_lines_product_and_go_again_taken_out()
+    public async Task Serial_numbers_put_in_stock_are_made_items_of_the_lines_product_listing_the_invoice_and_go_again_taken_out_unless_dispatched()
     {
         var invoice = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new { supplier = new { actorId = 2001 }, organizationalUnitId = 1 }))!["purchaseInvoiceId"]!;
         await Post("financial/purchaseInvoice/updatePurchaseInvoice", new { entityId = invoice, modelUpdates = new[] { new { modelType = "CreatePurchaseInvoiceItemModelUpdate", quantity = 3, price = 2000, inventoryItemData = new { productId = 8 } } } });
         var line = (await Lines(invoice))[0]!;
         await Post("financial/purchaseInvoice/updatePurchaseInvoice", new { entityId = invoice, modelUpdates = new[] { new { modelType = "ChangePurchaseInvoiceItemModelUpdate", itemId = (int)line["id"]!,
             instanceDraftUpdates = new { value = new[] { "SN-A1", "SN-A2", "SN-A3" }.Select(serial => new { modelType = "AddPurchaseProductInstanceDraftModelUpdate", serialNumber = new { value = serial } }) } } } });
-        async Task<IEnumerable<string?>> Items() => (await Post("inventory/productInstance/getProductInstancePage", new { productIds = new { value = new[] { 8 } }, count = 100 }))!["entries"]!.AsArray().Select(it => (string?)it!["serialNumber"]);
+        async Task<List<(int Id, string? Serial)>> Items() => (await Post("inventory/productInstance/getProductInstancePage", new { productIds = new { value = new[] { 8 } }, count = 100 }))!["entries"]!.AsArray().Select(it => ((int)it!["id"]!, (string?)it["serialNumber"])).ToList();
+        async Task<int> TakeOut() => (int)(await Post("financial/purchaseInvoice/removePurchaseInvoiceItemsFromStock", new { purchaseInvoiceId = invoice, itemIds = new[] { (int)line["id"]! } }))!["kind"]!;
 
         await Post("financial/purchaseInvoice/addPurchaseInvoiceItemToStock", new { itemUuid = (string)line["uuid"]!, quantity = new { value = 2 } });
         var made = await Items();
-        await Post("financial/purchaseInvoice/removePurchaseInvoiceItemsFromStock", new { purchaseInvoiceId = invoice, itemIds = new[] { (int)line["id"]! } });
+        var listing = (await Post("financial/purchaseInvoice/getPurchaseInvoicesPage", new { offset = 0, count = 100, productInstanceIds = new { value = new[] { made[0].Id } } }))!["entries"]!.AsArray();
+        await TakeOut();
+        var takenOut = await Items();
+        await Post("financial/purchaseInvoice/addPurchaseInvoiceItemToStock", new { itemUuid = (string)line["uuid"]!, quantity = new { value = 1 } });
+        await Post("financial/dispatch/createDispatch", new { modelUpdates = new[] { new { modelType = "CreateDispatchItemModelUpdate", price = 3500, quantity = 1, inventoryItemData = new { productId = 8, instanceId = (await Items())[0].Id } } } });
 
-        Assert.Equal(["SN-A1", "SN-A2"], made);
-        Assert.Empty(await Items());
+        Assert.Equal(["SN-A1", "SN-A2"], made.Select(it => it.Serial));
+        Assert.Equal([invoice], listing.Select(it => (int?)(it!["purchaseInvoice"] ?? it)!["id"]));
+        Assert.Empty(takenOut);
+        Assert.Equal(2, await TakeOut()); // StockCannotBeReverted: its item is dispatched
+        Assert.Equal(["SN-A1"], (await Items()).Select(it => it.Serial));
     }
 
     [Fact]
