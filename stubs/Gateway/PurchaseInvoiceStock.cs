@@ -41,9 +41,9 @@ public static class PurchaseInvoiceStock
             default: // removePurchaseInvoiceItemsFromStock
                 var named = (Shapes.Unwrap(Shapes.Get(sent, "itemIds")) as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
                 var taken = lines.Where(it => Store.IdOf(it.Invoice) == Shapes.Number(Shapes.Get(sent, "purchaseInvoiceId")) && named.Contains(Store.IdOf(it.Line))).ToList();
-                var entries = taken.SelectMany(it => (it.Line["deliveries"] as JsonArray ?? []).OfType<JsonObject>())
-                    .Select(delivery => store.Find(Stock.Key, Shapes.Number(delivery["stockEntryId"]) ?? 0)).OfType<JsonObject>().ToList();
-                var made = taken.SelectMany(it => (it.Line["deliveries"] as JsonArray ?? []).OfType<JsonObject>()).SelectMany(delivery => delivery["productInstanceIds"] as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
+                var deliveries = taken.SelectMany(it => (it.Line["deliveries"] as JsonArray ?? []).OfType<JsonObject>()).ToList();
+                var entries = deliveries.Select(delivery => store.Find(Stock.Key, Shapes.Number(delivery["stockEntryId"]) ?? 0)).OfType<JsonObject>().ToList();
+                var made = deliveries.SelectMany(delivery => delivery["productInstanceIds"] as JsonArray ?? []).Select(Shapes.Number).ToHashSet();
                 if (entries.GroupBy(e => (Product: Shapes.Number(e["productId"]) ?? 0, Unit: Shapes.Number(e["organizationalUnitId"]) ?? 0))
                     .Any(g => Stock.Count(store, g.Key.Product, g.Key.Unit) < g.Sum(e => Amounts.Number(e["count"])))
                     || store.All("financial/salesOrder").Concat(store.All("financial/dispatch")).Any(e => made.Any(item => Instances.Names(e, item))))
