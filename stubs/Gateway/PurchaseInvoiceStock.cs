@@ -4,8 +4,8 @@
 //   into the stock of its location's unit, else the invoice's, on the "deliveryDate", as a receipt's lines do (Stock.Enter,
 //   at the line's price); its "deliveredQuantity" grows by it and its "deliveries" keep it (with the stock entry made), and so
 //   does that of the purchase order line it names (GatewayApp.Deliver); each of its serial numbers ("instanceDrafts") put in
-//   stock (the next not yet made) is made an item of the line's product, as "Ny serienummervare" makes one (Instances.Make),
-//   which the delivery names ("productInstanceIds");
+//   stock (the next not yet made) is made an item of the line's product at the line's price ("purchasePrice"), as "Ny
+//   serienummervare" makes one (Instances.Make), which the delivery names ("productInstanceIds");
 //   addPurchaseInvoiceToStock: so each line of the invoice not yet in stock (a product's, not a receipt's).
 // - removePurchaseInvoiceItemsFromStock: the lines named ("itemIds") take their deliveries out again (their stock entries
 //   and items go, nothing is delivered, their order lines take it back); refused (StockCannotBeReverted) where the unit
@@ -72,7 +72,7 @@ public static class PurchaseInvoiceStock
             .Select(draft =>
             {
                 var sent = GatewayApp.Without(draft, "id", "uuid");
-                (sent["productId"], sent["productVariant"]) = (line["inventoryItemData"]?["productId"]?.DeepClone(), new JsonObject { ["id"] = line["inventoryItemData"]?["variantId"]?.DeepClone() });
+                (sent["productId"], sent["productVariant"], sent["purchasePrice"]) = (line["inventoryItemData"]?["productId"]?.DeepClone(), new JsonObject { ["id"] = line["inventoryItemData"]?["variantId"]?.DeepClone() }, line["price"]?.DeepClone());
                 return Instances.Make(store, sent);
             }).ToList();
         store.AddLine(line, "deliveries", new JsonObject { ["deliveryDate"] = date ?? DateTimeOffset.Now, ["quantity"] = quantity, ["stockEntryId"] = entry,

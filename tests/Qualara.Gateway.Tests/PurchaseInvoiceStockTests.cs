@@ -114,7 +114,7 @@ public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Serial_numbers_put_in_stock_are_made_items_of_the_lines_product_listing_the_invoice_and_go_again_taken_out_unless_dispatched()
+    public async Task Serial_numbers_put_in_stock_are_made_items_of_the_lines_product_at_its_price_listing_the_invoice_and_go_again_taken_out_unless_dispatched()
     {
         var invoice = (int)(await Post("financial/purchaseInvoice/createPurchaseInvoice", new { supplier = new { actorId = 2001 }, organizationalUnitId = 1 }))!["purchaseInvoiceId"]!;
         await Post("financial/purchaseInvoice/updatePurchaseInvoice", new { entityId = invoice, modelUpdates = new[] { new { modelType = "CreatePurchaseInvoiceItemModelUpdate", quantity = 3, price = 2000, inventoryItemData = new { productId = 8 } } } });
@@ -137,6 +137,7 @@ public sealed class PurchaseInvoiceStockTests : IAsyncLifetime
         Assert.Empty(takenOut);
         Assert.Equal(2, await TakeOut()); // StockCannotBeReverted: its item is dispatched
         Assert.Equal(["SN-A1"], (await Items()).Select(it => it.Serial));
+        Assert.Equal(2000m, (decimal?)(await Post("accounting/productInstanceEconomy/getProductInstanceEconomyOverview", new { productInstanceId = (await Items())[0].Id }))!["stock"]!["summary"]!["amount"]); // its purchase: the line's price
     }
 
     [Fact]
