@@ -4,7 +4,7 @@
 // line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"); a sale that
 // pays a resumed reservation ("replacesReservationId") discards that reservation, and one that took sales orders at the
 // register ("invoiceOrderIds") pays and delivers them (financial/salesOrder); a completed sale's lines leave its
-// store's stock (Stock), its returned lines come back, the exchange labels on its sold lines are sold with it and the line (those it took back, returned), the points it paid with leave its customer's actor, what it put
+// store's stock (Stock; a gift card's none), its returned lines come back, the exchange labels on its sold lines are sold with it and the line (those it took back, returned), the points it paid with leave its customer's actor, what it put
 // on the account adds to the actor's booked balance, and the invoices it pays have that much less remaining (paid at none), their customer's debtor entries too. The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
@@ -46,9 +46,10 @@ public static class Settlements
                         }
                     if (service == "sale" && Int(kept, "state") == Completed)
                     {
-                        // A completed sale takes its sold lines out of its store's stock, and puts its returned lines back.
+                        // A completed sale takes its sold lines out of its store's stock, and puts its returned lines back; a gift card's (its type's product) takes none.
                         foreach (var (line, sign) in new[] { ("items", -1), ("returnItems", 1) }.SelectMany(it => (kept[it.Item1] as JsonArray ?? []).OfType<JsonObject>().Select(line => (line, it.Item2))))
-                            Stock.Enter(store, Shapes.Number(line["inventoryData"]?["productId"]) ?? 0, Int(kept, "organizationalUnitId") ?? 0, sign * Math.Abs(Amounts.Number(line["quantity"])), null, "PosSale", (string?)kept["identifier"]);
+                            if (!store.All("financial/giftCardType").Any(type => Shapes.Number(type["productId"]) == Shapes.Number(line["inventoryData"]?["productId"])))
+                                Stock.Enter(store, Shapes.Number(line["inventoryData"]?["productId"]) ?? 0, Int(kept, "organizationalUnitId") ?? 0, sign * Math.Abs(Amounts.Number(line["quantity"])), null, "PosSale", (string?)kept["identifier"]);
                         // The exchange labels on its sold lines (a line's "exchangeLabels", as its "items" list them) are sold with it and that line.
                         foreach (var (line, item) in (kept["lines"] as JsonArray ?? []).OfType<JsonObject>().Where(line => (bool?)line["isReturn"] != true).Zip((kept["items"] as JsonArray ?? []).OfType<JsonObject>()))
                             foreach (var label in (line["exchangeLabels"] as JsonArray ?? []).Select(id => store.Find(module + "/exchangeLabel", Shapes.Number(id) ?? 0)).OfType<JsonObject>())

@@ -5,7 +5,7 @@ using Qualara.Stubs.Gateway;
 
 namespace Qualara.Gateway.Tests;
 
-/// <summary>The gateway stand-in's stock rules (Stock.cs) and Min dag's task for logging work, with the data file it ships with: Kanelsnegl (3), Kaffe (1), Te (2);
+/// <summary>The gateway stand-in's stock rules (Stock.cs) and Min dag's task for logging work, with the data file it ships with: Kanelsnegl (3), Kaffe (1), Te (2), Gavekort (4, the gift card type's product);
 /// drafts Optælling (1, a regulation at Main), Status (2, a count at Main), Intern overførsel (3, Lager Nord's; 4, Main's).</summary>
 public sealed class StockTests : IAsyncLifetime
 {
@@ -54,6 +54,15 @@ public sealed class StockTests : IAsyncLifetime
 
         await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 4 });
         Assert.Equal(2, await Available(2, 1));
+    }
+
+    [Fact]
+    public async Task A_completed_sale_takes_its_sold_lines_out_of_stock_but_not_its_gift_cards()
+    {
+        await _http.PostAsJsonAsync("kept/pos/sale", new[] { new { id = 70, identifier = "70", state = 3, organizationalUnitId = 1,
+            items = new[] { new { inventoryData = new { productId = 4 }, quantity = 1 }, new { inventoryData = new { productId = 2 }, quantity = 2 } } } });
+
+        Assert.Equal((0m, -2m), (await Available(4, 1), await Available(2, 1)));
     }
 
     [Fact]
