@@ -6,7 +6,7 @@
 // items (sendProductInstancesMessage) is sent by Mails to the owner of each item it names and kept as a batch, which
 // checkSendProductInstanceMessageRequisitions counts back; an item is used (getProductInstanceUsage) where a sales order
 // (as its own item, or a line) or a dispatch's line names it; its economy (getProductInstanceEconomyOverview) and stock value are its purchase and its
-// costs; a product's item template is the kept
+// costs; it is sold ("soldAt") once an applied dispatch (SalesOrderSteps) or a completed register sale (Settlements) names it; a product's item template is the kept
 // "inventory/productInstanceTemplate" naming it, an item's history and costs its own "historicRecords" and "costs"; adjustStockItemsCostPrices sets the cost price of each item
 // with a cost dated since the date asked to its purchase price (or initial cost) and its costs, one requisition each; a
 // recalculation of the chosen items' service messages is a bulk operation done at once.

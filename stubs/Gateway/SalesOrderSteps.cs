@@ -6,7 +6,7 @@
 //   user's time; again: AlreadyCollected); rejectSalesOrderCollection takes that back (not collected: NotCollected).
 // - dispatch/applyDispatch: the dispatch is Dispatched, and each of its lines adds its quantity to the dispatched
 //   quantity of the order line it names ("salesOrderItemReference"); the order reads fully dispatched (delivered now)
-//   when each line is, else partly.
+//   when each line is, else partly; the items its lines name are sold ("soldAt").
 // - shipping/printSaleOrderShippingLabel: keeps the label printed of the order's last shipment ("financial/shipmentLabel":
 //   a one-page PDF of the order, method and weight); an order without one: MissingShipmentId.
 // - salesOrder/getSalesOrdersReadinessStatistics: counts the orders by their readiness (Readiness), as the page's
@@ -62,6 +62,7 @@ public static class SalesOrderSteps
                         named["dispatchState"] = full ? 3 : 2; // SalesOrderDispatchState: FullyDispatched, PartlyDispatched
                         if (full) named["deliveredAt"] = now;
                     }
+                foreach (var sold in store.All(Instances.Key).Where(i => Instances.Names(dispatch, Store.IdOf(i)))) sold["soldAt"] ??= now;
                 Store.Stamp(dispatch, false, store.SignedIn);
                 break;
             case "printSaleOrderShippingLabel" when order is not null:

@@ -268,6 +268,12 @@ public sealed class Store
                 found = found.Where(e => wanted.Any(w => Instances.Names(e, int.Parse(w)))).ToList();
                 continue;
             }
+            // "isSoldStates" (Sold 1, NotSold 2) keeps an item by whether it was sold ("soldAt": Instances).
+            if (name == "isSoldStates")
+            {
+                found = found.Where(e => wanted.Contains(e["soldAt"] is null ? "2" : "1")).ToList();
+                continue;
+            }
             if (name == "enabledStates")
             {
                 found = found.Where(e => wanted.Contains(Text(e["enabledState"] as JsonValue ?? JsonValue.Create(1)))).ToList();

@@ -6,7 +6,7 @@ using Qualara.Stubs.Gateway;
 namespace Qualara.Gateway.Tests;
 
 /// <summary>The gateway stand-in's back-office rules, posted to as the service clients post (its data file, user "demo"):
-/// customers' bulk status, consent, filter and merge, a sales order's copy and readiness and its serial-numbered line's item, the units reached, a task's attachment.</summary>
+/// customers' bulk status, consent, filter and merge, a sales order's copy and readiness and its serial-numbered line's item, an item sold by a dispatch, the units reached, a task's attachment.</summary>
 public sealed class CustomerAndOrderTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -98,6 +98,18 @@ public sealed class CustomerAndOrderTests : IAsyncLifetime
 
         var kept = (await Post("financial/salesOrder/getSalesOrder", new JsonObject { ["id"] = order }))!["value"]!["salesOrderItems"]![0]!["inventoryItemData"]!;
         Assert.Equal((true, item), ((bool)kept["isProductInstanceRequired"]!, (int)kept["instanceId"]!));
+    }
+
+    [Fact]
+    public async Task An_item_a_dispatch_delivers_is_sold_and_no_longer_offered_as_unsold()
+    {
+        var (delivered, kept) = ((int)(await Post("inventory/productInstance/createProductInstance", new JsonObject { ["productId"] = 8, ["serialNumber"] = "E-1" }))!["productInstanceId"]!,
+            (int)(await Post("inventory/productInstance/createProductInstance", new JsonObject { ["productId"] = 8, ["serialNumber"] = "E-2" }))!["productInstanceId"]!);
+        var dispatch = (int)(await Post("financial/dispatch/createDispatch", new JsonObject { ["modelUpdates"] = new JsonArray(new JsonObject { ["modelType"] = "CreateDispatchItemModelUpdate",
+            ["price"] = 3500, ["quantity"] = 1, ["inventoryItemData"] = new JsonObject { ["productId"] = 8, ["instanceId"] = delivered } }) }))!["id"]!;
+        await Post("financial/dispatch/applyDispatch", new JsonObject { ["dispatchId"] = dispatch });
+
+        Assert.Equal(new[] { kept }, await Ids("inventory/productInstance/getProductInstancePage", new JsonObject { ["productIds"] = new JsonArray(8), ["isSoldStates"] = new JsonArray(2) })); // NotSold
     }
 
     [Fact]
