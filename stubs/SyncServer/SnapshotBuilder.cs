@@ -123,8 +123,8 @@ public static class SnapshotBuilder
                 }
                 foreach (var it in data.Products)
                 {
-                    Row("products", it.Id, it.Name, it.Identifier, it.CategoryId, it.CostPrice, null, 0, null, null, null, null, null, null, 0, null,
-                        null, 1, it.IsEnabled, it.UseSupplementsMode);
+                    Row("products", it.Id, it.Name, it.Identifier, it.CategoryId, it.CostPrice, null, 0, null, null, it.IsInstanceRequired switch { true => 1, false => 2, _ => null },
+                        null, null, null, 0, null, null, 1, it.IsEnabled, it.UseSupplementsMode);
                     foreach (var (set, ord) in (it.SupplementSetIds ?? []).Select((set, i) => (set, i))) Row("supplement_links", 1 /* product */, it.Id, set, ord);
                     if (it.Price is { } price) Row("price_values", it.Id, price, price, 1, 1, 1, 0, null, 0, null);
                     foreach (var code in it.Barcodes ?? []) Row("barcodes", code, it.Id, null);
@@ -139,6 +139,8 @@ public static class SnapshotBuilder
                     Row("stock", it.Id, null, stock);
                     Row("stock_products", it.Id);
                 }
+                foreach (var it in data.Instances)
+                    Row("instances", it.Id, it.ProductId, it.VariantId, it.SerialNumber, it.Identifier, it.RegistrationNumber, it.DisplayName, it.IsUsed, it.SalesPrice, it.BarCode?.Code);
                 foreach (var it in data.Customers.Concat(received))
                     Row("customers", it.Id, it.Name, it.Kind, it.Phone, it.Email, it.Address, it.PostalCode, it.City, null, 0, it.Balance, null, it.LoyaltyPoints, 1);
                 foreach (var set in data.SupplementSets)

@@ -26,6 +26,7 @@ public sealed class StoreData
     public List<Voucher> Vouchers { get; init; } = [];
     public List<SupplementSet> SupplementSets { get; init; } = [];
     public List<Discount> Discounts { get; init; } = [];
+    public List<Instance> Instances { get; init; } = [];
 
     public static StoreData Load(string path) => JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), Json)!;
 
@@ -49,10 +50,14 @@ public sealed record Operator(int UserId, string Name, string? Pin = null);
 public sealed record Category(int Id, string DisplayName, string? SalesAccount = null, decimal? VatRate = null, string? VatAccount = null);
 public sealed record Product(int Id, string Name, string? Identifier, int CategoryId, decimal? Price = null, decimal? CostPrice = null,
     List<string>? Barcodes = null, decimal? Stock = null, bool IsEnabled = true, int? UseSupplementsMode = null, List<int>? SupplementSetIds = null,
-    List<Variant>? Variants = null, List<Part>? Parts = null, decimal? MinStock = null, decimal? MaxStock = null);
+    List<Variant>? Variants = null, List<Part>? Parts = null, decimal? MinStock = null, decimal? MaxStock = null, bool? IsInstanceRequired = null);
 /// <summary>A product's variant (ProductVariant) and a composed product's part (ComposedProductItem), as the Qualara server keeps them.</summary>
 public sealed record Variant(int Id, string? Name, string? Identifier, List<string>? Barcodes = null);
 public sealed record Part(int ProductId, int? VariantId, decimal Quantity, bool PrintNeeded = false);
+/// <summary>A serial-numbered item as the Qualara server keeps it (ProductInstance), with its barcode (ProductBarCode).</summary>
+public sealed record Instance(int Id, int ProductId, int? VariantId, string? SerialNumber, string? Identifier, string? RegistrationNumber, string? DisplayName,
+    bool IsUsed, decimal? SalesPrice, Barcode? BarCode);
+public sealed record Barcode(string Code);
 public sealed record Customer(int? Id, string Name, int Kind = 1, string? Phone = null, string? Email = null, string? Address = null,
     string? PostalCode = null, string? City = null, decimal? Balance = null, int? LoyaltyPoints = null, string? Cvr = null);
 public sealed record PaymentOption(string SystemName, string DisplayName, int Type, int Order = 0, bool QuickAccess = true, string? Shortcut = null,

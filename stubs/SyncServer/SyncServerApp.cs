@@ -2,7 +2,7 @@
 // the routes of the Store's SyncClient, DeviceRegistrationClient, VoucherClient, VippsClient, DocumentClient,
 // SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the stores
 // of its data file (its store and its other stores, each with the same registers and catalog), also under the tenant prefix that SyncServerAddress.For puts in front; a catalog's products are
-// those that the data file's platform (the Qualara server) keeps (see Current), else the file's. What devices send (outbox,
+// those that the data file's platform (the Qualara server) keeps (see Current), else the file's, and its items the platform's unsold ones that the store owns. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
 // SyncServer:Outbox holds it too; new sales (with their store's unit and what the register reads of the server's sale,
 // worked out from the document: see Sale), payouts (likewise: see Payout) and customers (the latter as actors, with the ids given here) go on
@@ -105,8 +105,8 @@ public static class SyncServerApp
         async Task<IEnumerable<JsonObject>> Entries(PlatformInfo at, string route, JsonObject sent) => ((await (await platform.PostAsJsonAsync(new Uri(new Uri(at.GatewayUrl), route), sent))
             .Content.ReadFromJsonAsync<JsonObject>())?["errorOrValue"]?["value"] switch { JsonArray list => list, var value => value?["entries"] as JsonArray ?? [] }).OfType<JsonObject>();
         // The products as the Qualara server keeps them (changed in the back office or by the SyncTool, or made there; with their
-        // category, variants and composed parts) in
-        // place of the data file's of the same id, its customers' balance and points, its discounts, supplement sets and settings;
+        // category, variants, composed parts and whether each takes a serial-numbered item) in
+        // place of the data file's of the same id, its customers' balance and points, its discounts, supplement sets, unsold items and settings;
         // without an answer from it, the data file's.
         async Task<StoreData> Current()
         {
@@ -114,6 +114,8 @@ public static class SyncServerApp
             if (data.Platform is not { } at) return data;
             try
             {
+                // Whether a product takes a serial-numbered item is in its product info (ProductInfo.IsInstanceRequired), not its page entry.
+                var required = (await Entries(at, "api/inventory/product/getProductInfos", [])).Where(it => (bool?)it["isInstanceRequired"] == true).Select(it => (int)it["id"]!).ToHashSet();
                 foreach (var entry in await Entries(at, "api/inventory/product/getProductPage", new JsonObject
                     { ["organizationalUnitPropertiesRequest"] = new JsonObject { ["organizationalUnitIds"] = new JsonArray(data.Store.Id) } }))
                 {
@@ -130,16 +132,18 @@ public static class SyncServerApp
                         (kept["variants"] as JsonArray ?? []).Select(it => new Variant((int)it!["id"]!, (string?)it["displayName"], (string?)it["identifier"],
                             (it["barCodes"] as JsonArray ?? []).Select(code => (string)code!["code"]!).ToList())).ToList(),
                         (kept["composedProductItems"] as JsonArray ?? []).Select(it => new Part((int)it!["product"]!["id"]!, (int?)it["productVariant"]?["id"],
-                            (decimal?)it["quantity"] ?? 1, (bool?)it["isPrintOnReceiptOrInvoiceNeeded"] ?? false)).ToList(), own?.MinStock, own?.MaxStock));
+                            (decimal?)it["quantity"] ?? 1, (bool?)it["isPrintOnReceiptOrInvoiceNeeded"] ?? false)).ToList(), own?.MinStock, own?.MaxStock, required.Contains(id)));
                 }
                 // The data file's customers with the balance and loyalty points it keeps of them.
                 foreach (var actor in await Entries(at, "api/actors/actor/getActorsPage", []))
                     if (data.Customers.FindIndex(it => it.Id == (int?)actor["id"]) is >= 0 and var customer)
                         data.Customers[customer] = data.Customers[customer] with { Balance = (decimal?)actor["accountingDataRecord"]?["accountingTotalBookedAmount"],
                             LoyaltyPoints = (int?)actor["financialDataRecord"]?["loyaltyPointsCount"] };
-                // Its discounts and supplement sets.
+                // Its discounts, supplement sets and the store's serial-numbered items not sold (owned by its unit, as its Serienummervarer lists them; NotSold, as order lines ask).
                 data.Discounts.AddRange((await Entries(at, "api/financial/discount/getDiscountsPage", [])).Select(it => it.Deserialize<Discount>(Json)!));
                 data.SupplementSets.AddRange((await Entries(at, "api/inventory/productSupplementSet/getProductSupplementSetPage", [])).Select(it => it.Deserialize<SupplementSet>(Json)!));
+                data.Instances.AddRange((await Entries(at, "api/inventory/productInstance/getProductInstancePage", new JsonObject { ["isSoldStates"] = new JsonArray(2),
+                    ["currentOwnerActorIds"] = new JsonArray(data.Store.Id) })).Select(it => it.Deserialize<Instance>(Json)!));
                 // Its settings, the tenant's and those of the store's unit (the screens' settings: "Vis start salg-skærmen"), after the file's.
                 data.Settings.AddRange((await Entries(at, "api/appBuilder/settings/getAllSettingValues", [])).Where(it => it["levelId"] is not JsonObject level
                         || (string?)level["typeSystemName"] == "OrganizationalUnit" && (int?)level["id"] == data.Store.Id)

@@ -103,6 +103,18 @@ public sealed class SalesOrderTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_product_that_takes_an_item_and_the_stores_unsold_item_are_in_the_snapshot()
+    {
+        var path = Path.Combine(_folder, "snapshot.db");
+        await new SyncClient(_http, 1, path, new Outbox(Path.Combine(_folder, "outbox.db"), TimeProvider.System, new UiStall(TimeProvider.System)), new ChangeApplier(), TimeProvider.System)
+            .DownloadSnapshotAsync(CancellationToken.None);
+
+        var catalog = new SnapshotCatalog(path, new UiStall(TimeProvider.System));
+        Assert.True(catalog.GetProduct(8, null).RequiresInstance); // ESP-1
+        Assert.Equal((1, "M-1"), catalog.FindInstance("SN-1") is { } item ? (item.ProductId, item.Identifier) : default);
+    }
+
+    [Fact]
     public async Task An_invoice_is_offered_to_the_register_by_its_number_and_paid_there_it_has_nothing_left()
     {
         async Task<JsonNode> Invoice(string operation, JsonObject sent) =>
