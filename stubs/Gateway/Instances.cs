@@ -26,9 +26,9 @@ public static class Instances
         or ("productInstance", "createRecalculateCommunicationWorkflowMessagesOperation" or "getProductInstanceBulkOperationStatus" or "getProductInstanceUsage" or "getProductInstancesStockValue")
         or ("productInstanceEconomy", "getProductInstanceEconomyOverview");
 
-    /// <summary>True when <paramref name="entity"/> (a sales order, a dispatch, a purchase invoice) names item <paramref name="used"/>: as its own item, or a line's (or one its deliveries made).</summary>
+    /// <summary>True when <paramref name="entity"/> (a sales order, a dispatch, a purchase invoice, a sale) names item <paramref name="used"/>: as its own item, or a line's (or one its deliveries made).</summary>
     public static bool Names(JsonObject entity, int? used) => Shapes.Number(entity["productInstance"]?["productInstanceId"]) == used || entity.Select(p => p.Value).OfType<JsonArray>()
-        .SelectMany(a => a.OfType<JsonObject>()).Any(l => Shapes.Number(l["inventoryItemData"]?["instanceId"]) == used
+        .SelectMany(a => a.OfType<JsonObject>()).Any(l => Shapes.Number((l["inventoryItemData"] ?? l["inventoryData"])?["instanceId"]) == used
             || (l["deliveries"] as JsonArray ?? []).Any(d => (d?["productInstanceIds"] as JsonArray ?? []).Any(i => Shapes.Number(i) == used)));
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)

@@ -459,7 +459,7 @@ public static class SyncServerApp
     /// else Completed) and its store's organizational unit, and what the register reads of the server's sale (Sale)
     /// worked out from it: its number as the register printed it (identifier, offline and numeric), its time (as made,
     /// and as completed once completed), total, operator, register and customer (their names as the data file, or the
-    /// device for a customer it created, has them), its sold lines ("items") and returned ones ("returnItems", each naming the sale
+    /// device for a customer it created, has them), its sold lines ("items", each with its item: "instanceId") and returned ones ("returnItems", each naming the sale
     /// line it returns as the register read it from the server, else the line of the same product of the server's sale of
     /// that number, <paramref name="originals"/>) with the catalog product's name, and its payments ("regularPayments",
     /// completed).</summary>
@@ -472,7 +472,7 @@ public static class SyncServerApp
         JsonArray Lines(bool returned) => new((document["lines"] as JsonArray ?? []).OfType<JsonObject>().Where(line => ((bool?)line["isReturn"] ?? false) == returned)
             .Select(line => (JsonNode)new JsonObject
             {
-                ["inventoryData"] = new JsonObject { ["productId"] = line["productId"]?.DeepClone(), ["variantId"] = line["variantId"]?.DeepClone(),
+                ["inventoryData"] = new JsonObject { ["productId"] = line["productId"]?.DeepClone(), ["variantId"] = line["variantId"]?.DeepClone(), ["instanceId"] = line["saperaInstanceId"]?.DeepClone(),
                     ["displayName"] = data.Products.FirstOrDefault(it => it.Id == (int?)line["productId"])?.Name },
                 ["quantity"] = line["quantity"]?.DeepClone(), ["amount"] = line["amount"]?.DeepClone(), ["globalDiscountPartAmount"] = line["globalDiscountPart"]?.DeepClone(),
                 ["originalSaleItem"] = returned ? new JsonObject { ["id"] = (line["returnOf"]?["SaperaSaleItemId"] ?? (originals.GetValueOrDefault((string?)line["returnOf"]?["SaleNumber"] ?? "")?["items"] as JsonArray ?? [])

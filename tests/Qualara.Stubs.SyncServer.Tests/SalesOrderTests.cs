@@ -82,6 +82,18 @@ public sealed class SalesOrderTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_sale_passed_on_is_in_the_sales_of_its_lines_item_and_not_of_another()
+    {
+        var sale = new JsonObject { ["number"] = "43", ["total"] = 35, ["lines"] = new JsonArray(new JsonObject { ["productId"] = 1, ["quantity"] = 1, ["amount"] = 35, ["saperaInstanceId"] = 1 }) };
+        (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
+        async Task<IEnumerable<string?>> Sales(int item) => (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/pos/sale/getSalesPage", new { productInstanceIds = new[] { item } }))
+            .Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!["entries"]!.AsArray().Select(it => (string?)it!["identifier"]);
+
+        Assert.Equal(["43"], await Sales(1)); // SN-1
+        Assert.Empty(await Sales(2));
+    }
+
+    [Fact]
     public async Task An_invoiced_order_is_not_offered_to_a_sale()
     {
         var invoiced = (int)(await Gateway("createSalesOrder", new JsonObject()))["salesOrder"]!["id"]!;
