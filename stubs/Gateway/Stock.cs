@@ -6,7 +6,8 @@
 //   deleteFutureSettlementEntries, the booked count lines of its products at its unit with a later stock date are deleted first (their stock entries go, and they leave their draft);
 // - a receipt put in stock (its lines' quantities, taken back out of stock: less), a completed sale that the sync server
 //   passes on (its sold lines less, its returned lines more), a stock transfer sent (less at the sender; its entries are
-//   the receiver's lines in its internal-transfer draft, kind InternalTransfer, booked there as received).
+//   the receiver's lines in its internal-transfer draft, kind InternalTransfer, booked there as received: the item a line names
+//   then the receiver's, its current owner).
 // What is read from them: a product's availability per unit (and location: getProductAvailabilityOverview, getProductsAvailabilityOverview;
 // a product page entry's record of a unit), a stock item's at its location and date (getStockItemsInLocationAvailability),
 // its entries (the card's stock history, getInventoryEntryInfoPage, and FIFO list, getProductAvailabilityPage, with
@@ -65,6 +66,8 @@ public static class Stock
                     line["stockEntryId"] = Enter(store, Shapes.Number(line["productId"]) ?? 0, unit, count, line["costPrice"] is null ? null : Amounts.Number(line["costPrice"]), "StockDraft",
                         (string?)draft?["stockDraft"]?["displayName"], Shapes.Number(line["appendix"]?["appendixNo"]), Shapes.Number(line["productLocationId"]), Shapes.Time(line["stockDate"]));
                     (line["isBooked"], line["bookedAt"]) = (true, DateTimeOffset.Now);
+                    if (store.Find(Instances.Key, Shapes.Number(line["instanceId"]) ?? 0) is { } owned)
+                        owned["currentOwner"] = new JsonObject { ["ownerActorId"] = unit, ["displayName"] = store.Find("security/organizationalUnit", unit)?["displayName"]?.DeepClone() };
                 }
                 var booking = store.Keep("inventory/stockBookingOperation", new JsonObject { ["stockDraftId"] = draftId, ["state"] = Success, ["resultCode"] = Ok });
                 return shapes.Answer(type, new JsonObject { ["code"] = Started, ["requisitionId"] = Store.IdOf(booking), ["state"] = booking.DeepClone() }, null);
@@ -317,7 +320,7 @@ public static class Stock
     }
 
     /// <summary>A transfer sent: each of its entries leaves the stock of the sender and is a line of the receiver's
-    /// internal-transfer draft (its "stockTransferOperationId" the transfer), which that store books as received.</summary>
+    /// internal-transfer draft (its "stockTransferOperationId" the transfer, its item the entry's), which that store books as received.</summary>
     public static void Send(Store store, JsonObject transfer)
     {
         var received = new JsonArray();
@@ -327,7 +330,7 @@ public static class Stock
             Enter(store, product, Shapes.Number(entry["sourceOrganizationalUnitId"]) ?? 0, -count, cost, "StockTransfer", transfer["identifier"]?.ToString(), location: Shapes.Number(entry["sourceLocationId"]));
             var to = Shapes.Number(entry["destinationOrganizationalUnitId"]);
             if (store.All("inventory/stockDraft").FirstOrDefault(d => Shapes.Number(d["organizationalUnitId"]) == to && Shapes.Number(d["stockDraft"]?["kind"]) == InternalTransfer) is { } draft)
-                received.Add(new JsonObject { ["id"] = Store.IdOf(store.Keep(Drafts, new JsonObject { ["stockDraftId"] = Store.IdOf(draft), ["productId"] = product, ["count"] = count, ["costPrice"] = cost, ["salesPrice"] = entry["salesPrice"]?.DeepClone(),
+                received.Add(new JsonObject { ["id"] = Store.IdOf(store.Keep(Drafts, new JsonObject { ["stockDraftId"] = Store.IdOf(draft), ["productId"] = product, ["instanceId"] = entry["instanceId"]?.DeepClone(), ["count"] = count, ["costPrice"] = cost, ["salesPrice"] = entry["salesPrice"]?.DeepClone(),
                     ["salesPriceVatRate"] = store.Referenced("product", product)?["salesPriceVatRate"]?.DeepClone(), ["organizationalUnitId"] = to, ["productLocationId"] = entry["destinationLocationId"]?.DeepClone(), ["stockDate"] = DateTimeOffset.Now, ["stockTransferOperationId"] = Store.IdOf(transfer) })) });
         }
         Number(store, new JsonObject { ["references"] = received });

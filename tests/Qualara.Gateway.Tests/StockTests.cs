@@ -57,6 +57,18 @@ public sealed class StockTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_item_sent_to_Lager_Nord_is_its_own_once_its_line_is_booked_there()
+    {
+        var line = (int)(await Post("stockTransfer/createStockTransferEntry", new { stockTransferDraftId = 9, count = 1, sourceOrganizationalUnitId = 1,
+            destinationOrganizationalUnitId = 2, stockItem = new { productId = 1, instanceId = 1 } }))!["id"]!;
+        await Post("stockTransfer/createStockTransfer", new { criteria = new { stockTransferDraftId = 9, entryIds = new[] { line } } });
+        await Post("stockDraft/bookStockDraftEntries", new { stockDraftId = 3 });
+
+        var owned = (await Post("productInstance/getProductInstancePage", new { currentOwnerActorIds = new[] { 2 } }))!["entries"]!.AsArray();
+        Assert.Equal("SN-1", (string?)owned.Single()!["serialNumber"]);
+    }
+
+    [Fact]
     public async Task A_completed_sale_takes_its_sold_lines_out_of_stock_but_not_its_gift_cards()
     {
         await _http.PostAsJsonAsync("kept/pos/sale", new[] { new { id = 70, identifier = "70", state = 3, organizationalUnitId = 1,
