@@ -82,15 +82,17 @@ public sealed class SalesOrderTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_sale_passed_on_is_in_the_sales_of_its_lines_item_and_not_of_another()
+    public async Task A_sale_passed_on_is_in_the_sales_of_its_lines_item_and_not_of_another_and_sells_it()
     {
-        var sale = new JsonObject { ["number"] = "43", ["total"] = 35, ["lines"] = new JsonArray(new JsonObject { ["productId"] = 1, ["quantity"] = 1, ["amount"] = 35, ["saperaInstanceId"] = 1 }) };
+        var sale = new JsonObject { ["number"] = "43", ["total"] = 35, ["transactionDate"] = "2026-12-15T10:00:00+01:00", ["lines"] = new JsonArray(new JsonObject { ["productId"] = 1, ["quantity"] = 1, ["amount"] = 35, ["saperaInstanceId"] = 1 }) };
         (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
         async Task<IEnumerable<string?>> Sales(int item) => (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/pos/sale/getSalesPage", new { productInstanceIds = new[] { item } }))
             .Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!["entries"]!.AsArray().Select(it => (string?)it!["identifier"]);
 
         Assert.Equal(["43"], await Sales(1)); // SN-1
         Assert.Empty(await Sales(2));
+        var unsold = await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/inventory/productInstance/getProductInstancePage", new { isSoldStates = new[] { 2 } })).Content.ReadFromJsonAsync<JsonObject>(); // NotSold
+        Assert.DoesNotContain(unsold!["errorOrValue"]!["value"]!["entries"]!.AsArray(), it => (int)it!["id"]! == 1);
     }
 
     [Fact]
