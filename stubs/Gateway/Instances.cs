@@ -31,6 +31,12 @@ public static class Instances
         .SelectMany(a => a.OfType<JsonObject>()).Any(l => Shapes.Number((l["inventoryItemData"] ?? l["inventoryData"])?["instanceId"]) == used
             || (l["deliveries"] as JsonArray ?? []).Any(d => (d?["productInstanceIds"] as JsonArray ?? []).Any(i => Shapes.Number(i) == used)));
 
+    /// <summary>Every item that <paramref name="entity"/> (an applied dispatch, a completed sale) names is sold at <paramref name="at"/>, unless it already was.</summary>
+    public static void Sell(Store store, JsonObject entity, JsonNode? at)
+    {
+        foreach (var sold in store.All(Key).Where(i => Names(entity, Store.IdOf(i)))) sold["soldAt"] ??= at?.DeepClone();
+    }
+
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {
         var type = shapes.Of(service, operation);

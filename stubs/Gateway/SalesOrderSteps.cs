@@ -62,7 +62,7 @@ public static class SalesOrderSteps
                         named["dispatchState"] = full ? 3 : 2; // SalesOrderDispatchState: FullyDispatched, PartlyDispatched
                         if (full) named["deliveredAt"] = now;
                     }
-                foreach (var sold in store.All(Instances.Key).Where(i => Instances.Names(dispatch, Store.IdOf(i)))) sold["soldAt"] ??= now;
+                Instances.Sell(store, dispatch, now);
                 Store.Stamp(dispatch, false, store.SignedIn);
                 break;
             case "printSaleOrderShippingLabel" when order is not null:

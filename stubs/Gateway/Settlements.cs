@@ -59,7 +59,7 @@ public static class Settlements
                             if (store.Find(module + "/exchangeLabel", Shapes.Number(line["returnOf"]?["ExchangeLabelId"]) ?? 0) is { } label)
                                 (label["returnSale"], label["returnItem"], label["exchangeLabel"]!["isReturned"]) = (kept.DeepClone(), item.DeepClone(), true);
                         // The items it names are sold at its time.
-                        foreach (var sold in store.All(Instances.Key).Where(i => Instances.Names(kept, Store.IdOf(i)))) sold["soldAt"] ??= kept["transactionDate"]?.DeepClone();
+                        Instances.Sell(store, kept, kept["transactionDate"]);
                         // Its customer spent the points it paid with (each payment's reference) and owes what it put on the account.
                         if (store.Find("actors/actor", Shapes.Number(kept["customer"]?["customerId"]) ?? 0) is { } customer)
                             foreach (var payment in (kept["payments"] as JsonArray ?? []).OfType<JsonObject>())
