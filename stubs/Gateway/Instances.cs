@@ -1,6 +1,6 @@
 // Stand-in for the Qualara server (not in this repo): serial-numbered items, "inventory/productInstance" as the Store
 // keeps them. A new item (createProductInstance, generateProductInstances: numbered SN-<id>) keeps its product and
-// variant as ids (read as the kept product) and the signed-in user's unit as its owner; a serial number or identifier
+// variant as ids (read as the kept product), its bar code sent (a text) as its ProductBarCode ("code") and the signed-in user's unit as its owner; a serial number or identifier
 // is unique unless another item (of the products asked) holds it; an update keeps an attribute value in the item's
 // "attributeValues" (by its attribute, a Remove… one removed) and a current owner as ProductInstanceOwner. A message to
 // items (sendProductInstancesMessage) is sent by Mails to the owner of each item it names and kept as a batch, which
@@ -140,12 +140,13 @@ public static class Instances
             ["summary"] = Summary(entries) };
     }
 
-    /// <summary>Keeps a new item of what <paramref name="sent"/> names: its product and variant as ids.</summary>
+    /// <summary>Keeps a new item of what <paramref name="sent"/> names: its product and variant as ids, its bar code (a text) as a ProductBarCode.</summary>
     public static JsonObject Make(Store store, JsonObject sent)
     {
         var item = store.Keep(Key, GatewayApp.Without(sent, "modelType", "product", "productVariant", "count"));
         (item["productId"], item["variantId"]) = (Shapes.Number(Shapes.Get(sent, "productId") ?? (Shapes.Unwrap(Shapes.Get(sent, "product")) as JsonObject)?["id"]),
             Shapes.Number((Shapes.Unwrap(Shapes.Get(sent, "productVariant")) as JsonObject)?["id"]));
+        if (Shapes.Unwrap(item["barCode"]) is JsonValue code) item["barCode"] = new JsonObject { ["code"] = code.DeepClone() };
         if (store.Find("security/user", store.SignedIn ?? 0) is { } user && store.Find("security/organizationalUnit", Shapes.Number(user["organizationalUnitId"]) ?? 0) is { } unit)
             item["currentOwner"] = new JsonObject { ["ownerActorId"] = Store.IdOf(unit), ["displayName"] = unit["displayName"]?.DeepClone() };
         Store.Stamp(item, true, store.SignedIn);

@@ -6,7 +6,7 @@ using Qualara.Stubs.Gateway;
 namespace Qualara.Gateway.Tests;
 
 /// <summary>The gateway stand-in's back-office rules, posted to as the service clients post (its data file, user "demo"):
-/// customers' bulk status, consent, filter and merge, a sales order's copy and readiness and its serial-numbered line's item, an item sold by a dispatch, the units reached, a task's attachment.</summary>
+/// customers' bulk status, consent, filter and merge, a sales order's copy and readiness and its serial-numbered line's item, an item sold by a dispatch, an item's bar code, the units reached, a task's attachment.</summary>
 public sealed class CustomerAndOrderTests : IAsyncLifetime
 {
     private WebApplication _gateway = null!;
@@ -110,6 +110,15 @@ public sealed class CustomerAndOrderTests : IAsyncLifetime
         await Post("financial/dispatch/applyDispatch", new JsonObject { ["dispatchId"] = dispatch });
 
         Assert.Equal(new[] { kept }, await Ids("inventory/productInstance/getProductInstancePage", new JsonObject { ["productIds"] = new JsonArray(8), ["isSoldStates"] = new JsonArray(2) })); // NotSold
+    }
+
+    [Fact]
+    public async Task An_item_made_with_a_bar_code_reads_it_as_its_bar_codes_code()
+    {
+        var item = (int)(await Post("inventory/productInstance/createProductInstance", new JsonObject { ["productId"] = 8, ["serialNumber"] = "E-1", ["barCode"] = new JsonObject { ["value"] = "5790017000011" } }))!["productInstanceId"]!;
+
+        var read = (await Post("inventory/productInstance/getProductInstancePage", new JsonObject { ["productIds"] = new JsonArray(8) }))!["entries"]!.AsArray().Single(it => (int)it!["id"]! == item)!;
+        Assert.Equal("5790017000011", (string?)read["barCode"]?["code"]);
     }
 
     [Fact]
