@@ -96,6 +96,18 @@ public sealed class SalesOrderTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_item_bought_back_at_the_register_is_its_stores_again_and_not_sold()
+    {
+        var buyBack = new JsonObject { ["number"] = "44", ["total"] = -20, ["transactionDate"] = "2026-12-15T11:00:00+01:00", ["lines"] = new JsonArray(new JsonObject
+            { ["productId"] = 1, ["quantity"] = -1, ["amount"] = -20, ["isReturn"] = true, ["isInstancePurchase"] = true, ["saperaInstanceId"] = 2 }) };
+        (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = buyBack.ToJsonString() } } })).EnsureSuccessStatusCode();
+        var unsold = await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/inventory/productInstance/getProductInstancePage", new { isSoldStates = new[] { 2 } })).Content.ReadFromJsonAsync<JsonObject>(); // NotSold
+
+        var item = Assert.Single(unsold!["errorOrValue"]!["value"]!["entries"]!.AsArray(), it => (int)it!["id"]! == 2); // SN-2, sold to Jens Hansen
+        Assert.Equal(1, (int)item!["currentOwner"]!["ownerActorId"]!); // Main
+    }
+
+    [Fact]
     public async Task An_invoiced_order_is_not_offered_to_a_sale()
     {
         var invoiced = (int)(await Gateway("createSalesOrder", new JsonObject()))["salesOrder"]!["id"]!;
