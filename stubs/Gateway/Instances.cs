@@ -39,7 +39,10 @@ public static class Instances
         foreach (var item in store.All(Key))
             if (Names(sold, Store.IdOf(item))) item["soldAt"] ??= at?.DeepClone();
             else if (Names(back, Store.IdOf(item)))
-                (item["currentOwner"], _) = (new JsonObject { ["ownerActorId"] = unit, ["displayName"] = store.Find("security/organizationalUnit", unit)?["displayName"]?.DeepClone() }, item.Remove("soldAt"));
+            {
+                item.Remove("soldAt");
+                item["currentOwner"] = new JsonObject { ["ownerActorId"] = unit, ["displayName"] = store.Find("security/organizationalUnit", unit)?["displayName"]?.DeepClone() };
+            }
     }
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
