@@ -13,7 +13,7 @@ public sealed class StoreData
     public required StoreInfo Store { get; set; }
     public List<StoreInfo> OtherStores { get; init; } = [];
     public PlatformInfo? Platform { get; init; }
-    public List<CashRegister> CashRegisters { get; init; } = [];
+    public List<CashRegister> CashRegisters { get; set; } = [];
     public List<Operator> Operators { get; init; } = [];
     public List<Category> Categories { get; init; } = [];
     public List<Product> Products { get; init; } = [];
@@ -30,12 +30,12 @@ public sealed class StoreData
 
     public static StoreData Load(string path) => JsonSerializer.Deserialize<StoreData>(File.ReadAllText(path), Json)!;
 
-    /// <summary>The data as store <paramref name="id"/> reads it: one of its other stores is its store, the rest (the file's
-    /// store among them) its other stores.</summary>
+    /// <summary>The data as store <paramref name="id"/> reads it: one of its other stores is its store (its registers those it
+    /// names, else the file's), the rest (the file's store among them) its other stores.</summary>
     public StoreData For(int? id)
     {
         if (OtherStores.Find(it => it.Id == id) is not { } other) return this;
-        (OtherStores[OtherStores.IndexOf(other)], Store) = (Store, other);
+        (OtherStores[OtherStores.IndexOf(other)], Store, CashRegisters) = (Store, other, other.CashRegisters ?? CashRegisters);
         return this;
     }
 
@@ -43,7 +43,7 @@ public sealed class StoreData
     public static Customer? CustomerOf(string payload) => JsonSerializer.Deserialize<Customer>(payload, Json);
 }
 
-public sealed record StoreInfo(int Id, string Name, string? CompanyIdentifier = null);
+public sealed record StoreInfo(int Id, string Name, string? CompanyIdentifier = null, List<CashRegister>? CashRegisters = null);
 public sealed record PlatformInfo(string Name, string GatewayUrl, string Tenant, bool LoginRequired = false);
 public sealed record CashRegister(int Id, string Name, bool IsEnabled = true, bool SignedTransactions = false);
 public sealed record Operator(int UserId, string Name, string? Pin = null);

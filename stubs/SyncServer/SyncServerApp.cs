@@ -1,7 +1,7 @@
 // Stand-in for the sync server the point of sale talks to (POS_SYNC_SERVER; not in this repo and not rebuilt). It answers
 // the routes of the Store's SyncClient, DeviceRegistrationClient, VoucherClient, VippsClient, DocumentClient,
 // SupportClient and SelfServiceClient and of the App's setup (api/platforms, api/platform, api/stores) for the stores
-// of its data file (its store and its other stores, each with the same registers and catalog), also under the tenant prefix that SyncServerAddress.For puts in front; a catalog's products are
+// of its data file (its store and its other stores, each with the same catalog and its own registers, where it names them), also under the tenant prefix that SyncServerAddress.For puts in front; a catalog's products are
 // those that the data file's platform (the Qualara server) keeps (see Current), else the file's, and its items the platform's unsold ones that the store owns. What devices send (outbox,
 // registrations, vouchers, …) is kept in memory; GET api/stores/{s}/outbox reads the outbox back, and the file named by
 // SyncServer:Outbox holds it too; new sales (with their store's unit and what the register reads of the server's sale,
@@ -79,7 +79,7 @@ public static class SyncServerApp
         app.MapGet("api/stores", () =>
         {
             var data = Data();
-            return data.OtherStores.Prepend(data.Store).Select(it => new { OrganizationalUnitId = it.Id, it.Name, CashRegisters = data.CashRegisters.Count(register => register.IsEnabled) });
+            return data.OtherStores.Prepend(data.Store).Select(it => new { OrganizationalUnitId = it.Id, it.Name, CashRegisters = (it.CashRegisters ?? data.CashRegisters).Count(register => register.IsEnabled) });
         });
 
         // One calendar feed, whoever asks; its calendar has no events.

@@ -113,6 +113,16 @@ public sealed class SyncServerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Lager_Nords_Kasse_1_is_a_register_of_its_own_not_Mains()
+    {
+        await new SyncClient(_http, 2, PathOf("snapshot.db"), _outbox, new ChangeApplier(), TimeProvider.System).DownloadSnapshotAsync(CancellationToken.None);
+
+        Assert.Equal((2, "Kasse 1"), Catalog().LoadCashRegisters().Select(it => (it.Id, it.Name)).Single());
+        Assert.Equal(new NumberBlock(1, 10000), await new DeviceRegistrationClient(_http, 2).RegisterAsync(Guid.NewGuid(), 2));
+        await Assert.ThrowsAsync<HttpRequestException>(() => new DeviceRegistrationClient(_http, 2).RegisterAsync(Guid.NewGuid(), 1));
+    }
+
+    [Fact]
     public async Task Gift_cards_and_refund_coupons_are_withdrawn_sold_and_discarded()
     {
         var vouchers = new VoucherClient(_http, 1);
