@@ -41,9 +41,12 @@ public static class Instances
             else if (Names(back, Store.IdOf(item)))
             {
                 item.Remove("soldAt");
-                item["currentOwner"] = new JsonObject { ["ownerActorId"] = unit, ["displayName"] = store.Find("security/organizationalUnit", unit)?["displayName"]?.DeepClone() };
+                item["currentOwner"] = OwnedBy(store, unit);
             }
     }
+
+    /// <summary>An item's owner (ProductInstanceOwner): unit <paramref name="unit"/>, by its name.</summary>
+    public static JsonObject OwnedBy(Store store, int unit) => new JsonObject { ["ownerActorId"] = unit, ["displayName"] = store.Find("security/organizationalUnit", unit)?["displayName"]?.DeepClone() };
 
     public static JsonNode? Answer(Store store, Shapes shapes, string service, string operation, JsonObject sent)
     {

@@ -67,7 +67,7 @@ public static class Stock
                         (string?)draft?["stockDraft"]?["displayName"], Shapes.Number(line["appendix"]?["appendixNo"]), Shapes.Number(line["productLocationId"]), Shapes.Time(line["stockDate"]));
                     (line["isBooked"], line["bookedAt"]) = (true, DateTimeOffset.Now);
                     if (store.Find(Instances.Key, Shapes.Number(line["instanceId"]) ?? 0) is { } owned)
-                        owned["currentOwner"] = new JsonObject { ["ownerActorId"] = unit, ["displayName"] = store.Find("security/organizationalUnit", unit)?["displayName"]?.DeepClone() };
+                        owned["currentOwner"] = Instances.OwnedBy(store, unit);
                 }
                 var booking = store.Keep("inventory/stockBookingOperation", new JsonObject { ["stockDraftId"] = draftId, ["state"] = Success, ["resultCode"] = Ok });
                 return shapes.Answer(type, new JsonObject { ["code"] = Started, ["requisitionId"] = Store.IdOf(booking), ["state"] = booking.DeepClone() }, null);
