@@ -302,8 +302,10 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 
             if (instance != null)
             {
+                _search?.Cancel();
                 _query = "";
                 _hits = Array.Empty<ProductHit>();
+                _message = null;
                 // A scanned serial number adds that exact instance directly, without the instance
                 // choice that AddProduct would open.
                 AddInstance(Catalog.GetProduct(instance.ProductId, instance.VariantId), instance);
