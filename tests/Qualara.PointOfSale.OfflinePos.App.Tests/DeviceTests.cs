@@ -140,6 +140,26 @@ public sealed class DeviceTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_item_bought_back_here_can_be_sold_here_again_and_one_sold_beside_it_cannot()
+    {
+        await PairAsync();
+        var espresso = _provider.GetRequiredService<SnapshotCatalog>().GetProduct(8, null); // ESP-1
+        ProductInstanceOption a = new(901, 8, null, "BB-A", null, null, "BB-A", false, null), b = a with { Id = 902, SerialNumber = "BB-B" };
+        var sold = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+        Assert.True(sold.AddInstance(espresso, a) && sold.AddInstance(espresso, b));
+        sold.AddPayment(PaymentKind.Cash, sold.AmountDue, "Kontant", "cash");
+        sold.Complete();
+        var back = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+        Assert.True(back.AddInstancePurchase(espresso, new LineInstance(a.Id, a.SerialNumber, a.Identifier, a.DisplayName), 2000m));
+        back.AddPayment(PaymentKind.Cash, -2000m, "Kontant", "cash");
+        back.Complete();
+
+        var again = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+
+        Assert.Equal((true, false), (again.AddInstance(espresso, a), again.AddInstance(espresso, b)));
+    }
+
+    [Fact]
     public async Task A_device_low_on_receipt_numbers_gets_the_next_block_at_the_next_sync()
     {
         await PairAsync();

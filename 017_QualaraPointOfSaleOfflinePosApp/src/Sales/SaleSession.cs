@@ -248,7 +248,7 @@ public sealed class SaleSession
 
     /// <summary>
     /// The instances sold on this device, remembered so that they are not sold twice before the
-    /// catalogue knows about the sale.
+    /// catalogue knows about the sale. An instance bought back here leaves it.
     /// </summary>
     public IReadOnlySet<int> SoldInstanceIds => (_outbox.GetSetting(SoldInstancesKey) ?? "").Split(',',
             StringSplitOptions.RemoveEmptyEntries)
@@ -259,13 +259,16 @@ public sealed class SaleSession
     private void RememberSoldInstances()
     {
         var taken = _lines.Where(it => !it.IsReturn && it.Instance != null).Select(it => it.Instance!.Id).ToList();
-        if (taken.Count == 0)
+        var boughtBack = _lines.Where(it => it.IsInstancePurchase && it.Instance != null)
+            .Select(it => it.Instance!.Id.ToString(CultureInfo.InvariantCulture)).ToList();
+        if (taken.Count == 0 && boughtBack.Count == 0)
             return;
-        // The new IDs are added to the stored list without duplicates. Only the last 300 are kept
-        // so the setting does not keep growing.
+        // The new IDs are added to the stored list without duplicates, and the IDs bought back
+        // leave it (Except also drops duplicates). Only the last 300 are kept so the setting does
+        // not keep growing.
         var known = (_outbox.GetSetting(SoldInstancesKey) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)
             .Concat(taken.Select(it => it.ToString(CultureInfo.InvariantCulture)))
-            .Distinct()
+            .Except(boughtBack)
             .TakeLast(300);
         _outbox.SetSetting(SoldInstancesKey, string.Join(",", known));
     }
