@@ -6,7 +6,7 @@
 // items (sendProductInstancesMessage) is sent by Mails to the owner of each item it names and kept as a batch, which
 // checkSendProductInstanceMessageRequisitions counts back; an item is used (getProductInstanceUsage) where a sales order
 // (as its own item, or a line) or a dispatch's line names it; its economy (getProductInstanceEconomyOverview) and stock value are its purchase and its
-// costs; it is sold ("soldAt") once an applied dispatch (SalesOrderSteps) or a completed register sale's sold line (Settlements) names it, and its store's again (not sold, owned by the sale's unit) once such a sale's returned line does (a buy-back); a product's item template is the kept
+// costs; it is sold ("soldAt") once an applied dispatch (SalesOrderSteps) or a completed register sale's sold line (Settlements) names it, and its store's again (not sold, owned by the sale's unit) once such a sale's returned line, or the sale line it returns, does (a buy-back, a return of a sale); a product's item template is the kept
 // "inventory/productInstanceTemplate" naming it, an item's history and costs its own "historicRecords" and "costs"; adjustStockItemsCostPrices sets the cost price of each item
 // with a cost dated since the date asked to its purchase price (or initial cost) and its costs, one requisition each; a
 // recalculation of the chosen items' service messages is a bulk operation done at once.
@@ -32,10 +32,13 @@ public static class Instances
             || (l["deliveries"] as JsonArray ?? []).Any(d => (d?["productInstanceIds"] as JsonArray ?? []).Any(i => Shapes.Number(i) == used)));
 
     /// <summary>Every item that <paramref name="entity"/> (an applied dispatch, a completed sale) names, but in a sale's returned lines, is sold at <paramref name="at"/>, unless it
-    /// already was; one that a returned line names (a buy-back) is the sale's store's again: not sold, its owner that store's unit.</summary>
+    /// already was; one that a returned line names (a buy-back), or the sale line it returns, is the sale's store's again: not sold, its owner that store's unit.</summary>
     public static void Sell(Store store, JsonObject entity, JsonNode? at)
     {
         var (sold, back, unit) = (GatewayApp.Without(entity, "returnItems"), new JsonObject { ["returnItems"] = entity["returnItems"]?.DeepClone() }, Shapes.Number(entity["organizationalUnitId"]) ?? 0);
+        // A returned line of a returned sale names no item, but the sale line it returns ("originalSaleItem") may: that item comes back with it.
+        back["originalSaleItems"] = new JsonArray(store.All("pos/sale").SelectMany(sale => sale["items"] as JsonArray ?? []).OfType<JsonObject>()
+            .Where(item => (back["returnItems"] as JsonArray ?? []).Any(line => Shapes.Number(line?["originalSaleItem"]?["id"]) == Store.IdOf(item))).Select(item => item.DeepClone()).ToArray());
         foreach (var item in store.All(Key))
             if (Names(sold, Store.IdOf(item))) item["soldAt"] ??= at?.DeepClone();
             else if (Names(back, Store.IdOf(item)))

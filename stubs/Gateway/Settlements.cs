@@ -4,7 +4,7 @@
 // line of a sale as an entry of what was returned of the sale whose line it names ("pos/saleReturnItem"); a sale that
 // pays a resumed reservation ("replacesReservationId") discards that reservation, and one that took sales orders at the
 // register ("invoiceOrderIds") pays and delivers them (financial/salesOrder); a completed sale's lines leave its
-// store's stock (Stock; a gift card's none), its returned lines come back, the items its sold lines name are sold (those its returned lines name, bought back, are its store's again), the exchange labels on its sold lines are sold with it and the line (those it took back, returned), the points it paid with leave its customer's actor, what it put
+// store's stock (Stock; a gift card's none), its returned lines come back, the items its sold lines name are sold (those its returned lines name, bought back, or the sale lines they return, are its store's again), the exchange labels on its sold lines are sold with it and the line (those it took back, returned), the points it paid with leave its customer's actor, what it put
 // on the account adds to the actor's booked balance, and the invoices it pays have that much less remaining (paid at none), their customer's debtor entries too. The pos/settlement
 // calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
@@ -58,7 +58,7 @@ public static class Settlements
                         foreach (var (line, item) in (kept["lines"] as JsonArray ?? []).OfType<JsonObject>().Where(line => (bool?)line["isReturn"] == true).Zip((kept["returnItems"] as JsonArray ?? []).OfType<JsonObject>()))
                             if (store.Find(module + "/exchangeLabel", Shapes.Number(line["returnOf"]?["ExchangeLabelId"]) ?? 0) is { } label)
                                 (label["returnSale"], label["returnItem"], label["exchangeLabel"]!["isReturned"]) = (kept.DeepClone(), item.DeepClone(), true);
-                        // The items its sold lines name are sold at its time; those its returned lines name (a buy-back) are its store's again.
+                        // The items its sold lines name are sold at its time; those its returned lines name (a buy-back), or the sale lines they return, are its store's again.
                         Instances.Sell(store, kept, kept["transactionDate"]);
                         // Its customer spent the points it paid with (each payment's reference) and owes what it put on the account.
                         if (store.Find("actors/actor", Shapes.Number(kept["customer"]?["customerId"]) ?? 0) is { } customer)

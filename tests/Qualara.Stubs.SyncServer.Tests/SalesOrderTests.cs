@@ -108,6 +108,19 @@ public sealed class SalesOrderTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task An_item_returned_with_the_sale_line_that_sold_it_is_its_stores_again_and_not_sold()
+    {
+        async Task Upload(JsonObject sale) => (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
+        await Upload(new JsonObject { ["number"] = "45", ["total"] = 35, ["transactionDate"] = "2026-12-15T10:00:00+01:00", ["lines"] = new JsonArray(new JsonObject { ["productId"] = 1, ["quantity"] = 1, ["amount"] = 35, ["saperaInstanceId"] = 1 }) });
+        await Upload(new JsonObject { ["number"] = "46", ["total"] = -35, ["transactionDate"] = "2026-12-15T11:00:00+01:00", ["lines"] = new JsonArray(new JsonObject
+            { ["productId"] = 1, ["quantity"] = -1, ["amount"] = -35, ["isReturn"] = true, ["returnOf"] = new JsonObject { ["SaleNumber"] = "45", ["SaperaSaleItemId"] = null } }) });
+        var unsold = await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/inventory/productInstance/getProductInstancePage", new { isSoldStates = new[] { 2 } })).Content.ReadFromJsonAsync<JsonObject>(); // NotSold
+
+        var item = Assert.Single(unsold!["errorOrValue"]!["value"]!["entries"]!.AsArray(), it => (int)it!["id"]! == 1); // SN-1
+        Assert.Equal(1, (int)item!["currentOwner"]!["ownerActorId"]!); // Main
+    }
+
+    [Fact]
     public async Task An_invoiced_order_is_not_offered_to_a_sale()
     {
         var invoiced = (int)(await Gateway("createSalesOrder", new JsonObject()))["salesOrder"]!["id"]!;
