@@ -37,8 +37,7 @@ public static class Instances
     {
         var (sold, back, unit) = (GatewayApp.Without(entity, "returnItems"), new JsonObject { ["returnItems"] = entity["returnItems"]?.DeepClone() }, Shapes.Number(entity["organizationalUnitId"]) ?? 0);
         // A returned line of a returned sale names no item, but the sale line it returns ("originalSaleItem") may: that item comes back with it.
-        back["originalSaleItems"] = new JsonArray(store.All("pos/sale").SelectMany(sale => sale["items"] as JsonArray ?? []).OfType<JsonObject>()
-            .Where(item => (back["returnItems"] as JsonArray ?? []).Any(line => Shapes.Number(line?["originalSaleItem"]?["id"]) == Store.IdOf(item))).Select(item => item.DeepClone()).ToArray());
+        back["originalSaleItems"] = new JsonArray((back["returnItems"] as JsonArray ?? []).OfType<JsonObject>().Select(line => Settlements.Returned(store, "pos", line).Item?.DeepClone()).OfType<JsonNode>().ToArray());
         foreach (var item in store.All(Key))
             if (Names(sold, Store.IdOf(item))) item["soldAt"] ??= at?.DeepClone();
             else if (Names(back, Store.IdOf(item)))

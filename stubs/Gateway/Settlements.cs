@@ -90,8 +90,7 @@ public static class Settlements
                     // A sale's returned line is also kept as what was returned of the sale whose line it names (as
                     // getSaleReturnItemsPage reads it): that line, the returned one, and both sales.
                     foreach (var line in (kept["returnItems"] as JsonArray ?? []).OfType<JsonObject>())
-                        if (store.All(module + "/sale").SelectMany(sale => (sale["items"] as JsonArray ?? []).OfType<JsonObject>().Select(item => (Sale: sale, Item: item)))
-                                .FirstOrDefault(it => Store.IdOf(it.Item) == Shapes.Number(line["originalSaleItem"]?["id"])) is { Item: not null } original)
+                        if (Returned(store, module, line) is { Item: not null } original)
                             store.Keep(module + "/saleReturnItem", new JsonObject { ["saleId"] = Store.IdOf(kept), ["saleState"] = kept["state"]?.DeepClone(),
                                 ["originalSaleId"] = Store.IdOf(original.Sale), ["originalSaleItem"] = original.Item.DeepClone(), ["saleReturnItem"] = line.DeepClone() });
                 }
@@ -114,6 +113,11 @@ public static class Settlements
             else await Results.Text(new JsonObject { ["errorOrValue"] = new JsonObject { ["value"] = answer.Value } }.ToJsonString(), "application/json").ExecuteAsync(http);
         });
     }
+
+    /// <summary>The kept sale, and its line, that a sale's returned line <paramref name="line"/> returns ("originalSaleItem"); none: nulls.</summary>
+    public static (JsonObject Sale, JsonObject Item) Returned(Store store, string module, JsonObject line) =>
+        store.All(module + "/sale").SelectMany(sale => (sale["items"] as JsonArray ?? []).OfType<JsonObject>().Select(item => (Sale: sale, Item: item)))
+            .FirstOrDefault(it => Store.IdOf(it.Item) == Shapes.Number(line["originalSaleItem"]?["id"]));
 
     private static (bool, JsonNode?) Answer(Store store, string operation, JsonObject sent)
     {
