@@ -93,8 +93,8 @@ public sealed class BackOfficeTests : PosUi
         Click(page, "button.instance-choose");
         Click(page, "button.instances-send");
 
-        page.Find(".instance-message-text").Input("Cyklen er klar");
-        page.Find("button.instance-message-send").Click();
+        page.WaitForAssertion(() => page.Find(".instance-message-text").Input("Cyklen er klar"));
+        Click(page, "button.instance-message-send");
 
         page.WaitForAssertion(() => Assert.Contains("Beskeden er sendt til 1 (0 fejlede).", page.Markup));
     }
