@@ -41,6 +41,14 @@ public sealed class SalesOrderTests : IAsyncLifetime
     private async Task<JsonObject> Gateway(string operation, JsonObject sent) =>
         (JsonObject)(await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/financial/salesOrder/" + operation, sent)).Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!;
 
+    /// <summary>Passes <paramref name="sale"/> on as a register's outbox does.</summary>
+    private async Task Upload(JsonObject sale) =>
+        (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
+
+    /// <summary>The items that are not sold (getProductInstancePage's NotSold).</summary>
+    private async Task<JsonArray> Unsold() =>
+        (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/inventory/productInstance/getProductInstancePage", new { isSoldStates = new[] { 2 } })).Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!["entries"]!.AsArray();
+
     [Fact]
     public async Task A_ready_order_is_taken_into_one_sale_and_its_sale_pays_and_delivers_it()
     {
@@ -71,7 +79,6 @@ public sealed class SalesOrderTests : IAsyncLifetime
     {
         async Task<JsonNode> Sale(string operation, JsonObject sent) =>
             (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/pos/sale/" + operation, sent)).Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!;
-        async Task Upload(JsonObject sale) => (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
         await Upload(new JsonObject { ["number"] = "41", ["total"] = 60, ["lines"] = new JsonArray(new JsonObject { ["productId"] = 3, ["quantity"] = 2, ["amount"] = 60 }) });
         await Upload(new JsonObject { ["number"] = "42", ["total"] = -30, ["lines"] = new JsonArray(new JsonObject
             { ["productId"] = 3, ["quantity"] = -1, ["amount"] = -30, ["isReturn"] = true, ["returnOf"] = new JsonObject { ["SaleNumber"] = "41", ["SaperaSaleItemId"] = null } }) });
@@ -85,14 +92,13 @@ public sealed class SalesOrderTests : IAsyncLifetime
     public async Task A_sale_passed_on_is_in_the_sales_of_its_lines_item_and_not_of_another_and_sells_it()
     {
         var sale = new JsonObject { ["number"] = "43", ["total"] = 35, ["transactionDate"] = "2026-12-15T10:00:00+01:00", ["lines"] = new JsonArray(new JsonObject { ["productId"] = 1, ["quantity"] = 1, ["amount"] = 35, ["saperaInstanceId"] = 1 }) };
-        (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
+        await Upload(sale);
         async Task<IEnumerable<string?>> Sales(int item) => (await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/pos/sale/getSalesPage", new { productInstanceIds = new[] { item } }))
             .Content.ReadFromJsonAsync<JsonObject>())!["errorOrValue"]!["value"]!["entries"]!.AsArray().Select(it => (string?)it!["identifier"]);
 
         Assert.Equal(["43"], await Sales(1)); // SN-1
         Assert.Empty(await Sales(2));
-        var unsold = await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/inventory/productInstance/getProductInstancePage", new { isSoldStates = new[] { 2 } })).Content.ReadFromJsonAsync<JsonObject>(); // NotSold
-        Assert.DoesNotContain(unsold!["errorOrValue"]!["value"]!["entries"]!.AsArray(), it => (int)it!["id"]! == 1);
+        Assert.DoesNotContain(await Unsold(), it => (int)it!["id"]! == 1);
     }
 
     [Fact]
@@ -100,23 +106,20 @@ public sealed class SalesOrderTests : IAsyncLifetime
     {
         var buyBack = new JsonObject { ["number"] = "44", ["total"] = -20, ["transactionDate"] = "2026-12-15T11:00:00+01:00", ["lines"] = new JsonArray(new JsonObject
             { ["productId"] = 1, ["quantity"] = -1, ["amount"] = -20, ["isReturn"] = true, ["isInstancePurchase"] = true, ["saperaInstanceId"] = 2 }) };
-        (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = buyBack.ToJsonString() } } })).EnsureSuccessStatusCode();
-        var unsold = await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/inventory/productInstance/getProductInstancePage", new { isSoldStates = new[] { 2 } })).Content.ReadFromJsonAsync<JsonObject>(); // NotSold
+        await Upload(buyBack);
 
-        var item = Assert.Single(unsold!["errorOrValue"]!["value"]!["entries"]!.AsArray(), it => (int)it!["id"]! == 2); // SN-2, sold to Jens Hansen
+        var item = Assert.Single(await Unsold(), it => (int)it!["id"]! == 2); // SN-2, sold to Jens Hansen
         Assert.Equal(1, (int)item!["currentOwner"]!["ownerActorId"]!); // Main
     }
 
     [Fact]
     public async Task An_item_returned_with_the_sale_line_that_sold_it_is_its_stores_again_and_not_sold()
     {
-        async Task Upload(JsonObject sale) => (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
         await Upload(new JsonObject { ["number"] = "45", ["total"] = 35, ["transactionDate"] = "2026-12-15T10:00:00+01:00", ["lines"] = new JsonArray(new JsonObject { ["productId"] = 1, ["quantity"] = 1, ["amount"] = 35, ["saperaInstanceId"] = 1 }) });
         await Upload(new JsonObject { ["number"] = "46", ["total"] = -35, ["transactionDate"] = "2026-12-15T11:00:00+01:00", ["lines"] = new JsonArray(new JsonObject
             { ["productId"] = 1, ["quantity"] = -1, ["amount"] = -35, ["isReturn"] = true, ["returnOf"] = new JsonObject { ["SaleNumber"] = "45", ["SaperaSaleItemId"] = null } }) });
-        var unsold = await (await _http.PostAsJsonAsync(_gateway.Urls.Single() + "/api/inventory/productInstance/getProductInstancePage", new { isSoldStates = new[] { 2 } })).Content.ReadFromJsonAsync<JsonObject>(); // NotSold
 
-        var item = Assert.Single(unsold!["errorOrValue"]!["value"]!["entries"]!.AsArray(), it => (int)it!["id"]! == 1); // SN-1
+        var item = Assert.Single(await Unsold(), it => (int)it!["id"]! == 1); // SN-1
         Assert.Equal(1, (int)item!["currentOwner"]!["ownerActorId"]!); // Main
     }
 
@@ -163,7 +166,7 @@ public sealed class SalesOrderTests : IAsyncLifetime
 
         var offered = (await _http.GetFromJsonAsync<JsonArray>("api/stores/1/invoices?customerId=1001"))!.Single(it => (int)it!["id"]! == id)!;
         var sale = new JsonObject { ["number"] = "7", ["total"] = 155, ["invoices"] = new JsonArray(new JsonObject { ["invoiceId"] = id, ["amountToPay"] = 155 }) };
-        (await _http.PostAsJsonAsync("api/stores/1/outbox", new { Sales = new[] { new { Id = Guid.NewGuid().ToString(), Payload = sale.ToJsonString() } } })).EnsureSuccessStatusCode();
+        await Upload(sale);
 
         Assert.Equal(id, (long)offered["number"]!);
         Assert.Equal(0m, (decimal)(await Invoice("getInvoice", new JsonObject { ["id"] = id }))["value"]!["remainingAmount"]!);
