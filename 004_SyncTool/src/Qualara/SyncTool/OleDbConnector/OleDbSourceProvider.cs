@@ -483,7 +483,7 @@ public sealed class OleDbSourceProvider : ISqlSourceProvider
         // Multiline anchors each GO at a line start, so a GO inside a line is not a separator;
         // case is ignored.
         return System.Text.RegularExpressions.Regex.Split(sql,
-            @"^\s*GO\s*",
+            @"^\s*GO\s*$",
             System.Text.RegularExpressions.RegexOptions.IgnoreCase
             | System.Text.RegularExpressions.RegexOptions.Multiline
             | System.Text.RegularExpressions.RegexOptions.IgnorePatternWhitespace);
