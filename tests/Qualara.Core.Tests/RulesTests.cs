@@ -140,6 +140,21 @@ public sealed class RulesTests
         Assert.True(UserIdentity.FromClaimsIdentity(new ClaimsIdentity([new Claim(ClaimTypes.Name, "ann")])).IsEmpty);
     }
 
+    [Fact]
+    public void Async_local_cache_keeps_the_outer_scope_after_an_inner_one_ends()
+    {
+        var cache = new Qualara.Core.Caching.AsyncLocalCache();
+        using (Qualara.Core.Caching.AsyncLocalCache.BeginScope())
+        {
+            cache.GetOrCreateBucket("b", () => new Dictionary<int, string>())[1] = "one";
+            using (Qualara.Core.Caching.AsyncLocalCache.BeginScope())
+            {
+            }
+            Assert.Equal("one", cache.GetOrCreateBucket("b", () => new Dictionary<int, string>())[1]);
+        }
+        Assert.False(cache.IsActive);
+    }
+
     private sealed class NoRequestLogger : IRequestLoggerAccessor
     {
         public IRequestLogger Logger => null;

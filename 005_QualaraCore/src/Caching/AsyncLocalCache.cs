@@ -58,11 +58,11 @@ namespace Qualara.Core.Caching
 
             public void Dispose()
             {
-                // Disposing an inner scope forwards to the outer one, so the whole chain is
-                // cleared at once rather than restoring the previous scope.
+                // Disposing an inner scope restores the previous scope; only the outermost
+                // scope clears the buckets.
                 if (_prev != null)
                 {
-                    _prev.Dispose();
+                    _currentScope.Value = _prev;
                     return;
                 }
 
