@@ -62,6 +62,8 @@ public class EntityConditionCheckManager<TEntity> : IEntityConditionCheckManager
 
         IQueryable<TEntity> query = scope.GetRepository<TEntity>().Query().Where(it => it.Id == entityId);
 
+        query = ApplyAdditionalFilters(query);
+
         if(additionalFilter != null)
         {
             query = additionalFilter(query);
