@@ -27,7 +27,9 @@ namespace Qualara.Core.Data.Settings
             CustomConnectionString = customConnectionString;
         }
 
+        [JsonProperty]
         public bool UseDefaultConnectionString { get; private set; }
+        [JsonProperty]
         public string CustomConnectionString { get; private set; }
 
         /// <summary>
