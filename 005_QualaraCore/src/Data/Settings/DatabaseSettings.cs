@@ -24,7 +24,9 @@ namespace Qualara.Core.Data.Settings
             ConnectionStringSettings = connectionStringSettings;
         }
 
+        [JsonProperty]
         public string SchemaName { get; private set; }
+        [JsonProperty]
         public ConnectionStringSettings ConnectionStringSettings { get; private set; }
 
         public override bool Equals(object obj)
