@@ -60,6 +60,24 @@ public sealed class AppTests(AppFixture app)
         Assert.Equal(7, (await got.Task.WaitAsync(TimeSpan.FromSeconds(5))).N);
     }
 
+    public interface IPinged : IEvent { }
+    public sealed class Pinged : Event, IPinged;
+
+    [Fact]
+    public void Event_bus_raises_an_event_held_as_its_interface()
+    {
+        var bus = Resolve<IEventBus>();
+        IPinged got = null;
+        bus.SubscribeToEvent(new GenericEventListener<IPinged>(e => got = e, "i"));
+        IPinged ping = new Pinged();
+
+#pragma warning disable CS0612
+        bus.RaiseEvent(ping);
+#pragma warning restore CS0612
+
+        Assert.Same(ping, got);
+    }
+
     public sealed class Bad : Event;
 
     [Fact]

@@ -81,7 +81,7 @@ namespace Qualara.Core.EventBus
 
             // The walk stops at the first abstract base, so no class above an abstract one is
             // dispatched. It also stops at object.
-            while (!baseType.IsAbstract && baseType != _objectType)
+            while (baseType != null && !baseType.IsAbstract && baseType != _objectType)
             {
                 if (DerivesFromEvent(baseType))
                     types.Add(baseType);
