@@ -63,9 +63,9 @@ namespace Qualara.Core.Extensions
                     break;
             }
 
-            // The position was advanced past the match, so the value returned for n≥2 is the match
-            // index + 1. -1 means there are fewer than n occurrences.
-            return n > 0 ? -1 : pos;
+            // The position was advanced past the match, so one is taken off to return the match
+            // index. -1 means there are fewer than n occurrences.
+            return n > 0 ? -1 : pos - 1;
         }
 
         /// <summary>
