@@ -252,7 +252,7 @@ namespace Qualara.Core.Identity
         /// 0 when the claim is missing or is not an integer.
         /// </summary>
         private static int GetClaimAsIntOrDefault(ClaimsIdentity identity, string key) =>
-            int.TryParse(identity.Claims.FirstOrDefault(t => t.Type == key)?.Value, out var res) ? res : 0;
+            int.TryParse(identity?.Claims.FirstOrDefault(t => t.Type == key)?.Value, out var res) ? res : 0;
 
         private static int? GetClaimAsNullableInt(ClaimsIdentity identity, string key) =>
             int.TryParse(identity.Claims.FirstOrDefault(t => t.Type == key)?.Value, out var res) ? res : null;
