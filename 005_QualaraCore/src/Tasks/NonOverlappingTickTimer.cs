@@ -17,6 +17,8 @@ namespace Qualara.Core.Tasks
         private int _periodInMilliseconds;
 
         private bool _started;
+        private bool _ticking;
+        private bool _rearmAtOnce;
         private readonly object _lock = new object();
 
         public NonOverlappingTickTimer(ILog<NonOverlappingTickTimer> log)
@@ -49,7 +51,15 @@ namespace Qualara.Core.Tasks
                 _periodInMilliseconds = periodInMilliseconds;
                 _started = true;
 
-                _timer.Change(0, Timeout.Infinite);
+                if (_ticking)
+                {
+                    // The running tick rearms the timer from its finally block.
+                    _rearmAtOnce = true;
+                }
+                else
+                {
+                    _timer.Change(0, Timeout.Infinite);
+                }
             }
 
             return true;
@@ -94,6 +104,7 @@ namespace Qualara.Core.Tasks
                     // The flag is read under the lock but Tick runs outside it, so a slow handler
                     // does not block Stop or Dispose.
                     started = _started;
+                    _ticking = true;
                 }
 
                 if (started)
@@ -112,10 +123,12 @@ namespace Qualara.Core.Tasks
                 {
                     // Rearms only if still started, so a Stop or Dispose during the tick ends the
                     // cycle here.
+                    _ticking = false;
                     if (_started)
                     {
-                        _timer.Change(_periodInMilliseconds, Timeout.Infinite);
+                        _timer.Change(_rearmAtOnce ? 0 : _periodInMilliseconds, Timeout.Infinite);
                     }
+                    _rearmAtOnce = false;
                 }
             }
         }
