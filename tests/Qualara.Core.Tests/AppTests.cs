@@ -114,6 +114,14 @@ public sealed class AppTests(AppFixture app)
     }
 
     [Fact]
+    public async Task Task_queue_long_running_work_reports_a_later_failure()
+    {
+        var failure = await Assert.ThrowsAsync<InvalidOperationException>(() =>
+            Resolve<ITaskQueue>().RunLongRunningAsync(async () => { await Task.Yield(); throw new InvalidOperationException("late"); }));
+        Assert.Equal("late", failure.Message);
+    }
+
+    [Fact]
     public async Task Timers_tick_until_stopped()
     {
         using var timer = Resolve<ITimerService>();

@@ -44,17 +44,17 @@ namespace Qualara.Core.Tasks
             };
 
         /// <summary>
-        /// Only exceptions thrown while func creates its task are caught here. A fault inside the
-        /// returned task does not reach this catch.
+        /// Exceptions thrown while func creates its task and faults inside the returned task are
+        /// both logged and rethrown.
         /// </summary>
         private Func<Task> WrapFunc(Func<Task> func)
-            => () =>
+            => async () =>
             {
                 try
                 {
                     RaiseTaskStarted();
 #pragma warning disable CA1031 // Do not catch general exception types
-                    return func();
+                    await func();
                 }
 #pragma warning restore CA1031 // Do not catch general exception types
                 catch (Exception ex)
@@ -138,10 +138,10 @@ namespace Qualara.Core.Tasks
         public Task RunLongRunningAsync(Action action) => Task.Factory.StartNew(WrapAction(action), TaskCreationOptions.LongRunning);
 
         /// <summary>
-        /// StartNew with an async func completes when func hands back its task, not when that task
-        /// finishes.
+        /// The task from StartNew is unwrapped, so the returned task completes when the task from
+        /// func finishes.
         /// </summary>
-        public Task RunLongRunningAsync(Func<Task> func) => Task.Factory.StartNew(WrapFunc(func), TaskCreationOptions.LongRunning);
+        public Task RunLongRunningAsync(Func<Task> func) => Task.Factory.StartNew(WrapFunc(func), TaskCreationOptions.LongRunning).Unwrap();
 
         /// <summary>
         /// The action runs inside the continuation, so the returned task completes when the action
