@@ -27,8 +27,8 @@ namespace Qualara.Core.Tasks
         public int DueTimeInMilliseconds { get; set; }
 
         /// <summary>
-        /// Shared mutable instance. TimerService starts with it, and its Start and Stop write
-        /// DueTimeInMilliseconds on its current config.
+        /// Shared mutable instance. TimerService starts with it; its Start and Stop leave the
+        /// config unchanged.
         /// </summary>
         public static readonly TimerConfig Default = new TimerConfig(-1, DefaultPeriodInMs);
     }

@@ -39,17 +39,15 @@ namespace Qualara.Core.Tasks
             }
 
             // A due time of 0 fires the first tick at once, then every PeriodInMilliseconds.
-            _config.DueTimeInMilliseconds = 0;
-            ApplyConfig();
+            _timer.Change(0, _config.PeriodInMilliseconds);
 
             _started = true;
         }
 
         public void Stop()
         {
-            // Disarms by writing an infinite due time into the current config.
-            _config.DueTimeInMilliseconds = Timeout.Infinite;
-            ApplyConfig();
+            // Disarms by applying an infinite due time with the current config's period.
+            _timer.Change(Timeout.Infinite, _config.PeriodInMilliseconds);
 
             _started = false;
         }
