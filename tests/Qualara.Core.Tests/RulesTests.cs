@@ -116,6 +116,19 @@ public sealed class RulesTests
         Assert.Equal([2, 4], Ids(items.Where(byName)));
     }
 
+    public sealed class Tagged : IDomainEntity
+    {
+        public int Id { get; init; }
+        public IEnumerable<string> Tags { get; init; }
+    }
+
+    [Fact]
+    public void Any_in_matches_entities_whose_collection_holds_a_value()
+    {
+        var rows = new List<Tagged> { new() { Id = 1, Tags = ["a"] }, new() { Id = 2, Tags = ["b", "c"] } }.AsQueryable();
+        Assert.Equal([2], rows.Where(ConstraintBuilder.AnyIn<Tagged, string>(t => t.Tags, ["c"], "")).Select(t => t.Id));
+    }
+
     [Fact]
     public void Order_strategy_puts_listed_keys_first_and_rejects_unknown_ones()
     {

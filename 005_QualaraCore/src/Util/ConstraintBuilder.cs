@@ -147,7 +147,10 @@ namespace Qualara.Core.Util
             where TEntity : class, IDomainEntity
         {
             ConstraintBuilderPreconditions.EnsureBodyIsMemberExpression(enumerableMemberAccessor, nameof(enumerableMemberAccessor));
-            ConstraintBuilderPreconditions.EnsureBodyIsMemberExpression(elementMemberAccessor, nameof(elementMemberAccessor));
+            if (elementMemberAccessor.Body != elementMemberAccessor.Parameters.Single())
+            {
+                ConstraintBuilderPreconditions.EnsureBodyIsMemberExpression(elementMemberAccessor, nameof(elementMemberAccessor));
+            }
 
             var queryParameters = values.ToReadOnlyList();
             var missingParameterValueCount = QueryParametersLenghtUtil.RoundUpToFixedLength(queryParameters.Count) - queryParameters.Count;
