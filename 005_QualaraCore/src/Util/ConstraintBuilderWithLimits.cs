@@ -95,8 +95,12 @@ namespace Qualara.Core.Util
         {
             ConstraintBuilderPreconditions.EnsureBodyIsMemberExpression(enumerableMemberAccessor,
                 nameof(enumerableMemberAccessor));
-            ConstraintBuilderPreconditions.EnsureBodyIsMemberExpression(elementMemberAccessor,
-                nameof(elementMemberAccessor));
+            // An identity element accessor (it => it) compares the elements themselves.
+            if (elementMemberAccessor.Body != elementMemberAccessor.Parameters.Single())
+            {
+                ConstraintBuilderPreconditions.EnsureBodyIsMemberExpression(elementMemberAccessor,
+                    nameof(elementMemberAccessor));
+            }
 
             // At or below the limit, building is delegated to ConstraintBuilder; above it, nested
             // Any calls are built over the constant value collection.
