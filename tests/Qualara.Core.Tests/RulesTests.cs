@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Security.Claims;
+using System.Text;
 using Qualara.Core.Common.Ordering;
 using Qualara.Core.Contract;
 using Qualara.Core.Contract.Api;
@@ -202,6 +203,15 @@ public sealed class RulesTests
         var parsed = CsvUtil.GetEntityListFromCsvStream<Row>(csv, new() { [0] = (r, v) => r.Code = v, [1] = (r, v) => r.Text = v });
         Assert.True(parsed.IsSuccess);
         Assert.Equal(("x1", "say \"hi\""), (parsed.Result[0].Code, parsed.Result[0].Text));
+    }
+
+    [Fact]
+    public void Csv_quoted_columns_that_hold_the_separator()
+    {
+        using var csv = new MemoryStream(Encoding.UTF8.GetBytes("\"a,b\",c,d\ne,f,\"g,h\"\n"));
+        var parsed = CsvUtil.GetEntityListFromCsvStream<List<string>>(csv, new() { [0] = (r, v) => r.Add(v), [1] = (r, v) => r.Add(v), [2] = (r, v) => r.Add(v) });
+        Assert.True(parsed.IsSuccess);
+        Assert.Equal([["a,b", "c", "d"], ["e", "f", "g,h"]], parsed.Result);
     }
 
     public sealed class Row

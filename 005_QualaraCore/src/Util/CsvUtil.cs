@@ -60,7 +60,7 @@ namespace Qualara.Core.Util
                             throw new FormatException("Line must have closing quote.");
                         }
 
-                        previousIndex = endIndex;
+                        previousIndex = Math.Min(endIndex + 2, row.Length - 1);
                     }
                     else
                     {
@@ -72,7 +72,7 @@ namespace Qualara.Core.Util
                         previousIndex = i;
                     }
 
-                    lastIndex = i;
+                    lastIndex = previousIndex;
 
                     var word =
                         lastIndex == -1
@@ -186,7 +186,7 @@ namespace Qualara.Core.Util
                 return FindEndColumnIndex(row, row.IndexOf(separator, indexOfDoubleQuotesSeparator), separator);
             }
 
-            return i;
+            return i - 2;
         }
 
         private static IEnumerable<string> GetDataRowsFromStream(Stream stream)
