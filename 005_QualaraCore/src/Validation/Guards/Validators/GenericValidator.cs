@@ -26,9 +26,9 @@ namespace Qualara.Core.Validation.Guards.Validators
         {
             validator.IsNot(null);
 
-            // The unwrapped value gets its own verified value with skipping off, since the null
-            // check above has already thrown if skipping was off and the value was null.
-            return VerifiedValue.With(validator.Target, validator.Name, validator.Value.Value, false);
+            // The unwrapped value gets its own verified value carrying the same skip setting; when
+            // skipping is on and the value is null, the default of the struct is carried instead.
+            return VerifiedValue.With(validator.Target, validator.Name, validator.Value.GetValueOrDefault(), validator.SkipValidation);
         }
 
         public static void IsNull<TTarget, TValue>(this IVerifiedValue<TTarget, TValue?> validator)
