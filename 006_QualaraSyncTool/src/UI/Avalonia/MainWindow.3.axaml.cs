@@ -645,9 +645,9 @@ public partial class MainWindow
         {
             return;
         }
-        if (sender is ComboBox combo && combo.SelectedValue is string encoding)
+        if (sender is ComboBox { SelectedItem: CharacterSetOption } combo)
         {
-            Model.Settings.ActiveStepSettings.CharacterSet = encoding;
+            Model.Settings.ActiveStepSettings.CharacterSet = combo.SelectedValue as string;
         }
     }
 
