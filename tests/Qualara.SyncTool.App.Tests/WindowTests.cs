@@ -209,6 +209,24 @@ public class WindowTests
     }
 
     [AvaloniaFact]
+    public async Task An_unchecked_trust_certificate_stays_unchecked_when_the_connection_opens_again()
+    {
+        var window = AppHost.NewWindow();
+
+        window.Click("SQL connection…");
+        var sql = (SqlConnectionDialog)await DialogOf(window);
+        sql.Find<TextBox>("ServerTextBox").Text = "127.0.0.1,1";
+        sql.Find<CheckBox>("TrustCertCheck").IsChecked = false;
+        sql.Click("OK");
+        await AppHost.Until(() => ModelOf(window).Settings.ActiveStepSettings.SqlMode && window.OwnedWindows.Count == 0, "SQL mode");
+
+        window.Click("SQL connection…");
+        var again = (SqlConnectionDialog)await DialogOf(window);
+        Assert.False(again.Find<CheckBox>("TrustCertCheck").IsChecked);
+        again.Click("Cancel");
+    }
+
+    [AvaloniaFact]
     public async Task A_regex_replace_parameter_is_edited_in_its_dialog()
     {
         var window = await SignedIn();

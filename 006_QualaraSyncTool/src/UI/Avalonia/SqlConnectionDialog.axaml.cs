@@ -328,9 +328,8 @@ namespace Qualara.SyncTool.UI.Avalonia
                 builder["PWD"] = PasswordTextBox.Text ?? string.Empty;
             }
 
-            // When unchecked, the key is omitted rather than written as "no".
-            if (TrustCertCheck.IsChecked == true)
-                builder["TrustServerCertificate"] = "yes";
+            // When unchecked, the key is written as "no" so that LoadFrom reads it back unchecked.
+            builder["TrustServerCertificate"] = TrustCertCheck.IsChecked == true ? "yes" : "no";
 
             ConnectionString = builder.ConnectionString;
             // ConnectionString is set only here. After Cancel it keeps its previous value.
