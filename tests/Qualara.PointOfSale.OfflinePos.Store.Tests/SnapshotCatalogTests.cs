@@ -67,5 +67,17 @@ public sealed class SnapshotCatalogTests : IDisposable
         Assert.Equal([new DiscountProductRef(1, null)], discount.Products);
     }
 
+    [Fact]
+    public void A_discount_whose_dates_are_null_loads_without_them()
+    {
+        var catalog = new SnapshotCatalog(_files.Snapshot("snapshot.db", "2026-01-01T00:00:00.0000000+00:00", Products + """
+            INSERT INTO discounts VALUES ('{"Id":8,"Order":1,"Kind":3,"CalculationKind":2,"Amount_Kind":2,"Amount_Value":0,"FromDate":"2026-01-01T00:00:00+00:00","ToDate":null,"IsManual":false,"IsAlwaysApplicable":false,"IsApplicableForIntervalPrice":true}');
+            """), new UiStall(TimeProvider.System));
+
+        var discount = Assert.Single(catalog.LoadDiscounts());
+        Assert.Equal(DateTimeOffset.Parse("2026-01-01T00:00:00+00:00"), discount.FromDate);
+        Assert.Null(discount.ToDate);
+    }
+
     public void Dispose() => _files.Dispose();
 }
