@@ -23,6 +23,7 @@ public class MyDayPage : ComponentBase
     private DateTimeOffset? _fetchedAt;
     private string? _loadError;
     private bool _busy;
+    private int _loadVersion;
 
     [Inject] private SafeLoad Loader { get; set; } = null!;
     [Inject] private TimeProvider Clock { get; set; } = null!;
@@ -217,19 +218,23 @@ public class MyDayPage : ComponentBase
 
     private async Task LoadAsync()
     {
+        var version = ++_loadVersion;
+        var date = _date;
         _busy = true;
         try
         {
             // RunAsync returns error text, or null to clear an earlier error. _day and _fetchedAt
             // are set together only when DayAsync succeeds.
-            _loadError = await Loader.RunAsync(async () =>
+            var error = await Loader.RunAsync(async () =>
             {
-                (_day, _fetchedAt) = await MyDay.DayAsync(_date, Session.IsOnline);
+                var result = await MyDay.DayAsync(date, Session.IsOnline);
+                if (version == _loadVersion) (_day, _fetchedAt) = result;
             });
+            if (version == _loadVersion) _loadError = error;
         }
         finally
         {
-            _busy = false;
+            if (version == _loadVersion) _busy = false;
         }
     }
 
