@@ -186,12 +186,15 @@ namespace Qualara.SyncTool.Actions.AccountBudgetImportAction {
                 }
 
                 if (!_financialAccounts.TryGetValue(accountNumber, out var financialAccount)) continue;
-                // StartDateOfPeriod01 is the only date used here; the period it resolves to is
+                // The first configured date is the only date used here; the period it resolves to is
                 // assumed to be the same for all twelve dates, as checked in Init.
-                if (_dateTimePart1 == null) {
-                    throw new Exception("Could not resolve date time 1 parameter");
+                var configuredDate = _dateTimePart1 ?? _dateTimePart2 ?? _dateTimePart3 ?? _dateTimePart4 ??
+                    _dateTimePart5 ?? _dateTimePart6 ?? _dateTimePart7 ?? _dateTimePart8 ??
+                    _dateTimePart9 ?? _dateTimePart10 ?? _dateTimePart11 ?? _dateTimePart12;
+                if (configuredDate == null) {
+                    throw new Exception("Could not resolve any date time parameter");
                 }
-                result.Add(GetFinancialAccountBudget(_dateTimePart1.Value, accountNumber));
+                result.Add(GetFinancialAccountBudget(configuredDate.Value, accountNumber));
             }
 
             return result;
@@ -286,24 +289,28 @@ namespace Qualara.SyncTool.Actions.AccountBudgetImportAction {
 
         /// <summary>
         /// Writes all configured amounts for accounts with no destination; errors from
-        /// PersistNewOrUpdate are not gathered into the returned map, which stays empty.
+        /// PersistNewOrUpdate are gathered per account into the returned map.
         /// </summary>
         protected override Dictionary<string, OperationResult> PersistNew(IList<ExternalAccountBudget> source) {
             var errors = new Dictionary<string, OperationResult>();
 
             foreach (var externalAccountBudget in source) {
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart1), externalAccountBudget.Amount1);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart2), externalAccountBudget.Amount2);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart3), externalAccountBudget.Amount3);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart4), externalAccountBudget.Amount4);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart5), externalAccountBudget.Amount5);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart6), externalAccountBudget.Amount6);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart7), externalAccountBudget.Amount7);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart8), externalAccountBudget.Amount8);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart9), externalAccountBudget.Amount9);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart10), externalAccountBudget.Amount10);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart11), externalAccountBudget.Amount11);
-                PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart12), externalAccountBudget.Amount12);
+                var result = new OperationResult();
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart1), externalAccountBudget.Amount1).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart2), externalAccountBudget.Amount2).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart3), externalAccountBudget.Amount3).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart4), externalAccountBudget.Amount4).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart5), externalAccountBudget.Amount5).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart6), externalAccountBudget.Amount6).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart7), externalAccountBudget.Amount7).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart8), externalAccountBudget.Amount8).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart9), externalAccountBudget.Amount9).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart10), externalAccountBudget.Amount10).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart11), externalAccountBudget.Amount11).Errors);
+                result.AddRange(PersistNewOrUpdate(externalAccountBudget.AccountNumber, ResolvePeriodPart(_dateTimePart12), externalAccountBudget.Amount12).Errors);
+                if (result.Errors.Any()) {
+                    errors[externalAccountBudget.AccountNumber.ToString()] = result;
+                }
             }
 
             return errors;
