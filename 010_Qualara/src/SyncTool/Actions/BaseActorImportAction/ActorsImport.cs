@@ -97,9 +97,9 @@ namespace Qualara.SyncTool.Actions.BaseActorImportAction
 
                 if (!string.IsNullOrWhiteSpace(fieldValue))
                 {
-                    // Two actors whose values differ only by case collide after upper-casing, and
-                    // Add throws.
-                    _identifierToActorId.Add(fieldValue.ToUpper(), actor.Id);
+                    // Two actors whose values differ only by case collide after upper-casing; the
+                    // first one read is kept.
+                    _identifierToActorId.TryAdd(fieldValue.ToUpper(), actor.Id);
                 }
             }
         }
