@@ -848,7 +848,7 @@ public abstract class BaseCustomersOrSuppliersImport<TActorType, TSupplierOrCust
         {
             var sourceRoles = GetSourceRoles(source).ToList(role => role.SystemName).ToList();
             SetCategoryAndPreferenceIfNeeded(sourceRoles, destination.Actor.Id, modificationModel, result);
-        } else if (actorResult != null)
+        } else if (actorResult != null && actorResult.IsFailed)
         {
             result.Add(actorResult.ErrorOrValue.Error);
         }
