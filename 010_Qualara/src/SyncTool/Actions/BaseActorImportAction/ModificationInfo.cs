@@ -50,7 +50,9 @@ public class ModificationInfo : Qualara.SyncTool.Sync.BaseClasses.BaseModificati
             AddedPhones.Any() ||
             RemovedPhones.Any() ||
             AddedEmails.Any() ||
-            RemovedEmails.Any();
+            RemovedEmails.Any() ||
+            ModifiedEavFields.Any() ||
+            ModifiedRelatedActorFields.Any();
     }
 
     /// <summary>
