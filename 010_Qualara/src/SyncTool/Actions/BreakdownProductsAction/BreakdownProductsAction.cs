@@ -230,6 +230,9 @@ public class BreakdownProductsAction : BaseExecuteAction
                 break;
             }
 
+            if (totalEntryCosts == null)
+                throw new Exception("Cannot read stock entries for appendix " + appendixNo);
+
             _stockDraftEntryApiServiceClient.CreateStockDraftEntry(new CreateStockDraftEntryCommand
             {
                 Count = anbrudAntal,
