@@ -80,12 +80,13 @@ namespace Qualara.SyncTool.Actions.ChartOfAccountsImportAction
             // A closing number with no matching account gives null. More than one account with
             // that number makes SingleOrDefault throw.
             var existingClosingAccount = source.ClosingAccountNumber != null ? _existingFinancialAccounts.SingleOrDefault(efa => efa.Number == source.ClosingAccountNumber) : null;
+            var currentClosingAccount = destination.ClosingAccountId != null ? _existingFinancialAccounts.SingleOrDefault(efa => efa.Id == destination.ClosingAccountId) : null;
            
             modificationInfo.AddModificationInfo("AccountKind", accountKind, destination.AccountKind);
             modificationInfo.AddModificationInfo("DisplayName", source.DisplayName, destination.DisplayName);
             modificationInfo.AddModificationInfo("Description", source.Description, destination.Description);
             modificationInfo.AddModificationInfo("VatType", source.VatType, existingVatType?.Code);
-            modificationInfo.AddModificationInfo("ClosingAccountNumber", (decimal?)source.ClosingAccountNumber, (decimal?)existingClosingAccount?.Number);
+            modificationInfo.AddModificationInfo("ClosingAccountNumber", (decimal?)source.ClosingAccountNumber, (decimal?)currentClosingAccount?.Number);
             modificationInfo.AddModificationInfo("ShowMovementsInDrafts", source.ShowMovementsInDrafts, destination.ShowMovementsInDrafts);
             modificationInfo.AddModificationInfo("IsEnabled", source.IsEnabled, destination.IsEnabled);
             modificationInfo.AddModificationInfo("IsEnabledForManualEntries", source.IsEnabledForManualEntries, destination.IsEnabledForManualEntries);
