@@ -116,10 +116,13 @@ public class TextAccountsImport(
                     if (int.TryParse(numberString, out int accountNumber))
                     {
                         var accountFromServer = allAccounts.SingleOrDefault(acc => acc.Number == accountNumber);
-                        // Every return inside this branch ends the whole loop, so the remaining
-                        // source accounts in the batch are not processed.
+                        // Every continue inside this branch moves on to the next source account
+                        // in the batch.
                         if (accountFromServer == null)
-                            return resultByIdentifier;
+                        {
+                            operationResult.Add(createResponse.ErrorOrValue.Error);
+                            continue;
+                        }
 
                         var id = accountFromServer.Id;
 
@@ -167,7 +170,7 @@ public class TextAccountsImport(
                                     )
                                 );
 
-                                return resultByIdentifier;
+                                continue;
                             }
 
                             // After conversion the account may carry a new id, so the text account
@@ -203,7 +206,7 @@ public class TextAccountsImport(
                         if (!updateResult.IsSuccess)
                             resultByIdentifier[externalAccount.AccountNumber.ToString()] = updateResult;
 
-                        return resultByIdentifier;
+                        continue;
                     }
                 }
             }
