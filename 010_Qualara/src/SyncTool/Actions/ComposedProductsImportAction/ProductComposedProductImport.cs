@@ -124,6 +124,9 @@ public class ProductComposedProductImport(ModelController modelController, BaseO
 
         modificationModel.AddedComposedProductItems = source.ComposedProductItems.Where(cpi => addedComposedProductItems.Contains(cpi.ComposedProductIdentifier)).ToList();
 
+        foreach (var removedItem in destination.ComposedProductItems.Where(cpi => !sourceCpis.Contains(cpi.Product.Identifier)))
+            modificationModel.RemoveComposedProductItems.Add(removedItem.Id);
+
             foreach (string existingComposedProductItem in intersectItems)
             {
                 ExternalComposedProductItem? sourceItem = source.ComposedProductItems.FirstOrDefault(cpi => cpi.ComposedProductIdentifier == existingComposedProductItem);
