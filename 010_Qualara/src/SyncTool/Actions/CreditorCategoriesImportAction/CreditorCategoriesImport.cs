@@ -123,6 +123,11 @@ namespace Qualara.SyncTool.Actions.CreditorCategoriesImportAction
             var account2 = tupleAccount.Value;
 
             var tupleAccount2 = _accounts.FirstOrDefault(fa => fa.Value?.Number == source.DiscountAccountNumber);
+            FinancialAccount? discountAccount = null;
+            if (destination.DiscountAccountId is int discountAccountId)
+            {
+                _accounts.TryGetValue(discountAccountId, out discountAccount);
+            }
 
             // Source VAT types are integers, while codes in the system are strings; invariant
             // culture keeps a value like 25 as "25".
@@ -133,7 +138,7 @@ namespace Qualara.SyncTool.Actions.CreditorCategoriesImportAction
             modificationModel.AddModificationInfo(CreditorCategoriesImportAction.PaymentTerms, source.PaymentTerms, destination.PaymentTerm?.Identifier);
             // The 0.0m argument is passed along with the account numbers for the comparison.
             modificationModel.AddModificationInfo(CreditorCategoriesImportAction.AccountNumber, source.AccountNumber, account?.Number, 0.0m);
-            modificationModel.AddModificationInfo(CreditorCategoriesImportAction.DiscountAccountNumber, source.DiscountAccountNumber, tupleAccount2.Value?.Number, 0.0m);
+            modificationModel.AddModificationInfo(CreditorCategoriesImportAction.DiscountAccountNumber, source.DiscountAccountNumber, discountAccount?.Number, 0.0m);
             modificationModel.AddModificationInfo(CreditorCategoriesImportAction.ExemptVat, source.ExemptVat, destination.ExemptVat);
             modificationModel.AddModificationInfo(CreditorCategoriesImportAction.DefaultVatType, source.DefaultVatType, destination.DefaultVatType?.Code);
             modificationModel.AddModificationInfo(CreditorCategoriesImportAction.CurrencyCode, source.CurrencyCode, currency?.DisplayName);
@@ -151,9 +156,8 @@ namespace Qualara.SyncTool.Actions.CreditorCategoriesImportAction
 
             if (modificationModel.IsFieldModified(CreditorCategoriesImportAction.DiscountAccountNumber))
             {
-                // Uses the dictionary key (the account id); when no account matches, this is 0
-                // rather than null.
-                modificationModel.NewDiscountAccountNumberId = tupleAccount2.Key;
+                // Uses the matched account's id; when no account matches, this is null.
+                modificationModel.NewDiscountAccountNumberId = tupleAccount2.Value?.Id;
             }
 
             if (modificationModel.IsFieldModified(CreditorCategoriesImportAction.DefaultVatType))
