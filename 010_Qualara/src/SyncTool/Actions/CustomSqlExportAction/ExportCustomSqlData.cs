@@ -110,8 +110,10 @@ namespace Qualara.SyncTool.Actions.CustomSqlExportAction
                                         // Dates use the culture's general date and time pattern.
                                         fieldValue = row.GetDateTime(fieldIndex).ToString(dateTimeFormatInfo);
                                         break;
-                                    case "DBTYPE_NUMERIC":
                                     case "DBTYPE_R8":
+                                        fieldValue = row.GetDouble(fieldIndex).ToString(numberFormatInfo);
+                                        break;
+                                    case "DBTYPE_NUMERIC":
                                     case "DBTYPE_CY":
                                         fieldValue = row.GetDecimal(fieldIndex).ToString(numberFormatInfo);
                                         break;
