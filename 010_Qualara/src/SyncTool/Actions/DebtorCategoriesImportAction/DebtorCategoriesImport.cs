@@ -153,6 +153,7 @@ public class DebtorCategoriesImport
             externalDebtorGroup.CurrencyCode = reader.GetStringOrNull(nameof(ExternalDebtorCategory.CurrencyCode));
             externalDebtorGroup.DefaultPriceType =
                 reader.GetStringOrNull(nameof(ExternalDebtorCategory.DefaultPriceType));
+            externalDebtorGroup.PaymentTerms = reader.GetStringOrNull(nameof(ExternalDebtorCategory.PaymentTerms));
             externalDebtorGroup.ExemptVat =
                 reader.GetBooleanOrDefault(nameof(ExternalDebtorCategory.ExemptVat));
             externalDebtorGroup.SupportEan = reader.GetBooleanOrDefault(nameof(ExternalDebtorCategory.SupportEan));
@@ -227,7 +228,7 @@ public class DebtorCategoriesImport
         modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.DisplayName), source.DisplayName,
             destination.DisplayName);
         modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.PaymentTerms), source.PaymentTerms,
-            destination.PaymentTerm);
+            destination.PaymentTerm?.Identifier);
         modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.CreditLimit), source.CreditLimit,
             destination.CreditLimit);
         modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.CurrencyCode), sourceCurrency?.Id,
@@ -244,7 +245,9 @@ public class DebtorCategoriesImport
         modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.IsCustomerReferenceRequired),
             source.IsCustomerReferenceRequired, destination.IsCustomerReferenceRequired);
         modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.IsContactPersonRequired),
-            source.IsContactPersonRequired, destination.IsRequestorRequired);
+            source.IsContactPersonRequired, destination.IsContactPersonRequired);
+        modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.IsRequestorRequired),
+            source.IsRequestorRequired, destination.IsRequestorRequired);
         modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.SuppressReminder),
             source.SuppressReminder, destination.SuppressReminders);
         modificationModel.AddModificationInfo(nameof(ExternalDebtorCategory.AccountNumber), sourceAccount?.Id,
