@@ -339,11 +339,14 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                         var completeMessage = processingMessageInfo.ToString();
                         _modelController.Model.AddError(completeMessage + Environment.NewLine + "failed");
 
-                        _incomingEmailMessageApiServiceClient.MarkIncomingEmailMessageAutomaticProcessingFailed(new MarkIncomingEmailMessageAutomaticProcessingFailedCommand
+                        if (!IsTestMode)
                         {
-                            LogMessage = null,
-                            MessageId = processingMessageInfo.EmailMessage.Id
-                        }).EnsureSuccess();
+                            _incomingEmailMessageApiServiceClient.MarkIncomingEmailMessageAutomaticProcessingFailed(new MarkIncomingEmailMessageAutomaticProcessingFailedCommand
+                            {
+                                LogMessage = null,
+                                MessageId = processingMessageInfo.EmailMessage.Id
+                            }).EnsureSuccess();
+                        }
                     }
                 }
                 catch (Exception e)
@@ -533,11 +536,14 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                 Model.AddError(e);
                 processingMessageInfo.AppendToLogInfo(e.ToString());
 
-                _incomingEmailMessageApiServiceClient.MarkIncomingEmailMessageAutomaticProcessingFailed(new MarkIncomingEmailMessageAutomaticProcessingFailedCommand
+                if (!IsTestMode)
                 {
-                    LogMessage = null,
-                    MessageId = processingMessageInfo.EmailMessage.Id
-                }).EnsureSuccess();
+                    _incomingEmailMessageApiServiceClient.MarkIncomingEmailMessageAutomaticProcessingFailed(new MarkIncomingEmailMessageAutomaticProcessingFailedCommand
+                    {
+                        LogMessage = null,
+                        MessageId = processingMessageInfo.EmailMessage.Id
+                    }).EnsureSuccess();
+                }
                 return false;
             }
             finally
