@@ -229,6 +229,10 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                     parsedInvoiceItem.NetPrice = 0;
                 }
             }
+            if (parsedInvoiceItem.ItemAmount == null && parsedInvoiceItem.UnitPrice != null && parsedInvoiceItem.Quantity != null)
+            {
+                parsedInvoiceItem.ItemAmount = parsedInvoiceItem.UnitPrice * parsedInvoiceItem.Quantity;
+            }
             // Nothing usable was read for the item: it is zeroed so it contributes nothing to
             // sums.
             if (parsedInvoiceItem.ItemAmount == null && parsedInvoiceItem.UnitPrice != 0)
