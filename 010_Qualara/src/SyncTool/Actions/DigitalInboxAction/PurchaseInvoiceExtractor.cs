@@ -359,7 +359,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                                 // rows with a price are kept. A null amount differs from zero here
                                 // and also passes.
                                 if (string.IsNullOrWhiteSpace(parsedItemResult.Identifier) && !string.IsNullOrWhiteSpace(parsedItemResult.Description) && parsedItemResult.ItemAmount != 0)
-                                    parsedItemResult.Identifier = parsedItemResult.Description;
+                                    parsedItemResult.Identifier = NormalizeIdentifier(parsedItemResult.Description);
 
                                 if (!string.IsNullOrEmpty(parsedItemResult.Identifier))
                                     _parsedPdfResult.Items.Add(parsedItemResult);
@@ -617,7 +617,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
             string unknowId = _activeSettings.GetParameterValue(DigitalInboxSettingsNames.UnknownProductIdentifier)?.ToUpper();
             string result = ProductsUtils.FixNotValidIdentifierChars(value?.ToUpper());
             string format = _settings.GetActiveStepParameterValue("IdentifierFormat");
-            if (!string.IsNullOrEmpty(format))
+            if (!string.IsNullOrEmpty(format) && !string.IsNullOrEmpty(result))
                 result = ApplyIdentifierFormat(format, result);
             if (string.IsNullOrEmpty(result))
                 result = unknowId;
