@@ -30,6 +30,24 @@ public class DiscountImportTests
     }
 
     [Fact]
+    public void ProductsListedWithASpaceAfterTheCommaAreAllAddedToTheNewDiscount()
+    {
+        var (controller, json) = Step("SPRING10;Spring sale;10;PercentOrFixedAmount;;;P1, P2\n", [], withProducts: true);
+        SyncToolHost.Gateway.Reply("getProductPage", body => json.Serialize(Response<ProductPageResult>.Create(new ProductPageResult
+        {
+            Entries = json.Deserialize<GetProductPageRequest>(body).Offset == 0
+                ? [new ProductPageEntry { Product = new Product { Id = 501, Identifier = "P1" } }, new ProductPageEntry { Product = new Product { Id = 502, Identifier = "P2" } }]
+                : [],
+        })));
+        controller.Model.OnlyCompare = false;
+        controller.Model.SelectedAction.Process(CancellationToken.None);
+
+        var create = SyncToolHost.Gateway.Calls.Where(it => it.Path.EndsWith("/createDiscount")).Select(it => json.Deserialize<CreateDiscountCommand>(it.Body))
+            .Last(it => it.SystemName == "SPRING10");
+        Assert.Equal([501, 502], create.ModelUpdates.OfType<AddProductModelUpdate>().Select(it => it.ProductId).Order());
+    }
+
+    [Fact]
     public void ChangedPeriodReachesTheUpdate()
     {
         var kept = new Discount
@@ -92,13 +110,13 @@ public class DiscountImportTests
     }
 
     /// <summary>The discounts step over <paramref name="rows"/> (after a header), against a gateway keeping <paramref name="kept"/>.</summary>
-    private static (ModelController Controller, IJsonService Json) Step(string rows, List<Discount> kept)
+    private static (ModelController Controller, IJsonService Json) Step(string rows, List<Discount> kept, bool withProducts = false)
     {
         var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-discounts").FullName, "discounts.csv");
-        File.WriteAllText(file, "Code;Name;Pct;Kind;From;To\n" + rows);
-        var controller = SyncToolHost.ControllerFor(file,
-            (DiscountsImportAction.SystemName, "Code"), (DiscountsImportAction.DisplayName, "Name"), (DiscountsImportAction.Percent, "Pct"),
-            (DiscountsImportAction.Kind, "Kind"), (DiscountsImportAction.FromDate, "From"), (DiscountsImportAction.ToDate, "To"));
+        File.WriteAllText(file, "Code;Name;Pct;Kind;From;To" + (withProducts ? ";Products" : "") + "\n" + rows);
+        (string, string)[] mappings = [(DiscountsImportAction.SystemName, "Code"), (DiscountsImportAction.DisplayName, "Name"), (DiscountsImportAction.Percent, "Pct"),
+            (DiscountsImportAction.Kind, "Kind"), (DiscountsImportAction.FromDate, "From"), (DiscountsImportAction.ToDate, "To")];
+        var controller = SyncToolHost.ControllerFor(file, withProducts ? [.. mappings, (DiscountsImportAction.ProductIdentifiers, "Products")] : mappings);
         var step = controller.Model.Settings.ActiveStepSettings;
         step.Delimiter = ";";
         controller.Model.ActiveSessionInfo.Token = "test-token";

@@ -436,6 +436,7 @@ public class DiscountsImport : BaseEntityImportV2<ExternalDiscount, Discount, Di
         //1. We get list of customer identifiers from source and sort it    
         var customerIdentifiersInSource = source.CustomerIdentifiers
             .Split(",")
+            .Select(c => c.Trim())
             .Distinct()
             .Where(c => !string.IsNullOrEmpty(c))
             .OrderBy(c => c)
@@ -491,6 +492,7 @@ public class DiscountsImport : BaseEntityImportV2<ExternalDiscount, Discount, Di
         //1. We get list of product identifiers from source and sort it    
         var productIdentifiersInSource = source.ProductIdentifiers
             .Split(",")
+            .Select(p => p.Trim())
             .Distinct()
             .Where(p => !string.IsNullOrEmpty(p))
             .OrderBy(p => p)
