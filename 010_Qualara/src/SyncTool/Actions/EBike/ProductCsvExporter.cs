@@ -108,16 +108,16 @@ namespace Qualara.SyncTool.Actions.EBike
                     CsvEscape(product.Availability?.ExpectedAvailabilityAccuracy),
 
                     // BikeSpecific
-                    product.BikeSpecific?.ModelName ?? "",
+                    CsvEscape(product.BikeSpecific?.ModelName),
                     product.BikeSpecific?.BatteryRequired.ToString() ?? "",
-                    product.BikeSpecific?.ColorOneCode ?? "",
-                    product.BikeSpecific?.ColorOneName ?? "",
-                    product.BikeSpecific?.ColorTwoCode ?? "",
-                    product.BikeSpecific?.ColorTwoName ?? "",
-                    product.BikeSpecific?.FrameType ?? "",
+                    CsvEscape(product.BikeSpecific?.ColorOneCode),
+                    CsvEscape(product.BikeSpecific?.ColorOneName),
+                    CsvEscape(product.BikeSpecific?.ColorTwoCode),
+                    CsvEscape(product.BikeSpecific?.ColorTwoName),
+                    CsvEscape(product.BikeSpecific?.FrameType),
                     product.BikeSpecific?.FrameSize?.ToString() ?? "",
-                    product.BikeSpecific?.Gears ?? "",
-                    product.BikeSpecific?.BrakeSystemCode ?? "",
+                    CsvEscape(product.BikeSpecific?.Gears),
+                    CsvEscape(product.BikeSpecific?.BrakeSystemCode),
                     product.BikeSpecific?.RecommendedRetailPriceSum?.ToString(System.Globalization.CultureInfo.InvariantCulture) ?? ""
                 ];
 
