@@ -137,6 +137,12 @@ public class ExchangeRatesImport : BaseEntityImportV2<ExternalExchangeRate, Exch
                 Rate = src.Rate
             });
             if (response.IsFailed) operationResult.Add(response.ErrorOrValue.Error);
+            else _exchangeRates = EntityByPageRetriever.GetByPages(page => new GetExchangeRatePageRequest {
+                    Offset = page.Offset,
+                    Count = page.Count
+                },
+                request => _exchangeRateApiServiceClient.GetExchangeRatePage(request).UnwrapValue()
+            ).ToList();
         }
 
         return results;
