@@ -158,9 +158,14 @@ public class FinancialAppendixAttachmentImport : BaseEntityImportV2<ExternalFina
 
             if (_sourceToDestAppendix.TryGetValue(appendixAttachment.AltAppendixNumber, out var appendix))
             {
-                // A null media id means the file is missing or has an unsupported extension; the
-                // attachment is still created, with the default id of 0.
+                // A null media id means the file is missing or has an unsupported extension; no
+                // attachment is created for it.
                 var mediaId = CreateMediaImage(appendixAttachment.AttachmentName, appendixAttachment.AttachmentFilePath);
+                if (mediaId == null)
+                {
+                    operationResult.Add(new Error(ErrorCode.NotExists, $"Could not create media item {appendixAttachment.AttachmentName} from {appendixAttachment.AttachmentFilePath}", ""));
+                    continue;
+                }
 
                 var response = _accountingAppendixAttachmentApiServiceClient.CreateAccountingAppendixAttachment(
                     new CreateAccountingAppendixAttachmentCommand()
