@@ -72,6 +72,22 @@ public class CommandTests
     }
 
     [Fact]
+    public void DownloadFromFtp_fetches_the_files_that_match_from_a_remote_folder()
+    {
+        var remote = ConsoleHost.NewFolder();
+        Directory.CreateDirectory(Path.Combine(remote, "in"));
+        File.WriteAllText(Path.Combine(remote, "in", "prices_2.csv"), "B-1;20");
+        using var ftp = StartFtp(remote, out var host);
+
+        new Qualara.SyncTool.Actions.FtpDownloadAction.DownloadFromFtp(new Qualara.SyncTool.Sync.BaseClasses.ExportCustomSqlOptions
+        {
+            FtpHost = host, FtpUserName = "sync", FtpPassword = "secret", RemoteFilePath = "in", RemoteFileMask = "prices_*.csv", LocalFilePath = _folder
+        }).Download();
+
+        Assert.Equal("B-1;20", File.ReadAllText(Path.Combine(_folder, "prices_2.csv")));
+    }
+
+    [Fact]
     public void DownloadFromUrlTokenBased_saves_the_file_under_its_name()
     {
         using var server = new Qualara.Tests.Loopback.LoopbackServer(_ => (200, "A-1;10"));

@@ -90,9 +90,8 @@ namespace Qualara.SyncTool.Actions.FtpDownloadAction
         public string Download()
         {
             var traceInformation = "";
-            // Listing joins host and path with no separator, while the per-file download below
-            // inserts slashes.
-            var remoteFilePath = _ftpHostName + _destinationPath;
+            // Listing joins host and path with the same root slash as the per-file download below.
+            var remoteFilePath = _ftpHostName + (_ftpHostName.LastOrDefault() != '/' ? "/" : "") + _destinationPath;
             traceInformation += "Remote " + remoteFilePath;
             FtpWebRequest ftpRequest;
             try
