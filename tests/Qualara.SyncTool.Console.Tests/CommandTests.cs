@@ -88,6 +88,45 @@ public class CommandTests
     }
 
     [Fact]
+    public void ExecuteModel_uploads_each_file_that_matches_by_ftp_under_its_own_name()
+    {
+        var remote = ConsoleHost.NewFolder();
+        using var ftp = StartFtp(remote, out var host);
+        File.WriteAllText(Path.Combine(_folder, "a.csv"), "A-1;10");
+        File.WriteAllText(Path.Combine(_folder, "b.csv"), "B-1;20");
+        File.WriteAllText(Path.Combine(_folder, "upload.ssd"), $"""
+            <?xml version="1.0" encoding="utf-8"?>
+            <Settings xmlns:i="http://www.w3.org/2001/XMLSchema-instance" xmlns="http://schemas.datacontract.org/2004/07/Qualara.SyncTool.Sync.BaseClasses">
+              <OrganizationalUnit>Main</OrganizationalUnit>
+              <OrganizationalUnitId>1</OrganizationalUnitId>
+              <ParameterValueSets />
+              <Parameters />
+              <StepSettings><StepSettings>
+                <ActionName>FTP Upload</ActionName>
+                <DestinationSourceMappings />
+                <Enabled>true</Enabled>
+                <ExportCustomSqlOptions>
+                  <LocalFileMask>*.csv</LocalFileMask><LocalFilePath>{_folder}</LocalFilePath>
+                  <FtpHost>{host}/</FtpHost><FtpPassword>secret</FtpPassword><FtpUserName>sync</FtpUserName><RemoteFileMask>prices.csv</RemoteFileMask>
+                </ExportCustomSqlOptions>
+                <Parameters />
+                <SharePointOptions />
+                <StepName>Price files to the FTP server</StepName>
+              </StepSettings></StepSettings>
+              <TargetPlatform>local</TargetPlatform>
+              <Tenant>demo</Tenant>
+              <User>demo</User>
+            </Settings>
+            """);
+
+        Assert.Equal(0, ConsoleHost.Run(_folder, "Login", "-environment=local", "-tenant=demo", "-user=demo", "-password=demo").Code);
+        var (code, output) = ConsoleHost.Run(_folder, "ExecuteModel", "-ssdFile=upload.ssd");
+
+        Assert.True(code == 0, output);
+        Assert.Equal(["a.csv", "b.csv"], Directory.GetFiles(remote).Select(Path.GetFileName).Order());
+    }
+
+    [Fact]
     public void DownloadFromUrlTokenBased_saves_the_file_under_its_name()
     {
         using var server = new Qualara.Tests.Loopback.LoopbackServer(_ => (200, "A-1;10"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using Qualara.SyncTool.Sync.BaseClasses;
@@ -19,6 +20,9 @@ namespace Qualara.SyncTool.Actions.FtpUploadAction
     {
         public const string ArchiveSubfolderParameterName = "ArchiveSubfolder";
         public const string ArchiveRetentionDaysParameterName = "ArchiveRetentionDays";
+
+        // Set per run: when several local files match, each keeps its own name on the FTP server.
+        private bool _uploadsSeveralFiles;
 
         public override string ActionName => "FTP Upload";
 
@@ -76,6 +80,7 @@ namespace Qualara.SyncTool.Actions.FtpUploadAction
                 AddToJobResult($"No file matching '{missingEntries}' in '{localDirectory}' — ignored (IgnoreMissingFile)");
             }
 
+            _uploadsSeveralFiles = resolution.Files.Count() > 1;
             foreach (string fullFileName in resolution.Files)
             {
                 switch (settings.ExportCustomSqlOptions.FtpType)
@@ -148,7 +153,9 @@ namespace Qualara.SyncTool.Actions.FtpUploadAction
         {
             using (WebClient client = new WebClient())
             {
-                var remoteFileMask = _modelController.ReplaceParameterValues(settings.ExportCustomSqlOptions.RemoteFileMask);
+                var remoteFileMask = _uploadsSeveralFiles
+                    ? Path.GetFileName(fileName)
+                    : _modelController.ReplaceParameterValues(settings.ExportCustomSqlOptions.RemoteFileMask);
                 client.Credentials = new NetworkCredential(settings.ExportCustomSqlOptions.FtpUserName, CredentialManager.ResolveIfCredRef(settings.ExportCustomSqlOptions.FtpPassword) ?? string.Empty);
                 // Host, path and mask are joined without separators, so RemoteFilePath must carry
                 // its own slashes.
