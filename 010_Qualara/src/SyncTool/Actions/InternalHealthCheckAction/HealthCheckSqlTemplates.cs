@@ -525,12 +525,14 @@ CROSS APPLY (
             FROM Qualara#Prod03#master#Accounting._s_.ImportAccountingDraftEntriesMatchToFinancialEntries mfe
             INNER JOIN Qualara#Prod03#master#Accounting._s_.FinancialEntries fe
                 ON fe.id = mfe.FinancialEntryId AND fe.MetadataRecordId = metadata.id
+            WHERE mfe.MatchId = m.id
         )
         OR EXISTS (
             SELECT 1
             FROM Qualara#Prod03#master#Accounting._s_.ImportAccountingDraftEntriesMatchToDraftEntries mde
             INNER JOIN Qualara#Prod03#master#Accounting._s_.DraftEntries de
                 ON de.id = mde.DraftEntryId AND de.MetadataRecordId = metadata.id
+            WHERE mde.MatchId = m.id
         )
     )
 ) data
