@@ -108,9 +108,8 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 			// source customer that cannot be resolved compares as null.
 			baseModificationInfo.AddModificationInfo(CustomerIdentifier, customer?.Id, destination.Customer?.ActorId, 0.1m, true);
 			baseModificationInfo.AddModificationInfo(CustomerFullName, source.CustomerFullName ?? customer?.ActorText, destination.Customer?.FullName);
-			// SingleOrDefault throws when the customer has more than one email, so this fallback
-			// is used only for a customer with zero or one address.
-			baseModificationInfo.AddModificationInfo(CustomerEmail, source.CustomerEmail ?? customer?.Emails?.SingleOrDefault()?.Email?.Address,
+			// When the customer has more than one email, this fallback takes the first one.
+			baseModificationInfo.AddModificationInfo(CustomerEmail, source.CustomerEmail ?? customer?.Emails?.FirstOrDefault()?.Email?.Address,
 				destination.Email);
 			// PaymentIdentifier has no source or destination value; its modified flag is derived
 			// from the destination instead, true only for a historical invoice that has no payment
@@ -201,7 +200,14 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 				{
 					// The payment identifier can be set only after the invoice exists, since the
 					// command needs the new invoice id.
-					ProcessAfterPersist(modificationInfo, response.UnwrapValue().Invoice.InvoiceId, markHistorical);
+					try
+					{
+						ProcessAfterPersist(modificationInfo, response.UnwrapValue().Invoice.InvoiceId, markHistorical);
+					}
+					catch (Exception ex)
+					{
+						modificationInfo.AddWarning(ex.Message);
+					}
 				}
 			}
 
@@ -307,13 +313,13 @@ namespace Qualara.SyncTool.Actions.InvoicesImportAction
 				modificationInfo.AddWarning(string.Format(Resource.WarnCannotFetchCustomer, source.OtherPayerIdentifier));
 			}
 
-			// Both the identification and the organization identifier of the other payer take the
-			// source's other payer identifier.
+			// The identification of the other payer takes the source's other payer identifier, the
+			// organization identifier the payer's own organizational identifier.
 			CustomerDescriptor salesActorDescriptor = changeOtherPayer && otherPayer != null ? new CustomerDescriptor
 			{
 				ActorId = otherPayer.Id,
 				Identification = source.OtherPayerIdentifier,
-				OrganizationIdentifier = source.OtherPayerIdentifier,
+				OrganizationIdentifier = otherPayer.OrganizationFieldset?.OrganizationalIdentifier,
 				FullName = otherPayer.ActorText
 			} : null;
 
