@@ -209,6 +209,9 @@ namespace Qualara.SyncTool.Actions.PaymentTermsImportAction
 
                 // The source is compared with the freshly created term. This marks the due,
                 // running-month and discount fields that the create command left unset.
+                // Formula-derived fields must count as changes here, so the term is taken out of the formula sets.
+                _dueFromFormula.Remove(externalPaymentTerm.Identifier);
+                _discountFromFormula.Remove(externalPaymentTerm.Identifier);
                 GetModificationInfo(externalPaymentTerm, createdPaymentTerm, existingModificationInfo);
 
                 if (existingModificationInfo.IsModified)
