@@ -40,7 +40,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSetupAction
                 new ParameterInfo { ParameterName = "SqlAdminPassword", ParameterValue = "", SupportOverwrite = false },
                 new ParameterInfo { ParameterName = "DatabaseName", ParameterValue = "PowerBiSync" },
                 new ParameterInfo { ParameterName = "ElasticPool", ParameterValue = "" },
-                new ParameterInfo { ParameterName = "TrustServerCertificate", ParameterValue = "true" },
+                new ParameterInfo { ParameterName = "TrustServerCertificate", ParameterValue = "false" },
                 new ParameterInfo { ParameterName = "DropAndRecreate", ParameterValue = "false" },
                 new ParameterInfo { ParameterName = "ResetAllData", ParameterValue = "false" }
             });
