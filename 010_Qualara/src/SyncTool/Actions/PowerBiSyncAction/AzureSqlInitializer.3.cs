@@ -111,6 +111,7 @@ internal partial class AzureSqlInitializer
 		LEFT JOIN fact_sales_orders so ON so.id = COALESCE(sol.sales_order_id, isol.sales_order_id, pso.sales_order_id)
 		LEFT JOIN dim_sales_order_types sot ON sot.id = so.sales_order_type_id
 		WHERE nse.source_type IN ('InvoiceItem','SaleOrderItem','SaleItem','SaleRefundItem','SaleReturnItem')
+		  AND (nse.source_type <> 'SaleOrderItem' OR nse.financial_date IS NOT NULL)
 		  AND nse.kind IN (1, 3, 5)
 		  AND nse.quantity <> 0
 		  AND COALESCE(nse.include_in_revenue_override, p.included_in_revenue) = 1
