@@ -60,7 +60,7 @@ internal partial class AzureSqlInitializer
 		-- Rebuild dim_dw_meta: one row per distinct (fin, stock) pair; disambiguate name with stock when needed.
 		TRUNCATE TABLE dim_dw_meta;
 		WITH combos AS (
-		    SELECT DISTINCT fin_id, fin_name, stock_id, stock_name FROM #ou_meta
+		    SELECT fin_id, MAX(fin_name) AS fin_name, stock_id, MAX(stock_name) AS stock_name FROM #ou_meta GROUP BY fin_id, stock_id
 		),
 		fin_stock_counts AS (
 		    SELECT fin_id, COUNT(DISTINCT stock_id) AS stock_variants
@@ -205,10 +205,10 @@ internal partial class AzureSqlInitializer
 		    LEFT JOIN ord ON ord.sales_order_id = tw.sales_order_id AND ord.product_id = tw.hour_product_id
 		)
 		UPDATE tw SET
-		    invoiced_hours         = CAST(tw.time_spent_hours / logged.logged_hours * ISNULL(billed.billed_qty, 0) AS DECIMAL(28,4)),
-		    invoiced_amount_ex_vat = CAST(tw.time_spent_hours / logged.logged_hours * ISNULL(billed.billed_amt, 0) AS DECIMAL(28,4)),
-		    order_hours            = CAST(tw.time_spent_hours / logged.logged_hours * ISNULL(ord.order_qty, 0) AS DECIMAL(28,4)),
-		    order_amount_ex_vat    = CAST(tw.time_spent_hours / logged.logged_hours * ISNULL(ord.order_amt, 0) AS DECIMAL(28,4))
+		    invoiced_hours         = CAST(ISNULL(tw.time_spent_hours, 0) / logged.logged_hours * ISNULL(billed.billed_qty, 0) AS DECIMAL(28,4)),
+		    invoiced_amount_ex_vat = CAST(ISNULL(tw.time_spent_hours, 0) / logged.logged_hours * ISNULL(billed.billed_amt, 0) AS DECIMAL(28,4)),
+		    order_hours            = CAST(ISNULL(tw.time_spent_hours, 0) / logged.logged_hours * ISNULL(ord.order_qty, 0) AS DECIMAL(28,4)),
+		    order_amount_ex_vat    = CAST(ISNULL(tw.time_spent_hours, 0) / logged.logged_hours * ISNULL(ord.order_amt, 0) AS DECIMAL(28,4))
 		FROM fact_task_worklogs tw
 		JOIN logged ON logged.sales_order_id = tw.sales_order_id AND logged.hour_product_id = tw.hour_product_id AND logged.logged_hours <> 0
 		LEFT JOIN billed ON billed.sales_order_id = tw.sales_order_id AND billed.hour_product_id = tw.hour_product_id
