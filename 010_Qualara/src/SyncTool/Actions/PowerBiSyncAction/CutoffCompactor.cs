@@ -116,6 +116,9 @@ internal sealed class CutoffCompactor
 			GROUP BY ou_id, product_id, variant_id, instance_id, stock_location_id
 			HAVING SUM([count]) <> 0 OR SUM(CASE WHEN id < 0 THEN cost_amount ELSE [count] * cost_price END) <> 0;
 
+			SET XACT_ABORT ON;
+			BEGIN TRANSACTION;
+
 			DECLARE @deleted INT = 1;
 			WHILE @deleted > 0
 			BEGIN
@@ -151,6 +154,8 @@ internal sealed class CutoffCompactor
 				NULL, NULL,
 				stock_location_id, NULL, NULL, 0
 			FROM #primo;
+
+			COMMIT TRANSACTION;
 
 			DROP TABLE #primo;";
 
