@@ -93,7 +93,7 @@ internal class InvoiceSync : BasePowerBiSync
 				i.TotalAmountWithoutActionCodes,
 				i.TotalAmountWithoutActionCodesExcludeVat
 			FROM {T("Financial", "Invoices")} i
-			WHERE i.UpdatedInfo_ModifiedAt >= @lastSync OR i.CreatedInfo_ModifiedAt >= @lastSync
+			WHERE (i.UpdatedInfo_ModifiedAt >= @lastSync OR i.CreatedInfo_ModifiedAt >= @lastSync)
 			{OuFilter("i.OrganizationalUnitId")}";
 
         // Created or updated at or after lastSync qualifies, so a row stamped exactly at the
