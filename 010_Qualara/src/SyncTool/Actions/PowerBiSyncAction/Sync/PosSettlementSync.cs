@@ -83,7 +83,7 @@ internal class PosSettlementSync : BasePowerBiSync
 				s.CreatedInfo_ModifiedAt,
 				s.UpdatedInfo_ModifiedAt
 			FROM {T("PoS","Settlements")} s
-			WHERE s.UpdatedInfo_ModifiedAt >= @lastSync OR s.CreatedInfo_ModifiedAt >= @lastSync
+			WHERE (s.UpdatedInfo_ModifiedAt >= @lastSync OR s.CreatedInfo_ModifiedAt >= @lastSync)
 			{OuFilter("s.OrganizationalUnitId")}";
 
 		using var sapera = OpenSapera();
