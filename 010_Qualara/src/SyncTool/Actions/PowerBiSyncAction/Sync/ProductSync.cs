@@ -102,7 +102,7 @@ internal class ProductSync : BasePowerBiSync
 			using var reader = cmd.ExecuteReader();
 
 			while (reader.Read())
-				table.Rows.Add(reader.GetInt32(0), reader.GetByte(1));
+				table.Rows.Add(reader.GetInt32(0), reader.IsDBNull(1) ? (object)DBNull.Value : reader.GetByte(1));
 		}
 
 		if (table.Rows.Count == 0)
