@@ -92,7 +92,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
 				pd.CreatedInfo_ModifiedAt,
 				pd.UpdatedInfo_ModifiedAt
 			FROM {T("Financial", "PurchaseDeliveries")} pd
-			WHERE pd.UpdatedInfo_ModifiedAt >= @lastSync OR pd.CreatedInfo_ModifiedAt >= @lastSync
+			WHERE (pd.UpdatedInfo_ModifiedAt >= @lastSync OR pd.CreatedInfo_ModifiedAt >= @lastSync)
 			{OuFilter("pd.OrganizationalUnitId")}";
 
 			var ids = new List<int>();
