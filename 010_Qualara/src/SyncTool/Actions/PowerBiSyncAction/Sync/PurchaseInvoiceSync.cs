@@ -107,7 +107,7 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
 				pi.CreatedInfo_ModifiedAt,
 				pi.UpdatedInfo_ModifiedAt
 			FROM {T("Financial", "PurchaseInvoices")} pi
-			WHERE pi.UpdatedInfo_ModifiedAt >= @lastSync OR pi.CreatedInfo_ModifiedAt >= @lastSync
+			WHERE (pi.UpdatedInfo_ModifiedAt >= @lastSync OR pi.CreatedInfo_ModifiedAt >= @lastSync)
 			{OuFilter("pi.OrganizationalUnitId")}";
 
 			var ids = new List<int>();
