@@ -96,7 +96,7 @@ internal class SalesOrderSync : BasePowerBiSync {
 				so.TotalAmountWithoutActionCodesExcludeVat,
 				CAST(so.CreatedInfo_ModifiedAt AT TIME ZONE 'Central European Standard Time' AS DATE)
 			FROM {T("Financial", "SalesOrders")} so
-			WHERE so.UpdatedInfo_ModifiedAt >= @lastSync OR so.CreatedInfo_ModifiedAt >= @lastSync
+			WHERE (so.UpdatedInfo_ModifiedAt >= @lastSync OR so.CreatedInfo_ModifiedAt >= @lastSync)
 			{OuFilter("so.OrganizationalUnitId")}";
 
       var orderIds = new List<int>();
