@@ -366,8 +366,9 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
 		private int SyncInChunks(DateTimeOffset? cutoff)
 		{
 			int total = 0;
-			// With a cutoff, chunks start at the cutoff itself rather than at the earliest entry.
-			DateTimeOffset current = cutoff ?? GetStartDate();
+			// Chunks always start before the earliest entry, because an entry created before the
+			// cutoff can still have a stock date on or after it; the cutoff filters on StockDate.
+			DateTimeOffset current = GetStartDate();
 			// The end runs one day past now so that entries created today, whatever their time
 			// zone offset, fall inside the last chunk.
 			DateTimeOffset end = DateTimeOffset.UtcNow.AddDays(1);
