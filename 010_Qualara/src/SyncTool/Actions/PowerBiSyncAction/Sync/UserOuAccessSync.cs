@@ -42,15 +42,15 @@ namespace Qualara.SyncTool.Actions.PowerBiSyncAction.Sync
                 cmd.CommandTimeout = 300;
                 using (SqlDataReader reader = cmd.ExecuteReader())
                 {
-                    // An empty result skips the replace, so the prior access table stays in
-                    // effect.
+                    // An empty result still runs the replace, so the access table is cleared.
                     if (!reader.HasRows)
                     {
                         this.Log("No user OU access rows found.");
-                        return 0;
                     }
-
-                    LoadByOrdinal(dt, reader);
+                    else
+                    {
+                        LoadByOrdinal(dt, reader);
+                    }
                 }
             }
 
