@@ -116,7 +116,7 @@ namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
                 // FillTarget has just added the record for this unit to a new category, so Single
                 // cannot find zero here.
                 var orgProps = destination.OverridableProperties.Single(it => it.OrganizationalUnitId == OrganizationalUnitId).Item;
-                // The used stock account numbers filled by FillTarget are not sent with the create
+                // The used stock account numbers filled by FillTarget are sent with the create
                 // command.
                 var command = new CreateProductCategoryCommand()
                 {
@@ -130,6 +130,8 @@ namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
                     SubstractionStockAccountNumber = orgProps.SubstractionStockAccountNumber,
                     AdditionStockAccountNumber = orgProps.AdditionStockAccountNumber,
                     UsedSalesAccountNumber = orgProps.UsedSalesAccountNumber,
+                    UsedSubstractionStockAccountNumber = orgProps.UsedSubstractionStockAccountNumber,
+                    UsedAdditionStockAccountNumber = orgProps.UsedAdditionStockAccountNumber,
 
                     IsEnabled = true
                 };
