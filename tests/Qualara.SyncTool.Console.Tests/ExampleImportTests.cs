@@ -178,6 +178,21 @@ public class ExampleImportTests
         Assert.Contains(Requests("/createProductCategory"), line => line.Contains("\"identifier\":\"LOCK\""));
     }
 
+    [Fact]
+    public void Two_category_rows_naming_the_same_new_template_create_it_once()
+    {
+        // The fourth column, unused by the categories step, names each row's template.
+        Categories("TUBE;Tubes;0;Parts-template;1012\nTYRE;Tyres;0;Parts-template;1012\n");
+        var ssd = Path.Combine(_folder, "categories.ssd");
+        File.WriteAllText(ssd, File.ReadAllText(ssd).Replace("</DestinationSourceMappings>",
+            "<DestinationSourceMapping><DestinationColumn>Template</DestinationColumn><SourceColumn>Category</SourceColumn></DestinationSourceMapping></DestinationSourceMappings>"));
+
+        Run("categories.ssd");
+
+        Assert.Single(Requests("/createProductTemplate"), line => line.Contains("\"Parts-template\""));
+        Assert.Contains(Requests("/createProductCategory"), line => line.Contains("\"identifier\":\"TYRE\""));
+    }
+
     /// <summary>The products example's definition, as the categories step, reading these rows as categories.csv, with the store's sales account.</summary>
     private void Categories(string rows)
     {

@@ -27,6 +27,8 @@ namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
 
         private IProductCategoryApiServiceClient _productCategoryApiServiceClient;
         private bool _autoBookStockWarned;
+        // Templates created during the read, by SystemName
+        private readonly Dictionary<string, int?> _createdTemplateIds = new Dictionary<string, int?>();
         // All existing categories of the target, loaded once (not per entity)
         private IList<ProductCategory> _existingCategories = new List<ProductCategory>();
 
@@ -182,6 +184,10 @@ namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
         /// </summary>
         private int? CreateTemplateIfNeeded(IProductTemplateApiServiceClient productTemplateClient, string templateName, int? templateId)
         {
+            if (templateId == null && _createdTemplateIds.TryGetValue(templateName, out var createdId))
+            {
+                templateId = createdId;
+            }
             if (templateId == null)
             {
                 // this template doesn't exists yet => we will create it
@@ -196,6 +202,7 @@ namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
                 else
                 {
                     templateId = createResult.UnwrapValue();
+                    _createdTemplateIds[templateName] = templateId;
                 }
             }
 
@@ -329,7 +336,7 @@ namespace Qualara.SyncTool.Actions.ProductCategoriesImportAction
             if (modificationInfo.IsFieldModified("ParentCategoryIdentifier"))
             {
                 // resolved before ClearOwnParent is computed below
-                modificationInfo.NewParentCategoryId = _existingCategories.SingleOrDefault(c => c.Identifier == (source.ParentCategoryIdentifier ?? ""))?.Id;
+                modificationInfo.NewParentCategoryId = _existingCategories.SingleOrDefault(c => string.Equals(c.Identifier, source.ParentCategoryIdentifier ?? "", StringComparison.OrdinalIgnoreCase))?.Id;
             }
 
             // True only when the category currently points to itself and no new parent was
