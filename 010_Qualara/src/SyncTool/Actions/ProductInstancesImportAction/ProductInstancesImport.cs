@@ -126,8 +126,8 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
             var list = _oleDbDataRetriever.Process((IDataRecord reader, ExternalProductInstance externalProductInstance) =>
             {
                 externalProductInstance.Identifier = reader.GetStringOrNull("Identifier");
-                // ProductIdentifier is read here with invalid characters fixed, but the assignment
-                // further down overwrites it with the raw value.
+                // ProductIdentifier is read with invalid characters fixed, also where it is
+                // assigned again further down.
                 externalProductInstance.ProductIdentifier = reader.GetStringOrNull("ProductIdentifier").FixNotValidIdentifierChars();
                 externalProductInstance.DisplayName = reader.GetStringOrNull("DisplayName");
                 externalProductInstance.SerialNumber = reader.GetStringOrNull("SerialNumber");               
@@ -140,7 +140,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
                 externalProductInstance.IsUsed = reader.GetBooleanOrNull("IsUsed");
                 externalProductInstance.IsSecondHand = reader.GetBooleanOrNull("IsSecondHand");
                 externalProductInstance.CurrentOwnerIdentifier = reader.GetStringOrNull("CurrentOwnerIdentifier");
-                externalProductInstance.ProductIdentifier = reader.GetStringOrNull("ProductIdentifier");
+                externalProductInstance.ProductIdentifier = reader.GetStringOrNull("ProductIdentifier").FixNotValidIdentifierChars();
                 externalProductInstance.BarCode = reader.GetStringOrNull("BarCode");
 
                 var addressLine1 = reader.GetStringOrNull("AddressLine1");
@@ -656,13 +656,12 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
                     }
 
                     // This checks the first error's data. On a duplicate registration number the
-                    // create is retried once with an empty registration number. Note that this
-                    // retry clears ModelUpdates, so address, prices, owner and attributes are not
-                    // sent with it.
+                    // create is retried once with an empty registration number. The retry sends
+                    // the same model updates, with the registration number emptied.
                     if (errorData.Contains("IX_ProductId_RegistrationNumber"))
                     {
                         changeProductInstanceModel.RegistrationNumber = Optional.New("");
-                        createProductInstanceCommand.ModelUpdates = new List<IModelUpdateContract<ProductInstanceModel>>();
+                        createProductInstanceCommand.ModelUpdates = productInstanceModelUpdates;
                         productInstanceResult = _productInstanceApi.CreateProductInstance(createProductInstanceCommand);
                     }
 
@@ -764,12 +763,12 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
         /// <summary>
         /// Product lookups are cached per product identifier, including misses as null, so a
         /// missing product is reported once per record but queried only once. A null or empty
-        /// identifier is never queried and counts as not found. A null ProductIdentifier would
-        /// throw as a dictionary key.
+        /// identifier is never queried and counts as not found. A null ProductIdentifier is
+        /// cached under an empty key.
         /// </summary>
         private bool GetProductInfo(ExternalProductInstance source, OperationResult operationResult, [NotNullWhen(true)] out ProductInfo? productInfo)
         {
-            if (_productInfos.TryGetValue(source.ProductIdentifier, out productInfo))
+            if (_productInfos.TryGetValue(source.ProductIdentifier ?? "", out productInfo))
             {
                 return productInfo != null;
             }
@@ -782,12 +781,12 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
             {
                 operationResult.Errors.Add(new Error(ErrorCode.InternalError, $"Product {source.ProductIdentifier} could not be found", ""));
 
-                _productInfos.Add(source.ProductIdentifier, null);
+                _productInfos.Add(source.ProductIdentifier ?? "", null);
                 return false;
             }
 
             productInfo = productFound.UnwrapValue();
-            _productInfos.Add(source.ProductIdentifier, productInfo);
+            _productInfos.Add(source.ProductIdentifier ?? "", productInfo);
 
             return true;
         }
@@ -965,8 +964,10 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
                         productInstanceAttributeValue.DateValue = dateValue;
                     }
                     break;
-                case ProductAttributeKind.Actor:
                 case ProductAttributeKind.Catalog:
+                    productInstanceAttributeValue.EntityIdValue = _catalogHelper.GetCatalogValue(attributeValue.Key.CatalogPreferences!.CatalogSystemName, attributeValue.Value)?.Value;
+                    break;
+                case ProductAttributeKind.Actor:
                     if (int.TryParse(attributeValue.Value, out var entityIdValue))
                     {
                         productInstanceAttributeValue.EntityIdValue = entityIdValue;
@@ -1126,6 +1127,7 @@ namespace Qualara.SyncTool.Actions.ProductInstancesImportAction
             var duplicateRegistrationNumber = updResult.Error?.Data?.Contains("'IX_ProductId_RegistrationNumber'");
             if (!duplicateRegistrationNumber.GetValueOrDefault())
             {
+                result.Add(updResult.Error!);
                 return;
             }
 
