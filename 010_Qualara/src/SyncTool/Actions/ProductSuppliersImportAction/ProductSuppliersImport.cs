@@ -341,6 +341,12 @@ namespace Qualara.SyncTool.Actions.ProductSuppliersImportAction
                 var operationResult = new OperationResult();
                 results.Add(GetSourceIdentifier(productSupplier), operationResult);
 
+                if (productSupplier.IsDelete)
+                {
+                    operationResult.Add(new Error(ErrorCode.NotExists, $"Product supplier {GetSourceIdentifier(productSupplier)} not found for delete", ""));
+                    continue;
+                }
+
                 if (!_actorIdentifierActorMapping.TryGetValue(productSupplier.SupplierIdentifier, out var actor))
                 {
                     operationResult.Add(new Error(ErrorCode.Validation, $"Cannot find supplier identifier{productSupplier.SupplierIdentifier}", ""));
