@@ -121,8 +121,8 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                             continue;
                         }
 
-                        // This runs again for every file in the group. The deletes below therefore
-                        // repeat per file, and the images uploaded before it get removed.
+                        // This runs again for every file in the group. The deletes below only run
+                        // until an image of the group has been uploaded, so earlier uploads stay.
                         var product = getResult.UnwrapValue();
 
                         var productEntity = _productApi.GetProduct(new GetProductRequest
@@ -132,6 +132,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                         List<IModelUpdateContract<ProductUpdateModel>> modelUpdateContracts = new();
                         foreach (var id in productEntity.ProductImages)
                         {
+                            if (!first) break;
                             // The media item is deleted before the product link is removed. If the
                             // link removal fails, the product can still point at a deleted media
                             // item.
