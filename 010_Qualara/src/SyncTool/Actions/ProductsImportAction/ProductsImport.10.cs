@@ -464,7 +464,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             var found = ProductImportSqlError.ConflictingErrorMessages.FirstOrDefault(barcodeError => errorData.Contains(barcodeError));
             if (found != null)
             {
-                conflictingBarCode = GetConflictingBarCode(errorData, found).Split(new[] { "' or '" }, StringSplitOptions.None);
+                conflictingBarCode = (GetConflictingBarCode(errorData, found) ?? "").Split(new[] { "' or '" }, StringSplitOptions.None);
                 return true;
             }
 
