@@ -129,9 +129,10 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
                         Select(a => sourceInfo.UseBarCodeAsIdentifier ? a.barCodeIdentifier : productKey + "@" + a.variant.Identifier)
                         .Select(GetProductVariantKeyValuePair));
                 }
-                // With barcode identifiers, a product found by id but missing from the barcode map
-                // gets a null key here.
+                // With barcode identifiers, a product missing from the barcode map gets a null key
+                // here and is skipped.
                 var productVariantIdentifierKey = sourceInfo.UseBarCodeAsIdentifier ? productBarCodeIdentifier : (string)productPageEntry.Product.Identifier;
+                if (productVariantIdentifierKey == null) continue;
                 productIdentifierWithVariantIdentifier.Add(GetProductVariantKeyValuePair(productVariantIdentifierKey));
                 // Add throws if two entries in one chunk produce the same key.
                 productIdentifierToProductPageEntryMapping.Add(productVariantIdentifierKey, productPageEntry);
@@ -337,14 +338,14 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
 
     /// <summary>
     /// Tries a barcode code match first, then a variant identifier match. Variants without barcodes
-    /// never appear in this list, so neither match can find them.
+    /// can only be found by the identifier match.
     /// </summary>
     private static ProductVariant? GetDestinationVariant(IList<ProductVariant> destinationVariants, KeyValuePair<string, string> productVariantIdentifier)
     {
         var allfromMatch = destinationVariants.SelectMany(dv => dv.BarCodes.ToList().Select(bc => new KeyValuePair<string, ProductVariant>(bc.Code, dv))).ToArray();
 
         var variantFromMatch = allfromMatch.FirstOrDefault(dv => dv.Key == productVariantIdentifier.Value).Value ??
-                               allfromMatch.FirstOrDefault(dv => dv.Value.Identifier == productVariantIdentifier.Value).Value;
+                               destinationVariants.FirstOrDefault(dv => dv.Identifier == productVariantIdentifier.Value);
         return variantFromMatch;
     }
 
