@@ -168,7 +168,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             productModifications.AddModificationInfo(nameof(ExternalProduct.MinQuantity), source.MinQuantity, purchaseQuantitySettings?.MinQuantity, oneDecimalPlaceComparisonMaxValue);
             productModifications.AddModificationInfo(nameof(ExternalProduct.MaxQuantity), source.MaxQuantity, purchaseQuantitySettings?.MaxQuantity, oneDecimalPlaceComparisonMaxValue);
             // The stored stock count is kept only when a difference was recorded.
-            if (productModifications.AddModificationInfo(nameof(ExternalProduct.StockCount), source.StockCount, destination.StockInfo?.StockCount, oneDecimalPlaceComparisonMaxValue))
+            if (productModifications.AddModificationInfo(nameof(ExternalProduct.StockCount), source.StockCount, destination.StockInfo?.StockCount, oneDecimalPlaceComparisonMaxValue) && destination.StockInfo != null)
             {
                 productModifications.DestinationStockCount = destination.StockInfo.StockCount;
             }
