@@ -246,9 +246,9 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
             // case-sensitive name.
             var searchTagExists = foundSearchTag != null && foundSearchTag.DisplayName == shortestSearchTagPath;
             var productLinkExists = searchTagExists && 
-                                    destination.SearchTags.Value.Any(destSearchTag => 
+                                    destination.SearchTags?.Value?.Any(destSearchTag => 
                                         destSearchTag.Id == foundSearchTag.Id
-                                );
+                                ) == true;
 
             if (!searchTagExists || !productLinkExists)
             {
@@ -306,10 +306,16 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
                 var pp = source.GetType().GetProperty(propName);
 
-                // A slot is filled only when its property is missing or empty. The slot index
-                // advances only after a fill, so URLs already stored in a slot are never
+                // A slot is filled only when its property is missing or empty. Slots that already
+                // hold a URL are skipped first, so URLs already stored in a slot are never
                 // overwritten.
-                if (string.IsNullOrEmpty((string)pp?.GetValue(source)))
+                while (!string.IsNullOrEmpty((string)pp?.GetValue(source)))
+                {
+                    if (++i >= list.Count) return;
+                    propName = list[i];
+                    pp = source.GetType().GetProperty(propName);
+                }
+
                 {
                     var pp2 = source.GetType().GetProperty(propName);
                     pp2?.SetValue(source, file);
