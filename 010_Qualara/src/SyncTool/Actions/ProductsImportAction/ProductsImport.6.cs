@@ -92,11 +92,11 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
             foreach (var ext in extensions)
             {
-                // The identifier and the separator go into the pattern as regex text, so a "."
-                // separator matches any character. The pattern has no anchors, and "[0-9]*" also
-                // allows no digits. With separator "." and identifier 1234, both "img/1234.2.jpg"
-                // and "1234.jpg" match, and so does any longer name that contains the pattern.
-                var fileNameMatcher = $".*{GetSourceIdentifier(source)}{_importOptions.ImageNoSeparator}[0-9]*{ext}";
+                // The identifier, the separator and the extension are matched literally. The name
+                // must start with the identifier, at the start or after a path separator, and end
+                // with the extension; "[0-9]*" also allows no digits. With separator "." and
+                // identifier 1234, "img/1234.2.jpg" matches, while "991234.2.jpg" does not.
+                var fileNameMatcher = $@"(^|[\\/]){Regex.Escape($"{GetSourceIdentifier(source)}")}{Regex.Escape($"{_importOptions.ImageNoSeparator}")}[0-9]*{Regex.Escape(ext)}$";
                 var sourceImages = _allFiles.Where(file => Regex.IsMatch(file, fileNameMatcher, RegexOptions.IgnoreCase)).ToList();
 
                 // This runs once per extension, even when nothing matched for that extension.
@@ -269,17 +269,16 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                         if (attributeWasChanged) newProductAttributeValue.IntValue = intValue;
                         break;
                     case ProductAttributeKind.Boolean:
-                        // When parsing fails, including for null, the value is false and is still
-                        // compared.
-                        bool.TryParse(productAttributeStringValue, out bool boolValue);
-                        attributeWasChanged = productModifications.AddModificationInfo(prefix, boolValue, existingAttributeValue.BoolValue, includeInComparison: true, isModification: false);
+                        // When parsing fails, including for null, nothing is compared or
+                        // recorded.
+                        if (bool.TryParse(productAttributeStringValue, out bool boolValue))
+                            attributeWasChanged = productModifications.AddModificationInfo(prefix, boolValue, existingAttributeValue.BoolValue, includeInComparison: true, isModification: false);
                         if (attributeWasChanged) newProductAttributeValue.BoolValue = boolValue;
                         break;
                     case ProductAttributeKind.Date:
-                        // When parsing fails, the value is default(DateTimeOffset) and is still
-                        // compared.
-                        DateTimeOffset.TryParse(productAttributeStringValue, out DateTimeOffset dateValue);
-                        attributeWasChanged = productModifications.AddModificationInfo(prefix, dateValue, existingAttributeValue.DateValue, includeInComparison: true, isModification: false);
+                        // When parsing fails, nothing is compared or recorded.
+                        if (DateTimeOffset.TryParse(productAttributeStringValue, out DateTimeOffset dateValue))
+                            attributeWasChanged = productModifications.AddModificationInfo(prefix, dateValue, existingAttributeValue.DateValue, includeInComparison: true, isModification: false);
                         if (attributeWasChanged) newProductAttributeValue.DateValue = dateValue;
                         break;
                     case ProductAttributeKind.Catalog:
@@ -348,12 +347,13 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                         if (attributeWasChanged) newProductVariantAttributeValue.MemoValue = productAttributeStringValue;
                         break;
                     case ProductAttributeKind.Decimal:
-                        // Unlike the product overload, an unparsable decimal, int or date is
+                        // Unlike the product overload, an unparsable decimal or int is
                         // skipped here instead of being compared as a default value.
                         attributeWasChanged = decimal.TryParse(productAttributeStringValue, out decimal decimalValue);
                         if (attributeWasChanged)
                         {
-                            if (productModifications.AddModificationInfo(prefix, decimalValue, existingAttributeValue.DecimalValue, 0.1m, includeInComparison: true, isModification: false))
+                            attributeWasChanged = productModifications.AddModificationInfo(prefix, decimalValue, existingAttributeValue.DecimalValue, 0.1m, includeInComparison: true, isModification: false);
+                            if (attributeWasChanged)
                                 newProductVariantAttributeValue.DecimalValue = decimalValue;
                         }
                         break;
@@ -361,7 +361,8 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                         attributeWasChanged = int.TryParse(productAttributeStringValue, out int intValue);
                         if (attributeWasChanged)
                         {
-                            if (productModifications.AddModificationInfo(prefix, intValue, existingAttributeValue.IntValue, 0.1m, includeInComparison: true, isModification: false))
+                            attributeWasChanged = productModifications.AddModificationInfo(prefix, intValue, existingAttributeValue.IntValue, 0.1m, includeInComparison: true, isModification: false);
+                            if (attributeWasChanged)
                                 newProductVariantAttributeValue.IntValue = intValue;
                         }
                         break;
@@ -369,7 +370,8 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                         attributeWasChanged = DateTimeOffset.TryParse(productAttributeStringValue, out DateTimeOffset dateValue);
                         if (attributeWasChanged)
                         {
-                            if (productModifications.AddModificationInfo(prefix, dateValue, existingAttributeValue.DateValue, includeInComparison: true, isModification: false))
+                            attributeWasChanged = productModifications.AddModificationInfo(prefix, dateValue, existingAttributeValue.DateValue, includeInComparison: true, isModification: false);
+                            if (attributeWasChanged)
                                 newProductVariantAttributeValue.DateValue = dateValue;
                         }
                         break;
@@ -399,8 +401,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                         throw ExhaustiveMatching.ExhaustiveMatch.Failed(productAttribute.Key.Kind);
                 }
 
-                // attributeWasChanged holds the parse result for Decimal, Int and Date here, but
-                // the comparison result for the other kinds.
+                // attributeWasChanged holds the comparison result for every kind.
                 if (attributeWasChanged)
                 {
                     productModifications.ModifiedVariantAttributes.Add(newProductVariantAttributeValue);
