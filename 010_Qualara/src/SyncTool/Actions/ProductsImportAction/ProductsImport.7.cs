@@ -48,10 +48,10 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
                                      .Except(barCodesInDestinationNotRelatedToProductVariants)
                                      .Except(new[] { source.Ean, source.Identifier }).ToHashSet() : new HashSet<string>();
 
-        // Removal compares exact strings, so a destination "0123" is a removal candidate when the
-        // source lists only "123", even though the add side treats them as equal.
+        // Removal compares zero-stripped codes like the add side, so a destination "0123" is kept
+        // when the source lists "123".
         var barCodesToRemove = _importOptions.AllowRemoveBarCodes ? barCodesInDestinationNotRelatedToProductVariants
-                                                                    .Except(sourceBarCodesCodesList).ToHashSet() : new HashSet<string>();
+                                                                    .Where(dc => !sourceBarCodesCodesList.Any(sc => sc.TrimStart('0') == dc.TrimStart('0'))).ToHashSet() : new HashSet<string>();
 
         if (_importOptions.AllowAddBarCodes)
         {
