@@ -575,7 +575,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 				}
 			);
 
-			if (response.UnwrapValue().ResultCode == MergeProductResultCode.Success) return true;
+			if (!response.IsFailed && response.UnwrapValue().ResultCode == MergeProductResultCode.Success) return true;
 
 			if (response.IsFailed)
 			{
