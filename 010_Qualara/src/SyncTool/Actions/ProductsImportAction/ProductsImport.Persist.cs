@@ -566,6 +566,8 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                                     operationResult.Errors.Add(updateResult.Error);
                                 }
                             }
+
+                            break;
                         }
                     }
                 } while (createProductResponse.IsFailed && attemptsLeft > 0);
