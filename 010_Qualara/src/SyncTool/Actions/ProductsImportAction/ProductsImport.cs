@@ -179,7 +179,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction {
                 });
                 if (apiResult.IsFailed) {
                     Logger.Error(apiResult.Error.Message);
-                    continue;
+                    throw new Exception(apiResult.Error.Message);
                 }
                 var productInfoLitePageResult = apiResult.UnwrapValue();
                 var productsLite = productInfoLitePageResult.Entries;
