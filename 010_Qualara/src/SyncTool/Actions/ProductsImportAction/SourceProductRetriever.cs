@@ -347,9 +347,8 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
         private Dictionary<string, string> GetCategoryMappings()
         {
-            // An empty mapping string yields no mappings. So does a string without a comma, even
-            // if it holds a single "a=b" pair.
-            if (string.IsNullOrEmpty(_importOptions.CategoryMapping) || !_importOptions.CategoryMapping.Contains(","))
+            // An empty mapping string yields no mappings. So does a string without any '='.
+            if (string.IsNullOrEmpty(_importOptions.CategoryMapping) || !_importOptions.CategoryMapping.Contains("="))
                 return new Dictionary<string, string>();
 
             // Format "key=value,key=value". "a=X,b=Y" gives {"A":"X","B":"Y"}. Only keys are
@@ -434,7 +433,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                     continue;
 
                 var barCode = product.ProductOrVariantBarCode;
-                if (resolvedBarCodes.TryGetValue(barCode, out var value) && resolvedProducts.TryGetValue(value.ProductId, out var value1))
+                if (barCode != null && resolvedBarCodes.TryGetValue(barCode, out var value) && resolvedProducts.TryGetValue(value.ProductId, out var value1))
                 {
                     // This overwrites the identifier read from the source with the one of the
                     // existing product.
