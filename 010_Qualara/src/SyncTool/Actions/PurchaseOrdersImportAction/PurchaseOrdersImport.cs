@@ -348,7 +348,7 @@ public class PurchaseOrdersImport : BaseEntityImportV2<ExternalPurchaseOrder, Pu
             new GetActorsByIdentifiersRequest
             {
                 Identifiers = list,
-                PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.Addresses,
+                PropertiesToLoad = ActorProperties.FieldSet | ActorProperties.Addresses | ActorProperties.Emails,
                 RoleSystemName = "Supplier"
             };
         var result = ActorIdentifiers.GetActorsByIdentifiersCompat(_actorApiServiceClient, actorsByIdentifiersRequest)
