@@ -180,7 +180,7 @@ public class ProductRelatedProductsImport
             var isPricePercentEqual = (externalRelatedProductItem?.PricePercent) == destRelatedProductItem?.PricePercent;
             // Missing relation types on either side count as an empty name, so null matches no
             // type.
-            var isRelationTypeEqual = (externalRelatedProductItem?.RelationType ?? "") == (destRelatedProductItem?.RelationType?.DisplayName ?? "");
+            var isRelationTypeEqual = (externalRelatedProductItem?.RelationType ?? "") == (destRelatedProductItem?.RelationType?.SystemName ?? "");
 
             if (!somethingIsUndefined &&
                 !(isQuantityEqual && isAddAutomaticallyEqual && isShouldBePrintedEqual &&
