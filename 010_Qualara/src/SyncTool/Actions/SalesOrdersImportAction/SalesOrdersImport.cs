@@ -163,10 +163,9 @@ namespace Qualara.SyncTool.Actions.SalesOrdersImportAction
         {
             baseModificationInfo.AddModificationInfo(BaseFinancialEntityImportAction.CustomerIdentifier, customer?.Id, destination.Customer?.ActorId);
             baseModificationInfo.AddModificationInfo(BaseFinancialEntityImportAction.CustomerFullName, source.CustomerFullName ?? customer?.ActorText, destination.Customer?.FullName);
-            // SingleOrDefault throws if the customer has more than one email, so this fallback
-            // only works for customers with zero or one email address. Phones use FirstOrDefault
-            // and allow several.
-            baseModificationInfo.AddModificationInfo(BaseFinancialEntityImportAction.CustomerEmail, source.CustomerEmail ?? customer?.Emails?.SingleOrDefault()?.Email?.Address, destination.Email);
+            // The fallback uses the customer's first email address, like phones, which also use
+            // FirstOrDefault and allow several.
+            baseModificationInfo.AddModificationInfo(BaseFinancialEntityImportAction.CustomerEmail, source.CustomerEmail ?? customer?.Emails?.FirstOrDefault()?.Email?.Address, destination.Email);
             baseModificationInfo.AddModificationInfo(BaseFinancialEntityImportAction.CustomerOrganizationIdentifier, source.CustomerOrganizationIdentifier ?? customer?.OrganizationFieldset?.OrganizationalIdentifier, destination.Customer?.OrganizationIdentifier);
             baseModificationInfo.AddModificationInfo(BaseFinancialEntityImportAction.CustomerPhone, source.CustomerPhone ?? customer?.Phones?.FirstOrDefault()?.Phone?.Number, destination.PhoneNumber);
             baseModificationInfo.AddModificationInfo(BaseFinancialEntityImportAction.AddressLine1, source.AddressLine1 ?? address?.AddressLine1, destination.Address?.AddressLine1);
@@ -370,7 +369,7 @@ namespace Qualara.SyncTool.Actions.SalesOrdersImportAction
                 {
                     ActorId = otherPayer.Id,
                     Identification = source.OtherPayerIdentifier,
-                    OrganizationIdentifier = source.OtherPayerIdentifier,
+                    OrganizationIdentifier = otherPayer.OrganizationFieldset?.OrganizationalIdentifier,
                     FullName = otherPayer.ActorText
                 }
                 : null;
