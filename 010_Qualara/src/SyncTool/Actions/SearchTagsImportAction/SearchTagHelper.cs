@@ -36,9 +36,9 @@ namespace Qualara.SyncTool.Actions.SearchTagsImportAction
     public int? SearchTagTypeId { get; private set; }
 
     /// <summary>
-    /// Tags are filtered to the configured type only when that type already exists. Otherwise
-    /// SearchTagTypeId stays null and every tag is kept. SingleOrDefault throws if two types share
-    /// the display name.
+    /// Tags are filtered to the configured type whenever a type name is configured. If that type
+    /// does not exist yet, SearchTagTypeId stays null and no tag is kept. Without a type name every
+    /// tag is kept. SingleOrDefault throws if two types share the display name.
     /// </summary>
     public void LoadSearchTags()
     {
@@ -50,7 +50,7 @@ namespace Qualara.SyncTool.Actions.SearchTagsImportAction
       else
         SearchTagTypeId = default;
       var allSearchTags = _searchTagApiServiceClient.GetAllSearchTags(new GetAllSearchTagsRequest()).UnwrapValue().ToList();
-      SearchTags = SearchTagTypeId == null ? allSearchTags : allSearchTags.Where(st => st.TagTypeId == SearchTagTypeId).ToList();
+      SearchTags = string.IsNullOrEmpty(SearchTagTypeDisplayName) ? allSearchTags : allSearchTags.Where(st => st.TagTypeId == SearchTagTypeId).ToList();
     }
 
     /// <summary>
@@ -82,8 +82,7 @@ namespace Qualara.SyncTool.Actions.SearchTagsImportAction
     }
 
     /// <summary>
-    /// Creating the type clears the cache, since the earlier unfiltered list holds tags of other
-    /// types. Throws when no type name is configured.
+    /// Creating the type clears the cache. Throws when no type name is configured.
     /// </summary>
     private int? EnsureSearchTagType(OperationResult operationResult)
     {
