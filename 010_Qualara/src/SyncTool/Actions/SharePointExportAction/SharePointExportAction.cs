@@ -56,7 +56,7 @@ public class SharePointExportAction : BaseAction
             var content = System.IO.File.ReadAllBytes(filePath);
 
             // Overwrite replaces a remote file with the same name.
-            var createdFile = list.Files.Add(new FileCreationInformation { Content = content, Overwrite = true, Url = options.Url + "/" + fileName });
+            var createdFile = list.Files.Add(new FileCreationInformation { Content = content, Overwrite = true, Url = fileName });
             context.Load(web, w => w.Title);
             // One round trip per file; it also loads the web title used in the message.
             context.ExecuteQuery();
