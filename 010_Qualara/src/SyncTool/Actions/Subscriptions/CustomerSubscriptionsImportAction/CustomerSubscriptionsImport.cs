@@ -166,8 +166,14 @@ namespace Qualara.SyncTool.Actions.Subscriptions.CustomerSubscriptionsImportActi
                     continue;
                 }
 
-                // Single throws if the row names a plan that is unknown or listed twice.
-                var sub = _subscriptionsCache.AllSubscriptions.Single(sub => sub.SystemName == src.SubscriptionSystemName);
+                // A row naming a plan that is unknown or listed twice gets an error and is skipped.
+                var matchingSubs = _subscriptionsCache.AllSubscriptions.Where(s => s.SystemName == src.SubscriptionSystemName).Take(2).ToList();
+                if (matchingSubs.Count != 1)
+                {
+                    operationResult.Errors.Add(new Core.Contract.Api.Response.Error(Core.Contract.Api.Response.ErrorCode.NotExists, "Cannot resolve subscription " + src.SubscriptionSystemName, ""));
+                    continue;
+                }
+                var sub = matchingSubs[0];
 
                 _customerCache.TryGetCustomerByIdentifier(src.CustomerIdentifier, out var customer);
 
