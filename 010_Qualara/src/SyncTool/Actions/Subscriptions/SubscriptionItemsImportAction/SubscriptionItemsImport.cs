@@ -276,7 +276,12 @@ public class SubscriptionItemsImport : BaseEntityImportV2<ExternalSubscriptionIt
             result.Add(GetSourceIdentifier(src), operationResult);
 
             //find the subscription
-            SalesSubscription subscription = _allSubscriptions.Single(sub => sub.SystemName == src.SubscriptionSystemName);
+            SalesSubscription? subscription = _allSubscriptions.SingleOrDefault(sub => sub.SystemName == src.SubscriptionSystemName);
+            if (subscription == null)
+            {
+                operationResult.Add(new Error(ErrorCode.NotExists, $"Cannot resolve subscription system name {src.SubscriptionSystemName}", ""));
+                continue;
+            }
 
             // This expects modification info to be registered already under the same source
             // identifier; the indexer throws otherwise.
@@ -380,7 +385,7 @@ public class SubscriptionItemsImport : BaseEntityImportV2<ExternalSubscriptionIt
         
         var response = _subscriptionApiServiceClient.UpdateSalesSubscription(new ()
         {
-            EntityId = destination.Id,
+            EntityId = destination.SubscriptionId,
             ModelUpdates = modelUpdates
         });
 
