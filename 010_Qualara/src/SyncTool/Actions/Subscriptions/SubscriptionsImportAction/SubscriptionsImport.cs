@@ -64,7 +64,7 @@ public class SubscriptionsImport :
         var result = _oleDbDataRetriever.Process(
             (reader, externalSubscription) =>
             {
-                var systemName = reader.GetStringOrNull(SubscriptionSupportedColumns.SystemName);
+                var systemName = reader.GetStringOrNull(SubscriptionSupportedColumns.SystemName) ?? string.Empty;
                 //By pruning the dash we can detect set/unset changes on the property Kind
                 var systemNameWithoutDash = systemName.Replace("-", "").Trim();
                 if (systemName != systemNameWithoutDash)
