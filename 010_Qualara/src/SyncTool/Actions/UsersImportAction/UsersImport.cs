@@ -56,6 +56,7 @@ public class UsersImport : BaseEntityImportV2<ExternalUser, User, UsersModificat
             externalUser.Name = reader.GetStringOrNull(UsersImportAction.Name);
             externalUser.DisplayName = reader.GetStringOrNull(UsersImportAction.DisplayName);
             externalUser.Pwd = reader.GetStringOrNull(UsersImportAction.Pwd);
+            externalUser.Email = reader.GetStringOrNull(UsersImportAction.Email);
             // A missing organisational unit falls back to OrganizationalUnitDisplayName, so every
             // source user carries a unit value.
             externalUser.OrganizationalUnit = reader.GetStringOrNull(UsersImportAction.OrganizationalUnit)
