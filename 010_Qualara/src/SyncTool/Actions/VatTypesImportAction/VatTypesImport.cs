@@ -81,7 +81,10 @@ namespace Qualara.SyncTool.Actions.VatTypesImportAction
         /// </summary>
         protected override IList<VatType> GetDestinationList(HashSet<string> identifiersToFetch)
         {
-            return _vatTypeServiceClient.GetAllVatTypes(new GetAllVatTypesRequest()).UnwrapValue()
+            return _vatTypeServiceClient.GetAllVatTypes(new GetAllVatTypesRequest()
+            {
+                OrganizationalUnitId = Optional.New(OrganizationalUnitId)
+            }).UnwrapValue()
                 .Where(vt => identifiersToFetch.Contains(vt.Code.ToString()))
                 .ToList()
                 ;
@@ -104,7 +107,7 @@ namespace Qualara.SyncTool.Actions.VatTypesImportAction
         protected override void GetModificationInfo(ExternalVatType source, VatType? destination, BaseModificationInfo modificationModel)
         {
             modificationModel.AddModificationInfo("Code",
-                source.Code, destination.Code);
+                source.Code, destination?.Code);
 
             modificationModel.AddModificationInfo("AccountNumber",
                 source.AccountNumber, destination?.Account?.Number);
