@@ -120,15 +120,16 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
 
         bool Book()
         {
-            // 'booked' is also the skip offset. A refused voucher does not raise it, so the next
-            // chunk starts at that voucher again; the loop ends on the refusal cap of 50.
-            while (booked < toBook.Count)
+            // 'offset' is the skip offset. It moves past every chunk that was sent, so booked and
+            // refused vouchers are not sent again.
+            var offset = 0;
+            while (offset < toBook.Count)
             {
                 Model.CancellationToken.ThrowIfCancellationRequested();
                 Model.SetStepProgressPct((booked + refused.Count) / (double)toBook.Count, started);
-                var chunk = toBook.Skip(booked).Take(VouchersPerLookup).ToList();
+                var chunk = toBook.Skip(offset).Take(VouchersPerLookup).ToList();
                 if (Qualara.Core.Logging.LogHelper.Log is { IsDebugEnabled: true } log)
-                    log.Debug($"Bogfører bilag {booked + 1}-{booked + chunk.Count} af {toBook.Count:N0} (heri {refused.Count:N0} afvist hos Sapera): {string.Join(", ", chunk.Select(it => it.Voucher))}");
+                    log.Debug($"Bogfører bilag {offset + 1}-{offset + chunk.Count} af {toBook.Count:N0} (heri {refused.Count:N0} afvist hos Sapera): {string.Join(", ", chunk.Select(it => it.Voucher))}");
                 try
                 {
                     // Each chunk is sent to Sapera in calls of at most 20 vouchers.
@@ -160,6 +161,7 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
                     Model.AddError(ex.Message, $"Bogføring af {draft.DisplayName}");
                     return false;
                 }
+                offset += chunk.Count;
                 // Booking stops once 50 vouchers have been refused in total.
                 if (refused.Count >= 50) return false;
             }
