@@ -183,6 +183,10 @@ namespace Qualara.SyncTool.Ai
 
             // An existing file at this path is overwritten without asking.
             var outputPath = Path.Combine(sourceDir, name);
+            if (string.Equals(Path.GetFullPath(outputPath), Path.GetFullPath(path), StringComparison.OrdinalIgnoreCase))
+            {
+                throw new InvalidOperationException("The new file name must differ from the source file's name.");
+            }
             var options = new FileDataSourceOptions
             {
                 FilePath = path,
