@@ -149,7 +149,7 @@ public static class MisaviaHealthCheck
             schema = ResolveSchema(connection, platform, branch, tenant)
                 ?? throw new InvalidOperationException($"Tenanten '{tenant}' findes ikke i Qualara#{platform}#{branch}#ApplicationBuilder.dbo.Tenants.");
         }
-        catch (Exception ex) when (ex is SqlException or InvalidOperationException)
+        catch (Exception ex) when (ex is SqlException or InvalidOperationException or ArgumentException)
         {
             return NotRun("Kunne ikke finde tenantens skema: " + ex.Message, platform, tenant);
         }
