@@ -264,8 +264,8 @@ public sealed class BcOptionCatalog
     /// </summary>
     private static IReadOnlyList<OptionValue> Merge(IReadOnlyList<OptionValue> fromField, IReadOnlyList<OptionValue> fromEnum)
     {
-        // ToDictionary throws if the field lists the same ordinal twice.
-        var byOrdinal = fromField.ToDictionary(it => it.Ordinal);
+        // When the field lists the same ordinal twice, its first entry is kept.
+        var byOrdinal = fromField.GroupBy(it => it.Ordinal).ToDictionary(it => it.Key, it => it.First());
         // TryAdd keeps the field's entry on a clash, so the enum only contributes new codes.
         foreach (var value in fromEnum) byOrdinal.TryAdd(value.Ordinal, value);
         return byOrdinal.Values.OrderBy(it => it.Ordinal).ToList();
