@@ -382,6 +382,11 @@ namespace Qualara.SyncTool.Ai.SourceDb
                 // and orderBy go through the fragment check.
                 var error = SqlSelectGuard.Check(Query!);
                 if (error != null) yield return "query: " + error;
+                if (!string.IsNullOrWhiteSpace(DeltaQuery))
+                {
+                    var deltaError = SqlSelectGuard.Check(DeltaQuery!);
+                    if (deltaError != null) yield return "deltaQuery: " + deltaError;
+                }
                 if (Columns.Count > 0 || Filter != null)
                     yield return "a query file has no columns/filter: put them in the query.";
             }
