@@ -33,4 +33,16 @@ public class StockValueTests
         var missing = analysis.Analyze(file, "Produkt", "Værdi", "Lagerværdi (fifo)", null, null, null, 10, null);
         Assert.Contains("'Værdi' not found", missing.Error);
     }
+
+    [Fact]
+    public void DanishDecimalCommaIsReadAsADecimal()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "lager.csv");
+        File.WriteAllText(file, "Produkt;Lagerværdi;Lagerværdi (fifo)\nA;100,50;90,25\n");
+        _ = SyncToolHost.Gateway;
+
+        var result = new StockValueAnalysis(new ModelController(new Model())).Analyze(file, "Produkt", "Lagerværdi", "Lagerværdi (fifo)", null, null, null, 10, null);
+
+        Assert.Equal((100.50m, 90.25m), (result.TotalStockValue, result.TotalFifoValue));
+    }
 }

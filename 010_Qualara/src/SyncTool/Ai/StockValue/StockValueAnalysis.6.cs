@@ -126,9 +126,12 @@ public sealed partial class StockValueAnalysis
         if (string.IsNullOrWhiteSpace(raw))
             return false;
         var s = raw.Trim();
-        // Invariant culture is tried first, so "1,234" parses as 1234 rather than the Danish
-        // 1,234. Only text that fails invariant parsing, such as "1.234,56", falls back to da-DK.
-        return decimal.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out value)
+        // Text with a comma and no dot is tried as da-DK first, so "1,234" parses as the Danish
+        // 1,234. Otherwise invariant culture is tried first, and only text that fails invariant
+        // parsing, such as "1.234,56", falls back to da-DK.
+        var commaDecimal = s.Contains(',') && !s.Contains('.');
+        return (commaDecimal && decimal.TryParse(s, NumberStyles.Any, CultureInfo.GetCultureInfo("da-DK"), out value))
+               || decimal.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out value)
                || decimal.TryParse(s, NumberStyles.Any, CultureInfo.GetCultureInfo("da-DK"), out value);
     }
 
