@@ -370,21 +370,22 @@ public sealed partial class StockValueAnalysis
                 {
                     // Only the first failing account's error is kept, and the other accounts are
                     // still summed.
-                    firstError ??= response.Error?.ToString();
+                    firstError ??= response.Error?.ToString() ?? "unknown";
                     continue;
                 }
                 storedSum += response.UnwrapValue().Balance;
             }
             // Account numbers are sorted as text, so "10" comes before "9".
             var accountNumbers = accounts.Select(a => a.Number.ToString()).OrderBy(n => n).ToList();
-            // A warning is raised only when some call failed and the sum is zero. If other
-            // accounts returned balances, the partial sum is returned with no warning.
+            // When some call failed, the error is returned: with a zero value when the sum is zero,
+            // else with the partial sum, so the partial sum is not taken as the booked value.
             if (firstError != null && storedSum == 0m)
             {
                 return new BookedStockValueResult(0m, accountNumbers, Error: $"Account balance lookup failed: {firstError}");
             }
 
-            return new BookedStockValueResult(Math.Round(storedSum, 2), accountNumbers, null);
+            return new BookedStockValueResult(Math.Round(storedSum, 2), accountNumbers,
+                firstError != null ? $"Account balance lookup failed for one or more accounts; the sum is partial: {firstError}" : null);
         }
         catch (Exception exception)
         {
