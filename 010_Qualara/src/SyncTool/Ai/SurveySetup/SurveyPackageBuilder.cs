@@ -37,6 +37,7 @@ public sealed class SurveyPackageBuilder
                 acc.Questions[q.FieldSystemName] = q;
 
             // A null layout adds nothing. Identical layout items collapse into a single entry.
+            acc.HasLayout |= type.Layout is not null;
             foreach (var item in type.Layout ?? Enumerable.Empty<SurveyLayoutItemDefinition>())
                 acc.Layout[LayoutKey(item)] = item;
         }
@@ -53,7 +54,7 @@ public sealed class SurveyPackageBuilder
                 DisplayName = a.DisplayName,
                 IsPrintingSupported = a.IsPrintingSupported,
                 Questions = a.Questions.Values.ToList(),
-                Layout = a.Layout.Values.ToList()
+                Layout = a.HasLayout ? a.Layout.Values.ToList() : null
             }).ToList()
         };
     }
@@ -80,5 +81,6 @@ public sealed class SurveyPackageBuilder
         public bool IsPrintingSupported { get; set; } = true;
         public Dictionary<string, SurveyQuestionDefinition> Questions { get; } = new(StringComparer.OrdinalIgnoreCase);
         public Dictionary<string, SurveyLayoutItemDefinition> Layout { get; } = new(StringComparer.Ordinal);
+        public bool HasLayout { get; set; }
     }
 }
