@@ -103,7 +103,7 @@ public sealed class SurveySetupApplier
             items.Add(new SurveyPlanItem(
                 SurveyPlanActionKind.CreateField,
                 field.SystemName,
-                field.FieldType == "Options"
+                string.Equals(field.FieldType, "Options", StringComparison.OrdinalIgnoreCase)
                     ? $"Create {field.FieldType} field '{field.DisplayName}' with {optionCount} option(s)."
                     : $"Create {field.FieldType} field '{field.DisplayName}'."));
 
@@ -135,7 +135,7 @@ public sealed class SurveySetupApplier
     private static List<IModelUpdateContract<IDataField>> BuildOptionUpdates(SurveyFieldDefinition field)
     {
         List<IModelUpdateContract<IDataField>> updates = new();
-        if (field.FieldType != "Options" || field.Options == null)
+        if (!string.Equals(field.FieldType, "Options", StringComparison.OrdinalIgnoreCase) || field.Options == null)
         {
             return updates;
         }
@@ -306,6 +306,13 @@ public sealed class SurveySetupApplier
                 }
             }
 
+            if (existingType != null && existingType.QuestionPositions == null)
+            {
+                if (type.Layout is { Count: > 0 })
+                    errors.Add($"Layout for survey type '{type.SystemName}' could not be read, so it was not set.");
+                continue;
+            }
+
             // Layout positions may reference every question the type has, not only the
             // ones named in the definition.
             Dictionary<string, Guid> layoutUuids = new(existingQuestionUuids, StringComparer.OrdinalIgnoreCase);
@@ -354,9 +361,9 @@ public sealed class SurveySetupApplier
             {
                 foreach (SurveyQuestion question in type.Questions)
                 {
-                    // A field of a type other than DataField makes this cast throw, so only
-                    // DataField-backed questions are expected here.
-                    string systemName = ((DataField)question.EavField)?.SystemName;
+                    // A field of a type other than DataField yields no SystemName here and is
+                    // resolved through the field map below, if at all.
+                    string systemName = (question.EavField as DataField)?.SystemName;
 
                     // Type-local fields may come without a SystemName; resolve them through
                     // the field map we fetched.
@@ -378,6 +385,12 @@ public sealed class SurveySetupApplier
 
         Qualara.Core.Contract.Api.Response.Response<GetResult<SurveyLayout>> layoutResponse = surveyClient.GetSurveyTypeLayout(
             new GetSurveyTypeLayoutRequest { SurveyTypeId = typeId });
+        if (layoutResponse.IsFailed)
+        {
+            // Null positions mark a layout that could not be read.
+            return new SurveySetupApplier.ExistingTypeState(uuidByField, null, null);
+        }
+
         if (!layoutResponse.IsFailed)
         {
             SurveyLayout existingLayout = layoutResponse.UnwrapValue().GetValueOrDefault();
@@ -554,15 +567,13 @@ public sealed class SurveySetupApplier
             }
 
             bool hasOptions = field.Options != null && field.Options.Count > 0;
-            // Comparisons with "Options" are ordinal and case-sensitive here and in ApplyFields,
-            // while the type check above ignores case. A type spelled "options" passes validation
-            // but is not treated as an Options field.
-            if (field.FieldType == "Options" && !hasOptions)
+            // Comparisons with "Options" here ignore case, like the type check above.
+            if (string.Equals(field.FieldType, "Options", StringComparison.OrdinalIgnoreCase) && !hasOptions)
             {
                 errors.Add($"Options field '{field.SystemName}' has no options.");
             }
 
-            if (field.FieldType != "Options" && hasOptions)
+            if (!string.Equals(field.FieldType, "Options", StringComparison.OrdinalIgnoreCase) && hasOptions)
             {
                 warnings.Add($"Field '{field.SystemName}' is not an Options field but declares options — they will be ignored.");
             }
