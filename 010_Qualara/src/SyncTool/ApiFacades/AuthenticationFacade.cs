@@ -178,6 +178,12 @@ namespace Qualara.SyncTool.ApiFacades
 
                 if (refreshLoginResult.IsFailed)
                 {
+                    if (!string.IsNullOrWhiteSpace(_activeSessionInfo.Password))
+                    {
+                        refreshToken = null;
+                        return null!;
+                    }
+
                     _model.AddError(_model.LoginError = "Login with refresh token failed. " + SessionText());
                     throw new InvalidCredentialException(_model.Error!);
                 }
@@ -197,6 +203,12 @@ namespace Qualara.SyncTool.ApiFacades
                 }
                 else
                 {
+                    if (!string.IsNullOrWhiteSpace(_activeSessionInfo.Password))
+                    {
+                        refreshToken = null;
+                        return null!;
+                    }
+
                     throw new InvalidCredentialException($"Refresh token failed: {refreshTokenResult.ResultCode}. {SessionText()}");
                 }
             }
