@@ -194,13 +194,13 @@ public class ActiveSessionInfo : NotificationProcess
 	{
 		get
 		{
-			// Counts as credentials when a platform or tenant is set; with neither, a user name
+			// A user name is always required; with neither platform nor tenant set, a user name
 			// alone is enough.
 			if (string.IsNullOrWhiteSpace(TargetPlatform) && string.IsNullOrWhiteSpace(Tenant))
 			{
 				return !string.IsNullOrWhiteSpace(User);
 			}
-			return true;
+			return !string.IsNullOrWhiteSpace(User);
 		}
 	}
 
