@@ -105,9 +105,9 @@ public static class ProductEditing
 
         if (rules.HasPriceRule)
         {
-            // Under a price rule a changed cost or gross price also needs the VAT rate, because
-            // the other price is worked out from it.
-            if (!row.IsVatKnown && (Changed("CostPrice") || Changed("SalesPrice")))
+            // Under a price rule a changed cost, markup or gross price also needs the VAT rate,
+            // because the other price is worked out from it.
+            if (!row.IsVatKnown && (Changed("CostPrice") || Changed("SalesPrice") || Changed("Markup")))
             {
                 return (null, null, text("EditVatUnknown"));
             }
