@@ -23,7 +23,7 @@ public sealed class VariantConversionRun
         var sources = client.VariantSources(attribute, Pattern, catalog, progress, cancellationToken);
         // Parent names are trimmed, blanks dropped and duplicates merged ignoring case, so "A1"
         // and " a1" look up one existing parent.
-        var parents = sources.Select(it => it.Parent.Trim()).Where(it => it.Length > 0).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+        var parents = sources.Select(it => (it.Parent ?? "").Trim()).Where(it => it.Length > 0).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
         var existing = client.VariantParents(parents, catalog, attribute, cancellationToken);
 
         return VariantConversion.Plan(sources, existing, text);
