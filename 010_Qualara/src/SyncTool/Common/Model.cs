@@ -147,7 +147,7 @@ namespace Qualara.SyncTool.Common
 
         public string BatchCommand
         {
-            get { return Directory.GetCurrentDirectory() + @"\Qualara.SyncTool.App.exe ExecuteModel --ssdFile=" + SettingFile; }
+            get { return "\"" + Directory.GetCurrentDirectory() + @"\Qualara.SyncTool.App.exe" + "\" ExecuteModel --ssdFile=\"" + SettingFile + "\""; }
         }
 
         /// <summary>
@@ -1248,7 +1248,7 @@ namespace Qualara.SyncTool.Common
 
         /// <summary>
         /// Every risky read is guarded, so ToString never throws while the model is only partly set
-        /// up. The output includes the endpoint info with the session token.
+        /// up. The output includes the endpoint info without the session token.
         /// </summary>
         public override string ToString()
         {
@@ -1320,7 +1320,7 @@ namespace Qualara.SyncTool.Common
 
                 $"TokenSource=created",
                 "IsReadyForApiCall=" + (GuardedString(() => IsReadyForApiCall().ToString())),
-                $"EndpointInfo={GuardedString(GetEndpointInfo)}",
+                "EndpointInfo=" + GuardedString(() => "TargetPlatform: " + ActiveSessionInfo.TargetPlatform + " Tenant: " + ActiveSessionInfo.Tenant),
             };
             return string.Join(" | ", parts);
         }
