@@ -107,6 +107,12 @@ public sealed class SyncToolLogin : IDisposable
                     PermissionTypeSystemName = "OrganizationalUnit.Access"
                 }).UnwrapValue();
 
+            var previousTenant = activeSessionInfo.Tenant;
+            var previousUser = activeSessionInfo.User;
+            var previousUnitId = activeSessionInfo.OrganizationalUnitId;
+            var previousUnit = activeSessionInfo.OrganizationalUnit;
+            var previousUserId = _model.Settings.UserId;
+
             activeSessionInfo.Tenant = current.TenantName;
             activeSessionInfo.User = current.User.Name;
             activeSessionInfo.OrganizationalUnitId = current.OrganizationalUnitId;
@@ -124,6 +130,11 @@ public sealed class SyncToolLogin : IDisposable
             // becomes the session token.
             if (!authenticationFacade.GetIsAllowedToUseSyncTool())
             {
+                activeSessionInfo.Tenant = previousTenant;
+                activeSessionInfo.User = previousUser;
+                activeSessionInfo.OrganizationalUnitId = previousUnitId;
+                activeSessionInfo.OrganizationalUnit = previousUnit;
+                _model.Settings.UserId = previousUserId;
                 throw new UnauthorizedAccessException(noPermissionMessage);
             }
 
