@@ -48,6 +48,23 @@ public class DataSourceTests
     }
 
     [Fact]
+    public void CsvDateWithFourDigitYear()
+    {
+        var file = TempFile(".csv");
+        File.WriteAllText(file, "Item no;Date\nA-1;31121999\n");
+        var controller = SyncToolHost.ControllerFor(file, ("Identifier", "Item no"), ("Date", "Date"));
+        controller.Model.Settings.ActiveStepSettings.Delimiter = ";";
+        using var retriever = DataRetrieverFactory.Create<Row>(controller, null);
+        DateTime? date = null;
+        retriever.Process((record, row) =>
+        {
+            date = record.GetDateTimeOrNull("Date");
+            return true;
+        }, out _);
+        Assert.Equal(new DateTime(1999, 12, 31), date);
+    }
+
+    [Fact]
     public void Xml()
     {
         var file = TempFile(".xml");

@@ -27,7 +27,7 @@ namespace Qualara.SyncTool.Common
                 }
 
                 // ddmmyy or ddmmyyyy
-                var danDateTest = Regex.Match(dateAsString, "([0-9]{2})([0-9]{2})([0-9]{2})");
+                var danDateTest = Regex.Match(dateAsString, "(?<![0-9])([0-9]{2})([0-9]{2})([0-9]{4}|[0-9]{2})(?![0-9])");
                 if (danDateTest.Success)
                 {
                     int.TryParse(danDateTest.Groups[1].Value, out var day);
