@@ -165,7 +165,7 @@ public abstract class BaseEntityImport<TSource, TDestination,TModificationModel>
                     Logger.Debug($"Avg {persistAverage}");
                 }
 
-                foreach (var srcList in sourceList.Values.Where(src => !_processedIdentifiers.Contains(GetSourceIdentifier(src))).ToHashSet().Split(ChunkSize))
+                foreach (var srcList in sourceList.Values.Where(src => moreChunk >= overallCount && !_processedIdentifiers.Contains(GetSourceIdentifier(src))).ToHashSet().Split(ChunkSize))
                 {
                     Dictionary<string, SourceDestinationMap<TSource, TDestination>> targetsMap = new();
                     var sourceSet = srcList.ToHashSet();
