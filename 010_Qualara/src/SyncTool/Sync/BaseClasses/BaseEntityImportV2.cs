@@ -555,12 +555,20 @@ public abstract class BaseEntityImportV2<TSource, TDestination, TBaseModificatio
         }
 
 
-        if (_importOptions.AllowDeleteOthers)
+        var destinationIdentifiers = _importOptions.AllowDeleteOthers && !onlyCompare
+            ? _destinationIdentifiersBeforeProcessing ?? GetDestinationIdentifiers()
+            : null;
+        if (destinationIdentifiers != null)
         {
             // The retriever is already disposed by now (CloseConnection); fetch the destinations directly by their identifiers.
-            var toDelete = _destinationIdentifiersBeforeProcessing.Keys.Except(allIdentifiersInSource).ToHashSet();
+            var toDelete = destinationIdentifiers.Keys.Except(allIdentifiersInSource).ToHashSet();
             foreach (var destination in GetDestinationList(toDelete))
-                Delete(destination);
+            {
+                var deleteResult = Delete(destination);
+                if (!deleteResult.IsSuccess)
+                    Error("Failed to delete " + GetDestinationIdentifier(destination) + ": " +
+                          GetError(deleteResult.Errors.FirstOrDefault()));
+            }
         }
 
         if (errorsAccumulator.Length > 0) Error("All errors " + errorsAccumulator);
