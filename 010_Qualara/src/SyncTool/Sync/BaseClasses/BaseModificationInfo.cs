@@ -223,7 +223,7 @@ namespace Qualara.SyncTool.Sync.BaseClasses
             {
                 UnchangedColumns.Add(fieldName, new KeyValuePair<object, object>(sourceValue, destinationValue));
             }
-            else if (supportedDataSourceMapping is { AllowUpdate: false })
+            else if (!IsNew && supportedDataSourceMapping is { AllowUpdate: false })
             {
                 DoesNotSupportUpdateValues.Add(fieldName, new KeyValuePair<object, object>(sourceValue, destinationValue));
             }
