@@ -90,13 +90,13 @@ public class CatalogHelper
         if (catalog != null)
         {
             var code = value;
-            // Input such as "AB (Blue)" is split into code "AB" and text "Blue"; without that
+            // Input such as "Blue (AB)" is split into text "Blue" and code "AB"; without that
             // pattern the whole input is both code and text.
             var m = Regex.Match(value, "^(.*) \\((.*)\\)");
             if (m.Success && m.Groups.Count == 3)
             {
-                code = m.Groups[1].Value;
-                value = m.Groups[2].Value;
+                code = m.Groups[2].Value;
+                value = m.Groups[1].Value;
             }
             var catalogValueUpdates = new List<IModelUpdateContract<SimpleCatalogValue>>
             {
