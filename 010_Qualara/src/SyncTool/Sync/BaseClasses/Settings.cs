@@ -8,6 +8,7 @@ namespace Qualara.SyncTool.Sync.BaseClasses
     using System.IO;
     using System.Linq;
     using System.Runtime.Serialization;
+    using System.Text.RegularExpressions;
     using Qualara.Core.Contract.Extensions;
     using Qualara.SyncTool.Common;
 
@@ -601,16 +602,18 @@ namespace Qualara.SyncTool.Sync.BaseClasses
 
             // Global names come before step names; for a name defined in both, the global value
             // wins when it is not null.
-            foreach (var parameterName in GetSubstitutableParameterNames())
+            var parameterNames = GetSubstitutableParameterNames().ToList();
+            if (parameterNames.Count == 0)
             {
-                var value = GetParameterValueOrNull(parameterName) ?? "";
-                expression = ReplaceIgnoreCase(
-                    expression,
-                    "<" + parameterName + ">",
-                    ToCSharpStringLiteral(value));
+                return expression;
             }
 
-            return expression;
+            var pattern = string.Join("|", parameterNames.Select(n => Regex.Escape("<" + n + ">")));
+            return Regex.Replace(
+                expression,
+                pattern,
+                m => ToCSharpStringLiteral(GetParameterValueOrNull(m.Value.Substring(1, m.Value.Length - 2)) ?? ""),
+                RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
         }
 
         private IEnumerable<string> GetSubstitutableParameterNames()
