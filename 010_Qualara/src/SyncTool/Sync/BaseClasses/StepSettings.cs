@@ -148,11 +148,11 @@ public class StepSettings : NotificationProcess
                 ? System.IO.Path.GetExtension(_fileName)
                 : null;
 
-            if (_fileName != null)
+            if (!string.IsNullOrEmpty(_fileName))
             {
                 // Any extension other than the Excel and XML ones counts as CSV, except that a
                 // step already marked FixedWidth stays FixedWidth.
-                if (new[] { ".xls", ".xlsx" }.ToList().Contains(FileExt))
+                if (new[] { ".xls", ".xlsx" }.ToList().Contains(FileExt, StringComparer.OrdinalIgnoreCase))
                     FileType = FileType.Excel;
                 else if (string.Equals(FileExt, ".xml", StringComparison.OrdinalIgnoreCase))
                     FileType = FileType.Xml;
@@ -423,10 +423,10 @@ public class StepSettings : NotificationProcess
             if (value != _sqlMode)
             {
                 _sqlMode = value;
-                FileType = FileType.SQL;
-                AutoUpdateQuery = false;
                 if (value)
                     FileName = "";
+                FileType = FileType.SQL;
+                AutoUpdateQuery = false;
             }
 
             // These notifications are raised even when the value did not change.
