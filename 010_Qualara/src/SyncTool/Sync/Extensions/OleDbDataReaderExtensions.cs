@@ -130,7 +130,8 @@ namespace Qualara.SyncTool.Sync.Extensions
         {
             int? colIndex = GetColIndexOrNull(reader, columnName);
             string stringValue = reader.GetBaseInputStringOrNull(colIndex);
-            if (ModelController.Value.Model.Settings.ActiveStepSettings.DestinationSourceMappingByDestinationColumn.TryGetValue(columnName, out DestinationSourceMapping destinationSourceMapping))
+            DestinationSourceMapping destinationSourceMapping = null;
+            if (ModelController.Value.Model.Settings.ActiveStepSettings?.DestinationSourceMappingByDestinationColumn.TryGetValue(columnName, out destinationSourceMapping) == true)
             {
                 //ValueIfNull
                 if (stringValue == null && destinationSourceMapping.ValueIfNull != null)
@@ -428,7 +429,8 @@ namespace Qualara.SyncTool.Sync.Extensions
         {
             try
             {
-                return new DateTimeOffset(reader.GetDateTimeOrDefault(columnName));
+                DateTime? dateTime = reader.GetDateTimeOrNull(columnName);
+                return dateTime.HasValue ? new DateTimeOffset(dateTime.Value) : null;
             }
             catch (Exception )
             {
