@@ -32,6 +32,10 @@ public static class SqlDataReaderExtensions
 
     public static DateTime? GetDateTimeOrNull(this SqlDataReader reader, int colIndex)
     {
+        if (reader[colIndex] is DateTime typedValue)
+        {
+            return typedValue;
+        }
         if (DateTime.TryParse(reader.GetStringOrDefault(colIndex), out DateTime value))
         {
             return value;
