@@ -123,7 +123,7 @@ namespace Qualara.SyncTool.Sync
         {
             lock (_lock)
             {
-                var map = Load();
+                var map = LoadForUpdate();
 
                 map[compositeKey] = value;
 
@@ -145,6 +145,30 @@ namespace Qualara.SyncTool.Sync
                        ?? new Dictionary<string, string>(StringComparer.Ordinal);
             }
             catch
+            {
+                return new Dictionary<string, string>(StringComparer.Ordinal);
+            }
+        }
+
+        /// <summary>
+        /// Like <see cref="Load"/>, but lets a failure to read the file (e.g. while another process
+        /// holds it) propagate, so that a write never replaces stored values it could not read. A
+        /// file that is not valid JSON holds nothing readable and is written over.
+        /// </summary>
+        private Dictionary<string, string> LoadForUpdate()
+        {
+            if (!File.Exists(_filePath))
+            {
+                return new Dictionary<string, string>(StringComparer.Ordinal);
+            }
+
+            var text = File.ReadAllText(_filePath);
+            try
+            {
+                return JsonConvert.DeserializeObject<Dictionary<string, string>>(text)
+                       ?? new Dictionary<string, string>(StringComparer.Ordinal);
+            }
+            catch (JsonException)
             {
                 return new Dictionary<string, string>(StringComparer.Ordinal);
             }
