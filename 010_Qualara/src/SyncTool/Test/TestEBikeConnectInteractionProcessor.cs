@@ -205,7 +205,8 @@ namespace Qualara.SyncTool.Test
                         // must be changed as a pair.
                         ShipmentAddressQualifier = "shipment_address_number",
                         ShipmentAddressIdentifier = "504316",
-                        ProductQualifier = "G2511",
+                        ProductQualifier = "product_number",
+                        ProductIdentifier = "G2511",
                         ProductDescription = "This is my own name for ORANGE  LTD      L53 388 H7 HMB (M)",
                         Quantity = quantity,
                         StockDate = _timeService.GetNow().Date,
