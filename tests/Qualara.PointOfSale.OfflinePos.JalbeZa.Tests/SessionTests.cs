@@ -59,6 +59,18 @@ public sealed class SessionTests : IDisposable
     }
 
     [Fact]
+    public async Task A_user_lookup_refused_after_the_login_is_explained_and_the_login_not_kept()
+    {
+        _gateway.Answer(Login, LoginAnswer((int)LoginResultCode.Success));
+        _gateway.Fail(CurrentUser, 2, "No access");
+        var session = Gateway.Session(null, out var storage);
+
+        Assert.StartsWith("Sapera afviste login", await session.LogInAsync(_gateway.Url, "acme", "anna", "secret"));
+        Assert.False(session.IsLoggedIn);
+        Assert.Null(storage.Get(SaperaSession.LoginKey));
+    }
+
+    [Fact]
     public async Task A_token_about_to_expire_is_refreshed_before_the_call_and_the_new_one_is_sent()
     {
         _gateway.Answer(Refresh, """{"resultCode":1,"token":"T2","expiresIn":"2099-01-01T00:00:00+00:00"}""");

@@ -123,9 +123,9 @@ public sealed class SaperaSession : IDisposable
                 _ => Localization.Texts.LF("Login lykkedes ikke ({0}).", result.ResultCode),
             };
 
-        // The login is set before the user lookup but saved only after it. If GetCurrentUserAsync
-        // throws, the new login lives in memory without its unit and is not persisted.
-        _login = new SaperaLogin(
+        // The new login is taken into use only after the user lookup. If GetCurrentUserAsync
+        // throws, the previous login stays both in memory and in storage.
+        var login = new SaperaLogin(
             gatewayUrl,
             tenant.Trim(),
             result.UserInfo?.Id ?? 0,
@@ -137,12 +137,25 @@ public sealed class SaperaSession : IDisposable
             OrganizationalUnitId: 0);
 
         // Forretningen kommer fra den person der logger på.
-        using (TokenContext.BeginScope(result.Token!))
+        try
         {
-            var me = (await clients.Resolve<IUserApiServiceAsyncClient>()
-                .GetCurrentUserAsync(new GetCurrentUserRequest())).UnwrapValue();
-            _login = _login with { OrganizationalUnitId = me.OrganizationalUnitId };
+            using (TokenContext.BeginScope(result.Token!))
+            {
+                var me = (await clients.Resolve<IUserApiServiceAsyncClient>()
+                    .GetCurrentUserAsync(new GetCurrentUserRequest())).UnwrapValue();
+                login = login with { OrganizationalUnitId = me.OrganizationalUnitId };
+            }
         }
+        catch (Exception e) when (IsUnreachable(e))
+        {
+            MarkOffline(e);
+            return Localization.Texts.L("Sapera kan ikke nås lige nu. Log på når der er forbindelse.");
+        }
+        catch (Exception e) when (MisaviaRefusedException.IsMisaviaError(e))
+        {
+            return Localization.Texts.LF("Sapera afviste login: {0}", e.Message);
+        }
+        _login = login;
 
         Save();
         // MarkOnline raises Changed only when coming online; logging in again while online is a change as well.
