@@ -70,8 +70,8 @@ public class FeatureName : IDomainEntity, IEquatable<FeatureName>
     public override int GetHashCode()
     {
         return
-            ((Feature != null ? Feature.GetHashCode() : 0) * 397) ^
-            (ServiceName != null ? ServiceName.GetHashCode() : 0);
+            ((Feature != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(Feature) : 0) * 397) ^
+            (ServiceName != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(ServiceName) : 0);
     }
 
     /// <summary>
