@@ -69,8 +69,8 @@ public static class TypeExtensions
     }
         
     /// <summary>
-    /// Walks the class chain only, never interfaces, and returns the first closed base whose
-    /// definition equals expectedBaseGeneric, or null.
+    /// Walks the class chain only, never interfaces, and returns the first closed base that equals
+    /// expectedBaseGeneric or whose definition does, or null.
     /// </summary>
     public static Type? GetGenericBaseType(this Type subtype, Type expectedBaseGeneric)
     {
@@ -86,7 +86,7 @@ public static class TypeExtensions
             // Comparing definitions lets an open definition match a closed type, e.g. Base<>
             // matches Base<int>.
             var currentTypeDefinition = type.IsGenericType ? type.GetGenericTypeDefinition() : type;
-            if (expectedBaseGeneric == currentTypeDefinition)
+            if (expectedBaseGeneric == currentTypeDefinition || expectedBaseGeneric == type)
             {
                 return type;
             }
@@ -167,13 +167,13 @@ public static class TypeExtensions
     
     /// <summary>
     /// An override that declares only a getter has no setter on its own PropertyInfo, so the
-    /// declaring type's property is checked for one; throws if it cannot be found there.
+    /// property of the type that first declares it is checked for one; throws if it cannot be found there.
     /// </summary>
     private static bool HasSetterIncludingBaseTypes(this PropertyInfo property)
     {
         var hasSetter = HasSetter(property);
         
-        var declaringType = property.DeclaringType;
+        var declaringType = property.GetGetMethod(true)?.GetBaseDefinition().DeclaringType ?? property.DeclaringType;
         
         if (!hasSetter && declaringType != property.ReflectedType)
         {
