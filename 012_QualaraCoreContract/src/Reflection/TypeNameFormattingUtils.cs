@@ -13,14 +13,14 @@ public static class TypeNameFormattingUtils
     }
     
     /// <summary>
-    /// genericTypeName must contain a backtick; without one the prefix slice fails. If the arity
+    /// genericTypeName is cut at its backtick; without one the whole name is kept. If the arity
     /// after it cannot be parsed, the number of given names is used instead. underlyingModelNames
     /// must hold at least that many entries.
     /// </summary>
     public static string FormatGenericType(IReadOnlyList<string> underlyingModelNames, string genericTypeName, string argsStart, string argsSeparator, string argsEnd)
     {
         var backTickIndex = genericTypeName.IndexOf('`');
-        var sb = new StringBuilder(genericTypeName[..backTickIndex]);
+        var sb = new StringBuilder(backTickIndex < 0 ? genericTypeName : genericTypeName[..backTickIndex]);
         var underlyingModelsCountStr = genericTypeName[(backTickIndex + 1)..];
         if (!int.TryParse(underlyingModelsCountStr, out var underlyingModelsCount))
         {
