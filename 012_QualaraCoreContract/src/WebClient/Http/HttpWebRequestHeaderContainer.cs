@@ -24,9 +24,15 @@ public class HttpWebRequestHeaderContainer : IHttpHeaderContainer
 
     public bool TryAddWithoutValidation(string headerName, string value)
     {
-        // Always adds through the validating path and always reports success; a rejected header
-        // throws here instead.
-        _webRequest.Headers.Add(headerName, value);
+        // Adds through the validating path; a rejected header reports false.
+        try
+        {
+            _webRequest.Headers.Add(headerName, value);
+        }
+        catch (ArgumentException)
+        {
+            return false;
+        }
         return true;
     }
 
