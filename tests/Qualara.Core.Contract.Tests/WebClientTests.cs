@@ -156,4 +156,9 @@ public class WebClientTests
         Assert.Equal("GET", got.Method);
         Assert.Equal("/api/media/mediaItem/getMediaItemStream/?id=9&kind=1", got.Url);
     }
+
+    [Fact]
+    public void A_query_sends_the_value_of_a_nullable_member_and_leaves_out_a_null_one() =>
+        Assert.Equal("page=3&kind=1", new ParameterEncoder().EncodeUriParameter(
+            new { Page = (int?)3, Kind = (ItemKind?)ItemKind.Table, Size = (int?)null }));
 }

@@ -30,6 +30,8 @@ public class ParameterEncoder
         foreach (var member in value.GetType().GetJsonVisibleFieldsAndProperties())
         {
             GetModelMemberValueAndType(value, member, out var memberType, out var memberValue);
+            if (memberValue != null)
+                memberType = Nullable.GetUnderlyingType(memberType) ?? memberType;
             var nextNames = new List<Part>(names) { new Part(PartKind.Property, member.Name.ToCamelCase()) };
             
             if (memberType.IsEnum)
