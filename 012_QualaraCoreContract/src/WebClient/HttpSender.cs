@@ -173,8 +173,13 @@ namespace Qualara.Core.Contract.WebClient
             {
                 // Non-success status codes arrive as a WebException carrying the response, so the
                 // error body is still returned and handled by the caller. When the failure has no
-                // response, null is returned.
-                return (HttpWebResponse)error.Response;
+                // response, it is rethrown.
+                if (error.Response != null)
+                {
+                    return (HttpWebResponse)error.Response;
+                }
+
+                throw;
             }
         }
 
@@ -380,7 +385,7 @@ namespace Qualara.Core.Contract.WebClient
             var stream = new StreamWithMetadataAndDisposableContext(response)
             {
                 Stream = response.GetResponseStream(),
-                FileName = dispo?.FileName.Trim('"'),
+                FileName = dispo?.FileName?.Trim('"'),
                 MediaType = mediaType,
                 StreamLength = response.ContentLength,
                 Inline = dispo?.DispositionType == "inline",
