@@ -77,6 +77,15 @@ public class PricingTests
         Assert.Equal(new SuggestedNetPrice(80m, SuggestedNetPriceBehaviorKind.UsedAsAutomaticDiscountsBase), result.SuggestedNetPrice);
     }
 
+    [Fact]
+    public void A_line_amount_typed_by_hand_is_kept_also_on_a_return()
+    {
+        // 10 over 3 units is not a whole number of cents a unit.
+        Assert.Equal(10m, new SalesLine(3m, 4m, 0m, 25m).WithBaseAmount(10m).BaseAmount);
+        // A return line's totals are negative.
+        Assert.Equal(-80m, new SalesLine(-1m, 125m, 0m, 25m).WithTotalExVat(-80m).TotalExVat);
+    }
+
     [Theory]
     [InlineData(2.345, MoneyRoundingMode.Standard, 2.35)]
     [InlineData(2.345, MoneyRoundingMode.ToEven, 2.34)]

@@ -38,7 +38,7 @@ public sealed record SalesLine(decimal Quantity, decimal Price, decimal Discount
 
     public SalesLine WithBaseAmount(decimal amount) => Quantity == 0
         ? this
-        : WithPrice(Money.Round(amount / Quantity, MidpointRounding.ToEven));
+        : WithPrice(Round6(amount / Quantity));
 
     public SalesLine WithBaseAmountExVat(decimal amountExVat) => Quantity == 0
         ? this
@@ -61,7 +61,7 @@ public sealed record SalesLine(decimal Quantity, decimal Price, decimal Discount
     /// discount 10.
     /// </summary>
     public SalesLine WithTotal(decimal total) => WithDiscount(Money.Round(Round6(Price * Math.Abs(Quantity)) - Sign * total, MidpointRounding.ToEven));
-    public SalesLine WithTotalExVat(decimal totalExVat) => totalExVat < 0
+    public SalesLine WithTotalExVat(decimal totalExVat) => Sign * totalExVat < 0
         ? this
         : WithTotal(Money.Round(totalExVat * (1 + VatRate / 100), MidpointRounding.ToEven));
 
