@@ -75,12 +75,17 @@ public partial class OrderEditor : ComponentBase
 		{
 			// Instances load first; a non-serialized product gets an empty list without asking the
 			// host. A missing organizational unit is passed as 0.
-			_lineInstances = line.IsInstanceProduct ? await Editing.LineInstancesAsync(line.ProductId, line.VariantId) : [];
-			_lineLocations = await Editing.LineLocationsAsync(line.ProductId, line.VariantId, Order.OrganizationalUnitId ?? 0);
+			IReadOnlyList<OrderInstanceOption> instances = line.IsInstanceProduct ? await Editing.LineInstancesAsync(line.ProductId, line.VariantId) : [];
+			if (!ReferenceEquals(_stockOpen, line)) return;
+			_lineInstances = instances;
+			IReadOnlyList<OrderLineLocation> locations = await Editing.LineLocationsAsync(line.ProductId, line.VariantId, Order.OrganizationalUnitId ?? 0);
+			if (!ReferenceEquals(_stockOpen, line)) return;
+			_lineLocations = locations;
 		}
 		catch (Exception e) when (e is not OutOfMemoryException)
 		{
 			// A list the host could not reach leaves no location to choose.
+			if (!ReferenceEquals(_stockOpen, line)) return;
 			_lineLocations = []; _lineInstances = _lineInstances ?? [];
 			// Only the first line of the exception message is kept, so a multi-line host error
 			// does not flood the problem banner.
