@@ -35,8 +35,9 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
             List<int> afterIds = after.Where(it => it.Id.HasValue).Select(it => it.Id!.Value).ToList();
             // Compares the order of the kept ids with their order before; deleted lines are
             // dropped from the old list first, so deleting alone does not count as a move. When
-            // anything moved, every kept line is sent with its new position.
-            bool moved = !afterIds.SequenceEqual(before.Where(it => it.Id.HasValue && afterIds.Contains(it.Id!.Value)).Select(it => it.Id!.Value));
+            // anything moved or a new line is added, every kept line is sent with its new position.
+            bool moved = !afterIds.SequenceEqual(before.Where(it => it.Id.HasValue && afterIds.Contains(it.Id!.Value)).Select(it => it.Id!.Value))
+                || after.Any(it => !it.Id.HasValue);
             foreach (OrderLineEdit line in after.Where(it => it.Id.HasValue))
             {
                 // A line with an id that was not in the old list gets no change update and is not
