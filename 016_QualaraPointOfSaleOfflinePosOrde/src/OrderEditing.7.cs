@@ -124,7 +124,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
                 // Quote lines derive the VAT rate from their amounts. Exempt lines get 0, and a
                 // zero AmountWithoutVat falls back to 25 so the division never runs on zero.
                 // Otherwise the rate is (Amount - AmountWithoutVat) / AmountWithoutVat times
-                // UserPageSize, rounded to two decimals. Unlike sales-order lines, quote lines
+                // 100, rounded to two decimals. Unlike sales-order lines, quote lines
                 // never set delivery quantities, location, lock state or used VAT, and only the
                 // DbDg flag excludes them from profit.
                 return new OrderLineEdit
@@ -155,7 +155,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
                     VatRate = it.IsExemptVat
                         ? 0m
                         : it.AmountWithoutVat != 0m
-                            ? Math.Round((it.Amount - it.AmountWithoutVat) / it.AmountWithoutVat * UserPageSize, 2)
+                            ? Math.Round((it.Amount - it.AmountWithoutVat) / it.AmountWithoutVat * 100m, 2)
                             : 25m,
                     IsExemptVat = it.IsExemptVat,
                     CostPrice = it.InventoryItemData?.CostPrice,
