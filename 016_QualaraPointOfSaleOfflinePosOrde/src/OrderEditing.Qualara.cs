@@ -28,13 +28,14 @@ public sealed partial class OrderEditing
             var result = await CachedAsync("allusers", async () => await _session.CallAsync(async clients =>
             {
                 var users = new List<OrderUser>();
+                var offset = 0;
 
                 IList<User> page;
                 do
                 {
                     page = (await clients.Resolve<IUserApiServiceAsyncClient>().GetUserPageAsync(new GetUserPageRequest
                     {
-                        Offset = users.Count,
+                        Offset = offset,
                         Count = UserPageSize,
                         IncludeDisabled = true.ToOptional(),
                         FilterByAccessibleOrganizationalUnits = true.ToOptional()
@@ -42,6 +43,7 @@ public sealed partial class OrderEditing
                     // The page is judged full on its raw size, before ids of zero or below are
                     // dropped, so filtering cannot end the loop early.
                     users.AddRange(page.Where(it => it.Id > 0).Select(it => new OrderUser(it.Id, it.DisplayName)));
+                    offset += page.Count;
                 }
                 while (page.Count >= UserPageSize);
 

@@ -90,6 +90,23 @@ public sealed class OrderEditingTests : IDisposable
         Assert.Contains("emne", check.Reason);
     }
 
+    [Fact]
+    public async Task All_users_are_read_page_by_page_each_once_past_a_system_account()
+    {
+        // Sapera holds a system account (id 0) and users 1 to 100, a hundred to a page.
+        const string GetUserPage = "/api/security/user/getUserPage";
+        _gateway.Answer(GetUserPage, () =>
+        {
+            var offset = System.Text.Json.JsonDocument.Parse(_gateway.Requests.Last(it => it.Path == GetUserPage).Body).RootElement.GetProperty("offset").GetInt32();
+            return "{\"entries\":[" + string.Join(",", Enumerable.Range(offset, Math.Max(0, Math.Min(100, 101 - offset)))
+                .Select(id => $$"""{"id":{{id}},"displayName":"Bruger {{id}}"}""")) + "]}";
+        });
+
+        var users = await _editing.AllUsersAsync();
+
+        Assert.Equal(Enumerable.Range(1, 100), users.Select(it => it.Id).Order());
+    }
+
     public void Dispose()
     {
         _gateway.Dispose();
