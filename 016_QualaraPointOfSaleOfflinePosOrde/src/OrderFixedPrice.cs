@@ -35,12 +35,18 @@ public static class OrderFixedPrice
         // Linjernes fælles antal, hvis de har ét; et nyt antal giver faktoren, linjernes antal skaleres med.
         var sizes = chosen.Select(it => it.FixedGroupQuantity).Distinct().ToList();
         var chosenSize = sizes.Count == 1 ? sizes[0] : null;
-        // The factor is new quantity over old common quantity, rounded to three decimals. Example:
-        // 6 over 4 gives 1.5, so a line of 2 becomes 3. Without one common quantity, nothing is
-        // scaled.
+        // The factor is new quantity over old common quantity, unrounded; the scaled quantities are
+        // rounded to three decimals. Example: 6 over 4 gives 1.5, so a line of 2 becomes 3. Without
+        // one common quantity, nothing is scaled.
         var newSize = groupQuantity is { } q && chosenSize is { } old
-            ? Math.Round(q / old, 3, MidpointRounding.AwayFromZero)
+            ? q / old
             : null as decimal?;
+
+        // Linjernes tilstand gemmes, så den kan genskabes, hvis den faste pris afvises.
+        var saved = allLines.Where(it => !it.IsLocked)
+            .Select(it => (Line: it, Quantity: it.Quantity, Discount: it.Discount, FixedGroup: it.FixedGroup,
+                FixedAsOneLine: it.FixedAsOneLine, FixedGroupText: it.FixedGroupText, FixedGroupQuantity: it.FixedGroupQuantity))
+            .ToList();
 
         // Tidligere faste priser på de valgte linjer nulstilles.
         foreach (var group in chosen.Select(it => it.FixedGroup).OfType<int>().Distinct().ToList())
@@ -55,8 +61,16 @@ public static class OrderFixedPrice
         // The first check runs after quantity scaling, so it compares against the scaled base
         // amounts and not the amounts shown before the call.
         if (fixedTotal > currentTotal)
+        {
+            foreach (var s in saved)
+            {
+                s.Line.Quantity = s.Quantity; s.Line.Discount = s.Discount; s.Line.FixedGroup = s.FixedGroup;
+                s.Line.FixedAsOneLine = s.FixedAsOneLine; s.Line.FixedGroupText = s.FixedGroupText;
+                s.Line.FixedGroupQuantity = s.FixedGroupQuantity;
+            }
             throw new InvalidOperationException(Texts.LF(
                 "Den faste pris kan ikke være over linjernes beløb ({0:N2}).", currentTotal));
+        }
 
         var toDistribute = currentTotal - fixedTotal;
 

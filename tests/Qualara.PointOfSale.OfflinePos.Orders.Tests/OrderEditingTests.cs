@@ -107,6 +107,16 @@ public sealed class OrderEditingTests : IDisposable
         Assert.Equal(Enumerable.Range(1, 100), users.Select(it => it.Id).Order());
     }
 
+    [Fact]
+    public void A_fixed_price_group_of_three_set_to_one_scales_its_lines_to_one()
+    {
+        var lines = new List<OrderLineEdit> { new() { ProductId = 5, Name = "Hammer", Quantity = 3, Price = 100, FixedGroup = 1, FixedGroupQuantity = 3 } };
+
+        OrderFixedPrice.Apply(lines, lines, 80, false, null, 1);
+
+        Assert.Equal((1m, 20m, 1m), (lines[0].Quantity, lines[0].Discount, lines[0].FixedGroupQuantity));
+    }
+
     public void Dispose()
     {
         _gateway.Dispose();
