@@ -275,10 +275,11 @@ public class BookkeepingPage : ComponentBase
 		try
 		{
 			// The delete call returns a message rather than throwing for some outcomes; it is
-			// shown as the error. The reload right after clears _error again, so that message only
-			// lasts until LoadAsync runs.
-			_error = await Books.DeleteDraftAsync(target.Id);
+			// shown as the error. It is kept across the reload right after, unless the reload
+			// reports an error of its own.
+			string? message = await Books.DeleteDraftAsync(target.Id);
 			await LoadAsync();
+			_error ??= message;
 		}
 		catch (Exception exception)
 		{
