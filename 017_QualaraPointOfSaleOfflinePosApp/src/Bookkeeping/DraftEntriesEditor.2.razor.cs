@@ -95,7 +95,7 @@ public partial class DraftEntriesEditor: IAsyncDisposable
         var others = chosen.Skip(1).Select(entry =>
         {
             var copy = SplitCopy(line);
-            SetAmount(copy, amounts[entry.Id]);
+            SetAmount(copy, -amounts[entry.Id]);
             copy.Settlements = [(entry.Id, amounts[entry.Id])];
             copy.Description = T["Betaling"] + " " + entry.Description;
             return copy;
@@ -105,7 +105,7 @@ public partial class DraftEntriesEditor: IAsyncDisposable
         _lines.InsertRange(index < 0 ? _lines.Count : index + 1, others);
         await ChangeAsync(line, it =>
         {
-            SetAmount(it, amounts[chosen[0].Id]);
+            SetAmount(it, -amounts[chosen[0].Id]);
             it.Settlements = [(chosen[0].Id, amounts[chosen[0].Id])];
             it.Description = it.Description is { Length: > 0 } desc ? desc + " / " + chosen[0].Description : T["Betaling"] + " " + chosen[0].Description;
         });
