@@ -32,7 +32,8 @@ public partial class DraftEntriesEditor
                 InvoiceIdentifier = above!.InvoiceIdentifier,
                 RequisitionNumber = above!.RequisitionNumber,
                 AlternativeAppendixNumber = above!.AlternativeAppendixNumber,
-                DueDate = above!.DueDate
+                DueDate = above!.DueDate,
+                Kind = above!.Kind
             };
 
         try
