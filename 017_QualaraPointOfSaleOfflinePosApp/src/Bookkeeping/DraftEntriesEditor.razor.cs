@@ -133,6 +133,7 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
             {
                 AppendixNo = _new.AppendixNo, Date = _new.Date, Kind = _new.Kind
             };
+            _current = _new;
             _focus = FirstCell();
             return;
         }
@@ -658,7 +659,16 @@ public partial class DraftEntriesEditor : ComponentBase, IAsyncDisposable
 
     private async Task<decimal?> RateAsync(int currencyId, DateTimeOffset date)
     {
-        decimal? rate = await Books.ExchangeRateAsync(currencyId, date);
+        decimal? rate;
+        try
+        {
+            rate = await Books.ExchangeRateAsync(currencyId, date);
+        }
+        catch (Exception ex)
+        {
+            _error = Errors.Report(ex, nameof(RateAsync));
+            return null;
+        }
         if (rate is null)
             _error = T.Format("Sapera har ingen kurs for {0} den {1}.",
                 _currencies.FirstOrDefault(it => it.Id == currencyId)?.IsoCode ?? "",
