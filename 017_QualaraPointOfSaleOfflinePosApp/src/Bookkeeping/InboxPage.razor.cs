@@ -407,7 +407,7 @@ public class InboxPage : ComponentBase
             {
                 builder.OpenElement(269, "button");
                 builder.AddAttribute(270, "class", "pos-tab inbox-pdf " + (_pdf?.AttachmentId == pdf.AttachmentId ? "pos-tab-on" : ""));
-                builder.AddAttribute(271, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ShowPdfAsync(pdf)));
+                builder.AddAttribute(271, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => RunAsync(() => ShowPdfAsync(pdf))));
                 builder.AddContent(272, pdf.FileName);
                 builder.CloseElement();
             }
