@@ -316,6 +316,26 @@ public sealed class DeviceTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_payment_settled_against_a_liability_one_page_away_is_counted_once()
+    {
+        // 101 liabilities of 100 kr., a hundred to a page; 60 kr. of the first is settled against the last.
+        const string Page = "/api/accounting/financialEntry/getUnsettledFinancialEntriesPage";
+        _gateway.Answer(Page, () =>
+        {
+            var offset = JsonNode.Parse(_gateway.Requests.Last(it => it.Path == Page).Body)!["offset"]!.GetValue<int>();
+            return "{\"entries\":[" + string.Join(",", Enumerable.Range(offset + 1, Math.Max(0, Math.Min(100, 101 - offset)))
+                .Select(id => $$"""{"id":{{id}},"actorId":5,"amount":-100,"appendixNo":{{id}},"organizationalUnitId":1,"financialDate":"2026-01-05T00:00:00+00:00"}""")) + "]}";
+        });
+        _gateway.Answer("/api/accounting/entrySettlement/getEntrySettlementRelationsForEntries",
+            """{"entities":[{"id":7,"actorId":5,"entry1Id":1,"entry2Id":101,"entryKind":3,"settledAmount":-60}]}""");
+        _gateway.Answer("/api/actors/actor/getActors", "[]");
+
+        var entries = await _provider.GetRequiredService<OutgoingPayments>().EntriesAsync();
+
+        Assert.Equal((101, 40m, 40m), (entries.Count, entries.Single(it => it.Id == 1).ToPay, entries.Single(it => it.Id == 101).ToPay));
+    }
+
+    [Fact]
     public async Task The_installation_is_registered_once_a_day()
     {
         _gateway.Answer("/api/appBuilder/appRegistration/registerApp", """{"registration":1}""");

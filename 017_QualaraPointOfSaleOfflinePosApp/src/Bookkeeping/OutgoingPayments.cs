@@ -62,6 +62,7 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
             }
 
             var settled = new Dictionary<int, decimal>();
+            var countedRelations = new HashSet<int>();
             foreach (var ids in entries.Select(it => it.Id).Chunk(PageSize))
             {
                 var relations = (await clients.Resolve<IEntrySettlementApiServiceAsyncClient>()
@@ -70,9 +71,9 @@ public sealed class OutgoingPayments(RegisterAccess access, SaperaAgent agent)
                         EntryIds = ids.ToList()
                     })).UnwrapValue().Entities;
                 // The same relation can come back in more than one chunk when both of its entries
-                // fall in different chunks, so DistinctBy keeps it from being counted twice. Each
-                // relation adds its amount to both linked entries.
-                foreach (var relation in relations.DistinctBy(it => it.Id))
+                // fall in different chunks, so the relation ids already counted across all chunks
+                // keep it from being counted twice. Each relation adds its amount to both linked entries.
+                foreach (var relation in relations.DistinctBy(it => it.Id).Where(it => countedRelations.Add(it.Id)))
                 {
                     settled[relation.Entry1Id] = settled.GetValueOrDefault(relation.Entry1Id) + relation.SettledAmount;
                     settled[relation.Entry2Id] = settled.GetValueOrDefault(relation.Entry2Id) + relation.SettledAmount;
