@@ -16,7 +16,7 @@ public sealed record FikDetails(int Code, string Creditor, string Identification
         ? Texts.L("Vælg FIK-kortart")
         : !IsCreditor(Creditor)
             ? Texts.L("Kreditornummeret er ikke gyldigt (8 cifre)")
-            : !IsIdentification(Identification)
+            : !IsIdentification(Identification) && !(Code is 1 or 73 && Identification.Length == 0)
                 ? Texts.L("Betalings-id er ikke gyldigt (op til 16 cifre)")
                 : null;
 
