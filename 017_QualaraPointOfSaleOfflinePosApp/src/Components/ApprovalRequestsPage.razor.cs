@@ -149,8 +149,18 @@ public class ApprovalRequestsPage : ComponentBase
    protected override async Task OnInitializedAsync()
    {
       // The suppliers and users for the filters, read once.
-      IReadOnlyList<OrderUser> users = await Editing.AllUsersAsync();
-      IReadOnlyList<string> suppliers = await SupplierList.NamesAsync();
+      IReadOnlyList<OrderUser> users = [];
+      IReadOnlyList<string> suppliers = [];
+      try
+      {
+         users = await Editing.AllUsersAsync();
+         suppliers = await SupplierList.NamesAsync();
+      }
+      catch (Exception e) when (e is not OutOfMemoryException)
+      {
+         // No filter options - the columns still build and the rows still load.
+         Errors.Log(e);
+      }
       // TryAdd keeps the first name when the same id comes back twice, where Add would throw.
       foreach (OrderUser user in users) { _userNames.TryAdd(user.Id, user.Name); }
 
