@@ -521,7 +521,7 @@ public class AssistantPanel : ComponentBase, IDisposable
 	Task SendAsync(string message)
 	{
 		string text = message.Trim();
-		if (text.Length == 0)
+		if (text.Length == 0 || _busy)
 		{
 			return Task.CompletedTask;
 		}
