@@ -23,6 +23,7 @@ public class BudgetDialog : ComponentBase
 	private DateOnly _date;
 	private bool _busy;
 	private string? _error;
+	private int _request;
 
 	[Parameter] public EventCallback OnClose { get; set; }
 	[Inject] private TimeProvider Time { get; set; } = null!;
@@ -245,6 +246,7 @@ public class BudgetDialog : ComponentBase
 	/// </summary>
 	private async Task ScopeAsync(bool withInvoices)
 	{
+		var request = ++_request;
 		_withInvoices = withInvoices;
 
 		// Den kendte værdi med det samme, så tabellen står, mens der hentes.
@@ -256,19 +258,24 @@ public class BudgetDialog : ComponentBase
 		{
 			// Kommer der intet svar, beholdes den kendte værdi.
 			var fetched = await Budget.FetchAsync(withInvoices, _date);
+			if (request != _request)
+				return;
 			// If the fetch returns null, the known overview stays, which may itself be null. An
 			// exception leaves the known value too, and shows the error alongside it.
 			_overview = fetched ?? _overview;
 		}
 		catch (Exception exc) when (exc is not OutOfMemoryException)
 		{
-			_error = Errors.Report(exc);
+			var message = Errors.Report(exc);
+			if (request == _request)
+				_error = message;
 		}
 		finally
 		{
 			// Cleared on success and on error alike, so the "Henter budget …" text cannot stay
 			// stuck.
-			_busy = false;
+			if (request == _request)
+				_busy = false;
 		}
 	}
 }
