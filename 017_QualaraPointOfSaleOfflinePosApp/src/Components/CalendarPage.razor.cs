@@ -463,7 +463,14 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
         _showNotScheduled = !_showNotScheduled;
         if (_showNotScheduled)
         {
-            _notScheduled = await Calendar.NotScheduledAsync();
+            try
+            {
+                _notScheduled = await Calendar.NotScheduledAsync();
+            }
+            catch (Exception e) when (e is not OutOfMemoryException)
+            {
+                _error = Errors.Report(e);
+            }
         }
     }
 
