@@ -151,11 +151,15 @@ public partial class CardTerminalSettings
 
     private async Task RemoveAsync()
     {
-        // Unlike the other actions this is not wrapped in RunAsync, so a failure here is not
-        // caught or shown, and _busy is not set.
-        await Terminal.RemoveAsync();
-        await SaveInSaperaAsync();
-        _message = T["Kortterminalen er fjernet; kort registreres igen uden terminal."];
+        // Like the other actions this runs through RunAsync, so a failure is caught and shown,
+        // and _busy is set while it runs.
+        await RunAsync(async () =>
+        {
+            await Terminal.RemoveAsync();
+            await SaveInSaperaAsync();
+            _ok = true;
+            _message = T["Kortterminalen er fjernet; kort registreres igen uden terminal."];
+        });
     }
 
     private async Task RunAsync(Func<Task> action)
