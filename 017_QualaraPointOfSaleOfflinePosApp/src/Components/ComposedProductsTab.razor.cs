@@ -186,6 +186,7 @@ public class ComposedProductsTab : ComponentBase
 
 		// Den åbnede fane må ikke ligge på en sammensætning i den forrige dialog.
 		_loadedFor = ProductId;
+		_items = null;
 		// A no-op change makes `RunAsync` just load the list, with the same busy and error
 		// handling as a save.
 		await RunAsync(() => Task.CompletedTask);
