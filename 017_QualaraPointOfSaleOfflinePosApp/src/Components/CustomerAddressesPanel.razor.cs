@@ -276,7 +276,11 @@ public class CustomerAddressesPanel : ComponentBase
 		_error = null;
 		await RunAsync(async () =>
 		{
-			_addresses = await Addresses.ListAsync(ActorId);
+			var actorId = ActorId;
+			var list = await Addresses.ListAsync(actorId);
+			// A slower response for an earlier customer is dropped, so only the current one shows.
+			if (_loadedFor == actorId)
+				_addresses = list;
 		});
 	}
 
