@@ -176,6 +176,7 @@ public class CustomerAttachmentsPanel : ComponentBase
 		_shown = null;
 		_confirmDelete = null;
 		_error = null;
+		var actorId = ActorId;
 
 		await RunAsync(async () =>
 		{
@@ -183,13 +184,20 @@ public class CustomerAttachmentsPanel : ComponentBase
 			// Defaults the upload type to the first one offered, or 0 when there are none; with no
 			// types the upload control is not rendered at all.
 			_typeId = _types.FirstOrDefault()?.Id ?? 0;
-			_items = await Files.ListAsync(ActorId);
+			var items = await Files.ListAsync(actorId);
+			if (_loadedFor == actorId)
+			{
+				_items = items;
+			}
 		});
 
 		// If loading failed, RunAsync has swallowed the exception and _items is still null.
 		// Falling back to an empty list shows the error instead of "loading" forever, and keeps
 		// the non-null assumption in AddAndPreview true.
-		_items ??= Array.Empty<CustomerAttachment>();
+		if (_loadedFor == actorId)
+		{
+			_items ??= Array.Empty<CustomerAttachment>();
+		}
 	}
 
 	private async Task OpenAsync(CustomerAttachment item)
@@ -216,13 +224,14 @@ public class CustomerAttachmentsPanel : ComponentBase
 			// Reads at most 30,000,000 bytes; a larger file throws, and RunAsync turns that into
 			// the shown error. The whole file is then held in memory twice: in the stream copy and
 			// in ToArray.
+			var (actorId, typeId) = (ActorId, _typeId);
 			await using var stream = e.File.OpenReadStream(30_000_000);
 
 			using var memory = new MemoryStream();
 
 			await stream.CopyToAsync(memory);
 
-			await Files.AddAsync(ActorId, _typeId, e.File.Name, e.File.ContentType, memory.ToArray());
+			await Files.AddAsync(actorId, typeId, e.File.Name, e.File.ContentType, memory.ToArray());
 
 			// Re-lists from the server instead of inserting locally, so the new row carries its
 			// server-assigned id and date.
