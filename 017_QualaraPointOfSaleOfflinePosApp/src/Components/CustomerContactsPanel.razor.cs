@@ -38,12 +38,13 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
             // search, form and confirmation state.
             if (_loadedFor == ActorId)
                 return;
-            _loadedFor = ActorId;
+            var requested = _loadedFor = ActorId;
             (_field, _contacts, _found) = (null, Array.Empty<CustomerContact>(), null);
             (_search, _creating, _confirmRemove, _error) = ("", false, null, null);
             _loading = true;
             await RunAsync(ReloadAsync);
-            _loading = false;
+            if (_loadedFor == requested)
+                _loading = false;
         }
 
         private Task SearchKeyAsync(KeyboardEventArgs e)
@@ -84,7 +85,10 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components;
 
         private async Task ReloadAsync()
         {
-            var loaded = await Contacts.LoadAsync(ActorId);
+            var actorId = ActorId;
+            var loaded = await Contacts.LoadAsync(actorId);
+            if (actorId != ActorId)
+                return;
             // A null result leaves the previous field and contacts in place; right after a
             // customer change that means _field stays null and the "not set up" message shows.
             if (loaded != null)
