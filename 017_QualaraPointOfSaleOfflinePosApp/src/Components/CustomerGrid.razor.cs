@@ -370,6 +370,8 @@ public partial class CustomerGrid
                 return; // the filter changed and a newer slice of the register is on its way.
 
             await LoadUserNamesAsync(customers);
+            if (load != _loads)
+                return; // a newer load started while the user names were being asked for.
 
             _customers = customers;
             _offline = false;
