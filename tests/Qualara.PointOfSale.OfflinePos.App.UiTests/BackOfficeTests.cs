@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Components;
@@ -520,5 +521,51 @@ public sealed class BackOfficeTests : PosUi
         Click(page, ".pos-dialog button.pos-primary", "Kreditér");
 
         page.WaitForAssertion(() => Assert.StartsWith("-1 ×", page.Find(".invoice-lines .documents-line").TextContent.Trim()));
+    }
+
+    [Fact]
+    public async Task A_file_added_to_an_invoice_stays_on_it_when_another_invoice_opens_while_the_file_is_read()
+    {
+        var files = new KeptFiles();
+        var file = new HeldFile();
+        var panel = Render<InvoiceAttachmentsPanel>(it => it.Add(p => p.InvoiceId, 1).Add(p => p.Source, files));
+        var input = panel.FindComponent<InputFile>();
+
+        var upload = panel.InvokeAsync(() => input.Instance.OnChange.InvokeAsync(new InputFileChangeEventArgs([file])));
+        panel.Render(it => it.Add(p => p.InvoiceId, 2));
+        file.Read.SetResult();
+        await upload;
+
+        Assert.Equal([1], files.AddedTo);
+    }
+
+    /// <summary>An invoice's files, kept in memory.</summary>
+    private sealed class KeptFiles : IOwnerFiles
+    {
+        public List<int> AddedTo { get; } = [];
+        public Task<IReadOnlyList<InvoiceAttachmentItem>> AttachmentsAsync(int ownerId) => Task.FromResult<IReadOnlyList<InvoiceAttachmentItem>>([]);
+        public Task<byte[]> ContentAsync(int mediaItemId) => Task.FromResult(Array.Empty<byte>());
+        public Task AddAsync(int ownerId, string fileName, string contentType, byte[] content) { AddedTo.Add(ownerId); return Task.CompletedTask; }
+        public Task DeleteAsync(int attachmentId) => Task.CompletedTask;
+    }
+
+    /// <summary>A picked file whose content arrives only once <see cref="Read"/> is set, as a large file takes its time.</summary>
+    private sealed class HeldFile : IBrowserFile
+    {
+        public TaskCompletionSource Read { get; } = new(TaskCreationOptions.RunContinuationsAsynchronously);
+        public string Name => "bilag.pdf";
+        public DateTimeOffset LastModified => DateTimeOffset.Now;
+        public long Size => 3;
+        public string ContentType => "application/pdf";
+        public Stream OpenReadStream(long maxAllowedSize = 512000, CancellationToken cancellationToken = default) => new HeldStream(Read.Task);
+
+        private sealed class HeldStream(Task read) : MemoryStream([1, 2, 3])
+        {
+            public override async ValueTask<int> ReadAsync(Memory<byte> buffer, CancellationToken cancellationToken = default)
+            {
+                await read;
+                return await base.ReadAsync(buffer, cancellationToken);
+            }
+        }
     }
 }

@@ -194,10 +194,12 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components {
 		private async Task AddAsync(InputFileChangeEventArgs e) => await RunAsync(async () => {
 			// Files over 30,000,000 bytes make the read throw, and the error is reported through
 			// the shared error handling instead of the file being added.
+			int invoiceId = InvoiceId;
+			IOwnerFiles owner = Owner;
 			await using Stream source = e.File.OpenReadStream(maxAllowedSize: 30_000_000L);
 			using MemoryStream memory = new MemoryStream();
 			await source.CopyToAsync(memory);
-			await Owner.AddAsync(InvoiceId, e.File.Name, e.File.ContentType, memory.ToArray());
+			await owner.AddAsync(invoiceId, e.File.Name, e.File.ContentType, memory.ToArray());
 			// The list is read again after adding, so the shown items are those the store returns,
 			// not a local guess.
 			_items = await Owner.AttachmentsAsync(InvoiceId);
