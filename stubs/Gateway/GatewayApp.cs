@@ -823,7 +823,7 @@ public static class GatewayApp
 
     /// <summary>The name the client's JSON gives a type ("KeyedResult&lt;Int32, Actor&gt;").</summary>
     private static string ModelType(Type? type) => type is null ? "Unit"
-        : type.IsGenericType ? $"{type.Name[..type.Name.IndexOf('`')]}<{string.Join(", ", type.GetGenericArguments().Select(ModelType))}>" : type.Name;
+        : type.IsGenericType ? $"{type.Name.Split('`')[0]}<{string.Join(", ", type.GetGenericArguments().Select(ModelType))}>" : type.Name;
 
     /// <summary>The window of <paramref name="found"/>, in the order it asks (Store.Sorted), that a page request names: "offset" and "count".</summary>
     public static List<JsonObject> Page(List<JsonObject> found, JsonObject sent)
