@@ -357,6 +357,7 @@ public class ProductAttachmentsTab : ComponentBase
 		try
 		{
 			var browser = e.File;
+			var (productId, instanceId, typeId) = (ProductId, InstanceId, _typeId);
 			// Files above 30,000,000 bytes make the read throw, which lands in the catch below as
 			// an error note.
 			await using var stream = browser.OpenReadStream(maxAllowedSize: 30_000_000);
@@ -364,7 +365,7 @@ public class ProductAttachmentsTab : ComponentBase
 			await stream.CopyToAsync(memory);
 			// Uploads under the type picked in the selector, or the first type when there is only
 			// one.
-			await Attachments.AddAsync(ProductId, _typeId, browser.Name, browser.ContentType, memory.ToArray(), InstanceId);
+			await Attachments.AddAsync(productId, typeId, browser.Name, browser.ContentType, memory.ToArray(), instanceId);
 			// Reloads the list from the service rather than inserting locally, so the new row
 			// carries server-assigned id and date.
 			_items = await Attachments.ListAsync(ProductId, InstanceId);
