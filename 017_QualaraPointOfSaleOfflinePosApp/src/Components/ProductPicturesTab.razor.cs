@@ -155,10 +155,11 @@ public class ProductPicturesTab : ComponentBase
 		{
 			// Reads at most 30,000,000 bytes; a bigger file fails the read and ends up as a
 			// reported error.
+			var productId = ProductId;
 			await using var stream = e.File.OpenReadStream(maxAllowedSize: 30_000_000);
 			using var memory = new MemoryStream();
 			await stream.CopyToAsync(memory);
-			await Pictures.AddAsync(ProductId, e.File.Name, e.File.ContentType, memory.ToArray());
+			await Pictures.AddAsync(productId, e.File.Name, e.File.ContentType, memory.ToArray());
 		});
 
 	private Task MakePrimaryAsync(ProductPicture item) =>
