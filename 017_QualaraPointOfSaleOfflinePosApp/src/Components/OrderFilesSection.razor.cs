@@ -1130,11 +1130,12 @@ public class OrderFilesSection : ComponentBase
 			// The limit is 30,000,000 bytes; a larger file throws from OpenReadStream and ends in
 			// RunAsync as an error message. The file is copied into memory first because the
 			// upload takes a byte array.
+			var salesOrderId = SalesOrderId;
 			await using var stream = e.File.OpenReadStream(30_000_000); // 30 MB
 			using var memory = new MemoryStream();
 			await stream.CopyToAsync(memory);
 
-			await Files.AddAttachmentAsync(SalesOrderId, e.File.Name, e.File.ContentType, memory.ToArray());
+			await Files.AddAttachmentAsync(salesOrderId, e.File.Name, e.File.ContentType, memory.ToArray());
 			_attachments = await Files.AttachmentsAsync(SalesOrderId);
 		});
 
