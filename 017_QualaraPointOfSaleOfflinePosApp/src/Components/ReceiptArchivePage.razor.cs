@@ -368,7 +368,15 @@ public class ReceiptArchivePage : ComponentBase
 
 	protected override async Task OnInitializedAsync()
 	{
-		_supplierNames = await SupplierList.NamesAsync();
+		try
+		{
+			_supplierNames = await SupplierList.NamesAsync();
+		}
+		catch (Exception exception) when (exception is not OutOfMemoryException)
+		{
+			// No supplier options - the columns still build and the receipts still load.
+			Errors.Log(exception);
+		}
 		// Columns() reads _supplierNames, so it must run after the names are loaded. Otherwise the
 		// supplier filter has no options.
 		_columns = Columns();
