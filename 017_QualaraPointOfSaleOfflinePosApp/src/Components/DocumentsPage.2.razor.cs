@@ -48,7 +48,8 @@ public partial class DocumentsPage : ComponentBase {
 		if (CreateOnOpen && Kind == DocumentKind.PurchaseOrders && Access.IsOnline) _pickSupplier = true;
 		if (CreateOnOpen && Kind == DocumentKind.Quotes && Access.IsOnline) EditQuote(null);
 		// Supplier names are only needed for purchase documents, so quotes skip this call.
-		if (Kind != DocumentKind.Quotes) _supplierNames = await SupplierList.NamesAsync();
+		try { if (Kind != DocumentKind.Quotes) _supplierNames = await SupplierList.NamesAsync(); }
+		catch (Exception error) when (error is not OutOfMemoryException) { Errors.Log(error, nameof(OnInitializedAsync)); }
 		_columns = Columns();
 		try {
 			// A failure to load the shared lists is only logged. The page still opens, with just
