@@ -35,6 +35,8 @@ public partial class InvoicesPage
         {
             Errors.Log(exception, "EditLine");
         }
+        // Another line opened meanwhile keeps its own lists.
+        if (!ReferenceEquals(_editLine, line)) return;
         // The line's current action code is kept even when it no longer fits the line, so the
         // picker can still show and keep it.
         _lineActionCodes = [.. _actionCodes.Where(it => FitsLine(it, line) || it.Id == line.ActionCodeId)];
@@ -45,7 +47,10 @@ public partial class InvoicesPage
             // Locations are only looked up for product lines while an invoice detail is loaded.
             // Otherwise the location list stays empty.
             if (line.ProductId is int product && _detail is { } detail)
-                _lineLocations = await OrderSetup.LineLocationsAsync(product, line.VariantId, detail.Header.OrganizationalUnitId);
+            {
+                var locations = await OrderSetup.LineLocationsAsync(product, line.VariantId, detail.Header.OrganizationalUnitId);
+                if (ReferenceEquals(_editLine, line)) _lineLocations = locations;
+            }
         }
         catch (Exception exception) when (exception is not OutOfMemoryException)
         {
