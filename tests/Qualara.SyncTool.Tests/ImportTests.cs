@@ -4,14 +4,22 @@ using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Json;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
+using Qualara.Financial.Web.ServiceClients;
+using Qualara.SyncTool.Actions.BaseFinancialAction;
+using Qualara.SyncTool.Actions.InvoicesImportAction;
 using Qualara.SyncTool.Actions.PaymentTermsImportAction;
+using Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction;
+using Qualara.SyncTool.Actions.UsersImportAction;
+using Qualara.SyncTool.Common;
+using Qualara.SyncTool.Sync.BaseClasses;
 using Xunit;
 
 namespace Qualara.SyncTool.Tests;
 
 /// <summary>
 /// The payment-terms import, run as a step: rows of a CSV file become payment terms posted through the
-/// Accounting service client to the gateway stand-in.
+/// Accounting service client to the gateway stand-in; users and subscription items the same way. Also the invoices
+/// import's comparison of a row with its invoice.
 /// </summary>
 public class ImportTests
 {
@@ -68,5 +76,177 @@ public class ImportTests
         Assert.Null(updates[0].IsRunningMonth);
         Assert.True(updates[1].IsRunningMonth.Value);
         Assert.All(gateway.Calls, it => Assert.StartsWith("/api/", it.Path));
+    }
+
+    [Fact]
+    public void A_new_user_is_created_with_the_email_of_its_row()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-users").FullName, "users.csv");
+        File.WriteAllText(file, "Login;Name;Mail\nuser-mail-1;Anna Berg;anna.users@example.test\n");
+        var controller = SyncToolHost.ControllerFor(file,
+            (UsersImportAction.Name, "Login"), (UsersImportAction.DisplayName, "Name"), (UsersImportAction.Email, "Mail"));
+        var step = controller.Model.Settings.ActiveStepSettings;
+        step.Delimiter = ";";
+        controller.Model.ActiveSessionInfo.Token = "test-token";
+        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
+        var json = controller.Resolve<IJsonService>();
+
+        var gateway = SyncToolHost.Gateway;
+        gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
+        gateway.Reply("getStockSetup", _ => json.Serialize(Response<StockSetup>.Create(new StockSetup { StockOuSettings = [] })));
+        gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+        gateway.Reply("getGroups", _ => json.Serialize(Response<IList<Group>>.Create([])));
+        gateway.Reply("getAllUsers", _ => json.Serialize(Response<IList<User>>.Create([])));
+        gateway.Reply("getTrusteeMemberships", _ => json.Serialize(Response<IReadOnlyList<Membership>>.Create(new List<Membership>())));
+        gateway.Reply("createUser", _ => json.Serialize(Response<TrusteeReference>.Create(new TrusteeReference { Id = 77 })));
+        gateway.Reply("updateMembership", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+
+        controller.Initialize();
+        var action = controller.Model.Actions["Users"];
+        controller.Model.SelectedAction = action;
+        foreach (var parameter in action.GetParameters())
+        {
+            step.Parameters.Add(parameter);
+        }
+        controller.Model.OnlyCompare = false;
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        var create = gateway.Calls.Where(it => it.Path.EndsWith("/createUser"))
+            .Select(it => json.Deserialize<CreateUserCommand>(it.Body)).Single(it => it.Name == "user-mail-1");
+        Assert.Equal("anna.users@example.test", create.ModelUpdates.OfType<SetEmailUserModelUpdate>().Single().EMail);
+    }
+
+    [Fact]
+    public void A_changed_subscription_item_is_updated_on_its_own_subscription()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-subscription-items").FullName, "items.csv");
+        File.WriteAllText(file, "Plan;Line;Item;Text;Qty\nGOLD;1;P-7;Service visit;2\n");
+        var controller = SyncToolHost.ControllerFor(file,
+            (SubscriptionItemSupportedColumns.SubscriptionSystemName, "Plan"), (SubscriptionItemSupportedColumns.ItemOrder, "Line"),
+            (SubscriptionItemSupportedColumns.ProductIdentifier, "Item"), (SubscriptionItemSupportedColumns.DisplayName, "Text"),
+            (SubscriptionItemSupportedColumns.Quantity, "Qty"));
+        var step = controller.Model.Settings.ActiveStepSettings;
+        step.Delimiter = ";";
+        controller.Model.ActiveSessionInfo.Token = "test-token";
+        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
+        var json = controller.Resolve<IJsonService>();
+
+        var gateway = SyncToolHost.Gateway;
+        var item = new SalesSubscriptionItem { Id = 501, SubscriptionId = 10, Order = 1, ProductId = 7, Quantity = 1, DisplayName = "Visit" };
+        var gold = new SalesSubscription { Id = 10, SystemName = "GOLD", Items = [item] };
+        var product = new Product { Id = 7, Identifier = "P-7", IsFractionalQuantityAllowed = true };
+        gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
+        gateway.Reply("getStockSetup", _ => json.Serialize(Response<StockSetup>.Create(new StockSetup { StockOuSettings = [] })));
+        gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+        gateway.Reply("getSalesSubscriptionsPage", _ => json.Serialize(Response<GetSalesSubscriptionsPageResult>.Create(new GetSalesSubscriptionsPageResult { Entries = [gold], OverallEntryCount = 1 })));
+        gateway.Reply("getSalesSubscription", _ => json.Serialize(Response<GetResult<SalesSubscription>>.Create(new GetResult<SalesSubscription>(GetResultCode.Success, gold))));
+        gateway.Reply("getProducts", _ => json.Serialize(Response<IList<KeyedResult<int, Product>>>.Create([new KeyedResult<int, Product>(GetResultCode.Success, 7, product)])));
+        gateway.Reply("getProductsByIdentifiers", _ => json.Serialize(Response<IList<KeyedResult<string, Product>>>.Create([new KeyedResult<string, Product>(GetResultCode.Success, "P-7", product)])));
+        gateway.Reply("updateSalesSubscription", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+
+        controller.Initialize();
+        var action = controller.Model.Actions["Subscription Items"];
+        controller.Model.SelectedAction = action;
+        foreach (var parameter in action.GetParameters())
+        {
+            step.Parameters.Add(parameter);
+        }
+        controller.Model.OnlyCompare = false;
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        var update = gateway.Calls.Where(it => it.Path.EndsWith("/updateSalesSubscription"))
+            .Select(it => json.Deserialize<UpdateSalesSubscriptionCommand>(it.Body))
+            .Single(it => it.ModelUpdates.OfType<ChangeSalesSubscriptionItemUpdate>().Any(u => u.ItemId == 501));
+        Assert.Equal(10, update.EntityId);
+    }
+
+    [Fact]
+    public void ANewTermTakesItsDueDaysFromTheDateFormula()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-import").FullName, "terms.csv");
+        File.WriteAllText(file, "Code;Name;Days;Formula\nN14;Net 14 days;;14D\n");
+        var controller = SyncToolHost.ControllerFor(file,
+            (PaymentTermsImportAction.Identifier, "Code"), (PaymentTermsImportAction.DisplayName, "Name"),
+            (PaymentTermsImportAction.PaymentDueDays, "Days"), (PaymentTermsImportAction.DueDateFormula, "Formula"));
+        var step = controller.Model.Settings.ActiveStepSettings;
+        step.Delimiter = ";";
+        controller.Model.ActiveSessionInfo.Token = "test-token";
+        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
+        var json = controller.Resolve<IJsonService>();
+
+        var created = new Dictionary<int, PaymentTerm>();
+        var gateway = SyncToolHost.Gateway;
+        var before = gateway.Calls.Count;
+        gateway.Reply("getPaymentTerms", _ => json.Serialize(ResponseList<KeyedResult<int, PaymentTerm>>.Create(new List<KeyedResult<int, PaymentTerm>>())));
+        gateway.Reply("createPaymentTerm", body =>
+        {
+            var command = json.Deserialize<CreatePaymentTermCommand>(body);
+            var id = created.Count + 1;
+            created[id] = new PaymentTerm { Id = id, Identifier = command.Identifier, DisplayName = command.DisplayName };
+            return json.Serialize(Response<int>.Create(id));
+        });
+        gateway.Reply("getPaymentTerm", body => json.Serialize(Response<GetResult<PaymentTerm>>.Create(
+            new GetResult<PaymentTerm>(GetResultCode.Success, created[json.Deserialize<GetPaymentTermRequest>(body).Id]))));
+        gateway.Reply("updatePaymentTerm", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+        gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
+        gateway.Reply("getStockSetup", _ => json.Serialize(Response<StockSetup>.Create(new StockSetup { StockOuSettings = [] })));
+        gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+
+        controller.Initialize();
+        var action = controller.Model.Actions["Payment Terms"];
+        controller.Model.SelectedAction = action;
+        foreach (var parameter in action.GetParameters())
+        {
+            step.Parameters.Add(parameter);
+        }
+        controller.Model.OnlyCompare = false;
+        action.Process(CancellationToken.None);
+
+        Assert.Empty(controller.Model.Errors);
+        // The created term has no due days yet; the update that follows the create sets the formula's 14.
+        var update = gateway.Calls.Skip(before).Where(it => it.Path.EndsWith("/updatePaymentTerm"))
+            .Select(it => json.Deserialize<UpdatePaymentTermCommand>(it.Body).ModelUpdates.OfType<ChangePaymentTermModelUpdate>().Single())
+            .ToList();
+        // The stand-in keeps every call, and the other payment-terms case reads all updates: this one's are taken out again.
+        for (var n = gateway.Calls.Count; n > 0 && gateway.Calls.TryDequeue(out var call); n--)
+        {
+            if (!call.Path.EndsWith("/updatePaymentTerm")) gateway.Calls.Enqueue(call);
+        }
+        Assert.Equal(14, Assert.Single(update).PaymentDueDays.Value);
+    }
+
+    [Fact]
+    public void AnInvoiceWhoseCustomerHasTwoEmailsIsComparedWithTheFirst()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-import").FullName, "invoices.csv");
+        File.WriteAllText(file, "No;Customer;Mail\n1001;K-7;\n");
+        var controller = SyncToolHost.ControllerFor(file, (BaseFinancialEntityImportAction.CustomerEmail, "Mail"));
+        var options = new BaseOleDbImportOptions();
+        options.InitializeSupportedColumns([.. controller.Model.Settings.ActiveStepSettings.DestinationSourceMappings]);
+        var import = new ComparedInvoices(controller);
+        var customer = new Qualara.Actors.Web.ServiceClients.Actor { Id = 7, Emails =
+        [
+            new() { Email = new() { Address = "sales@example.test" } },
+            new() { Email = new() { Address = "books@example.test" } },
+        ] };
+        var info = new BaseModificationInfo("1001") { ImportOptions = options };
+
+        // The row has no email of its own, so the customer's is compared: it has two.
+        import.Compare(customer, new ExternalInvoice { Identifier = 1001, CustomerIdentifier = "K-7" },
+            new Qualara.Financial.Web.ServiceClients.Invoice { Identifier = "1001" }, info);
+
+        Assert.Equal("sales@example.test", info.ModifiedValues[BaseFinancialEntityImportAction.CustomerEmail].Key);
+    }
+
+    private sealed class ComparedInvoices(ModelController controller) : InvoicesImport(controller, new BaseOleDbImportOptions())
+    {
+        public void Compare(Qualara.Actors.Web.ServiceClients.Actor customer, ExternalInvoice source,
+            Qualara.Financial.Web.ServiceClients.Invoice destination, BaseModificationInfo info)
+        {
+            Customers[source.CustomerIdentifier] = customer;
+            GetModificationInfo(source, destination, info);
+        }
     }
 }
