@@ -81,35 +81,17 @@ public class ImportTests
     [Fact]
     public void A_new_user_is_created_with_the_email_of_its_row()
     {
-        var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-users").FullName, "users.csv");
-        File.WriteAllText(file, "Login;Name;Mail\nuser-mail-1;Anna Berg;anna.users@example.test\n");
-        var controller = SyncToolHost.ControllerFor(file,
+        var (controller, json) = Step("synctool-users", "users.csv", "Login;Name;Mail\nuser-mail-1;Anna Berg;anna.users@example.test\n",
             (UsersImportAction.Name, "Login"), (UsersImportAction.DisplayName, "Name"), (UsersImportAction.Email, "Mail"));
-        var step = controller.Model.Settings.ActiveStepSettings;
-        step.Delimiter = ";";
-        controller.Model.ActiveSessionInfo.Token = "test-token";
-        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
-        var json = controller.Resolve<IJsonService>();
 
         var gateway = SyncToolHost.Gateway;
-        gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
-        gateway.Reply("getStockSetup", _ => json.Serialize(Response<StockSetup>.Create(new StockSetup { StockOuSettings = [] })));
-        gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
         gateway.Reply("getGroups", _ => json.Serialize(Response<IList<Group>>.Create([])));
         gateway.Reply("getAllUsers", _ => json.Serialize(Response<IList<User>>.Create([])));
         gateway.Reply("getTrusteeMemberships", _ => json.Serialize(Response<IReadOnlyList<Membership>>.Create(new List<Membership>())));
         gateway.Reply("createUser", _ => json.Serialize(Response<TrusteeReference>.Create(new TrusteeReference { Id = 77 })));
         gateway.Reply("updateMembership", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
 
-        controller.Initialize();
-        var action = controller.Model.Actions["Users"];
-        controller.Model.SelectedAction = action;
-        foreach (var parameter in action.GetParameters())
-        {
-            step.Parameters.Add(parameter);
-        }
-        controller.Model.OnlyCompare = false;
-        action.Process(CancellationToken.None);
+        Run(controller, "Users");
 
         Assert.Empty(controller.Model.Errors);
         var create = gateway.Calls.Where(it => it.Path.EndsWith("/createUser"))
@@ -120,40 +102,22 @@ public class ImportTests
     [Fact]
     public void A_changed_subscription_item_is_updated_on_its_own_subscription()
     {
-        var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-subscription-items").FullName, "items.csv");
-        File.WriteAllText(file, "Plan;Line;Item;Text;Qty\nGOLD;1;P-7;Service visit;2\n");
-        var controller = SyncToolHost.ControllerFor(file,
+        var (controller, json) = Step("synctool-subscription-items", "items.csv", "Plan;Line;Item;Text;Qty\nGOLD;1;P-7;Service visit;2\n",
             (SubscriptionItemSupportedColumns.SubscriptionSystemName, "Plan"), (SubscriptionItemSupportedColumns.ItemOrder, "Line"),
             (SubscriptionItemSupportedColumns.ProductIdentifier, "Item"), (SubscriptionItemSupportedColumns.DisplayName, "Text"),
             (SubscriptionItemSupportedColumns.Quantity, "Qty"));
-        var step = controller.Model.Settings.ActiveStepSettings;
-        step.Delimiter = ";";
-        controller.Model.ActiveSessionInfo.Token = "test-token";
-        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
-        var json = controller.Resolve<IJsonService>();
 
         var gateway = SyncToolHost.Gateway;
         var item = new SalesSubscriptionItem { Id = 501, SubscriptionId = 10, Order = 1, ProductId = 7, Quantity = 1, DisplayName = "Visit" };
         var gold = new SalesSubscription { Id = 10, SystemName = "GOLD", Items = [item] };
         var product = new Product { Id = 7, Identifier = "P-7", IsFractionalQuantityAllowed = true };
-        gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
-        gateway.Reply("getStockSetup", _ => json.Serialize(Response<StockSetup>.Create(new StockSetup { StockOuSettings = [] })));
-        gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
         gateway.Reply("getSalesSubscriptionsPage", _ => json.Serialize(Response<GetSalesSubscriptionsPageResult>.Create(new GetSalesSubscriptionsPageResult { Entries = [gold], OverallEntryCount = 1 })));
         gateway.Reply("getSalesSubscription", _ => json.Serialize(Response<GetResult<SalesSubscription>>.Create(new GetResult<SalesSubscription>(GetResultCode.Success, gold))));
         gateway.Reply("getProducts", _ => json.Serialize(Response<IList<KeyedResult<int, Product>>>.Create([new KeyedResult<int, Product>(GetResultCode.Success, 7, product)])));
         gateway.Reply("getProductsByIdentifiers", _ => json.Serialize(Response<IList<KeyedResult<string, Product>>>.Create([new KeyedResult<string, Product>(GetResultCode.Success, "P-7", product)])));
         gateway.Reply("updateSalesSubscription", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
 
-        controller.Initialize();
-        var action = controller.Model.Actions["Subscription Items"];
-        controller.Model.SelectedAction = action;
-        foreach (var parameter in action.GetParameters())
-        {
-            step.Parameters.Add(parameter);
-        }
-        controller.Model.OnlyCompare = false;
-        action.Process(CancellationToken.None);
+        Run(controller, "Subscription Items");
 
         Assert.Empty(controller.Model.Errors);
         var update = gateway.Calls.Where(it => it.Path.EndsWith("/updateSalesSubscription"))
@@ -165,16 +129,9 @@ public class ImportTests
     [Fact]
     public void ANewTermTakesItsDueDaysFromTheDateFormula()
     {
-        var file = Path.Combine(Directory.CreateTempSubdirectory("synctool-import").FullName, "terms.csv");
-        File.WriteAllText(file, "Code;Name;Days;Formula\nN14;Net 14 days;;14D\n");
-        var controller = SyncToolHost.ControllerFor(file,
+        var (controller, json) = Step("synctool-import", "terms.csv", "Code;Name;Days;Formula\nN14;Net 14 days;;14D\n",
             (PaymentTermsImportAction.Identifier, "Code"), (PaymentTermsImportAction.DisplayName, "Name"),
             (PaymentTermsImportAction.PaymentDueDays, "Days"), (PaymentTermsImportAction.DueDateFormula, "Formula"));
-        var step = controller.Model.Settings.ActiveStepSettings;
-        step.Delimiter = ";";
-        controller.Model.ActiveSessionInfo.Token = "test-token";
-        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
-        var json = controller.Resolve<IJsonService>();
 
         var created = new Dictionary<int, PaymentTerm>();
         var gateway = SyncToolHost.Gateway;
@@ -190,19 +147,8 @@ public class ImportTests
         gateway.Reply("getPaymentTerm", body => json.Serialize(Response<GetResult<PaymentTerm>>.Create(
             new GetResult<PaymentTerm>(GetResultCode.Success, created[json.Deserialize<GetPaymentTermRequest>(body).Id]))));
         gateway.Reply("updatePaymentTerm", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
-        gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
-        gateway.Reply("getStockSetup", _ => json.Serialize(Response<StockSetup>.Create(new StockSetup { StockOuSettings = [] })));
-        gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
 
-        controller.Initialize();
-        var action = controller.Model.Actions["Payment Terms"];
-        controller.Model.SelectedAction = action;
-        foreach (var parameter in action.GetParameters())
-        {
-            step.Parameters.Add(parameter);
-        }
-        controller.Model.OnlyCompare = false;
-        action.Process(CancellationToken.None);
+        Run(controller, "Payment Terms");
 
         Assert.Empty(controller.Model.Errors);
         // The created term has no due days yet; the update that follows the create sets the formula's 14.
@@ -238,6 +184,42 @@ public class ImportTests
             new Qualara.Financial.Web.ServiceClients.Invoice { Identifier = "1001" }, info);
 
         Assert.Equal("sales@example.test", info.ModifiedValues[BaseFinancialEntityImportAction.CustomerEmail].Key);
+    }
+
+    /// <summary>
+    /// A step that reads the given rows as a semicolon-separated file, signed in to unit Main, which the gateway
+    /// stand-in knows.
+    /// </summary>
+    private static (ModelController Controller, IJsonService Json) Step(string folder, string name, string rows,
+        params (string Destination, string Source)[] mappings)
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory(folder).FullName, name);
+        File.WriteAllText(file, rows);
+        var controller = SyncToolHost.ControllerFor(file, mappings);
+        controller.Model.Settings.ActiveStepSettings.Delimiter = ";";
+        controller.Model.ActiveSessionInfo.Token = "test-token";
+        controller.Model.ActiveSessionInfo.OrganizationalUnit = "Main";
+        var json = controller.Resolve<IJsonService>();
+        SyncToolHost.Gateway.Reply("getOrganizationalUnits", _ => json.Serialize(Response<IList<OrganizationalUnit>>.Create([new OrganizationalUnit { Id = 1, DisplayName = "Main" }])));
+        SyncToolHost.Gateway.Reply("getStockSetup", _ => json.Serialize(Response<StockSetup>.Create(new StockSetup { StockOuSettings = [] })));
+        SyncToolHost.Gateway.Reply("createEventLogRecord", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+        return (controller, json);
+    }
+
+    /// <summary>
+    /// Runs the named action as an update run with its default parameters, as the first case does.
+    /// </summary>
+    private static void Run(ModelController controller, string actionName)
+    {
+        controller.Initialize();
+        var action = controller.Model.Actions[actionName];
+        controller.Model.SelectedAction = action;
+        foreach (var parameter in action.GetParameters())
+        {
+            controller.Model.Settings.ActiveStepSettings.Parameters.Add(parameter);
+        }
+        controller.Model.OnlyCompare = false;
+        action.Process(CancellationToken.None);
     }
 
     private sealed class ComparedInvoices(ModelController controller) : InvoicesImport(controller, new BaseOleDbImportOptions())
