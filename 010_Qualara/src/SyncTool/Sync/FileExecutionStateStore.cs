@@ -135,14 +135,7 @@ namespace Qualara.SyncTool.Sync
         {
             try
             {
-                if (!File.Exists(_filePath))
-                {
-                    return new Dictionary<string, string>(StringComparer.Ordinal);
-                }
-
-                // A JSON "null" file deserializes to null and falls back to an empty map.
-                return JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(_filePath))
-                       ?? new Dictionary<string, string>(StringComparer.Ordinal);
+                return LoadForUpdate();
             }
             catch
             {
@@ -151,9 +144,10 @@ namespace Qualara.SyncTool.Sync
         }
 
         /// <summary>
-        /// Like <see cref="Load"/>, but lets a failure to read the file (e.g. while another process
-        /// holds it) propagate, so that a write never replaces stored values it could not read. A
-        /// file that is not valid JSON holds nothing readable and is written over.
+        /// Reads the file for a write: a failure to read it (e.g. while another process holds it)
+        /// propagates, so that a write never replaces stored values it could not read, while
+        /// <see cref="Load"/> answers an empty map. A file that is not valid JSON holds nothing
+        /// readable and is written over.
         /// </summary>
         private Dictionary<string, string> LoadForUpdate()
         {
@@ -165,6 +159,7 @@ namespace Qualara.SyncTool.Sync
             var text = File.ReadAllText(_filePath);
             try
             {
+                // A JSON "null" file deserializes to null and falls back to an empty map.
                 return JsonConvert.DeserializeObject<Dictionary<string, string>>(text)
                        ?? new Dictionary<string, string>(StringComparer.Ordinal);
             }

@@ -385,12 +385,6 @@ public sealed class SurveySetupApplier
 
         Qualara.Core.Contract.Api.Response.Response<GetResult<SurveyLayout>> layoutResponse = surveyClient.GetSurveyTypeLayout(
             new GetSurveyTypeLayoutRequest { SurveyTypeId = typeId });
-        if (layoutResponse.IsFailed)
-        {
-            // Null positions mark a layout that could not be read.
-            return new SurveySetupApplier.ExistingTypeState(uuidByField, null, null);
-        }
-
         if (!layoutResponse.IsFailed)
         {
             SurveyLayout existingLayout = layoutResponse.UnwrapValue().GetValueOrDefault();
@@ -422,7 +416,10 @@ public sealed class SurveySetupApplier
             }
         }
 
-        return new SurveySetupApplier.ExistingTypeState(uuidByField, questionPositions, richTextPositions);
+        // Null positions mark a layout that could not be read.
+        return layoutResponse.IsFailed
+            ? new SurveySetupApplier.ExistingTypeState(uuidByField, null, null)
+            : new SurveySetupApplier.ExistingTypeState(uuidByField, questionPositions, richTextPositions);
     }
 
     private static readonly IReadOnlyDictionary<string, Guid> EmptyUuidMap =
