@@ -934,7 +934,10 @@ public class LabelDraftsPage : ComponentBase
 		_draft = draft;
 		// EntriesCount is set to the number of lines, not the sum of quantities. For example, 3
 		// lines with quantities 2, 1 and 5 show 3 in the list.
-		_lines = await Drafts.LinesAsync(draft.Id);
+		var lines = await Drafts.LinesAsync(draft.Id);
+		if (_draft?.Id != draft.Id)
+			return;
+		_lines = lines;
 		// Antallet på forsiden følger kladden, når den hentes - så hentes den ikke igen.
 		_drafts = _drafts?.Select(it => it.Id == draft.Id ? it with { EntriesCount = _lines.Count } : it).ToList();
 	}
