@@ -226,6 +226,7 @@ public class OrderEanButton : ComponentBase
 			_error = exception is OfflineException
 				? T["Sapera kan ikke nås lige nu."]
 				: Errors.Report(exception);
+			await OnMessage.InvokeAsync(_error);
 		}
 		finally
 		{
