@@ -1043,10 +1043,18 @@ public class OrderFilesSection : ComponentBase
 		_serviceMessages = null;
 		_hasSubscriptions = false;
 		_hasRentals = false;
+		_claims = null;
+		_chosenClaim = null;
+		_closing = null;
+		_matching = null;
+		_candidates = null;
+		_claimAppendices = null;
 
-		// The entries tab, when shown, is filled again for the new order.
+		// The entries or claims tab, when shown, is filled again for the new order.
 		if (_tab == Tab.Entries)
 			await ShowEntriesAsync();
+		else if (!first && _tab == Tab.Claims)
+			await ShowClaimsAsync();
 
 		// A tab the order cannot have at all is not kept when the order is switched: what the tab that was left is worth here is not
 		// known before the flags are gathered - which needs a question of its own - so a kept tab would always be re-drawn with nothing
