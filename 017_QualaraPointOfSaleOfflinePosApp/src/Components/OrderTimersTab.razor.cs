@@ -61,6 +61,7 @@ public partial class OrderTimersTab : IDisposable
 	private string? _error;
 	private int? _loadedFor;
 	private ITimer? _tick;
+	private bool _disposed;
 
 	protected override async Task OnParametersSetAsync()
 	{
@@ -75,12 +76,20 @@ public partial class OrderTimersTab : IDisposable
 		_creating = false;
 		_error = null;
 		await LoadAsync();
+		if (_disposed)
+		{
+			return;
+		}
 		// Løbende timere gentegnes hvert sekund.
 		_tick ??= Time.CreateTimer(_ => InvokeAsync(StateHasChanged), null,
 			TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
 	}
 
-	public void Dispose() => _tick?.Dispose();
+	public void Dispose()
+	{
+		_disposed = true;
+		_tick?.Dispose();
+	}
 
 	private async Task LoadAsync()
 	{
