@@ -48,7 +48,10 @@ public class PairingDialog : ComponentBase
 			var block = await Registration.RegisterAsync(Identity.DeviceId, register.Id);
 			Identity.Pair(register, block);
 
-			AgentSettings.SaveCashRegisterAsync();
+			// The pairing is already stored on the device; a failed Sapera save is only logged, and the
+			// next sync writes it again.
+			try { await AgentSettings.SaveCashRegisterAsync(); }
+			catch (Exception ex) when (ex is not OutOfMemoryException) { Errors.Log(ex, "Pair"); }
 
 			// The dialog closes only after pairing succeeds. On a connection failure it stays open
 			// and shows the error.
