@@ -228,7 +228,18 @@ public partial class PaymentPanel : ComponentBase
 		// Paying leaves the dialog open unless the sale says it may complete on its own, for
 		// example when the cashier still has change to hand out.
 		if (Sale.CanCompleteAutomatically)
-			await Complete();
+		{
+			// The callers don't await this task, so a failure is shown here instead of being lost.
+			try
+			{
+				await Complete();
+			}
+			catch (Exception ex)
+			{
+				_error = Errors.Report(ex);
+				StateHasChanged();
+			}
+		}
 	}
 
 	/// <summary>Issues a refund coupon for the change, paying the sale's negative remainder
