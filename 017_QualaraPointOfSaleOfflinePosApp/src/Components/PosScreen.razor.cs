@@ -401,7 +401,25 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             var hit = _variantsFor!;
             _variantsFor = null;
 
-            AddProduct(Catalog.GetProduct(hit.ProductId, variant.VariantId));
+            AddOrSellGiftCard(hit, Catalog.GetProduct(hit.ProductId, variant.VariantId));
+        }
+
+        /// <summary>Adds the product, or opens the gift card sale when the product is a gift card.</summary>
+        private void AddOrSellGiftCard(ProductHit hit, CatalogProduct product)
+        {
+            var giftCard = Catalog.FindGiftCardType(hit.ProductId);
+
+            if (giftCard != null)
+            {
+                if (Sync.IsOnline)
+                    _giftCardSale = (product, giftCard);
+                else
+                    Toast(T["Gavekort kan kun sælges med forbindelse"]);
+
+                return;
+            }
+
+            AddProduct(product);
         }
 
         /// <summary>
