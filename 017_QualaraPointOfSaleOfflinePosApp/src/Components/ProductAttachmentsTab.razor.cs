@@ -309,6 +309,8 @@ public class ProductAttachmentsTab : ComponentBase
 		// Reload only when the product / instance really changes.
 		if (_loadedFor == (InstanceId ?? ProductId)) return;
 		_loadedFor = InstanceId ?? ProductId;
+		_shown = null;
+		_confirmDelete = null;
 		try
 		{
 			_types = await Attachments.DocumentTypesAsync();
