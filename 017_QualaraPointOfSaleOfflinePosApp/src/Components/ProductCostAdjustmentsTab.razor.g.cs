@@ -82,7 +82,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 
         protected override async Task OnParametersSetAsync()
         {
-            try { _adjustments = await Editor.CostPriceAdjustmentsAsync(ProductId); }
+            try { _adjustments = await Editor.CostPriceAdjustmentsAsync(ProductId); _error = null; }
             catch (Exception e) when (e is not OutOfMemoryException)
             { _error = e is OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(e); }
         }
