@@ -1394,7 +1394,7 @@ public class ProductEditDialog : ComponentBase
 
 		// The prices that have changed - sent in one call.
 		Dictionary<int, decimal> prices = Card.Prices
-			.Where(it => e.Prices.TryGetValue(it.TypeId, out decimal? amount) && amount is not null && amount != it.Amount)
+			.Where(it => !it.IsInterval && !it.IsReadOnly && e.Prices.TryGetValue(it.TypeId, out decimal? amount) && amount is not null && amount != it.Amount)
 			.ToDictionary(it => it.TypeId, it => e.Prices[it.TypeId]!.Value);
 
 		if (prices.Count > 0)
