@@ -222,16 +222,21 @@ public class ProductFifoTab : ComponentBase
         _layers = null;
         _summary = null;
         _error = null;
+        var requested = ProductId;
         try
         {
-            (_layers, _summary) = await Fifo.LoadAsync(ProductId);
+            var result = await Fifo.LoadAsync(requested);
+            if (_loadedFor == requested)
+                (_layers, _summary) = result;
         }
         catch (Exception ex) when (ex is not OutOfMemoryException)
         {
             // Any failure but running out of memory becomes the shown message; the layers stay
             // null, and because the error branch is checked first, the error wins over the waiting
             // text.
-            _error = Errors.Report(ex);
+            var message = Errors.Report(ex);
+            if (_loadedFor == requested)
+                _error = message;
         }
     }
 
