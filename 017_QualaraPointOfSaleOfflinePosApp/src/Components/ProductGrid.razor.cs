@@ -186,23 +186,36 @@ public partial class ProductGrid : ComponentBase, IDisposable
 
     private GridState _grid;
 
+    // The IsEnabled choice last seen; the grid changes its state object in place, so the previous
+    // choice cannot be read back from _grid.
+    private bool? _enabled = true;
+
     /// <summary>Whether one of the sold-count columns is shown.</summary>
     private bool ShowsSoldCounts => _grid is not null && _grid.Columns.Any(SoldCountKeys.Contains);
 
     private async Task GridChangedAsync(GridState state)
     {
-        var enabled = Enabled();
+        var enabled = _enabled;
         var shown = ShowsSoldCounts;
         _grid = state;
+        _enabled = Enabled();
 
         // Enabled() is read again after _grid is replaced, so a change of the IsEnabled filter is
         // seen; that filter is server-filtered, so the rows have to be fetched again.
-        bool same = Enabled() == enabled;
+        bool same = _enabled == enabled;
         // With Initial rows the list is not the catalog's, so a filter change leaves the given
         // rows alone.
         if (!same && Initial is null)
         {
-            await SearchAsync(_query);
+            // One or two letters are no search, so the catalog is browsed again under the new filter.
+            if (_query.Trim().Length is > 0 and < 3)
+            {
+                Show(Catalog.Browse(ListLimit, Enabled()));
+            }
+            else
+            {
+                await SearchAsync(_query);
+            }
             return;
         }
 
