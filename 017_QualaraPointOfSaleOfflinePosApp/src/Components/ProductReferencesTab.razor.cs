@@ -102,6 +102,7 @@ public class ProductReferencesTab : ComponentBase
 		try
 		{
 			_products = await Editor.ReferencedProductsAsync(ProductId);
+			_error = null;
 		}
 		catch (Exception e) when (e is not OutOfMemoryException)
 		{
