@@ -134,6 +134,15 @@ public class ProductsPage : ComponentBase, IAsyncDisposable
 		builder.CloseElement();
 		builder.CloseElement();
 
+		// With no card open, an error is shown under the search bar instead.
+		if (_hit is null && _error is not null)
+		{
+			builder.OpenElement(302, "p");
+			builder.AddAttribute(303, "class", "pos-error");
+			builder.AddContent(304, _error);
+			builder.CloseElement();
+		}
+
 		// While editing, the dialog replaces both the list and the card, so the grid is not
 		// rendered. _grid then still points at the last captured instance.
 		if (_editing && _card is { } editedCard)
@@ -704,7 +713,9 @@ public class ProductsPage : ComponentBase, IAsyncDisposable
 		{
 			await RunAsync(async () =>
 			{
-				_card = await Cards.LoadAsync(hit.ProductId);
+				var card = await Cards.LoadAsync(hit.ProductId);
+				// A card for a product that is no longer selected is dropped.
+				if (_hit == hit) _card = card;
 			});
 			// At most four pictures are fetched, one by one, and each is shown as soon as it
 			// arrives.
