@@ -31,7 +31,7 @@ public partial class ReceiptView : ComponentBase
 
 	/// <summary>`<c>`, `<l>` and `<b>` style their part of the line; these are the markers the receipt templates use.</summary>
 	private static readonly System.Text.RegularExpressions.Regex Markup = new(
-		@"<c>|<\\c>|<b>|<\\b>|</b>|<l>|</l>|<\\l>|\{cut\}|<font[^>]*>|<\\font>|<space[^>]*>|<right>|<\\right>|\{logo\}|\{line\}|\{barcode(?<plain>-plain)?(?::(?<code>[^}]*))?\}",
+		@"<c>|<\\c>|</c>|<b>|<\\b>|</b>|<l>|</l>|<\\l>|\{cut\}|<font[^>]*>|<\\font>|<space[^>]*>|<right>|<\\right>|\{logo\}|\{line\}|\{barcode(?<plain>-plain)?(?::(?<code>[^}]*))?\}",
 		System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
 	private string? _printError;
@@ -187,6 +187,7 @@ public partial class ReceiptView : ComponentBase
 						center = lineCentered = true;
 						break;
 					case @"<\c>":
+					case "</c>":
 						center = false;
 						break;
 					case "<b>":
