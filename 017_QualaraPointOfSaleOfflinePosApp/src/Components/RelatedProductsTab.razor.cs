@@ -52,6 +52,8 @@ public class RelatedProductsTab : ComponentBase
 
 	private bool _busy;
 
+	private int _runVersion;
+
 	private bool _picking;
 
 	private string? _error;
@@ -234,6 +236,7 @@ public class RelatedProductsTab : ComponentBase
 	{
 		// Disables the add, toggle and remove controls until the list is re-read, which stops a
 		// second change starting on stale rows.
+		var version = ++_runVersion;
 		_busy = true;
 		_error = null;
 		try
@@ -241,20 +244,31 @@ public class RelatedProductsTab : ComponentBase
 			await change();
 			// The list is always re-read after a change instead of patched locally, so order and
 			// flags come from the store.
-			_items = InstanceId is { } iid
+			var items = InstanceId is { } iid
 				? await Related.ListForInstanceAsync(iid)
 				: await Related.ListAsync(ProductId);
+			if (version == _runVersion)
+			{
+				_items = items;
+			}
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
 			// Leaving null would keep the loading text forever; an empty list lets the add button
 			// show next to the error.
-			_items ??= [];
-			_error = Errors.Report(ex);
+			var message = Errors.Report(ex);
+			if (version == _runVersion)
+			{
+				_items ??= [];
+				_error = message;
+			}
 		}
 		finally
 		{
-			_busy = false;
+			if (version == _runVersion)
+			{
+				_busy = false;
+			}
 		}
 	}
 
