@@ -137,6 +137,14 @@ public class SalesOrderDialog : ComponentBase
 				builder.CloseElement();
 			}
 
+			if (_error is not null)
+			{
+				builder.OpenElement(107, "p");
+				builder.AddAttribute(108, "class", "pos-error");
+				builder.AddContent(109, _error);
+				builder.CloseElement();
+			}
+
 			// Only shown after FetchAsync has found timers on approved days. The pattern also
 			// skips the empty list that DeleteTimersAndFetchAsync leaves behind.
 			if (_approvedDayTimers is { Count: > 0 } timers)
@@ -332,13 +340,18 @@ public class SalesOrderDialog : ComponentBase
 	/// <summary>Sletter tidstagningerne på den godkendte dag og henter derefter ordren.</summary>
 	async Task DeleteTimersAndFetchAsync()
 	{
-		// Copied into a new array before _approvedDayTimers is replaced. Setting it to an empty
-		// list instead of null makes FetchAsync skip the approved-day check.
-		if (_approvedDayTimers is not { Count: > 0 } ids)
+		if (_busy)
 			return;
-		await Trackers.DeleteAsync([.. ids]);
-		_approvedDayTimers = [];
-		await FetchAsync();
+		await RunAsync(async () =>
+		{
+			// Copied into a new array before _approvedDayTimers is replaced. Setting it to an empty
+			// list instead of null makes FetchAsync skip the approved-day check.
+			if (_approvedDayTimers is not { Count: > 0 } ids)
+				return;
+			await Trackers.DeleteAsync([.. ids]);
+			_approvedDayTimers = [];
+			await FetchAsync();
+		});
 	}
 
 	/// <summary>
