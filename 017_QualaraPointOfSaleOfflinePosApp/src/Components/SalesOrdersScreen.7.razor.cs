@@ -126,15 +126,16 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 	/// </summary>
 	private RenderFragment DocumentFiles(int orderId) => __builder => {
 		if ( Access.IsOnline ) {
+			var detail = _detail?.Summary.Id == orderId ? _detail : null;
 			__builder.OpenComponent<OrderFilesSection>( 0 );
 			__builder.AddComponentParameter( 1, "OnOpenDocument", EventCallback.Factory.Create<(DocumentKind, int)>( this, OnOpenDocument ) );
 			__builder.AddComponentParameter( 2, "SalesOrderId", orderId );
-			__builder.AddComponentParameter( 3, "InstanceId", _detail?.Summary.ProductInstanceId );
-			__builder.AddComponentParameter( 4, "OrderIdentifier", _detail?.Summary.Identifier ?? "" );
+			__builder.AddComponentParameter( 3, "InstanceId", detail?.Summary.ProductInstanceId );
+			__builder.AddComponentParameter( 4, "OrderIdentifier", detail?.Summary.Identifier ?? "" );
 			// True only for a loaded detail in the discarded state; a missing detail counts as not
 			// discarded.
-			__builder.AddComponentParameter( 5, "IsDiscarded", _detail?.Summary.State == SalesOrderState.Discarded );
-			__builder.AddComponentParameter( 6, "CustomerId", _detail?.Summary.CustomerActorId );
+			__builder.AddComponentParameter( 5, "IsDiscarded", detail?.Summary.State == SalesOrderState.Discarded );
+			__builder.AddComponentParameter( 6, "CustomerId", detail?.Summary.CustomerActorId );
 			// Changes made in the panel reload this order's detail so the buttons above reflect
 			// its new state.
 			__builder.AddComponentParameter( 7, "OnOrderChanged", EventCallback.Factory.Create( this, () => RefreshDetailAsync( orderId ) ) );
