@@ -73,7 +73,7 @@ public partial class SupplierGrid
 		// Clears the previous error before each attempt, so an old message does not outlive a
 		// later load.
 		_error = null;
-		// Each call takes a new number. An online result is dropped if a newer call started while
+		// Each call takes a new number. A result is dropped if a newer call started while
 		// it was awaited, so a slow earlier search cannot overwrite a later one.
 		var load = ++_loads;
 		try
@@ -86,6 +86,8 @@ public partial class SupplierGrid
 		}
 		catch (OfflineException)
 		{
+			if (load != _loads)
+				return; // another load landed meanwhile
 			// Offline — the suppliers last seen, filtered by the query, and an offline marker.
 			_offline = true;
 			// Known may return null. The list then stays as it was, or becomes empty, so the grid
