@@ -206,6 +206,7 @@ public class SupportBar : ComponentBase, IAsyncDisposable
 	[JSInvokable]
 	public async Task Frame(int width, int height, double? pointerX, double? pointerY, string scroll, IJSStreamReference html)
 	{
+		await using var htmlRef = html;
 		try
 		{
 			bool whole = false;
@@ -214,7 +215,8 @@ public class SupportBar : ComponentBase, IAsyncDisposable
 			// allows the last snapshot to be reused.
 			if (Share.NeedsStyles && _module is not null)
 			{
-				await using var stylesStream = await (await _module.InvokeAsync<IJSStreamReference>("styles")).OpenReadStreamAsync(Cap);
+				await using var stylesRef = await _module.InvokeAsync<IJSStreamReference>("styles");
+				await using var stylesStream = await stylesRef.OpenReadStreamAsync(Cap);
 				using (var stylesReader = new StreamReader(stylesStream))
 				{
 					await Share.SendStylesAsync(await stylesReader.ReadToEndAsync());
