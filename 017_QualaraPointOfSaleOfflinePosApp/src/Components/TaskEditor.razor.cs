@@ -271,6 +271,7 @@ public partial class TaskEditor
 		{
 			_typeId = DefaultTypeId ?? Types.FirstOrDefault()?.Id;
 			_title = "";
+			(_headline, _description, _date, _time, _allDay, _floating, _repeat) = (null, null, null, new TimeOnly(9, 0), false, false, TaskRepeat.None);
 			(_customerId, _customerName) = (null, null);
 			// A default user is only assigned when the type can take assignees.
 			_people = DefaultUserId is { } user && Type?.AssigneeTypeId is not null ? [user] : [];
