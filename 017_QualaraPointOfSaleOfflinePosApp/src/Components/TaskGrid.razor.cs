@@ -42,8 +42,11 @@ public class TaskGrid : ComponentBase
 	/// <summary>The layout's own quick filters, shared (<see cref="SaperaListState"/>).</summary>
 	private IReadOnlyList<GridQuickFilter> _shared = [];
 
-	/// <summary>Assignee user ids against their names, for the grid, loaded once.</summary>
+	/// <summary>Assignee user ids against their names, for the grid, each loaded once.</summary>
 	private readonly Dictionary<int, string> _userNames = [];
+
+	/// <summary>The rows whose assignees' names were last loaded.</summary>
+	private IReadOnlyList<TaskItem>? _namesLoadedFor;
 
 	/// <summary>The shared data grid, saving its layout to Sapera.</summary>
 	protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -120,12 +123,22 @@ public class TaskGrid : ComponentBase
 		}
 	}
 
+	/// <summary>Loads names for assignees of rows supplied or replaced after initialization.</summary>
+	protected override async Task OnParametersSetAsync()
+	{
+		if (!ReferenceEquals(Rows, _namesLoadedFor))
+		{
+			await LoadUserNamesAsync();
+		}
+	}
+
 	/// <summary>Each assignee's name for the grid's column ("Tildelt").</summary>
 	private async Task LoadUserNamesAsync()
 	{
+		_namesLoadedFor = Rows;
 		// Each user is looked up once, however many rows name them. Rows with no assignees add
 		// nothing, and an empty list makes no calls.
-		foreach (int user in Rows.SelectMany(it => it.Assignees).Select(it => it.UserId).Distinct())
+		foreach (int user in Rows.SelectMany(it => it.Assignees).Select(it => it.UserId).Distinct().Where(id => !_userNames.ContainsKey(id)).ToList())
 		{
 			try
 			{
