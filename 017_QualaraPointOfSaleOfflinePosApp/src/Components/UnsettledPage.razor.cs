@@ -215,15 +215,20 @@ public class UnsettledPage : ComponentBase
 		// Show the cached list straight away. Blazor renders after the first await below, so the
 		// cashier sees cached rows while the fresh list loads. If the cache returns null, the
 		// "Henter …" text shows instead.
-		_list = Settle.KnownUnsettled(_kind);      // først det som vises, cachen
+		EntryKind kind = _kind;
+		_list = Settle.KnownUnsettled(kind);      // først det som vises, cachen
 		_busy = true;
 		_error = null;
 		try
 		{
-			_list = await Settle.UnsettledAsync(_kind);  // derefter frisk data fra Sapera
+			var fresh = await Settle.UnsettledAsync(kind);  // derefter frisk data fra Sapera
+			if (kind == _kind)
+				_list = fresh;
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
+			if (kind != _kind)
+				return;
 			// If the fresh load fails, a non-null cached list stays on screen beside the error. A
 			// null cache becomes an empty list, so the page shows "Ingen uudlignede konti."
 			// instead of loading forever.
