@@ -554,7 +554,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 			if (_stores.Count == 0)
 				_error = T["Serveren kender ingen butikker med en kasse."];
 		}
-		catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException)
+		catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException or JsonException)
 		{
 			_error = T.Format("Kunne ikke nå serveren på {0}: {1}", address, ex.Message);
 		}
@@ -638,7 +638,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 				? await response.Content.ReadFromJsonAsync<Qualara.PointOfSale.OfflinePos.App.Online.SaperaPlatform>(Json)
 				: null;
 		}
-		catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException) { return null; }
+		catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException or JsonException) { return null; }
 	}
 
 	async Task LoginKeyDown(Microsoft.AspNetCore.Components.Web.KeyboardEventArgs e)
@@ -764,7 +764,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
 			if (remembered is not null)
 				await ChooseStoreAsync(remembered);
 		}
-		catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException)
+		catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException or JsonException)
 		{
 			_error = T.Format("Kunne ikke nå serveren på {0}: {1}", BaseAddress, ex.Message);
 		}
