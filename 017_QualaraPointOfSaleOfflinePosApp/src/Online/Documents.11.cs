@@ -93,7 +93,7 @@ public sealed partial class Documents
                         delivered, Math.Abs(delivered) >= Math.Abs(line.Quantity)));
                 }
                 // the order's quantity no delivery row carries is offered as well
-                decimal coveredBy = Math.Abs(open) - (order.DeliveryItems ?? []).Sum(it => it.Quantity ?? 0);
+                decimal coveredBy = Math.Abs(open) - (order.DeliveryItems ?? []).Sum(it => Math.Abs(it.Quantity ?? 0));
                 // Only a positive remainder is offered. For example, open 6 with delivery rows
                 // summing 4 leaves 2. Against an invoice line of 3 that candidate does not cover
                 // the line.
