@@ -159,7 +159,7 @@ public sealed partial class Invoices
             updates.Add(new ChangeCurrencyInInvoiceSpecificFieldsModelUpdate
             {
                 CurrencyId = after.CurrencyId ?? 0,
-                Rate = await RateTodayAsync(clients, currencyId)
+                Rate = await RateTodayAsync(clients, after.CurrencyId ?? 0)
             });
         if (after.Email != before.Email
             || after.Phone != before.Phone
@@ -229,6 +229,8 @@ public sealed partial class Invoices
         // A failure is turned into the due-date message only when the payment term changed.
         if (!String.IsNullOrWhiteSpace(payDescription) && result is UpdateInvoiceResult.ChangeDetailFailures { ModelFailures.Count: > 0 })
             throw new InvalidOperationException(Texts.L("Forfaldsdatoen kan ikke flyttes forbi fakturadatoen"));
+        if (result is UpdateInvoiceResult.ChangeDetailFailures { ModelFailures.Count: > 0 } failures)
+            throw new InvalidOperationException(String.Join(" ", failures.ModelFailures.Select(it => it.Message)));
         // The due-date check runs only after the update has gone through.
         if (payDescription.Length > 0)
             await CheckChangingDueDate(clients, invoiceId, payDescription);
@@ -479,12 +481,12 @@ public sealed partial class Invoices
                 }))
             .UnwrapValues()
             .ToList();
-        // Takes the first field anywhere in the timeline whose label kind matches, not only a
-        // field on the current entry.
+        // Takes the first field on the current entry whose label kind matches.
+        var current = items.FirstOrDefault();
         String? Lookup(String label)
         {
             SaperaLabel target = Sapera.Labels.Lookup(label);
-            return items.SelectMany(it => it.DataFields ?? [])
+            return (current?.DataFields ?? [])
                 .FirstOrDefault(it => it.OwnLabel.Kind == target.Kind)?
                 .Value?
                 .DisplayString;
@@ -499,6 +501,7 @@ public sealed partial class Invoices
                          || it.CreatedTime == it.AssociatedWarehouseMessageMajor?.CreatedTime)
             .Select(it =>
             {
+                current = it;
                 String? who = it switch
                 {
                     { AssociatedInvoiceStateChange: not null } => Lookup("INVOICE_STATE_CHANGED_BY"),
@@ -601,10 +604,10 @@ public sealed partial class Invoices
                 reason));
         }
         // With a successful task lookup, orders without a pick reason sort by their order number
-        // and the rest get a "~" prefix so they group apart from them. The XOR flips which side
+        // and the rest get a "~" prefix so they group apart from them. The equality check flips which side
         // gets the prefix when the task lookup did not succeed. The comparison ignores case under
         // the current culture.
-        return result.OrderBy(it => it.PickReason is null ^ tasks.IsSuccessful ? it.OrderNumber : "~" + it.OrderNumber, StringComparer.CurrentCultureIgnoreCase).ToList();
+        return result.OrderBy(it => (it.PickReason is null) == tasks.IsSuccessful ? it.OrderNumber : "~" + it.OrderNumber, StringComparer.CurrentCultureIgnoreCase).ToList();
     }
 
     /// <summary>
@@ -621,11 +624,11 @@ public sealed partial class Invoices
     public static async Task AddProjectAsync(IAppContainer clients, Int32 invoiceId, Int32 projectId, IReadOnlyList<Int32> orderIds)
     {
         // The project is set on the invoice first. Orders follow only when some were chosen.
-        await clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceCommand
+        (await clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceCommand
         {
             EntityId = invoiceId,
             ModelUpdates = [new UpdateInvoiceSpecificFieldsModelUpdate { ProjectId = projectId, ConsiderProjectContext = true }]
-        });
+        })).UnwrapValue();
         if (orderIds.Count > 0)
             await clients.Resolve<ISalesOrderModelApiServiceAsyncClient>().ChangeSalesOrderTaskModelAsync(new ChangeSalesOrderTaskModelCommand
             {
