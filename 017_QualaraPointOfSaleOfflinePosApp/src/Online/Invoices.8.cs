@@ -65,7 +65,7 @@ public sealed partial class Invoices
 
     /// <summary>
     /// Builds the ordered list of model updates for an unpaid invoice. Later updates of the same
-    /// kind come after earlier ones in the list, for example the two payment due date updates.
+    /// kind come after earlier ones in the list, for example the two address updates.
     /// </summary>
     private async Task<List<IModelUpdateContract<InvoiceModificationContext>>> unpaidInvoiceModifications( int invoiceId, int customerId, string note, int? addressId, IAppContainer clients )
     {
@@ -161,9 +161,9 @@ public sealed partial class Invoices
                 );
             }
 
-            // Lines without a SalesItemId start every batch's list, and each batch adds them again
-            // with the InsertInvoiceItems update.
-            var fillUnpaidLines =invoice.Items!.Where( it => it.SalesItemId == null ).ToList();
+            // Lines without a SalesItemId start the first batch's list only, so the InsertInvoiceItems
+            // update adds them once.
+            var fillUnpaidLines = updates.Count == 0 ? invoice.Items!.Where( it => it.SalesItemId == null ).ToList() : new List<InvoiceItem>();
             for( int index = 0; index < salesItems.Length; index++ )
             {
                 fillUnpaidLines.Add( salesItems[index] );
@@ -191,10 +191,9 @@ public sealed partial class Invoices
 
                 foreach( var innerItem in fillUnpaidLines )
                 {
-                    // The unpaid amount is the line amount minus the sum over all lines sharing
-                    // its parent ids, including itself. For example, amounts 30 and 20 under one
-                    // parent give -20 and -30. A null sum counts as 0.
-                    var amount = invoice.Items!.Where( it => it.ParentSaleId == innerItem.ParentSaleId && it.ParentSalesItemId == innerItem.ParentSalesItemId ).Sum( it => it.Amount ) ?? 0;
+                    // The unpaid amount is the line amount minus the sum over the line's child
+                    // lines. A line without children keeps its full amount. A null sum counts as 0.
+                    var amount = invoice.Items!.Where( it => innerItem.SalesItemId != null && it.ParentSaleId == innerItem.SaleId && it.ParentSalesItemId == innerItem.SalesItemId ).Sum( it => it.Amount ) ?? 0;
                     innerItem.UnpaidAmount = innerItem.Amount == null
                         ? null
                         : (innerItem.Amount ?? 0) - amount;
@@ -238,15 +237,15 @@ public sealed partial class Invoices
             var newAddress = ( invoice.ActorData?.Addresses ?? Array.Empty<Address>() ).FirstOrDefault( it => it.Id == addressId );
             if( newAddress != null )
             {
-                updates.Add( new SetInvoiceAddressIdModelUpdate( newAddress.Id, customerId ) );
+                updates.Add( new SetInvoiceAddressIdModelUpdate( newAddress.Id, invoice.AddressId ) );
                 updates.Add( new SetInvoiceParticipantModelUpdate( customer.Id, customer, customer.Obligor! ) );
             }
         }
 
         updates.Add( new InvoiceNoteModelUpdate { Note = note } );
 
-        // With automatic payment, or when email invoicing is off, the due date is first cleared to
-        // the templated date. The fixed due date added next still follows it in the list.
+        // With automatic payment, or when email invoicing is off, the due date is cleared to
+        // the templated date. Otherwise the fixed due date is set.
         if( obligor.AutoPaymentEnabled == true || obligor.EnableInvoicingByEmail == false )
         {
             updates.Add( new SetInvoicePaymentDueDateModelUpdate()
@@ -255,14 +254,16 @@ public sealed partial class Invoices
                 PaymentDueDateIsTemplatedDate = true
             } );
         }
-
-        var dueDate = await invoiceClient.GetInvoiceOutstandingAmountPaymentDueDateAsync();
-
-        updates.Add( new SetInvoicePaymentDueDateModelUpdate()
+        else
         {
-            PaymentDueDate = dueDate.UnwrapValue(),
-            PaymentDueDateIsTemplatedDate = false
-        } );
+            var dueDate = await invoiceClient.GetInvoiceOutstandingAmountPaymentDueDateAsync();
+
+            updates.Add( new SetInvoicePaymentDueDateModelUpdate()
+            {
+                PaymentDueDate = dueDate.UnwrapValue(),
+                PaymentDueDateIsTemplatedDate = false
+            } );
+        }
 
         return updates;
     }
