@@ -132,7 +132,7 @@ public sealed class LabelDrafts
         // variant (or no variant); a barcode tied to another variant or another instance is never
         // used. When nothing remains, the draft is left unchanged and the thrown message is what
         // the user sees.
-        var barcode = barcodes.Where(it => (it.ProductInstanceId == null || it.ProductInstanceId == instanceId) && (variantId == null || it.ProductVariantId == variantId || it.ProductVariantId == null))
+        var barcode = barcodes.Where(it => (it.ProductInstanceId == null || it.ProductInstanceId == instanceId) && (it.ProductVariantId == variantId || it.ProductVariantId == null))
             .OrderBy(it => it.ProductInstanceId == instanceId ? 0 : 1)
             .ThenBy(it => it.Kind == preferred ? 0 : 1)
             .ThenBy(it => it.ProductVariantId == variantId ? 0 : 1).FirstOrDefault()
@@ -166,7 +166,7 @@ public sealed class LabelDrafts
                 .Where(it => it.IsEnabled).Select(it => (it.Id, it.DisplayName)).ToList()
             : new List<(int, string)>();
         var barcodes = (await clients.Resolve<Qualara.Inventory.Web.ServiceClients.IInventoryBarCodeApiServiceAsyncClient>().GetProductBarCodesAsync(new Qualara.Inventory.Web.ServiceClients.GetProductBarCodesRequest { ProductId = line.ProductId, VariantId = line.VariantId is not null ? line.VariantId.Value.ToOptional() : null }))
-            .UnwrapValue().Where(it => it.ProductInstanceId == null && (line.VariantId is null || it.ProductVariantId == line.VariantId || it.ProductVariantId == null))
+            .UnwrapValue().Where(it => it.ProductInstanceId == null && (it.ProductVariantId == line.VariantId || it.ProductVariantId == null))
             .Select(it => (it.Id, it.Code)).ToList();
         return new LabelLineChoices(types, barcodes);
     });
