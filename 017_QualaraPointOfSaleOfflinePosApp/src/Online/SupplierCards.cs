@@ -130,7 +130,7 @@ public sealed class SupplierCards
                 BankAccountNumber = Clean(edited.BankAccountNumber).ToOptionalNullableRefType(),
                 InternationalBankAccountNumber = Clean(edited.Iban).ToOptionalNullableRefType(),
                 BankIdentifierCode = Clean(edited.Bic).ToOptionalNullableRefType(),
-                FikCreditorNumber = Clean(edited.FikCreditorNumber) != null ? Clean(edited.FikCreditorNumber).ToOptional() : null
+                FikCreditorNumber = Clean(edited.FikCreditorNumber).ToOptionalNullableRefType()
             });
         }
         // Skips the service call when no field differs.
