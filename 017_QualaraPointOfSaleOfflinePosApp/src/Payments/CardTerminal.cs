@@ -102,6 +102,7 @@ public sealed class CardTerminal(Outbox outbox, IDeviceSecrets secrets,
         outbox.SetSetting(IntegrationIdKey, integration.Id.ToString(CultureInfo.InvariantCulture));
         outbox.SetSetting(IntegrationNameKey, integration.Name);
         outbox.SetSetting(ApiVersion2Key, apiVersion2 ? "true" : "false");
+        outbox.SetSetting(KindKey, null);
         await PinCertificateAsync(address.Trim(), apiVersion2);
     }
 
@@ -115,6 +116,7 @@ public sealed class CardTerminal(Outbox outbox, IDeviceSecrets secrets,
         outbox.SetSetting(IntegrationIdKey, "0");
         outbox.SetSetting(IntegrationNameKey, "Testterminal");
         outbox.SetSetting(ApiVersion2Key, apiVersion2 ? "true" : "false");
+        outbox.SetSetting(KindKey, null);
         await PinCertificateAsync(address, apiVersion2);
     }
 
