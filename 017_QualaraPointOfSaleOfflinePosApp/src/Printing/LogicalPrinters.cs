@@ -181,7 +181,7 @@ public sealed class LogicalPrinters(RegisterAccess access, Outbox outbox, Receip
         // The local cache is patched only after the server call succeeded; a system name absent
         // from the cache is not added.
         _outbox.SetSetting(CacheKey, JsonSerializer.Serialize(Known().Select(it =>
-            it.SystemName == systemName ? it with { PhysicalName = physicalName } : it).ToList()));
+            it.SystemName == systemName ? it with { PhysicalName = string.IsNullOrWhiteSpace(physicalName) ? null : physicalName } : it).ToList()));
     }
 
     /// <summary>Udskriver et dokument til tjenestens printer — <c>null</c> når det er sket,
