@@ -47,8 +47,8 @@ public static class LoyaltySetupExtensions
         var productAmounts = lines
             .GroupBy(it => it.ProductId)
             .ToDictionary(it => it.Key, it => it.Sum(line => line.Amount));
-        // Each surviving line carries its product's total amount, so two lines of one product each
-        // count that total.
+        // Each surviving line carries its product's total amount, so only one line per product is
+        // counted.
         var rows = lines
             .Where(it => productAmounts[it.ProductId] != 0m)
             .Select(it => (Line: it, Amount: productAmounts[it.ProductId], Rate: Rate(setup, it)))
@@ -61,6 +61,7 @@ public static class LoyaltySetupExtensions
         }
 
         return rows
+            .DistinctBy(it => it.Line.ProductId)
             .Where(entry =>
                 programs.Any(it =>
                     it.ProductIds.Contains(entry.Line.ProductId) ||
