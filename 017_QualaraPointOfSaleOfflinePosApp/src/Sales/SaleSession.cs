@@ -1561,6 +1561,7 @@ public sealed class SaleSession
         Deposit = null;
         SaleId = Guid.NewGuid();
         GlobalDiscount = null;
+        CustomerMustBeInvoiced = false;
         Customer = null;
         Acquisition = null;
         ResumedReservationId = null;
@@ -1736,11 +1737,11 @@ public sealed class SaleSession
             }
         }
 
-        // Returns are credited at their gross amount: no automatic discount and no share of the
-        // global discount.
+        // Returns are credited at their gross amount, a sales order's at the order's amount: no
+        // automatic discount and no share of the global discount.
         foreach (var line in ReturnLines)
         {
-            line.Amount = line.GrossAmount;
+            line.Amount = line is { SalesOrder: not null, ManualDiscount: { } order } ? ManualAmount(line, order) : line.GrossAmount;
             line.AppliedDiscounts = Array.Empty<string>();
             line.GlobalDiscountPart = 0;
         }
