@@ -209,7 +209,7 @@ public sealed class SyncService
             this.LastError = e.Message;
             this.GoOffline();
         }
-        catch (Exception e) when (e is not OperationCanceledException)
+        catch (Exception e) when (e is not OperationCanceledException || !cancellation.IsCancellationRequested)
         {
             this.LastError = Describe(e);
             this.GoOffline();
