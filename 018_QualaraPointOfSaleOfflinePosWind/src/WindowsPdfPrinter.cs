@@ -38,7 +38,7 @@ public sealed class WindowsPdfPrinter(TimeProvider time) : INamedPdfPrinter
             }
         }
         catch (Exception ex) when (ex is IOException or COMException or InvalidPrinterException
-            or Win32Exception or UnauthorizedAccessException)
+            or Win32Exception or UnauthorizedAccessException or InvalidOperationException)
         {
             return ex.Message;
         }
