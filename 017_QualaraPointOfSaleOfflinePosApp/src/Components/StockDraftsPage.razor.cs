@@ -729,7 +729,12 @@ public partial class StockDraftsPage : ComponentBase
             _new.Clear();
         }
         _draft = draft;
-        _lines = await Drafts.LinesAsync(draft.Id);
+        var lines = await Drafts.LinesAsync(draft.Id);
+        if (_draft?.Id != draft.Id)
+        {
+            return;
+        }
+        _lines = lines;
         // The draft's count in the list is updated from the lines just loaded.
         _drafts = _drafts?.Select(it => it.Id == draft.Id ? it with { EntriesCount = _lines.Count } : it).ToList();
     }
