@@ -653,6 +653,11 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
             await OpenAsync(initial);
         }
 
+        // Left the screen while it was loading: Dispose has already run.
+        if (_disposed)
+        {
+            return;
+        }
         Trackers.Changed += OnTrackersChanged;
         // Due time zero loads the working list at once, then every minute; the callback is
         // marshalled onto the render context.
@@ -662,6 +667,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 
     public void Dispose()
     {
+        _disposed = true;
         Changes.Changed -= OnJournalChanged;
         Trackers.Changed -= OnTrackersChanged;
         // The timer may be null if initialization stopped before it was made.

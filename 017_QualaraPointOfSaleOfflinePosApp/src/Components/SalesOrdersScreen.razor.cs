@@ -48,6 +48,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
     /// ITimer is IDisposable, so it must be disposed when replaced or when the screen is disposed.
     /// </summary>
     private ITimer? _workingTick;
+    private bool _disposed;
     private bool _editing;
     private string? _orderTab;
     private int? _editId;
