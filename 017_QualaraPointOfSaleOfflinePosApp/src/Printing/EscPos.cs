@@ -14,7 +14,7 @@ public static class EscPos
     private const byte Esc = 0x1B, Gs = 0x1D, Fs = 0x1C, Lf = 0x0A;
 
     private static readonly Regex Markup = new(
-        @"<c>|<\\c>|<b>|<\\b>|</b>|<l>|</l>|<\\l>|\{cut\}|<font[^>]*>|<\\font>|<space[^>]*>|<right>|<\\right>|\{logo\}|\{line\}|\{barcode(?<plain>-plain)?(?::(?<code>[^}]*))?\}",
+        @"<c>|<\\c>|</c>|<b>|<\\b>|</b>|<l>|</l>|<\\l>|\{cut\}|<font[^>]*>|<\\font>|<space[^>]*>|<right>|<\\right>|\{logo\}|\{line\}|\{barcode(?<plain>-plain)?(?::(?<code>[^}]*))?\}",
         RegexOptions.IgnoreCase);
 
     private static readonly Encoding Nordic = CodePagesEncodingProvider.Instance.GetEncoding(865)!;
@@ -41,7 +41,7 @@ public static class EscPos
                 switch (marker.Value.ToLowerInvariant())
                 {
                     case "<c>": center = lineCentered = true; break;
-                    case @"<\c>": center = false; break;
+                    case @"<\c>" or "</c>": center = false; break;
                     case "<b>" or "<l>": bold = lineBold = true; break;
                     case @"<\b>" or "</b>" or @"<\l>" or "</l>": bold = false; break;
                     case "{logo}":
