@@ -59,12 +59,11 @@ public class ProductClaimsTab : ComponentBase
 		{
 			// Reloads on every parameter set, not only when ProductId changes.
 			_claims = await Claims.ListAsync(search: null, productId: ProductId);
+			_error = null;
 		}
 		catch (Exception ex) when (ex is not OutOfMemoryException)
 		{
 			// Offline is expected in this app, so it gets a plain note instead of an error report.
-			// Once set, the error is never cleared, so the tab keeps showing it even after a later
-			// load succeeds.
 			_error = ex is OfflineException ? T["Sapera kan ikke nås lige nu."] : Errors.Report(ex, "OnParametersSetAsync");
 		}
 	}
