@@ -104,6 +104,7 @@ public class ProductMergesTab : ComponentBase
 		try
 		{
 			_merges = await Editor.MergesAsync(ProductId);
+			_error = null;
 		}
 		catch (Exception e) when (e is not OutOfMemoryException)
 		{
