@@ -378,6 +378,8 @@ public partial class CustomerGrid
         }
         catch (OfflineException)
         {
+            if (load != _loads)
+                return; // a newer load has already landed.
             // The search is still applied to the kasse's own customers, so a search typed while
             // the connection drops is not lost.
             _offline = true;
