@@ -337,6 +337,8 @@ public class InvoiceGrid : ComponentBase
         }
         catch (OfflineException)
         {
+            if (load != _loads)
+                return; // a newer load has already landed.
             // Invoices are fetched live from Sapera, so offline the list is emptied instead of
             // showing older rows, and the message says a connection is needed.
             _invoices = [];
