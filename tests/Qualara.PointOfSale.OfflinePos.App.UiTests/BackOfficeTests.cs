@@ -27,6 +27,19 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public async Task A_product_put_in_a_label_draft_without_a_variant_gets_its_own_bar_code_not_a_variants()
+    {
+        Gateway.Answer("/api/inventory/inventoryBarCode/getProductBarCodes", """
+            [{"id":11,"code":"5701234000042","kind":3,"productId":5,"productVariantId":51},{"id":12,"code":"SOD","kind":1,"productId":5}]
+            """);
+        Gateway.Answer("/api/inventory/labelDraftEntry/addItemsToLabelDraft", "{}");
+
+        await Services.GetRequiredService<LabelDrafts>().AddAsync(3, 5, null, 1);
+
+        Assert.Contains("\"barCodeId\":12", Gateway.Requests.Single(it => it.Path.EndsWith("/addItemsToLabelDraft")).Body);
+    }
+
+    [Fact]
     public async Task A_quote_opens_with_its_revision_listed_by_date()
     {
         Gateway.Answer("/api/financial/salesOrderQuote/getSalesOrderQuote", """{"value":{"id":7,"identifier":"7","state":1,"totalAmount":125}}""");

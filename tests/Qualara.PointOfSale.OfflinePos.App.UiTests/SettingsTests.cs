@@ -2,7 +2,7 @@ using Qualara.PointOfSale.OfflinePos.App.Components;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 
-/// <summary>The settings dialog, opened from the menu.</summary>
+/// <summary>The settings dialog, opened from the menu, and the setup page.</summary>
 public sealed class SettingsTests : PosUi
 {
     [Fact]
@@ -44,5 +44,16 @@ public sealed class SettingsTests : PosUi
         await screen.Instance.OnFunctionKey("F7");
 
         screen.WaitForAssertion(() => Assert.Empty(screen.FindAll(".pos-line")));
+    }
+
+    [Fact]
+    public void The_setup_page_shows_an_error_when_the_server_answers_its_stores_with_no_JSON()
+    {
+        Gateway.Routes["/api/stores"] = () => "<html><body>Router</body></html>";
+        var setup = Render<DeviceSetup>(it => it.Add(page => page.InitialAddress, Gateway.Url + "/"));
+
+        Click(setup, "button.pos-primary", "Find butikker");
+
+        setup.WaitForAssertion(() => Assert.StartsWith("Kunne ikke nå serveren", setup.Find("p.pos-error").TextContent));
     }
 }
