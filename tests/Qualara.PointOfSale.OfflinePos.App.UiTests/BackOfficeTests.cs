@@ -322,6 +322,21 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void The_claims_tab_lists_the_claims_of_the_order_switched_to()
+    {
+        var item = "Dæk";
+        Gateway.Answer("/api/financial/salesOrderClaim/getSalesOrderClaims", () =>
+            $$$"""[{"id":5,"salesOrderId":1,"salesOrderItemId":1,"itemDisplayName":"{{{item}}}","quantity":1,"createdInfo":{"modifiedAt":"2026-01-05T10:00:00+01:00","modifiedBy":1}}]""");
+        var panel = Render<OrderFilesSection>(it => it.Add(p => p.SalesOrderId, 1).Add(p => p.InitialTab, "Claims"));
+        panel.WaitForAssertion(() => Assert.Contains("Dæk", panel.Find(".order-claim-tab-row").TextContent));
+
+        item = "Slange";
+        panel.Render(it => it.Add(p => p.SalesOrderId, 2));
+
+        panel.WaitForAssertion(() => Assert.Contains("Slange", panel.Find(".order-claim-tab-row").TextContent));
+    }
+
+    [Fact]
     public void The_purchase_orders_are_listed()
     {
         Gateway.Answer("/api/actors/actor/getActorsPage", """{"entries":[],"overallEntryCount":0}""");
@@ -433,6 +448,22 @@ public sealed class BackOfficeTests : PosUi
 
         page.WaitForAssertion(() => Assert.Contains("Ring til Jens", page.Markup));
         Assert.Contains("\"assigneeUserId\":{\"value\":1}", Gateway.Requests.Single(it => it.Path.EndsWith("getTasksPage")).Body);
+    }
+
+    [Fact]
+    public void A_new_task_opened_after_an_existing_one_starts_without_its_headline()
+    {
+        Gateway.Answer("/api/scheduling/taskType/getTaskTypes", "[]");
+        Gateway.Answer("/api/scheduling/calendarTask/getTasksPage", """
+            {"entries":[{"id":21,"title":"Ring til Jens","headline":"Cyklen er klar"}],"overallEntryCount":1}
+            """);
+        var page = Render<TasksScreen>();
+        Click(page, ".tasks-row");
+        page.WaitForAssertion(() => Assert.Equal("Cyklen er klar", page.Find(".task-headline-input").GetAttribute("value")));
+
+        page.Find("button.pos-create").Click();
+
+        Assert.Null(page.Find(".task-headline-input").GetAttribute("value"));
     }
 
     [Fact]
