@@ -990,6 +990,18 @@ public sealed class StandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_card_terminal_set_up_after_softpay_takes_the_payments_instead()
+    {
+        var terminal = _provider.GetRequiredService<CardTerminal>();
+        await terminal.ConfigureSoftpayAsync(new SoftpaySettings("integrator", "merchant", "secret", IsSandbox: false));
+        var integration = await terminal.CreateIntegrationAsync("Worldline", "integration-key", "secret");
+
+        await terminal.ConfigureAsync("127.0.0.1", integration, apiVersion2: true);
+
+        Assert.Equal((false, "Worldline · 127.0.0.1"), (terminal.IsSoftpay, terminal.Description));
+    }
+
+    [Fact]
     public async Task A_report_of_the_print_menu_is_printed_to_the_pdf_folder()
     {
         var reports = _provider.GetRequiredService<ReportPrints>();
