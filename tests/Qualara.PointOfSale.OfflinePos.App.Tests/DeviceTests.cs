@@ -160,6 +160,17 @@ public sealed class DeviceTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_sales_orders_line_of_minus_two_buns_for_50_is_paid_back_50()
+    {
+        await PairAsync();
+        var sale = _provider.CreateScope().ServiceProvider.GetRequiredService<SaleSession>();
+
+        sale.AddSalesOrder([(Product("5701234000035"), -2m, 30m, -50m, new SalesOrderSource(1, 1001, 1))], null);
+
+        Assert.Equal(-50m, sale.AmountDue);
+    }
+
+    [Fact]
     public async Task A_device_low_on_receipt_numbers_gets_the_next_block_at_the_next_sync()
     {
         await PairAsync();
