@@ -568,6 +568,24 @@ public sealed class BackOfficeTests : PosUi
     }
 
     [Fact]
+    public void A_price_edited_on_a_product_with_a_campaign_price_of_the_same_type_is_saved()
+    {
+        Gateway.Answer("/api/inventory/product/getProducts", """[{"resultCode":0,"key":1,"value":{"id":1,"identifier":"K1","displayName":"Kaffe"}}]""");
+        Gateway.Answer("/api/inventory/productAttribute/getProductAttributes", "[]");
+        Gateway.Answer("/api/inventory/productSupplier/getProductSuppliers", "[]");
+        Gateway.Answer("/api/inventory/salesPrice/setProductSalesPrices", "{}");
+        var card = new ProductCardData(1, "Kaffe", "K1", "", "", null, false, "", 1,
+            [new PriceRow(1, "Salgspris", 100m, true, false, false, true), new PriceRow(1, "Salgspris", 80m, true, true, true, true)], [], [], []);
+        var dialog = Render<ProductEditDialog>(it => it.Add(d => d.Card, card));
+
+        dialog.WaitForAssertion(() => dialog.FindAll("label.pos-label").First(it => it.TextContent.StartsWith("Salgspris")).QuerySelector("input")!.Change("120"));
+        Click(dialog, "button.product-edit-save");
+
+        dialog.WaitForAssertion(() => Assert.Contains(Gateway.Requests, it => it.Path.EndsWith("/setProductSalesPrices") && it.Body.Contains("\"amount\":120")));
+        Assert.Empty(dialog.FindAll(".pos-product-editor > .pos-error").Select(it => it.TextContent));
+    }
+
+    [Fact]
     public async Task A_file_added_to_an_invoice_stays_on_it_when_another_invoice_opens_while_the_file_is_read()
     {
         var files = new KeptFiles();
