@@ -343,21 +343,8 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                 return;
             }
 
-            // Gift cards are not added as plain lines. Selling one needs a connection, so offline
-            // they are refused with a message.
-            var giftCard = Catalog.FindGiftCardType(hit.ProductId);
-
-            if (giftCard != null)
-            {
-                if (Sync.IsOnline)
-                    _giftCardSale = (product, giftCard);
-                else
-                    Toast(T["Gavekort kan kun sælges med forbindelse"]);
-
+            if (!AddOrSellGiftCard(hit, product))
                 return;
-            }
-
-            AddProduct(product);
 
             // On touch screens focus is left alone, so the on-screen keyboard does not pop up
             // after every tile press.
@@ -404,9 +391,12 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             AddOrSellGiftCard(hit, Catalog.GetProduct(hit.ProductId, variant.VariantId));
         }
 
-        /// <summary>Adds the product, or opens the gift card sale when the product is a gift card.</summary>
-        private void AddOrSellGiftCard(ProductHit hit, CatalogProduct product)
+        /// <summary>Adds the product, or opens the gift card sale when the product is a gift card;
+        /// answers whether it was added as a line.</summary>
+        private bool AddOrSellGiftCard(ProductHit hit, CatalogProduct product)
         {
+            // Gift cards are not added as plain lines. Selling one needs a connection, so offline
+            // they are refused with a message.
             var giftCard = Catalog.FindGiftCardType(hit.ProductId);
 
             if (giftCard != null)
@@ -416,10 +406,12 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                 else
                     Toast(T["Gavekort kan kun sælges med forbindelse"]);
 
-                return;
+                return false;
             }
 
             AddProduct(product);
+
+            return true;
         }
 
         /// <summary>
