@@ -200,8 +200,8 @@ public partial class ProductGrid : ComponentBase, IDisposable
         _grid = state;
         _enabled = Enabled();
 
-        // Enabled() is read again after _grid is replaced, so a change of the IsEnabled filter is
-        // seen; that filter is server-filtered, so the rows have to be fetched again.
+        // The IsEnabled choice now is compared with the one last seen; that filter is
+        // server-filtered, so on a change the rows have to be fetched again.
         bool same = _enabled == enabled;
         // With Initial rows the list is not the catalog's, so a filter change leaves the given
         // rows alone.
@@ -210,7 +210,7 @@ public partial class ProductGrid : ComponentBase, IDisposable
             // One or two letters are no search, so the catalog is browsed again under the new filter.
             if (_query.Trim().Length is > 0 and < 3)
             {
-                Show(Catalog.Browse(ListLimit, Enabled()));
+                Show(Catalog.Browse(ListLimit, _enabled));
             }
             else
             {
