@@ -185,9 +185,9 @@ namespace Qualara.Core.Util
         {
             // Noon is used to read the offset, so a DST change at midnight or in the early hours
             // does not pick the other offset.
-            var tmp = new DateTime(date.Year, date.Month, date.Day, 12, 0, 0);
+            var noon = new DateTime(date.Year, date.Month, date.Day, 12, 0, 0);
 
-            return new DateTimeOffset(date.Year, date.Month, date.Day, 23, 59, 59, timeZoneInfo.GetUtcOffset(tmp));
+            return new DateTimeOffset(date.Year, date.Month, date.Day, 23, 59, 59, timeZoneInfo.GetUtcOffset(noon));
         }
 
         public static DateTimeOffset GetStartOfNextDay(this DateTimeOffset date)
