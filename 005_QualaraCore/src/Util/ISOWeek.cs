@@ -20,7 +20,7 @@ namespace Qualara.Core.Util
             int weekNumber = GetWeekNumber(date);
 
             int year = date.Year;
-            if (weekNumber < 1)
+            if (weekNumber < MinWeekNumber)
             {
                 int previousYear = date.Year - 1;
                 // Year stays the calendar year of the date and ActualYear is the ISO year the week
@@ -30,7 +30,7 @@ namespace Qualara.Core.Util
             else if (weekNumber > GetWeeksInYear(date.Year))
             {
                 int nextYear = year + 1;
-                return new WeekOfYearModel(1, year, nextYear);
+                return new WeekOfYearModel(MinWeekNumber, year, nextYear);
             }
             else
             {
