@@ -58,8 +58,7 @@ namespace Qualara.Core.App
                     query = customInclude(query);
                 }
 
-                var result = await query.FirstOrDefaultAsync(it => it.Id == id);
-                return result;
+                return await query.FirstOrDefaultAsync(it => it.Id == id);
             }
         }
 

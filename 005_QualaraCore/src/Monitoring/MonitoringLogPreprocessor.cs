@@ -27,8 +27,7 @@ namespace Qualara.Core.Monitoring
         public string PreprocessMonitoringEvent(MonitoringEvent monitoringEvent)
         {
             var valuesToLog = CombineWithDefaultMonitoredValues(monitoringEvent.Values);
-            var serializedEvent = SerializeMonitoringEvent(valuesToLog);
-            return serializedEvent;
+            return SerializeMonitoringEvent(valuesToLog);
         }
 
         private string SerializeMonitoringEvent(IReadOnlyDictionary<string, object> monitoringEventValues) => JsonConvert.SerializeObject(monitoringEventValues);

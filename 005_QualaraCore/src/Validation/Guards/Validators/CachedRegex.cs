@@ -15,9 +15,7 @@ namespace Qualara.Core.Validation.Guards.Validators
     {
       // Under a race the factory may run more than once, but only one instance is stored and
       // returned.
-      var regex = _regexCache.GetOrAdd(pattern, _ => new Regex(pattern, RegexOptions.Compiled));
-
-      return regex;
+      return _regexCache.GetOrAdd(pattern, _ => new Regex(pattern, RegexOptions.Compiled));
     }
   }
 }

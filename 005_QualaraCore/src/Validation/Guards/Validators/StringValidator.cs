@@ -143,8 +143,7 @@ namespace Qualara.Core.Validation.Guards.Validators
                 return VerifiedValue.With(verified.Target, verified.Name, verified.Value, forceValid: false);
             }
 
-            var result = VerifiedValue.Valid<TTarget, string>(verified.Target, verified.Name);
-            return result;
+            return VerifiedValue.Valid<TTarget, string>(verified.Target, verified.Name);
         }
 
         public static IVerifiedValue<TTarget, string> IsIdentifier<TTarget>(this IVerifiedValue<TTarget, string> verified)
