@@ -356,8 +356,8 @@ namespace Qualara.Core.Data.Session
         {
             // The null is typed as int? so that Expression.Equal gets operands of the same type as
             // the nullable member.
-            Expression<Func<int?>> null2 = () => null;
-            Expression<Func<TEntity, bool>> nullConstraint = Expression.Lambda<Func<TEntity, bool>>(Expression.Equal(memberAccessor.Body, null2.Body), memberAccessor.Parameters.Single());
+            Expression<Func<int?>> nullValue = () => null;
+            Expression<Func<TEntity, bool>> nullConstraint = Expression.Lambda<Func<TEntity, bool>>(Expression.Equal(memberAccessor.Body, nullValue.Body), memberAccessor.Parameters.Single());
             // The list is materialized once so the id sequence is enumerated only a single time
             // when the constraint is built.
             var convertedIds = ids.Cast<int?>().ToList();
