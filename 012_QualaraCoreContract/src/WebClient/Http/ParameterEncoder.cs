@@ -59,20 +59,20 @@ public class ParameterEncoder
                 {
                     // Null items are skipped but the index is not advanced for them.
                     if (item == null) continue;
-                    var member2Names = nextNames.ToList();
+                    var itemNames = nextNames.ToList();
                     var valueType = item.GetType();
                     if (valueType.IsPrimitive || valueType == typeof(string))
                     {
                         // Simple items use empty brackets, e.g. "tags[]=x"; complex items get a
                         // numeric index, e.g. "items[0].name".
-                        member2Names.Add(new Part(PartKind.Index, string.Empty));
-                        var value2 = item.ToString();
-                        parameters.Add(Tuple.Create(FormatParameterName(member2Names), WebUtility.UrlEncode(value2)));
+                        itemNames.Add(new Part(PartKind.Index, string.Empty));
+                        var itemValue = item.ToString();
+                        parameters.Add(Tuple.Create(FormatParameterName(itemNames), WebUtility.UrlEncode(itemValue)));
                     }
                     else
                     {
-                        member2Names.Add(new Part(PartKind.Index, index.ToString()));
-                        EncodeParameter(parameters, member2Names, item);
+                        itemNames.Add(new Part(PartKind.Index, index.ToString()));
+                        EncodeParameter(parameters, itemNames, item);
                     }
                     index++;
                 }
