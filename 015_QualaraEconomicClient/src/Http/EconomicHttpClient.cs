@@ -173,18 +173,18 @@ namespace Qualara.EconomicClient.Http
             using var response = await _httpClientFacade.SendAsync(request);
             // The body is read before the status check because the failure path parses it for
             // error details.
-            var createReaderResult = await response.Content.ReadAsStringAsync();
+            var responseBody = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
             {
-                return createReaderResult;
+                return responseBody;
             }
 
             var statusCode = response.StatusCode;
 
             _log.Warn($"Unexpected status code received in response to Economic request: {statusCode}. Request url: {uri}");
             
-            throw new EconomicHttpClientException(CreateFailedResult(createReaderResult, statusCode));
+            throw new EconomicHttpClientException(CreateFailedResult(responseBody, statusCode));
         }
 
         private HttpRequestMessage ComposeHttpRequest(HttpMethod method, string relativeUrl, IList<QueryParameter> queryParameters = null)
@@ -243,7 +243,7 @@ namespace Qualara.EconomicClient.Http
             request.Content = content;
 
             using var response = await _httpClientFacade.SendAsync(request);
-            var createReaderResult = await response.Content.ReadAsStringAsync();
+            var responseBody = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
             {
@@ -254,7 +254,7 @@ namespace Qualara.EconomicClient.Http
 
             _log.Error($"Unexpected status code received in response to Economic request: {statusCode}. Request url: {uri}");
 
-            return CreateFailedResult(createReaderResult, statusCode);
+            return CreateFailedResult(responseBody, statusCode);
         }
 
         /// <summary>
@@ -304,11 +304,11 @@ namespace Qualara.EconomicClient.Http
 
             // Zero or negative means the first page already held everything and no more requests
             // are made.
-            var totalReaderCount = collectionResponse.Pagination.Results - pageSize;
+            var remainingResults = collectionResponse.Pagination.Results - pageSize;
 
-            if (totalReaderCount > 0)
+            if (remainingResults > 0)
             {
-                int pageCount = (int) Math.Ceiling(totalReaderCount / (decimal) pageSize);
+                int pageCount = (int) Math.Ceiling(remainingResults / (decimal) pageSize);
 
                 for (var index = 0; index < pageCount; index++)
                 {
