@@ -71,7 +71,6 @@ namespace Qualara.EconomicClient.Http
         /// </summary>
         public Task<EconomicCollectionResponse<TResponse>> GetCollectionAsync<TResponse>(string sourceUrl, EconomicHttpPagingModel pagingModel, QueryStringCriteria criteria = null)
         {
-            var url = sourceUrl;
             var queryParameters = new List<QueryParameter>();
 
             if (pagingModel != null)
@@ -88,12 +87,11 @@ namespace Qualara.EconomicClient.Http
                 queryParameters.Add(criteria.CreateQueryParameter());
             }
 
-            return GetAsync<EconomicCollectionResponse<TResponse>>(url, queryParameters);
+            return GetAsync<EconomicCollectionResponse<TResponse>>(sourceUrl, queryParameters);
         }
 
         public Task<EconomicItemsResponse<TResponse>> GetItemsAsync<TResponse>(string sourceUrl, EconomicHttpCursorModel cursorModel, QueryStringCriteria criteria = null)
         {
-            var url = sourceUrl;
             var queryParameters = new List<QueryParameter>();
 
             if (cursorModel != null)
@@ -111,12 +109,11 @@ namespace Qualara.EconomicClient.Http
                 queryParameters.Add(criteria.CreateQueryParameter());
             }
 
-            return GetAsync<EconomicItemsResponse<TResponse>>(url, queryParameters);
+            return GetAsync<EconomicItemsResponse<TResponse>>(sourceUrl, queryParameters);
         }
 
         public Task<IList<TResponse>> GetIListAsync<TResponse>(string sourceUrl, EconomicHttpCursorModel cursorModel = null, QueryStringCriteria criteria = null)
         {
-            var url = sourceUrl;
             var queryParameters = new List<QueryParameter>();
 
             if (cursorModel != null)
@@ -132,7 +129,7 @@ namespace Qualara.EconomicClient.Http
                 queryParameters.Add(criteria.CreateQueryParameter());
             }
 
-            return GetAsync<IList<TResponse>>(url, queryParameters);
+            return GetAsync<IList<TResponse>>(sourceUrl, queryParameters);
         }
 
         private async Task<TResponse> ExecuteRequest<TRequest, TResponse>(HttpMethod method, string url, TRequest request, IList<QueryParameter> queryParameters = null)
