@@ -25,17 +25,17 @@ public class EconomicDocument : EconomicEntity
     /// </summary>
     public override string ToString()
     {
-        var s = new List<string>(6)
+        var parts = new List<string>(6)
         {
             "Year=" + AccountingYear,
             $"Voucher={VoucherNumber}",
             $"DocNo={Number}"
         };
-        if (PageCount.HasValue) s.Add($"Pages={PageCount}");
-        if (File != null) s.Add($"File={File}");
-        if (Links != null) s.Add($"Links={Links}");
-        if (!string.IsNullOrWhiteSpace(Note)) s.Add("Note=\"" + Truncate(Note, 80) + "\"");
-        return string.Join(" | ", s);
+        if (PageCount.HasValue) parts.Add($"Pages={PageCount}");
+        if (File != null) parts.Add($"File={File}");
+        if (Links != null) parts.Add($"Links={Links}");
+        if (!string.IsNullOrWhiteSpace(Note)) parts.Add("Note=\"" + Truncate(Note, 80) + "\"");
+        return string.Join(" | ", parts);
     }
 
     /// <summary>
