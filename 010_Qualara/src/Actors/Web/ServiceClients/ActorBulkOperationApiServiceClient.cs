@@ -26,12 +26,12 @@ internal class ActorBulkOperationApiServiceClient : WebClient<IActorBulkOperatio
     {
         // The returned task is handed straight back; failures surface to the awaiting caller, and
         // nothing is logged here.
-        var Task = _httpSender.PostAsync<Response<CancelBulkOperationResult>>(command, "actors", "actorBulkOperation", "cancelActorBulkOperation");
+        var task = _httpSender.PostAsync<Response<CancelBulkOperationResult>>(command, "actors", "actorBulkOperation", "cancelActorBulkOperation");
         // ConfigureAwait returns a new awaitable and its result is discarded, so this call has no
         // effect on how the caller awaits Task.
-        Task.ConfigureAwait(false);
+        task.ConfigureAwait(false);
 
-        return Task;
+        return task;
     }
 
     /// <summary>
@@ -57,10 +57,10 @@ internal class ActorBulkOperationApiServiceClient : WebClient<IActorBulkOperatio
     /// </summary>
     public Task<Response<CreateBulkOperationResult>> CreateActorBulkOperationForFilterAsync(CreateActorBulkOperationForFilterCommand command)
     {
-        var Task = _httpSender.PostAsync<Response<CreateBulkOperationResult>>(command, "actors", "actorBulkOperation", "createActorBulkOperationForFilter");
-        Task.ConfigureAwait(false);
+        var task = _httpSender.PostAsync<Response<CreateBulkOperationResult>>(command, "actors", "actorBulkOperation", "createActorBulkOperationForFilter");
+        task.ConfigureAwait(false);
 
-        return Task;
+        return task;
     }
 
     public Response<CreateBulkOperationResult> CreateActorBulkOperationForFilter(CreateActorBulkOperationForFilterCommand command)
@@ -78,10 +78,10 @@ internal class ActorBulkOperationApiServiceClient : WebClient<IActorBulkOperatio
 
     public Task<Response<CreateBulkOperationResult>> CreateActorBulkOperationForIdsAsync(CreateActorBulkOperationForIdsCommand command)
     {
-        var Task = _httpSender.PostAsync<Response<CreateBulkOperationResult>>(command, "actors", "actorBulkOperation", "createActorBulkOperationForIds");
-        Task.ConfigureAwait(false);
+        var task = _httpSender.PostAsync<Response<CreateBulkOperationResult>>(command, "actors", "actorBulkOperation", "createActorBulkOperationForIds");
+        task.ConfigureAwait(false);
 
-        return Task;
+        return task;
     }
 
     /// <summary>
@@ -105,10 +105,10 @@ internal class ActorBulkOperationApiServiceClient : WebClient<IActorBulkOperatio
     /// </summary>
     public Task<Response<GetResult<BulkOperationStatus>>> GetActorBulkOperationStatusAsync(GetActorBulkOperationStatusRequest request)
     {
-        var Task = _httpSender.PostAsync<Response<GetResult<BulkOperationStatus>>>(request, "actors", "actorBulkOperation", "getActorBulkOperationStatus");
-        Task.ConfigureAwait(false);
+        var task = _httpSender.PostAsync<Response<GetResult<BulkOperationStatus>>>(request, "actors", "actorBulkOperation", "getActorBulkOperationStatus");
+        task.ConfigureAwait(false);
 
-        return Task;
+        return task;
     }
 
     /// <summary>

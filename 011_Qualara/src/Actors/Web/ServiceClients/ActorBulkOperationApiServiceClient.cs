@@ -35,9 +35,9 @@ namespace Qualara.Actors.Web.ServiceClients
     {
       // The three segments ("actors", controller, operation) must match the server route exactly.
       // Renaming the method without changing the string would break the call.
-      var __task__ = _httpSender.PostAsync<Response<CancelBulkOperationResult>>(command, "actors", "actorBulkOperation", "cancelActorBulkOperation");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<CancelBulkOperationResult>>(command, "actors", "actorBulkOperation", "cancelActorBulkOperation");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     /// <summary>
@@ -61,9 +61,9 @@ namespace Qualara.Actors.Web.ServiceClients
     }
     public Task<Response<CreateBulkOperationResult>> CreateActorBulkOperationForFilterAsync(CreateActorBulkOperationForFilterCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<CreateBulkOperationResult>>(command, "actors", "actorBulkOperation", "createActorBulkOperationForFilter");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<CreateBulkOperationResult>>(command, "actors", "actorBulkOperation", "createActorBulkOperationForFilter");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<CreateBulkOperationResult> CreateActorBulkOperationForFilter(CreateActorBulkOperationForFilterCommand command)
@@ -80,9 +80,9 @@ namespace Qualara.Actors.Web.ServiceClients
     }
     public Task<Response<CreateBulkOperationResult>> CreateActorBulkOperationForIdsAsync(CreateActorBulkOperationForIdsCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<CreateBulkOperationResult>>(command, "actors", "actorBulkOperation", "createActorBulkOperationForIds");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<CreateBulkOperationResult>>(command, "actors", "actorBulkOperation", "createActorBulkOperationForIds");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<CreateBulkOperationResult> CreateActorBulkOperationForIds(CreateActorBulkOperationForIdsCommand command)
@@ -103,9 +103,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<GetResult<BulkOperationStatus>>> GetActorBulkOperationStatusAsync(GetActorBulkOperationStatusRequest request)
     {
-      var __task__ = _httpSender.PostAsync<Response<GetResult<BulkOperationStatus>>>(request, "actors", "actorBulkOperation", "getActorBulkOperationStatus");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<GetResult<BulkOperationStatus>>>(request, "actors", "actorBulkOperation", "getActorBulkOperationStatus");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<GetResult<BulkOperationStatus>> GetActorBulkOperationStatus(GetActorBulkOperationStatusRequest request)

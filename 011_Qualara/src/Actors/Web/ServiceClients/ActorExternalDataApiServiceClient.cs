@@ -31,9 +31,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<UpdateActorsAccountingExternalDataResult>> UpdateActorsAccountingExternalDataAsync(UpdateActorsAccountingExternalDataCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<UpdateActorsAccountingExternalDataResult>>(command, "actors", "actorExternalData", "updateActorsAccountingExternalData");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<UpdateActorsAccountingExternalDataResult>>(command, "actors", "actorExternalData", "updateActorsAccountingExternalData");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<UpdateActorsAccountingExternalDataResult> UpdateActorsAccountingExternalData(UpdateActorsAccountingExternalDataCommand command)
@@ -52,9 +52,9 @@ namespace Qualara.Actors.Web.ServiceClients
     }
     public Task<Response<UpdateActorsFinancialDataResult>> UpdateActorsFinancialDataAsync(UpdateActorsFinancialDataCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<UpdateActorsFinancialDataResult>>(command, "actors", "actorExternalData", "updateActorsFinancialData");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<UpdateActorsFinancialDataResult>>(command, "actors", "actorExternalData", "updateActorsFinancialData");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<UpdateActorsFinancialDataResult> UpdateActorsFinancialData(UpdateActorsFinancialDataCommand command)
@@ -75,9 +75,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<Unit>> UpdateActorsInventoryExternalDataAsync(UpdateActorsInventoryExternalDataCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<Unit>>(command, "actors", "actorExternalData", "updateActorsInventoryExternalData");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<Unit>>(command, "actors", "actorExternalData", "updateActorsInventoryExternalData");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<Unit> UpdateActorsInventoryExternalData(UpdateActorsInventoryExternalDataCommand command)

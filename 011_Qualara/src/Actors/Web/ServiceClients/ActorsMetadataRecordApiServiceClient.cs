@@ -32,9 +32,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<CreateResult>> CreateActorsMetadataRecordAsync(CreateActorsMetadataRecordCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<CreateResult>>(command, "actors", "actorsMetadataRecord", "createActorsMetadataRecord");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<CreateResult>>(command, "actors", "actorsMetadataRecord", "createActorsMetadataRecord");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<CreateResult> CreateActorsMetadataRecord(CreateActorsMetadataRecordCommand command)
@@ -53,9 +53,9 @@ namespace Qualara.Actors.Web.ServiceClients
     }
     public Task<Response<GetResult<ActorsMetadataRecord>>> GetActorsMetadataRecordAsync(GetActorsMetadataRecordRequest request)
     {
-      var __task__ = _httpSender.PostAsync<Response<GetResult<ActorsMetadataRecord>>>(request, "actors", "actorsMetadataRecord", "getActorsMetadataRecord");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<GetResult<ActorsMetadataRecord>>>(request, "actors", "actorsMetadataRecord", "getActorsMetadataRecord");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<GetResult<ActorsMetadataRecord>> GetActorsMetadataRecord(GetActorsMetadataRecordRequest request)
@@ -76,9 +76,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<IList<ActorMetadataRecordWithOuId>>> GetActorsMetadataRecordsByOrganizationalUnitsAsync(GetActorsMetadataRecordsByOrganizationalUnitsRequest request)
     {
-      var __task__ = _httpSender.PostAsync<Response<IList<ActorMetadataRecordWithOuId>>>(request, "actors", "actorsMetadataRecord", "getActorsMetadataRecordsByOrganizationalUnits");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<IList<ActorMetadataRecordWithOuId>>>(request, "actors", "actorsMetadataRecord", "getActorsMetadataRecordsByOrganizationalUnits");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<IList<ActorMetadataRecordWithOuId>> GetActorsMetadataRecordsByOrganizationalUnits(GetActorsMetadataRecordsByOrganizationalUnitsRequest request)
@@ -100,9 +100,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<IList<ActorsMetadataRecord>>> GetAllActorsMetadataRecordsAsync(GetAllActorsMetadataRecordsRequest request)
     {
-      var __task__ = _httpSender.PostAsync<Response<IList<ActorsMetadataRecord>>>(request, "actors", "actorsMetadataRecord", "getAllActorsMetadataRecords");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<IList<ActorsMetadataRecord>>>(request, "actors", "actorsMetadataRecord", "getAllActorsMetadataRecords");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<IList<ActorsMetadataRecord>> GetAllActorsMetadataRecords(GetAllActorsMetadataRecordsRequest request)
@@ -123,9 +123,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<GetResult<ActorsMetadataRecord>>> GetCurrentActorsMetadataRecordAsync(GetCurrentActorsMetadataRecordRequest request)
     {
-      var __task__ = _httpSender.PostAsync<Response<GetResult<ActorsMetadataRecord>>>(request, "actors", "actorsMetadataRecord", "getCurrentActorsMetadataRecord");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<GetResult<ActorsMetadataRecord>>>(request, "actors", "actorsMetadataRecord", "getCurrentActorsMetadataRecord");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<GetResult<ActorsMetadataRecord>> GetCurrentActorsMetadataRecord(GetCurrentActorsMetadataRecordRequest request)
@@ -146,9 +146,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<bool>> IsActorsMetadataRecordNameUniqueAsync(IsActorsMetadataRecordNameUniqueRequest request)
     {
-      var __task__ = _httpSender.PostAsync<Response<bool>>(request, "actors", "actorsMetadataRecord", "isActorsMetadataRecordNameUnique");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<bool>>(request, "actors", "actorsMetadataRecord", "isActorsMetadataRecordNameUnique");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<bool> IsActorsMetadataRecordNameUnique(IsActorsMetadataRecordNameUniqueRequest request)
@@ -168,9 +168,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<Unit>> UpdateActorsMetadataRecordAsync(UpdateActorsMetadataRecordCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<Unit>>(command, "actors", "actorsMetadataRecord", "updateActorsMetadataRecord");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<Unit>>(command, "actors", "actorsMetadataRecord", "updateActorsMetadataRecord");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<Unit> UpdateActorsMetadataRecord(UpdateActorsMetadataRecordCommand command)

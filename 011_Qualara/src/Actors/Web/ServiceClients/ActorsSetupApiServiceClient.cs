@@ -33,9 +33,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<GetResult<ActorsSetupInfo>>> GetActorsSetupAsync(GetActorsSetupRequest request)
     {
-      var __task__ = _httpSender.PostAsync<Response<GetResult<ActorsSetupInfo>>>(request, "actors", "actorsSetup", "getActorsSetup");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<GetResult<ActorsSetupInfo>>>(request, "actors", "actorsSetup", "getActorsSetup");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<GetResult<ActorsSetupInfo>> GetActorsSetup(GetActorsSetupRequest request)
@@ -56,9 +56,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<DefinedLevelsInfo>> GetActorsSetupDefinedLevelsAsync(GetActorsSetupDefinedLevelsRequest request)
     {
-      var __task__ = _httpSender.PostAsync<Response<DefinedLevelsInfo>>(request, "actors", "actorsSetup", "getActorsSetupDefinedLevels");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<DefinedLevelsInfo>>(request, "actors", "actorsSetup", "getActorsSetupDefinedLevels");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<DefinedLevelsInfo> GetActorsSetupDefinedLevels(GetActorsSetupDefinedLevelsRequest request)
@@ -79,9 +79,9 @@ namespace Qualara.Actors.Web.ServiceClients
     /// </summary>
     public Task<Response<Unit>> ResetActorsSetupAsync(ResetActorsSetupCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<Unit>>(command, "actors", "actorsSetup", "resetActorsSetup");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<Unit>>(command, "actors", "actorsSetup", "resetActorsSetup");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     public Response<Unit> ResetActorsSetup(ResetActorsSetupCommand command)
@@ -100,9 +100,9 @@ namespace Qualara.Actors.Web.ServiceClients
     }
     public Task<Response<Unit>> UpdateActorsSetupAsync(UpdateActorsSetupCommand command)
     {
-      var __task__ = _httpSender.PostAsync<Response<Unit>>(command, "actors", "actorsSetup", "updateActorsSetup");
-      __task__.ConfigureAwait(false);
-      return __task__;
+      var task = _httpSender.PostAsync<Response<Unit>>(command, "actors", "actorsSetup", "updateActorsSetup");
+      task.ConfigureAwait(false);
+      return task;
     }
 
     /// <summary>

@@ -38,10 +38,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // The async forms have no try/catch, so failures reach the caller through the returned
             // task and are not logged here. Only the blocking forms write a warning.
-            var x = _httpSender.PostAsync<Response<int>>(command,
+            var task = _httpSender.PostAsync<Response<int>>(command,
             "inventory", "productTemplate", "createProductTemplate");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -73,10 +73,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         /// </summary>
         public Task<Response<DeleteResultCode>> DeleteProductTemplateAsync(DeleteProductTemplateCommand command)
         {
-            var x = _httpSender.PostAsync<Response<DeleteResultCode>>(command,
+            var task = _httpSender.PostAsync<Response<DeleteResultCode>>(command,
             "inventory", "productTemplate", "deleteProductTemplate");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<DeleteResultCode> DeleteProductTemplate(DeleteProductTemplateCommand command)
@@ -99,10 +99,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         /// </summary>
         public Task<Response<GetResult<ProductTemplate>>> GetProductTemplateAsync(GetProductTemplateRequest request)
         {
-            var x = _httpSender.PostAsync<Response<GetResult<ProductTemplate>>>(request,
+            var task = _httpSender.PostAsync<Response<GetResult<ProductTemplate>>>(request,
             "inventory", "productTemplate", "getProductTemplate");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<GetResult<ProductTemplate>> GetProductTemplate(GetProductTemplateRequest request)
@@ -125,10 +125,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         /// </summary>
         public Task<Response<GetResult<ProductTemplate>>> GetProductTemplateBySystemNameAsync(GetProductTemplateBySystemNameRequest request)
         {
-            var x = _httpSender.PostAsync<Response<GetResult<ProductTemplate>>>(request,
+            var task = _httpSender.PostAsync<Response<GetResult<ProductTemplate>>>(request,
             "inventory", "productTemplate", "getProductTemplateBySystemName");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<GetResult<ProductTemplate>> GetProductTemplateBySystemName(GetProductTemplateBySystemNameRequest request)
@@ -152,10 +152,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         /// </summary>
         public Task<Response<IList<ProductTemplate>>> GetProductTemplatesAsync(GetProductTemplatesRequest request)
         {
-            var x = _httpSender.PostAsync<Response<IList<ProductTemplate>>>(request,
+            var task = _httpSender.PostAsync<Response<IList<ProductTemplate>>>(request,
             "inventory", "productTemplate", "getProductTemplates");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<IList<ProductTemplate>> GetProductTemplates(GetProductTemplatesRequest request)
@@ -177,10 +177,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         /// </summary>
         public Task<Response<EntityUsage<ProductTemplateUsageKind>>> GetProductTemplateUsageAsync(GetProductTemplateUsageRequest request)
         {
-            var x = _httpSender.PostAsync<Response<EntityUsage<ProductTemplateUsageKind>>>(request,
+            var task = _httpSender.PostAsync<Response<EntityUsage<ProductTemplateUsageKind>>>(request,
             "inventory", "productTemplate", "getProductTemplateUsage");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<EntityUsage<ProductTemplateUsageKind>> GetProductTemplateUsage(GetProductTemplateUsageRequest request)
@@ -203,10 +203,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         /// </summary>
         public Task<Response<bool>> IsProductTemplateDisplayNameUniqueAsync(IsProductTemplateDisplayNameUniqueRequest request)
         {
-            var x = _httpSender.PostAsync<Response<bool>>(request,
+            var task = _httpSender.PostAsync<Response<bool>>(request,
             "inventory", "productTemplate", "isProductTemplateDisplayNameUnique");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<bool> IsProductTemplateDisplayNameUnique(IsProductTemplateDisplayNameUniqueRequest request)
@@ -225,10 +225,10 @@ namespace Qualara.Inventory.Web.ServiceClients
 
         public Task<Response<bool>> IsProductTemplateSystemNameUniqueAsync(IsProductTemplateSystemNameUniqueRequest request)
         {
-            var x = _httpSender.PostAsync<Response<bool>>(request,
+            var task = _httpSender.PostAsync<Response<bool>>(request,
             "inventory", "productTemplate", "isProductTemplateSystemNameUnique");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<bool> IsProductTemplateSystemNameUnique(IsProductTemplateSystemNameUniqueRequest request)
@@ -250,10 +250,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         /// </summary>
         public Task<Response<List<EntityDescriptor>>> LookupProductTemplatesAsync(LookupProductTemplatesRequest request)
         {
-            var x = _httpSender.PostAsync<Response<List<EntityDescriptor>>>(request,
+            var task = _httpSender.PostAsync<Response<List<EntityDescriptor>>>(request,
             "inventory", "productTemplate", "lookupProductTemplates");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<List<EntityDescriptor>> LookupProductTemplates(LookupProductTemplatesRequest request)
@@ -276,10 +276,10 @@ namespace Qualara.Inventory.Web.ServiceClients
         /// </summary>
         public Task<Response<Unit>> UpdateProductTemplateAsync(UpdateProductTemplateCommand command)
         {
-            var x = _httpSender.PostAsync<Response<Unit>>(command,
+            var task = _httpSender.PostAsync<Response<Unit>>(command,
             "inventory", "productTemplate", "updateProductTemplate");
-            x.ConfigureAwait(false);
-            return x;
+            task.ConfigureAwait(false);
+            return task;
         }
 
         public Response<Unit> UpdateProductTemplate(UpdateProductTemplateCommand command)

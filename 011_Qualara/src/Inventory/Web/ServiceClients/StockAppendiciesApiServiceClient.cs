@@ -52,11 +52,11 @@ namespace Qualara.Inventory.Web.ServiceClients
             // "stockAppendicies" and must match the server exactly, so keep that spelling as it
             // stands rather than correcting it. The blocking twin must use the same three
             // segments.
-            var _ = _httpSender.PostAsync<Response<IList<KeyedResult<int, bool>>>>(request, "inventory", "stockAppendicies", "checkStockAppendixesAutomaticBookingFailed");
-            _.ConfigureAwait(false);
+            var task = _httpSender.PostAsync<Response<IList<KeyedResult<int, bool>>>>(request, "inventory", "stockAppendicies", "checkStockAppendixesAutomaticBookingFailed");
+            task.ConfigureAwait(false);
             // No logging happens on this path. Failures reach the caller either as a faulted task
             // or as an exception thrown by PostAsync before a task exists.
-            return _;
+            return task;
         }
 
         /// <summary>
@@ -104,9 +104,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // Same route shape as the failed-booking check. Only the action name differs, and the
             // result is keyed by an int per checked appendix.
-            var _ = _httpSender.PostAsync<Response<IList<KeyedResult<int, bool>>>>(request, "inventory", "stockAppendicies", "checkStockAppendixesBooked");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<IList<KeyedResult<int, bool>>>>(request, "inventory", "stockAppendicies", "checkStockAppendixesBooked");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -148,9 +148,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // The server may print a cash receipt while handling this command. Repeating the call
             // after a failure might therefore create or print twice.
-            var _ = _httpSender.PostAsync<Response<StockAppendixCreateResult>>(command, "inventory", "stockAppendicies", "createStockAppendix");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<StockAppendixCreateResult>>(command, "inventory", "stockAppendicies", "createStockAppendix");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -194,9 +194,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // The item comes back wrapped in GetResult, so callers should check that wrapper
             // rather than assume the appendix exists.
-            var _ = _httpSender.PostAsync<Response<GetResult<StockAppendix>>>(request, "inventory", "stockAppendicies", "getStockAppendix");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<GetResult<StockAppendix>>>(request, "inventory", "stockAppendicies", "getStockAppendix");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -238,9 +238,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // Lookup is by appendix number instead of id, but the response shape is the same as
             // getStockAppendix.
-            var _ = _httpSender.PostAsync<Response<GetResult<StockAppendix>>>(request, "inventory", "stockAppendicies", "getStockAppendixByAppendixNo");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<GetResult<StockAppendix>>>(request, "inventory", "stockAppendicies", "getStockAppendixByAppendixNo");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -282,9 +282,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // Each descriptor comes keyed by an int, so callers can match results back to the
             // numbers they requested.
-            var _ = _httpSender.PostAsync<Response<IList<KeyedResult<int, StockAppendixDescriptor>>>>(request, "inventory", "stockAppendicies", "getStockAppendixDescriptorsByAppendixNumbers");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<IList<KeyedResult<int, StockAppendixDescriptor>>>>(request, "inventory", "stockAppendicies", "getStockAppendixDescriptorsByAppendixNumbers");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -326,9 +326,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // Unlike most calls here, this one returns a ResponseList of keyed lists instead of a
             // Response. Callers must read it through that type.
-            var _ = _httpSender.PostAsync<ResponseList<KeyedResult<int, List<StockEntryInfo>>>>(request, "inventory", "stockAppendicies", "getStockAppendixInfos");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<ResponseList<KeyedResult<int, List<StockEntryInfo>>>>(request, "inventory", "stockAppendicies", "getStockAppendixInfos");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -369,9 +369,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         public Task<Response<StockAppendixPageResult>> GetStockAppendixPageAsync(GetStockAppendixPageRequest request)
         {
             // Paging parameters travel inside the request body, because every call here is a POST.
-            var _ = _httpSender.PostAsync<Response<StockAppendixPageResult>>(request, "inventory", "stockAppendicies", "getStockAppendixPage");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<StockAppendixPageResult>>(request, "inventory", "stockAppendicies", "getStockAppendixPage");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -412,9 +412,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         public Task<Response<Unit>> UpdateStockAppendixAsync(UpdateStockAppendixCommand command)
         {
             // The Unit result only signals completion. There is no updated data to read back.
-            var _ = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "stockAppendicies", "updateStockAppendix");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "stockAppendicies", "updateStockAppendix");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -456,9 +456,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // Only the source identifier is sent to its own action. Other fields go through
             // updateStockAppendix.
-            var _ = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "stockAppendicies", "updateStockAppendixSourceIdentifier");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "stockAppendicies", "updateStockAppendixSourceIdentifier");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>

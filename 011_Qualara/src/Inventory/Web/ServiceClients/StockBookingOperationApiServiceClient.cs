@@ -43,9 +43,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         public Task<Response<int>> GetBookingOperationsCountAsync(GetBookingOperationsCountRequest request)
         {
             // The count comes back as a plain int inside Response, with no GetResult wrapper.
-            var _ = _httpSender.PostAsync<Response<int>>(request, "inventory", "stockBookingOperation", "getBookingOperationsCount");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<int>>(request, "inventory", "stockBookingOperation", "getBookingOperationsCount");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -87,9 +87,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // GetResult wraps the operation, so a missing id is reported through the wrapper
             // rather than as a null Response.
-            var _ = _httpSender.PostAsync<Response<GetResult<StockBookingOperation>>>(request, "inventory", "stockBookingOperation", "getStockBookingOperation");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<GetResult<StockBookingOperation>>>(request, "inventory", "stockBookingOperation", "getStockBookingOperation");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -131,9 +131,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // This is a separate action from getStockBookingOperation and returns the model type.
             // The two must not be swapped, since their result types differ.
-            var _ = _httpSender.PostAsync<Response<GetResult<StockBookingOperationModel>>>(request, "inventory", "stockBookingOperation", "getStockBookingOperationModel");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<GetResult<StockBookingOperationModel>>>(request, "inventory", "stockBookingOperation", "getStockBookingOperationModel");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -174,9 +174,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         public Task<Response<GetStockBookingOperationPageResult>> GetStockBookingOperationPageAsync(GetStockBookingOperationPageRequest request)
         {
             // The page result has its own type here, unlike the appendix page result.
-            var _ = _httpSender.PostAsync<Response<GetStockBookingOperationPageResult>>(request, "inventory", "stockBookingOperation", "getStockBookingOperationPage");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<GetStockBookingOperationPageResult>>(request, "inventory", "stockBookingOperation", "getStockBookingOperationPage");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>
@@ -218,9 +218,9 @@ namespace Qualara.Inventory.Web.ServiceClients
         {
             // A revert changes server state. Retrying after a failed or timed-out call may hit an
             // operation that was already reverted.
-            var _ = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "stockBookingOperation", "revertBookingOperation");
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "inventory", "stockBookingOperation", "revertBookingOperation");
+            task.ConfigureAwait(false);
+            return task;
         }
 
         /// <summary>

@@ -39,11 +39,11 @@ namespace Qualara.Media.Web.ServiceClients
         /// </summary>
         public Task<Response<int>> CreateMediaFolderAsync(CreateMediaFolderCommand command)
         {
-            var vRet = _httpSender.PostAsync<Response<int>>(command, "media", "mediaFolder", "createMediaFolder");
+            var task = _httpSender.PostAsync<Response<int>>(command, "media", "mediaFolder", "createMediaFolder");
 
-vRet.ConfigureAwait(false);
+task.ConfigureAwait(false);
 
-            return vRet;
+            return task;
         }
 
         /// <summary>
@@ -72,11 +72,11 @@ vRet.ConfigureAwait(false);
         /// </summary>
         public Task<Response<Unit>> DeleteMediaFolderAsync(DeleteMediaFolderCommand command)
         {
-            var vRet = _httpSender.PostAsync<Response<Unit>>(command, "media", "mediaFolder", "deleteMediaFolder");
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "media", "mediaFolder", "deleteMediaFolder");
 
-vRet.ConfigureAwait(false);
+task.ConfigureAwait(false);
 
-            return vRet;
+            return task;
         }
 
         /// <summary>
@@ -101,11 +101,11 @@ vRet.ConfigureAwait(false);
         /// </summary>
         public Task<Response<GetResult<MediaFolder>>> GetMediaFolderAsync(GetMediaFolderRequest request)
         {
-            var vRet = _httpSender.PostAsync<Response<GetResult<MediaFolder>>>(request, "media", "mediaFolder", "getMediaFolder");
+            var task = _httpSender.PostAsync<Response<GetResult<MediaFolder>>>(request, "media", "mediaFolder", "getMediaFolder");
 
-vRet.ConfigureAwait(false);
+task.ConfigureAwait(false);
 
-            return vRet;
+            return task;
         }
 
         /// <summary>
@@ -130,11 +130,11 @@ vRet.ConfigureAwait(false);
         /// </summary>
         public Task<Response<GetResult<MediaFolder>>> GetMediaFolderInParentAsync(GetMediaFolderInParentRequest request)
         {
-            var vRet = _httpSender.PostAsync<Response<GetResult<MediaFolder>>>(request, "media", "mediaFolder", "getMediaFolderInParent");
+            var task = _httpSender.PostAsync<Response<GetResult<MediaFolder>>>(request, "media", "mediaFolder", "getMediaFolderInParent");
 
-vRet.ConfigureAwait(false);
+task.ConfigureAwait(false);
 
-            return vRet;
+            return task;
         }
 
         /// <summary>
@@ -160,11 +160,11 @@ vRet.ConfigureAwait(false);
         /// </summary>
         public Task<ResponseList<KeyedResult<int, MediaFolder>>> GetMediaFoldersAsync(GetMediaFoldersRequest request)
         {
-            var vRet = _httpSender.PostAsync<ResponseList<KeyedResult<int, MediaFolder>>>(request, "media", "mediaFolder", "getMediaFolders");
+            var task = _httpSender.PostAsync<ResponseList<KeyedResult<int, MediaFolder>>>(request, "media", "mediaFolder", "getMediaFolders");
 
-vRet.ConfigureAwait(false);
+task.ConfigureAwait(false);
 
-            return vRet;
+            return task;
         }
 
         /// <summary>
@@ -190,11 +190,11 @@ vRet.ConfigureAwait(false);
         /// </summary>
         public Task<Response<MediaFolder>> GetRootMediaFolderAsync(GetRootMediaFolderRequest request)
         {
-            var vRet = _httpSender.PostAsync<Response<MediaFolder>>(request, "media", "mediaFolder", "getRootMediaFolder");
+            var task = _httpSender.PostAsync<Response<MediaFolder>>(request, "media", "mediaFolder", "getRootMediaFolder");
 
-vRet.ConfigureAwait(false);
+task.ConfigureAwait(false);
 
-            return vRet;
+            return task;
         }
 
         /// <summary>
@@ -219,11 +219,11 @@ vRet.ConfigureAwait(false);
         /// </summary>
         public Task<Response<Unit>> MoveToMediaFolderAsync(MoveToMediaFolderCommand command)
         {
-            var vRet = _httpSender.PostAsync<Response<Unit>>(command, "media", "mediaFolder", "moveToMediaFolder");
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "media", "mediaFolder", "moveToMediaFolder");
 
-vRet.ConfigureAwait(false);
+task.ConfigureAwait(false);
 
-            return vRet;
+            return task;
         }
 
         /// <summary>
@@ -249,11 +249,11 @@ vRet.ConfigureAwait(false);
         /// </summary>
         public Task<Response<Unit>> UpdateMediaFolderAsync(UpdateMediaFolderCommand command)
         {
-            var vRet = _httpSender.PostAsync<Response<Unit>>(command, "media", "mediaFolder", "updateMediaFolder");
+            var task = _httpSender.PostAsync<Response<Unit>>(command, "media", "mediaFolder", "updateMediaFolder");
 
-vRet.ConfigureAwait(false);
+task.ConfigureAwait(false);
 
-            return vRet;
+            return task;
         }
 
         /// <summary>

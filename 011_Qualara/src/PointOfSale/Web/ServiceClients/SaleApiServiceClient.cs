@@ -51,9 +51,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
             // Queries and commands alike go out as POST with the request object as the body. The
             // three segments are joined into the route, so the last one must match the server's
             // operation name exactly, including its lower-case first letter.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.AddSalesOrdersToSaleResult>>(command, new string[]{"pos", "sale", "addSalesOrdersToSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.AddSalesOrdersToSaleResult>>(command, new string[]{"pos", "sale", "addSalesOrdersToSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -91,9 +91,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // Unit means the endpoint returns no payload. Success or failure can only be read from
             // the response envelope itself.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "completeSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "completeSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -122,9 +122,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
             // Converting to an invoice and converting to a sales order share the ConvertSaleResult
             // shape but use different routes, so swapping the path segment changes the operation
             // without any type error.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.ConvertSaleResult>>(command, new string[]{"pos", "sale", "convertSaleToInvoice"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.ConvertSaleResult>>(command, new string[]{"pos", "sale", "convertSaleToInvoice"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -150,9 +150,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.ConvertSaleResult>> ConvertSaleToSalesOrderAsync(ConvertSaleToSalesOrderCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.ConvertSaleResult>>(command, new string[]{"pos", "sale", "convertSaleToSalesOrder"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.ConvertSaleResult>>(command, new string[]{"pos", "sale", "convertSaleToSalesOrder"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -180,9 +180,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // Creating a sale returns a CreateSaleResult. Later commands in this client take their
             // own command objects and do not reuse this result directly.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.CreateSaleResult>>(command, new string[]{"pos", "sale", "createSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.CreateSaleResult>>(command, new string[]{"pos", "sale", "createSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -210,9 +210,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // A single discard reports its outcome as a DiscardSaleResultCode inside the envelope.
             // A successful envelope can still carry a code that is not success.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<DiscardSaleResultCode>>(command, new string[]{"pos", "sale", "discardSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<DiscardSaleResultCode>>(command, new string[]{"pos", "sale", "discardSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -240,9 +240,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // The batch form returns one keyed result per entry, keyed by an int, so partial
             // success is reported item by item rather than as a single code.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<IList<KeyedResult<int, DiscardSaleResultCode>>>>(command, new string[]{"pos", "sale", "discardSales"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<IList<KeyedResult<int, DiscardSaleResultCode>>>>(command, new string[]{"pos", "sale", "discardSales"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -270,9 +270,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // A summary query that finds nothing is expected to come back inside GetResult rather
             // than as an exception, since only transport or deserialization failures throw here.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<CashRegisterSalesSummary>>>(request, new string[]{"pos", "sale", "getCashRegisterSalesSummary"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<CashRegisterSalesSummary>>>(request, new string[]{"pos", "sale", "getCashRegisterSalesSummary"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -301,9 +301,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
             // GetLatestSale, GetSale, GetSaleByIdentifier and GetSaleByNumericIdentifier all
             // return the same GetResult<Sale> shape. Only the request type and the route differ
             // between them.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>>(request, new string[]{"pos", "sale", "getLatestSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>>(request, new string[]{"pos", "sale", "getLatestSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -329,9 +329,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>> GetSaleAsync(GetSaleRequest request)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>>(request, new string[]{"pos", "sale", "getSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>>(request, new string[]{"pos", "sale", "getSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -357,9 +357,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>> GetSaleByIdentifierAsync(GetSaleByIdentifierRequest request)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>>(request, new string[]{"pos", "sale", "getSaleByIdentifier"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>>(request, new string[]{"pos", "sale", "getSaleByIdentifier"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -385,9 +385,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>> GetSaleByNumericIdentifierAsync(GetSaleByNumericIdentifierRequest request)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>>(request, new string[]{"pos", "sale", "getSaleByNumericIdentifier"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<Sale>>>(request, new string[]{"pos", "sale", "getSaleByNumericIdentifier"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -415,9 +415,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // Returns a list of int keys paired with string identifiers. The list comes back in
             // the server's order.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<IList<KeyedResult<int, string>>>>(request, new string[]{"pos", "sale", "getSaleIdentifiers"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<IList<KeyedResult<int, string>>>>(request, new string[]{"pos", "sale", "getSaleIdentifiers"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -445,9 +445,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // Refund candidates are wrapped in GetResult around a list, so an empty list and a
             // missing result are two distinct cases for the caller.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<IList<SalePaymentRefundCandidate>>>>(request, new string[]{"pos", "sale", "getSalePaymentRefundCandidates"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.Core.Contract.Api.Response.Result.GetResult<IList<SalePaymentRefundCandidate>>>>(request, new string[]{"pos", "sale", "getSalePaymentRefundCandidates"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -475,9 +475,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // Paging parameters travel in the request body, because these queries are posted
             // rather than sent as GET with a query string.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SaleReturnItemPageResult>>(request, new string[]{"pos", "sale", "getSaleReturnItemsPage"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SaleReturnItemPageResult>>(request, new string[]{"pos", "sale", "getSaleReturnItemsPage"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -503,9 +503,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SalePagedResult>> GetSalesPageAsync(GetSalesPageRequest request)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SalePagedResult>>(request, new string[]{"pos", "sale", "getSalesPage"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SalePagedResult>>(request, new string[]{"pos", "sale", "getSalesPage"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -534,9 +534,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
             // Lending out, parking, reserving and settling reserves each return their own
             // result-code enum, not Unit, so callers should check the code as well as the
             // envelope.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<LendOutSaleResultCode>>(command, new string[]{"pos", "sale", "lendOutSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<LendOutSaleResultCode>>(command, new string[]{"pos", "sale", "lendOutSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -562,9 +562,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.MarkSaleDeliveredResult>> MarkSaleDeliveredAsync(MarkSaleDeliveredCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.MarkSaleDeliveredResult>>(command, new string[]{"pos", "sale", "markSaleDelivered"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.MarkSaleDeliveredResult>>(command, new string[]{"pos", "sale", "markSaleDelivered"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -590,9 +590,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.MarkSaleInDeliveryResult>> MarkSaleInDeliveryAsync(MarkSaleInDeliveryCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.MarkSaleInDeliveryResult>>(command, new string[]{"pos", "sale", "markSaleInDelivery"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.MarkSaleInDeliveryResult>>(command, new string[]{"pos", "sale", "markSaleInDelivery"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -620,9 +620,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // MoveSaleToComposition and ResumeSale wrap their code in CommandResult, which gives
             // them a different envelope shape from the bare-code commands such as ParkSale.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<CommandResult<MoveSaleToCompositionResultCode>>>(command, new string[]{"pos", "sale", "moveSaleToComposition"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<CommandResult<MoveSaleToCompositionResultCode>>>(command, new string[]{"pos", "sale", "moveSaleToComposition"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -648,9 +648,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<ParkSaleResultCode>> ParkSaleAsync(ParkSaleCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<ParkSaleResultCode>>(command, new string[]{"pos", "sale", "parkSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<ParkSaleResultCode>>(command, new string[]{"pos", "sale", "parkSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -676,9 +676,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.PlanSaleAcquisitionResult>> PlanSaleAcquisitionAsync(PlanSaleAcquisitionCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.PlanSaleAcquisitionResult>>(command, new string[]{"pos", "sale", "planSaleAcquisition"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.PlanSaleAcquisitionResult>>(command, new string[]{"pos", "sale", "planSaleAcquisition"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -705,9 +705,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         public Task<Qualara.Core.Contract.Api.Response.Response<Unit>> ReprintSaleAsInvoiceAsync(ReprintSaleAsInvoiceCommand command)
         {
             // The three reprint commands return Unit and differ only in their route segment.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "reprintSaleAsInvoice"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "reprintSaleAsInvoice"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -733,9 +733,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Unit>> ReprintSaleReceiptAsync(ReprintSaleReceiptCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "reprintSaleReceipt"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "reprintSaleReceipt"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -761,9 +761,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Unit>> ReprintSaleRefundCouponAsync(ReprintSaleRefundCouponCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "reprintSaleRefundCoupon"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "reprintSaleRefundCoupon"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -789,9 +789,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<ReserveSaleResultCode>> ReserveSaleAsync(ReserveSaleCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<ReserveSaleResultCode>>(command, new string[]{"pos", "sale", "reserveSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<ReserveSaleResultCode>>(command, new string[]{"pos", "sale", "reserveSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -817,9 +817,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<CommandResult<ResumeSaleResultCode>>> ResumeSaleAsync(ResumeSaleCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<CommandResult<ResumeSaleResultCode>>>(command, new string[]{"pos", "sale", "resumeSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<CommandResult<ResumeSaleResultCode>>>(command, new string[]{"pos", "sale", "resumeSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -848,9 +848,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
             // Sending the sale email and sending the receipt email use distinct result types,
             // SendSaleEmailResult and SendSaleReceiptEmailCommandResult, even though both are
             // email operations.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SendSaleEmailResult>>(command, new string[]{"pos", "sale", "sendSaleEmail"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SendSaleEmailResult>>(command, new string[]{"pos", "sale", "sendSaleEmail"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -876,9 +876,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SendSaleReceiptEmailCommandResult>> SendSaleReceiptEmailAsync(SendSaleReceiptEmailCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SendSaleReceiptEmailCommandResult>>(command, new string[]{"pos", "sale", "sendSaleReceiptEmail"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Qualara.PointOfSale.Web.ServiceClients.SendSaleReceiptEmailCommandResult>>(command, new string[]{"pos", "sale", "sendSaleReceiptEmail"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -904,9 +904,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<SettleSaleReservesResultCode>> SettleSaleReservesAsync(SettleSaleReservesCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<SettleSaleReservesResultCode>>(command, new string[]{"pos", "sale", "settleSaleReserves"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<SettleSaleReservesResultCode>>(command, new string[]{"pos", "sale", "settleSaleReserves"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -934,9 +934,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // Starting a card payment returns a plain string payload inside the envelope, and the
             // caller interprets it.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<string>>(command, new string[]{"pos", "sale", "startSaleCardPayment"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<string>>(command, new string[]{"pos", "sale", "startSaleCardPayment"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -964,9 +964,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             // UpdateSale and UpdateSaleInternalNote both return Unit. Only the route tells the
             // server which fields the command changes.
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "updateSale"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "updateSale"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 
@@ -992,9 +992,9 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         /// </summary>
         public Task<Qualara.Core.Contract.Api.Response.Response<Unit>> UpdateSaleInternalNoteAsync(UpdateSaleInternalNoteCommand command)
         {
-            var _ = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "updateSaleInternalNote"});
-            _.ConfigureAwait(false);
-            return _;
+            var task = _httpSender.PostAsync<Qualara.Core.Contract.Api.Response.Response<Unit>>(command, new string[]{"pos", "sale", "updateSaleInternalNote"});
+            task.ConfigureAwait(false);
+            return task;
         }
 
 

@@ -32,7 +32,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 		/// </summary>
 		public Task<Response<CreateResult>> CreateUiDashboardAsync(CreateUiDashboardCommand command)
 		{
-			var async = _httpSender.PostAsync<Response<CreateResult>>(command, new string[3]
+			var task = _httpSender.PostAsync<Response<CreateResult>>(command, new string[3]
 			{
 				"pos",
 				"uiDashboard",
@@ -40,8 +40,8 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 			});
 			// The value returned by ConfigureAwait is not kept, so the task handed back is the
 			// unmodified one from the sender.
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		/// <summary>
@@ -74,14 +74,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 		/// </summary>
 		public Task<Response<DeleteResultCode>> DeleteUiDashboardAsync(DeleteUiDashboardCommand command)
 		{
-			var async = _httpSender.PostAsync<Response<DeleteResultCode>>(command, new string[3]
+			var task = _httpSender.PostAsync<Response<DeleteResultCode>>(command, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"deleteUiDashboard"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<DeleteResultCode> DeleteUiDashboard(DeleteUiDashboardCommand command)
@@ -108,14 +108,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 		/// </summary>
 		public Task<Response<List<UiDashboard>>> GetAccessibleUiDashboardsAsync(GetAccessibleUiDashboardsRequest request)
 		{
-			var async = _httpSender.PostAsync<Response<List<UiDashboard>>>(request, new string[3]
+			var task = _httpSender.PostAsync<Response<List<UiDashboard>>>(request, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"getAccessibleUiDashboards"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<List<UiDashboard>> GetAccessibleUiDashboards(GetAccessibleUiDashboardsRequest request)
@@ -138,14 +138,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 
 		public Task<Response<GetResult<UiDashboard>>> GetUiDashboardAsync(GetUiDashboardRequest request)
 		{
-			var async = _httpSender.PostAsync<Response<GetResult<UiDashboard>>>(request, new string[3]
+			var task = _httpSender.PostAsync<Response<GetResult<UiDashboard>>>(request, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"getUiDashboard"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<GetResult<UiDashboard>> GetUiDashboard(GetUiDashboardRequest request)
@@ -168,14 +168,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 
 		public Task<Response<UiDashboardPagedResult>> GetUiDashboardPageAsync(GetUiDashboardPageRequest request)
 		{
-			var async = _httpSender.PostAsync<Response<UiDashboardPagedResult>>(request, new string[3]
+			var task = _httpSender.PostAsync<Response<UiDashboardPagedResult>>(request, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"getUiDashboardPage"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<UiDashboardPagedResult> GetUiDashboardPage(GetUiDashboardPageRequest request)
@@ -198,14 +198,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 
 		public Task<Response<GetListResult<UiDashboard>>> GetUiDashboardsAsync(GetUiDashboardsRequest request)
 		{
-			var async = _httpSender.PostAsync<Response<GetListResult<UiDashboard>>>(request, new string[3]
+			var task = _httpSender.PostAsync<Response<GetListResult<UiDashboard>>>(request, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"getUiDashboards"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<GetListResult<UiDashboard>> GetUiDashboards(GetUiDashboardsRequest request)
@@ -232,14 +232,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 		/// </summary>
 		public Task<Response<bool>> IsUiDashboardSystemNameUniqueAsync(IsUiDashboardSystemNameUniqueRequest request)
 		{
-			var async = _httpSender.PostAsync<Response<bool>>(request, new string[3]
+			var task = _httpSender.PostAsync<Response<bool>>(request, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"isUiDashboardSystemNameUnique"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<bool> IsUiDashboardSystemNameUnique(IsUiDashboardSystemNameUniqueRequest request)
@@ -266,14 +266,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 		/// </summary>
 		public Task<Response<Unit>> MarkUiDashboardAsNotDefaultAsync(MarkUiDashboardAsNotDefaultCommand command)
 		{
-			var async = _httpSender.PostAsync<Response<Unit>>(command, new string[3]
+			var task = _httpSender.PostAsync<Response<Unit>>(command, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"markUiDashboardAsNotDefault"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<Unit> MarkUiDashboardAsNotDefault(MarkUiDashboardAsNotDefaultCommand command)
@@ -296,14 +296,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 
 		public Task<Response<Unit>> SetDefaultUiDashboardAsync(SetDefaultUiDashboardCommand command)
 		{
-			var async = _httpSender.PostAsync<Response<Unit>>(command, new string[3]
+			var task = _httpSender.PostAsync<Response<Unit>>(command, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"setDefaultUiDashboard"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<Unit> SetDefaultUiDashboard(SetDefaultUiDashboardCommand command)
@@ -326,14 +326,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 
 		public Task<Response<Unit>> UpdateUiDashboardAsync(UpdateUiDashboardCommand command)
 		{
-			var async = _httpSender.PostAsync<Response<Unit>>(command, new string[3]
+			var task = _httpSender.PostAsync<Response<Unit>>(command, new string[3]
 			{
 				"pos",
 				"uiDashboard",
 				"updateUiDashboard"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<Unit> UpdateUiDashboard(UpdateUiDashboardCommand command)

@@ -23,14 +23,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 		/// </summary>
 		public Task<Response<RegisterSaleVippsEPaymentRefundResult>> RegisterSaleVippsEPaymentRefundAsync(RegisterSaleVippsEPaymentRefundCommand command)
 		{
-			var async = _httpSender.PostAsync<Response<RegisterSaleVippsEPaymentRefundResult>>(command, new string[3]
+			var task = _httpSender.PostAsync<Response<RegisterSaleVippsEPaymentRefundResult>>(command, new string[3]
 			{
 				"pos",
 				"vippsEPaymentIntegration",
 				"registerSaleVippsEPaymentRefund"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		/// <summary>
@@ -61,14 +61,14 @@ namespace Qualara.PointOfSale.Web.ServiceClients
 		/// </summary>
 		public Task<Response<StartSaleVippsEPaymentResult>> StartSaleVippsEPaymentAsync(StartSaleVippsEPaymentCommand command)
 		{
-			var async = _httpSender.PostAsync<Response<StartSaleVippsEPaymentResult>>(command, new string[3]
+			var task = _httpSender.PostAsync<Response<StartSaleVippsEPaymentResult>>(command, new string[3]
 			{
 				"pos",
 				"vippsEPaymentIntegration",
 				"startSaleVippsEPayment"
 			});
-			async.ConfigureAwait(continueOnCapturedContext: false);
-			return async;
+			task.ConfigureAwait(continueOnCapturedContext: false);
+			return task;
 		}
 
 		public Response<StartSaleVippsEPaymentResult> StartSaleVippsEPayment(StartSaleVippsEPaymentCommand command)
