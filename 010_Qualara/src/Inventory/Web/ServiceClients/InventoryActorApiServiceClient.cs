@@ -45,8 +45,7 @@ namespace Qualara.Inventory.Web.ServiceClients
 		{
 			try
 			{
-				var call = _httpSender.Post<Response<IList<Actor>>>(request, "inventory", "inventoryActor", "getActors");
-				return call;
+				return _httpSender.Post<Response<IList<Actor>>>(request, "inventory", "inventoryActor", "getActors");
 			}
 			catch (Exception ex)
 			{
@@ -72,8 +71,7 @@ namespace Qualara.Inventory.Web.ServiceClients
 		{
 			try
 			{
-				var call = _httpSender.Post<Response<GetActorsPageResult>>(request, "inventory", "inventoryActor", "getActorsPage");
-				return call;
+				return _httpSender.Post<Response<GetActorsPageResult>>(request, "inventory", "inventoryActor", "getActorsPage");
 			}
 			catch (Exception ex)
 			{
@@ -103,11 +101,10 @@ namespace Qualara.Inventory.Web.ServiceClients
 		{
 			try
 			{
-				var call = _httpSender.Post<Response<IList<KeyedResult<int, EntityDescriptor>>>>(request,
+				return _httpSender.Post<Response<IList<KeyedResult<int, EntityDescriptor>>>>(request,
 				                                                                                 "inventory",
 				                                                                                 "inventoryActor",
 				                                                                                 "getActorTexts");
-				return call;
 			}
 			catch (Exception ex)
 			{

@@ -57,11 +57,10 @@ namespace Qualara.Inventory.Web.ServiceClients
 		{
 			try
 			{
-				var call = _httpSender.Post<Response<GetResult<FinancialAccount>>>(request,
+				return _httpSender.Post<Response<GetResult<FinancialAccount>>>(request,
 				                                                                   "inventory",
 				                                                                   "inventoryFinancialAccount",
 				                                                                   "getInventoryFinancialAccountByNumber");
-				return call;
 			}
 			catch (Exception ex)
 			{
@@ -91,11 +90,10 @@ namespace Qualara.Inventory.Web.ServiceClients
 		{
 			try
 			{
-				var call = _httpSender.Post<Response<IList<KeyedResult<int, FinancialAccount>>>>(request,
+				return _httpSender.Post<Response<IList<KeyedResult<int, FinancialAccount>>>>(request,
 				                                                                                 "inventory",
 				                                                                                 "inventoryFinancialAccount",
 				                                                                                 "getInventoryFinancialAccountsByNumbers");
-				return call;
 			}
 			catch (Exception ex)
 			{

@@ -47,11 +47,10 @@ namespace Qualara.Inventory.Web.ServiceClients
 		{
 			try
 			{
-				var call = _httpSender.Post<Response<StockAdjustmentRequisitionsPagedResult>>(request,
+				return _httpSender.Post<Response<StockAdjustmentRequisitionsPagedResult>>(request,
 				                                                                             "inventory",
 				                                                                             "stockAdjustmentRequisition",
 				                                                                             "getStockAdjustmentRequisitionsPage");
-				return call;
 			}
 			catch (Exception ex)
 			{

@@ -50,8 +50,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<CheckSettlementsExistForActorsResult>>(request, "accounting", "entrySettlement", "checkSettlementsExistForActors");
-				return result;
+				return _httpSender.Post<Response<CheckSettlementsExistForActorsResult>>(request, "accounting", "entrySettlement", "checkSettlementsExistForActors");
 			}
 			catch (Exception e)
 			{
@@ -79,8 +78,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<DeletedEntrySettlementRelationsPage>>(request, "accounting", "entrySettlement", "getDeletedEntrySettlementRelationsPage");
-				return result;
+				return _httpSender.Post<Response<DeletedEntrySettlementRelationsPage>>(request, "accounting", "entrySettlement", "getDeletedEntrySettlementRelationsPage");
 			}
 			catch (Exception e)
 			{
@@ -104,8 +102,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<IList<EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForActor");
-				return result;
+				return _httpSender.Post<Response<GetResult<IList<EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForActor");
 			}
 			catch (Exception e)
 			{
@@ -129,8 +126,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetListResult<EntrySettlementRelation>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntries");
-				return result;
+				return _httpSender.Post<Response<GetListResult<EntrySettlementRelation>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntries");
 			}
 			catch (Exception e)
 			{
@@ -150,8 +146,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<IList<EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntry");
-				return result;
+				return _httpSender.Post<Response<GetResult<IList<EntrySettlementRelation>>>>(request, "accounting", "entrySettlement", "getEntrySettlementRelationsForEntry");
 			}
 			catch (Exception e)
 			{
@@ -175,8 +170,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<IList<KeyedResult<AppendixSettlementKey, AppendixSettlementState>>>>(request, "accounting", "entrySettlement", "getSettlementStateForAppendices");
-				return result;
+				return _httpSender.Post<Response<IList<KeyedResult<AppendixSettlementKey, AppendixSettlementState>>>>(request, "accounting", "entrySettlement", "getSettlementStateForAppendices");
 			}
 			catch (Exception e)
 			{
@@ -199,8 +193,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<Unit>>(command, "accounting", "entrySettlement", "performAppendixInternalSettlements");
-				return result;
+				return _httpSender.Post<Response<Unit>>(command, "accounting", "entrySettlement", "performAppendixInternalSettlements");
 			}
 			catch (Exception e)
 			{
@@ -223,8 +216,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<PerformAutomaticSettlementResult>>(command, "accounting", "entrySettlement", "performAutomaticSettlement");
-				return result;
+				return _httpSender.Post<Response<PerformAutomaticSettlementResult>>(command, "accounting", "entrySettlement", "performAutomaticSettlement");
 			}
 			catch (Exception e)
 			{
@@ -248,8 +240,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<PerformEntriesSettlementResult>>(command, "accounting", "entrySettlement", "performEntriesSettlement");
-				return result;
+				return _httpSender.Post<Response<PerformEntriesSettlementResult>>(command, "accounting", "entrySettlement", "performEntriesSettlement");
 			}
 			catch (Exception e)
 			{

@@ -46,8 +46,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<CreateAccountsByStandardAccountsResult>>(command, "accounting", "standardAccount", "createAccountsByStandardAccounts");
-				return result;
+				return _httpSender.Post<Response<CreateAccountsByStandardAccountsResult>>(command, "accounting", "standardAccount", "createAccountsByStandardAccounts");
 			}
 			catch (Exception e)
 			{
@@ -73,8 +72,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<List<StandardAccount>>>(request, "accounting", "standardAccount", "getAllStandardAccounts");
-				return result;
+				return _httpSender.Post<Response<List<StandardAccount>>>(request, "accounting", "standardAccount", "getAllStandardAccounts");
 			}
 			catch (Exception e)
 			{
@@ -97,8 +95,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<MissingStandardAccountsModel>>>(request, "accounting", "standardAccount", "getMissingStandardAccounts");
-				return result;
+				return _httpSender.Post<Response<GetResult<MissingStandardAccountsModel>>>(request, "accounting", "standardAccount", "getMissingStandardAccounts");
 			}
 			catch (Exception e)
 			{
@@ -122,8 +119,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<StandardAccount>>>(request, "accounting", "standardAccount", "getStandardAccount");
-				return result;
+				return _httpSender.Post<Response<GetResult<StandardAccount>>>(request, "accounting", "standardAccount", "getStandardAccount");
 			}
 			catch (Exception e)
 			{

@@ -46,8 +46,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<List<StandardVatType>>>(request, "accounting", "standardVatType", "getAllStandardVatTypes");
-				return result;
+				return _httpSender.Post<Response<List<StandardVatType>>>(request, "accounting", "standardVatType", "getAllStandardVatTypes");
 			}
 			catch (Exception e)
 			{
@@ -74,8 +73,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<StandardVatType>>>(request, "accounting", "standardVatType", "getStandardVatType");
-				return result;
+				return _httpSender.Post<Response<GetResult<StandardVatType>>>(request, "accounting", "standardVatType", "getStandardVatType");
 			}
 			catch (Exception e)
 			{

@@ -45,8 +45,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<VatSettlement>>>(request, "accounting", "vatSettlement", "getVatSettlement");
-				return result;
+				return _httpSender.Post<Response<GetResult<VatSettlement>>>(request, "accounting", "vatSettlement", "getVatSettlement");
 			}
 			catch (Exception e)
 			{
@@ -69,8 +68,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<VatSettlementCalendar>>>(request, "accounting", "vatSettlement", "getVatSettlementCalendar");
-				return result;
+				return _httpSender.Post<Response<GetResult<VatSettlementCalendar>>>(request, "accounting", "vatSettlement", "getVatSettlementCalendar");
 			}
 			catch (Exception e)
 			{
@@ -94,8 +92,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<GetResult<VatSettlementDataWithDetails>>>(request, "accounting", "vatSettlement", "getVatSettlementData");
-				return result;
+				return _httpSender.Post<Response<GetResult<VatSettlementDataWithDetails>>>(request, "accounting", "vatSettlement", "getVatSettlementData");
 			}
 			catch (Exception e)
 			{
@@ -118,8 +115,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<VatSettlementPagedResult>>(request, "accounting", "vatSettlement", "getVatSettlementPage");
-				return result;
+				return _httpSender.Post<Response<VatSettlementPagedResult>>(request, "accounting", "vatSettlement", "getVatSettlementPage");
 			}
 			catch (Exception e)
 			{
@@ -143,8 +139,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<PerformVatSettlementResult>>(command, "accounting", "vatSettlement", "performVatSettlement");
-				return result;
+				return _httpSender.Post<Response<PerformVatSettlementResult>>(command, "accounting", "vatSettlement", "performVatSettlement");
 			}
 			catch (Exception e)
 			{
@@ -168,8 +163,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<RefreshVatSettlementStatusResult>>(command, "accounting", "vatSettlement", "refreshVatSettlementStatus");
-				return result;
+				return _httpSender.Post<Response<RefreshVatSettlementStatusResult>>(command, "accounting", "vatSettlement", "refreshVatSettlementStatus");
 			}
 			catch (Exception e)
 			{
@@ -192,8 +186,7 @@ namespace Qualara.Accounting.Web.ServiceClients
 		{
 			try
 			{
-				var result = _httpSender.Post<Response<Unit>>(command, "accounting", "vatSettlement", "startUpdateVatSettlementsStatus");
-				return result;
+				return _httpSender.Post<Response<Unit>>(command, "accounting", "vatSettlement", "startUpdateVatSettlementsStatus");
 			}
 			catch (Exception e)
 			{

@@ -37,9 +37,8 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             // The task is returned unawaited, so a failure surfaces to the caller when it awaits
             // and is not logged here, unlike the sync overload.
-            var task = _httpSender.PostAsync<Response<DeleteEmptiedBillwerkPlansResult>>(command,
+            return _httpSender.PostAsync<Response<DeleteEmptiedBillwerkPlansResult>>(command,
                 "financial", "billwerkImport", "deleteEmptiedBillwerkPlans");
-            return task;
         }
 
         /// <summary>
@@ -69,9 +68,8 @@ namespace Qualara.Financial.Web.ServiceClients
         /// </summary>
         public Task<Response<BillwerkImportRequisitionsStatus>> GetBillwerkCustomersImportStatusAsync(GetBillwerkCustomersImportStatusRequest request)
         {
-            var task = _httpSender.PostAsync<Response<BillwerkImportRequisitionsStatus>>(request,
+            return _httpSender.PostAsync<Response<BillwerkImportRequisitionsStatus>>(request,
                 "financial", "billwerkImport", "getBillwerkCustomersImportStatus");
-            return task;
         }
 
         public Response<BillwerkImportRequisitionsStatus> GetBillwerkCustomersImportStatus(GetBillwerkCustomersImportStatusRequest request)
@@ -94,9 +92,8 @@ namespace Qualara.Financial.Web.ServiceClients
         /// </summary>
         public Task<Response<IReadOnlyList<CustomerSubscription>>> GetBillwerkImportedCustomerSubscriptionsAsync(GetBillwerkImportedCustomerSubscriptionsRequest request)
         {
-            var task = _httpSender.PostAsync<Response<IReadOnlyList<CustomerSubscription>>>(request,
+            return _httpSender.PostAsync<Response<IReadOnlyList<CustomerSubscription>>>(request,
                 "financial", "billwerkImport", "getBillwerkImportedCustomerSubscriptions");
-            return task;
         }
 
         public Response<IReadOnlyList<CustomerSubscription>> GetBillwerkImportedCustomerSubscriptions(GetBillwerkImportedCustomerSubscriptionsRequest request)
@@ -115,9 +112,8 @@ namespace Qualara.Financial.Web.ServiceClients
 
         public Task<Response<IReadOnlyList<ImportBillwerkCustomerRequisitionSubscription>>> GetBillwerkImportedRequisitionSubscriptionsAsync(GetBillwerkImportedRequisitionSubscriptionsRequest request)
         {
-            var task = _httpSender.PostAsync<Response<IReadOnlyList<ImportBillwerkCustomerRequisitionSubscription>>>(request,
+            return _httpSender.PostAsync<Response<IReadOnlyList<ImportBillwerkCustomerRequisitionSubscription>>>(request,
                 "financial", "billwerkImport", "getBillwerkImportedRequisitionSubscriptions");
-            return task;
         }
 
         public Response<IReadOnlyList<ImportBillwerkCustomerRequisitionSubscription>> GetBillwerkImportedRequisitionSubscriptions(GetBillwerkImportedRequisitionSubscriptionsRequest request)
@@ -140,9 +136,8 @@ namespace Qualara.Financial.Web.ServiceClients
         /// </summary>
         public Task<Response<BillwerkImportRequisitionsPage>> GetBillwerkImportRequisitionsPageAsync(GetBillwerkImportRequisitionsPageRequest request)
         {
-            var task = _httpSender.PostAsync<Response<BillwerkImportRequisitionsPage>>(request,
+            return _httpSender.PostAsync<Response<BillwerkImportRequisitionsPage>>(request,
                 "financial", "billwerkImport", "getBillwerkImportRequisitionsPage");
-            return task;
         }
 
         public Response<BillwerkImportRequisitionsPage> GetBillwerkImportRequisitionsPage(GetBillwerkImportRequisitionsPageRequest request)
@@ -161,9 +156,8 @@ namespace Qualara.Financial.Web.ServiceClients
 
         public Task<Response<BillwerkImportRequisitionsStatus>> GetBillwerkTakeOverStatusAsync(GetBillwerkTakeOverStatusRequest request)
         {
-            var task = _httpSender.PostAsync<Response<BillwerkImportRequisitionsStatus>>(request,
+            return _httpSender.PostAsync<Response<BillwerkImportRequisitionsStatus>>(request,
                 "financial", "billwerkImport", "getBillwerkTakeOverStatus");
-            return task;
         }
 
         /// <summary>
@@ -214,9 +208,8 @@ namespace Qualara.Financial.Web.ServiceClients
         /// </summary>
         public Task<Response<StartBillwerkTakeOverResult>> StartBillwerkTakeOverAsync(StartBillwerkTakeOverCommand command)
         {
-            var task = _httpSender.PostAsync<Response<StartBillwerkTakeOverResult>>(command,
+            return _httpSender.PostAsync<Response<StartBillwerkTakeOverResult>>(command,
                 "financial", "billwerkImport", "startBillwerkTakeOver");
-            return task;
         }
 
         public Response<StartBillwerkTakeOverResult> StartBillwerkTakeOver(StartBillwerkTakeOverCommand command)

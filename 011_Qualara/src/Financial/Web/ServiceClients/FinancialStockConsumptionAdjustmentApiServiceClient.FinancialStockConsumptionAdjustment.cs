@@ -40,8 +40,7 @@ namespace Qualara.Financial.Web.ServiceClients
             {
                 // The area segment repeats the type name, financialStockConsumptionAdjustment, so
                 // a rename on either side must keep the two in step.
-                var result = _httpSender.Post<Response<FinancialStockConsumptionAdjustmentsRequisitionSummary>>(request, "financial", "financialStockConsumptionAdjustment", "getFinancialStockConsumptionAdjustmentsRequisitionSummary");
-                return result;
+                return _httpSender.Post<Response<FinancialStockConsumptionAdjustmentsRequisitionSummary>>(request, "financial", "financialStockConsumptionAdjustment", "getFinancialStockConsumptionAdjustmentsRequisitionSummary");
             }
             catch (Exception exc)
             {

@@ -37,8 +37,7 @@ internal class LevelApiServiceClient : WebClient<ILevelApiServiceAsyncClient>, I
         {
             // Blocking variant. It returns whatever the sender produces, including a response that
             // reports a failure without throwing.
-            var response = _httpSender.Post<Response<IList<Level>>>(request, "financial", "level", "getAllLevels");
-            return response;
+            return _httpSender.Post<Response<IList<Level>>>(request, "financial", "level", "getAllLevels");
         }
         catch (Exception ex)
         {

@@ -43,8 +43,7 @@ internal class LoyaltyPointsApiServiceClient : WebClient<ILoyaltyPointsApiServic
     {
         try
         {
-            var response = _httpSender.Post<Response<DiscardSpendLoyaltyPointsResultKind>>(command, "financial", "loyaltyPoints", "discardSpendLoyaltyPoints");
-            return response;
+            return _httpSender.Post<Response<DiscardSpendLoyaltyPointsResultKind>>(command, "financial", "loyaltyPoints", "discardSpendLoyaltyPoints");
         }
         catch (Exception ex)
         {
@@ -69,8 +68,7 @@ internal class LoyaltyPointsApiServiceClient : WebClient<ILoyaltyPointsApiServic
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "financial", "loyaltyPoints", "enqueueUpdateLoyaltyPointCountsForAllActors");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "financial", "loyaltyPoints", "enqueueUpdateLoyaltyPointCountsForAllActors");
         }
         catch (Exception ex)
         {
@@ -98,8 +96,7 @@ internal class LoyaltyPointsApiServiceClient : WebClient<ILoyaltyPointsApiServic
     {
         try
         {
-            var response = _httpSender.Post<ResponseList<KeyedResult<Guid, int>>>(request, "financial", "loyaltyPoints", "getEstimatedLoyaltyPoints");
-            return response;
+            return _httpSender.Post<ResponseList<KeyedResult<Guid, int>>>(request, "financial", "loyaltyPoints", "getEstimatedLoyaltyPoints");
         }
         catch (Exception ex)
         {
@@ -127,8 +124,7 @@ internal class LoyaltyPointsApiServiceClient : WebClient<ILoyaltyPointsApiServic
     {
         try
         {
-            var response = _httpSender.Post<Response<int>>(request, "financial", "loyaltyPoints", "getLoyaltyPoints");
-            return response;
+            return _httpSender.Post<Response<int>>(request, "financial", "loyaltyPoints", "getLoyaltyPoints");
         }
         catch (Exception ex)
         {
@@ -153,8 +149,7 @@ internal class LoyaltyPointsApiServiceClient : WebClient<ILoyaltyPointsApiServic
     {
         try
         {
-            var response = _httpSender.Post<Response<LoyaltyPointsReceivedPageResult>>(request, "financial", "loyaltyPoints", "getReceivedLoyaltyPointsPage");
-            return response;
+            return _httpSender.Post<Response<LoyaltyPointsReceivedPageResult>>(request, "financial", "loyaltyPoints", "getReceivedLoyaltyPointsPage");
         }
         catch (Exception ex)
         {
@@ -178,8 +173,7 @@ internal class LoyaltyPointsApiServiceClient : WebClient<ILoyaltyPointsApiServic
     {
         try
         {
-            var response = _httpSender.Post<Response<LoyaltyPointsSpentPageResult>>(request, "financial", "loyaltyPoints", "getSpentLoyaltyPointsPage");
-            return response;
+            return _httpSender.Post<Response<LoyaltyPointsSpentPageResult>>(request, "financial", "loyaltyPoints", "getSpentLoyaltyPointsPage");
         }
         catch (Exception ex)
         {
@@ -208,8 +202,7 @@ internal class LoyaltyPointsApiServiceClient : WebClient<ILoyaltyPointsApiServic
     {
         try
         {
-            var response = _httpSender.Post<Response<SpendLoyaltyPointsResult>>(command, "financial", "loyaltyPoints", "spendLoyaltyPoints");
-            return response;
+            return _httpSender.Post<Response<SpendLoyaltyPointsResult>>(command, "financial", "loyaltyPoints", "spendLoyaltyPoints");
         }
         catch (Exception ex)
         {
@@ -238,8 +231,7 @@ internal class LoyaltyPointsApiServiceClient : WebClient<ILoyaltyPointsApiServic
     {
         try
         {
-            var response = _httpSender.Post<Response<LoyaltyPointsResult>>(command, "financial", "loyaltyPoints", "tryApplyLoyaltyPoints");
-            return response;
+            return _httpSender.Post<Response<LoyaltyPointsResult>>(command, "financial", "loyaltyPoints", "tryApplyLoyaltyPoints");
         }
         catch (Exception ex)
         {

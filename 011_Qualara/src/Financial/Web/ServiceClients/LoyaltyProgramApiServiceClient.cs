@@ -40,8 +40,7 @@ internal class LoyaltyProgramApiServiceClient : WebClient<ILoyaltyProgramApiServ
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "financial", "loyaltyProgram", "addLoyaltyProgramToChildLevels");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "financial", "loyaltyProgram", "addLoyaltyProgramToChildLevels");
         }
         catch (Exception ex)
         {
@@ -65,8 +64,7 @@ internal class LoyaltyProgramApiServiceClient : WebClient<ILoyaltyProgramApiServ
     {
         try
         {
-            var response = _httpSender.Post<Response<bool>>(request, "financial", "loyaltyProgram", "checkActiveLoyaltyProgramsExist");
-            return response;
+            return _httpSender.Post<Response<bool>>(request, "financial", "loyaltyProgram", "checkActiveLoyaltyProgramsExist");
         }
         catch (Exception ex)
         {
@@ -94,8 +92,7 @@ internal class LoyaltyProgramApiServiceClient : WebClient<ILoyaltyProgramApiServ
     {
         try
         {
-            var response = _httpSender.Post<Response<int>>(command, "financial", "loyaltyProgram", "createLoyaltyProgram");
-            return response;
+            return _httpSender.Post<Response<int>>(command, "financial", "loyaltyProgram", "createLoyaltyProgram");
         }
         catch (Exception ex)
         {
@@ -119,8 +116,7 @@ internal class LoyaltyProgramApiServiceClient : WebClient<ILoyaltyProgramApiServ
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "financial", "loyaltyProgram", "deleteLoyaltyProgram");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "financial", "loyaltyProgram", "deleteLoyaltyProgram");
         }
         catch (Exception ex)
         {
@@ -145,8 +141,7 @@ internal class LoyaltyProgramApiServiceClient : WebClient<ILoyaltyProgramApiServ
     {
         try
         {
-            var response = _httpSender.Post<Response<GetResult<LoyaltyProgram>>>(request, "financial", "loyaltyProgram", "getLoyaltyProgram");
-            return response;
+            return _httpSender.Post<Response<GetResult<LoyaltyProgram>>>(request, "financial", "loyaltyProgram", "getLoyaltyProgram");
         }
         catch (Exception ex)
         {
@@ -171,8 +166,7 @@ internal class LoyaltyProgramApiServiceClient : WebClient<ILoyaltyProgramApiServ
     {
         try
         {
-            var response = _httpSender.Post<Response<GetResult<ListInheritanceRecordModel<LoyaltyProgram>>>>(request, "financial", "loyaltyProgram", "getLoyaltyProgramsByOrganizationUnit");
-            return response;
+            return _httpSender.Post<Response<GetResult<ListInheritanceRecordModel<LoyaltyProgram>>>>(request, "financial", "loyaltyProgram", "getLoyaltyProgramsByOrganizationUnit");
         }
         catch (Exception ex)
         {
@@ -197,8 +191,7 @@ internal class LoyaltyProgramApiServiceClient : WebClient<ILoyaltyProgramApiServ
     {
         try
         {
-            var response = _httpSender.Post<Response<bool>>(request, "financial", "loyaltyProgram", "isLoyaltyProgramSystemNameUnique");
-            return response;
+            return _httpSender.Post<Response<bool>>(request, "financial", "loyaltyProgram", "isLoyaltyProgramSystemNameUnique");
         }
         catch (Exception ex)
         {
@@ -225,8 +218,7 @@ internal class LoyaltyProgramApiServiceClient : WebClient<ILoyaltyProgramApiServ
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "financial", "loyaltyProgram", "updateLoyaltyProgram");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "financial", "loyaltyProgram", "updateLoyaltyProgram");
         }
         catch (Exception ex)
         {

@@ -36,9 +36,8 @@ namespace Qualara.Financial.Web.ServiceClients
         /// </summary>
         public Task<Response<IList<CustomerSubscriptionNextRunCandidate>>> GetCustomerSubscriptionsCandidatesToRunAsync(GetCustomerSubscriptionsCandidatesToRunRequest request)
         {
-            var task = _httpSender.PostAsync<Response<IList<CustomerSubscriptionNextRunCandidate>>>(request,
+            return _httpSender.PostAsync<Response<IList<CustomerSubscriptionNextRunCandidate>>>(request,
                 "financial", "runSalesSubscription", "getCustomerSubscriptionsCandidatesToRun");
-            return task;
         }
 
         public Response<IList<CustomerSubscriptionNextRunCandidate>> GetCustomerSubscriptionsCandidatesToRun(GetCustomerSubscriptionsCandidatesToRunRequest request)
@@ -60,9 +59,8 @@ namespace Qualara.Financial.Web.ServiceClients
         /// </summary>
         public Task<Response<RunSalesSubscriptionsRequisitionsPage>> GetRunSalesSubscriptionsRequisitionsPageAsync(GetRunSalesSubscriptionsRequisitionsPageRequest request)
         {
-            var task = _httpSender.PostAsync<Response<RunSalesSubscriptionsRequisitionsPage>>(request,
+            return _httpSender.PostAsync<Response<RunSalesSubscriptionsRequisitionsPage>>(request,
                 "financial", "runSalesSubscription", "getRunSalesSubscriptionsRequisitionsPage");
-            return task;
         }
 
         public Response<RunSalesSubscriptionsRequisitionsPage> GetRunSalesSubscriptionsRequisitionsPage(GetRunSalesSubscriptionsRequisitionsPageRequest request)
@@ -86,9 +84,8 @@ namespace Qualara.Financial.Web.ServiceClients
         public Task<Response<IList<KeyedResult<int, RunSalesSubscriptionsRequisition>>>> GetRunSubscriptionsRequisitionsAsync(
             GetRunSubscriptionsRequisitionsRequest request)
         {
-            var task = _httpSender.PostAsync<Response<IList<KeyedResult<int, RunSalesSubscriptionsRequisition>>>>(request,
+            return _httpSender.PostAsync<Response<IList<KeyedResult<int, RunSalesSubscriptionsRequisition>>>>(request,
                 "financial", "runSalesSubscription", "getRunSubscriptionsRequisitions");
-            return task;
         }
 
         public Response<IList<KeyedResult<int, RunSalesSubscriptionsRequisition>>> GetRunSubscriptionsRequisitions(GetRunSubscriptionsRequisitionsRequest request)
@@ -112,9 +109,8 @@ namespace Qualara.Financial.Web.ServiceClients
         public Task<Response<IList<KeyedResult<int, BackgroundWorkerRequisitionState>>>> GetRunSubscriptionsRequisitionsStatesAsync(
             GetRunSubscriptionsRequisitionsStatesRequest request)
         {
-            var task = _httpSender.PostAsync<Response<IList<KeyedResult<int, BackgroundWorkerRequisitionState>>>>(request,
+            return _httpSender.PostAsync<Response<IList<KeyedResult<int, BackgroundWorkerRequisitionState>>>>(request,
                 "financial", "runSalesSubscription", "getRunSubscriptionsRequisitionsStates");
-            return task;
         }
 
         public Response<IList<KeyedResult<int, BackgroundWorkerRequisitionState>>> GetRunSubscriptionsRequisitionsStates(
@@ -138,9 +134,8 @@ namespace Qualara.Financial.Web.ServiceClients
         /// </summary>
         public Task<Response<SubscriptionsCandidatesToRun>> GetSubscriptionsCandidatesToRunAsync(GetSubscriptionsCandidatesToRunRequest request)
         {
-            var task = _httpSender.PostAsync<Response<SubscriptionsCandidatesToRun>>(request,
+            return _httpSender.PostAsync<Response<SubscriptionsCandidatesToRun>>(request,
                 "financial", "runSalesSubscription", "getSubscriptionsCandidatesToRun");
-            return task;
         }
 
         public Response<SubscriptionsCandidatesToRun> GetSubscriptionsCandidatesToRun(GetSubscriptionsCandidatesToRunRequest request)
@@ -162,9 +157,8 @@ namespace Qualara.Financial.Web.ServiceClients
         /// </summary>
         public Task<Response<RunSubscriptionsResult>> RunSubscriptionsAsync(RunSubscriptionsCommand command)
         {
-            var task = _httpSender.PostAsync<Response<RunSubscriptionsResult>>(command,
+            return _httpSender.PostAsync<Response<RunSubscriptionsResult>>(command,
                 "financial", "runSalesSubscription", "runSubscriptions");
-            return task;
         }
 
         public Response<RunSubscriptionsResult> RunSubscriptions(RunSubscriptionsCommand command)

@@ -45,8 +45,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<CreateShipmentResult>>(command, "financial", "shipping", "createShipment");
-                return result;
+                return _httpSender.Post<Response<CreateShipmentResult>>(command, "financial", "shipping", "createShipment");
             }
             catch (Exception exc)
             {
@@ -72,8 +71,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<int>>(command, "financial", "shipping", "createShippingMethod");
-                return result;
+                return _httpSender.Post<Response<int>>(command, "financial", "shipping", "createShippingMethod");
             }
             catch (Exception exc)
             {
@@ -96,8 +94,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<Unit>>(command, "financial", "shipping", "deleteShippingMethod");
-                return result;
+                return _httpSender.Post<Response<Unit>>(command, "financial", "shipping", "deleteShippingMethod");
             }
             catch (Exception exc)
             {
@@ -121,8 +118,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<GetResult<ShipmentLabel>>>(request, "financial", "shipping", "getShipmentLabel");
-                return result;
+                return _httpSender.Post<Response<GetResult<ShipmentLabel>>>(request, "financial", "shipping", "getShipmentLabel");
             }
             catch (Exception exc)
             {
@@ -146,8 +142,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<ShipmentLabelPageResult>>(request, "financial", "shipping", "getShipmentLabelPage");
-                return result;
+                return _httpSender.Post<Response<ShipmentLabelPageResult>>(request, "financial", "shipping", "getShipmentLabelPage");
             }
             catch (Exception exc)
             {
@@ -167,8 +162,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<ShipmentPageResult>>(request, "financial", "shipping", "getShipmentPage");
-                return result;
+                return _httpSender.Post<Response<ShipmentPageResult>>(request, "financial", "shipping", "getShipmentPage");
             }
             catch (Exception exc)
             {
@@ -188,8 +182,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<GetResult<ShippingMethod>>>(request, "financial", "shipping", "getShippingMethod");
-                return result;
+                return _httpSender.Post<Response<GetResult<ShippingMethod>>>(request, "financial", "shipping", "getShippingMethod");
             }
             catch (Exception exc)
             {
@@ -212,8 +205,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<List<ShippingMethod>>>(request, "financial", "shipping", "getShippingMethods");
-                return result;
+                return _httpSender.Post<Response<List<ShippingMethod>>>(request, "financial", "shipping", "getShippingMethods");
             }
             catch (Exception exc)
             {
@@ -237,8 +229,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<PrintSaleOrderShippingLabelResult>>(command, "financial", "shipping", "printSaleOrderShippingLabel");
-                return result;
+                return _httpSender.Post<Response<PrintSaleOrderShippingLabelResult>>(command, "financial", "shipping", "printSaleOrderShippingLabel");
             }
             catch (Exception exc)
             {
@@ -262,8 +253,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<Unit>>(command, "financial", "shipping", "setShippingMethodDefault");
-                return result;
+                return _httpSender.Post<Response<Unit>>(command, "financial", "shipping", "setShippingMethodDefault");
             }
             catch (Exception exc)
             {
@@ -283,8 +273,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<Unit>>(command, "financial", "shipping", "updateShippingMethod");
-                return result;
+                return _httpSender.Post<Response<Unit>>(command, "financial", "shipping", "updateShippingMethod");
             }
             catch (Exception exc)
             {

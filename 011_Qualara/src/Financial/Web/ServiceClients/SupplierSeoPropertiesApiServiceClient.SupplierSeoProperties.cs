@@ -34,8 +34,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<int>>(command, "financial", "supplierSeoProperties", "createSupplierSeoProperties");
-                return result;
+                return _httpSender.Post<Response<int>>(command, "financial", "supplierSeoProperties", "createSupplierSeoProperties");
             }
             catch (Exception exc)
             {
@@ -58,8 +57,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<GetResult<SupplierSeoProperties>>>(request, "financial", "supplierSeoProperties", "getSupplierSeoProperties");
-                return result;
+                return _httpSender.Post<Response<GetResult<SupplierSeoProperties>>>(request, "financial", "supplierSeoProperties", "getSupplierSeoProperties");
             }
             catch (Exception exc)
             {
@@ -87,8 +85,7 @@ namespace Qualara.Financial.Web.ServiceClients
             // them.
             try
             {
-                var result = _httpSender.Post<ResponseList<KeyedResult<int, SupplierSeoProperties>>>(request, "financial", "supplierSeoProperties", "getSuppliersSeoProperties");
-                return result;
+                return _httpSender.Post<ResponseList<KeyedResult<int, SupplierSeoProperties>>>(request, "financial", "supplierSeoProperties", "getSuppliersSeoProperties");
             }
             catch (Exception exc)
             {
@@ -112,8 +109,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<Unit>>(command, "financial", "supplierSeoProperties", "updateSupplierSeoProperties");
-                return result;
+                return _httpSender.Post<Response<Unit>>(command, "financial", "supplierSeoProperties", "updateSupplierSeoProperties");
             }
             catch (Exception exc)
             {

@@ -35,8 +35,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<CreateResult>>(command, "financial", "survey", "createSurvey");
-                return result;
+                return _httpSender.Post<Response<CreateResult>>(command, "financial", "survey", "createSurvey");
             }
             catch (Exception exc)
             {
@@ -60,8 +59,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<DeleteResultCode>>(command, "financial", "survey", "deleteSurvey");
-                return result;
+                return _httpSender.Post<Response<DeleteResultCode>>(command, "financial", "survey", "deleteSurvey");
             }
             catch (Exception exc)
             {
@@ -84,8 +82,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<GetResult<Survey>>>(request, "financial", "survey", "getSurvey");
-                return result;
+                return _httpSender.Post<Response<GetResult<Survey>>>(request, "financial", "survey", "getSurvey");
             }
             catch (Exception exc)
             {
@@ -109,8 +106,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<SurveyPagedResult>>(request, "financial", "survey", "getSurveyPage");
-                return result;
+                return _httpSender.Post<Response<SurveyPagedResult>>(request, "financial", "survey", "getSurveyPage");
             }
             catch (Exception exc)
             {
@@ -134,8 +130,7 @@ namespace Qualara.Financial.Web.ServiceClients
         {
             try
             {
-                var result = _httpSender.Post<Response<Unit>>(command, "financial", "survey", "updateSurvey");
-                return result;
+                return _httpSender.Post<Response<Unit>>(command, "financial", "survey", "updateSurvey");
             }
             catch (Exception exc)
             {

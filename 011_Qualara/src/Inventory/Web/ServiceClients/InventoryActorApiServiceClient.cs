@@ -44,8 +44,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<IList<Actor>>>(request, "inventory", "inventoryActor", "getActors");
-            return result;
+            return _httpSender.Post<Response<IList<Actor>>>(request, "inventory", "inventoryActor", "getActors");
         }
         catch (Exception ex)
         {
@@ -72,8 +71,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<GetActorsPageResult>>(request, "inventory", "inventoryActor", "getActorsPage");
-            return result;
+            return _httpSender.Post<Response<GetActorsPageResult>>(request, "inventory", "inventoryActor", "getActorsPage");
         }
         catch (Exception ex)
         {
@@ -98,8 +96,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<IList<KeyedResult<int, EntityDescriptor>>>>(request, "inventory", "inventoryActor", "getActorTexts");
-            return result;
+            return _httpSender.Post<Response<IList<KeyedResult<int, EntityDescriptor>>>>(request, "inventory", "inventoryActor", "getActorTexts");
         }
         catch (Exception ex)
         {

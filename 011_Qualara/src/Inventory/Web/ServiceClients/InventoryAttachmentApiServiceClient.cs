@@ -46,8 +46,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<int>>(command, "inventory", "inventoryAttachment", "createInventoryAttachment");
-            return result;
+            return _httpSender.Post<Response<int>>(command, "inventory", "inventoryAttachment", "createInventoryAttachment");
         }
         catch (Exception ex)
         {
@@ -75,8 +74,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<DeleteResultCode>>(command, "inventory", "inventoryAttachment", "deleteInventoryAttachment");
-            return result;
+            return _httpSender.Post<Response<DeleteResultCode>>(command, "inventory", "inventoryAttachment", "deleteInventoryAttachment");
         }
         catch (Exception ex)
         {
@@ -102,8 +100,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<GetResult<InventoryAttachment>>>(request, "inventory", "inventoryAttachment", "getInventoryAttachment");
-            return result;
+            return _httpSender.Post<Response<GetResult<InventoryAttachment>>>(request, "inventory", "inventoryAttachment", "getInventoryAttachment");
         }
         catch (Exception ex)
         {
@@ -125,8 +122,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<InventoryAttachmentPagedResult>>(request, "inventory", "inventoryAttachment", "getInventoryAttachmentPage");
-            return result;
+            return _httpSender.Post<Response<InventoryAttachmentPagedResult>>(request, "inventory", "inventoryAttachment", "getInventoryAttachmentPage");
         }
         catch (Exception ex)
         {
@@ -152,8 +148,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<IReadOnlyList<InventoryAttachment>>>(request, "inventory", "inventoryAttachment", "getInventoryAttachmentsByProduct");
-            return result;
+            return _httpSender.Post<Response<IReadOnlyList<InventoryAttachment>>>(request, "inventory", "inventoryAttachment", "getInventoryAttachmentsByProduct");
         }
         catch (Exception ex)
         {
@@ -175,8 +170,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<IList<InventoryAttachment>>>(request, "inventory", "inventoryAttachment", "getInventoryAttachmentsByProductInstance");
-            return result;
+            return _httpSender.Post<Response<IList<InventoryAttachment>>>(request, "inventory", "inventoryAttachment", "getInventoryAttachmentsByProductInstance");
         }
         catch (Exception ex)
         {
@@ -202,8 +196,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<IList<KeyedResult<int, IList<InventoryAttachment>>>>>(request, "inventory", "inventoryAttachment", "getInventoryAttachmentsByTarget");
-            return result;
+            return _httpSender.Post<Response<IList<KeyedResult<int, IList<InventoryAttachment>>>>>(request, "inventory", "inventoryAttachment", "getInventoryAttachmentsByTarget");
         }
         catch (Exception ex)
         {
@@ -232,8 +225,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<Unit>>(command, "inventory", "inventoryAttachment", "updateInventoryAttachment");
-            return result;
+            return _httpSender.Post<Response<Unit>>(command, "inventory", "inventoryAttachment", "updateInventoryAttachment");
         }
         catch (Exception ex)
         {

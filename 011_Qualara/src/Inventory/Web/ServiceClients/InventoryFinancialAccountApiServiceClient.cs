@@ -51,8 +51,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<GetResult<FinancialAccount>>>(request, "inventory", "inventoryFinancialAccount", "getInventoryFinancialAccountByNumber");
-            return result;
+            return _httpSender.Post<Response<GetResult<FinancialAccount>>>(request, "inventory", "inventoryFinancialAccount", "getInventoryFinancialAccountByNumber");
         }
         catch (Exception ex)
         {
@@ -78,8 +77,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<IList<KeyedResult<int, FinancialAccount>>>>(request, "inventory", "inventoryFinancialAccount", "getInventoryFinancialAccountsByNumbers");
-            return result;
+            return _httpSender.Post<Response<IList<KeyedResult<int, FinancialAccount>>>>(request, "inventory", "inventoryFinancialAccount", "getInventoryFinancialAccountsByNumbers");
         }
         catch (Exception ex)
         {

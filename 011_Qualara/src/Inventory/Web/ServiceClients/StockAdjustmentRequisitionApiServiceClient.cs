@@ -44,8 +44,7 @@ namespace Qualara.Inventory.Web.ServiceClients
     {
         try
         {
-            var result = _httpSender.Post<Response<StockAdjustmentRequisitionsPagedResult>>(request, "inventory", "stockAdjustmentRequisition", "getStockAdjustmentRequisitionsPage");
-            return result;
+            return _httpSender.Post<Response<StockAdjustmentRequisitionsPagedResult>>(request, "inventory", "stockAdjustmentRequisition", "getStockAdjustmentRequisitionsPage");
         }
         catch (Exception ex)
         {

@@ -50,8 +50,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "addSettlementCardReaderStatusEntry");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "addSettlementCardReaderStatusEntry");
             }
             catch (Exception ex)
             {
@@ -81,8 +80,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "cancelCardReaderOperation");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "cancelCardReaderOperation");
             }
             catch (Exception ex)
             {
@@ -116,8 +114,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<CancelLatestCardTransactionResult>>(command, "pos", "cardReader", "cancelLatestCardTransaction");
-                return response;
+                return _httpSender.Post<Response<CancelLatestCardTransactionResult>>(command, "pos", "cardReader", "cancelLatestCardTransaction");
             }
             catch (Exception ex)
             {
@@ -142,8 +139,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "completeCardReaderOperation");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "completeCardReaderOperation");
             }
             catch (Exception ex)
             {
@@ -168,8 +164,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "confirmAbortCardReaderOperation");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "confirmAbortCardReaderOperation");
             }
             catch (Exception ex)
             {
@@ -199,8 +194,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<GetResult<CardReaderOperation>>>(request, "pos", "cardReader", "getCardReaderOperationByIdentifier");
-                return response;
+                return _httpSender.Post<Response<GetResult<CardReaderOperation>>>(request, "pos", "cardReader", "getCardReaderOperationByIdentifier");
             }
             catch (Exception ex)
             {
@@ -229,8 +223,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<System.Collections.Generic.List<Qualara.Core.Contract.Api.Response.Result.KeyedResult<int, CardReaderOperation>>>>(request, "pos", "cardReader", "getCardReaderOperations");
-                return response;
+                return _httpSender.Post<Response<System.Collections.Generic.List<Qualara.Core.Contract.Api.Response.Result.KeyedResult<int, CardReaderOperation>>>>(request, "pos", "cardReader", "getCardReaderOperations");
             }
             catch (Exception ex)
             {
@@ -259,8 +252,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "notifySettlementCardReaderFlowCompleted");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "notifySettlementCardReaderFlowCompleted");
             }
             catch (Exception ex)
             {
@@ -285,8 +277,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "notifySettlementCardReaderFlowFailed");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "notifySettlementCardReaderFlowFailed");
             }
             catch (Exception ex)
             {
@@ -311,8 +302,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "processCardSignatureCheckResult");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "processCardSignatureCheckResult");
             }
             catch (Exception ex)
             {
@@ -341,8 +331,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<RegisterCardReaderOperationFailedResult>>(command, "pos", "cardReader", "registerCardReaderOperationFailed");
-                return response;
+                return _httpSender.Post<Response<RegisterCardReaderOperationFailedResult>>(command, "pos", "cardReader", "registerCardReaderOperationFailed");
             }
             catch (Exception ex)
             {
@@ -367,8 +356,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "reprintReceipt");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "reprintReceipt");
             }
             catch (Exception ex)
             {
@@ -397,8 +385,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "requestAbortCardReaderOperation");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "requestAbortCardReaderOperation");
             }
             catch (Exception ex)
             {
@@ -427,8 +414,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "requestCheckCardSignature");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "requestCheckCardSignature");
             }
             catch (Exception ex)
             {
@@ -453,8 +439,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "updateCardReaderOperationStatus");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cardReader", "updateCardReaderOperationStatus");
             }
             catch (Exception ex)
             {

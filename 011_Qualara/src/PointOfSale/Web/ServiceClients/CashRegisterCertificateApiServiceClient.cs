@@ -43,8 +43,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<bool>>(request, "pos", "cashRegisterCertificate", "checkCashRegisterCertificateSystemNameUnique");
-                return response;
+                return _httpSender.Post<Response<bool>>(request, "pos", "cashRegisterCertificate", "checkCashRegisterCertificateSystemNameUnique");
             }
             catch (Exception ex)
             {
@@ -76,8 +75,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<CreateResult>>(command, "pos", "cashRegisterCertificate", "createCashRegisterCertificate");
-                return response;
+                return _httpSender.Post<Response<CreateResult>>(command, "pos", "cashRegisterCertificate", "createCashRegisterCertificate");
             }
             catch (Exception ex)
             {
@@ -106,8 +104,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<DeleteResultCode>>(command, "pos", "cashRegisterCertificate", "deleteCashRegisterCertificate");
-                return response;
+                return _httpSender.Post<Response<DeleteResultCode>>(command, "pos", "cashRegisterCertificate", "deleteCashRegisterCertificate");
             }
             catch (Exception ex)
             {
@@ -136,8 +133,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<GetResult<CashRegisterCertificate>>>(request, "pos", "cashRegisterCertificate", "getCashRegisterCertificate");
-                return response;
+                return _httpSender.Post<Response<GetResult<CashRegisterCertificate>>>(request, "pos", "cashRegisterCertificate", "getCashRegisterCertificate");
             }
             catch (Exception ex)
             {
@@ -166,8 +162,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<GetListResult<CashRegisterCertificate>>>(request, "pos", "cashRegisterCertificate", "getCashRegisterCertificates");
-                return response;
+                return _httpSender.Post<Response<GetListResult<CashRegisterCertificate>>>(request, "pos", "cashRegisterCertificate", "getCashRegisterCertificates");
             }
             catch (Exception ex)
             {
@@ -192,8 +187,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cashRegisterCertificate", "updateCashRegisterCertificate");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cashRegisterCertificate", "updateCashRegisterCertificate");
             }
             catch (Exception ex)
             {
@@ -222,8 +216,7 @@ namespace Qualara.PointOfSale.Web.ServiceClients
         {
             try
             {
-                var response = _httpSender.Post<Response<Unit>>(command, "pos", "cashRegisterCertificate", "updateCashRegisterCertificateFile");
-                return response;
+                return _httpSender.Post<Response<Unit>>(command, "pos", "cashRegisterCertificate", "updateCashRegisterCertificateFile");
             }
             catch (Exception ex)
             {

@@ -56,8 +56,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
             // "calendarTask" and the operation name, including read-only queries. The third
             // segment must match the server's operation name exactly. Renaming the method alone
             // leaves the route unchanged.
-            var response = _httpSender.Post<Response<int>>(command, "scheduling", "calendarTask", "addAssigneeToTask");
-            return response;
+            return _httpSender.Post<Response<int>>(command, "scheduling", "calendarTask", "addAssigneeToTask");
         }
         catch (System.Exception ex)
         {
@@ -92,8 +91,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<int>>(command, "scheduling", "calendarTask", "addAttachmentToTask");
-            return response;
+            return _httpSender.Post<Response<int>>(command, "scheduling", "calendarTask", "addAttachmentToTask");
         }
         catch (System.Exception ex)
         {
@@ -130,8 +128,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<System.Collections.Generic.List<int>>>(command, "scheduling", "calendarTask", "changeAssigneesOfTasks");
-            return response;
+            return _httpSender.Post<Response<System.Collections.Generic.List<int>>>(command, "scheduling", "calendarTask", "changeAssigneesOfTasks");
         }
         catch (System.Exception ex)
         {
@@ -157,8 +154,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "changeTaskStates");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "changeTaskStates");
         }
         catch (System.Exception ex)
         {
@@ -187,8 +183,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "changeTaskType");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "changeTaskType");
         }
         catch (System.Exception ex)
         {
@@ -215,8 +210,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "changeTypeOfTask");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "changeTypeOfTask");
         }
         catch (System.Exception ex)
         {
@@ -242,8 +236,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<TaskHasBookedWorklogsCheckingResult>>(request, "scheduling", "calendarTask", "checkTaskHasBookedWorklogs");
-            return response;
+            return _httpSender.Post<Response<TaskHasBookedWorklogsCheckingResult>>(request, "scheduling", "calendarTask", "checkTaskHasBookedWorklogs");
         }
         catch (System.Exception ex)
         {
@@ -267,8 +260,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<TaskReference>>(command, "scheduling", "calendarTask", "cloneTask");
-            return response;
+            return _httpSender.Post<Response<TaskReference>>(command, "scheduling", "calendarTask", "cloneTask");
         }
         catch (System.Exception ex)
         {
@@ -293,8 +285,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<TaskReference>>(command, "scheduling", "calendarTask", "createTask");
-            return response;
+            return _httpSender.Post<Response<TaskReference>>(command, "scheduling", "calendarTask", "createTask");
         }
         catch (System.Exception ex)
         {
@@ -319,8 +310,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "deleteAttachmentFromTask");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "deleteAttachmentFromTask");
         }
         catch (System.Exception ex)
         {
@@ -346,8 +336,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<DeleteTaskResult>>(command, "scheduling", "calendarTask", "deleteTask");
-            return response;
+            return _httpSender.Post<Response<DeleteTaskResult>>(command, "scheduling", "calendarTask", "deleteTask");
         }
         catch (System.Exception ex)
         {
@@ -373,8 +362,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<GetResult<CalendarTask>>>(request, "scheduling", "calendarTask", "getTask");
-            return response;
+            return _httpSender.Post<Response<GetResult<CalendarTask>>>(request, "scheduling", "calendarTask", "getTask");
         }
         catch (System.Exception ex)
         {
@@ -401,8 +389,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<GetResult<ICalendarItemAttachment>>>(request, "scheduling", "calendarTask", "getTaskAttachment");
-            return response;
+            return _httpSender.Post<Response<GetResult<ICalendarItemAttachment>>>(request, "scheduling", "calendarTask", "getTaskAttachment");
         }
         catch (System.Exception ex)
         {
@@ -429,8 +416,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<ResponseList<KeyedResult<int, TaskIdsByAssigneeResult>>>(request, "scheduling", "calendarTask", "getTaskIdsByAssignee");
-            return response;
+            return _httpSender.Post<ResponseList<KeyedResult<int, TaskIdsByAssigneeResult>>>(request, "scheduling", "calendarTask", "getTaskIdsByAssignee");
         }
         catch (System.Exception ex)
         {
@@ -457,8 +443,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<ResponseList<KeyedResult<int, TaskIdsByCreatorResult>>>(request, "scheduling", "calendarTask", "getTaskIdsByCreator");
-            return response;
+            return _httpSender.Post<ResponseList<KeyedResult<int, TaskIdsByCreatorResult>>>(request, "scheduling", "calendarTask", "getTaskIdsByCreator");
         }
         catch (System.Exception ex)
         {
@@ -484,8 +469,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<ResponseList<KeyedResult<int, CalendarItemRelevanceRange>>>(request, "scheduling", "calendarTask", "getTaskRelevanceRanges");
-            return response;
+            return _httpSender.Post<ResponseList<KeyedResult<int, CalendarItemRelevanceRange>>>(request, "scheduling", "calendarTask", "getTaskRelevanceRanges");
         }
         catch (System.Exception ex)
         {
@@ -512,8 +496,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<System.Collections.ObjectModel.ReadOnlyCollection<CalendarTask>>>(request, "scheduling", "calendarTask", "getTasks");
-            return response;
+            return _httpSender.Post<Response<System.Collections.ObjectModel.ReadOnlyCollection<CalendarTask>>>(request, "scheduling", "calendarTask", "getTasks");
         }
         catch (System.Exception ex)
         {
@@ -541,8 +524,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<System.Collections.Generic.IList<CalendarTask>>>(request, "scheduling", "calendarTask", "getTasksByCriteria");
-            return response;
+            return _httpSender.Post<Response<System.Collections.Generic.IList<CalendarTask>>>(request, "scheduling", "calendarTask", "getTasksByCriteria");
         }
         catch (System.Exception ex)
         {
@@ -566,8 +548,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<System.Collections.Generic.IList<CalendarTask>>>(request, "scheduling", "calendarTask", "getTasksByFilter");
-            return response;
+            return _httpSender.Post<Response<System.Collections.Generic.IList<CalendarTask>>>(request, "scheduling", "calendarTask", "getTasksByFilter");
         }
         catch (System.Exception ex)
         {
@@ -594,8 +575,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<int>>(request, "scheduling", "calendarTask", "getTasksCount");
-            return response;
+            return _httpSender.Post<Response<int>>(request, "scheduling", "calendarTask", "getTasksCount");
         }
         catch (System.Exception ex)
         {
@@ -623,8 +603,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<GetListResult<CalendarTask>>>(request, "scheduling", "calendarTask", "getTasksList");
-            return response;
+            return _httpSender.Post<Response<GetListResult<CalendarTask>>>(request, "scheduling", "calendarTask", "getTasksList");
         }
         catch (System.Exception ex)
         {
@@ -651,8 +630,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<CalendarTasksPacket>>(request, "scheduling", "calendarTask", "getTasksPacket");
-            return response;
+            return _httpSender.Post<Response<CalendarTasksPacket>>(request, "scheduling", "calendarTask", "getTasksPacket");
         }
         catch (System.Exception ex)
         {
@@ -680,8 +658,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<CalendarTasksPageResult>>(request, "scheduling", "calendarTask", "getTasksPage");
-            return response;
+            return _httpSender.Post<Response<CalendarTasksPageResult>>(request, "scheduling", "calendarTask", "getTasksPage");
         }
         catch (System.Exception ex)
         {
@@ -705,8 +682,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<System.Collections.Generic.List<CalendarTask>>>(request, "scheduling", "calendarTask", "lookupTask");
-            return response;
+            return _httpSender.Post<Response<System.Collections.Generic.List<CalendarTask>>>(request, "scheduling", "calendarTask", "lookupTask");
         }
         catch (System.Exception ex)
         {
@@ -732,8 +708,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "removeAssigneeFromTask");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "removeAssigneeFromTask");
         }
         catch (System.Exception ex)
         {
@@ -759,8 +734,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "setTaskDeletionLocks");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "setTaskDeletionLocks");
         }
         catch (System.Exception ex)
         {
@@ -786,8 +760,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "setTasksOrganizationalUnit");
-            return response;
+            return _httpSender.Post<Response<Unit>>(command, "scheduling", "calendarTask", "setTasksOrganizationalUnit");
         }
         catch (System.Exception ex)
         {
@@ -816,8 +789,7 @@ internal class CalendarTaskApiServiceClient : WebClient<ICalendarTaskApiServiceA
     {
         try
         {
-            var response = _httpSender.Post<Response<TaskReference>>(command, "scheduling", "calendarTask", "updateTask");
-            return response;
+            return _httpSender.Post<Response<TaskReference>>(command, "scheduling", "calendarTask", "updateTask");
         }
         catch (System.Exception ex)
         {

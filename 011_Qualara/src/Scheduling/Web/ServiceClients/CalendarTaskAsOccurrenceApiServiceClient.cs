@@ -86,9 +86,8 @@ internal class CalendarTaskAsOccurrenceApiServiceClient :
         // here before it reaches the caller. The async variant does no such logging.
         try
         {
-            var result = this._httpSender.Post<Response<TaskOccurrenceReference>>(
+            return this._httpSender.Post<Response<TaskOccurrenceReference>>(
                                                                                   command, ServiceName, ControllerName, "updateTaskOccurrence");
-            return result;
         }
         catch (System.Exception e)
         {

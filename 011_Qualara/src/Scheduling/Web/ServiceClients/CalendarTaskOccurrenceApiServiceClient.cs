@@ -85,9 +85,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // propagates unchanged.
         try
         {
-            var result = this._httpSender.Post<Response<TaskOccurrenceReference>>(
+            return this._httpSender.Post<Response<TaskOccurrenceReference>>(
                                                                                   command, ServiceName, ControllerName, "addAssigneeToTaskOccurrence");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -147,9 +146,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // still catch the exception itself.
         try
         {
-            var result = this._httpSender.Post<Response<List<TaskOccurrenceReference>>>(
+            return this._httpSender.Post<Response<List<TaskOccurrenceReference>>>(
                                                                                   command, ServiceName, ControllerName, "changeAssigneesOfTaskOccurrences");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -198,9 +196,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // transport-level failures reach this catch.
         try
         {
-            var result = this._httpSender.Post<Response<Unit>>(
+            return this._httpSender.Post<Response<Unit>>(
                                                                                   command, ServiceName, ControllerName, "deleteTaskOccurrence");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -254,11 +251,10 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // thrown by the sender are logged here.
         try
         {
-            var result = this._httpSender.Post<Response<TasksOccurrencesPageResult>>(request: request,
+            return this._httpSender.Post<Response<TasksOccurrencesPageResult>>(request: request,
                ServiceName,
                ControllerName,
                "getNotScheduledTasksOccurrencesPage");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -342,11 +338,10 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // This wraps the call so a failure is logged before it is rethrown to the caller.
         try
         {
-            var result = this._httpSender.Post<Response<CalendarTaskOccurrencesResult>>(request: request,
+            return this._httpSender.Post<Response<CalendarTaskOccurrencesResult>>(request: request,
                ServiceName,
                ControllerName,
                "getTasksOccurrences");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -413,11 +408,10 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // method here.
         try
         {
-            var result = this._httpSender.Post<Response<CalendarTaskOccurrencesResult>>(request: request,
+            return this._httpSender.Post<Response<CalendarTaskOccurrencesResult>>(request: request,
                ServiceName,
                ControllerName,
                "getTasksOccurrencesForDateRange");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -486,11 +480,10 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // Any exception from the packet call is logged in full and then rethrown unchanged.
         try
         {
-            var result = this._httpSender.Post<Response<CalendarTaskOccurrencesPacket>>(request: request,
+            return this._httpSender.Post<Response<CalendarTaskOccurrencesPacket>>(request: request,
                ServiceName,
                ControllerName,
                "getTasksOccurrencesPacket");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -544,9 +537,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // This logs and rethrows the same way as the other blocking methods.
         try
         {
-            var result = this._httpSender.Post<Response<TaskOccurrenceReference>>(
+            return this._httpSender.Post<Response<TaskOccurrenceReference>>(
                                                                                   command, ServiceName, ControllerName, "removeAssigneeFromTaskOccurrence");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -601,9 +593,8 @@ internal class CalendarTaskOccurrenceApiServiceClient :
         // The blocking update logs the failure and rethrows it with the original trace.
         try
         {
-            var result = this._httpSender.Post<Response<TaskOccurrenceReference>>(
+            return this._httpSender.Post<Response<TaskOccurrenceReference>>(
                                                                                   command, ServiceName, ControllerName, "updateTaskOccurrence");
-            return result;
         }
         catch (System.Exception e)
         {

@@ -74,9 +74,8 @@ internal class TaskStateApiServiceClient :
         // must not read an exception as "not unique".
         try
         {
-            var result = this._httpSender.Post<Response<bool>>(
+            return this._httpSender.Post<Response<bool>>(
                     request, ServiceName, ControllerName, "checkTaskStateSystemNameUnique");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -124,9 +123,8 @@ internal class TaskStateApiServiceClient :
         {
             // The blocking create logs and rethrows, so a failed send never yields a partially
             // filled result.
-            var result = this._httpSender.Post<Response<CreateResult>>(
+            return this._httpSender.Post<Response<CreateResult>>(
                     command, ServiceName, ControllerName, "createTaskState");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -181,9 +179,8 @@ internal class TaskStateApiServiceClient :
         try
         {
             // This wraps the call so a failure is logged before it is rethrown.
-            var result = this._httpSender.Post<Response<IList<TaskState>>>(
+            return this._httpSender.Post<Response<IList<TaskState>>>(
                     request, ServiceName, ControllerName, "getAllTaskStates");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -245,9 +242,8 @@ internal class TaskStateApiServiceClient :
         {
             // A record that is not found comes back as an error code in the response. Only sender
             // exceptions reach the catch.
-            var result = this._httpSender.Post<Response<GetResult<TaskStateEntityResourceEditModel>>>(
+            return this._httpSender.Post<Response<GetResult<TaskStateEntityResourceEditModel>>>(
                     request, ServiceName, ControllerName, "getTaskState");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -304,9 +300,8 @@ internal class TaskStateApiServiceClient :
         try
         {
             // This logs and rethrows the same way as the other blocking methods.
-            var result = this._httpSender.Post<Response<GetResult<TaskState>>>(
+            return this._httpSender.Post<Response<GetResult<TaskState>>>(
                     request, ServiceName, ControllerName, "getTaskStateById");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -363,9 +358,8 @@ internal class TaskStateApiServiceClient :
         {
             // A missing system name is reported in the response. Exceptions here come from the
             // send itself.
-            var result = this._httpSender.Post<Response<GetResult<TaskStateEntity>>>(
+            return this._httpSender.Post<Response<GetResult<TaskStateEntity>>>(
                     request, ServiceName, ControllerName, "getTaskStateBySystemName");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -414,9 +408,8 @@ internal class TaskStateApiServiceClient :
         try
         {
             // This logs and rethrows the same way as the other blocking methods.
-            var result = this._httpSender.Post<ResponseList<KeyedResult<int, TaskStateEntityResourceEditModel>>>(
+            return this._httpSender.Post<ResponseList<KeyedResult<int, TaskStateEntityResourceEditModel>>>(
                     request, ServiceName, ControllerName, "getTaskStates");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -471,9 +464,8 @@ internal class TaskStateApiServiceClient :
         try
         {
             // This wraps the call so a failure is logged and then rethrown.
-            var result = this._httpSender.Post<ResponseList<TaskStateEntity>>(
+            return this._httpSender.Post<ResponseList<TaskStateEntity>>(
                     request, ServiceName, ControllerName, "getTaskStatesBySystemNames");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -533,9 +525,8 @@ internal class TaskStateApiServiceClient :
         {
             // On failure the exception is logged and rethrown rather than answered with false, so
             // a usage check cannot silently pass.
-            var result = this._httpSender.Post<Response<bool>>(
+            return this._httpSender.Post<Response<bool>>(
                     request, ServiceName, ControllerName, "isStateUsed");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -589,9 +580,8 @@ internal class TaskStateApiServiceClient :
         try
         {
             // This logs and rethrows the same way as the other blocking methods.
-            var result = this._httpSender.Post<Response<bool>>(
+            return this._httpSender.Post<Response<bool>>(
                     request, ServiceName, ControllerName, "isTaskStateDisplayNameUnique");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -632,9 +622,8 @@ internal class TaskStateApiServiceClient :
         {
             // Server-side refusals arrive in the response. Only exceptions are logged here before
             // they are rethrown.
-            var result = this._httpSender.Post<Response<Unit>>(
+            return this._httpSender.Post<Response<Unit>>(
                     command, ServiceName, ControllerName, "removeTaskState");
-            return result;
         }
         catch (System.Exception e)
         {
@@ -693,9 +682,8 @@ internal class TaskStateApiServiceClient :
         try
         {
             // The blocking update logs the failure and rethrows it with the original trace.
-            var result = this._httpSender.Post<Response<Unit>>(
+            return this._httpSender.Post<Response<Unit>>(
                     command, ServiceName, ControllerName, "updateTaskState");
-            return result;
         }
         catch (System.Exception e)
         {
