@@ -50,9 +50,9 @@ internal class PowerBiReportApiServiceClient
             , "powerBiReport" 
             , "createPowerBiReport");
         }
-        catch (Exception x)
+        catch (Exception ex)
         {
-            _log.Warn(x.ToString());
+            _log.Warn(ex.ToString());
             // A bare throw keeps the original stack trace, which throwing the caught variable
             // would reset.
             throw;
@@ -71,9 +71,9 @@ internal class PowerBiReportApiServiceClient
             , "powerBiReport" 
             , "deletePowerBiReport");
         }
-        catch (Exception x)
+        catch (Exception ex)
         {
-            _log.Warn(x.ToString());
+            _log.Warn(ex.ToString());
             throw;
         }
     }
@@ -91,9 +91,9 @@ internal class PowerBiReportApiServiceClient
             , "powerBiReport" 
             , "getPowerBiReport");
         }
-        catch (Exception x)
+        catch (Exception ex)
         {
-            _log.Warn(x.ToString());
+            _log.Warn(ex.ToString());
             throw;
         }
     }
@@ -111,9 +111,9 @@ internal class PowerBiReportApiServiceClient
             , "powerBiReport" 
             , "getPowerBiReportPage");
         }
-        catch (Exception x)
+        catch (Exception ex)
         {
-            _log.Warn(x.ToString());
+            _log.Warn(ex.ToString());
             throw;
         }
     }
@@ -129,9 +129,9 @@ internal class PowerBiReportApiServiceClient
             , "powerBiReport" 
             , "getPowerBiReports");
         }
-        catch (Exception x)
+        catch (Exception ex)
         {
-            _log.Warn(x.ToString());
+            _log.Warn(ex.ToString());
             throw;
         }
     }
@@ -149,9 +149,9 @@ internal class PowerBiReportApiServiceClient
             , "powerBiReport" 
             , "isPowerBiReportSystemNameUnique");
         }
-        catch (Exception x)
+        catch (Exception ex)
         {
-            _log.Warn(x.ToString());
+            _log.Warn(ex.ToString());
             throw;
         }
     }
@@ -167,9 +167,9 @@ internal class PowerBiReportApiServiceClient
             , "powerBiReport" 
             , "updatePowerBiReport");
         }
-        catch (Exception x)
+        catch (Exception ex)
         {
-            _log.Warn(x.ToString());
+            _log.Warn(ex.ToString());
             throw;
         }
     }
