@@ -9,7 +9,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders.Components;
 public partial class OrderEditor : ComponentBase
 {
 	// The state fields, NotOnQuotes/Shown and the injected Fields/Prices/T are declared once, in
-	// OrderEditor.cs, OrderEditor.4.cs and OrderEditor.3.razor.cs.
+	// OrderEditor.cs, OrderEditor.Bindings.cs and OrderEditor.PricesAndCosts.razor.cs.
 
 	[Parameter][EditorRequired] public OrderEdit Order { get; set; } = null!;
 	[Parameter][EditorRequired] public OrderTypeInfo Type { get; set; } = null!;

@@ -175,7 +175,7 @@ public partial class OrderEditor : ComponentBase
 	{
 		var label = field.IsMandatory ? $"{field.Name} *" : field.Name;
 
-		// RenderTemplateField (OrderEditor.4.razor.cs) draws the input for each kind of field.
+		// RenderTemplateField (OrderEditor.FieldsAndSearch.razor.cs) draws the input for each kind of field.
 		return builder => RenderTemplateField(field, label, builder);
 	}
 
