@@ -65,14 +65,14 @@ public partial class OrderEditor : ComponentBase
 
     // what the last claim action did — so undoing the claim can put it straight back.
     (OrderLineEdit Line, int? HashAfter, int Claimed)? _claimUndo;
-    // the Part sale row's own line pick — the row takes its price only from the pick it was made for
-    // (OfflinePos#49). The last field is the unit cost the pick carries.
+    // the Part sale row's own line pick — the row takes its price only from the pick it was made for.
+    // The last field is the unit cost the pick carries.
     (OrderLineEdit Line, int? Code, decimal? Cost)? _codeBefore;
-    // the line pick in progress — real instances only (a synthetic is never a cost, OfflinePos#82)
+    // the line pick in progress — real instances only (a synthetic is never a cost)
     (OrderLineEdit Line, int? ExistingIx, bool)? _costPick;
     // the one waiting on the "does that cost include VAT" confirm
     OrderInstanceOption? _costConfirm;
-    // the Part sale's one-off cost, waiting on its tax question (OfflinePos#72)
+    // the Part sale's one-off cost, waiting on its tax question
     (OrderLineEdit Line, string Cost)? _partSaleCost;
     static bool _showProfit;   // whether the line cost columns show — kept across editor runs
 
