@@ -11,24 +11,22 @@ internal static class Money
 
     public static decimal Round(decimal value, MoneyRoundingMode mode)
     {
-        var step1 = value * 100;
-        var step2 = Math.Floor(step1);
+        var cents = value * 100;
+        var wholeCents = Math.Floor(cents);
 
         // Only an exact half-cent midpoint uses the chosen mode. Every other value rounds to even
         // at 2 decimals.
-        if (step1 - step2 != 0.5m)
+        if (cents - wholeCents != 0.5m)
             return decimal.Round(value, Decimals, MidpointRounding.ToEven);
 
-        var step3 = mode switch
+        var roundedCents = mode switch
         {
-            MoneyRoundingMode.Standard => step2 + 1,
-            MoneyRoundingMode.ToEven => step2 % 2 == 0 ? step2 : step2 + 1,
+            MoneyRoundingMode.Standard => wholeCents + 1,
+            MoneyRoundingMode.ToEven => wholeCents % 2 == 0 ? wholeCents : wholeCents + 1,
             _ => throw ExhaustiveMatch.Failed(mode)
         };
 
-        var step4 = step3 / 100;
-
-        return step4;
+        return roundedCents / 100;
     }
 
     /// <summary>
