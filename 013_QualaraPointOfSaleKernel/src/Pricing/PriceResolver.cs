@@ -138,8 +138,8 @@ public sealed class PriceResolver : IPriceResolver
 
         // A customer price-type amount always wins; any other customer price applies only when
         // below the product sales price.
-        if (customerPrice is (var customPrice, var source2) &&
-            (source2 == CustomerPriceSource.CustomSalesPriceType || customPrice < request.ProductSalesPrice))
+        if (customerPrice is (var customPrice, var priceSource) &&
+            (priceSource == CustomerPriceSource.CustomSalesPriceType || customPrice < request.ProductSalesPrice))
         {
             return SalesPriceModel.Create(customPrice, roundingMode);
         }
