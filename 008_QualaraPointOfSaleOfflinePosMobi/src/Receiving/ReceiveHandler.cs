@@ -94,12 +94,12 @@ namespace Qualara.PointOfSale.OfflinePos.Mobile.Receiving
                         .FirstOrDefault(it => it.Id == chosen.ItemId)
                         ?? throw new ChangeRefusedException(Store.Localization.Texts.LF("Linjen til {0} er fjernet i Sapera", chosen.DisplayName));
                     // A detached copy of the line's inventory data with the chosen instance id.
-                    var idata = JsonSerializer.Deserialize<PurchaseDeliveryItemInventoryData>(
+                    var inventoryData = JsonSerializer.Deserialize<PurchaseDeliveryItemInventoryData>(
                         JsonSerializer.Serialize(baseItem.InventoryItemData))!;
-                    idata.InstanceId = chosen.InstanceId;
+                    inventoryData.InstanceId = chosen.InstanceId;
                     if (!lines.TryGetValue(chosen.ItemId, out var line))
                         lines[chosen.ItemId] = line = new ChangePurchaseDeliveryItemModelUpdate { ItemId = chosen.ItemId };
-                    line.InventoryItemData = idata.ToOptional();
+                    line.InventoryItemData = inventoryData.ToOptional();
                     // A chosen instance forces quantity 1 and overrides any quantity set from the
                     // change lines for the same item, because it is applied later.
                     line.Quantity = new Optional<decimal?> { Value = 1m };
