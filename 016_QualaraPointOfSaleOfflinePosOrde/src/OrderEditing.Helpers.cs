@@ -156,7 +156,7 @@ namespace Qualara.PointOfSale.OfflinePos.Orders
                         ? 0m
                         : it.AmountWithoutVat != 0m
                             ? Math.Round((it.Amount - it.AmountWithoutVat) / it.AmountWithoutVat * 100m, 2)
-                            : 25m,
+                            : OrderLineEdit.DefaultVatRate,
                     IsExemptVat = it.IsExemptVat,
                     CostPrice = it.InventoryItemData?.CostPrice,
                     IsExcludedFromProfit = it.InventoryItemData?.ShouldBeExcludedFromDbDg ?? false

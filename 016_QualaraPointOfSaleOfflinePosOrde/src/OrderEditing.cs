@@ -125,7 +125,7 @@ public sealed partial class OrderEditing
     private static decimal LineVatRate(SalesOrderItem item) => item.IsExemptVat
         ? 0
         : item.AmountWithoutVat == 0
-            ? 25m
+            ? OrderLineEdit.DefaultVatRate
             : Math.Round((item.Amount - item.AmountWithoutVat) / item.AmountWithoutVat * 100, 2);
 
     /// <summary>

@@ -182,7 +182,7 @@ public partial class OrderEditPanel
 	/// Lines whose product has no known VAT rate, or no rate lookup at all, are taken as 25.
 	/// </summary>
 	private void SetExemptVat(OrderEdit edit, bool exempt)
-		=> edit.SetExemptVat(exempt, line => ProductVatRate?.Invoke(line.ProductId, line.VariantId) ?? 25m);
+		=> edit.SetExemptVat(exempt, line => ProductVatRate?.Invoke(line.ProductId, line.VariantId) ?? OrderLineEdit.DefaultVatRate);
 
 	protected override async Task OnInitializedAsync()
 	{

@@ -339,7 +339,7 @@ public partial class OrderEditor : ComponentBase
 				: offer.Price;
 
 			// The related product's own VAT rate, 25 % where none is known.
-			line.VatRate = ProductVatRate?.Invoke(offer.ProductId, offer.VariantId) ?? 25m;
+			line.VatRate = ProductVatRate?.Invoke(offer.ProductId, offer.VariantId) ?? OrderLineEdit.DefaultVatRate;
 
 			// Same as `AddProductAsync`: a linked product in a group is priced and graded by it.
 			line.CostPrice = ProductCostPrice?.Invoke(offer.ProductId, offer.VariantId);

@@ -194,7 +194,7 @@ public partial class OrderEditor
 			Name = variant != null ? hit.Name + " · " + variant : hit.Name,
 			ActionCodeId = Type.DefaultActionCodeId,
 			ExpectedPrice = hit.Price,
-			VatRate = ProductVatRate?.Invoke(hit.ProductId, hit.VariantId) ?? 25m,
+			VatRate = ProductVatRate?.Invoke(hit.ProductId, hit.VariantId) ?? OrderLineEdit.DefaultVatRate,
 			CostPrice = ProductCostPrice?.Invoke(hit.ProductId, hit.VariantId),
 		};
 		// FitNewLine runs before the replacement branch, so the quantity and action code copied
