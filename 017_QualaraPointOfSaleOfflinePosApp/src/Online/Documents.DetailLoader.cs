@@ -62,8 +62,8 @@ public sealed partial class Documents
                 string item2 = Documents.QuoteStateName(loaded.State);
                 string plainText = Documents.PlainText(loaded.PublicNote);
                 decimal totalAmount = loaded.TotalAmount;
-                DocumentDetail documentDetail = new DocumentDetail(item, item2, plainText, totalAmount, (decimal?)null, lines, loaded.State == (SalesOrderQuoteState)1);
-                documentDetail = documentDetail with { IsDiscardedQuote = loaded.State == (SalesOrderQuoteState)3 };
+                DocumentDetail documentDetail = new DocumentDetail(item, item2, plainText, totalAmount, (decimal?)null, lines, loaded.State == SalesOrderQuoteState.Draft);
+                documentDetail = documentDetail with { IsDiscardedQuote = loaded.State == SalesOrderQuoteState.Discarded };
                 // The currency total is computed from the quote's own currency and total amount.
                 documentDetail = documentDetail with { CurrencyTotal = await Documents.CurrencyTotalAsync(clients, loaded.Currency, loaded.TotalAmount) };
                 documentDetail = documentDetail with { Related = list };
@@ -100,7 +100,7 @@ public sealed partial class Documents
                 // distinct product and variant pairs, and lines without inventory data are skipped
                 // because they have no key. Other states get empty maps so the later code needs no
                 // null checks.
-                if (entity.State == (PurchaseOrderState)1)
+                if (entity.State == PurchaseOrderState.Draft)
                 {
                     (ordered, reserved) = await Documents.OrderedAndReservedAsync(clients, entity.OrganizationalUnitId, id, orderedLines
                         .Where(it => it.InventoryItemData != null)
@@ -138,16 +138,16 @@ public sealed partial class Documents
                     string stateName;
                     switch (it.State)
                     {
-                        case (PurchaseDeliveryState)1:
+                        case PurchaseDeliveryState.Draft:
                             stateName = Texts.K("Kladde");
                             break;
-                        case (PurchaseDeliveryState)2:
+                        case PurchaseDeliveryState.Processed:
                             stateName = Texts.K("Behandlet");
                             break;
-                        case (PurchaseDeliveryState)3:
+                        case PurchaseDeliveryState.InStock:
                             stateName = Texts.K("På lager");
                             break;
-                        case (PurchaseDeliveryState)4:
+                        case PurchaseDeliveryState.Discarded:
                             stateName = Texts.K("Kasseret");
                             break;
                         default:
@@ -169,25 +169,25 @@ public sealed partial class Documents
                 decimal? orderedTotal = null;
                 DocumentDetail documentDetail2 = new DocumentDetail(item, item2, null, totalAmount, orderedTotal, purchaseLines, false);
                 documentDetail2 = documentDetail2 with { SupplierId = entity.Supplier?.ActorId };
-                documentDetail2 = documentDetail2 with { OrderHead = new PurchaseOrderHead(entity.SupplierReference, entity.Subject, entity.OrderedDate, entity.State == (PurchaseOrderState)1) };
+                documentDetail2 = documentDetail2 with { OrderHead = new PurchaseOrderHead(entity.SupplierReference, entity.Subject, entity.OrderedDate, entity.State == PurchaseOrderState.Draft) };
                 documentDetail2 = documentDetail2 with { Related = list };
                 // Ordering a draft requires at least one line.
-                documentDetail2 = documentDetail2 with { CanOrder = entity.State == (PurchaseOrderState)1 && purchaseLines.Count > 0 };
-                documentDetail2 = documentDetail2 with { CanEditLines = entity.State == (PurchaseOrderState)1 };
-                documentDetail2 = documentDetail2 with { IsPendingApproval = entity.State == (PurchaseOrderState)2 };
+                documentDetail2 = documentDetail2 with { CanOrder = entity.State == PurchaseOrderState.Draft && purchaseLines.Count > 0 };
+                documentDetail2 = documentDetail2 with { CanEditLines = entity.State == PurchaseOrderState.Draft };
+                documentDetail2 = documentDetail2 with { IsPendingApproval = entity.State == PurchaseOrderState.PendingApproval };
                 // Discarding needs a draft order where no line has any delivered or invoiced
                 // quantity. This reads the raw item list rather than the sorted copy, and treats a
                 // null list as empty.
-                documentDetail2 = documentDetail2 with { CanDiscardOrder = entity.State == (PurchaseOrderState)1 && !(entity.PurchaseOrderItems ?? new List<PurchaseOrderItem>()).Any(it => it.DeliveredQuantity != 0m || it.InvoicedQuantity != 0m) };
-                documentDetail2 = documentDetail2 with { CanMoveOrderToDraft = entity.State == (PurchaseOrderState)3 };
+                documentDetail2 = documentDetail2 with { CanDiscardOrder = entity.State == PurchaseOrderState.Draft && !(entity.PurchaseOrderItems ?? new List<PurchaseOrderItem>()).Any(it => it.DeliveredQuantity != 0m || it.InvoicedQuantity != 0m) };
+                documentDetail2 = documentDetail2 with { CanMoveOrderToDraft = entity.State == PurchaseOrderState.Ordered };
                 // Invoicing stays possible while at least one line is invoiced below its ordered
                 // quantity.
-                documentDetail2 = documentDetail2 with { CanInvoiceOrder = entity.State == (PurchaseOrderState)3 && orderedLines.Any(it => it.InvoicedQuantity < it.Quantity) };
+                documentDetail2 = documentDetail2 with { CanInvoiceOrder = entity.State == PurchaseOrderState.Ordered && orderedLines.Any(it => it.InvoicedQuantity < it.Quantity) };
                 // Completion is offered only for a state-3 order that has some delivery or
                 // invoicing progress, as given by the delivery or invoice state being 1 or 2.
-                documentDetail2 = documentDetail2 with { CanCompleteOrder = entity.State == (PurchaseOrderState)3
-                    && (entity.DeliveryState == (PurchaseOrderDeliveryState)1 || entity.DeliveryState == (PurchaseOrderDeliveryState)2
-                        || entity.InvoiceState == (PurchaseOrderInvoiceState)1 || entity.InvoiceState == (PurchaseOrderInvoiceState)2) };
+                documentDetail2 = documentDetail2 with { CanCompleteOrder = entity.State == PurchaseOrderState.Ordered
+                    && (entity.DeliveryState == PurchaseOrderDeliveryState.None || entity.DeliveryState == PurchaseOrderDeliveryState.PartlyDelivered
+                        || entity.InvoiceState == PurchaseOrderInvoiceState.None || entity.InvoiceState == PurchaseOrderInvoiceState.PartlyInvoiced) };
                 return documentDetail2;
             }
 
@@ -235,7 +235,7 @@ public sealed partial class Documents
             IReadOnlyDictionary<int, PurchaseSettingLoadingOrDiscount> chargeSettings;
             // Charge settings are needed only while the invoice is a draft. Other states use an
             // empty map, so charges come from the invoice alone.
-            if (purchaseInvoice.State == (PurchaseInvoiceState)1)
+            if (purchaseInvoice.State == PurchaseInvoiceState.Draft)
             {
                 chargeSettings = await Documents.ChargeSettingsAsync(clients);
             }
@@ -253,26 +253,26 @@ public sealed partial class Documents
             documentDetail3 = documentDetail3 with { PendingApproval = pendingApproval };
             // Approval and processing are both blocked while an approval is pending. Processing
             // also needs at least one line.
-            documentDetail3 = documentDetail3 with { CanRequestApproval = pendingApproval == null && purchaseInvoice.State == (PurchaseInvoiceState)1 };
-            documentDetail3 = documentDetail3 with { CanProcess = pendingApproval == null && purchaseInvoice.State == (PurchaseInvoiceState)1 && invoiceLines.Count > 0 };
+            documentDetail3 = documentDetail3 with { CanRequestApproval = pendingApproval == null && purchaseInvoice.State == PurchaseInvoiceState.Draft };
+            documentDetail3 = documentDetail3 with { CanProcess = pendingApproval == null && purchaseInvoice.State == PurchaseInvoiceState.Draft && invoiceLines.Count > 0 };
 
             // Stock booking is possible only for states 1 or 2 and when the invoice does not skip
             // stock booking. The unit's manual-stock setting is queried only after those checks
             // pass, which avoids a service call otherwise.
-            bool canStock = (purchaseInvoice.State == (PurchaseInvoiceState)1 || purchaseInvoice.State == (PurchaseInvoiceState)2) && !purchaseInvoice.ShouldSkipStockBooking;
+            bool canStock = (purchaseInvoice.State == PurchaseInvoiceState.Draft || purchaseInvoice.State == PurchaseInvoiceState.Processed) && !purchaseInvoice.ShouldSkipStockBooking;
             if (canStock)
             {
                 canStock = !await Documents.PreventManualAddingToStockAsync(clients, purchaseInvoice.OrganizationalUnitId);
             }
 
             documentDetail3 = documentDetail3 with { CanStock = canStock };
-            documentDetail3 = documentDetail3 with { IsDraftInvoice = purchaseInvoice.State == (PurchaseInvoiceState)1 };
-            documentDetail3 = documentDetail3 with { CanDiscardInvoice = purchaseInvoice.State == (PurchaseInvoiceState)1 };
-            documentDetail3 = documentDetail3 with { CanMoveInvoiceToDraft = purchaseInvoice.State == (PurchaseInvoiceState)2 };
-            documentDetail3 = documentDetail3 with { CanBookInvoice = purchaseInvoice.State == (PurchaseInvoiceState)2 };
+            documentDetail3 = documentDetail3 with { IsDraftInvoice = purchaseInvoice.State == PurchaseInvoiceState.Draft };
+            documentDetail3 = documentDetail3 with { CanDiscardInvoice = purchaseInvoice.State == PurchaseInvoiceState.Draft };
+            documentDetail3 = documentDetail3 with { CanMoveInvoiceToDraft = purchaseInvoice.State == PurchaseInvoiceState.Processed };
+            documentDetail3 = documentDetail3 with { CanBookInvoice = purchaseInvoice.State == PurchaseInvoiceState.Processed };
             PurchaseInvoiceState state2 = purchaseInvoice.State;
             // States 4, 6 and 7 all count as booked.
-            documentDetail3 = documentDetail3 with { IsBookedInvoice = state2 == (PurchaseInvoiceState)4 || state2 == (PurchaseInvoiceState)6 || state2 == (PurchaseInvoiceState)7 };
+            documentDetail3 = documentDetail3 with { IsBookedInvoice = state2 == PurchaseInvoiceState.Booked || state2 == PurchaseInvoiceState.PaymentInProgress || state2 == PurchaseInvoiceState.Paid };
             documentDetail3 = documentDetail3 with { IsPaymentBanned = purchaseInvoice.IsBannedFromOutgoingPayments };
             // Blank or whitespace-only error messages are normalised to null, so the view can test
             // for presence alone.
@@ -280,14 +280,14 @@ public sealed partial class Documents
             // Lines may be edited on a draft invoice. If the invoice names a currency found in the
             // currency list, that currency must also carry a rate, so foreign amounts can be
             // converted.
-            documentDetail3 = documentDetail3 with { CanEditLines = purchaseInvoice.State == (PurchaseInvoiceState)1
+            documentDetail3 = documentDetail3 with { CanEditLines = purchaseInvoice.State == PurchaseInvoiceState.Draft
                 && (purchaseCurrency == null || purchaseInvoice.Currency?.Rate.HasValue == true) };
 
             SupplierVat? supplierVat = null;
             var supplier = purchaseInvoice.Supplier;
             // Supplier VAT is resolved only for drafts with a known supplier actor. In every other
             // case it stays null.
-            if (purchaseInvoice.State == (PurchaseInvoiceState)1 && supplier?.ActorId is int supplierActorId)
+            if (purchaseInvoice.State == PurchaseInvoiceState.Draft && supplier?.ActorId is int supplierActorId)
             {
                 supplierVat = await Documents.SupplierVatAsync(clients, supplierActorId, supplier.IsExemptVat, purchaseInvoice.OrganizationalUnitId);
             }
@@ -302,7 +302,7 @@ public sealed partial class Documents
             // A rate is exposed only when the currency resolved. A rate on an invoice whose
             // currency id is missing from the list is dropped, together with the code and id.
             purchaseInvoiceHead = purchaseInvoiceHead with { CurrencyRate = (purchaseCurrency == null) ? (decimal?)null : purchaseInvoice.Currency?.Rate };
-            purchaseInvoiceHead = purchaseInvoiceHead with { Charges = (purchaseInvoice.State == (PurchaseInvoiceState)1) ? charges : null };
+            purchaseInvoiceHead = purchaseInvoiceHead with { Charges = (purchaseInvoice.State == PurchaseInvoiceState.Draft) ? charges : null };
             purchaseInvoiceHead = purchaseInvoiceHead with { PaymentKind = purchaseInvoice.PaymentKind };
             purchaseInvoiceHead = purchaseInvoiceHead with { BankRegistrationNumber = purchaseInvoice.BankRegistrationNumber };
             purchaseInvoiceHead = purchaseInvoiceHead with { BankAccountNumber = purchaseInvoice.BankAccountNumber };
@@ -316,7 +316,7 @@ public sealed partial class Documents
             PurchaseInvoiceState state = purchaseInvoice.State;
             // The outgoing-payment lookup runs only for states 3 and 4. For every other state the
             // flag stays false.
-            bool hasOutgoingPayment = state == (PurchaseInvoiceState)3 || state == (PurchaseInvoiceState)4;
+            bool hasOutgoingPayment = state == PurchaseInvoiceState.BookingInProgress || state == PurchaseInvoiceState.Booked;
             if (hasOutgoingPayment)
             {
                 hasOutgoingPayment = await Documents.HasOutgoingPaymentAsync(clients, purchaseInvoice.Id);
