@@ -59,10 +59,10 @@ public sealed partial class Documents
                     .ToList();
 
                 var item = Documents.QuoteRow(loaded);
-                string item2 = Documents.QuoteStateName(loaded.State);
+                string quoteStateName = Documents.QuoteStateName(loaded.State);
                 string plainText = Documents.PlainText(loaded.PublicNote);
                 decimal totalAmount = loaded.TotalAmount;
-                DocumentDetail documentDetail = new DocumentDetail(item, item2, plainText, totalAmount, (decimal?)null, lines, loaded.State == SalesOrderQuoteState.Draft);
+                DocumentDetail documentDetail = new DocumentDetail(item, quoteStateName, plainText, totalAmount, (decimal?)null, lines, loaded.State == SalesOrderQuoteState.Draft);
                 documentDetail = documentDetail with { IsDiscardedQuote = loaded.State == SalesOrderQuoteState.Discarded };
                 // The currency total is computed from the quote's own currency and total amount.
                 documentDetail = documentDetail with { CurrencyTotal = await Documents.CurrencyTotalAsync(clients, loaded.Currency, loaded.TotalAmount) };
@@ -164,31 +164,31 @@ public sealed partial class Documents
                 }).Concat(invoices.Select(it => new RelatedDocument(Texts.LF("Købsfaktura {0}", it.Identifier) + " · " + Documents.PurchaseStateName(it.State), DocumentKind.PurchaseInvoices, it.Id, null))).ToList();
 
                 var item = Documents.PurchaseOrderRow(entity);
-                string item2 = Documents.PurchaseOrderStateName(entity);
+                string orderStateName = Documents.PurchaseOrderStateName(entity);
                 decimal totalAmount = entity.TotalAmount;
                 decimal? orderedTotal = null;
-                DocumentDetail documentDetail2 = new DocumentDetail(item, item2, null, totalAmount, orderedTotal, purchaseLines, false);
-                documentDetail2 = documentDetail2 with { SupplierId = entity.Supplier?.ActorId };
-                documentDetail2 = documentDetail2 with { OrderHead = new PurchaseOrderHead(entity.SupplierReference, entity.Subject, entity.OrderedDate, entity.State == PurchaseOrderState.Draft) };
-                documentDetail2 = documentDetail2 with { Related = list };
+                DocumentDetail orderDetail = new DocumentDetail(item, orderStateName, null, totalAmount, orderedTotal, purchaseLines, false);
+                orderDetail = orderDetail with { SupplierId = entity.Supplier?.ActorId };
+                orderDetail = orderDetail with { OrderHead = new PurchaseOrderHead(entity.SupplierReference, entity.Subject, entity.OrderedDate, entity.State == PurchaseOrderState.Draft) };
+                orderDetail = orderDetail with { Related = list };
                 // Ordering a draft requires at least one line.
-                documentDetail2 = documentDetail2 with { CanOrder = entity.State == PurchaseOrderState.Draft && purchaseLines.Count > 0 };
-                documentDetail2 = documentDetail2 with { CanEditLines = entity.State == PurchaseOrderState.Draft };
-                documentDetail2 = documentDetail2 with { IsPendingApproval = entity.State == PurchaseOrderState.PendingApproval };
+                orderDetail = orderDetail with { CanOrder = entity.State == PurchaseOrderState.Draft && purchaseLines.Count > 0 };
+                orderDetail = orderDetail with { CanEditLines = entity.State == PurchaseOrderState.Draft };
+                orderDetail = orderDetail with { IsPendingApproval = entity.State == PurchaseOrderState.PendingApproval };
                 // Discarding needs a draft order where no line has any delivered or invoiced
                 // quantity. This reads the raw item list rather than the sorted copy, and treats a
                 // null list as empty.
-                documentDetail2 = documentDetail2 with { CanDiscardOrder = entity.State == PurchaseOrderState.Draft && !(entity.PurchaseOrderItems ?? new List<PurchaseOrderItem>()).Any(it => it.DeliveredQuantity != 0m || it.InvoicedQuantity != 0m) };
-                documentDetail2 = documentDetail2 with { CanMoveOrderToDraft = entity.State == PurchaseOrderState.Ordered };
+                orderDetail = orderDetail with { CanDiscardOrder = entity.State == PurchaseOrderState.Draft && !(entity.PurchaseOrderItems ?? new List<PurchaseOrderItem>()).Any(it => it.DeliveredQuantity != 0m || it.InvoicedQuantity != 0m) };
+                orderDetail = orderDetail with { CanMoveOrderToDraft = entity.State == PurchaseOrderState.Ordered };
                 // Invoicing stays possible while at least one line is invoiced below its ordered
                 // quantity.
-                documentDetail2 = documentDetail2 with { CanInvoiceOrder = entity.State == PurchaseOrderState.Ordered && orderedLines.Any(it => it.InvoicedQuantity < it.Quantity) };
+                orderDetail = orderDetail with { CanInvoiceOrder = entity.State == PurchaseOrderState.Ordered && orderedLines.Any(it => it.InvoicedQuantity < it.Quantity) };
                 // Completion is offered only for a state-3 order that has some delivery or
                 // invoicing progress, as given by the delivery or invoice state being 1 or 2.
-                documentDetail2 = documentDetail2 with { CanCompleteOrder = entity.State == PurchaseOrderState.Ordered
+                orderDetail = orderDetail with { CanCompleteOrder = entity.State == PurchaseOrderState.Ordered
                     && (entity.DeliveryState == PurchaseOrderDeliveryState.None || entity.DeliveryState == PurchaseOrderDeliveryState.PartlyDelivered
                         || entity.InvoiceState == PurchaseOrderInvoiceState.None || entity.InvoiceState == PurchaseOrderInvoiceState.PartlyInvoiced) };
-                return documentDetail2;
+                return orderDetail;
             }
 
             var purchaseInvoiceResponse = await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>().GetPurchaseInvoiceAsync(new GetPurchaseInvoiceRequest
@@ -246,15 +246,15 @@ public sealed partial class Documents
 
             var charges = Documents.PurchaseCharges(loadingOrDiscounts, chargeSettings);
 
-            DocumentDetail documentDetail3 = new DocumentDetail(Documents.PurchaseRow(purchaseInvoice), Documents.PurchaseStateName(purchaseInvoice.State), purchaseInvoice.Note, purchaseInvoice.TotalAmount, purchaseInvoice.RemainingAmount, invoiceLines, false);
+            DocumentDetail invoiceDetail = new DocumentDetail(Documents.PurchaseRow(purchaseInvoice), Documents.PurchaseStateName(purchaseInvoice.State), purchaseInvoice.Note, purchaseInvoice.TotalAmount, purchaseInvoice.RemainingAmount, invoiceLines, false);
             // Zero-amount charges are hidden from the detail list, but the head of a draft invoice
             // still receives the full list so each charge can be edited.
-            documentDetail3 = documentDetail3 with { Charges = charges.Where(it => it.Amount != 0m).ToList() };
-            documentDetail3 = documentDetail3 with { PendingApproval = pendingApproval };
+            invoiceDetail = invoiceDetail with { Charges = charges.Where(it => it.Amount != 0m).ToList() };
+            invoiceDetail = invoiceDetail with { PendingApproval = pendingApproval };
             // Approval and processing are both blocked while an approval is pending. Processing
             // also needs at least one line.
-            documentDetail3 = documentDetail3 with { CanRequestApproval = pendingApproval == null && purchaseInvoice.State == PurchaseInvoiceState.Draft };
-            documentDetail3 = documentDetail3 with { CanProcess = pendingApproval == null && purchaseInvoice.State == PurchaseInvoiceState.Draft && invoiceLines.Count > 0 };
+            invoiceDetail = invoiceDetail with { CanRequestApproval = pendingApproval == null && purchaseInvoice.State == PurchaseInvoiceState.Draft };
+            invoiceDetail = invoiceDetail with { CanProcess = pendingApproval == null && purchaseInvoice.State == PurchaseInvoiceState.Draft && invoiceLines.Count > 0 };
 
             // Stock booking is possible only for states 1 or 2 and when the invoice does not skip
             // stock booking. The unit's manual-stock setting is queried only after those checks
@@ -265,22 +265,22 @@ public sealed partial class Documents
                 canStock = !await Documents.PreventManualAddingToStockAsync(clients, purchaseInvoice.OrganizationalUnitId);
             }
 
-            documentDetail3 = documentDetail3 with { CanStock = canStock };
-            documentDetail3 = documentDetail3 with { IsDraftInvoice = purchaseInvoice.State == PurchaseInvoiceState.Draft };
-            documentDetail3 = documentDetail3 with { CanDiscardInvoice = purchaseInvoice.State == PurchaseInvoiceState.Draft };
-            documentDetail3 = documentDetail3 with { CanMoveInvoiceToDraft = purchaseInvoice.State == PurchaseInvoiceState.Processed };
-            documentDetail3 = documentDetail3 with { CanBookInvoice = purchaseInvoice.State == PurchaseInvoiceState.Processed };
+            invoiceDetail = invoiceDetail with { CanStock = canStock };
+            invoiceDetail = invoiceDetail with { IsDraftInvoice = purchaseInvoice.State == PurchaseInvoiceState.Draft };
+            invoiceDetail = invoiceDetail with { CanDiscardInvoice = purchaseInvoice.State == PurchaseInvoiceState.Draft };
+            invoiceDetail = invoiceDetail with { CanMoveInvoiceToDraft = purchaseInvoice.State == PurchaseInvoiceState.Processed };
+            invoiceDetail = invoiceDetail with { CanBookInvoice = purchaseInvoice.State == PurchaseInvoiceState.Processed };
             PurchaseInvoiceState state2 = purchaseInvoice.State;
             // States 4, 6 and 7 all count as booked.
-            documentDetail3 = documentDetail3 with { IsBookedInvoice = state2 == PurchaseInvoiceState.Booked || state2 == PurchaseInvoiceState.PaymentInProgress || state2 == PurchaseInvoiceState.Paid };
-            documentDetail3 = documentDetail3 with { IsPaymentBanned = purchaseInvoice.IsBannedFromOutgoingPayments };
+            invoiceDetail = invoiceDetail with { IsBookedInvoice = state2 == PurchaseInvoiceState.Booked || state2 == PurchaseInvoiceState.PaymentInProgress || state2 == PurchaseInvoiceState.Paid };
+            invoiceDetail = invoiceDetail with { IsPaymentBanned = purchaseInvoice.IsBannedFromOutgoingPayments };
             // Blank or whitespace-only error messages are normalised to null, so the view can test
             // for presence alone.
-            documentDetail3 = documentDetail3 with { AccountingBookingError = (string.IsNullOrWhiteSpace(purchaseInvoice.AccountingBookingErrorMessage) ? null : purchaseInvoice.AccountingBookingErrorMessage) };
+            invoiceDetail = invoiceDetail with { AccountingBookingError = (string.IsNullOrWhiteSpace(purchaseInvoice.AccountingBookingErrorMessage) ? null : purchaseInvoice.AccountingBookingErrorMessage) };
             // Lines may be edited on a draft invoice. If the invoice names a currency found in the
             // currency list, that currency must also carry a rate, so foreign amounts can be
             // converted.
-            documentDetail3 = documentDetail3 with { CanEditLines = purchaseInvoice.State == PurchaseInvoiceState.Draft
+            invoiceDetail = invoiceDetail with { CanEditLines = purchaseInvoice.State == PurchaseInvoiceState.Draft
                 && (purchaseCurrency == null || purchaseInvoice.Currency?.Rate.HasValue == true) };
 
             SupplierVat? supplierVat = null;
@@ -292,7 +292,7 @@ public sealed partial class Documents
                 supplierVat = await Documents.SupplierVatAsync(clients, supplierActorId, supplier.IsExemptVat, purchaseInvoice.OrganizationalUnitId);
             }
 
-            documentDetail3 = documentDetail3 with { SupplierVat = supplierVat };
+            invoiceDetail = invoiceDetail with { SupplierVat = supplierVat };
 
             int? actorId = purchaseInvoice.Supplier?.ActorId;
             PurchaseInvoiceHead purchaseInvoiceHead = new PurchaseInvoiceHead(actorId, purchaseInvoice.SupplierReference, purchaseInvoice.InvoiceDate, purchaseInvoice.PaymentDate);
@@ -325,8 +325,8 @@ public sealed partial class Documents
             // Which head fields the user may edit depends on the state and on whether an outgoing
             // payment exists.
             purchaseInvoiceHead = purchaseInvoiceHead with { Access = PurchaseInvoiceHeadAccess.For(state3, hasOutgoingPayment) };
-            documentDetail3 = documentDetail3 with { InvoiceHead = purchaseInvoiceHead };
-            return documentDetail3;
+            invoiceDetail = invoiceDetail with { InvoiceHead = purchaseInvoiceHead };
+            return invoiceDetail;
         }
     }
 }
