@@ -62,7 +62,7 @@ public sealed partial class Documents
                 string quoteStateName = Documents.QuoteStateName(loaded.State);
                 string plainText = Documents.PlainText(loaded.PublicNote);
                 decimal totalAmount = loaded.TotalAmount;
-                DocumentDetail documentDetail = new DocumentDetail(item, quoteStateName, plainText, totalAmount, (decimal?)null, lines, loaded.State == SalesOrderQuoteState.Draft);
+                DocumentDetail documentDetail = new DocumentDetail(item, quoteStateName, plainText, totalAmount, null, lines, loaded.State == SalesOrderQuoteState.Draft);
                 documentDetail = documentDetail with { IsDiscardedQuote = loaded.State == SalesOrderQuoteState.Discarded };
                 // The currency total is computed from the quote's own currency and total amount.
                 documentDetail = documentDetail with { CurrencyTotal = await Documents.CurrencyTotalAsync(clients, loaded.Currency, loaded.TotalAmount) };
@@ -166,8 +166,7 @@ public sealed partial class Documents
                 var item = Documents.PurchaseOrderRow(entity);
                 string orderStateName = Documents.PurchaseOrderStateName(entity);
                 decimal totalAmount = entity.TotalAmount;
-                decimal? orderedTotal = null;
-                DocumentDetail orderDetail = new DocumentDetail(item, orderStateName, null, totalAmount, orderedTotal, purchaseLines, false);
+                DocumentDetail orderDetail = new DocumentDetail(item, orderStateName, null, totalAmount, null, purchaseLines, false);
                 orderDetail = orderDetail with { SupplierId = entity.Supplier?.ActorId };
                 orderDetail = orderDetail with { OrderHead = new PurchaseOrderHead(entity.SupplierReference, entity.Subject, entity.OrderedDate, entity.State == PurchaseOrderState.Draft) };
                 orderDetail = orderDetail with { Related = list };
@@ -270,9 +269,8 @@ public sealed partial class Documents
             invoiceDetail = invoiceDetail with { CanDiscardInvoice = purchaseInvoice.State == PurchaseInvoiceState.Draft };
             invoiceDetail = invoiceDetail with { CanMoveInvoiceToDraft = purchaseInvoice.State == PurchaseInvoiceState.Processed };
             invoiceDetail = invoiceDetail with { CanBookInvoice = purchaseInvoice.State == PurchaseInvoiceState.Processed };
-            PurchaseInvoiceState state2 = purchaseInvoice.State;
             // States 4, 6 and 7 all count as booked.
-            invoiceDetail = invoiceDetail with { IsBookedInvoice = state2 == PurchaseInvoiceState.Booked || state2 == PurchaseInvoiceState.PaymentInProgress || state2 == PurchaseInvoiceState.Paid };
+            invoiceDetail = invoiceDetail with { IsBookedInvoice = purchaseInvoice.State == PurchaseInvoiceState.Booked || purchaseInvoice.State == PurchaseInvoiceState.PaymentInProgress || purchaseInvoice.State == PurchaseInvoiceState.Paid };
             invoiceDetail = invoiceDetail with { IsPaymentBanned = purchaseInvoice.IsBannedFromOutgoingPayments };
             // Blank or whitespace-only error messages are normalised to null, so the view can test
             // for presence alone.
@@ -301,7 +299,7 @@ public sealed partial class Documents
             purchaseInvoiceHead = purchaseInvoiceHead with { CurrencyCode = purchaseCurrency?.IsoCode };
             // A rate is exposed only when the currency resolved. A rate on an invoice whose
             // currency id is missing from the list is dropped, together with the code and id.
-            purchaseInvoiceHead = purchaseInvoiceHead with { CurrencyRate = (purchaseCurrency == null) ? (decimal?)null : purchaseInvoice.Currency?.Rate };
+            purchaseInvoiceHead = purchaseInvoiceHead with { CurrencyRate = (purchaseCurrency == null) ? null : purchaseInvoice.Currency?.Rate };
             purchaseInvoiceHead = purchaseInvoiceHead with { Charges = (purchaseInvoice.State == PurchaseInvoiceState.Draft) ? charges : null };
             purchaseInvoiceHead = purchaseInvoiceHead with { PaymentKind = purchaseInvoice.PaymentKind };
             purchaseInvoiceHead = purchaseInvoiceHead with { BankRegistrationNumber = purchaseInvoice.BankRegistrationNumber };
@@ -312,7 +310,6 @@ public sealed partial class Documents
             purchaseInvoiceHead = purchaseInvoiceHead with { FikPaymentId = purchaseInvoice.FikNumber?.IdentificationNumber };
             purchaseInvoiceHead = purchaseInvoiceHead with { FikCreditorNumber = purchaseInvoice.FikNumber?.CreditorNumber };
 
-            PurchaseInvoiceState state3 = purchaseInvoice.State;
             PurchaseInvoiceState state = purchaseInvoice.State;
             // The outgoing-payment lookup runs only for states 3 and 4. For every other state the
             // flag stays false.
@@ -324,7 +321,7 @@ public sealed partial class Documents
 
             // Which head fields the user may edit depends on the state and on whether an outgoing
             // payment exists.
-            purchaseInvoiceHead = purchaseInvoiceHead with { Access = PurchaseInvoiceHeadAccess.For(state3, hasOutgoingPayment) };
+            purchaseInvoiceHead = purchaseInvoiceHead with { Access = PurchaseInvoiceHeadAccess.For(state, hasOutgoingPayment) };
             invoiceDetail = invoiceDetail with { InvoiceHead = purchaseInvoiceHead };
             return invoiceDetail;
         }
