@@ -49,7 +49,7 @@ public sealed class Interest
             {
                 // The lookup is keyed by setting name. If a name comes back more than once, the
                 // first value is kept, so ToDictionary never sees a duplicate key.
-                var values = (await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>().
+                var values = (await clients.Resolve<ISettingsApiServiceAsyncClient>().
                     GetSettingValuesOnlyAsync(
                         new GetSettingValuesOnlyRequest
                         {
@@ -65,7 +65,7 @@ public sealed class Interest
                     UnwrapValue().
                     GroupBy(it => it.SystemName).
                     ToDictionary(it => it.Key, it => it.First());
-                var setup = (await ((IQualaraAppContainer)clients).Resolve<IFinancialSetupApiServiceAsyncClient>().
+                var setup = (await clients.Resolve<IFinancialSetupApiServiceAsyncClient>().
                         GetFinancialSetupByOrganizationUnitAsync(new() { OrganizationUnitId = _access.OrganizationalUnitId })).
                     UnwrapValue().
                     GetValueOrDefault();
@@ -120,7 +120,7 @@ public sealed class Interest
         _access.Session.CallAsync<IReadOnlyList<InterestChoice<string>>>(
             async (IAppContainer clients) =>
             {
-                var categories = (await ((IQualaraAppContainer)clients).Resolve<IDebtorCategoryApiServiceAsyncClient>().
+                var categories = (await clients.Resolve<IDebtorCategoryApiServiceAsyncClient>().
                     GetDebtorCategoriesByOrganizationalUnitAsync(
                         new GetDebtorCategoriesByOrganizationalUnitRequest
                         {
@@ -183,12 +183,12 @@ public sealed class Interest
                     command.DebtorCategorySystemName = (categorySystemName
                         ?? throw new System.InvalidOperationException("A debtor category or customers are expected.")).ToOptional();
                 var result =
-                    (await ((IQualaraAppContainer)clients).Resolve<IInterestCalculationApiServiceAsyncClient>().
+                    (await clients.Resolve<IInterestCalculationApiServiceAsyncClient>().
                         StartInterestCalculationAsync(command)).
                     UnwrapValue();
                 // The entered rate and minimum become the defaults — but only when they differ, so an accepted
                 // preselection writes nothing at all.
-                var settings = ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>();
+                var settings = clients.Resolve<ISettingsApiServiceAsyncClient>();
                 // Defaults are written only after the start call has returned. Each one is
                 // compared against the setup that was read, so a value that was unset (null) and
                 // then entered is always written.
@@ -212,7 +212,7 @@ public sealed class Interest
     Task<BulkOperationStatus?> StatusAsync(int runId) =>
         _access.Session.CallAsync<BulkOperationStatus?>(
             async (IAppContainer clients) =>
-                (await ((IQualaraAppContainer)clients).Resolve<IInterestCalculationApiServiceAsyncClient>().
+                (await clients.Resolve<IInterestCalculationApiServiceAsyncClient>().
                     GetInterestCalculationOperationStatusAsync(new() { Id = runId })).
                 UnwrapValue().
                 GetValueOrDefault(),
@@ -246,7 +246,7 @@ public sealed class Interest
         _access.Session.CallAsync(
             async (IAppContainer clients) =>
             {
-                var api = ((IQualaraAppContainer)clients).Resolve<IInterestCalculationApiServiceAsyncClient>();
+                var api = clients.Resolve<IInterestCalculationApiServiceAsyncClient>();
                 var page = (await api.GetInterestCalculationRequisitionsPageAsync(
                     new() { Offset = 0, Count = RunsListed })).UnwrapValue();
                 var runs = new List<InterestRun>();
@@ -276,7 +276,7 @@ public sealed class Interest
         _access.Session.CallAsync(
             async (IAppContainer clients) =>
             {
-                var api = ((IQualaraAppContainer)clients).Resolve<IInterestCalculationApiServiceAsyncClient>();
+                var api = clients.Resolve<IInterestCalculationApiServiceAsyncClient>();
                 var records = new List<InterestRecord>();
                 for (var offset = 0; offset < MaxHistory; offset += PageSize)
                 {
@@ -326,7 +326,7 @@ public sealed class Interest
 
     // Live drafts of the organizational unit; deleted ones are dropped, also for a configured preselection.
     async Task<IReadOnlyList<Draft>> DraftsAsync(IAppContainer clients) =>
-        (await ((IQualaraAppContainer)clients).Resolve<IDraftApiServiceAsyncClient>().
+        (await clients.Resolve<IDraftApiServiceAsyncClient>().
             GetAllDraftsInfoAsync(new() { OrganizationalUnitId = _access.OrganizationalUnitId.ToOptional() })).
         UnwrapValue().
         Select(it => it.Draft).
@@ -341,7 +341,7 @@ public sealed class Interest
         var ids = actorIds.Distinct().ToList();
         if (ids.Count == 0)
             return [];
-        var actors = (await ((IQualaraAppContainer)clients).Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>().
+        var actors = (await clients.Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>().
             GetActorsAsync(new()
             {
                 Ids = ids.ToOptional<IList<int>>(),

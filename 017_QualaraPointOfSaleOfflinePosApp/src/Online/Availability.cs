@@ -35,7 +35,7 @@ public sealed class Availability
         return await register.Session.CallAsync(new Func<IAppContainer, Task<decimal?>>(async clients =>
         {
             IList<Qualara.Inventory.Web.ServiceClients.ProductAvailabilityOverviewItem> items =
-                (await ((IQualaraAppContainer)clients).Resolve<IStockSummaryApiServiceAsyncClient>().GetProductAvailabilityOverviewAsync(new GetProductAvailabilityOverviewRequest { ProductId = productId })).UnwrapValue().UnwrapValue().AvailabilityOverviewItems;
+                (await clients.Resolve<IStockSummaryApiServiceAsyncClient>().GetProductAvailabilityOverviewAsync(new GetProductAvailabilityOverviewRequest { ProductId = productId })).UnwrapValue().UnwrapValue().AvailabilityOverviewItems;
             // The stock unit from the catalog takes precedence over the register's own unit. Note
             // that block ordering in OfAsync uses the register's unit instead.
             int stockUnit = catalog.StockOrganizationalUnitId ?? register.OrganizationalUnitId;
@@ -54,7 +54,7 @@ public sealed class Availability
         return await register.Session.CallAsync<IReadOnlyList<AvailabilityBlock>>(async (IAppContainer clients) =>
         {
             Response<GetResult<ProductAvailabilityOverview>> r =
-                  await ((IQualaraAppContainer)clients).Resolve<IStockSummaryApiServiceAsyncClient>().GetProductAvailabilityOverviewAsync(new Qualara.Inventory.Web.ServiceClients.GetProductAvailabilityOverviewRequest { ProductId = productId });
+                  await clients.Resolve<IStockSummaryApiServiceAsyncClient>().GetProductAvailabilityOverviewAsync(new Qualara.Inventory.Web.ServiceClients.GetProductAvailabilityOverviewRequest { ProductId = productId });
                 ProductAvailabilityOverview overview = r.UnwrapValue().UnwrapValue();
                 // With no items, the catalog and location lookups are skipped entirely.
                 if (overview.AvailabilityOverviewItems.Count == 0) { return Array.Empty<AvailabilityBlock>(); }
@@ -65,7 +65,7 @@ public sealed class Availability
                 Dictionary<int, string> locations = [];
                 if (idents.Count > 0)
                 {
-                    var lr = await ((IQualaraAppContainer)clients).Resolve<IProductLocationApiServiceAsyncClient>().GetProductLocationsAsync(new GetProductLocationsRequest { Ids = ((IList<int>)idents).ToOptional() });
+                    var lr = await clients.Resolve<IProductLocationApiServiceAsyncClient>().GetProductLocationsAsync(new GetProductLocationsRequest { Ids = ((IList<int>)idents).ToOptional() });
                     // Locations that come back without a value are dropped, so they fall back to a
                     // label built from the id further down.
                     locations = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Where(lr.UnwrapValue(), it => it.GetValueOrDefault() != null), it => it.Key, it => it.GetValueOrDefault().DisplayName);

@@ -41,7 +41,7 @@ public static class CompanyWords
         try
         {
             captions = (await session.CallAsync<List<KeyedResult<int, LocalizableCaption>>>(async clients =>
-                    (await ((IQualaraAppContainer)clients).Resolve<ILocalizableCaptionApiServiceAsyncClient>()
+                    (await clients.Resolve<ILocalizableCaptionApiServiceAsyncClient>()
                         .GetLocalizableCaptionsAsync(new GetLocalizableCaptionsRequest())).UnwrapValue(), "RefreshAsync"))
                 .Select(it => it.GetValueOrDefault()).OfType<LocalizableCaption>().ToList();
         }

@@ -27,7 +27,7 @@ public sealed class ComposedProducts
         {
             // Loads only the build list of the product; First throws when the id matches no
             // product.
-            var product = (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>()
+            var product = (await clients.Resolve<IProductApiServiceAsyncClient>()
                 .GetProductsAsync(new GetProductsRequest
                 {
                     Ids = new List<int> { productId }.ToOptional<IList<int>>(),
@@ -75,6 +75,6 @@ public sealed class ComposedProducts
     /// change or remove is its own call.
     /// </summary>
     private async Task UpdateAsync(int productId, IModelUpdateContract<ProductUpdateModel> update) =>
-        await _access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>()
+        await _access.Session.CallAsync(async clients => (await clients.Resolve<IProductApiServiceAsyncClient>()
             .UpdateProductAsync(new UpdateProductCommand { EntityId = productId, ModelUpdates = new List<IModelUpdateContract<ProductUpdateModel>> { update } })).UnwrapValue(), nameof(UpdateAsync));
 }

@@ -35,7 +35,7 @@ public sealed class CustomerAddresses
     /// </summary>
     public async Task<IReadOnlyList<CustomerAddress>> ListAsync(int customerId) => await _access.Session.CallAsync(async clients =>
     {
-        var response = await ((IQualaraAppContainer)clients).Resolve<IActorFinancialAddressApiServiceAsyncClient>().GetActorFinancialAddressPageAsync(
+        var response = await clients.Resolve<IActorFinancialAddressApiServiceAsyncClient>().GetActorFinancialAddressPageAsync(
             new GetActorFinancialAddressPageRequest
             {
                 ActorIds = Optional.ToOptional(new[] { customerId }),
@@ -52,7 +52,7 @@ public sealed class CustomerAddresses
     public Task UpdateAsync(CustomerAddress address) => _access.Session.CallAsync(async clients =>
     {
         // Every field is sent on every call; a blank optional field is sent as empty.
-        var result = await ((IQualaraAppContainer)clients).Resolve<IActorFinancialAddressApiServiceAsyncClient>().UpdateActorFinancialAddressAsync(
+        var result = await clients.Resolve<IActorFinancialAddressApiServiceAsyncClient>().UpdateActorFinancialAddressAsync(
             new UpdateActorFinancialAddressCommand
             {
                 EntityId = address.Id,
@@ -78,7 +78,7 @@ public sealed class CustomerAddresses
 
     public async Task<bool> DeleteAsync(int addressId) => await _access.Session.CallAsync(async clients =>
     {
-        var result = await ((IQualaraAppContainer)clients).Resolve<IActorFinancialAddressApiServiceAsyncClient>().DeleteActorFinancialAddressAsync(
+        var result = await clients.Resolve<IActorFinancialAddressApiServiceAsyncClient>().DeleteActorFinancialAddressAsync(
             new DeleteActorFinancialAddressCommand { AddressId = addressId });
         return result.UnwrapValue();
     }, nameof(DeleteAsync)) is DeleteResultCode.Success;

@@ -62,7 +62,7 @@ public sealed class CustomerContacts
 
     async Task<(ContactField Field, IReadOnlyList<CustomerContact> Contacts)?> Load(IAppContainer clients)
     {
-      IActorApiServiceAsyncClient actors = ((IQualaraAppContainer)clients).Resolve<IActorApiServiceAsyncClient>();
+      IActorApiServiceAsyncClient actors = clients.Resolve<IActorApiServiceAsyncClient>();
 
       // The customer's roles give the relation field, its relations the actors a contact row
       // names.
@@ -112,7 +112,7 @@ public sealed class CustomerContacts
   {
     IReadOnlyList<CustomerContact> results = await this.access.Session.CallAsync(async clients =>
     {
-      IList<Actor> actors = (await ((IQualaraAppContainer)clients).Resolve<IActorApiServiceAsyncClient>().GetActorsPageAsync(
+      IList<Actor> actors = (await clients.Resolve<IActorApiServiceAsyncClient>().GetActorsPageAsync(
         new GetActorsPageRequest
         {
           Offset = 0, Count = 20, RoleSystemName = field.RoleSystemName, SearchPattern = search.Trim(),
@@ -127,7 +127,7 @@ public sealed class CustomerContacts
   /// <summary>Links an existing contact to the customer under the relation field.</summary>
   public async Task AddAsync(int customerId, ContactField field, int contactId)
   {
-    _ = await this.access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients)
+    _ = await this.access.Session.CallAsync(async clients => (await clients
       .Resolve<IActorRelationApiServiceAsyncClient>()
       .CreateActorRelationsAsync(new CreateActorRelationsCommand
       {
@@ -173,7 +173,7 @@ public sealed class CustomerContacts
 
     // The actor is created first because the relation needs its id; if linking then fails, the new
     // actor stays unlinked.
-    int contactId = await this.access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients)
+    int contactId = await this.access.Session.CallAsync(async clients => (await clients
       .Resolve<IActorApiServiceAsyncClient>()
       .CreateActorAsync(new CreateActorCommand
       {
@@ -185,14 +185,14 @@ public sealed class CustomerContacts
   /// <summary>Removes the relation (the contact actor is left alone).</summary>
   public async Task RemoveAsync(int relationId)
   {
-    _ = await this.access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients)
+    _ = await this.access.Session.CallAsync(async clients => (await clients
       .Resolve<IActorRelationApiServiceAsyncClient>()
       .RemoveActorRelationAsync(new RemoveActorRelationCommand { ActorRelationId = relationId })).UnwrapValue());
   }
 
   private static async Task<ContactField?> FieldAsync(IAppContainer clients, Actor customer)
   {
-    IRoleApiServiceAsyncClient roles = ((IQualaraAppContainer)clients).Resolve<IRoleApiServiceAsyncClient>();
+    IRoleApiServiceAsyncClient roles = clients.Resolve<IRoleApiServiceAsyncClient>();
     // Only the customer's first role that carries a related-actor field with both a relation type
     // and a relation role is used; its field becomes the contact field, and later roles are never
     // looked up.

@@ -43,7 +43,7 @@ public sealed class CvrLookup : IDisposable
             // treated as disabled.
             return await access.Session.CallAsync(async clients =>
             {
-                var svc = ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>();
+                var svc = clients.Resolve<ISettingsApiServiceAsyncClient>();
                 var request = new GetSettingValuesOnlyRequest
                 {
                     CategorySystemName = "ActorsCvrLookup",

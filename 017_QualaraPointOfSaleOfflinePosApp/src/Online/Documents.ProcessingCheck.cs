@@ -20,7 +20,7 @@ public sealed partial class Documents
     public async Task<InvoiceProcessCheck?> CheckInvoiceForProcessingAsync(int invoiceId, bool duplicateAccepted)
         => await access.Session.CallAsync(async clients =>
         {
-            var purchaseInvoices = ((IQualaraAppContainer)clients).Resolve<IPurchaseInvoiceApiServiceAsyncClient>();
+            var purchaseInvoices = clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>();
             var invoiceResponse = await purchaseInvoices
                 .GetPurchaseInvoiceAsync(new GetPurchaseInvoiceRequest
                 {
@@ -71,7 +71,7 @@ public sealed partial class Documents
             // is skipped and processing goes ahead.
             if (!duplicateAccepted && !string.IsNullOrWhiteSpace(invoice.SupplierReference) && invoice.Supplier?.ActorId is { } supplierActorId)
             {
-                var check = await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>()
+                var check = await clients.Resolve<ISettingsApiServiceAsyncClient>()
                     .GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
                     {
                         CategorySystemName = "PurchaseInvoiceCategory",
@@ -122,7 +122,7 @@ public sealed partial class Documents
     public async Task<IReadOnlyList<NegativeStock>> GetNegativeStockAsync(int invoiceId, int? lineId, DateTimeOffset deliveryDate)
         => await access.Session.CallAsync(async clients =>
         {
-            var invoiceResponse = await ((IQualaraAppContainer)clients).Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
+            var invoiceResponse = await clients.Resolve<IPurchaseInvoiceApiServiceAsyncClient>()
                 .GetPurchaseInvoiceAsync(new GetPurchaseInvoiceRequest
                 {
                     Id = invoiceId,
@@ -150,7 +150,7 @@ public sealed partial class Documents
             int OrganizationalUnitOf(PurchaseInvoiceItem line)
                 => line.Location?.OrganizationalUnitId ?? invoice.OrganizationalUnitId;
 
-            var starts = (await ((IQualaraAppContainer)clients).Resolve<IStockEntryApiServiceAsyncClient>()
+            var starts = (await clients.Resolve<IStockEntryApiServiceAsyncClient>()
                 .GetStockItemsClosestStartOfNegativeAvailabilityAsync(new GetStockItemsClosestStartOfNegativeAvailabilityRequest
                 {
                     BeforeStockDate = deliveryDate,

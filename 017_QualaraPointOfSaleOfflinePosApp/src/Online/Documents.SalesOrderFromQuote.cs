@@ -20,7 +20,7 @@ public sealed partial class Documents
     /// </summary>
     public async Task<int> CreateSalesOrderAsync(int quoteId) => await access.Session.CallAsync(async clients =>
     {
-        var quoteResult = await ((IQualaraAppContainer)clients).Resolve<ISalesOrderQuoteApiServiceAsyncClient>().GetSalesOrderQuoteAsync(new GetSalesOrderQuoteRequest
+        var quoteResult = await clients.Resolve<ISalesOrderQuoteApiServiceAsyncClient>().GetSalesOrderQuoteAsync(new GetSalesOrderQuoteRequest
         {
             Id = quoteId,
         });
@@ -120,7 +120,7 @@ public sealed partial class Documents
             ModelUpdates = t,
         };
 
-        var res = await ((IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>().CreateSalesOrderAsync(command);
+        var res = await clients.Resolve<ISalesOrderApiServiceAsyncClient>().CreateSalesOrderAsync(command);
         var payload = res.UnwrapValue();
 
         // Anything but Created with a sales order returned is treated as failure, and the result

@@ -37,7 +37,7 @@ public sealed class HelpLinks(RegisterAccess access, Texts t) : IHelpLinks {
     if (!_fetched.ContainsKey(helpTag) && access.IsLoggedIn) {
       try {
         var url = await access.Session.CallAsync(async clients => {
-          var client = ((IQualaraAppContainer)clients).Resolve<IHelpTagApiServiceAsyncClient>();
+          var client = clients.Resolve<IHelpTagApiServiceAsyncClient>();
           var response = await client.GetHelpTagBySystemNameAsync(
             new GetHelpTagBySystemNameRequest { SystemName = helpTag });
 

@@ -67,7 +67,7 @@ public sealed partial class Invoices
         // The invoice must still exist at Sapera; a missing one ends the call with an error the
         // user can read.
         Invoice invoice =
-            (await ((IQualaraAppContainer)clients).Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new GetInvoiceRequest
+            (await clients.Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new GetInvoiceRequest
             {
                 Id = invoiceId,
                 PropertiesToLoad = InvoiceProperties.InvoiceItems.ToOptional()
@@ -87,14 +87,14 @@ public sealed partial class Invoices
 
         // A missing debtor category is allowed; an empty system name is then sent as no category
         // at all.
-        DebtorCategory? category = (await ((IQualaraAppContainer)clients).Resolve<IDebtorCategoryApiServiceAsyncClient>()
+        DebtorCategory? category = (await clients.Resolve<IDebtorCategoryApiServiceAsyncClient>()
             .GetActorDebtorCategoryAsync(new GetActorDebtorCategoryRequest
             {
                 ActorId = customerId,
                 OrganizationalUnitId = invoice.OrganizationalUnitId.ToOptional(),
             })).UnwrapValue().GetValueOrDefault();
 
-        var membershipGroups = (await ((IQualaraAppContainer)clients).Resolve<IActorMembershipApiServiceAsyncClient>()
+        var membershipGroups = (await clients.Resolve<IActorMembershipApiServiceAsyncClient>()
             .GetActorGroupsMembershipsAsync(new GetActorGroupsMembershipsRequest
             {
                 ActorId = customerId,
@@ -103,7 +103,7 @@ public sealed partial class Invoices
         // When sets gives values for a line, its exclusions and inclusions replace the ones stored
         // on the invoice item, which lets a caller test a choice without saving it. A null result
         // for a line, or null sets, keeps the stored lists.
-        var calculated = await ((IQualaraAppContainer)clients).Resolve<IDiscountCalculationApiServiceAsyncClient>()
+        var calculated = await clients.Resolve<IDiscountCalculationApiServiceAsyncClient>()
             .GetDiscountCalculationAsync(new GetDiscountCalculationRequest
             {
                 ActorId = customerId.ToOptional(),
@@ -234,7 +234,7 @@ public sealed partial class Invoices
         // All updates go in one UpdateInvoice command, so they are saved together or not at all.
         // Any result code other than Success is turned into an exception that shows the code.
         UpdateInvoiceResult result = await registerAccess.Session.CallAsync(async clients =>
-            (await ((IQualaraAppContainer)clients).Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceCommand
+            (await clients.Resolve<IInvoiceApiServiceAsyncClient>().UpdateInvoiceAsync(new UpdateInvoiceCommand
             {
                 EntityId = invoiceId,
                 ModelUpdates = updates,
@@ -253,7 +253,7 @@ public sealed partial class Invoices
         // A fresh unique id is sent with each call, and the draft is created for this register's
         // organizational unit before the customer is set.
         CreateInvoiceResult result = await registerAccess.Session.CallAsync(async clients =>
-            (await ((IQualaraAppContainer)clients).Resolve<IInvoiceApiServiceAsyncClient>().CreateInvoiceAndReserveAsync(new CreateInvoiceAndReserveCommand
+            (await clients.Resolve<IInvoiceApiServiceAsyncClient>().CreateInvoiceAndReserveAsync(new CreateInvoiceAndReserveCommand
             {
                 OrganizationalUnitId = registerAccess.OrganizationalUnitId.ToOptional(),
                 UniqueId = Guid.NewGuid().ToOptional(),
@@ -275,7 +275,7 @@ public sealed partial class Invoices
     public async Task<int> CopyAsync(int invoiceId)
     {
         CopyInvoiceResult result = await registerAccess.Session.CallAsync(async clients =>
-            (await ((IQualaraAppContainer)clients).Resolve<IInvoiceApiServiceAsyncClient>().CopyInvoiceAsync(new CopyInvoiceCommand
+            (await clients.Resolve<IInvoiceApiServiceAsyncClient>().CopyInvoiceAsync(new CopyInvoiceCommand
             {
                 InvoiceId = invoiceId,
             })).UnwrapValue(),

@@ -27,8 +27,8 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
         {
             var period = await access.Session.CallAsync(async clients =>
             {
-                var myDays = ((IQualaraAppContainer)clients).Resolve<IMyDayApiServiceAsyncClient>();
-                var assigneeOptions = ((IQualaraAppContainer)clients).Resolve<ITaskAssigneeOptionApiServiceAsyncClient>();
+                var myDays = clients.Resolve<IMyDayApiServiceAsyncClient>();
+                var assigneeOptions = clients.Resolve<ITaskAssigneeOptionApiServiceAsyncClient>();
 
                 Qualara.Core.Contract.Api.Response.Response<MyDaySummary> response =
                     await myDays.GetMyDaySummaryAsync(new GetMyDaySummaryRequest
@@ -101,7 +101,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
         SaperaLogin login = access.Session.Login ?? throw new InvalidOperationException("Not logged in");
         RequestMyDayApprovalResult result = await access.Session.CallAsync(async clients =>
         {
-            var api = ((IQualaraAppContainer)clients).Resolve<IMyDayApiServiceAsyncClient>();
+            var api = clients.Resolve<IMyDayApiServiceAsyncClient>();
             return (await api.RequestMyDayApprovalAsync(new RequestMyDayApprovalCommand
             {
                 UserId = login.UserId,
@@ -120,7 +120,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
         SaperaLogin login = access.Session.Login ?? throw new InvalidOperationException("Not logged in");
         WorklogsCreationResult result = await access.Session.CallAsync(async clients =>
         {
-            var api = ((IQualaraAppContainer)clients).Resolve<IMyDayApiServiceAsyncClient>();
+            var api = clients.Resolve<IMyDayApiServiceAsyncClient>();
             return (await api.FillMissingTaskWorklogsForPeriodAsync(new FillMissingTaskWorklogsForPeriodCommand
             {
                 TaskId = taskId,
@@ -157,7 +157,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
 
     internal static async Task<MyDayHourProducts> HourProductsAsync(IAppContainer clients, int userId, int organizationalUnitId)
     {
-        TaskAssigneeOption? option = (await ((IQualaraAppContainer)clients)
+        TaskAssigneeOption? option = (await clients
                 .Resolve<ITaskAssigneeOptionApiServiceAsyncClient>()
                 .GetTaskAssigneeOptionForUserAsync(new GetTaskAssigneeOptionForUserRequest { UserId = userId }))
             .UnwrapValue()
@@ -168,7 +168,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
         // Without hour products of her own, the unit's worklog product setting.
         if (normal.Count == 0)
         {
-            var settings = (await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>()
+            var settings = (await clients.Resolve<ISettingsApiServiceAsyncClient>()
                 .GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
                 {
                     CategorySystemName = "SalesOrderCategory",
@@ -183,7 +183,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
         if (option?.WorkLogOvertimeProductId is { } overtime && !offered.Contains(overtime)) offered.Add(overtime);
         if (offered.Count == 0) return new MyDayHourProducts([], null);
 
-        var names = (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>()
+        var names = (await clients.Resolve<IProductApiServiceAsyncClient>()
             .GetProductInfosAsync(new GetProductInfosRequest { Ids = offered, OrganizationUnitId = organizationalUnitId.ToOptional() }))
             .UnwrapValue()
             .ToDictionary(it => it.Id, it => it.DisplayName);
@@ -210,7 +210,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
     {
         return await access.Session.CallAsync(async clients =>
         {
-            ISalesOrderApiServiceAsyncClient api = ((IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>();
+            ISalesOrderApiServiceAsyncClient api = clients.Resolve<ISalesOrderApiServiceAsyncClient>();
 
             SalesOrder? order = (await api.GetSalesOrderAsync(new GetSalesOrderRequest
             {
@@ -230,7 +230,7 @@ public sealed class MyDays(RegisterAccess access, TimeProvider time)
     {
         return await access.Session.CallAsync(async clients =>
         {
-            ISalesOrderTasksApiServiceAsyncClient api = ((IQualaraAppContainer)clients).Resolve<ISalesOrderTasksApiServiceAsyncClient>();
+            ISalesOrderTasksApiServiceAsyncClient api = clients.Resolve<ISalesOrderTasksApiServiceAsyncClient>();
             return (await api.CreateSalesOrderTaskForLoggingWorkAsync(new CreateSalesOrderTaskForLoggingWorkCommand
             {
                 SalesOrderId = salesOrderId,

@@ -51,7 +51,7 @@ public sealed partial class Documents
 	public async Task AddPurchaseInvoiceLineAsync(int invoiceId, int productId, int? variantId, string name, decimal quantity, SupplierVat supplierVat)
 	{
 		int unit = access.OrganizationalUnitId;
-		IList<ProductInfo> source = await access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>().GetProductInfosAsync(new GetProductInfosRequest
+		IList<ProductInfo> source = await access.Session.CallAsync(async clients => (await clients.Resolve<IProductApiServiceAsyncClient>().GetProductInfosAsync(new GetProductInfosRequest
 		{
 			OrganizationUnitId = unit,
 			Ids = new List<int> { productId }
@@ -60,7 +60,7 @@ public sealed partial class Documents
 		// any account lookup.
 		ProductInfo product = source.FirstOrDefault() ?? throw new InvalidOperationException(Texts.L("Produktet findes ikke i Sapera."));
 		// Looks up the addition stock account; a missing account stops the line from being added.
-		FinancialAccount financialAccount = await access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<IFinancialAccountApiServiceAsyncClient>().GetFinancialAccountByNumberAsync(new GetFinancialAccountByNumberRequest { Number = product.AdditionStockAccountNumber })).UnwrapValue().GetValueOrDefault())
+		FinancialAccount financialAccount = await access.Session.CallAsync(async clients => (await clients.Resolve<IFinancialAccountApiServiceAsyncClient>().GetFinancialAccountByNumberAsync(new GetFinancialAccountByNumberRequest { Number = product.AdditionStockAccountNumber })).UnwrapValue().GetValueOrDefault())
 			?? throw new InvalidOperationException(Texts.LF("Lagerkontoen {0} findes ikke i Sapera", product.AdditionStockAccountNumber));
 		VatOption vatOption = supplierVat?.Default;
 		CreatePurchaseInvoiceItemModelUpdate createPurchaseInvoiceItemModelUpdate = new CreatePurchaseInvoiceItemModelUpdate
@@ -108,7 +108,7 @@ public sealed partial class Documents
 	{
 		try
 		{
-			List<SettingValueOnly> values = await access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
+			List<SettingValueOnly> values = await access.Session.CallAsync(async clients => (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
 			{
 				CategorySystemName = "PurchaseOrderCategory",
 				SettingSystemNames = new List<string>(1) { "PurchaseOrderUpdateProductOnOrderChangesSetting" },
@@ -134,7 +134,7 @@ public sealed partial class Documents
 	{
 		try
 		{
-			List<SettingValueOnly> values = (await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
+			List<SettingValueOnly> values = (await clients.Resolve<ISettingsApiServiceAsyncClient>().GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
 			{
 				CategorySystemName = "PurchaseInvoiceCategory",
 				SettingSystemNames = new List<string>(1) { "PurchaseInvoicePreventManualAddingToStockSetting" },

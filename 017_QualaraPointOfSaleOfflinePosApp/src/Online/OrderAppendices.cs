@@ -18,7 +18,7 @@ public sealed class OrderAppendices(RegisterAccess access)
         int orderId, string orderCaption, int? purchaseInvoiceId = null)
     {
         Qualara.Financial.Web.ServiceClients.SalesOrder? order = await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients)
+            async clients => (await clients
                 .Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new()
                 {
                     Id = orderId
@@ -26,7 +26,7 @@ public sealed class OrderAppendices(RegisterAccess access)
         // Void invoices are dropped before any of their appendices are read, so neither their
         // accounting nor their stock appendices are listed.
         var invoices = (await access.Session.CallAsync(
-                async clients => (await ((IQualaraAppContainer)clients)
+                async clients => (await clients
                     .Resolve<IInvoiceApiServiceAsyncClient>().GetInvoicesBySalesOrderAsync(new()
                     {
                         SalesOrderId = orderId
@@ -34,7 +34,7 @@ public sealed class OrderAppendices(RegisterAccess access)
             .Where(it => it.State != InvoiceState.Discarded)
             .ToList();
         var dispatches = await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients)
+            async clients => (await clients
                 .Resolve<IDispatchApiServiceAsyncClient>().GetDispatchesBySalesOrderAsync(new()
                 {
                     SalesOrderId = orderId
@@ -79,7 +79,7 @@ public sealed class OrderAppendices(RegisterAccess access)
         // Items are loaded only when receipts are wanted, because the receipt lookup is the only
         // step that reads them.
         PurchaseInvoice? purchase = await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients)
+            async clients => (await clients
                 .Resolve<IPurchaseInvoiceApiServiceAsyncClient>().GetPurchaseInvoiceAsync(new()
                 {
                     Id = purchaseInvoiceId,
@@ -128,7 +128,7 @@ public sealed class OrderAppendices(RegisterAccess access)
         if (receiptIds.Count > 0)
         {
             receipts.AddRange((await access.Session.CallAsync(
-                    async clients => (await ((IQualaraAppContainer)clients)
+                    async clients => (await clients
                         .Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveriesByIdsAsync(new()
                         {
                             Ids = receiptIds,
@@ -139,7 +139,7 @@ public sealed class OrderAppendices(RegisterAccess access)
         if (orderItemIds.Count > 0)
         {
             var byOrderItems = await access.Session.CallAsync(
-                async clients => (await ((IQualaraAppContainer)clients)
+                async clients => (await clients
                     .Resolve<IPurchaseDeliveryApiServiceAsyncClient>()
                     .GetPurchaseDeliveriesByPurchaseOrderItemIdsAsync(new()
                     {
@@ -166,7 +166,7 @@ public sealed class OrderAppendices(RegisterAccess access)
     public async Task<IReadOnlyList<OrderAppendix>> ForInvoiceAsync(int invoiceId)
     {
         Invoice? invoice = await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients)
+            async clients => (await clients
                 .Resolve<IInvoiceApiServiceAsyncClient>().GetInvoiceAsync(new()
                 {
                     Id = invoiceId,
@@ -197,7 +197,7 @@ public sealed class OrderAppendices(RegisterAccess access)
         if (orderIds.Count > 0)
         {
             var orders = await access.Session.CallAsync(
-                async clients => (await ((IQualaraAppContainer)clients)
+                async clients => (await clients
                     .Resolve<ISalesOrderApiServiceAsyncClient>().GetSalesOrdersByIdsAsync(new()
                     {
                         Ids = orderIds,
@@ -220,7 +220,7 @@ public sealed class OrderAppendices(RegisterAccess access)
             if (itemIds.Count > 0)
             {
                 var dispatches = await access.Session.CallAsync(
-                    async clients => (await ((IQualaraAppContainer)clients)
+                    async clients => (await clients
                         .Resolve<IDispatchApiServiceAsyncClient>().GetDispatchesBySalesOrderItemIdsAsync(new()
                         {
                             SalesOrderItemIds = itemIds
@@ -238,7 +238,7 @@ public sealed class OrderAppendices(RegisterAccess access)
     /// </summary>
     private async Task<int?> StockNumberAsync(int stockAppendixId) =>
         (await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients)
+            async clients => (await clients
                 .Resolve<IStockAppendiciesApiServiceAsyncClient>().GetStockAppendixAsync(new()
                 {
                     Id = stockAppendixId

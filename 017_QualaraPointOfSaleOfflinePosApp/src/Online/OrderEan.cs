@@ -24,7 +24,7 @@ public sealed class OrderEan
     {
         var response = await access.Session.CallAsync(
             async (Qualara.Core.Container.IAppContainer clients) =>
-                (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>()
+                (await clients.Resolve<ISalesOrderApiServiceAsyncClient>()
                     .GetInvoiceActionsStateAsync(new() { SalesOrderId = salesOrderId }))
                 .UnwrapValue(),
             nameof(InvoiceAsync));

@@ -13,7 +13,7 @@ public sealed class OrderPurchasing(RegisterAccess access, Availability availabi
     public async Task<IReadOnlyList<OrderPurchaseRow>> RowsAsync(int salesOrderId, bool onlyShort)
     {
         Qualara.Financial.Web.ServiceClients.SalesOrder order =
-            await access.Session.CallAsync(async clients => (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Financial.Web.ServiceClients.ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new()
+            await access.Session.CallAsync(async clients => (await clients.Resolve<Qualara.Financial.Web.ServiceClients.ISalesOrderApiServiceAsyncClient>().GetSalesOrderAsync(new()
             {
                 Id = salesOrderId,
                 PropertiesToLoad = Qualara.Financial.Web.ServiceClients.SalesOrderProperties.SalesOrderItems
@@ -37,7 +37,7 @@ public sealed class OrderPurchasing(RegisterAccess access, Availability availabi
         Dictionary<int, Qualara.Inventory.Web.ServiceClients.ProductInfo> products = await access.Session.CallAsync(async clients =>
         {
             IList<Qualara.Inventory.Web.ServiceClients.ProductInfo> info =
-                (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Inventory.Web.ServiceClients.IProductApiServiceAsyncClient>().GetProductInfosAsync(new()
+                (await clients.Resolve<Qualara.Inventory.Web.ServiceClients.IProductApiServiceAsyncClient>().GetProductInfosAsync(new()
                 {
                     Ids = productIds,
                     OrganizationUnitId = access.OrganizationalUnitId.ToOptional()
@@ -57,7 +57,7 @@ public sealed class OrderPurchasing(RegisterAccess access, Availability availabi
                 // Count matches the number of distinct ids, so one page holds every requested
                 // supplier.
                 IList<Qualara.Actors.Web.ServiceClients.Actor> page =
-                    (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>().GetActorsPageAsync(new()
+                    (await clients.Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>().GetActorsPageAsync(new()
                     {
                         Offset = 0,
                         Count = supplierIds.Count,
@@ -125,7 +125,7 @@ public sealed class OrderPurchasing(RegisterAccess access, Availability availabi
                 await access.Session.CallAsync(async clients =>
                 {
                     IList<Qualara.Inventory.Web.ServiceClients.ProductInfo> info =
-                        (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Inventory.Web.ServiceClients.IProductApiServiceAsyncClient>().GetProductInfosAsync(new()
+                        (await clients.Resolve<Qualara.Inventory.Web.ServiceClients.IProductApiServiceAsyncClient>().GetProductInfosAsync(new()
                         {
                             Ids = [.. supplier.Select(it => it.ProductId).Distinct()],
                             OrganizationUnitId = access.OrganizationalUnitId.ToOptional()
@@ -156,7 +156,7 @@ public sealed class OrderPurchasing(RegisterAccess access, Availability availabi
                 await access.Session.CallAsync(async clients =>
                 {
                     Qualara.Financial.Web.ServiceClients.IPurchaseOrderApiServiceAsyncClient api =
-                        ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Financial.Web.ServiceClients.IPurchaseOrderApiServiceAsyncClient>();
+                        clients.Resolve<Qualara.Financial.Web.ServiceClients.IPurchaseOrderApiServiceAsyncClient>();
                     Qualara.Financial.Web.ServiceClients.CreatePurchaseOrderCommand command = new()
                     {
                         OrganizationalUnitId = access.OrganizationalUnitId.ToOptional(),

@@ -42,7 +42,7 @@ public sealed class RevenueBudget
             // The request date is local midnight with that day's own UTC offset, so a daylight
             // saving change does not move it to the previous day.
             Core.Contract.Budget.Models.BudgetSummary? summary = await access.Session.CallAsync(
-                async clients => (await ((Core.Contract.App.IQualaraAppContainer)clients).Resolve<Web.ServiceClients.IRevenueBudgetApiServiceAsyncClient>()
+                async clients => (await clients.Resolve<Web.ServiceClients.IRevenueBudgetApiServiceAsyncClient>()
                     .GetRevenueBudgetSummaryAsync(new Web.ServiceClients.GetRevenueBudgetSummaryRequest
                     {
                         Date = new DateTimeOffset(date.ToDateTime(TimeOnly.MinValue), TimeZoneInfo.Local.GetUtcOffset(date.ToDateTime(TimeOnly.MinValue))),

@@ -15,7 +15,7 @@ public sealed class PayoutFiles(RegisterAccess access, InvoiceFiles media) : IOw
         return await access.Session.CallAsync(async clients =>
         {
             // Only the first 100 attachments are fetched; any beyond that are not listed.
-            IList<Qualara.PointOfSale.Web.ServiceClients.OutgoingExpenseAttachment> page = (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.PointOfSale.Web.ServiceClients.IOutgoingExpenseAttachmentApiServiceAsyncClient>().GetOutgoingExpenseAttachmentPageAsync(new()
+            IList<Qualara.PointOfSale.Web.ServiceClients.OutgoingExpenseAttachment> page = (await clients.Resolve<Qualara.PointOfSale.Web.ServiceClients.IOutgoingExpenseAttachmentApiServiceAsyncClient>().GetOutgoingExpenseAttachmentPageAsync(new()
             {
                 Offset = 0,
                 Count = 100,
@@ -49,14 +49,14 @@ public sealed class PayoutFiles(RegisterAccess access, InvoiceFiles media) : IOw
             string type = string.IsNullOrWhiteSpace(contentType) ? "application/octet-stream" : contentType;
             // The upload comes first because the attachment needs its media id. If creating the
             // attachment fails, the uploaded media item is left in place.
-            int media = (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Media.Web.ServiceClients.IMediaItemApiServiceAsyncClient>().CreateMediaItemAndUploadAsync(new()
+            int media = (await clients.Resolve<Qualara.Media.Web.ServiceClients.IMediaItemApiServiceAsyncClient>().CreateMediaItemAndUploadAsync(new()
             {
                 FileName = fileName,
                 MediaItemName = Path.GetFileNameWithoutExtension(fileName),
                 MediaType = type,
                 FileRepresentation = stream
             })).UnwrapValue();
-            return (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.PointOfSale.Web.ServiceClients.IOutgoingExpenseAttachmentApiServiceAsyncClient>().CreateOutgoingExpenseAttachmentAsync(new()
+            return (await clients.Resolve<Qualara.PointOfSale.Web.ServiceClients.IOutgoingExpenseAttachmentApiServiceAsyncClient>().CreateOutgoingExpenseAttachmentAsync(new()
             {
                 OutgoingExpenseId = ownerId,
                 MediaItemId = media,
@@ -72,7 +72,7 @@ public sealed class PayoutFiles(RegisterAccess access, InvoiceFiles media) : IOw
         await access.Session.CallAsync(async clients =>
         {
             Qualara.Core.Contract.Api.Response.Result.DeleteResultCode code =
-                (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.PointOfSale.Web.ServiceClients.IOutgoingExpenseAttachmentApiServiceAsyncClient>().DeleteOutgoingExpenseAttachmentAsync(new()
+                (await clients.Resolve<Qualara.PointOfSale.Web.ServiceClients.IOutgoingExpenseAttachmentApiServiceAsyncClient>().DeleteOutgoingExpenseAttachmentAsync(new()
                 {
                     AttachmentId = attachmentId
                 })).UnwrapValue();

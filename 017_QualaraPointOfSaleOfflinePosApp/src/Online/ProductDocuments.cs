@@ -35,7 +35,7 @@ public sealed class ProductDocuments
             {
                 case ProductDocumentKind.SalesOrders:
                     {
-                        var page = (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Financial.Web.ServiceClients.ISalesOrderApiServiceAsyncClient>()
+                        var page = (await clients.Resolve<Qualara.Financial.Web.ServiceClients.ISalesOrderApiServiceAsyncClient>()
                             .GetSalesOrdersPageAsync(new Qualara.Financial.Web.ServiceClients.GetSalesOrdersPageRequest
                             {
                                 Offset = 0,
@@ -53,7 +53,7 @@ public sealed class ProductDocuments
                     }
                 case ProductDocumentKind.Invoices:
                     {
-                        var page = (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Financial.Web.ServiceClients.IInvoiceApiServiceAsyncClient>()
+                        var page = (await clients.Resolve<Qualara.Financial.Web.ServiceClients.IInvoiceApiServiceAsyncClient>()
                             .GetInvoicesPageAsync(new Qualara.Financial.Web.ServiceClients.GetInvoicesPageRequest
                             {
                                 Offset = 0,
@@ -71,7 +71,7 @@ public sealed class ProductDocuments
                     }
                 case ProductDocumentKind.PurchaseOrders:
                     {
-                        var page = (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Financial.Web.ServiceClients.IPurchaseOrderApiServiceAsyncClient>()
+                        var page = (await clients.Resolve<Qualara.Financial.Web.ServiceClients.IPurchaseOrderApiServiceAsyncClient>()
                             .GetPurchaseOrdersPageAsync(new Qualara.Financial.Web.ServiceClients.GetPurchaseOrdersPageRequest
                             {
                                 Offset = 0,
@@ -89,7 +89,7 @@ public sealed class ProductDocuments
                     }
                 case ProductDocumentKind.PurchaseInvoices:
                     {
-                        var page = (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Financial.Web.ServiceClients.IPurchaseInvoiceApiServiceAsyncClient>()
+                        var page = (await clients.Resolve<Qualara.Financial.Web.ServiceClients.IPurchaseInvoiceApiServiceAsyncClient>()
                             .GetPurchaseInvoicesPageAsync(new Qualara.Financial.Web.ServiceClients.GetPurchaseInvoicesPageRequest
                             {
                                 Offset = 0,

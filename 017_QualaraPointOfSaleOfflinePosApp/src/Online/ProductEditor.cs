@@ -86,7 +86,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
         {
             // Only the first 100 adjustments are read; the newest-first order is applied here on
             // the client, not by the server.
-            var page = await ((IQualaraAppContainer)clients).Resolve<IStockAdjustmentsApiServiceAsyncClient>()
+            var page = await clients.Resolve<IStockAdjustmentsApiServiceAsyncClient>()
                 .GetStockEntryCostPriceAdjustmentPageAsync(new GetStockEntryCostPriceAdjustmentPageRequest
                     { Offset = 0, Count = 100, ProductId = Optional.ToOptional(productId) });
             return page.UnwrapValue().Entries.Select(it => new CostPriceAdjustment(it.Adjustment.CreatedAt,
@@ -99,7 +99,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
         await _access.Session.CallAsync(async clients =>
         {
             // Reads at most 100 references; a kind without a Danish label shows its enum name.
-            var page = await ((IQualaraAppContainer)clients).Resolve<IProductReferenceInfoApiServiceAsyncClient>()
+            var page = await clients.Resolve<IProductReferenceInfoApiServiceAsyncClient>()
                 .GetProductReferenceInfoPageAsync(new GetProductReferenceInfoPageRequest
                 {
                     Offset = 0,
@@ -122,7 +122,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
         {
             // Reads at most 100 merges; a source product that can't be loaded shows its numeric id
             // in invariant digits.
-            var page = await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>()
+            var page = await clients.Resolve<IProductApiServiceAsyncClient>()
                 .GetProductMergeOperationPageAsync(new GetProductMergeOperationPageRequest
                 {
                     Offset = 0,
@@ -140,7 +140,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
     /// <summary>The purpose of every category there is, by category id</summary>
     public async Task<IReadOnlyDictionary<int, ProductCategoryPurpose>> CategoryPurposesAsync() =>
         await _access.Session.CallAsync(async clients =>
-            (await ((IQualaraAppContainer)clients).Resolve<IProductCategoryApiServiceAsyncClient>()
+            (await clients.Resolve<IProductCategoryApiServiceAsyncClient>()
                 .GetProductCategoriesAsync(new GetProductCategoriesRequest())).UnwrapValue().ToDictionary(it => it.Id,
                     it => it.Purpose), nameof(CategoryPurposesAsync));
 
@@ -152,7 +152,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
     {
         var (product, definitions, supplierNames) = await _access.Session.CallAsync(async clients =>
         {
-            var products = await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>().GetProductsAsync(
+            var products = await clients.Resolve<IProductApiServiceAsyncClient>().GetProductsAsync(
                 new GetProductsRequest
                 {
                     Ids = Optional.ToOptional<IList<int>>([productId]),
@@ -162,17 +162,17 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
                 });
             // Throws if the server returns no product for the id, since First has nothing to take.
             var product = products.UnwrapValue().First().UnwrapValue();
-            var definitions = (await ((IQualaraAppContainer)clients).Resolve<IProductAttributeApiServiceAsyncClient>()
+            var definitions = (await clients.Resolve<IProductAttributeApiServiceAsyncClient>()
                 .GetProductAttributesAsync(new GetProductAttributesRequest())).UnwrapValue();
             // The template is fetched on its own only when the product came back without one but
             // names a template id; attribute rows are built from it.
             if (product.Template == null && product.ActualProductTemplateId is { } templateId)
-                product.Template = (await ((IQualaraAppContainer)clients).Resolve<IProductTemplateApiServiceAsyncClient>()
+                product.Template = (await clients.Resolve<IProductTemplateApiServiceAsyncClient>()
                     .GetProductTemplateAsync(new GetProductTemplateRequest { Id = templateId })).UnwrapValue()
                     .GetValueOrDefault();
             // Suppliers are reloaded through their own service, replacing any that came with the
             // product, so every line carries its id for later changes.
-            product.Suppliers = (await ((IQualaraAppContainer)clients).Resolve<IProductSupplierApiServiceAsyncClient>()
+            product.Suppliers = (await clients.Resolve<IProductSupplierApiServiceAsyncClient>()
                 .GetProductSuppliersAsync(new GetProductSuppliersRequest { ProductId = productId })).UnwrapValue();
             // Each supplier actor is fetched once even if several lines share it, and the page
             // size equals that count so one page holds them all.
@@ -181,7 +181,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
             // a numbered label.
             var names = actorIds.Count == 0
                 ? new Dictionary<int, string>()
-                : (await ((IQualaraAppContainer)clients).Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>()
+                : (await clients.Resolve<Qualara.Actors.Web.ServiceClients.IActorApiServiceAsyncClient>()
                         .GetActorsPageAsync(new Qualara.Actors.Web.ServiceClients.GetActorsPageRequest
                         { Offset = 0, Count = actorIds.Count, ActorIds = Optional.ToOptional<IList<int>>(actorIds),
                           PropertiesToLoad = Qualara.Actors.Web.ServiceClients.ActorProperties.Roles })).UnwrapValue()
@@ -293,7 +293,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
         // No server call is made when nothing changed, so saving an untouched card leaves the
         // product as it was.
         if (updates.Count > 0 || supplierChanges.Count > 0 || supplierCreates.Count > 0 || supplierDeletes.Count > 0)
-            await _access.Session.CallAsync(async clients => (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients)
+            await _access.Session.CallAsync(async clients => (await clients
                 .Resolve<IProductApiServiceAsyncClient>().UpdateProductAsync(new UpdateProductCommand
                 {
                     EntityId = before.Id, ModelUpdates = updates,
@@ -309,7 +309,7 @@ public sealed class ProductEditor(RegisterAccess access, Store.SnapshotCatalog c
         // unit instead of being part of the product
         if (after.UsePurchaseQuantitySettings
             && (after.MinQuantity != before.MinQuantity || after.MaxQuantity != before.MaxQuantity))
-            await _access.Session.CallAsync(async clients => (await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients)
+            await _access.Session.CallAsync(async clients => (await clients
                 .Resolve<IProductApiServiceAsyncClient>().UpdateProductPurchaseQuantitySettingsAsync(
                     new UpdateProductPurchaseQuantitySettingsCommand
                     {

@@ -57,7 +57,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                 foreach (var attachment in attachments)
                 {
                     await using var content = new MemoryStream(attachment.Content);
-                    var uploaded = await ((IQualaraAppContainer)clients).Resolve<IMediaItemApiServiceAsyncClient>()
+                    var uploaded = await clients.Resolve<IMediaItemApiServiceAsyncClient>()
                         .CreateMediaItemAndUploadAsync(new CreateMediaItemAndUploadCommand
                         {
                             FileName = attachment.FileName,
@@ -71,7 +71,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
                 }
             }
 
-            var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceCommunicationApiServiceAsyncClient>()
+            var result = await clients.Resolve<IProductInstanceCommunicationApiServiceAsyncClient>()
                 .SendProductInstancesMessageAsync(new SendProductInstancesMessageCommand
                 {
                     MessageKind = email
@@ -109,7 +109,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         {
             var progress = await this.access.Session.CallAsync(async Task<CheckSendProductInstanceMessageRequisitionsResult> (clients) =>
             {
-                var progressResult = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceCommunicationApiServiceAsyncClient>()
+                var progressResult = await clients.Resolve<IProductInstanceCommunicationApiServiceAsyncClient>()
                     .CheckSendProductInstanceMessageRequisitionsAsync(
                         new CheckSendProductInstanceMessageRequisitionsRequest
                         {
@@ -158,7 +158,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         // Success with no list also gives 0.
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IStockAdjustmentsApiServiceAsyncClient>()
+            var result = await clients.Resolve<IStockAdjustmentsApiServiceAsyncClient>()
                 .AdjustStockItemsCostPricesAsync(
                     new AdjustStockItemsCostPricesCommand
                     {
@@ -182,7 +182,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         var started = await this.access.Session.CallAsync(async Task<CreateBulkOperationResult> (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .CreateRecalculateCommunicationWorkflowMessagesOperationAsync(
                     new CreateRecalculateCommunicationWorkflowMessagesOperationCommand
                     {
@@ -208,7 +208,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         {
             var status = await this.access.Session.CallAsync(async Task<BulkOperationStatus?> (clients) =>
             {
-                var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+                var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                     .GetProductInstanceBulkOperationStatusAsync(
                         new GetProductInstanceBulkOperationStatusRequest
                         {
@@ -245,7 +245,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var settings = await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>()
+            var settings = await clients.Resolve<ISettingsApiServiceAsyncClient>()
                 .GetSettingValuesOnlyAsync(new GetSettingValuesOnlyRequest
                 {
                     CategorySystemName = "FinancialRoot",
@@ -265,7 +265,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         var page = await this.access.Session.CallAsync(async (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .GetProductInstancePageAsync(
                     new GetProductInstancePageRequest
                     {
@@ -319,7 +319,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         {
             var page = await this.access.Session.CallAsync(async (clients) =>
             {
-                var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+                var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                     .GetProductInstancePageAsync(
                         new GetProductInstancePageRequest
                         {
@@ -376,7 +376,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         {
             foreach (var booked in (await this.access.Session.CallAsync(async (clients) =>
                     {
-                        var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+                        var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                             .GetProductInstancesBookedInfoAsync(new GetProductInstancesBookedInfoRequest { InstanceIds = batch.ToList() });
                         return result.UnwrapValue();
                     }))
@@ -397,7 +397,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         {
             foreach (var customer in await this.access.Session.CallAsync(async (clients) =>
                     {
-                        var result = await ((IQualaraAppContainer)clients).Resolve<IActorApiServiceAsyncClient>()
+                        var result = await clients.Resolve<IActorApiServiceAsyncClient>()
                             .GetActorsPageAsync(new GetActorsPageRequest
                             {
                                 Offset = 0,
@@ -428,7 +428,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         var page = await this.access.Session.CallAsync(async (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .GetProductInstancePageAsync(
                     new GetProductInstancePageRequest
                     {
@@ -520,7 +520,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         var number = string.IsNullOrWhiteSpace(identifier) ? null : identifier.Trim();
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var instances = ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>();
+            var instances = clients.Resolve<IProductInstanceApiServiceAsyncClient>();
 
             // The serial number must not be taken on this product already.
             if (!(await instances.IsProductInstanceSerialNumberUniqueAsync(
@@ -560,18 +560,18 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async Task<IReadOnlyList<AttributeRow>> (clients) =>
         {
-            var instance = (await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var instance = (await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .GetProductInstanceAsync(
                     new GetProductInstanceRequest
                     {
                         Id = instanceId,
                         PropertiesToLoad = ProductInstanceProperties.None,
                     })).UnwrapValue().GetValueOrDefault();
-            var templates = (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>()
+            var templates = (await clients.Resolve<IProductApiServiceAsyncClient>()
                 .GetProductInstanceTemplatesByProductsAsync(
                     new GetProductInstanceTemplatesByProductsRequest { ProductIds = [productId] })).UnwrapValue();
             var template = templates.FirstOrDefault()?.GetValueOrDefault();
-            var attributes = (await ((IQualaraAppContainer)clients).Resolve<IProductAttributeApiServiceAsyncClient>()
+            var attributes = (await clients.Resolve<IProductAttributeApiServiceAsyncClient>()
                 .GetProductAttributesAsync(new GetProductAttributesRequest())).UnwrapValue();
             // With no template and no values on the item, the page gets an empty list and
             // AttributeRows.Build is not called.
@@ -606,7 +606,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         if (updates.Count == 0) return;
         await this.access.Session.CallAsync(async (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .UpdateProductInstanceAsync(new UpdateProductInstanceCommand
                 {
                     EntityId = instanceId,
@@ -621,7 +621,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IDmrLookupApiServiceAsyncClient>()
+            var result = await clients.Resolve<IDmrLookupApiServiceAsyncClient>()
                 .LookupVehicleAsync(new LookupVehicleRequest { RegistrationNumber = registrationNumber });
             return result.UnwrapValue();
         });
@@ -632,7 +632,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async Task<string?> (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IActorApiServiceAsyncClient>()
+            var result = await clients.Resolve<IActorApiServiceAsyncClient>()
                 .GetActorsAsync(new GetActorsRequest
                 {
                     Ids = new List<int> { actorId },
@@ -764,7 +764,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         if (updates.Count == 0) return;
         await this.access.Session.CallAsync(async (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .UpdateProductInstanceAsync(new UpdateProductInstanceCommand
                 {
                     EntityId = before.Id,
@@ -779,7 +779,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var result = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var result = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .GetProductInstanceUsageAsync(new GetProductInstanceUsageRequest { ProductInstanceId = instanceId });
             // StorageMovements and Stock share one label, and Distinct leaves it listed once. A
             // kind without a label shows its enum name, passed through Texts.L like the rest.
@@ -799,7 +799,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         var result = await this.access.Session.CallAsync(async (clients) =>
         {
-            var deleted = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var deleted = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .DeleteProductInstanceAsync(new DeleteProductInstanceCommand { EntityId = instanceId });
             return deleted.UnwrapValue();
         });
@@ -816,7 +816,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var items = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var items = await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .GetProductInstancesStockValueAsync(new GetProductInstancesStockValueRequest { InstanceIds = [instanceId] });
             // The match is by instance id, not by position, and an id Sapera leaves out gives
             // null.
@@ -829,7 +829,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var overview = (await ((IQualaraAppContainer)clients).Resolve<IProductInstanceEconomyApiServiceAsyncClient>().GetProductInstanceEconomyOverviewAsync(
+            var overview = (await clients.Resolve<IProductInstanceEconomyApiServiceAsyncClient>().GetProductInstanceEconomyOverviewAsync(
                 new GetProductInstanceEconomyOverviewRequest
                 {
                     ProductInstanceId = instanceId,
@@ -858,7 +858,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
         return await this.access.Session.CallAsync(async (clients) =>
         {
             var today = DateTimeOffset.Now;
-            var period = (await ((IQualaraAppContainer)clients).Resolve<IFinancialPeriodApiServiceAsyncClient>()
+            var period = (await clients.Resolve<IFinancialPeriodApiServiceAsyncClient>()
                     .GetFinancialPeriodByDateAsync(
                         new GetFinancialPeriodByDateRequest { Date = today, OrganizationalUnitId = this.access.OrganizationalUnitId }))
                 .UnwrapValue().GetValueOrDefault();
@@ -874,7 +874,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var page = await ((IQualaraAppContainer)clients).Resolve<IProductInstanceRentalApiServiceAsyncClient>()
+            var page = await clients.Resolve<IProductInstanceRentalApiServiceAsyncClient>()
                 .GetProductInstanceRentalPageAsync(
                     new GetProductInstanceRentalPageRequest { InstanceId = instanceId, Offset = 0, Count = ProductInstances.PageSize });
             // Only the first 100 rentals are fetched, and they are sorted here. "Newest first"
@@ -891,7 +891,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async (clients) =>
         {
-            var items = (await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var items = (await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .GetProductInstanceCostRecordsAsync(new GetProductInstanceCostRecordsRequest { Id = instanceId })).UnwrapValue();
             // A cost with a blank name shows its cost product id instead. For example, id 42 shows
             // as "#42".
@@ -906,7 +906,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         var messages = await this.access.Session.CallAsync(async (clients) =>
         {
-            var page = await ((IQualaraAppContainer)clients).Resolve<ICommunicationWorkflowMessageApiServiceAsyncClient>()
+            var page = await clients.Resolve<ICommunicationWorkflowMessageApiServiceAsyncClient>()
                 .GetCommunicationWorkflowMessagesPageAsync(new GetCommunicationWorkflowMessagesPageRequest
                 {
                     Offset = 0,
@@ -970,7 +970,7 @@ public sealed class ProductInstances(RegisterAccess access, SnapshotCatalog cata
     {
         return await this.access.Session.CallAsync(async Task<IReadOnlyList<InstanceHistoryItem>> (clients) =>
         {
-            var records = (await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>()
+            var records = (await clients.Resolve<IProductInstanceApiServiceAsyncClient>()
                 .GetProductInstanceHistoricRecordsAsync(new GetProductInstanceHistoricRecordsRequest { Id = instanceId })).UnwrapValue();
             // A kind missing from HistoryNames falls back to its enum name. The text is passed
             // through Texts.L either way, and a record without created info sorts with a null

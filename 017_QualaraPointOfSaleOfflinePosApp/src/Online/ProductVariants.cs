@@ -21,7 +21,7 @@ public sealed class ProductVariants(RegisterAccess access)
     public async Task<IReadOnlyList<VariantRow>> ListAsync(int productId) =>
         await access.Session.CallAsync(async (IAppContainer clients) =>
         {
-            var variants = (await ((IQualaraAppContainer)clients).Resolve<IProductVariantApiServiceAsyncClient>()
+            var variants = (await clients.Resolve<IProductVariantApiServiceAsyncClient>()
                 .GetProductVariantsAsync(new GetProductVariantsRequest { ProductId = productId.ToOptional() }))
                 .UnwrapValue();
             return variants.OrderBy(it => it.Order)
@@ -78,7 +78,7 @@ public sealed class ProductVariants(RegisterAccess access)
             return;
 
         await access.Session.CallAsync(async (IAppContainer clients) =>
-            (await ((IQualaraAppContainer)clients).Resolve<IProductVariantApiServiceAsyncClient>().UpdateProductVariantAsync(new UpdateProductVariantCommand
+            (await clients.Resolve<IProductVariantApiServiceAsyncClient>().UpdateProductVariantAsync(new UpdateProductVariantCommand
             {
                 EntityId = before.Id,
                 ModelUpdates = [change],

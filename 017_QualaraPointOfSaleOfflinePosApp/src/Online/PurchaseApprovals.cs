@@ -43,7 +43,7 @@ public sealed class PurchaseApprovals(RegisterAccess access)
         for (var offset = 0; offset < MaxListed; offset += 100)
         {
             var page = await access.Session.CallAsync(async (IAppContainer clients) =>
-                (await ((IQualaraAppContainer)clients).Resolve<IPurchaseInvoiceApprovalApiServiceAsyncClient>()
+                (await clients.Resolve<IPurchaseInvoiceApprovalApiServiceAsyncClient>()
                     .GetPurchaseInvoiceApprovalRequestsPageAsync(new GetPurchaseInvoiceApprovalRequestsPageRequest
                     {
                         OrganizationalUnitIds = new List<int> { access.OrganizationalUnitId }.ToOptional<IList<int>>(),

@@ -381,7 +381,7 @@ public sealed class RegisterAccess
                         // This call has its own try, so a failure here leaves the operators as
                         // they were. It does not undo permissions that were just saved.
                         var response = await _session.CallAsync(async clients =>
-                            (await ((IQualaraAppContainer)clients).Resolve<IUserApiServiceAsyncClient>()
+                            (await clients.Resolve<IUserApiServiceAsyncClient>()
                                 .GetUserOnBehalfReferenceInfosAsync(
                                     new GetUserOnBehalfReferenceInfosRequest
                                     {
@@ -421,7 +421,7 @@ public sealed class RegisterAccess
         {
             return await _session.CallAsync(async clients =>
             {
-                var result = (await ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>()
+                var result = (await clients.Resolve<ISettingsApiServiceAsyncClient>()
                                             .GetSettingValuesOnlyAsync(
                                                 new GetSettingValuesOnlyRequest
                                                 {
@@ -486,7 +486,7 @@ public sealed class RegisterAccess
     private async Task<bool> AskOuAsync(int userId, string permission)
     {
         var checks = await _session.CallAsync(async clients =>
-            (await ((IQualaraAppContainer)clients).Resolve<IPermissionApiServiceAsyncClient>()
+            (await clients.Resolve<IPermissionApiServiceAsyncClient>()
                 .AreAllowedAsync(new AreAllowedRequest
                 {
                     EntitiesWithUnits = new List<EntityReferenceWithUnit>(1)
@@ -517,7 +517,7 @@ public sealed class RegisterAccess
         int externalId = 1)
     {
         var checks = await _session.CallAsync(async clients =>
-            (await ((IQualaraAppContainer)clients).Resolve<IPermissionApiServiceAsyncClient>()
+            (await clients.Resolve<IPermissionApiServiceAsyncClient>()
                 .AreAllowedAsync(new AreAllowedRequest
                 {
                     EntitiesWithUnits = new List<EntityReferenceWithUnit>(1)

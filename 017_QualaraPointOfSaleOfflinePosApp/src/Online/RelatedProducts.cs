@@ -20,7 +20,7 @@ public sealed class RelatedProducts(RegisterAccess access)
     {
         return await access.Session.CallAsync(async clients =>
         {
-            var entity = ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>();
+            var entity = clients.Resolve<IProductApiServiceAsyncClient>();
             // Only the related products are loaded, and First() assumes the single requested id
             // comes back; an unknown id throws instead of returning an empty list.
             var product = (await entity.GetProductsAsync(new GetProductsRequest
@@ -82,7 +82,7 @@ public sealed class RelatedProducts(RegisterAccess access)
     {
         return await access.Session.CallAsync(async clients =>
         {
-            var entity = ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>();
+            var entity = clients.Resolve<IProductInstanceApiServiceAsyncClient>();
             var rows = (await entity.GetProductInstanceRelatedProductsAsync(new GetProductInstanceRelatedProductsRequest
             {
                 ProductInstanceId = instanceId,
@@ -132,7 +132,7 @@ public sealed class RelatedProducts(RegisterAccess access)
     /// </summary>
     private async Task UpdateInstanceAsync(int instanceId, IModelUpdateContract<ProductInstanceModel> update)
     {
-        await access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<IProductInstanceApiServiceAsyncClient>().UpdateProductInstanceAsync(new UpdateProductInstanceCommand
+        await access.Session.CallAsync(async clients => (await clients.Resolve<IProductInstanceApiServiceAsyncClient>().UpdateProductInstanceAsync(new UpdateProductInstanceCommand
         {
             EntityId = instanceId,
             ModelUpdates = new List<IModelUpdateContract<ProductInstanceModel>> { update },
@@ -145,7 +145,7 @@ public sealed class RelatedProducts(RegisterAccess access)
     /// </summary>
     private async Task UpdateAsync(int productId, IModelUpdateContract<ProductUpdateModel> update)
     {
-        await access.Session.CallAsync(async clients => (await ((IQualaraAppContainer)clients).Resolve<IProductApiServiceAsyncClient>().UpdateProductAsync(new UpdateProductCommand
+        await access.Session.CallAsync(async clients => (await clients.Resolve<IProductApiServiceAsyncClient>().UpdateProductAsync(new UpdateProductCommand
         {
             EntityId = productId,
             ModelUpdates = new List<IModelUpdateContract<ProductUpdateModel>> { update },

@@ -53,7 +53,7 @@ public sealed class SalesOrderActions
         // the session hands over. A Failed code means stock could not be reserved for every line
         // and no id is returned.
         var result = await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>().CopySalesOrderAsync(new CopySalesOrderCommand { SalesOrderId = id })).UnwrapValue(),
+            async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().CopySalesOrderAsync(new CopySalesOrderCommand { SalesOrderId = id })).UnwrapValue(),
             nameof(CopyAsync));
         // Each result code must have its own arm; a code added on the server reaches
         // ExhaustiveMatch.Failed and throws instead of being passed over.
@@ -71,7 +71,7 @@ public sealed class SalesOrderActions
     /// </summary>
     public async Task MoveToDraftAsync(int id) =>
         await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>().MoveToDraftAsync(new MoveToDraftCommand { SalesOrderId = id })).UnwrapValue(),
+            async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().MoveToDraftAsync(new MoveToDraftCommand { SalesOrderId = id })).UnwrapValue(),
             nameof(MoveToDraftAsync));
 
     public async Task DiscardAsync(int id)
@@ -79,7 +79,7 @@ public sealed class SalesOrderActions
         // Discard is only offered for drafts, but the server checks again and answers NotDraft if
         // the state changed after the list was loaded.
         var result = await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>().DiscardSalesOrderAsync(new DiscardSalesOrderCommand { SalesOrderId = id })).UnwrapValue(),
+            async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().DiscardSalesOrderAsync(new DiscardSalesOrderCommand { SalesOrderId = id })).UnwrapValue(),
             nameof(DiscardAsync));
         // The switch gives null on success and a localized message on refusal, so only a refusal
         // throws InvalidOperationException.
@@ -98,7 +98,7 @@ public sealed class SalesOrderActions
     public async Task AbortAsync(int id)
     {
         var result = await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>().AbortSalesOrderAsync(new AbortSalesOrderCommand { SalesOrderId = id })).UnwrapValue(),
+            async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().AbortSalesOrderAsync(new AbortSalesOrderCommand { SalesOrderId = id })).UnwrapValue(),
             nameof(AbortAsync));
         // NothingToAbort means invoiced and posted lines are still undelivered, and the message
         // asks the user to deliver them first.
@@ -119,7 +119,7 @@ public sealed class SalesOrderActions
     public async Task MarkCompletedAsync(int id)
     {
         var result = await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>().MarkSalesOrderCompletedAsync(new MarkSalesOrderCompletedCommand { SalesOrderId = id })).UnwrapValue(),
+            async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().MarkSalesOrderCompletedAsync(new MarkSalesOrderCompletedCommand { SalesOrderId = id })).UnwrapValue(),
             nameof(MarkCompletedAsync));
         // Open stock reservations and an ePay payment not yet collected both block completion,
         // even when the listed states allowed it.
@@ -138,7 +138,7 @@ public sealed class SalesOrderActions
     /// </summary>
     public async Task ReopenAsync(int id) =>
         await access.Session.CallAsync(
-            async clients => (await ((IQualaraAppContainer)clients).Resolve<ISalesOrderApiServiceAsyncClient>().ReopenSalesOrderAsync(new ReopenSalesOrderCommand { SalesOrderId = id })).UnwrapValue(),
+            async clients => (await clients.Resolve<ISalesOrderApiServiceAsyncClient>().ReopenSalesOrderAsync(new ReopenSalesOrderCommand { SalesOrderId = id })).UnwrapValue(),
             nameof(ReopenAsync));
 
     /// <summary>

@@ -73,7 +73,7 @@ public sealed class SaperaListStates
     {
         await this.access.Session.CallAsync(async clients =>
         {
-            var api = ((IQualaraAppContainer)clients).Resolve<IUiListStateApiServiceAsyncClient>();
+            var api = clients.Resolve<IUiListStateApiServiceAsyncClient>();
             var updates = new List<IModelUpdateContract<UiListState>>
             {
                 new ChangeUiListStateModelUpdate
@@ -142,7 +142,7 @@ public sealed class SaperaListStates
     async Task<IReadOnlyList<SaperaListState>> FetchAsync(string listName) =>
         await this.access.Session.CallAsync<IReadOnlyList<SaperaListState>>(async clients =>
         {
-            var api = ((IQualaraAppContainer)clients).Resolve<IUiListStateApiServiceAsyncClient>();
+            var api = clients.Resolve<IUiListStateApiServiceAsyncClient>();
             var model = (await api.GetUiListStatesModelAsync(new GetUiListStatesModelRequest
             {
                 UiListSystemName = listName

@@ -19,7 +19,7 @@ public sealed class ScreenSettings(RegisterAccess access)
       => await _access.Session.CallAsync(
             async clients =>
         {
-            var api = ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>();
+            var api = clients.Resolve<ISettingsApiServiceAsyncClient>();
 
             var values = new List<ScreenSettingValue>();
             foreach (var category in settings.GroupBy(it => it.Category))
@@ -50,7 +50,7 @@ public sealed class ScreenSettings(RegisterAccess access)
       => await _access.Session.CallAsync(
             async clients =>
         {
-            var api = ((IQualaraAppContainer)clients).Resolve<ISettingsApiServiceAsyncClient>();
+            var api = clients.Resolve<ISettingsApiServiceAsyncClient>();
 
             var command = new SetSettingValueCommand()
             {

@@ -39,7 +39,7 @@ public sealed class Suppliers
             // notice.
             for (var offset = 0; offset < MaxListed; offset += PageSize)
             {
-                var page = await _access.Session.CallAsync(async (IAppContainer clients) => (await ((IQualaraAppContainer)clients)
+                var page = await _access.Session.CallAsync(async (IAppContainer clients) => (await clients
                     .Resolve<IActorApiServiceAsyncClient>().GetActorsPageAsync(new GetActorsPageRequest
                     {
                         Offset = offset, Count = PageSize,
@@ -87,7 +87,7 @@ public sealed class Suppliers
             for (var offset = 0; ; offset += PageSize)
             {
                 var page = await _access.Session.CallAsync(async (IAppContainer clients)
-                    => (await ((IQualaraAppContainer)clients)
+                    => (await clients
                         .Resolve<IActorApiServiceAsyncClient>().GetActorsPageAsync(new GetActorsPageRequest
                         {
                             Offset = offset, Count = PageSize, RoleSystemName = "Supplier".ToOptional(),
@@ -137,7 +137,7 @@ public sealed class Suppliers
             updates.Add(new AddEmailUpdate { Address = email.Trim(), MakePrimary = true });
         if (!string.IsNullOrWhiteSpace(phone))
             updates.Add(new AddPhoneModelUpdate { PhoneKind = PhoneKind.Office, PhoneNumber = phone.Trim() });
-        return await _access.Session.CallAsync(async (IAppContainer clients) => (await ((IQualaraAppContainer)clients)
+        return await _access.Session.CallAsync(async (IAppContainer clients) => (await clients
             .Resolve<IActorApiServiceAsyncClient>().CreateActorAsync(new CreateActorCommand
             {
                 RoleNames = new List<string> { "Supplier", "Organization" },
@@ -147,7 +147,7 @@ public sealed class Suppliers
 
     /// <summary>This supplier's purchase orders -- READ, only while online.</summary>
     public async Task<IReadOnlyList<ProductDocument>> PurchaseOrdersAsync(int supplierId)
-        => await _access.Session.CallAsync(async (IAppContainer clients) => (await ((IQualaraAppContainer)clients)
+        => await _access.Session.CallAsync(async (IAppContainer clients) => (await clients
             .Resolve<IPurchaseOrderApiServiceAsyncClient>().GetPurchaseOrdersPageAsync(
                 new GetPurchaseOrdersPageRequest { Offset = 0, Count = 100, SupplierActorId = supplierId.ToOptional() }))
                 .UnwrapValue().Entries
@@ -157,7 +157,7 @@ public sealed class Suppliers
 
     /// <summary>This supplier's goods receipts -- READ.</summary>
     public async Task<IReadOnlyList<ProductDocument>> ReceiptsAsync(int supplierId)
-        => await _access.Session.CallAsync(async (IAppContainer clients) => (await ((IQualaraAppContainer)clients)
+        => await _access.Session.CallAsync(async (IAppContainer clients) => (await clients
             .Resolve<IPurchaseDeliveryApiServiceAsyncClient>().GetPurchaseDeliveriesPageAsync(
                 new GetPurchaseDeliveriesPageRequest { Offset = 0, Count = 100,
                     PropertiesToLoad = default,
@@ -170,7 +170,7 @@ public sealed class Suppliers
     /// <summary>This supplier's purchase invoices -- the debt counterpart of their receipts. Not
     /// Cancelled; `unpaidOnly` keeps only those with something still owed. READ.</summary>
     public async Task<IReadOnlyList<SupplierInvoice>> InvoicesAsync(int supplierId, bool unpaidOnly)
-        => await _access.Session.CallAsync(async (IAppContainer clients) => (await ((IQualaraAppContainer)clients)
+        => await _access.Session.CallAsync(async (IAppContainer clients) => (await clients
             .Resolve<IPurchaseInvoiceApiServiceAsyncClient>().GetPurchaseInvoicesPageAsync(
                 new GetPurchaseInvoicesPageRequest { Offset = 0, Count = 100,
                     PropertiesToLoad = default,

@@ -133,7 +133,7 @@ public sealed class TabsWithData
 
             // Returns the set of communication kinds that reported data. SmsMessages and
             // CustomerSentEmails are looked up in this set separately.
-            var commResult = (await ((IQualaraAppContainer)clients).Resolve<ICommunicationDataExistenceApiServiceAsyncClient>()
+            var commResult = (await clients.Resolve<ICommunicationDataExistenceApiServiceAsyncClient>()
                 .CheckCommunicationDataExistenceAsync(new()
                 {
                     RelatedEntityId = actorId,
@@ -145,7 +145,7 @@ public sealed class TabsWithData
 
             // All requested media kinds collapse into one flag that drives the ActorAttachments
             // tab.
-            var mediaResult = (await ((IQualaraAppContainer)clients).Resolve<IMediaDataExistenceApiServiceAsyncClient>()
+            var mediaResult = (await clients.Resolve<IMediaDataExistenceApiServiceAsyncClient>()
                 .CheckMediaRelatedDataExistenceAsync(new()
                 {
                     RelatedEntityId = actorId,
@@ -154,7 +154,7 @@ public sealed class TabsWithData
                 .Any(it => it.HasData.GetValueOrDefault());
 
             // The actor check collapses to a single flag that drives the EntityNotes tab.
-            var actorResult = (await ((IQualaraAppContainer)clients).Resolve<IActorDataExistenceApiServiceAsyncClient>()
+            var actorResult = (await clients.Resolve<IActorDataExistenceApiServiceAsyncClient>()
                 .CheckActorHasRelatedDataAsync(new()
                 {
                     RelatedEntityId = actorId,
@@ -164,7 +164,7 @@ public sealed class TabsWithData
 
             var posResult = await PosAsync(clients, actorId, PosDataExistenceKind.ActorSale);
 
-            var schedResult = (await ((IQualaraAppContainer)clients).Resolve<ISchedulingDataExistenceApiServiceAsyncClient>()
+            var schedResult = (await clients.Resolve<ISchedulingDataExistenceApiServiceAsyncClient>()
                 .CheckSchedulingRelatedDataAsync(new()
                 {
                     RelatedEntityId = actorId,
@@ -304,7 +304,7 @@ public sealed class TabsWithData
         int id,
         params FinancialDataExistenceKind[] kinds)
     {
-        var response = await ((IQualaraAppContainer)clients).Resolve<IFinancialDataExistenceApiServiceAsyncClient>().CheckFinancialRelatedDataExistenceAsync(new()
+        var response = await clients.Resolve<IFinancialDataExistenceApiServiceAsyncClient>().CheckFinancialRelatedDataExistenceAsync(new()
         {
             RelatedEntityId           = id,
             RelatedEntitiesToCheck    = kinds.ToOptional()
@@ -327,7 +327,7 @@ public sealed class TabsWithData
         int id,
         params InventoryDataExistenceKind[] kinds)
     {
-        var response = await ((IQualaraAppContainer)clients).Resolve<IInventoryDataExistenceApiServiceAsyncClient>().CheckInventoryDataExistenceAsync(new()
+        var response = await clients.Resolve<IInventoryDataExistenceApiServiceAsyncClient>().CheckInventoryDataExistenceAsync(new()
         {
             RelatedEntityId        = id,
             RelatedEntitiesToCheck = kinds.ToOptional()
@@ -348,7 +348,7 @@ public sealed class TabsWithData
     /// </summary>
     private static async Task<bool> PosAsync(IAppContainer clients, int id, PosDataExistenceKind kind)
     {
-        var response = await ((IQualaraAppContainer)clients).Resolve<IPosDataExistenceApiServiceAsyncClient>().CheckActorHasPosDataAsync(new()
+        var response = await clients.Resolve<IPosDataExistenceApiServiceAsyncClient>().CheckActorHasPosDataAsync(new()
         {
             RelatedEntityId        = id,
             RelatedEntitiesToCheck = new[] { kind }.ToOptional()

@@ -43,7 +43,7 @@ public sealed class TaskIcons(RegisterAccess access)
             {
                 var dataUrl = await access.Session.CallAsync<string>(async clients =>
                 {
-                    var result = await ((Qualara.Core.Contract.App.IQualaraAppContainer)clients).Resolve<Qualara.Media.Web.ServiceClients.IMediaItemApiServiceAsyncClient>()
+                    var result = await clients.Resolve<Qualara.Media.Web.ServiceClients.IMediaItemApiServiceAsyncClient>()
                         .GetMediaItemStreamAsync(new Qualara.Media.Web.ServiceClients.GetMediaItemStreamRequest { Id = id });
                     using var file = result.UnwrapValue();
                     using var ms = new MemoryStream();

@@ -49,7 +49,7 @@ public sealed class TaskCreateHandler(
             };
             // This is the one step that must not repeat; a response lost after the server created
             // the task is the case the journaled id below cannot cover.
-            taskId = await session.CallAsync(async clients => (await ((IQualaraAppContainer)clients)
+            taskId = await session.CallAsync(async clients => (await clients
                 .Resolve<ICalendarTaskApiServiceAsyncClient>()
                 .CreateTaskAsync(new CreateTaskCommand
                 {
@@ -69,7 +69,7 @@ public sealed class TaskCreateHandler(
         // quote and task.
         if (change.QuoteId is { } quoteId)
         {
-            (await session.CallAsync(clients => ((IQualaraAppContainer)clients)
+            (await session.CallAsync(clients => clients
                 .Resolve<ISalesOrderQuoteTasksApiServiceAsyncClient>()
                 .AttachTaskToSalesOrderQuoteAsync(
                     new AttachTaskToSalesOrderQuoteCommand { SalesOrderQuoteId = quoteId, TaskId = taskId.Value })))

@@ -50,7 +50,7 @@ public sealed class TaskEditHandler : IChangeHandler
         {
             await _session.CallAsync(async (IAppContainer clients) =>
             {
-                (await ((IQualaraAppContainer)clients).Resolve<ICalendarTaskApiServiceAsyncClient>()
+                (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>()
                     .ChangeTypeOfTaskAsync(new ChangeTypeOfTaskCommand { TaskId = taskId, NewTaskTypeId = newType }))
                     .EnsureSuccess();
                 return true;
@@ -73,7 +73,7 @@ public sealed class TaskEditHandler : IChangeHandler
         {
             await _session.CallAsync(async (IAppContainer clients) =>
             {
-                (await ((IQualaraAppContainer)clients).Resolve<ICalendarTaskApiServiceAsyncClient>()
+                (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>()
                     .UpdateTaskAsync(new UpdateTaskCommand { EntityId = taskId, ModelUpdates = updates }))
                     .EnsureSuccess();
                 return true;
@@ -122,7 +122,7 @@ public sealed class TaskEditHandler : IChangeHandler
 
         await session.CallAsync(async (IAppContainer clients) =>
         {
-            (await ((IQualaraAppContainer)clients).Resolve<ICalendarTaskApiServiceAsyncClient>()
+            (await clients.Resolve<ICalendarTaskApiServiceAsyncClient>()
                 .ChangeAssigneesOfTasksAsync(new ChangeAssigneesOfTasksCommand
                 {
                     TasksWithAssigneeChanges =
