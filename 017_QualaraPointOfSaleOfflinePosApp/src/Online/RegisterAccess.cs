@@ -134,8 +134,7 @@ public sealed class RegisterAccess
                 var login = _session.Login;
                 if (login != null)
                 {
-                    var it = new[] { new OperatorInfo(login.UserId, login.UserName, null) };
-                    return it;
+                    return new[] { new OperatorInfo(login.UserId, login.UserName, null) };
                 }
             }
             return _operators;

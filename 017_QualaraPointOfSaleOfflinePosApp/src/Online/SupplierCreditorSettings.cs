@@ -46,8 +46,7 @@ public sealed class SupplierCreditorSettings(RegisterAccess access)
             var categoryOverride = current?.CategoryOverride;
             // Categories without a system name are dropped, and a blank display name falls back to
             // the system name or identifier. Currencies list the default first, then by ISO code.
-            var model = new CreditorSettings(ou, current?.Category?.SystemName ?? categoryOverride?.CreditorCategorySystemName, categoryOverride?.InheritPaymentTermFromCategory ?? true, categoryOverride?.PaymentTermId, categoryOverride?.InheritCurrencyFromCategory ?? true, categoryOverride?.CurrencyId, categories.Where(it => !string.IsNullOrWhiteSpace(it.SystemName)).Select(it => new CreditorChoice(it.SystemName, string.IsNullOrWhiteSpace(it.DisplayName) ? it.SystemName : it.DisplayName)).ToList(), terms.Select(it => new PaymentTermChoice(it.Id, string.IsNullOrWhiteSpace(it.DisplayName) ? it.Identifier : it.DisplayName)).ToList(), currencies.OrderByDescending(it => it.IsDefault).ThenBy(it => it.IsoCode).Select(it => new PaymentTermChoice(it.Id, it.IsoCode)).ToList());
-            return model;
+            return new CreditorSettings(ou, current?.Category?.SystemName ?? categoryOverride?.CreditorCategorySystemName, categoryOverride?.InheritPaymentTermFromCategory ?? true, categoryOverride?.PaymentTermId, categoryOverride?.InheritCurrencyFromCategory ?? true, categoryOverride?.CurrencyId, categories.Where(it => !string.IsNullOrWhiteSpace(it.SystemName)).Select(it => new CreditorChoice(it.SystemName, string.IsNullOrWhiteSpace(it.DisplayName) ? it.SystemName : it.DisplayName)).ToList(), terms.Select(it => new PaymentTermChoice(it.Id, string.IsNullOrWhiteSpace(it.DisplayName) ? it.Identifier : it.DisplayName)).ToList(), currencies.OrderByDescending(it => it.IsDefault).ThenBy(it => it.IsoCode).Select(it => new PaymentTermChoice(it.Id, it.IsoCode)).ToList());
         }, nameof(LoadAsync));
     }
     /// <summary>
