@@ -55,7 +55,7 @@ public sealed partial class Documents
                 var list = revisions.UnwrapValue().Entities
                     .Where(it => it.Id != id)
                     .OrderByDescending(it => it.CreatedInfo?.ModifiedAt)
-                    .Select(it => new RelatedDocument(Texts.LF("Version {0}", (((it.CreatedInfo != null) ? new DateTime?(it.CreatedInfo!.ModifiedAt.LocalDateTime) : null)?.ToString("dd-MM-yyyy") ?? "")) + " · " + Documents.QuoteStateName(it.State), default(DocumentKind?), it.Id))
+                    .Select(it => new RelatedDocument(Texts.LF("Version {0}", it.CreatedInfo?.ModifiedAt.LocalDateTime.ToString("dd-MM-yyyy") ?? "") + " · " + Documents.QuoteStateName(it.State), null, it.Id))
                     .ToList();
 
                 var item = Documents.QuoteRow(loaded);

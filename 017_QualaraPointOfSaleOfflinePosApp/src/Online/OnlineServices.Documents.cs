@@ -92,7 +92,7 @@ public sealed partial class Documents
 			UsedAdditionStockAccountNumber = product.UsedAdditionStockAccountNumber,
 			UsedSubtractionStockAccountNumber = product.UsedSubtractionStockAccountNumber,
 			UsedCostOfSalesAccountNumber = product.UsedCostOfSalesAccountNumber,
-			VatRate = ((vatOption != null) ? new decimal?(vatOption.Rate) : financialAccount.VatType?.Rate),
+			VatRate = ((vatOption != null) ? vatOption.Rate : financialAccount.VatType?.Rate),
 			VatTypeId = financialAccount.VatType?.Id,
 			CustomVatTypeId = vatOption?.Id
 		}
