@@ -254,16 +254,16 @@ public sealed class PostingDrafts(RegisterAccess access, TimeProvider time)
 				DueDate(date, preferences?.PaymentTerm));
 		}
 
-		CreditorCategoryPreferences? preferences2 = await access.Session.CallAsync(async clients =>
+		CreditorCategoryPreferences? creditorPreferences = await access.Session.CallAsync(async clients =>
 			(await clients.Resolve<ICreditorCategoryApiServiceAsyncClient>().GetActorCreditorPreferencesAsync(new GetActorCreditorPreferencesRequest
 			{
 				ActorId = actorId, OrganizationalUnitId = ou.ToOptional(),
 			})).UnwrapValue().GetValueOrDefault());
 		// A custom VAT type on the creditor wins over its default one.
-		VatType? vat = preferences2?.CustomVatType ?? preferences2?.DefaultVatType;
-		return new ActorDefaults(preferences2?.FinancialAccount?.Id ?? _setup?.DefaultSupplierAccountId,
-			preferences2?.DefaultDraftEntryAccount?.Id, vat?.Id, string.IsNullOrWhiteSpace(preferences2?.DefaultDraftEntryDescription)
-				? null : preferences2.DefaultDraftEntryDescription, DueDate(date, preferences2?.PaymentTerm));
+		VatType? vat = creditorPreferences?.CustomVatType ?? creditorPreferences?.DefaultVatType;
+		return new ActorDefaults(creditorPreferences?.FinancialAccount?.Id ?? _setup?.DefaultSupplierAccountId,
+			creditorPreferences?.DefaultDraftEntryAccount?.Id, vat?.Id, string.IsNullOrWhiteSpace(creditorPreferences?.DefaultDraftEntryDescription)
+				? null : creditorPreferences.DefaultDraftEntryDescription, DueDate(date, creditorPreferences?.PaymentTerm));
 	}
 	FinancialSetup? _setup;
 
