@@ -174,8 +174,8 @@ public sealed class RegisterAccess
 
         // The sync client's own address unless it is still the placeholder;
         // the configured sync server otherwise.
-        var server = _syncHttp.BaseAddress is { } base1 && base1 != SyncEndpoint.Placeholder
-            ? base1
+        var server = _syncHttp.BaseAddress is { } syncAddress && syncAddress != SyncEndpoint.Placeholder
+            ? syncAddress
             : new Uri(_options.SyncServer ?? throw new InvalidOperationException(Texts.L("Kassen kender ikke sync-serverens adresse.")));
         // info.Path is resolved against the server address. A relative path is added after the
         // base's last '/', while a path starting with '/' replaces the base's path.

@@ -156,10 +156,10 @@ public sealed class SalesOrders
     var text = search?.Trim() ?? "";
 
     var unfiltered = access.Cache.Get("salesorders", key);
-    var search0 = text.Length == 0 ? null : access.Cache.Get("salesorders", SearchKey(key, text));
+    var searched = text.Length == 0 ? null : access.Cache.Get("salesorders", SearchKey(key, text));
     // Returns null only when neither the plain list nor the search result is cached, which lets
     // ListAsync rethrow the offline error.
-    if (unfiltered is null && search0 is null) return null;
+    if (unfiltered is null && searched is null) return null;
 
     // With a search, the cached unsearched list is also filtered locally on identifier, subject,
     // customer and product instance, so orders missing from an older search result can still be
@@ -168,7 +168,7 @@ public sealed class SalesOrders
       || $"{it.Identifier} {it.Subject} {it.CustomerName} {it.ProductInstance}".Contains(text, StringComparison.CurrentCultureIgnoreCase));
     // Results from the cached search come first, and an order appearing in both lists is kept
     // once, by id.
-    return ListOf(search0).Concat(matching).DistinctBy(it => it.Id).ToList();
+    return ListOf(searched).Concat(matching).DistinctBy(it => it.Id).ToList();
 
     static List<SalesOrderListItem> ListOf(CachedPayload? payload) =>
       payload is null ? [] : payload.Payload.FromOrderJson<List<SalesOrderListItem>>();
