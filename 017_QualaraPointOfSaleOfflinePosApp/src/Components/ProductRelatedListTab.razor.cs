@@ -9,7 +9,7 @@ using Microsoft.AspNetCore.Components;
 namespace Qualara.PointOfSale.OfflinePos.App.Components;
 
 /// <summary>
-/// Én fanes liste i produktkortet (#994) - vist med
+/// Én fanes liste i produktkortet - vist med
 /// <see cref="DiscountGrid"/>/<see cref="DispatchGrid"/>/
 /// <see cref="PurchaseDocumentGrid"/>. Hver kind henter selv i
 /// <see cref="OnInitializedAsync"/> (brugeren klikket på fanen) i stedet for

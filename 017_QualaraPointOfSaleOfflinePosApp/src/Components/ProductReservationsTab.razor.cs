@@ -77,7 +77,7 @@ public partial class ProductReservationsTab
 	private IReadOnlyList<GridColumn<StockReservation>> _columns = [];
 	private IReadOnlyList<StockReservation>? _items;
 	private string? _error;
-	/// <summary>Produktet <see cref="_items"/> er hentet for - undgår at hente igen når forælderen sætter de samme parametre igen (#160).</summary>
+	/// <summary>Produktet <see cref="_items"/> er hentet for - undgår at hente igen når forælderen sætter de samme parametre igen.</summary>
 	private int? _loadedFor;
 
 	protected override async Task OnParametersSetAsync()
