@@ -249,7 +249,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable {
                 // Items that shared the anchor's original person follow it to the new person. All
                 // others keep their own person.
                 var toPerson = it == anchor || from == _movingFrom ? person : from;
-                var day = it.IsTimed && it.From is { } at2 && shift is { } by ? at2 + by : at;
+                var day = it.IsTimed && it.From is { } itemStart && shift is { } by ? itemStart + by : at;
                 // Untimed items, floating drops and drops without a shift are all moved as
                 // floating to the dropped day.
                 await Calendar.MoveAsync(it, day, floating || !it.IsTimed || shift is null, it == anchor ? _movingFrom : from, toPerson);

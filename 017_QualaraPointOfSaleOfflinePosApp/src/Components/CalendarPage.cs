@@ -292,13 +292,13 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.CloseElement();
 			// The foreach variable is fresh on each pass, so every chip's lambda captures its own
 			// type and not the last one in the list.
-			foreach (CalendarTaskType type2 in _types)
+			foreach (CalendarTaskType type in _types)
 			{
 				builder.OpenElement(167, "button");
-				builder.AddAttribute(168, "class", "cal-chip-toggle " + (_filter.TypeIds.Contains(type2.Id) ? "cal-chip-on" : ""));
-				builder.AddAttribute(169, "style", "--cal-color: " + type2.Color);
-				builder.AddAttribute<MouseEventArgs>(170, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => ToggleType(type2.Id))));
-				builder.AddContent(171, type2.Name);
+				builder.AddAttribute(168, "class", "cal-chip-toggle " + (_filter.TypeIds.Contains(type.Id) ? "cal-chip-on" : ""));
+				builder.AddAttribute(169, "style", "--cal-color: " + type.Color);
+				builder.AddAttribute<MouseEventArgs>(170, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => ToggleType(type.Id))));
+				builder.AddContent(171, type.Name);
 				builder.CloseElement();
 			}
 			builder.CloseElement();
@@ -315,12 +315,12 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddAttribute<MouseEventArgs>(181, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => TogglePerson(null))));
 			builder.AddContent(182, T["Alle"]);
 			builder.CloseElement();
-			foreach (CalendarPerson person2 in _people)
+			foreach (CalendarPerson person in _people)
 			{
 				builder.OpenElement(183, "button");
-				builder.AddAttribute(184, "class", "cal-chip-toggle " + (_filter.UserIds.Contains(person2.UserId) ? "cal-chip-on" : ""));
-				builder.AddAttribute<MouseEventArgs>(185, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => TogglePerson(person2.UserId))));
-				builder.AddContent(186, person2.Name);
+				builder.AddAttribute(184, "class", "cal-chip-toggle " + (_filter.UserIds.Contains(person.UserId) ? "cal-chip-on" : ""));
+				builder.AddAttribute<MouseEventArgs>(185, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => TogglePerson(person.UserId))));
+				builder.AddContent(186, person.Name);
 				builder.CloseElement();
 			}
 			builder.CloseElement();
@@ -1095,11 +1095,11 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				// the task can be assigned, are adjusted together.
 				TypeChanged(create, e);
 			}));
-			foreach (CalendarTaskType type3 in _types)
+			foreach (CalendarTaskType type in _types)
 			{
 				builder.OpenElement(550, "option");
-				builder.AddAttribute(551, "value", (object)type3.Id);
-				builder.AddContent(552, type3.Name);
+				builder.AddAttribute(551, "value", (object)type.Id);
+				builder.AddContent(552, type.Name);
 				builder.CloseElement();
 			}
 			builder.CloseElement();
@@ -1162,11 +1162,11 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddAttribute(585, "value", "0");
 			builder.AddContent(586, T["Ikke tildelt"]);
 			builder.CloseElement();
-			foreach (CalendarPerson person3 in _people)
+			foreach (CalendarPerson person in _people)
 			{
 				builder.OpenElement(587, "option");
-				builder.AddAttribute(588, "value", (object)person3.UserId);
-				builder.AddContent(589, person3.Name);
+				builder.AddAttribute(588, "value", (object)person.UserId);
+				builder.AddContent(589, person.Name);
 				builder.CloseElement();
 			}
 			builder.CloseElement();
