@@ -32,7 +32,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             __builder.AddAttribute(1, "class", "pos-overlay");
             // Clicking the dimmed area outside the dialog closes it, the same as the Cancel/Close
             // button.
-            __builder.AddAttribute<MouseEventArgs>(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, new Func<Task>(Close)));
+            __builder.AddAttribute<MouseEventArgs>(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(Close)));
             __builder.OpenElement(3, "div");
             __builder.AddAttribute(4, "class", "pos-dialog bulk-booking-dialog");
             // Stops clicks inside the dialog from reaching the overlay, whose click handler would
@@ -41,7 +41,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
             __builder.OpenElement(6, "div");
             __builder.AddAttribute(7, "class", "pos-page-head");
             __builder.OpenElement(8, "h2");
-            __builder.AddContent(9, (object)T.Format("Bogfør og send ({0} valgte)", (object[])new object[1]
+            __builder.AddContent(9, (object)T.Format("Bogfør og send ({0} valgte)", new object[1]
             {
                 InvoiceIds.Count
             }));
@@ -108,7 +108,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                 {
                     __builder.OpenElement(41, "p");
                     __builder.AddAttribute(42, "class", "pos-muted bulk-booking-skipped");
-                    __builder.AddContent(43, (object)T.Format("{0} af de valgte er ikke kladder (eller mangler et serienummer) og springes over.", (object[])new object[1]
+                    __builder.AddContent(43, (object)T.Format("{0} af de valgte er ikke kladder (eller mangler et serienummer) og springes over.", new object[1]
                     {
                         InvoiceIds.Count - estimate.Total
                     }));
@@ -123,7 +123,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                 // Binds the select to _reportId as an int. An option value that does not parse
                 // leaves the field unchanged.
                 __builder.AddAttribute(50, "value", (object)BindConverter.FormatValue(_reportId, (System.Globalization.CultureInfo)null));
-                __builder.AddAttribute<ChangeEventArgs>(51, "onchange", EventCallback.Factory.CreateBinder<int>((object)this, (Action<int>)(__value => _reportId = __value), _reportId, (System.Globalization.CultureInfo)null));
+                __builder.AddAttribute<ChangeEventArgs>(51, "onchange", EventCallback.Factory.CreateBinder<int>(this, (Action<int>)(__value => _reportId = __value), _reportId, (System.Globalization.CultureInfo)null));
                 __builder.SetUpdatesAttributeName("value");
                 __builder.OpenElement(52, "option");
                 __builder.AddAttribute(53, "value", "0");
@@ -155,7 +155,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     __builder.AddAttribute(63, "class", "pos-card-section bulk-booking-progress");
                     __builder.OpenElement(64, "span");
                     __builder.AddAttribute(65, "class", "pos-muted");
-                    __builder.AddContent(66, (object)T.Format("Bogført {0} af {1}", (object[])new object[2]
+                    __builder.AddContent(66, (object)T.Format("Bogført {0} af {1}", new object[2]
                     {
                         progress.Processed + progress.Failed,
                         num
@@ -169,19 +169,19 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     // Integer division rounds each bar down. For example, 2 booked of 3 gives 66%,
                     // and with 1 failed (33%) the two bars fill 99% rather than 100%. Invariant
                     // culture keeps the CSS number free of culture-specific separators.
-                    __builder.AddAttribute(72, "style", "width: " + (progress.Processed * 100 / num).ToString((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture) + "%");
+                    __builder.AddAttribute(72, "style", "width: " + (progress.Processed * 100 / num).ToString(System.Globalization.CultureInfo.InvariantCulture) + "%");
                     __builder.CloseElement();
                     __builder.AddMarkupContent(73, "\r\n\t\t\t\t\t\t");
                     __builder.OpenElement(74, "div");
                     __builder.AddAttribute(75, "class", "bulk-booking-bar-failed");
-                    __builder.AddAttribute(76, "style", "width: " + (progress.Failed * 100 / num).ToString((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture) + "%");
+                    __builder.AddAttribute(76, "style", "width: " + (progress.Failed * 100 / num).ToString(System.Globalization.CultureInfo.InvariantCulture) + "%");
                     __builder.CloseElement();
                     __builder.CloseElement();
                     if (progress.IsDone)
                     {
                         __builder.OpenElement(77, "span");
                         __builder.AddAttribute(78, "class", "pos-hint bulk-booking-done");
-                        __builder.AddContent(79, (object)T.Format("Færdig: {0} bogført, {1} fejlede.", (object[])new object[2]
+                        __builder.AddContent(79, (object)T.Format("Færdig: {0} bogført, {1} fejlede.", new object[2]
                         {
                             progress.Processed,
                             progress.Failed
@@ -192,7 +192,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     {
                         __builder.OpenElement(80, "button");
                         __builder.AddAttribute(81, "class", "pos-link bulk-booking-show-errors");
-                        __builder.AddAttribute<MouseEventArgs>(82, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, new Func<Task>(ShowErrorsAsync)));
+                        __builder.AddAttribute<MouseEventArgs>(82, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(ShowErrorsAsync)));
                         __builder.AddContent(83, (object)T["Vis fejl"]);
                         __builder.CloseElement();
                     }
@@ -213,7 +213,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                 __builder.OpenElement(91, "button");
                 __builder.AddAttribute(92, "class", "pos-secondary");
                 __builder.AddAttribute(93, "data-hotkey", "Escape");
-                __builder.AddAttribute<MouseEventArgs>(94, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, new Func<Task>(Close)));
+                __builder.AddAttribute<MouseEventArgs>(94, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(Close)));
                 // Before a run, this button cancels. After a run has started, it only closes the
                 // dialog and does not stop the run.
                 __builder.AddContent(95, (object)(_progress != null ? T["Luk"] : T["Annullér"]));
@@ -228,8 +228,8 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     // second run. Also disabled when no selected invoice goes by EAN.
                     __builder.AddAttribute(98, "disabled", _busy || estimate.Ean == 0);
                     // Restricts the run to invoices sent by EAN.
-                    __builder.AddAttribute<MouseEventArgs>(99, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => BookAsync(SendBookedInvoiceMethod.Ean))));
-                    __builder.AddContent(100, (object)T.Format("Kun EAN ({0})", (object[])new object[1]
+                    __builder.AddAttribute<MouseEventArgs>(99, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => BookAsync(SendBookedInvoiceMethod.Ean))));
+                    __builder.AddContent(100, (object)T.Format("Kun EAN ({0})", new object[1]
                     {
                         estimate.Ean
                     }));
@@ -239,8 +239,8 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     __builder.AddAttribute(103, "class", "pos-primary bulk-booking-all");
                     __builder.AddAttribute(104, "disabled", _busy || estimate.Total == 0);
                     // A null method leaves each invoice to be sent however its customer is set up.
-                    __builder.AddAttribute<MouseEventArgs>(105, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => BookAsync(new SendBookedInvoiceMethod?()))));
-                    __builder.AddContent(106, (object)T.Format("Bogfør og send alle {0}", (object[])new object[1]
+                    __builder.AddAttribute<MouseEventArgs>(105, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => BookAsync(new SendBookedInvoiceMethod?()))));
+                    __builder.AddContent(106, (object)T.Format("Bogfør og send alle {0}", new object[1]
                     {
                         estimate.Total
                     }));

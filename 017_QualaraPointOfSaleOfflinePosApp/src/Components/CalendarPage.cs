@@ -43,19 +43,19 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		builder.AddAttribute(10, "class", _view == CalendarPage.CalendarView.Day ? "cal-tab-on" : "");
 		// Each tab's lambda passes a constant view, so the handler never reads _view at click
 		// time. SwitchAsync does the actual change.
-		builder.AddAttribute<MouseEventArgs>(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => SwitchAsync(CalendarPage.CalendarView.Day))));
+		builder.AddAttribute<MouseEventArgs>(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => SwitchAsync(CalendarPage.CalendarView.Day))));
 		builder.AddContent(12, T["Dag"]);
 		builder.CloseElement();
 		builder.AddMarkupContent(13, "\n\t\t\t");
 		builder.OpenElement(14, "button");
 		builder.AddAttribute(15, "class", _view == CalendarPage.CalendarView.Week ? "cal-tab-on" : "");
-		builder.AddAttribute<MouseEventArgs>(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => SwitchAsync(CalendarPage.CalendarView.Week))));
+		builder.AddAttribute<MouseEventArgs>(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => SwitchAsync(CalendarPage.CalendarView.Week))));
 		builder.AddContent(17, T["Uge"]);
 		builder.CloseElement();
 		builder.AddMarkupContent(18, "\n\t\t\t");
 		builder.OpenElement(19, "button");
 		builder.AddAttribute(20, "class", _view == CalendarPage.CalendarView.Calendar ? "cal-tab-on" : "");
-		builder.AddAttribute<MouseEventArgs>(21, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => SwitchAsync(CalendarPage.CalendarView.Calendar))));
+		builder.AddAttribute<MouseEventArgs>(21, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => SwitchAsync(CalendarPage.CalendarView.Calendar))));
 		builder.AddContent(22, T["Kalender"]);
 		builder.CloseElement();
 		builder.CloseElement();
@@ -65,7 +65,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		builder.OpenElement(26, "button");
 		builder.AddAttribute(27, "class", "pos-secondary pos-icon-button");
 		builder.AddAttribute(28, "title", T["Forrige"]);
-		builder.AddAttribute<MouseEventArgs>(29, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => StepAsync(-1))));
+		builder.AddAttribute<MouseEventArgs>(29, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => StepAsync(-1))));
 		builder.OpenComponent<Shared.Components.Icon>(30);
 		builder.AddComponentParameter(31, "Name", (object)"chevron-left");
 		builder.AddComponentParameter(32, "Size", (object)RuntimeHelpers.TypeCheck<int>(20));
@@ -74,14 +74,14 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		builder.AddMarkupContent(33, "\n\t\t\t");
 		builder.OpenElement(34, "button");
 		builder.AddAttribute(35, "class", "pos-secondary");
-		builder.AddAttribute<MouseEventArgs>(36, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, new Func<Task>(TodayAsync)));
+		builder.AddAttribute<MouseEventArgs>(36, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(TodayAsync)));
 		builder.AddContent(37, T["I dag"]);
 		builder.CloseElement();
 		builder.AddMarkupContent(38, "\n\t\t\t");
 		builder.OpenElement(39, "button");
 		builder.AddAttribute(40, "class", "pos-secondary pos-icon-button");
 		builder.AddAttribute(41, "title", T["Næste"]);
-		builder.AddAttribute<MouseEventArgs>(42, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => StepAsync(1))));
+		builder.AddAttribute<MouseEventArgs>(42, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => StepAsync(1))));
 		builder.OpenComponent<Shared.Components.Icon>(43);
 		builder.AddComponentParameter(44, "Name", (object)"chevron-right");
 		builder.AddComponentParameter(45, "Size", (object)RuntimeHelpers.TypeCheck<int>(20));
@@ -109,7 +109,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			// The select's value is set before its options are emitted. The chosen slot is shown
 			// as selected only if it matches one option value exactly.
 			builder.AddAttribute(56, "value", (object)_slot);
-			builder.AddAttribute<ChangeEventArgs>(57, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, new Action<ChangeEventArgs>(SlotChangedAsync)));
+			builder.AddAttribute<ChangeEventArgs>(57, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, new Action<ChangeEventArgs>(SlotChangedAsync)));
 			for (int index = 0; index < slots.Length; index++)
 			{
 				int slot = slots[index];
@@ -126,19 +126,19 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddAttribute(62, "class", "cal-tabs cal-tabs-small");
 			builder.OpenElement(63, "button");
 			builder.AddAttribute(64, "class", _mode == CalendarPage.CalendarMode.Day ? "cal-tab-on" : "");
-			builder.AddAttribute<MouseEventArgs>(65, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => ModeAsync(CalendarPage.CalendarMode.Day))));
+			builder.AddAttribute<MouseEventArgs>(65, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => ModeAsync(CalendarPage.CalendarMode.Day))));
 			builder.AddContent(66, T["Dag"]);
 			builder.CloseElement();
 			builder.AddMarkupContent(67, "\n\t\t\t\t\t\t");
 			builder.OpenElement(68, "button");
 			builder.AddAttribute(69, "class", _mode == CalendarPage.CalendarMode.Week ? "cal-tab-on" : "");
-			builder.AddAttribute<MouseEventArgs>(70, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => ModeAsync(CalendarPage.CalendarMode.Week))));
+			builder.AddAttribute<MouseEventArgs>(70, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => ModeAsync(CalendarPage.CalendarMode.Week))));
 			builder.AddContent(71, T["Uge"]);
 			builder.CloseElement();
 			builder.AddMarkupContent(72, "\n\t\t\t\t\t\t");
 			builder.OpenElement(73, "button");
 			builder.AddAttribute(74, "class", _mode == CalendarPage.CalendarMode.Month ? "cal-tab-on" : "");
-			builder.AddAttribute<MouseEventArgs>(75, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => ModeAsync(CalendarPage.CalendarMode.Month))));
+			builder.AddAttribute<MouseEventArgs>(75, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => ModeAsync(CalendarPage.CalendarMode.Month))));
 			builder.AddContent(76, T["Måned"]);
 			builder.CloseElement();
 			builder.CloseElement();
@@ -148,7 +148,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		builder.AddAttribute(78, "class", "pos-field cal-select cal-whose");
 		builder.AddAttribute(79, "title", T["Vis opgaver for"]);
 		builder.AddAttribute(80, "value", WhoseChoice);
-		builder.AddAttribute<ChangeEventArgs>(81, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, new Action<ChangeEventArgs>(WhoseChanged)));
+		builder.AddAttribute<ChangeEventArgs>(81, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, new Action<ChangeEventArgs>(WhoseChanged)));
 		builder.OpenElement(82, "option");
 		builder.AddAttribute(83, "value", "all");
 		builder.AddContent(84, T["Alle"]);
@@ -184,7 +184,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		builder.AddAttribute(100, "type", "checkbox");
 		builder.AddAttribute(101, "class", "cal-unassigned");
 		builder.AddAttribute(102, "checked", _filter.ShowUnassigned);
-		builder.AddAttribute<ChangeEventArgs>(103, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, new Action<ChangeEventArgs>(UnassignedChanged)));
+		builder.AddAttribute<ChangeEventArgs>(103, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, new Action<ChangeEventArgs>(UnassignedChanged)));
 		builder.CloseElement();
 		builder.AddContent(104, " ");
 		builder.AddContent(105, T["Ikke tildelt"]);
@@ -199,7 +199,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddAttribute(109, "type", "checkbox");
 			builder.AddAttribute(110, "class", "cal-weekend");
 			builder.AddAttribute(111, "checked", _filter.Weekend);
-			builder.AddAttribute<ChangeEventArgs>(DayHourHeight, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, new Action<ChangeEventArgs>(WeekendChangedAsync)));
+			builder.AddAttribute<ChangeEventArgs>(DayHourHeight, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, new Action<ChangeEventArgs>(WeekendChangedAsync)));
 			builder.CloseElement();
 			builder.AddContent(113, " ");
 			builder.AddContent(114, T["Weekend"]);
@@ -209,7 +209,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		// The filter button stays highlighted while the panel is open or while any filter is
 		// active, so a hidden active filter is still visible.
 		builder.AddAttribute(116, "class", "pos-secondary " + (_showFilters || FilterCount > 0 ? "cal-on" : ""));
-		builder.AddAttribute<MouseEventArgs>(117, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+		builder.AddAttribute<MouseEventArgs>(117, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 		{
 			// This only toggles the panel and does not reload anything; filters take effect
 			// through their own handlers.
@@ -224,10 +224,10 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		builder.AddMarkupContent(122, "\n\t\t\t");
 		builder.OpenElement(123, "button");
 		builder.AddAttribute(124, "class", "pos-secondary " + (_showNotScheduled ? "cal-on" : ""));
-		builder.AddAttribute<MouseEventArgs>(125, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)ToggleNotScheduledAsync));
+		builder.AddAttribute<MouseEventArgs>(125, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)ToggleNotScheduledAsync));
 		// _notScheduled is null until the unscheduled list has been fetched, so "…" stands in for
 		// the count. Once fetched, the count is formatted in the current culture.
-		builder.AddContent(126, T.Format("Ikke planlagt ({0})", (object)(_notScheduled?.Count.ToString((IFormatProvider)CultureInfo.CurrentCulture) ?? "…")));
+		builder.AddContent(126, T.Format("Ikke planlagt ({0})", (object)(_notScheduled?.Count.ToString(CultureInfo.CurrentCulture) ?? "…")));
 		builder.CloseElement();
 		builder.AddMarkupContent(127, "\n\t\t\t");
 		builder.OpenElement(128, "button");
@@ -237,7 +237,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		// Refresh is disabled while another operation runs, so a reload cannot overlap a pending
 		// change.
 		builder.AddAttribute(132, "disabled", _busy);
-		builder.AddAttribute<MouseEventArgs>(133, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, new Func<Task>(LoadAsync)));
+		builder.AddAttribute<MouseEventArgs>(133, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(LoadAsync)));
 		builder.OpenComponent<Shared.Components.Icon>(134);
 		builder.AddComponentParameter(135, "Name", (object)"refresh");
 		builder.AddComponentParameter(136, "Size", (object)RuntimeHelpers.TypeCheck<int>(20));
@@ -247,7 +247,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		builder.OpenElement(138, "button");
 		builder.AddAttribute(139, "class", "pos-secondary pos-icon-button cal-feed-button");
 		builder.AddAttribute(140, "title", T["Abonnér i din kalender"]);
-		builder.AddAttribute<MouseEventArgs>(141, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+		builder.AddAttribute<MouseEventArgs>(141, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 		{
 			_feedOpen = true;
 		}));
@@ -264,7 +264,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		// explains why.
 		builder.AddAttribute(149, "title", Access.IsOnline ? T["Opret opgave"] : T["Kræver forbindelse"]);
 		builder.AddAttribute(150, "disabled", !Access.IsOnline);
-		builder.AddAttribute<MouseEventArgs>(151, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, new Func<Task>(CreateNowAsync)));
+		builder.AddAttribute<MouseEventArgs>(151, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(CreateNowAsync)));
 		builder.OpenComponent<Shared.Components.Icon>(152);
 		builder.AddComponentParameter(153, "Name", (object)"plus");
 		builder.AddComponentParameter(154, "Size", (object)RuntimeHelpers.TypeCheck<int>(26));
@@ -287,7 +287,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			// An empty TypeIds set means no type filter, so "Alle" is highlighted exactly when
 			// nothing is selected. ToggleType(null) is the way back to that state.
 			builder.AddAttribute(164, "class", "cal-chip-toggle " + (_filter.TypeIds.Count == 0 ? "cal-chip-on" : ""));
-			builder.AddAttribute<MouseEventArgs>(165, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => ToggleType(null))));
+			builder.AddAttribute<MouseEventArgs>(165, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)(() => ToggleType(null))));
 			builder.AddContent(166, T["Alle"]);
 			builder.CloseElement();
 			// The foreach variable is fresh on each pass, so every chip's lambda captures its own
@@ -297,7 +297,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.OpenElement(167, "button");
 				builder.AddAttribute(168, "class", "cal-chip-toggle " + (_filter.TypeIds.Contains(type.Id) ? "cal-chip-on" : ""));
 				builder.AddAttribute(169, "style", "--cal-color: " + type.Color);
-				builder.AddAttribute<MouseEventArgs>(170, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => ToggleType(type.Id))));
+				builder.AddAttribute<MouseEventArgs>(170, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)(() => ToggleType(type.Id))));
 				builder.AddContent(171, type.Name);
 				builder.CloseElement();
 			}
@@ -312,14 +312,14 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddMarkupContent(178, "\n\t\t\t\t");
 			builder.OpenElement(179, "button");
 			builder.AddAttribute(180, "class", "cal-chip-toggle " + (_filter.UserIds.Count == 0 ? "cal-chip-on" : ""));
-			builder.AddAttribute<MouseEventArgs>(181, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => TogglePerson(null))));
+			builder.AddAttribute<MouseEventArgs>(181, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)(() => TogglePerson(null))));
 			builder.AddContent(182, T["Alle"]);
 			builder.CloseElement();
 			foreach (CalendarPerson person in _people)
 			{
 				builder.OpenElement(183, "button");
 				builder.AddAttribute(184, "class", "cal-chip-toggle " + (_filter.UserIds.Contains(person.UserId) ? "cal-chip-on" : ""));
-				builder.AddAttribute<MouseEventArgs>(185, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => TogglePerson(person.UserId))));
+				builder.AddAttribute<MouseEventArgs>(185, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)(() => TogglePerson(person.UserId))));
 				builder.AddContent(186, person.Name);
 				builder.CloseElement();
 			}
@@ -340,7 +340,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				// Only one time-of-day mode can be active, because the chip compares against the
 				// single TimeOfDay value.
 				builder.AddAttribute(194, "class", "cal-chip-toggle " + (_filter.TimeOfDay == mode ? "cal-chip-on" : ""));
-				builder.AddAttribute<MouseEventArgs>(195, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)(() => SetTimeOfDay(mode))));
+				builder.AddAttribute<MouseEventArgs>(195, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)(() => SetTimeOfDay(mode))));
 				builder.AddContent(196, T[key]);
 				builder.CloseElement();
 			}
@@ -349,7 +349,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.OpenElement(199, "input");
 			builder.AddAttribute(200, "type", "checkbox");
 			builder.AddAttribute(201, "checked", _filter.OnlyOpen);
-			builder.AddAttribute<ChangeEventArgs>(202, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, new Action<ChangeEventArgs>(OnlyOpenChanged)));
+			builder.AddAttribute<ChangeEventArgs>(202, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, new Action<ChangeEventArgs>(OnlyOpenChanged)));
 			builder.CloseElement();
 			builder.AddContent(203, " ");
 			builder.AddContent(204, T["Kun uløste"]);
@@ -359,7 +359,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			{
 				builder.OpenElement(205, "button");
 				builder.AddAttribute(206, "class", "pos-link");
-				builder.AddAttribute<MouseEventArgs>(207, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)ResetFilters));
+				builder.AddAttribute<MouseEventArgs>(207, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)ResetFilters));
 				builder.AddContent(208, T["Nulstil"]);
 				builder.CloseElement();
 			}
@@ -401,7 +401,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddMarkupContent(223, "\n\t\t\t");
 			builder.OpenElement(224, "button");
 			builder.AddAttribute(225, "class", "pos-secondary");
-			builder.AddAttribute<MouseEventArgs>(226, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+			builder.AddAttribute<MouseEventArgs>(226, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 			{
 				// Clearing the picks only drops the selection and never touches the server.
 				_picked.Clear();
@@ -430,13 +430,13 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddAttribute(238, "class", "pos-secondary");
 			// Passing no target day and no float flag removes the task from the plan, which makes
 			// it unscheduled.
-			builder.AddAttribute<MouseEventArgs>(239, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => MoveAsync(moving, null, false, null))));
+			builder.AddAttribute<MouseEventArgs>(239, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => MoveAsync(moving, null, false, null))));
 			builder.AddContent(240, T["Fjern fra planen"]);
 			builder.CloseElement();
 			builder.AddMarkupContent(241, "\n\t\t\t");
 			builder.OpenElement(242, "button");
 			builder.AddAttribute(243, "class", "pos-secondary");
-			builder.AddAttribute<MouseEventArgs>(244, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+			builder.AddAttribute<MouseEventArgs>(244, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 			{
 				// Cancel only leaves move mode; nothing has been sent for this item yet.
 				_moving = null;
@@ -529,7 +529,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.OpenElement(269, "button");
 			builder.AddAttribute(270, "class", "pos-link pos-card-close");
 			builder.AddAttribute(271, "title", T["Luk"]);
-			builder.AddAttribute<MouseEventArgs>(272, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+			builder.AddAttribute<MouseEventArgs>(272, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 			{
 				_open = null;
 			}));
@@ -685,7 +685,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					// State buttons are disabled while busy, so two state changes cannot be sent
 					// at once.
 					builder.AddAttribute(351, "disabled", _busy);
-					builder.AddAttribute<MouseEventArgs>(352, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => ChangeStateAsync(task, state))));
+					builder.AddAttribute<MouseEventArgs>(352, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => ChangeStateAsync(task, state))));
 					builder.AddContent(353, state.Name);
 					builder.AddContent(354, ((current && pending.HasValue) ? T[" (venter)"] : ""));
 					builder.CloseElement();
@@ -712,7 +712,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.AddComponentParameter(361, "SalesOrderId", (object)RuntimeHelpers.TypeCheck<int>(trackedOrderId));
 					// After the tracker records time, the whole calendar reloads to pick up new
 					// worklogs and timer state.
-					builder.AddComponentParameter(362, "OnChanged", (object)RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create((object)this, (Func<Task>)LoadAsync)));
+					builder.AddComponentParameter(362, "OnChanged", (object)RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Func<Task>)LoadAsync)));
 					builder.CloseComponent();
 				}
 				if (logTask.Worklogs.Count == 0)
@@ -728,7 +728,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.OpenElement(366, "div");
 					builder.AddAttribute(367, "class", "cal-worklog");
 					builder.OpenElement(368, "span");
-					builder.AddContent(369, worklog.Date.ToString("dd-MM", (IFormatProvider)CultureInfo.CurrentCulture));
+					builder.AddContent(369, worklog.Date.ToString("dd-MM", CultureInfo.CurrentCulture));
 					builder.CloseElement();
 					builder.OpenElement(370, "span");
 					builder.AddContent(371, MinutesRange(worklog.StartMinutes, worklog.EndMinutes));
@@ -752,8 +752,8 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.AddAttribute(381, "type", "date");
 					// HTML date and time inputs require invariant formats such as 2024-03-05 and
 					// 14:30, whatever the UI culture is.
-					builder.AddAttribute(382, "value", log.Date.ToString("yyyy-MM-dd", (IFormatProvider)CultureInfo.InvariantCulture));
-					builder.AddAttribute<ChangeEventArgs>(383, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+					builder.AddAttribute(382, "value", log.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+					builder.AddAttribute<ChangeEventArgs>(383, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 					{
 						// If the input cannot be parsed, ParseDate keeps the previous date instead
 						// of clearing it.
@@ -764,8 +764,8 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.OpenElement(385, "input");
 					builder.AddAttribute(386, "class", "pos-field");
 					builder.AddAttribute(387, "type", "time");
-					builder.AddAttribute(388, "value", log.From.ToString("HH':'mm", (IFormatProvider)CultureInfo.InvariantCulture));
-					builder.AddAttribute<ChangeEventArgs>(389, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+					builder.AddAttribute(388, "value", log.From.ToString("HH':'mm", CultureInfo.InvariantCulture));
+					builder.AddAttribute<ChangeEventArgs>(389, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 					{
 						log.From = ParseTime(e.Value, log.From);
 					}));
@@ -775,8 +775,8 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.OpenElement(392, "input");
 					builder.AddAttribute(393, "class", "pos-field");
 					builder.AddAttribute(394, "type", "time");
-					builder.AddAttribute(395, "value", log.To.ToString("HH':'mm", (IFormatProvider)CultureInfo.InvariantCulture));
-					builder.AddAttribute<ChangeEventArgs>(396, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+					builder.AddAttribute(395, "value", log.To.ToString("HH':'mm", CultureInfo.InvariantCulture));
+					builder.AddAttribute<ChangeEventArgs>(396, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 					{
 						log.To = ParseTime(e.Value, log.To);
 					}));
@@ -789,7 +789,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					// The description binds on change rather than on input, so it updates when the
 					// field loses focus.
 					builder.AddAttribute(402, "value", BindConverter.FormatValue(log.Description));
-					builder.AddAttribute<ChangeEventArgs>(403, "onchange", Microsoft.AspNetCore.Components.EventCallbackFactoryBinderExtensions.CreateBinder(EventCallback.Factory, (object)this, (Action<string>)delegate(string __value)
+					builder.AddAttribute<ChangeEventArgs>(403, "onchange", Microsoft.AspNetCore.Components.EventCallbackFactoryBinderExtensions.CreateBinder(EventCallback.Factory, this, (Action<string>)delegate(string __value)
 					{
 						log.Description = __value;
 					}, log.Description, (CultureInfo)null));
@@ -800,13 +800,13 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.AddAttribute(406, "class", "pos-primary");
 					// The task and form are captured from this render, so registering uses the
 					// values shown on screen.
-					builder.AddAttribute<MouseEventArgs>(407, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => RegisterTimeAsync(logTask, log))));
+					builder.AddAttribute<MouseEventArgs>(407, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => RegisterTimeAsync(logTask, log))));
 					builder.AddContent(408, T["Registrér"]);
 					builder.CloseElement();
 					builder.AddMarkupContent(409, "\n\t\t\t\t\t\t\t\t");
 					builder.OpenElement(410, "button");
 					builder.AddAttribute(411, "class", "pos-secondary");
-					builder.AddAttribute<MouseEventArgs>(412, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+					builder.AddAttribute<MouseEventArgs>(412, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 					{
 						_log = null;
 					}));
@@ -818,7 +818,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				{
 					builder.OpenElement(414, "button");
 					builder.AddAttribute(415, "class", "pos-secondary");
-					builder.AddAttribute<MouseEventArgs>(416, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+					builder.AddAttribute<MouseEventArgs>(416, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 					{
 						// StartLog creates the form for this item; the form's presence toggles
 						// between the inputs and this button.
@@ -858,7 +858,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				// The new start time binds as a nullable TimeOnly in the invariant HH:mm:ss
 				// format; an empty field leaves it null.
 				builder.AddAttribute(434, "value", BindConverter.FormatValue(_newStart, "HH:mm:ss", CultureInfo.InvariantCulture));
-				builder.AddAttribute<ChangeEventArgs>(435, "onchange", Microsoft.AspNetCore.Components.EventCallbackFactoryBinderExtensions.CreateBinder(EventCallback.Factory, (object)this, (Action<TimeOnly?>)delegate(TimeOnly? __value)
+				builder.AddAttribute<ChangeEventArgs>(435, "onchange", Microsoft.AspNetCore.Components.EventCallbackFactoryBinderExtensions.CreateBinder(EventCallback.Factory, this, (Action<TimeOnly?>)delegate(TimeOnly? __value)
 				{
 					_newStart = __value;
 				}, _newStart, "HH:mm:ss", CultureInfo.InvariantCulture));
@@ -869,14 +869,14 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.AddAttribute(438, "class", "pos-secondary cal-set-start");
 				// "Skift starttid" stays disabled until a time has been entered.
 				builder.AddAttribute(439, "disabled", _busy || !_newStart.HasValue);
-				builder.AddAttribute<MouseEventArgs>(440, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => SetStartAsync(open))));
+				builder.AddAttribute<MouseEventArgs>(440, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => SetStartAsync(open))));
 				builder.AddContent(441, T["Skift starttid"]);
 				builder.CloseElement();
 				builder.AddMarkupContent(442, "\n\t\t\t\t\t\t\t");
 				builder.OpenElement(443, "button");
 				builder.AddAttribute(444, "class", "pos-secondary cal-plan-now");
 				builder.AddAttribute(445, "disabled", _busy);
-				builder.AddAttribute<MouseEventArgs>(446, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => PlanNowAsync(open))));
+				builder.AddAttribute<MouseEventArgs>(446, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => PlanNowAsync(open))));
 				builder.AddContent(447, T["Planlæg nu"]);
 				builder.CloseElement();
 				// ScheduleOptions yields preset reschedule choices for this item, and each one is
@@ -886,7 +886,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.OpenElement(448, "button");
 					builder.AddAttribute(449, "class", "pos-secondary cal-schedule-option");
 					builder.AddAttribute(450, "disabled", _busy);
-					builder.AddAttribute<MouseEventArgs>(451, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => ApplyScheduleAsync(open, option))));
+					builder.AddAttribute<MouseEventArgs>(451, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => ApplyScheduleAsync(open, option))));
 					builder.AddContent(452, option.Text);
 					builder.CloseElement();
 				}
@@ -901,7 +901,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				{
 					builder.OpenComponent<TaskOrderActions>(453);
 					builder.AddComponentParameter(454, "SalesOrderId", (object)RuntimeHelpers.TypeCheck<int>(salesOrderId));
-					builder.AddComponentParameter(455, "OnChanged", (object)RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create((object)this, (Func<Task>)LoadAsync)));
+					builder.AddComponentParameter(455, "OnChanged", (object)RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Func<Task>)LoadAsync)));
 					builder.CloseComponent();
 				}
 			}
@@ -912,7 +912,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			// Moving needs a connection and no running operation. Clicking only enters move mode,
 			// and the move happens on the next tap.
 			builder.AddAttribute(460, "disabled", !Access.IsOnline || _busy);
-			builder.AddAttribute<MouseEventArgs>(461, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+			builder.AddAttribute<MouseEventArgs>(461, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 			{
 				StartMove(open);
 			}));
@@ -929,7 +929,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.OpenElement(467, "button");
 				builder.AddAttribute(468, "class", "pos-secondary cal-delete-occurrence");
 				builder.AddAttribute(469, "disabled", _busy);
-				builder.AddAttribute<MouseEventArgs>(470, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => DeleteOccurrenceAsync(open))));
+				builder.AddAttribute<MouseEventArgs>(470, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => DeleteOccurrenceAsync(open))));
 				builder.OpenComponent<Shared.Components.Icon>(471);
 				builder.AddComponentParameter(472, "Name", (object)"x");
 				builder.AddComponentParameter(473, "Size", (object)RuntimeHelpers.TypeCheck<int>(18));
@@ -946,7 +946,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.AddAttribute(477, "disabled", !Access.IsOnline || open.IsRecurring || _busy);
 				// The task is kept on its own day with the float flag set, which drops the time of
 				// day but keeps the date.
-				builder.AddAttribute<MouseEventArgs>(478, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => MoveAsync(open, Day(open), true, null))));
+				builder.AddAttribute<MouseEventArgs>(478, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => MoveAsync(open, Day(open), true, null))));
 				builder.AddAttribute(479, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 				builder.OpenComponent<Shared.Components.Icon>(480);
 				builder.AddComponentParameter(481, "Name", (object)"pin");
@@ -962,7 +962,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.AddAttribute(486, "class", "pos-secondary");
 				// The order id is captured from the pattern match, so the callback receives a
 				// plain int. What opening means is up to the parent.
-				builder.AddAttribute<MouseEventArgs>(487, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => OnOpenOrder.InvokeAsync(orderId))));
+				builder.AddAttribute<MouseEventArgs>(487, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => OnOpenOrder.InvokeAsync(orderId))));
 				builder.OpenComponent<Shared.Components.Icon>(488);
 				builder.AddComponentParameter(489, "Name", (object)"file");
 				builder.AddComponentParameter(490, "Size", (object)RuntimeHelpers.TypeCheck<int>(18));
@@ -984,7 +984,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.AddAttribute(498, "disabled", _busy);
 				// The second confirmation passes true, which allows deleting the task together
 				// with its worklogs.
-				builder.AddAttribute<MouseEventArgs>(499, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => DeleteAsync(open, true))));
+				builder.AddAttribute<MouseEventArgs>(499, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => DeleteAsync(open, true))));
 				builder.OpenComponent<Shared.Components.Icon>(500);
 				builder.AddComponentParameter(501, "Name", (object)"x");
 				builder.AddComponentParameter(502, "Size", (object)RuntimeHelpers.TypeCheck<int>(18));
@@ -994,7 +994,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.AddMarkupContent(504, "\n\t\t\t\t\t\t");
 				builder.OpenElement(505, "button");
 				builder.AddAttribute(506, "class", "pos-secondary");
-				builder.AddAttribute<MouseEventArgs>(507, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+				builder.AddAttribute<MouseEventArgs>(507, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 				{
 					_confirmWorklogs = null;
 					_confirmDelete = null;
@@ -1011,7 +1011,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.AddAttribute(511, "disabled", _busy);
 					// The first confirmation passes false. DeleteAsync can then ask for the
 					// worklog confirmation through _confirmWorklogs.
-					builder.AddAttribute<MouseEventArgs>(512, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => DeleteAsync(open, false))));
+					builder.AddAttribute<MouseEventArgs>(512, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => DeleteAsync(open, false))));
 					builder.OpenComponent<Shared.Components.Icon>(513);
 					builder.AddComponentParameter(514, "Name", (object)"x");
 					builder.AddComponentParameter(515, "Size", (object)RuntimeHelpers.TypeCheck<int>(18));
@@ -1021,7 +1021,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.AddMarkupContent(517, "\n\t\t\t\t\t\t");
 					builder.OpenElement(518, "button");
 					builder.AddAttribute(519, "class", "pos-secondary");
-					builder.AddAttribute<MouseEventArgs>(520, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+					builder.AddAttribute<MouseEventArgs>(520, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 					{
 						_confirmDelete = null;
 					}));
@@ -1037,7 +1037,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 						builder.OpenElement(522, "button");
 						builder.AddAttribute(523, "class", "pos-secondary");
 						builder.AddAttribute(524, "disabled", !Access.IsOnline || _busy);
-						builder.AddAttribute<MouseEventArgs>(525, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+						builder.AddAttribute<MouseEventArgs>(525, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 						{
 							// The first click only arms the confirmation for this task id; nothing
 							// is deleted until the danger button is pressed.
@@ -1060,7 +1060,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 		if (_feedOpen)
 		{
 			builder.OpenComponent<CalendarFeedDialog>(531);
-			builder.AddComponentParameter(532, "OnClose", (object)RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create((object)this, (Action)delegate
+			builder.AddComponentParameter(532, "OnClose", (object)RuntimeHelpers.TypeCheck<EventCallback>(EventCallback.Factory.Create(this, (Action)delegate
 			{
 				_feedOpen = false;
 			})));
@@ -1089,7 +1089,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.OpenElement(546, "select");
 			builder.AddAttribute(547, "class", "pos-field");
 			builder.AddAttribute(548, "value", (object)create.TypeId);
-			builder.AddAttribute<ChangeEventArgs>(549, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+			builder.AddAttribute<ChangeEventArgs>(549, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 			{
 				// Changing the type goes through TypeChanged so dependent fields, such as whether
 				// the task can be assigned, are adjusted together.
@@ -1116,7 +1116,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddAttribute(561, "value", BindConverter.FormatValue(create.Title));
 			// The title binds on every keystroke so the Create button's disabled state follows the
 			// text as it is typed.
-			builder.AddAttribute<ChangeEventArgs>(562, "oninput", Microsoft.AspNetCore.Components.EventCallbackFactoryBinderExtensions.CreateBinder(EventCallback.Factory, (object)this, (Action<string>)delegate(string __value)
+			builder.AddAttribute<ChangeEventArgs>(562, "oninput", Microsoft.AspNetCore.Components.EventCallbackFactoryBinderExtensions.CreateBinder(EventCallback.Factory, this, (Action<string>)delegate(string __value)
 			{
 				create.Title = __value;
 			}, create.Title, (CultureInfo)null));
@@ -1133,7 +1133,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddAttribute(569, "data-scan", "field");
 			builder.AddAttribute(570, "class", "pos-field");
 			builder.AddAttribute(571, "value", BindConverter.FormatValue(create.Headline));
-			builder.AddAttribute<ChangeEventArgs>(572, "onchange", Microsoft.AspNetCore.Components.EventCallbackFactoryBinderExtensions.CreateBinder(EventCallback.Factory, (object)this, (Action<string>)delegate(string __value)
+			builder.AddAttribute<ChangeEventArgs>(572, "onchange", Microsoft.AspNetCore.Components.EventCallbackFactoryBinderExtensions.CreateBinder(EventCallback.Factory, this, (Action<string>)delegate(string __value)
 			{
 				create.Headline = __value;
 			}, create.Headline, (CultureInfo)null));
@@ -1153,7 +1153,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			// disabled, whatever UserId holds.
 			builder.AddAttribute(581, "value", (object)(CanAssign(create) ? create.UserId : 0));
 			builder.AddAttribute(582, "disabled", !CanAssign(create));
-			builder.AddAttribute<ChangeEventArgs>(583, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+			builder.AddAttribute<ChangeEventArgs>(583, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 			{
 				// A value that cannot be parsed becomes 0, which is the unassigned option.
 				create.UserId = (int.TryParse(e.Value as string, NumberStyles.Integer, CultureInfo.InvariantCulture, out var userId) ? userId : 0);
@@ -1183,7 +1183,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.OpenElement(595, "input");
 			builder.AddAttribute(596, "type", "checkbox");
 			builder.AddAttribute(597, "checked", create.Planned);
-			builder.AddAttribute<ChangeEventArgs>(598, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+			builder.AddAttribute<ChangeEventArgs>(598, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 			{
 				// Anything but a boolean true, including null, counts as unchecked.
 				create.Planned = e.Value is bool planned && planned;
@@ -1203,8 +1203,8 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.OpenElement(606, "input");
 				builder.AddAttribute(607, "class", "pos-field");
 				builder.AddAttribute(608, "type", "date");
-				builder.AddAttribute(609, "value", create.Date.ToString("yyyy-MM-dd", (IFormatProvider)CultureInfo.InvariantCulture));
-				builder.AddAttribute<ChangeEventArgs>(610, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+				builder.AddAttribute(609, "value", create.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+				builder.AddAttribute<ChangeEventArgs>(610, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 				{
 					create.Date = ParseDate(e.Value, create.Date);
 				}));
@@ -1216,8 +1216,8 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.OpenElement(611, "input");
 					builder.AddAttribute(612, "class", "pos-field");
 					builder.AddAttribute(613, "type", "time");
-					builder.AddAttribute(614, "value", create.Time.ToString("HH':'mm", (IFormatProvider)CultureInfo.InvariantCulture));
-					builder.AddAttribute<ChangeEventArgs>(615, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+					builder.AddAttribute(614, "value", create.Time.ToString("HH':'mm", CultureInfo.InvariantCulture));
+					builder.AddAttribute<ChangeEventArgs>(615, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 					{
 						create.Time = ParseTime(e.Value, create.Time);
 					}));
@@ -1226,7 +1226,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 					builder.OpenElement(617, "select");
 					builder.AddAttribute(618, "class", "pos-field");
 					builder.AddAttribute(619, "value", (object)create.Minutes);
-					builder.AddAttribute<ChangeEventArgs>(620, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+					builder.AddAttribute<ChangeEventArgs>(620, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 					{
 						// A duration that cannot be parsed keeps the previous value.
 						create.Minutes = (int.TryParse(e.Value as string, NumberStyles.Integer, CultureInfo.InvariantCulture, out var minutes) ? minutes : create.Minutes);
@@ -1248,7 +1248,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 				builder.OpenElement(626, "input");
 				builder.AddAttribute(627, "type", "checkbox");
 				builder.AddAttribute(628, "checked", create.Floating);
-				builder.AddAttribute<ChangeEventArgs>(629, "onchange", EventCallback.Factory.Create<ChangeEventArgs>((object)this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
+				builder.AddAttribute<ChangeEventArgs>(629, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (Action<ChangeEventArgs>)delegate(ChangeEventArgs e)
 				{
 					// Unchecking floating brings back the time and duration fields with their
 					// earlier values.
@@ -1272,7 +1272,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.OpenElement(637, "button");
 			builder.AddAttribute(638, "class", "pos-secondary");
 			builder.AddAttribute(639, "data-hotkey", "Escape");
-			builder.AddAttribute<MouseEventArgs>(640, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Action)delegate
+			builder.AddAttribute<MouseEventArgs>(640, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)delegate
 			{
 				// Cancel drops the whole form; nothing has been sent yet.
 				_create = null;
@@ -1285,7 +1285,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			{
 				builder.OpenElement(642, "button");
 				builder.AddAttribute(643, "class", "pos-secondary cal-create-order");
-				builder.AddAttribute<MouseEventArgs>(644, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => NewOrderAsync(create))));
+				builder.AddAttribute<MouseEventArgs>(644, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => NewOrderAsync(create))));
 				builder.AddContent(645, T["Ny salgsordre her"]);
 				builder.CloseElement();
 			}
@@ -1293,7 +1293,7 @@ public partial class CalendarPage : ComponentBase, IAsyncDisposable
 			builder.AddAttribute(647, "class", "pos-primary");
 			// Create requires a non-blank title, a connection and no running operation.
 			builder.AddAttribute(648, "disabled", _busy || string.IsNullOrWhiteSpace(create.Title) || !Access.IsOnline);
-			builder.AddAttribute<MouseEventArgs>(649, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, (Func<Task>)(() => CreateAsync(create))));
+			builder.AddAttribute<MouseEventArgs>(649, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Func<Task>)(() => CreateAsync(create))));
 			builder.AddAttribute(650, "title", Access.IsOnline ? null : T["Kræver forbindelse"]);
 			builder.AddContent(651, T["Opret"]);
 			builder.CloseElement();

@@ -72,7 +72,7 @@ public class DebtorAccountFields : ComponentBase
 			__builder.AddAttribute(9, "value", Value(choice));
 			// The account is captured per loop pass, so each select reports its own kind to
 			// OnChange.
-			__builder.AddAttribute(10, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>((object)this, (Func<ChangeEventArgs, System.Threading.Tasks.Task>)(e => ChangeAsync(account, e.Value?.ToString()))));
+			__builder.AddAttribute(10, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, (Func<ChangeEventArgs, System.Threading.Tasks.Task>)(e => ChangeAsync(account, e.Value?.ToString()))));
 			__builder.OpenElement(11, "option");
 			__builder.AddAttribute(12, "value", InheritValue);
 			__builder.AddContent(13, T["Fra kategorien"]);
