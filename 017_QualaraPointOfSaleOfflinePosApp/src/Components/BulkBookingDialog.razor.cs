@@ -150,7 +150,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     // The denominator is at least 1 so the percentages below never divide by zero,
                     // even before the run reports any invoices. It counts finished, failed and
                     // pending invoices, so it can differ from the selection size.
-                    int num = Math.Max(1, progress.Processed + progress.Failed + progress.Pending);
+                    int total = Math.Max(1, progress.Processed + progress.Failed + progress.Pending);
                     __builder.OpenElement(62, "div");
                     __builder.AddAttribute(63, "class", "pos-card-section bulk-booking-progress");
                     __builder.OpenElement(64, "span");
@@ -158,7 +158,7 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     __builder.AddContent(66, (object)T.Format("Bogført {0} af {1}", new object[2]
                     {
                         progress.Processed + progress.Failed,
-                        num
+                        total
                     }));
                     __builder.CloseElement();
                     __builder.AddMarkupContent(67, "\r\n\t\t\t\t\t");
@@ -169,12 +169,12 @@ namespace Qualara.PointOfSale.OfflinePos.App.Components
                     // Integer division rounds each bar down. For example, 2 booked of 3 gives 66%,
                     // and with 1 failed (33%) the two bars fill 99% rather than 100%. Invariant
                     // culture keeps the CSS number free of culture-specific separators.
-                    __builder.AddAttribute(72, "style", "width: " + (progress.Processed * 100 / num).ToString(System.Globalization.CultureInfo.InvariantCulture) + "%");
+                    __builder.AddAttribute(72, "style", "width: " + (progress.Processed * 100 / total).ToString(System.Globalization.CultureInfo.InvariantCulture) + "%");
                     __builder.CloseElement();
                     __builder.AddMarkupContent(73, "\r\n\t\t\t\t\t\t");
                     __builder.OpenElement(74, "div");
                     __builder.AddAttribute(75, "class", "bulk-booking-bar-failed");
-                    __builder.AddAttribute(76, "style", "width: " + (progress.Failed * 100 / num).ToString(System.Globalization.CultureInfo.InvariantCulture) + "%");
+                    __builder.AddAttribute(76, "style", "width: " + (progress.Failed * 100 / total).ToString(System.Globalization.CultureInfo.InvariantCulture) + "%");
                     __builder.CloseElement();
                     __builder.CloseElement();
                     if (progress.IsDone)
