@@ -567,7 +567,7 @@ public partial class PosScreen
 
         // The shown place is opened again only when the trail's current place is on the page being
         // shown and fewer than eight tabs are open.
-        if (Trail.Current is not { } place || place.Page != _page || _workTabs.Count >= 8)
+        if (Trail.Current is not { } place || place.Page != _page || _workTabs.Count >= MaxWorkTabs)
         {
             return;
         }
@@ -606,7 +606,7 @@ public partial class PosScreen
     /// otherwise.</summary>
     private void LeaveOrNewTab()
     {
-        if (NewTabPending && _workTabs.Count < 8)
+        if (NewTabPending && _workTabs.Count < MaxWorkTabs)
         {
             _newTabUntil = null;
 
@@ -629,7 +629,7 @@ public partial class PosScreen
     {
         // Nothing happens unless a new tab is armed, the new place is on the page being shown, the
         // place has changed, and there is room under the eight-tab limit.
-        if (!NewTabPending || now is null || now.Page != _page || now == before || _workTabs.Count >= 8)
+        if (!NewTabPending || now is null || now.Page != _page || now == before || _workTabs.Count >= MaxWorkTabs)
         {
             return;
         }
