@@ -153,7 +153,7 @@ public partial class DocumentsPage : ComponentBase {
 		await LoadAsync(); await OpenAsync(doc.Row.Id);
 	}
 
-	private void EditQuote(int? id) { int? quote = id; _quoteEditing = true; _quoteEditId = quote; }
+	private void EditQuote(int? id) { _quoteEditing = true; _quoteEditId = id; }
 	private Task AcceptQuoteAsync() { var doc = _open; return doc is null ? Task.CompletedTask : ChangeAsync(async () => { var order = await Docs.AcceptQuoteAsync(doc.Row.Id); await OnOpenOrder.InvokeAsync(order); }); }
 	/// <summary>
 	/// The filter switches to Open so the new copy can be found in the list before it is opened.
