@@ -55,7 +55,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 				__builder.OpenElement( 20, "button" );
 				__builder.AddAttribute( 21, "class", "ord-purchase" );
 				__builder.AddAttribute( 22, "disabled", !Access.IsOnline );
-				__builder.AddAttribute( 23, "onclick", EventCallback.Factory.Create<MouseEventArgs>( this, () => _purchaseFor = ( orderId, UsePurchased: false ) ) );
+				__builder.AddAttribute( 23, "onclick", EventCallback.Factory.Create<MouseEventArgs>( this, () => _purchaseFor = ( orderId, OnlyShort: false ) ) );
 				__builder.AddAttribute( 24, "title", Access.IsOnline ? null : T["Kræver forbindelse"] );
 				__builder.OpenComponent<Icon>( 25 );
 				__builder.AddComponentParameter( 26, "Name", "truck" );
@@ -68,7 +68,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 				__builder.OpenElement( 29, "button" );
 				__builder.AddAttribute( 30, "class", "ord-restock" );
 				__builder.AddAttribute( 31, "disabled", !Access.IsOnline );
-				__builder.AddAttribute( 32, "onclick", EventCallback.Factory.Create<MouseEventArgs>( this, () => _purchaseFor = ( orderId, UsePurchased: true ) ) );
+				__builder.AddAttribute( 32, "onclick", EventCallback.Factory.Create<MouseEventArgs>( this, () => _purchaseFor = ( orderId, OnlyShort: true ) ) );
 				__builder.AddAttribute( 33, "title", Access.IsOnline ? null : T["Kræver forbindelse"] );
 				__builder.OpenComponent<Icon>( 34 );
 				__builder.AddComponentParameter( 35, "Name", "truck" );

@@ -17,7 +17,7 @@ public partial class SalesOrdersScreen : ComponentBase, IDisposable
 {
     private int? _auditLogFor;
     private int? _appendicesFor;
-    private (int Id, bool ArrivedOnly)? _purchaseFor;
+    private (int Id, bool OnlyShort)? _purchaseFor;
     private bool _madeReady;
     private bool _bulkInvoicing;
     private bool _confirmCollect;
