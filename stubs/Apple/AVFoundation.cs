@@ -1,5 +1,5 @@
 // Stand-in for the members of Apple's AVFoundation namespace (Microsoft.iOS / Microsoft.MacCatalyst) that the Mac
-// shell (001) calls: the microphone AppleDictation listens to.
+// shell calls: the microphone AppleDictation listens to.
 using Apple;
 using Foundation;
 

@@ -1,5 +1,5 @@
 // Stand-in for the members of Apple's CoreGraphics namespace (Microsoft.iOS / Microsoft.MacCatalyst) that the Mac
-// shell (001) calls: the geometry and the PDF pages ApplePdfRasterizer draws.
+// shell calls: the geometry and the PDF pages ApplePdfRasterizer draws.
 using System.Runtime.InteropServices;
 using Apple;
 using Foundation;

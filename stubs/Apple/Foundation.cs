@@ -1,5 +1,5 @@
 // Stand-in for the members of Apple's Foundation namespace (Microsoft.iOS / Microsoft.MacCatalyst) that the Mac
-// shell (001) calls.
+// shell calls.
 using Apple;
 
 namespace Foundation;

@@ -1,4 +1,4 @@
-// Stand-in for the iOS / Mac Catalyst members of MAUI that the Mac shell (001) calls and the plain net10.0 build
+// Stand-in for the iOS / Mac Catalyst members of MAUI that the Mac shell calls and the plain net10.0 build
 // of Microsoft.Maui.Controls lacks: the application delegate and the current view controller.
 using Apple;
 using UIKit;

@@ -1,5 +1,5 @@
 // Stand-in for the members of Apple's Speech namespace (Microsoft.iOS / Microsoft.MacCatalyst) that the Mac shell
-// (001) calls: the recognizer AppleDictation listens with.
+// calls: the recognizer AppleDictation listens with.
 using AVFoundation;
 using Apple;
 using Foundation;

@@ -1,5 +1,5 @@
 // Stand-in for the members of Apple's UIKit namespace (Microsoft.iOS / Microsoft.MacCatalyst) that the Mac shell
-// (001) calls: the application, AirPrint and the image renderer.
+// calls: the application, AirPrint and the image renderer.
 using System.Runtime.InteropServices;
 using Apple;
 using CoreGraphics;

@@ -1,5 +1,5 @@
 // Stand-in for the member of Apple's WebKit namespace (Microsoft.iOS / Microsoft.MacCatalyst) that the Mac shell
-// (001) calls: the page probe of the BlazorPage watchdog.
+// calls: the page probe of the BlazorPage watchdog.
 using Apple;
 using Foundation;
 using UIKit;

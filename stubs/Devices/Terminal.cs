@@ -1,4 +1,4 @@
-// Stand-in for a Worldline card terminal's REST API (v1 and v2 paths, as 003's WorldlineTerminal calls them): every
+// Stand-in for a Worldline card terminal's REST API (v1 and v2 paths, as WorldlineTerminal calls them): every
 // sale is approved at once with a customer and a merchant receipt; an aborted one ends "Aborted"; a settlement counts
 // the sales since the last one. Keys and the Samport-Keyed-Hash signature are not checked.
 using System.Collections.Concurrent;

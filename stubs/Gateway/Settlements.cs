@@ -6,7 +6,7 @@
 // register ("invoiceOrderIds") pays and delivers them (financial/salesOrder); a completed sale's lines leave its
 // store's stock (Stock; a gift card's none), its returned lines come back, the items its sold lines name are sold (those its returned lines name, bought back, or the sale lines they return, are its store's again), the exchange labels on its sold lines are sold with it and the line (those it took back, returned), the points it paid with leave its customer's actor, what it put
 // on the account adds to the actor's booked balance, and the invoices it pays have that much less remaining (paid at none), their customer's debtor entries too. The pos/settlement
-// calls of 017 RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
+// calls of the POS app's RegisterClosings are answered here: a period runs from the register's last booked settlement to now; its
 // cash is the completed sales' cash payments less the change given and the payouts (its expenses), the other payment options are
 // summed apiece, and the drawer at opening is what the last settlement left in it. A created settlement is a draft
 // until performed (then booked) or discarded. The other settlement calls go on to the gateway's own routes.

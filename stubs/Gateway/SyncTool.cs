@@ -1,6 +1,6 @@
 // Stand-in for the Qualara server's SyncTool module (its web front end, not in this repo and not rebuilt), which the
-// POS embeds at <gateway>/synctool/?embed=app (017 SyncToolPage): a plain page that says what it stands in for and
-// keeps the embedding's handshake (003 synctool.js): it asks its parent for the token ({type:'token-request'}) and
+// POS embeds at <gateway>/synctool/?embed=app (the POS app's SyncToolPage): a plain page that says what it stands in for and
+// keeps the embedding's handshake (the shared POS library's synctool.js): it asks its parent for the token ({type:'token-request'}) and
 // shows whether the token ({type:'token', token}) came. The SyncTool itself runs as its console and desktop programs.
 namespace Qualara.Stubs.Gateway;
 

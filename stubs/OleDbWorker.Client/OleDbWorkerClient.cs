@@ -1,5 +1,5 @@
 // Stand-in for the OLE DB worker's client library (Qualara.OleDbWorker.Client, not in this repo), which the SyncTool's
-// Windows helper (004 OleDbConnector) calls: the same calls, run in this process through System.Data.OleDb (Windows only)
+// Windows helper (Qualara.SyncTool.Windows' OleDbConnector) calls: the same calls, run in this process through System.Data.OleDb (Windows only)
 // rather than handed to the worker program.
 using System.Data;
 using System.Data.OleDb;

@@ -1,4 +1,4 @@
-// Stand-in for the one WinForms call of 018's WindowsSetup (System.Windows.Forms.Application.Restart), which this machine
+// Stand-in for the one WinForms call of the Windows shell's WindowsSetup (System.Windows.Forms.Application.Restart), which this machine
 // lacks: it ends the running web app, and the host starts again from the top (Program.Main), as a restarted process would.
 namespace System.Windows.Forms;
 

@@ -1,11 +1,11 @@
-// Stand-in for the web view of 018's MainForm (a BlazorWebView with wwwroot/index.html and one root component), which this
+// Stand-in for the web view of the Windows shell's MainForm (a BlazorWebView with wwwroot/index.html and one root component), which this
 // machine lacks: a Blazor Server web app on loopback that shows the same root component, with its parameters, to a browser.
 namespace Qualara.Stubs.PosHost;
 
 static class BlazorHost
 {
     /// <summary>The web app's builder, on http://127.0.0.1:5200 unless --urls says otherwise; the caller adds the services
-    /// of what it shows, as 018 fills a ServiceCollection for each window.</summary>
+    /// of what it shows, as the Windows shell fills a ServiceCollection for each window.</summary>
     public static WebApplicationBuilder Create(string[] args)
     {
         // Named after this program also when another one hosts it (tests), so its static files are found.

@@ -1,7 +1,7 @@
-// Stand-in for the point of sale's Windows start (018 Program.Main) on a machine without its web view: the same steps, in
+// Stand-in for the point of sale's Windows start (Program.Main) on a machine without its web view: the same steps, in
 // the same order and with the same environment variables (POS_OU, POS_DATA, POS_SYNC_SERVER, POS_SYNC_KEY, POS_STORE_NAME,
 // POS_APP=mobile or --mobile, POS_GATEWAY, POS_TENANT, POS_CATALOG), with each window served by Blazor Server (BlazorHost)
-// and only the platform-neutral host services the code offers. The setup is kept as 018 keeps it (WindowsSetup:
+// and only the platform-neutral host services the code offers. The setup is kept as the Windows shell keeps it (WindowsSetup:
 // setup.json under the local application data folder, Misavia/OfflinePos; on Linux ~/.local/share or $XDG_DATA_HOME).
 // Start: dotnet run --project stubs/PosHost (then open http://127.0.0.1:5200/ in a browser; --urls to move it)
 using System.Globalization;
@@ -34,7 +34,7 @@ public static class Program
 
     public static void Main(string[] args)
     {
-        // 018 runs Velopack's install hooks first; this host is not installed, and updates stay with NoAppUpdater.
+        // The Windows shell runs Velopack's install hooks first; this host is not installed, and updates stay with NoAppUpdater.
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.GetCultureInfo("da-DK");
         CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo("da-DK");
         Texts.OnComputer = true;
@@ -60,7 +60,7 @@ public static class Program
 
     private static void Run(string[] args)
     {
-        // Kiosk (--kiosk, POS_KIOSK=1) is a window over the taskbar in 018; here full screen is the browser's to give
+        // Kiosk (--kiosk, POS_KIOSK=1) is a window over the taskbar in the Windows shell; here full screen is the browser's to give
         // (its own --kiosk), so the switch is only taken out of the web app's arguments.
         args = Without(args, "--kiosk");
 
@@ -98,7 +98,7 @@ public static class Program
             StoreName: choice?.StoreName ?? Environment.GetEnvironmentVariable("POS_STORE_NAME") ?? "Butik")
         {
             DeviceName = Environment.MachineName,
-            // 018 says Windows and protects the signing key with DPAPI; no key protection here keeps it as a PEM file.
+            // The Windows shell says Windows and protects the signing key with DPAPI; no key protection here keeps it as a PEM file.
             Installation = InstallationPlatform.Windows,
             CompactByDefault = true,
         };
@@ -124,7 +124,7 @@ public static class Program
         var services = builder.Services;
         services.AddSingleton<IShellSettings>(new ShellSettings(endpoint));
         services.AddSingleton<ILoggerProvider, CrashLogLoggerProvider>();
-        // Of the host services 018 gives from Windows, only the platform-neutral ones: a printed PDF goes to a folder.
+        // Of the host services the Windows shell gives from Windows, only the platform-neutral ones: a printed PDF goes to a folder.
         // Printers (NetworkPrinterConnector), web pages (NoWebPages), dictation (NoDictation), card secrets (OutboxSecrets),
         // soft POS (NoSoftPos) and updates (NoAppUpdater) are PosDevice.Register's own; speech input is the browser's.
         services.AddSingleton<IPdfPrinter>(new FolderPdfPrinter(Path.Combine(directory, "pdf"), TimeProvider.System));
@@ -166,7 +166,7 @@ public static class Program
         services.AddSingleton(stall);
         services.AddSingleton<UiErrors>();
         services.AddSingleton<Texts>(new Texts(() => null, _ => { }, null, null).Use());
-        // 018 adds its Velopack updater here; without an updater the setup page skips its update-first step.
+        // The Windows shell adds its Velopack updater here; without an updater the setup page skips its update-first step.
 
         DeviceSetupResult? chosen = null;
         WebApplication? shown = null;
@@ -237,7 +237,7 @@ public static class Program
         try { push.Wait(TimeSpan.FromSeconds(5)); } catch (AggregateException e) when (e.InnerException is OperationCanceledException) { }
     }
 
-    /// <summary>The arguments without 018's own switches, which the web app's configuration would not take.</summary>
+    /// <summary>The arguments without the Windows shell's own switches, which the web app's configuration would not take.</summary>
     private static string[] Without(string[] args, params string[] switches) =>
         Array.FindAll(args, it => !Array.Exists(switches, s => it.Equals(s, StringComparison.OrdinalIgnoreCase)));
 }

@@ -1,6 +1,6 @@
-// Stand-in for the shell settings of 018's window (WindowsShellSettings) and 001's page (MauiShellSettings), which this
+// Stand-in for the shell settings of the Windows shell's window (WindowsShellSettings) and the Mac shell's page (MauiShellSettings), which this
 // machine lacks: a browser tab can't be held in kiosk mode, so none is offered; the sync server is the live endpoint's,
-// and a change switches it now, as 001's does (a POS_SYNC_SERVER or the setup's choice is what the next start reads).
+// and a change switches it now, as the Mac shell's does (a POS_SYNC_SERVER or the setup's choice is what the next start reads).
 using Qualara.PointOfSale.OfflinePos.App.Sales;
 using Qualara.PointOfSale.OfflinePos.Store;
 

@@ -1,4 +1,4 @@
-// Stand-in for the EBikeConnect API (the dealer portal that 002's EBikeConnectHttpClient calls), on loopback: the OAuth2
+// Stand-in for the EBikeConnect API (the dealer portal that EBikeConnectHttpClient calls), on loopback: the OAuth2
 // refresh-token grant POST {Oauth2Endpoint}/{version}/token and POST {ApiEndpoint}/{version}/{method} for the methods the
 // SyncTool calls (ZAPI_PRODUCT_OVERVIEW, ZAPI_PRODUCT_AVAILABILITY, ZAPI_SELL_OUT, ZAPI_PARTNER_STOCK). Clients, dealers
 // (company code + customer number) and products come from the data file; sell-outs and partner stock sent are kept and

@@ -1,4 +1,4 @@
-// Stand-in for e-conomic's REST API (what 015's EconomicHttpClient calls for the SyncTool's e-conomic export), on loopback:
+// Stand-in for e-conomic's REST API (what EconomicHttpClient calls for the SyncTool's e-conomic export), on loopback:
 // GET {base}/{collection}?skippages=&pagesize= answers the agreement's collection page by page, in e-conomic's shape
 // {"collection":[…],"pagination":{…}}. The app secret token (X-AppSecretToken) and the agreements, each with its grant
 // token (X-AgreementGrantToken) and its collections by path (accounts, customers, accounting-years/2024/entries, …),

@@ -1,5 +1,5 @@
 // Stand-in for BlazorWebView and RootComponent of the Microsoft.AspNetCore.Components.WebView.Maui package (not
-// served): the view the Mac shell's pages (001) put up, with its host page and root components. Plain net10.0 MAUI
+// served): the view the Mac shell's pages put up, with its host page and root components. Plain net10.0 MAUI
 // has no platform web view to show it in; on a Mac the package's handler does that.
 namespace Microsoft.AspNetCore.Components.WebView.Maui;
 

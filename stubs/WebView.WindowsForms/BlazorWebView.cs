@@ -1,6 +1,6 @@
 // Stand-in for BlazorWebView and RootComponent of the
 // Microsoft.AspNetCore.Components.WebView.WindowsForms package (not served): only the members the Windows
-// shell (018) calls. A WinForms control that shows Blazor root components in a WebView2 through the served
+// shell calls. A WinForms control that shows Blazor root components in a WebView2 through the served
 // WebViewManager, the way the package does.
 using System.ComponentModel;
 using Microsoft.AspNetCore.Components.Web;

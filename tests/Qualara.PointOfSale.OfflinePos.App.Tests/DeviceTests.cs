@@ -22,7 +22,7 @@ using Qualara.Stubs.SyncServer;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Tests;
 
-/// <summary>The device core as 018's Main builds it (options, SyncEndpoint + handler, PosDevice, device.Register with the
+/// <summary>The device core as the Windows shell's Main builds it (options, SyncEndpoint + handler, PosDevice, device.Register with the
 /// platform-neutral host services), against the sync-server stand-in on a loopback port with its sample store.</summary>
 public sealed class DeviceTests : IAsyncLifetime
 {
@@ -45,7 +45,7 @@ public sealed class DeviceTests : IAsyncLifetime
             Installation = InstallationPlatform.Windows,
             CompactByDefault = true,
         };
-        // A user logged in before (018 keeps the login in online.db beside the outbox), for the jobs that go to Qualara.
+        // A user logged in before (the Windows shell keeps the login in online.db beside the outbox), for the jobs that go to Qualara.
         new CacheSessionStorage(new LocalCache(Path.Combine(_folder, "online.db"), TimeProvider.System, new UiStall(TimeProvider.System)))
             .Set(SaperaSession.LoginKey, System.Text.Json.JsonSerializer.Serialize(new SaperaLogin(_gateway.Url, "demo", 1, "demo", "T1", null, null, null, 1)));
         var endpoint = new SyncEndpoint(new Uri(options.SyncServer!), "store-key");

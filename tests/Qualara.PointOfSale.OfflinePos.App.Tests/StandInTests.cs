@@ -31,7 +31,7 @@ using Assistant = Qualara.PointOfSale.OfflinePos.App.Online.Assistant;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Tests;
 
-/// <summary>The device core as 018's Main builds it, against both stand-ins on loopback: the sync server with its sample
+/// <summary>The device core as the Windows shell's Main builds it, against both stand-ins on loopback: the sync server with its sample
 /// store, naming the gateway stand-in (with its data file) as its platform, where the device is logged in.</summary>
 public sealed class StandInTests : IAsyncLifetime
 {

@@ -16,7 +16,7 @@ using Qualara.Stubs.SyncServer;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 
-/// <summary>A bunit context with the device's services as 018's Main registers them (PosDevice.Register), synced with
+/// <summary>A bunit context with the device's services as the Windows shell's Main registers them (PosDevice.Register), synced with
 /// the sync-server stand-in on loopback and paired with its register; JS modules answer in loose mode.</summary>
 public abstract class PosUi : BunitContext, IAsyncLifetime
 {
