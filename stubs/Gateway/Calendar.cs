@@ -188,7 +188,7 @@ public static class Calendar
             .Where(t => Shapes.Time(t["fromDate"]) is { } date ? operation == InRange && date < to && (Shapes.Time(t["toDate"]) ?? date) >= from : operation != InRange).ToList();
         var occurrences = new JsonArray(tasks.Select(t => (JsonNode)new JsonObject
             { ["taskId"] = t["id"]?.DeepClone(), ["occurrenceDate"] = t["fromDate"]?.DeepClone(), ["organizationalUnitId"] = t["organizationalUnitId"]?.DeepClone() }).ToArray());
-        var found = new JsonArray(tasks.Select(t => (JsonNode)t.DeepClone()).ToArray());
+        var found = new JsonArray(tasks.Select(t => t.DeepClone()).ToArray());
         var result = operation == InRange
             ? new JsonObject { ["calendarTasks"] = found, ["calendarTasksOccurrences"] = occurrences }
             : new JsonObject { ["tasks"] = found, ["occurrences"] = occurrences };

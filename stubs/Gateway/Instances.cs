@@ -60,7 +60,7 @@ public static class Instances
             case "generateProductInstances":
                 var made = Enumerable.Range(0, Shapes.Number(Shapes.Get(sent, "count")) ?? 0).Select(_ => Make(store, sent)).ToList();
                 foreach (var item in made) item["serialNumber"] = $"SN-{Store.IdOf(item)}";
-                return shapes.Answer(type, new JsonObject { ["instances"] = new JsonArray(made.Select(i => (JsonNode)i.DeepClone()).ToArray()) }, null);
+                return shapes.Answer(type, new JsonObject { ["instances"] = new JsonArray(made.Select(i => i.DeepClone()).ToArray()) }, null);
             case "isProductInstanceSerialNumberUnique" or "isProductInstanceIdentifierUnique":
                 var field = operation.Contains("Serial") ? "serialNumber" : "identifier";
                 var products = (Shapes.Unwrap(Shapes.Get(sent, "productIds")) as JsonArray)?.Select(Shapes.Number).ToHashSet();

@@ -163,7 +163,7 @@ public static class Ledger
                             ["reminderKind"] = e["lastReminderKind"]?.DeepClone(), ["entries"] = new JsonArray(e.DeepClone()),
                             ["reminderAppendix"] = new JsonObject { ["appendixNo"] = e["appendixNo"]?.DeepClone() } }; // no fee is booked: the entry's own
                     }).ToArray());
-                    return (JsonNode)operation.DeepClone();
+                    return operation.DeepClone();
                 }).ToArray();
                 return shapes.Answer(type, new JsonObject { ["kind"] = performed.Length == 0 ? 3 : 1, ["performedReminders"] = new JsonArray(performed) }, null); // NothingToProcess, Success
             case "getDebtorReminderOperationsPage":

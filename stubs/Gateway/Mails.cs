@@ -241,5 +241,5 @@ public sealed class Mails(string? host, int port, Shapes shapes)
     /// <summary>The page of what was found, in the shape of the client's page (a kept field that its type cannot hold left out).</summary>
     private JsonNode? Page(string service, string operation, List<JsonObject> found, JsonObject sent) => shapes.Of(service, operation) is { } type
         ? shapes.Answer(type, null, GatewayApp.Page(found, sent), found.Count)
-        : new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(it => (JsonNode)it.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count };
+        : new JsonObject { ["entries"] = new JsonArray(GatewayApp.Page(found, sent).Select(it => it.DeepClone()).ToArray()), ["overallEntryCount"] = found.Count };
 }

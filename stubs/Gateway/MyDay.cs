@@ -67,7 +67,7 @@ public static class MyDay
                      .GroupBy(w => Shapes.Number(w["taskId"])))
         {
             var task = byTask.Key is { } taskId && store.Referenced("calendarTask", taskId) is { } kept ? kept : new JsonObject { ["id"] = byTask.Key };
-            var entry = new JsonObject { ["task"] = task.DeepClone(), ["workLogs"] = new JsonArray(byTask.Select(w => (JsonNode)w.DeepClone()).ToArray()) };
+            var entry = new JsonObject { ["task"] = task.DeepClone(), ["workLogs"] = new JsonArray(byTask.Select(w => w.DeepClone()).ToArray()) };
             if (OrderOf(task) is not { } order)
             {
                 general.Add(entry);

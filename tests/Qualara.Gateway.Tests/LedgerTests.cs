@@ -122,7 +122,7 @@ public sealed class LedgerTests : IAsyncLifetime
         var settled = await Post("accounting/entrySettlement/performEntriesSettlement", new JsonObject { ["newSettlements"] = new JsonArray(
             new JsonObject { ["entry1Id"] = open[0]!["id"]!.DeepClone(), ["entry2Id"] = open[1]!["id"]!.DeepClone(), ["amount"] = 1000 }) });
 
-        Assert.Equal(["1000", "-1000"], open.Select(e => (string)e!["amount"]!.ToString()));
+        Assert.Equal(["1000", "-1000"], open.Select(e => e!["amount"]!.ToString()));
         Assert.Equal(1, (int)settled!["code"]!); // Success
         Assert.Empty((await Post("accounting/actorFinancialSummary/getActorUnsettledInfosPage", Unsettled()))!["entries"]!.AsArray());
     }

@@ -67,7 +67,7 @@ public class TotalsTests
         });
 
         Assert.Equal([3.33m, 6.67m, 0m], totals.Items.Select(it => it.GlobalDiscountPart));
-        Assert.Equal((1.5m, -8.5m, (decimal?)null), (totals.Total, totals.TotalWithDiscount, totals.Items[0].VatAmount));
+        Assert.Equal((1.5m, -8.5m, null), (totals.Total, totals.TotalWithDiscount, totals.Items[0].VatAmount));
 
         var percent = Calculator.Calculate(new SaleTotalsInput
         {
