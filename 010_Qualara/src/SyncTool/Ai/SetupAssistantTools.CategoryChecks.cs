@@ -213,7 +213,7 @@ namespace Qualara.SyncTool.Ai
                 wrong.Select(it => "Fejlkonto: " + it).Concat(cashVat).Concat(unset.Select(it => "Mangler: " + it)).Concat(assigned).ToList());
         });
 
-#if false // A repeat of CheckProductCategories: the fuller one (validation, auto-booking, auto cost price) is in SetupAssistantTools.18.cs.
+#if false // A repeat of CheckProductCategories: the fuller one (validation, auto-booking, auto cost price) is in SetupAssistantTools.ProductCategories.cs.
         private SetupCheckItem CheckProductCategories(int ouId, AccountResolver accounts) => Safe("product_categories", "Produktkategorier", () =>
         {
             var categories = _modelController.Resolve<IProductCategoryApiServiceClient>()
