@@ -307,7 +307,7 @@ namespace Qualara.SyncTool.UI.Avalonia
             }
         }
 
-        // The close prompt of MainWindow.5.axaml.cs, which also offers to keep the AI conversation.
+        // The close prompt of MainWindow.Prompts.cs, which also offers to keep the AI conversation.
         private Task<bool> PromptSaveBeforeCloseAsync() => ConfirmClosingUnsavedChangesAsync();
         #endregion
 
