@@ -10,12 +10,12 @@ public sealed partial class StockValueAnalysis
     private const decimal MaterialBucketValue = 3m;
 
     /// <summary>The state of one location move: the strategy, the source location and where each item's stock lies.</summary>
-    private sealed partial class ahr
+    private sealed partial class LocationMove
     {
         public string strategy;
         public string fallback;
         public string from;
-        public Func<FileRow, string> dtt;
+        public Func<FileRow, string> rowKey;
         public Dictionary<string, List<(string, decimal)>> candidatesByItem;
         public IReadOnlyDictionary<string, int> priorityByLocation;
     }
@@ -38,7 +38,7 @@ public sealed partial class StockValueAnalysis
         {
             // The count column doubles as the value read, so rows without a count are left out.
             var rows = ReadFileValues(filePath, identifierColumn, antalColumn, null, locationColumn, ouColumn, antalColumn, characterSet, variantColumn, serialColumn, costColumn);
-            var move = new ahr { strategy = strategy, fallback = NullIfBlank(toLocation), from = fromLocation.Trim(), dtt = BuildRowKey };
+            var move = new LocationMove { strategy = strategy, fallback = NullIfBlank(toLocation), from = fromLocation.Trim(), rowKey = BuildRowKey };
             move.candidatesByItem = rows.Where(it => !move.IsFromLocation(it) && !string.IsNullOrWhiteSpace(it.Location) && it.Value > 0)
                 .GroupBy(BuildRowKey).ToDictionary(it => it.Key, it => it.GroupBy(row => row.Location!).Select(location => (location.Key, location.Sum(row => row.Value))).ToList());
             move.priorityByLocation = strategy == "priority" ? loadPriorities() : new Dictionary<string, int>();
@@ -55,7 +55,7 @@ public sealed partial class StockValueAnalysis
             {
                 if (row.Value == 0) { zero++; continue; }
                 if (row.Variant != null) { variants.Add($"{row.Identifier} ({row.Variant})"); continue; }
-                var target = move.ResolveSourceLocation(row);
+                var target = move.ResolveTargetLocation(row);
                 if (target != null && strategy != "fixed") byStrategy++;
                 else if (target == null && move.fallback != null) { target = move.fallback; usedFallback++; }
                 if (target == null) { noTarget.Add(row.Identifier); continue; }

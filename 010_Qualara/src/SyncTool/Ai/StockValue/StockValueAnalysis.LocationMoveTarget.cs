@@ -6,19 +6,19 @@ namespace Qualara.SyncTool.Ai.StockValue;
 
 public sealed partial class StockValueAnalysis
 {
-    private sealed partial class ahr
+    private sealed partial class LocationMove
     {
         /// <summary>
-        /// Picks the location stock moves from for the row's item; returns null when no candidate
+        /// Picks the location stock moves to for the row's item; returns null when no candidate
         /// location is known for that item.
         /// </summary>
-        internal string ResolveSourceLocation(FileRow r)
+        internal string ResolveTargetLocation(FileRow r)
         {
             if (strategy == "fixed")
             {
                 return fallback;
             }
-            if (!candidatesByItem.TryGetValue(dtt(r), out List<(string, decimal)> candidates) || candidates.Count == 0)
+            if (!candidatesByItem.TryGetValue(rowKey(r), out List<(string, decimal)> candidates) || candidates.Count == 0)
             {
                 return null;
             }
