@@ -282,11 +282,11 @@ public partial class ProductsImport : BaseEntityImportV2<ExternalProduct, Destin
 
         if (modification.IsFieldModified(ProductImportSupportedColumns.BarCode) && modification.BarCodesToBeRemoved.Count > 0)
         {
-            var lala = modification.BarCodesToBeRemoved.ToList().Select(barCodeToRemove => new RemoveProductBarCodeModelUpdate
+            var removedBarCodes = modification.BarCodesToBeRemoved.ToList().Select(barCodeToRemove => new RemoveProductBarCodeModelUpdate
             {
                 BarCodeId = barCodeToRemove
             }).ToList();
-            modelUpdates.AddRange(lala);
+            modelUpdates.AddRange(removedBarCodes);
         }
 
         // A new product, or one with no current sales price that resolved with Success, always
