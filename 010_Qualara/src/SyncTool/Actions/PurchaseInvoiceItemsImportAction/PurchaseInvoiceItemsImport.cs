@@ -41,10 +41,10 @@ namespace Qualara.SyncTool.Actions.PurchaseInvoiceItemsImportAction
             moreRows = false;
             var sourceList = _oleDbDataRetriever.Process((reader, externalPurchaseInvoiceItem) =>
             {
-                var rres = GetSourceData(reader, externalPurchaseInvoiceItem);
+                var sourceData = GetSourceData(reader, externalPurchaseInvoiceItem);
                 externalPurchaseInvoiceItem.SupplierIdentifier = reader.GetStringOrNull(ImportPurchaseInvoiceItemAction.SupplierIdentifier);
                 externalPurchaseInvoiceItem.SupplierInvoiceNumber = reader.GetStringOrNull(ImportPurchaseInvoiceItemAction.SupplierInvoiceNumber);
-                return rres != null;
+                return sourceData != null;
             }, out moreRows);
 
             // Suppliers must be loaded before RemoveDuplicates and the final ToDictionary, because
