@@ -702,37 +702,37 @@ public class StepSettings : NotificationProcess
         // ones are created for this step. Mappings are never duplicated by this loop.
         foreach (var dsm in dsms)
         {
-            var tbd = DestinationSourceMappings.FirstOrDefault(d => d.DestinationColumn == dsm.DestinationColumn);
-            if (tbd == null)
+            var targetMapping = DestinationSourceMappings.FirstOrDefault(d => d.DestinationColumn == dsm.DestinationColumn);
+            if (targetMapping == null)
             {
-                tbd = new DestinationSourceMapping(this)
+                targetMapping = new DestinationSourceMapping(this)
                 {
                     DestinationColumn = dsm.DestinationColumn
                 };
-                DestinationSourceMappings.Add(tbd);
+                DestinationSourceMappings.Add(targetMapping);
             }
 
-            tbd.Assign(dsm);
+            targetMapping.Assign(dsm);
         }
 
         // Parameters are merged by name. Parameters that exist only on this step are kept, not
         // removed.
         foreach (var par in stepSettings.Parameters.ToList())
         {
-            var tpar = Parameters.FirstOrDefault(d => d.ParameterName == par.ParameterName);
-            if (tpar == null)
+            var targetParameter = Parameters.FirstOrDefault(d => d.ParameterName == par.ParameterName);
+            if (targetParameter == null)
             {
-                tpar = new ParameterInfo
+                targetParameter = new ParameterInfo
                 {
                     ParameterName = par.ParameterName
                 };
-                Parameters.Add(tpar);
+                Parameters.Add(targetParameter);
             }
 
-            tpar.ParameterValue = par.ParameterValue;
-            tpar.SupportOverwrite = par.SupportOverwrite;
-            tpar.AdditionalData = par.AdditionalData;
-            tpar.ParameterType = par.ParameterType;
+            targetParameter.ParameterValue = par.ParameterValue;
+            targetParameter.SupportOverwrite = par.SupportOverwrite;
+            targetParameter.AdditionalData = par.AdditionalData;
+            targetParameter.ParameterType = par.ParameterType;
         }
         
         if (stepSettings.ExportCustomSqlOptions != null)
