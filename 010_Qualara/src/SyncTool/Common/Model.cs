@@ -1027,8 +1027,7 @@ namespace Qualara.SyncTool.Common
 
         public string PerformAction(string settingsFile)
         {
-            var akv = Settings.ActiveValueSetName;
-            return PerformAction(settingsFile, akv);
+            return PerformAction(settingsFile, Settings.ActiveValueSetName);
         }
 
         public void AddError(string msg, string scope = null)
