@@ -8,7 +8,7 @@ using System.Linq;
 namespace Qualara.SyncTool.Common.Bulk;
 
 /// <summary>
-/// What the bulk operations may ask of the Sapera API (#2092). The <see cref="ProductBulkRunner"/> drives it
+/// What the bulk operations may ask of the Sapera API. The <see cref="ProductBulkRunner"/> drives it
 /// from off the UI thread: fetch in pages, change in batches, log as it goes.
 /// </summary>
 public sealed partial class ProductBulkClient : IThrottledBulkClient {
@@ -86,7 +86,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
   }
 
   /// <summary>
-  /// Every user that can be entered on a transaction (#2145): the accounts that are not deleted, the system account
+  /// Every user that can be entered on a transaction: the accounts that are not deleted, the system account
   /// and the built-in accounts removed, ordered by login.
   /// </summary>
   public IReadOnlyList<SaperaUserChoice> Users() {
@@ -119,7 +119,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
   }
 
   /// <summary>
-  /// Creates a user in this organisational unit (#2145) and, given a group, adds it to that group. Returns the
+  /// Creates a user in this organisational unit and, given a group, adds it to that group. Returns the
   /// error text, or null when all went through.
   /// </summary>
   public string? CreateUser(string login, string name, string password, int? groupId) {
@@ -146,7 +146,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
   }
 
   /// <summary>
-  /// A supplier made on the spot from a name (#2145): a Person with the Supplier role, the name split at the last
+  /// A supplier made on the spot from a name: a Person with the Supplier role, the name split at the last
   /// space into first and last name. The actor just made is read off again for its number, which a book needs.
   /// </summary>
   public SupplierChoice CreateSupplier(string name) {
@@ -177,7 +177,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
   }
 
   /// <summary>
-  /// A search tag of the given type made on the spot the name is first used (#2145). Returns its id.
+  /// A search tag of the given type made on the spot the name is first used. Returns its id.
   /// </summary>
   public int CreateSearchTag(int searchTagTypeId, string name) {
     using var token = TokenContext.BeginScope(this.Token);
@@ -204,7 +204,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
   }
 
   /// <summary>
-  /// The parent rows behind a set of identifiers, by exact match (#2129): the identifiers are looked up in batches
+  /// The parent rows behind a set of identifiers, by exact match: the identifiers are looked up in batches
   /// of a hundred, and the products found are fetched as enriched rows, keyed by identifier regardless of case.
   /// An identifier that is not found is missing from the result.
   /// </summary>
@@ -252,7 +252,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
       }, progress);
 
   /// <summary>
-  /// Sapera's Variants switch on a category (#2150): a category that does not support variants refuses a variant
+  /// Sapera's Variants switch on a category: a category that does not support variants refuses a variant
   /// parent. Only the switch is changed; the product is then created as a variant parent by
   /// <see cref="CreateVariantParent"/>, like any other. Returns the error text, or null.
   /// </summary>
@@ -266,7 +266,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
   }
 
   /// <summary>
-  /// The family's parent product (#2139), made under the group's identifier and category with the first child's
+  /// The family's parent product, made under the group's identifier and category with the first child's
   /// name and kind. The new product's id is read off the response; a failure throws with the error it carries.
   /// </summary>
   public int CreateVariantParent(VariantGroupPlan group, VariantChildPlan first) {
