@@ -212,7 +212,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
         var results = new T[ids.Count];
 
         // Up to 4 calls run in parallel, with rounds of 40 indexes each.
-        new AdaptiveParallel(4).ForEachInRounds(
+        new AdaptiveParallel(Parallelism).ForEachInRounds(
             Enumerable.Range(0, ids.Count).ToList(),
             40,
             index =>

@@ -55,7 +55,7 @@ public sealed partial class ProductBulkClient
         // Each batch writes only its own slot in results, so the flattened list keeps the batch
         // order whatever order the workers finish in. For example, 250 ids become slices of 100,
         // 100 and 50, and rows come back in that order.
-        new AdaptiveParallel(4).ForEachInRounds(Enumerable.Range(0, batches.Count).ToList(), 8, i =>
+        new AdaptiveParallel(Parallelism).ForEachInRounds(Enumerable.Range(0, batches.Count).ToList(), 8, i =>
         {
             using var _ = TokenContext.BeginScope(token);
             var rows = load(Resolve<IProductApiServiceClient>(), batches[i]);
@@ -79,7 +79,7 @@ public sealed partial class ProductBulkClient
     {
         var token = Token;
         var items = new Dictionary<int, List<GetProductAvalabilityResultItem>>();
-        var layers = new AdaptiveParallel(4);
+        var layers = new AdaptiveParallel(Parallelism);
         var done = 0;
         // The zero report comes first, so the total is known before any product is read.
         progress?.Report(new BulkSearchProgress(0, productIds.Count, 0));

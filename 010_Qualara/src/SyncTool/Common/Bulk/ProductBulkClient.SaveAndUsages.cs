@@ -274,7 +274,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient
         var pos = Resolve<IPosProductApiServiceClient>();
 
         // Usages are queried in chunks of 100 ids per service call.
-        foreach (var batch in productIds.Chunk(100))
+        foreach (var batch in productIds.Chunk(UsageBatchSize))
         {
             cancellationToken.ThrowIfCancellationRequested();
 

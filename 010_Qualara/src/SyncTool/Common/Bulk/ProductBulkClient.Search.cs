@@ -126,7 +126,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
             cancellationToken.ThrowIfCancellationRequested();
             // The page starts where the collected rows end and asks for at most 100 more, never
             // more than max still needs; with max 250 that is 100, 100, then 50.
-            var request = NewRequest(startIndex: found.Count, Math.Min(100, max - found.Count));
+            var request = NewRequest(startIndex: found.Count, Math.Min(PageSize, max - found.Count));
             filter.ApplyTo(request, catalog);
             var page = client.GetProductPage(request).UnwrapValue().Entries;
             found.AddRange(page.Select(it => ProductRow.From(it, catalog, OrganizationalUnitId)));
@@ -224,7 +224,7 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
         var checkedCount = 0;
         using var run = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
         try {
-            new AdaptiveParallel(4, null).ForEachInRounds(
+            new AdaptiveParallel(Parallelism, null).ForEachInRounds(
                 [.. productIds.Chunk(100)],
                 8,
                 batch => {

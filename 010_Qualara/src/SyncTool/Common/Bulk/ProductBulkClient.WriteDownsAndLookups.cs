@@ -58,10 +58,10 @@ public sealed partial class ProductBulkClient : IThrottledBulkClient {
         .GetProductAvailabilityPage(new() {
           ProductId = productId,
           Offset = layers.Count,
-          Count = 100,
+          Count = LayerPageSize,
         }).UnwrapValue());
       layers.AddRange(page.Entries);
-    } while (page.Entries.Count >= 100);
+    } while (page.Entries.Count >= LayerPageSize);
     return layers;
   }
 
