@@ -112,7 +112,7 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
                       + (failure is null ? "" : $" Stopped: a Sapera call failed: {failure}.")
                       + (sums.Count > 0 ? $" Not balancing in the period, left in the draft ({sums.Count}): {string.Join(", ", sums.Take(20).Select(it => $"{it.Voucher} ({it.Sum:N2})"))}." : "")
                       + (refused.Count > 0 ? $" Refused by Sapera ({refused.Count}): {string.Join("; ", refused.Take(20))}." : "")
-                      + (refused.Count >= 50 ? " Stopped after 50 refused vouchers: find the cause before booking on." : "")
+                      + (refused.Count >= MaxBookingFailures ? " Stopped after 50 refused vouchers: find the cause before booking on." : "")
                       + (Model.CancellationToken.IsCancellationRequested ? " Stopped by the user." : "");
         // Success needs at least one booked voucher, no refusal and no failed call; a cancellation
         // alone still succeeds if something was booked.
@@ -163,7 +163,7 @@ public sealed partial class ImportAssistantTools: IImportAssistantTools
                 }
                 offset += chunk.Count;
                 // Booking stops once 50 vouchers have been refused in total.
-                if (refused.Count >= 50) return false;
+                if (refused.Count >= MaxBookingFailures) return false;
             }
             return true;
         }

@@ -109,7 +109,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
         // A missing, non-numeric, zero or negative setting falls back to 500.
         return int.TryParse(defaultLimit, out var configured) && configured > 0
             ? configured
-            : 500;
+            : DefaultSampleRowLimit;
     }
 
     public DryRunResult DryRun(bool full = false, string? filePath = null, string? stepLabel = null)
@@ -294,11 +294,11 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
             .Select(it => (It: it.It.Length > MaxIssueLength ? it.It[..MaxIssueLength] + " …" : it.It, it.Count))
             .Select(it => it.Count > 1 ? $"({it.Count} rows) {it.It}" : it.It)
             .ToList();
-        if (distinct.Count <= 50) return distinct;
-        var shown = distinct.Take(50).ToList();
+        if (distinct.Count <= MaxIssuesToModel) return distinct;
+        var shown = distinct.Take(MaxIssuesToModel).ToList();
         // The trailing line gives the number of distinct messages left out and the raw total of
         // all messages before grouping.
-        shown.Add($"... +{distinct.Count - 50} more different errors ({issues.Count} in all); showing the first {50}.");
+        shown.Add($"... +{distinct.Count - MaxIssuesToModel} more different errors ({issues.Count} in all); showing the first {MaxIssuesToModel}.");
         return shown;
     }
 

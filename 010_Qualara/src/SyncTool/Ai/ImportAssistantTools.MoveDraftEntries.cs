@@ -80,7 +80,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
         $"Voucher {toAppendixNo} has no unbooked lines in '{batch.DisplayName}': move lines only into a voucher of the same draft.");
     // Fetching 51 lines against a limit of 50 shows whether more lines exist without a separate
     // count query. This check comes after the empty checks, so an empty voucher is reported first.
-    if (page.Count > 50)
+    if (page.Count > MaxEntriesToMove)
       return new ConversionSetupResult(
         false,
         "The two vouchers have more than 50 lines: this is for a few lines, fix a larger split in the plan.");

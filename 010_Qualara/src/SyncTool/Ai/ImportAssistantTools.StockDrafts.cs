@@ -68,7 +68,7 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
         var removed = 0;
         // Lines go to the server in batches of at most 500. A refusal stops at that batch, so
         // earlier batches stay removed and the result reports how many were removed before it.
-        foreach (var batch in chosen.Chunk(500))
+        foreach (var batch in chosen.Chunk(RemoveStockDraftEntriesBatch))
         {
             var response = stockDraftEntryApiServiceClient.RemoveStockDraftEntries(
                 new RemoveStockDraftEntriesCommand
@@ -201,11 +201,11 @@ public sealed partial class ImportAssistantTools : IImportAssistantTools
             // five minutes without progress while ErrorBookingStillInProgress() is false. Lines
             // still unbooked after that are reported, not retried.
             while (unbooked > 0 && startedAt.Elapsed < TimeSpan.FromMinutes(StockBookingMaxMinutes) &&
-                   (sinceProgress.Elapsed < TimeSpan.FromMinutes(5) || ErrorBookingStillInProgress()))
+                   (sinceProgress.Elapsed < TimeSpan.FromMinutes(StockBookingStalledMinutes) || ErrorBookingStillInProgress()))
             {
                 // Waits up to 5 seconds between polls, returning early on cancellation. The next
                 // line then throws, which still clears the running step in finally.
-                Model.CancellationToken.WaitHandle.WaitOne(TimeSpan.FromSeconds(5));
+                Model.CancellationToken.WaitHandle.WaitOne(TimeSpan.FromSeconds(StockBookingPollSeconds));
                 Model.CancellationToken.ThrowIfCancellationRequested();
                 var nowUnbooked = UnbookedEntries(draft).Count;
                 // Only a drop in unbooked lines counts as progress and restarts the five-minute
