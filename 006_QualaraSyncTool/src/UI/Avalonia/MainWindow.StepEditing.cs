@@ -91,17 +91,17 @@ public partial class MainWindow
             }
         }
         var nativeSource = Model.Settings.ActiveStepSettings?.IsNativeFile == true;
-        if (9 < columns.Count)
+        if (ColumnExpressionColumnIndex < columns.Count)
         {
             // The column at index 9 is shown only in advanced mode, and only when the step does
             // not read through the native file provider.
-            columns[9].IsVisible = _showAdvancedMapping && !nativeSource;
+            columns[ColumnExpressionColumnIndex].IsVisible = _showAdvancedMapping && !nativeSource;
         }
-        if (3 < columns.Count)
+        if (OnlyUpdateIfMainSupplierColumnIndex < columns.Count)
         {
             // The column at index 3 is shown only in advanced mode, and only for
             // ProductsImportAction.
-            columns[3].IsVisible = _showAdvancedMapping && Model.SelectedAction is ProductsImportAction;
+            columns[OnlyUpdateIfMainSupplierColumnIndex].IsVisible = _showAdvancedMapping && Model.SelectedAction is ProductsImportAction;
         }
         if (FieldHelpColumnIndex < columns.Count)
         {
@@ -575,7 +575,7 @@ public partial class MainWindow
         {
             // This acts as a debounce: each keystroke restarts the 500 ms timer, so the check
             // fires 500 ms after the last change. Only the last edited box is checked.
-            _expressionCheckTimer = new global::Avalonia.Threading.DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
+            _expressionCheckTimer = new global::Avalonia.Threading.DispatcherTimer { Interval = TimeSpan.FromMilliseconds(ExpressionCheckDelayMs) };
             _expressionCheckTimer.Tick += (_, _) => RunFullExpressionCheck();
         }
         _expressionCheckTimer.Stop();
