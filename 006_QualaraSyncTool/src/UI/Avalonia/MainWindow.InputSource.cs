@@ -167,7 +167,7 @@ public partial class MainWindow : Window
         IReadOnlyList<string> preview;
         try
         {
-            preview = FixedWidthFileDataSource.ReadPreviewLines(path, characterSet, 100);
+            preview = FixedWidthFileDataSource.ReadPreviewLines(path, characterSet, FixedWidthFileDataSource.PreviewLineCount);
         }
         catch (Exception ex)
         {
