@@ -822,7 +822,7 @@ namespace Qualara.SyncTool.Common
         private static readonly Regex CompareRunFolderName = new Regex(@"^\d{6}_\d{6}$", RegexOptions.Compiled);
 
         internal void CleanupOldCompareFiles() =>
-            CleanupCompareFiles(GetCompareRootFolder(), DateTime.Now.AddMonths(-3), Logger);
+            CleanupCompareFiles(GetCompareRootFolder(), DateTime.Now.AddMonths(-Model.CompareFileRetentionPeriodMonths), Logger);
 
         public static string GetCompareRootFolder()
         {
