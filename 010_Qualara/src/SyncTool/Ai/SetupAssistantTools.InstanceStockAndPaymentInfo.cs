@@ -204,8 +204,8 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
 		// anything is read or written.
 		int? paymentIdMode = Trimmed(change.PaymentIdBasedOn)?.ToLowerInvariant() switch
 		{
-			"invoice" or "faktura" or "fakturanummer" => 2,
-			"customer" or "kunde" or "kundenummer" => 1,
+			"invoice" or "faktura" or "fakturanummer" => PaymentIdBasedOnInvoice,
+			"customer" or "kunde" or "kundenummer" => PaymentIdBasedOnCustomer,
 			null => null,
 			_ => throw new ArgumentException(
 				$"paymentIdBasedOn must be 'invoice' or 'customer', not '{change.PaymentIdBasedOn}'."),
@@ -319,7 +319,7 @@ public sealed partial class SetupAssistantTools : ISetupAssistantTools
 		};
 	}
 
-	private static string DescribePaymentIdMode(int? mode) => mode == 2
+	private static string DescribePaymentIdMode(int? mode) => mode == PaymentIdBasedOnInvoice
 		? "baseret på fakturanummeret"
 		: "baseret på kundenummeret";
 }
