@@ -478,10 +478,10 @@ namespace Qualara.SyncTool.Actions.EBike
             // How long one E-Bike request may take before it counts as timed out.
             const int minimumTimeoutMinutes = 1;
             // A missing value and any value below 1 both give 10 minutes.
-            int requestTimeoutMinutes = stepParameters.GetActiveStepIntOrNullParameterValue("RequestTimeoutMinutes") ?? 10;
+            int requestTimeoutMinutes = stepParameters.GetActiveStepIntOrNullParameterValue("RequestTimeoutMinutes") ?? EBikeProductSettingNames.DefaultRequestTimeoutMinutes;
             if (requestTimeoutMinutes < minimumTimeoutMinutes)
             {
-                requestTimeoutMinutes = 10; // silently 10 minutes if the value is less than 1
+                requestTimeoutMinutes = EBikeProductSettingNames.DefaultRequestTimeoutMinutes; // silently 10 minutes if the value is less than 1
             }
             // Minutes are converted to milliseconds in long and clamped, so a large setting cannot
             // overflow int. Example: 10 gives 600000 ms.
