@@ -182,8 +182,8 @@ public sealed record ContactPersonRow(
 
     // Only the last 8 digits are compared when both sides have at least 8, so "+47 22 33 44 55"
     // and "22334455" match; shorter numbers must match in full.
-    return left.Length >= 8 && right.Length >= 8
-      ? left[^8..] == right[^8..]
+    return left.Length >= SignificantPhoneDigits && right.Length >= SignificantPhoneDigits
+      ? left[^SignificantPhoneDigits..] == right[^SignificantPhoneDigits..]
       : left == right;
   }
 
