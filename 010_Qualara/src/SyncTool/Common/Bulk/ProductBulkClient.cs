@@ -161,7 +161,7 @@ namespace Qualara.SyncTool.Common.Bulk
          if (filter.FractionalQuantity != BoolFilterOptions.Both)
          {
             var allowFractional = filter.FractionalQuantity == BoolFilterOptions.Yes;
-            (var eligible, var full) = FractionalQuantityMatches(survivors.OrderBy((it) => it).ToList(), allowFractional, maxFound: 100_000, progress, cancellationToken);
+            (var eligible, var full) = FractionalQuantityMatches(survivors.OrderBy((it) => it).ToList(), allowFractional, maxFound: BulkCleanup.MaxIdSet, progress, cancellationToken);
             survivors.IntersectWith(eligible);
             steps.Add(new BulkCleanupStep(allowFractional ? "BulkFunnelFractionalAllowed" : "BulkFunnelFractionalNotAllowed", survivors.Count, null, Capped: full));
          }
