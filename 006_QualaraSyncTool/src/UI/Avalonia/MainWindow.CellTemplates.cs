@@ -14,7 +14,7 @@ namespace Qualara.SyncTool.UI.Avalonia;
 
 public partial class MainWindow : Window
 {
-    private partial class XamlClosure_3
+    private partial class CellTemplateBuilders
     {
         /// <summary>
         /// Each builder runs in the XAML service context, so the root object is the MainWindow that
@@ -40,7 +40,7 @@ public partial class MainWindow : Window
         /// Pattern cell: border colour and tooltip both derive from the same RegEx value, so an
         /// invalid pattern is flagged while the user types.
         /// </summary>
-        public static object Build_26(IServiceProvider serviceProvider)
+        public static object BuildRegExCell(IServiceProvider serviceProvider)
         {
             MainWindow root = GetRootWindow(serviceProvider);
             var textBox = new TextBox();
@@ -60,7 +60,7 @@ public partial class MainWindow : Window
             return textBox;
         }
 
-        public static object Build_27(IServiceProvider serviceProvider)
+        public static object BuildPrefixCell(IServiceProvider serviceProvider)
         {
             MainWindow root = GetRootWindow(serviceProvider);
             var textBox = new TextBox();
@@ -76,7 +76,7 @@ public partial class MainWindow : Window
             return textBox;
         }
 
-        public static object Build_28(IServiceProvider serviceProvider)
+        public static object BuildPostfixCell(IServiceProvider serviceProvider)
         {
             MainWindow root = GetRootWindow(serviceProvider);
             var textBox = new TextBox();
@@ -90,7 +90,7 @@ public partial class MainWindow : Window
             return textBox;
         }
 
-        public static object Build_29(IServiceProvider serviceProvider)
+        public static object BuildColumnExpressionCell(IServiceProvider serviceProvider)
         {
             MainWindow root = GetRootWindow(serviceProvider);
             var textBox = new TextBox();
@@ -104,7 +104,7 @@ public partial class MainWindow : Window
             return textBox;
         }
 
-        public static object Build_30(IServiceProvider serviceProvider)
+        public static object BuildCSharpExpressionCell(IServiceProvider serviceProvider)
         {
             MainWindow root = GetRootWindow(serviceProvider);
             var textBox = new TextBox();
@@ -121,7 +121,7 @@ public partial class MainWindow : Window
             return textBox;
         }
 
-        public static object Build_31(IServiceProvider serviceProvider)
+        public static object BuildFieldHelpCell(IServiceProvider serviceProvider)
         {
             MainWindow root = GetRootWindow(serviceProvider);
             var textBlock = new TextBlock();
