@@ -1811,8 +1811,7 @@ namespace Qualara.SyncTool.Common
 
         private static System.Runtime.Serialization.DataContractSerializer GetParameterSerializer()
         {
-            var ser = new System.Runtime.Serialization.DataContractSerializer(typeof(IEnumerable<ParameterInfo>));
-            return ser;
+            return new System.Runtime.Serialization.DataContractSerializer(typeof(IEnumerable<ParameterInfo>));
         }
 
         private static void CreateEmptySchemaFile(string schemaIniFileName)

@@ -270,8 +270,7 @@ public class BreakdownProductsAction : BaseExecuteAction
     private static ProductAttributeValue GetProductAttributeValue(Product product, string attributeName)
     {
         // Throws if a product has the attribute twice, and returns null if it is missing.
-        var productAttributeValue = product.AttributeValues.SingleOrDefault(pav => pav.ProductAttribute.SystemName == attributeName);
-        return productAttributeValue;
+        return product.AttributeValues.SingleOrDefault(pav => pav.ProductAttribute.SystemName == attributeName);
     }
 
     private int GetNextAppendixNumber(out string sourceIdentifier)

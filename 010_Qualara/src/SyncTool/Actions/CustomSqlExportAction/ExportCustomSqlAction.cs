@@ -303,8 +303,7 @@ namespace Qualara.SyncTool.Actions.CustomSqlExportAction
         {
             string encodingName = settings.ExportCustomSqlOptions.Encoding?.ToLower();
             int? textCodePage = settings.ExportCustomSqlOptions.TextCodePage;
-            var encoding = GetCorrectEncoding(encodingName, textCodePage);
-            return encoding;
+            return GetCorrectEncoding(encodingName, textCodePage);
         }
 
         private static Encoding GetCorrectEncoding(string encodingName, int? textCodePage)

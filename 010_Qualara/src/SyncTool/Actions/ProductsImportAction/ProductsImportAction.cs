@@ -204,8 +204,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
         {
             // Every column except the main "Identifier" can be given an allow-update flag. The
             // product key itself is never updated in place.
-            var result = GetColumns().Except(new List<string> { "Identifier" }).ToList();
-            return result;
+            return GetColumns().Except(new List<string> { "Identifier" }).ToList();
         }
 
         public override List<ParameterInfo> GetParameters()
@@ -266,8 +265,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
             // Union removes duplicates by ParameterInfo equality, so a base parameter with the
             // same name may still appear twice unless that type defines equality by name.
-            var allParameters = originalParameters.Union(additionalParameters).ToList();
-            return allParameters;
+            return originalParameters.Union(additionalParameters).ToList();
         }
 
         public override IReadOnlyList<string> GetCalculatedSourceColumns()

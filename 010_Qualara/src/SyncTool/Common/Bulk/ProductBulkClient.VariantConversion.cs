@@ -218,8 +218,7 @@ namespace Qualara.SyncTool.Common.Bulk
                     // Only the rows deleted so far are recreated. A restore problem is reported in
                     // place of the delete error, which then appears only when the restore went
                     // through.
-                    var failure = Restore(product, codes, deleted) ?? removed.Error?.Message ?? removed.Error?.ErrorCode.ToString();
-                    return failure;
+                    return Restore(product, codes, deleted) ?? removed.Error?.Message ?? removed.Error?.ErrorCode.ToString();
                 }
                 deleted.Add(supplier);
             }

@@ -553,8 +553,7 @@ namespace Qualara.SyncTool.Sync.BaseClasses
 
         public GlobalParameterInfo? GetGlobalParameter(string parameterName)
         {
-            var settings = GetParametersReadOnlySnapshotList().SingleOrDefault(p => p.ParameterName == parameterName);
-            return settings;
+            return GetParametersReadOnlySnapshotList().SingleOrDefault(p => p.ParameterName == parameterName);
         }
 
         private void WireGlobalResolvers()
