@@ -13,7 +13,7 @@ public static class SyncTool
         <body>
         <h1>SyncTool</h1>
         <p>This page stands in for the SyncTool module of the Qualara server, which is not rebuilt here. The SyncTool's
-        imports and exports run as its console and desktop programs (006_QualaraSyncTool) against this server.</p>
+        imports and exports run as its console and desktop programs (Qualara.SyncTool.Console and Qualara.SyncTool.App) against this server.</p>
         <p id="token">Waiting for the app's sign-in…</p>
         <script>
           addEventListener('message', e => {

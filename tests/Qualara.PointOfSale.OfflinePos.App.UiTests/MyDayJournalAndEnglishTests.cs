@@ -60,7 +60,7 @@ public sealed class MyDayJournalAndEnglishTests : PosUi
 
         // ↓ pressed in the new line's text field, through ledger.js in node on a stand-in of the row; what it sends
         // (the field's change, the line done) is then done on the page in its order.
-        var ledger = JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "../../../../../003_QualaraPointOfSaleOfflinePosShar/wwwroot/ledger.js"));
+        var ledger = JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "../../../../../Qualara.PointOfSale.OfflinePos.Shared/wwwroot/ledger.js"));
         var script = "const sent = [], on = {}; const { attach } = await import('data:text/javascript,' + encodeURIComponent(require('fs').readFileSync(" + ledger + ", 'utf8')));"
             + "const field = { type: 'text', dataset: { cell: 'text' }, getClientRects: () => [1], dispatchEvent: e => sent.push(e.type), closest: () => row };"
             + "const row = { dataset: {}, querySelectorAll: () => [field] };"
