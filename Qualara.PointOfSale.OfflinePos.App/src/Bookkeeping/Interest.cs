@@ -8,7 +8,6 @@ using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.BulkOperations.Models;
-using Qualara.Core.Contract.App;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Bookkeeping;

@@ -7,7 +7,6 @@ using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store;
-using Qualara.Core.Contract.App;
 using ExhaustiveMatching;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;

@@ -1,7 +1,6 @@
 using System.Text.Json;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.App;
 using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;

@@ -1,6 +1,5 @@
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.App;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 

@@ -1,5 +1,4 @@
 using Qualara.Core.Container;
-using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response.Result;

@@ -6,7 +6,6 @@ using Qualara.Actors.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.EavFields.Entities;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.App;
 using Qualara.Core.Container;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;

@@ -2,7 +2,6 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
-using Qualara.Core.Contract.App;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 

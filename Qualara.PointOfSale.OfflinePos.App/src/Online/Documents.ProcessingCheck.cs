@@ -1,7 +1,6 @@
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.App;
 using Qualara.Core.Container;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.Financial.Web.ServiceClients;

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
-using Qualara.Core.Contract.App;
 using Qualara.PointOfSale.OfflinePos.Shared.Components;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;

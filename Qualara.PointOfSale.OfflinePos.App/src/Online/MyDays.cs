@@ -1,7 +1,6 @@
 using System.Text.Json;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Container;
-using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.Api;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;

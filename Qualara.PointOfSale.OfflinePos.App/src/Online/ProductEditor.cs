@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.App;
 using Qualara.Core.Container;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;

@@ -7,7 +7,6 @@ using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.App;
 using Qualara.Core.Contract.BulkOperations.Models;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Dmr.Web.ServiceClients;

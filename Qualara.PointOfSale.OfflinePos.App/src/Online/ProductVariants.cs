@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.App;
 using Qualara.Inventory.Web.ServiceClients;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;

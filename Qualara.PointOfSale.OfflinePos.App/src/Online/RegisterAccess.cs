@@ -3,7 +3,6 @@ using Qualara.PointOfSale.OfflinePos.Store;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.App;
 using Qualara.Security.Web.ServiceClients;
 using System.Net.Http.Json;
 using System.Text.Json;

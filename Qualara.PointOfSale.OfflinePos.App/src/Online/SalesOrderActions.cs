@@ -1,5 +1,4 @@
 using Qualara.Core.Contract.Api.Response.Result;
-using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.PointOfSale.OfflinePos.Store.Localization;
 using ExhaustiveMatching;

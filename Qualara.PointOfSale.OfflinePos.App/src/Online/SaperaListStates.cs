@@ -3,7 +3,6 @@ using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.UiListStates;
-using Qualara.Core.Contract.App;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;

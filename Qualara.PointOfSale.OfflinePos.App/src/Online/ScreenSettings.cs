@@ -1,6 +1,5 @@
 using Qualara.ApplicationBuilder.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Response;
-using Qualara.Core.Contract.App;
 
 namespace Qualara.PointOfSale.OfflinePos.App.Online;
 

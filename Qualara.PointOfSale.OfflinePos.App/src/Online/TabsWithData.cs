@@ -2,7 +2,6 @@ using Qualara.Actors.Web.ServiceClients;
 using Qualara.Communication.Web.ServiceClients;
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api;
-using Qualara.Core.Contract.App;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;

@@ -1,6 +1,5 @@
 using Qualara.Core.Container;
 using Qualara.Core.Contract.Api.Commands;
-using Qualara.Core.Contract.App;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.JalbeZa;
 using Qualara.PointOfSale.OfflinePos.JalbeZa.Changes;
