@@ -154,6 +154,29 @@ public sealed class RulesTests
         Assert.True(UserIdentity.FromClaimsIdentity(new ClaimsIdentity([new Claim(ClaimTypes.Name, "ann")])).IsEmpty);
     }
 
+    private sealed class AdminOf(string tenant) : Qualara.Core.Authentication.ICurrentUserContext
+    {
+        public UserIdentity UserIdentity => null;
+        public int UserId => 1;
+        public int OrganizationalUnitId => 1;
+        public string UserName => "admin";
+        public int? OriginalUserId => null;
+        public string OriginalUserName => null;
+        public bool IsSystem => false;
+        public TenantDescriptor TenantDescriptor => TenantDescriptor.Tenant(tenant);
+        public string TokenId => null;
+        public int LoginOptionId => 0;
+    }
+
+    [Fact]
+    public async Task Reset_caches_is_for_the_admin_of_the_dbo_tenant_only()
+    {
+        Qualara.Core.Contract.Service.Diagnostic.ResetCachesCommand Reset(string tenant) => new([], new AdminOf(tenant));
+
+        await Reset(TenantConstants.GlobalContextKey).ExecuteAsync();
+        await Assert.ThrowsAsync<AccessDeniedException>(() => Reset("acme").ExecuteAsync());
+    }
+
     [Fact]
     public void Async_local_cache_keeps_the_outer_scope_after_an_inner_one_ends()
     {

@@ -1,7 +1,6 @@
 #nullable enable
 using Qualara.Core.Authentication;
 using Qualara.Core.Caching;
-using Qualara.Core.Contract.Api.Response.Exceptions;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Commands.AsyncCommands;
 using Qualara.Core.Contract.Extensions;
@@ -31,10 +30,7 @@ public class ResetCachesCommand : ApiCommand<Unit>
 
     public override Task<Unit> ExecuteAsync()
     {
-        if (currentUserContext.UserName != "admin")
-        {
-            throw new AccessDeniedException("You are not authorized to run this command.");
-        }
+        currentUserContext.EnsureDboAdmin();
 
         resettableCaches.Each(it => it.ResetCache());
 
