@@ -959,7 +959,7 @@ public sealed class SnapshotCatalog
 			},
 			DiscountFacts = new()
 			{
-				ProductCategoryId = reader.GetInt32(1),
+				ProductCategoryId = NullableInt(reader, 1) ?? 0,
 				SearchTagIds = Ids(connection, "SELECT tag_id FROM product_tags WHERE product_id = $id", productId),
 				SupplierActorIds = Ids(connection, "SELECT supplier_actor_id FROM product_suppliers WHERE product_id = $id", productId),
 				ManufacturerActorId = NullableInt(reader, 3), CostPrice = NullableDecimal(reader, 2) ?? 0

@@ -79,5 +79,15 @@ public sealed class SnapshotCatalogTests : IDisposable
         Assert.Null(discount.ToDate);
     }
 
+    [Fact]
+    public void A_product_without_a_category_loads()
+    {
+        var catalog = new SnapshotCatalog(_files.Snapshot("snapshot.db", "2026-01-01T00:00:00.0000000+00:00", """
+            INSERT INTO products (id, name, identifier, category_id, cost_price, fractional_quantity, kind, is_enabled) VALUES (3, 'Pose', 'P1', NULL, 1, 0, 1, 1);
+            """), new UiStall(TimeProvider.System));
+
+        Assert.Equal("Pose", catalog.GetProduct(3, null).Name);
+    }
+
     public void Dispose() => _files.Dispose();
 }
