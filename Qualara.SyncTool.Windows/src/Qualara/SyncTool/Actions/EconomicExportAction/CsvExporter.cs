@@ -80,8 +80,8 @@ public class CsvExporter
                 $"{entry.AltAppendixNo};{entry.VoucherNumber};{cOrF};{entry.Type?.ToString(CultureInfo.InvariantCulture) ?? string.Empty};{Escape(entry.Text)};" +
                 $"{entry.AccountNumber.ToString(CultureInfo.InvariantCulture)};{entry.ContraAccountNumber?.ToString(CultureInfo.InvariantCulture) ?? string.Empty};{Escape(customerOrSupplier)};" +
                 $"{Escape(entry.VatAccountNumber)};{entry.CustomerNumber?.ToString(CultureInfo.InvariantCulture) ?? string.Empty};{entry.CustomerInvoiceNumber?.ToString(CultureInfo.InvariantCulture) ?? string.Empty};" +
-                $"{entry.SupplierNumber?.ToString(CultureInfo.InvariantCulture) ?? string.Empty};{Escape(entry.SupplierInvoiceNumber)};{entry.Amount.ToString(_cultureInfo)};" +
-                $"{(entry.AmountInBaseCurrency.HasValue ? entry.AmountInBaseCurrency.Value.ToString(_cultureInfo) :  string.Empty) };{Escape(entry.CurrencyCode)};{(entry.CurrencyRate.HasValue ? entry.CurrencyRate.Value.ToString(_cultureInfo) : string.Empty)};" +
+                $"{entry.SupplierNumber?.ToString(CultureInfo.InvariantCulture) ?? string.Empty};{Escape(entry.SupplierInvoiceNumber)};{(entry.AmountInBaseCurrency.HasValue ? entry.AmountInBaseCurrency.Value.ToString(_cultureInfo) :  string.Empty) };" +
+                $"{entry.Amount.ToString(_cultureInfo)};{Escape(entry.CurrencyCode)};{(entry.CurrencyRate.HasValue ? entry.CurrencyRate.Value.ToString(_cultureInfo) : string.Empty)};" +
                 $"{(entry.VatAmount.HasValue ? entry.VatAmount.Value.ToString(_cultureInfo) : string.Empty)};" +
                 $"{(entry.VatAmountInBaseCurrency.HasValue ? entry.VatAmountInBaseCurrency.Value.ToString(_cultureInfo) : string.Empty)};" +
                 $"{(entry.Remainder.HasValue ? entry.Remainder.Value.ToString(CultureInfo.InvariantCulture) : string.Empty)};" +
