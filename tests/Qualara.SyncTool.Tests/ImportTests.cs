@@ -6,6 +6,7 @@ using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseFinancialAction;
+using Qualara.SyncTool.Actions.InvoiceItemsImportAction;
 using Qualara.SyncTool.Actions.InvoicesImportAction;
 using Qualara.SyncTool.Actions.PaymentTermsImportAction;
 using Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction;
@@ -19,7 +20,7 @@ namespace Qualara.SyncTool.Tests;
 /// <summary>
 /// The payment-terms import, run as a step: rows of a CSV file become payment terms posted through the
 /// Accounting service client to the gateway stand-in; users and subscription items the same way. Also the invoices
-/// import's comparison of a row with its invoice.
+/// import's comparison of a row with its invoice and the invoice lines' default cost price.
 /// </summary>
 public class ImportTests
 {
@@ -186,6 +187,21 @@ public class ImportTests
         Assert.Equal("sales@example.test", info.ModifiedValues[BaseFinancialEntityImportAction.CustomerEmail].Key);
     }
 
+    [Fact]
+    public void ALineWhoseSalesAccountIsUnknownTakesTheProductsCostPrice()
+    {
+        var controller = SyncToolHost.ControllerFor(Path.Combine(Path.GetTempPath(), "unused.csv"));
+        var entry = new ProductPageEntry
+        {
+            Product = new Product { Id = 7, Identifier = "P-7", Category = new ProductCategory() },
+            OverridableProperties = new ProductOverridablePropertiesModel { CostPrice = 12.5m },
+        };
+
+        var item = new FilledInvoiceItems(controller).Fill(entry, new ExternalInvoiceItem { ProductIdentifier = "P-7", SaleFinancialAccountNumber = 9999 });
+
+        Assert.Equal(12.5m, item.CostPrice);
+    }
+
     /// <summary>
     /// A step that reads the given rows as a semicolon-separated file, signed in to unit Main, which the gateway
     /// stand-in knows.
@@ -220,6 +236,18 @@ public class ImportTests
         }
         controller.Model.OnlyCompare = false;
         action.Process(CancellationToken.None);
+    }
+
+    private sealed class FilledInvoiceItems(ModelController controller) : InvoiceItemsImport(controller, new BaseOleDbImportOptions())
+    {
+        public ExternalInvoiceItem Fill(ProductPageEntry entry, ExternalInvoiceItem item)
+        {
+            _financialAccounts = [];
+            _vatTypes = [];
+            _products[entry.Product.Identifier] = entry;
+            FetchProducts([item]);
+            return item;
+        }
     }
 
     private sealed class ComparedInvoices(ModelController controller) : InvoicesImport(controller, new BaseOleDbImportOptions())

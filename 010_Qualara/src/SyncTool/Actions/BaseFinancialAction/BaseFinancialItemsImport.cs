@@ -189,6 +189,9 @@ public abstract class BaseFinancialItemsImport<TExternalBaseFinancialItem, TBase
         // the sales account just resolved. When properties exist, their discount account is used
         // even if it is null.
         item.DiscountAccountNumber ??= ouProps is not null ? ouProps.DiscountAccountNumber : item.SaleFinancialAccountNumber;
+        // Default cost price from product, whatever the sales account and its VAT type
+        var productCosting = productEntry.OverridableProperties?.Value;
+        item.CostPrice ??= productCosting?.CostPrice;
         // Get VAT from acounting
         if (_financialAccounts.TryGetValue(item.SaleFinancialAccountNumber ?? 0, out var sellingItemAccount))
         {
@@ -202,12 +205,6 @@ public abstract class BaseFinancialItemsImport<TExternalBaseFinancialItem, TBase
               // The used VAT rate is set only when the VAT type has a used-VAT account. It then
               // reuses the same rate as the ordinary VAT.
               item.UsedVatRate ??= vatType.UsedVatAccount is null ? null : vatType.Rate;
-
-              // Default cost price from product
-              var productCosting = productEntry.OverridableProperties?.Value;
-              // The cost price is filled only on this VAT path. A line whose sales account has no
-              // known VAT type keeps a null cost price.
-              item.CostPrice ??= productCosting?.CostPrice;
             }
           }
         }
