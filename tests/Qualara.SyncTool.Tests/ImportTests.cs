@@ -6,6 +6,7 @@ using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Security.Web.ServiceClients;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseFinancialAction;
+using Qualara.SyncTool.Actions.ChartOfAccountsImportAction;
 using Qualara.SyncTool.Actions.InvoiceItemsImportAction;
 using Qualara.SyncTool.Actions.InvoicesImportAction;
 using Qualara.SyncTool.Actions.PaymentTermsImportAction;
@@ -20,7 +21,8 @@ namespace Qualara.SyncTool.Tests;
 /// <summary>
 /// The payment-terms import, run as a step: rows of a CSV file become payment terms posted through the
 /// Accounting service client to the gateway stand-in; users and subscription items the same way. Also the invoices
-/// import's comparison of a row with its invoice and the invoice lines' default cost price.
+/// import's comparison of a row with its invoice, the invoice lines' default cost price and the update of a renamed
+/// interval account.
 /// </summary>
 public class ImportTests
 {
@@ -202,6 +204,22 @@ public class ImportTests
         Assert.Equal(12.5m, item.CostPrice);
     }
 
+    [Fact]
+    public void ARenamedIntervalAccountSendsItsNewName()
+    {
+        var (controller, json) = Step("synctool-accounts", "accounts.csv", "No;Name\n", (ChartOfAccountsImportAction.DisplayName, "Name"));
+        SyncToolHost.Gateway.Reply("updateSumIntervalAccount", _ => json.Serialize(Response<UpdateAccountResult>.Create(new UpdateAccountResult { IsSuccess = true })));
+        var options = new AccountsImportOptions();
+        options.InitializeSupportedColumns([.. controller.Model.Settings.ActiveStepSettings.DestinationSourceMappings]);
+
+        new UpdatedIntervalAccounts(controller, options).Update(new ExternalAccount { AccountNumber = 3990, DisplayName = "Revenue total", FromAccountNumber = 3000, ToAccountNumber = 3980 },
+            new SumIntervalAccount { Id = 8316, Number = 3990, DisplayName = "Sales total", AccountFromNumber = 3000, AccountToNumber = 3980 });
+
+        var update = SyncToolHost.Gateway.Calls.Where(it => it.Path.EndsWith("/updateSumIntervalAccount")).Select(it => json.Deserialize<UpdateSumIntervalAccountCommand>(it.Body))
+            .Single(it => it.EntityId == 8316);
+        Assert.Equal("Revenue total", update.ModelUpdates.OfType<ChangeSumIntervalAccountModelUpdate>().Single().DisplayName?.Value);
+    }
+
     /// <summary>
     /// A step that reads the given rows as a semicolon-separated file, signed in to unit Main, which the gateway
     /// stand-in knows.
@@ -247,6 +265,16 @@ public class ImportTests
             _products[entry.Product.Identifier] = entry;
             FetchProducts([item]);
             return item;
+        }
+    }
+
+    private sealed class UpdatedIntervalAccounts(ModelController controller, AccountsImportOptions options) : IntervalAccountsImport(controller, options)
+    {
+        public void Update(ExternalAccount source, SumIntervalAccount destination)
+        {
+            var info = new FinancialAccountModificationInfo { Identifier = source.AccountNumber.ToString(), ImportOptions = options };
+            GetModificationInfo(source, destination, info);
+            PersistUpdated(info, source, destination);
         }
     }
 

@@ -128,7 +128,7 @@ public class IntervalAccountsImport(
         return resultByIdentifier;
     }
 
-    private List<IModelUpdateContract<SumIntervalAccount>> GetModelUpdates(ExternalAccount sumIntervalAccount)
+    private List<IModelUpdateContract<SumIntervalAccount>> GetModelUpdates(ExternalAccount sumIntervalAccount, FinancialAccountModificationInfo modificationInfo = null)
     {
         // When the source gives no upper bound (zero), the highest existing financial account
         // number below this account's own number is used instead. Example: accounts 3000, 3999 and
@@ -143,7 +143,9 @@ public class IntervalAccountsImport(
             {
                 // A missing FromAccountNumber is sent as 0 rather than left out.
                 AccountFromNumber = Optional.New(sumIntervalAccount.FromAccountNumber.GetValueOrDefault()),
-                AccountToNumber = Optional.New(actualToAccountNumber.GetValueOrDefault())
+                AccountToNumber = Optional.New(actualToAccountNumber.GetValueOrDefault()),
+                // A create names the account in its command; an update sends the name only when it changed.
+                DisplayName = modificationInfo?.IsFieldModified(nameof(sumIntervalAccount.DisplayName)) == true ? Optional.New(sumIntervalAccount.DisplayName) : null
             }
         };
     }
@@ -156,8 +158,8 @@ public class IntervalAccountsImport(
         var operationResult = new OperationResult();
 
         // Both bounds are always sent on update, even when only the name or description changed.
-        // The display name is never sent on update.
-        var modelUpdates = GetModelUpdates(source);
+        // The display name is sent when it changed.
+        var modelUpdates = GetModelUpdates(source, modificationInfo);
 
         var updateResponse = _financialAccountApi.UpdateSumIntervalAccount(new UpdateSumIntervalAccountCommand
         {
