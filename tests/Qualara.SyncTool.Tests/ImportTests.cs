@@ -7,6 +7,8 @@ using Qualara.Security.Web.ServiceClients;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.SyncTool.Actions.BaseFinancialAction;
 using Qualara.SyncTool.Actions.ChartOfAccountsImportAction;
+using Qualara.SyncTool.Actions.CreditorCategoriesImportAction;
+using Qualara.SyncTool.Actions.DebtorCategoriesImportAction;
 using Qualara.SyncTool.Actions.InvoiceItemsImportAction;
 using Qualara.SyncTool.Actions.InvoicesImportAction;
 using Qualara.SyncTool.Actions.PaymentTermsImportAction;
@@ -21,8 +23,8 @@ namespace Qualara.SyncTool.Tests;
 /// <summary>
 /// The payment-terms import, run as a step: rows of a CSV file become payment terms posted through the
 /// Accounting service client to the gateway stand-in; users and subscription items the same way. Also the invoices
-/// import's comparison of a row with its invoice, the invoice lines' default cost price and the update of a renamed
-/// interval account.
+/// import's comparison of a row with its invoice, the invoice lines' default cost price, the update of a renamed
+/// interval account and the creditor categories' comparison of currencies.
 /// </summary>
 public class ImportTests
 {
@@ -220,6 +222,25 @@ public class ImportTests
         Assert.Equal("Revenue total", update.ModelUpdates.OfType<ChangeSumIntervalAccountModelUpdate>().Single().DisplayName?.Value);
     }
 
+    [Fact]
+    public void ACreditorCategoryKeepingItsCurrencyIsNotChanged()
+    {
+        var (controller, json) = Step("synctool-creditors", "creditors.csv", "Code;Currency\n",
+            (CreditorCategoriesImportAction.SystemName, "Code"), (CreditorCategoriesImportAction.CurrencyCode, "Currency"));
+        SyncToolHost.Gateway.Reply("getPaymentTerms", _ => json.Serialize(ResponseList<KeyedResult<int, PaymentTerm>>.Create(new List<KeyedResult<int, PaymentTerm>>())));
+        SyncToolHost.Gateway.Reply("getCurrencies", _ => json.Serialize(ResponseList<KeyedResult<int, Currency>>.Create(new ErrorOrValue<IList<KeyedResult<int, Currency>>>(
+            [new(GetResultCode.Success, 5, new Currency { Id = 5, SystemName = "DKK", DisplayName = "Danish krone" })]))));
+        SyncToolHost.Gateway.Reply("getFinancialAccounts", _ => json.Serialize(ResponseList<KeyedResult<int, FinancialAccount>>.Create(new ErrorOrValue<IList<KeyedResult<int, FinancialAccount>>>([]))));
+        SyncToolHost.Gateway.Reply("getAllVatTypes", _ => json.Serialize(Response<IList<VatType>>.Create([])));
+        var options = new CreditorCategoriesImportOptions();
+        options.InitializeSupportedColumns([.. controller.Model.Settings.ActiveStepSettings.DestinationSourceMappings]);
+
+        var info = new ComparedCreditorCategories(controller, options).Compare(new ExternalCreditorCategory { SystemName = "SUP", CurrencyCode = "DKK" },
+            new CreditorCategory { Id = 31, SystemName = "SUP", CurrencyId = 5 });
+
+        Assert.False(info.IsFieldModified(CreditorCategoriesImportAction.CurrencyCode));
+    }
+
     /// <summary>
     /// A step that reads the given rows as a semicolon-separated file, signed in to unit Main, which the gateway
     /// stand-in knows.
@@ -275,6 +296,17 @@ public class ImportTests
             var info = new FinancialAccountModificationInfo { Identifier = source.AccountNumber.ToString(), ImportOptions = options };
             GetModificationInfo(source, destination, info);
             PersistUpdated(info, source, destination);
+        }
+    }
+
+    private sealed class ComparedCreditorCategories(ModelController controller, CreditorCategoriesImportOptions options) : CreditorCategoriesImport(controller, options)
+    {
+        public CreditorCategoriesModifications Compare(ExternalCreditorCategory source, CreditorCategory destination)
+        {
+            Init();
+            var info = new CreditorCategoriesModifications { Identifier = source.SystemName, ImportOptions = options };
+            GetModificationInfo(source, destination, info);
+            return info;
         }
     }
 

@@ -141,7 +141,7 @@ namespace Qualara.SyncTool.Actions.CreditorCategoriesImportAction
             modificationModel.AddModificationInfo(CreditorCategoriesImportAction.DiscountAccountNumber, source.DiscountAccountNumber, discountAccount?.Number, 0.0m);
             modificationModel.AddModificationInfo(CreditorCategoriesImportAction.ExemptVat, source.ExemptVat, destination.ExemptVat);
             modificationModel.AddModificationInfo(CreditorCategoriesImportAction.DefaultVatType, source.DefaultVatType, destination.DefaultVatType?.Code);
-            modificationModel.AddModificationInfo(CreditorCategoriesImportAction.CurrencyCode, source.CurrencyCode, currency?.DisplayName);
+            modificationModel.AddModificationInfo(CreditorCategoriesImportAction.CurrencyCode, source.CurrencyCode, _currencies.FirstOrDefault(cur => cur.Id == destination.CurrencyId)?.SystemName);
 
             // If model has been modified we can now set new Id's
             if (modificationModel.IsFieldModified(CreditorCategoriesImportAction.PaymentTerms))
