@@ -14,6 +14,7 @@ using Qualara.SyncTool.Actions.InvoicesImportAction;
 using Qualara.SyncTool.Actions.PaymentTermsImportAction;
 using Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction;
 using Qualara.SyncTool.Actions.UsersImportAction;
+using Qualara.SyncTool.Actions.WebShopCategoriesImportAction;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Xunit;
@@ -24,7 +25,7 @@ namespace Qualara.SyncTool.Tests;
 /// The payment-terms import, run as a step: rows of a CSV file become payment terms posted through the
 /// Accounting service client to the gateway stand-in; users and subscription items the same way. Also the invoices
 /// import's comparison of a row with its invoice, the invoice lines' default cost price, the update of a renamed
-/// interval account and the creditor categories' comparison of currencies.
+/// interval account, the creditor categories' comparison of currencies and a web shop category created in the only web shop.
 /// </summary>
 public class ImportTests
 {
@@ -239,6 +240,25 @@ public class ImportTests
             new CreditorCategory { Id = 31, SystemName = "SUP", CurrencyId = 5 });
 
         Assert.False(info.IsFieldModified(CreditorCategoriesImportAction.CurrencyCode));
+    }
+
+    [Fact]
+    public void WithoutAShopNameANewWebCategoryGoesToTheOnlyWebShop()
+    {
+        var (controller, json) = Step("synctool-webcategories", "categories.csv", "Name;Parent;Description\nTools;;\n",
+            (WebShopCategoryImportAction.Name, "Name"), (WebShopCategoryImportAction.Parent, "Parent"), (WebShopCategoryImportAction.Description, "Description"));
+        var gateway = SyncToolHost.Gateway;
+        gateway.Reply("getWebshopPage", _ => json.Serialize(Response<IList<Qualara.WebShop.Web.ServiceClients.Webshop>>.Create([new() { Id = 3, Name = "Shop", WooCommerceSettings = null! }])));
+        gateway.Reply("getRootWebshopCategories", body => json.Serialize(Response<IList<Qualara.WebShop.Web.ServiceClients.WebshopCategory>>.Create(
+            json.Deserialize<Qualara.WebShop.Web.ServiceClients.GetRootWebshopCategoriesRequest>(body).Ids == null ? [] : [new() { Id = 601, Name = "Tools" }])));
+        gateway.Reply("createWebshopCategory", _ => json.Serialize(Response<int>.Create(601)));
+
+        Run(controller, "WebShop Categories");
+
+        Assert.Empty(controller.Model.Errors);
+        var create = gateway.Calls.Where(it => it.Path.EndsWith("/createWebshopCategory"))
+            .Select(it => json.Deserialize<Qualara.WebShop.Web.ServiceClients.CreateWebshopCategoryCommand>(it.Body)).Single(it => it.Name == "Tools");
+        Assert.Equal(3, create.WebshopId);
     }
 
     /// <summary>

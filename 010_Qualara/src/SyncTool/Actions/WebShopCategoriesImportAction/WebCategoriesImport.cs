@@ -27,13 +27,9 @@ namespace Qualara.SyncTool.Actions.WebShopCategoriesImportAction
         protected override void Init()
         {
             base.Init();
-            // The helper is always created so later calls can use it, but categories are loaded
-            // only when a web shop name is set; with no name its list stays empty.
+            // With no web shop name set, the helper takes the only web shop, if there is just one.
             _webShopCategoriesHelper = new WebShopCategoriesHelper(AppContainer, _importOptions.WebShopName, OrganizationalUnitId);
-            if (!string.IsNullOrEmpty(_importOptions.WebShopName))
-            {
-                _webShopCategoriesHelper.LoadWebShopCategories();
-            }
+            _webShopCategoriesHelper.LoadWebShopCategories();
 
             if (!string.IsNullOrEmpty(_importOptions.SearchTagTypeDisplayName))
             {
