@@ -412,6 +412,9 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
         private bool ProcessInboxMessageAttachment(ProcessingMessageInfo processingMessageInfo, IncomingEmailMessageAttachment emailMessageAttachment)
         {
             string attachmentPdfMediaFile = null;
+            // The errors and warnings of the run's earlier messages, put back when this message's are cleared.
+            var earlierErrors = Model.Errors.ToList();
+            var earlierWarnings = Model.Warnings.ToList();
             try
             {
                 attachmentPdfMediaFile = SaveAttachmentPdfMediaFileLocally(
@@ -529,6 +532,8 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                 }
 
                 _modelController.Model.ClearErrorsAndWarnings();
+                earlierErrors.ForEach(Model.Errors.Add);
+                earlierWarnings.ForEach(Model.Warnings.Add);
                 return false;
             }
             catch (Exception e)
