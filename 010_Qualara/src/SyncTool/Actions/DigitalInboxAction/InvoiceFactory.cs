@@ -277,8 +277,8 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
         Dictionary<string, Product> GetProducts(IList<ParsedItemResult> parsedItems)
         {
             // Identifiers and trade numbers are upper-cased and merged without duplicates. The
-            // configured fee and cost products are then added, so they resolve even when no parsed
-            // line names them.
+            // configured fee and cost products and the product for lines without one are then
+            // added, so they resolve even when no parsed line names them.
             var productBarCodes = parsedItems.Where(pa => !string.IsNullOrWhiteSpace(pa.Identifier)).Select(pi => pi.Identifier.ToUpper()).ToList();
             var productGlobalTradeNumbers = parsedItems.Where(pa => !string.IsNullOrWhiteSpace(pa.GlobalTradeNumber)).Select(pi => pi.GlobalTradeNumber.ToUpper()).ToList();
             productBarCodes = productBarCodes.Union(productGlobalTradeNumbers).ToList();
@@ -287,7 +287,8 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
             syncSettings.GetActiveStepParameterValue("EnvironmentalFeeProductIdentifier"),
             syncSettings.GetActiveStepParameterValue("MarketingCostProductIdentifier"),
             syncSettings.GetActiveStepParameterValue("ShippingCostProductIdentifier"),
-            syncSettings.GetActiveStepParameterValue("ExpressFeeProductIdentifier")
+            syncSettings.GetActiveStepParameterValue("ExpressFeeProductIdentifier"),
+            EmptyProductIdentifier()
             }.WhereNotNullOrEmpty();
             productBarCodes.AddRange(settingNames);
 
@@ -355,16 +356,15 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
         {
             var parsedInvoiceItem = invoiceItem as ParsedItemResult;
             // Only lines with no description and no amount, net or unit price are skipped. A line
-            // with text but no product identifier still goes on, and productResolved is then null.
+            // with text but no product identifier still goes on, on the step's product for such lines.
             if (IsItemEmpty(invoiceItem, parsedInvoiceItem))
             {
                 // Skip empty items without error
                 return true;
             }
 
-            // productResolved.Id is read without a null check. Lines without an identifier or
-            // trade number therefore end in a NullReferenceException here, which CreateInvoice
-            // logs before it gives up.
+            // Lines without an identifier or trade number take the step's product for lines
+            // without a product; without one, CreateInvoice logs the failure and gives up.
             var productResolved = parsedInvoiceItem != null ? ResolveProduct(parsedInvoiceItem) : null;
             var productInfo = _productApiServiceClient.GetProductInfo(
                 new GetProductInfoRequest { Id = productResolved.Id, OrganizationUnitId = Optional.ToOptional(_incomingEmailMessage.OrganizationalUnitId) })
@@ -543,7 +543,12 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
             if (string.IsNullOrEmpty(parsedInvoiceItem.Identifier)
                 && string.IsNullOrEmpty(parsedInvoiceItem.GlobalTradeNumber))
             {
-                return null;
+                // A free-text line goes on the step's product for lines without a product, as on the
+                // purchase invoice.
+                var emptyProductIdentifier = EmptyProductIdentifier();
+                return !string.IsNullOrEmpty(emptyProductIdentifier) && _products.TryGetValue(emptyProductIdentifier, out var emptyProduct)
+                    ? emptyProduct
+                    : throw new Exception("Cannot create item since empty product is not resolved: " + emptyProductIdentifier);
             }
 
             // Product keys are matched as stored. GetProducts upper-cases the barcodes it sends,
@@ -567,6 +572,10 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 
             return conversion;
         }
+
+        string EmptyProductIdentifier()
+            => _model.Settings.GetActiveStepParameterValue("EmptyProductIdentifier")?.ToUpper()
+               ?? _model.Settings.GetActiveStepParameterValue("UnknownProductIdentifier")?.ToUpper();
 
         static bool IsItemEmpty(ItemResult invoiceItem, ParsedItemResult parsedInvoiceItem)
         {
