@@ -120,17 +120,21 @@ namespace Qualara.SyncTool.Common.Bulk
             // The lookup is kept so that ApplyOneReporting, which gets no text parameter, can
             // report in the same language as the plan.
             _text = text;
-            return PlanFor(products, client.ActiveUsages(products.Select(it => it.Id).ToList(), cancellationToken), text);
+            return PlanFor(products, client.ActiveUsages(products.Select(it => it.Id).ToList(), cancellationToken), DisableWhenInUse, text);
         }
 
-        internal static IReadOnlyList<BulkPlanItem> PlanFor(IReadOnlyList<ProductRow> products, IReadOnlyDictionary<int, List<string>> usages, Func<string, string> text)
+        internal static IReadOnlyList<BulkPlanItem> PlanFor(IReadOnlyList<ProductRow> products, IReadOnlyDictionary<int, List<string>> usages, bool disableWhenInUse, Func<string, string> text)
         {
             return products.Select(it =>
             {
-                // Only rows without active usages are selected; a product in use is never sent to
-                // the delete call from the plan, even when DisableWhenInUse is set.
+                // A product in use is selected only when it may be disabled instead; the delete
+                // call then refuses it and ApplyOneReporting disables it.
                 if (usages.TryGetValue(it.Id, out var transactions))
                 {
+                    if (disableWhenInUse)
+                    {
+                        return new BulkPlanItem(it, true, text("BulkStateExists"), text("BulkStateDisabledInUse"), null);
+                    }
                     return new BulkPlanItem(it, false, text("BulkStateExists"), text("BulkStateExists"), string.Format(text("BulkInUseFormat"), string.Join(", ", transactions.Select(text))));
                 }
                 return new BulkPlanItem(it, true, text("BulkStateExists"), text("BulkStateDeleted"), null);
