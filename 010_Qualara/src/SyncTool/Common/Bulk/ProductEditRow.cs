@@ -177,8 +177,9 @@ public sealed class ProductEditRow
     /// <summary>Puts the row back the way it was read, dropping staged uploads and requests.</summary>
     public void Undo()
     {
-        // Only keys in Original are put back; a key added to Values alone keeps its value but also
-        // reads as unchanged.
+        // Values is emptied first, so a key that was not in the read is dropped and no longer reads
+        // as changed.
+        Values.Clear();
         foreach (var key in Original.Keys)
         {
             Values[key] = Original[key];
