@@ -70,6 +70,7 @@ namespace Qualara.SyncTool.Common
         private static List<Type> _types = new List<Type>();
         private static readonly Lock _staticLock = new Lock();
         private static readonly Lock _readFromIniFileLock = new Lock();
+        private static readonly Lock _jobStartLock = new Lock();
 
         public ModelController(Model model)
         {
@@ -328,9 +329,9 @@ namespace Qualara.SyncTool.Common
 
             object userLockObject = _preventConcurrentExecutionByTenantUser.GetOrAdd(userLockKey, _ => new object());
             object lockObject = _preventConcurrentExecutions.GetOrAdd(jobLockKey, _ => new object());
-            // GetOrAdd runs the factory only for the first caller of this key; a second caller
-            // gets the existing entry with IsNew already false and returns or throws below without
-            // touching the locks.
+            // Concurrent callers of one key all get the same entry; under _jobStartLock only the
+            // first finds IsNew still true, and the others return or throw below without touching
+            // the locks.
             LockProcessingInfo lockProcessingInfo = _runningJobInfo.GetOrAdd(
                 jobLockKey,
                 _ => new LockProcessingInfo()
@@ -350,20 +351,23 @@ namespace Qualara.SyncTool.Common
             // An entry that is not new means another run of the same key is queued or running; the
             // same Hangfire job id means a duplicate start and throws, any other id just reports
             // the job as already scheduled.
-            if (!lockProcessingInfo.IsNew)
+            using (_jobStartLock.EnterScope())
             {
-                if (!string.IsNullOrEmpty(jobId) &&
-                    string.Equals(lockProcessingInfo.CurrentJobId, jobId, StringComparison.OrdinalIgnoreCase))
+                if (!lockProcessingInfo.IsNew)
                 {
-                    throw new Exception("Duplicate start of already running job " + jobLockKey);
+                    if (!string.IsNullOrEmpty(jobId) &&
+                        string.Equals(lockProcessingInfo.CurrentJobId, jobId, StringComparison.OrdinalIgnoreCase))
+                    {
+                        throw new Exception("Duplicate start of already running job " + jobLockKey);
+                    }
+
+                    return "Job " + jobLockKey + " is already scheduled";
                 }
 
-                return "Job " + jobLockKey + " is already scheduled";
+                // Cleared under the same lock as the check, so a concurrent start of this key sees
+                // the entry as taken; the entry is removed again in the finally block.
+                lockProcessingInfo.IsNew = false;
             }
-
-            // Cleared right after the check so a concurrent GetOrAdd for this key sees the entry
-            // as taken; the entry is removed again in the finally block.
-            lockProcessingInfo.IsNew = false;
             Logger.Debug($"[PerformAction] Process started");
             Logger.Debug($"[PerformAction] Job info: {lockProcessingInfo}");
 
