@@ -1,5 +1,11 @@
 using Newtonsoft.Json.Linq;
 using Qualara.Ai.Web.ServiceClients;
+using Qualara.Communication.Web.ServiceClients;
+using Qualara.Core.Contract.Api.Batching;
+using Qualara.Core.Contract.Api.Batching.CommandSequences;
+using Qualara.Core.Contract.Api.Commands;
+using Qualara.Core.Contract.Batching.CommandSequences;
+using Qualara.Core.Contract.Json;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.WebClient;
 using Qualara.Media.Web.ServiceClients;
@@ -79,5 +85,38 @@ public class ServiceClientTests
         Assert.StartsWith("multipart/form-data", got.ContentType);
         Assert.Contains("file-content", got.Body);
         Assert.Contains("name=\"MediaItemName\"", got.Body);
+    }
+
+    [Fact]
+    public void Commands_that_answer_with_a_result_lead_a_dependent_sequence_typed_by_it()
+    {
+        var (container, _) = Clients.Build("http://127.0.0.1:1/");
+        var json = container.Resolve<IJsonService>();
+        var runner = new SequenceRunner();
+        (ICommand Command, Type Result)[] commands =
+        [
+            (new RequeueEmailQueueItemsCommand { Filter = new EmailQueueItemFilter() }, typeof(RequeueEmailQueueItemsResult)),
+        ];
+
+        foreach (var (command, result) in commands)
+        {
+            // As the server reads a batch's dependent sequence: the primary command's result type picks the sequence.
+            var text = json.Serialize(new DependentCommandSequence { PrimaryCommand = command, DependentCommands = [] });
+            json.Deserialize<ServerDependentCommandSequence>(text).Run(runner);
+            Assert.Equal(result, runner.ResultType);
+        }
+    }
+
+    private sealed class SequenceRunner : ICommandSequenceRunner
+    {
+        public Type? ResultType { get; private set; }
+
+        public ServerSequenceResult RunSingle(ICommand command) => throw new NotSupportedException();
+
+        public ServerSequenceResult RunCommandWithDependencies<T>(ICommandWithResult<T> primaryCommand, List<IMayDependOnInputCommand<T>> dependentCommands)
+        {
+            ResultType = typeof(T);
+            return ServerSequenceResult.Single(Response<T>.Create(default(T)!));
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
 using Qualara.Core.Contract.Api.Localization;
 using System.Collections.Generic;
@@ -7,7 +8,7 @@ namespace Qualara.Communication.Web.ServiceClients
     /// <summary>
     /// Requeues the email queue items that the filter selects.
     /// </summary>
-    public class RequeueEmailQueueItemsCommand : ICommand
+    public class RequeueEmailQueueItemsCommand : ICommandWithResult<RequeueEmailQueueItemsResult>
     {
         public required EmailQueueItemFilter Filter { get; set; }
     }
