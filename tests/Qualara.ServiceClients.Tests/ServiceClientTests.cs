@@ -8,6 +8,7 @@ using Qualara.Core.Contract.Batching.CommandSequences;
 using Qualara.Core.Contract.Json;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.WebClient;
+using Qualara.Financial.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;
 
 namespace Qualara.ServiceClients.Tests;
@@ -96,6 +97,7 @@ public class ServiceClientTests
         (ICommand Command, Type Result)[] commands =
         [
             (new RequeueEmailQueueItemsCommand { Filter = new EmailQueueItemFilter() }, typeof(RequeueEmailQueueItemsResult)),
+            (new SetGiftCardWebCodesCommand { WebCodes = [] }, typeof(SetGiftCardWebCodesResult)),
         ];
 
         foreach (var (command, result) in commands)

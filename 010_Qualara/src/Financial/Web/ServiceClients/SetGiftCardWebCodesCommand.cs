@@ -1,4 +1,5 @@
 using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
 
 namespace Qualara.Financial.Web.ServiceClients;
@@ -6,7 +7,7 @@ namespace Qualara.Financial.Web.ServiceClients;
 /// <summary>
 /// The codes are applied as a batch, and the result reports each item by Id.
 /// </summary>
-public class SetGiftCardWebCodesCommand : ICommand
+public class SetGiftCardWebCodesCommand : ICommandWithResult<SetGiftCardWebCodesResult>
 {
     public required IList<GiftCardWebCodeData> WebCodes
     {
