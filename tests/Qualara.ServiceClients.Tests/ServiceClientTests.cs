@@ -9,6 +9,7 @@ using Qualara.Core.Contract.Json;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.WebClient;
 using Qualara.Financial.Web.ServiceClients;
+using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;
 
 namespace Qualara.ServiceClients.Tests;
@@ -98,6 +99,7 @@ public class ServiceClientTests
         [
             (new RequeueEmailQueueItemsCommand { Filter = new EmailQueueItemFilter() }, typeof(RequeueEmailQueueItemsResult)),
             (new SetGiftCardWebCodesCommand { WebCodes = [] }, typeof(SetGiftCardWebCodesResult)),
+            (new AllocateReservesAndReturnReservesCommand { StockAppendixId = 3 }, typeof(AllocateReservesAndReturnReservesResult)),
         ];
 
         foreach (var (command, result) in commands)

@@ -1,9 +1,10 @@
 using Qualara.Core.Contract.Api;
+using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
 
 namespace Qualara.Inventory.Web.ServiceClients;
 
-public class AllocateReservesAndReturnReservesCommand : ICommand
+public class AllocateReservesAndReturnReservesCommand : ICommandWithResult<AllocateReservesAndReturnReservesResult>
 {
     /// <summary>
     /// Each list is Optional, so a call may send either kind of source, both, or neither.
