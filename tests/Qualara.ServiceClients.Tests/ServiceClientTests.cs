@@ -100,6 +100,7 @@ public class ServiceClientTests
             (new RequeueEmailQueueItemsCommand { Filter = new EmailQueueItemFilter() }, typeof(RequeueEmailQueueItemsResult)),
             (new SetGiftCardWebCodesCommand { WebCodes = [] }, typeof(SetGiftCardWebCodesResult)),
             (new AllocateReservesAndReturnReservesCommand { StockAppendixId = 3 }, typeof(AllocateReservesAndReturnReservesResult)),
+            (new CreateSalesPriceTypeCommand { DisplayName = "Net", SystemName = "net", IsEnabled = true, Kind = SalesPriceTypeKind.Ordinal, ModelUpdates = [] }, typeof(CreateSalesPriceTypeResult)),
         ];
 
         foreach (var (command, result) in commands)

@@ -1,12 +1,13 @@
+using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
 using System.Collections.Generic;
 
 namespace Qualara.Inventory.Web.ServiceClients
 {
     /// <summary>
-    /// ICommand, not ICommandWithResult, so nothing here ties it to CreateSalesPriceTypeResult.
+    /// Answers with a CreateSalesPriceTypeResult: the new id and the result code.
     /// </summary>
-    public class CreateSalesPriceTypeCommand : ICommand
+    public class CreateSalesPriceTypeCommand : ICommandWithResult<CreateSalesPriceTypeResult>
     {
         public required string DisplayName { get; set; }
         public required bool IsEnabled { get; set; }
