@@ -101,6 +101,7 @@ public class ServiceClientTests
             (new SetGiftCardWebCodesCommand { WebCodes = [] }, typeof(SetGiftCardWebCodesResult)),
             (new AllocateReservesAndReturnReservesCommand { StockAppendixId = 3 }, typeof(AllocateReservesAndReturnReservesResult)),
             (new CreateSalesPriceTypeCommand { DisplayName = "Net", SystemName = "net", IsEnabled = true, Kind = SalesPriceTypeKind.Ordinal, ModelUpdates = [] }, typeof(CreateSalesPriceTypeResult)),
+            (new CopyMediaItemCommand { MediaItemId = 9 }, typeof(CopyMediaItemResult)),
         ];
 
         foreach (var (command, result) in commands)

@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
 
 namespace Qualara.Media.Web.ServiceClients;
@@ -5,7 +6,7 @@ namespace Qualara.Media.Web.ServiceClients;
 /// <summary>
 /// Command for the copyMediaItem operation.
 /// </summary>
-public class CopyMediaItemCommand : ICommand
+public class CopyMediaItemCommand : ICommandWithResult<CopyMediaItemResult>
 {
   /// <summary>
   /// Get or set the Id.
