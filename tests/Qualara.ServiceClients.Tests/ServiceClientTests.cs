@@ -11,6 +11,7 @@ using Qualara.Core.Contract.WebClient;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;
+using Qualara.WebShop.Web.ServiceClients;
 
 namespace Qualara.ServiceClients.Tests;
 
@@ -102,6 +103,7 @@ public class ServiceClientTests
             (new AllocateReservesAndReturnReservesCommand { StockAppendixId = 3 }, typeof(AllocateReservesAndReturnReservesResult)),
             (new CreateSalesPriceTypeCommand { DisplayName = "Net", SystemName = "net", IsEnabled = true, Kind = SalesPriceTypeKind.Ordinal, ModelUpdates = [] }, typeof(CreateSalesPriceTypeResult)),
             (new CopyMediaItemCommand { MediaItemId = 9 }, typeof(CopyMediaItemResult)),
+            (new ExportShopifyGiftCardsCommand(), typeof(ExportShopifyGiftCardsResult)),
         ];
 
         foreach (var (command, result) in commands)

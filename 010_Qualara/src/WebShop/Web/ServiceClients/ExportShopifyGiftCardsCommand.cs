@@ -1,3 +1,4 @@
+using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Commands;
 
 namespace Qualara.WebShop.Web.ServiceClients
@@ -5,7 +6,7 @@ namespace Qualara.WebShop.Web.ServiceClients
     /// <summary>
     /// Takes no parameters; the result reports how many gift cards were queued.
     /// </summary>
-    public class ExportShopifyGiftCardsCommand : ICommand
+    public class ExportShopifyGiftCardsCommand : ICommandWithResult<ExportShopifyGiftCardsResult>
     {
     }
 
