@@ -115,6 +115,16 @@ public class ServiceClientTests
         }
     }
 
+    [Fact]
+    public void Codes_and_states_of_their_own_read_back_as_themselves()
+    {
+        var json = Clients.Build("http://127.0.0.1:1/").Container.Resolve<IJsonService>();
+        T RoundTrip<T>(T value) => json.Deserialize<T>(json.Serialize(value));
+
+        // Enums travel as numbers, so a member that shares another's number comes back as that other.
+        Assert.NotEqual(UpdateSalesPriceTypeResultCode.Success, RoundTrip(UpdateSalesPriceTypeResultCode.OtherSetupOperationInProgress));
+    }
+
     private sealed class SequenceRunner : ICommandSequenceRunner
     {
         public Type? ResultType { get; private set; }

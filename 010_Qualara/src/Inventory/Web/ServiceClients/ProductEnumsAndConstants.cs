@@ -1259,11 +1259,7 @@ public enum UpdateProductInstanceResultCode
 public enum UpdateSalesPriceTypeResultCode
 {
     Success = 1,
-    /// <summary>
-    /// Has the same value, 1, as Success, so the two codes cannot be told apart. A switch on this
-    /// enum cannot have separate cases for both.
-    /// </summary>
-    OtherSetupOperationInProgress = 1
+    OtherSetupOperationInProgress = 2
 };
 
 public enum UpsertProductInstanceRelatedSalesOrderResultKind
