@@ -11,6 +11,7 @@ using Qualara.Core.Contract.WebClient;
 using Qualara.Financial.Web.ServiceClients;
 using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Media.Web.ServiceClients;
+using Qualara.PointOfSale.Web.ServiceClients;
 using Qualara.WebShop.Web.ServiceClients;
 
 namespace Qualara.ServiceClients.Tests;
@@ -123,6 +124,7 @@ public class ServiceClientTests
 
         // Enums travel as numbers, so a member that shares another's number comes back as that other.
         Assert.NotEqual(UpdateSalesPriceTypeResultCode.Success, RoundTrip(UpdateSalesPriceTypeResultCode.OtherSetupOperationInProgress));
+        Assert.NotEqual(CardReaderOperationState.Failed, RoundTrip(new CardReaderOperation { State = CardReaderOperationState.Cancelled }).State);
     }
 
     private sealed class SequenceRunner : ICommandSequenceRunner

@@ -1,7 +1,7 @@
 namespace Qualara.PointOfSale.Web.ServiceClients;
 
 /// <summary>
-/// Failed and Cancelled share the value 4 and cannot be told apart once stored.
+/// Each state has its own value, so Failed and Cancelled stay apart once stored.
 /// </summary>
 public enum CardReaderOperationState
 {
@@ -9,5 +9,5 @@ public enum CardReaderOperationState
     Completed = 2,
     Aborted = 3,
     Failed = 4,
-    Cancelled = 4,
+    Cancelled = 5,
 }
