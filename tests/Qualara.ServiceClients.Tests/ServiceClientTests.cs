@@ -125,6 +125,7 @@ public class ServiceClientTests
         // Enums travel as numbers, so a member that shares another's number comes back as that other.
         Assert.NotEqual(UpdateSalesPriceTypeResultCode.Success, RoundTrip(UpdateSalesPriceTypeResultCode.OtherSetupOperationInProgress));
         Assert.NotEqual(CardReaderOperationState.Failed, RoundTrip(new CardReaderOperation { State = CardReaderOperationState.Cancelled }).State);
+        Assert.NotEqual(CreateSaleGiftCardPaymentResultCode.WithdrawAlreadyExists, RoundTrip(CreateSaleGiftCardPaymentResultCode.GiftCardNotSold));
     }
 
     private sealed class SequenceRunner : ICommandSequenceRunner

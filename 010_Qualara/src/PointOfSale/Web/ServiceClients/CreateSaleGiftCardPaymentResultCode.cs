@@ -1,7 +1,7 @@
 namespace Qualara.PointOfSale.Web.ServiceClients;
 
 /// <summary>
-/// WithdrawAlreadyExists and GiftCardNotSold share the value 5, so reverse lookup is ambiguous.
+/// Each code has its own value, so WithdrawAlreadyExists and GiftCardNotSold stay apart.
 /// </summary>
 public enum CreateSaleGiftCardPaymentResultCode
 {
@@ -10,5 +10,5 @@ public enum CreateSaleGiftCardPaymentResultCode
     GiftCardNotExists = 3,
     NotEnoughMoney = 4,
     WithdrawAlreadyExists = 5,
-    GiftCardNotSold = 5,
+    GiftCardNotSold = 6,
 }
