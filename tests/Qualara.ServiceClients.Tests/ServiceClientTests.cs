@@ -1,6 +1,8 @@
 using Newtonsoft.Json.Linq;
+using Qualara.Actors.Web.ServiceClients;
 using Qualara.Ai.Web.ServiceClients;
 using Qualara.Communication.Web.ServiceClients;
+using Qualara.Core.Contract.Api;
 using Qualara.Core.Contract.Api.Batching;
 using Qualara.Core.Contract.Api.Batching.CommandSequences;
 using Qualara.Core.Contract.Api.Commands;
@@ -126,6 +128,18 @@ public class ServiceClientTests
         Assert.NotEqual(UpdateSalesPriceTypeResultCode.Success, RoundTrip(UpdateSalesPriceTypeResultCode.OtherSetupOperationInProgress));
         Assert.NotEqual(CardReaderOperationState.Failed, RoundTrip(new CardReaderOperation { State = CardReaderOperationState.Cancelled }).State);
         Assert.NotEqual(CreateSaleGiftCardPaymentResultCode.WithdrawAlreadyExists, RoundTrip(CreateSaleGiftCardPaymentResultCode.GiftCardNotSold));
+    }
+
+    [Fact]
+    public void An_actor_attachment_type_cleared_with_null_goes_as_null_and_reads_back()
+    {
+        var json = Clients.Build("http://127.0.0.1:1/").Container.Resolve<IJsonService>();
+
+        var update = JObject.Parse(json.Serialize<IModelUpdateContract<ActorAttachment>>(
+            new ChangeActorAttachmentModelUpdate { AttachmentTypeId = Optional.NewNullable<int?>(null) }));
+
+        Assert.Equal(JTokenType.Null, update["attachmentTypeId"]!["value"]!.Type);
+        Assert.Null(json.Deserialize<ActorAttachment>("""{"id":3,"attachmentTypeId":null}""").AttachmentTypeId);
     }
 
     private sealed class SequenceRunner : ICommandSequenceRunner

@@ -11,7 +11,7 @@ public class ActorAttachment
 {
   public int ActorId { get; set; }
   public ActorAttachmentType AttachmentType { get; set; }
-  public int AttachmentTypeId { get; set; }
+  public int? AttachmentTypeId { get; set; }
   public ModificationInfo CreatedInfo { get; set; }
   public string FileName { get; set; }
   public int Id { get; set; }

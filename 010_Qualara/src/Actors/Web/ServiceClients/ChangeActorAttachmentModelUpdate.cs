@@ -12,7 +12,7 @@ namespace Qualara.Actors.Web.ServiceClients
         /// Optional. The id of the attachment type that describes the contents of the attachment.
         /// If null is provided, the attachment type is removed from the actor attachment.
         /// </summary>
-        public Optional<int> AttachmentTypeId { get; set; }
+        public Optional<int?> AttachmentTypeId { get; set; }
 
         /// <summary>
         /// Optional. The title of the attachment.
