@@ -192,6 +192,19 @@ public sealed class RulesTests
         Assert.False(cache.IsActive);
     }
 
+    [Fact]
+    public void Operation_context_token_carries_the_context_own_tenant()
+    {
+        Assert.Equal(TenantDescriptor.Default, Qualara.Core.Operations.OperationContext.Current.CaptureToken().Tenant);
+
+        Qualara.Core.Operations.IOperationContext kept;
+        using (Qualara.Core.Operations.OperationContext.OverrideTenantScope(TenantDescriptor.Tenant("acme"), Qualara.Core.Data.Settings.DatabaseSettings.Default))
+        {
+            kept = Qualara.Core.Operations.OperationContext.Current;
+        }
+        Assert.Equal(TenantDescriptor.Tenant("acme"), kept.CaptureToken().Tenant);
+    }
+
     private sealed class NoRequestLogger : IRequestLoggerAccessor
     {
         public IRequestLogger Logger => null;

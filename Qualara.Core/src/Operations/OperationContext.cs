@@ -97,9 +97,9 @@ namespace Qualara.Core.Operations
 
         public OperationContextToken CaptureToken()
         {
-            // Reads CurrentContext directly rather than Current, so calling this outside a scope
-            // throws instead of capturing the default tenant.
-            return new OperationContextToken(CurrentContext.TenantDescriptor, DatabaseContext.Current.GetCurrentDatabaseSettings());
+            // Captures this context's own tenant, so the empty context outside a scope gives the
+            // default tenant.
+            return new OperationContextToken(TenantDescriptor, DatabaseContext.Current.GetCurrentDatabaseSettings());
         }
 
         // ReSharper disable once UnusedMember.Global
