@@ -136,5 +136,21 @@ public class EconomicHttpClientTests : IDisposable
         Assert.Null(file);
     }
 
+    [Fact]
+    public async Task HtmlErrorPage_FailsWithItsStatusAndBody()
+    {
+        const string page = "<html><body><h1>502 Bad Gateway</h1></body></html>";
+        var client = CreateClient(_ => (502, page));
+
+        var upload = await client.ExecuteFileUploadRequestAsync(HttpMethod.Post, "journals/1/vouchers/2024-1/attachment/file",
+            new EconomicFileUploadModel(new MemoryStream([1, 2, 3]), "bon.pdf"));
+        var ex = await Assert.ThrowsAsync<EconomicHttpClientException>(() => client.GetAsync<EconomicJournal>("journals/1"));
+
+        var failed = Assert.IsType<EconomicHttpResult.Failed>(upload);
+        Assert.Equal(HttpStatusCode.BadGateway, failed.StatusCode);
+        Assert.Equal(page, failed.GetDisplayText());
+        Assert.Equal(page, ex.GetDisplayText());
+    }
+
     public void Dispose() => _server?.Dispose();
 }

@@ -14,6 +14,7 @@ using System.Net;
 using System.Threading.Tasks;
 using Qualara.Core.Contract.Extensions;
 using Qualara.Core.Contract.Logging;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Qualara.EconomicClient.Http
@@ -255,8 +256,8 @@ namespace Qualara.EconomicClient.Http
         }
 
         /// <summary>
-        /// An empty or whitespace body yields a Failed result with no error info and no inner
-        /// errors. A body that is not a JSON object makes JObject.Parse throw here.
+        /// An empty or whitespace body, or one that is not a JSON object (an HTML or text error page),
+        /// yields a Failed result with no error info and no inner errors.
         /// </summary>
         private EconomicHttpResult.Failed CreateFailedResult(string serializedErrorMessage, HttpStatusCode statusCode)
         {
@@ -265,15 +266,22 @@ namespace Qualara.EconomicClient.Http
 
             if (!string.IsNullOrWhiteSpace(serializedErrorMessage))
             {
-                errorInfo = EconomicJsonSerializer.DeserializeJson<EconomicErrorInfo>(serializedErrorMessage);
-
-                // The "errors" member is kept as re-serialized JSON so it can be shown next to the
-                // main message.
-                JToken errors = JObject.Parse(serializedErrorMessage)["errors"];
-
-                if (errors != null)
+                try
                 {
-                    innerErrorsJson = EconomicJsonSerializer.SerializeToJson(errors);
+                    errorInfo = EconomicJsonSerializer.DeserializeJson<EconomicErrorInfo>(serializedErrorMessage);
+
+                    // The "errors" member is kept as re-serialized JSON so it can be shown next to the
+                    // main message.
+                    JToken errors = JObject.Parse(serializedErrorMessage)["errors"];
+
+                    if (errors != null)
+                    {
+                        innerErrorsJson = EconomicJsonSerializer.SerializeToJson(errors);
+                    }
+                }
+                catch (JsonException)
+                {
+                    // The raw body stays the error message.
                 }
             }
 
