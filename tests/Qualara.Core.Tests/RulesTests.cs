@@ -205,6 +205,12 @@ public sealed class RulesTests
         Assert.Equal(TenantDescriptor.Tenant("acme"), kept.CaptureToken().Tenant);
     }
 
+    [Fact]
+    public void Operation_context_outside_a_scope_is_not_client_originated()
+    {
+        Assert.False(Qualara.Core.Operations.OperationContext.Current.IsOriginClient);
+    }
+
     private sealed class NoRequestLogger : IRequestLoggerAccessor
     {
         public IRequestLogger Logger => null;

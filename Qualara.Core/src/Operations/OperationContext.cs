@@ -106,10 +106,9 @@ namespace Qualara.Core.Operations
         public static TenantDescriptor GetCurrentTenantOrDefault() => Current?.TenantDescriptor ?? TenantDescriptor.Default;
 
         /// <summary>
-        /// A null correlation id counts as not client-originated; an empty string is still passed
-        /// to Parse.
+        /// A null or empty correlation id (the empty context's) counts as not client-originated.
         /// </summary>
-        public bool IsOriginClient => CorrelationId != null && ServiceImpl.CorrelationId.Parse(CorrelationId).IsOriginClient();
+        public bool IsOriginClient => !string.IsNullOrEmpty(CorrelationId) && ServiceImpl.CorrelationId.Parse(CorrelationId).IsOriginClient();
 
         /// <summary>
         /// Whitespace or missing ids start a new chain for serviceName; otherwise the existing id
