@@ -30,5 +30,5 @@ public sealed record ActionCodeInfo(
             ? Math.Round(
                 ExemptVat ? cost : cost * (1 + line.VatRate / 100),
                 2)
-            : null;
+            : UseCostPrice ? null : line.Price;
 }

@@ -117,6 +117,15 @@ public sealed class OrderEditingTests : IDisposable
         Assert.Equal((1m, 20m, 1m), (lines[0].Quantity, lines[0].Discount, lines[0].FixedGroupQuantity));
     }
 
+    [Fact]
+    public void An_action_code_prices_a_line_from_cost_only_when_it_says_so_and_else_keeps_the_line_price()
+    {
+        var line = new OrderLineEdit { ProductId = 5, Name = "Hammer", Quantity = 1, Price = 100, CostPrice = 40, VatRate = 25 };
+
+        Assert.Equal(100m, new ActionCodeInfo(1, "Garanti", false).PriceFor(line));
+        Assert.Equal(50m, new ActionCodeInfo(2, "Kostpris", false, UseCostPrice: true).PriceFor(line));
+    }
+
     public void Dispose()
     {
         _gateway.Dispose();
