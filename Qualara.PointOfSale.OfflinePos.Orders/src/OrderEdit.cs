@@ -83,6 +83,13 @@ public sealed class OrderEdit
     /// </summary>
     public int? OperatorUserId { get; set; }
 
+    /// <summary>
+    /// The unique id a create of this order or quote is sent with, the same on every retry, so
+    /// Sapera finds a retried create a duplicate instead of making a second one. A copy gets an id
+    /// of its own.
+    /// </summary>
+    public Guid UniqueId { get; set; } = Guid.NewGuid();
+
     /// <summary>Om ordern kan ändras.</summary>
     public bool IsEditable
         => IsQuote ? QuoteState is null or SalesOrderQuoteState.Draft

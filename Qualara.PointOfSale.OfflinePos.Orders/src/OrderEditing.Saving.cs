@@ -210,9 +210,9 @@ public sealed partial class OrderEditing
     public async Task<CreatedOrder> CreateAsync(OrderEdit order, int organizationalUnitId,
         ActionCodeLookup actionCodes)
     {
-        // A fresh Guid per call lets Sapera recognise a retried create of the same order as a
-        // duplicate rather than a second order.
-        var created = await CreateHeaderAsync(order, organizationalUnitId, Guid.NewGuid());
+        // The order's own unique id, the same on every call, lets Sapera recognise a retried
+        // create of the same order as a duplicate rather than a second order.
+        var created = await CreateHeaderAsync(order, organizationalUnitId, order.UniqueId);
         // The saved header is the baseline, so SaveAsync sends only what Sapera did not already
         // take from the create command.
         await SaveAsync(created, order, organizationalUnitId, actionCodes);

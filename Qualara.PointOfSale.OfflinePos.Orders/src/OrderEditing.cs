@@ -239,7 +239,7 @@ public sealed partial class OrderEditing
                     {
                         SalesOrderTypeId = quote.TypeId.ToOptional(),
                         OrganizationalUnitId = organizationalUnitId.ToOptional(),
-                        UniqueId = Guid.NewGuid().ToOptional(),
+                        UniqueId = quote.UniqueId.ToOptional(),
 
                         Operator = quote.OperatorUserId is { } operatorUserId
                             ? new OperatorDescriptor { UserId = operatorUserId }.ToOptional()

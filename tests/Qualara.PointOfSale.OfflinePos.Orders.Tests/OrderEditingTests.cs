@@ -117,6 +117,23 @@ public sealed class OrderEditingTests : IDisposable
         Assert.Equal((1m, 20m, 1m), (lines[0].Quantity, lines[0].Discount, lines[0].FixedGroupQuantity));
     }
 
+    [Theory]
+    [InlineData(false, "/api/financial/salesOrder/createSalesOrder")]
+    [InlineData(true, "/api/financial/salesOrderQuote/createSalesOrderQuote")]
+    public async Task A_create_tried_again_after_a_failure_goes_with_the_same_unique_id(bool quote, string create)
+    {
+        _gateway.Fail(create, 500, "Tiden løb ud");
+        var order = new OrderEdit { TypeId = 3, IsQuote = quote, Subject = "Cykel" };
+        var codes = new OrderEditing.ActionCodeLookup([]);
+
+        for (var attempt = 0; attempt < 2; attempt++)
+            await Assert.ThrowsAnyAsync<Exception>(() => quote ? _editing.CreateQuoteAsync(order, 7, codes) : _editing.CreateAsync(order, 7, codes));
+
+        var sent = _gateway.Requests.Where(it => it.Path == create).Select(it => System.Text.Json.Nodes.JsonNode.Parse(it.Body)!["uniqueId"]!.ToJsonString()).ToList();
+        Assert.Equal(2, sent.Count);
+        Assert.Equal(sent[0], sent[1]);
+    }
+
     [Fact]
     public void An_action_code_prices_a_line_from_cost_only_when_it_says_so_and_else_keeps_the_line_price()
     {
