@@ -131,12 +131,17 @@ public sealed partial class OrderEditing
                 any = true;
             }
 
-            // A changed price that is now null sends nothing, so clearing a custom price does not
-            // reach Sapera in this pass.
+            // A custom price that is cleared goes as a price no longer set by hand, so Sapera
+            // prices the line itself again.
             if (changed.Contains(OrderLineField.Price) && line.Price is { } custom)
             {
                 item.Price = custom.ToOptional();
                 item.IsPriceChangedManually = true.ToOptional();
+                any = true;
+            }
+            else if (line.Price is null && original.Price is not null)
+            {
+                item.IsPriceChangedManually = false.ToOptional();
                 any = true;
             }
 
@@ -182,7 +187,7 @@ public sealed partial class OrderEditing
                 any = true;
             }
 
-            // Like the price, a location that was cleared sends nothing.
+            // A location that was cleared sends nothing.
             if (changed.Contains(OrderLineField.Location) && line.LocationId is { } locationId)
             {
                 item.Location = new StockLocation { LocationId = locationId, OrganizationalUnitId = line.LocationUnitId, DisplayName = line.LocationName ?? "" }.ToOptional();

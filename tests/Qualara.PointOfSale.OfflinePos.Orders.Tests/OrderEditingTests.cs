@@ -58,6 +58,23 @@ public sealed class OrderEditingTests : IDisposable
     }
 
     [Fact]
+    public async Task A_cleared_custom_price_goes_beside_another_change_as_a_price_no_longer_set_by_hand()
+    {
+        _gateway.Answer(GetOrder, Order("Cykel"));
+        _gateway.Answer(UpdateOrder, """{"code":1}""");
+        var original = (await _editing.LoadAsync(12))!;
+        var edited = original.Copy();
+        edited.Lines[0].Price = null;
+        edited.Lines[0].Quantity = 3;
+
+        await _editing.SaveAsync(original, edited, 7, new OrderEditing.ActionCodeLookup([]));
+
+        var sent = Assert.Single(_gateway.Requests, it => it.Path == UpdateOrder).Body.Replace(" ", "");
+        Assert.Contains("\"itemId\":100", sent);
+        Assert.Contains("\"isPriceChangedManually\":{\"value\":false", sent);
+    }
+
+    [Fact]
     public async Task Offline_the_last_fetched_copy_stands_in()
     {
         _gateway.Answer(GetOrder, Order("Cykel"));
