@@ -127,7 +127,8 @@ public sealed partial class OrderEditing
 
     /// Existing orders the parent field can point to: looked up on the server by pattern,
     /// limited to the customer's orders when already chosen, and never to the order itself or
-    /// to its children (re-parenting one under its own child would make a loop).
+    /// to its children or their descendants (re-parenting one under its own descendant would
+    /// make a loop).
     public async Task<IReadOnlyList<OrderReference>> ParentOrderChoicesAsync(string pattern, int? customerId,
         int? orderId) => await _session.CallAsync(async clients =>
     {
@@ -139,11 +140,12 @@ public sealed partial class OrderEditing
         if (orderId is { } id)
         {
             exclude.Add(id);
-            // Only the children returned for this order are excluded. Deeper descendants are not
-            // collected here.
-            exclude.AddRange((await orders.GetSalesOrdersByParentAsync(
-                    new Financial.Web.ServiceClients.GetSalesOrdersByParentRequest { SalesOrderId = id }))
-                .UnwrapValue().Select(it => it.Id));
+            // The children are excluded, then theirs and so on down, each order's asked for once,
+            // so a grandchild cannot be chosen either.
+            for (var at = 0; at < exclude.Count; at++)
+                exclude.AddRange((await orders.GetSalesOrdersByParentAsync(
+                        new Financial.Web.ServiceClients.GetSalesOrdersByParentRequest { SalesOrderId = exclude[at] }))
+                    .UnwrapValue().Select(it => it.Id).Where(child => !exclude.Contains(child)).ToList());
         }
         // An empty exclude list is sent as null rather than as an empty optional, so the request
         // carries no exclusion at all. The server is asked for at most 12 choices.

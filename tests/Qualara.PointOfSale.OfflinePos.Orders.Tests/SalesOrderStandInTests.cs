@@ -63,6 +63,23 @@ public sealed class SalesOrderStandInTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Neither_an_orders_children_nor_its_grandchildren_are_parent_choices_for_it()
+    {
+        var codes = new OrderEditing.ActionCodeLookup([]);
+        async Task<int> Order(int? parent) => (await _editing.CreateAsync(new OrderEdit { TypeId = 1, CustomerId = 1001, CustomerName = "Jens Hansen",
+            ParentOrderId = parent, ParentOrderIdentifier = parent?.ToString() }, 1, codes)).Id;
+        var top = await Order(null);
+        var child = await Order(top);
+        var grandchild = await Order(child);
+
+        var choices = (await _editing.ParentOrderChoicesAsync("", 1001, top)).Select(it => it.Id).ToList();
+
+        Assert.Contains(1, choices);
+        Assert.DoesNotContain(child, choices);
+        Assert.DoesNotContain(grandchild, choices);
+    }
+
+    [Fact]
     public async Task An_assignee_is_found_by_name()
     {
         Assert.Equal((1, "Demo user"), (await _editing.UsersAsync("Demo")).Select(it => (it.Id, it.Name)).Single());
