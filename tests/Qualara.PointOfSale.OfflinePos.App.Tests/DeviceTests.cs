@@ -361,6 +361,44 @@ public sealed class DeviceTests : IAsyncLifetime
         Assert.Contains("saperago.register", sent.Body);
     }
 
+    [Fact]
+    public async Task A_discount_switched_on_an_invoice_line_switches_that_discount_and_keeps_the_others()
+    {
+        // Line 11 offers the automatic discounts 7 and 8 and the manual one 9: the calculation applies the automatic ones
+        // not excluded and the manual ones included.
+        const string Calculation = "/api/financial/discountCalculation/getDiscountCalculation";
+        _gateway.Answer("/api/financial/invoice/getInvoice", """
+            {"resultCode":0,"value":{"id":5,"organizationalUnitId":1,"customer":{"actorId":1001},
+             "invoiceItems":[{"id":11,"quantity":1,"price":30,"inventoryItemData":{"productId":1}}]}}
+            """);
+        _gateway.Answer("/api/accounting/debtorCategory/getActorDebtorCategory", """{"resultCode":1}""");
+        _gateway.Answer("/api/actors/actorMembership/getActorGroupsMemberships", "[]");
+        _gateway.Answer(Calculation, () =>
+        {
+            var line = JsonNode.Parse(_gateway.Requests.Last(it => it.Path == Calculation).Body)!["calculationLines"]![0]!;
+            int[] Ids(string name) => line[name]?.AsArray().Select(it => it!.GetValue<int>()).ToArray() ?? [];
+            string Discounts(IEnumerable<int> ids) => string.Join(",", ids.Select(id => $$"""{"discountId":{{id}},"isManual":{{(id == 9 ? "true" : "false")}}}"""));
+            var (excluded, included) = (Ids("excludedAutomaticDiscountIds"), Ids("includedManualDiscountIds"));
+            return $$"""
+                {"lines":[{"appliedDiscounts":[{{Discounts(new[] { 7, 8 }.Except(excluded).Concat(included.Intersect([9])))}}],
+                 "availableDiscounts":[{{Discounts([7, 8, 9])}}],"excludedAutomaticDiscountIds":[{{string.Join(",", excluded.Intersect([7, 8]))}}]}]}
+                """;
+        });
+        _gateway.Answer("/api/financial/invoice/updateInvoice", """{"code":1}""");
+        var invoices = _provider.GetRequiredService<Invoices>();
+        (string Applied, string Excluded) Saved()
+        {
+            var discount = JsonNode.Parse(_gateway.Requests.Last(it => it.Path.EndsWith("updateInvoice")).Body)!["modelUpdates"]![0]!["calculatedDiscount"]!["value"]!;
+            string Ids(string name) => string.Join(",", discount[name]!.AsArray().Select(it => it!["discountId"]!.GetValue<int>()));
+            return (Ids("discounts"), Ids("excludedAutomaticDiscounts"));
+        }
+
+        await invoices.ToggleDiscountAsync(5, 7);
+        Assert.Equal(("8", "7"), Saved());
+        await invoices.ToggleDiscountAsync(5, 9);
+        Assert.Equal(("7,8,9", ""), Saved());
+    }
+
     private static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

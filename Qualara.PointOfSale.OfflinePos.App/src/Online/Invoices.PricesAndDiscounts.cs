@@ -160,21 +160,21 @@ public sealed partial class Invoices
         {
             var item = sets[line.Item1.Id];
 
-            // When the discount is already applied, a manual discount leaves the excluded set and
-            // an automatic one joins the included set. When it is not applied, a manual discount
-            // joins the excluded set and an automatic one leaves the included set. The Contains
+            // When the discount is already applied, a manual discount leaves the included set and
+            // an automatic one joins the excluded set. When it is not applied, a manual discount
+            // joins the included set and an automatic one leaves the excluded set. The Contains
             // checks stop duplicate ids.
             if (discounts.Any())
             {
                 if (isManual)
                 {
-                    item.excluded.Remove(discountId);
+                    item.included.Remove(discountId);
                 }
                 else
                 {
-                    if (!item.included.Contains(discountId))
+                    if (!item.excluded.Contains(discountId))
                     {
-                        item.included.Add(discountId);
+                        item.excluded.Add(discountId);
                     }
                 }
             }
@@ -182,21 +182,21 @@ public sealed partial class Invoices
             {
                 if (isManual)
                 {
-                    if (!item.excluded.Contains(discountId))
+                    if (!item.included.Contains(discountId))
                     {
-                        item.excluded.Add(discountId);
+                        item.included.Add(discountId);
                     }
                 }
                 else
                 {
-                    item.included.Remove(discountId);
+                    item.excluded.Remove(discountId);
                 }
             }
         }
 
-        // Recalculates with the edited sets and returns updates only for the touched lines. Ids
-        // missing from the sets get null.
-        var update = (await CalculateDiscountsAsync(clients, invoiceId, id => sets.TryGetValue(id, out var items) ? items : null)).Lines
+        // Recalculates with the edited sets, handed on as the calculation takes them (exclusions
+        // first), and returns updates only for the touched lines. Ids missing from the sets get null.
+        var update = (await CalculateDiscountsAsync(clients, invoiceId, id => sets.TryGetValue(id, out var items) ? (items.excluded, items.included) : null)).Lines
             .Where(it => touched.Any(line => line.Item1.Id == it.Item1.Id))
             .Select(line => new ChangeInvoiceItemModelUpdate
             {
