@@ -399,6 +399,21 @@ public sealed class DeviceTests : IAsyncLifetime
         Assert.Equal(("7,8,9", ""), Saved());
     }
 
+    [Fact]
+    public async Task A_view_saved_with_a_column_filtered_by_an_entity_sends_its_id()
+    {
+        _gateway.Answer("/api/appBuilder/uiListState/createUiListState", "1");
+        _gateway.Answer("/api/appBuilder/uiListState/getUiListStatesModel", """{"resultCode":1}""");
+
+        await _provider.GetRequiredService<SaperaListStates>().SaveAsync("tasks", "Mine", false, false,
+            [new SaperaColumnState("assignee", 0, true, null, null, [new SaperaFilterItem(null!, null!, null, null, null, null, 5)])]);
+
+        var sent = JsonNode.Parse(_gateway.Requests.Single(it => it.Path.EndsWith("createUiListState")).Body)!["modelUpdates"]!.AsArray()
+            .Where(it => it!["filterItems"] is not null)
+            .Select(it => it!["filterItems"]!["value"]![0]!["entityIdValue"]?["value"]?.GetValue<int>());
+        Assert.Equal([5, 5], sent);
+    }
+
     private static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

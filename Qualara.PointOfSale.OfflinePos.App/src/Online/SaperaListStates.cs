@@ -111,7 +111,8 @@ public sealed class SaperaListStates
                             IntValue = item.Int.ToOptional(),
                             DecimalValue = item.Decimal.ToOptional(),
                             DateValue = item.Date.ToOptional(),
-                            BooleanValue = item.Flag.ToOptional()
+                            BooleanValue = item.Flag.ToOptional(),
+                            EntityIdValue = item.EntityId.ToOptional()
                         }).ToList().ToOptional<IList<UiColumnFilterItemModel>>()
                 }));
 
