@@ -414,6 +414,22 @@ public sealed class DeviceTests : IAsyncLifetime
         Assert.Equal([5, 5], sent);
     }
 
+    [Fact]
+    public async Task The_suggested_parcel_weighs_every_unit_on_the_orders_lines()
+    {
+        // Two lines of the same 500 g product, of 2 and 1, and one line of a product of 1 kg.
+        _gateway.Answer("/api/financial/salesOrder/getSalesOrder", """
+            {"resultCode":0,"value":{"id":3,"salesOrderItems":[{"id":1,"quantity":2,"inventoryItemData":{"productId":1}},
+             {"id":2,"quantity":1,"inventoryItemData":{"productId":1}},{"id":3,"quantity":1,"inventoryItemData":{"productId":2}}]}}
+            """);
+        _gateway.Answer("/api/inventory/product/getProduct", () =>
+            JsonNode.Parse(_gateway.Requests.Last(it => it.Path.EndsWith("getProduct")).Body)!["id"]!.GetValue<int>() == 1
+                ? """{"resultCode":0,"value":{"id":1,"weight":{"value":500,"unit":1}}}"""
+                : """{"resultCode":0,"value":{"id":2,"weight":{"value":1,"unit":0}}}""");
+
+        Assert.Equal(2.5m, await _provider.GetRequiredService<Shipping>().SuggestedWeightAsync(3));
+    }
+
     private static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

@@ -73,7 +73,7 @@ public sealed class Shipping(RegisterAccess access)
     }
 
     /// <summary>
-    /// The weights of the order's distinct products added up, in kilograms - what the parcel is
+    /// The weights of the units on the order's lines added up, in kilograms - what the parcel is
     /// estimated to weigh.
     /// </summary>
     public async Task<decimal> SuggestedWeightAsync(int salesOrderId)
@@ -90,14 +90,14 @@ public sealed class Shipping(RegisterAccess access)
             var total = 0m;
 
             // Items without inventory data or a product id are dropped, and each product is
-            // counted once however many lines or units it has; two lines of the same 500 g product
-            // add 0.5 kg, not 1 kg. A missing order or an order with no items gives 0.
-            foreach (var productId in (salesOrder?.SalesOrderItems ?? new List<SalesOrderItem>())
-                         .Select(it => it.InventoryItemData?.ProductId)
-                         .OfType<int>().Distinct())
+            // fetched once and counted for every unit on its lines; two lines of one unit of the
+            // same 500 g product add 1 kg. A missing order or an order with no items gives 0.
+            foreach (var product in (salesOrder?.SalesOrderItems ?? new List<SalesOrderItem>())
+                         .Where(it => it.InventoryItemData?.ProductId is not null)
+                         .GroupBy(it => it.InventoryItemData.ProductId, it => it.Quantity))
             {
                 var weight = (await clients.Resolve<IProductApiServiceAsyncClient>().GetProductAsync(
-                        new GetProductRequest { Id = productId }))
+                        new GetProductRequest { Id = product.Key }))
                     .UnwrapValue().GetValueOrDefault()?.Weight;
 
                 if (weight is not null)
@@ -105,9 +105,9 @@ public sealed class Shipping(RegisterAccess access)
                     // Grams are divided by 1000 (750 g adds 0.75); every other unit is added as it
                     // stands, as if already kilograms. A product whose weight is not set adds
                     // nothing.
-                    total += weight.Unit == WeightUnit.Gram
+                    total += (weight.Unit == WeightUnit.Gram
                         ? weight.Value / 1000
-                        : weight.Value;
+                        : weight.Value) * product.Sum();
                 }
             }
 
