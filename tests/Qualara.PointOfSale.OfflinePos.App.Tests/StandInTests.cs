@@ -1171,4 +1171,21 @@ public sealed class StandInTests : IAsyncLifetime
 
         Assert.Equal((10m, 30m), (te.Min, te.Max));
     }
+
+    [Fact]
+    public async Task A_task_icon_whose_fetch_failed_offline_is_fetched_once_back_online()
+    {
+        // Signed in as demo, so that coming back online (its check of the user) keeps the register signed in.
+        Assert.Null(await _device.Online.Session.LogInAsync(_gateway.Urls.Single(), "demo", "demo", "demo"));
+        var id = await _device.Online.Session.CallAsync(async clients => (await clients.Resolve<Qualara.Media.Web.ServiceClients.IMediaItemApiServiceAsyncClient>()
+            .CreateMediaItemAndUploadAsync(new Qualara.Media.Web.ServiceClients.CreateMediaItemAndUploadCommand
+                { FileName = "icon.svg", MediaItemName = "icon", MediaType = "image/svg+xml", FileRepresentation = new MemoryStream("<svg/>"u8.ToArray()) })).UnwrapValue(), "test");
+        var icons = _provider.GetRequiredService<TaskIcons>();
+        await _device.Online.Session.SetSimulateOfflineAsync(true);
+        Assert.False(await icons.FetchAsync([id]));
+        await _device.Online.Session.SetSimulateOfflineAsync(false);
+
+        Assert.True(await icons.FetchAsync([id]));
+        Assert.StartsWith("data:", icons.Known(id));
+    }
 }

@@ -60,7 +60,9 @@ public sealed class TaskIcons(RegisterAccess access)
             }
             catch (Qualara.PointOfSale.OfflinePos.JalbeZa.MisaviaCallException)
             {
-                // Icon is decoration: a missing/unreadable file never blocks an action.
+                // Icon is decoration: a missing/unreadable file never blocks an action. The
+                // placeholder goes, so a later fetch (back online) tries the icon again.
+                _known.TryRemove(id, out _);
             }
         }
         // False when every id was already known, in flight, or failed.
