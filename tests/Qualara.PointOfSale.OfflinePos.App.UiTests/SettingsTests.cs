@@ -22,6 +22,20 @@ public sealed class SettingsTests : PosUi
     }
 
     [Fact]
+    public void The_register_settings_gear_names_the_switch_of_the_toolbar()
+    {
+        Gateway.Answer("/api/appBuilder/settings/getSettingValuesOnly", "[]");
+        var screen = Render<PosScreen>();
+        Click(screen, "button.pos-menu-handle");
+        Click(screen, "button", "Indstillinger");
+        Click(screen, "button.pos-settings-tile", "Kasse og sælger");
+
+        Click(screen, "button.screen-settings-open");
+
+        screen.WaitForAssertion(() => Assert.Equal("Vis værktøjslinjen", screen.Find("label[data-setting=ShowCashRegisterContextButtons]").TextContent.Trim()));
+    }
+
+    [Fact]
     public async Task F7_mapped_to_Parker_parks_the_sale_on_the_sale_screen()
     {
         var screen = Render<PosScreen>();

@@ -56,7 +56,7 @@ public static class ScreenSettingSets
             Texts.K("Start salg-skærmen efter"), ScreenSettingKind.Choice),
         new(RegisterCategory,
             "ShowCashRegisterContextButtons",
-            Texts.K(""), ScreenSettingKind.YesNo, DefaultOn: true),
+            Texts.K("Vis værktøjslinjen"), ScreenSettingKind.YesNo, DefaultOn: true),
         new(RegisterCategory,
             "ConfigureSupplementsOnAddToBasket",
             Texts.K("Vælg tilvalg når et produkt lægges i kurven"), ScreenSettingKind.YesNo, DefaultOn: true),
