@@ -3,6 +3,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Qualara.PointOfSale.OfflinePos.App.Online;
 using Qualara.PointOfSale.OfflinePos.App.Components;
 using Qualara.PointOfSale.OfflinePos.App.Bookkeeping;
+using Qualara.PointOfSale.OfflinePos.App.Tasks;
 
 namespace Qualara.PointOfSale.OfflinePos.App.UiTests;
 
@@ -464,6 +465,22 @@ public sealed class BackOfficeTests : PosUi
         page.Find("button.pos-create").Click();
 
         Assert.Null(page.Find(".task-headline-input").GetAttribute("value"));
+    }
+
+    [Fact]
+    public void A_task_still_only_in_the_queue_keeps_what_its_card_saved()
+    {
+        Gateway.Answer("/api/scheduling/taskType/getTaskTypes", """[{"id":1,"displayName":"Reparation"}]""");
+        Gateway.Answer("/api/scheduling/calendarTask/getTasksPage", """{"entries":[],"overallEntryCount":0}""");
+        Services.GetRequiredService<TaskBoard>()
+            .Create(new TaskChange { TypeId = 1, Title = "Ring til Jens" });
+        var page = Render<TasksScreen>();
+        Click(page, ".tasks-row");
+        page.WaitForAssertion(() => page.Find(".task-title-input").Input("Ring til Mette"));
+
+        Click(page, "button.task-save");
+
+        page.WaitForAssertion(() => Assert.Contains("Ring til Mette", page.Find(".tasks-row").TextContent));
     }
 
     [Fact]

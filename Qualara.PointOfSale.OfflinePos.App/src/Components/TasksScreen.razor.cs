@@ -814,10 +814,13 @@ public class TasksScreen : ComponentBase, IDisposable
 
 	private async Task SaveAsync(TaskChange change)
 	{
-		// A task with a server id is edited. With no task open, a new one is created, tied to
-		// ForQuoteId when that is set. An open task with no server id takes neither branch.
+		// A task with a server id is edited, and one still only in the queue is edited in its
+		// waiting create. With no task open, a new one is created, tied to ForQuoteId when that
+		// is set.
 		if (_open is { Id: > 0 } task)
 			Board.Edit(task, change);
+		else if (_open is { LocalId: not null } queued)
+			Board.EditQueued(queued, change);
 		else if (_open == null)
 			Board.Create(ForQuoteId is { } quoteId ? change with { QuoteId = quoteId } : change);
 		Close();

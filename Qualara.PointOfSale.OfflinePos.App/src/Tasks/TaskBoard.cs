@@ -102,6 +102,43 @@ public sealed class TaskBoard(RegisterAccess access, ChangeJournal journal, Time
             description: task.Title + ": " + Texts.L("ændret"),
             payload: JsonSerializer.Serialize(change with { TaskId = task.Id }, Json), "{}");
 
+    /// <summary>
+    /// A task still only in the queue has no server id to edit, so the edit goes into its waiting
+    /// create; what the edit leaves null keeps what the create had.
+    /// </summary>
+    public void EditQueued(TaskItem task, TaskChange change)
+    {
+        foreach (var entry in journal.OpenFor($"newtask:{task.LocalId}"))
+        {
+            var queued = Read(entry.Payload);
+            var edited = queued with
+            {
+                TypeId = change.TypeId ?? queued.TypeId,
+                Title = change.Title ?? queued.Title,
+                Headline = change.Headline ?? queued.Headline,
+                Description = change.Description ?? queued.Description,
+                SetSchedule = change.SetSchedule || queued.SetSchedule,
+                From = change.SetSchedule ? change.From : queued.From,
+                To = change.SetSchedule ? change.To : queued.To,
+                IsAllDay = change.SetSchedule ? change.IsAllDay : queued.IsAllDay,
+                IsFloating = change.SetSchedule ? change.IsFloating : queued.IsFloating,
+                PriorityId = change.PriorityId ?? queued.PriorityId,
+                StateId = change.StateId ?? queued.StateId,
+                Color = change.Color ?? queued.Color,
+                Repeat = change.Repeat ?? queued.Repeat,
+                AddAssignees = (queued.AddAssignees ?? [])
+                    .Where(it => (change.RemoveAssignees ?? []).All(removed => removed.UserId != it.UserId))
+                    .Concat(change.AddAssignees ?? []).DistinctBy(it => it.UserId).ToList(),
+                Fields = (queued.Fields ?? new Dictionary<string, string>()).Concat(change.Fields ?? new Dictionary<string, string>())
+                    .GroupBy(it => it.Key).ToDictionary(it => it.Key, it => it.Last().Value),
+                SetCustomer = change.SetCustomer || queued.SetCustomer,
+                CustomerActorId = change.SetCustomer ? change.CustomerActorId : queued.CustomerActorId,
+                CustomerName = change.SetCustomer ? change.CustomerName : queued.CustomerName,
+            };
+            journal.Update(entry.Id, Write(edited), edited.Title ?? Texts.L("Ny opgave"));
+        }
+    }
+
     public JournalEntry? ToggleDone(TaskItem task, TaskTypeInfo? type)
     {
         // Done tasks go back to the type's first open state, open ones to its done state. Null is
