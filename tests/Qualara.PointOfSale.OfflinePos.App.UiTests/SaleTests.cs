@@ -110,6 +110,27 @@ public sealed class SaleTests : PosUi
     }
 
     [Fact]
+    public async Task A_fetch_from_Sapera_answered_after_going_back_to_Denne_enhed_leaves_the_devices_list()
+    {
+        using var answer = new ManualResetEventSlim();
+        Gateway.Answer("/api/pos/sale/getSalesPage", () =>
+        {
+            answer.Wait(TimeSpan.FromSeconds(30));
+            return """{"entries":[{"id":9,"identifier":"4711","completedAt":"2026-01-02T10:00:00.000+01:00"}],"overallEntryCount":1}""";
+        });
+        var page = Render<SalesHistoryPage>(it => it.Add(p => p.OnOpenSale, _ => { }));
+        var online = page.FindAll("button.pos-tab").First(it => it.TextContent == "Sapera").ClickAsync(new());
+        Assert.True(SpinWait.SpinUntil(() => Gateway.Requests.Any(it => it.Path.EndsWith("/getSalesPage")), TimeSpan.FromSeconds(30)));
+        Click(page, "button.pos-tab", "Denne enhed");
+
+        answer.Set();
+        await online;
+
+        page.WaitForAssertion(() => Assert.Contains("Der er ingen salg på denne enhed endnu.", page.Markup));
+        Assert.DoesNotContain("4711", page.Markup);
+    }
+
+    [Fact]
     public void A_sale_is_returned_from_the_sales_history_and_paid_back_in_cash()
     {
         RingUpAndPay();

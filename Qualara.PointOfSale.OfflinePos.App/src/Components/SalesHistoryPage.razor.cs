@@ -31,6 +31,8 @@ public partial class SalesHistoryPage : ComponentBase
     private string _search = "";
     private string? _error;
     private bool _busy;
+    /// <summary>Counts the loads, so a fetch that a later load has overtaken leaves the list alone.</summary>
+    private int _loads;
 
     private IReadOnlyList<SaleSummary> _sales = Array.Empty<SaleSummary>();
 
@@ -65,11 +67,13 @@ public partial class SalesHistoryPage : ComponentBase
     {
         // Clear the previous message first so a successful load never shows a stale error.
         _error = null;
+        var load = ++_loads;
 
         if (_source == Source.Device)
         {
-            // Device sales are read synchronously, so _busy is never set here; at most 200 are
-            // shown.
+            // Device sales are read synchronously, so _busy is only cleared here, for a fetch from
+            // Sapera still under way; at most 200 are shown.
+            _busy = false;
             _sales = History.Local(200);
             return;
         }
@@ -83,23 +87,32 @@ public partial class SalesHistoryPage : ComponentBase
         {
             // The device branch above returns before this, so only the Sapera source reaches here;
             // the search text is sent as typed, empty included, and an empty result shows "Ingen
-            // salg i perioden."
-            _sales = await History.OnlineAsync(_scope, _days, _search);
+            // salg i perioden." A later load (the other tab, other filters) owns the list by the
+            // time a late answer comes, so that answer is dropped.
+            var sales = await History.OnlineAsync(_scope, _days, _search);
+            if (load == _loads)
+                _sales = sales;
         }
         catch (OfflinePos.JalbeZa.OfflineException)
         {
+            if (load != _loads)
+                return;
             _sales = Array.Empty<SaleSummary>();
             _error = T["Sapera kan ikke nås lige nu. Salg fra denne enhed kan ses under \"Denne enhed\"."];
         }
         catch (Exception e) when (e is not OutOfMemoryException)
         {
+            if (load != _loads)
+                return;
             _sales = Array.Empty<SaleSummary>();
             _error = T.Format("Salgene kunne ikke hentes: {0}", Errors.Report(e, nameof(LoadAsync)));
         }
         finally
         {
-            // Reset even when the fetch throws, otherwise the list would stay on "Henter salg …".
-            _busy = false;
+            // Reset even when the fetch throws, otherwise the list would stay on "Henter salg …";
+            // a later load that is still fetching keeps it set.
+            if (load == _loads)
+                _busy = false;
         }
     }
 
