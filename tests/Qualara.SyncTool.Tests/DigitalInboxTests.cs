@@ -1,8 +1,12 @@
+using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Actors.Web.ServiceClients;
 using Qualara.Communication.Web.ServiceClients;
+using Qualara.Financial.Web.ServiceClients;
+using Qualara.Inventory.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Response;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Json;
+using Qualara.SyncTool.Actions.DigitalInboxAction;
 using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync.BaseClasses;
 using Xunit;
@@ -11,7 +15,8 @@ namespace Qualara.SyncTool.Tests;
 
 /// <summary>
 /// The digital inbox import, run as a step: a pending message whose sender name does not match the step's
-/// pattern is not processed automatically but moved to manual processing, with the reason logged on it.
+/// pattern is not processed automatically but moved to manual processing, with the reason logged on it. Also the
+/// lines of an invoice forwarded to a customer, each on the product that its identifier or trade number names.
 /// </summary>
 public class DigitalInboxTests
 {
@@ -61,5 +66,53 @@ public class DigitalInboxTests
             .Select(it => json.Deserialize<AddIncomingEmailMessageLogEntryCommand>(it.Body)).Single();
         Assert.Equal(41, log.MessageId);
         Assert.Contains("moved to manual processing", log.LogMessage);
+    }
+
+    [Theory]
+    [InlineData(null, "5701234000017", 2.0, 40.0, 2.0, "5701234000017")]
+    public void AForwardedInvoiceLineGoesOnTheProductItNames(string identifier, string tradeNumber, double? quantity, double unitPrice,
+        double expectedQuantity, string expectedProduct)
+    {
+        var gateway = SyncToolHost.Gateway;
+        var controller = new ModelController(new Model());
+        controller.Model.ActiveSessionInfo.Token = "test-token";
+        var json = controller.Resolve<IJsonService>();
+        var customer = new Actor { Id = 12 };
+        Product[] products = [new Product { Id = 7, Identifier = "B-100" }, new Product { Id = 8, Identifier = "5701234000017" }];
+        gateway.Reply("getActorsByIdentifiers", body => json.Serialize(Response<IList<KeyedResult<string, Actor>>>.Create(
+            json.Deserialize<GetActorsByIdentifiersRequest>(body).Identifiers.Contains("K-126") ? [new(GetResultCode.Success, "K-126", customer)] : [])));
+        gateway.Reply("getFinancialAccounts", _ => json.Serialize(ResponseList<KeyedResult<int, FinancialAccount>>.Create(new ErrorOrValue<IList<KeyedResult<int, FinancialAccount>>>(
+            [new(GetResultCode.Success, 1, new FinancialAccount { Id = 1, Number = 1000 })]))));
+        gateway.Reply("getActorDebtorPreferences", _ => json.Serialize(Response<GetResult<DebtorCategoryPreferences>>.Create(new GetResult<DebtorCategoryPreferences>(GetResultCode.NotExists, null))));
+        // The products whose identifier is one of the codes asked, in any letter case.
+        gateway.Reply("getProductPage", body =>
+        {
+            var request = json.Deserialize<GetProductPageRequest>(body);
+            return json.Serialize(Response<ProductPageResult>.Create(new ProductPageResult
+            {
+                Entries = request.Offset == 0
+                    ? [.. products.Where(it => request.BarCodes.Value.Contains(it.Identifier, StringComparer.OrdinalIgnoreCase)).Select(it => new ProductPageEntry { Product = it })]
+                    : [],
+            }));
+        });
+        gateway.Reply("getProductInfo", body => json.Serialize(Response<GetResult<ProductInfo>>.Create(new GetResult<ProductInfo>(GetResultCode.Success,
+            new ProductInfo { Id = json.Deserialize<GetProductInfoRequest>(body).Id, SalesAccountNumber = 1000 }))));
+        gateway.Reply("getDiscountCalculation", _ => json.Serialize(Response<DiscountCalculationResult>.Create(new DiscountCalculationResult { Lines = [] })));
+        gateway.Reply("addIncomingEmailMessageLogEntry", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+        gateway.Reply("createInvoiceAndReserve", _ => json.Serialize(Response<CreateInvoiceResult>.Create(new CreateInvoiceResult { Invoice = new InvoiceReference { InvoiceId = 126 } })));
+        var description = $"Bike line {identifier ?? tradeNumber} {quantity}";
+        var info = new ProcessingMessageInfo { ParsedPdfResult = new ParsedPdfResult
+        {
+            Items = { new ParsedItemResult { Identifier = identifier, GlobalTradeNumber = tradeNumber, Description = description, Quantity = (decimal?)quantity, UnitPrice = (decimal)unitPrice } },
+        } };
+
+        var invoiceId = new InvoiceFactory(controller.SessionContainer, info, new CustomerProvider(controller.SessionContainer, controller.Model.Settings.ActiveStepSettings, "K-126"),
+            new IncomingEmailMessage { Id = 126, OrganizationalUnitId = 1 }, controller.Model).CreateInvoice();
+
+        Assert.True(invoiceId == 126, info.LogInfo);
+        var line = gateway.Calls.Where(it => it.Path.EndsWith("/createInvoiceAndReserve"))
+            .SelectMany(it => json.Deserialize<CreateInvoiceAndReserveCommand>(it.Body).ModelUpdates.OfType<CreateInvoiceItemModelUpdate>())
+            .Single(it => it.InventoryItemData.DisplayName.EndsWith(description));
+        Assert.Equal((expectedProduct, (decimal)expectedQuantity, (decimal)unitPrice), (line.InventoryItemData.ProductIdentifier, line.Quantity, line.Price));
     }
 }

@@ -6,6 +6,10 @@ using Qualara.SyncTool.Common;
 using Qualara.SyncTool.Sync;
 using Qualara.SyncTool.Sync.BaseClasses;
 
+// The gateway stand-in answers each service method with the reply its last test registered, for the whole process: no
+// two test classes run at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Qualara.SyncTool.Tests;
 
 /// <summary>

@@ -552,10 +552,10 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
             }
 
             // Product keys are matched as stored. GetProducts upper-cases the barcodes it sends,
-            // but this lookup uses the parsed value unchanged. A null Identifier with a set trade
-            // number makes TryGetValue throw ArgumentNullException.
-            if (!_products.TryGetValue(parsedInvoiceItem.Identifier, out var conversion)
-                && !_products.TryGetValue(parsedInvoiceItem.GlobalTradeNumber, out conversion))
+            // but this lookup uses the parsed value unchanged. A missing identifier or trade
+            // number is looked up as empty, which matches no product.
+            if (!_products.TryGetValue(parsedInvoiceItem.Identifier ?? string.Empty, out var conversion)
+                && !_products.TryGetValue(parsedInvoiceItem.GlobalTradeNumber ?? string.Empty, out conversion))
             {
                 var message = string.Format(Resource.InvoiceFactory_ResolveProduct_Cannot_create_item_since_product_is_unknown,
                     parsedInvoiceItem.Identifier,
