@@ -298,7 +298,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
 
             return GetProductPageEntries()
                 .ToDistinctList(ppe => ppe.Product)
-                .ToDictionary(prod => prod.Identifier, prod => prod);
+                .ToDictionary(prod => prod.Identifier, prod => prod, StringComparer.OrdinalIgnoreCase);
 
             IEnumerable<ProductPageEntry> GetProductPageEntries()
                 => EntityByPageRetriever.GetByPages(
@@ -551,9 +551,8 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                     : throw new Exception("Cannot create item since empty product is not resolved: " + emptyProductIdentifier);
             }
 
-            // Product keys are matched as stored. GetProducts upper-cases the barcodes it sends,
-            // but this lookup uses the parsed value unchanged. A missing identifier or trade
-            // number is looked up as empty, which matches no product.
+            // Product keys ignore letter case, as GetProducts upper-cases the barcodes it sends. A
+            // missing identifier or trade number is looked up as empty, which matches no product.
             if (!_products.TryGetValue(parsedInvoiceItem.Identifier ?? string.Empty, out var conversion)
                 && !_products.TryGetValue(parsedInvoiceItem.GlobalTradeNumber ?? string.Empty, out conversion))
             {
