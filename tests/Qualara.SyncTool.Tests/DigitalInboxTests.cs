@@ -71,6 +71,7 @@ public class DigitalInboxTests
     [Theory]
     [InlineData(null, "5701234000017", 2.0, 40.0, 2.0, "5701234000017")]
     [InlineData("b-100", null, 1.0, 40.0, 1.0, "B-100")]
+    [InlineData("B-100", null, null, 40.0, 0.0, "B-100")]
     public void AForwardedInvoiceLineGoesOnTheProductItNames(string identifier, string tradeNumber, double? quantity, double unitPrice,
         double expectedQuantity, string expectedProduct)
     {

@@ -451,7 +451,8 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                 Quantity = quantity,
                 CalculatedDiscount = null,
                 ManualDiscountAmount = manualDiscountAmount ?? 0,
-                Price = (unitSaleCalculatedPrice / quantity).GetRoundedMoneyAmount(),
+                // A line of quantity 0 (no quantity and no amount) keeps its unit price.
+                Price = (quantity != 0 ? unitSaleCalculatedPrice / quantity : unitInvoicePrice.Value * vatRatePercantage).GetRoundedMoneyAmount(),
                 IsFinancialDataChangedManually = Optional.New(true),
                 InventoryItemData = inventoryData,
                 FinancialData = financialData,
