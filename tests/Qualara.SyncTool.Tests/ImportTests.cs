@@ -13,6 +13,7 @@ using Qualara.SyncTool.Actions.InvoiceItemsImportAction;
 using Qualara.SyncTool.Actions.InvoicesImportAction;
 using Qualara.SyncTool.Actions.PaymentTermsImportAction;
 using Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction;
+using Qualara.SyncTool.Actions.Subscriptions.SubscriptionsImportAction;
 using Qualara.SyncTool.Actions.UsersImportAction;
 using Qualara.SyncTool.Actions.WebShopCategoriesImportAction;
 using Qualara.SyncTool.Common;
@@ -23,7 +24,7 @@ namespace Qualara.SyncTool.Tests;
 
 /// <summary>
 /// The payment-terms import, run as a step: rows of a CSV file become payment terms posted through the
-/// Accounting service client to the gateway stand-in; users and subscription items the same way. Also the invoices
+/// Accounting service client to the gateway stand-in; users, subscriptions and subscription items the same way. Also the invoices
 /// import's comparison of a row with its invoice, the invoice lines' default cost price, the update of a renamed
 /// interval account, the creditor categories' comparison of currencies and a web shop category created in the only web shop.
 /// </summary>
@@ -130,6 +131,28 @@ public class ImportTests
             .Select(it => json.Deserialize<UpdateSalesSubscriptionCommand>(it.Body))
             .Single(it => it.ModelUpdates.OfType<ChangeSalesSubscriptionItemUpdate>().Any(u => u.ItemId == 501));
         Assert.Equal(10, update.EntityId);
+    }
+
+    [Fact]
+    public void A_subscription_switched_to_sales_orders_sends_its_new_invoicing_method()
+    {
+        var (controller, json) = Step("synctool-subscriptions", "subscriptions.csv", "Plan;Name;AsOrder\nSILVER;Silver plan;true\n",
+            (SubscriptionSupportedColumns.SystemName, "Plan"), (SubscriptionSupportedColumns.DisplayName, "Name"),
+            (SubscriptionSupportedColumns.CreateAsSalesOrder, "AsOrder"));
+
+        var gateway = SyncToolHost.Gateway;
+        var silver = new SalesSubscription { Id = 20, SystemName = "SILVER", DisplayName = "Silver plan", Period = SalesSubscriptionPeriodKind.Monthly,
+            InvoicingMethod = SalesSubscriptionInvoicingMethod.Invoice };
+        gateway.Reply("getAllActionCodes", _ => json.Serialize(Response<IList<ActionCode>>.Create([])));
+        gateway.Reply("getSalesSubscriptionsPage", _ => json.Serialize(Response<GetSalesSubscriptionsPageResult>.Create(new GetSalesSubscriptionsPageResult { Entries = [silver], OverallEntryCount = 1 })));
+        gateway.Reply("updateSalesSubscription", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
+
+        Run(controller, "Subscriptions");
+
+        Assert.Empty(controller.Model.Errors);
+        var update = gateway.Calls.Where(it => it.Path.EndsWith("/updateSalesSubscription"))
+            .Select(it => json.Deserialize<UpdateSalesSubscriptionCommand>(it.Body)).Single(it => it.EntityId == 20);
+        Assert.Equal(SalesSubscriptionInvoicingMethod.SalesOrder, update.ModelUpdates.OfType<SalesSubscriptionInvoicingSettingsUpdate>().Single().InvoicingMethod);
     }
 
     [Fact]

@@ -345,6 +345,15 @@ public class SubscriptionsImport :
         // Only fields flagged in the modification model are sent; the destination is addressed by
         // Id, not by SystemName.
         var modelUpdates = GetModelUpdates(source, modificationModel);
+        // The invoicing method, which a new subscription states on its create command, has an
+        // update of its own.
+        if (modificationModel.IsFieldModified(SubscriptionSupportedColumns.CreateAsSalesOrder))
+        {
+            modelUpdates.Add(new SalesSubscriptionInvoicingSettingsUpdate
+            {
+                InvoicingMethod = source.CreateAsSalesOrder ? SalesSubscriptionInvoicingMethod.SalesOrder : SalesSubscriptionInvoicingMethod.Invoice,
+            });
+        }
 
         var updateSalesSubscriptionResult = _subscriptionApiServiceClient.UpdateSalesSubscription(
             new UpdateSalesSubscriptionCommand
