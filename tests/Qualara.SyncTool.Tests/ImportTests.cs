@@ -1,5 +1,6 @@
 using Qualara.Accounting.Web.ServiceClients;
 using Qualara.Core.Contract.Api.Response;
+using Qualara.Core.Contract.Api.Units;
 using Qualara.Core.Contract.Api.Response.Result;
 using Qualara.Core.Contract.Json;
 using Qualara.Inventory.Web.ServiceClients;
@@ -12,6 +13,7 @@ using Qualara.SyncTool.Actions.DebtorCategoriesImportAction;
 using Qualara.SyncTool.Actions.InvoiceItemsImportAction;
 using Qualara.SyncTool.Actions.InvoicesImportAction;
 using Qualara.SyncTool.Actions.PaymentTermsImportAction;
+using Qualara.SyncTool.Actions.ProductsImportAction;
 using Qualara.SyncTool.Actions.Subscriptions.SubscriptionItemsImportAction;
 using Qualara.SyncTool.Actions.Subscriptions.SubscriptionsImportAction;
 using Qualara.SyncTool.Actions.UsersImportAction;
@@ -26,7 +28,8 @@ namespace Qualara.SyncTool.Tests;
 /// The payment-terms import, run as a step: rows of a CSV file become payment terms posted through the
 /// Accounting service client to the gateway stand-in; users, subscriptions and subscription items the same way. Also the invoices
 /// import's comparison of a row with its invoice, the invoice lines' default cost price, the update of a renamed
-/// interval account, the creditor categories' comparison of currencies and a web shop category created in the only web shop.
+/// interval account, the creditor categories' comparison of currencies, a web shop category created in the only web shop
+/// and a product variant's yes/no attribute.
 /// </summary>
 public class ImportTests
 {
@@ -153,6 +156,43 @@ public class ImportTests
         var update = gateway.Calls.Where(it => it.Path.EndsWith("/updateSalesSubscription"))
             .Select(it => json.Deserialize<UpdateSalesSubscriptionCommand>(it.Body)).Single(it => it.EntityId == 20);
         Assert.Equal(SalesSubscriptionInvoicingMethod.SalesOrder, update.ModelUpdates.OfType<SalesSubscriptionInvoicingSettingsUpdate>().Single().InvoicingMethod);
+    }
+
+    [Fact]
+    public void A_variant_row_with_a_yes_no_attribute_is_imported()
+    {
+        var (controller, json) = Step("synctool-variants", "variants.csv", "Item no;Variant;Electric\nA-1;A-1-RED;true\n",
+            (ProductImportSupportedColumns.Identifier, "Item no"), ("VariantIdentifier", "Variant"), ("AttributeElectric", "Electric"));
+
+        var gateway = SyncToolHost.Gateway;
+        var before = gateway.Calls.Count;
+        ProductAttribute electric = new() { Id = 61, SystemName = "Electric", Kind = ProductAttributeKind.Boolean };
+        var product = new ProductPageEntry
+        {
+            Product = new Product { Id = 60, Identifier = "A-1", CategoryId = 1, Variants = [new ProductVariant { Id = 62, Identifier = "A-1-RED", ProductId = 60 }],
+                Weight = Weight.GetZero(), Width = Length.GetZero(), Height = Length.GetZero(), Length = Length.GetZero() },
+            OverridableProperties = new ProductOverridablePropertiesModel(),
+        };
+        gateway.Reply("getProductAttributes", _ => json.Serialize(Response<IList<ProductAttribute>>.Create([electric])));
+        gateway.Reply("getAllSearchTagTypes", _ => json.Serialize(Response<IList<SearchTagType>>.Create([])));
+        gateway.Reply("getAllSearchTags", _ => json.Serialize(Response<IList<SearchTag>>.Create([])));
+        gateway.Reply("getSalesPriceTypes", _ => json.Serialize(Response<IList<SalesPriceType>>.Create([new SalesPriceType { Id = 1, SystemName = "Default" }])));
+        gateway.Reply("getProductTemplates", _ => json.Serialize(Response<IList<ProductTemplate>>.Create([])));
+        gateway.Reply("getAllStockDraftsInfo", _ => json.Serialize(Response<IReadOnlyList<StockDraftInfo>>.Create([])));
+        gateway.Reply("getDefaultProductLocationOfOu", _ => json.Serialize(Response<GetResult<ProductLocation>>.Create(new GetResult<ProductLocation>(GetResultCode.Success, new ProductLocation { Id = 1, DisplayName = "Default" }))));
+        gateway.Reply("getProductLocationPage", _ => json.Serialize(Response<GetProductLocationPageResult>.Create(new GetProductLocationPageResult())));
+        gateway.Reply("getProductCategories", _ => json.Serialize(Response<IList<ProductCategory>>.Create([new ProductCategory { Id = 1, Identifier = "BIKES" }])));
+        gateway.Reply("getProductPage", body => json.Serialize(Response<ProductPageResult>.Create(new ProductPageResult
+        {
+            Entries = json.Deserialize<GetProductPageRequest>(body).Offset == 0 ? [product] : [],
+        })));
+        gateway.Reply("updateProduct", _ => json.Serialize(Response<ProductUpdateResult>.Create(new ProductUpdateResult { Id = 60 })));
+        gateway.Reply("updateProductVariant", _ => json.Serialize(Response<ProductVariantUpdateResult>.Create(new ProductVariantUpdateResult { Id = 62 })));
+
+        Run(controller, "Products");
+
+        Assert.Empty(controller.Model.Errors);
+        Assert.DoesNotContain(gateway.Calls.Skip(before), it => it.Path.EndsWith("/createProduct"));
     }
 
     [Fact]

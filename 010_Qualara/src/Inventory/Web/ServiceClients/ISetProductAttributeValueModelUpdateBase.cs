@@ -8,6 +8,8 @@ namespace Qualara.Inventory.Web.ServiceClients;
 /// </summary>
 public interface ISetProductAttributeValueModelUpdateBase
 {
+    Optional<bool> BoolValue { get; set; }
+
     Optional<DateTimeOffset> DateValue { get; set; }
 
     Optional<decimal> DecimalValue { get; set; }

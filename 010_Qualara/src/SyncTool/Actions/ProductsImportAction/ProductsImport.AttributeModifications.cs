@@ -393,10 +393,15 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                     case ProductAttributeKind.IntOptions:
                     case ProductAttributeKind.DecimalOptions:
                         throw new NotSupportedException("Options are currently not supported for import");
-                    // Boolean attributes are not handled for variants and stop the import with an
-                    // exception.
                     case ProductAttributeKind.Boolean:
-                        throw new Exception("Unexpected value for switch statement");
+                        attributeWasChanged = bool.TryParse(productAttributeStringValue, out bool boolValue);
+                        if (attributeWasChanged)
+                        {
+                            attributeWasChanged = productModifications.AddModificationInfo(prefix, boolValue, existingAttributeValue.BoolValue, includeInComparison: true, isModification: false);
+                            if (attributeWasChanged)
+                                newProductVariantAttributeValue.BoolValue = boolValue;
+                        }
+                        break;
                     default:
                         throw ExhaustiveMatching.ExhaustiveMatch.Failed(productAttribute.Key.Kind);
                 }

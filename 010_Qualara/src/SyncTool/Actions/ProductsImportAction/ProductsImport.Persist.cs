@@ -161,9 +161,10 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
                     modelUpdate.StringValue = value.StringValue.ToOptional();
                     break;
                 case ProductAttributeKind.Int:
-                case ProductAttributeKind.Boolean:
-                    // Boolean values are carried in the integer field.
                     modelUpdate.IntValue = value.IntValue == null ? (Optional<int>?)null : value.IntValue.Value.ToOptional();
+                    break;
+                case ProductAttributeKind.Boolean:
+                    modelUpdate.BoolValue = value.BoolValue == null ? (Optional<bool>?)null : value.BoolValue.Value.ToOptional();
                     break;
                 case ProductAttributeKind.Decimal:
                     modelUpdate.DecimalValue = value.DecimalValue == null ? (Optional<decimal>?)null : value.DecimalValue.Value.ToOptional();
