@@ -193,6 +193,10 @@ public class ImportTests
 
         Assert.Empty(controller.Model.Errors);
         Assert.DoesNotContain(gateway.Calls.Skip(before), it => it.Path.EndsWith("/createProduct"));
+        var update = gateway.Calls.Skip(before).Where(it => it.Path.EndsWith("/updateProductVariant"))
+            .Select(it => json.Deserialize<UpdateProductVariantCommand>(it.Body)).Single(it => it.EntityId == 62);
+        var value = update.ModelUpdates.OfType<SetProductVariantAttributeValueModelUpdate>().Single();
+        Assert.Equal((61, true), (value.ProductAttributeId, value.BoolValue.Value));
     }
 
     [Fact]

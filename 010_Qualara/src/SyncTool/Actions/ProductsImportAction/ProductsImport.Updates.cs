@@ -408,8 +408,8 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 
 			var modelUpdates = updateCmd.ModelUpdates;
 
-			// Variant commands are built only when some variant field changed. An image field
-			// change alone is enough to send a variant update.
+			// Variant commands are built only when some variant field or attribute changed. An
+			// image field change alone is enough to send a variant update.
 			if (modification.IsFieldModified(nameof(source.VariantDisplayName))
 				|| modification.IsFieldModified(nameof(source.VariantSalesPrice))
 				|| modification.IsFieldModified(nameof(source.VariantCostPrice))
@@ -428,6 +428,7 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 				|| modification.IsFieldModified(nameof(source.VariantImageUrl10))
 				|| modification.IsFieldModified(nameof(source.VariantImageUrl11))
 				|| modification.IsFieldModified(nameof(source.VariantImageUrl12))
+				|| modification.ModifiedVariantAttributes.Any()
 			)
 			{
 				var variantModelUpdates = new List<IModelUpdateContract<ProductVariantUpdateModel>>()
