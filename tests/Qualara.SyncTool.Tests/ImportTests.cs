@@ -197,6 +197,9 @@ public class ImportTests
             .Select(it => json.Deserialize<UpdateProductVariantCommand>(it.Body)).Single(it => it.EntityId == 62);
         var value = update.ModelUpdates.OfType<SetProductVariantAttributeValueModelUpdate>().Single();
         Assert.Equal((61, true), (value.ProductAttributeId, value.BoolValue.Value));
+        // The variant's name and cost prices, which the row leaves alone, are not sent (a null sent would clear them).
+        var change = update.ModelUpdates.OfType<ChangeProductVariantModelUpdate>().Single();
+        Assert.Equal((null, null, null), (change.DisplayName, change.CostPrice, change.DefaultCostPrice));
     }
 
     [Fact]

@@ -435,17 +435,17 @@ namespace Qualara.SyncTool.Actions.ProductsImportAction
 					{
 						new ChangeProductVariantModelUpdate()
 						{
-							// Unchanged fields are sent as null, so the variant keeps its current
-							// values.
-							DisplayName = Optional.New(modification.IsFieldModified(nameof(source.VariantDisplayName))
-								? source.VariantDisplayName
-								: null),
-							CostPrice = Optional.New(modification.IsFieldModified(nameof(source.VariantCostPrice))
-								? source.VariantCostPrice
-								: null),
-							DefaultCostPrice = Optional.New(modification.IsFieldModified(ProductImportSupportedColumns.DefaultVariantCostPrice)
-								? source.VariantCostPrice
-								: null),
+							// Unchanged fields are left unset, so the variant keeps its current
+							// values; a value sent as null would clear them.
+							DisplayName = modification.IsFieldModified(nameof(source.VariantDisplayName))
+								? Optional.New(source.VariantDisplayName)
+								: null,
+							CostPrice = modification.IsFieldModified(nameof(source.VariantCostPrice))
+								? Optional.New(source.VariantCostPrice)
+								: null,
+							DefaultCostPrice = modification.IsFieldModified(ProductImportSupportedColumns.DefaultVariantCostPrice)
+								? Optional.New(source.VariantCostPrice)
+								: null,
 							OverrideProductSalesPrice = modification.IsFieldModified(nameof(source.VariantSalesPrice))
 								? Optional.New(true)
 								: null
