@@ -30,6 +30,7 @@ public class MinMaxTests
         gateway.Reply("updateProductPurchaseQuantitySettings", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
         gateway.Reply("updateProduct", _ => json.Serialize(Response<ProductUpdateResult>.Create(new ProductUpdateResult { Id = 7 })));
 
+        var before = gateway.Calls.Count;
         var client = new ProductBulkClient(controller);
         var catalog = new ProductBulkCatalog([], [], [], [], []);
         var results = MinMaxWriter.Write(client, catalog,
@@ -37,10 +38,10 @@ public class MinMaxTests
             "not found", CancellationToken.None);
 
         Assert.Equal([null, "not found"], results.Select(it => it.Error));
-        var settings = gateway.Calls.Where(it => it.Path.EndsWith("/updateProductPurchaseQuantitySettings"))
+        var settings = gateway.Calls.Skip(before).Where(it => it.Path.EndsWith("/updateProductPurchaseQuantitySettings"))
             .Select(it => json.Deserialize<UpdateProductPurchaseQuantitySettingsCommand>(it.Body)).Single();
         Assert.Equal((7, 2, 10, 3), (settings.ProductId, settings.MinQuantity, settings.MaxQuantity, settings.OrganizationalUnitId.Value));
-        var toggle = gateway.Calls.Where(it => it.Path.EndsWith("/updateProduct"))
+        var toggle = gateway.Calls.Skip(before).Where(it => it.Path.EndsWith("/updateProduct"))
             .Select(it => json.Deserialize<UpdateProductCommand>(it.Body)).Single();
         Assert.True(toggle.ModelUpdates.OfType<ChangeProductModelUpdate>().Single().UsePurchaseQuantitySettings.Value);
     }
