@@ -16,7 +16,8 @@ namespace Qualara.SyncTool.Tests;
 /// <summary>
 /// The digital inbox import, run as a step: a pending message whose sender name does not match the step's
 /// pattern is not processed automatically but moved to manual processing, with the reason logged on it. Also the
-/// lines of an invoice forwarded to a customer, each on the product that its identifier or trade number names.
+/// lines of an invoice forwarded to a customer, each on the product that its identifier or trade number names, with the
+/// discount that the PDF gives it.
 /// </summary>
 public class DigitalInboxTests
 {
@@ -69,11 +70,14 @@ public class DigitalInboxTests
     }
 
     [Theory]
-    [InlineData(null, "5701234000017", 2.0, 40.0, 2.0, "5701234000017")]
-    [InlineData("b-100", null, 1.0, 40.0, 1.0, "B-100")]
-    [InlineData("B-100", null, null, 40.0, 0.0, "B-100")]
+    [InlineData(null, "5701234000017", 2.0, 40.0, null, 2.0, "5701234000017", 0.0)]
+    [InlineData("b-100", null, 1.0, 40.0, null, 1.0, "B-100", 0.0)]
+    [InlineData("B-100", null, null, 40.0, null, 0.0, "B-100", 0.0)]
+    // The PDF's own discount: a net price below the unit price, and a free line.
+    [InlineData("B-100", null, 2.0, 40.0, 60.0, 2.0, "B-100", 20.0)]
+    [InlineData("B-100", null, 1.0, 40.0, 0.0, 1.0, "B-100", 40.0)]
     public void AForwardedInvoiceLineGoesOnTheProductItNames(string identifier, string tradeNumber, double? quantity, double unitPrice,
-        double expectedQuantity, string expectedProduct)
+        double? itemAmount, double expectedQuantity, string expectedProduct, double expectedDiscount)
     {
         var gateway = SyncToolHost.Gateway;
         var controller = new ModelController(new Model());
@@ -102,10 +106,11 @@ public class DigitalInboxTests
         gateway.Reply("getDiscountCalculation", _ => json.Serialize(Response<DiscountCalculationResult>.Create(new DiscountCalculationResult { Lines = [] })));
         gateway.Reply("addIncomingEmailMessageLogEntry", _ => json.Serialize(Response<Unit>.Create(Unit.Value)));
         gateway.Reply("createInvoiceAndReserve", _ => json.Serialize(Response<CreateInvoiceResult>.Create(new CreateInvoiceResult { Invoice = new InvoiceReference { InvoiceId = 126 } })));
-        var description = $"Bike line {identifier ?? tradeNumber} {quantity}";
+        var description = $"Bike line {identifier ?? tradeNumber} {quantity} {itemAmount}";
         var info = new ProcessingMessageInfo { ParsedPdfResult = new ParsedPdfResult
         {
-            Items = { new ParsedItemResult { Identifier = identifier, GlobalTradeNumber = tradeNumber, Description = description, Quantity = (decimal?)quantity, UnitPrice = (decimal)unitPrice } },
+            Items = { new ParsedItemResult { Identifier = identifier, GlobalTradeNumber = tradeNumber, Description = description, Quantity = (decimal?)quantity, UnitPrice = (decimal)unitPrice,
+                ItemAmount = (decimal?)itemAmount } },
         } };
 
         var invoiceId = new InvoiceFactory(controller.SessionContainer, info, new CustomerProvider(controller.SessionContainer, controller.Model.Settings.ActiveStepSettings, "K-126"),
@@ -115,6 +120,7 @@ public class DigitalInboxTests
         var line = gateway.Calls.Where(it => it.Path.EndsWith("/createInvoiceAndReserve"))
             .SelectMany(it => json.Deserialize<CreateInvoiceAndReserveCommand>(it.Body).ModelUpdates.OfType<CreateInvoiceItemModelUpdate>())
             .Single(it => it.InventoryItemData.DisplayName.EndsWith(description));
-        Assert.Equal((expectedProduct, (decimal)expectedQuantity, (decimal)unitPrice), (line.InventoryItemData.ProductIdentifier, line.Quantity, line.Price));
+        Assert.Equal((expectedProduct, (decimal)expectedQuantity, (decimal)unitPrice, (decimal)expectedDiscount),
+            (line.InventoryItemData.ProductIdentifier, line.Quantity, line.Price, line.ManualDiscountAmount));
     }
 }

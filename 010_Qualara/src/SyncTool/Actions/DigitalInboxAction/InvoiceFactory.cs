@@ -441,7 +441,8 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                 discountResponse.UnwrapValue().Lines.FirstOrDefault()?.CalculatedAmount*(decimal)sign;
 
             // What is left after the calculated discount. It is given the line's sign again and
-            // stored as the manual discount amount, not as a calculated discount.
+            // stored as the manual discount amount, not as a calculated discount, together with
+            // the PDF's own discount on the line (unit price less net price, with VAT as the price).
             var salesValue = unitSaleCalculatedPrice - totalDiscount;
 
             var manualDiscountAmount = salesValue * (decimal)sign;
@@ -450,7 +451,7 @@ namespace Qualara.SyncTool.Actions.DigitalInboxAction
                 Order = lineNo,
                 Quantity = quantity,
                 CalculatedDiscount = null,
-                ManualDiscountAmount = manualDiscountAmount ?? 0,
+                ManualDiscountAmount = (manualDiscountAmount ?? 0) + (parsedInvoiceItem.DiscountItemPrice * Math.Abs(quantity) * vatRatePercantage).GetRoundedMoneyAmount(),
                 // A line of quantity 0 (no quantity and no amount) keeps its unit price.
                 Price = (quantity != 0 ? unitSaleCalculatedPrice / quantity : unitInvoicePrice.Value * vatRatePercantage).GetRoundedMoneyAmount(),
                 IsFinancialDataChangedManually = Optional.New(true),
