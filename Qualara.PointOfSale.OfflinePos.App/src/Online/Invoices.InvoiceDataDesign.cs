@@ -143,9 +143,9 @@ public sealed partial class Invoices
                 ApplicableAt = applicableAt
             } ) ).UnwrapValue();
 
-            // Discount lines are keyed by SaleItemId alone. Two positions with the same item id in
-            // one batch would make ToDictionary throw.
-            var discount = discountCalculationResult.Lines.ToDictionary( it => it.Position.SaleItemId, it => it );
+            // Discount lines are keyed by sale and sale item, as the financial data is, since item ids
+            // repeat across the sales of one batch.
+            var discount = discountCalculationResult.Lines.ToDictionary( it => new SalesItemFinancialDataKey( it.Position.SaleId, it.Position.SaleItemId ), it => it );
 
             void fillItem( InvoiceItem item )
             {
@@ -154,7 +154,7 @@ public sealed partial class Invoices
                     : financialDataDictionary![new SalesItemFinancialDataKey( item.SaleId!.Value, item.SalesItemId.Value )],
                     item.SalesItemId == null
                         ? null
-                        : discount[item.SalesItemId.Value],
+                        : discount[new SalesItemFinancialDataKey( item.SaleId!.Value, item.SalesItemId.Value )],
                     customer,
                     debtorCategory
                     
