@@ -370,13 +370,13 @@ public sealed partial class Invoices
     }
 
     /// <summary>An EAN requisition on several invoices: the main invoice first.</summary>
-    public static async Task PrintRequisitionsAsync(IAppContainer clients, IEnumerable<Int32> invoiceIds)
+    public static async Task PrintRequisitionsAsync(IAppContainer clients, IEnumerable<Int32> invoiceIds, PosFile file)
     {
         // A synchronous print: the file streams to the device instead of parking a PDF invoice in the inbox.
-        await clients.Resolve<IInvoicesEanRequisitionImportOperationApiServiceAsyncClient>().ReadOperationFileAsync(new ExportEanRequisitionInvoicesToImportCommand
+        await WritePdfAsync(await clients.Resolve<IInvoicesEanRequisitionImportOperationApiServiceAsyncClient>().ReadOperationFileAsync(new ExportEanRequisitionInvoicesToImportCommand
         {
             InvoiceIds = invoiceIds.Distinct().ToList()
-        });
+        }), file);
     }
 
     /// <summary>Copies a GetResult of the text operation into an open device file handle.</summary>
@@ -659,9 +659,11 @@ public sealed partial class Invoices
     }
 
     /// <summary>
-    /// Falls back to first and last name. When both are empty, the lone space trims to null.
+    /// Falls back to first and last name. When both are empty, the lone space trims to null, and so
+    /// does the contact.
     /// </summary>
-    private static String? Contact(InvoiceContact? it) => it?.Name is { Length: > 0 } name ? name : Blank(it?.FirstName + " " + it?.LastName);
+    private static InvoiceContact? Contact(InvoiceContact? it) => (it?.Name is { Length: > 0 } name ? name : Blank(it?.FirstName + " " + it?.LastName)) is { } text
+        ? new InvoiceContact(it!.ActorId, text) : null;
 
     /// <summary>
     /// The profit per the normal sale of a line.
